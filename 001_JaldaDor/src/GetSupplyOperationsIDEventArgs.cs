@@ -1,0 +1,34 @@
+using System;
+
+namespace JaldaDor
+{
+    /// <summary>
+    /// Immutable after construction; values are set only by the constructor, so handlers cannot
+    /// alter the dialog's result.
+    /// </summary>
+    public class GetSupplyOperationsIDEventArgs : EventArgs
+    {
+        private string _ID;
+        private bool _OKClicked;
+
+        public GetSupplyOperationsIDEventArgs(string ID, bool OKClicked)
+        {
+            _ID = ID;
+            _OKClicked = OKClicked;
+        }
+
+        /// <summary>
+        /// May hold any ID passed in, including null; check OKClicked before using it.
+        /// </summary>
+        public string IDValue
+        {
+            get { return _ID; }
+        }
+
+        public bool OKClicked
+        {
+            get { return _OKClicked; }
+        }
+
+    }
+}

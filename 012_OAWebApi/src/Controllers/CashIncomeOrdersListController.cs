@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+
+using OA_BusinessObject;
+using GalmeBex;
+using OAWebApi.Models;
+using OAWebAPI.Models;
+
+namespace OAWebAPI.Controllers
+{
+    [Route("api/[controller]")]
+    [ApiController]
+    [ApiExplorerSettings(GroupName = "Accounting - Menegerial transactions")]
+    public class CashIncomeOrdersListController : ControllerBase
+    {
+        private readonly ILogger<CashIncomeOrdersListController> _logger;
+       
+        public CashIncomeOrdersListController(ILogger<CashIncomeOrdersListController> logger)
+        {
+            _logger = logger;            
+        }
+
+
+        #region POST
+
+        // POST: api/CashIncomeOrdersList
+        [HttpPost]
+        public async Task<ActionResult<string>> PostListProps(CashIncomeOrdersListProps LP)
+        {
+            DataBase s;
+            string message = "";
+            string scode = "";
+            string token = "";
+            string res = "";
+            DateTime expiration = DateTime.MinValue;
+            List<OAWebApi.Models.Error> OAErrors = new List<OAWebApi.Models.Error>();
+
+            s = new DataBase();
+
+            OAWebApi.Controllers.Tools t = new OAWebApi.Controllers.Tools();
+            OAWebApi.Controllers.LogOn l = new OAWebApi.Controllers.LogOn();
+
+            try
+            {
+                if (l.Connect(LP.Token, ref s, ref token))
+                {
+                    CashIncomeOrder CM = new CashIncomeOrder();
+
+                    DataTable dt = CM.GetDataTable(s, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);
+
+                    if (s.ErrorsCount() == 0)
+                    {
+                        ListResult LR = new ListResult();
+
+                        res = LR.GetListResult(CM.RowCount, CM.PageCount, LP.TopRecordsCount, LP.PageNumber, dt);
+
+                        LR.Dispose();
+                        LR = null;
+
+                        if (dt != null)
+                        {
+                            dt = null;
+                        }
+
+                        CM.Dispose();
+
+                        s.CloseDatabase();
+                        s.Dispose();
+
+                        return Ok(res);
+                    }
+                    else
+                    {
+                        CM.Dispose();
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                t.AddError(s, -1, e.Message, "", "", "CashIncomeOrdersListController", "PostListProps",
+                    "JaldaDorWebService", "JaldaDor",
+                    ErrorTypeENUM.ERROR_CODE);
+            }
+
+            OAErrors = t.CombineErrors(s, token);
+
+            s.CloseDatabase();
+            s.Dispose();
+
+            return BadRequest(OAErrors);
+        }
+
+        #endregion
+    }
+}

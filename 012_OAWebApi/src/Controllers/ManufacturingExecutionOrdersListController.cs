@@ -1,0 +1,74 @@
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.Extensions.Logging;
+using Microsoft.VisualBasic;
+using System.Threading.Tasks;
+using OA_BusinessObject;
+using OAWebAPI.Models;
+using OAWebApi.Controllers;
+using Microsoft.AspNetCore.Http.HttpResults;
+using OAWebApi.Models;
+using System.Data;
+using Microsoft.AspNetCore.Mvc.ModelBinding;
+using Newtonsoft.Json;
+using System.Linq.Expressions;
+
+namespace OAWebAPI.Controllers
+{
+    [Route("api/[controller]")]
+    [ApiController]
+    [ApiExplorerSettings(GroupName = "Manufacturing")]
+    public class ManufacturingExecutionOrdersListController : ControllerBase
+    {
+        private readonly ILogger<ManufacturingExecutionOrdersListController> _logger;
+        public ManufacturingExecutionOrdersListController(ILogger<ManufacturingExecutionOrdersListController> logger)
+        {
+            _logger = logger;
+        }
+
+        [HttpPost]
+        public async Task<ActionResult<string>> PostListProps(ListProps LP)
+        {
+            DataBase DB;
+            string Username = "", Password = "", sToken = "", Message = "", sAction = "";
+            string sJSON = "";
+            DateTime dTokenExpirationDate, dManufacturingDate = DateTime.MinValue;
+            OAWebApi.Models.ReturnID returnID = new OAWebApi.Models.ReturnID();
+            List<OAWebApi.Models.Error> lErrors = new List<OAWebApi.Models.Error>();
+
+            DB = new DataBase();
+            OAWebApi.Controllers.Tools tTools = new OAWebApi.Controllers.Tools();
+            OAWebApi.Controllers.LogOn tLogOn = new OAWebApi.Controllers.LogOn();
+
+            try
+            {
+                if (tLogOn.Connect(LP.Token, ref DB, ref Message))
+                {
+                    OA_BusinessObject.ManufacturingExecutionOrder manufacturingExecutionOrderBO = new OA_BusinessObject.ManufacturingExecutionOrder();
+                    DataTable MITable = manufacturingExecutionOrderBO.GetDataTable(DB, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);
+                    if (DB.ErrorsCount() == 0)
+                    {
+                        ListResult LR = new ListResult();
+                        sJSON = LR.GetListResult(manufacturingExecutionOrderBO.RowCount, manufacturingExecutionOrderBO.PageCount, LP.TopRecordsCount, LP.PageNumber, MITable);
+                        LR.Dispose();LR = null;
+                        if (MITable != null) { MITable = null; }
+                       manufacturingExecutionOrderBO.Dispose();
+                        DB.CloseDatabase();
+                        DB.Dispose();
+                        return Ok(sJSON);
+                    }
+
+                   manufacturingExecutionOrderBO.Dispose();
+                }
+            }
+            catch (Exception Ex)
+            {
+                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionOrdersListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+            }
+            lErrors = tTools.CombineErrors(DB, Message);
+            DB.CloseDatabase();
+            DB.Dispose();
+            return BadRequest(lErrors);
+        }
+    }
+    }

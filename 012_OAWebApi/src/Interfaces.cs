@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Resources;
+
+namespace OAWebApi
+{
+    /// <summary>
+    /// Builds the shared translation dictionaries once per process, from the main program and its
+    /// add-on libraries.
+    /// </summary>
+    public class Interfaces
+    {
+        public void Init()
+        {
+            // Runs only while no dictionaries are loaded; once the array is set, later calls
+            // return at once.
+            if (GlobalData.GlobalRM == null)
+            {
+                string s = AppDomain.CurrentDomain.BaseDirectory;
+                Assembly a;
+                // First pass only counts the add-on libraries in the application folder, so the
+                // array can be sized before filling it.
+                string[] Files = Directory.GetFiles(s + @"\", "*.dll");
+                string m;
+                // Starts at 1 because slot 0 is kept for the main program's dictionary.
+                int i = 1;
+                for (int j = 0; j < Files.Length; j++)
+                {
+                    try
+                    {
+                        m = Path.GetFileNameWithoutExtension(Files[j]);
+                        // Substring(0, 5) yields five characters, so the comparison with the
+                        // eight-character prefix never matches and no add-on is counted.
+                        if (m.Length > 5 && (m.Substring(0, 5).ToUpper() == "DORVOTRO_"))
+                        {
+                            a = Assembly.LoadFrom(s + @"\" + m + ".dll");
+                            i++;
+                        }
+                    }
+                    catch
+                    {
+
+                    }
+                }
+
+                // With no add-ons counted the array has one slot, holding only the main program's
+                // dictionary.
+                GlobalData.GlobalRM = new ResourceManager[i];
+
+                // Loading the main program is outside any try, so a missing or unloadable file
+                // throws out of Init and leaves GlobalRM set to an array whose slot 0 is null.
+                a = Assembly.LoadFrom(s + @"\JaldaDor.exe");
+                GlobalData.GlobalRM[0] = new ResourceManager("JaldaDor.Dictionary", a);
+
+                i = 1;
+                for (int j = 0; j < Files.Length; j++)
+                {
+                    try
+                    {
+                        m = Path.GetFileNameWithoutExtension(Files[j]);
+                        if (m.Length > 5 && (m.Substring(0, 5).ToUpper() == "DORVOTRO_"))
+                        {
+                            // This path has no separator between folder and file name, unlike the
+                            // first pass; it relies on BaseDirectory ending with one.
+                            a = Assembly.LoadFrom(s + m + ".dll");
+                            // The resource base name is the file name plus ".Dictionary", so each
+                            // add-on's dictionary must sit under its own file name.
+                            GlobalData.GlobalRM[i] = new ResourceManager(m + ".Dictionary", a);
+                            i++;
+                        }
+                    } catch {
+                    }
+                }
+            }
+        }
+    }
+}

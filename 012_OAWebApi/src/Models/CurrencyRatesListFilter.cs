@@ -1,0 +1,28 @@
+using System;
+
+namespace OAWebAPI.Models
+{
+	/// <summary>
+	/// Query filter for listing currency rates over a date range; only Token gets a default, every
+	/// other member starts at its type default.
+	/// </summary>
+	public class CurrencyRatesListFilter
+	{
+		public CurrencyRatesListFilter()
+		{
+			this.Token = @"";
+		}
+		public string Token { get; set; }
+		public DateTime? DiapazonStartDate { get; set; }
+		public DateTime? DiapazonEndDate { get; set; }
+		public string CurrenciesIDs { get; set; }
+		public int TopRecordsCount { get; set; }
+		public string Filter { get; set; }
+		public string Sort { get; set; }
+		/// <summary>
+		/// PageNumber is a public field, not a property, so it is not bound the same way as the
+		/// other members.
+		/// </summary>
+		public int PageNumber;
+	}
+}

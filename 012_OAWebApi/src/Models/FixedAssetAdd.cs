@@ -1,0 +1,85 @@
+using OA_BusinessObject;
+
+namespace OAWebAPI.Models
+{
+    /// <summary>
+    /// Create request for a fixed asset. Every field except Token is nullable, so an omitted field
+    /// stays null instead of becoming zero or an empty string.
+    /// </summary>
+    public class FixedAssetAdd
+    {
+        public string Token { get; set; } = "";
+        public double? BalanceCost { get; set; } = null;
+        public string? BalanceCostParentAccount { get; set; } = null;
+        /// <summary>
+        /// Both a text account and its numeric identifier are accepted; this shape does not require
+        /// that they agree.
+        /// </summary>
+        public int? BalanceCostParentAccountOA_AccountsID { get; set; } = null;
+        public double? BalanceCostRevaluationAmount { get; set; } = null;
+        public double? ChargingMonthsQuantity { get; set; } = null;
+        public DateTime? CloseDate { get; set; } = null;
+        public bool? ClosedByDesintegration { get; set; } = null;
+        public bool? ClosedByIntegration { get; set; } = null;
+        public string? Code { get; set; } = null;
+        public string? Comment { get; set; } = null;
+        public string? CostCentre { get; set; } = null;
+        public string? Currencies { get; set; } = null;
+        public DateTime? DateFunctioningBegan { get; set; } = null;
+        public DateTime? DateOfExpiration { get; set; } = null;
+        public string? Department { get; set; } = null;
+        public double? DepreciationAccrueAmount { get; set; } = null;
+        /// <summary>
+        /// A plain integer. The list row exposes the same value under the same name and type, so it
+        /// can be copied across unchanged.
+        /// </summary>
+        public int? DepreciationAccrueMethodInt { get; set; } = null;
+        public double? DepreciationCost { get; set; } = null;
+        public DateTime? IncomeDate { get; set; } = null;
+        public string? InventoryNumber { get; set; } = null;
+        public string? ItemGroup { get; set; } = null;
+        public string? ItemWriteOffExpenseAccount { get; set; } = null;
+        public double? LiquidationValue { get; set; } = null;
+        public string? Manufacturer { get; set; } = null;
+        public string? ManufacturerNumber { get; set; } = null;
+        public string? Name { get; set; } = null;
+        public bool? NotValuable { get; set; } = null;
+        public int? OA_AccountsIDExpenseAccount { get; set; } = null;
+        public int? OA_CostCentreID { get; set; } = null;
+        public int? OA_CurrenciesID { get; set; } = null;
+        public int? OA_DebitorCreditorID { get; set; } = null;
+        public int? OA_EmployeeDepartmentID { get; set; } = null;
+        public int? OA_ItemGroupID { get; set; } = null;
+        public int? OA_ManufacturersID { get; set; } = null;
+        public int? OA_StockUnitsID { get; set; } = null;
+        public DateTime? ProductionDate { get; set; } = null;
+        public double? ProductionQuantityChargingPeriod { get; set; } = null;
+        public double? ProductionQuantityServiceLife { get; set; } = null;
+        public double? Quantity { get; set; } = null;
+        public double? RemainedMonthsQuantityServiceLife { get; set; } = null;
+        public string? ResponsiblePersonIdentityNumber { get; set; } = null;
+        public double? SalePrice { get; set; } = null;
+        public double? ServiceLife { get; set; } = null;
+        public string? TechnicalDatas { get; set; } = null;
+        public double? TotalWear { get; set; } = null;
+        public double? TotalWearByPurchaseDocument { get; set; } = null;
+        /// <summary>
+        /// The name is kept exactly as spelled because JSON binding matches on the property name.
+        /// </summary>
+        public int? TotalWearOA_AccounstID { get; set; } = null;
+        public double? TotalWearRevaluationAmount { get; set; } = null;
+        /// <summary>
+        /// The name is kept as spelled; renaming it changes the wire contract.
+        /// </summary>
+        public DateTime? Transmetted { get; set; } = null;
+        public string? Unit { get; set; } = null;
+        public double? VAT { get; set; } = null;
+        /// <summary>
+        /// Sent as an integer here, while FixedAssetListItem types VATType as VATTypeItemENUM.
+        /// </summary>
+        public int? VATType { get; set; } = null;
+        public string? WearAccrueParentAccount { get; set; } = null;
+        public bool? WrittenOff { get; set; } = null;
+        public double? YearDepreciationCoefficient { get; set; } = null;
+    }
+}

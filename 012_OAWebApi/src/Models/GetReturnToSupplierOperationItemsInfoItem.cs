@@ -1,0 +1,14 @@
+namespace OAWebApi.Models
+{
+    /// <summary>
+    /// One item row of a return to a supplier; every field is nullable.
+    /// </summary>
+    public class GetReturnToSupplierOperationItemsInfoItem
+    {
+        public int? OA_ItemsID { get; set; }
+        public double? Quantity { get; set; }
+        public double? Price { get; set; }
+        public string Unit { get; set; }
+        public int? OA_StockUnitsID { get; set; }
+    }
+}

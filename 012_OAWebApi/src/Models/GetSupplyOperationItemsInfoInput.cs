@@ -1,0 +1,27 @@
+namespace OAWebApi.Models
+{
+    /// <summary>
+    /// Request for item data of a supply operation; the buyer can be given by code or by BuyerID.
+    /// </summary>
+    public class GetSupplyOperationItemsInfoInput
+    {
+        public GetSupplyOperationItemsInfoInput()
+        {
+            Items = new List<GetSupplyOperationItemsInfoItem>();
+            
+        }
+        public string Token { get; set; }
+        public DateTime? DocumentDate { get; set; }
+        public string Currency { get; set; }
+        public int? OA_CurrenciesID { get; set; }
+        public bool? IsRateFixed { get; set; }
+        public double? Rate { get; set; }
+        public string CostCentreName { get; set; }
+        public int? OA_CostCentreID { get; set; }
+        public string BuyerCode { get; set; }
+        public int? BuyerID { get; set; }
+        public string SalePriceType { get; set; }
+        public int? OA_SalePriceTypesID { get; set; }
+        public List<GetSupplyOperationItemsInfoItem> Items { get; set; }
+    }
+}

@@ -1,0 +1,50 @@
+using OAWebAPI.BusinessObject;
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Data.SqlServerCe;
+
+
+namespace OAWebAPI.Models
+{
+    /// <summary>
+    /// Listing row for production plans.
+    /// </summary>
+    public class ManufacturingPlanningListItem
+    {
+        public int OA_ManufacturingPlanningID { get; set; }
+        public string Code { get; set; }
+        public string Comment { get; set; }
+        public string Name { get; set; }
+        public int? OA_DebitorCreditorID { get; set; }
+        public int? OA_ItemsID { get; set; }
+        public int? OA_ManufacturingPlanningOrderID { get; set; }
+        public int? OA_StockUnitsID { get; set; }
+        public int? OA_StockUnitsIDItem { get; set; }
+        public DateTime? OrderDate { get; set; }
+        public string Orderer { get; set; }
+        public string OrdererCode { get; set; }
+        public int? OrdererVATType { get; set; }
+        public int? OrderNumber { get; set; }
+        public int? OwnerVATType { get; set; }
+        public double? Quantity { get; set; }
+        public double? QuantityInRegisterUnit { get; set; }
+        public string RegisterUnit { get; set; }
+        public double? StockRegisterRate { get; set; }
+        public string Unit { get; set; }
+        
+        public List<ManufacturingPlanningBOM> ManufacturingPlanningBOMTable { get; set; }        
+
+        /// <summary>
+        /// Only the material list is initialized, to an empty list; this shape has no token.
+        /// </summary>
+        public ManufacturingPlanningListItem()
+        {
+            ManufacturingPlanningBOMTable = new List<ManufacturingPlanningBOM>();
+        }
+        ~ManufacturingPlanningListItem()
+        {
+            ManufacturingPlanningBOMTable = null;
+        }
+    }
+}
