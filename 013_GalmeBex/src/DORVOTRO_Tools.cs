@@ -342,7 +342,7 @@ namespace GalmeBex
         }
 
 
-        public LicenseCurrencyTypeENUM LicenseType
+        public LicenseTypeENUM LicenseType
         {
             get
             {

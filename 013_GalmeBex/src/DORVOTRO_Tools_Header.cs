@@ -282,7 +282,7 @@ namespace GalmeBex
 
                     // Subscribers get the rows as read from the database and can cancel. A cancel
                     // rolls back only a transaction this method opened.
-                    if (j != null)
+                    if (BeforeUpdateDataBase != null)
                     {
                         BeforeUpdateDataBaseArgs e = new BeforeUpdateDataBaseArgs(false, UpdateAction, tempDataTable);
                         OnBeforeUpdateDataBase(e);
@@ -365,7 +365,7 @@ namespace GalmeBex
                         }
                     }
 
-                    if (j != null)
+                    if (BeforeUpdateDataBase != null)
                     {
                         BeforeUpdateDataBaseArgs e = new BeforeUpdateDataBaseArgs(false, UpdateAction, tempDataTable);
                         OnBeforeUpdateDataBase(e);
@@ -469,7 +469,7 @@ namespace GalmeBex
         /// meant for translation. A lookup that fails while this runs returns the raw message along
         /// with the lookup error.
         /// </summary>
-        private string AnalizwError(int NativeError, string ErrorString, string Tablename, DataTable SourcrDatatable, System.Data.SqlClient.SqlConnection DBConnection, System.Data.SqlClient.SqlTransaction tr, int CommandTimeout)
+        private string AnalizwError(int NativeError, string ErrorString, string Tablename = "", DataTable SourcrDatatable = null, System.Data.SqlClient.SqlConnection DBConnection = null, System.Data.SqlClient.SqlTransaction tr = null, int CommandTimeout = 0)
         {
             string ErrorDescription = "";
             switch (NativeError)

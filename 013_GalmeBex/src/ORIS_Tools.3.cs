@@ -6,7 +6,7 @@ using System.Data.SqlClient;
 
 namespace GalmeBex
 {
-    public partial class ORIS_Tools
+    public partial class DORVOTRO_Tools
     {
         /// <summary>
         /// Saves one main row (DataStruct[0]) and its child tables in one transaction.
@@ -314,7 +314,7 @@ namespace GalmeBex
                         // Subscribers to OnBeforeUpdateDataBase see the tables as loaded from the
                         // database and can cancel. Cancelling rolls back a transaction started
                         // here.
-                        if (j != null)
+                        if (BeforeUpdateDataBase != null)
                         {
                             BeforeUpdateDataBaseArgs e = new BeforeUpdateDataBaseArgs(false, UpdateAction, DataTable);
                             OnBeforeUpdateDataBase(e);
@@ -401,7 +401,7 @@ namespace GalmeBex
 
 
                         }
-                        if (j != null)
+                        if (BeforeUpdateDataBase != null)
                         {
                             BeforeUpdateDataBaseArgs e = new BeforeUpdateDataBaseArgs(false, UpdateAction, DataTable);
                             OnBeforeUpdateDataBase(e);

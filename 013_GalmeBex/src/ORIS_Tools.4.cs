@@ -8,7 +8,7 @@ using System.Data.SqlServerCe;
 
 namespace GalmeBex
 {
-    public partial class ORIS_Tools
+    public partial class DORVOTRO_Tools
     {
         #region Methods
 

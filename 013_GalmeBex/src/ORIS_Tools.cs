@@ -9,7 +9,7 @@ using System.Management;
 
 namespace GalmeBex
 {
-  public partial class ORIS_Tools
+  public partial class DORVOTRO_Tools
   {
     /*Used Construct View string by the table description*/
     private string ConstructSQLForView(string TableName, string IDFiledName, DataTable FieldDescription, SqlConnection DBConnection, SqlCeConnection DBCeConnection, bool IsDBCe, int CommandTimeout, SqlCeTransaction oCeTrans, SqlTransaction oTrans, string AdditionalFirlds="")
@@ -430,7 +430,7 @@ namespace GalmeBex
       return ValueBin;
     }
 
-    public byte[] GetValueBinary(string ValueFieldName, string TableName, string WHEREstring, SqlCeConnection DBCeConnection, int CommandTimeout, SqlCeTransaction oCeTrans)
+    public byte[] GetValueBinary(string ValueFieldName, string TableName, string WHEREstring, SqlCeConnection DBCeConnection, int CommandTimeout = 0, SqlCeTransaction oCeTrans = null)
     {
       byte[] ValueBin = null;
       string Command;
@@ -712,7 +712,7 @@ namespace GalmeBex
     }
 
 
-    public string GetValue(string FieldName, string TableName, string WHEREstring, SqlCeConnection DBCeConnection, int CommandTimeout, SqlCeTransaction oCeTrans)
+    public string GetValue(string FieldName, string TableName, string WHEREstring, SqlCeConnection DBCeConnection, int CommandTimeout = 0, SqlCeTransaction oCeTrans = null)
     {
       cleareErrorProps();
       string Value = "";
@@ -820,7 +820,7 @@ namespace GalmeBex
     }
 
 
-    public string GetValue(string SQLCommand, SqlCeConnection DBCeConnection, SqlConnection DBConnection, int CommandTimeout, SqlCeTransaction oCeTrans, SqlTransaction oTrans)
+    public string GetValue(string SQLCommand, SqlCeConnection DBCeConnection, SqlConnection DBConnection, int CommandTimeout = 0, SqlCeTransaction oCeTrans = null, SqlTransaction oTrans = null)
     {
       if (DBCeConnection != null && DBCeConnection.State == ConnectionState.Open)
       {

@@ -1,0 +1,392 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Data.SqlServerCe;
+
+namespace GalmeBex
+{
+    public partial class DORVOTRO_Tools
+    {
+        #region Fill
+
+        /// <summary>
+        /// Fills pDataTable with the rows of the command; the open local connection wins over the
+        /// server one. False (ErrorNumber 51109) when the command fails or neither is open.
+        /// </summary>
+        public bool FillDataTableFromDatabase(string SQLCommand, DataTable pDataTable, SqlCeConnection DBCeConnection, SqlConnection DBConnection, int CommandTimeout = 0, SqlCeTransaction oCeTrans = null, SqlTransaction oTrans = null)
+        {
+            if (DBCeConnection != null && DBCeConnection.State == ConnectionState.Open)
+                return FillDataTableFromDatabase(SQLCommand, pDataTable, DBCeConnection, CommandTimeout, oCeTrans);
+            if (DBConnection != null && DBConnection.State == ConnectionState.Open)
+                return FillDataTableFromDatabase(SQLCommand, pDataTable, DBConnection, CommandTimeout, oTrans);
+            cleareErrorProps();
+            ErrorNumber = 51109;
+            ErrorDescription = "<T>Database is not connected.</T>";
+            ErrorCommand = SQLCommand;
+            return false;
+        }
+
+        public bool FillDataTableFromDatabase(string SQLCommand, DataTable pDataTable, SqlCeConnection DBCeConnection, int CommandTimeout = 0, SqlCeTransaction oCeTrans = null)
+        {
+            cleareErrorProps();
+            try
+            {
+                using (SqlCeDataAdapter Adapter = new SqlCeDataAdapter(SQLCommand, DBCeConnection))
+                {
+                    if (oCeTrans != null)
+                        Adapter.SelectCommand.Transaction = oCeTrans;
+                    Adapter.Fill(pDataTable);
+                }
+            }
+            catch (SqlCeException ex)
+            {
+                ErrorNumber = 51109;
+                ErrorDescription = ex.Errors.Count > 0 ? ex.Errors[0].Message : ex.Message;
+                ErrorCommand = SQLCommand;
+                return false;
+            }
+            catch (Exception ex)
+            {
+                ErrorNumber = 51109;
+                ErrorDescription = ex.Message;
+                ErrorCommand = SQLCommand;
+                return false;
+            }
+            return true;
+        }
+
+        public bool FillDataTableFromDatabase(string SQLCommand, DataTable pDataTable, SqlConnection DBConnection, int CommandTimeout = 0, SqlTransaction oTrans = null)
+        {
+            cleareErrorProps();
+            try
+            {
+                using (SqlDataAdapter Adapter = new SqlDataAdapter(SQLCommand, DBConnection))
+                {
+                    Adapter.SelectCommand.CommandTimeout = CommandTimeout;
+                    if (oTrans != null)
+                        Adapter.SelectCommand.Transaction = oTrans;
+                    Adapter.Fill(pDataTable);
+                }
+            }
+            catch (SqlException ex)
+            {
+                ErrorNumber = 51109;
+                ErrorDescription = ex.Errors[0].Message;
+                ErrorCommand = SQLCommand;
+                return false;
+            }
+            catch (Exception ex)
+            {
+                ErrorNumber = 51109;
+                ErrorDescription = ex.Message;
+                ErrorCommand = SQLCommand;
+                return false;
+            }
+            return true;
+        }
+
+        #endregion
+
+        #region Read
+
+        /// <summary>
+        /// The SELECT of one DataStruct entry: its SQL_SELECT_String, or all columns of its table
+        /// (a view declared in OA_Views of a local database is read through its declaration),
+        /// then WHERE, GROUP BY and ORDER BY. TOP applies when no page is asked for.
+        /// </summary>
+        private string ConstructReadString(SaveDataToDatabasestruct DataStruct, SqlCeConnection DBCeConnection, SqlCeTransaction oCeTrans, bool Paging)
+        {
+            string Select;
+            if (GetStringValue(DataStruct.SQL_SELECT_String).Trim() != "")
+            {
+                Select = DataStruct.SQL_SELECT_String;
+                if (!Paging && DataStruct.SELECT_TOP_RecordsCount > 0 && Select.TrimStart().ToUpper().StartsWith("SELECT ") && Select.ToUpper().IndexOf(" TOP ") == -1)
+                    Select = "SELECT TOP " + DataStruct.SELECT_TOP_RecordsCount + " " + Select.TrimStart().Substring(7);
+            }
+            else
+            {
+                string TableName = GetStringValue(DataStruct.TableName).Trim();
+                string From = TableName.StartsWith("[") ? TableName : "[" + TableName + "]";
+                if (DBCeConnection != null)
+                {
+                    string ViewDeclaration = GetViewDeclaration(TableName, DBCeConnection, oCeTrans);
+                    if (ViewDeclaration != "")
+                        From = "(" + ViewDeclaration + " ) AS [" + TableName.Replace("[", "").Replace("]", "") + "]";
+                }
+                Select = "SELECT " + ((!Paging && DataStruct.SELECT_TOP_RecordsCount > 0) ? "TOP " + DataStruct.SELECT_TOP_RecordsCount + " " : "") + "* FROM " + From;
+            }
+            Select += GlueWHERE(DataStruct.WHERE_String);
+            if (GetStringValue(DataStruct.GROUPBY_String).Trim() != "")
+                Select += (DataStruct.GROUPBY_String.Trim().ToUpper().StartsWith("GROUP BY") ? " " : " GROUP BY ") + DataStruct.GROUPBY_String.Trim();
+            if (!Paging)
+                Select += GlueORDERBY(DataStruct.ORDERBY_String);
+            return Select;
+        }
+
+        private string GetViewDeclaration(string ViewName, SqlCeConnection DBCeConnection, SqlCeTransaction oCeTrans)
+        {
+            try
+            {
+                using (SqlCeCommand wCmd = new SqlCeCommand("SELECT [ViewDeclaration] FROM [OA_Views] WHERE [ViewName] = @ViewName", DBCeConnection))
+                {
+                    wCmd.Parameters.AddWithValue("@ViewName", ViewName.Replace("[", "").Replace("]", ""));
+                    if (oCeTrans != null)
+                        wCmd.Transaction = oCeTrans;
+                    object Result = wCmd.ExecuteScalar();
+                    return Result == null || Result == DBNull.Value ? "" : Result.ToString();
+                }
+            }
+            catch
+            {
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// Reads every DataStruct entry into a new table of WorkingDataTable. UpdateAction -1
+        /// reads a list: with SELECT_TOP_RecordsCount and SELECT_PageNumber above 0 it reads that
+        /// page only and sets RowCount and PageCount of DataStruct[0]. The adapters are kept by ref
+        /// for the caller's later refreshes.
+        /// </summary>
+        public bool ReadDataFromDatabase(int UpdateAction, SaveDataToDatabasestruct[] DataStruct, DataTable[] WorkingDataTable,
+            SqlCeConnection DBCeConnection, ref SqlCeDataAdapter DBCeSqlCeDataAdapter, SqlCeTransaction oCeTrans,
+            SqlConnection DBConnection, ref SqlDataAdapter DBSqlDataAdapter, SqlTransaction oTrans,
+            int CommandTimeout, string MSSQLProductVersion = "")
+        {
+            cleareErrorProps();
+            bool IsCe = DBCeConnection != null && DBCeConnection.State == ConnectionState.Open;
+            if (!IsCe && (DBConnection == null || DBConnection.State != ConnectionState.Open))
+            {
+                ErrorNumber = 51109;
+                ErrorDescription = "<T>Database is not connected.</T>";
+                return false;
+            }
+            string Command = "";
+            try
+            {
+                for (int i = 0; i < DataStruct.Length; i++)
+                {
+                    bool Paging = i == 0 && UpdateAction == -1 && DataStruct[i].SELECT_TOP_RecordsCount > 0 && DataStruct[i].SELECT_PageNumber > 0;
+                    Command = ConstructReadString(DataStruct[i], IsCe ? DBCeConnection : null, oCeTrans, Paging);
+                    if (Paging)
+                    {
+                        string Count = IsCe ? GetValue("SELECT COUNT(*) FROM (" + Command + ") AS [CountedRows]", DBCeConnection, CommandTimeout, oCeTrans)
+                                            : GetValue("SELECT COUNT(*) FROM (" + Command + ") AS [CountedRows]", DBConnection, CommandTimeout, oTrans);
+                        if (ErrorNumber != 0) return false;
+                        DataStruct[i].RowCount = GetIntValue(Count);
+                        DataStruct[i].PageCount = (DataStruct[i].RowCount + DataStruct[i].SELECT_TOP_RecordsCount - 1) / DataStruct[i].SELECT_TOP_RecordsCount;
+                        string OrderBy = GlueORDERBY(DataStruct[i].ORDERBY_String);
+                        if (OrderBy == "")
+                            OrderBy = GetStringValue(DataStruct[i].ID_FieldName).Trim() != "" ? GlueORDERBY(DataStruct[i].ID_FieldName) : " ORDER BY 1";
+                        Command += OrderBy + " OFFSET " + ((DataStruct[i].SELECT_PageNumber - 1) * DataStruct[i].SELECT_TOP_RecordsCount) +
+                                   " ROWS FETCH NEXT " + DataStruct[i].SELECT_TOP_RecordsCount + " ROWS ONLY";
+                    }
+                    WorkingDataTable[i] = new DataTable();
+                    if (IsCe)
+                    {
+                        DBCeSqlCeDataAdapter = new SqlCeDataAdapter(Command, DBCeConnection);
+                        if (oCeTrans != null)
+                            DBCeSqlCeDataAdapter.SelectCommand.Transaction = oCeTrans;
+                        DBCeSqlCeDataAdapter.Fill(WorkingDataTable[i]);
+                    }
+                    else
+                    {
+                        DBSqlDataAdapter = new SqlDataAdapter(Command, DBConnection);
+                        DBSqlDataAdapter.SelectCommand.CommandTimeout = CommandTimeout;
+                        if (oTrans != null)
+                            DBSqlDataAdapter.SelectCommand.Transaction = oTrans;
+                        DBSqlDataAdapter.Fill(WorkingDataTable[i]);
+                    }
+                    if (!Paging && i == 0)
+                    {
+                        DataStruct[i].RowCount = WorkingDataTable[i].Rows.Count;
+                        DataStruct[i].PageCount = WorkingDataTable[i].Rows.Count == 0 ? 0 : 1;
+                    }
+                }
+            }
+            catch (SqlCeException ex)
+            {
+                ErrorNumber = 51109;
+                ErrorDescription = ex.Errors.Count > 0 ? ex.Errors[0].Message : ex.Message;
+                ErrorCommand = Command;
+                return false;
+            }
+            catch (SqlException ex)
+            {
+                ErrorNumber = 51109;
+                ErrorDescription = ex.Errors[0].Message;
+                ErrorCommand = Command;
+                return false;
+            }
+            catch (Exception ex)
+            {
+                ErrorNumber = 51109;
+                ErrorDescription = ex.Message;
+                ErrorCommand = Command;
+                return false;
+            }
+            return true;
+        }
+
+        public bool ReadDataFromDatabase(int UpdateAction, SaveDataToDatabasestruct[] DataStruct, DataTable[] WorkingDataTable,
+            SqlCeConnection DBCeConnection, SqlCeTransaction oCeTrans, SqlConnection DBConnection, SqlTransaction oTrans, int CommandTimeout)
+        {
+            SqlCeDataAdapter CeAdapter = null;
+            SqlDataAdapter Adapter = null;
+            return ReadDataFromDatabase(UpdateAction, DataStruct, WorkingDataTable, DBCeConnection, ref CeAdapter, oCeTrans, DBConnection, ref Adapter, oTrans, CommandTimeout);
+        }
+
+        /// <summary>
+        /// The SELECT of a view: its declaration from OA_Views for a local database, the view
+        /// itself for SQL Server; TOP applies when above 0.
+        /// </summary>
+        public string GetViewDescription(string ViewName, int SELECT_TOP_RecordsCount, SqlCeConnection DBCeConnection, SqlConnection DBConnection, int CommandTimeout)
+        {
+            string Name = GetStringValue(ViewName).Replace("[", "").Replace("]", "");
+            string Top = SELECT_TOP_RecordsCount > 0 ? "TOP " + SELECT_TOP_RecordsCount + " " : "";
+            if (DBCeConnection != null && DBCeConnection.State == ConnectionState.Open)
+            {
+                string ViewDeclaration = GetViewDeclaration(Name, DBCeConnection, null);
+                if (ViewDeclaration != "")
+                    return "SELECT " + Top + "* FROM (" + ViewDeclaration + " ) AS [" + Name + "]";
+            }
+            return "SELECT " + Top + "* FROM [" + Name + "]";
+        }
+
+        public string GetViewDescription(string ViewName, SqlCeConnection DBCeConnection, SqlConnection DBConnection, int CommandTimeout)
+        {
+            return GetViewDescription(ViewName, 0, DBCeConnection, DBConnection, CommandTimeout);
+        }
+
+        #endregion
+
+        #region Transactions
+
+        /// <summary>
+        /// Begins a transaction on the open connection unless the caller's one is already running;
+        /// IsExternalDBTransaction tells which, so commit and rollback leave an outer one alone.
+        /// </summary>
+        public bool DB_BeginTransaction(ref bool IsExternalDBTransaction, bool isDBCompactEdition, SqlCeConnection DBCeConnection, SqlConnection DBConnection, ref SqlCeTransaction oCeTrans, ref SqlTransaction oTrans, int CommandTimeout)
+        {
+            IsExternalDBTransaction = isDBCompactEdition ? oCeTrans != null : oTrans != null;
+            if (IsExternalDBTransaction)
+                return true;
+            return DB_BeginTransaction(isDBCompactEdition, DBCeConnection, DBConnection, ref oCeTrans, ref oTrans, CommandTimeout);
+        }
+
+        public bool DB_BeginTransaction(bool isDBCompactEdition, SqlCeConnection DBCeConnection, SqlConnection DBConnection, ref SqlCeTransaction oCeTrans, ref SqlTransaction oTrans, int CommandTimeout)
+        {
+            cleareErrorProps();
+            try
+            {
+                if (isDBCompactEdition)
+                {
+                    if (oCeTrans == null)
+                        oCeTrans = DBCeConnection.BeginTransaction(IsolationLevel.ReadCommitted);
+                }
+                else
+                {
+                    if (oTrans == null)
+                        oTrans = DBConnection.BeginTransaction(IsolationLevel.ReadCommitted);
+                }
+            }
+            catch (Exception ex)
+            {
+                ErrorNumber = 51109;
+                ErrorDescription = ex.Message;
+                return false;
+            }
+            return true;
+        }
+
+        public bool DB_CommitTransaction(bool IsExternalDBTransaction, bool isDBCompactEdition, ref SqlCeTransaction oCeTrans, ref SqlTransaction oTrans)
+        {
+            if (IsExternalDBTransaction)
+                return true;
+            return DB_CommitTransaction(isDBCompactEdition, ref oCeTrans, ref oTrans);
+        }
+
+        public bool DB_CommitTransaction(bool isDBCompactEdition, ref SqlCeTransaction oCeTrans, ref SqlTransaction oTrans)
+        {
+            cleareErrorProps();
+            try
+            {
+                if (isDBCompactEdition)
+                {
+                    if (oCeTrans != null)
+                        oCeTrans.Commit();
+                }
+                else if (oTrans != null)
+                    oTrans.Commit();
+            }
+            catch (Exception ex)
+            {
+                ErrorNumber = 51109;
+                ErrorDescription = ex.Message;
+                return false;
+            }
+            finally
+            {
+                if (isDBCompactEdition) oCeTrans = null; else oTrans = null;
+            }
+            return true;
+        }
+
+        public bool DB_RollbackTransaction(bool IsExternalDBTransaction, bool isDBCompactEdition, ref SqlCeTransaction oCeTrans, ref SqlTransaction oTrans)
+        {
+            if (IsExternalDBTransaction)
+                return true;
+            return DB_RollbackTransaction(isDBCompactEdition, ref oCeTrans, ref oTrans);
+        }
+
+        /// <summary>
+        /// Rolls back without touching the error fields, so the error that led here stays.
+        /// </summary>
+        public bool DB_RollbackTransaction(bool isDBCompactEdition, ref SqlCeTransaction oCeTrans, ref SqlTransaction oTrans)
+        {
+            try
+            {
+                if (isDBCompactEdition)
+                {
+                    if (oCeTrans != null)
+                        oCeTrans.Rollback();
+                }
+                else if (oTrans != null)
+                    oTrans.Rollback();
+            }
+            catch
+            {
+                return false;
+            }
+            finally
+            {
+                if (isDBCompactEdition) oCeTrans = null; else oTrans = null;
+            }
+            return true;
+        }
+
+        #endregion
+
+        #region Insert
+
+        /// <summary>
+        /// Inserts one row (the listed columns and values, or the table's defaults when the list
+        /// is empty) and returns its new ID; 0 with ErrorNumber 51109 on failure.
+        /// </summary>
+        public int InsertIntoDB(string TableName, string ID_FieldName, string Fields, string Values, SqlCeConnection DBCeConnection, SqlCeTransaction oCeTrans, int CommandTimeout)
+        {
+            if (GetStringValue(Fields).Trim() == "" || GetStringValue(Values).Trim() == "")
+                return InsertRecordIntoDB(TableName, ID_FieldName, DBCeConnection, CommandTimeout, oCeTrans);
+            return InsertRecordIntoDB(TableName, ID_FieldName, DBCeConnection, CommandTimeout, oCeTrans, Fields, Values);
+        }
+
+        public int InsertIntoDB(string TableName, string ID_FieldName, string Fields, string Values, SqlConnection DBConnection, SqlTransaction oTrans, int CommandTimeout)
+        {
+            if (GetStringValue(Fields).Trim() == "" || GetStringValue(Values).Trim() == "")
+                return InsertRecordIntoDB(TableName, ID_FieldName, DBConnection, CommandTimeout, oTrans);
+            return InsertRecordIntoDB(TableName, ID_FieldName, DBConnection, CommandTimeout, oTrans, Fields, Values);
+        }
+
+        #endregion
+    }
+}
