@@ -400,7 +400,7 @@ namespace GalmeBex
         /// <summary>
         /// پیک سطر با جدول ربا استفاده از نام مشخصات سطر، نام جدول    مقایسه می کند     
         /// </summary>
-        public bool IsTableRowsEqual(DataRow SourceRow, DataTable DestinationDataTable, int DestinationDataTableRowIndex)
+        public bool IsTableRowsEqual(DataRow SourceRow, DataTable DestinationDataTable, int DestinationDataTableRowIndex = 0)
         {
             // An index outside the destination table skips every comparison and returns true, so
             // callers must check the index themselves. Only the destination's columns are

@@ -236,6 +236,35 @@ namespace GalmeBex
             return ReadDataFromDatabase(UpdateAction, DataStruct, WorkingDataTable, DBCeConnection, ref CeAdapter, oCeTrans, DBConnection, ref Adapter, oTrans, CommandTimeout);
         }
 
+        public bool ReadDataFromDatabase(int UpdateAction, SqlConnection DBConnection, SaveDataToDatabasestruct[] DataStruct, DataTable[] WorkingDataTable, SqlTransaction oTrans, int CommandTimeout)
+        {
+            return ReadDataFromDatabase(UpdateAction, DataStruct, WorkingDataTable, null, null, DBConnection, oTrans, CommandTimeout);
+        }
+
+        public bool ReadDataFromDatabase(int UpdateAction, SqlCeConnection DBCeConnection, SaveDataToDatabasestruct[] DataStruct, DataTable[] WorkingDataTable, SqlCeTransaction oCeTrans, int CommandTimeout)
+        {
+            return ReadDataFromDatabase(UpdateAction, DataStruct, WorkingDataTable, DBCeConnection, oCeTrans, null, null, CommandTimeout);
+        }
+
+        /// <summary>
+        /// Adds ID_Value and the IDs of all its descendants that are parents (Leaf 0) to the list.
+        /// </summary>
+        public void GetProgenyParents(ref string CombineParenIDs, string TableName, string ID_FieldName, string ID_Value, SqlCeConnection DBCeConnection, SqlCeTransaction oCeTrans, SqlConnection DBConnection, SqlTransaction oTrans, int CommandTimeout)
+        {
+            if (DBCeConnection != null && DBCeConnection.State == ConnectionState.Open)
+            {
+                GetProgenyParents(ref CombineParenIDs, TableName, ID_FieldName, ID_Value, DBCeConnection, oCeTrans, CommandTimeout);
+                return;
+            }
+            using (DataTable ReTable = new DataTable())
+            {
+                CombineParenIDs = CombineParenIDs + (CombineParenIDs == "" ? "" : ",") + ID_Value;
+                FillDataTableFromDatabase("SELECT " + ID_FieldName + " FROM " + TableName + " WHERE [ParentID]=" + ID_Value + " AND [Leaf]=0 ", ReTable, DBConnection, CommandTimeout, oTrans);
+                for (int i = 0; i < ReTable.Rows.Count; i++)
+                    GetProgenyParents(ref CombineParenIDs, TableName, ID_FieldName, ReTable.Rows[i][ID_FieldName].ToString(), null, null, DBConnection, oTrans, CommandTimeout);
+            }
+        }
+
         /// <summary>
         /// The SELECT of a view: its declaration from OA_Views for a local database, the view
         /// itself for SQL Server; TOP applies when above 0.

@@ -159,7 +159,7 @@ namespace GalmeBex
             {
                 DataTable Value = new DataTable();
                 if (FillSetting("SELECT [ValueString] FROM [SystemOptions] WHERE [ParentID]=" + SectionID + " AND [KeyName]=@KeyName", Key, Value, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans) && Value.Rows.Count > 0)
-                    return GetStringValue(Value.Rows[0][0]);
+                    return Value.Rows[0][0].ToString();
             }
             if (CreateSettingIfNotExists)
                 SetSetting(SectionName, KeyName, DefaultValue, OA_UsersID, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans);

@@ -114,17 +114,11 @@ namespace GalmeBex
         }
 
         /// <summary>
-        /// null (and DBNull) read as "".
+        /// null reads as "".
         /// </summary>
         public string GetStringValue(string Value)
         {
             return Value ?? "";
-        }
-
-        public string GetStringValue(object Value)
-        {
-            if (Value == null || Value == DBNull.Value) return "";
-            return Value.ToString();
         }
 
         /// <summary>
@@ -137,13 +131,6 @@ namespace GalmeBex
             if (string.Equals(s, "True", StringComparison.OrdinalIgnoreCase)) return true;
             if (s == "") return false;
             return GetDoubleValue(s) != 0;
-        }
-
-        public bool GetBooleanValue(object Value)
-        {
-            if (Value == null || Value == DBNull.Value) return false;
-            if (Value is bool) return (bool)Value;
-            return GetBooleanValue(Value.ToString());
         }
 
         /// <summary>
@@ -232,11 +219,6 @@ namespace GalmeBex
         public string SQLNumber(string Value)
         {
             return GetDoubleValue(Value).ToString("0.##########", CultureInfo.InvariantCulture);
-        }
-
-        public string SQLNumber(double Value)
-        {
-            return Value.ToString("0.##########", CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -764,7 +764,7 @@ namespace GalmeBex
         /// <summary>
         /// Server-only shortcut: the Compact arguments are always null.
         /// </summary>
-        public string ConstructSQLForView(string TableName, string IDFiledName, DataTable FieldDescription, SqlConnection DBConnection, int CommandTimeout, SqlTransaction oTrans, string AdditionalFirlds = "")
+        public string ConstructSQLForView(string TableName, string IDFiledName, DataTable FieldDescription, SqlConnection DBConnection, int CommandTimeout = 0, SqlTransaction oTrans = null, string AdditionalFirlds = "")
         {
             return ConstructSQLForView(TableName, IDFiledName, FieldDescription, DBConnection, null, false, CommandTimeout, null, oTrans, AdditionalFirlds);
 
@@ -773,7 +773,7 @@ namespace GalmeBex
         /// <summary>
         /// Compact-only shortcut: the timeout is always 0 and the server transaction is null.
         /// </summary>
-        public string ConstructSQLForView(string TableName, string IDFiledName, DataTable FieldDescription, SqlCeConnection DBCeConnection, SqlCeTransaction oCeTrans, string AdditionalFirlds = "")
+        public string ConstructSQLForView(string TableName, string IDFiledName, DataTable FieldDescription, SqlCeConnection DBCeConnection, SqlCeTransaction oCeTrans = null, string AdditionalFirlds = "")
         {
             return ConstructSQLForView(TableName, IDFiledName, FieldDescription, null, DBCeConnection, true, 0, oCeTrans, null, AdditionalFirlds);
 

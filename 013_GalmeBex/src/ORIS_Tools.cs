@@ -232,7 +232,7 @@ namespace GalmeBex
     }
 
 
-    public string DBGetAutoIncColumn(string TableName, SqlConnection DBConnection, int CommandTimeout, SqlTransaction oTrans)
+    public string DBGetAutoIncColumn(string TableName, SqlConnection DBConnection, int CommandTimeout, SqlTransaction oTrans = null)
     {
       string _AutoIncColomn = "";
 
@@ -264,7 +264,7 @@ namespace GalmeBex
     }
 
 
-    public string DBGetAutoIncColumn(string TableName, SqlCeConnection DBCeConnection, int CommandTimeout, SqlCeTransaction oCeTrans)
+    public string DBGetAutoIncColumn(string TableName, SqlCeConnection DBCeConnection, int CommandTimeout, SqlCeTransaction oCeTrans = null)
     {
       string _AutoIncColomn = "";
 
@@ -696,7 +696,7 @@ namespace GalmeBex
     }
 
 
-    public string GetValue(string FieldName, string TableName, string WHEREstring, SqlCeConnection DBCeConnection, SqlConnection DBConnection, int CommandTimeout, SqlCeTransaction oCeTrans, SqlTransaction oTrans)
+    public string GetValue(string FieldName, string TableName, string WHEREstring, SqlCeConnection DBCeConnection, SqlConnection DBConnection, int CommandTimeout, SqlCeTransaction oCeTrans, SqlTransaction oTrans = null)
     {
       if (DBCeConnection != null && DBCeConnection.State == ConnectionState.Open)
       {
@@ -836,7 +836,7 @@ namespace GalmeBex
     }
 
 
-    public string GetValue(string SQLCommand, SqlConnection DBConnection, int CommandTimeout, SqlTransaction oTrans)
+    public string GetValue(string SQLCommand, SqlConnection DBConnection, int CommandTimeout = 0, SqlTransaction oTrans = null)
     {
       cleareErrorProps();
       string Value = "";
