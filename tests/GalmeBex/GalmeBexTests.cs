@@ -1,0 +1,147 @@
+using System;
+using System.Data;
+using System.Data.SqlServerCe;
+using System.IO;
+using GalmeBex;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The tool class over a local database made for the test. HASP_Tools state is process
+    /// wide, so these tests share one collection.
+    /// </summary>
+    [Collection("HASP_Tools")]
+    public class GalmeBexTests : IDisposable
+    {
+        private readonly string Folder = Path.Combine(Path.GetTempPath(), "GalmeBexTests_" + Guid.NewGuid().ToString("N"));
+        private readonly string DatabaseFile;
+        private readonly SqlCeConnection Connection;
+        private readonly DORVOTRO_Tools Tools = new ORIS_Tools();
+
+        public GalmeBexTests()
+        {
+            Directory.CreateDirectory(Folder);
+            DatabaseFile = Path.Combine(Folder, "Test.sdf");
+            new SqlCeEngine("Data Source = " + DatabaseFile).CreateDatabase();
+            Connection = new SqlCeConnection("Data Source = " + DatabaseFile);
+            Connection.Open();
+            Run("CREATE TABLE [OA_Test] ([OA_TestID] int IDENTITY(1,1) PRIMARY KEY, [Name] nvarchar(50) NOT NULL, [Amount] money, [Closed] bit, [DocDate] datetime)");
+            Run("CREATE TABLE [OA_TestRows] ([OA_TestRowsID] int IDENTITY(1,1) PRIMARY KEY, [OA_TestID] int NOT NULL, [Item] nvarchar(50) NOT NULL, [Quantity] money)");
+            HASP_Tools.HASP_LogOut();
+        }
+
+        public void Dispose()
+        {
+            HASP_Tools.HASP_LogOut();
+            Connection.Close();
+            try { Directory.Delete(Folder, true); } catch { }
+        }
+
+        private void Run(string SQL)
+        {
+            using (SqlCeCommand Command = new SqlCeCommand(SQL, Connection))
+                Command.ExecuteNonQuery();
+        }
+
+        // The state a successful key login leaves.
+        private static void SetKeyLoggedIn()
+        {
+            typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
+        }
+
+        private DataTable[] NewRecord(string Name, params string[] Items)
+        {
+            DataTable Main = new DataTable();
+            Tools.FillDataTableFromDatabase("SELECT * FROM [OA_Test] WHERE 1=2", Main, Connection);
+            DataRow Row = Main.NewRow();
+            Row["Name"] = Name;
+            Row["Amount"] = 12.5m;
+            Main.Rows.Add(Row);
+            DataTable Children = new DataTable();
+            Tools.FillDataTableFromDatabase("SELECT * FROM [OA_TestRows] WHERE 1=2", Children, Connection);
+            foreach (string Item in Items)
+            {
+                DataRow Child = Children.NewRow();
+                Child["Item"] = (object)Item ?? DBNull.Value;
+                Child["Quantity"] = 2m;
+                Children.Rows.Add(Child);
+            }
+            return new DataTable[] { Main, Children };
+        }
+
+        private DORVOTRO_Tools.SaveDataToDatabasestruct[] Structure()
+        {
+            DORVOTRO_Tools.SaveDataToDatabasestruct[] DataStruct = new DORVOTRO_Tools.SaveDataToDatabasestruct[2];
+            DataStruct[0].TableName = "OA_Test";
+            DataStruct[0].ID_FieldName = "OA_TestID";
+            DataStruct[1].TableName = "OA_TestRows";
+            DataStruct[1].ID_FieldName = "OA_TestRowsID";
+            return DataStruct;
+        }
+
+        [Fact]
+        public void FillDataTable_ReadsTypedValues()
+        {
+            Run("INSERT INTO [OA_Test] ([Name],[Amount],[Closed],[DocDate]) VALUES (N'Bank', 1234.56, 1, " + Tools.SQLDateTime(new DateTime(2024, 3, 31, 10, 5, 0), true) + ")");
+            DataTable Table = new DataTable();
+
+            Assert.True(Tools.FillDataTableFromDatabase("SELECT * FROM [OA_Test] WHERE [DocDate]>=" + Tools.SQLDate(new DateTime(2024, 3, 31)), Table, Connection, null, 0, null, null));
+
+            DataRow Row = Table.Rows[0];
+            Assert.Equal(1, Tools.GetIntValue(Row["OA_TestID"].ToString()));
+            Assert.Equal("Bank", Tools.GetStringValue(Row["Name"].ToString()));
+            Assert.Equal(1234.56, Tools.GetDoubleValue(Row["Amount"].ToString(), 2));
+            Assert.True(Tools.GetBooleanValue(Row["Closed"].ToString()));
+            Assert.Equal(new DateTime(2024, 3, 31), Tools.GetDateTimeValue((DateTime)Row["DocDate"], true));
+            Assert.Equal(0, Tools.ErrorNumber);
+        }
+
+        [Fact]
+        public void SaveOneToMany_InsertsRecordWithChildRows()
+        {
+            SetKeyLoggedIn();
+            DataTable[] Working = NewRecord("Order 1", "Nails", "Screws");
+            int ID = 0;
+
+            Assert.True(Tools.SaveOneToManyDataToDatabase(0, ref ID, -1, "Name,Amount", Structure(), Working, Connection, null, null, null, 0, false, 1, "Test"), Tools.ErrorDescription);
+
+            DataTable Rows = new DataTable();
+            Tools.FillDataTableFromDatabase("SELECT [T].[Name],[T].[Amount],[R].[Item] FROM [OA_Test] AS [T] INNER JOIN [OA_TestRows] AS [R] ON [R].[OA_TestID]=[T].[OA_TestID] WHERE [T].[OA_TestID]=" + ID + " ORDER BY [R].[Item]", Rows, Connection);
+            Assert.Equal(2, Rows.Rows.Count);
+            Assert.Equal("Order 1", Rows.Rows[0]["Name"]);
+            Assert.Equal(12.5, Tools.GetDoubleValue(Rows.Rows[0]["Amount"].ToString()));
+            Assert.Equal("Nails", Rows.Rows[0]["Item"]);
+            Assert.Equal("Screws", Rows.Rows[1]["Item"]);
+        }
+
+        [Fact]
+        public void SaveOneToMany_FailingChildRollsBackAndReportsError()
+        {
+            SetKeyLoggedIn();
+            DataTable[] Working = NewRecord("Order 2", "Nails", null);
+            int ID = 0;
+
+            Assert.False(Tools.SaveOneToManyDataToDatabase(0, ref ID, -1, "Name,Amount", Structure(), Working, Connection, null, null, null, 0, false, 1, "Test"));
+
+            Assert.Equal(51109, Tools.ErrorNumber);
+            Assert.NotEqual("", Tools.ErrorDescription);
+            Assert.Equal("0", Tools.GetValue("SELECT COUNT(*) FROM [OA_Test]", Connection, null));
+            Assert.Equal("0", Tools.GetValue("SELECT COUNT(*) FROM [OA_TestRows]", Connection, null));
+        }
+
+        [Fact]
+        public void NoKey_ConnectionAndSaveFailWithKeyError()
+        {
+            SqlCeConnection Other = new SqlCeConnection();
+            Assert.False(Tools.DatabaseConnection(ref Other, DatabaseFile));
+            Assert.Equal(51108, Tools.ErrorNumber);
+            Assert.NotEqual(ConnectionState.Open, Other.State);
+
+            int ID = 0;
+            Assert.False(Tools.SaveOneToManyDataToDatabase(0, ref ID, -1, "Name,Amount", Structure(), NewRecord("Order 3", "Nails"), Connection, null, null, null, 0, false, 1, "Test"));
+            Assert.Equal(51108, Tools.ErrorNumber);
+            Assert.Equal("0", Tools.GetValue("SELECT COUNT(*) FROM [OA_Test]", Connection, null));
+        }
+    }
+}
