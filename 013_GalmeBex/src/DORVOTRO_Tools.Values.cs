@@ -107,6 +107,17 @@ namespace GalmeBex
             return (int)d;
         }
 
+        /// <summary>
+        /// As GetIntValue, for IDs beyond the int range.
+        /// </summary>
+        public long GetLongValue(string Value)
+        {
+            long Result;
+            if (Value != null && long.TryParse(Value.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out Result))
+                return Result;
+            return GetIntValue(Value);
+        }
+
         public int GetIntValue(object Value)
         {
             if (Value == null || Value == DBNull.Value) return 0;
