@@ -65,6 +65,10 @@ namespace GalmeBex
             // A group separator that is also one of the decimal characters is not stripped.
             if (groupSeparator != "" && groupSeparator != "." && groupSeparator != "," && groupSeparator.Trim() != "")
                 s = s.Replace(groupSeparator, "");
+            // With both characters present ("1,234.56" or "1.234,56") the last one is the
+            // decimal separator and the other groups digits.
+            if (s.IndexOf(',') != -1 && s.IndexOf('.') != -1)
+                s = s.LastIndexOf(',') > s.LastIndexOf('.') ? s.Replace(".", "") : s.Replace(",", "");
             s = s.Replace(",", ".");
             double Result;
             if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out Result))

@@ -150,9 +150,8 @@ namespace GalmeBex
                     WorkingDataTable[0].Rows[0][DataStruct[0].ID_FieldName] = MainID_Value;
                 }
 
-                // This log call gets oTrans, while the other log calls get oTran. When this method
-                // opened the transaction itself, oTrans is null here.
-                LogInsert(MakeLog, OA_UsersID, ActionSource, DataStruct[0].TableName, MainID_Value, null, null, DBConnection, oTrans, CommandTimeout);
+                // The log row is written in the save's transaction, like the other log calls.
+                LogInsert(MakeLog, OA_UsersID, ActionSource, DataStruct[0].TableName, MainID_Value, null, null, DBConnection, oTran, CommandTimeout);
 
             }
 

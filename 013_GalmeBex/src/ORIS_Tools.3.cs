@@ -151,9 +151,8 @@ namespace GalmeBex
                 if (WorkingDataTable[0].Rows.Count > 0)
                     WorkingDataTable[0].Rows[0][DataStruct[0].ID_FieldName] = MainID_Value;
 
-                // Unlike the other log calls, this one gets the caller's transaction (possibly
-                // null), not tr.
-                LogInsert(MakeLog, OA_UsersID, ActionSource, DataStruct[0].TableName, MainID_Value, DBCeConnection, oCeTrans, null, null, CommandTimeout);
+                // The log row is written in the save's transaction, like the other log calls.
+                LogInsert(MakeLog, OA_UsersID, ActionSource, DataStruct[0].TableName, MainID_Value, DBCeConnection, tr, null, null, CommandTimeout);
             }
 
             try
