@@ -171,8 +171,12 @@ namespace GalmeBex
                         {
                             if (!DataStruct[x].TableIsNotForUpdate)
                             {
-                                if (!CheckViewPermission(MainID_Value, x, DBConnection, oTrans, CommandTimeout, DataStruct, WorkingDataTable))
+                                if (!CheckViewPermission(MainID_Value, x, DBConnection, oTran, CommandTimeout, DataStruct, WorkingDataTable))
+                                {
+                                    if (oTrans == null)
+                                        oTran.Rollback();
                                     return false;
+                                }
                             }
                         }
 
@@ -211,8 +215,7 @@ namespace GalmeBex
                                     {
                                         using (SqlCommand sqlComm = new SqlCommand(STRSQL, DBConnection))
                                         {
-                                            if (oTrans != null)
-                                                sqlComm.Transaction = oTrans;
+                                            sqlComm.Transaction = oTran;
                                             sqlComm.ExecuteNonQuery();
                                         }
                                     }
@@ -237,6 +240,8 @@ namespace GalmeBex
                                     }
                                     catch (System.Exception oError)
                                     {
+                                        if (oTrans == null)
+                                            oTran.Rollback();
                                         ErrorNumber = 51109;
                                         ErrorDescription = oError.Message;
                                         return false;
@@ -419,10 +424,13 @@ namespace GalmeBex
                             Adapter[x].Update(tempDataTable[x]);
 
                             // This check runs after each table is written, so a save that would
-                            // leave the record hidden from the user is stopped. It returns without
-                            // rolling back the transaction.
-                            if (!CheckViewPermission(MainID_Value, x, DBConnection, oTrans, CommandTimeout, DataStruct, WorkingDataTable))
+                            // leave the record hidden from the user is stopped and undone.
+                            if (!CheckViewPermission(MainID_Value, x, DBConnection, oTran, CommandTimeout, DataStruct, WorkingDataTable))
+                            {
+                                if (oTrans == null)
+                                    oTran.Rollback();
                                 return false;
+                            }
                         }
                     }
                 }
@@ -450,8 +458,8 @@ namespace GalmeBex
             }
             catch (System.Exception oError)
             {
-                // This catch does not roll back. A transaction this method opened is still pending
-                // when it returns false.
+                if (oTrans == null)
+                    oTran.Rollback();
                 ErrorNumber = 51109;
                 ErrorDescription = oError.Message;
                 return false;

@@ -173,7 +173,7 @@ namespace GalmeBex
                             {
                                 if (!DataStruct[i].TableIsNotForUpdate)
                                 {
-                                    if (!CheckViewPermission(MainID_Value, i, DBCeConnection, oCeTrans, CommandTimeout, DataStruct, WorkingDataTable))
+                                    if (!CheckViewPermission(MainID_Value, i, DBCeConnection, tr, CommandTimeout, DataStruct, WorkingDataTable))
                                     {
                                         if (oCeTrans == null)
                                             tr.Rollback();
@@ -224,11 +224,7 @@ namespace GalmeBex
                                             SqlCeCommand ceCommand1 = new SqlCeCommand(s, DBCeConnection);
                                             try
                                             {
-                                                // The command is enlisted only in a caller-supplied
-                                                // transaction. When tr was started here, the command
-                                                // is not given tr.
-                                                if (oCeTrans != null)
-                                                    ceCommand1.Transaction = oCeTrans;
+                                                ceCommand1.Transaction = tr;
                                                 ceCommand1.ExecuteNonQuery();
                                             }
                                             finally
@@ -258,8 +254,8 @@ namespace GalmeBex
                                         }
                                         catch (Exception exc)
                                         {
-                                            // Unlike the SqlCeException branch above, this branch
-                                            // leaves the transaction open.
+                                            if (oCeTrans == null)
+                                                tr.Rollback();
                                             ErrorNumber = 51109;
                                             ErrorDescription = exc.Message;
                                             ErrorCommand = s;
@@ -287,7 +283,7 @@ namespace GalmeBex
                                 string s = "";
                                 if (GetStringValue(DataStruct[i].TableName) != "")
                                 {
-                                    s = ConstructSelectString(DataStruct[i].TableName, DataStruct[0].ID_FieldName, MainID_Value, DBCeConnection, CommandTimeout, oCeTrans);
+                                    s = ConstructSelectString(DataStruct[i].TableName, DataStruct[0].ID_FieldName, MainID_Value, DBCeConnection, CommandTimeout, tr);
 
                                 }
                                 else if ((GetStringValue(DataStruct[i].TableName) == "") && (GetStringValue(DataStruct[i].SQL_SELECT_String) != ""))
@@ -363,7 +359,7 @@ namespace GalmeBex
                                 string s = "";
                                 if (GetStringValue(DataStruct[i].TableName) != "")
                                 {
-                                    s = ConstructSelectString(DataStruct[i].TableName, DataStruct[0].ID_FieldName, MainID_Value, DBCeConnection, CommandTimeout, oCeTrans);
+                                    s = ConstructSelectString(DataStruct[i].TableName, DataStruct[0].ID_FieldName, MainID_Value, DBCeConnection, CommandTimeout, tr);
 
                                 }
                                 else if ((GetStringValue(DataStruct[i].TableName) == "") && (GetStringValue(DataStruct[i].SQL_SELECT_String) != ""))
@@ -480,7 +476,7 @@ namespace GalmeBex
                             }
                             // Checked after the write: a change that would hide the record from
                             // the user's permission view undoes the whole transaction.
-                            if (!CheckViewPermission(MainID_Value, i, DBCeConnection, oCeTrans, CommandTimeout, DataStruct, WorkingDataTable))
+                            if (!CheckViewPermission(MainID_Value, i, DBCeConnection, tr, CommandTimeout, DataStruct, WorkingDataTable))
                             {
                                 if (oCeTrans == null)
                                     tr.Rollback();
@@ -509,7 +505,8 @@ namespace GalmeBex
             }
             catch (Exception e)
             {
-
+                if (oCeTrans == null)
+                    tr.Rollback();
                 ErrorNumber = 51109;
                 ErrorDescription = e.Message;
                 NoError = false;
