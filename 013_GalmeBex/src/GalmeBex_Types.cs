@@ -123,6 +123,23 @@ namespace GalmeBex
     public delegate void BeforeUpdateDataBaseEventHandler(object sender, BeforeUpdateDataBaseArgs e);
 
     /// <summary>
+    /// Values the screens pass to an owner or organization screen opened to choose an address:
+    /// the index of its addresses tab page.
+    /// </summary>
+    public static class OA_Constants
+    {
+        public enum OwnerTypes
+        {
+            Owner = 1,
+        }
+
+        public enum DebitorCreditorAddresses_Type
+        {
+            debitor_creditor = 1,
+        }
+    }
+
+    /// <summary>
     /// The second name of the tool class: the same class, kept for the callers that use it.
     /// </summary>
     public class ORIS_Tools : DORVOTRO_Tools
