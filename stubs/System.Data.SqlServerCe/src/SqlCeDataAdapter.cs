@@ -148,7 +148,7 @@ namespace System.Data.SqlServerCe
                 parameters = new[] { m.Groups[2].Value, m.Groups[1].Value, "" };
                 msg = "The column cannot contain null values. [ Column name = " + parameters[0] + ",Table name = " + parameters[1] + " ]";
             }
-            else if ((m = Regex.Match(msg, @"no such table: (\S+)")).Success)
+            else if ((m = Regex.Match(msg, @"no such table: ([\w.]+)")).Success)
             {
                 native = 25614;
                 msg = "The specified table does not exist. [ " + m.Groups[1].Value + " ]";

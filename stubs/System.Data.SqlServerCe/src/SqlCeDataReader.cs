@@ -1,5 +1,8 @@
 // Stand-in for the SQL Server Compact data reader: reads SQLite rows and gives each column the CLR type of its declared SQL type.
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Data.Common;
 using System.Globalization;
 using Microsoft.Data.Sqlite;
@@ -13,6 +16,11 @@ namespace System.Data.SqlServerCe
         readonly SqlCeConnection connection;
         readonly CommandBehavior behavior;
         Type[] types;
+        List<object[]> rows;
+        int pos = -1;
+        bool started;
+        string[] declared;
+        int result;
 
         internal SqlCeDataReader(SqliteDataReader inner, SqliteCommand command, SqlCeConnection connection, CommandBehavior behavior)
         {
@@ -74,24 +82,63 @@ namespace System.Data.SqlServerCe
             }
         }
 
+        // Columns without a declared type (expressions) take the type of their values; a reader asked for types
+        // before its first row (DataAdapter.Fill) reads the rows ahead to see them.
         public override Type GetFieldType(int ordinal)
         {
             if (types == null) types = new Type[inner.FieldCount];
             if (types[ordinal] == null)
             {
-                Type t = MapDeclaredType(inner.GetDataTypeName(ordinal));
+                Type t = DeclaredType(ordinal);
                 if (t == null)
                 {
-                    // no declared type: the stored value's type, whole numbers as int
-                    t = inner.HasRows && !(behavior.HasFlag(CommandBehavior.SchemaOnly)) && !inner.IsDBNull(ordinal) ? inner.GetFieldType(ordinal) : typeof(string);
-                    if (t == typeof(long)) t = typeof(int);
+                    if (!started && rows == null && !behavior.HasFlag(CommandBehavior.SchemaOnly)) ReadAhead();
+                    t = rows != null ? ValueType(rows.Select(r => r[ordinal])) : started ? ValueType(new[] { inner.GetValue(ordinal) }) : typeof(string);
                 }
                 types[ordinal] = t;
             }
             return types[ordinal];
         }
 
-        public override object GetValue(int ordinal) { return Convert(inner.GetValue(ordinal), GetFieldType(ordinal)); }
+        // the declared type of a result column (sqlite3_column_decltype); null for expressions
+        Type DeclaredType(int ordinal)
+        {
+            if (declared == null) declared = SqlCeTranslator.DeclaredTypes(connection.Inner, command.CommandText, result) ?? new string[0];
+            return ordinal < declared.Length ? MapDeclaredType(declared[ordinal]) : null;
+        }
+
+        void ReadAhead()
+        {
+            rows = new List<object[]>();
+            try
+            {
+                while (inner.Read())
+                {
+                    var v = new object[inner.FieldCount];
+                    inner.GetValues(v);
+                    rows.Add(v);
+                }
+            }
+            catch (SqliteException e) { throw SqlCeException.From(e, connection); }
+        }
+
+        static readonly Regex IsoDate = new Regex(@"^\d{4}-\d\d-\d\d( \d\d:\d\d(:\d\d(\.\d+)?)?)?$");
+
+        // whole numbers -> int (long when too big), numbers with fractions -> decimal, ISO date text -> DateTime
+        static Type ValueType(IEnumerable<object> values)
+        {
+            var v = values.Where(x => x != null && !(x is DBNull)).ToList();
+            if (v.Count == 0) return typeof(string);
+            if (v.All(x => x is long)) return v.All(x => (long)x >= int.MinValue && (long)x <= int.MaxValue) ? typeof(int) : typeof(long);
+            if (v.All(x => x is long || x is double)) return typeof(decimal);
+            if (v.All(x => x is string)) return v.All(x => IsoDate.IsMatch((string)x)) ? typeof(DateTime) : typeof(string);
+            if (v.All(x => x is byte[])) return typeof(byte[]);
+            return typeof(object);
+        }
+
+        object Raw(int ordinal) { return rows != null ? rows[pos][ordinal] : inner.GetValue(ordinal); }
+
+        public override object GetValue(int ordinal) { return Convert(Raw(ordinal), GetFieldType(ordinal)); }
         public override int GetValues(object[] values)
         {
             int n = Math.Min(values.Length, FieldCount);
@@ -103,42 +150,44 @@ namespace System.Data.SqlServerCe
         public override object this[string name] { get { return GetValue(GetOrdinal(name)); } }
         public override int FieldCount { get { return inner.FieldCount; } }
         public override int Depth { get { return 0; } }
-        public override bool HasRows { get { return inner.HasRows; } }
+        public override bool HasRows { get { return rows != null ? rows.Count > 0 : inner.HasRows; } }
         public override bool IsClosed { get { return inner.IsClosed; } }
         public override int RecordsAffected { get { return inner.RecordsAffected; } }
         public override string GetName(int ordinal) { return inner.GetName(ordinal); }
         public override int GetOrdinal(string name) { return inner.GetOrdinal(name); }
         public override string GetDataTypeName(int ordinal) { return inner.GetDataTypeName(ordinal); }
-        public override bool IsDBNull(int ordinal) { return inner.IsDBNull(ordinal); }
+        public override bool IsDBNull(int ordinal) { return Raw(ordinal) is DBNull; }
         public override bool Read()
         {
+            started = true;
+            if (rows != null) return ++pos < rows.Count;
             try { return inner.Read(); }
             catch (SqliteException e) { throw SqlCeException.From(e, connection); }
         }
         public override bool NextResult()
         {
-            types = null;
+            types = null; rows = null; pos = -1; started = false; declared = null; result++;
             try { return inner.NextResult(); }
             catch (SqliteException e) { throw SqlCeException.From(e, connection); }
         }
         public override IEnumerator GetEnumerator() { return new DbEnumerator(this, behavior.HasFlag(CommandBehavior.CloseConnection)); }
 
-        public override bool GetBoolean(int ordinal) { return (bool)Convert(inner.GetValue(ordinal), typeof(bool)); }
-        public override byte GetByte(int ordinal) { return (byte)Convert(inner.GetValue(ordinal), typeof(byte)); }
-        public override char GetChar(int ordinal) { return inner.GetChar(ordinal); }
-        public override DateTime GetDateTime(int ordinal) { return (DateTime)Convert(inner.GetValue(ordinal), typeof(DateTime)); }
-        public override decimal GetDecimal(int ordinal) { return (decimal)Convert(inner.GetValue(ordinal), typeof(decimal)); }
-        public override double GetDouble(int ordinal) { return (double)Convert(inner.GetValue(ordinal), typeof(double)); }
-        public override float GetFloat(int ordinal) { return (float)Convert(inner.GetValue(ordinal), typeof(float)); }
-        public override Guid GetGuid(int ordinal) { return (Guid)Convert(inner.GetValue(ordinal), typeof(Guid)); }
-        public override short GetInt16(int ordinal) { return (short)Convert(inner.GetValue(ordinal), typeof(short)); }
-        public override int GetInt32(int ordinal) { return (int)Convert(inner.GetValue(ordinal), typeof(int)); }
-        public override long GetInt64(int ordinal) { return (long)Convert(inner.GetValue(ordinal), typeof(long)); }
-        public override string GetString(int ordinal) { return (string)Convert(inner.GetValue(ordinal), typeof(string)); }
+        public override bool GetBoolean(int ordinal) { return (bool)Convert(Raw(ordinal), typeof(bool)); }
+        public override byte GetByte(int ordinal) { return (byte)Convert(Raw(ordinal), typeof(byte)); }
+        public override char GetChar(int ordinal) { return GetString(ordinal)[0]; }
+        public override DateTime GetDateTime(int ordinal) { return (DateTime)Convert(Raw(ordinal), typeof(DateTime)); }
+        public override decimal GetDecimal(int ordinal) { return (decimal)Convert(Raw(ordinal), typeof(decimal)); }
+        public override double GetDouble(int ordinal) { return (double)Convert(Raw(ordinal), typeof(double)); }
+        public override float GetFloat(int ordinal) { return (float)Convert(Raw(ordinal), typeof(float)); }
+        public override Guid GetGuid(int ordinal) { return (Guid)Convert(Raw(ordinal), typeof(Guid)); }
+        public override short GetInt16(int ordinal) { return (short)Convert(Raw(ordinal), typeof(short)); }
+        public override int GetInt32(int ordinal) { return (int)Convert(Raw(ordinal), typeof(int)); }
+        public override long GetInt64(int ordinal) { return (long)Convert(Raw(ordinal), typeof(long)); }
+        public override string GetString(int ordinal) { return (string)Convert(Raw(ordinal), typeof(string)); }
 
         public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length)
         {
-            byte[] data = (byte[])Convert(inner.GetValue(ordinal), typeof(byte[]));
+            byte[] data = (byte[])Convert(Raw(ordinal), typeof(byte[]));
             if (buffer == null) return data.Length;
             int n = (int)Math.Max(0, Math.Min(length, data.Length - dataOffset));
             Array.Copy(data, dataOffset, buffer, bufferOffset, n);
@@ -163,7 +212,7 @@ namespace System.Data.SqlServerCe
             if (t == null) return null;
             for (int i = 0; i < t.Rows.Count && i < FieldCount; i++)
             {
-                Type ft = MapDeclaredType(inner.GetDataTypeName(i));
+                Type ft = DeclaredType(i);
                 if (ft != null) t.Rows[i]["DataType"] = ft;
             }
             return t;

@@ -33,9 +33,12 @@ namespace System.Data.SqlServerCe
             R(@"\b(NON)?CLUSTERED\b", ""),
             R(@"\bON\s+\[PRIMARY\]", ""),
             R(@"^(\s*)DELETE\s+(?!FROM\b)", "$1DELETE FROM "),
-            // string concatenation with '+' where one side is a text literal or a text conversion
-            R(@"(?<=" + Lit + @")\s*\+", " ||"),
-            R(@"\+\s*(?=" + Lit + ")", "|| "),
+            R(@"^(\s*)INSERT\s+(?!INTO\b)", "$1INSERT INTO "),
+            R(@"^(\s*)TRUNCATE\s+TABLE\b", "$1DELETE FROM"),
+            R(@"^\s*DROP\s+INDEX\s+(?:\[?\w+\]?)\.(\[?\w+\]?)", "DROP INDEX $1"),
+            R(@"^\s*ALTER\s+TABLE\s+\[?(\w+)\]?\s+ALTER\s+COLUMN\s+\S+\s+IDENTITY\s*\(\s*(\d+)\s*,\s*\d+\s*\).*", "UPDATE sqlite_sequence SET seq = $2 - 1 WHERE name = '$1'"),
+            // changes SQLite cannot make to an existing column or constraint are left out (SQLite columns take any value)
+            R(@"^\s*ALTER\s+TABLE\s+\S+\s+(ALTER\s+COLUMN|ADD\s+CONSTRAINT|DROP\s+CONSTRAINT)\b.*", "SELECT 0 WHERE 0"),
         };
 
         static KeyValuePair<Regex, string> R(string pattern, string replacement)
@@ -43,10 +46,16 @@ namespace System.Data.SqlServerCe
             return new KeyValuePair<Regex, string>(new Regex(pattern, I | RegexOptions.Multiline), replacement);
         }
 
+        static readonly Regex DateLiteral = new Regex(@"^'(?:(\d{4}-\d\d-\d\d[ T]\d\d:\d\d(?::\d\d(?:\.\d+)?)?)|\d{1,2}/\d{1,2}/\d{4}(?: \d{1,2}:\d\d(?::\d\d)?)?)'$");
+        static readonly string[] IsoDate = { "yyyy-MM-dd HH:mm", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-dd HH:mm:ss.FFFFFFF", "yyyy-MM-ddTHH:mm:ss.FFFFFFF" };
+        static readonly string[] UsDate = { "M/d/yyyy", "M/d/yyyy H:mm", "M/d/yyyy H:mm:ss" };
+        static readonly Regex BoolLiteral = new Regex("(=|<>|!=)\\s*\u0001(\\d+)\u0002");
         static readonly Regex Top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*\(?\s*(\d+)\s*\)?(\s+PERCENT)?", I);
-        static readonly Regex Identity = new Regex(@"(\[\w+\]|\w+)\s+(?:int|integer|bigint|smallint|numeric\s*\(\s*\d+\s*(?:,\s*0\s*)?\))\s+(?:NOT\s+NULL\s+)?IDENTITY\s*(?:\(\s*\d+\s*,\s*\d+\s*\))?(\s+NOT\s+NULL)?(\s+PRIMARY\s+KEY)?", I);
+        static readonly Regex CreateTable = new Regex(@"^\s*CREATE\s+TABLE\s+(?:\[[^\]]+\]|""[^""]+""|\w+)\s*\(", I);
+        static readonly Regex TableConstraint = new Regex(@"^\s*(CONSTRAINT|PRIMARY|UNIQUE|FOREIGN|CHECK|INDEX)\b", I);
+        static readonly Regex ColumnDef = new Regex(@"^\s*(\[[^\]]+\]|""[^""]+""|\w+)\s+(\[\w+\]|\w+)(\s*\(\s*(?:\d+|max)\s*(?:,\s*\d+\s*)?\))?(.*)$", I | RegexOptions.Singleline);
+        static readonly Regex TextTypes = new Regex(@"^(nvarchar|nchar|ntext|varchar|char|text|uniqueidentifier)$", I);
         static readonly Regex PkConstraint = new Regex(@"(CONSTRAINT\s+(?:\[[^\]]+\]|\w+)\s+)?PRIMARY\s+KEY\s*\(([^)]*)\)", I);
-        static readonly Regex TextType = new Regex(@"\b(nvarchar|nchar|ntext|varchar|char|text|uniqueidentifier)\b(\s*\(\s*\d+\s*\))?(?!\s*COLLATE)", I);
         static readonly Regex AlterAdd = new Regex(@"^\s*ALTER\s+TABLE\s+(\[[^\]]+\]|\w+)\s+ADD\s+(?!CONSTRAINT\b|PRIMARY\b|FOREIGN\b|UNIQUE\b|COLUMN\b)(.*)$", I | RegexOptions.Singleline);
         static readonly Regex DefaultCall = new Regex(@"\bDEFAULT\s+(\w+\s*\(\s*\))", I);
 
@@ -56,8 +65,23 @@ namespace System.Data.SqlServerCe
             var literals = new List<string>();
             string s = Literal.Replace(sql, m =>
             {
-                literals.Add(m.Groups[1].Success ? m.Value.Substring(1) : m.Value);
+                string lit = m.Groups[1].Success ? m.Value.Substring(1) : m.Value;
+                // date literals in the form the dates are stored: yyyy-MM-dd[ HH:mm:ss]
+                Match d = DateLiteral.Match(lit);
+                if (d.Success)
+                {
+                    DateTime v;
+                    string text = lit.Substring(1, lit.Length - 2);
+                    if (DateTime.TryParseExact(text, d.Groups[1].Success ? IsoDate : UsDate, CultureInfo.InvariantCulture, DateTimeStyles.None, out v)) lit = "'" + FormatDate(v) + "'";
+                }
+                literals.Add(lit);
                 return "\u0001" + (literals.Count - 1) + "\u0002";
+            });
+            // bit columns hold 1/0: = 'True' / = 'False'
+            s = BoolLiteral.Replace(s, m =>
+            {
+                string lit = literals[int.Parse(m.Groups[2].Value)];
+                return lit.Equals("'true'", StringComparison.OrdinalIgnoreCase) ? m.Groups[1].Value + " 1" : lit.Equals("'false'", StringComparison.OrdinalIgnoreCase) ? m.Groups[1].Value + " 0" : m.Value;
             });
             var statements = new List<string>();
             foreach (string part in s.Split(';'))
@@ -65,7 +89,9 @@ namespace System.Data.SqlServerCe
                 string st = part;
                 foreach (var r in Rewrites) st = r.Key.Replace(st, r.Value);
                 st = TranslateTop(st);
+                st = Concatenation(st);
                 st = TranslateDdl(st);
+                st = TranslateInsertDefaults(st);
                 statements.Add(st);
             }
             s = string.Join(";", statements);
@@ -86,35 +112,116 @@ namespace System.Data.SqlServerCe
                 }
                 string tail = s.Substring(end);
                 string body = s.Substring(m.Index + m.Length, end - m.Index - m.Length).TrimEnd();
-                s = s.Substring(0, m.Index) + "SELECT" + m.Groups[1].Value + body + " LIMIT " + m.Groups[2].Value + (tail.Length > 0 && tail[0] == ')' ? "" : " ") + tail;
+                s = s.Substring(0, m.Index) + "SELECT" + m.Groups[1].Value + " " + body + " LIMIT " + m.Groups[2].Value + (tail.Length > 0 && tail[0] == ')' ? "" : " ") + tail;
             }
             return s;
         }
 
-        // SQL Server DDL -> SQLite: IDENTITY columns become INTEGER PRIMARY KEY AUTOINCREMENT (rowid), text
-        // compares case-insensitively as SQL CE's default collation does, ALTER TABLE ADD adds one column per statement.
+        // SQL Server DDL -> SQLite: an IDENTITY column becomes INTEGER PRIMARY KEY AUTOINCREMENT (the rowid), text columns
+        // compare case-insensitively as SQL CE's default collation does, ALTER TABLE ADD adds one column per statement.
         static string TranslateDdl(string s)
         {
             Match add = AlterAdd.Match(s);
             if (add.Success)
             {
-                var cols = SplitTop(add.Groups[2].Value);
-                return string.Join(";", cols.Select(c => "ALTER TABLE " + add.Groups[1].Value + " ADD COLUMN " + TextType.Replace(DefaultCall.Replace(c, "DEFAULT ($1)"), "$0 COLLATE NOCASE")));
+                string idName = null;
+                return string.Join(";", SplitTop(add.Groups[2].Value).Select(c => "ALTER TABLE " + add.Groups[1].Value + " ADD COLUMN " + ColumnDefinition(c, ref idName)));
             }
-            if (!Regex.IsMatch(s, @"^\s*CREATE\s+TABLE\b", I)) return s;
-            s = DefaultCall.Replace(s, "DEFAULT ($1)");
-            s = TextType.Replace(s, "$0 COLLATE NOCASE");
-            Match id = Identity.Match(s);
-            if (!id.Success) return s;
-            string idName = id.Groups[1].Value.Trim('[', ']');
-            s = s.Substring(0, id.Index) + id.Groups[1].Value + " INTEGER PRIMARY KEY AUTOINCREMENT" + s.Substring(id.Index + id.Length);
-            // a separate primary key on the identity column is already said; on other columns it stays a unique key
-            return PkConstraint.Replace(s, m =>
+            Match create = CreateTable.Match(s);
+            if (!create.Success) return s;
+            int open = create.Index + create.Length - 1, depth = 0, close = s.Length;
+            for (int i = open; i < s.Length; i++)
             {
-                var cols = m.Groups[2].Value.Split(',').Select(c => Regex.Replace(c, @"\s+(ASC|DESC)\s*$", "", I).Trim().Trim('[', ']')).ToList();
-                if (cols.Count == 1 && cols[0].Equals(idName, StringComparison.OrdinalIgnoreCase)) return "CHECK (1)";
-                return m.Groups[1].Value + "UNIQUE (" + m.Groups[2].Value + ")";
-            });
+                if (s[i] == '(') depth++;
+                else if (s[i] == ')' && --depth == 0) { close = i; break; }
+            }
+            if (close == s.Length) return s;
+            string id = null;
+            var defs = SplitTop(s.Substring(open + 1, close - open - 1)).Select(d => TableConstraint.IsMatch(d) ? d : ColumnDefinition(d, ref id)).ToList();
+            // a separate primary key on the identity column is already said; on other columns it stays a unique key
+            if (id != null)
+                defs = defs.Select(d => PkConstraint.Replace(d, m =>
+                {
+                    var cols = m.Groups[2].Value.Split(',').Select(c => Regex.Replace(c, @"\s+(ASC|DESC)\s*$", "", I).Trim().Trim('[', ']')).ToList();
+                    return cols.Count == 1 && cols[0].Equals(id, StringComparison.OrdinalIgnoreCase) ? "CHECK (1)" : m.Groups[1].Value + "UNIQUE (" + m.Groups[2].Value + ")";
+                })).ToList();
+            return s.Substring(0, open + 1) + string.Join(",", defs) + s.Substring(close);
+        }
+
+        static string ColumnDefinition(string def, ref string identityName)
+        {
+            Match m = ColumnDef.Match(def);
+            if (!m.Success) return def;
+            string name = m.Groups[1].Value, type = m.Groups[2].Value.Trim('[', ']'), size = m.Groups[3].Value, rest = m.Groups[4].Value;
+            rest = DefaultCall.Replace(rest, "DEFAULT ($1)");
+            if (Regex.IsMatch(rest, @"\bIDENTITY\b", I))
+            {
+                identityName = name.Trim('[', ']', '"');
+                rest = Regex.Replace(rest, @"\bIDENTITY\s*(\(\s*\d+\s*,\s*\d+\s*\))?|\bPRIMARY\s+KEY\b", "", I);
+                return m.Groups[0].Value.Substring(0, m.Groups[1].Index - m.Index) + name + " integer PRIMARY KEY AUTOINCREMENT" + rest;
+            }
+            string collate = TextTypes.IsMatch(type) && !Regex.IsMatch(rest, @"\bCOLLATE\b", I) ? " COLLATE NOCASE" : "";
+            return m.Groups[0].Value.Substring(0, m.Groups[1].Index - m.Index) + name + " " + type + Regex.Replace(size, @"\s+", "") + collate + rest;
+        }
+
+        static readonly Regex InsertValues = new Regex(@"^(\s*INSERT\s+INTO\s+(?:\[[^\]]+\]|\w+))\s*\(([^)]*)\)\s*VALUES\s*\((.*)\)\s*$", I | RegexOptions.Singleline);
+        static readonly Regex TextCall = new Regex(@"(\b(CE_LEFT|CE_RIGHT|SUBSTRING|SUBSTR|UPPER|LOWER|LTRIM|RTRIM|REPLACE)|\bCAST\s*\(.*\bAS\s+(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b[^()]*|\bCE_CONVERT\s*\(\s*'(N?VARCHAR|N?CHAR|NTEXT)'.*)$", I | RegexOptions.Singleline);
+
+        // INSERT ... (a, b) VALUES (DEFAULT, x): SQLite has no DEFAULT value keyword, so such columns are left out
+        static string TranslateInsertDefaults(string s)
+        {
+            Match m = InsertValues.Match(s);
+            if (!m.Success) return s;
+            var cols = SplitTop(m.Groups[2].Value);
+            var vals = SplitTop(m.Groups[3].Value);
+            if (cols.Count != vals.Count) return s;
+            var keep = Enumerable.Range(0, cols.Count).Where(i => cols[i].Trim().Length > 0 && !vals[i].Trim().Equals("DEFAULT", StringComparison.OrdinalIgnoreCase)).ToList();
+            if (keep.Count == cols.Count) return s;
+            if (keep.Count == 0) return m.Groups[1].Value + " DEFAULT VALUES";
+            return m.Groups[1].Value + " (" + string.Join(",", keep.Select(i => cols[i])) + ") VALUES (" + string.Join(",", keep.Select(i => vals[i])) + ")";
+        }
+
+        // '+' joins text where an operand is a text literal or a text-valued call: SQLite joins with '||'
+        static string Concatenation(string s)
+        {
+            if (s.IndexOf('+') < 0) return s;
+            var sb = new StringBuilder(s);
+            for (int i = s.Length - 1; i >= 0; i--)
+                if (s[i] == '+' && (TextBefore(s, i) || TextAfter(s, i))) { sb.Remove(i, 1); sb.Insert(i, "||"); }
+            return sb.ToString();
+        }
+
+        static bool TextBefore(string s, int i)
+        {
+            int j = i - 1;
+            while (j >= 0 && char.IsWhiteSpace(s[j])) j--;
+            if (j < 0) return false;
+            if (s[j] == '\u0002') return true;
+            if (s[j] != ')') return false;
+            int depth = 0, k = j;
+            for (; k >= 0; k--) { if (s[k] == ')') depth++; else if (s[k] == '(' && --depth == 0) break; }
+            if (k < 0) return false;
+            int w = k - 1;
+            while (w >= 0 && char.IsWhiteSpace(s[w])) w--;
+            int e = w;
+            while (w >= 0 && (char.IsLetterOrDigit(s[w]) || s[w] == '_')) w--;
+            return TextCall.IsMatch(s.Substring(w + 1, j - w));
+        }
+
+        static bool TextAfter(string s, int i)
+        {
+            int j = i + 1;
+            while (j < s.Length && char.IsWhiteSpace(s[j])) j++;
+            if (j >= s.Length) return false;
+            if (s[j] == '\u0001') return true;
+            int w = j;
+            while (w < s.Length && (char.IsLetterOrDigit(s[w]) || s[w] == '_')) w++;
+            int k = w;
+            while (k < s.Length && char.IsWhiteSpace(s[k])) k++;
+            if (w == j || k >= s.Length || s[k] != '(') return false;
+            int depth = 0, e = k;
+            for (; e < s.Length; e++) { if (s[e] == '(') depth++; else if (s[e] == ')' && --depth == 0) break; }
+            return e < s.Length && TextCall.IsMatch(s.Substring(j, e - j));
         }
 
         // splits on commas outside parentheses
@@ -134,7 +241,8 @@ namespace System.Data.SqlServerCe
 
         public static string FormatDate(DateTime d)
         {
-            return d.ToString(d.Millisecond == 0 ? "yyyy-MM-dd HH:mm:ss" : "yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+            // a date without time is stored as yyyy-MM-dd, so that both "= '2026-01-31'" and ranges compare as text
+            return d.ToString(d.TimeOfDay == TimeSpan.Zero ? "yyyy-MM-dd" : d.Millisecond == 0 ? "yyyy-MM-dd HH:mm:ss" : "yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
         }
 
         static DateTime? ToDate(object v)
@@ -156,6 +264,24 @@ namespace System.Data.SqlServerCe
                     while (r.Read()) { pk.Add(r.GetString(0)); type = r.GetString(1); }
                 return pk.Count == 1 && string.Equals(type, "INTEGER", StringComparison.OrdinalIgnoreCase) ? pk[0] : null;
             }
+        }
+
+        // declared column types of the n-th statement of the text that returns columns
+        public static string[] DeclaredTypes(SqliteConnection c, string sql, int n)
+        {
+            string tail = sql;
+            while (!string.IsNullOrWhiteSpace(tail))
+            {
+                SQLitePCL.sqlite3_stmt stmt;
+                if (SQLitePCL.raw.sqlite3_prepare_v2(c.Handle, tail, out stmt, out tail) != 0) return null;
+                using (stmt)
+                {
+                    int count = stmt.IsInvalid ? 0 : SQLitePCL.raw.sqlite3_column_count(stmt);
+                    if (count > 0 && n-- == 0)
+                        return Enumerable.Range(0, count).Select(i => SQLitePCL.raw.sqlite3_column_decltype(stmt, i).utf8_to_string()).ToArray();
+                }
+            }
+            return null;
         }
 
         // the unique index of a table that holds exactly the given columns
@@ -194,41 +320,101 @@ namespace System.Data.SqlServerCe
             c.CreateFunction("CHARINDEX", (string find, string s) => s == null || find == null ? (long?)null : s.IndexOf(find, StringComparison.OrdinalIgnoreCase) + 1, true);
             c.CreateFunction("CE_CONVERT", (object[] a) => ConvertTo((string)a[0], a[1], a.Length > 2 ? a[2] : null), true);
             c.CreateFunction("CE_TYPENAME", (string t) => t == null ? null : Regex.Replace(t, @"\s*\(.*$", "").ToLowerInvariant(), true);
-            c.CreateFunction("CE_TYPELEN", (string t) => { Match m = Regex.Match(t ?? "", @"\(\s*(\d+)"); return m.Success && TextType.IsMatch(t) ? (long?)long.Parse(m.Groups[1].Value) : (t != null && Regex.IsMatch(t, "^n?text|image", I) ? 1073741823 : (long?)null); }, true);
+            c.CreateFunction("CE_TYPESIZE", (string t, long part) => TypeSize(t, part), true);
             using (var cmd = c.CreateCommand())
             {
-                cmd.CommandText = Views;
+                cmd.CommandText = SchemaTables;
                 cmd.ExecuteNonQuery();
             }
         }
 
-        const string Views = @"
-CREATE TEMP VIEW INFORMATION_SCHEMA_TABLES AS
- SELECT NULL AS TABLE_CATALOG, NULL AS TABLE_SCHEMA, name AS TABLE_NAME, CASE type WHEN 'table' THEN 'TABLE' ELSE 'VIEW' END AS TABLE_TYPE,
- NULL AS TABLE_GUID, NULL AS DESCRIPTION, NULL AS TABLE_PROPID, NULL AS DATE_CREATED, NULL AS DATE_MODIFIED
- FROM main.sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite%';
-CREATE TEMP VIEW INFORMATION_SCHEMA_VIEWS AS
- SELECT NULL AS TABLE_CATALOG, NULL AS TABLE_SCHEMA, name AS TABLE_NAME, sql AS VIEW_DEFINITION, 'NONE' AS CHECK_OPTION, 'NO' AS IS_UPDATABLE
- FROM main.sqlite_master WHERE type = 'view';
-CREATE TEMP VIEW INFORMATION_SCHEMA_COLUMNS AS
- SELECT NULL AS TABLE_CATALOG, NULL AS TABLE_SCHEMA, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, p.cid + 1 AS ORDINAL_POSITION,
- p.dflt_value IS NOT NULL AS COLUMN_HASDEFAULT, p.dflt_value AS COLUMN_DEFAULT, CASE WHEN p.""notnull"" THEN 'NO' ELSE 'YES' END AS IS_NULLABLE,
- CASE WHEN p.pk AND lower(p.type) = 'integer' THEN 'int' ELSE CE_TYPENAME(p.type) END AS DATA_TYPE,
- CE_TYPELEN(p.type) AS CHARACTER_MAXIMUM_LENGTH, CE_TYPELEN(p.type) * 2 AS CHARACTER_OCTET_LENGTH,
- CASE WHEN p.pk AND lower(p.type) = 'integer' THEN 10 END AS NUMERIC_PRECISION, NULL AS NUMERIC_SCALE,
- CASE WHEN p.pk AND lower(p.type) = 'integer' AND m.sql LIKE '%AUTOINCREMENT%' THEN 1 END AS AUTOINC_SEED,
- CASE WHEN p.pk AND lower(p.type) = 'integer' AND m.sql LIKE '%AUTOINCREMENT%' THEN 1 END AS AUTOINC_INCREMENT,
- NULL AS DESCRIPTION
- FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table','view') AND m.name NOT LIKE 'sqlite%';
-CREATE TEMP VIEW INFORMATION_SCHEMA_INDEXES AS
- SELECT NULL AS TABLE_CATALOG, NULL AS TABLE_SCHEMA, m.name AS TABLE_NAME, il.name AS INDEX_NAME,
- CASE WHEN il.origin = 'pk' THEN 'TRUE' ELSE 'FALSE' END AS PRIMARY_KEY, CASE WHEN il.""unique"" THEN 'TRUE' ELSE 'FALSE' END AS ""UNIQUE"",
- ii.seqno + 1 AS ORDINAL_POSITION, ii.name AS COLUMN_NAME
- FROM main.sqlite_master m JOIN pragma_index_list(m.name) il JOIN pragma_index_info(il.name) ii WHERE m.type = 'table'
- UNION ALL
- SELECT NULL, NULL, m.name, 'PK_' || m.name, 'TRUE', 'TRUE', 1, p.name
- FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type = 'table' AND p.pk = 1 AND lower(p.type) = 'integer';
+        // length (part 0), precision (1) or scale (2) of a declared type, as INFORMATION_SCHEMA.COLUMNS shows them
+        static long? TypeSize(string t, long part)
+        {
+            string name = Regex.Replace(t ?? "", @"\s*\(.*$", "").ToLowerInvariant();
+            Match m = Regex.Match(t ?? "", @"\(\s*(\d+)\s*(?:,\s*(\d+)\s*)?\)");
+            if (part == 0)
+            {
+                if (name == "ntext") return 536870911;
+                if (name == "text" || name == "image") return 1073741823;
+                if (Regex.IsMatch(name, "char|binary")) return m.Success ? long.Parse(m.Groups[1].Value) : name.StartsWith("n") ? 4000 : 1;
+                return null;
+            }
+            switch (name)
+            {
+                case "numeric": case "decimal": return part == 1 ? (m.Success ? long.Parse(m.Groups[1].Value) : 18) : (m.Success && m.Groups[2].Success ? long.Parse(m.Groups[2].Value) : 0);
+                case "money": return part == 1 ? 19 : 4;
+                case "int": case "integer": return part == 1 ? 10 : (long?)null;
+                case "bigint": return part == 1 ? 19 : (long?)null;
+                case "smallint": return part == 1 ? 5 : (long?)null;
+                case "tinyint": return part == 1 ? 3 : (long?)null;
+                case "float": return part == 1 ? 15 : (long?)null;
+                case "real": return part == 1 ? 7 : (long?)null;
+                default: return null;
+            }
+        }
+
+        // INFORMATION_SCHEMA as temporary tables with declared SQL CE column types (so readers type them), filled
+        // from SQLite's catalog before each command that reads them.
+        const string SchemaTables = @"
+CREATE TEMP TABLE INFORMATION_SCHEMA_TABLES (TABLE_CATALOG nvarchar(128), TABLE_SCHEMA nvarchar(128), TABLE_NAME nvarchar(128) COLLATE NOCASE, TABLE_TYPE nvarchar(128), TABLE_GUID uniqueidentifier, DESCRIPTION nvarchar(4000), TABLE_PROPID bigint, DATE_CREATED datetime, DATE_MODIFIED datetime);
+CREATE TEMP TABLE INFORMATION_SCHEMA_VIEWS (TABLE_CATALOG nvarchar(128), TABLE_SCHEMA nvarchar(128), TABLE_NAME nvarchar(128) COLLATE NOCASE, VIEW_DEFINITION ntext, CHECK_OPTION nvarchar(10), IS_UPDATABLE nvarchar(3));
+CREATE TEMP TABLE INFORMATION_SCHEMA_COLUMNS (TABLE_CATALOG nvarchar(128), TABLE_SCHEMA nvarchar(128), TABLE_NAME nvarchar(128) COLLATE NOCASE, COLUMN_NAME nvarchar(128) COLLATE NOCASE, ORDINAL_POSITION int,
+ COLUMN_HASDEFAULT bit, COLUMN_DEFAULT ntext, COLUMN_FLAGS int, IS_NULLABLE nvarchar(3), DATA_TYPE nvarchar(128), CHARACTER_MAXIMUM_LENGTH int, CHARACTER_OCTET_LENGTH int,
+ NUMERIC_PRECISION smallint, NUMERIC_SCALE smallint, DATETIME_PRECISION int, AUTOINC_MIN bigint, AUTOINC_MAX bigint, AUTOINC_NEXT bigint, AUTOINC_SEED bigint, AUTOINC_INCREMENT bigint, DESCRIPTION nvarchar(4000));
+CREATE TEMP TABLE INFORMATION_SCHEMA_INDEXES (TABLE_CATALOG nvarchar(128), TABLE_SCHEMA nvarchar(128), TABLE_NAME nvarchar(128) COLLATE NOCASE, INDEX_NAME nvarchar(128) COLLATE NOCASE, PRIMARY_KEY bit, ""UNIQUE"" bit, CLUSTERED bit,
+ ORDINAL_POSITION int, COLUMN_NAME nvarchar(128) COLLATE NOCASE, COLLATION smallint, NULLS int);
+CREATE TEMP TABLE INFORMATION_SCHEMA_TABLE_CONSTRAINTS (CONSTRAINT_CATALOG nvarchar(128), CONSTRAINT_SCHEMA nvarchar(128), CONSTRAINT_NAME nvarchar(128) COLLATE NOCASE, TABLE_CATALOG nvarchar(128), TABLE_SCHEMA nvarchar(128), TABLE_NAME nvarchar(128) COLLATE NOCASE, CONSTRAINT_TYPE nvarchar(20));
+CREATE TEMP TABLE INFORMATION_SCHEMA_KEY_COLUMN_USAGE (CONSTRAINT_CATALOG nvarchar(128), CONSTRAINT_SCHEMA nvarchar(128), CONSTRAINT_NAME nvarchar(128) COLLATE NOCASE, TABLE_CATALOG nvarchar(128), TABLE_SCHEMA nvarchar(128), TABLE_NAME nvarchar(128) COLLATE NOCASE, COLUMN_NAME nvarchar(128) COLLATE NOCASE, ORDINAL_POSITION int);
+CREATE TEMP TABLE INFORMATION_SCHEMA_REFERENTIAL_CONSTRAINTS (CONSTRAINT_CATALOG nvarchar(128), CONSTRAINT_SCHEMA nvarchar(128), CONSTRAINT_NAME nvarchar(128) COLLATE NOCASE, CONSTRAINT_TABLE_NAME nvarchar(128) COLLATE NOCASE,
+ UNIQUE_CONSTRAINT_CATALOG nvarchar(128), UNIQUE_CONSTRAINT_SCHEMA nvarchar(128), UNIQUE_CONSTRAINT_NAME nvarchar(128) COLLATE NOCASE, UNIQUE_CONSTRAINT_TABLE_NAME nvarchar(128) COLLATE NOCASE, MATCH_OPTION nvarchar(7), UPDATE_RULE nvarchar(11), DELETE_RULE nvarchar(11));
+CREATE TEMP TABLE INFORMATION_SCHEMA_PROVIDER_TYPES (TYPE_NAME nvarchar(128), DATA_TYPE smallint, COLUMN_SIZE int, LITERAL_PREFIX nvarchar(128), LITERAL_SUFFIX nvarchar(128), CREATE_PARAMS nvarchar(128), IS_NULLABLE bit, CASE_SENSITIVE bit, SEARCHABLE int, FIXED_PREC_SCALE bit, AUTO_UNIQUE_VALUE bit);
+INSERT INTO INFORMATION_SCHEMA_PROVIDER_TYPES (TYPE_NAME, DATA_TYPE, COLUMN_SIZE, LITERAL_PREFIX, LITERAL_SUFFIX, CREATE_PARAMS, IS_NULLABLE, CASE_SENSITIVE, SEARCHABLE, FIXED_PREC_SCALE, AUTO_UNIQUE_VALUE) VALUES
+ ('smallint', 2, 5, NULL, NULL, NULL, 1, 0, 2, 1, 0), ('int', 3, 10, NULL, NULL, NULL, 1, 0, 2, 1, 1), ('real', 4, 7, NULL, NULL, NULL, 1, 0, 2, 0, 0),
+ ('float', 5, 15, NULL, NULL, NULL, 1, 0, 2, 0, 0), ('money', 6, 19, '$', NULL, NULL, 1, 0, 2, 1, 0), ('bit', 11, 1, NULL, NULL, NULL, 1, 0, 2, 1, 0),
+ ('tinyint', 17, 3, NULL, NULL, NULL, 1, 0, 2, 1, 1), ('bigint', 20, 19, NULL, NULL, NULL, 1, 0, 2, 1, 1), ('uniqueidentifier', 72, 16, '''', '''', NULL, 1, 0, 2, 0, 0),
+ ('varbinary', 128, 8000, '0x', NULL, 'max length', 1, 0, 2, 0, 0), ('binary', 128, 8000, '0x', NULL, 'length', 1, 0, 2, 0, 0), ('image', 128, 1073741823, '0x', NULL, NULL, 1, 0, 1, 0, 0),
+ ('nvarchar', 130, 4000, 'N''', '''', 'max length', 1, 0, 2, 0, 0), ('nchar', 130, 4000, 'N''', '''', 'length', 1, 0, 2, 0, 0), ('ntext', 130, 536870911, 'N''', '''', NULL, 1, 0, 1, 0, 0),
+ ('numeric', 131, 38, NULL, NULL, 'precision,scale', 1, 0, 2, 1, 1), ('datetime', 135, 23, '''', '''', NULL, 1, 0, 2, 0, 0), ('rowversion', 128, 8, '0x', NULL, NULL, 0, 0, 2, 0, 0);
 ";
+
+        const string Refresh = @"
+DELETE FROM temp.INFORMATION_SCHEMA_TABLES; DELETE FROM temp.INFORMATION_SCHEMA_VIEWS; DELETE FROM temp.INFORMATION_SCHEMA_COLUMNS; DELETE FROM temp.INFORMATION_SCHEMA_INDEXES;
+DELETE FROM temp.INFORMATION_SCHEMA_TABLE_CONSTRAINTS; DELETE FROM temp.INFORMATION_SCHEMA_KEY_COLUMN_USAGE; DELETE FROM temp.INFORMATION_SCHEMA_REFERENTIAL_CONSTRAINTS;
+INSERT INTO temp.INFORMATION_SCHEMA_TABLES (TABLE_NAME, TABLE_TYPE) SELECT name, CASE type WHEN 'table' THEN 'TABLE' ELSE 'VIEW' END FROM main.sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite%';
+INSERT INTO temp.INFORMATION_SCHEMA_VIEWS (TABLE_NAME, VIEW_DEFINITION, CHECK_OPTION, IS_UPDATABLE) SELECT name, sql, 'NONE', 'NO' FROM main.sqlite_master WHERE type = 'view';
+INSERT INTO temp.INFORMATION_SCHEMA_COLUMNS (TABLE_NAME, COLUMN_NAME, ORDINAL_POSITION, COLUMN_HASDEFAULT, COLUMN_DEFAULT, IS_NULLABLE, DATA_TYPE, CHARACTER_MAXIMUM_LENGTH, CHARACTER_OCTET_LENGTH, NUMERIC_PRECISION, NUMERIC_SCALE, AUTOINC_SEED, AUTOINC_INCREMENT)
+ SELECT m.name, p.name, p.cid + 1, p.dflt_value IS NOT NULL, p.dflt_value, CASE WHEN p.""notnull"" OR p.pk THEN 'NO' ELSE 'YES' END,
+ CASE WHEN p.pk AND lower(p.type) = 'integer' THEN 'int' ELSE CE_TYPENAME(p.type) END, CE_TYPESIZE(p.type, 0), CE_TYPESIZE(p.type, 0) * 2,
+ CE_TYPESIZE(p.type, 1), CE_TYPESIZE(p.type, 2),
+ CASE WHEN p.pk AND lower(p.type) = 'integer' AND m.sql LIKE '%AUTOINCREMENT%' THEN 1 END, CASE WHEN p.pk AND lower(p.type) = 'integer' AND m.sql LIKE '%AUTOINCREMENT%' THEN 1 END
+ FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table','view') AND m.name NOT LIKE 'sqlite%';
+INSERT INTO temp.INFORMATION_SCHEMA_INDEXES (TABLE_NAME, INDEX_NAME, PRIMARY_KEY, ""UNIQUE"", CLUSTERED, ORDINAL_POSITION, COLUMN_NAME, COLLATION, NULLS)
+ SELECT m.name, CASE WHEN il.origin = 'pk' THEN 'PK_' || m.name ELSE il.name END, il.origin = 'pk', il.""unique"", 0, ii.seqno + 1, ii.name, CASE WHEN ii.""desc"" THEN 2 ELSE 1 END, 1
+ FROM main.sqlite_master m JOIN pragma_index_list(m.name) il JOIN pragma_index_xinfo(il.name) ii WHERE m.type = 'table' AND m.name NOT LIKE 'sqlite%' AND ii.key = 1
+ UNION ALL SELECT m.name, 'PK_' || m.name, 1, 1, 0, 1, p.name, 1, 1
+ FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type = 'table' AND m.name NOT LIKE 'sqlite%' AND p.pk = 1 AND lower(p.type) = 'integer';
+INSERT INTO temp.INFORMATION_SCHEMA_TABLE_CONSTRAINTS (CONSTRAINT_NAME, TABLE_NAME, CONSTRAINT_TYPE)
+ SELECT DISTINCT INDEX_NAME, TABLE_NAME, CASE WHEN PRIMARY_KEY THEN 'PRIMARY KEY' ELSE 'UNIQUE' END FROM temp.INFORMATION_SCHEMA_INDEXES WHERE PRIMARY_KEY OR INDEX_NAME LIKE 'sqlite_autoindex%'
+ UNION ALL SELECT DISTINCT 'FK_' || m.name || '_' || f.id, m.name, 'FOREIGN KEY' FROM main.sqlite_master m JOIN pragma_foreign_key_list(m.name) f WHERE m.type = 'table';
+INSERT INTO temp.INFORMATION_SCHEMA_KEY_COLUMN_USAGE (CONSTRAINT_NAME, TABLE_NAME, COLUMN_NAME, ORDINAL_POSITION)
+ SELECT INDEX_NAME, TABLE_NAME, COLUMN_NAME, ORDINAL_POSITION FROM temp.INFORMATION_SCHEMA_INDEXES WHERE PRIMARY_KEY OR INDEX_NAME LIKE 'sqlite_autoindex%'
+ UNION ALL SELECT 'FK_' || m.name || '_' || f.id, m.name, f.""from"", f.seq + 1 FROM main.sqlite_master m JOIN pragma_foreign_key_list(m.name) f WHERE m.type = 'table';
+INSERT INTO temp.INFORMATION_SCHEMA_REFERENTIAL_CONSTRAINTS (CONSTRAINT_NAME, CONSTRAINT_TABLE_NAME, UNIQUE_CONSTRAINT_NAME, UNIQUE_CONSTRAINT_TABLE_NAME, MATCH_OPTION, UPDATE_RULE, DELETE_RULE)
+ SELECT DISTINCT 'FK_' || m.name || '_' || f.id, m.name, 'PK_' || f.""table"", f.""table"", 'SIMPLE', f.on_update, f.on_delete FROM main.sqlite_master m JOIN pragma_foreign_key_list(m.name) f WHERE m.type = 'table';
+";
+
+        // before a command reads INFORMATION_SCHEMA, its tables are filled from the current catalog
+        public static void RefreshSchema(SqliteCommand command)
+        {
+            if (command.CommandText.IndexOf("INFORMATION_SCHEMA_", StringComparison.OrdinalIgnoreCase) < 0) return;
+            using (var cmd = command.Connection.CreateCommand())
+            {
+                cmd.Transaction = command.Transaction;
+                cmd.CommandText = Refresh;
+                cmd.ExecuteNonQuery();
+            }
+        }
 
         static DateTime DateAdd(string part, long n, DateTime d)
         {
