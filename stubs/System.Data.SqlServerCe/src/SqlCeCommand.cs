@@ -65,7 +65,8 @@ namespace System.Data.SqlServerCe
                 Type t = SqlCeParameter.ClrType(p.DbType);
                 try { if (t == typeof(Guid)) v = new Guid((string)v); else if (t != typeof(byte[]) && t != typeof(object)) v = Convert.ChangeType(v, t, CultureInfo.InvariantCulture); } catch (FormatException) { }
             }
-            if (v is Guid) return v.ToString();
+            if (v is Guid) return SqlCeTranslator.FormatGuid((Guid)v);
+            if (v is string && ((string)v).Length == 36 && SqlCeTranslator.GuidText.IsMatch((string)v)) return ((string)v).ToUpperInvariant();
             if (v is DateTime) return SqlCeTranslator.FormatDate((DateTime)v);
             if (v is bool) return (bool)v ? 1L : 0L;
             if (v is decimal) return (double)(decimal)v;

@@ -50,7 +50,7 @@ namespace System.Data.SqlServerCe
         static readonly string[] IsoDate = { "yyyy-MM-dd HH:mm", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-dd HH:mm:ss.FFFFFFF", "yyyy-MM-ddTHH:mm:ss.FFFFFFF" };
         static readonly string[] UsDate = { "M/d/yyyy", "M/d/yyyy H:mm", "M/d/yyyy H:mm:ss" };
         static readonly Regex BoolLiteral = new Regex("(=|<>|!=)\\s*\u0001(\\d+)\u0002");
-        static readonly Regex Top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*\(?\s*(\d+)\s*\)?(\s+PERCENT)?", I);
+        static readonly Regex Top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*\(?\s*(\d+)\s*\)?(\s*PERCENT\b)?", I);
         static readonly Regex CreateTable = new Regex(@"^\s*CREATE\s+TABLE\s+(?:\[[^\]]+\]|""[^""]+""|\w+)\s*\(", I);
         static readonly Regex TableConstraint = new Regex(@"^\s*(CONSTRAINT|PRIMARY|UNIQUE|FOREIGN|CHECK|INDEX)\b", I);
         static readonly Regex ColumnDef = new Regex(@"^\s*(\[[^\]]+\]|""[^""]+""|\w+)\s+(\[\w+\]|\w+)(\s*\(\s*(?:\d+|max)\s*(?:,\s*\d+\s*)?\))?(.*)$", I | RegexOptions.Singleline);
@@ -74,6 +74,7 @@ namespace System.Data.SqlServerCe
                     string text = lit.Substring(1, lit.Length - 2);
                     if (DateTime.TryParseExact(text, d.Groups[1].Success ? IsoDate : UsDate, CultureInfo.InvariantCulture, DateTimeStyles.None, out v)) lit = "'" + FormatDate(v) + "'";
                 }
+                if (lit.Length == 38 && GuidText.IsMatch(lit.Substring(1, 36))) lit = lit.ToUpperInvariant();
                 literals.Add(lit);
                 return "\u0001" + (literals.Count - 1) + "\u0002";
             });
@@ -89,6 +90,7 @@ namespace System.Data.SqlServerCe
                 string st = part;
                 foreach (var r in Rewrites) st = r.Key.Replace(st, r.Value);
                 st = TranslateTop(st);
+                st = NestJoins(st);
                 st = Concatenation(st);
                 st = TranslateDdl(st);
                 st = TranslateInsertDefaults(st);
@@ -112,10 +114,35 @@ namespace System.Data.SqlServerCe
                 }
                 string tail = s.Substring(end);
                 string body = s.Substring(m.Index + m.Length, end - m.Index - m.Length).TrimEnd();
-                s = s.Substring(0, m.Index) + "SELECT" + m.Groups[1].Value + " " + body + " LIMIT " + m.Groups[2].Value + (tail.Length > 0 && tail[0] == ')' ? "" : " ") + tail;
+                string limit = m.Groups[3].Success ? "" : " LIMIT " + m.Groups[2].Value;
+                s = s.Substring(0, m.Index) + "SELECT" + m.Groups[1].Value + " " + body + limit + (tail.Length > 0 && tail[0] == ')' ? "" : " ") + tail;
             }
             return s;
         }
+
+        // "A JOIN B JOIN C ON c1 ON c2" (ON clauses after the joins they close) -> "A JOIN (B JOIN C ON c1) ON c2"
+        static string NestJoins(string s)
+        {
+            if (!NestedJoin.IsMatch(s)) return s;
+            s = NestedJoin.Replace(s, m => m.Value.Substring(0, m.Groups[1].Index - m.Index) + "(" + m.Value.Substring(m.Groups[1].Index - m.Index));
+            var sb = new StringBuilder(s);
+            var ons = Regex.Matches(s, @"\bON\b", I).Cast<Match>().ToList();
+            for (int k = ons.Count - 1; k >= 0; k--)
+            {
+                int depth = 0, i = ons[k].Index + 2;
+                for (; i < s.Length; i++)
+                {
+                    if (s[i] == '(') depth++;
+                    else if (s[i] == ')' && --depth < 0) break;
+                    else if (depth == 0 && JoinEnd.Match(s, i).Success && (i == 0 || !char.IsLetterOrDigit(s[i - 1]))) break;
+                }
+                if (i < s.Length && Regex.IsMatch(s.Substring(i), @"^ON\b", I)) sb.Insert(i, ") ");
+            }
+            return sb.ToString();
+        }
+
+        static readonly Regex NestedJoin = new Regex(@"\bJOIN\s+((?:\[[^\]]+\]|\w+)(?:\s+(?:AS\s+)?(?!(?:LEFT|RIGHT|INNER|FULL|CROSS|JOIN|ON|OUTER)\b)(?:\[[^\]]+\]|\w+))?\s+)(?=(?:LEFT|RIGHT|INNER|FULL|CROSS|JOIN)\b)", I);
+        static readonly Regex JoinEnd = new Regex(@"\G(ON|JOIN|LEFT|RIGHT|INNER|FULL|CROSS|WHERE|GROUP|ORDER|HAVING|UNION)\b", I);
 
         // SQL Server DDL -> SQLite: an IDENTITY column becomes INTEGER PRIMARY KEY AUTOINCREMENT (the rowid), text columns
         // compare case-insensitively as SQL CE's default collation does, ALTER TABLE ADD adds one column per statement.
@@ -239,6 +266,43 @@ namespace System.Data.SqlServerCe
             return parts;
         }
 
+        static readonly Dictionary<string, Regex> likeCache = new Dictionary<string, Regex>();
+
+        static Regex LikeRegex(string pattern, string escape)
+        {
+            if (pattern == null) return null;
+            string key = pattern + "\u0000" + escape;
+            lock (likeCache)
+            {
+                Regex r;
+                if (likeCache.TryGetValue(key, out r)) return r;
+                var sb = new StringBuilder("^");
+                for (int i = 0; i < pattern.Length; i++)
+                {
+                    char ch = pattern[i];
+                    int close;
+                    if (!string.IsNullOrEmpty(escape) && ch == escape[0] && i + 1 < pattern.Length) sb.Append(Regex.Escape(pattern[++i].ToString()));
+                    else if (ch == '%') sb.Append(".*");
+                    else if (ch == '_') sb.Append('.');
+                    else if (ch == '[' && (close = pattern.IndexOf(']', i + 2)) > 0)
+                    {
+                        string set = pattern.Substring(i + 1, close - i - 1);
+                        bool not = set.StartsWith("^");
+                        sb.Append(not ? "[^" : "[").Append(set.Substring(not ? 1 : 0).Replace("\\", "\\\\").Replace("[", "\\[")).Append(']');
+                        i = close;
+                    }
+                    else sb.Append(Regex.Escape(ch.ToString()));
+                }
+                r = new Regex(sb.Append('$').ToString(), RegexOptions.IgnoreCase | RegexOptions.CultureInvariant | RegexOptions.Singleline);
+                if (likeCache.Count < 1000) likeCache[key] = r;
+                return r;
+            }
+        }
+
+        // GUIDs are kept as upper-case text, as the databases' seed rows and the code's literals write them
+        public static string FormatGuid(Guid g) { return g.ToString().ToUpperInvariant(); }
+        internal static readonly Regex GuidText = new Regex(@"^\{?[0-9a-fA-F]{8}-[0-9a-fA-F]{4}-[0-9a-fA-F]{4}-[0-9a-fA-F]{4}-[0-9a-fA-F]{12}\}?$");
+
         public static string FormatDate(DateTime d)
         {
             // a date without time is stored as yyyy-MM-dd, so that both "= '2026-01-31'" and ranges compare as text
@@ -308,7 +372,12 @@ namespace System.Data.SqlServerCe
         {
             c.CreateFunction("GETDATE", () => FormatDate(DateTime.Now), false);
             c.CreateFunction("GETUTCDATE", () => FormatDate(DateTime.UtcNow), false);
-            c.CreateFunction("NEWID", () => Guid.NewGuid().ToString(), false);
+            c.CreateFunction("NEWID", () => FormatGuid(Guid.NewGuid()), false);
+            // LIKE as T-SQL has it: case-insensitive, with [abc] / [^abc] character sets
+            c.CreateFunction("like", (string pattern, object value) => LikeRegex(pattern, null) is Regex r && value != null ? (bool?)r.IsMatch(Convert.ToString(value, CultureInfo.InvariantCulture)) : null, true);
+            c.CreateFunction("like", (string pattern, object value, string escape) => LikeRegex(pattern, escape) is Regex r && value != null ? (bool?)r.IsMatch(Convert.ToString(value, CultureInfo.InvariantCulture)) : null, true);
+            c.CreateFunction("upper", (string v) => v == null ? null : v.ToUpperInvariant(), true);
+            c.CreateFunction("lower", (string v) => v == null ? null : v.ToLowerInvariant(), true);
             c.CreateFunction("DATEADD", (string part, long n, object d) => ToDate(d) is DateTime x ? FormatDate(DateAdd(part, n, x)) : null, true);
             c.CreateFunction("DATEDIFF", (string part, object a, object b) => ToDate(a) is DateTime x && ToDate(b) is DateTime y ? (long?)DateDiff(part, x, y) : null, true);
             c.CreateFunction("DATEPART", (string part, object d) => ToDate(d) is DateTime x ? (long?)DatePart(part, x) : null, true);
@@ -501,7 +570,7 @@ INSERT INTO temp.INFORMATION_SCHEMA_REFERENTIAL_CONSTRAINTS (CONSTRAINT_NAME, CO
             if (r is bool) return (bool)r ? 1L : 0L;
             if (r is decimal || r is float) return Convert.ToDouble(r, CultureInfo.InvariantCulture);
             if (r is int || r is short || r is byte) return Convert.ToInt64(r, CultureInfo.InvariantCulture);
-            if (r is Guid) return r.ToString();
+            if (r is Guid) return FormatGuid((Guid)r);
             return r;
         }
     }
