@@ -43,7 +43,7 @@ namespace System.Data.SqlServerCe
             if (connection == null || connection.Inner == null || connection.State != ConnectionState.Open)
                 throw new InvalidOperationException(method + " requires an open and available Connection. The connection's current state is Closed.");
             var c = connection.Inner.CreateCommand();
-            c.CommandText = CommandType == CommandType.TableDirect ? "SELECT * FROM [" + commandText + "]" : SqlCeTranslator.Translate(commandText);
+            c.CommandText = CommandType == CommandType.TableDirect ? "SELECT * FROM [" + commandText + "]" : SqlCeTranslator.Translate(commandText, connection.CaseSensitive);
             c.Transaction = connection.CurrentTransaction == null ? null : connection.CurrentTransaction.Inner;
             foreach (SqlCeParameter p in parameters)
             {

@@ -11,6 +11,7 @@ namespace System.Data.SqlServerCe
         static bool initialized;
         internal SqliteConnection Inner;
         internal SqlCeTransaction CurrentTransaction;
+        internal bool CaseSensitive;
         string connectionString = "";
 
         public SqlCeConnection() { }
@@ -35,13 +36,19 @@ namespace System.Data.SqlServerCe
         // The Data Source key names the file; every other key (Password, Max Database Size, Mode...) is ignored.
         internal static string FilePath(string connectionString)
         {
-            var b = new DbConnectionStringBuilder();
-            try { b.ConnectionString = connectionString; } catch (ArgumentException) { }
+            var b = Parse(connectionString);
             object v;
             string path = b.TryGetValue("Data Source", out v) || b.TryGetValue("DataSource", out v) ? Convert.ToString(v) : "";
             path = path.Replace("|DataDirectory|", AppDomain.CurrentDomain.BaseDirectory);
             if (Path.DirectorySeparatorChar == '/') path = path.Replace('\\', '/');
             return path;
+        }
+
+        internal static DbConnectionStringBuilder Parse(string connectionString)
+        {
+            var b = new DbConnectionStringBuilder();
+            try { b.ConnectionString = connectionString; } catch (ArgumentException) { }
+            return b;
         }
 
         public override void Open()
@@ -56,6 +63,11 @@ namespace System.Data.SqlServerCe
             {
                 Inner.Open();
                 SqlCeTranslator.Prepare(Inner);
+                using (var cmd = Inner.CreateCommand())
+                {
+                    cmd.CommandText = "PRAGMA foreign_keys = ON; PRAGMA user_version";
+                    CaseSensitive = Convert.ToInt64(cmd.ExecuteScalar()) == 1;
+                }
             }
             catch (SqliteException e) { Inner.Dispose(); Inner = null; throw SqlCeException.From(e); }
         }
@@ -163,7 +175,10 @@ namespace System.Data.SqlServerCe
             SqlCeConnection.Init();
             using (var c = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = path, Mode = SqliteOpenMode.ReadWriteCreate, Pooling = false }.ToString()))
             {
-                try { c.Open(); using (var cmd = c.CreateCommand()) { cmd.CommandText = "PRAGMA user_version = 0"; cmd.ExecuteNonQuery(); } }
+                // user_version 1 keeps "Case Sensitive=True" of the new database
+                object v;
+                bool caseSensitive = SqlCeConnection.Parse(LocalConnectionString).TryGetValue("Case Sensitive", out v) && string.Equals(Convert.ToString(v), "true", StringComparison.OrdinalIgnoreCase);
+                try { c.Open(); using (var cmd = c.CreateCommand()) { cmd.CommandText = "PRAGMA user_version = " + (caseSensitive ? 1 : 0); cmd.ExecuteNonQuery(); } }
                 catch (SqliteException e) { throw SqlCeException.From(e); }
             }
         }

@@ -154,6 +154,7 @@ namespace System.Data.SqlServerCe
                 msg = "The specified table does not exist. [ " + m.Groups[1].Value + " ]";
             }
             else if (e.SqliteErrorCode == 14) native = 25046;
+            else if (e.SqliteErrorCode == 13) { native = 25104; msg = "The database file is larger than the configured maximum database size. [ " + msg + " ]"; }
             else if (e.SqliteErrorCode == 5 || e.SqliteErrorCode == 6) native = 25090;
             return new SqlCeException(msg, native, parameters, e);
         }

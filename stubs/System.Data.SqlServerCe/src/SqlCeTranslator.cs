@@ -59,8 +59,12 @@ namespace System.Data.SqlServerCe
         static readonly Regex AlterAdd = new Regex(@"^\s*ALTER\s+TABLE\s+(\[[^\]]+\]|\w+)\s+ADD\s+(?!CONSTRAINT\b|PRIMARY\b|FOREIGN\b|UNIQUE\b|COLUMN\b)(.*)$", I | RegexOptions.Singleline);
         static readonly Regex DefaultCall = new Regex(@"\bDEFAULT\s+(\w+\s*\(\s*\))", I);
 
-        public static string Translate(string sql)
+        [ThreadStatic] static bool caseSensitive;
+
+        // caseSensitive: the database was created with "Case Sensitive=True", so new text columns compare as written
+        public static string Translate(string sql, bool caseSensitive = false)
         {
+            SqlCeTranslator.caseSensitive = caseSensitive;
             if (string.IsNullOrWhiteSpace(sql)) return sql;
             var literals = new List<string>();
             string s = Literal.Replace(sql, m =>
@@ -187,7 +191,7 @@ namespace System.Data.SqlServerCe
                 rest = Regex.Replace(rest, @"\bIDENTITY\s*(\(\s*\d+\s*,\s*\d+\s*\))?|\bPRIMARY\s+KEY\b", "", I);
                 return m.Groups[0].Value.Substring(0, m.Groups[1].Index - m.Index) + name + " integer PRIMARY KEY AUTOINCREMENT" + rest;
             }
-            string collate = TextTypes.IsMatch(type) && !Regex.IsMatch(rest, @"\bCOLLATE\b", I) ? " COLLATE NOCASE" : "";
+            string collate = !caseSensitive && TextTypes.IsMatch(type) && !Regex.IsMatch(rest, @"\bCOLLATE\b", I) ? " COLLATE NOCASE" : "";
             return m.Groups[0].Value.Substring(0, m.Groups[1].Index - m.Index) + name + " " + type + Regex.Replace(size, @"\s+", "") + collate + rest;
         }
 
