@@ -148,12 +148,13 @@ namespace System.Data.SqlServerCe
                 parameters = new[] { m.Groups[2].Value, m.Groups[1].Value, "" };
                 msg = "The column cannot contain null values. [ Column name = " + parameters[0] + ",Table name = " + parameters[1] + " ]";
             }
-            else if ((m = Regex.Match(msg, @"no such table: (\S+)")).Success)
+            else if ((m = Regex.Match(msg, @"no such table: ([\w.]+)")).Success)
             {
                 native = 25614;
                 msg = "The specified table does not exist. [ " + m.Groups[1].Value + " ]";
             }
             else if (e.SqliteErrorCode == 14) native = 25046;
+            else if (e.SqliteErrorCode == 13) { native = 25104; msg = "The database file is larger than the configured maximum database size. [ " + msg + " ]"; }
             else if (e.SqliteErrorCode == 5 || e.SqliteErrorCode == 6) native = 25090;
             return new SqlCeException(msg, native, parameters, e);
         }
