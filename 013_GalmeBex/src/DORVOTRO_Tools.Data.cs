@@ -266,20 +266,40 @@ namespace GalmeBex
         }
 
         /// <summary>
-        /// The SELECT of a view: its declaration from OA_Views for a local database, the view
-        /// itself for SQL Server; TOP applies when above 0.
+        /// The SELECT that declares a view (OA_Views.ViewDeclaration, over the view's tables), so
+        /// callers can add conditions on those tables; TOP is put in when above 0. A view with no
+        /// stored declaration gives SELECT * FROM the view.
         /// </summary>
         public string GetViewDescription(string ViewName, int SELECT_TOP_RecordsCount, SqlCeConnection DBCeConnection, SqlConnection DBConnection, int CommandTimeout)
         {
-            string Name = GetStringValue(ViewName).Replace("[", "").Replace("]", "");
+            cleareErrorProps();
+            string Name = GetStringValue(ViewName).Replace("[", "").Replace("]", "").Trim();
             string Top = SELECT_TOP_RecordsCount > 0 ? "TOP " + SELECT_TOP_RecordsCount + " " : "";
+            string ViewDeclaration = "";
             if (DBCeConnection != null && DBCeConnection.State == ConnectionState.Open)
+                ViewDeclaration = GetViewDeclaration(Name, DBCeConnection, null);
+            else if (DBConnection != null && DBConnection.State == ConnectionState.Open)
             {
-                string ViewDeclaration = GetViewDeclaration(Name, DBCeConnection, null);
-                if (ViewDeclaration != "")
-                    return "SELECT " + Top + "* FROM (" + ViewDeclaration + " ) AS [" + Name + "]";
+                try
+                {
+                    using (SqlCommand wCmd = new SqlCommand("SELECT [ViewDeclaration] FROM [OA_Views] WHERE [ViewName] = @ViewName", DBConnection))
+                    {
+                        wCmd.Parameters.AddWithValue("@ViewName", Name);
+                        wCmd.CommandTimeout = CommandTimeout;
+                        object Result = wCmd.ExecuteScalar();
+                        ViewDeclaration = Result == null || Result == DBNull.Value ? "" : Result.ToString();
+                    }
+                }
+                catch
+                {
+                }
             }
-            return "SELECT " + Top + "* FROM [" + Name + "]";
+            ViewDeclaration = ViewDeclaration.Trim();
+            if (ViewDeclaration == "")
+                return "SELECT " + Top + "* FROM [" + Name + "]";
+            if (Top != "" && ViewDeclaration.ToUpper().StartsWith("SELECT "))
+                return "SELECT " + Top + ViewDeclaration.Substring(7);
+            return ViewDeclaration;
         }
 
         public string GetViewDescription(string ViewName, SqlCeConnection DBCeConnection, SqlConnection DBConnection, int CommandTimeout)
