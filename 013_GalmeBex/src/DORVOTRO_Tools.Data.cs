@@ -101,7 +101,10 @@ namespace GalmeBex
             {
                 Select = DataStruct.SQL_SELECT_String;
                 if (!Paging && DataStruct.SELECT_TOP_RecordsCount > 0 && Select.TrimStart().ToUpper().StartsWith("SELECT ") && Select.ToUpper().IndexOf(" TOP ") == -1)
-                    Select = "SELECT TOP " + DataStruct.SELECT_TOP_RecordsCount + " " + Select.TrimStart().Substring(7);
+                {
+                    string Head = Select.TrimStart().ToUpper().StartsWith("SELECT DISTINCT ") ? "SELECT DISTINCT " : "SELECT ";
+                    Select = Head + "TOP " + DataStruct.SELECT_TOP_RecordsCount + " " + Select.TrimStart().Substring(Head.Length);
+                }
             }
             else
             {
