@@ -259,12 +259,17 @@ namespace GalmeBex
                 GetProgenyParents(ref CombineParenIDs, TableName, ID_FieldName, ID_Value, DBCeConnection, oCeTrans, CommandTimeout);
                 return;
             }
+            GetProgenyParents(ref CombineParenIDs, TableName, ID_FieldName, ID_Value, DBConnection, oTrans, CommandTimeout);
+        }
+
+        public void GetProgenyParents(ref string CombineParenIDs, string TableName, string ID_FieldName, string ID_Value, SqlConnection DBConnection, SqlTransaction oTrans, int CommandTimeout)
+        {
             using (DataTable ReTable = new DataTable())
             {
                 CombineParenIDs = CombineParenIDs + (CombineParenIDs == "" ? "" : ",") + ID_Value;
                 FillDataTableFromDatabase("SELECT " + ID_FieldName + " FROM " + TableName + " WHERE [ParentID]=" + ID_Value + " AND [Leaf]=0 ", ReTable, DBConnection, CommandTimeout, oTrans);
                 for (int i = 0; i < ReTable.Rows.Count; i++)
-                    GetProgenyParents(ref CombineParenIDs, TableName, ID_FieldName, ReTable.Rows[i][ID_FieldName].ToString(), null, null, DBConnection, oTrans, CommandTimeout);
+                    GetProgenyParents(ref CombineParenIDs, TableName, ID_FieldName, ReTable.Rows[i][ID_FieldName].ToString(), DBConnection, oTrans, CommandTimeout);
             }
         }
 

@@ -221,6 +221,14 @@ namespace GalmeBex
         }
 
         /// <summary>
+        /// As above; no date gives NULL.
+        /// </summary>
+        public string SQLDateTime(DateTime? Value, bool isDBCompactEdition = false)
+        {
+            return Value.HasValue ? SQLDateTime(Value.Value, isDBCompactEdition) : "NULL";
+        }
+
+        /// <summary>
         /// A date literal 'yyyy-MM-dd' (the time of day is dropped).
         /// </summary>
         public string SQLDate(DateTime Value)
