@@ -182,7 +182,7 @@ namespace OA_BusinessObject
             {
                 if (_Rate == value) return;
                 _Rate = value;
-                ResetPrices(0, SalePriceChangingReasonENUM.SalePriceChangingReason_CurrencyChanged);
+                ResetPrices(0, SalePriceChangingReasonENUM.CurrencyRate);
             }
             get { return _Rate; }
         }

@@ -47,7 +47,7 @@ namespace OA_BusinessObject
                             // For this item type the amount is kept and the price is derived from
                             // it, e.g. amount 10.00 and quantity 4 give a price of 2.50. Other
                             // types keep the price and derive the amount.
-                            if (MyDORVOTRO_Tools.GetIntValue(args.Row["Item type"].ToString()) == (int)ItemTypeENUM.ImportedFromAdObject)
+                            if (MyDORVOTRO_Tools.GetIntValue(args.Row["Item type"].ToString()) == (int)ItemTypeENUM.FixedAsset)
                             {
                                 args.Row["Price"] = Math.Round(MyDORVOTRO_Tools.GetDoubleValue(args.Row["Amount"].ToString()) / MyDORVOTRO_Tools.GetDoubleValue(args.Row["Quantity"].ToString()), 2);
                             }
@@ -81,7 +81,7 @@ namespace OA_BusinessObject
                         if (MyDORVOTRO_Tools.GetDoubleValue(args.Row["Quantity"].ToString()) != 0)
                         {
                             args.Row["Excise"] = Math.Round(MyDORVOTRO_Tools.GetDoubleValue(args.Row["Quantity"].ToString()) * MyDORVOTRO_Tools.GetDoubleValue(args.Row["ExciseRate"].ToString()), 2);
-                            if (MyDORVOTRO_Tools.GetIntValue(args.Row["Item type"].ToString()) == (int)ItemTypeENUM.ImportedFromAdObject)
+                            if (MyDORVOTRO_Tools.GetIntValue(args.Row["Item type"].ToString()) == (int)ItemTypeENUM.FixedAsset)
                             {
                                 args.Row["Price"] = Math.Round(MyDORVOTRO_Tools.GetDoubleValue(args.Row["Amount"].ToString()) / MyDORVOTRO_Tools.GetDoubleValue(args.Row["Quantity"].ToString()), 2);
                             }

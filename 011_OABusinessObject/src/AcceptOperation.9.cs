@@ -610,7 +610,7 @@ namespace OA_BusinessObject
 		{
 			// The cancellable event is raised only when there are items to reset. If a handler
 			// cancels, nothing changes, including the last reason.
-			if (x!=null && ItemsView.Rows.Count != 0)
+			if (BeforeAcceptResetPricesEvent!=null && ItemsView.Rows.Count != 0)
 			{
 				BeforeAcceptResetPricesEventArgs AcceptResetPricesEventArgs;
 				bool Cancel=false;

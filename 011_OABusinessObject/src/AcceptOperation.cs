@@ -119,7 +119,7 @@ namespace OA_BusinessObject
         System.Data.SqlServerCe.SqlCeDataAdapter DBCeSqlCeDataAdapter;
         
         bool IsExternalDBTransaction;
-        TotalsChange TotalsChangedEvent;
+        TotalsChange y;
 
         double DefaultIncomeTaxRate;
         bool ResetingFlag;

@@ -8,6 +8,7 @@ namespace OA_BusinessObject
     {
         private string GUID = "DBE6D069-453E-4DB5-A010-D528DD66227D";
         private DORVOTRO_Tools MyDORVOTRO_Tools = new DORVOTRO_Tools();
+        private ORIS_Tools MyORIS_Tools = new ORIS_Tools();
 
         private DataTable DataTable_ = new DataTable();
         private DataTable DataTableForCheckProps = new DataTable();
@@ -150,6 +151,8 @@ namespace OA_BusinessObject
             return MyPurchasePlanTools.FillItemsByAgreement(ActiveDatabase, ItemsView, pOA_AgreementsID, pAgreementNumber, ID,MatchItems,_OA_CostCentreID,_CostCentreName);
         }
     }
+    public delegate void BeforeAcceptResetPricesEventHandler(object sender, BeforeAcceptResetPricesEventArgs e);
+
     /// <summary>
     /// Event data raised before received prices are reset. A handler sets Cancel to true to stop
     /// the reset. The reason is fixed at construction and is read-only.

@@ -6,7 +6,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.SqlServerCe;
 using GalmeBex;
-using GalmeBex.ORIS_Tools;
+using static GalmeBex.ORIS_Tools;
 
 namespace OA_BusinessObject
 {

@@ -3,6 +3,8 @@ using GalmeBex;
 
 namespace OA_BusinessObject
 {
+    public delegate void BeforeInventoryResetPricesEventHandler(object sender, BeforeInventoryResetPricesEventArgs e);
+
     /// <summary>
     /// Passed to handlers before a price reset. Setting Cancel to true aborts the reset.
     /// </summary>

@@ -3,6 +3,8 @@ using GalmeBex;
 
 namespace OA_BusinessObject
 {
+    public delegate void BeforeOrdersFromByuersResetPricesEventHandler(object sender, BeforeOrdersFromByuersResetPricesEventArgs e);
+
     /// <summary>
     /// Event data raised before sale prices are reset; a handler can set Cancel to true to stop the
     /// reset, while the reason stays fixed after construction.

@@ -3,6 +3,8 @@ using GalmeBex;
 
 namespace OA_BusinessObject
 {
+    public delegate void BeforeTransferResetPricesEventHandler(object sender, BeforeTransferResetPricesEventArgs e);
+
     /// <summary>
     /// Event data raised before a transfer resets prices; a handler sets Cancel to stop the reset,
     /// and the reason stays read-only once constructed.

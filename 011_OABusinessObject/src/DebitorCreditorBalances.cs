@@ -100,7 +100,7 @@ namespace OA_BusinessObject
         /// Shortcut for a single read. Start-date checking stays on, and the parent list is passed
         /// as one comma-separated string.
         /// </summary>
-        public DataTable GetDataTable(DataBase pActiveDataBase, GalmeBex.DPCC pDPCC, string pParentAccounts = "", int SELECT_TOP_RecordsCount = 0, string Filter_String = "", string SORT_String = "", int PageNumber=0)
+        public DataTable GetDataTable(DataBase pActiveDataBase, DPCC pDPCC, string pParentAccounts = "", int SELECT_TOP_RecordsCount = 0, string Filter_String = "", string SORT_String = "", int PageNumber=0)
         {
             DataTable BalancesDataTable = new DataTable();
             ListFillData(pActiveDataBase, ref BalancesDataTable, pDPCC.Structure, pParentAccounts, SELECT_TOP_RecordsCount, Filter_String, SORT_String, false, PageNumber);

@@ -231,7 +231,7 @@ namespace OA_BusinessObject
         /// <summary>
         /// Get DataTable
         /// </summary>
-        public DataTable GetDataTable(GalmeBex.DataBase pActiveDataBase, Int32 SELECT_TOP_RecordsCount = 0, string Filter_String = "", string SORT_String = "", int PageNumber = 0)
+        public DataTable GetDataTable(OA_BusinessObject.DataBase pActiveDataBase, Int32 SELECT_TOP_RecordsCount = 0, string Filter_String = "", string SORT_String = "", int PageNumber = 0)
         {
             DataTable ListDataTable = new DataTable();
             ListFillData(pActiveDataBase, ref ListDataTable, SELECT_TOP_RecordsCount, Filter_String, SORT_String, false, PageNumber);
@@ -242,7 +242,7 @@ namespace OA_BusinessObject
         /// <summary>
         /// Fill Employee object with records with a list of database records
         /// </summary>
-        public bool ListFillData(GalmeBex.DataBase pActiveDataBase, ref DataTable ListDataTable, Int32 SELECT_TOP_RecordsCount = 0, string Filter_String = "", string SORT_String = "", bool GetRelatedTableInfo = false, int PageNumber = 0)
+        public bool ListFillData(OA_BusinessObject.DataBase pActiveDataBase, ref DataTable ListDataTable, Int32 SELECT_TOP_RecordsCount = 0, string Filter_String = "", string SORT_String = "", bool GetRelatedTableInfo = false, int PageNumber = 0)
         {
             ActiveDatabase = pActiveDataBase;
             if (GetRelatedTableInfo)
@@ -365,7 +365,7 @@ namespace OA_BusinessObject
         /// <summary>
         /// Synchronize one record
         /// </summary>
-        public void ListSynchronizeOneRecord(GalmeBex.DataBase ActiveDatabase, System.Data.DataTable ListDataTable, string ViewName, string ID_FieldName, Int32 ID_Values)
+        public void ListSynchronizeOneRecord(OA_BusinessObject.DataBase ActiveDatabase, System.Data.DataTable ListDataTable, string ViewName, string ID_FieldName, Int32 ID_Values)
         {
             MyORIS_Tools.SynchronizeDataTableOneRecord(ListDataTable, ViewName, IDFieldName, ID_Values, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
         }
@@ -374,13 +374,13 @@ namespace OA_BusinessObject
         /// Get property from view by record ID
         /// </summary>
         /// <returns>Returns True if success, False if no record with selected or user have no permissions</returns>
-        public bool Get(int pID, GalmeBex.DataBase pActiveDataBase, bool pIgnoreError = true)
+        public bool Get(int pID, OA_BusinessObject.DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
             return GetProperties(GalmeBex.ActionTypeENUM.ActionType_OpenForEdit, pIgnoreError);
         }
-        public bool GetByID(int pID, GalmeBex.DataBase pActiveDataBase, bool pIgnoreError = true)
+        public bool GetByID(int pID, OA_BusinessObject.DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
@@ -549,7 +549,7 @@ namespace OA_BusinessObject
         /// <summary>
         /// Prepare properties for new Employee.
         /// </summary>
-        public bool AddNew(GalmeBex.DataBase pActiveDataBase)
+        public bool AddNew(OA_BusinessObject.DataBase pActiveDataBase)
         {
             ActiveDatabase = pActiveDataBase;
             return PrepareNewProperties(true);
@@ -558,7 +558,7 @@ namespace OA_BusinessObject
         /// <summary>
         /// Duplicate a Employee entry.
         /// </summary>
-        public bool Duplicate(GalmeBex.DataBase pActiveDataBase, int pID)
+        public bool Duplicate(OA_BusinessObject.DataBase pActiveDataBase, int pID)
         {
             ActiveDatabase = pActiveDataBase;
 
@@ -1055,7 +1055,7 @@ namespace OA_BusinessObject
         /// <summary>
         /// Delete a record from Employee.
         /// </summary>
-        public bool Delete(int pID, GalmeBex.DataBase pActiveDataBase, bool pIgnoreError = true)
+        public bool Delete(int pID, OA_BusinessObject.DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;

@@ -36,7 +36,7 @@ namespace OA_BusinessObject
 					_SalePriceType = "";
 				}
 				QueryDT = null;
-				ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.ChangingInDocument);
+				ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
 			}
 		}
 
@@ -65,7 +65,7 @@ namespace OA_BusinessObject
 					_SalePriceType = "";
 				}
 				QueryDT = null;
-				ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.ChangingInDocument);
+				ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
 			}
 		}
 

@@ -41,7 +41,7 @@ namespace OA_BusinessObject
             }
 
             // The remaining rules apply only to rows whose item type is goods.
-            if (MyDORVOTRO_Tools.GetIntValue(CurrentRow["Item type"].ToString()) == (int) ItemTypeENUM.ItemsGoods)
+            if (MyDORVOTRO_Tools.GetIntValue(CurrentRow["Item type"].ToString()) == (int) ItemTypeENUM.Commodity)
             {
                 bool ActualStockFlag = false;
                 bool WarningFlag = false;
@@ -173,10 +173,10 @@ namespace OA_BusinessObject
             // permission error.
             switch (_OwnerVATType)
             {
-                case (int)VATTypeENUM.NoVATType: // Не е регистриран по ЗДДС
-                case (int)VATTypeENUM.NormalVATType: // Нормален
-                case (int)VATTypeENUM.NonVATType: //неначислява ДДС
-                case (int)VATTypeENUM.ColectedVATType: // Касов ДДС
+                case (int)VATTypeENUM.Standard: // Не е регистриран по ЗДДС
+                case (int)VATTypeENUM.ZeroRate: // Нормален
+                case (int)VATTypeENUM.Undefined: //неначислява ДДС
+                case (int)VATTypeENUM.Untaxed: // Касов ДДС
                     return true;
             }
             ActiveDatabase.ErrorAdd(
@@ -219,11 +219,11 @@ namespace OA_BusinessObject
         /// </summary>
         private void RiseTotalsEvent()
         {
-            if (u != null)
+            if (TotalsChangedEvent != null)
             {
                 ItemsView.AcceptChanges();
                 CalculateTotals();
-                u(_Amount, _VAT, _Excise);
+                TotalsChangedEvent(_Amount, _VAT, _Excise);
             }
         }
 
@@ -263,9 +263,9 @@ namespace OA_BusinessObject
             int ItemVATType,
             int DebitorCreditorVATType)
         {
-            if (OwnerVATType != (int)VATTypeENUM.NoVATType ||
-                ItemVATType != (int)VATTypeENUM.NoVATType ||
-                DebitorCreditorVATType != (int)VATTypeENUM.NoVATType && DebitorCreditorVATType != (int)VATTypeENUM.NonVATType)
+            if (OwnerVATType != (int)VATTypeENUM.Standard ||
+                ItemVATType != (int)VATTypeENUM.Standard ||
+                DebitorCreditorVATType != (int)VATTypeENUM.Standard && DebitorCreditorVATType != (int)VATTypeENUM.Undefined)
             {
                 return 0;
             }
@@ -284,10 +284,10 @@ namespace OA_BusinessObject
             int DebitorCreditorVATType,
             double Price)
         {
-            if (OwnerVATType != (int)VATTypeENUM.NoVATType ||
-                ItemVATType != (int)VATTypeENUM.NoVATType ||
-                DebitorCreditorVATType != (int)VATTypeENUM.NormalVATType &&
-                DebitorCreditorVATType != (int)VATTypeENUM.ColectedVATType)
+            if (OwnerVATType != (int)VATTypeENUM.Standard ||
+                ItemVATType != (int)VATTypeENUM.Standard ||
+                DebitorCreditorVATType != (int)VATTypeENUM.ZeroRate &&
+                DebitorCreditorVATType != (int)VATTypeENUM.Untaxed)
             {
                 return Price;
             }

@@ -8,6 +8,7 @@ namespace OA_BusinessObject
     {
         private string GUID = "0E534767-98E6-452E-A872-406F2114FE0A";
         private DORVOTRO_Tools MyDORVOTRO_Tools = new DORVOTRO_Tools();
+        private ORIS_Tools MyORIS_Tools = new ORIS_Tools();
         private DataTable DataTable_ = new DataTable();
         public delegate void TotalsChange(double _Amount, double _VAT, double _Excise);
         private DataTable DataTableForCheckProps = new DataTable();
@@ -233,9 +234,9 @@ namespace OA_BusinessObject
         /// </summary>
         public void ResetPrices(int NewOA_SalePriceTypesID, SalePriceChangingReasonENUM pSalePriceChangingReason)
         {
-            // Subscribers are asked for confirmation only when t is set and there are rows.
+            // Subscribers are asked for confirmation only when a handler is set and there are rows.
             // Otherwise the reset always goes ahead.
-            if (t != null && ItemsView.Rows.Count != 0)
+            if (mBeforeInventoryResetPrices != null && ItemsView.Rows.Count != 0)
             {
                 bool c = false;
                 BeforeInventoryResetPricesEventArgs eventArgs = new BeforeInventoryResetPricesEventArgs(c, pSalePriceChangingReason);

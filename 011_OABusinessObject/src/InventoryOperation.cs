@@ -433,7 +433,7 @@ namespace OA_BusinessObject
 			/// </summary>
 			private void ResetPriceForCostCentre(int pOA_SalePriceTypesID)
 			{
-	   	        ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.ByCostCentre); 			
+	   	        ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.CostCentre); 			
 			}			
 			#endregion
 		
@@ -450,7 +450,7 @@ namespace OA_BusinessObject
                     if (_OwnerVATType != value)
                     {
                         _OwnerVATType = value;
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.ByOwnerVATType);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.SupplierVATType);
                     }
                 }
             }
@@ -482,7 +482,7 @@ namespace OA_BusinessObject
                         // change _Rate. Prices are reset if the currency, the rate or any item's
                         // currency differs.
                         if (oldOA_CurrenciesID != _OA_CurrenciesID || oldRate != _Rate || ExistsItemInDiffCurrency())
-                            ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.ByCurrenciesChanging);
+                            ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency);
                     }
                     else
                     if (value != 0)
@@ -523,7 +523,7 @@ namespace OA_BusinessObject
 
                         _Currency = value;
                         if (oldCurrency != _Currency || oldRate != _Rate || ExistsItemInDiffCurrency())
-                            ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.ByCurrenciesChanging);
+                            ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency);
                     }
                     else
                     if (value.Trim() != "")
@@ -581,7 +581,7 @@ namespace OA_BusinessObject
 						   // Prices are recalculated even when the rate is unchanged if some item
 						   // is still priced in another currency, so those rows get converted.
 						   if (oldRate != _Rate  ||  ExistsItemInDiffCurrency())
-						      ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.ByCurrenciesRateChanging);
+						      ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
 						}
 
 				}
@@ -611,7 +611,7 @@ namespace OA_BusinessObject
 					if (_Rate!=value)
 					{
 						_Rate = value;
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.ByCurrenciesRateChanging);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                     }
 				}
 			}
@@ -633,7 +633,7 @@ namespace OA_BusinessObject
 			            double oldRate = _Rate;
 			            GetCurrencyRate(_Currency);
 			            if (oldRate != _Rate)
-			                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.ByCurrenciesRateChanging);
+			                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
 			        }
 			    }
 			}			
@@ -661,7 +661,7 @@ namespace OA_BusinessObject
                     {
                         if (OA_SalePriceTypesID != cOA_SalePriceTypesID)
                         {
-                            ResetPrices(cOA_SalePriceTypesID, SalePriceChangingReasonENUM.ByCallCentreTypePrices);
+                            ResetPrices(cOA_SalePriceTypesID, SalePriceChangingReasonENUM.CostCentrePriceTypeSpecified);
                             // The return skips the VAT-type reset below, since a full
                             // recalculation was already done.
                             return;
@@ -670,7 +670,7 @@ namespace OA_BusinessObject
                     else
                         if (OA_SalePriceTypesID != cOA_SalePriceTypesID)
                         {
-                            ResetPrices(cOA_SalePriceTypesID, SalePriceChangingReasonENUM.ByCallCentreTypePrices);
+                            ResetPrices(cOA_SalePriceTypesID, SalePriceChangingReasonENUM.CostCentrePriceTypeSpecified);
                             return;
                         }
 
@@ -680,7 +680,7 @@ namespace OA_BusinessObject
 
                     if (OA_SalePriceTypesID != pOA_SalePriceTypesID)
                     {
-                        ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.ByCounterpartyTypePrices);
+                        ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.ChangingBuyerOrReceiver);
                         return;
                     }
                 }
@@ -689,7 +689,7 @@ namespace OA_BusinessObject
                 // then recalculated for the new VAT payer type.
                 if (VATTypeCganged) //Если изменился тип плательщика НДС
                 {
-                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.ByCounterpartyVATType);
+                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.ChangingBuyerOrReceiverVATType);
                 }
             }
 		

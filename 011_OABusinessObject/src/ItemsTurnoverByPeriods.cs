@@ -396,13 +396,13 @@ namespace OA_BusinessObject
 
                     switch (pDPCCstruct.DiapazonSplitPeriod)
                     {
-                        case DPCC.SplitPeriodType.None:
+                        case SplitPeiodTypeENUM.none:
                             break;
 
-                        case DPCC.SplitPeriodType.Day:
-                        case DPCC.SplitPeriodType.FiveDay:
-                        case DPCC.SplitPeriodType.Week:
-                        case DPCC.SplitPeriodType.TenDay:
+                        case SplitPeiodTypeENUM.Day:
+                        case SplitPeiodTypeENUM.FiveDay:
+                        case SplitPeiodTypeENUM.Week:
+                        case SplitPeiodTypeENUM.TenDay:
                             EntryYear = MyORIS_Tools.GetIntValue(DR_Entries["TransactionYear"].ToString());
                             EntryMonth = MyORIS_Tools.GetIntValue(DR_Entries["TransactionMonth"].ToString());
                             EntryDay = MyORIS_Tools.GetIntValue(DR_Entries["TransactionDay"].ToString());
@@ -420,19 +420,19 @@ namespace OA_BusinessObject
                             }
                             break;
 
-                        case DPCC.SplitPeriodType.Month:
+                        case SplitPeiodTypeENUM.Month:
                             EntryYear = MyORIS_Tools.GetIntValue(DR_Entries["TransactionYear"].ToString());
                             EntryMonth = MyORIS_Tools.GetIntValue(DR_Entries["TransactionMonth"].ToString());
                             DR_DebCred[EntryYear.ToString() + "." + EntryMonth.ToString("00") + DescriptionNamePostFix] = MyORIS_Tools.GetDoubleValue(DR_Entries[EntryFielName].ToString(), 8);
                             break;
 
-                        case DPCC.SplitPeriodType.Quarter:
+                        case SplitPeiodTypeENUM.Quarter:
                             EntryYear = MyORIS_Tools.GetIntValue(DR_Entries["TransactionYear"].ToString());
                             EntryMonth = MyORIS_Tools.GetIntValue(DR_Entries["TransactionQuarter"].ToString());
                             DR_DebCred[EntryYear.ToString() + "." + EntryMonth.ToString() + DescriptionNamePostFix] = MyORIS_Tools.GetDoubleValue(DR_Entries[EntryFielName].ToString(), 8);
                             break;
 
-                        case DPCC.SplitPeriodType.Year:
+                        case SplitPeiodTypeENUM.Year:
                             EntryYear = MyORIS_Tools.GetIntValue(DR_Entries["TransactionYear"].ToString());
                             DR_DebCred[EntryYear.ToString() + DescriptionNamePostFix] = MyORIS_Tools.GetDoubleValue(DR_Entries[EntryFielName].ToString(), 8);
                             break;
@@ -538,25 +538,25 @@ namespace OA_BusinessObject
             SQLString += "[A].[OA_ItemsID] AS [OA_ItemsID]";
             switch (pDPCCstruct.DiapazonSplitPeriod)
             {
-                case DPCC.SplitPeriodType.None:
+                case SplitPeiodTypeENUM.none:
                     break;
 
-                case DPCC.SplitPeriodType.Day:
-                case DPCC.SplitPeriodType.FiveDay:
-                case DPCC.SplitPeriodType.Week:
-                case DPCC.SplitPeriodType.TenDay:
+                case SplitPeiodTypeENUM.Day:
+                case SplitPeiodTypeENUM.FiveDay:
+                case SplitPeiodTypeENUM.Week:
+                case SplitPeiodTypeENUM.TenDay:
                     SQLString = SQLString + ",DatePart(Year , [T].[TransactionDate]) AS [TransactionYear], DatePart(Month , [T].[TransactionDate]) AS [TransactionMonth], DatePart(Day , [T].[TransactionDate]) AS [TransactionDay]";
                     break;
 
-                case DPCC.SplitPeriodType.Month:
+                case SplitPeiodTypeENUM.Month:
                     SQLString = SQLString + ",DatePart(Year , [T].[TransactionDate]) AS [TransactionYear], DatePart(Month , [T].[TransactionDate]) AS [TransactionMonth]";
                     break;
 
-                case DPCC.SplitPeriodType.Quarter:
+                case SplitPeiodTypeENUM.Quarter:
                     SQLString = SQLString + ",DatePart(Year , [T].[TransactionDate]) AS [TransactionYear], DatePart(Quarter , [T].[TransactionDate]) AS [TransactionQuarter]";
                     break;
 
-                case DPCC.SplitPeriodType.Year:
+                case SplitPeiodTypeENUM.Year:
                     SQLString = SQLString + ",DatePart(Year , [T].[TransactionDate]) AS [TransactionYear]";
                     break;
 
@@ -591,25 +591,25 @@ namespace OA_BusinessObject
 
             switch (pDPCCstruct.DiapazonSplitPeriod)
             {
-                case DPCC.SplitPeriodType.None:
+                case SplitPeiodTypeENUM.none:
                     break;
 
-                case DPCC.SplitPeriodType.Day:
-                case DPCC.SplitPeriodType.FiveDay:
-                case DPCC.SplitPeriodType.Week:
-                case DPCC.SplitPeriodType.TenDay:
+                case SplitPeiodTypeENUM.Day:
+                case SplitPeiodTypeENUM.FiveDay:
+                case SplitPeiodTypeENUM.Week:
+                case SplitPeiodTypeENUM.TenDay:
                     SQLString = SQLString + ",DatePart(Year , [T].[TransactionDate]), DatePart(Month , [T].[TransactionDate]), DatePart(Day , [T].[TransactionDate])";
                     break;
 
-                case DPCC.SplitPeriodType.Month:
+                case SplitPeiodTypeENUM.Month:
                     SQLString = SQLString + ",DatePart(Year , [T].[TransactionDate]), DatePart(Month , [T].[TransactionDate])";
                     break;
 
-                case DPCC.SplitPeriodType.Quarter:
+                case SplitPeiodTypeENUM.Quarter:
                     SQLString = SQLString + ",DatePart(Year , [T].[TransactionDate]), DatePart(Quarter , [T].[TransactionDate])";
                     break;
 
-                case DPCC.SplitPeriodType.Year:
+                case SplitPeiodTypeENUM.Year:
                     SQLString = SQLString + ",DatePart(Year , [T].[TransactionDate])";
                     break;
 
@@ -621,25 +621,25 @@ namespace OA_BusinessObject
 
             switch (pDPCCstruct.DiapazonSplitPeriod)
             {
-                case DPCC.SplitPeriodType.None:
+                case SplitPeiodTypeENUM.none:
                     break;
 
-                case DPCC.SplitPeriodType.Day:
-                case DPCC.SplitPeriodType.FiveDay:
-                case DPCC.SplitPeriodType.Week:
-                case DPCC.SplitPeriodType.TenDay:
+                case SplitPeiodTypeENUM.Day:
+                case SplitPeiodTypeENUM.FiveDay:
+                case SplitPeiodTypeENUM.Week:
+                case SplitPeiodTypeENUM.TenDay:
                     SQLString = SQLString + ",[TransactionYear],[TransactionMonth],[TransactionDay]";
                     break;
 
-                case DPCC.SplitPeriodType.Month:
+                case SplitPeiodTypeENUM.Month:
                     SQLString = SQLString + ",[TransactionYear],[TransactionMonth]";
                     break;
 
-                case DPCC.SplitPeriodType.Quarter:
+                case SplitPeiodTypeENUM.Quarter:
                     SQLString = SQLString + ",[TransactionYear],[TransactionQuarter]";
                     break;
 
-                case DPCC.SplitPeriodType.Year:
+                case SplitPeiodTypeENUM.Year:
                     SQLString = SQLString + ",[TransactionYear]";
                     break;
 

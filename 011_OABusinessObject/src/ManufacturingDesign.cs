@@ -756,7 +756,7 @@ namespace OA_BusinessObject
             // to ActiveDatabase and the checkbox is reverted by the caller. Clearing the flag is
             // always allowed.
             if (MyDORVOTRO_Tools.GetBooleanValue(NewValue) &&
-                (MyDORVOTRO_Tools.GetIntValue(CurrentRow["Item type"].ToString()) == (int)ItemTypeENUM.ItemType_Product))
+                (MyDORVOTRO_Tools.GetIntValue(CurrentRow["Item type"].ToString()) == (int)ItemTypeENUM.Service))
             {
                 ActiveDatabase.ErrorAdd(51269, "", "<T>Material name</T> [" + MyDORVOTRO_Tools.GetStringValue(CurrentRow["Material name"].ToString()) + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                        "SetIsAScrap", "JaldaDor", 0);

@@ -13,6 +13,7 @@ namespace OA_BusinessObject
 	public partial class SupplyOperation: IDisposable
 	{
 		private			ORIS_Tools	MyORIS_Tools=new ORIS_Tools();
+		private			DORVOTRO_Tools	MyDORVOTRO_Tools=new DORVOTRO_Tools();
 
 		#region TotalsChange delegate declaration
 
@@ -170,7 +171,7 @@ namespace OA_BusinessObject
 								else
 								{
 
-									if (MyORIS_Tools.GetIntValue(Row["Item type"].ToString())==(int)ItemTypeENUM.ItemType_Item)
+									if (MyORIS_Tools.GetIntValue(Row["Item type"].ToString())==(int)ItemTypeENUM.Commodity)
 									{
 										if (MyORIS_Tools.GetIntValue(Row["OA_AccountsID"].ToString())==0)
 										{
@@ -209,7 +210,7 @@ namespace OA_BusinessObject
 										ItemsInvolvedFlag=true;
 									}
 
-									if (MyORIS_Tools.GetIntValue(Row["Item type"].ToString())==(int)ItemTypeENUM.ItemType_FixedAsset)
+									if (MyORIS_Tools.GetIntValue(Row["Item type"].ToString())==(int)ItemTypeENUM.FixedAsset)
 									{
 										if (MyORIS_Tools.GetIntValue(Row["OA_AccountsID"].ToString())==0)
 										{
@@ -477,7 +478,7 @@ namespace OA_BusinessObject
 						{
 						if (IgnoreResetPrices) return;
 
-						if (aj!=null)
+						if (BeforeSupplyResetPrices!=null)
 							{
 							int		RowsCountInt=ItemsView.Rows.Count;	
 							if (RowsCountInt!=0)
@@ -710,13 +711,15 @@ namespace OA_BusinessObject
 					}
 	}
 		
+	public delegate void BeforeSupplyResetPricesEventHandler(object sender, BeforeSupplyResetPricesEventArgs e);
+
 	/// <summary>
 	/// Lets a handler veto a price reset. Cancel is writable, so a handler sets it and the caller
 	/// reads it after the event returns. The reason cannot be changed after construction.
 	/// </summary>
 	public class BeforeSupplyResetPricesEventArgs : EventArgs 
 		{
-		private	SalePriceChangingReasonENUM		_ResetSalePriceReason=SalePriceChangingReasonENUM.FormControl;
+		private	SalePriceChangingReasonENUM		_ResetSalePriceReason=SalePriceChangingReasonENUM.None;
 		private	bool							_Cancel;
 		public BeforeSupplyResetPricesEventArgs(bool Cancel, SalePriceChangingReasonENUM	ResetSalePriceReason) 
 							{

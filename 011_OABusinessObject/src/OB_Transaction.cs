@@ -30,6 +30,7 @@ namespace OA_BusinessObject
         #region "Private Variables"
 
         private DORVOTRO_Tools MyDORVOTRO_Tools = new DORVOTRO_Tools();
+        private ORIS_Tools MyORIS_Tools = new ORIS_Tools();
         private Tools MyTools = new Tools();
         private BudgetTools MyBudgetTools = new BudgetTools();
         private PurchasePlanTools MyPurchasePlanTools = new PurchasePlanTools();
@@ -112,6 +113,8 @@ namespace OA_BusinessObject
             return MyDORVOTRO_Tools.RunSQLCommand(SQLString, pActiveDatabase.DBCeConnection, pActiveDatabase.DBConnection, pActiveDatabase.ConnectionTimeout, true, pActiveDatabase.oCeTrans, pActiveDatabase.oTrans, 0, "", "", 0, false);
         }
     }
+
+    public delegate void AfterTransactionCompleteEventHandler(object sender, AfterTransactionCompleteEventArgs e);
 
     /// <summary>
     /// Carries the action performed and the affected record ID to handlers that run after a

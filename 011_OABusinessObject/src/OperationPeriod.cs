@@ -281,7 +281,7 @@ namespace OA_BusinessObject
                     pActiveDatabase.ErrorAdd(51070, "", "<T>Transaction date</T> [<D>" + RS["DateForCheck"] + "</D>] \n" +
                                                     "<T>Start date</T>  [<D>" + RS["DateFrom"] + "</D>]\n\n" +
                                                     "<T>See [Start date] in menu: [Tasks] - [Accounting] - [Parameters] - [Start balances] - [Start balances by chart of accounts]</T>",
-                                                    "", Entities.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "MelroRo");
+                                                    "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "MelroRo");
                     return ((false));
                 }
             }
@@ -332,7 +332,7 @@ namespace OA_BusinessObject
                 }
                 //------------
                 pActiveDatabase.ErrorAdd(51071, "", "<T>Transaction date</T> [<D>" + RS["DateForCheck"] + "</D>]" + Data,
-                        "", Entities.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "MelroRo");
+                        "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "MelroRo");
                 return ((false));
             }
             //-----------

@@ -169,7 +169,7 @@ public class OrdersFromByuers : IDisposable
                 if (_OwnerVATType != value) 
                 { 
                     _OwnerVATType = value; 
-                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.OwnerVATType_converted);
+                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.SupplierVATType);
                 }
             }
         }
@@ -229,7 +229,7 @@ public class OrdersFromByuers : IDisposable
 
                     if (oldRate != _Rate || ExistsItemInDiffCurrency())
                     {
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Rate_converted);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                     }
                 }
             }
@@ -281,7 +281,7 @@ public class OrdersFromByuers : IDisposable
 
                     if (oldOA_CurrenciesID != _OA_CurrenciesID || oldRate != _Rate || ExistsItemInDiffCurrency())
                     {
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency_converted);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency);
                     }
                 }
                 else
@@ -315,7 +315,7 @@ public class OrdersFromByuers : IDisposable
 
                     if (oldCurrency != _Currency || oldRate != _Rate || ExistsItemInDiffCurrency())
                     {
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency_converted);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency);
                     }
                 }
                 else
@@ -337,7 +337,7 @@ public class OrdersFromByuers : IDisposable
                 if(_Rate != value)
                 {
                     _Rate = value;
-                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Rate_converted);
+                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                 }
             }
         }
@@ -355,7 +355,7 @@ public class OrdersFromByuers : IDisposable
 
                     if (oldRate != _Rate)
                     {
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Rate_converted);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                     }
                 }
             }
@@ -502,7 +502,7 @@ public class OrdersFromByuers : IDisposable
                 {
                     if (OA_SalePriceTypesID != pOA_SalePriceTypesID_From_OA_CostCentre)
                     {
-                        ResetPrices(pOA_SalePriceTypesID_From_OA_CostCentre, SalePriceChangingReasonENUM.SalePriceType_from_Document_converted);
+                        ResetPrices(pOA_SalePriceTypesID_From_OA_CostCentre, SalePriceChangingReasonENUM.CostCentrePriceTypeSpecified);
                         return;
                     }
                 }
@@ -510,7 +510,7 @@ public class OrdersFromByuers : IDisposable
                 {
                     if (OA_SalePriceTypesID != pOA_SalePriceTypesID_From_OA_CostCentre)
                     {
-                        ResetPrices(pOA_SalePriceTypesID_From_OA_CostCentre, SalePriceChangingReasonENUM.SalePriceType_from_Document_converted);
+                        ResetPrices(pOA_SalePriceTypesID_From_OA_CostCentre, SalePriceChangingReasonENUM.CostCentrePriceTypeSpecified);
                         return;
                     }
                 }
@@ -519,14 +519,14 @@ public class OrdersFromByuers : IDisposable
             {
                 if (OA_SalePriceTypesID != pOA_SalePriceTypesID)
                 {
-                    ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.SalePriceType_from_Buyer_converted);
+                    ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.ChangingBuyerOrReceiver);
                     return;
                 }
             }
 
             if (VATTypeCganged)
             {
-                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BuyerVATType_converted);
+                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.ChangingBuyerOrReceiverVATType);
             }
         }
         public string BuyerCode
@@ -673,7 +673,7 @@ public class OrdersFromByuers : IDisposable
                 {
                     if (_OA_SalePriceTypesID != pOA_SalePriceTypesID_From_OA_DebitorCreditor)
                     {
-                        ResetPrices(pOA_SalePriceTypesID_From_OA_DebitorCreditor, SalePriceChangingReasonENUM.SalePriceType_from_Buyer_converted);
+                        ResetPrices(pOA_SalePriceTypesID_From_OA_DebitorCreditor, SalePriceChangingReasonENUM.ChangingBuyerOrReceiver);
                     }
                     return;
                 }
@@ -681,7 +681,7 @@ public class OrdersFromByuers : IDisposable
 
             if (_OA_SalePriceTypesID != pOA_SalePriceTypesID)
             {
-                ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.SalePriceType_from_CostCentre_converted);
+                ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.CostCentre);
             }
 
         }
@@ -706,7 +706,7 @@ public class OrdersFromByuers : IDisposable
                     _OA_SalePriceTypesID = 0;
                     _SalePriceType = "";
                 }
-                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.SalePriceType_converted);
+                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
                 MyTable = null;
             }
         }
@@ -727,7 +727,7 @@ public class OrdersFromByuers : IDisposable
                     _OA_SalePriceTypesID = 0;
                     _SalePriceType = "";
                 }
-                ResetPrices(_OA_SalePriceTypesID,SalePriceChangingReasonENUM.SalePriceType_converted);
+                ResetPrices(_OA_SalePriceTypesID,SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
                 MyTable = null;
             }
         }
@@ -1559,10 +1559,10 @@ public class OrdersFromByuers : IDisposable
 
             switch (_DebitorCreditorVATType)
             {
-                case (int)VATTypeENUM.VATType_SecondSale:
-                case (int)VATTypeENUM.VATType_UniversalWithVAT:
-                case (int)VATTypeENUM.VATType_Without:
-                case (int)VATTypeENUM.VATType_UniversalWithoutVAT:
+                case (int)VATTypeENUM.Untaxed:
+                case (int)VATTypeENUM.Standard:
+                case (int)VATTypeENUM.Undefined:
+                case (int)VATTypeENUM.ZeroRate:
                     break;
                 default:
                     ActiveDatabase.ErrorAdd(51056, "", "<T>Wrong Debitor-Creditor VAT Type.</T> DebitorCreditorVATType=" + _DebitorCreditorVATType,
@@ -1572,10 +1572,10 @@ public class OrdersFromByuers : IDisposable
 
             switch (_OwnerVATType)
             {
-                case (int)VATTypeENUM.VATType_SecondSale:
-                case (int)VATTypeENUM.VATType_UniversalWithVAT:
-                case (int)VATTypeENUM.VATType_Without:
-                case (int)VATTypeENUM.VATType_UniversalWithoutVAT:
+                case (int)VATTypeENUM.Untaxed:
+                case (int)VATTypeENUM.Standard:
+                case (int)VATTypeENUM.Undefined:
+                case (int)VATTypeENUM.ZeroRate:
                     break;
                 default:
                     ActiveDatabase.ErrorAdd(51056, "", "<T>Wrong Owner VAT Type.</T> OwnerVATType=" + _OwnerVATType,
@@ -1656,11 +1656,11 @@ public class OrdersFromByuers : IDisposable
 
         private int GenerateVATRate(int OwnerVATType, int ItemVATType, int DebitorCreditorVATType)
         {
-            if (OwnerVATType != (int)VATTypeENUM.VATType_UniversalWithVAT)
+            if (OwnerVATType != (int)VATTypeENUM.Standard)
                 return 0;
-            if (ItemVATType != (int)VATTypeENUM.VATType_UniversalWithVAT)
+            if (ItemVATType != (int)VATTypeENUM.Standard)
                 return 0;
-            if (DebitorCreditorVATType != (int)VATTypeENUM.VATType_Without && DebitorCreditorVATType != (int)VATTypeENUM.VATType_UniversalWithVAT)
+            if (DebitorCreditorVATType != (int)VATTypeENUM.Undefined && DebitorCreditorVATType != (int)VATTypeENUM.Standard)
                 return 0;
             return VATRate;
         }
@@ -1668,11 +1668,11 @@ public class OrdersFromByuers : IDisposable
         {
             if (BuyerID == 0)
                 return Price;
-            if (OwnerVATType != (int)VATTypeENUM.VATType_UniversalWithVAT)
+            if (OwnerVATType != (int)VATTypeENUM.Standard)
                 return Price;
-            if (ItemVATType != (int)VATTypeENUM.VATType_UniversalWithVAT)
+            if (ItemVATType != (int)VATTypeENUM.Standard)
                 return Price;
-            if (DebitorCreditorVATType != (int)VATTypeENUM.VATType_UniversalWithoutVAT && DebitorCreditorVATType != (int)VATTypeENUM.VATType_SecondSale)
+            if (DebitorCreditorVATType != (int)VATTypeENUM.ZeroRate && DebitorCreditorVATType != (int)VATTypeENUM.Untaxed)
                 return Price;
 
             return Price / (1 + VATRate / 100.0);

@@ -380,7 +380,7 @@ namespace OA_BusinessObject
         {
             if (_OA_SalePriceTypesID != pOA_SalePriceTypesID)
             {
-                ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.ImpactOfInvoicingDestination);
+                ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.CostCentre);
             }
         }
 
@@ -411,7 +411,7 @@ namespace OA_BusinessObject
                     _OA_SalePriceTypesID = 0;
                     _SalePriceType = "";
                 }
-                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.SaleTypePrice);
+                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
                 SalePriceTypeTable = null;
             }
         }
@@ -443,11 +443,11 @@ namespace OA_BusinessObject
                     _OA_SalePriceTypesID = 0;
                     _SalePriceType = "";
                 }
-                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.SaleTypePrice);
+                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
                 SaleTypePriceTable = null;
             }
         }
-        public SalePriceChangingReasonENUM SalePriceChangingLastReason = SalePriceChangingReasonENUM.SaleTypePrice;
+        public SalePriceChangingReasonENUM SalePriceChangingLastReason = SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType;
         public String DocumentComment = "";         // az-collection={"OA_Transactions"}
 
         private int _DocumentNumber = 0;                        // az-collection={"OA_Transactions"}

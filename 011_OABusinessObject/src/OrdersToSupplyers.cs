@@ -1892,7 +1892,7 @@ MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.Get
         /// </summary>
         private int GenerateVATRate(int OwnerVATType, int ItemVATType, int DebitorCreditorVATType)
         {
-            if (OwnerVATType == (int)VATTypeENUM.VATTypeENUM_Register && ItemVATType == (int)VATTypeENUM.VATTypeENUM_Register && DebitorCreditorVATType==(int)VATTypeENUM.VATTypeENUM_Register)
+            if (OwnerVATType == (int)VATTypeENUM.Standard && ItemVATType == (int)VATTypeENUM.Standard && DebitorCreditorVATType==(int)VATTypeENUM.Standard)
             {
                 return VATRate;
             }
@@ -2787,11 +2787,11 @@ ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans
                     // Assigning VATRate raises ColumnChanging for each row, so the VATRate case
                     // recomputes that row's VAT as well. Rows with an item use the item VAT type;
                     // free rows use the supplier item VAT type.
-                    Row["VATRate"] = (OwnerVATType == (int)VATTypeENUM.VATTypeENUM_Register && MyDORVOTRO_Tools.GetIntValue(Row["Item VAT type"].ToString()) == (int)VATTypeENUM.VATTypeENUM_Register && DebitorCreditorVATType == (int)VATTypeENUM.VATTypeENUM_Register ? VATRate : 0);
+                    Row["VATRate"] = (OwnerVATType == (int)VATTypeENUM.Standard && MyDORVOTRO_Tools.GetIntValue(Row["Item VAT type"].ToString()) == (int)VATTypeENUM.Standard && DebitorCreditorVATType == (int)VATTypeENUM.Standard ? VATRate : 0);
                 }
                 else
                 {
-                    Row["VATRate"] = (OwnerVATType == (int)VATTypeENUM.VATTypeENUM_Register && MyDORVOTRO_Tools.GetIntValue(Row["Supplier item VAT type"].ToString()) == (int)VATTypeENUM.VATTypeENUM_Register && DebitorCreditorVATType == (int)VATTypeENUM.VATTypeENUM_Register ? VATRate : 0);
+                    Row["VATRate"] = (OwnerVATType == (int)VATTypeENUM.Standard && MyDORVOTRO_Tools.GetIntValue(Row["Supplier item VAT type"].ToString()) == (int)VATTypeENUM.Standard && DebitorCreditorVATType == (int)VATTypeENUM.Standard ? VATRate : 0);
                 }
             }
         }

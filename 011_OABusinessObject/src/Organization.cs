@@ -8,6 +8,7 @@ using System.IO;
 
 namespace OA_BusinessObject
 {
+    public enum VATTypeENUM { Undefined = -1, Standard = 0, ZeroRate = 1, Untaxed = 2 };
     [ComVisible(true)]
     public class Organization : IDisposable
     {
@@ -24,7 +25,6 @@ namespace OA_BusinessObject
         private string _RegisterParentAccount;
         private int _OA_AccountsID;
         private string _Name;
-        public enum VATTypeENUM { Undefined = -1, Standard = 0, ZeroRate = 1, Untaxed = 2 };
         public VATTypeENUM VATType;
         private string _DebitorCreditorGroup;
         private string _SalePriceType;

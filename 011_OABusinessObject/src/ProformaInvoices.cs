@@ -152,7 +152,7 @@ namespace OA_BusinessObject
                 if (_OwnerVATType != value)
                 {
                     _OwnerVATType = value;
-                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.VATTypeChanged);
+                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.SupplierVATType);
                 }
             }
         }
@@ -268,7 +268,7 @@ namespace OA_BusinessObject
                 
                 if (ClientOA_SalePriceTypesID != 0 && !IsSalePriceTypeClosed(ClientOA_SalePriceTypesID))
                 {
-                    if (OA_SalePriceTypesID != ClientOA_SalePriceTypesID) ResetPrices(ClientOA_SalePriceTypesID, SalePriceChangingReasonENUM.ClientChanged);
+                    if (OA_SalePriceTypesID != ClientOA_SalePriceTypesID) ResetPrices(ClientOA_SalePriceTypesID, SalePriceChangingReasonENUM.ChangingBuyerOrReceiver);
                     return;
                 }
                     
@@ -277,7 +277,7 @@ namespace OA_BusinessObject
             //if the cost centre has another price type
             if (OA_SalePriceTypesID != pOA_SalePriceTypesID)
             {
-                ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.CostCenterChanged_CostCentreDefaultPriceUsed);
+                ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.CostCentre);
             }
         }
 
@@ -312,7 +312,7 @@ namespace OA_BusinessObject
                         double PrevRate = _Rate;
                         GetCurrencyRate(_Currency);
                         if (PrevRate != _Rate || ExistsItemInDiffCurrency())
-                            ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.RateChange);
+                            ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                     }
             }
         }
@@ -348,7 +348,7 @@ namespace OA_BusinessObject
 
                 // Prices are reset even when the type has not changed. An unknown type resets to
                 // 0.
-                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.PriceChangeByUser);
+                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
             }
         }
 
@@ -370,7 +370,7 @@ namespace OA_BusinessObject
                     _SalePriceType = "";
                 }
                 MyTable = null;
-                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.PriceChangeByUser);
+                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
             }
         }
 
@@ -403,7 +403,7 @@ namespace OA_BusinessObject
                 if (_Rate != value)
                 {
                     _Rate = value;
-                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.RateChange);
+                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                 }
             }
         }
@@ -421,7 +421,7 @@ namespace OA_BusinessObject
                     double PrevRate = _Rate;
                     GetCurrencyRate(_Currency);
                     if (PrevRate != _Rate)
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.RateChange);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                 }
             }
         }
@@ -505,7 +505,7 @@ namespace OA_BusinessObject
                 {
                     if (OA_SalePriceTypesID != CostCenterOA_SalePriceTypesID)
                     {
-                        ResetPrices(CostCenterOA_SalePriceTypesID, SalePriceChangingReasonENUM.ClientChanged_ClientPriceIsEmpty);
+                        ResetPrices(CostCenterOA_SalePriceTypesID, SalePriceChangingReasonENUM.CostCentrePriceTypeSpecified);
                         return;
                     }
                 }
@@ -513,7 +513,7 @@ namespace OA_BusinessObject
                 {
                     if (OA_SalePriceTypesID != CostCenterOA_SalePriceTypesID)
                     {
-                        ResetPrices(CostCenterOA_SalePriceTypesID, SalePriceChangingReasonENUM.ClientChanged_ClientPriceIsEmpty);
+                        ResetPrices(CostCenterOA_SalePriceTypesID, SalePriceChangingReasonENUM.CostCentrePriceTypeSpecified);
                         return;
                     }
                 }
@@ -522,13 +522,13 @@ namespace OA_BusinessObject
             {
                 if (OA_SalePriceTypesID != pOA_SalePriceTypesID)
                 {
-                    ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.ClientChanged);
+                    ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.ChangingBuyerOrReceiver);
                     return;
                 }
             }
 
             if (VATTypeCganged)
-                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.RecipientVATTypeChanged);
+                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.ChangingBuyerOrReceiverVATType);
         }
 
         public string ReceiverName
@@ -605,7 +605,7 @@ namespace OA_BusinessObject
                     // Prices are reset if the currency or rate changed, or if any line is priced
                     // in a currency other than the document's.
                     if (PrevOA_CurrenciesID != _OA_CurrenciesID || PrevRate != _Rate || ExistsItemInDiffCurrency())
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.TransactionCurrencyChaned);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency);
                 }
                 else
                 {
@@ -633,7 +633,7 @@ namespace OA_BusinessObject
                     GetCurrencyRate(value);
                     _Currency = value;
                     if (PrevCurrency != _Currency || PrevRate != _Rate || ExistsItemInDiffCurrency())
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.TransactionCurrencyChaned);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency);
                 }
                 else
                 {

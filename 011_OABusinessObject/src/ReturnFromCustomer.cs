@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using OA_Administrate;
 using GalmeBex;
 using System.IO;
 using System.Reflection;

@@ -267,34 +267,7 @@ namespace OA_BusinessObject
         bool IsExternalDBTransaction;
         TotalsChange ae;
         bool ResetingFlag;
-        ORIS_Tools MyORIS_Tools;
-        DataTable DataTable_;
-        DataTable DataTableForCheckProps;
-        DebitorCreditor MyDebitorCreditor;
-        Parameters MyParameters;
-        /// <summary>
-        /// The view of an items table
-        /// </summary>
-        public DataTable ItemsView;
-        /// <summary>
-        /// Items DataTable
-        /// </summary>
-        public DataTable ItemsDataTable;
-        public Transaction BOTransaction;
-        Account MyAccount;
-        FixedAssets MyFixedAssets;
-        DataTable[] WorkingDataTable;
-        ORIS_Tools.SaveDataToDatabasestruct[] MySaveDataToDatabaseForParent;
-        DataTable[] WorkingDataTableForParent;
-        DataTable SellerItemDT;
-        AccountBalances MyAccountBalances;
-        DataTable AccountDatatable;
-        Owner MyOwner;
-        Tools MyTools;
-        Transaction MyTransaction;
-        Item MyItem;
-        StockUnits MyStockUnit;
-        Currency MyCurrency;
+        ORIS_Tools MyORIS_Tools = new ORIS_Tools();
 
        
         public void Dispose()

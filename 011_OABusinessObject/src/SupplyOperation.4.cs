@@ -360,11 +360,11 @@ namespace OA_BusinessObject
                         // если ДДС включен                           // 19.07.2014 SelectedTaxCode_VatTypeNo => ItemVatType           
                         switch (DebitorCreditorVATType)
                         {
-                            case VATTypeENUM.ZeroVAT: //DebitorCreditorVATType = 1          - без ДДС
+                            case VATTypeENUM.ZeroRate: //DebitorCreditorVATType = 1          - без ДДС
                                 SelectedAccountID = _OA_IncomesAccountForZeroVATID;
 
                                 break;
-                            case VATTypeENUM.WithoutVAT:
+                            case VATTypeENUM.Untaxed:
                                 SelectedAccountID = _OA_IncomesAccountForUntaxedID;
 
                                 break;

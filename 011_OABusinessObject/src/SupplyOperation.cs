@@ -86,7 +86,7 @@ namespace OA_BusinessObject
                     {
                         if (this._OA_SalePriceTypesID != BuyerSalePriceType)
                         {
-                            ResetPrices(BuyerSalePriceType, GalmeBex.SalePriceChangingReasonENUM.SALEPRICETYPE_BUYER_CHANGING);
+                            ResetPrices(BuyerSalePriceType, GalmeBex.SalePriceChangingReasonENUM.ChangingBuyerOrReceiver);
                         }
                         return;
                     }
@@ -94,7 +94,7 @@ namespace OA_BusinessObject
             }
             if (this._OA_SalePriceTypesID != pOA_SalePriceTypesID)
             {
-                ResetPrices(pOA_SalePriceTypesID, GalmeBex.SalePriceChangingReasonENUM.SALEPRICETYPE_COSTCENTER_CHANGING );
+                ResetPrices(pOA_SalePriceTypesID, GalmeBex.SalePriceChangingReasonENUM.CostCentre );
             }
         }
         
@@ -397,7 +397,7 @@ namespace OA_BusinessObject
                 }
                 TableWork = null;
                 //================
-                ResetPrices(this._OA_SalePriceTypesID, GalmeBex.SalePriceChangingReasonENUM.SALEPRICETYPE_CHANGING_MANUAL);
+                ResetPrices(this._OA_SalePriceTypesID, GalmeBex.SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
                 //================
             }
         }
@@ -421,7 +421,7 @@ namespace OA_BusinessObject
                 }
                 TableWork = null;
                 //================
-                ResetPrices(this._OA_SalePriceTypesID, GalmeBex.SalePriceChangingReasonENUM.SALEPRICETYPE_CHANGING_MANUAL);
+                ResetPrices(this._OA_SalePriceTypesID, GalmeBex.SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
                 //================
             }
         }

@@ -249,7 +249,7 @@ namespace OA_BusinessObject
                 if (_OwnerVATType != value)
                 {
                     _OwnerVATType = value;
-                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfOwnerVATTypeHasChanged);
+                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.SupplierVATType);
                 }
             }
         }
@@ -336,7 +336,7 @@ namespace OA_BusinessObject
                         // converted at a rate for the new date.
                         if (oldrate != _Rate || ExistsItemInDiffCurrency())
                         {
-                            ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfDocumentDateHasChanged);
+                            ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                         }
                     }
                 }
@@ -383,7 +383,7 @@ namespace OA_BusinessObject
                     _Currency = dt.Rows[0]["Currency"].ToString();
                     if (oldcurr != _OA_CurrenciesID || oldrate != _Rate || ExistsItemInDiffCurrency())
                     {
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfCurrencyHasChanged);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency);
                     }
                     // Unit costs are recalculated on every successful assignment, even when the
                     // currency and rate are unchanged, unlike prices.
@@ -419,7 +419,7 @@ namespace OA_BusinessObject
                     _Currency = value;
                     if (oldcurr != _Currency || oldrate != _Rate || ExistsItemInDiffCurrency())
                     {
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfCurrencyHasChanged);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency);
                     }
                     ResetUnitCosts();
                 }
@@ -445,7 +445,7 @@ namespace OA_BusinessObject
                 if (_Rate != value)
                 {
                     _Rate = value;
-                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfDocumentDateHasChanged);
+                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                     ResetUnitCosts();
                 }
             }
@@ -469,7 +469,7 @@ namespace OA_BusinessObject
                     GetCurrencyRate(_Currency);
                     if (oldrate != _Rate)
                     {
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfDocumentDateHasChanged);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                     }
                 }
             }
@@ -728,7 +728,7 @@ namespace OA_BusinessObject
             {
                 if (OA_SalePriceTypesID != pOA_SalePriceTypesID)
                 {
-                    ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfBuyerHasChanged);
+                    ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.ChangingBuyerOrReceiver);
                     return;
                 }
             }
@@ -741,7 +741,7 @@ namespace OA_BusinessObject
                 {
                     if (OA_SalePriceTypesID != o)
                     {
-                        ResetPrices(o, SalePriceChangingReasonENUM.BecasueOfCostCentreSalePriceType);
+                        ResetPrices(o, SalePriceChangingReasonENUM.CostCentrePriceTypeSpecified);
                         return;
                     }
                 }
@@ -749,7 +749,7 @@ namespace OA_BusinessObject
                 {
                     if (OA_SalePriceTypesID != o)
                     {
-                        ResetPrices(o, SalePriceChangingReasonENUM.BecasueOfCostCentreSalePriceType);
+                        ResetPrices(o, SalePriceChangingReasonENUM.CostCentrePriceTypeSpecified);
                         return;
                     }
                 }
@@ -758,7 +758,7 @@ namespace OA_BusinessObject
             // sale price.
             if (VATTypeCganged)
             {
-                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfDebitorCreditorVATTypeHasChanged);
+                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.ChangingBuyerOrReceiverVATType);
             }
         }
 

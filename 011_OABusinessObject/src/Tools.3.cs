@@ -10,7 +10,6 @@ using GalmeBex;
 
 namespace OA_BusinessObject
 {
-    [ComVisible(true)]
     public partial class Tools : IDisposable
     {
         #region ORIS method to setting  

@@ -10,7 +10,7 @@ using System.Xml;
 namespace OA_BusinessObject
 {
     [System.Runtime.InteropServices.ComVisible(true)]
-    public class Tools : IDisposable
+    public partial class Tools : IDisposable
     {
         public string[] AmountCalculationType = new string[] { "0 - Credit amount calculation (for write-off the item)",
                                                         "1 - Debit amount calculation (for return the item)",

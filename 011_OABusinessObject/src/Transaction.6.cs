@@ -11,7 +11,6 @@ namespace OA_BusinessObject
     /// <summary>
     /// Transaction (VTransaction) object 
     /// </summary>
-    [ComVisible(true)]
     public partial class Transaction : IDisposable
     {
         #region Private Data

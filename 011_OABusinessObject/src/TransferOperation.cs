@@ -279,7 +279,7 @@ namespace OA_BusinessObject
         //----------------------------------------
         private void ResetPriceForCostCentre(int pOA_SalePriceTypesID)
         {
-            if (_OA_SalePriceTypesID != pOA_SalePriceTypesID) ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.SalePriceChangingReason_CostCentre);
+            if (_OA_SalePriceTypesID != pOA_SalePriceTypesID) ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.CostCentre);
         }
         //--------------------------------
 
@@ -304,7 +304,7 @@ namespace OA_BusinessObject
                     _SalePriceType = "";
                 }
                 DataTable_ = null;
-                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.SalePriceChangingReason_Set);
+                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
             }
         }
 
@@ -329,7 +329,7 @@ namespace OA_BusinessObject
                     _SalePriceType = "";
                 }
                 DataTable_ = null;
-                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.SalePriceChangingReason_Set);
+                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
             }
         }
 

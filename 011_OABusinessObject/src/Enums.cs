@@ -1,0 +1,34 @@
+using System;
+
+namespace OA_BusinessObject
+{
+    // Values are the numbers the tables store ([Category], [Type], [WriteOffMethod], [ItemType], [VATType], ...).
+    public enum AccountCategoryENUM { Financial = 0, Item = 1, DebitorCreditor = 2 }
+    public enum AccountTypeENUM { Active = 0, Passive = 1 }
+    public enum AccountWriteOffMethodENUM { None = 0, FIFO = 1, LIFO = 2, Avarage = 3 }
+    public enum ItemTypeENUM { Commodity = 0, FixedAsset = 1, Service = 2 }
+    public enum VATTypeItemENUM { Standard = 0, ZeroRate = 1, Untaxed = 2 }
+    // Entry [Amount calculation type]: the texts of Tools.AmountCalculationType.
+    public enum AmountCalculationTypeENUM { Credit = 0, Debit = 1, fromEquivalent = 2 }
+    public enum DepreciationAccrueMethodENUM { None = 0, Taxation = 1, Linear = 2, WithProduction = 3, SumOfNumbers = 4, Doubled = 5, Budgetary = 6 }
+    // [WorkingDays] byte: one bit per day, Sunday first (bit n is DayOfWeek n).
+    [Flags]
+    public enum WeekDays : byte { Sunday = 1, Monday = 2, Tuesday = 4, Wednesday = 8, Thursday = 16, Friday = 32, Saturday = 64 }
+    public enum PrimeCostChangingReasonENUM { CreateEntries = 0, DocumentDate = 1, Currency = 2, CostCentre = 3 }
+}
+
+namespace GalmeBex
+{
+    public enum SalePriceChangingReasonENUM
+    {
+        None = 0,
+        ChangingBuyerOrReceiver = 1,
+        ChangingBuyerOrReceiverVATType = 2,
+        CostCentre = 3,
+        Currency = 4,
+        CurrencyRate = 5,
+        InsteadCostCentreFieldSalePriceType = 6,
+        SupplierVATType = 7,
+        CostCentrePriceTypeSpecified = 8
+    }
+}
