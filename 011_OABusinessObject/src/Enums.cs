@@ -15,6 +15,14 @@ namespace OA_BusinessObject
     [Flags]
     public enum WeekDays : byte { Sunday = 1, Monday = 2, Tuesday = 4, Wednesday = 8, Thursday = 16, Friday = 32, Saturday = 64 }
     public enum PrimeCostChangingReasonENUM { CreateEntries = 0, DocumentDate = 1, Currency = 2, CostCentre = 3 }
+    // Accept operation [ExpenseSharingType]: 0 by amount, 1 by quantity, 2 by stock (the screen's checkmarks).
+    public enum ExpenseSharingTypeEnum { EST_ByAmount = 0, EST_ByQuantity = 1, EST_ByStock = 2 }
+    // OA_Transactions [BudgetTransactionType]: 0 approved budget, 1 its modification, 2 commitment.
+    public enum BudgetTransactionTypeENUM { BudgetTransactionType_Approved = 0, BudgetTransactionType_Modification = 1, BudgetTransactionType_Commitment = 2 }
+    // OA_DebitorCreditor [IsPerson].
+    public enum DebitorCteditorTypeENUM { Organization = 0, Person = 1 }
+    // Slots of ReturnToSupplier's list read.
+    public enum ReturnToSupplierListEnum { MainTable = 0, RelatedTable = 1 }
 }
 
 namespace GalmeBex

@@ -131,7 +131,7 @@ namespace OA_BusinessObject
             // values from an earlier record.
             ClearPublicVariables();
 
-            if (!ActiveDatabase.IsTableReadable(TableName))
+            if (!ActiveDatabase.IsTableReadable(TableName, ""))
                 return false;
 
             // The descriptor and table arrays are created once and then reused on later loads.

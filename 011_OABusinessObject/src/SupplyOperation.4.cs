@@ -3,11 +3,7 @@ using System.Linq;
 using System.Data;
 using System.Reflection;
 using System.IO;
-using OA_DocEdit;
-using OA_Resources;
 using OA_BusinessObject;
-using OA_Auxiliary;
-using GalmeBex.SystemAux;
 
 namespace OA_BusinessObject
 {
@@ -360,11 +356,11 @@ namespace OA_BusinessObject
                         // если ДДС включен                           // 19.07.2014 SelectedTaxCode_VatTypeNo => ItemVatType           
                         switch (DebitorCreditorVATType)
                         {
-                            case VATTypeENUM.ZeroRate: //DebitorCreditorVATType = 1          - без ДДС
+                            case (int)VATTypeENUM.ZeroRate: //DebitorCreditorVATType = 1          - без ДДС
                                 SelectedAccountID = _OA_IncomesAccountForZeroVATID;
 
                                 break;
-                            case VATTypeENUM.Untaxed:
+                            case (int)VATTypeENUM.Untaxed:
                                 SelectedAccountID = _OA_IncomesAccountForUntaxedID;
 
                                 break;
@@ -374,15 +370,15 @@ namespace OA_BusinessObject
                                 // taxCodeDT is DataSet             SelectedTaxCode_VatTypeNo - in service table TaxGroups
                                 switch (ItemVatType)
                                 {
-                                    case TAXGroupVATType.TaxGroupVATTypeNotDefinedInTAXGroup:
+                                    case (int)VATTypeItemENUM.Standard:
                                         SelectedAccountID = _OA_IncomesAccountForSupplyID;
 
                                         break;
-                                    case TAXGroupVATType.TaxGroupVATTypeWith0VAT:
+                                    case (int)VATTypeItemENUM.ZeroRate:
                                         SelectedAccountID = _OA_IncomesAccountForZeroVATID;
 
                                         break;
-                                    case TAXGroupVATType.TaxGroupVATTypeWithoutVAT:
+                                    case (int)VATTypeItemENUM.Untaxed:
                                         SelectedAccountID = _OA_IncomesAccountForUntaxedID;
 
                                         break;
