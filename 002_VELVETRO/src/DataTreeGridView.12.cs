@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Dorvotro; 
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Xml.Serialization;

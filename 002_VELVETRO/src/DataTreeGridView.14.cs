@@ -107,7 +107,7 @@ namespace VELVETRO
                 SetCurrentCell(CurrRow, CurrentRowIndex);
             }
 
-            if (ak != null)
+            if (AfterMoveRow != null)
             {
                 AfterMoveRowArgs e = new AfterMoveRowArgs(SourceDataTable);
                 OnAfterMoveRow(e);
@@ -291,7 +291,7 @@ namespace VELVETRO
             String _TableName1 = _TableName;
             int AutoIncrementField1 = AutoIncrementField;
 
-            if (ah != null)
+            if (BeforeShowLog != null)
             {
                 BeforeShowLogArgs args = new BeforeShowLogArgs(false, CurrTreeRow, CurrColumn, GetColumnNameForEventParameter(), _TableName1, AutoIncrementField1);
                 OnBeforeShowLog(args);
@@ -582,8 +582,8 @@ namespace VELVETRO
         {
             try
             {
-                if (bn != null)
-                    bn?.Invoke(this, e);
+                if (CellFormatting != null)
+                    CellFormatting?.Invoke(this, e);
             }
             catch { }
         }
@@ -596,7 +596,7 @@ namespace VELVETRO
 
         public void oucTextBoxEventHandler(String TextBoxButtonKeyChar)
         {
-            if (am != null)
+            if (TextBoxButtonKeyPress != null)
             {
                 int[] R = { 0, 0 };
                 TextBoxButtonKeyPressEventArgs MyTextBoxButtonKeyPressEventArgs;
@@ -780,7 +780,7 @@ namespace VELVETRO
                     int TableIndexFromRow = this.GetTableIndex(rowIndexFromMouseDown);
                     int TableIndexToRow = this.GetTableIndex(rowIndexOfItemUnderMouseToDrop);
 
-                    if (bl != null)
+                    if (AfterDragDrop != null)
                     {
                         AfterDragDropArgs args = new AfterDragDropArgs(false, TableIndexFromRow, TableIndexToRow, rowIndexFromMouseDown, rowIndexOfItemUnderMouseToDrop);
                         // A handler can cancel the move before any sequence, level or parent value

@@ -14,7 +14,6 @@ using System.Xml.XPath;
 using System.Xml.Linq;
 using System.Drawing.Printing;
 using DevExpress.XtraPrinting;
-using Microsoft.Reporting.WinForms;
 
 namespace VELVETRO
 {
@@ -46,14 +45,14 @@ namespace VELVETRO
             string Season = "";
             string Description = "";
 
-            if (bi != null)
+            if (DrillDownButtonClick != null)
             {
                 getCurrentPosition();
                 DrillDownButtonClickArgs DrillDownButtonClickArg = new DrillDownButtonClickArgs(CurrTreeRow, CurrColumn,GetColumnNameForEventParameter(),Name, Season, Description, DPCC);
                 OnDrillDownButtonClick(DrillDownButtonClickArg);
                 DPCC = DrillDownButtonClickArg.DPCC;
             }
-            else if (bj != null)
+            else if (MisceleniousButtonClick != null)
             {
                 getCurrentPosition();
                 MisceleniousButtonClickArgs MisceleniousButtonClickArg = new MisceleniousButtonClickArgs(CurrTreeRow, CurrColumn, GetColumnNameForEventParameter(), Name, Season, Description, DPCC);
@@ -108,7 +107,7 @@ namespace VELVETRO
         {
             CloseAllVELVETRO();
 
-            if (bi != null)
+            if (DrillDownButtonClick != null)
             {
                 string Name = "";
                 string Season = "";
@@ -351,7 +350,7 @@ namespace VELVETRO
 
         private void attachToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (ai != null)
+            if (BeforeShowAttach != null)
             {
                 BeforeShowAttachArgs BeforeShowAttachArg = new BeforeShowAttachArgs();
 

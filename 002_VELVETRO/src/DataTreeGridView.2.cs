@@ -1,12 +1,9 @@
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
-using VELVETRO.Helper;
 using GalmeBex;
-using GalmeBex.OAdebug;
 using OA_BusinessObject;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
-using VELVETRO.ComplexCondition;
 using OA_InterfaceTools;
 using System.Data.SqlServerCe;
 

@@ -51,6 +51,16 @@ namespace VELVETRO
 
         public string ToolStripButtonFormOptionsName = "toolStripButtonFormOptions";
 
+        // the delegates behind the events below
+        private DataGridViewRowPrePaintEventHandler bo;
+        private EventHandler bp;
+        private MouseEventHandler bq;
+        private MouseEventHandler br;
+        private BeforeExpandCollapseEventHandler bs;
+        private AfterExpandCollapseEventHandler bt;
+        private BeforeRestoreLogEventHandler bu;
+        private RecordMarkKeyDownEventHandler bv;
+
         public event DataGridViewRowPrePaintEventHandler RowPrePaint
         {
             add { bo += value; }

@@ -51,7 +51,7 @@ namespace VELVETRO {
             if (CurrColumn >= SourceDataTable.Columns.Count) { return; }
             // The before-update event is raised only when t is set. A handler can cancel it, and
             // then no editor opens.
-            if (t != null) {
+            if (BeforeUpdate != null) {
                 BeforeUpdateArgs MyBeforeUpdateArgs = new BeforeUpdateArgs(false, CurrTreeRow, CurrColumn,
                                                                         GetColumnNameForEventParameter(),
                                                                         GetGridViewRowIndex(), IsDoubleClick, WizardID, WizardTableID, eKeyChar);
@@ -266,7 +266,7 @@ namespace VELVETRO {
             if (e.ButtonClicked) {
                 string tempValue = e.textBoxValue;
                 bool MyErrorRaised = false;
-                if (al != null) {
+                if (TextBoxButtonClick != null) {
                     TextBoxButtonEventArgs MyTextBoxButtonEventArgs = new TextBoxButtonEventArgs(false, tempValue, CurrRow, CurrColumn,
                                                                                                     GetColumnNameForEventParameter(), MyErrorRaised, WizardID, WizardTableID);
                     OnTextBoxButtonClick(MyTextBoxButtonEventArgs);
@@ -284,7 +284,7 @@ namespace VELVETRO {
             }
             if (e.PressedKey == Keys.Return || e.PressedKey == Keys.Tab) {
                 bool Cancel = false;
-                if (u != null) {
+                if (BeforeStartUpdate != null) {
                     string tempValue = "";
                     if (oucTextBoxButton1.Tag != null) { tempValue = oucTextBoxButton1.Tag.ToString(); }
                     // CurrColumn is saved because before-start-update handlers may move the
@@ -407,7 +407,7 @@ namespace VELVETRO {
                 OnComboButtonListNeeded(MyComboButtonListNeededEventArgs);
                 oucComboButton1.ForceToChooseFromComboList = MyComboButtonListNeededEventArgs.ForceToChooseFromComboList;
             } else if (e.ButtonClicked) {
-                if (ao != null) {
+                if (ComboButtonButtonClick != null) {
                     string tempValue = "";
                     if (oucComboButton1.Tag != null) { tempValue = oucComboButton1.Tag.ToString(); }
                     bool MyErrorRaised = false;
@@ -434,7 +434,7 @@ namespace VELVETRO {
             } else {
                 if (e.PressedKey == Keys.Return || e.PressedKey == Keys.Tab) {
                     bool Cancel = false;
-                    if (u != null && SourceDataTable != null) {
+                    if (BeforeStartUpdate != null && SourceDataTable != null) {
                         string tempValue = "";
                         if (oucComboButton1.Tag != null) { tempValue = oucComboButton1.Tag.ToString(); }
 
@@ -535,7 +535,7 @@ namespace VELVETRO {
         private void oucComboBox1_OUCComboBoxChanged(object sender, OUCComboBoxEventArgs e) {
             bool FinishEditing = false;
             if (e.ButtonClicked) {
-                if (an != null) {
+                if (ComboBoxButtonClick != null) {
                     ComboBoxButtonEventArgs MyComboBoxButtonEventArgs = new ComboBoxButtonEventArgs(CurrTreeRow, CurrColumn,
                                                                                                         GetColumnNameForEventParameter(),
                                                                                                         oucComboBox1.comboBox1,
@@ -546,7 +546,7 @@ namespace VELVETRO {
             } else {
                 if (e.PressedKey == Keys.Return || e.PressedKey == Keys.Tab) {
                     bool Cancel = false;
-                    if (u != null) {
+                    if (BeforeStartUpdate != null) {
                         string tempValue = "";
                         if (oucComboBox1.Tag != null) { tempValue = oucComboBox1.Tag.ToString(); }
                         SaveCurrColumn = CurrColumn;

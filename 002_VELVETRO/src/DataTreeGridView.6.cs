@@ -33,7 +33,7 @@ namespace VELVETRO
 
                 // The pre-update event is raised only when u and SourceDataTable are both set.
                 // Otherwise the typed value is written unchanged and Cancel cannot apply.
-                if (this.u != null && this.SourceDataTable != null)
+                if (this.BeforeStartUpdate != null && this.SourceDataTable != null)
                 {
                     string TMPCA_ColumnName = "";
                     if (this.oucNumericTextBox1.Tag != null) { TMPCA_ColumnName = this.oucNumericTextBox1.Tag.ToString(); }
@@ -399,7 +399,7 @@ namespace VELVETRO
 
                 // Unlike the numeric handler, only u is checked here, so SourceDataTable must be
                 // set before Enter or Tab reaches this point.
-                if (this.u != null)
+                if (this.BeforeStartUpdate != null)
                 {
                     string  TMPCA_ColumnName = "";
                     if (this.oucDateTimePicker1.Tag != null) { TMPCA_ColumnName = this.oucDateTimePicker1.Tag.ToString(); }
@@ -616,7 +616,7 @@ namespace VELVETRO
             {
                 bool nullvalues = false;
 
-                if (this.u != null)
+                if (this.BeforeStartUpdate != null)
                 {
                     string TMPCA_ColumnName = "";
                     if (this.oucCheckBox1.Tag != null) { TMPCA_ColumnName = this.oucCheckBox1.Tag.ToString(); }
@@ -818,7 +818,7 @@ namespace VELVETRO
                 bool nullvalues = false;
                 #endregion
 
-                if (this.u != null)
+                if (this.BeforeStartUpdate != null)
                 {
                     string TMPCA_ColumnName = "";
                     if (this.oucImagePicker1.Tag != null) { TMPCA_ColumnName = this.oucImagePicker1.Tag.ToString(); }

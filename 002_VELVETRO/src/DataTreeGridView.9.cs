@@ -21,7 +21,7 @@ using GalmeBex;
 using OA_InterfaceTools;
 using OA_BusinessObject;
 
-using TreeGridView;
+using TreeGridViewLib;
 using DevExpress.XtraReports.UI;
 
 using DevExpress.XtraPrinting;

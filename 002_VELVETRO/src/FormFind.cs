@@ -10,7 +10,6 @@ using TreeGridViewLib;
 using GalmeBex;
 using OA_InterfaceTools;
 using OA_BusinessObject;
-using OA_BusinessObject.DAO;
 using System.Linq;
 using System.Xml.Serialization;
 using System.Drawing.Design;

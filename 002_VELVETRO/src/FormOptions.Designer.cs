@@ -72,10 +72,10 @@ namespace VELVETRO
             this.toolStripSeparator6 = new System.Windows.Forms.ToolStripSeparator();
             this.toolStripButton18 = new System.Windows.Forms.ToolStripButton();
             this.label3 = new System.Windows.Forms.Label();
-            this.dataTreeGridView1 = new DataTreeGridView.DataTreeGridView();
-            this.dataTreeGridView2 = new DataTreeGridView.DataTreeGridView();
-            this.dataTreeGridView3 = new DataTreeGridView.DataTreeGridView();
-            this.dataTreeGridView4 = new DataTreeGridView.DataTreeGridView();
+            this.dataTreeGridView1 = new VELVETRO.DataTreeGridView();
+            this.dataTreeGridView2 = new VELVETRO.DataTreeGridView();
+            this.dataTreeGridView3 = new VELVETRO.DataTreeGridView();
+            this.dataTreeGridView4 = new VELVETRO.DataTreeGridView();
             this.tabControl1.SuspendLayout();
             this.tabPage1.SuspendLayout();
             this.groupBox1.SuspendLayout();
@@ -699,13 +699,13 @@ namespace VELVETRO
             this.dataTreeGridView1.OUCSetChartXML = null;
             this.dataTreeGridView1.Size = new System.Drawing.Size(429, 306);
             this.dataTreeGridView1.TabIndex = 19;
-            this.dataTreeGridView1.BeforeUpdate += new TreeGridViewLib.BeforeUpdateEventHandler(this.dataTreeGridView1_BeforeUpdate);
-            this.dataTreeGridView1.BeforeStartUpdate += new TreeGridViewLib.BeforeStartUpdateEventHandler(this.dataTreeGridView1_BeforeStartUpdate);
-            this.dataTreeGridView1.ComboBoxButtonClick += new TreeGridViewLib.ComboBoxButtonEventHandler(this.dataTreeGridView1_ComboBoxButtonClick);
-            this.dataTreeGridView1.AfterUpdate += new TreeGridViewLib.AfterUpdateEventHandler(this.dataTreeGridView1_AfterUpdate);
-            this.dataTreeGridView1.AfterInsert += new TreeGridViewLib.AfterInsertEventHandler(this.dataTreeGridView1_AfterInsert_1);
-            this.dataTreeGridView1.AfterDelete += new TreeGridViewLib.AfterDeleteEventHandler(this.dataTreeGridView1_AfterDelete);
-            this.dataTreeGridView1.AfterDragDrop += new TreeGridViewLib.AfterDragDropEventHandler(this.dataTreeGridView1_AfterDragDrop);
+            this.dataTreeGridView1.BeforeUpdate += new VELVETRO.BeforeUpdateEventHandler(this.dataTreeGridView1_BeforeUpdate);
+            this.dataTreeGridView1.BeforeStartUpdate += new VELVETRO.BeforeStartUpdateEventHandler(this.dataTreeGridView1_BeforeStartUpdate);
+            this.dataTreeGridView1.ComboBoxButtonClick += new VELVETRO.ComboBoxButtonEventHandler(this.dataTreeGridView1_ComboBoxButtonClick);
+            this.dataTreeGridView1.AfterUpdate += new VELVETRO.AfterUpdateEventHandler(this.dataTreeGridView1_AfterUpdate);
+            this.dataTreeGridView1.AfterInsert += new VELVETRO.AfterInsertEventHandler(this.dataTreeGridView1_AfterInsert_1);
+            this.dataTreeGridView1.AfterDelete += new VELVETRO.AfterDeleteEventHandler(this.dataTreeGridView1_AfterDelete);
+            this.dataTreeGridView1.AfterDragDrop += new VELVETRO.AfterDragDropEventHandler(this.dataTreeGridView1_AfterDragDrop);
             this.dataTreeGridView1.SelectionChanged += new System.EventHandler(this.dataTreeGridView1_SelectionChanged);
             // 
             // dataTreeGridView2
@@ -723,13 +723,13 @@ namespace VELVETRO
             this.dataTreeGridView2.OUCSetChartXML = null;
             this.dataTreeGridView2.Size = new System.Drawing.Size(429, 306);
             this.dataTreeGridView2.TabIndex = 24;
-            this.dataTreeGridView2.BeforeUpdate += new TreeGridViewLib.BeforeUpdateEventHandler(this.dataTreeGridView2_BeforeUpdate);
-            this.dataTreeGridView2.BeforeStartUpdate += new TreeGridViewLib.BeforeStartUpdateEventHandler(this.dataTreeGridView2_BeforeStartUpdate);
-            this.dataTreeGridView2.ComboBoxButtonClick += new TreeGridViewLib.ComboBoxButtonEventHandler(this.dataTreeGridView2_ComboBoxButtonClick);
-            this.dataTreeGridView2.AfterUpdate += new TreeGridViewLib.AfterUpdateEventHandler(this.dataTreeGridView2_AfterUpdate);
-            this.dataTreeGridView2.AfterInsert += new TreeGridViewLib.AfterInsertEventHandler(this.dataTreeGridView2_AfterInsert);
-            this.dataTreeGridView2.AfterDelete += new TreeGridViewLib.AfterDeleteEventHandler(this.dataTreeGridView2_AfterDelete);
-            this.dataTreeGridView2.AfterDragDrop += new TreeGridViewLib.AfterDragDropEventHandler(this.dataTreeGridView2_AfterDragDrop);
+            this.dataTreeGridView2.BeforeUpdate += new VELVETRO.BeforeUpdateEventHandler(this.dataTreeGridView2_BeforeUpdate);
+            this.dataTreeGridView2.BeforeStartUpdate += new VELVETRO.BeforeStartUpdateEventHandler(this.dataTreeGridView2_BeforeStartUpdate);
+            this.dataTreeGridView2.ComboBoxButtonClick += new VELVETRO.ComboBoxButtonEventHandler(this.dataTreeGridView2_ComboBoxButtonClick);
+            this.dataTreeGridView2.AfterUpdate += new VELVETRO.AfterUpdateEventHandler(this.dataTreeGridView2_AfterUpdate);
+            this.dataTreeGridView2.AfterInsert += new VELVETRO.AfterInsertEventHandler(this.dataTreeGridView2_AfterInsert);
+            this.dataTreeGridView2.AfterDelete += new VELVETRO.AfterDeleteEventHandler(this.dataTreeGridView2_AfterDelete);
+            this.dataTreeGridView2.AfterDragDrop += new VELVETRO.AfterDragDropEventHandler(this.dataTreeGridView2_AfterDragDrop);
             // 
             // dataTreeGridView3
             // 
@@ -746,13 +746,13 @@ namespace VELVETRO
             this.dataTreeGridView3.OUCSetChartXML = null;
             this.dataTreeGridView3.Size = new System.Drawing.Size(429, 306);
             this.dataTreeGridView3.TabIndex = 23;
-            this.dataTreeGridView3.BeforeUpdate += new TreeGridViewLib.BeforeUpdateEventHandler(this.dataTreeGridView3_BeforeUpdate);
-            this.dataTreeGridView3.BeforeStartUpdate += new TreeGridViewLib.BeforeStartUpdateEventHandler(this.dataTreeGridView3_BeforeStartUpdate);
-            this.dataTreeGridView3.ComboBoxButtonClick += new TreeGridViewLib.ComboBoxButtonEventHandler(this.dataTreeGridView3_ComboBoxButtonClick);
-            this.dataTreeGridView3.AfterUpdate += new TreeGridViewLib.AfterUpdateEventHandler(this.dataTreeGridView3_AfterUpdate);
-            this.dataTreeGridView3.AfterInsert += new TreeGridViewLib.AfterInsertEventHandler(this.dataTreeGridView3_AfterInsert);
-            this.dataTreeGridView3.AfterDelete += new TreeGridViewLib.AfterDeleteEventHandler(this.dataTreeGridView3_AfterDelete);
-            this.dataTreeGridView3.AfterDragDrop += new TreeGridViewLib.AfterDragDropEventHandler(this.dataTreeGridView3_AfterDragDrop);
+            this.dataTreeGridView3.BeforeUpdate += new VELVETRO.BeforeUpdateEventHandler(this.dataTreeGridView3_BeforeUpdate);
+            this.dataTreeGridView3.BeforeStartUpdate += new VELVETRO.BeforeStartUpdateEventHandler(this.dataTreeGridView3_BeforeStartUpdate);
+            this.dataTreeGridView3.ComboBoxButtonClick += new VELVETRO.ComboBoxButtonEventHandler(this.dataTreeGridView3_ComboBoxButtonClick);
+            this.dataTreeGridView3.AfterUpdate += new VELVETRO.AfterUpdateEventHandler(this.dataTreeGridView3_AfterUpdate);
+            this.dataTreeGridView3.AfterInsert += new VELVETRO.AfterInsertEventHandler(this.dataTreeGridView3_AfterInsert);
+            this.dataTreeGridView3.AfterDelete += new VELVETRO.AfterDeleteEventHandler(this.dataTreeGridView3_AfterDelete);
+            this.dataTreeGridView3.AfterDragDrop += new VELVETRO.AfterDragDropEventHandler(this.dataTreeGridView3_AfterDragDrop);
             // 
             // dataTreeGridView4
             // 
@@ -769,13 +769,13 @@ namespace VELVETRO
             this.dataTreeGridView4.OUCSetChartXML = null;
             this.dataTreeGridView4.Size = new System.Drawing.Size(429, 306);
             this.dataTreeGridView4.TabIndex = 23;
-            this.dataTreeGridView4.BeforeUpdate += new TreeGridViewLib.BeforeUpdateEventHandler(this.dataTreeGridView4_BeforeUpdate);
-            this.dataTreeGridView4.BeforeStartUpdate += new TreeGridViewLib.BeforeStartUpdateEventHandler(this.dataTreeGridView4_BeforeStartUpdate);
-            this.dataTreeGridView4.ComboBoxButtonClick += new TreeGridViewLib.ComboBoxButtonEventHandler(this.dataTreeGridView4_ComboBoxButtonClick);
-            this.dataTreeGridView4.AfterUpdate += new TreeGridViewLib.AfterUpdateEventHandler(this.dataTreeGridView4_AfterUpdate);
-            this.dataTreeGridView4.AfterInsert += new TreeGridViewLib.AfterInsertEventHandler(this.dataTreeGridView4_AfterInsert);
-            this.dataTreeGridView4.AfterDelete += new TreeGridViewLib.AfterDeleteEventHandler(this.dataTreeGridView4_AfterDelete);
-            this.dataTreeGridView4.AfterDragDrop += new TreeGridViewLib.AfterDragDropEventHandler(this.dataTreeGridView4_AfterDragDrop);
+            this.dataTreeGridView4.BeforeUpdate += new VELVETRO.BeforeUpdateEventHandler(this.dataTreeGridView4_BeforeUpdate);
+            this.dataTreeGridView4.BeforeStartUpdate += new VELVETRO.BeforeStartUpdateEventHandler(this.dataTreeGridView4_BeforeStartUpdate);
+            this.dataTreeGridView4.ComboBoxButtonClick += new VELVETRO.ComboBoxButtonEventHandler(this.dataTreeGridView4_ComboBoxButtonClick);
+            this.dataTreeGridView4.AfterUpdate += new VELVETRO.AfterUpdateEventHandler(this.dataTreeGridView4_AfterUpdate);
+            this.dataTreeGridView4.AfterInsert += new VELVETRO.AfterInsertEventHandler(this.dataTreeGridView4_AfterInsert);
+            this.dataTreeGridView4.AfterDelete += new VELVETRO.AfterDeleteEventHandler(this.dataTreeGridView4_AfterDelete);
+            this.dataTreeGridView4.AfterDragDrop += new VELVETRO.AfterDragDropEventHandler(this.dataTreeGridView4_AfterDragDrop);
             // 
             // FormOptions
             // 
@@ -834,7 +834,7 @@ namespace VELVETRO
         private System.Windows.Forms.ToolStripButton toolStripButtonDown;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator9;
         private System.Windows.Forms.ToolStripButton toolStripButtonOpenMacro;
-        private DataTreeGridView.DataTreeGridView dataTreeGridView1;
+        private VELVETRO.DataTreeGridView dataTreeGridView1;
         private System.Windows.Forms.ToolStrip toolStrip1;
         private System.Windows.Forms.ToolStripButton toolStripButton2;
         private System.Windows.Forms.ToolStripButton toolStripButton3;
@@ -844,7 +844,7 @@ namespace VELVETRO
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.ToolStripButton toolStripButton6;
         private System.Windows.Forms.Label label12;
-        private DataTreeGridView.DataTreeGridView dataTreeGridView2;
+        private VELVETRO.DataTreeGridView dataTreeGridView2;
         private System.Windows.Forms.ToolStrip toolStrip2;
         private System.Windows.Forms.ToolStripButton toolStripButton7;
         private System.Windows.Forms.ToolStripButton toolStripButton8;
@@ -855,7 +855,7 @@ namespace VELVETRO
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
         private System.Windows.Forms.ToolStripButton toolStripButton12;
         private System.Windows.Forms.Label label1;
-        private DataTreeGridView.DataTreeGridView dataTreeGridView3;
+        private VELVETRO.DataTreeGridView dataTreeGridView3;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.ToolStripButton toolStripButton1;
         private System.Windows.Forms.GroupBox groupBox1;
@@ -863,7 +863,7 @@ namespace VELVETRO
         private System.Windows.Forms.GroupBox groupBox3;
         private System.Windows.Forms.TabPage tabPage4;
         private System.Windows.Forms.GroupBox groupBox4;
-        private DataTreeGridView.DataTreeGridView dataTreeGridView4;
+        private VELVETRO.DataTreeGridView dataTreeGridView4;
         private System.Windows.Forms.ToolStrip toolStrip3;
         private System.Windows.Forms.ToolStripButton toolStripButton13;
         private System.Windows.Forms.ToolStripButton toolStripButton14;

@@ -53,7 +53,7 @@ namespace VELVETRO
 
         public ClassFormDirtyTracker DirtyTracker;
 
-        private DataTreeGridView.DataTreeGridView ParentdataTreeGridView;
+        private VELVETRO.DataTreeGridView ParentdataTreeGridView;
 
         /// <summary>
         /// One table per tab: tool bar, print, drill down, import. Each holds the buttons of one
@@ -74,7 +74,7 @@ namespace VELVETRO
             DataBase pActiveDatabase,
             OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
             GalmeBex.DPCCstruct pCallerFormDPCC,
-            DataTreeGridView.DataTreeGridView pdataTreeGridView = null)
+            VELVETRO.DataTreeGridView pdataTreeGridView = null)
         {
             // The flag is set first because it decides which of the two connections is kept.
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
@@ -777,7 +777,7 @@ namespace VELVETRO
             dataTreeGridViewShowMacro(strTemp, true, false, false);
         }
 
-        private void dataTreeGridView1_ComboBoxButtonClick(object sender, TreeGridViewLib.ComboBoxButtonEventArgs e)
+        private void dataTreeGridView1_ComboBoxButtonClick(object sender, VELVETRO.ComboBoxButtonEventArgs e)
         {
             switch (e.ColumnName)
             {
@@ -843,7 +843,7 @@ namespace VELVETRO
         /// A new row gets a fresh macro at once, before the save, so the macro record exists even
         /// if the dialog is closed without OK.
         /// </summary>
-        private void dataTreeGridView1_AfterInsert_1(object sender, TreeGridViewLib.AfterInsertArgs e)
+        private void dataTreeGridView1_AfterInsert_1(object sender, VELVETRO.AfterInsertArgs e)
         {
             DirtyTracker.IsDirty = true;
             // The parent form's name is looked up once and cached, falling back to ViewName when
@@ -961,7 +961,7 @@ namespace VELVETRO
         /// "Run at startup" and "Is default" cannot be edited on this tab; rows marked "Is default"
         /// also cannot be moved.
         /// </summary>
-        private void dataTreeGridView1_BeforeUpdate(object sender, TreeGridViewLib.BeforeUpdateArgs e)
+        private void dataTreeGridView1_BeforeUpdate(object sender, VELVETRO.BeforeUpdateArgs e)
         {
             switch (e.ColumnName)
             {
@@ -979,7 +979,7 @@ namespace VELVETRO
         /// one that resolves to 0, leaves the previous OA_MacrosID in place. The N prefix keeps
         /// non-ASCII names intact in the literal.
         /// </summary>
-        private void dataTreeGridView1_BeforeStartUpdate(object sender, TreeGridViewLib.BeforeStartUpdateArgs e)
+        private void dataTreeGridView1_BeforeStartUpdate(object sender, VELVETRO.BeforeStartUpdateArgs e)
         {
             switch (e.ColumnName)
             {
@@ -1005,7 +1005,7 @@ namespace VELVETRO
         /// are set up so that a button runs either a macro or a form: a non-empty macro or
         /// menu-text edit clears Form name, and a Form name edit clears Macro.
         /// </summary>
-        private void dataTreeGridView1_AfterUpdate(object sender, TreeGridViewLib.AfterUpdateArgs e)
+        private void dataTreeGridView1_AfterUpdate(object sender, VELVETRO.AfterUpdateArgs e)
         {
             DirtyTracker.IsDirty = true;
             switch (e.ColumnName)
@@ -1040,7 +1040,7 @@ namespace VELVETRO
             dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["IsDurty"] = true;
         }
 
-        private void dataTreeGridView1_AfterDelete(object sender, TreeGridViewLib.AfterDeleteArgs e)
+        private void dataTreeGridView1_AfterDelete(object sender, VELVETRO.AfterDeleteArgs e)
         {
             DirtyTracker.IsDirty = true;
         }
@@ -1076,7 +1076,7 @@ namespace VELVETRO
         /// swap is refused the handler returns at once: the swaps already made stay in the table,
         /// and the grid is neither refreshed nor reselected.
         /// </summary>
-        private void dataTreeGridView1_AfterDragDrop(object sender, TreeGridViewLib.AfterDragDropArgs e)
+        private void dataTreeGridView1_AfterDragDrop(object sender, VELVETRO.AfterDragDropArgs e)
         {
             if (e.GridRowIndexFromMouseDown > e.GridRowIndexOfItemUnderMouseToDrop)
             {
@@ -1237,12 +1237,12 @@ namespace VELVETRO
             dataTreeGridViewShowMacro(strTemp, false, true, false);
         }
 
-        private void dataTreeGridView2_AfterDelete(object sender, TreeGridViewLib.AfterDeleteArgs e)
+        private void dataTreeGridView2_AfterDelete(object sender, VELVETRO.AfterDeleteArgs e)
         {
             DirtyTracker.IsDirty = true;
         }
 
-        private void dataTreeGridView2_AfterDragDrop(object sender, TreeGridViewLib.AfterDragDropArgs e)
+        private void dataTreeGridView2_AfterDragDrop(object sender, VELVETRO.AfterDragDropArgs e)
         {
             if (e.GridRowIndexFromMouseDown > e.GridRowIndexOfItemUnderMouseToDrop)
             {
@@ -1267,7 +1267,7 @@ namespace VELVETRO
             }
         }
 
-        private void dataTreeGridView2_AfterInsert(object sender, TreeGridViewLib.AfterInsertArgs e)
+        private void dataTreeGridView2_AfterInsert(object sender, VELVETRO.AfterInsertArgs e)
         {
             DirtyTracker.IsDirty = true;
             if (ParentFormName == "") ParentFormName = MyORIS_Tools.GetValue("[FormName]", "[OA_TaskMenu]", "[GUID] = '" + EscapeSql(GUID) + "'",
@@ -1313,7 +1313,7 @@ namespace VELVETRO
         /// <summary>
         /// On the print tab only "Run at startup" is blocked; "Is default" stays editable here.
         /// </summary>
-        private void dataTreeGridView2_BeforeUpdate(object sender, TreeGridViewLib.BeforeUpdateArgs e)
+        private void dataTreeGridView2_BeforeUpdate(object sender, VELVETRO.BeforeUpdateArgs e)
         {
             switch (e.ColumnName)
             {
@@ -1327,7 +1327,7 @@ namespace VELVETRO
             }
         }
 
-        private void dataTreeGridView2_BeforeStartUpdate(object sender, TreeGridViewLib.BeforeStartUpdateArgs e)
+        private void dataTreeGridView2_BeforeStartUpdate(object sender, VELVETRO.BeforeStartUpdateArgs e)
         {
             switch (e.ColumnName)
             {
@@ -1348,7 +1348,7 @@ namespace VELVETRO
             }
         }
 
-        private void dataTreeGridView2_AfterUpdate(object sender, TreeGridViewLib.AfterUpdateArgs e)
+        private void dataTreeGridView2_AfterUpdate(object sender, VELVETRO.AfterUpdateArgs e)
         {
             DirtyTracker.IsDirty = true;
             switch (e.ColumnName)
@@ -1383,7 +1383,7 @@ namespace VELVETRO
             dataTreeGridView2.SourceDataTable.Rows[e.RowIndex]["IsDurty"] = true;
         }
 
-        private void dataTreeGridView2_ComboBoxButtonClick(object sender, TreeGridViewLib.ComboBoxButtonEventArgs e)
+        private void dataTreeGridView2_ComboBoxButtonClick(object sender, VELVETRO.ComboBoxButtonEventArgs e)
         {
             switch (e.ColumnName)
             {
@@ -1494,12 +1494,12 @@ namespace VELVETRO
             dataTreeGridViewShowMacro(strTemp, false, false, true);
         }
 
-        private void dataTreeGridView3_AfterDelete(object sender, TreeGridViewLib.AfterDeleteArgs e)
+        private void dataTreeGridView3_AfterDelete(object sender, VELVETRO.AfterDeleteArgs e)
         {
             DirtyTracker.IsDirty = true;
         }
 
-        private void dataTreeGridView3_AfterDragDrop(object sender, TreeGridViewLib.AfterDragDropArgs e)
+        private void dataTreeGridView3_AfterDragDrop(object sender, VELVETRO.AfterDragDropArgs e)
         {
             if (e.GridRowIndexFromMouseDown > e.GridRowIndexOfItemUnderMouseToDrop)
             {
@@ -1528,7 +1528,7 @@ namespace VELVETRO
         /// The same as the tool bar insert handler, with the suffix "_DrillDownButton", the
         /// drill-down icon and macro type 3.
         /// </summary>
-        private void dataTreeGridView3_AfterInsert(object sender, TreeGridViewLib.AfterInsertArgs e)
+        private void dataTreeGridView3_AfterInsert(object sender, VELVETRO.AfterInsertArgs e)
         {
             DirtyTracker.IsDirty = true;
             if (ParentFormName == "") ParentFormName = MyORIS_Tools.GetValue("[FormName]", "[OA_TaskMenu]", "[GUID] = '" + EscapeSql(GUID) + "'",
@@ -1569,7 +1569,7 @@ namespace VELVETRO
             dataTreeGridView3.RefreshGrid();
         }
 
-        private void dataTreeGridView3_BeforeUpdate(object sender, TreeGridViewLib.BeforeUpdateArgs e)
+        private void dataTreeGridView3_BeforeUpdate(object sender, VELVETRO.BeforeUpdateArgs e)
         {
             switch (e.ColumnName)
             {
@@ -1582,7 +1582,7 @@ namespace VELVETRO
             }
         }
 
-        private void dataTreeGridView3_BeforeStartUpdate(object sender, TreeGridViewLib.BeforeStartUpdateArgs e)
+        private void dataTreeGridView3_BeforeStartUpdate(object sender, VELVETRO.BeforeStartUpdateArgs e)
         {
             switch (e.ColumnName)
             {
@@ -1603,7 +1603,7 @@ namespace VELVETRO
             }
         }
 
-        private void dataTreeGridView3_AfterUpdate(object sender, TreeGridViewLib.AfterUpdateArgs e)
+        private void dataTreeGridView3_AfterUpdate(object sender, VELVETRO.AfterUpdateArgs e)
         {
             DirtyTracker.IsDirty = true;
             switch (e.ColumnName)
@@ -1638,7 +1638,7 @@ namespace VELVETRO
             dataTreeGridView3.SourceDataTable.Rows[e.RowIndex]["IsDurty"] = true;
         }
 
-        private void dataTreeGridView3_ComboBoxButtonClick(object sender, TreeGridViewLib.ComboBoxButtonEventArgs e)
+        private void dataTreeGridView3_ComboBoxButtonClick(object sender, VELVETRO.ComboBoxButtonEventArgs e)
         {
             switch (e.ColumnName)
             {
@@ -1771,12 +1771,12 @@ namespace VELVETRO
             dataTreeGridViewShowMacro(strTemp, false, false, false, true);
         }
 
-        private void dataTreeGridView4_AfterDelete(object sender, TreeGridViewLib.AfterDeleteArgs e)
+        private void dataTreeGridView4_AfterDelete(object sender, VELVETRO.AfterDeleteArgs e)
         {
             DirtyTracker.IsDirty = true;
         }
 
-        private void dataTreeGridView4_AfterDragDrop(object sender, TreeGridViewLib.AfterDragDropArgs e)
+        private void dataTreeGridView4_AfterDragDrop(object sender, VELVETRO.AfterDragDropArgs e)
         {
             if (e.GridRowIndexFromMouseDown > e.GridRowIndexOfItemUnderMouseToDrop)
             {
@@ -1805,7 +1805,7 @@ namespace VELVETRO
         /// The same as the tool bar insert handler, with the suffix "_ImportButton", the import
         /// icon and macro type 6.
         /// </summary>
-        private void dataTreeGridView4_AfterInsert(object sender, TreeGridViewLib.AfterInsertArgs e)
+        private void dataTreeGridView4_AfterInsert(object sender, VELVETRO.AfterInsertArgs e)
         {
             DirtyTracker.IsDirty = true;
             if (ParentFormName == "") ParentFormName = MyORIS_Tools.GetValue("[FormName]", "[OA_TaskMenu]", "[GUID] = '" + EscapeSql(GUID) + "'",
@@ -1846,7 +1846,7 @@ namespace VELVETRO
             dataTreeGridView4.RefreshGrid();
         }
 
-        private void dataTreeGridView4_AfterUpdate(object sender, TreeGridViewLib.AfterUpdateArgs e)
+        private void dataTreeGridView4_AfterUpdate(object sender, VELVETRO.AfterUpdateArgs e)
         {
             DirtyTracker.IsDirty = true;
             switch (e.ColumnName)
@@ -1881,7 +1881,7 @@ namespace VELVETRO
             dataTreeGridView4.SourceDataTable.Rows[e.RowIndex]["IsDurty"] = true;
         }
 
-        private void dataTreeGridView4_BeforeStartUpdate(object sender, TreeGridViewLib.BeforeStartUpdateArgs e)
+        private void dataTreeGridView4_BeforeStartUpdate(object sender, VELVETRO.BeforeStartUpdateArgs e)
         {
             switch (e.ColumnName)
             {
@@ -1902,7 +1902,7 @@ namespace VELVETRO
             }
         }
 
-        private void dataTreeGridView4_BeforeUpdate(object sender, TreeGridViewLib.BeforeUpdateArgs e)
+        private void dataTreeGridView4_BeforeUpdate(object sender, VELVETRO.BeforeUpdateArgs e)
         {
             switch (e.ColumnName)
             {
@@ -1915,7 +1915,7 @@ namespace VELVETRO
             }
         }
 
-        private void dataTreeGridView4_ComboBoxButtonClick(object sender, TreeGridViewLib.ComboBoxButtonEventArgs e)
+        private void dataTreeGridView4_ComboBoxButtonClick(object sender, VELVETRO.ComboBoxButtonEventArgs e)
         {
             switch (e.ColumnName)
             {

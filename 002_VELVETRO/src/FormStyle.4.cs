@@ -4,13 +4,9 @@ using System.IO;
 using System.Drawing;
 using System.Drawing.Text;
 using System.Drawing.Design;
-using OA_UIClass;
 using OA_BusinessObject;
-using OA_BusinessObject.Common;
-using OA_BusinessObject.StandartData;
 using DevExpress.XtraPrinting.DataNodes;
 using GalmeBex;
-using GalmeBex.MyClass;
 using OA_InterfaceTools;
 
 namespace VELVETRO

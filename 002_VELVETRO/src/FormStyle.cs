@@ -1,5 +1,4 @@
 using GalmeBex;
-using OA_UC_LIB;
 using System;
 using System.Data;
 using System.Drawing;

@@ -1,5 +1,4 @@
 using OA_BusinessObject;
-using GalmeBex.NetwTrans;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

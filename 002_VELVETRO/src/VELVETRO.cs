@@ -107,7 +107,6 @@ namespace VELVETRO
     public delegate void BeforeStartUpdateEventHandler(object sender, BeforeStartUpdateArgs e);
     public delegate void BeforeUpdateEventHandler(object sender, BeforeUpdateArgs e);
     public delegate void CalculatorCloseEventHandler(object sender, CalculatorCloseArgs e);
-    public delegate void ClassQuickSearchSucceedEventHandler(object sender, ClassQuickSearchSucceededArgs e);
     public delegate void ComboBoxButtonEventHandler(object sender, ComboBoxButtonEventArgs e);
     public delegate void ComboButtonButtonEventHandler(object sender, ComboButtonButtonEventArgs e);
     public delegate void ComboButtonListChooseEventHandler(object sender, ComboButtonListChooseEventArgs e);
@@ -119,15 +118,12 @@ namespace VELVETRO
     /// public names; renaming them breaks every subscriber.
     /// </summary>
     public delegate void ExportToExcellEventHandler(object sender, ExportToExcellArgs e);
-    public delegate void GetGridFindResultEventHandler(object sender, GetGridFindResultEventArgs e);
     public delegate void GetOptionsUpdateEventHandler(object sender, GetOptionsUpdateEventArgs e);
     public delegate void GetViewBrowsIDEventHandler(object sender, GetViewBrowsIDEventArgs e);
     public delegate void ImporFormOKClickEventHandler(object sender, ImporFormOKClickArgs e);
     public delegate void ImportOkClickedEventHandler(object sender, ImportOkClickedEventArgs e);
     public delegate void MisceleniousButtonClickEventHandler(object sender, MisceleniousButtonClickArgs e);
     public delegate void OUCButtonEventHandler(object sender, OUCButtonEventArgs e);
-    public delegate void OUCCDPCCBeforeEventHandler(object sender, OUCCDPCCBeforeEventArgs e);
-    public delegate void OUCCDPCCEventHandler(object sender, OUCCDPCCEventArgs e);
     public delegate void OUCCheckBoxEventHandler(object sender, OUCCheckBoxEventArgs e);
     public delegate void OUCCheckBoxPromptEventHandler(object sender, OUCCheckBoxPromptEventArgs e);
     public delegate void OUCComboBoxEventHandler(object sender, OUCComboBoxEventArgs e);
@@ -135,7 +131,6 @@ namespace VELVETRO
     public delegate void OUCComboButtonEventHandler(object sender, OUCComboButtonEventArgs e);
     public delegate void OUCDateTimePickerEventHandler(object sender, OUCDateTimePickerEventArgs e);
     public delegate void OUCDocumentPickerEventHandler(object sender, OUCDocumentPickerEventArgs e);
-    public delegate void OUCImagePickerEventHandler(object sender, OUCImagePickerEventArgs e);
 
     public delegate void OUCNumericTextBoxEventHandler(object sender, OUCNumericTextBoxEventArgs e);
     public delegate void OUCRadioButtonPromptEventHandler(object sender, OUCRadioButtonPromptEventArgs e);

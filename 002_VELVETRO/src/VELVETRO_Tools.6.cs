@@ -309,7 +309,7 @@ namespace VELVETRO
         /// The table must already have a "SequenceNumber" column, which CreateFieldDescriptionTable
         /// does not add. Numbers are zero-based and follow row order.
         /// </summary>
-        public void ReAssignSequenceNumber(DataTable FieldDescription, Custom_Controls_in_CS.DataTreeGridView dataTreeGridView1)
+        public void ReAssignSequenceNumber(DataTable FieldDescription, DataTreeGridView dataTreeGridView1)
         {
             for (int vi = 0; vi < FieldDescription.Rows.Count; vi++)
             {
