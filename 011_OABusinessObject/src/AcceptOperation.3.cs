@@ -219,7 +219,7 @@ namespace OA_BusinessObject
 
 			InvoiceExpensesItemsView.ColumnChanging += new System.Data.DataColumnChangeEventHandler(OnInvoiceExpensesColumnChanging);
 
-			if (UpdateAction != ActionTypeENUM.ActionType_New && DataTable_.Rows.Count == 0)
+			if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
 			{
 				if (!pIgnoreError)
                              ActiveDatabase.ErrorAdd(51051,"", 
@@ -397,7 +397,7 @@ namespace OA_BusinessObject
 			RS_TaxDocument_Number = "";
 
 			this._ID = 0;
-			UpdateAction = ActionTypeENUM.ActionType_New;
+			UpdateAction = ActionTypeENUM.ActionType_Insert;
 			
 			ClearIDs(ItemsView, "OA_ManagerialEntriesID");
 			ClearIDs(ItemsDataTable, "OA_ManagerialEntriesID");
@@ -417,7 +417,7 @@ namespace OA_BusinessObject
 		{
 			this.MyOwner.Get(ActiveDatabase, true);
 
-			if (UpdateAction == ActionTypeENUM.ActionType_New)
+			if (UpdateAction == ActionTypeENUM.ActionType_Insert)
 				this._ID = 0;
 			
 			_DocumentDate = MyTools.GetServerDateTime(ActiveDatabase).Date;

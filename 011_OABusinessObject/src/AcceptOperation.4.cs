@@ -19,7 +19,7 @@ namespace OA_BusinessObject
             // ActiveDatabase.oTrans or oCeTrans.
             BOTransaction.AddNew(ActiveDatabase, false);
 
-            UpdateAction = ActionTypeENUM.NoAction;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
 
 

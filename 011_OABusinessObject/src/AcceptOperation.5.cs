@@ -416,7 +416,7 @@ namespace OA_BusinessObject
 				{
 						_ID = pID;
 						ActiveDatabase = pActiveDataBase;
-						if (!GetProperties(ActionTypeENUM.Delete, true, pIgnoreError)) { return false; }
+						if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError)) { return false; }
 						return RealDelete();
 				}
 
@@ -426,7 +426,7 @@ namespace OA_BusinessObject
 				/// </summary>
 				private bool RealDelete()
 				{
-						UpdateAction = ActionTypeENUM.Delete;
+						UpdateAction = ActionTypeENUM.ActionType_Delete;
 						if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName,
 								TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
 						{ return false; }
@@ -507,12 +507,12 @@ namespace OA_BusinessObject
 						// example, at a count of exactly 200 an update passes but an insert fails.
 						if (ActiveDatabase.EvaluationCopy)
 						{
-								if (UpdateAction != ActionTypeENUM.Delete)
+								if (UpdateAction != ActionTypeENUM.ActionType_Delete)
 								{
 										string sCount = MyDORVOTRO_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0", ActiveDatabase.DBCeConnection,
 										   ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
-										if ((UpdateAction == ActionTypeENUM.Insert && MyDORVOTRO_Tools.GetIntValue(sCount) >= 200) ||
-												(UpdateAction == ActionTypeENUM.Update && MyDORVOTRO_Tools.GetIntValue(sCount) > 200))
+										if ((UpdateAction == ActionTypeENUM.ActionType_Insert && MyDORVOTRO_Tools.GetIntValue(sCount) >= 200) ||
+												(UpdateAction == ActionTypeENUM.ActionType_Update && MyDORVOTRO_Tools.GetIntValue(sCount) > 200))
 										{
 												ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of transactions allowed.</T> (200)",
 														"", ErrorTypeENUM.ErrorType_Permission,

@@ -217,7 +217,7 @@ namespace OA_BusinessObject
                 DateTime oldValue = _DocumentDate;
 
                 // Ha létrehozás, akkor ha év változott, akkor a számot újrapróbálja
-                if (UpdateAction == ActionTypeENUM.ActionType_Create)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 {
                     // _DocumentDate still holds the previous date here, so this compares the old
                     // year with the new one; moving the assignment above this block would stop

@@ -340,19 +340,19 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDataBase;
             this.AccountNumber = pAccountNumber;
-            return(GetProperties(ActionTypeENUM.Update, false, pIgnoreError));
+            return(GetProperties(ActionTypeENUM.ActionType_Update, false, pIgnoreError));
         }
         public bool Get(int pOA_AccountsID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             this._ID = pOA_AccountsID;
             ActiveDatabase = pActiveDataBase;
-            return (GetProperties(ActionTypeENUM.Update, true, pIgnoreError));
+            return (GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError));
         }
         public bool GetByID(int pOA_AccountsID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             this._ID = pOA_AccountsID;
             ActiveDatabase = pActiveDataBase;
-            return (GetProperties(ActionTypeENUM.Update, true, pIgnoreError));
+            return (GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError));
         }
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool GetValueByID, bool pIgnoreError = true)
         {
@@ -442,7 +442,7 @@ namespace OA_BusinessObject
             DataTable_ = WorkingDataTable[0];
             ParentDataTable_ = WorkingDataTable[1];
             // Only AddNew accepts an empty result, because a new record has no stored row yet.
-            if (UpdateAction != ActionTypeENUM.AddNew)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert)
             {
                 if (DataTable_.Rows.Count == 0)
                 {
@@ -574,7 +574,7 @@ namespace OA_BusinessObject
         {
             
             // Set update action
-            this.UpdateAction = ActionTypeENUM.AddNew;
+            this.UpdateAction = ActionTypeENUM.ActionType_Insert;
             // Clear class properties------------------------------
             ClearPublicVariablesByParent(GetAccountInfoByID);
             // Select section
@@ -1080,7 +1080,7 @@ namespace OA_BusinessObject
         {
             AccountNumber = pAccountNumber;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.DeleteRecord, false, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, false, pIgnoreError))
             {
                 return (false);
             }
@@ -1091,7 +1091,7 @@ namespace OA_BusinessObject
         {
             _ID = pOA_AccountsID;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.DeleteRecord, true, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
             {
                 return (false);
             }
@@ -1099,7 +1099,7 @@ namespace OA_BusinessObject
         }
         private bool RealDelete()
         {
-            this.UpdateAction = ActionTypeENUM.DeleteRecord;
+            this.UpdateAction = ActionTypeENUM.ActionType_Delete;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {
                 return (false);
@@ -1365,7 +1365,7 @@ namespace OA_BusinessObject
                 return (false);
             }
             // The progeny check applies only to updates, because a new record has no descendants.
-            if (UpdateAction == ActionTypeENUM.Update) // If account parent is in account progeny
+            if (UpdateAction == ActionTypeENUM.ActionType_Update) // If account parent is in account progeny
             {
                 if (!CheckParentInProgeny())
                 {
@@ -1373,7 +1373,7 @@ namespace OA_BusinessObject
                 }
             }
             // The check for an existing item or debitor/creditor link runs only when adding.
-            if (UpdateAction == ActionTypeENUM.AddNew) // If item or debitor creditor exists and has no account under this parent
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert) // If item or debitor creditor exists and has no account under this parent
             {
                 if (!CheckIemOrDebCredExistance())
                 {
@@ -1542,10 +1542,10 @@ namespace OA_BusinessObject
             string TSQLCommand = "SELECT [Account],[OA_AccountsID],[Name],[Category] FROM [OA_Accounts] ";
             switch (UpdateAction)
             {
-                case ActionTypeENUM.AddNew:
+                case ActionTypeENUM.ActionType_Insert:
                     TSQLCommand += "WHERE Account=N'" + AccountNumber.Trim().Replace("'", "''") + "'";
                     break;
-                case ActionTypeENUM.Update:
+                case ActionTypeENUM.ActionType_Update:
                     // On update the record itself is excluded, so keeping an unchanged number is
                     // not reported as a duplicate.
                     TSQLCommand += "WHERE OA_AccountsID <> " + _ID + " AND Account =N'" + AccountNumber.Trim().Replace("'", "''") + "'";
@@ -1572,7 +1572,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool CheckChangeCategory()
         {
-            if (UpdateAction != ActionTypeENUM.Update)
+            if (UpdateAction != ActionTypeENUM.ActionType_Update)
             {
                 return true;
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using GalmeBex;
-using GalmeBex.Translate;
 
 namespace OA_BusinessObject
 {
@@ -696,7 +695,7 @@ namespace OA_BusinessObject
 
                     // The second equivalent is checked only under a two-currency licence, so with
                     // other licences a row whose only nonzero value is equivalent2 counts as zero.
-                    if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.LicenseCurrencyType_2Currency)
+                    if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
                     {
                         if (MyORIS_Tools.GetDoubleValue(Dr["Debit equivalent2"].ToString()) != 0)
                             return true;
@@ -725,7 +724,7 @@ namespace OA_BusinessObject
                 if (MyORIS_Tools.GetDoubleValue(Dr["Equivalent"].ToString()) != 0)
                     return true;
 
-                if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.LicenseCurrencyType_2Currency)
+                if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
                   if (MyORIS_Tools.GetDoubleValue(Dr["Equivalent2"].ToString()) != 0)
                     return true;
               }

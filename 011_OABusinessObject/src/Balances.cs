@@ -511,7 +511,7 @@ namespace OA_BusinessObject
                 string LocalSQLString = "SELECT "
                         +((MyDORVOTRO_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs)!="") && (pDPCCstruct.CurrenciesIDs!="-1") && (pDPCCstruct.CurrenciesIDs!="0") ? "SUM(E.Amount) AS Amount," : "0 AS Amount,")
                         +"SUM(E.Equivalent) AS Equivalent,"
-                        +(ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Currency_and_Equivalents ? "SUM(E.Equivalent2) AS Equivalent2," : "0 AS Equivalent2,")
+                        +(ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency ? "SUM(E.Equivalent2) AS Equivalent2," : "0 AS Equivalent2,")
                         + "SUM(E.Stock) AS Stock "
                         + ",[E].[OA_AccountsID] AS [OA_AccountsID]"
                         + " FROM [OA_Accounts] AS [A] RIGHT JOIN "
@@ -572,7 +572,7 @@ namespace OA_BusinessObject
                 ConstrucFROM_And_WHERE("[E].[Equivalent]<0", pDPCCstruct, ConstructByParent,
                                                 AllCombineParenIDs, IsLastBalance) +
                                         " UNION ";
-          if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Currency_and_Equivalents)
+          if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
                 {
                         LocalSQLString +=    "SELECT 0 AS DebitAmount,0 AS CreditAmount,0 AS DebitEquivalent,0 AS CreditEquivalent,SUM([E].[Equivalent2]) AS DebitEquivalent2,0 AS CreditEquivalent2,0 AS DebitStock,0 AS CreditStock " +
        ConstrucFROM_And_WHERE("[E].[Equivalent2]>0", pDPCCstruct, ConstructByParent,
@@ -959,7 +959,7 @@ namespace OA_BusinessObject
                                         return true;
                                 if (MyDORVOTRO_Tools.GetDoubleValue(Dr["Credit equivalent"].ToString()) != 0)
                                         return true;
-                                if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Currency_and_Equivalents)
+                                if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
                                 {
                                         if (MyDORVOTRO_Tools.GetDoubleValue(Dr["Debit equivalent2"].ToString()) != 0)
                                                 return true;

@@ -6,7 +6,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.SqlServerCe;
 using GalmeBex;
-using static GalmeBex.ORIS_Tools;
+using static GalmeBex.DORVOTRO_Tools;
 
 namespace OA_BusinessObject
 {
@@ -155,7 +155,7 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            return GetProperties(ActionTypeENUM.Action_ReadOnly, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
@@ -163,7 +163,7 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            return GetProperties(ActionTypeENUM.Action_ReadOnly, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
         }
 
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool pIgnoreError = true)
@@ -200,7 +200,7 @@ namespace OA_BusinessObject
 
             DataTable_ = WorkingDataTable[0];
 
-            if (UpdateAction != ActionTypeENUM.Action_New && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                     ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + _ID, "", ErrorTypeENUM.ErrorType_Error,
@@ -228,7 +228,7 @@ namespace OA_BusinessObject
 
         private void ClearPublicVariables()
         {
-            if (UpdateAction == ActionTypeENUM.Action_New)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 _ID = 0;
 
             Code = "";
@@ -239,7 +239,7 @@ namespace OA_BusinessObject
         private bool PrepareNewProperties(bool GetByID)
         {
             // uj esetben tisztitjuk a global valtozokat
-            UpdateAction = ActionTypeENUM.Action_New;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables();
 
@@ -315,7 +315,7 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            if (!GetProperties(ActionTypeENUM.Action_Delete, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, pIgnoreError))
                 return false;
 
             return RealDelete();
@@ -323,7 +323,7 @@ namespace OA_BusinessObject
 
         private bool RealDelete()
         {
-            UpdateAction = ActionTypeENUM.Action_Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
                 return false;

@@ -365,7 +365,7 @@ namespace OA_BusinessObject
                 // New documents are renumbered only when the year changes, because the number
                 // sequence restarts every year. The comparison uses the old _DocumentDate, so
                 // _DocumentDate must be assigned after this block.
-                if (UpdateAction == ActionTypeENUM.Insert)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 {
                     if (_DocumentDate.Year != value.Year)
                     {
@@ -1038,7 +1038,7 @@ namespace OA_BusinessObject
         {            
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.SelectHeder,true,pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update,true,pIgnoreError);
         }
         /// <summary>
         /// Создает экземпляр объекта и заполняет его характеристики найденные по идентификатору
@@ -1051,7 +1051,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.SelectHeder,true,pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update,true,pIgnoreError);
         }
         #region Полевые операции
         /// <summary>
@@ -1117,7 +1117,7 @@ namespace OA_BusinessObject
             DataTable_ = WorkingDataTable[0];
             // For a new document an empty row set is expected. Every other action requires the
             // record to exist, and logs the failure only when pIgnoreError is false.
-            if (UpdateAction != ActionTypeENUM.Insert)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert)
             {
                 if (DataTable_.Rows.Count == 0)
                 {
@@ -1215,7 +1215,7 @@ namespace OA_BusinessObject
         {            
             ActiveDatabase = pActiveDataBase;
             _ID = pID;
-            if (!GetProperties(ActionTypeENUM.SelectHeder, false))
+            if (!GetProperties(ActionTypeENUM.ActionType_Update, false))
             {                
                 return false;
             }
@@ -1237,7 +1237,7 @@ namespace OA_BusinessObject
             _DocumentalConfirm = false;
             // Insert is set last, so that the DocumentNumber setter above runs without the year
             // comparison against the old date.
-            UpdateAction = ActionTypeENUM.Insert;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             return true;
         }
         /// <summary>
@@ -1246,7 +1246,7 @@ namespace OA_BusinessObject
         /// </summary>
         private void ClearPublicVariables()
         {
-            if (UpdateAction == ActionTypeENUM.Insert)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 _ID = 0;
             }
@@ -1312,7 +1312,7 @@ namespace OA_BusinessObject
             // A new document starts a new transaction and sets Insert before clearing, so the ID
             // is zeroed.
             BOTransaction.AddNew(ActiveDatabase,false);
-            UpdateAction = ActionTypeENUM.Insert;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables();
             MyOwner.Get(ActiveDatabase, true);
             // The payer is the company itself. Its name is looked up from the owner code.
@@ -1668,11 +1668,11 @@ namespace OA_BusinessObject
             }
            // Permissions and property checks run before the database transaction is opened, so a
            // refusal never leaves a transaction open.
-           if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.Update, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
+           if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Update, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {
                 return false;
             }
-            if (!CheckProperties(ActionTypeENUM.Update))
+            if (!CheckProperties(ActionTypeENUM.ActionType_Update))
             {
                 return false;
             }
@@ -1718,7 +1718,7 @@ namespace OA_BusinessObject
             ActiveDatabase = pActiveDataBase;
             // The transaction object is not loaded here, because RealDelete deletes it by ID
             // through BOTransaction.Delete.
-            if (!GetProperties(ActionTypeENUM.Delete, false, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, false, pIgnoreError))
             {                
                 return false;
             }
@@ -1732,7 +1732,7 @@ namespace OA_BusinessObject
         {
             // The action is set to Delete before the permission check, because IsActionEnable is
             // asked about this action.
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {                
                 return false;
@@ -1790,18 +1790,18 @@ namespace OA_BusinessObject
             if (ActiveDatabase.EvaluationCopy)
             {
                 // Deleting is never limited, so the count is only read for other actions.
-                if (UpdateAction != ActionTypeENUM.Delete)
+                if (UpdateAction != ActionTypeENUM.ActionType_Delete)
                 {
                     string Cnt = MyDORVOTRO_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                     // In an evaluation copy, a new transaction is refused once 200
                     // non-start-balance transactions exist, but editing is refused only above 200.
                     // With exactly 200 rows, inserting fails and updating still works.
-                    if ((UpdateAction == ActionTypeENUM.Insert) && (MyDORVOTRO_Tools.GetIntValue(Cnt) >= 200))
+                    if ((UpdateAction == ActionTypeENUM.ActionType_Insert) && (MyDORVOTRO_Tools.GetIntValue(Cnt) >= 200))
                     {
                         ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of transactions allowed.</T> (200)", "", ErrorTypeENUM.ErrorType_Permission, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckProperties", "JaldaDor", 0);
                         return false;
                     }
-                    if (((UpdateAction == ActionTypeENUM.Update)) && (MyDORVOTRO_Tools.GetIntValue(Cnt) > 200))
+                    if (((UpdateAction == ActionTypeENUM.ActionType_Update)) && (MyDORVOTRO_Tools.GetIntValue(Cnt) > 200))
                     {
                         ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of transactions allowed.</T> (200)", "", ErrorTypeENUM.ErrorType_Permission, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckProperties", "JaldaDor", 0);
                         return false;

@@ -217,7 +217,7 @@ namespace OA_BusinessObject
 			_ID = pID;
 			ActiveDatabase = pActiveDataBase;
 
-			return GetProperties(ActionTypeENUM.Read, pIgnoreError);
+			return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
 		}
 
 		public Boolean GetByID(int pID, DataBase pActiveDataBase, Boolean pIgnoreError = true)
@@ -225,7 +225,7 @@ namespace OA_BusinessObject
 			_ID = pID;
 			ActiveDatabase = pActiveDataBase;
 
-			return GetProperties(ActionTypeENUM.Read, pIgnoreError);
+			return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
 		}
 
 		///Private
@@ -278,7 +278,7 @@ namespace OA_BusinessObject
 			// check because PrepareNewProperties does not call GetProperties. With pIgnoreError
 			// true the missing row is reported only through the false return, not through
 			// ErrorAdd.
-			if ((UpdateAction != ActionTypeENUM.UnknownOrInvalid) && (DataTable_.Rows.Count == 0))
+			if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count == 0))
 			{
 				if (!pIgnoreError)
 				{
@@ -305,7 +305,7 @@ namespace OA_BusinessObject
 		private void ClearPublicVariables()
 		{
 			///Clear
-			if (UpdateAction == ActionTypeENUM.UnknownOrInvalid) //This is because this function is called by other functions
+			if (UpdateAction == ActionTypeENUM.ActionType_Insert) //This is because this function is called by other functions
 			{
 				///DB members
 				_ID = 0;
@@ -320,7 +320,7 @@ namespace OA_BusinessObject
 		{
 			// UnknownOrInvalid marks an insert. It also makes ClearPublicVariables reset _ID to 0,
 			// so a later Update cannot overwrite the record loaded earlier.
-			UpdateAction = ActionTypeENUM.UnknownOrInvalid;
+			UpdateAction = ActionTypeENUM.ActionType_Insert;
 
 			///Clear
 			ClearPublicVariables();
@@ -410,7 +410,7 @@ namespace OA_BusinessObject
 
 			// The row is loaded first, so the permission check and the action log both see the
 			// record's current values before it is deleted.
-			if (!GetProperties(ActionTypeENUM.Delete, pIgnoreError))
+			if (!GetProperties(ActionTypeENUM.ActionType_Delete, pIgnoreError))
 			{
 				return false;
 			}
@@ -423,7 +423,7 @@ namespace OA_BusinessObject
         {
 			// UpdateAction is set again here so RealDelete does not rely on whatever state
 			// GetProperties left behind.
-			UpdateAction = ActionTypeENUM.Delete;
+			UpdateAction = ActionTypeENUM.ActionType_Delete;
 
 			//Check permissions
 			if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))

@@ -269,7 +269,7 @@ namespace OA_BusinessObject
             ActiveDatabase = pActiveDataBase;
             // Loading with the update action means a later Update call saves changes to this
             // record instead of inserting a new one.
-            return GetProperties(ActionTypeENUM.ConstValue_DB_UPDATE, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
         }
 
         /// <summary>
@@ -283,7 +283,7 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
             // Same behavior as Get; both load the record for updating.
-            return GetProperties(ActionTypeENUM.ConstValue_DB_UPDATE, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
         }
 
         private bool GetProperties(ActionTypeENUM pUpdateAction,
@@ -326,7 +326,7 @@ namespace OA_BusinessObject
 
             // A new record is allowed to have no row. For a read, update or delete, a missing row
             // is a failure, and it is logged only when pIgnoreError is false.
-            if (UpdateAction != ActionTypeENUM.ConstValue_DB_INSERT && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -357,7 +357,7 @@ namespace OA_BusinessObject
         {
             // Only an insert resets the ID. A read or delete keeps the _ID set by the caller,
             // because the WHERE clause built next depends on it.
-            if (UpdateAction == ActionTypeENUM.ConstValue_DB_INSERT)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 _ID = 0;
             }
@@ -367,7 +367,7 @@ namespace OA_BusinessObject
 
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.ConstValue_DB_INSERT;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables();
 
             // Único elemento
@@ -472,7 +472,7 @@ namespace OA_BusinessObject
             ActiveDatabase = pActiveDataBase;
             // Loading first makes sure the record exists and is readable, and it fills DataTable_,
             // which the permission check in RealDelete receives.
-            if (!GetProperties(ActionTypeENUM.ConstValue_DB_DELETE, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, pIgnoreError))
             {
                 return false;
             }
@@ -484,7 +484,7 @@ namespace OA_BusinessObject
         {
             // The action is set again here so that RealDelete always checks delete permission and
             // saves with the delete action code.
-            UpdateAction = ActionTypeENUM.ConstValue_DB_DELETE;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             // Check Security
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {

@@ -243,7 +243,7 @@ namespace OA_BusinessObject
             DataTable_ = WorkingDataTable[0];
             // An empty result is a failure for Get and Delete, but not for New, where no row is
             // expected. Error 51051 is logged only when the caller asks for errors.
-            if (UpdateAction != ActionTypeENUM.ActionType_New && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -298,7 +298,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.ActionType_New;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
 
             #region Get table structure
@@ -308,7 +308,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabase[0].ID_FieldName = IDFieldName;
             MySaveDataToDatabase[0].WHERE_String = "WHERE " + IDFieldName + " = 0";
             MySaveDataToDatabase[0].ViewForPermission = ViewName;
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_New,
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Insert,
                                              MySaveDataToDatabase, WorkingDataTable,
                                                 ActiveDatabase.DBCeConnection,
                                                 ActiveDatabase.oCeTrans,

@@ -306,7 +306,7 @@ namespace OA_BusinessObject
       DataTable_ = WorkingDataTable[0];
       // A missing record is an error only outside New mode; error 51051 is recorded only when
       // pIgnoreError is false.
-      if ((UpdateAction != GalmeBex.ActionTypeENUM.ActionType_New) && DataTable_.Rows.Count == 0)
+      if ((UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Insert) && DataTable_.Rows.Count == 0)
       {
         if (!pIgnoreError) {ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + _ID, "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),GetType().Name, "GetProperties", "JaldaDor");}
         return false;
@@ -354,7 +354,7 @@ namespace OA_BusinessObject
 
     private Boolean PrepareNewProperties(Boolean GetByID)
     {
-      this.UpdateAction = GalmeBex.ActionTypeENUM.ActionType_New;
+      this.UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
       ClearPublicVariables(GetByID);
       MySaveDataToDatabase = new GalmeBex.DORVOTRO_Tools.SaveDataToDatabasestruct[1];
       WorkingDataTable = new DataTable[1];

@@ -305,7 +305,7 @@ namespace OA_BusinessObject
         {
             Name = pName;
             ActiveDatabase = pActiveDataBase;
-            return this.GetProperties(ActionTypeENUM.Update, pIgnoreError);
+            return this.GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
         }
         /// <summary>
         /// Same as GetByID. Both load by id.
@@ -314,13 +314,13 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return this.GetProperties(ActionTypeENUM.Update, pIgnoreError, true);
+            return this.GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError, true);
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return this.GetProperties(ActionTypeENUM.Update, pIgnoreError, true);
+            return this.GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError, true);
         }
 
         //----------
@@ -359,13 +359,13 @@ namespace OA_BusinessObject
 
             // If no table row matches, the load fails. Error 51051 is logged only when
             // pIgnoreError is false.
-            if (UpdateAction != ActionTypeENUM.Nothing && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError) ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + _ID, "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
                 return false;
             }
 
-            if (UpdateAction != ActionTypeENUM.Nothing && WorkingDataTable[1].Rows.Count != 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && WorkingDataTable[1].Rows.Count != 0)
             {
                 _ID = MyORIS_Tools.GetIntValue(WorkingDataTable[1].Rows[0][IDFieldName].ToString().Trim());
                 _OA_SourceOfFinancingID = MyORIS_Tools.GetIntValue(WorkingDataTable[1].Rows[0]["OA_SourceOfFinancingID"].ToString().Trim());
@@ -422,7 +422,7 @@ namespace OA_BusinessObject
         private bool PrepareNewProperties(bool GetAccountInfoByID = true)
         {
 
-            UpdateAction = ActionTypeENUM.Nothing;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(true);
 
             MySaveDataToDatabase = new GalmeBex.ORIS_Tools.SaveDataToDatabasestruct[1];
@@ -505,8 +505,8 @@ namespace OA_BusinessObject
             ActiveDatabase = pActiveDataBase;
             // Loading with the Delete action also fails when the row is missing, and this load
             // populates DataTable_ for the permission check.
-            if (!GetProperties(ActionTypeENUM.Delete, pIgnoreError, true)) return false;
-            UpdateAction = ActionTypeENUM.Delete;
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, pIgnoreError, true)) return false;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             // Here the properties are checked before permission, which is the reverse of Update.
             // For Delete only the licence and currency rules apply.
             if (!CheckProperties(UpdateAction)) return false;
@@ -538,20 +538,20 @@ namespace OA_BusinessObject
             }
             // Type_1 and Type_2 allow only the registration currency. Type_3 also allows the
             // second registration currency. Other types allow any currency.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Type_1 || ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Type_2)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency || ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 if (_OA_CurrenciesID != ActiveDatabase.RegisterCurrenciesID)
                 {
-                    ActiveDatabase.ErrorAdd(ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Type_1 ? 51117 : 51193, "", "<T>Only registration currency is allowed.</T>\n" + "<T>Register currency</T> [" + ActiveDatabase.RegisterCurrency + "] <T>Entry currency</T> [" + _Currency + "] ", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CorrectDisbalanceAndCheckProperties", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency ? 51117 : 51193, "", "<T>Only registration currency is allowed.</T>\n" + "<T>Register currency</T> [" + ActiveDatabase.RegisterCurrency + "] <T>Entry currency</T> [" + _Currency + "] ", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CorrectDisbalanceAndCheckProperties", "JaldaDor");
                     return false;
                 }
             }
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Type_3 && _OA_CurrenciesID != ActiveDatabase.RegisterCurrenciesID && _OA_CurrenciesID != ActiveDatabase.RegisterCurrenciesID2)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency && _OA_CurrenciesID != ActiveDatabase.RegisterCurrenciesID && _OA_CurrenciesID != ActiveDatabase.RegisterCurrenciesID2)
             {
                 ActiveDatabase.ErrorAdd(51348, "", "<T>Only registration currency is allowed.</T>\n" + "<T>Register currency</T> [" + ActiveDatabase.RegisterCurrency + "," + ActiveDatabase.RegisterCurrency2 + "] <T>Entry currency</T> [" + _Currency + "] ", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CorrectDisbalanceAndCheckProperties", "JaldaDor");
                 return false;
             }
-            if (UpdateAction != ActionTypeENUM.Delete)
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 if (_OA_SourceOfFinancingID == 0)
                 {
@@ -576,7 +576,7 @@ namespace OA_BusinessObject
 
             // A currency change is refused once any transaction references this budget. Only the
             // first transaction found is reported.
-            if (UpdateAction == ActionTypeENUM.Update && _Previous_OA_CurrenciesID != _OA_CurrenciesID)
+            if (UpdateAction == ActionTypeENUM.ActionType_Update && _Previous_OA_CurrenciesID != _OA_CurrenciesID)
             {
                 int OA_TransactionsID = MyORIS_Tools.GetIntValue(MyORIS_Tools.GetValue("OA_TransactionsID", "OA_Transactions", "OA_BudgetID=" + ID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
                 if (OA_TransactionsID != 0)

@@ -207,7 +207,7 @@ namespace OA_BusinessObject
             if (pDPCCstruct.ShowDiapazon == true)
             {
                 Result = "WHERE [ViewOA_BudgetEntries].[Transaction date]>=" + MyORIS_Tools.SQLDateTime(pDPCCstruct.DiapazonStartDate, ActiveDatabase.isDBCompactEdition) + " AND [ViewOA_BudgetEntries].[Transaction date]<" + MyORIS_Tools.SQLDateTime(pDPCCstruct.DiapazonEndDate, ActiveDatabase.isDBCompactEdition)
-                                                                          + ((ActiveDatabase.LicenseType != LicenseCurrencyTypeENUM.ltLicenseWithoutCurrency &&
+                                                                          + ((ActiveDatabase.LicenseType != LicenseTypeENUM.LicenseTypeENUM_SingleCurrency &&
                                                                               MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "" &&
                                                                               MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "0" &&
                                                                               MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "-1") ? " AND [ViewOA_BudgetEntries].[OA_CurrenciesID] IN (" + SafeIDList(pDPCCstruct.CurrenciesIDs) + ")" : "")

@@ -81,7 +81,7 @@ namespace OA_BusinessObject
                                                  + " AND [OA_Transactions].[OA_TransactionTypesID] IN (SELECT [OA_TransactionTypesID] FROM [OA_TransactionTypes] WHERE [GUID]=N'58840F4F-1719-423E-927E-2B4983ADE94C')";
 
             //Execute Select command
-            if (MyORIS_Tools.ReadDataFromDatabase(-1, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, MyORISData2Save, DTxsdCent2Save, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout) == false)
+            if (MyORIS_Tools.ReadDataFromDatabase(-1, MyORISData2Save, DTxsdCent2Save, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout) == false)
             {
                 // On a read failure EntriesView is left cleared and false is returned. Callers
                 // cannot tell this apart from a validation failure except by the logged error.

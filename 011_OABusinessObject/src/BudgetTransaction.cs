@@ -193,7 +193,7 @@ namespace OA_BusinessObject
             get { return _DocumentDate; }
             set
             {
-                if (UpdateAction == ActionTypeENUM.ENUM_ActionType_NoAction)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 {
                     if (_DocumentDate.Year != value.Year)
                     {
@@ -659,7 +659,7 @@ namespace OA_BusinessObject
 
             ResultString = " WHERE [ViewOA_BudgetTransaction].[Transaction date]>=" + MyORIS_Tools.SQLDateTime(pDPCCstruct.DiapazonStartDate, ActiveDatabase.isDBCompactEdition) + " AND [ViewOA_BudgetTransaction].[Transaction date]<" + MyORIS_Tools.SQLDateTime(pDPCCstruct.DiapazonEndDate, ActiveDatabase.isDBCompactEdition) +
 
-                (ActiveDatabase.LicenseType != LicenseCurrencyTypeENUM.LicenseCurrencyType_Single && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "" && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "0" && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "-1" ? " AND [ViewOA_BudgetTransaction].[OA_CurrenciesID] IN (" + pDPCCstruct.CurrenciesIDs + ")" : "") +
+                (ActiveDatabase.LicenseType != LicenseTypeENUM.LicenseTypeENUM_SingleCurrency && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "" && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "0" && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "-1" ? " AND [ViewOA_BudgetTransaction].[OA_CurrenciesID] IN (" + pDPCCstruct.CurrenciesIDs + ")" : "") +
                 (MyORIS_Tools.GetStringValue(pDPCCstruct.CostCentreIDs) != "" && MyORIS_Tools.GetStringValue(pDPCCstruct.CostCentreIDs) != "0" ? " AND [ViewOA_BudgetTransaction].[OA_CostCentreID] IN (" + pDPCCstruct.CostCentreIDs + ")" : "") +
                 (MyORIS_Tools.GetStringValue(pDPCCstruct.BudgetIDs) != "" && MyORIS_Tools.GetStringValue(pDPCCstruct.BudgetIDs) != "0" ? " AND [ViewOA_BudgetTransaction].[OA_BudgetID] IN (" + pDPCCstruct.BudgetIDs + ")" : "");
 
@@ -684,7 +684,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ENUM_ActionType_Write, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         /// <summary>
         /// Get by id
@@ -693,7 +693,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ENUM_ActionType_Write, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         /// <summary>
@@ -755,7 +755,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabase[3].WHERE_String = "WHERE " + IDFieldName + " = " + _ID;
             MySaveDataToDatabase[3].TableIsNotForUpdate = true;
 
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ENUM_ActionType_Write, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Update, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "GetProperties", "JaldaDor", 0);
                 return false;
@@ -772,7 +772,7 @@ namespace OA_BusinessObject
             EntriesView.RowDeleted += new DataRowChangeEventHandler(OnRowDelete);
             // End events ********************************************
 
-            if (UpdateAction != ActionTypeENUM.ENUM_ActionType_NoAction && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -882,12 +882,12 @@ namespace OA_BusinessObject
             ActiveDatabase = pActiveDataBase;
             _ID = pID;
 
-            if (!GetProperties(ActionTypeENUM.ENUM_ActionType_Write, false))
+            if (!GetProperties(ActionTypeENUM.ActionType_Update, false))
             {
                 return false;
             }
             _ID = 0;
-            UpdateAction = ActionTypeENUM.ENUM_ActionType_NoAction;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearIDs(EntriesView, "OA_ManagerialEntriesID");
 
@@ -910,7 +910,7 @@ namespace OA_BusinessObject
         /// </summary>
         private void ClearPublicVariables()
         {
-            if (UpdateAction == ActionTypeENUM.ENUM_ActionType_NoAction)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 _ID = 0;
             }
@@ -968,7 +968,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.ENUM_ActionType_NoAction;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables();
 
@@ -999,7 +999,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabase[3].WHERE_String = "WHERE OA_ParametersID = 1";
             MySaveDataToDatabase[3].TableIsNotForUpdate = true;
 
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ENUM_ActionType_NoAction, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Insert, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "PrepareNewProperties", "JaldaDor", 0);
                 return false;
@@ -1116,7 +1116,7 @@ namespace OA_BusinessObject
                 DataTable_.Rows[0]["OA_CostCentreID"] = _OA_CostCentreID;
             }
 
-            if (UpdateAction == ActionTypeENUM.ENUM_ActionType_NoAction)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 DataTable_.Rows[0]["OA_UsersID"] = ActiveDatabase.OA_UsersID;
                 DataTable_.Rows[0]["OA_DepartmentsID"] = ActiveDatabase.OA_DepartmentsID;
@@ -1143,7 +1143,7 @@ namespace OA_BusinessObject
             {
                 DataTable_.Rows[0]["LastUpdateDate"] = DBNull.Value;
             }
-            if (UpdateAction == ActionTypeENUM.ENUM_ActionType_NoAction)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 if (ActiveDatabase.SetTransactionCreateAndLastUpdateDateTime)
                 {
@@ -1242,7 +1242,7 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            if (!GetProperties(ActionTypeENUM.ENUM_ActionType_Delete,true,pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete,true,pIgnoreError))
             {
                 return false;
             }
@@ -1253,7 +1253,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool RealDelete()
         {
-            UpdateAction = ActionTypeENUM.ENUM_ActionType_Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {
@@ -1267,7 +1267,7 @@ namespace OA_BusinessObject
 
             MyORIS_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
 
-            if (!MyORIS_Tools.SaveOneToManyDataToDatabase((int)ActionTypeENUM.ENUM_ActionType_Delete, ref _ID, -1, "Code", MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MakeActionLog, ActiveDatabase.OA_UsersID, GetType().Name))
+            if (!MyORIS_Tools.SaveOneToManyDataToDatabase((int)ActionTypeENUM.ActionType_Delete, ref _ID, -1, "Code", MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MakeActionLog, ActiveDatabase.OA_UsersID, GetType().Name))
             {
                 MyORIS_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
 
@@ -1301,7 +1301,7 @@ namespace OA_BusinessObject
             DataTable DataTable_ = EntriesView.Clone();
             bool ReturnBool = true;
 
-            if (UpdateAction == ActionTypeENUM.ENUM_ActionType_NoAction)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 // From delayed to none delayed
                 if (!TransactionDelay)
@@ -1309,7 +1309,7 @@ namespace OA_BusinessObject
                     ReturnBool = MyBudgetTools.CheckAgreementCommitment(ActiveDatabase, DataTable_, _OA_AgreementsID, _OA_BudgetID, _OA_CostCentreID, true);
                 }
             }
-            else if (UpdateAction == ActionTypeENUM.ENUM_ActionType_Write)
+            else if (UpdateAction == ActionTypeENUM.ActionType_Update)
             {
                 // if not delayed - real change
                 if (!PreviousTransactionDelay)
@@ -1346,7 +1346,7 @@ namespace OA_BusinessObject
         {
             bool ReturnBool = true;
 
-            if (UpdateAction == ActionTypeENUM.ENUM_ActionType_NoAction)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 // From delayed to none delayed
                 if (!TransactionDelay)
@@ -1354,7 +1354,7 @@ namespace OA_BusinessObject
                     ReturnBool = MyBudgetResults.CheckResources(ActiveDatabase, OA_BudgetID, _OA_CostCentreID, pTransactionsID, OA_CostUnitIDs, 0);
                 }
             }
-            else if (UpdateAction == ActionTypeENUM.ENUM_ActionType_Write)
+            else if (UpdateAction == ActionTypeENUM.ActionType_Update)
             {
                 // if not delayed - real change
                 if (!PreviousTransactionDelay)
@@ -1394,11 +1394,11 @@ namespace OA_BusinessObject
                 return true;
             }
 
-            if (UpdateAction == ActionTypeENUM.ENUM_ActionType_NoAction)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 return true;
             }
-            else if (UpdateAction == ActionTypeENUM.ENUM_ActionType_Write)
+            else if (UpdateAction == ActionTypeENUM.ActionType_Update)
             {
                 // If there are some changes.
                 // Because after the action "WRITE" in EntriesDataTable exist entires, which are absent in OA_ManagerialEntriesIDs.
@@ -1461,11 +1461,11 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.ENUM_ActionType_Delete)
+            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 string RecCount=MyORIS_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
-                if (UpdateAction == ActionTypeENUM.ENUM_ActionType_NoAction && MyORIS_Tools.GetIntValue(RecCount) >= 200 ||
-                    UpdateAction == ActionTypeENUM.ENUM_ActionType_Write && MyORIS_Tools.GetIntValue(RecCount) > 200)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert && MyORIS_Tools.GetIntValue(RecCount) >= 200 ||
+                    UpdateAction == ActionTypeENUM.ActionType_Update && MyORIS_Tools.GetIntValue(RecCount) > 200)
                 {
                     ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of transactions allowed.</T> (200)", "", ErrorTypeENUM.ErrorType_Permission, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckProperties", "JaldaDor", 0);
                     return false;
@@ -1473,7 +1473,7 @@ namespace OA_BusinessObject
             }
 
             // If there is no changes - there is no reason to check - it is an opportunity to correct mistakes
-            if (UpdateAction == ActionTypeENUM.ENUM_ActionType_Write && TransactionDelay == true && PreviousTransactionDelay == true || UpdateAction != ActionTypeENUM.ENUM_ActionType_Write && TransactionDelay == true)
+            if (UpdateAction == ActionTypeENUM.ActionType_Update && TransactionDelay == true && PreviousTransactionDelay == true || UpdateAction != ActionTypeENUM.ActionType_Update && TransactionDelay == true)
             {
                 // If delayed - there is no reason to check it
                 return true;
@@ -1490,7 +1490,7 @@ namespace OA_BusinessObject
                 }
             }
 
-            if (UpdateAction == ActionTypeENUM.ENUM_ActionType_Write && PreviousTransactionDelay == false && !MyCheckOperationPeriod.CheckDate(PreviouseTransactionDate, ActiveDatabase))
+            if (UpdateAction == ActionTypeENUM.ActionType_Update && PreviousTransactionDelay == false && !MyCheckOperationPeriod.CheckDate(PreviouseTransactionDate, ActiveDatabase))
             {
                 return false;
             }
@@ -1546,7 +1546,7 @@ namespace OA_BusinessObject
             bool ReturnBool = true;
 
             // Check the cost units of the entries
-            if (UpdateAction != ActionTypeENUM.ENUM_ActionType_Delete)
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 MySaveDataToDatabaseCheck = new ORIS_Tools.SaveDataToDatabasestruct[2];
                 WorkingDataTableCheck = new DataTable[2];
@@ -1934,7 +1934,7 @@ namespace OA_BusinessObject
                 EntrieDataRow["Amount"] = EntriesView.Rows[i]["Amount"];
                 EntrieDataRow["SequenceNumber"] = EntriesView.Rows[i]["Sequence number"];
 
-                if (UpdateAction != ActionTypeENUM.ENUM_ActionType_NoAction)
+                if (UpdateAction != ActionTypeENUM.ActionType_Insert)
                 {
                     if (MyORIS_Tools.GetIntValue(EntriesView.Rows[i]["OA_ManagerialEntriesID"].ToString()) != 0)
                     {

@@ -250,20 +250,20 @@ namespace OA_BusinessObject
         {
             _Name = pName;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Update, false, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
         public bool Get(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Update, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Update, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         /// <summary>
@@ -349,7 +349,7 @@ namespace OA_BusinessObject
 
             // Read data from database
             // -----------------------
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.Update, MySaveDataToDatabase, WorkingDataTable,
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Update, MySaveDataToDatabase, WorkingDataTable,
                                     ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand,
@@ -371,7 +371,7 @@ namespace OA_BusinessObject
 
             // For Update and Delete loads, a missing row means failure. Error 51051 is logged only
             // when pIgnoreError is false.
-            if (UpdateAction != ActionTypeENUM.AddNew)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert)
             {
                 if (DataTable_.Rows.Count == 0)
                 {
@@ -422,7 +422,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool PrepareNewProperties(bool GetAccountInfoByID)
         {
-            UpdateAction = ActionTypeENUM.AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(true);
 
             // Main and supporting table names and identificator field
@@ -694,14 +694,14 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            if (!GetProperties(ActionTypeENUM.Delete, true, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
             {
                 return false;
             }
 
             // Already set by GetProperties. It is repeated so the delete does not depend on that
             // call's side effect.
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             // Action execution permission check
             // ---------------------------------

@@ -155,7 +155,7 @@ namespace OA_BusinessObject
             }
             set
             {
-                if (UpdateAction == ActionTypeENUM.atAdd)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 {
                     if (_DocumentDate.Year != value.Year)
                     {
@@ -504,14 +504,14 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.atView, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.atView, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool GetBOTransaction = true, bool pIgnoreError = true)
         {
@@ -549,7 +549,7 @@ namespace OA_BusinessObject
                 return false;
             }
             DataTable_ = WorkingDataTable[0];
-            if ((UpdateAction != ActionTypeENUM.atAdd) && (DataTable_.Rows.Count == 0))
+            if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count == 0))
             {
                 if (!pIgnoreError)
                 {
@@ -615,7 +615,7 @@ namespace OA_BusinessObject
             ActiveDatabase = pActiveDataBase;
 
             _ID = pID;
-            if (!GetProperties(ActionTypeENUM.atView,false))
+            if (!GetProperties(ActionTypeENUM.ActionType_Update,false))
             {
                 return false;
             }
@@ -631,13 +631,13 @@ namespace OA_BusinessObject
             Memorial = 0;
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
             _DocumentalConfirm = false;
-            UpdateAction = ActionTypeENUM.atAdd;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             return true;
         }        
         private void ClearPublicVariables()
         {
-            if (UpdateAction == ActionTypeENUM.atAdd)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 _ID = 0;
             }
@@ -680,7 +680,7 @@ namespace OA_BusinessObject
         private bool PrepareNewProperties()
         {
             BOTransaction.AddNew(ActiveDatabase, false);
-            UpdateAction = ActionTypeENUM.atAdd;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables();
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
 
@@ -725,7 +725,7 @@ namespace OA_BusinessObject
                     if (ParDR["KeyName"].ToString() == "Cash account in other currency") { _CashAccountInOtherCurrency = ParDR["ValueString"].ToString().Trim(); }}
 
                 if (ParDR["KeyName"].ToString() == "Always reflect information in accounting entries after performing a managerial operation") { ReflectInformationInEntries = MyORIS_Tools.GetBooleanValue(ParDR["ValueString"].ToString()); }
-                if ((UpdateAction == ActionTypeENUM.atAdd) && (ParDR["KeyName"].ToString() == "Memorial")) { Memorial = MyORIS_Tools.GetIntValue(ParDR["ValueString"].ToString().Trim()); }
+                if ((UpdateAction == ActionTypeENUM.ActionType_Insert) && (ParDR["KeyName"].ToString() == "Memorial")) { Memorial = MyORIS_Tools.GetIntValue(ParDR["ValueString"].ToString().Trim()); }
             }
 
             
@@ -965,7 +965,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.atDelete,true,pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete,true,pIgnoreError))
             {
                 return false;
             }
@@ -974,7 +974,7 @@ namespace OA_BusinessObject
 
         private bool RealDelete()
         {
-            UpdateAction = ActionTypeENUM.atDelete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {
                 return false;
@@ -1017,10 +1017,10 @@ namespace OA_BusinessObject
             {
                 return false;
             }
-            if (ActiveDatabase.EvaluationCopy && (UpdateAction != ActionTypeENUM.atDelete))
+            if (ActiveDatabase.EvaluationCopy && (UpdateAction != ActionTypeENUM.ActionType_Delete))
             {
                 string CNT = MyORIS_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans).ToString();                
-                if ((((UpdateAction == ActionTypeENUM.atAdd) && (MyORIS_Tools.GetIntValue(CNT) >= 200))) || (((UpdateAction == ActionTypeENUM.atView) && (MyORIS_Tools.GetIntValue(CNT) > 200))) )
+                if ((((UpdateAction == ActionTypeENUM.ActionType_Insert) && (MyORIS_Tools.GetIntValue(CNT) >= 200))) || (((UpdateAction == ActionTypeENUM.ActionType_Update) && (MyORIS_Tools.GetIntValue(CNT) > 200))) )
                 {
                     ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of transactions allowed.</T> (200)", "", ErrorTypeENUM.ErrorType_Permission, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "JaldaDor");
                     return false;

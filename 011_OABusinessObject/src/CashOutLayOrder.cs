@@ -117,7 +117,7 @@ namespace OA_BusinessObject
             get { return _DocumentDate; }
             set
             {
-                if (UpdateAction == ActionTypeENUM.Action_AddNew)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 {
                     // New orders renumber only when the year changes, because numbering restarts
                     // each calendar year. Example: moving a new order from one date in a year to
@@ -410,13 +410,13 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Action_Update,true,pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update,true,pIgnoreError);
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Action_Update,true,pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update,true,pIgnoreError);
         }
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool GetBOTransaction = true, bool pIgnoreError = true)
         {
@@ -456,7 +456,7 @@ namespace OA_BusinessObject
 
             DataTable_ = WorkingDataTable[0];
 
-            if (UpdateAction != ActionTypeENUM.Action_AddNew)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert)
             {
                 if (DataTable_.Rows.Count == 0)
                 {
@@ -528,7 +528,7 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDataBase;
             _ID = pID;
-            if (!GetProperties(ActionTypeENUM.Action_Update, false, true)) return false;
+            if (!GetProperties(ActionTypeENUM.ActionType_Update, false, true)) return false;
             // The copy gets a new BOTransaction, so the entries of the original are not carried
             // over.
             BOTransaction.AddNew(ActiveDatabase, false);
@@ -540,7 +540,7 @@ namespace OA_BusinessObject
             Memorial=0;
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
             _DocumentalConfirm = false;
-            UpdateAction = ActionTypeENUM.Action_AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             return true;
         }
         /////------------------------------------------------ COM VISIBLE <- FUNCTIONS --- End
@@ -550,7 +550,7 @@ namespace OA_BusinessObject
         private void ClearPublicVariables()
         {
             // An update keeps _ID so that reloading reads the same row.
-            if (UpdateAction == ActionTypeENUM.Action_AddNew) _ID = 0;
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert) _ID = 0;
             _DocumentDate = MyTools.GetServerDateTime(ActiveDatabase);
             InitDocumentDate = this._DocumentDate;
             _OA_CashflowCategoriesID = 0;
@@ -594,7 +594,7 @@ namespace OA_BusinessObject
         private bool PrepareNewProperties()
         {
             this.BOTransaction.AddNew(ActiveDatabase,false);
-            UpdateAction = ActionTypeENUM.Action_AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables();
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
             
@@ -646,7 +646,7 @@ namespace OA_BusinessObject
                 }
                 // The default Memorial value applies only to new orders, so a value that is
                 // already saved is not overwritten.
-                if (UpdateAction == ActionTypeENUM.Action_AddNew && dr["KeyName"].ToString() == "Memorial") Memorial = MyDORVOTRO_Tools.GetIntValue(dr["ValueString"].ToString().Trim());
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert && dr["KeyName"].ToString() == "Memorial") Memorial = MyDORVOTRO_Tools.GetIntValue(dr["ValueString"].ToString().Trim());
             }
             if (OmmitAccount)return true;
             
@@ -798,12 +798,12 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            if (!GetProperties(ActionTypeENUM.Action_Delete, true,pIgnoreError)) return false;
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true,pIgnoreError)) return false;
             return RealDelete();
         }
         private bool RealDelete()
         {
-            UpdateAction = ActionTypeENUM.Action_Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_)) return false;
 
             MyDORVOTRO_Tools.DB_BeginTransaction(ref  this.IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
@@ -845,11 +845,11 @@ namespace OA_BusinessObject
             // On an evaluation copy, adding is refused at 200 or more transactions that are not
             // start balances, and updating is refused only above 200. Example: with 200
             // transactions, an edit is allowed but a new order is not.
-            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.Action_Delete)
+            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 string Result_ = MyDORVOTRO_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
-                if ((UpdateAction == ActionTypeENUM.Action_AddNew && MyDORVOTRO_Tools.GetIntValue(Result_) >= 200) || 
-                    (UpdateAction == ActionTypeENUM.Action_Update && MyDORVOTRO_Tools.GetIntValue(Result_) > 200))
+                if ((UpdateAction == ActionTypeENUM.ActionType_Insert && MyDORVOTRO_Tools.GetIntValue(Result_) >= 200) || 
+                    (UpdateAction == ActionTypeENUM.ActionType_Update && MyDORVOTRO_Tools.GetIntValue(Result_) > 200))
                 {
                     ActiveDatabase.ErrorAdd(51205, "","<T>You have reached the maximum number of transactions allowed.</T> (200)", "", ErrorTypeENUM.ErrorType_Permission, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "JaldaDor");
                     return false;

@@ -157,19 +157,19 @@ namespace OA_BusinessObject
         {
             this.Account = pAccount;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Read, false, false, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, false, false, pIgnoreError);
         }
         public Boolean GetByID(int pID, DataBase pActiveDataBase, Boolean pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Read, true, false, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, false, pIgnoreError);
         }
         public Boolean Get(int pOA_AccountsID, DataBase pActiveDataBase, Boolean pIgnoreError = true)
         {
             this.OA_AccountsID = pOA_AccountsID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Read, false, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, false, true, pIgnoreError);
         }
 
        
@@ -198,7 +198,7 @@ namespace OA_BusinessObject
             
             MySaveDataToDatabase[0].ViewForPermission = ViewName;
 
-            if (!MyORIS_Tools.ReadDataFromDatabase(ActionTypeENUM.Read.GetHashCode(), MySaveDataToDatabase, WorkingDataTable,
+            if (!MyORIS_Tools.ReadDataFromDatabase(ActionTypeENUM.ActionType_Update.GetHashCode(), MySaveDataToDatabase, WorkingDataTable,
                                 ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans,
                                 ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
@@ -209,7 +209,7 @@ namespace OA_BusinessObject
 
             DataTable_ = WorkingDataTable[0];
 
-            if (UpdateAction != ActionTypeENUM.AddNew && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                     ActiveDatabase.ErrorAdd(51051, "",
@@ -254,7 +254,7 @@ namespace OA_BusinessObject
         // Clear edition from GUI
         private Boolean PrepareNewProperties(Boolean GetByID)
         {
-            UpdateAction = ActionTypeENUM.AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
             MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[1];
             WorkingDataTable = new DataTable[1];
@@ -326,7 +326,7 @@ namespace OA_BusinessObject
         {
             this._ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.Delete, true, false, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, false, pIgnoreError))
                 return false;
 
             return RealDelete();
@@ -336,14 +336,14 @@ namespace OA_BusinessObject
         {
             this.OA_AccountsID = pOA_AccountsID;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.Delete, false, true, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, false, true, pIgnoreError))
                 return false;
 
             return RealDelete();
         }
         private Boolean RealDelete() { 
 
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             // Does the user have permission 
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))

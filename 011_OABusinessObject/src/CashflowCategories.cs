@@ -139,7 +139,7 @@ namespace OA_BusinessObject
         {
             CashflowAbridgment = pAbridgment;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.ChangeData, false, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
         /// <summary>
         /// Same as GetByID; both load the record by its ID.
@@ -148,13 +148,13 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.ChangeData, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.ChangeData, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         private bool GetProperties(GalmeBex.ActionTypeENUM pUpdateAction, bool GetValueByID, bool pIgnoreError = true)
@@ -203,7 +203,7 @@ namespace OA_BusinessObject
             ParentDataTable_ = WorkingDataTable[1];
             // For edit or delete a missing record is a failure; the error is logged only when
             // pIgnoreError is false, but false is returned either way.
-            if (UpdateAction != GalmeBex.ActionTypeENUM.AddNew && DataTable_.Rows.Count == 0)
+            if (UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                     ActiveDatabase.ErrorAdd(51051, "", (GetValueByID ? IDFieldName + " = " + _ID : "[Abridgment]=N'" + CashflowAbridgment), "",
@@ -272,7 +272,7 @@ namespace OA_BusinessObject
 
         private bool PrepareNewProperties(bool GetAccountInfoByID)
         {
-            UpdateAction = GalmeBex.ActionTypeENUM.AddNew;
+            UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables(GetAccountInfoByID);
 
@@ -378,8 +378,8 @@ namespace OA_BusinessObject
 
             // Loading with RealDelete still requires the record to exist, because that check only
             // skips AddNew.
-            if (!GetProperties(GalmeBex.ActionTypeENUM.RealDelete, true, pIgnoreError)) return false;
-            UpdateAction = GalmeBex.ActionTypeENUM.RealDelete;
+            if (!GetProperties(GalmeBex.ActionTypeENUM.ActionType_Delete, true, pIgnoreError)) return false;
+            UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Delete;
             if (ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_) == false)
                 return false;
             // A category with children cannot be deleted; children must be removed first, so the
@@ -418,7 +418,7 @@ namespace OA_BusinessObject
             // from an earlier load.
             if (ActiveDatabase.IsError()) return false;
 
-            if (UpdateAction != GalmeBex.ActionTypeENUM.RealDelete)
+            if (UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Delete)
             {
                 // Abridgments must be unique; the current ID is excluded so saving an unchanged
                 // record does not collide with itself. For a new record ID is 0.
@@ -435,7 +435,7 @@ namespace OA_BusinessObject
             if (!CheckParent()) return false;
 
             // The descendant check applies only to edits, since a new record has no descendants.
-            if (UpdateAction == GalmeBex.ActionTypeENUM.ChangeData)
+            if (UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update)
                 if (!CheckParentInProgeny()) return false;
 
             return true;
@@ -467,7 +467,7 @@ namespace OA_BusinessObject
                 return false;
             }
             // Check parent Exists or not but not for Delete
-            if (UpdateAction != GalmeBex.ActionTypeENUM.RealDelete && CashflowParentID != 0
+            if (UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Delete && CashflowParentID != 0
                 && MyDORVOTRO_Tools.GetValue(IDFieldName, TableName, IDFieldName + "=" + CashflowParentID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans) == "")
             {
                 ActiveDatabase.ErrorAdd(51001, "", "CashflowParentID=" + CashflowParentID, "", ErrorTypeENUM.ErrorType_Error,

@@ -387,7 +387,7 @@ namespace OA_BusinessObject
                 MySql += " UNION ";
                 MySql += "SELECT CAST(SUM([E].[Equivalent]) AS float)*(-1) AS Amount," + ConstrucFROM_And_WHERE("(([E].[Equivalent]<0 AND [E].[IsReverseEntry]=0) OR ([E].[Equivalent]>0 AND [E].[IsReverseEntry]<>0))", pDPCCstruct, AllCombineParenIDs, false) + "  ";
             }
-            else if (pDPCCstruct.CurrenciesIDs == "-1" && ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.DoubleCurrency)
+            else if (pDPCCstruct.CurrenciesIDs == "-1" && ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
             {
                 MySql += "SELECT SUM([E].[Equivalent2]) AS Amount," + ConstrucFROM_And_WHERE("(([E].[Equivalent2]>0 AND [E].[IsReverseEntry]=0) OR ([E].[Equivalent2]<0 AND [E].[IsReverseEntry]<>0))", pDPCCstruct, AllCombineParenIDs, true); 
                 MySql += " UNION ";

@@ -258,7 +258,7 @@ namespace OA_BusinessObject
             }
             DataTable_ = WorkingDataTable[0];
 
-            if (UpdateAction != ActionTypeENUM.ActionType_AddNew && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (pIgnoreError == false)
                 {
@@ -306,7 +306,7 @@ namespace OA_BusinessObject
         #region PrepareNewProperties
         private Boolean PrepareNewProperties(Boolean GetByID)
         {
-            UpdateAction = ActionTypeENUM.ActionType_AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables(GetByID);
             

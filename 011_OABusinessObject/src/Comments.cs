@@ -169,14 +169,14 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_UpdateExisting, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_UpdateExisting, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
         }
 
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool pIgnoreError = true)
@@ -208,7 +208,7 @@ namespace OA_BusinessObject
 
             DataTable_ = WorkingDataTable[0];
 
-            if (UpdateAction != ActionTypeENUM.ActionType_AddNew && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                     ActiveDatabase.ErrorAdd(51051, "",
@@ -233,7 +233,7 @@ namespace OA_BusinessObject
 
         private void ClearPublicVariables()
         {
-            if (UpdateAction == ActionTypeENUM.ActionType_AddNew)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 _ID = 0;
 
             Comment = "";
@@ -241,7 +241,7 @@ namespace OA_BusinessObject
 
         private bool PrepareNewProperties(bool GetAccountInfoByID)
         {
-            UpdateAction = ActionTypeENUM.ActionType_AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables();
 
             MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[1];

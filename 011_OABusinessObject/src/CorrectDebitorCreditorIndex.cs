@@ -96,7 +96,7 @@ namespace OA_BusinessObject
                 _dorvotro_Tools.RunSQLCommand("DELETE FROM [OA_DebitorCreditor] WHERE [OA_DebitorCreditorID] IN (SELECT [OA_DebitorCreditorID] FROM OA_DebitorCreditor WHERE [Code] IN (SELECT [Code] FROM OA_DebitorCreditor WHERE OA_DebitorCreditorID = " + duplicateIDRows.Key + ") AND OA_DebitorCreditorID <> " + duplicateIDRows.Key + ")",
                     _activeDatabase.DBCeConnection,
                     _activeDatabase.DBConnection,
-                    _activeDatabase.CommandTimeout);
+                    _activeDatabase.CommandTimeout, false, _activeDatabase.oCeTrans, _activeDatabase.oTrans);
                 if (_dorvotro_Tools.ErrorNumber != 0)
                 {
                     return false;
@@ -112,7 +112,7 @@ namespace OA_BusinessObject
                 _dorvotro_Tools.RunSQLCommand("UPDATE [" + tableName + "] SET [" + fieldName + "] = " + duplicateIDRows.Key + " WHERE [" + fieldName + "] IN (SELECT [OA_DebitorCreditorID] FROM OA_DebitorCreditor WHERE [Code] IN (SELECT [Code] FROM OA_DebitorCreditor WHERE OA_DebitorCreditorID = " + duplicateIDRows.Key + "))",
                     _activeDatabase.DBCeConnection,
                     _activeDatabase.DBConnection,
-                    _activeDatabase.CommandTimeout);
+                    _activeDatabase.CommandTimeout, false, _activeDatabase.oCeTrans, _activeDatabase.oTrans);
                 if (_dorvotro_Tools.ErrorNumber != 0)
                 {
                     return false;
@@ -160,7 +160,7 @@ namespace OA_BusinessObject
                         _dorvotro_Tools.RunSQLCommand("UPDATE [OA_Entries] SET [OA_AccountsID] = " + idToUse + " WHERE [OA_AccountsID] IN (" + String.Join(",", IDsToDelete) + ")",
                             _activeDatabase.DBCeConnection,
                             _activeDatabase.DBConnection,
-                            _activeDatabase.CommandTimeout);
+                            _activeDatabase.CommandTimeout, false, _activeDatabase.oCeTrans, _activeDatabase.oTrans);
                         if (_dorvotro_Tools.ErrorNumber != 0)
                         {
                             return false;
@@ -168,7 +168,7 @@ namespace OA_BusinessObject
                         _dorvotro_Tools.RunSQLCommand("DELETE FROM [OA_Accounts] WHERE [OA_AccountsID] IN (" + String.Join(",", IDsToDelete) + ")",
                             _activeDatabase.DBCeConnection,
                             _activeDatabase.DBConnection,
-                            _activeDatabase.CommandTimeout);
+                            _activeDatabase.CommandTimeout, false, _activeDatabase.oCeTrans, _activeDatabase.oTrans);
                         if (_dorvotro_Tools.ErrorNumber != 0)
                         {
                             return false;
@@ -181,7 +181,7 @@ namespace OA_BusinessObject
                         _dorvotro_Tools.RunSQLCommand("UPDATE [OA_Accounts] SET [OA_DebitorCreditorID] = " + duplicateIDRows.Key + " WHERE [OA_AccountsID] = " + idToUse,
                             _activeDatabase.DBCeConnection,
                             _activeDatabase.DBConnection,
-                            _activeDatabase.CommandTimeout);
+                            _activeDatabase.CommandTimeout, false, _activeDatabase.oCeTrans, _activeDatabase.oTrans);
                         if (_dorvotro_Tools.ErrorNumber != 0)
                         {
                             return false;
@@ -199,7 +199,7 @@ namespace OA_BusinessObject
             _dorvotro_Tools.RunSQLCommand("DROP INDEX OA_DebitorCreditor.IndxOA_DebitorCreditor1",
                 _activeDatabase.DBCeConnection,
                 _activeDatabase.DBConnection,
-                _activeDatabase.CommandTimeout);
+                _activeDatabase.CommandTimeout, false, _activeDatabase.oCeTrans, _activeDatabase.oTrans);
             if (_dorvotro_Tools.ErrorNumber != 0)
             {
                 return false;
@@ -207,7 +207,7 @@ namespace OA_BusinessObject
             return _dorvotro_Tools.RunSQLCommand("CREATE UNIQUE INDEX IndxOA_DebitorCreditor1 ON OA_DebitorCreditor (Code)",
                 _activeDatabase.DBCeConnection,
                 _activeDatabase.DBConnection,
-                _activeDatabase.CommandTimeout);
+                _activeDatabase.CommandTimeout, false, _activeDatabase.oCeTrans, _activeDatabase.oTrans);
         }
 
         /// <summary>

@@ -172,21 +172,21 @@ namespace OA_BusinessObject
         {
             CostCentreName = pCostCentreName;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.EditMode, false, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
 
         public bool Get(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.EditMode, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.EditMode, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         private ORIS_Tools.SaveDataToDatabasestruct[] MySaveDataToDatabase;
@@ -259,7 +259,7 @@ namespace OA_BusinessObject
             DataTable_ = WorkingDataTable[0];
             ParentDataTable_ = WorkingDataTable[1];
             
-            if (UpdateAction != ActionTypeENUM.AddNewMode && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -329,7 +329,7 @@ namespace OA_BusinessObject
 
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.AddNewMode;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
 
             MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[2];
@@ -387,7 +387,7 @@ namespace OA_BusinessObject
             else DataTable_.Rows[0]["OA_CityID"] = DBNull.Value;
             DataTable_.Rows[0]["Zip"] = Zip;
             DataTable_.Rows[0]["SequenceNumber"] = SequenceNumber;
-            if(UpdateAction==ActionTypeENUM.AddNewMode && SequenceNumber==0)     //Insert sequence number as last 
+            if(UpdateAction==ActionTypeENUM.ActionType_Insert && SequenceNumber==0)     //Insert sequence number as last 
             {
                 string SeqNumberString=MyORIS_Tools.GetValue("SELECT MAX([SequenceNumber]) FROM [OA_CostCentre] WHERE [ParentID]=" + CostCentreParentID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                 int SeqNumberInt=MyORIS_Tools.GetIntValue(SeqNumberString);
@@ -431,8 +431,8 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.DeleteMode, true, pIgnoreError)) return false;
-            UpdateAction = ActionTypeENUM.DeleteMode;
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError)) return false;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             if(ActiveDatabase.IsActionEnable(UpdateAction,ViewName,TableName,ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_)==false) return false;
             if(CheckSubAccountExistance()==false) return false;
 
@@ -453,11 +453,11 @@ namespace OA_BusinessObject
         {
             if (ActiveDatabase.IsError() == true) return false;
 
-            if (UpdateAction != ActionTypeENUM.DeleteMode)
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 if (CostCentreName.Trim() == "")
                 {
-                    ActiveDatabase.ErrorAdd(51257, "", ((UpdateAction==ActionTypeENUM.EditMode)?"OA_CostCentreID [" + ID + "]" : ""), "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(51257, "", ((UpdateAction==ActionTypeENUM.ActionType_Update)?"OA_CostCentreID [" + ID + "]" : ""), "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "JaldaDor");
                     return false;
                 }
                 string SearchID = MyORIS_Tools.GetValue("SELECT [OA_CostCentreID] FROM [OA_CostCentre] WHERE [Name]=N'" + CostCentreName.Replace("'", "''") + "' AND " + IDFieldName + "<>" + ID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
@@ -470,7 +470,7 @@ namespace OA_BusinessObject
 
             if (CheckParent()==false) return false;
 
-            if (UpdateAction == ActionTypeENUM.EditMode) if (CheckParentInProgeny() == false) return false;     //Alleen bij een update nodig, niet bij het toevoegen
+            if (UpdateAction == ActionTypeENUM.ActionType_Update) if (CheckParentInProgeny() == false) return false;     //Alleen bij een update nodig, niet bij het toevoegen
            
             return true;
         }
@@ -492,7 +492,7 @@ namespace OA_BusinessObject
                 ActiveDatabase.ErrorAdd(51008, "", "<T>Parent can not be itself.</T>\n" + " ID = " + _ID + " ,  ParentID = " + CostCentreParentID + " ", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckParent", "JaldaDor");
                 return false;
             }
-            if (UpdateAction != ActionTypeENUM.DeleteMode)
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 if (CostCentreParentID != 0 && MyORIS_Tools.GetValue(IDFieldName, TableName, IDFieldName + "=" + CostCentreParentID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans) == "")
                 {
@@ -529,7 +529,7 @@ namespace OA_BusinessObject
 
         public bool UpdateTreeStructure(DataTable pDatatable)
         {
-            if(ActiveDatabase.IsActionEnable(ActionTypeENUM.EditMode, ViewName, TableName, DataTable_)==false) return false;
+            if(ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Update, ViewName, TableName, DataTable_)==false) return false;
             bool Success=MyORIS_Tools.SaveTreeStructure(pDatatable, TableName, IDFieldName, ActiveDatabase.DBCeConnection, null, ActiveDatabase.DBConnection, null, ActiveDatabase.CommandTimeout, ActiveDatabase.OA_UsersID,this.GetType().Name);
             if ( Success==false)
             {

@@ -24,7 +24,7 @@ namespace OA_BusinessObject
         ORIS_Tools MyORIS_Tools = new ORIS_Tools();
         private DataBase ActiveDatabase;
 
-        public ActionTypeENUM UpdateAction = ActionTypeENUM.ActionType_DoNothing;
+        public ActionTypeENUM UpdateAction = ActionTypeENUM.ActionType_Insert;
 
         private DataTable DataTable_ = new DataTable();
         private DataTable DataTableForCheckProps = new DataTable();
@@ -206,7 +206,7 @@ namespace OA_BusinessObject
             else
             {
                 DataTable_ = WorkingDataTable[0];
-                if (UpdateAction != ActionTypeENUM.ActionType_DoNothing && DataTable_.Rows.Count == 0)
+                if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
                 {
                     if (!pIgnoreError)
                     {
@@ -247,7 +247,7 @@ namespace OA_BusinessObject
         private bool PrepareNewProperties(bool GetByID)
         { /// Prepare empty table row
 
-            UpdateAction = ActionTypeENUM.ActionType_DoNothing;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
 
             MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[1];

@@ -227,13 +227,13 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Get, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Get, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool GetValueByID, bool pIgnoreError = true)
@@ -265,7 +265,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabase[1].TableIsNotForUpdate = true;
 
             // Read from database to dataset
-            if (MyDORVOTRO_Tools.ReadDataFromDatabase((int)ActionTypeENUM.Get, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout) == false)
+            if (MyDORVOTRO_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Update, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout) == false)
             {
                 ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "GetProperties", "JaldaDor");
                 return false;
@@ -275,7 +275,7 @@ namespace OA_BusinessObject
             DataTable_ = WorkingDataTable[0];
             DataView = WorkingDataTable[1];
 
-            if (UpdateAction != ActionTypeENUM.AddNew)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert)
             {
                 if (DataTable_.Rows.Count == 0)
                 {
@@ -323,7 +323,7 @@ namespace OA_BusinessObject
         private bool PrepareNewProperties(bool GetByID = true)
         {
             // Clear public parameters
-            UpdateAction = ActionTypeENUM.AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
 
             // Read table with structure (return empty table)
@@ -336,7 +336,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabase[0].ViewForPermission = ViewName;
 
             // Read from database to dataset
-            if (MyDORVOTRO_Tools.ReadDataFromDatabase((int)ActionTypeENUM.AddNew, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout) == false)
+            if (MyDORVOTRO_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Insert, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout) == false)
             {
                 ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "PrepareNewProperties", "JaldaDor");
                 return false;
@@ -407,7 +407,7 @@ namespace OA_BusinessObject
             }
 
 
-            if (GetProperties(ActionTypeENUM.Delete, false, pIgnoreError) == false) return false;
+            if (GetProperties(ActionTypeENUM.ActionType_Delete, false, pIgnoreError) == false) return false;
             return RealDelete();
         }
 
@@ -416,13 +416,13 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            if (GetProperties(ActionTypeENUM.Delete, true, pIgnoreError) == false) return false;
+            if (GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError) == false) return false;
             return RealDelete();
         }
 
         private bool RealDelete()
         {
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             if (ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_) == false)
             {
@@ -466,7 +466,7 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            if (UpdateAction != ActionTypeENUM.Delete)
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 // Check Required items
                 if (_OA_CostCentreID==0)

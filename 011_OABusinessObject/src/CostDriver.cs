@@ -346,7 +346,7 @@ namespace OA_BusinessObject
 		{
 			_ID = pID;
 			ActiveDatabase = pActiveDataBase;
-			return GetProperties(ActionTypeENUM.ActionType_Modify, pIgnoreError);
+			return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
 		}
 
 		/// <summary>
@@ -356,7 +356,7 @@ namespace OA_BusinessObject
 		{
 			_ID = pID;
 			ActiveDatabase = pActiveDataBase;
-			return GetProperties(ActionTypeENUM.ActionType_Modify, pIgnoreError);
+			return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
 		}
 
 		private DORVOTRO_Tools.SaveDataToDatabasestruct[] MySaveDataToDatabase;//having the info for a database SELECT action
@@ -436,7 +436,7 @@ namespace OA_BusinessObject
 			CostDriverProductsView.RowDeleted += OnRowDeleting;
 
 			//if update action is MODIFY or COPY and there is not needed record??????
-			if (UpdateAction != ActionTypeENUM.ActionType_AddNew && DataTable_.Rows.Count == 0 && _ID != 0)
+			if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0 && _ID != 0)
 			{
 				if (!pIgnoreError)
 				{
@@ -456,7 +456,7 @@ namespace OA_BusinessObject
 			}
 
 			// public properies
-			if (UpdateAction == ActionTypeENUM.ActionType_Modify && DataTable_.Rows.Count > 0)
+			if (UpdateAction == ActionTypeENUM.ActionType_Update && DataTable_.Rows.Count > 0)
 			{
 				_ID = MyDORVOTRO_Tools.GetIntValue(DataTable_.Rows[0][IDFieldName].ToString().Trim());
 
@@ -476,7 +476,7 @@ namespace OA_BusinessObject
 		{
 			ActiveDatabase = pActiveDataBase;
 			_ID = 0;
-			return GetProperties(ActionTypeENUM.ActionType_AddNew);
+			return GetProperties(ActionTypeENUM.ActionType_Insert);
 		}
 
 		/// <summary>

@@ -206,7 +206,7 @@ namespace OA_BusinessObject
             CostUnitName = pCostUnitName;
             ActiveDatabase = pActiveDataBase;
             CostUnitCode = pCostUnitCode;
-            return GetProperties(ActionTypeENUM.Update, false, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
 
 
@@ -215,13 +215,13 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Update, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Update, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         private bool GetProperties(ActionTypeENUM pUpdateAction,bool GetValueByID, bool pIgnoreError = true)
@@ -295,7 +295,7 @@ namespace OA_BusinessObject
             DataTable_ = WorkingDataTable[0];
             ParentDataTable_ = WorkingDataTable[1];
             //------
-            if (UpdateAction != ActionTypeENUM.InsertNew && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 { ActiveDatabase.ErrorAdd(51051, "", GetValueByID ? IDFieldName + " = " + _ID : "[Name]=" + CostUnitName + ", [Code]=" + CostUnitCode, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "GetProperties", "JaldaDor"); }
@@ -368,7 +368,7 @@ namespace OA_BusinessObject
 
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = GalmeBex.ActionTypeENUM.InsertNew;
+            UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
             //--------------------
             MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[2];
@@ -522,10 +522,10 @@ namespace OA_BusinessObject
 
             // Loads the row and its parent by ID, which also confirms the record exists and fills
             // the tables the delete save works on.
-            if (!GetProperties( ActionTypeENUM.Delete,true, pIgnoreError))
+            if (!GetProperties( ActionTypeENUM.ActionType_Delete,true, pIgnoreError))
             { return false; }
 
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             // Permission is checked against the loaded row, so the row must already be in
             // DataTable_ from the step above.
             if (ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_) == false)
@@ -580,13 +580,13 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            if(UpdateAction!= ActionTypeENUM.Delete)
+            if(UpdateAction!= ActionTypeENUM.ActionType_Delete)
             {
                 //-------- CostUnitName can not be empty -----------------------
                 if(MyORIS_Tools.GetStringValue(CostUnitName)=="")
                 {                    
                     ActiveDatabase.ErrorAdd(51258, "",
-                        UpdateAction == ActionTypeENUM.Update ? 
+                        UpdateAction == ActionTypeENUM.ActionType_Update ? 
                             "OA_CostUnitID [" + ID + "]" : "", "",
                         ErrorTypeENUM.ErrorType_Error,
                         Path.GetFileName(Assembly.GetExecutingAssembly().Location),
@@ -617,7 +617,7 @@ namespace OA_BusinessObject
 
             // The descendant and budget checks only matter when an existing unit may be moving
             // under a new parent.
-            if(UpdateAction == ActionTypeENUM.Update)
+            if(UpdateAction == ActionTypeENUM.ActionType_Update)
             {
                 //-------The new parent can not be in the progeny of cost unit -----------
                 if (!CheckParentInProgeny()) { return false; }
@@ -628,7 +628,7 @@ namespace OA_BusinessObject
 
         private bool CheckCode()
         {
-            if (UpdateAction != ActionTypeENUM.Delete)
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 // A code may belong to only one cost unit. An empty code is compared as N'', so
                 // units stored with a NULL code are not counted as duplicates of each other.
@@ -710,7 +710,7 @@ namespace OA_BusinessObject
                 return false;
             }
             //------------
-            if (UpdateAction != ActionTypeENUM.Delete)
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 //the parent must be exists, But if id is 0 means that is not defined so no check is required
                  if(CostUnitParentID != 0 &&

@@ -197,14 +197,14 @@ namespace OA_BusinessObject
         {
             Name = pName;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Edit, false, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
 
         public bool Get(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Edit, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Edit, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         /// <summary>
@@ -256,7 +256,7 @@ namespace OA_BusinessObject
             DataTable_ = WorkingDataTable[0];
             // An add is allowed to find no row. Edit and delete need an existing one, and error
             // 51051 is recorded only when the caller asks for errors.
-            if (UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Add && DataTable_.Rows.Count == 0)
+            if (UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -308,7 +308,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Add;
+            UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
             MySaveDataToDatabase = new GalmeBex.ORIS_Tools.SaveDataToDatabasestruct[1];
             WorkingDataTable = new DataTable[1];

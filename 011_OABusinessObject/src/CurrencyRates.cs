@@ -31,7 +31,7 @@ namespace OA_BusinessObject
         private DataBase ActiveDatabase;
         private Currency MyCurrency = new Currency();
         //----------------------------------------------------------------------------------------------//
-        public ActionTypeENUM UpdateAction = ActionTypeENUM.ActionType_Default;
+        public ActionTypeENUM UpdateAction = ActionTypeENUM.ActionType_Insert;
         //-----------------------------------------------------------------------------------------//
         private int _ID = 0;
         public int ID
@@ -158,13 +158,13 @@ namespace OA_BusinessObject
                 MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, ConstrucesRateSELECT(pDPCCstruct, Filter_String));
             }
             //
-            if (!MyORIS_Tools.ReadDataFromDatabase(-1, MySaveDataToDatabaseForList, WorkingDataTableForList, ActiveDatabase.DBCeConnection, out DBCeSqlCeDataAdapter, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, out DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion))
+            if (!MyORIS_Tools.ReadDataFromDatabase(-1, MySaveDataToDatabaseForList, WorkingDataTableForList, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ref DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor");
                 // error: return empty data table
                 MySaveDataToDatabaseForList[0].WHERE_String = "1=2";
                 MySaveDataToDatabaseForList[0].ORDERBY_String = "";
-                MyORIS_Tools.ReadDataFromDatabase(-1, MySaveDataToDatabaseForList, WorkingDataTableForList, ActiveDatabase.DBCeConnection, out DBCeSqlCeDataAdapter, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, out DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion);
+                MyORIS_Tools.ReadDataFromDatabase(-1, MySaveDataToDatabaseForList, WorkingDataTableForList, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ref DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion);
                 //
                 try
                 {
@@ -188,7 +188,7 @@ namespace OA_BusinessObject
             this._Currency_ = pCurrency;
             this.RateDate = pRateDate.Date;
             this.ActiveDatabase = pActiveDataBase;
-            if (GetProperties(ActionTypeENUM.ActionType_GetValue_ReadOnly, false, pIgnoreError))
+            if (GetProperties(ActionTypeENUM.ActionType_Update, false, pIgnoreError))
             {
                 return this.Rate;
             }
@@ -229,14 +229,14 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             this.ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_GetValue_ReadOnly, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         //-----------------------------------------------------------------------------------------//
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             this.ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_GetValue_ReadOnly, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         //-----------------------------------------------------------------------------------------//
         ORIS_Tools.SaveDataToDatabasestruct[] MySaveDataToDatabase;
@@ -281,7 +281,7 @@ namespace OA_BusinessObject
             }
             MySaveDataToDatabase[1].TableIsNotForUpdate = true;
             //
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_GetValue_ReadOnly, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Update, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
                 getCurrencyInfo();
@@ -290,7 +290,7 @@ namespace OA_BusinessObject
             DataTable_ = WorkingDataTable[0];
             //
             //
-            if (UpdateAction != ActionTypeENUM.ActionType_Default && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -348,7 +348,7 @@ namespace OA_BusinessObject
         //----------------------------------------------------------------------------------------------//
         private bool PrepareNewProperties(Boolean GetAccountInfoByID)
         {
-            UpdateAction = ActionTypeENUM.ActionType_Default;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetAccountInfoByID);
             RateDate = DateTime.Now.Date;
             //
@@ -360,7 +360,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabase[0].WHERE_String = "WHERE " + IDFieldName + " = 0";
             MySaveDataToDatabase[0].ViewForPermission = ViewName;
             //
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Default, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Insert, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "PrepareNewProperties", "JaldaDor");
                 return false;

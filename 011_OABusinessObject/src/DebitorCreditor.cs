@@ -535,7 +535,7 @@ namespace OA_BusinessObject
         {
             Code = pCode;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.Edit, false, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
 
         /// <summary>
@@ -545,7 +545,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.Edit, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
@@ -554,7 +554,7 @@ namespace OA_BusinessObject
 
             ActiveDatabase = pActiveDataBase;
            
-            return GetProperties(GalmeBex.ActionTypeENUM.Edit, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         
         /// <summary>
@@ -721,7 +721,7 @@ namespace OA_BusinessObject
             // Slot 12 always exists. Its query is filled only for Add, where it supplies MAX(ID)
             // to suggest the next code.
             MySaveDataToDatabase[12].TableIsNotForUpdate = true;
-            if (UpdateAction == GalmeBex.ActionTypeENUM.Add)
+            if (UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 MySaveDataToDatabase[12].TableName = TableName;
                 MySaveDataToDatabase[12].ID_FieldName = IDFieldName;
@@ -772,7 +772,7 @@ namespace OA_BusinessObject
             DebitorCreditorBankAccountsView.ColumnChanging += this.OnColumnChanging;
             DebitorCreditorAddressesView.ColumnChanging += this.OnColumnAddressChanging;
 
-            if (UpdateAction != GalmeBex.ActionTypeENUM.Add)
+            if (UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Insert)
             { //If not insert
                 if (DataTable_.Rows.Count == 0)
                 {
@@ -843,7 +843,7 @@ namespace OA_BusinessObject
                 _AccumulatedPension = MyDORVOTRO_Tools.GetBooleanValue(DataTable_.Rows[0]["AccumulatedPension"].ToString());
             }
 
-            if (UpdateAction == GalmeBex.ActionTypeENUM.Add)
+            if (UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Insert)
             { //If insert
                 if (WorkingDataTable[12].Rows.Count > 0)
                 {
@@ -864,7 +864,7 @@ namespace OA_BusinessObject
             _ID = 0;
             Code = "";
 
-            return GetProperties (GalmeBex.ActionTypeENUM.Add,false);
+            return GetProperties (GalmeBex.ActionTypeENUM.ActionType_Insert,false);
         }
 
         /// <summary>
@@ -1236,7 +1236,7 @@ namespace OA_BusinessObject
 
             ActiveDatabase = pActiveDataBase;
 
-            if (!GetProperties(GalmeBex.ActionTypeENUM.Delete, false, pIgnoreError))
+            if (!GetProperties(GalmeBex.ActionTypeENUM.ActionType_Delete, false, pIgnoreError))
             {
                 return false;
             }
@@ -1250,7 +1250,7 @@ namespace OA_BusinessObject
 
             ActiveDatabase = pActiveDataBase;
 
-            if (!GetProperties(GalmeBex.ActionTypeENUM.Delete, true, pIgnoreError))
+            if (!GetProperties(GalmeBex.ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
             {
                 return false;
             }
@@ -1264,7 +1264,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool RealDelete()
         {
-            UpdateAction = GalmeBex.ActionTypeENUM.Delete;
+            UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Delete;
 
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {
@@ -1367,7 +1367,7 @@ namespace OA_BusinessObject
 
             if (!ChecEnums()) return false;
 
-            if (ActiveDatabase.EvaluationCopy == true && UpdateAction != GalmeBex.ActionTypeENUM.Delete)
+            if (ActiveDatabase.EvaluationCopy == true && UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Delete)
             {
                 string CurrentRecords = MyDORVOTRO_Tools.GetValue("SELECT COUNT(*) FROM OA_DebitorCreditor",
                                                                ActiveDatabase.DBCeConnection,
@@ -1377,8 +1377,8 @@ namespace OA_BusinessObject
                                                                ActiveDatabase.oTrans);
                 // Evaluation limit: adding needs fewer than 30 records, while editing is allowed
                 // up to exactly 30. Example: with 30 stored, Add fails and Edit passes.
-                if ((UpdateAction == GalmeBex.ActionTypeENUM.Add && MyDORVOTRO_Tools.GetIntValue(CurrentRecords) >= 30) ||
-                    (UpdateAction == GalmeBex.ActionTypeENUM.Edit && MyDORVOTRO_Tools.GetIntValue(CurrentRecords) > 30))
+                if ((UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Insert && MyDORVOTRO_Tools.GetIntValue(CurrentRecords) >= 30) ||
+                    (UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update && MyDORVOTRO_Tools.GetIntValue(CurrentRecords) > 30))
                 {
                     ActiveDatabase.ErrorAdd(51205,
                                             "",
@@ -1395,7 +1395,7 @@ namespace OA_BusinessObject
 
             string Value;
             string pValue;
-            if (UpdateAction != GalmeBex.ActionTypeENUM.Delete)
+            if (UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Delete)
             { 
                 if (Code.Trim() == "")
                 {

@@ -506,7 +506,7 @@ namespace OA_BusinessObject
                 if (MyDORVOTRO_Tools.GetDoubleValue(Dr["Credit balance"].ToString()) != 0) return true;
                 if (MyDORVOTRO_Tools.GetDoubleValue(Dr["Debit equivalent"].ToString()) != 0) return true;
                 if (MyDORVOTRO_Tools.GetDoubleValue(Dr["Credit equivalent"].ToString()) != 0) return true;
-                if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Currency128)
+                if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
                 {
                     if (MyDORVOTRO_Tools.GetDoubleValue(Dr["Debit equivalent2"].ToString()) != 0) return true;
                     if (MyDORVOTRO_Tools.GetDoubleValue(Dr["Credit equivalent2"].ToString()) != 0) return true;

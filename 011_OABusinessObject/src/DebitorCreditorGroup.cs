@@ -197,21 +197,21 @@ namespace OA_BusinessObject
         {
             this.Name = pName;
             ActiveDatabase = pActiveDataBase;
-            return (this.GetProperties(ActionTypeENUM.Update, GetValueByID: false, pIgnoreError: pIgnoreError));
+            return (this.GetProperties(ActionTypeENUM.ActionType_Update, GetValueByID: false, pIgnoreError: pIgnoreError));
         }
 
         public bool Get(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             this._ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return (this.GetProperties(ActionTypeENUM.Update, true, pIgnoreError));
+            return (this.GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError));
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             this._ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return (this.GetProperties(ActionTypeENUM.Update, true, pIgnoreError));
+            return (this.GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError));
         }
 
         /// <summary>
@@ -259,7 +259,7 @@ namespace OA_BusinessObject
             // A missing row is a failure for every action except Add. Error 51051 is reported only
             // when the caller asks for it, and the message always shows the id, even for a lookup
             // by name.
-            if ((UpdateAction != ActionTypeENUM.Add) && (DataTable_.Rows.Count == 0))
+            if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count == 0))
             {
                 if (!pIgnoreError)
                     ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + _ID, "",
@@ -296,7 +296,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool PrepareNewProperties(bool GetAccountInfoByID)
         {
-            UpdateAction = ActionTypeENUM.Add;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetAccountInfoByID);
 
             this.MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[1];
@@ -388,10 +388,10 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.Delete, true, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
                 return false;
 
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
                 return false;
 

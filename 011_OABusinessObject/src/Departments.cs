@@ -194,21 +194,21 @@ namespace OA_BusinessObject
         {
             DepartmentName = pDepartmentName;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ModifyRecord, false, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
 
         public bool Get(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ModifyRecord, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ModifyRecord, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
 
         }
 
@@ -257,7 +257,7 @@ namespace OA_BusinessObject
             }
             DataTable_ = WorkingDataTable[0];
             ParentDataTable_ = WorkingDataTable[1];
-            if ((UpdateAction != ActionTypeENUM.NewRecord) && (DataTable_.Rows.Count == 0))
+            if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count == 0))
             {
                 if (!pIgnoreError)
                 {
@@ -315,7 +315,7 @@ namespace OA_BusinessObject
         }
         private bool PrepareNewProperties(bool GetAccountInfoByID)
         {
-            UpdateAction = ActionTypeENUM.NewRecord;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetAccountInfoByID);
 
             MySaveDataToDatabase = new DORVOTRO_Tools.SaveDataToDatabasestruct[2];
@@ -356,7 +356,7 @@ namespace OA_BusinessObject
             DataTable_.Rows[0]["Name"] = DepartmentName;
             DataTable_.Rows[0]["ParentID"] = DepartmentParentID;
             DataTable_.Rows[0]["SequenceNumber"] = SequenceNumber;
-            if ((UpdateAction == ActionTypeENUM.NewRecord)&&(SequenceNumber==0))
+            if ((UpdateAction == ActionTypeENUM.ActionType_Insert)&&(SequenceNumber==0))
             {
                 string values1 = MyDORVOTRO_Tools.GetValue("SELECT MAX([SequenceNumber]) FROM [OA_Departments] WHERE [ParentID]=" + DepartmentParentID
                                                        , ActiveDatabase.DBCeConnection
@@ -404,7 +404,7 @@ namespace OA_BusinessObject
                                          "Error!",
                                          RecordVisualizer() + MyDORVOTRO_Tools.ErrorDescription,
                                          MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error,
-                                         Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "Update", "MelroRo", (long)0);
+                                         Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "Update", "MelroRo", 0);
                 return false;
             }
             MyDORVOTRO_Tools.DB_CommitTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
@@ -424,14 +424,14 @@ namespace OA_BusinessObject
 
         public bool UpdateTreeStructure(DataTable pDatatable)
         {
-            if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.ModifyRecord, ViewName, TableName, DataTable_)) { return false; }
+            if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Update, ViewName, TableName, DataTable_)) { return false; }
             if (!MyDORVOTRO_Tools.SaveTreeStructure(pDatatable, TableName, IDFieldName, ActiveDatabase.DBCeConnection, null, ActiveDatabase.DBConnection, null, ActiveDatabase.CommandTimeout, ActiveDatabase.OA_UsersID, this.GetType().Name, false))
             {
                 ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber,
                                         "Error!",
                                         MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,
                                         ErrorTypeENUM.ErrorType_Error,
-                                        Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateTreeStructure", "", (long)0);
+                                        Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateTreeStructure", "", 0);
                 return false;
             }
             return true;
@@ -443,11 +443,11 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.DeleteRecord, true, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
             {
                 return false;
             }
-            UpdateAction = ActionTypeENUM.DeleteRecord;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_)) { return false; }
             if (!CheckSubAccountExistance()) { return false; }
             MyDORVOTRO_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
@@ -474,7 +474,7 @@ namespace OA_BusinessObject
                                          "Error!",
                                          MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,
                                          ErrorTypeENUM.ErrorType_Error,
-                                         Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "RealDelete", "MelroRo", (long)0);
+                                         Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "RealDelete", "MelroRo", 0);
                 return false;
             }
             MyDORVOTRO_Tools.DB_CommitTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
@@ -496,7 +496,7 @@ namespace OA_BusinessObject
             if ((DepartmentParentID == _ID) && (_ID > 0))
             {
                 ActiveDatabase.ErrorAdd(51008, "", "<T>Parent can not be itself.</T>\n ID = " + _ID + " ,  ParentID = " +  DepartmentParentID + " ", "", ErrorTypeENUM.ErrorType_Error,
-                     Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "MelroRo", (long)0);
+                     Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "MelroRo", 0);
                 return false;
             }
             if (ActiveDatabase.DepartmentParentID != 0)
@@ -507,7 +507,7 @@ namespace OA_BusinessObject
                 if (tempName2.IndexOf(tempName1) == -1)
                 {
                     ActiveDatabase.ErrorAdd(51008, "", "<T>Parent is not in enabled department list.</T>\n  <T>Enabled IDs</T> = " + CombineIDs + " ", "", ErrorTypeENUM.ErrorType_Error,
-                        Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "MelroRo", (long)0);
+                        Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "MelroRo", 0);
                     return false;
                 }
             }
@@ -518,7 +518,7 @@ namespace OA_BusinessObject
                 if (MyDORVOTRO_Tools.GetIntValue(values1) != 0)
                 {
                     ActiveDatabase.ErrorAdd(51178, "", "", "", ErrorTypeENUM.ErrorType_Error,
-                        Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "MelroRo", (long)0);
+                        Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "MelroRo", 0);
                     return false;
                 }
             }
@@ -558,7 +558,7 @@ namespace OA_BusinessObject
                                          "",
                                          "[" + DepartmentName.Trim() + "] <T>Department has sub department(s).</T>\n<T>First delete sub Department(s).</T>",
                                          "", ErrorTypeENUM.ErrorType_Error,
-                                         System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "MelroRo", (long)0);
+                                         System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "MelroRo", 0);
 
                 return false;
             }

@@ -349,20 +349,20 @@ namespace OA_BusinessObject
             ActiveDatabase = pActiveDataBase;
             DifferentChartOfAccount = pDifferentChartOfAccount;
             this.DifferentChartOfAccountsType = pDifferentChartOfAccountsTypeName;
-            return GetProperties(GalmeBex.ActionTypeENUM.Edit, false, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
         public bool Get(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.Edit, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.Edit, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         private bool GetProperties(GalmeBex.ActionTypeENUM pUpdateAction, bool GetValueByID, bool pIgnoreError = true)
@@ -441,7 +441,7 @@ namespace OA_BusinessObject
             RelatedAccountsView.TableNewRow += new DataTableNewRowEventHandler(OnTableNewRow);
             RelatedAccountsView.ColumnChanging += new DataColumnChangeEventHandler(OnColumnChanging);
 
-            if (UpdateAction!=ActionTypeENUM.AddNew && DataTable_.Rows.Count == 0)
+            if (UpdateAction!=ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -559,7 +559,7 @@ namespace OA_BusinessObject
 
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariablesByParent(GetByID);
             MySaveDataToDatabase = new GalmeBex.DORVOTRO_Tools.SaveDataToDatabasestruct[4];
@@ -860,11 +860,11 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            if (!GetProperties(ActionTypeENUM.Delete, true, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
             {
                 return false;
             }
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {
@@ -900,7 +900,7 @@ namespace OA_BusinessObject
             {
                 return false;
             }
-            if (UpdateAction != ActionTypeENUM.Delete)
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 string UsedID = MyDORVOTRO_Tools.GetValue("SELECT [OA_DifferentChartOfAccountsID] FROM [OA_DifferentChartOfAccounts] WHERE [Account]=N'" + DifferentChartOfAccount.Replace("'", "''") + "' AND " + (_OA_DifferentChartOfAccountsTypeID == 0 ? " [OA_DifferentChartOfAccountsTypeID] IS NULL " : (" [OA_DifferentChartOfAccountsTypeID]=" + _OA_DifferentChartOfAccountsTypeID)) + " AND " + IDFieldName + "<>" + ID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                 if (UsedID != "")
@@ -914,7 +914,7 @@ namespace OA_BusinessObject
             {
                 return false;
             }
-            if (UpdateAction == ActionTypeENUM.Edit)
+            if (UpdateAction == ActionTypeENUM.ActionType_Update)
             {
                 if (!CheckParentInProgeny())
                 {
@@ -980,7 +980,7 @@ namespace OA_BusinessObject
                 ActiveDatabase.ErrorAdd(51008, "", "<T>Parent can not be itself.</T>\n ID = " + _ID + " ,  ParentID = " + DifferentChartOfAccountsParentID + " ", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "JaldaDor", 0);
                 return false;
             }
-            if (UpdateAction != ActionTypeENUM.Delete)
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 if (DifferentChartOfAccountsParentID != 0 && MyDORVOTRO_Tools.GetValue(IDFieldName, TableName, IDFieldName + "=" + DifferentChartOfAccountsParentID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans) == "")
                 {

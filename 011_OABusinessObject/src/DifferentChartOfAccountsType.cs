@@ -26,7 +26,7 @@ public class DifferentChartOfAccountsType : IDisposable
     /// Set by each load. Update and Delete pass it to the permission check and the save, so it
     /// decides between insert, update and delete.
     /// </summary>
-    public ActionTypeENUM UpdateAction = ActionTypeENUM.ActionType_None;
+    public ActionTypeENUM UpdateAction = ActionTypeENUM.ActionType_Insert;
     //Public properties
     public string ViewName = "ViewOA_DifferentChartOfAccountsType";
     public string TableName = "OA_DifferentChartOfAccountsType";
@@ -183,19 +183,19 @@ public class DifferentChartOfAccountsType : IDisposable
     {
         Name = pName;
         ActiveDatabase = pActiveDataBase;
-        return GetProperties(ActionTypeENUM.ActionType_RecordLoad, pIgnoreError, false);
+        return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError, false);
     }
     public Boolean Get(int pID, DataBase pActiveDataBase, Boolean pIgnoreError = true)
     {
         _ID = pID;
         ActiveDatabase = pActiveDataBase;
-        return GetProperties(ActionTypeENUM.ActionType_RecordLoad, pIgnoreError, true);
+        return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError, true);
     }
     public Boolean GetByID(int pID, DataBase pActiveDataBase, Boolean pIgnoreError = true)
     {
         _ID = pID;
         ActiveDatabase = pActiveDataBase;
-        return GetProperties(ActionTypeENUM.ActionType_RecordLoad, pIgnoreError, true);
+        return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError, true);
     }
     private Boolean GetProperties(ActionTypeENUM pUpdateAction, Boolean pIgnoreError = true, Boolean GetValueByID = true)
     {
@@ -239,7 +239,7 @@ public class DifferentChartOfAccountsType : IDisposable
         // Every caller of GetProperties passes an action other than None, so a missing row always
         // returns false here. The error is logged only when pIgnoreError is false. The logged text
         // always shows the ID, even when the lookup was by name.
-        if ((UpdateAction != ActionTypeENUM.ActionType_None) && (DataTable_.Rows.Count == 0))
+        if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count == 0))
         {
             if (!pIgnoreError)
             {
@@ -278,7 +278,7 @@ public class DifferentChartOfAccountsType : IDisposable
     {
         // UpdateAction is left as None here. IsActionEnable and SaveOneToManyDataToDatabase
         // receive this value on insert, so they decide how None is treated.
-        UpdateAction = ActionTypeENUM.ActionType_None;
+        UpdateAction = ActionTypeENUM.ActionType_Insert;
         ClearPublicVariables(GetValueByID);
 
         MySaveDataToDatabase = new DORVOTRO_Tools.SaveDataToDatabasestruct[1];
@@ -385,13 +385,13 @@ public class DifferentChartOfAccountsType : IDisposable
             return false;
         }
 
-        if (!GetProperties(ActionTypeENUM.ActionType_RecordDelete, pIgnoreError))
+        if (!GetProperties(ActionTypeENUM.ActionType_Delete, pIgnoreError))
         {
             return false;
         }
         // This repeats the value that GetProperties already set, and guarantees that the
         // permission check and the save both see a delete.
-        UpdateAction = ActionTypeENUM.ActionType_RecordDelete;
+        UpdateAction = ActionTypeENUM.ActionType_Delete;
 
         //Check if Action type is enable
         if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))

@@ -212,7 +212,7 @@ namespace OA_BusinessObject
 			}
 			DataTable_ = WorkingDataTable[0];
 
-			if (UpdateAction != ActionTypeENUM.ActionType_Add && DataTable_.Rows.Count == 0)
+			if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
 			{
 				if (pIgnoreError == false)
 				{
@@ -236,7 +236,7 @@ namespace OA_BusinessObject
 
 		private void ClearPublicVariables()
 		{
-			if (UpdateAction == ActionTypeENUM.ActionType_Add)
+			if (UpdateAction == ActionTypeENUM.ActionType_Insert)
 			{
 				_ID = 0;
 			}
@@ -245,7 +245,7 @@ namespace OA_BusinessObject
 
 		private bool PrepareNewProperties(Boolean GetAccountInfoByID)
 		{
-			UpdateAction = ActionTypeENUM.ActionType_Add;
+			UpdateAction = ActionTypeENUM.ActionType_Insert;
 			ClearPublicVariables();
 			MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[1];
 			WorkingDataTable = new DataTable[1];

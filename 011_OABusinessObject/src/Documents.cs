@@ -310,7 +310,7 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            return GetProperties(ActionTypeENUM.ActionType_Edit, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
@@ -318,7 +318,7 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            return GetProperties(ActionTypeENUM.ActionType_Edit, true, pIgnoreError);;
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);;
         }
 
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool GetValueByID, bool pIgnoreError = true)
@@ -370,7 +370,7 @@ namespace OA_BusinessObject
                 PersonsView.ColumnChanging += new DataColumnChangeEventHandler(OnColumnChanging);
                 PersonsView.RowDeleted += new DataRowChangeEventHandler(OnRowDelete);
 
-                if (UpdateAction != ActionTypeENUM.ActionType_Add && DataTable_.Rows.Count == 0)
+                if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
                 {
                     if (!pIgnoreError) ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + _ID , "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
                     return false;
@@ -431,7 +431,7 @@ namespace OA_BusinessObject
 
         private bool PrepareNewProperties(bool GetByID)
         {
-                UpdateAction = ActionTypeENUM.ActionType_Add;
+                UpdateAction = ActionTypeENUM.ActionType_Insert;
                 ClearPublicVariables(GetByID);
 
                 MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[4];

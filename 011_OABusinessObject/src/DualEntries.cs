@@ -191,7 +191,7 @@ namespace OA_BusinessObject
 						 " AND [ViewOA_DualEntries].[Transaction date]<" +
 						 MyORIS_Tools.SQLDateTime(pDPCCstruct.DiapazonEndDate, ActiveDatabase.isDBCompactEdition) +
 						 (ReadStartBalanceRecords ? "" : " AND [ViewOA_DualEntries].[Is start balance]" + "=0") +
-						 ((ActiveDatabase.LicenseType != LicenseCurrencyTypeENUM.SingleCurrency_Base) &&
+						 ((ActiveDatabase.LicenseType != LicenseTypeENUM.LicenseTypeENUM_SingleCurrency) &&
 						  MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "" &&
 						  MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "0" &&
 						  MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "-1"

@@ -132,7 +132,7 @@ namespace OA_BusinessObject
                 string Result = MyORIS_Tools.GetValue("Code", "OA_DebitorCreditor", "OA_DebitorCreditorID=" + value.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                 if (Result == "")
                 {
-                    ActiveDatabase.ErrorAdd(51148, "", "OA_DebitorCreditorID=" + value.ToString(), MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51148, "", "OA_DebitorCreditorID=" + value.ToString(), MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
                     return;
                 }
                 _IdentityNumber = MyORIS_Tools.GetStringValue(Result);
@@ -160,7 +160,7 @@ namespace OA_BusinessObject
                 {
                     if (value != 0)
                     {
-                        ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + " OA_EmployeeDepartmentID = " + OA_EmployeeDepartmentID + " AND [OA_EmployeePositionTitleID]=" + value.ToString(), MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
+                        ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + " OA_EmployeeDepartmentID = " + OA_EmployeeDepartmentID + " AND [OA_EmployeePositionTitleID]=" + value.ToString(), MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
                     }
                 }
                 PositionTitleDataTable = null;
@@ -187,7 +187,7 @@ namespace OA_BusinessObject
                 {
                     if (value != "")
                     {
-                        ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + " OA_EmployeeDepartmentID = " + OA_EmployeeDepartmentID + " AND Name = N'" + value.Trim().Replace("'", "''") + "'", MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
+                        ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + " OA_EmployeeDepartmentID = " + OA_EmployeeDepartmentID + " AND Name = N'" + value.Trim().Replace("'", "''") + "'", MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
                     }
                 }
                 PositionTitleDataTable = null;
@@ -320,7 +320,7 @@ namespace OA_BusinessObject
                                                     ActiveDatabase.MSSQLProductVersion) == false)
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription,
-                                        MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error,
+                                        MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error,
                                         (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)),
                                         this.GetType().Name,
                                         "ListRefresh", "JaldaDor", 0);
@@ -378,13 +378,13 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_OpenForEdit, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, pIgnoreError);
         }
         public bool GetByID(int pID, OA_BusinessObject.DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_OpenForEdit, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, pIgnoreError);
         }
 
         /// <summary>
@@ -437,7 +437,7 @@ namespace OA_BusinessObject
             if (MyORIS_Tools.ReadDataFromDatabase(1, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout) == false)
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription,
-                                        MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error,
+                                        MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error,
                                         (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)),
                                         this.GetType().Name,
                                         "GetProperties", "JaldaDor", 0);
@@ -448,13 +448,13 @@ namespace OA_BusinessObject
             DataView_ = WorkingDataTable[1];
             SalaryView = WorkingDataTable[2];
             SalaryDataTable = WorkingDataTable[3];
-            if (UpdateAction != GalmeBex.ActionTypeENUM.ActionType_AddNew)
+            if (UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 if (DataTable_.Rows.Count == 0)
                 {
                     if (!pIgnoreError)
                     {
-                        ActiveDatabase.ErrorAdd(51150, "", "[" + MySaveDataToDatabase[0].WHERE_String + "] <T>Record is not in table or user have no permissions to read this record.</T>", "", GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "GetProperties", "JaldaDor", 0);
+                        ActiveDatabase.ErrorAdd(51150, "", "[" + MySaveDataToDatabase[0].WHERE_String + "] <T>Record is not in table or user have no permissions to read this record.</T>", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "GetProperties", "JaldaDor", 0);
                     }
                     return false;
                 }
@@ -563,12 +563,12 @@ namespace OA_BusinessObject
             ActiveDatabase = pActiveDataBase;
 
             _ID = pID;
-            if (GetProperties(GalmeBex.ActionTypeENUM.ActionType_OpenForEdit) == false)
+            if (GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update) == false)
             {
                 return false;
             }
             _ID = 0;
-            UpdateAction = GalmeBex.ActionTypeENUM.ActionType_AddNew;
+            UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
             return true;
         }
 
@@ -577,7 +577,7 @@ namespace OA_BusinessObject
         /// </summary>
         private  void ClearPublicVariables()
         {
-            if (UpdateAction == ActionTypeENUM.ActionType_AddNew)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 _ID = 0;
             }
@@ -637,7 +637,7 @@ namespace OA_BusinessObject
         {
             BOTransaction.AddNew(ActiveDatabase);
             //update action ADD NEW
-            UpdateAction = GalmeBex.ActionTypeENUM.ActionType_AddNew;
+            UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
             //clearing public variables
             ClearPublicVariables();
 
@@ -678,7 +678,7 @@ namespace OA_BusinessObject
             if (MyORIS_Tools.ReadDataFromDatabase(0, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout) == false)
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription,
-                                        MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error,
+                                        MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error,
                                         (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)),
                                         this.GetType().Name,
                                         "PrepareNewProperties", "JaldaDor", 0);
@@ -716,7 +716,7 @@ namespace OA_BusinessObject
         {
             if (DataTable_.Rows.Count == 0)
             {
-                ActiveDatabase.ErrorAdd(51146, "", RecordVisualizer(), "", GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "GetProperties", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51146, "", RecordVisualizer(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "GetProperties", "JaldaDor", 0);
                 return false;
             }
 
@@ -972,7 +972,7 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            if (ActiveDatabase.IsActionEnable(GalmeBex.ActionTypeENUM.ActionType_OpenForEdit, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_) == false)
+            if (ActiveDatabase.IsActionEnable(GalmeBex.ActionTypeENUM.ActionType_Update, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_) == false)
             {
                 return false;
             }
@@ -987,7 +987,7 @@ namespace OA_BusinessObject
             {
                 Fill_SalaryDataTable("OA_SalaryAccruedsID");
 
-                if (UpdateAction == GalmeBex.ActionTypeENUM.ActionType_AddNew)
+                if (UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Insert)
                 {
                     if (ActiveDatabase.IsActionEnable(UpdateAction, "ViewOA_SalaryAccrueds", "OA_SalaryAccrueds", ref MySaveDataToDatabase[4].PermissionWHERE_String, SalaryDataTable) == false)
                     {
@@ -1007,12 +1007,12 @@ namespace OA_BusinessObject
 
             bool UpdateAccepted = MyORIS_Tools.SaveOneToManyDataToDatabase(UpdateAction.GetHashCode(), ref _ID, -1, "Comment", MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MakeActionLog, ActiveDatabase.OA_UsersID, this.GetType().Name);
 
-            if (UpdateAccepted && UpdateAction == ActionTypeENUM.ActionType_AddNew)
+            if (UpdateAccepted && UpdateAction == ActionTypeENUM.ActionType_Insert)
                 UpdateAccepted = SetEmployeeAccureds();
             if (UpdateAccepted == false)
             {
                 MyORIS_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
-                ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", RecordVisualizer() + MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "Update", "MelroRo", 0);
+                ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", RecordVisualizer() + MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "Update", "MelroRo", 0);
                 return false;
             }
 
@@ -1089,7 +1089,7 @@ namespace OA_BusinessObject
             if (DeleteAccepted == false)
             {
                 MyORIS_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
-                ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", RecordVisualizer() + MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "RealDelete", "MelroRo", 0);
+                ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", RecordVisualizer() + MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "RealDelete", "MelroRo", 0);
                 return false;
             }
 
@@ -1116,13 +1116,13 @@ namespace OA_BusinessObject
 
             string ArchiveYear = MyORIS_Tools.GetValue("SELECT Year FROM OA_SalaryParameters WHERE [OA_SalaryParametersID]=1", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
 
-            if (UpdateAction == ActionTypeENUM.ActionType_AddNew)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 foreach (DataRow dr in WorkingDataTable[3].Rows)
                 {
                     if (dr["Year"].ToString() != ArchiveYear)
                     {
-                        ActiveDatabase.ErrorAdd(51211, "", "<T>Year</T> [" + dr["Year"].ToString() + "] <T>Accrued year</T> [" + ArchiveYear + "]", "", GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "DBUpdateAction", "JaldaDor", 0);
+                        ActiveDatabase.ErrorAdd(51211, "", "<T>Year</T> [" + dr["Year"].ToString() + "] <T>Accrued year</T> [" + ArchiveYear + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "DBUpdateAction", "JaldaDor", 0);
                         return false;
                     }
                 }
@@ -1133,7 +1133,7 @@ namespace OA_BusinessObject
                 {
                     if (dr["Year"].ToString() != ArchiveYear)
                     {
-                        ActiveDatabase.ErrorAdd(51211, "", "<T>Year</T> [" + dr["Year"].ToString() + "] <T>Accrued year</T> [" + ArchiveYear + "]", "", GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "DBUpdateAction", "JaldaDor", 0);
+                        ActiveDatabase.ErrorAdd(51211, "", "<T>Year</T> [" + dr["Year"].ToString() + "] <T>Accrued year</T> [" + ArchiveYear + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "DBUpdateAction", "JaldaDor", 0);
                         return false;
                     }
                 }
@@ -1144,7 +1144,7 @@ namespace OA_BusinessObject
                 if (PositionDepartmentID != OA_EmployeeDepartmentID.ToString()) // если подразделения должности и сотрудника не совпадают, то сохранение отменяется.
                 {
                     string PositionTitle = MyORIS_Tools.GetValue("Name", "OA_EmployeePositionTitle", "OA_EmployeePositionTitleID = " + _OA_EmployeePositionTitleID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
-                    ActiveDatabase.ErrorAdd(51225, "", "<T>Position title</T> [" + PositionTitle + "] <T> Department</T> [" + _Department + "]\nOA_EmployeeID [" + ID + "] " + LegalName, "", GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "DBUpdateAction", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51225, "", "<T>Position title</T> [" + PositionTitle + "] <T> Department</T> [" + _Department + "]\nOA_EmployeeID [" + ID + "] " + LegalName, "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "DBUpdateAction", "JaldaDor", 0);
                     return false;
                 }
             }
@@ -1167,7 +1167,7 @@ namespace OA_BusinessObject
                 _OA_CostCentreID = value;
                 if (_CostCentre == "" && value != 0)
                 {
-                    ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[OA_CostCentreID]=" + value, MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[OA_CostCentreID]=" + value, MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
                 }
             }
         }
@@ -1184,7 +1184,7 @@ namespace OA_BusinessObject
                 string Result = MyORIS_Tools.GetValue("OA_CostCentreID", "OA_CostCentre", "Name = N'" + value.Replace("'", "''") + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                 if (Result == "")
                 {
-                    ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[CostCentre]=" + value, MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[CostCentre]=" + value, MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
                     return;
                 }
                 _CostCentre = value;
@@ -1218,7 +1218,7 @@ namespace OA_BusinessObject
                         }
                         else
                         {
-                            ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[OA_CostUnitID]=" + value.ToString(), MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "OA_CostUnitID", "JaldaDor", 0);
+                            ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[OA_CostUnitID]=" + value.ToString(), MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "OA_CostUnitID", "JaldaDor", 0);
                         }
                         dt = null;
                     }
@@ -1227,7 +1227,7 @@ namespace OA_BusinessObject
                 {
                     if (value != _OA_CostUnitID && value != ActiveDatabase.OA_CostUnitID && value != 0) // при редактировании
                     {
-                        ActiveDatabase.ErrorAdd(51214, "", RecordVisualizer() + "[OA_CostUnitID]=" + value.ToString(), MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "Update", "JaldaDor", 0);
+                        ActiveDatabase.ErrorAdd(51214, "", RecordVisualizer() + "[OA_CostUnitID]=" + value.ToString(), MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "Update", "JaldaDor", 0);
                     }
                 }
             }
@@ -1249,7 +1249,7 @@ namespace OA_BusinessObject
                     }
                     else
                     {
-                        ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[OA_CostUnitID]=" + value.ToString(), MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "OA_CostUnitID", "JaldaDor", 0);
+                        ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[OA_CostUnitID]=" + value.ToString(), MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "OA_CostUnitID", "JaldaDor", 0);
                     }
                     dt = null;
                 }
@@ -1257,7 +1257,7 @@ namespace OA_BusinessObject
                 {
                     if (value.Replace("'", "''") != _CostUnit && value.Replace("'", "''") != ActiveDatabase.RegisterCostUnit && value.Replace("'", "''") != "") // при редактировании
                     {
-                        ActiveDatabase.ErrorAdd(51214, "", RecordVisualizer() + "[CostUnit]=" + value.ToString(), MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "Update", "JaldaDor", 0);
+                        ActiveDatabase.ErrorAdd(51214, "", RecordVisualizer() + "[CostUnit]=" + value.ToString(), MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "Update", "JaldaDor", 0);
                     }
                 }
             }
@@ -1279,7 +1279,7 @@ namespace OA_BusinessObject
                     }
                     else
                     {
-                        ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[OA_CostUnitID]=" + value.ToString(), MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "OA_CostUnitID", "JaldaDor", 0);
+                        ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[OA_CostUnitID]=" + value.ToString(), MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "OA_CostUnitID", "JaldaDor", 0);
                     }
                     dt = null;
                 }
@@ -1287,7 +1287,7 @@ namespace OA_BusinessObject
                 {
                     if (value.Replace("'", "''") != _CostUnit && value.Replace("'", "''") != ActiveDatabase.RegisterCostUnit && value.Replace("'", "''") != "") // при редактировании
                     {
-                        ActiveDatabase.ErrorAdd(51214, "", RecordVisualizer() + "[CostUnitCode]=" + value.ToString(), MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "Update", "JaldaDor", 0);
+                        ActiveDatabase.ErrorAdd(51214, "", RecordVisualizer() + "[CostUnitCode]=" + value.ToString(), MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "Update", "JaldaDor", 0);
                     }
                 }
             }
@@ -1306,7 +1306,7 @@ namespace OA_BusinessObject
                 string Result = MyORIS_Tools.GetValue("OA_DebitorCreditorID", "OA_DebitorCreditor", "Code = N'" + value.Trim().Replace("'", "''") + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                 if (Result == "")
                 {
-                    ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[IdentityNumber]=" + value, MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[IdentityNumber]=" + value, MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
                     return;
                 }
                 _IdentityNumber = value.Trim();
@@ -1410,7 +1410,7 @@ namespace OA_BusinessObject
                 _OA_CalendarsID = value;
                 if (_Calendars == "" && value != 0)
                 {
-                    ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[OA_CalendarsID]=" + value, MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[OA_CalendarsID]=" + value, MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
                 }
             }
         }
@@ -1426,7 +1426,7 @@ namespace OA_BusinessObject
                 string Result = MyORIS_Tools.GetValue("OA_CalendarsID", "OA_Calendars", "Name = N'" + value.Replace("'", "''") + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                 if (Result == "")
                 {
-                    ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[Calendars]=" + value, MyORIS_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51190, "", RecordVisualizer() + "[Calendars]=" + value, MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, (System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location)), this.GetType().Name, "set property", "JaldaDor", 0);
                     return;
                 }
                 _Calendars = value;

@@ -289,7 +289,7 @@ namespace OA_BusinessObject
 
             // Loading by ID uses the update permission, so the loaded record can be edited and
             // saved with Update.
-            return GetProperties(ActionTypeENUM.PermissionType_Update, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         /// <summary>
@@ -305,7 +305,7 @@ namespace OA_BusinessObject
 
             // Loading by name finds the department by its Name column, so a name shared by several
             // departments returns whichever row comes first.
-            return GetProperties(ActionTypeENUM.PermissionType_Update, false, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
 
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool GetValueByID, bool pIgnoreError = true)
@@ -333,7 +333,7 @@ namespace OA_BusinessObject
             
             MySaveDataToDatabase[0].TableName = TableName;
             MySaveDataToDatabase[0].ID_FieldName = IDFieldName;
-            if (pUpdateAction == ActionTypeENUM.AddNewAction)
+            if (pUpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 // For a new record no row has ID 0, so the read returns an empty table with the
                 // department's columns, ready for a row to be added.
@@ -385,7 +385,7 @@ namespace OA_BusinessObject
 
             MySaveDataToDatabase[3].TableName = TableName;
             MySaveDataToDatabase[3].ID_FieldName = IDFieldName;
-            if (pUpdateAction == ActionTypeENUM.AddNewAction)
+            if (pUpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 // For a new record the parent is read directly by the ParentID the caller supplied
                 // to AddNew.
@@ -414,7 +414,7 @@ namespace OA_BusinessObject
             EmployeePositionTitleView = WorkingDataTable[2];
             //---------------------------------------------------
 
-            if ((UpdateAction != ActionTypeENUM.AddNewAction) && (DataTable_.Rows.Count == 0))
+            if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count == 0))
             {
                 if (!pIgnoreError)
                 {
@@ -423,7 +423,7 @@ namespace OA_BusinessObject
                 return false;
             }
             
-            if ((UpdateAction != ActionTypeENUM.AddNewAction) && (DataTable_.Rows.Count > 0))
+            if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count > 0))
             {
                 _ID = MyDORVOTRO_Tools.GetIntValue(DataTable_.Rows[0][IDFieldName].ToString().Trim());
 				PreviousParentID = _ID;
@@ -460,14 +460,14 @@ namespace OA_BusinessObject
             // ParentID must be set before GetProperties, because the query that loads the parent
             // row for a new record is built from it.
             ParentID = pParentID;
-            return GetProperties(ActionTypeENUM.AddNewAction, true, true);
+            return GetProperties(ActionTypeENUM.ActionType_Insert, true, true);
         }
 
         private void ClearPublicVariables(bool GetValueByID)
         {
             // A new record starts with ID 0 so the save inserts a row and then reports the new ID
             // through the ref argument.
-            if (UpdateAction == ActionTypeENUM.AddNewAction)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 _ID = 0;
             }
@@ -589,7 +589,7 @@ namespace OA_BusinessObject
 
             // Loading with the delete permission also fills the title tables, so the titles are
             // removed together with the department.
-            if (!GetProperties(ActionTypeENUM.PermissionType_Delete, true, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
             {
                 return false;
             }
@@ -599,7 +599,7 @@ namespace OA_BusinessObject
 
         private bool RealDelete()
         {
-            UpdateAction = ActionTypeENUM.PermissionType_Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             if (!ActiveDatabase.IsActionEnable((ActionTypeENUM)UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {

@@ -176,7 +176,7 @@ namespace OA_BusinessObject
 				WHERE =
 					"WHERE [ViewOA_Entries].[Transaction date]>=" + MyORIS_Tools.SQLDateTime(pDPCCstruct.DiapazonStartDate, ActiveDatabase.isDBCompactEdition) + " AND [ViewOA_Entries].[Transaction date]<" + MyORIS_Tools.SQLDateTime(pDPCCstruct.DiapazonEndDate, ActiveDatabase.isDBCompactEdition) +
 					(ReadStartBalanceRecords ? "" : " AND [ViewOA_Entries].[Is start balance]=0") +
-					((ActiveDatabase.LicenseType != LicenseCurrencyTypeENUM.SingleCurrency && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "" && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "0" && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "-1") ? " AND [ViewOA_Entries].[OA_CurrenciesID] IN (" + pDPCCstruct.CurrenciesIDs + ")" : "") +
+					((ActiveDatabase.LicenseType != LicenseTypeENUM.LicenseTypeENUM_SingleCurrency && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "" && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "0" && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "-1") ? " AND [ViewOA_Entries].[OA_CurrenciesID] IN (" + pDPCCstruct.CurrenciesIDs + ")" : "") +
 					((MyORIS_Tools.GetStringValue(pDPCCstruct.CostCentreIDs) != "") ? "AND [ViewOA_Entries].[OA_CostCentreID] IN (" + pDPCCstruct.CostCentreIDs + ")" : "") +
 					((MyORIS_Tools.GetStringValue(pDPCCstruct.CostUnitIDs) != "") ? " AND [ViewOA_Entries].[OA_CostUnitID] IN (" + pDPCCstruct.CostUnitIDs + ")" : "");
 				if (CurretWHERE.Trim() != "")

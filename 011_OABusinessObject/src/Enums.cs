@@ -2,6 +2,8 @@ using System;
 
 namespace OA_BusinessObject
 {
+    // The numbers DataBase.IsError (0, 1, 3 are errors) and the error window's colours read.
+    public enum ErrorTypeENUM { ErrorType_Notdetermined = 0, ErrorType_Error = 1, ErrorType_Warning = 2, ErrorType_Permission = 3, ErrorType_Information = 4 }
     // Values are the numbers the tables store ([Category], [Type], [WriteOffMethod], [ItemType], [VATType], ...).
     public enum AccountCategoryENUM { Financial = 0, Item = 1, DebitorCreditor = 2 }
     public enum AccountTypeENUM { Active = 0, Passive = 1 }

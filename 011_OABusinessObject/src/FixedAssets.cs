@@ -818,26 +818,26 @@ namespace OA_BusinessObject
         {
             this.InventoryNumber = pInventoryNumber;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.Edit, false, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, false, true, pIgnoreError);
         }
         public Boolean GetByCode(String pCode, DataBase pActiveDataBase, Boolean pIgnoreError = true)
         {
             this.Code = pCode;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.Edit, false, false, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, false, false, pIgnoreError);
         }
         public Boolean Get(int pID, DataBase pActiveDataBase, Boolean pIgnoreError = true)
         {
             this._ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.Edit, true, false, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, false, pIgnoreError);
         }
 
         public Boolean GetByID(int pID, DataBase pActiveDataBase, Boolean pIgnoreError = true)
         {
             this._ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.Edit, true, false, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, false, pIgnoreError);
         }
 
 
@@ -904,7 +904,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabase[4].TableIsNotForUpdate = true;//Not for Update
 
             /*========================================================*/
-            if (MyORIS_Tools.ReadDataFromDatabase((int)GalmeBex.ActionTypeENUM.Edit, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout) == false)
+            if (MyORIS_Tools.ReadDataFromDatabase((int)GalmeBex.ActionTypeENUM.ActionType_Update, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout) == false)
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
                 return false;
@@ -918,7 +918,7 @@ namespace OA_BusinessObject
             DataTableLocationsView.TableNewRow += new DataTableNewRowEventHandler(OnLocationTableNewRow);
             DataTableLocationsView.ColumnChanging += new DataColumnChangeEventHandler(OnLocationColumnChanging);
             //-----------------------------------------------------------
-            if (UpdateAction != GalmeBex.ActionTypeENUM.AddNew && DataTable_.Rows.Count == 0)
+            if (UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (pIgnoreError == false)
                     ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + this._ID, "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
@@ -1062,10 +1062,10 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDataBase;
             this._ID = pID;
-            if (GetProperties(GalmeBex.ActionTypeENUM.Edit, true, false, true) == false)
+            if (GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, false, true) == false)
                 return false;
             this._ID = 0;
-            UpdateAction = GalmeBex.ActionTypeENUM.AddNew;
+            UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
             return true;
         }
 
@@ -1160,7 +1160,7 @@ namespace OA_BusinessObject
 
         Boolean PrepareNewProperties(Boolean GetByID)
         {
-            UpdateAction = GalmeBex.ActionTypeENUM.AddNew;
+            UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(true, false);
             MyORIS_Tools.SaveDataToDatabasestructClear(ref MySaveDataToDatabase);
             /*=============ADD EDIT POINT================================*/
@@ -1439,7 +1439,7 @@ namespace OA_BusinessObject
             }
 
 
-            if ((UpdateAction == GalmeBex.ActionTypeENUM.Edit) && OA_StockUnitsIDChanged == true)
+            if ((UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update) && OA_StockUnitsIDChanged == true)
             {
                 MyORIS_Tools.RunSQLCommand("UPDATE [OA_Entries] SET [OA_StockUnitsID] =" + this._OA_StockUnitsID.ToString() + "WHERE [OA_AccountsID] IN (SELECT [OA_AccountsID] FROM [OA_Accounts] WHERE [OA_ItemsID]=" + this._ID.ToString() + ") AND [OA_StockUnitsID]=" + this.PrevOA_StockUnitsID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.MakeActionLog, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans, ActiveDatabase.OA_UsersID, this.GetType().Name, "OA_Entries", 0, false);
             }
@@ -1497,13 +1497,13 @@ namespace OA_BusinessObject
         {
             this._ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (GetProperties(GalmeBex.ActionTypeENUM.Delete, true, false, pIgnoreError) == false) return false;
+            if (GetProperties(GalmeBex.ActionTypeENUM.ActionType_Delete, true, false, pIgnoreError) == false) return false;
             return RealDelete();
         }
 
         private Boolean RealDelete()
         {
-            this.UpdateAction = GalmeBex.ActionTypeENUM.Delete;
+            this.UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Delete;
             if (ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_) == false) return false;
             if (CheckProperties(UpdateAction) == false) return false;
             MyORIS_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
@@ -1529,10 +1529,10 @@ namespace OA_BusinessObject
                 return false;
             if (ChecEnums() == false)
                 return false;
-            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.Delete)
+            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 String RecordCount = MyORIS_Tools.GetValue("SELECT COUNT(*) FROM OA_Items", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
-                if ((UpdateAction == ActionTypeENUM.AddNew && MyORIS_Tools.GetIntValue(RecordCount) >= 30) || ((UpdateAction == ActionTypeENUM.Edit) && MyORIS_Tools.GetIntValue(RecordCount) > 30))
+                if ((UpdateAction == ActionTypeENUM.ActionType_Insert && MyORIS_Tools.GetIntValue(RecordCount) >= 30) || ((UpdateAction == ActionTypeENUM.ActionType_Update) && MyORIS_Tools.GetIntValue(RecordCount) > 30))
                 {
                     ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of items allowed.</T> (30)", "", ErrorTypeENUM.ErrorType_Permission, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "JaldaDor", 0);
                     return false;
@@ -1540,7 +1540,7 @@ namespace OA_BusinessObject
             }
 
             //Deleteing check
-            if (UpdateAction == GalmeBex.ActionTypeENUM.Delete)
+            if (UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Delete)
             {
                 GalmeBex.ORIS_Tools.SaveDataToDatabasestruct[] MySaveDataToDatabase1 = new GalmeBex.ORIS_Tools.SaveDataToDatabasestruct[3];
                 DataTable[] WorkingDataTable1 = new DataTable[3];//
@@ -1603,7 +1603,7 @@ namespace OA_BusinessObject
             if (this.InventoryNumber.Trim() != "")
             {
                 DataTable dt = new DataTable();
-                MyORIS_Tools.FillDataTableFromDatabase("SELECT [OA_ItemsID],[Code],[Name] FROM [OA_Items] WHERE [InventoryNumber]=N'" + this.InventoryNumber.Trim().Replace("'", "''") + "'" + (this.UpdateAction == ActionTypeENUM.Edit ? " AND [OA_ItemsID]<>" + this.ID : ""), dt, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
+                MyORIS_Tools.FillDataTableFromDatabase("SELECT [OA_ItemsID],[Code],[Name] FROM [OA_Items] WHERE [InventoryNumber]=N'" + this.InventoryNumber.Trim().Replace("'", "''") + "'" + (this.UpdateAction == ActionTypeENUM.ActionType_Update ? " AND [OA_ItemsID]<>" + this.ID : ""), dt, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                 if (dt.Rows.Count != 0)
                 {
                     ActiveDatabase.ErrorAdd(51230, "", "<T>Inventory number</T>[" + this.InventoryNumber + "]\nOA_ItemsID [" + dt.Rows[0]["OA_ItemsID"].ToString() + "]\n[" + dt.Rows[0]["Code"].ToString() + "] " + dt.Rows[0]["Name"].ToString(), "", ErrorTypeENUM.ErrorType_Permission, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "JaldaDor", 0);
@@ -1614,7 +1614,7 @@ namespace OA_BusinessObject
             }
 
             ResponsiblePersoneHasBennChanged = false;
-            if (UpdateAction == ActionTypeENUM.Edit)
+            if (UpdateAction == ActionTypeENUM.ActionType_Update)
             {
                 int _OA_DebitorCreditorID0 = MyORIS_Tools.GetIntValue(MyORIS_Tools.GetValue("OA_DebitorCreditorID", "OA_Items", "OA_ItemsID=" + ID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
                 if (_OA_DebitorCreditorID0 != _OA_DebitorCreditorID)

@@ -222,7 +222,7 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            return GetProperties(ActionTypeENUM.ActionType_Edit, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
@@ -230,7 +230,7 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            return GetProperties(ActionTypeENUM.ActionType_Edit, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         /// <summary>
@@ -266,7 +266,7 @@ namespace OA_BusinessObject
 
             // An empty result is allowed only for Add. Edit needs an existing row, and error 51051
             // is logged only when the caller asked for errors.
-            if ((UpdateAction != ActionTypeENUM.ActionType_Add)
+            if ((UpdateAction != ActionTypeENUM.ActionType_Insert)
                             && (DataTable_.Rows.Count == 0))
             {
                 if (!pIgnoreError)

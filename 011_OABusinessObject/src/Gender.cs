@@ -9,7 +9,7 @@ using System.IO;
 using GalmeBex;
 
 using ORIS_Tools = GalmeBex.ORIS_Tools;
-using ErrorTypeENUM = GalmeBex.ErrorTypeENUM;
+using ErrorTypeENUM = OA_BusinessObject.ErrorTypeENUM;
 using ActionTypeENUM = GalmeBex.ActionTypeENUM;
 
 namespace OA_BusinessObject
@@ -24,7 +24,7 @@ namespace OA_BusinessObject
 
         private DataBase ActiveDatabase;
 
-        public ActionTypeENUM UpdateAction = ActionTypeENUM.Nothing;
+        public ActionTypeENUM UpdateAction = ActionTypeENUM.ActionType_Insert;
 
         private DataTable DataTable_ = new DataTable();
         private DataTable DataTableForCheckProps = new DataTable();
@@ -194,21 +194,21 @@ namespace OA_BusinessObject
         {
             this.Name = pName;
             ActiveDatabase = pActiveDataBase;
-            return this.GetProperties(ActionTypeENUM.Selection, false, pIgnoreError);
+            return this.GetProperties(ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
         //------------------------------------
         public bool Get(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return this.GetProperties(ActionTypeENUM.Selection, true, pIgnoreError);
+            return this.GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         //------------------------------------
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return this.GetProperties(ActionTypeENUM.Selection, true, pIgnoreError);
+            return this.GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         //------------------------------------
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool GetValueByID, bool pIgnoreError = true)
@@ -249,7 +249,7 @@ namespace OA_BusinessObject
             // GetProperties is only called with Selection or Delete, so this branch always
             // applies. A missing row is then a failure, and it is reported only when the caller
             // passes pIgnoreError = false.
-            if (this.UpdateAction != ActionTypeENUM.Nothing && DataTable_.Rows.Count == 0)
+            if (this.UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -295,7 +295,7 @@ namespace OA_BusinessObject
         {
             // UpdateAction stays Nothing, and Update later hands that value unchanged to the
             // permission check and to the save routine as the action.
-            UpdateAction = ActionTypeENUM.Nothing;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
             MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[1];
             // Replaces any previously loaded record, so a following Update acts on the new record
@@ -387,7 +387,7 @@ namespace OA_BusinessObject
             ActiveDatabase = pActiveDataBase;
             // Loads the row first. The delete then works on the stored record, not on the values
             // held in memory.
-            if (!GetProperties(ActionTypeENUM.Delete, false, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, false, pIgnoreError))
             {
                 return false;
             }
@@ -399,7 +399,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.Delete, true, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
             {
                 return false;
             }
@@ -410,7 +410,7 @@ namespace OA_BusinessObject
         {
             // Set again here so the permission check and the save always see Delete, whatever the
             // last lookup left behind.
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             //If not enable/permission.
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {

@@ -307,14 +307,14 @@ namespace OA_BusinessObject
 		{
 			_ID = pID;
 			ActiveDatabase = pActiveDataBase;
-			return GetProperties(ActionTypeENUM.Read, true, pIgnoreError);
+			return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
 		}
 
 		public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
 		{
 			_ID = pID;
 			ActiveDatabase = pActiveDataBase;
-			return GetProperties(ActionTypeENUM.Read, true, pIgnoreError);
+			return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
 		}
 
 		/// <summary>
@@ -415,7 +415,7 @@ namespace OA_BusinessObject
 			ItemsView.RowDeleted += new DataRowChangeEventHandler(OnRowDelete);
 
 			// AddNew proceeds with no header row, but the Rows[0] reads below assume one exists.
-			if (UpdateAction != ActionTypeENUM.AddNew && DataTable_.Rows.Count == 0)
+			if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
 			{
 				if (!pIgnoreError)
 				{
@@ -569,7 +569,7 @@ namespace OA_BusinessObject
 		{
 			ActiveDatabase = pActiveDataBase;
 			_ID = pID;
-			if (!GetProperties(ActionTypeENUM.Read, false))
+			if (!GetProperties(ActionTypeENUM.ActionType_Update, false))
 			{
 				return false;
 			}
@@ -589,7 +589,7 @@ namespace OA_BusinessObject
 			OrderNumber = "";
 			_ID = 0;
 			_DocumentalConfirm = false;
-			UpdateAction = ActionTypeENUM.AddNew;
+			UpdateAction = ActionTypeENUM.ActionType_Insert;
 
 			// The entry IDs are nulled on both the view copy and the editable table. AcceptChanges
 			// marks the rows unchanged, so the nulling itself is not recorded as an edit.
@@ -617,7 +617,7 @@ namespace OA_BusinessObject
 		{
 			MyOwner.Get(ActiveDatabase, true);
 
-			if (UpdateAction == ActionTypeENUM.AddNew)
+			if (UpdateAction == ActionTypeENUM.ActionType_Insert)
 			{
 				_ID = 0;
 			}

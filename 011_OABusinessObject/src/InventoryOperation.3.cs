@@ -20,7 +20,7 @@ namespace OA_BusinessObject
         {
             BOTransaction.AddNew(ActiveDatabase, false);
 
-            UpdateAction = ActionTypeENUM.ActionType_None;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables();
 
             // Numbering depends on _DocumentDate, which must already be set before this method is

@@ -144,7 +144,7 @@ namespace OA_BusinessObject
             // An evaluation copy caps the number of non-opening-balance transactions. An insert is
             // refused once 200 exist, because it would add the 201st. An update is refused only
             // above 200.
-            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.ActionNone)
+            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 String StrTransactionsCounnt = MyDORVOTRO_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0",
                         ActiveDatabase.DBCeConnection,
@@ -152,8 +152,8 @@ namespace OA_BusinessObject
                         ActiveDatabase.ConnectionTimeout,
                         ActiveDatabase.oCeTrans,
                         ActiveDatabase.oTrans);
-                if ((UpdateAction == ActionTypeENUM.ActionInsert && MyDORVOTRO_Tools.GetIntValue(StrTransactionsCounnt) >= 200) ||
-                    (UpdateAction == ActionTypeENUM.ActionUpdate && MyDORVOTRO_Tools.GetIntValue(StrTransactionsCounnt) > 200))
+                if ((UpdateAction == ActionTypeENUM.ActionType_Insert && MyDORVOTRO_Tools.GetIntValue(StrTransactionsCounnt) >= 200) ||
+                    (UpdateAction == ActionTypeENUM.ActionType_Update && MyDORVOTRO_Tools.GetIntValue(StrTransactionsCounnt) > 200))
                 {
                     ActiveDatabase.ErrorAdd(
                         51205,

@@ -25,7 +25,7 @@ namespace OA_BusinessObject
             }
             // A single-currency licence restricts the balance to the register currency. Otherwise
             // "0" is passed, which is the value used for every currency.
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.Licence_SingleCurrency)
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 MyDPCCstruct.CurrenciesIDs = ActiveDatabase.RegisterCurrenciesID.ToString();
             }

@@ -550,7 +550,7 @@ namespace OA_BusinessObject
 					// For a new document a fresh number is drawn only when the year changes. The
 					// number is set before _DocumentDate, so GetNewNumericDocumentNumber gets the
 					// new date as its argument and not the stored one.
-					if (UpdateAction==ActionTypeENUM.Insert)// если операция на добавление
+					if (UpdateAction==ActionTypeENUM.ActionType_Insert)// если операция на добавление
 					{
 						if (_DocumentDate.Year!=value.Year)
                             

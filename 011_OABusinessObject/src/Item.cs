@@ -1382,7 +1382,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabase[7].TableIsNotForUpdate = true;
             // Slot 7 is queried only for a new item. Its MAX key plus one becomes the suggested
             // default code.
-            if (UpdateAction == ActionTypeENUM.ActionType_Add)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 MySaveDataToDatabase[7].TableName = TableName;
                 MySaveDataToDatabase[7].ID_FieldName = IDFieldName;
@@ -1447,7 +1447,7 @@ namespace OA_BusinessObject
             DataTableResponsiblePersonView.ColumnChanging += new DataColumnChangeEventHandler(OnResponsiblePersonColumnChanging);
             // A missing item is an error unless it is a new one. With pIgnoreError the failure is
             // silent, and the caller only gets false.
-            if (UpdateAction != ActionTypeENUM.ActionType_Add && DataTable_.Rows.Count == 0) {
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0) {
                 if (!pIgnoreError) {
                     ActiveDatabase.ErrorAdd(51051, "", GetInfoByID ? IDFieldName + " = " + _ID : "[Code]=" + Code, "", ErrorTypeENUM.ErrorType_Error,
                                                 System.IO.Path.GetFileName(
@@ -1561,7 +1561,7 @@ namespace OA_BusinessObject
                     DateOfExpiration = MyDORVOTRO_Tools.GetDateTimeValue((DateTime)DataTable_.Rows[0]["DateOfExpiration"]);
                 }
             }
-            else if (UpdateAction == ActionTypeENUM.ActionType_Add) {
+            else if (UpdateAction == ActionTypeENUM.ActionType_Insert) {
                 // A new item defaults to the first stock unit returned by a one-row list.
                 StockUnits MyStockUnits = new StockUnits();
                 DataTable TempDataTable = MyStockUnits.GetDataTable(ActiveDatabase, 1);
@@ -1940,7 +1940,7 @@ namespace OA_BusinessObject
             InventoryNumber = "";
             // A new item is read in Add mode with empty code and inventory number. GetProperties
             // then proposes the next free numeric code.
-            return GetProperties(ActionTypeENUM.ActionType_Add, true, false, true, 0);
+            return GetProperties(ActionTypeENUM.ActionType_Insert, true, false, true, 0);
         }
 
         public bool Duplicate(DataBase pActiveDataBase, int pID) {
@@ -1953,7 +1953,7 @@ namespace OA_BusinessObject
                 return false;
             }
             _ID = 0;
-            UpdateAction = ActionTypeENUM.ActionType_Add;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearIDs(ItemUnitsDataTable, "OA_ItemStockUnitsID");
             ClearIDs(ItemUnitsView, "OA_ItemStockUnitsID");
             return true;
@@ -2511,7 +2511,7 @@ namespace OA_BusinessObject
                 String ExistingItemsCountString = MyDORVOTRO_Tools.GetValue("SELECT COUNT(*) FROM OA_Items",
                                                 ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout,
                                                 ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
-                if ((UpdateAction == ActionTypeENUM.ActionType_Add && MyDORVOTRO_Tools.GetIntValue(ExistingItemsCountString) >= 30) ||
+                if ((UpdateAction == ActionTypeENUM.ActionType_Insert && MyDORVOTRO_Tools.GetIntValue(ExistingItemsCountString) >= 30) ||
                     (UpdateAction == ActionTypeENUM.ActionType_Update && MyDORVOTRO_Tools.GetIntValue(ExistingItemsCountString) > 30))
                 {
                     ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of items allowed.</T> (30)", "", ErrorTypeENUM.ErrorType_Permission,

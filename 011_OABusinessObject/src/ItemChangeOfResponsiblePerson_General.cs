@@ -155,7 +155,7 @@ namespace OA_BusinessObject
 
 			this.DataTable_ = this.WorkingDataTable[0];
 
-			if (((this.UpdateAction != ActionTypeENUM.ActionType_Null) && (DataTable_.Rows.Count == 0))) {
+			if (((this.UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count == 0))) {
 				if (!pIgnoreError) {
 					ActiveDatabase.ErrorAdd(51051, "", this.IDFieldName + " = " + this._ID, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "GetProperties", "JaldaDor", 0);
 				}
@@ -206,7 +206,7 @@ namespace OA_BusinessObject
         #region Method: ClearPublicVariables()
         private void ClearPublicVariables()
 		{
-			if (this.UpdateAction == ActionTypeENUM.ActionType_Null) {
+			if (this.UpdateAction == ActionTypeENUM.ActionType_Insert) {
 				this._ID = 0;
 			}
 
@@ -246,7 +246,7 @@ namespace OA_BusinessObject
         private bool PrepareNewProperties(bool GetAccountInfoByID)
 		{
 
-			this.UpdateAction = ActionTypeENUM.ActionType_Null;
+			this.UpdateAction = ActionTypeENUM.ActionType_Insert;
 
 			ClearPublicVariables();
 
@@ -447,7 +447,7 @@ namespace OA_BusinessObject
 			LastTransmetted = (DateTime?)(Transmetted);
 
 			switch (UpdateAction) {
-				case ActionTypeENUM.ActionType_Null:
+				case ActionTypeENUM.ActionType_Insert:
 					SaveDataToDatabase[0].SQL_SELECT_String = "SELECT TOP (1) [OA_ItemChangeOfResponsiblePersonID] FROM [OA_ItemChangeOfResponsiblePerson] WHERE [OA_ItemsID]=" + this._OA_ItemsID + (this._OA_CostCentreID != 0 ? " AND [OA_CostCentreID]=" + _OA_CostCentreID : "  AND [OA_CostCentreID] IS NULL ") + " AND [Transmetted] > " + MyDORVOTRO_Tools.SQLDateTime(Transmetted, ActiveDatabase.isDBCompactEdition);
 					SaveDataToDatabase[1].SQL_SELECT_String = "SELECT TOP (1) [OA_ItemResponsiblePersonID] FROM [OA_ItemResponsiblePerson] WHERE [OA_ItemsID]=" + this._OA_ItemsID + " AND [OA_CostCentreID]=" + this._OA_CostCentreID;
 

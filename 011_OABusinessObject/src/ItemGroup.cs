@@ -192,20 +192,20 @@ namespace OA_BusinessObject
             Name = pName;
             ItemCPVCode = pItemGroupCPVCode;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_ViewRecord, pIgnoreError, false);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError, false);
         }
 
         public bool Get(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_ViewRecord, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_ViewRecord, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
         }
 
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool pIgnoreError = true, bool GetValueByID = true)
@@ -283,7 +283,7 @@ namespace OA_BusinessObject
 
             // GetHashCode on an enum yields its underlying numeric value, which is what the tool
             // expects as the action code.
-            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(ActionTypeENUM.ActionType_ViewRecord.GetHashCode(), MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(ActionTypeENUM.ActionType_Update.GetHashCode(), MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
                 return false;
@@ -291,7 +291,7 @@ namespace OA_BusinessObject
             DataTable_ = WorkingDataTable[0];
             ParentDataTable_ = WorkingDataTable[1];
             //==============
-            if (UpdateAction != ActionTypeENUM.ActionType_None && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -370,7 +370,7 @@ namespace OA_BusinessObject
         }
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.ActionType_None;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
             //=============== ItemGroup data
             MySaveDataToDatabase = new DORVOTRO_Tools.SaveDataToDatabasestruct[2];
@@ -419,7 +419,7 @@ namespace OA_BusinessObject
                     }
                 }
             }
-            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(ActionTypeENUM.ActionType_None.GetHashCode(), MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(ActionTypeENUM.ActionType_Insert.GetHashCode(), MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "PrepareNewProperties", "JaldaDor");
                 return false;

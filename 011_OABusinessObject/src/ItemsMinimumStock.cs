@@ -568,7 +568,7 @@ namespace OA_BusinessObject
             {
                 if (AlreadyInsertedMinimumStockID==0)
                 {
-                    if (!pActiveDataBase.IsActionEnable(ActionTypeENUM.ActionType_SaveAdd, "ViewOA_ItemMinimumStock",
+                    if (!pActiveDataBase.IsActionEnable(ActionTypeENUM.ActionType_Insert, "ViewOA_ItemMinimumStock",
                                                        "OA_ItemMinimumStock", ref MyErrorDescriptionForPermission, ParentData))
                     { return false; }
 
@@ -580,7 +580,7 @@ namespace OA_BusinessObject
                 }
                 else
                 {
-                    if (!pActiveDataBase.IsActionEnable(ActionTypeENUM.ActionType_SaveEdit, "ViewOA_ItemMinimumStock",
+                    if (!pActiveDataBase.IsActionEnable(ActionTypeENUM.ActionType_Update, "ViewOA_ItemMinimumStock",
                                                     "OA_ItemMinimumStock", ref MyErrorDescriptionForPermission, ParentData))
                     { return false; }
 

@@ -242,7 +242,7 @@ namespace OA_BusinessObject
         {
             // _ID is kept for every action except Add, so Get and Delete still read the requested
             // record.
-            if (UpdateAction == ActionTypeENUM.ActionType_Add)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 _ID = 0;
             Comment = "";
 

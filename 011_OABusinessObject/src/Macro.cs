@@ -96,7 +96,7 @@ namespace OA_BusinessObject
 
 			Name = pName;
 			
-			return GetProperties(ActionTypeENUM.Update, "");
+			return GetProperties(ActionTypeENUM.ActionType_Update, "");
 		}
 		private bool GetProperties(ActionTypeENUM pUpdateAction, string Password = "")
 		{

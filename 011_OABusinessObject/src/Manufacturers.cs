@@ -188,12 +188,12 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Action_Get, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true) {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Action_Get, pIgnoreError); }
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError); }
 
 
         /// <summary>
@@ -218,7 +218,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabase[0].WHERE_String = "WHERE " + IDFieldName + " = " + _ID;
             MySaveDataToDatabase[0].ViewForPermission = ViewName;
 
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.Action_Get, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Update, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "GetProperties", "JaldaDor", 0);
                 return false;
@@ -227,7 +227,7 @@ namespace OA_BusinessObject
 
             // When no row is found, false is returned, and error 51051 is logged only if
             // pIgnoreError is false. The properties stay cleared.
-            if (UpdateAction != ActionTypeENUM.Action_AddNew && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -256,7 +256,7 @@ namespace OA_BusinessObject
         {
             // _ID is reset only when preparing a new record. Otherwise it still holds the ID being
             // loaded.
-            if (UpdateAction == ActionTypeENUM.Action_AddNew)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                _ID                     = 0;
             }
@@ -269,7 +269,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool PrepareNewProperties(bool GetAccountInfoByID)
         {
-            UpdateAction = ActionTypeENUM.Action_AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables();
 
@@ -282,7 +282,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabase[0].WHERE_String             = "WHERE " + IDFieldName + " = 0";
             MySaveDataToDatabase[0].ViewForPermission        = ViewName;
 
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.Action_AddNew, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Insert, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "PrepareNewProperties", "JaldaDor", 0);
                 return false;
@@ -359,9 +359,9 @@ namespace OA_BusinessObject
 
             // The row is loaded first so that the permission check and the save both work on the
             // actual record.
-            if (!GetProperties(ActionTypeENUM.Action_RealDelete, pIgnoreError)) { return false; }
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, pIgnoreError)) { return false; }
             
-            UpdateAction = ActionTypeENUM.Action_RealDelete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             { return false; }
 

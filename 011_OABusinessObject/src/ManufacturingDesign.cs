@@ -389,7 +389,7 @@ namespace OA_BusinessObject
 
             // A missing record is an error only when a non-zero ID was asked for outside Add.
             // Error 51051 is logged only when pIgnoreError is false.
-            if ((UpdateAction != ActionTypeENUM.ActionType_Add) & (DataTable_.Rows.Count == 0) & (_ID != 0))
+            if ((UpdateAction != ActionTypeENUM.ActionType_Insert) & (DataTable_.Rows.Count == 0) & (_ID != 0))
             {
                 if (pIgnoreError == false) { ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + _ID, "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                                     "GetProperties", "JaldaDor", 0); };
@@ -422,7 +422,7 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDataBase;
             _ID = 0;
-            return GetProperties(ActionTypeENUM.ActionType_Add);
+            return GetProperties(ActionTypeENUM.ActionType_Insert);
         }
 
         #endregion

@@ -533,7 +533,7 @@ namespace OA_BusinessObject
             _ID = 0;
             _OA_ManufacturingExecutionOrderID = OA_ManufacturingExecutionOrderID;
             if (pOA_CostCentreID != 0) OA_CostCentreID = pOA_CostCentreID;
-            return GetProperties(ActionTypeENUM.AddNewType, OA_ManufacturingDesignID, OA_ManufacturingPlanningID);
+            return GetProperties(ActionTypeENUM.ActionType_Insert, OA_ManufacturingDesignID, OA_ManufacturingPlanningID);
         }
 
         public Boolean AddNew(DataBase pActiveDataBase, int OA_ManufacturingExecutionOrderID, string pCostCentre, int OA_ManufacturingDesignID = 0, int OA_ManufacturingPlanningID = 0)
@@ -542,14 +542,14 @@ namespace OA_BusinessObject
             _ID = 0;
             _OA_ManufacturingExecutionOrderID = OA_ManufacturingExecutionOrderID;
             if (pCostCentre != "") CostCentreName = pCostCentre;
-            return GetProperties(ActionTypeENUM.AddNewType, OA_ManufacturingDesignID, OA_ManufacturingPlanningID);
+            return GetProperties(ActionTypeENUM.ActionType_Insert, OA_ManufacturingDesignID, OA_ManufacturingPlanningID);
         }
 
         public Boolean Duplicate(DataBase pActiveDataBase, int pID, int OA_ManufacturingExecutionOrderID = 0)
         {
             ActiveDatabase = pActiveDataBase;
             _ID = pID;
-            if (!GetProperties(ActionTypeENUM.ReadType)) return false;
+            if (!GetProperties(ActionTypeENUM.ActionType_Update)) return false;
             if (OA_ManufacturingExecutionOrderID == -1)
             {
                 if (!myManufacturingExecutionOrder.AddNew(ActiveDatabase)) return false;
@@ -558,7 +558,7 @@ namespace OA_BusinessObject
             }
             _ID = 0;
             HasEntries_ = false;
-            UpdateAction = ActionTypeENUM.AddNewType;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearIDs(ManufacturingExecutionBOMDataTable, "OA_ManagerialEntriesID");
             ClearIDs(ManufacturingExecutionBOMView, "OA_ManagerialEntriesID");
@@ -580,14 +580,14 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ReadType, 0, 0, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, 0, 0, pIgnoreError);
         }
 
         public Boolean GetByID(int pID, DataBase pActiveDataBase, Boolean pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ReadType, 0, 0, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, 0, 0, pIgnoreError);
         }
 
         Boolean GetProperties(ActionTypeENUM pUpdateAction, int OA_ManufacturingDesignID = 0, int OA_ManufacturingPlanningID = 0, Boolean pIgnoreError = true)
@@ -597,7 +597,7 @@ namespace OA_BusinessObject
 
             if (!ActiveDatabase.IsTableReadable(TableName, ViewName)) return false;
 
-            if (pUpdateAction == ActionTypeENUM.AddNewType)
+            if (pUpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 if (OA_ManufacturingDesignID != 0 || OA_ManufacturingPlanningID != 0)
                 {
@@ -637,7 +637,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabase[3].ID_FieldName = "OA_ParametersID";
             MySaveDataToDatabase[3].TableIsNotForUpdate = true;
 
-            if (pUpdateAction == ActionTypeENUM.AddNewType)
+            if (pUpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 if (_OA_ManufacturingExecutionOrderID == 0)
                 {
@@ -696,7 +696,7 @@ namespace OA_BusinessObject
             ManufacturingExecutionBOMDataTable = WorkingDataTable[1];
             ManufacturingExecutionBOMView = WorkingDataTable[2];
             ParametersView = WorkingDataTable[3];
-            if (pUpdateAction == ActionTypeENUM.ReadType)
+            if (pUpdateAction == ActionTypeENUM.ActionType_Update)
             {
                 ManufacturingExecutionView = WorkingDataTable[4];
             }
@@ -705,7 +705,7 @@ namespace OA_BusinessObject
             ManufacturingExecutionBOMView.TableNewRow += new DataTableNewRowEventHandler(OnTableNewRow);
             ManufacturingExecutionBOMView.RowDeleted += new DataRowChangeEventHandler(OnRowDeleting);
 
-            if ((UpdateAction != ActionTypeENUM.AddNewType) && (DataTable_.Rows.Count == 0) && (_ID != 0))
+            if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count == 0) && (_ID != 0))
             {
                 if (!pIgnoreError)
                 {
@@ -713,7 +713,7 @@ namespace OA_BusinessObject
                 }
                 return false;
             }
-            if ((UpdateAction == ActionTypeENUM.ReadType) && (ManufacturingExecutionView.Rows.Count != 0))
+            if ((UpdateAction == ActionTypeENUM.ActionType_Update) && (ManufacturingExecutionView.Rows.Count != 0))
             {
                 _ID = MyDORVOTRO_Tools.GetIntValue(ManufacturingExecutionView.Rows[0][IDFieldName].ToString());
                 _OA_ItemsID = MyDORVOTRO_Tools.GetIntValue(ManufacturingExecutionView.Rows[0]["OA_ItemsID"].ToString().Trim());
@@ -742,7 +742,7 @@ namespace OA_BusinessObject
                 _Orderer = MyDORVOTRO_Tools.GetStringValue(ManufacturingExecutionView.Rows[0]["Orderer"].ToString());
                 HasEntries_ = MyDORVOTRO_Tools.GetBooleanValue(ManufacturingExecutionView.Rows[0]["Has entries"].ToString());
             }
-            if (UpdateAction == ActionTypeENUM.AddNewType)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 if (_OA_CostCentreID == 0)
                 {
@@ -904,7 +904,7 @@ namespace OA_BusinessObject
             DataTable_.Rows[0]["Delay"] = 0;
             DataTable_.Rows[0]["IsStartBalance"] = 0;
 
-            if (UpdateAction == ActionTypeENUM.AddNewType)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 DataTable_.Rows[0]["OA_UsersID"] = ActiveDatabase.OA_UsersID;
                 DataTable_.Rows[0]["OA_DepartmentsID"] = ActiveDatabase.OA_DepartmentsID;
@@ -989,10 +989,10 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            if (ActiveDatabase.EvaluationCopy && (UpdateAction != ActionTypeENUM.DeleteType))
+            if (ActiveDatabase.EvaluationCopy && (UpdateAction != ActionTypeENUM.ActionType_Delete))
             {
                 var RecordCount = MyDORVOTRO_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
-                if ((UpdateAction == ActionTypeENUM.AddNewType) && MyDORVOTRO_Tools.GetIntValue(RecordCount) >= 200 || ((UpdateAction == ActionTypeENUM.ReadType) && MyDORVOTRO_Tools.GetIntValue(RecordCount) > 200))
+                if ((UpdateAction == ActionTypeENUM.ActionType_Insert) && MyDORVOTRO_Tools.GetIntValue(RecordCount) >= 200 || ((UpdateAction == ActionTypeENUM.ActionType_Update) && MyDORVOTRO_Tools.GetIntValue(RecordCount) > 200))
                 {
                     ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of transactions allowed.</T> (200)", "", ErrorTypeENUM.ErrorType_Permission, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckProperties", "JaldaDor");
                     return false;
@@ -1023,13 +1023,13 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
             if (ExecutionAlreadyDone()) return false;
-            if (!GetProperties(ActionTypeENUM.DeleteType, 0, 0, pIgnoreError)) return false;
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, 0, 0, pIgnoreError)) return false;
             return RealDelete();
         }
 
         Boolean RealDelete()
         {
-            UpdateAction = ActionTypeENUM.DeleteType;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             if (ActiveDatabase.LicenseManufacturing == 0)
             {
@@ -1631,7 +1631,7 @@ namespace OA_BusinessObject
             ExecutData[0].WHERE_String = "WHERE [OA_ManufacturingExecutionOrderID]=" + OA_ManufacturingExecutionOrderID; ;
             ExecutData[0].ORDERBY_String = "[TransactionDate],[OA_TransactionsID]";
 
-            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(ActionTypeENUM.ReadType.GetHashCode(), ExecutData, ExecutDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(ActionTypeENUM.ActionType_Update.GetHashCode(), ExecutData, ExecutDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "GetProperties", "JaldaDor");
                 return false;
@@ -1671,7 +1671,7 @@ namespace OA_BusinessObject
             ExecutData[3].SQL_SELECT_String = "SELECT [IM].[Code] AS [Material code],[IM].[Name] AS [Material name],[IM].[OA_AccountsID] AS [OA_AccountsIDMaterial],[IP].[Code] AS [Product code],[IP].[Name] AS [Product name],[CDM].[OA_CostDriverID] AS [OA_CostDriverID],[CDM].[OA_ItemsID] AS [OA_ItemsIDMaterial],[CDM].[FieldDouble] AS [Quantity in register unit],[CDM].[FieldDouble] AS [Coefficient in register unit],[CDM].[FieldDouble] AS [Prime cost],[CDM].[Description],[CDP].[OA_ItemsID] AS [OA_ItemsIDProduct],[CDP].[Coefficient],[CDP].[OA_StockUnitsID] AS [OA_StockUnitsIDProduct],[CDP].[Quantity] AS [Quantity],[S].[Unit] AS [Unit],[IS].[Unit] AS [Register unit] FROM [OA_StockUnits] AS [IS] RIGHT JOIN  [OA_StockUnits] AS [S] RIGHT JOIN [OA_Items] AS [IP] RIGHT JOIN [OA_Items] AS [IM] RIGHT JOIN [OA_CostDriver] AS [CDM] RIGHT JOIN [OA_CostDriverProducts] AS [CDP] ON [CDM].[OA_CostDriverID]=[CDP].[OA_CostDriverID] ON [IM].[OA_ItemsID]=[CDM].[OA_ItemsID] ON [IP].[OA_ItemsID]=[CDP].[OA_ItemsID] ON [S].[OA_StockUnitsID]=[CDP].[OA_StockUnitsID] ON [IS].[OA_StockUnitsID]=[IP].[OA_StockUnitsID] ";
             ExecutData[3].WHERE_String = " WHERE [CDM].[OA_CostDriverID] IN (SELECT [OA_CostDriverID] FROM [OA_ManagerialEntries] AS [E] WHERE [E].[OA_TransactionsID] IN (SELECT [OA_TransactionsID] FROM [OA_Transactions] WHERE [OA_ManufacturingExecutionOrderID]=" + OA_ManufacturingExecutionOrderID + "))";
 
-            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(ActionTypeENUM.ReadType.GetHashCode(), ExecutData, ExecutDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(ActionTypeENUM.ActionType_Update.GetHashCode(), ExecutData, ExecutDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CreateTransaction", "JaldaDor");
                 return false;

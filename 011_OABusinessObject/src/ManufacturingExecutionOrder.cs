@@ -116,7 +116,7 @@ namespace OA_BusinessObject
                 _WorkInProcessAccount = "";
                 DataTable DataS = new DataTable();
 
-                MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [OA_AccountsID],[Account] FROM [OA_Accounts] WHERE [OA_AccountsID]=" + value.ToString(), DataS, (object)ActiveDatabase.DBCeConnection, (object)ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, (object)ActiveDatabase.oCeTrans, (object)ActiveDatabase.oTrans);
+                MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [OA_AccountsID],[Account] FROM [OA_Accounts] WHERE [OA_AccountsID]=" + value.ToString(), DataS, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
 
                 if (DataS.Rows.Count > 0)
                 {
@@ -138,7 +138,7 @@ namespace OA_BusinessObject
                 _WorkInProcessAccount = "";
                 DataTable DataS = new DataTable();
 
-                MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [OA_AccountsID],[Account] FROM [OA_Accounts] WHERE [Account]=N'" + (value ?? "").Replace("'", "''") + "'", DataS, (object)ActiveDatabase.DBCeConnection, (object)ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, (object)ActiveDatabase.oCeTrans, (object)ActiveDatabase.oTrans);
+                MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [OA_AccountsID],[Account] FROM [OA_Accounts] WHERE [Account]=N'" + (value ?? "").Replace("'", "''") + "'", DataS, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
 
                 if (DataS.Rows.Count > 0)
                 {
@@ -353,7 +353,7 @@ namespace OA_BusinessObject
 
             // A missing row is an error only when an action is intended. pIgnoreError suppresses
             // the logged 51051 error but still returns false, so callers must check the result.
-            if ((UpdateAction != ActionTypeENUM.ActionType_None) && (DataTable_.Rows.Count<=0))
+            if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count<=0))
             {
                 if (!pIgnoreError)
                 {
@@ -398,7 +398,7 @@ namespace OA_BusinessObject
         /// </summary>
         private void ClearPublicVariables()
         {
-            if (UpdateAction==ActionTypeENUM.ActionType_None)
+            if (UpdateAction==ActionTypeENUM.ActionType_Insert)
             {
                 _ID = 0;
             }
@@ -420,7 +420,7 @@ namespace OA_BusinessObject
         {
             // ActionType_None marks a new record. ClearPublicVariables resets _ID to 0 only in
             // this state.
-            UpdateAction = ActionTypeENUM.ActionType_None;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables();
             // The number is taken from the table-wide maximum plus one and ignores the year of
             // Date. AlreadyExistsNumericDocumentNumber is the check that applies the yearly rule.
@@ -510,11 +510,11 @@ namespace OA_BusinessObject
             string SelectSql = "SELECT MAX(NumericDocumentNumber) FROM [" + TableName + "] ";
 
             int SelectResult = MyDORVOTRO_Tools.GetIntValue(MyDORVOTRO_Tools.GetValue(SelectSql, 
-                                                                                (object)ActiveDatabase.DBCeConnection, 
-                                                                                (object)ActiveDatabase.DBConnection, 
+                                                                                ActiveDatabase.DBCeConnection, 
+                                                                                ActiveDatabase.DBConnection, 
                                                                                 ActiveDatabase.CommandTimeout,
-                                                                                (object)ActiveDatabase.oCeTrans,
-                                                                                (object)ActiveDatabase.oTrans).ToString());
+                                                                                ActiveDatabase.oCeTrans,
+                                                                                ActiveDatabase.oTrans).ToString());
 
             return SelectResult + 1; 
         }
@@ -538,11 +538,11 @@ namespace OA_BusinessObject
                 SelectSql = "SELECT COUNT(*) AS CNT FROM [" + TableName + "] WHERE [NumericDocumentNumber]=" + NumericDocumentNumber.ToString() + " AND [Date]>='" + DocumentYear.ToString() + "-1-1' AND [Date]<'" + (DocumentYear + 1).ToString() + "-1-1'";
             }
             int SelectResult = MyDORVOTRO_Tools.GetIntValue(MyDORVOTRO_Tools.GetValue(SelectSql, 
-                                                            (object)ActiveDatabase.DBCeConnection, 
-                                                            (object)ActiveDatabase.DBConnection, 
+                                                            ActiveDatabase.DBCeConnection, 
+                                                            ActiveDatabase.DBConnection, 
                                                             ActiveDatabase.CommandTimeout,
-                                                            (object)ActiveDatabase.oCeTrans,
-                                                            (object)ActiveDatabase.oTrans).ToString());
+                                                            ActiveDatabase.oCeTrans,
+                                                            ActiveDatabase.oTrans).ToString());
             if (SelectResult > 0)
             {
                 return true;

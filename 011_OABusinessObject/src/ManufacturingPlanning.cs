@@ -712,7 +712,7 @@ namespace OA_BusinessObject
 
             // A missing record with a non-zero ID fails. The error is logged only when
             // pIgnoreError is false.
-            if (UpdateAction != ActionTypeENUM.ActionType_AddNew && DataTable_.Rows.Count == 0 && _ID != 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0 && _ID != 0)
             {
                 if (!pIgnoreError)
                 {
@@ -834,7 +834,7 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDataBase;
             _ID = 0;
-            return GetProperties(ActionTypeENUM.ActionType_AddNew, OA_ManufacturingDesignID);
+            return GetProperties(ActionTypeENUM.ActionType_Insert, OA_ManufacturingDesignID);
         }
 
         private void ClearPublicVariables()
@@ -1406,7 +1406,7 @@ namespace OA_BusinessObject
                     GetType().Name, "SetOA_CurrenciesID", "JaldaDor", 0);
                 return false;
             }
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.FirstRegisterCurrency && MyCurrency.ID != ActiveDatabase.RegisterCurrenciesID)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency && MyCurrency.ID != ActiveDatabase.RegisterCurrenciesID)
             {
                 ActiveDatabase.ErrorAdd(51117, "", "<T>You can use only first register currency.</T>[" + ActiveDatabase.RegisterCurrency + "]"
                     + TransactionsID_AndEntryIndexMessage(CurrentRow), "",
@@ -1445,7 +1445,7 @@ namespace OA_BusinessObject
             }
             // int.Parse throws on text that is not a number. Any exception here ends up in the
             // handler's empty catch block.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.FirstRegisterCurrency && int.Parse(NewValue) != ActiveDatabase.RegisterCurrenciesID)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency && int.Parse(NewValue) != ActiveDatabase.RegisterCurrenciesID)
             {
                 ActiveDatabase.ErrorAdd(51117, "", "<T>You can use only first register currency.</T>[" + ActiveDatabase.RegisterCurrency + "]"
                     + TransactionsID_AndEntryIndexMessage(CurrentRow), "",

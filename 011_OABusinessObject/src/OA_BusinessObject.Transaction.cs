@@ -23,7 +23,7 @@ namespace OA_BusinessObject
             // old approved budget cost unit and commitment.
             if (ActiveDatabase.LicenseBudgetAccounting == 0)
             {
-                ActiveDatabase.ErrorAdd(51279, "", TransactionsID_AndEntryIndexMessage(CurrentRow), "", GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetOA_ManagerialEntriesIDCommitment", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51279, "", TransactionsID_AndEntryIndexMessage(CurrentRow), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetOA_ManagerialEntriesIDCommitment", "JaldaDor", 0);
                 return false;
             }
 
@@ -35,7 +35,7 @@ namespace OA_BusinessObject
             MyDORVOTRO_SaveDataToDatabase[0].WHERE_String = "[OA_CostUnitID]=" + MyDORVOTRO_Tools.GetIntValue(NewValue);
             if (MyDORVOTRO_Tools.ReadDataFromDatabase(-1, MyDORVOTRO_SaveDataToDatabase, tDataTable, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, null, ActiveDatabase.DBConnection, ref DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion) == false)
             {
-                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "ListRefresh", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "ListRefresh", "JaldaDor", 0);
                 tDataTable = null;
                 return false;
             }
@@ -80,7 +80,7 @@ namespace OA_BusinessObject
 
             if (ActiveDatabase.LicenseBudgetAccounting == 0)
             {
-                ActiveDatabase.ErrorAdd(51279, "", TransactionsID_AndEntryIndexMessage(CurrentRow), "", GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetOA_ManagerialEntriesIDCommitment", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51279, "", TransactionsID_AndEntryIndexMessage(CurrentRow), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetOA_ManagerialEntriesIDCommitment", "JaldaDor", 0);
                 return false;
             }
 
@@ -90,7 +90,7 @@ namespace OA_BusinessObject
             if (MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [Number] AS [Agreement],[OA_StatusID] FROM [OA_Agreements] WHERE [OA_AgreementsID] = " + MyDORVOTRO_Tools.GetIntValue(NewValue), MyDataTable,
                 ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans) == false)
             {
-                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetOA_AgreementsID", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetOA_AgreementsID", "JaldaDor", 0);
                 MyDataTable = null;
                 return false;
             }
@@ -105,7 +105,7 @@ namespace OA_BusinessObject
                 // even for an agreement ID that does not exist.
                 if ((MyDORVOTRO_Tools.GetIntValue(tValue) != 0) && (MyDORVOTRO_Tools.GetIntValue(tValue) != MyDORVOTRO_Tools.GetIntValue(NewValue)))
                 {
-                    ActiveDatabase.ErrorAdd(51309, "", "OA_AgreementsID [" + NewValue + "] <> [" + tValue + "]\n" + TransactionsID_AndEntryIndexMessage(CurrentRow), "", GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetOA_AgreementsID", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51309, "", "OA_AgreementsID [" + NewValue + "] <> [" + tValue + "]\n" + TransactionsID_AndEntryIndexMessage(CurrentRow), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetOA_AgreementsID", "JaldaDor", 0);
                     return false;
                 }
             }
@@ -153,7 +153,7 @@ namespace OA_BusinessObject
 
             if (ActiveDatabase.LicenseBudgetAccounting == 0)
             {
-                ActiveDatabase.ErrorAdd(51279, "", TransactionsID_AndEntryIndexMessage(CurrentRow), "", GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetOA_ManagerialEntriesIDCommitment", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51279, "", TransactionsID_AndEntryIndexMessage(CurrentRow), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetOA_ManagerialEntriesIDCommitment", "JaldaDor", 0);
                 return false;
             }
 
@@ -162,7 +162,7 @@ namespace OA_BusinessObject
             if (MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [OA_Transactions1].[OA_BudgetID] AS [OA_BudgetID],[OA_Transactions1].[OA_AgreementsID] AS [OA_AgreementsID],[OA_Budget1].[Name] AS [Budget],[OA_Agreements1].[Number] AS [AgreementDocumentNumber],[OA_Transactions1].[TransactionDate] AS [Transaction date],[OA_ManagerialEntries].[OA_CostUnitID] AS [OA_CostUnitID],[OA_CostUnit1].[Code] AS [Code],[OA_CostUnit1].[Name] AS [Cost unit],[OA_Transactions1].[DocumentNumber] AS [Document number],[OA_ManagerialEntries].[OA_CostUnitIDCommitment] AS [OA_CostUnitIDCommitment],[OA_CostUnit2].[Code] AS [Commitment cost unit code],[OA_CostUnit2].[Name] AS [Commitment cost unit],[OA_Transactions1].[OA_CostCentreID] AS [OA_CostCentreID],[OA_CostCentre1].[Name] AS [Cost centre]FROM [OA_Agreements] AS [OA_Agreements1] RIGHT JOIN ([OA_CostUnit] AS [OA_CostUnit2] RIGHT JOIN ([OA_CostCentre] AS [OA_CostCentre1] RIGHT JOIN ([OA_Budget] AS [OA_Budget1] RIGHT JOIN ([OA_CostUnit] AS [OA_CostUnit1] RIGHT JOIN ([OA_Transactions] AS [OA_Transactions1] RIGHT JOIN [OA_ManagerialEntries]ON [OA_Transactions1].[OA_TransactionsID]=[OA_ManagerialEntries].[OA_TransactionsID]) ON [OA_CostUnit1].[OA_CostUnitID]=[OA_ManagerialEntries].[OA_CostUnitID]) ON [OA_Budget1].[OA_BudgetID]=[OA_Transactions1].[OA_BudgetID]) ON [OA_CostCentre1].[OA_CostCentreID]=[OA_Transactions1].[OA_CostCentreID]) ON [OA_CostUnit2].[OA_CostUnitID]=[OA_ManagerialEntries].[OA_CostUnitIDCommitment]) ON [OA_Agreements1].[OA_AgreementsID]=[OA_Transactions1].[OA_AgreementsID]  WHERE [OA_ManagerialEntries].[OA_ManagerialEntriesID] = " + MyDORVOTRO_Tools.GetIntValue(NewValue), MyDataTable,
             ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans) != true)
             {
-                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetOA_ManagerialEntriesIDCommitment", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetOA_ManagerialEntriesIDCommitment", "JaldaDor", 0);
                 MyDataTable = null;
                 return false;
             }
@@ -248,7 +248,7 @@ namespace OA_BusinessObject
             // the check in SetMemorial.
             if (MyDORVOTRO_Tools.GetIntValue(CurrentRow["Memorial"].ToString()) != 0)
             {
-                ActiveDatabase.ErrorAdd(51116, "", "<T>First clear memorial field.</T><T>Set memorial in non main entry, because it contains relationship between account and corespondent account.</T>" + TransactionsID_AndEntryIndexMessage(CurrentRow), "", GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetMainEntry", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51116, "", "<T>First clear memorial field.</T><T>Set memorial in non main entry, because it contains relationship between account and corespondent account.</T>" + TransactionsID_AndEntryIndexMessage(CurrentRow), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetMainEntry", "JaldaDor", 0);
                 return false;
             }
 
@@ -308,7 +308,7 @@ namespace OA_BusinessObject
             // counts as main.
             if (CurrentRow["Main entry"].ToString() == "True")
             {
-                ActiveDatabase.ErrorAdd(51116, "", "<T>Set memorial in non main entry, because it contains relationship between account and corespondent account.</T>" + TransactionsID_AndEntryIndexMessage(CurrentRow), "", GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetMemorial", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51116, "", "<T>Set memorial in non main entry, because it contains relationship between account and corespondent account.</T>" + TransactionsID_AndEntryIndexMessage(CurrentRow), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetMemorial", "JaldaDor", 0);
                 return false;
             }
             return true;
@@ -405,7 +405,7 @@ namespace OA_BusinessObject
 
             if (MyDORVOTRO_Tools.ReadDataFromDatabase(1, MyAccountPropsStruct, MyAccountProps, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout) == false)
             {
-                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "GetAccountInfo", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "GetAccountInfo", "JaldaDor", 0);
                 return false;
             }
 
@@ -415,7 +415,7 @@ namespace OA_BusinessObject
 
             if (MyAccountProperties.Rows.Count == 0)
             {
-                ActiveDatabase.ErrorAdd(51004, "", (AccountID == 0 ? "<T>Account</T> [" + AccountString + "] " : "<T>OA_AccountsID</T> [" + AccountID.ToString() + "] ") + TransactionsID_AndEntryIndexMessage(CurrentRow), "", GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "GetAccountInfo", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51004, "", (AccountID == 0 ? "<T>Account</T> [" + AccountString + "] " : "<T>OA_AccountsID</T> [" + AccountID.ToString() + "] ") + TransactionsID_AndEntryIndexMessage(CurrentRow), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "GetAccountInfo", "JaldaDor", 0);
                 return false;
             }
             return true;
@@ -491,7 +491,7 @@ namespace OA_BusinessObject
             {
                 if (MyDORVOTRO_Tools.GetDoubleValue(CurrentRow["Debit stock"].ToString(), 8) != 0 || MyDORVOTRO_Tools.GetDoubleValue(CurrentRow["credit stock"].ToString(), 8) != 0)
                 {
-                    ActiveDatabase.ErrorAdd(51049, "", "<T>Stock maintenance disable for passive type accounts.</T>" + TransactionsID_AndEntryIndexMessage(CurrentRow), "", GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckAccountProperties", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51049, "", "<T>Stock maintenance disable for passive type accounts.</T>" + TransactionsID_AndEntryIndexMessage(CurrentRow), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckAccountProperties", "JaldaDor", 0);
                     return false;
                 }
             }
@@ -504,7 +504,7 @@ namespace OA_BusinessObject
             {
                 return true;
             }
-            ActiveDatabase.ErrorAdd(51039, "", "<T>Account</T> [" + MyAccountProperties.Rows[0]["Account"].ToString() + " - " + MyAccountProperties.Rows[0]["Name"].ToString() + "]. <T>Only leaf accounts enable in transaction.</T> " + TransactionsID_AndEntryIndexMessage(CurrentRow), "", GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "IsAccountLeaf", "JaldaDor", 0);
+            ActiveDatabase.ErrorAdd(51039, "", "<T>Account</T> [" + MyAccountProperties.Rows[0]["Account"].ToString() + " - " + MyAccountProperties.Rows[0]["Name"].ToString() + "]. <T>Only leaf accounts enable in transaction.</T> " + TransactionsID_AndEntryIndexMessage(CurrentRow), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "IsAccountLeaf", "JaldaDor", 0);
             return false;
         }
         /// <summary>
@@ -598,7 +598,7 @@ namespace OA_BusinessObject
             MyItemPropertiesStruct[1].SQL_SELECT_String = "SELECT [U].[StockRegisterRate],[U].[RelatedOA_StockUnitsID],[S].[Unit] FROM [OA_StockUnits] AS [S] RIGHT JOIN [OA_ItemStockUnits] AS [U] ON [S].[OA_StockUnitsID]=[U].[RelatedOA_StockUnitsID] WHERE [U].[OA_ItemsID]=" + _ID;
             if (MyDORVOTRO_Tools.ReadDataFromDatabase((int)UpdateAction, MyItemPropertiesStruct, MyItemProperties, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout) == false)
             {
-                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "GetItemInfo", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "GetItemInfo", "JaldaDor", 0);
                 ClearStockFields(CurrentRow);
                 return false;
             }
@@ -607,7 +607,7 @@ namespace OA_BusinessObject
             // item has no other units.
             if (MyItemProperties[0].Rows.Count == 0)
             {
-                ActiveDatabase.ErrorAdd(51111, "", "OA_ItemsID [" + _ID + "] " + TransactionsID_AndEntryIndexMessage(CurrentRow), "", GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "GetItemInfo", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51111, "", "OA_ItemsID [" + _ID + "] " + TransactionsID_AndEntryIndexMessage(CurrentRow), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "GetItemInfo", "JaldaDor", 0);
                 ClearStockFields(CurrentRow);
                 return false;
             }
@@ -648,7 +648,7 @@ namespace OA_BusinessObject
             string tValue = MyDORVOTRO_Tools.GetValue("OA_StockUnitsID", "OA_StockUnits", "Unit =N'" + NewValue.Replace("'", "''") + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
             if (MyDORVOTRO_Tools.GetIntValue(tValue) == 0)
             {
-                ActiveDatabase.ErrorAdd(51159, "", "<T>Unit</T>[" + NewValue + "]. " + TransactionsID_AndEntryIndexMessage(CurrentRow), "", GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetOA_CostUnitID", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51159, "", "<T>Unit</T>[" + NewValue + "]. " + TransactionsID_AndEntryIndexMessage(CurrentRow), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "SetOA_CostUnitID", "JaldaDor", 0);
                 return false;
             }
             #endregion [GetStockUnitInfo]

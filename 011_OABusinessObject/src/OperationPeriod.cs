@@ -465,11 +465,11 @@ namespace OA_BusinessObject
             S = "";
             if (ActiveDatabase.isDBCompactEdition)
             {
-                S = MyORIS_Tools.GetValue("SELECT " + SQLForGetDate, ActiveDatabase.DBCeConnection, ActiveDatabase.CommandTimeout);
+                S = MyORIS_Tools.GetValue("SELECT " + SQLForGetDate, ActiveDatabase.DBCeConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans);
             }
             else
             {
-                S = MyORIS_Tools.GetValue("SELECT " + SQLForGetDate, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                S = MyORIS_Tools.GetValue("SELECT " + SQLForGetDate, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oTrans);
             }
             // DateTime.Parse uses the current culture. The string returned by GetValue has to be
             // in a form that culture can read.

@@ -202,7 +202,7 @@ public class OrdersFromByuers : IDisposable
             {
                 DateTime pOldDocumentDate = _DocumentDate;
 
-                if (UpdateAction == ActionTypeENUM.ActionType_New)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 {
                     if (_DocumentDate.Year != value.Year) // Номер сбрасывается
                     {
@@ -883,13 +883,13 @@ public class OrdersFromByuers : IDisposable
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return (GetProperties(ActionTypeENUM.ActionType_Edit, true, pIgnoreError));
+            return (GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError));
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return (GetProperties(ActionTypeENUM.ActionType_Edit, true, pIgnoreError));
+            return (GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError));
         }
 
         private bool GetTransactionTypeForOrdersFromByuers()
@@ -955,7 +955,7 @@ public class OrdersFromByuers : IDisposable
             ItemsView.ColumnChanging += new DataColumnChangeEventHandler(OnColumnChanging);
             ItemsView.RowDeleted += new DataRowChangeEventHandler(OnRowDelete);
 
-            if (UpdateAction != ActionTypeENUM.ActionType_New && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -1084,7 +1084,7 @@ public class OrdersFromByuers : IDisposable
             ActiveDatabase = pActiveDataBase;
             _ID = pID;
 
-            if (!GetProperties(ActionTypeENUM.ActionType_Edit, false, true))
+            if (!GetProperties(ActionTypeENUM.ActionType_Update, false, true))
             {
                 return false;
             }
@@ -1093,7 +1093,7 @@ public class OrdersFromByuers : IDisposable
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
 
             _ID = 0;
-            UpdateAction = ActionTypeENUM.ActionType_New;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearIDs(ItemsView, "OA_ManagerialEntriesID");
             ClearIDs(ItemsDataTable, "OA_ManagerialEntriesID");
             return true;
@@ -1113,7 +1113,7 @@ public class OrdersFromByuers : IDisposable
         {
             MyOwner.Get(ActiveDatabase);
 
-            if (UpdateAction == ActionTypeENUM.ActionType_New)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 _ID = 0;
             }
@@ -1159,7 +1159,7 @@ public class OrdersFromByuers : IDisposable
 
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.ActionType_New;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables();
 
@@ -1368,7 +1368,7 @@ public class OrdersFromByuers : IDisposable
             {
                 DataTable_.Rows[0]["DeliveryDate"] = DeliveryDate;
             }
-            if (UpdateAction == ActionTypeENUM.ActionType_New)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 DataTable_.Rows[0]["OA_UsersID"] = ActiveDatabase.OA_UsersID;
                 DataTable_.Rows[0]["OA_DepartmentsID"] = ActiveDatabase.OA_DepartmentsID;
@@ -1396,7 +1396,7 @@ public class OrdersFromByuers : IDisposable
             {
                 DataTable_.Rows[0]["LastUpdateDate"] = DBNull.Value;
             }
-            if (UpdateAction == ActionTypeENUM.ActionType_New)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 if (ActiveDatabase.SetTransactionCreateAndLastUpdateDateTime)
                 {
@@ -1548,7 +1548,7 @@ public class OrdersFromByuers : IDisposable
                 {
                     string CNT_ = MyDORVOTRO_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0", ActiveDatabase.DBCeConnection,
                         ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
-                    if (UpdateAction == ActionTypeENUM.ActionType_New && MyDORVOTRO_Tools.GetIntValue(CNT_) >= 200 || UpdateAction == ActionTypeENUM.ActionType_Edit && MyDORVOTRO_Tools.GetIntValue(CNT_) > 200)
+                    if (UpdateAction == ActionTypeENUM.ActionType_Insert && MyDORVOTRO_Tools.GetIntValue(CNT_) >= 200 || UpdateAction == ActionTypeENUM.ActionType_Update && MyDORVOTRO_Tools.GetIntValue(CNT_) > 200)
                     {
                         ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of transactions allowed.</T> (200)", "",
                             ErrorTypeENUM.ErrorType_Permission, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckProperties", "JaldaDor", 0);

@@ -117,7 +117,7 @@ namespace OA_BusinessObject
 
         private TotalsChange TotalsChangedEventInternal = null;
         private BeforeOrdersOfTransferResetPricesEventHandler BeforeOrdersOfTransferResetPricesEventHandlerEvent = null;
-        public ActionTypeENUM UpdateAction = ActionTypeENUM.Add;                     // Действие еад записью в базе данных
+        public ActionTypeENUM UpdateAction = ActionTypeENUM.ActionType_Insert;                     // Действие еад записью в базе данных
 
         private int _ID = 0;
 
@@ -166,7 +166,7 @@ namespace OA_BusinessObject
             }
             set
             {
-                if (UpdateAction != ActionTypeENUM.Add)
+                if (UpdateAction != ActionTypeENUM.ActionType_Insert)
                 {
                     if (InitDocumentDate.Year == value.Year)
                         DocumentNumber = InitDocumentNumber;
@@ -656,13 +656,13 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Edit, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Edit, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         private bool GetTransactionTypeForTransferOperation()
         {
@@ -746,7 +746,7 @@ namespace OA_BusinessObject
             ItemsView.ColumnChanging += new DataColumnChangeEventHandler(OnColumnChanging);
             ItemsView.RowDeleted += new DataRowChangeEventHandler(OnRowDelete);
 
-            if (UpdateAction != ActionTypeENUM.Add && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                     ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + _ID, "",
@@ -837,7 +837,7 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDataBase;
             _ID = pID;
-            if (!GetProperties(ActionTypeENUM.Edit, false))
+            if (!GetProperties(ActionTypeENUM.ActionType_Update, false))
             {
                 return false;
             }
@@ -845,7 +845,7 @@ namespace OA_BusinessObject
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
 
             _ID = 0;
-            UpdateAction = ActionTypeENUM.Add;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearIDs(ItemsView, "OA_ManagerialEntriesID");
             ClearIDs(ItemsDataTable, "OA_ManagerialEntriesID");
@@ -862,7 +862,7 @@ namespace OA_BusinessObject
         private void ClearPublicVariables()
         {
             MyOwner.Get(ActiveDatabase);
-            if (UpdateAction == ActionTypeENUM.Add)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 _ID = 0;
             _DocumentDate = MyTools.GetServerDateTime(ActiveDatabase);
             InitDocumentDate = _DocumentDate;
@@ -885,7 +885,7 @@ namespace OA_BusinessObject
         }
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.Add;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables();
 
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
@@ -1021,7 +1021,7 @@ namespace OA_BusinessObject
             else
                 DataTable_.Rows[0]["OA_SalePriceTypesID"] = _OA_SalePriceTypesID;
 
-            if (UpdateAction == ActionTypeENUM.Add)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 DataTable_.Rows[0]["OA_UsersID"] = ActiveDatabase.OA_UsersID;
                 DataTable_.Rows[0]["OA_DepartmentsID"] = ActiveDatabase.OA_DepartmentsID;
@@ -1051,7 +1051,7 @@ namespace OA_BusinessObject
             {
                 DataTable_.Rows[0]["LastUpdateDate"] = DBNull.Value;
             }
-            if (UpdateAction == ActionTypeENUM.Add)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 if (ActiveDatabase.SetTransactionCreateAndLastUpdateDateTime)
                 {
@@ -1153,12 +1153,12 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            if (!GetProperties(ActionTypeENUM.Delete, true, pIgnoreError)) return false;
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError)) return false;
             return RealDelete();
         }
         private bool RealDelete()
         {
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName,
                                            ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
                 return false;
@@ -1174,7 +1174,7 @@ namespace OA_BusinessObject
                                             ref ActiveDatabase.oCeTrans,   ref ActiveDatabase.oTrans,
                                             ActiveDatabase.CommandTimeout);
 
-            if (!MyDORVOTRO_Tools.SaveOneToManyDataToDatabase((int)ActionTypeENUM.Delete,
+            if (!MyDORVOTRO_Tools.SaveOneToManyDataToDatabase((int)ActionTypeENUM.ActionType_Delete,
                                                             ref _ID, -1, "Code",
                                                             MySaveDataToDatabase,
                                                             WorkingDataTable,
@@ -1237,7 +1237,7 @@ namespace OA_BusinessObject
                                         GetType().Name, "ListRefresh", "JaldaDor", 0);
                 return false;
             }
-            if (ActiveDatabase.EvaluationCopy && (UpdateAction != ActionTypeENUM.Delete))
+            if (ActiveDatabase.EvaluationCopy && (UpdateAction != ActionTypeENUM.ActionType_Delete))
             {
                 string OA_TransactionsCount = MyDORVOTRO_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0",
                                                                         ActiveDatabase.DBCeConnection,
@@ -1245,9 +1245,9 @@ namespace OA_BusinessObject
                                                                         ActiveDatabase.ConnectionTimeout,
                                                                         ActiveDatabase.oCeTrans,
                                                                         ActiveDatabase.oTrans);
-                if (((UpdateAction == ActionTypeENUM.Add)
+                if (((UpdateAction == ActionTypeENUM.ActionType_Insert)
                       && (MyDORVOTRO_Tools.GetIntValue(OA_TransactionsCount) >= 200))
-                        || ((UpdateAction == ActionTypeENUM.Edit)
+                        || ((UpdateAction == ActionTypeENUM.ActionType_Update)
                             && (MyDORVOTRO_Tools.GetIntValue(OA_TransactionsCount) > 200)))
                 {
                     ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of transactions allowed.</T> (200)", "",
@@ -1257,7 +1257,7 @@ namespace OA_BusinessObject
                     return false;
                 }
             }
-            if (UpdateAction != ActionTypeENUM.Delete)
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 if (_OA_CostCentreID < 1)
                 {

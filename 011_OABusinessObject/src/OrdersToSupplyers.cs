@@ -48,7 +48,7 @@ namespace OA_BusinessObject
             {
                 // New documents are renumbered only when the year changes, because numbering
                 // restarts each year. Moving within the same year keeps the number already given.
-                if (UpdateAction == ActionTypeENUM.ActionType_Add)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 {
                     // only when UpdateAction = "Add"
                     if (_DocumentDate.Year != value.Year)
@@ -979,13 +979,13 @@ MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.Get
             // Loads the order for editing, including its links. A missing record returns false.
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Edit, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Edit, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         private bool GetTransactionTypeForOrdersToSupplyers()
@@ -1071,7 +1071,7 @@ MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.Get
 
             // A missing record is always a failure for Edit and Delete. pIgnoreError only decides
             // whether it is logged.
-            if (UpdateAction != ActionTypeENUM.ActionType_Add)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert)
             {
                 if (DataTable_.Rows.Count == 0)
                 {
@@ -1231,7 +1231,7 @@ MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.Get
             _ID = pID;
             // Passing false loads the links for ID 0, so the copy does not carry the source
             // order's transaction links.
-            if (GetProperties(ActionTypeENUM.ActionType_Edit, false, true) == false) //need true for not replace IDs in rel tables
+            if (GetProperties(ActionTypeENUM.ActionType_Update, false, true) == false) //need true for not replace IDs in rel tables
             {
                 return false;
             }
@@ -1243,7 +1243,7 @@ MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.Get
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
             //--------------------------------  
             _ID = 0;
-            UpdateAction = ActionTypeENUM.ActionType_Add;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             // Entries without an ID are treated as new rows by Fill_ItemsDataTable. Clearing them
             // makes the save insert copies instead of touching the source order's entries.
             ClearIDs(ItemsView, "OA_ManagerialEntriesID");
@@ -1270,7 +1270,7 @@ MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.Get
             // from it.
             MyOwner.Get(ActiveDatabase, true);
             //================DataTable For Update
-            if (UpdateAction == ActionTypeENUM.ActionType_Add)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 // The ID is kept for Edit and Delete because GetProperties reads the record by it
                 // after this reset.
@@ -1326,7 +1326,7 @@ MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.Get
         /// </summary>
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.ActionType_Add;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables();
             //----
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
@@ -1555,7 +1555,7 @@ MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.Get
 
             // The creating user and department are written only on Add, so an edit keeps the
             // original owner.
-            if (UpdateAction == ActionTypeENUM.ActionType_Add)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 DataTable_.Rows[0]["OA_UsersID"] = ActiveDatabase.OA_UsersID;
                 DataTable_.Rows[0]["OA_DepartmentsID"] = ActiveDatabase.OA_DepartmentsID;
@@ -1587,7 +1587,7 @@ MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.Get
                 // NULL.
                 DataTable_.Rows[0]["LastUpdateDate"] = DBNull.Value;
             }
-            if (UpdateAction == ActionTypeENUM.ActionType_Add)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 if (ActiveDatabase.SetTransactionCreateAndLastUpdateDateTime)
                 {
@@ -1787,7 +1787,7 @@ MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.Get
                 // Add is refused once 200 non-opening-balance transactions exist, because the new
                 // one would be the 201st. Edit is refused only above 200. A count of 199 allows
                 // one more add; a count of 200 allows edits but no add.
-                if (UpdateAction == ActionTypeENUM.ActionType_Add && MyDORVOTRO_Tools.GetIntValue(CNT) >= 200 || UpdateAction == ActionTypeENUM.ActionType_Edit && MyDORVOTRO_Tools.GetIntValue(CNT) > 200)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert && MyDORVOTRO_Tools.GetIntValue(CNT) >= 200 || UpdateAction == ActionTypeENUM.ActionType_Update && MyDORVOTRO_Tools.GetIntValue(CNT) > 200)
                 {
                     ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of transactions allowed.</T>" + " (200)", "", ErrorTypeENUM.ErrorType_Permission,
                         Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckProperties", "JaldaDor");

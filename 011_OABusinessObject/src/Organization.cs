@@ -329,19 +329,19 @@ namespace OA_BusinessObject
         {
             Code = pCodeNumber;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.UpdateAction_GetInfo, false, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
         public bool Get(Int32 pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.UpdateAction_GetInfo, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         public bool GetByID(Int32 pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.UpdateAction_GetInfo, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         /// <summary>
         /// Loads the main record and its child tables into nine fixed slots. Update, RealDelete and
@@ -463,7 +463,7 @@ namespace OA_BusinessObject
             // Slot 8 is never saved. On insert it holds only the MAX(ID) query. On other actions
             // it stays empty.
             MySaveDataToDatabase[8].TableIsNotForUpdate = true;
-            if (pUpdateAction == ActionTypeENUM.UpdateAction_Insert)
+            if (pUpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 MySaveDataToDatabase[8].TableName = TableName;
                 MySaveDataToDatabase[8].ID_FieldName = IDFieldName;
@@ -495,7 +495,7 @@ namespace OA_BusinessObject
 
             // On insert the main table may be empty. Any other action needs an existing row. Error
             // 51051 is logged only when pIgnoreError is false.
-            if (UpdateAction != ActionTypeENUM.UpdateAction_Insert && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -544,7 +544,7 @@ namespace OA_BusinessObject
             }
 
             // Only an insert proposes a code. An empty table yields 0 + 1, which is "1".
-            if (UpdateAction == ActionTypeENUM.UpdateAction_Insert && WorkingDataTable[8].Rows.Count > 0)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert && WorkingDataTable[8].Rows.Count > 0)
             {
                 Code = (MyORIS_Tools.GetIntValue(WorkingDataTable[8].Rows[0][0].ToString()) + 1).ToString();
             }
@@ -558,7 +558,7 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDataBase;
             _ID = 0;
-            return GetProperties(ActionTypeENUM.UpdateAction_Insert, true);
+            return GetProperties(ActionTypeENUM.ActionType_Insert, true);
         }
 
         /// <summary>
@@ -569,14 +569,14 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDataBase;
             _ID = pID;
-            if (!GetProperties(ActionTypeENUM.UpdateAction_GetInfo, true))
+            if (!GetProperties(ActionTypeENUM.ActionType_Update, true))
             {
                 return false;
             }
             // With ID 0 and insert mode, Update saves a new organization. Code is kept, so the
             // caller is expected to change it.
             _ID = 0;
-            UpdateAction = ActionTypeENUM.UpdateAction_Insert;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearIDs(OrganizationBankAccountsDataTable, "OA_DebitorCreditorBankAccountsID");
             ClearIDs(OrganizationBankAccountsView, "OA_DebitorCreditorBankAccountsID");
             ClearIDs(OrganizationAddressesDataTable, "OA_DebitorCreditorAddressesID");
@@ -829,7 +829,7 @@ namespace OA_BusinessObject
         {
             Code = pCodeNumber;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.UpdateAction_Delete, false, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, false, pIgnoreError))
             {
                 return false;
             };
@@ -839,7 +839,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.UpdateAction_Delete, true, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
             {
                 return false;
             };
@@ -853,7 +853,7 @@ namespace OA_BusinessObject
         {
             // Set again because GetProperties may leave the field as it was given. CheckProperties
             // and the save both read it.
-            UpdateAction = ActionTypeENUM.UpdateAction_Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {
@@ -914,10 +914,10 @@ namespace OA_BusinessObject
             // only above 30. Deleting is never limited.
             if (ActiveDatabase.EvaluationCopy)
             {
-                if (UpdateAction != ActionTypeENUM.UpdateAction_Delete)
+                if (UpdateAction != ActionTypeENUM.ActionType_Delete)
                 {
                     Int32 RecordsCount = MyORIS_Tools.GetIntValue(MyORIS_Tools.GetValue("SELECT COUNT(*) FROM OA_DebitorCreditor", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
-                    if ((UpdateAction == ActionTypeENUM.UpdateAction_Insert && RecordsCount >= 30) || (UpdateAction == ActionTypeENUM.UpdateAction_GetInfo && RecordsCount > 30))
+                    if ((UpdateAction == ActionTypeENUM.ActionType_Insert && RecordsCount >= 30) || (UpdateAction == ActionTypeENUM.ActionType_Update && RecordsCount > 30))
                     {
                         ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of Debitor/Creditor allowed.</T> (30)", "", ErrorTypeENUM.ErrorType_Permission, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckProperties", "JaldaDor", 0);
                         return false;
@@ -927,7 +927,7 @@ namespace OA_BusinessObject
 
             // An organization still referenced by OA_Accounts cannot be deleted. The error lists
             // those accounts with the record's code and name.
-            if (UpdateAction == ActionTypeENUM.UpdateAction_Delete)
+            if (UpdateAction == ActionTypeENUM.ActionType_Delete)
             {
                 // These local arrays hide the fields of the same name, so the loaded slots are not
                 // touched.
@@ -973,7 +973,7 @@ namespace OA_BusinessObject
             }
             // Inserts and updates need a non-blank code. The error shows Name, since the code is
             // empty.
-            if (UpdateAction != ActionTypeENUM.UpdateAction_Delete && Code.Trim() == "")
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete && Code.Trim() == "")
             {
                 ActiveDatabase.ErrorAdd(51137, "", "<T>Name</T>[" + Name + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckProperties", "JaldaDor", 0);
                 return false;

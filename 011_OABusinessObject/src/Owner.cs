@@ -120,7 +120,7 @@ namespace OA_BusinessObject
             // The owner is always stored as record 1 of the parameters table.
             _ID = 1;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ACTION_VIEW, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
         }
 
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool pIgnoreError = true)
@@ -201,7 +201,7 @@ namespace OA_BusinessObject
 
             // When loading for anything but insert, a missing parameter row makes the load fail.
             // The error is logged only when pIgnoreError is false.
-            if (UpdateAction != ActionTypeENUM.ACTION_INSERT && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                     ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + _ID, "", ErrorTypeENUM.ErrorType_Error,
@@ -212,7 +212,7 @@ namespace OA_BusinessObject
 
             // Fields are copied only when a row exists. Otherwise they keep the defaults set by
             // ClearPublicVariables.
-            if (pUpdateAction != ActionTypeENUM.ACTION_INSERT && DataTable_.Rows.Count != 0)
+            if (pUpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count != 0)
             {
                 _ID = 1;
                 Code = (DataTable_.Rows[0]["OwnerCode"]).ToString().Trim();
@@ -336,7 +336,7 @@ namespace OA_BusinessObject
 
             // If this read fails, the method returns false even though the save has already been
             // committed.
-            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(ActionTypeENUM.ACTION_VIEW.GetHashCode(), MySaveDataToDatabaseSQ, WorkingDataTableSQ,
+            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(ActionTypeENUM.ActionType_Update.GetHashCode(), MySaveDataToDatabaseSQ, WorkingDataTableSQ,
                     ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription,
@@ -386,7 +386,7 @@ namespace OA_BusinessObject
 
             // Code is required for every action except delete. The error text includes the name so
             // the user can tell which record it refers to.
-            if (UpdateAction != ActionTypeENUM.ACTION_DELETE && Code.Trim() == "")
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete && Code.Trim() == "")
             {
                 ActiveDatabase.ErrorAdd(51137, "", "<T>Name</T>[" + Name + "]", "", ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location),

@@ -123,7 +123,7 @@ namespace OA_BusinessObject
 		public bool Get(DataBase pActiveDataBase, bool pIgnoreError = true)
 		{
 			ActiveDatabase = pActiveDataBase;
-			return (GetProperties(ActionTypeENUM.ActionType_Load, pIgnoreError));
+			return (GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError));
 		}
 			
 		/// <summary>
@@ -151,7 +151,7 @@ namespace OA_BusinessObject
 			MySaveDataToDatabase[1].ID_FieldName = IDFieldName;
 			MySaveDataToDatabase[1].TableIsNotForUpdate = true;
 
-			if(!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Load,
+			if(!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Update,
 				MySaveDataToDatabase,
 				WorkingDataTable,
 				ActiveDatabase.DBCeConnection,
@@ -170,7 +170,7 @@ namespace OA_BusinessObject
 
 			// Any action except Add needs an existing settings row. With the default pIgnoreError
 			// of true, a missing row makes this return false without logging an error.
-			if((UpdateAction != ActionTypeENUM.ActionType_Add) && (DataTable_.Rows.Count == 0))
+			if((UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count == 0))
 			{
 				if(!(pIgnoreError))
 				{

@@ -745,21 +745,21 @@ namespace OA_BusinessObject
         {
             Code = pCodeNumber;
             this.ActiveDatabase = pActiveDataBase;
-            return (GetProperties(GalmeBex.ActionTypeENUM.Update, false, pIgnoreError));
+            return (GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, false, pIgnoreError));
         }
 
         public bool Get(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             this._ID = pID;
             this.ActiveDatabase = pActiveDataBase;
-            return (GetProperties(GalmeBex.ActionTypeENUM.Update, true, pIgnoreError));
+            return (GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError));
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             this._ID = pID;
             this.ActiveDatabase = pActiveDataBase;
-            return (GetProperties(GalmeBex.ActionTypeENUM.Update, true, pIgnoreError));
+            return (GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError));
         }
 
     /// <summary>
@@ -928,7 +928,7 @@ namespace OA_BusinessObject
 
             // Only AddNew asks for the current highest ID, so that a default Code one above it can
             // be suggested.
-            if (pUpdateAction == GalmeBex.ActionTypeENUM.AddNew)
+            if (pUpdateAction == GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 MySaveDataToDatabase[12].TableName = TableName;
                 MySaveDataToDatabase[12].ID_FieldName = IDFieldName;
@@ -968,7 +968,7 @@ namespace OA_BusinessObject
 
             // An empty result is an error only when an existing record was requested. AddNew is
             // expected to get an empty row set back.
-            if (UpdateAction != GalmeBex.ActionTypeENUM.AddNew)
+            if (UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 if (DataTable_.Rows.Count == 0)
                 {
@@ -1031,7 +1031,7 @@ namespace OA_BusinessObject
             // The suggested Code for a new record is MAX(ID)+1. For example, if the highest
             // existing ID is 41, the suggested Code is "42". This value is not checked for
             // uniqueness until CheckProperties runs.
-            if (UpdateAction == GalmeBex.ActionTypeENUM.AddNew)
+            if (UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 if (WorkingDataTable[12].Rows.Count > 0)
                 {
@@ -1052,7 +1052,7 @@ namespace OA_BusinessObject
             this.ActiveDatabase = pActiveDataBase;
             _ID = 0;
             this.Code = "";
-            return (GetProperties(GalmeBex.ActionTypeENUM.AddNew, true, true));
+            return (GetProperties(GalmeBex.ActionTypeENUM.ActionType_Insert, true, true));
         }
 
         /// <summary>
@@ -1066,13 +1066,13 @@ namespace OA_BusinessObject
             this.ActiveDatabase = pActiveDataBase;
             this._ID = pID;
 
-            if (!GetProperties(GalmeBex.ActionTypeENUM.Update, true, true))
+            if (!GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, true))
             {
                 return (false);
             }
 
             this._ID = 0;
-            this.UpdateAction = GalmeBex.ActionTypeENUM.AddNew;
+            this.UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
 
             ClearIDs(this.PersonBankAccountsDataTable, "OA_DebitorCreditorBankAccountsID");
             ClearIDs(this.PersonBankAccountsView, "OA_DebitorCreditorBankAccountsID");
@@ -1417,7 +1417,7 @@ namespace OA_BusinessObject
         {
             Code = pCodeNumber;
             this.ActiveDatabase = pActiveDataBase;
-            if (!(GetProperties(GalmeBex.ActionTypeENUM.Delete, false, pIgnoreError)))
+            if (!(GetProperties(GalmeBex.ActionTypeENUM.ActionType_Delete, false, pIgnoreError)))
             {
                 return (false);
             }
@@ -1428,7 +1428,7 @@ namespace OA_BusinessObject
         {
             this._ID = pID;
             this.ActiveDatabase = pActiveDataBase;
-            if (!(GetProperties(GalmeBex.ActionTypeENUM.Delete, true, pIgnoreError)))
+            if (!(GetProperties(GalmeBex.ActionTypeENUM.ActionType_Delete, true, pIgnoreError)))
             {
                 return (false);
             }
@@ -1442,7 +1442,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool RealDelete()
         {
-            UpdateAction = GalmeBex.ActionTypeENUM.Delete;
+            UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Delete;
             if (!(ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_)))
             {
                 return (false);
@@ -1524,11 +1524,11 @@ namespace OA_BusinessObject
             // only persons. AddNew is blocked when 30 or more rows exist. Update is blocked only
             // above 30, because the record being updated is already counted. For example, with 30
             // rows an update passes but adding one more fails.
-            if (ActiveDatabase.EvaluationCopy && UpdateAction != GalmeBex.ActionTypeENUM.Delete)
+            if (ActiveDatabase.EvaluationCopy && UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Delete)
             {
                 string CustomerCount = MyDORVOTRO_Tools.GetValue("SELECT COUNT(*) FROM OA_DebitorCreditor", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
                     ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
-                if ((UpdateAction == GalmeBex.ActionTypeENUM.AddNew && MyDORVOTRO_Tools.GetIntValue(CustomerCount) >= 30) || (UpdateAction == GalmeBex.ActionTypeENUM.Update && MyDORVOTRO_Tools.GetIntValue(CustomerCount) > 30))
+                if ((UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Insert && MyDORVOTRO_Tools.GetIntValue(CustomerCount) >= 30) || (UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update && MyDORVOTRO_Tools.GetIntValue(CustomerCount) > 30))
                 {
                     ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of Debitor/Creditor allowed.</T> (30)", "", ErrorTypeENUM.ErrorType_Permission,
                          Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "JaldaDor", 0);
@@ -1536,7 +1536,7 @@ namespace OA_BusinessObject
                 }
             }
 
-            if (UpdateAction != GalmeBex.ActionTypeENUM.Delete)
+            if (UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Delete)
             {
                 if (this.Code.Trim() == "")
                 {

@@ -256,7 +256,7 @@ namespace OA_BusinessObject
 
             // No row is an error only when loading an existing record. With pIgnoreError set, the
             // method returns false without logging.
-            if (UpdateAction != ActionTypeENUM.ActionType_AddNew && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -340,7 +340,7 @@ namespace OA_BusinessObject
 
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.ActionType_AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
             //------ Prepare Information ------
             MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[2];
@@ -367,7 +367,7 @@ namespace OA_BusinessObject
                 MySaveDataToDatabase[1].WHERE_String = "WHERE [Name]=N'" + ParentProfitAndLossCategory.Replace("'", "''") + "'";
             }
 
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_AddNew, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Insert, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {  //Can not get data!
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "PrepareNewProperties", "JaldaDor", 0);
                 return false;
@@ -466,10 +466,10 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.ActionType_RealDelete, true, pIgnoreError)) { return false; }
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError)) { return false; }
             // GetProperties sets the action to the one it was passed. It is set again here so the
             // permission check and the save both run as a real delete.
-            UpdateAction = ActionTypeENUM.ActionType_RealDelete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {
                 return false;

@@ -291,7 +291,7 @@ namespace OA_BusinessObject
             set
             {
                 DateTime PrevDocumentDate = _DocumentDate;
-                if (UpdateAction == ActionTypeENUM.AddNew)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 {
                     if (_DocumentDate.Year != value.Year) DocumentNumber = GetNewNumericDocumentNumber(value);
                 }
@@ -839,7 +839,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Update,true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update,true, pIgnoreError);
         }
 
         private bool GetTransactionTypeForBanktransfer()
@@ -916,7 +916,7 @@ namespace OA_BusinessObject
 
 
             
-            if (UpdateAction != ActionTypeENUM.AddNew && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError) ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + _ID, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "GetProperties", "JaldaDor", 0);
                 return false;
@@ -1033,13 +1033,13 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDataBase;
             _ID = pID;
-            if (!GetProperties( ActionTypeENUM.Update, false, true)) return false;
+            if (!GetProperties( ActionTypeENUM.ActionType_Update, false, true)) return false;
             _ID = 0;
             Amount = 0;
             //update common props for new transaction
             _DocumentDate = MyTools.GetServerDateTime(ActiveDatabase);
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
-            UpdateAction = ActionTypeENUM.AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             //clear ID values for new transaction
 
             ClearIDs(ItemsView, "OA_ManagerialEntriesID");
@@ -1064,7 +1064,7 @@ namespace OA_BusinessObject
         {
             MyOwner.Get(ActiveDatabase);
 
-            if (UpdateAction == ActionTypeENUM.AddNew)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 _ID = 0;
                 
             _DocumentDate = MyTools.GetServerDateTime(ActiveDatabase).Date;
@@ -1124,7 +1124,7 @@ namespace OA_BusinessObject
         {
             if (!TransactionLinks.GetByID(_ID, ActiveDatabase))
                 return false;
-            UpdateAction = ActionTypeENUM.AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables();
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
             MyDORVOTRO_Tools.SaveDataToDatabasestructClear(ref MySaveDataToDatabase);
@@ -1275,7 +1275,7 @@ namespace OA_BusinessObject
             DataTable_.Rows[0]["Rate"] = _Rate;
             DataTable_.Rows[0]["IsRateFixed"] = _IsRateFixed;
 
-            if (UpdateAction == ActionTypeENUM.AddNew)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 DataTable_.Rows[0]["OA_UsersID"] = ActiveDatabase.OA_UsersID;
                 DataTable_.Rows[0]["OA_DepartmentsID"] = ActiveDatabase.OA_DepartmentsID;
@@ -1351,7 +1351,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.Delete,true, pIgnoreError)) return false;
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete,true, pIgnoreError)) return false;
             return RealDelete();
         }
 
@@ -1366,7 +1366,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool RealDelete()
         {
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_)) return false;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, "ViewOA_ProformaInvoicesItems", "OA_ManagerialEntries", ref MySaveDataToDatabase[2].PermissionWHERE_String, ItemsDataTable)) return false;
 
@@ -1410,7 +1410,7 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.Delete)
+            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 string FilterSQLText = "SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0";
 
@@ -1419,8 +1419,8 @@ namespace OA_BusinessObject
                 // 200 or more, while updating is refused only above 200. With exactly 200 stored,
                 // no new one can be added but existing ones can still be saved. Deletes are never
                 // counted.
-                if ((UpdateAction == ActionTypeENUM.AddNew  && MyDORVOTRO_Tools.GetIntValue(TransactionCount)  >= 200)
-                    || (UpdateAction == ActionTypeENUM.Update && MyDORVOTRO_Tools.GetIntValue(TransactionCount)  > 200))
+                if ((UpdateAction == ActionTypeENUM.ActionType_Insert  && MyDORVOTRO_Tools.GetIntValue(TransactionCount)  >= 200)
+                    || (UpdateAction == ActionTypeENUM.ActionType_Update && MyDORVOTRO_Tools.GetIntValue(TransactionCount)  > 200))
                 {
                     ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of transactions allowed.</T> (200)", "", ErrorTypeENUM.ErrorType_Permission, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckProperties", "JaldaDor", 0);
                     return false;

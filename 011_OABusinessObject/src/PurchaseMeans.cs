@@ -247,7 +247,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return (GetProperties(ActionTypeENUM.ActionType_Read, pIgnoreError, GetValueByID: true));
+            return (GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError, GetValueByID: true));
         }
         /// <summary>
         /// Looks up by name, for example "Cash", which is compared exactly through the [Name]
@@ -257,7 +257,7 @@ namespace OA_BusinessObject
         {
             _Name = pName;
             ActiveDatabase = pActiveDataBase;
-            return (GetProperties(ActionTypeENUM.ActionType_Read, pIgnoreError, GetValueByID: false));
+            return (GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError, GetValueByID: false));
         }
 
         /// <summary>
@@ -267,7 +267,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return (GetProperties(ActionTypeENUM.ActionType_Read, pIgnoreError, GetValueByID: true));
+            return (GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError, GetValueByID: true));
         }
 
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool pIgnoreError, bool GetValueByID)
@@ -306,7 +306,7 @@ namespace OA_BusinessObject
 
             // A missing row is an error for read and delete, but never for create. With
             // pIgnoreError true, the caller only sees the false result and nothing is logged.
-            if ((UpdateAction != ActionTypeENUM.ActionType_Create) && (DataTable_.Rows.Count == 0))
+            if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count == 0))
             {
                 if (pIgnoreError == false)
                 {
@@ -359,7 +359,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool PrepareNewProperties(bool GetAccountInfoByID)
         {
-            UpdateAction = ActionTypeENUM.ActionType_Create;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables(GetValueByID: true);
 

@@ -374,7 +374,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.UpdateActionType_Modify, pIgnoreError, true);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError, true);
         }
 
         /// <summary>
@@ -384,14 +384,14 @@ namespace OA_BusinessObject
         {
             _Name = pName;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.UpdateActionType_Modify, pIgnoreError, false);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError, false);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase,bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.UpdateActionType_Modify, pIgnoreError, true);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError, true);
         }
         
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool pIgnoreError , bool GetValueByID )
@@ -453,7 +453,7 @@ namespace OA_BusinessObject
             // An empty result counts as "not found" for modify and delete. The error is queued
             // only when the caller passes pIgnoreError = false, but the method returns false
             // either way.
-            if (UpdateAction != ActionTypeENUM.UpdateActionType_AddNew && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -474,7 +474,7 @@ namespace OA_BusinessObject
             // Table 1 is the view, read only to get the display names of the funding source and
             // purchase type. The names are copied under the view's column aliases, not the table's
             // own column names.
-            if (UpdateAction != ActionTypeENUM.UpdateActionType_AddNew && WorkingDataTable[1].Rows.Count != 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && WorkingDataTable[1].Rows.Count != 0)
             {
                 _OA_PurchaseMeansID = MyORIS_Tools.GetIntValue(WorkingDataTable[1].Rows[0]["OA_PurchaseMeansID"].ToString().Trim());
                 _PurchaseMeans = WorkingDataTable[1].Rows[0]["Purchase mean"].ToString().Trim();
@@ -525,7 +525,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool PrepareNewProperties(bool GetAccountInfoByID)
         {
-            UpdateAction = ActionTypeENUM.UpdateActionType_AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(true);
             /// beolvasás
             MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[1];
@@ -624,11 +624,11 @@ namespace OA_BusinessObject
 
             // Loads the record with the delete action so that CheckProperties and the permission
             // check see the stored values. The record must exist, or the delete stops here.
-            if (!GetProperties(ActionTypeENUM.UpdateActionType_Delete, pIgnoreError, true)) { return false; }
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, pIgnoreError, true)) { return false; }
             
             // Set again after loading so that the action is Delete even if loading changed the
             // field.
-            UpdateAction = ActionTypeENUM.UpdateActionType_Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             if (!CheckProperties(UpdateAction)) { return false; }
 
@@ -675,7 +675,7 @@ namespace OA_BusinessObject
             }
             /// Módosítás esetén ellenoriznünk kell , hogy az évek nem változtak e. Ugyanis ha változtak akkor lehet, hogy sértjük az 
             ///     a 051. OA_Message (Purchase Plan cannot modified! Transaction refers to this Purchase Plan.!) üzenet ellenőrzéseit.
-            if (UpdateAction == ActionTypeENUM.UpdateActionType_Modify)
+            if (UpdateAction == ActionTypeENUM.ActionType_Update)
             {
                 DataTable DataTable_ = new DataTable();
                 // The window is half-open: [1 Jan of Year, 1 Jan of Year+1). For Year = 2024 it

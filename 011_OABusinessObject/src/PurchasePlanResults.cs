@@ -195,7 +195,7 @@ namespace OA_BusinessObject
             if (ActiveDatabase.LicenseBudgetAccounting == 0)
             {
                 ActiveDatabase.ErrorAdd(51279, "", "You can not use this object.", "",
-                        GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "ListRefresh", "JaldaDor");
+                        OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "ListRefresh", "JaldaDor");
                 MySaveDataToDatabaseForList[0].WHERE_String = "1=2";
             }
 
@@ -209,7 +209,7 @@ namespace OA_BusinessObject
                                             ActiveDatabase.MSSQLProductVersion))
             {
                 ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,
-                        GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "ListRefresh", "JaldaDor");
+                        OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "ListRefresh", "JaldaDor");
                 // On failure the view is read again with "1=2" and the entry sets blanked, so the
                 // caller still gets a table with the view's columns but no rows, and false is
                 // returned.
@@ -341,7 +341,7 @@ namespace OA_BusinessObject
                 MyDORVOTRO_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
 
                 ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,
-                        GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "ListRefresh", "JaldaDor");
+                        OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "ListRefresh", "JaldaDor");
                 return false;
             }
 
@@ -552,7 +552,7 @@ namespace OA_BusinessObject
                     ActiveDatabase.ErrorAdd(51294, "", "\n<T>Purchase plan</T> [" + PurchasePlanName + 
                                                             "]\n" + (BudgetName != "" ? "<T>Budget</T> [" + BudgetName + "]\n" : "") + 
                                                             "<T>Cost centre</T> [" + CostCentreName +"]\n" + GetOAItemGroupCodeAndName(CurrRow["OA_ItemGroupID"].ToString()),
-                                                "", GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "ChechResource", "JaldaDor");
+                                                "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "ChechResource", "JaldaDor");
                 }
                 ApprovedOrModified = false;
             }
@@ -1123,7 +1123,7 @@ namespace OA_BusinessObject
                                                                     "]\n" + (BudgetName != "" ? "<T>Budget</T> [" + BudgetName + "]\n" : "") +
                                                                     "<T>Cost centre</T> [" + CostCentreName + 
                                                                     "]\n" + GetOAItemGroupCodeAndName(DR["OA_ItemGroupID"].ToString()),
-                                                "", GalmeBex.ErrorTypeENUM.ErrorType_Error, 
+                                                "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, 
                                                         System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), 
                                                         GetType().Name, "ChechResource", "JaldaDor");
                                     
@@ -1145,7 +1145,7 @@ namespace OA_BusinessObject
                                                                         "<T>Cost centre</T> [" + CostCentreName + 
                                                                         "]\n" + DR2["Description"].ToString() + 
                                                                         "\n" + GetOAItemGroupCodeAndName(DR["OA_ItemGroupID"].ToString()),
-                                                    "", GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), 
+                                                    "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), 
                                                             GetType().Name, "ChechResource", "JaldaDor");
 
                                     ret = false;

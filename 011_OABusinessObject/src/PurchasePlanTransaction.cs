@@ -171,7 +171,7 @@ namespace OA_BusinessObject {
 	  public DateTime DocumentDate { 
 		  get {return _DocumentDate; } 
 		  set {
-				if(UpdateAction == ActionTypeENUM.AddNew){
+				if(UpdateAction == ActionTypeENUM.ActionType_Insert){
 					if(_DocumentDate.Year != value.Year){
 						DocumentNumber = GetNewNumericDocumentNumber(value);
 					}
@@ -552,7 +552,7 @@ namespace OA_BusinessObject {
 			string RepereString="";
 			RepereString= " WHERE [ViewOA_PurchasePlanTransaction].[Transaction date]>="+MyORIS_Tools.SQLDateTime(pDPCCstruct.DiapazonStartDate,ActiveDatabase.isDBCompactEdition)+
 				" AND [ViewOA_PurchasePlanTransaction].[Transaction date]<"+MyORIS_Tools.SQLDateTime(pDPCCstruct.DiapazonEndDate,ActiveDatabase.isDBCompactEdition) +
-				(ActiveDatabase.LicenseType!=LicenseCurrencyTypeENUM.SingleCurrencyLicense && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs)!="" && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) !="0" && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "-1"?
+				(ActiveDatabase.LicenseType!=LicenseTypeENUM.LicenseTypeENUM_SingleCurrency && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs)!="" && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) !="0" && MyORIS_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "-1"?
 				 " AND [ViewOA_PurchasePlanTransaction].[OA_CurrenciesID] IN ("+ pDPCCstruct.CurrenciesIDs +")":"")+
 				(MyORIS_Tools.GetStringValue(pDPCCstruct.CostCentreIDs)!="" && MyORIS_Tools.GetStringValue(pDPCCstruct.CostCentreIDs)!="0"? 
 				 " AND [ViewOA_PurchasePlanTransaction].[OA_CostCentreID] IN ("+ pDPCCstruct.CostCentreIDs +")":"")+
@@ -576,7 +576,7 @@ namespace OA_BusinessObject {
 		public bool Get(int pID, DataBase pActiveDataBase, bool pIgnoreError = true){
 			_ID=pID;
 			ActiveDatabase=pActiveDataBase;
-			return GetProperties(ActionTypeENUM.EditWithoutBasket, true, pIgnoreError);
+			return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
 		}
 		/// <summary>
 		/// Алиас для получения операции Get
@@ -584,7 +584,7 @@ namespace OA_BusinessObject {
 		public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true) {
 			_ID = pID;
 			ActiveDatabase = pActiveDataBase;
-			return GetProperties(ActionTypeENUM.EditWithoutBasket, true, pIgnoreError);
+			return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
 		}
         /// <summary>
         ///  Получить код операции закупки из таблицы типов движений
@@ -676,7 +676,7 @@ private bool GetProperties(ActionTypeENUM pUpdateAction, bool GetTransactionLink
 	EntriesView.ColumnChanging += new DataColumnChangeEventHandler(OnColumnChanging);
 	EntriesView.RowDeleted += new DataRowChangeEventHandler(OnRowDelete);
 	
-	if(UpdateAction!=ActionTypeENUM.AddNew){
+	if(UpdateAction!=ActionTypeENUM.ActionType_Insert){
 		if(DataTable_.Rows.Count==0){
            	if(!pIgnoreError){
 		       	ActiveDatabase.ErrorAdd(51051,"",IDFieldName+" = "+ _ID,"",
@@ -796,10 +796,10 @@ private void ForceGetProperties(string OperationGUID,int OA_TransactionTypeID,Da
 			_ID=pID;
 			// Загружаем набор
 			if (!GetProperties(
-						ActionTypeENUM.EditWithoutBasket,
+						ActionTypeENUM.ActionType_Update,
 						false, true)) return false;
 			_ID=0;
-			UpdateAction=ActionTypeENUM.AddNew;
+			UpdateAction=ActionTypeENUM.ActionType_Insert;
 			ClearIDs(EntriesView,"OA_ManagerialEntriesID");
 		    ClearIDs(EntriesDataTable,"OA_ManagerialEntriesID");
 			return true;
@@ -816,7 +816,7 @@ private void ForceGetProperties(string OperationGUID,int OA_TransactionTypeID,Da
 		}
 
 		private void ClearPublicVariables(){
-			if(UpdateAction==ActionTypeENUM.AddNew) _ID=0;
+			if(UpdateAction==ActionTypeENUM.ActionType_Insert) _ID=0;
 			_DocumentDate = MyTools.GetServerDateTime(ActiveDatabase);  
 			InitDocumentDate = _DocumentDate;
 			OA_TransactionTypesID=0;
@@ -849,7 +849,7 @@ private void ForceGetProperties(string OperationGUID,int OA_TransactionTypeID,Da
 		}
 
 		private bool PrepareNewProperties(bool GetByID){
-			UpdateAction=ActionTypeENUM.AddNew;
+			UpdateAction=ActionTypeENUM.ActionType_Insert;
 			ClearPublicVariables();
 	        DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
 			// Формируем структуру данных и выводим набор данных
@@ -990,7 +990,7 @@ private bool SetProperties(){
    		DataTable_.Rows[0]["OA_CostCentreID"]=_OA_CostCentreID;
 	}
 
-   	if(UpdateAction==ActionTypeENUM.AddNew){
+   	if(UpdateAction==ActionTypeENUM.ActionType_Insert){
 		DataTable_.Rows[0]["OA_UsersID"]=ActiveDatabase.OA_UsersID;
 		DataTable_.Rows[0]["OA_DepartmentsID"]=ActiveDatabase.OA_DepartmentsID;
 	}
@@ -1012,7 +1012,7 @@ private bool SetProperties(){
 	}else{
 		DataTable_.Rows[0]["LastUpdateDate"]=System.DBNull.Value;
 	}
-	if(UpdateAction==ActionTypeENUM.AddNew) {
+	if(UpdateAction==ActionTypeENUM.ActionType_Insert) {
 		if(ActiveDatabase.SetTransactionCreateAndLastUpdateDateTime){
 			DataTable_.Rows[0]["CreateDate"]=DataTable_.Rows[0]["LastUpdateDate"];
 		}else{
@@ -1139,7 +1139,7 @@ public bool Update(){
 				                        "JaldaDor", 0);
 				return false;
 			}
-			return (GetProperties(ActionTypeENUM.DeleteSilent,
+			return (GetProperties(ActionTypeENUM.ActionType_Delete,
 						true, pIgnoreError) &&
 						ActiveDatabase.ErrorsCount() == 0? RealDelete(): false);
 		}
@@ -1147,7 +1147,7 @@ public bool Update(){
         /// Что делает удаление 
         /// </summary>
 		private bool RealDelete(){
-			UpdateAction=ActionTypeENUM.DeleteSilent;
+			UpdateAction=ActionTypeENUM.ActionType_Delete;
 			// Если у нас нет разрешения на действие, то выходим
 			if(!ActiveDatabase.IsActionEnable(UpdateAction,ViewName,TableName,ref MySaveDataToDatabase[0].PermissionWHERE_String,DataTable_)) return false;
 			if(!ActiveDatabase.IsActionEnable(UpdateAction,"ViewOA_PurchasePlanTransactionEntries","OA_ManagerialEntries",ref MySaveDataToDatabase[2].PermissionWHERE_String,EntriesDataTable))  return false;
@@ -1165,7 +1165,7 @@ public bool Update(){
 			//
 			//  Запись документа
 			//
-			bool ModifyResults=MyORIS_Tools.SaveOneToManyDataToDatabase((int)ActionTypeENUM.DeleteSilent,
+			bool ModifyResults=MyORIS_Tools.SaveOneToManyDataToDatabase((int)ActionTypeENUM.ActionType_Delete,
 		        	                                                    ref _ID,-1,
 		                	                                            "Code",
 		                        	                                    MySaveDataToDatabase,
@@ -1260,7 +1260,7 @@ public bool Update(){
 		// 
 		// Проверяем ресурсы 
 		//
-		if(UpdateAction==ActionTypeENUM.AddNew){
+		if(UpdateAction==ActionTypeENUM.ActionType_Insert){
 			//
 			// Проверка ресурсов
 			//
@@ -1272,7 +1272,7 @@ public bool Update(){
 				                                            pTransactionsID,
 				                                            OA_ItemGroupIDs);
 			}
-		}else if(UpdateAction==ActionTypeENUM.EditWithoutBasket){
+		}else if(UpdateAction==ActionTypeENUM.ActionType_Update){
 			//
 			// Редактирование
 			//
@@ -1315,7 +1315,7 @@ public bool Update(){
 		// 
 		// Проверяем ресурсы 
 		//
-		if (UpdateAction == ActionTypeENUM.AddNew) {
+		if (UpdateAction == ActionTypeENUM.ActionType_Insert) {
 			//
 			// Проверка ресурсов
 			//
@@ -1326,7 +1326,7 @@ public bool Update(){
 				                                      pTransactionsID,
 				                                      OA_CostUnitIDs,0);
 			}
-		}else if(UpdateAction==ActionTypeENUM.EditWithoutBasket){
+		}else if(UpdateAction==ActionTypeENUM.ActionType_Update){
 			//
 			// Редактирование
 			//
@@ -1366,8 +1366,8 @@ public bool Update(){
 		// Это не факт
 		if(PurchasePlanTransactionType!=2){return true;}
 		// Добавление и обновление дальше не проверяем
-		if(UpdateAction==ActionTypeENUM.AddNew){return true;}
-		if(UpdateAction==ActionTypeENUM.EditWithoutBasket){
+		if(UpdateAction==ActionTypeENUM.ActionType_Insert){return true;}
+		if(UpdateAction==ActionTypeENUM.ActionType_Update){
 			if(OA_ManagerialEntriesIDBeforeUpdate!=""){
 				OA_ManagerialEntriesIDBeforeUpdate=OA_ManagerialEntriesIDBeforeUpdate+(OA_ManagerialEntriesIDs==""? "":",")+OA_ManagerialEntriesIDs;
 			}else{
@@ -1420,15 +1420,15 @@ public bool Update(){
 				return false;
 			}
 			// Если версия evaluation, проверяем ограничения в ней
-			if(ActiveDatabase.EvaluationCopy && UpdateAction!=ActionTypeENUM.DeleteSilent){
+			if(ActiveDatabase.EvaluationCopy && UpdateAction!=ActionTypeENUM.ActionType_Delete){
 				string StrNumber=MyORIS_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0",
 				                                       ActiveDatabase.DBCeConnection,
 				                                       ActiveDatabase.DBConnection,
 				                                       ActiveDatabase.ConnectionTimeout,
 				                                       ActiveDatabase.oCeTrans,
 				                                       ActiveDatabase.oTrans);
-				if((UpdateAction==ActionTypeENUM.AddNew            && MyORIS_Tools.GetIntValue(StrNumber)>= 200) || 
-				   (UpdateAction==ActionTypeENUM.EditWithoutBasket && MyORIS_Tools.GetIntValue(StrNumber)> 200)){
+				if((UpdateAction==ActionTypeENUM.ActionType_Insert            && MyORIS_Tools.GetIntValue(StrNumber)>= 200) || 
+				   (UpdateAction==ActionTypeENUM.ActionType_Update && MyORIS_Tools.GetIntValue(StrNumber)> 200)){
 					ActiveDatabase.ErrorAdd(51205,"",
 					                        "<T>You have reached the maximum number of transactions allowed.</T> (200)",
 					                        "",ErrorTypeENUM.ErrorType_Permission,
@@ -1443,13 +1443,13 @@ public bool Update(){
 			//
 			//  Контроль доступа
 			//
-			if(UpdateAction==ActionTypeENUM.EditWithoutBasket && TransactionDelay && PreviousTransactionDelay){
+			if(UpdateAction==ActionTypeENUM.ActionType_Update && TransactionDelay && PreviousTransactionDelay){
 				// Нет проверки изменениий если дата осталась как и была в предыдущей
 				return true;
-			}else if(UpdateAction != ActionTypeENUM.EditWithoutBasket && TransactionDelay){
+			}else if(UpdateAction != ActionTypeENUM.ActionType_Update && TransactionDelay){
 				// Нет проверки изменениий если дата новая с признаком отложенной проводки
 				return true;
-			}else if(UpdateAction==ActionTypeENUM.EditWithoutBasket && !PreviousTransactionDelay && !MyCheckOperationPeriod.CheckDate(PreviouseTransactionDate,ActiveDatabase)){
+			}else if(UpdateAction==ActionTypeENUM.ActionType_Update && !PreviousTransactionDelay && !MyCheckOperationPeriod.CheckDate(PreviouseTransactionDate,ActiveDatabase)){
 					return false;
 			}else if(!TransactionDelay && !MyCheckOperationPeriod.CheckDate(TransactionDate,ActiveDatabase)){
 				return false;
@@ -1492,7 +1492,7 @@ public bool Update(){
             bool OKFlag = true;
 			DataTable MyDataTable;
             int CounterI;
-            if(UpdateAction != ActionTypeENUM.DeleteSilent){
+            if(UpdateAction != ActionTypeENUM.ActionType_Delete){
             	MySaveDataToDatabaseCheck=new ORIS_Tools.SaveDataToDatabasestruct[2];
             	WorkingDataTableCheck=new DataTable[2];
             	// Проверка на заполненность группы строки таблицы счета и заполнена строка кода таблицы счетов в однострочной операции
@@ -2039,7 +2039,7 @@ public bool Update(){
 				MyDataRow["SequenceNumber"]=EntriesView.Rows[CounterI]["Sequence number"];
 
 				// Для списка ид обновления бюджетирования
-				if(UpdateAction!=ActionTypeENUM.AddNew && MyORIS_Tools.GetIntValue(EntriesView.Rows[CounterI]["OA_ManagerialEntriesID"].ToString())!=0){
+				if(UpdateAction!=ActionTypeENUM.ActionType_Insert && MyORIS_Tools.GetIntValue(EntriesView.Rows[CounterI]["OA_ManagerialEntriesID"].ToString())!=0){
 					OA_ManagerialEntriesIDs=OA_ManagerialEntriesIDs+(OA_ManagerialEntriesIDs==""? "":",")+EntriesView.Rows[CounterI]["OA_ManagerialEntriesID"].ToString();
 				}
 

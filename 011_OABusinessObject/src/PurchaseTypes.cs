@@ -278,7 +278,7 @@ namespace OA_BusinessObject
 
       // With an update or delete action, finding no row counts as failure. Error 51051 is only
       // logged when the caller passes pIgnoreError as false.
-      if ((this.UpdateAction != ActionTypeENUM.ActionType_None) && DataTable_.Rows.Count == 0)
+      if ((this.UpdateAction != ActionTypeENUM.ActionType_Insert) && DataTable_.Rows.Count == 0)
       {
         if (!pIgnoreError)
         {
@@ -318,7 +318,7 @@ namespace OA_BusinessObject
 
     private bool PrepareNewProperties(bool GetAccountInfoByID)
     {
-      UpdateAction = ActionTypeENUM.ActionType_None;
+      UpdateAction = ActionTypeENUM.ActionType_Insert;
       ClearPublicVariables(true);
 
       MySaveDataToDatabase = new DORVOTRO_Tools.SaveDataToDatabasestruct[1];
@@ -331,7 +331,7 @@ namespace OA_BusinessObject
 
       MySaveDataToDatabase[0].ViewForPermission = ViewName;
 
-      if (!MyDORVOTRO_Tools.ReadDataFromDatabase((int)(ActionTypeENUM.ActionType_AddNew), MySaveDataToDatabase,
+      if (!MyDORVOTRO_Tools.ReadDataFromDatabase((int)(ActionTypeENUM.ActionType_Insert), MySaveDataToDatabase,
                                              WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
       {
         ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,

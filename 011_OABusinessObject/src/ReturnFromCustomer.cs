@@ -67,7 +67,7 @@ namespace OA_BusinessObject
             {
                 DateTime prvDocumentDate = _DocumentDate;
                 // Setting document number
-                if ((UpdateAction == ActionTypeENUM.Add))
+                if ((UpdateAction == ActionTypeENUM.ActionType_Insert))
                 {
                     if (_DocumentDate.Year != value.Year)
                     {
@@ -1065,13 +1065,13 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Edit, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Edit, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         private bool GetTransactionTypeForReturnFromCustomerOperation()
         {
@@ -1116,7 +1116,7 @@ namespace OA_BusinessObject
             ItemsView.TableNewRow += new DataTableNewRowEventHandler(this.OnTableNewRow);
             ItemsView.ColumnChanging += new DataColumnChangeEventHandler(this.OnColumnChanging);
             ItemsView.RowDeleted += new DataRowChangeEventHandler(this.OnRowDelete);
-            if (UpdateAction != ActionTypeENUM.Add && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!(pIgnoreError))
                 {
@@ -1230,7 +1230,7 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDataBase;
             _ID = pID;
-            if (GetProperties(ActionTypeENUM.Edit, false) == false) { return false; }
+            if (GetProperties(ActionTypeENUM.ActionType_Update, false) == false) { return false; }
             BOTransaction.AddNew(ActiveDatabase, false);
             if (SetCurrentDate)
             {
@@ -1245,7 +1245,7 @@ namespace OA_BusinessObject
             RS_TaxDocument_ID = 0;
             RS_TaxDocument_Number = "";
             _ID = 0;
-            UpdateAction = ActionTypeENUM.Add;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearIDs(ItemsView, "OA_ManagerialEntriesID");
             ClearIDs(ItemsDataTable, "OA_ManagerialEntriesID");
             return true;
@@ -1261,7 +1261,7 @@ namespace OA_BusinessObject
         private void ClearPublicVariables()
         {
             MyOwner.Get(ActiveDatabase, true);
-            if (UpdateAction == ActionTypeENUM.Add)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 _ID = 0;
             }
@@ -1300,7 +1300,7 @@ namespace OA_BusinessObject
         private bool PrepareNewProperties(bool GetByID)
         {
             BOTransaction.AddNew(ActiveDatabase, false);
-            UpdateAction = ActionTypeENUM.Add;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             this.ClearPublicVariables();
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
             MyORIS_Tools.SaveDataToDatabasestructClear(ref MySaveDataToDatabase);
@@ -1584,12 +1584,12 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (GetProperties(ActionTypeENUM.Delete, true, pIgnoreError) == false) { return false; }
+            if (GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError) == false) { return false; }
             return RealDelete();
         }
         private bool RealDelete()
         {
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             if (ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_) == false) { return false; };
             if (ActiveDatabase.IsActionEnable(UpdateAction, "ViewOA_ReturnFromCustomerOperationItems", "OA_ManagerialEntries", ref MySaveDataToDatabase[2].PermissionWHERE_String, ItemsDataTable) == false) { return false; };
             MyORIS_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
@@ -1630,14 +1630,14 @@ namespace OA_BusinessObject
             }
             //-- Check if maximum number of documents reached ----------
             bool IsEnabled = true;
-            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.Delete)
+            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 string CurCount = MyORIS_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
-                if (UpdateAction == ActionTypeENUM.Add && MyORIS_Tools.GetIntValue(CurCount) >= 200)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert && MyORIS_Tools.GetIntValue(CurCount) >= 200)
                 {
                     IsEnabled = false;
                 }
-                else if (UpdateAction == ActionTypeENUM.Edit && MyORIS_Tools.GetIntValue(CurCount) > 200)
+                else if (UpdateAction == ActionTypeENUM.ActionType_Update && MyORIS_Tools.GetIntValue(CurCount) > 200)
                 {
                     IsEnabled = false;
                 };

@@ -772,7 +772,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_GetProperty, GetPropertiesFromTheBase:true, pIgnoreError:pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, GetPropertiesFromTheBase:true, pIgnoreError:pIgnoreError);
         }
 
         /// <summary>
@@ -790,7 +790,7 @@ namespace OA_BusinessObject
             ActiveDatabase = pActiveDataBase;
 
             // Show record values
-        return GetProperties(ActionTypeENUM.ActionType_GetProperty, GetPropertiesFromTheBase:true, pIgnoreError:pIgnoreError);
+        return GetProperties(ActionTypeENUM.ActionType_Update, GetPropertiesFromTheBase:true, pIgnoreError:pIgnoreError);
         }
 
         #endregion

@@ -332,7 +332,7 @@ namespace OA_BusinessObject
                 DateTime OldValue = _DocumentDate;
                 // For a new document a fresh number is taken only when the year changes. Changing
                 // the date within the same year keeps the number already assigned.
-                if (UpdateAction == ActionTypeENUM.Add)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 {
                     if (_DocumentDate.Year != value.Year)
                     {

@@ -494,12 +494,12 @@ namespace OA_BusinessObject
         public bool SetSalaryPeriod(bool FillWorkedDays=false)
         {
             SetProperties();
-            if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.Create, ViewName, TableName, DataTable_))
+            if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Insert, ViewName, TableName, DataTable_))
             {
                 return false;
             }
 
-            if (!CheckPropertiesSalaryPeriod(ActionTypeENUM.Create)) { return false; }
+            if (!CheckPropertiesSalaryPeriod(ActionTypeENUM.ActionType_Insert)) { return false; }
 
             // Transaction
             MyORIS_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
@@ -1058,7 +1058,7 @@ namespace OA_BusinessObject
         public bool UpdateEmployeeYearAccrueds()
         {
             // Check action permission
-            ActionTypeENUM UpdateAction = ActionTypeENUM.Update;
+            ActionTypeENUM UpdateAction = ActionTypeENUM.ActionType_Update;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, "ViewOA_SalaryAccrueds", "OA_SalaryAccrueds", DataTableEmployeeAccrueds)) { return false; } // Check access
 
             // Check properties
@@ -1249,7 +1249,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabaseEAR[0].TableIsNotForUpdate = !SaveAccrueds;
 
             // Check permission
-            if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.Create, ViewName, TableName, DataTable_)) { return false; } // Check access
+            if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Insert, ViewName, TableName, DataTable_)) { return false; } // Check access
 
 
             // Transaction

@@ -286,7 +286,7 @@ namespace OA_BusinessObject
 
             // For Update and Delete a missing row is a failure; AddNew reads an empty row set on
             // purpose and goes on.
-            if ((int)UpdateAction != (int)ActionTypeENUM.ActionType_AddNew)
+            if ((int)UpdateAction != (int)ActionTypeENUM.ActionType_Insert)
             {
                 if (DataTable_.Rows.Count == 0)
                 {
@@ -344,7 +344,7 @@ namespace OA_BusinessObject
         /// <returns>Return "true" if success, otherwise - "false"</returns>
         private Boolean PrepareNewProperties()
         {
-            UpdateAction = ActionTypeENUM.ActionType_AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables();
 
@@ -359,7 +359,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabase[0].WHERE_String = "WHERE " + IDFieldName + " = 0";
             MySaveDataToDatabase[0].ViewForPermission = ViewName;
 
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_AddNew, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Insert, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "PrepareNewProperties", "JaldaDor", 0);
 
@@ -696,7 +696,7 @@ namespace OA_BusinessObject
             }
 
             // ar teisinga? patikrinsime
-            if (UpdateActionDepartmentAccount != ActionTypeENUM.ActionType_AddNew)
+            if (UpdateActionDepartmentAccount != ActionTypeENUM.ActionType_Insert)
             {
                 // Unlike the salary account read, a missing department account is always logged.
                 if (WorkingDataTableDA[0].Rows.Count == 0)
@@ -747,7 +747,7 @@ namespace OA_BusinessObject
         /// <returns>Return "true" if success, otherwise - "false"</returns>
         private Boolean PrepareNewPropertiesDepartmentAccounts()
         {
-            UpdateActionDepartmentAccount = ActionTypeENUM.ActionType_AddNew;
+            UpdateActionDepartmentAccount = ActionTypeENUM.ActionType_Insert;
 
             ClearDepartmentAccountsPublicVariables();
 
@@ -761,7 +761,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabaseDA[0].WHERE_String = "WHERE [OA_SalaryDepartmentAccountsID] = 0";
             MySaveDataToDatabaseDA[0].ViewForPermission = ViewName;
 
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_AddNew, MySaveDataToDatabaseDA, WorkingDataTableDA, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Insert, MySaveDataToDatabaseDA, WorkingDataTableDA, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "PrepareNewPropertiesDepartmentAccounts", "JaldaDor", 0);
 

@@ -208,21 +208,21 @@ namespace OA_BusinessObject
 
 		    Name = pName;
 			ActiveDatabase=pActiveDataBase;
-			return GetProperties(GalmeBex.ActionTypeENUM.Show, false, pIgnoreError);
+			return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, false, pIgnoreError);
 		}
 		
 		public bool Get(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
 		{
             _ID = pID;
 			ActiveDatabase=pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.Show, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
 		{
             _ID = pID;
 			ActiveDatabase=pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.Show, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
 		private bool GetProperties(GalmeBex.ActionTypeENUM pUpdateAction, bool GetValueByID, bool pIgnoreError=true)
@@ -254,7 +254,7 @@ namespace OA_BusinessObject
 
 			MySaveDataToDatabase[0].ViewForPermission=ViewName;
 
-			if (!MyORIS_Tools.ReadDataFromDatabase((int)GalmeBex.ActionTypeENUM.Show, MySaveDataToDatabase, WorkingDataTable
+			if (!MyORIS_Tools.ReadDataFromDatabase((int)GalmeBex.ActionTypeENUM.ActionType_Update, MySaveDataToDatabase, WorkingDataTable
 				, ActiveDatabase.DBCeConnection , ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans
 				, ActiveDatabase.CommandTimeout))
 			{
@@ -267,7 +267,7 @@ namespace OA_BusinessObject
 		
 			DataTable_ = WorkingDataTable[0];
 
-			if (  (UpdateAction != GalmeBex.ActionTypeENUM.Nothing) && (DataTable_.Rows.Count == 0) )
+			if (  (UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count == 0) )
 			{
                 if (!pIgnoreError)
                 {
@@ -318,7 +318,7 @@ namespace OA_BusinessObject
 		//******************************************************
 		private bool PrepareNewProperties(bool GetByID)
 		{
-			UpdateAction = GalmeBex.ActionTypeENUM.Nothing;
+			UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
 
 			ClearPublicVariables(GetByID);
 
@@ -331,7 +331,7 @@ namespace OA_BusinessObject
 			
 			MySaveDataToDatabase[0].ViewForPermission=ViewName;
 
-			if (!MyORIS_Tools.ReadDataFromDatabase((int)GalmeBex.ActionTypeENUM.Nothing,MySaveDataToDatabase,WorkingDataTable
+			if (!MyORIS_Tools.ReadDataFromDatabase((int)GalmeBex.ActionTypeENUM.ActionType_Insert,MySaveDataToDatabase,WorkingDataTable
 				,ActiveDatabase.DBCeConnection , ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection
 						, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
 			{
@@ -397,7 +397,7 @@ namespace OA_BusinessObject
 			Name = pCode;
 			ActiveDatabase=pActiveDataBase;
 
-			if (!GetProperties(GalmeBex.ActionTypeENUM.Delete, false, pIgnoreError))
+			if (!GetProperties(GalmeBex.ActionTypeENUM.ActionType_Delete, false, pIgnoreError))
 				return false;
 
 			return RealDelete();
@@ -408,7 +408,7 @@ namespace OA_BusinessObject
 			_ID = pID;			
 			ActiveDatabase=pActiveDataBase;
 
-			if (!GetProperties(GalmeBex.ActionTypeENUM.Delete, true, pIgnoreError))
+			if (!GetProperties(GalmeBex.ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
 				return false;
 
 			return RealDelete();
@@ -416,7 +416,7 @@ namespace OA_BusinessObject
 
 		private bool RealDelete()
 		{
-			UpdateAction = GalmeBex.ActionTypeENUM.Delete;
+			UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Delete;
 
 			if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String,DataTable_))
 				return false;

@@ -206,21 +206,21 @@ namespace OA_BusinessObject
         {
             Name = pName;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.Load, false, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
 
         public bool Get(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.Load, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.Load, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         private bool GetProperties(GalmeBex.ActionTypeENUM pUpdateAction, bool GetValueByID, bool pIgnoreError = true)
@@ -252,7 +252,7 @@ namespace OA_BusinessObject
 
             DataTable_ = WorkingDataTable[0];
 
-            if ((UpdateAction != GalmeBex.ActionTypeENUM.Add) && (DataTable_.Rows.Count == 0))
+            if ((UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count == 0))
             {
                 if (!pIgnoreError)
                     ActiveDatabase.ErrorAdd(51051, "", (GetValueByID) ? IDFieldName + " = " + _ID : "Name=" + MyDORVOTRO_Tools.GetStringValue(Name), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
@@ -291,7 +291,7 @@ namespace OA_BusinessObject
 
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = GalmeBex.ActionTypeENUM.Add;
+            UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
 
             MySaveDataToDatabase = new GalmeBex.DORVOTRO_Tools.SaveDataToDatabasestruct[1];
@@ -360,7 +360,7 @@ namespace OA_BusinessObject
 
             ActiveDatabase = pActiveDataBase;
 
-            if (!GetProperties(GalmeBex.ActionTypeENUM.Delete, false, pIgnoreError))
+            if (!GetProperties(GalmeBex.ActionTypeENUM.ActionType_Delete, false, pIgnoreError))
                 return false;
 
             return RealDelete();
@@ -371,7 +371,7 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            if (!GetProperties(GalmeBex.ActionTypeENUM.Delete, true, pIgnoreError))
+            if (!GetProperties(GalmeBex.ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
                 return false;
 
             return RealDelete();
@@ -379,7 +379,7 @@ namespace OA_BusinessObject
 
         private bool RealDelete()
         {
-            UpdateAction = GalmeBex.ActionTypeENUM.Delete;
+            UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Delete;
 
             if (ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_) == false)
                 return false;

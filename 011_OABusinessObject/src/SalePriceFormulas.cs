@@ -196,7 +196,7 @@ namespace OA_BusinessObject
             rows = MyDORVOTRO_Tools.FindInDataTable(ListDataTable, "SalePriceField", "Sale price");
             if (rows < 0)
             {
-                ActiveDatabase.IsActionEnable(ActionTypeENUM.Adding, ViewName, TableName, ListDataTable);
+                ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Insert, ViewName, TableName, ListDataTable);
                 retValue = false;
                 // The default "Sale price" formula raises prime cost by the percentage and leaves
                 // the current sale price when either value is not positive. For example, cost 200
@@ -211,7 +211,7 @@ namespace OA_BusinessObject
                 rows = MyDORVOTRO_Tools.FindInDataTable(ListDataTable, "SalePriceField", dataRow["Description"].ToString());
                 if (rows < 0)
                 {
-                    ActiveDatabase.IsActionEnable(ActionTypeENUM.Adding, ViewName, TableName, ListDataTable);
+                    ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Insert, ViewName, TableName, ListDataTable);
                     retValue = false;
                     InserFormulaRecord(dataRow["Description"].ToString(), "", "0", MaxSequenceNumber++);
                 }
@@ -227,7 +227,7 @@ namespace OA_BusinessObject
                     j = MyDORVOTRO_Tools.FindInDataTable(SalePriceTypes, "Description", dataRow["SalePriceField"].ToString());
                     if (j < 0)
                     {
-                        ActiveDatabase.IsActionEnable(ActionTypeENUM.Deleting, ViewName, TableName, ListDataTable);
+                        ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Delete, ViewName, TableName, ListDataTable);
                         retValue = false;
                         // invalid formula
                         MyDORVOTRO_Tools.RunSQLCommand("DELETE [OA_SalePriceFormulas] WHERE [OA_SalePriceFormulasID]=" + dataRow["OA_SalePriceFormulasID"].ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
@@ -305,7 +305,7 @@ namespace OA_BusinessObject
         public bool SaveFormulas(DataTable SalePriceFormulas)
         {
             // With no edit permission the method stops before it opens a transaction.
-            if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.Editing, ViewName, TableName, SalePriceFormulas))
+            if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Update, ViewName, TableName, SalePriceFormulas))
             {
                 return false;
             }

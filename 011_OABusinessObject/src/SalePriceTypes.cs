@@ -233,7 +233,7 @@ namespace OA_BusinessObject
 
             // On update or delete a missing row is an error, reported only when pIgnoreError is
             // false; the method returns false either way.
-            if (UpdateAction != ActionTypeENUM.ActionType_AddNew && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                     ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + _ID, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "GetProperties", "JaldaDor", 0);
@@ -274,7 +274,7 @@ namespace OA_BusinessObject
         {
             // _ID is reset only for AddNew; on Get, Delete or Update the caller's ID must survive
             // the clear.
-            if (UpdateAction == ActionTypeENUM.ActionType_AddNew)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 _ID = 0;
             Description = "";
             PrevDescription = "";
@@ -283,7 +283,7 @@ namespace OA_BusinessObject
         //********************************************************************************************
         private bool PrepareNewProperties(bool GetAccountInfoByID)
         {
-            UpdateAction = ActionTypeENUM.ActionType_AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables();
 
@@ -454,7 +454,7 @@ namespace OA_BusinessObject
             //
             // On Add, Duplication providing.
             //
-            if (UpdateAction == ActionTypeENUM.ActionType_AddNew)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 if (Description != "")
                 {

@@ -489,14 +489,14 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            return (GetProperties(ActionTypeENUM.Edit, pIgnoreError));
+            return (GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError));
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            return (GetProperties(ActionTypeENUM.Edit, pIgnoreError));
+            return (GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError));
         }
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool pIgnoreError = true)
         {
@@ -534,7 +534,7 @@ namespace OA_BusinessObject
             DataTable_ = WorkingDataTable[0];
             DataView_ = WorkingDataTable[1];
 
-            if ((UpdateAction != ActionTypeENUM.GetDefaultValues) && (DataTable_.Rows.Count == 0))
+            if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count == 0))
             {
                 if (!pIgnoreError)
                     ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + _ID, "", ErrorTypeENUM.ErrorType_Error,
@@ -593,21 +593,21 @@ namespace OA_BusinessObject
             ActiveDatabase = pActiveDataBase;
 
             _ID = pID;
-            if (GetProperties(ActionTypeENUM.Edit) == false)
+            if (GetProperties(ActionTypeENUM.ActionType_Update) == false)
             {
                 return (false);
             }
 
             // erase _ID
             _ID = 0;
-            UpdateAction = ActionTypeENUM.GetDefaultValues;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             return (true);
         }
 
         private void ClearPublicVariables()
         {
-            if (UpdateAction == ActionTypeENUM.GetDefaultValues)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 _ID = 0;
             Code = "";
             Name = "";
@@ -634,7 +634,7 @@ namespace OA_BusinessObject
 
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.GetDefaultValues;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables();
 
@@ -773,7 +773,7 @@ namespace OA_BusinessObject
                 return (false);
             }
 
-            if (UpdateAction == ActionTypeENUM.Edit && OA_StockUnitsIDChanged)
+            if (UpdateAction == ActionTypeENUM.ActionType_Update && OA_StockUnitsIDChanged)
             {
                 MyORIS_Tools.RunSQLCommand("UPDATE [OA_Entries] SET [OA_StockUnitsID] =" + _OA_StockUnitsID.ToString() +
                     "WHERE [OA_AccountsID] IN (SELECT [OA_AccountsID] FROM [OA_Accounts] WHERE [OA_ItemsID]=" + _ID.ToString() +
@@ -794,7 +794,7 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            if (!GetProperties(ActionTypeENUM.Delete, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, pIgnoreError))
             {
                 return (false);
             }
@@ -803,7 +803,7 @@ namespace OA_BusinessObject
         }
         private bool RealDelete()
         {
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
                 return (false);
@@ -856,10 +856,10 @@ namespace OA_BusinessObject
                 return (false);
             }
 
-            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.Delete)
+            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 string MyItemsCount = MyORIS_Tools.GetValue("SELECT COUNT(*) FROM OA_Items", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
-                if ((UpdateAction == ActionTypeENUM.GetDefaultValues && MyORIS_Tools.GetIntValue(MyItemsCount) >= 30) || (UpdateAction == ActionTypeENUM.Edit && MyORIS_Tools.GetIntValue(MyItemsCount) > 30))
+                if ((UpdateAction == ActionTypeENUM.ActionType_Insert && MyORIS_Tools.GetIntValue(MyItemsCount) >= 30) || (UpdateAction == ActionTypeENUM.ActionType_Update && MyORIS_Tools.GetIntValue(MyItemsCount) > 30))
                 {
                     ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of items allowed.</T> (30)", "", ErrorTypeENUM.ErrorType_Permission,
                         System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckProperties", "JaldaDor");
@@ -867,7 +867,7 @@ namespace OA_BusinessObject
                 }
             }
 
-            if (UpdateAction == ActionTypeENUM.Delete)
+            if (UpdateAction == ActionTypeENUM.ActionType_Delete)
             {
                 ORIS_Tools.SaveDataToDatabasestruct[] MyWorkingTableStructure = new ORIS_Tools.SaveDataToDatabasestruct[3];
                 DataTable[] MyWorkingDataTable = new DataTable[3];

@@ -209,21 +209,21 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Read, pIgnoreError, true);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError, true);
         }
 
         public bool Get(string pName, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _Name = pName;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Read, pIgnoreError, false);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError, false);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Read, pIgnoreError, true);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError, true);
         }
 
         /// <summary>
@@ -252,7 +252,7 @@ namespace OA_BusinessObject
             
             MySaveDataToDatabase[0].ViewForPermission = ViewName;
 
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Read, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Update, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "GetProperties", "JaldaDor");
                 return false;
@@ -261,7 +261,7 @@ namespace OA_BusinessObject
 
             // A missing row is always a failure for reads and deletes; pIgnoreError only decides
             // whether the error is logged.
-            if (UpdateAction != ActionTypeENUM.ActionType_Noting && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 // By-name reads also log the ID, which is 0 at this point because
                 // ClearPublicVariables reset it.
@@ -303,7 +303,7 @@ namespace OA_BusinessObject
         {
             // ActionType_Noting marks the object as new, so Update inserts and GetProperties skips
             // its empty-row check for this action.
-            UpdateAction = ActionTypeENUM.ActionType_Noting;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables(true);
 
@@ -315,7 +315,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabase[0].WHERE_String = "WHERE " + IDFieldName + " = 0";
             MySaveDataToDatabase[0].ViewForPermission = ViewName;
 
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Noting, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Insert, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "PrepareNewProperties", "JaldaDor");
                 return false;

@@ -1786,7 +1786,7 @@ namespace OA_BusinessObject
             OA_CurrenciesID = MyDORVOTRO_Tools.GetIntValue(pDPCCstruct.CurrenciesIDs);
             OA_CostCentreID = MyDORVOTRO_Tools.GetIntValue(pDPCCstruct.CostCentreIDs);
             OA_CostUnitID = MyDORVOTRO_Tools.GetIntValue(pDPCCstruct.CostUnitIDs);
-            return GetProperties(ActionTypeENUM.ActionType_Read, false, pOA_EntriesID);
+            return GetProperties(ActionTypeENUM.ActionType_Update, false, pOA_EntriesID);
         }
 
         /// <summary>
@@ -1802,7 +1802,7 @@ namespace OA_BusinessObject
             OA_CostCentreID = MyDORVOTRO_Tools.GetIntValue(pDPCCstruct.CostCentreIDs);
             OA_CostUnitID = MyDORVOTRO_Tools.GetIntValue(pDPCCstruct.CostUnitIDs);
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Read, true, pOA_EntriesID);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pOA_EntriesID);
         }
 
         private void ClearPublicVariables()
@@ -2395,7 +2395,7 @@ namespace OA_BusinessObject
             }
             // Under a register-currency licence, only entries in the register currency can be
             // saved.
-            if (StartBalanceDataTable_.Rows.Count != 0 && ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Register_currency
+            if (StartBalanceDataTable_.Rows.Count != 0 && ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency
                 && ActiveDatabase.RegisterCurrenciesID != MyDORVOTRO_Tools.GetIntValue(StartBalanceDataTable_.Rows[0]["OA_CurrenciesID"].ToString()))
             {
                 ActiveDatabase.ErrorAdd(51117, "", "<T>Only registration currency is allowed.</T>\n<T>Register currency</T> [" + ActiveDatabase.RegisterCurrency + "] ", "", ErrorTypeENUM.ErrorType_Error,

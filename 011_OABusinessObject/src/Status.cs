@@ -169,10 +169,10 @@ namespace OA_BusinessObject
                 // The permission layer builds the final WHERE text from the caller's filter, so
                 // any filter passed in is always combined with the view permission and never used
                 // on its own.
-                MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, Filter_String, (int)ActionTypeENUM.Select);
+                MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, Filter_String, (int)ActionTypeENUM.ActionType_None);
             }
 
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.Select, MySaveDataToDatabaseForList, WorkingDataTableForList, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ref DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_None, MySaveDataToDatabaseForList, WorkingDataTableForList, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ref DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor", 0);
                 // After a failed read the query is repeated with an always-false condition and no
@@ -180,7 +180,7 @@ namespace OA_BusinessObject
                 // rows.
                 MySaveDataToDatabaseForList[0].WHERE_String = "1=2";
                 MySaveDataToDatabaseForList[0].ORDERBY_String = "";
-                MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.Select, MySaveDataToDatabaseForList, WorkingDataTableForList, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ref DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion);
+                MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_None, MySaveDataToDatabaseForList, WorkingDataTableForList, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ref DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion);
                 // The second read can fail as well and leave the slot unfilled; the exception is
                 // swallowed so that the method still returns false rather than throwing.
                 try
@@ -233,14 +233,14 @@ namespace OA_BusinessObject
         {
             Name = pName;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.GetValues, false, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
 
         public bool Get(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.GetValues, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         /// <summary>
@@ -250,7 +250,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.GetValues, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool GetValueByID, bool pIgnoreError = true)
@@ -276,7 +276,7 @@ namespace OA_BusinessObject
             if (GetValueByID) MySaveDataToDatabase[0].WHERE_String = "WHERE " + IDFieldName + " = " + _ID; //Normalno trazenje po ID
             else MySaveDataToDatabase[0].WHERE_String = "WHERE [Name]=N'" + MyORIS_Tools.GetStringValue(Name).Replace("'", "''") + "'"; //Trazenje po Name
             MySaveDataToDatabase[0].ViewForPermission = ViewName;
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.GetValues, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Update, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
                 return false;
@@ -284,7 +284,7 @@ namespace OA_BusinessObject
             DataTable_ = WorkingDataTable[0];
             // Only a real lookup (GetValues or Delete) treats an empty result as a failure. The
             // None action used when preparing a new record expects zero rows.
-            if (UpdateAction != ActionTypeENUM.None && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 // With pIgnoreError left true, a missing record returns false without adding
                 // anything to the error list, which lets callers test whether a record exists.
@@ -335,7 +335,7 @@ namespace OA_BusinessObject
 
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.None;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             //Vrednosti javnih promenljivih setuju se na 0 ili String.Empty
             ClearPublicVariables(GetByID);
@@ -349,7 +349,7 @@ namespace OA_BusinessObject
             // has the table's schema, ready for a new row.
             MySaveDataToDatabase[0].WHERE_String = "WHERE " + IDFieldName + " = 0";
             MySaveDataToDatabase[0].ViewForPermission = ViewName;
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.None, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Insert, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "PrepareNewProperties", "JaldaDor", 0);
                 return false;
@@ -393,7 +393,7 @@ namespace OA_BusinessObject
 
             // The enum's hash code is its underlying integer value, so this passes the action as a
             // number. _ID is passed by ref, which lets an insert return the new key.
-            bool Result = MyORIS_Tools.SaveOneToManyDataToDatabase(UpdateAction.GetHashCode(), ref _ID, (int)ActionTypeENUM.Select, "Name",
+            bool Result = MyORIS_Tools.SaveOneToManyDataToDatabase(UpdateAction.GetHashCode(), ref _ID, (int)ActionTypeENUM.ActionType_None, "Name",
                                                                       MySaveDataToDatabase, WorkingDataTable,
                                                                       ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans,
                                                                       ActiveDatabase.CommandTimeout,
@@ -429,7 +429,7 @@ namespace OA_BusinessObject
             ActiveDatabase = pActiveDataBase;
             // The record is loaded first, so a delete of a missing or unreadable record stops here
             // and the permission check sees the real row.
-            if (!GetProperties(ActionTypeENUM.Delete, false, pIgnoreError)) return false;
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, false, pIgnoreError)) return false;
             return RealDelete();
         }
 
@@ -437,7 +437,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.Delete, true, pIgnoreError)) return false;
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError)) return false;
             return RealDelete();
         }
 
@@ -445,7 +445,7 @@ namespace OA_BusinessObject
         {
             // The action is set again here because RealDelete always deletes, whatever
             // UpdateAction held before.
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {
@@ -454,7 +454,7 @@ namespace OA_BusinessObject
 
             MyORIS_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
 
-            bool Result = MyORIS_Tools.SaveOneToManyDataToDatabase(UpdateAction.GetHashCode(), ref _ID, (int)ActionTypeENUM.Select, "Name",
+            bool Result = MyORIS_Tools.SaveOneToManyDataToDatabase(UpdateAction.GetHashCode(), ref _ID, (int)ActionTypeENUM.ActionType_None, "Name",
                                                                       MySaveDataToDatabase, WorkingDataTable,
                                                                       ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans,
                                                                       ActiveDatabase.CommandTimeout,
@@ -498,7 +498,7 @@ namespace OA_BusinessObject
             if (ActiveDatabase.IsError()) return false;
             // Deletes skip the duplicate-name check, because removing a record cannot create a
             // duplicate.
-            if (UpdateAction != ActionTypeENUM.Delete)
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 // The duplicate-name check leaves out the record's own ID. An unsaved record has
                 // ID 0, so it is compared against every existing row, while an update can keep its

@@ -114,7 +114,7 @@ namespace OA_BusinessObject
             this.ActiveDatabase = pActiveDataBase;
 
             // Get the row of the given table at which the primary Key (ID) match with the parameter.
-            return GetProperties(ActionTypeENUM.ActionType_ReadRecord);
+            return GetProperties(ActionTypeENUM.ActionType_Update);
         }
         private bool GetProperties(ActionTypeENUM pUpdateAction)
         {
@@ -134,7 +134,7 @@ namespace OA_BusinessObject
             this.MySaveDataToDatabase[0].WHERE_String = "WHERE " + IDFieldName + " = " + this._ID;
             this.MySaveDataToDatabase[0].ViewForPermission = this.ViewName;
 
-            if (this.MyDORVOTRO_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_ReadRecord, this.MySaveDataToDatabase, this.WorkingDataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.oCeTrans, this.ActiveDatabase.DBConnection, this.ActiveDatabase.oTrans, this.ActiveDatabase.CommandTimeout) == false)
+            if (this.MyDORVOTRO_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Update, this.MySaveDataToDatabase, this.WorkingDataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.oCeTrans, this.ActiveDatabase.DBConnection, this.ActiveDatabase.oTrans, this.ActiveDatabase.CommandTimeout) == false)
             {
                 this.ActiveDatabase.ErrorAdd(this.MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", this.MyDORVOTRO_Tools.ErrorDescription, this.MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
                 return false;
@@ -158,13 +158,13 @@ namespace OA_BusinessObject
         private void ClearPublicVariables()
         {
             // RichiederÃ  la cancellazione di tutte le variabili se non devono rimanere in memoria io layer BO.
-            if (this.UpdateAction == ActionTypeENUM.ActionType_NewRecord) { this._ID = 0; };
+            if (this.UpdateAction == ActionTypeENUM.ActionType_Insert) { this._ID = 0; };
         }
         private bool PrepareNewProperties(bool GetAccountInfoByID)
         {
             // This function prepare an empty recordset to add a new empty record.
             // You can use the other function to update the fields then.
-            this.UpdateAction = ActionTypeENUM.ActionType_NewRecord;
+            this.UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             // Clear public variables.
             this.ClearPublicVariables();
@@ -177,7 +177,7 @@ namespace OA_BusinessObject
             this.MySaveDataToDatabase[0].WHERE_String = "WHERE " + IDFieldName + " = 0";
             this.MySaveDataToDatabase[0].ViewForPermission = this.ViewName; 
 
-            if (this.MyDORVOTRO_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_NewRecord, this.MySaveDataToDatabase, this.WorkingDataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.oCeTrans, this.ActiveDatabase.DBConnection, this.ActiveDatabase.oTrans, this.ActiveDatabase.CommandTimeout) == false)
+            if (this.MyDORVOTRO_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Insert, this.MySaveDataToDatabase, this.WorkingDataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.oCeTrans, this.ActiveDatabase.DBConnection, this.ActiveDatabase.oTrans, this.ActiveDatabase.CommandTimeout) == false)
             {
                 this.ActiveDatabase.ErrorAdd(this.MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", this.MyDORVOTRO_Tools.ErrorDescription, this.MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "PrepareNewProperties", "JaldaDor");
                 return false;
@@ -197,9 +197,9 @@ namespace OA_BusinessObject
             this.ActiveDatabase = pActiveDataBase;
 
             // and after it get the properties of the object.
-            if (this.GetProperties(ActionTypeENUM.ActionType_DeleteRecord) == false) { return false; };
+            if (this.GetProperties(ActionTypeENUM.ActionType_Delete) == false) { return false; };
 
-            this.UpdateAction = ActionTypeENUM.ActionType_DeleteRecord;
+            this.UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             // Check the delete permissions.
             if (this.ActiveDatabase.IsActionEnable(this.UpdateAction, this.ViewName, this.TableName) == false) { return false; };
@@ -391,7 +391,7 @@ namespace OA_BusinessObject
             this.ActiveDatabase = pActiveDataBase;
 
             // Get the row of the given table at which the primary Key (ID) match with the parameter.
-            return this.GetProperties(ActionTypeENUM.ActionType_ReadRecord, false, pIgnoreError);
+            return this.GetProperties(ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
         public bool Get(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
@@ -399,7 +399,7 @@ namespace OA_BusinessObject
             this.ActiveDatabase = pActiveDataBase;
 
             // Get the row of the given table at which the primary Key (ID) match with the parameter.
-            return GetProperties(ActionTypeENUM.ActionType_ReadRecord, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
@@ -407,7 +407,7 @@ namespace OA_BusinessObject
             this.ActiveDatabase = pActiveDataBase;
 
             // Get the row of the given table at which the primary Key (ID) match with the parameter.
-            return GetProperties(ActionTypeENUM.ActionType_ReadRecord, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool GetValueByID, bool pIgnoreError = true)
         {
@@ -434,7 +434,7 @@ namespace OA_BusinessObject
             }
             this.MySaveDataToDatabase[0].ViewForPermission = this.ViewName;
 
-            if (this.MyDORVOTRO_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_ReadRecord, this.MySaveDataToDatabase, this.WorkingDataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.oCeTrans, this.ActiveDatabase.DBConnection, this.ActiveDatabase.oTrans, this.ActiveDatabase.CommandTimeout) == false)
+            if (this.MyDORVOTRO_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Update, this.MySaveDataToDatabase, this.WorkingDataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.oCeTrans, this.ActiveDatabase.DBConnection, this.ActiveDatabase.oTrans, this.ActiveDatabase.CommandTimeout) == false)
             {
                 this.ActiveDatabase.ErrorAdd(this.MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", this.MyDORVOTRO_Tools.ErrorDescription, this.MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
                 return false;
@@ -443,7 +443,7 @@ namespace OA_BusinessObject
             // Convert temp table to public class variables.
             this.DataTable_ = this.WorkingDataTable[0];
 
-            if (this.UpdateAction != ActionTypeENUM.ActionType_NewRecord && this.DataTable_.Rows.Count == 0)
+            if (this.UpdateAction != ActionTypeENUM.ActionType_Insert && this.DataTable_.Rows.Count == 0)
             {
                 if (pIgnoreError == false)
                 {
@@ -488,7 +488,7 @@ namespace OA_BusinessObject
         {
             // This function prepare an empty recordset to add a new empty record.
             // You can use the other function to update the fields then.
-            this.UpdateAction = ActionTypeENUM.ActionType_NewRecord;
+            this.UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             // Clear public variables.
             this.ClearPublicVariables(GetByID);
@@ -501,7 +501,7 @@ namespace OA_BusinessObject
             this.MySaveDataToDatabase[0].WHERE_String = "WHERE " + IDFieldName + " = 0";
             this.MySaveDataToDatabase[0].ViewForPermission = this.ViewName;
 
-            if (this.MyDORVOTRO_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_NewRecord, this.MySaveDataToDatabase, this.WorkingDataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.oCeTrans, this.ActiveDatabase.DBConnection, this.ActiveDatabase.oTrans, this.ActiveDatabase.CommandTimeout) == false)
+            if (this.MyDORVOTRO_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Insert, this.MySaveDataToDatabase, this.WorkingDataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.oCeTrans, this.ActiveDatabase.DBConnection, this.ActiveDatabase.oTrans, this.ActiveDatabase.CommandTimeout) == false)
             {
                 this.ActiveDatabase.ErrorAdd(this.MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", this.MyDORVOTRO_Tools.ErrorDescription, this.MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "PrepareNewProperties", "JaldaDor");
                 return false;
@@ -553,7 +553,7 @@ namespace OA_BusinessObject
             this.ActiveDatabase = pActiveDataBase;
 
             // and after it get the properties of the object.
-            if (this.GetProperties(ActionTypeENUM.ActionType_DeleteRecord, false, pIgnoreError) == false) { return false; };
+            if (this.GetProperties(ActionTypeENUM.ActionType_Delete, false, pIgnoreError) == false) { return false; };
             return RealDelete();
         }
         public bool Delete(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
@@ -563,12 +563,12 @@ namespace OA_BusinessObject
             this.ActiveDatabase = pActiveDataBase;
 
             // and after it get the properties of the object.
-            if (this.GetProperties(ActionTypeENUM.ActionType_DeleteRecord, true, pIgnoreError) == false) { return false; };
+            if (this.GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError) == false) { return false; };
             return RealDelete();
         }
         private bool RealDelete()
         {
-            this.UpdateAction = ActionTypeENUM.ActionType_DeleteRecord;
+            this.UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             // Check the delete permissions.
             if (this.ActiveDatabase.IsActionEnable(this.UpdateAction, this.ViewName, this.TableName, ref this.MySaveDataToDatabase[0].PermissionWHERE_String, this.DataTable_) == false) { return false; };
@@ -596,7 +596,7 @@ namespace OA_BusinessObject
         {
             if (this.ActiveDatabase.IsError() == true) { return false; };
 
-            if (UpdateAction != ActionTypeENUM.ActionType_DeleteRecord)
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 // Nome non uguale ad un altro giÃ  immesso.
                 string Result = MyDORVOTRO_Tools.GetValue("SELECT [OA_StockUnitsID] FROM [OA_StockUnits] WHERE [Unit]=N'" + this.Unit.Replace("'", "''") + "' AND " + IDFieldName + "<>" + this.ID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);

@@ -257,7 +257,7 @@ namespace OA_BusinessObject
                         tUnitPrice = BOTransaction.GetItemPrimeCost(ActiveDatabase, DocumentDate, tOA_ItemsID, tOA_CostCentreID, false, tOA_StockUnitsID);
                         CurrentRow["Unit cost"] = tUnitPrice;
                     }
-                    else if (OA_CurrenciesID == ActiveDatabase.RegisterCurrenciesID2 && ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.MoreCurrencies)
+                    else if (OA_CurrenciesID == ActiveDatabase.RegisterCurrenciesID2 && ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
                     {
                         tUnitPrice = BOTransaction.GetItemPrimeCost(ActiveDatabase, DocumentDate, tOA_ItemsID, tOA_CostCentreID, true, tOA_StockUnitsID);
                         CurrentRow["Unit cost"] = tUnitPrice;

@@ -43,7 +43,7 @@ namespace OA_BusinessObject
             ItemsView.TableNewRow += new DataTableNewRowEventHandler(this.OnTableNewRow);
             ItemsView.ColumnChanging += new DataColumnChangeEventHandler(this.OnColumnChanging);
             ItemsView.RowDeleted += new DataRowChangeEventHandler(this.OnRowDelete);
-            if (UpdateAction != ActionTypeENUM.Add && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!(pIgnoreError))
                 {
@@ -149,7 +149,7 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDataBase;
             _ID = pID;
-            if (GetProperties(ActionTypeENUM.Edit, false) == false) { return false; }
+            if (GetProperties(ActionTypeENUM.ActionType_Update, false) == false) { return false; }
             BOTransaction.AddNew(ActiveDatabase, false);
             if (SetCurrentDate)
             {
@@ -161,7 +161,7 @@ namespace OA_BusinessObject
             RS_VAT_ID = 0; RS_VAT_Number = "";
             RS_TaxDocument_ID = 0; RS_TaxDocument_Number = "";
             _ID = 0;
-            UpdateAction = ActionTypeENUM.Add;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearIDs(ItemsView, "OA_ManagerialEntriesID");
             ClearIDs(ItemsDataTable, "OA_ManagerialEntriesID");
             return true;
@@ -179,7 +179,7 @@ namespace OA_BusinessObject
         private void ClearPublicVariables()
         {
             MyOwner.Get(ActiveDatabase, true);
-            if (UpdateAction == ActionTypeENUM.Add)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 _ID = 0;
             }
@@ -222,7 +222,7 @@ namespace OA_BusinessObject
         private bool PrepareNewProperties()
         {
             BOTransaction.AddNew(ActiveDatabase, false);
-            UpdateAction = ActionTypeENUM.Add;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             this.ClearPublicVariables();
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
             MyORIS_Tools.SaveDataToDatabasestructClear(ref MySaveDataToDatabase);
@@ -478,8 +478,8 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (GetProperties(ActionTypeENUM.Delete, true, pIgnoreError) == false) { return false; }
-            UpdateAction = ActionTypeENUM.Delete;
+            if (GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError) == false) { return false; }
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             if (ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_) == false) { return false; };
             if (ActiveDatabase.IsActionEnable(UpdateAction, "ViewOA_SupplyOperationItems", "OA_ManagerialEntries", ref MySaveDataToDatabase[2].PermissionWHERE_String, ItemsDataTable) == false) { return false; };
             MyORIS_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
@@ -522,10 +522,10 @@ namespace OA_BusinessObject
             {
                 return false;
             }
-            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.Delete)
+            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 int CurCount = MyORIS_Tools.GetIntValue(MyORIS_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
-                if ((UpdateAction == ActionTypeENUM.Add && CurCount >= 200) || (UpdateAction == ActionTypeENUM.Edit && CurCount > 200))
+                if ((UpdateAction == ActionTypeENUM.ActionType_Insert && CurCount >= 200) || (UpdateAction == ActionTypeENUM.ActionType_Update && CurCount > 200))
                 {
                     ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of transactions allowed.</T> (200)", "", ErrorTypeENUM.ErrorType_Permission, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckProperties", "JaldaDor", 0);
                     return false;

@@ -608,14 +608,14 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             this.ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.INTERFACE_CALL, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         public bool GetByID(Int32 pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             this.ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.INTERFACE_CALL, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         
         #endregion

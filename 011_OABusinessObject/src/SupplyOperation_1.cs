@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Data.SqlServerCe;
 using System.Reflection;
 using GalmeBex;
-using GalmeBex.SqlAutoGenerator;
 using System.Runtime.InteropServices;
 
 
@@ -301,7 +300,7 @@ namespace OA_BusinessObject
                 // For a new document, a new number is taken only when the year differs from the
                 // current date's year. For example, moving from 2023-12-31 to 2024-01-02 takes a
                 // new 2024 number, while any date within 2023 keeps the number.
-                if (UpdateAction == ActionTypeENUM.Creating)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 {
                     if (_DocumentDate.Year != value.Year)
                     {

@@ -345,7 +345,7 @@ namespace OA_BusinessObject
                 return true;
             }
 
-            return GetProperties(ActionTypeENUM.Edit, true);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true);
         }
 
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool GetValueByID)
@@ -418,7 +418,7 @@ namespace OA_BusinessObject
                 MySaveDataToDatabase[3].WHERE_String = MySaveDataToDatabase[3].WHERE_String + " WHERE [GUID]=N'" + MyORIS_Tools.GetStringValue(ParentGUID).Replace("'", "''") + "')";
             }
 
-            if (!MyORIS_Tools.ReadDataFromDatabase((int) ActionTypeENUM.Edit, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int) ActionTypeENUM.ActionType_Update, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "GetProperties", "JaldaDor");
                 return false;
@@ -438,7 +438,7 @@ namespace OA_BusinessObject
             DataTable_ = WorkingDataTable[0];
             ParentDataTable_ = WorkingDataTable[1];
 
-            if (UpdateAction != ActionTypeENUM.AddNew && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 ActiveDatabase.ErrorAdd(51051, "", (GetValueByID ? IDFieldName + " = " + _ID : "[GUID]=" + MyORIS_Tools.GetStringValue(ParentGUID)), "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "GetProperties", "JaldaDor");
                 return false;
@@ -522,7 +522,7 @@ namespace OA_BusinessObject
 
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.AddNew;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables();
 
@@ -549,7 +549,7 @@ namespace OA_BusinessObject
                 MySaveDataToDatabase[1].WHERE_String = "WHERE [GUID]=N'" + MyORIS_Tools.GetStringValue(ParentGUID).Replace("'", "''") + "'";
             }
 
-            if (!MyORIS_Tools.ReadDataFromDatabase((int) ActionTypeENUM.AddNew, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int) ActionTypeENUM.ActionType_Insert, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "PrepareNewProperties", "JaldaDor");
                 return false;
@@ -597,7 +597,7 @@ namespace OA_BusinessObject
         private void ClearPublicVariables()
         {
             // The ID is kept on Edit and Delete because the load that follows uses it.
-            if (UpdateAction == ActionTypeENUM.AddNew)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 _ID = 0;
             }
@@ -660,7 +660,7 @@ namespace OA_BusinessObject
 
         public bool UpdateTreeStructure(DataTable pDatatable)
         {
-            if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.Edit, ViewName, TableName, DataTable_))
+            if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Update, ViewName, TableName, DataTable_))
             {
                 return false;
             }
@@ -683,7 +683,7 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            if (!GetProperties(ActionTypeENUM.Delete, true))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true))
             {
                 return false;
             }
@@ -715,7 +715,7 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             //this Mean record state is deleted
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, DataTable_))
             {
@@ -795,7 +795,7 @@ namespace OA_BusinessObject
             // A new entry with no sequence number goes after its last sibling: if the largest
             // SequenceNumber under ParentID 5 is 7, it gets 8. With no siblings MAX gives NULL,
             // which becomes 0 and then 1.
-            if (UpdateAction == ActionTypeENUM.AddNew && SequenceNumber == 0)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert && SequenceNumber == 0)
             {
                 string MaxSequence = MyORIS_Tools.GetValue("SELECT MAX([SequenceNumber]) FROM [OA_TaskMenu] WHERE [ParentID]=" + ParentID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                 int MaxSequenceInt = MyORIS_Tools.GetIntValue(MaxSequence);
@@ -818,7 +818,7 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            if (UpdateAction == ActionTypeENUM.Edit)
+            if (UpdateAction == ActionTypeENUM.ActionType_Update)
             {
                 // Only an edit can create a cycle: moving an entry under one of its own
                 // descendants. A new entry has no descendants yet.

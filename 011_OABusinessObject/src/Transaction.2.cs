@@ -19,7 +19,7 @@ namespace OA_BusinessObject
             _ID = pID;
             // The source transaction is loaded with its entries under an update action. If it
             // cannot be read, nothing is reset and false is returned.
-            if (GetProperties(ActionTypeENUM.UpdateAction_Update, true, true, false, true) == false)
+            if (GetProperties(ActionTypeENUM.ActionType_Update, true, true, false, true) == false)
             {
                 return false;
             }
@@ -31,7 +31,7 @@ namespace OA_BusinessObject
             _TransactionType = "";
             _TransactionTypeGUID = "";
             _TransactionDocumentalConfirm = false;
-            UpdateAction = ActionTypeENUM.UpdateAction_Insert;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             // When SetNullValues is false the copy keeps the source date and all entry quantities
             // and amounts.
@@ -129,7 +129,7 @@ namespace OA_BusinessObject
             // An existing transaction that was already documentally confirmed may only change its
             // confirm flag. Every other field is left as stored, and the method returns before the
             // entries are refilled.
-            if ((UpdateAction != ActionTypeENUM.UpdateAction_Insert) && (PreviousTransactionDocumentalConfirm == true))
+            if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && (PreviousTransactionDocumentalConfirm == true))
             {
                 DataTable_.Rows[0]["DocumentalConfirm"] = _TransactionDocumentalConfirm;
                 return;
@@ -156,7 +156,7 @@ namespace OA_BusinessObject
 
                 // The owning user and department are set only on insert, so an update never moves
                 // a transaction to another user.
-                if (UpdateAction == ActionTypeENUM.UpdateAction_Insert)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 {
                     DataTable_.Rows[0]["OA_UsersID"] = ActiveDatabase.OA_UsersID;
                     DataTable_.Rows[0]["OA_DepartmentsID"] = ActiveDatabase.OA_DepartmentsID;
@@ -229,7 +229,7 @@ namespace OA_BusinessObject
             }
 
 
-            if (UpdateAction == ActionTypeENUM.UpdateAction_Insert)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 // On insert the create date copies the last update date just written, so both hold
                 // the same instant. If timestamps are turned off, both are NULL.
@@ -356,7 +356,7 @@ namespace OA_BusinessObject
             _ID = MyORIS_Tools.GetIntValue(DataTable_.Rows[0][IDFieldName].ToString());
 
             //Keeps track about when, in the session, the last update was performed. Normally effect information in the ORIS-job.
-            if (UpdateAction == ActionTypeENUM.UpdateAction_Insert)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 if (TransactionDelay == false)
                 {
@@ -466,12 +466,12 @@ namespace OA_BusinessObject
             // save transaction.
             string SQL_SELECT = "INSERT INTO [OA_EntriesAudit] ([OA_AccountsID],[OA_CostCentreID],[OA_TransactionsID],[Stock],[IsReverseEntry])" + "SELECT DISTINCT [OA_AccountsID],[OA_CostCentreID],[OA_TransactionsID],[Stock],[IsReverseEntry] FROM [OA_Entries] " + "" + "WHERE [OA_TransactionsID]=" + _ID;
 
-            if (UpdateAction == ActionTypeENUM.UpdateAction_Update)
+            if (UpdateAction == ActionTypeENUM.ActionType_Update)
             {
                 MySaveDataToDatabase[1].SQL_SELECT_String = SQL_SELECT;
             }
 
-            if (UpdateAction == ActionTypeENUM.UpdateAction_Delete)
+            if (UpdateAction == ActionTypeENUM.ActionType_Delete)
             {
                 MySaveDataToDatabase[7].SQL_SELECT_String = SQL_SELECT;
             }
@@ -489,12 +489,12 @@ namespace OA_BusinessObject
             // On delete the permissions are checked before the properties, the reverse of Update.
             // The save list runs with "Comment" in place of "TransactionDate", and post stage II
             // is not called.
-            if (GetProperties(ActionTypeENUM.UpdateAction_Delete, true, false, false, pIgnoreError) == false)
+            if (GetProperties(ActionTypeENUM.ActionType_Delete, true, false, false, pIgnoreError) == false)
             {
                 return false;
             }
 
-            UpdateAction = ActionTypeENUM.UpdateAction_Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             //Security section for transaction
             if (ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_) == false)
@@ -599,7 +599,7 @@ namespace OA_BusinessObject
         {
             // For insert and delete, this returns true only if some entry has an item and a
             // non-zero debit or credit stock. Every other action always returns true.
-            if (pUpdateAction == ActionTypeENUM.UpdateAction_Insert || pUpdateAction == ActionTypeENUM.UpdateAction_Delete)
+            if (pUpdateAction == ActionTypeENUM.ActionType_Insert || pUpdateAction == ActionTypeENUM.ActionType_Delete)
             {
                 foreach (DataRow entries_DR in EntriesListView.Rows)
                 {

@@ -4,7 +4,6 @@ using Microsoft.Win32;
 using System.Reflection;
 using System.IO;
 using GalmeBex;
-using GalmeBex.Languages.Diacritical;
 
 namespace OA_BusinessObject
 {
@@ -20,14 +19,14 @@ namespace OA_BusinessObject
         {
             // A delayed new transaction, or one with no entries, touches no balances, so there is
             // nothing to check.
-            if (pUpdateAction == ActionTypeENUM.NewTransaction && _TransactionDelay) return true;
-            if (pUpdateAction == ActionTypeENUM.NewTransaction && EntriesListView.Rows.Count == 0) return true;
+            if (pUpdateAction == ActionTypeENUM.ActionType_Insert && _TransactionDelay) return true;
+            if (pUpdateAction == ActionTypeENUM.ActionType_Insert && EntriesListView.Rows.Count == 0) return true;
             // Stays delayed, or had and still has no entries: no balance changes.
-            if (pUpdateAction == ActionTypeENUM.ModifyTransaction && PreviousTransactionDelay && _TransactionDelay) return true;
-            if (pUpdateAction == ActionTypeENUM.ModifyTransaction && !_PreviouseTransactionHasEntries && EntriesListView.Rows.Count == 0) return true;
+            if (pUpdateAction == ActionTypeENUM.ActionType_Update && PreviousTransactionDelay && _TransactionDelay) return true;
+            if (pUpdateAction == ActionTypeENUM.ActionType_Update && !_PreviouseTransactionHasEntries && EntriesListView.Rows.Count == 0) return true;
             // Deleting a delayed or entry-less transaction removes nothing that was counted.
-            if (pUpdateAction == ActionTypeENUM.DeleteTransaction && PreviousTransactionDelay) return true;
-            if (pUpdateAction == ActionTypeENUM.DeleteTransaction && !_PreviouseTransactionHasEntries) return true;
+            if (pUpdateAction == ActionTypeENUM.ActionType_Delete && PreviousTransactionDelay) return true;
+            if (pUpdateAction == ActionTypeENUM.ActionType_Delete && !_PreviouseTransactionHasEntries) return true;
 
             string SQL_SELECT_EntriesStringOrderBySequenceNumber = "SELECT [OA_EntriesID],[SequenceNumber] FROM [OA_Entries] WHERE [OA_TransactionsID]=" + _ID + " ORDER BY [SequenceNumber]";
             string SQL_SELECT_ClosedAccountsWithEntriesNULL = "";
@@ -73,7 +72,7 @@ namespace OA_BusinessObject
                     // For a new transaction only its current entries matter. Otherwise the audit
                     // rows are added, so accounts and cost centres the old version used are
                     // rechecked too.
-                    if (pUpdateAction == ActionTypeENUM.NewTransaction)
+                    if (pUpdateAction == ActionTypeENUM.ActionType_Insert)
                         SQLSubCombinationOfOA_CostCentreAndOA_AccountsIDs = "WHERE [E].[OA_AccountsID] IN (SELECT [OA_AccountsID] FROM [OA_Entries] WHERE [OA_TransactionsID]=" + _ID + ") AND [E].[OA_CostCentreID] IN (SELECT [OA_CostCentreID] FROM [OA_Entries] WHERE [OA_TransactionsID]=" + _ID + ") ";
                     else
                         SQLSubCombinationOfOA_CostCentreAndOA_AccountsIDs = "WHERE [E].[OA_AccountsID] IN (SELECT [OA_AccountsID] FROM [OA_Entries] WHERE [OA_TransactionsID]=" + _ID + "UNION SELECT [OA_AccountsID] FROM [OA_EntriesAudit] WHERE [OA_TransactionsID]=" + _ID + ") AND [E].[OA_CostCentreID] IN (SELECT [OA_CostCentreID] FROM [OA_Entries] WHERE [OA_TransactionsID]=" + _ID + "UNION SELECT [OA_CostCentreID] FROM [OA_EntriesAudit] WHERE [OA_TransactionsID]=" + _ID + ") ";
@@ -87,7 +86,7 @@ namespace OA_BusinessObject
                     SQL_SELECT_MinusStockCurrenctEntries = "SELECT * FROM (SELECT * FROM  (SELECT SUM([E].[Stock]) AS [Stock],[E].[OA_AccountsID],[E].[OA_CostCentreID] FROM [OA_Accounts] AS [A] INNER JOIN ([OA_Transactions] AS [T] INNER JOIN [OA_Entries] AS [E] ON [T].[OA_TransactionsID]=[E].[OA_TransactionsID] AND [T].[Delay]=0 AdditionalWHERE ) ON [A].[OA_AccountsID]=[E].[OA_AccountsID] AND [A].[Category]=1" + (ForceCheckStockBalance ? "" : " AND ([A].[EnableMinusStockBalance]=0 OR [A].[EnableMinusStockBalance] IS NULL)") + (ActiveDatabase.isDBCompactEdition ? "" : " AdditionalWHERE2 ") + "GROUP BY [E].[OA_AccountsID],[E].[OA_CostCentreID]) AS [E1] JOIN (SELECT [OA_AccountsID] AS [OA_AccountsID1],[OA_CostCentreID] AS [OA_CostCentreID1] FROM [OA_Entries] WHERE [OA_TransactionsID]=" + _ID + " AND (([Stock]<0 AND [IsReverseEntry]=0) OR ([Stock]>0 AND [IsReverseEntry]=1)) UNION SELECT [OA_AccountsID] AS [OA_AccountsID1],[OA_CostCentreID] AS [OA_CostCentreID1] FROM [OA_EntriesAudit] WHERE [OA_TransactionsID]=" + _ID + " AND (([Stock]>0 AND [IsReverseEntry]=0) OR ([Stock]<0 AND [IsReverseEntry]=1))) AS [E2]ON [E1].[OA_AccountsID]=[E2].[OA_AccountsID1] AND [E1].[OA_CostCentreID]=[E2].[OA_CostCentreID1] ) AS [Rezult] WHERE [Rezult].[Stock]<0";
                     SQL_SELECT_MinusStockCurrenctEntriesAudit = "SELECT * FROM (SELECT * FROM  (SELECT SUM([E].[Stock]) AS [Stock],[E].[OA_AccountsID],[E].[OA_CostCentreID] FROM [OA_Accounts] AS [A] INNER JOIN ([OA_Transactions] AS [T] INNER JOIN [OA_Entries] AS [E] ON [T].[OA_TransactionsID]=[E].[OA_TransactionsID] AND [T].[Delay]=0 AdditionalWHERE ) ON [A].[OA_AccountsID]=[E].[OA_AccountsID] AND [A].[Category]=1" + (ForceCheckStockBalance ? "" : " AND ([A].[EnableMinusStockBalance]=0 OR [A].[EnableMinusStockBalance] IS NULL)") + (ActiveDatabase.isDBCompactEdition ? "" : " AdditionalWHERE2 ") + "GROUP BY [E].[OA_AccountsID],[E].[OA_CostCentreID]) AS [E1] JOIN (SELECT [OA_AccountsID] AS [OA_AccountsID1],[OA_CostCentreID] AS [OA_CostCentreID1] FROM [OA_EntriesAudit] WHERE [OA_TransactionsID]=" + _ID + " AND (([Stock]>0 AND [IsReverseEntry]=0) OR ([Stock]<0 AND [IsReverseEntry]=1))) AS [E2]ON [E1].[OA_AccountsID]=[E2].[OA_AccountsID1] AND [E1].[OA_CostCentreID]=[E2].[OA_CostCentreID1] ) AS [Rezult] WHERE [Rezult].[Stock]<0";
                     DateAuditFilter = " AND ([T].[TransactionDate]<" + MyORIS_Tools.SQLDateTime(_TransactionDate, ActiveDatabase.isDBCompactEdition) + " OR ([T].[TransactionDate]=" + MyORIS_Tools.SQLDateTime(_TransactionDate, ActiveDatabase.isDBCompactEdition) + " AND [T].[OA_TransactionsID]<=" + _ID.ToString() + "))";
-                    if (pUpdateAction == ActionTypeENUM.NewTransaction)
+                    if (pUpdateAction == ActionTypeENUM.ActionType_Insert)
                         SQLSubCombinationOfOA_CostCentreAndOA_AccountsIDs = "WHERE [E].[OA_AccountsID] IN (SELECT [OA_AccountsID] FROM [OA_Entries] WHERE [OA_TransactionsID]=" + _ID + ") AND [E].[OA_CostCentreID] IN (SELECT [OA_CostCentreID] FROM [OA_Entries] WHERE [OA_TransactionsID]=" + _ID + ") ";
                     else
                         SQLSubCombinationOfOA_CostCentreAndOA_AccountsIDs = "WHERE [E].[OA_AccountsID] IN (SELECT [OA_AccountsID] FROM [OA_Entries] WHERE [OA_TransactionsID]=" + _ID + "UNION SELECT [OA_AccountsID] FROM [OA_EntriesAudit] WHERE [OA_TransactionsID]=" + _ID + ") AND [E].[OA_CostCentreID] IN (SELECT [OA_CostCentreID] FROM [OA_Entries] WHERE [OA_TransactionsID]=" + _ID + "UNION SELECT [OA_CostCentreID] FROM [OA_EntriesAudit] WHERE [OA_TransactionsID]=" + _ID + ") ";
@@ -117,7 +116,7 @@ namespace OA_BusinessObject
                 }
             }
 
-            if (pUpdateAction == ActionTypeENUM.NewTransaction)
+            if (pUpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 ORIS_Tools.SaveDataToDatabasestruct[] myStruct;
                 System.Data.DataTable[] myDataTables;
@@ -238,7 +237,7 @@ namespace OA_BusinessObject
                 }
             }
 
-            if (pUpdateAction == ActionTypeENUM.ModifyTransaction)
+            if (pUpdateAction == ActionTypeENUM.ActionType_Update)
             {
                 if (!_TransactionDelay)
                 {
@@ -340,7 +339,7 @@ namespace OA_BusinessObject
                     }
                 }
             }
-            if (pUpdateAction == ActionTypeENUM.DeleteTransaction)
+            if (pUpdateAction == ActionTypeENUM.ActionType_Delete)
             {
                 // Delete checks the accounts, the previous period and stock without the removed
                 // entries, and then clears the audit rows.
@@ -426,7 +425,7 @@ namespace OA_BusinessObject
                 }
                 // A non-leaf account is not reported on delete, because the entry is going away.
                 // Otherwise it is reported only if an entry row still uses it.
-                if (!MyORIS_Tools.GetBooleanValue(CurrDisbalanceDT.Rows[i]["Leaf"].ToString()) && pUpdateAction != ActionTypeENUM.DeleteTransaction)
+                if (!MyORIS_Tools.GetBooleanValue(CurrDisbalanceDT.Rows[i]["Leaf"].ToString()) && pUpdateAction != ActionTypeENUM.ActionType_Delete)
                 {
                     int iFindInSelectOrInserOAIDRezult2 = MyORIS_Tools.FindInDataTable(EntriesListView, "OA_AccountsID", CurrDisbalanceDT.Rows[i]["OA_AccountsID"].ToString(), 0, false);
                     if (iFindInSelectOrInserOAIDRezult2 != -1)

@@ -62,7 +62,7 @@ namespace OA_BusinessObject
 			if ((MainDebitMustBeExists == 2) && (MyDORVOTRO_Tools.GetDoubleValue(DR["Debit equivalent"].ToString(), 8) != 0))
 			{
 				ActiveDatabase.ErrorAdd(51050, "", "<T>Debit main entry discarded in case debit equivalent value exists non main entry.</T>" + "\n" +
-					(UpdateAction == ActionTypeENUM.ActionType_New ? "<T>New transaction</T>" : "OA_TransactionsID= " + _ID + "\n<T>Entry sequence number</T>=" + MyIndex),
+					(UpdateAction == ActionTypeENUM.ActionType_Insert ? "<T>New transaction</T>" : "OA_TransactionsID= " + _ID + "\n<T>Entry sequence number</T>=" + MyIndex),
 					"", ErrorTypeENUM.ErrorType_Error,
 					System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckDebitCreditExistance",
 					"JaldaDor", 0);
@@ -251,7 +251,7 @@ namespace OA_BusinessObject
 				if (MyDORVOTRO_Tools.GetIntValue(DR["Action in case disbalance"].ToString()) == 0)
 				{
 					//all currency are one, this is nominal transaction in Main currency 
-					if (isDiffCurrency == false && ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.LicenseCurrencyType_OneCurrency)
+					if (isDiffCurrency == false && ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
 					{
 						SetNominalValues(DR);
 					}
@@ -526,7 +526,7 @@ namespace OA_BusinessObject
 			DataRow DN; 
 			DataRow DR;
 			int EntryID = 0;
-			if (UpdateAction == ActionTypeENUM.ActionType_New)
+			if (UpdateAction == ActionTypeENUM.ActionType_Insert)
 			{
 				EntriesDataTable.Clear();
 			}
@@ -554,7 +554,7 @@ namespace OA_BusinessObject
 				int FindIndex = -1;
 				// Only existing transactions with a positive OA_EntriesID are looked up. New
 				// transactions and unsaved entries always get a fresh row.
-				if (UpdateAction != ActionTypeENUM.ActionType_New && MyDORVOTRO_Tools.GetIntValue(DR["OA_EntriesID"].ToString()) > 0) FindIndex = MyDORVOTRO_Tools.FindInDataTable(rows, "OA_EntriesID", DR["OA_EntriesID"].ToString(), Index, false);
+				if (UpdateAction != ActionTypeENUM.ActionType_Insert && MyDORVOTRO_Tools.GetIntValue(DR["OA_EntriesID"].ToString()) > 0) FindIndex = MyDORVOTRO_Tools.FindInDataTable(rows, "OA_EntriesID", DR["OA_EntriesID"].ToString(), Index, false);
 
 				if (FindIndex == -1)
 				{
@@ -568,7 +568,7 @@ namespace OA_BusinessObject
 				if (AddNew) DN = EntriesDataTable.NewRow(); else DN = rows[FindIndex];
 				SetEntryOneRow(DN, DR, i, ref EntryID);
 				// Marks the row as still present so the deletion pass at the end keeps it.
-				if (UpdateAction != ActionTypeENUM.ActionType_New) DN["FieldBoolean"] = true;
+				if (UpdateAction != ActionTypeENUM.ActionType_Insert) DN["FieldBoolean"] = true;
 				if (AddNew) EntriesDataTable.Rows.Add(DN);
 
 				//fill arrays Budget etc..
@@ -595,7 +595,7 @@ namespace OA_BusinessObject
 					CombOA_AgreementsID = CombOA_AgreementsID + (CombOA_AgreementsID == "" ? "" : ",") + DR["OA_AgreementsID"];
 				}
 			}
-			if (UpdateAction != ActionTypeENUM.ActionType_New)
+			if (UpdateAction != ActionTypeENUM.ActionType_Insert)
 			{
 				AddNew = false;
 				// Deletes run from the end so that removing a row does not shift the indexes still

@@ -533,7 +533,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool SingleCurrencyLicenseAnalizer(DataRow CurrentRow, string PropertyName)
         {
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SingleCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 return false;
             }
@@ -544,7 +544,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool MultyCurrencyLicenseAnalizer(DataRow CurrentRow, string PropertyName)
         {
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.MultyCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 return false;
             }
@@ -560,7 +560,7 @@ namespace OA_BusinessObject
             }
             // A single-currency licence allows only the first register currency, compared by its
             // code.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SingleCurrency && NewValue != ActiveDatabase.RegisterCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency && NewValue != ActiveDatabase.RegisterCurrency)
             {
                 ActiveDatabase.ErrorAdd(
                     51117
@@ -665,7 +665,7 @@ namespace OA_BusinessObject
             }
             // The value is parsed only after it was found in the list. The licence check compares
             // IDs here, while SetCurrency compares codes.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SingleCurrency && int.Parse(NewValue) != ActiveDatabase.RegisterCurrenciesID)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency && int.Parse(NewValue) != ActiveDatabase.RegisterCurrenciesID)
             {
                 ActiveDatabase.ErrorAdd(
             51117

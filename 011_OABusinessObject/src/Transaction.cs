@@ -286,7 +286,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.ReadWithoutLock, true, true, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, true, true, pIgnoreError);
         }
         private bool SecondSetValue;
         private bool GetProperties(GalmeBex.ActionTypeENUM pUpdateAction, bool GetValueByID, bool CreateFirstEntry = true, bool GetTransactionLinks = true, bool pIgnoreError = true)
@@ -305,7 +305,7 @@ namespace OA_BusinessObject
             }
 
             MySaveDataToDatabase[0].TableName = TableName;
-            if (pUpdateAction == GalmeBex.ActionTypeENUM.ReadLastRecord) // when copier is using as template
+            if (pUpdateAction == GalmeBex.ActionTypeENUM.ActionType_GetDefaultValues) // when copier is using as template
             { MySaveDataToDatabase[0].SQL_SELECT_String = ""; }
             else
             {
@@ -347,7 +347,7 @@ namespace OA_BusinessObject
 
             MySaveDataToDatabase[8].TableName = "OA_ManagerialEntries";
             MySaveDataToDatabase[8].ID_FieldName = "OA_ManagerialEntriesID";
-            if (pUpdateAction == GalmeBex.ActionTypeENUM.ReadLastRecord)
+            if (pUpdateAction == GalmeBex.ActionTypeENUM.ActionType_GetDefaultValues)
             {
                 MySaveDataToDatabase[8].WHERE_String = "WHERE " + IDFieldName + " = " + _ID;
             }
@@ -359,7 +359,7 @@ namespace OA_BusinessObject
 
             MySaveDataToDatabase[9].TableName = "OA_InvoiceExpensesItems";
             MySaveDataToDatabase[9].ID_FieldName = "OA_InvoiceExpensesItemsID";
-            if (pUpdateAction == GalmeBex.ActionTypeENUM.ReadLastRecord)
+            if (pUpdateAction == GalmeBex.ActionTypeENUM.ActionType_GetDefaultValues)
             {
                 MySaveDataToDatabase[9].WHERE_String = "WHERE " + IDFieldName + " = " + _ID;
             }
@@ -387,7 +387,7 @@ namespace OA_BusinessObject
             EntriesListView.TableNewRow += this.OnTableNewRow;
             EntriesListView.RowDeleted += this.OnRowDeleting;
 
-            if (UpdateAction != GalmeBex.ActionTypeENUM.AddFirstRecord)
+            if (UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 if (DataTable_.Rows.Count == 0)
                 {
@@ -435,9 +435,9 @@ namespace OA_BusinessObject
                 }
             }
 
-            if (UpdateAction != GalmeBex.ActionTypeENUM.ReadLastRecord) { FillCurrencyList(); }
+            if (UpdateAction != GalmeBex.ActionTypeENUM.ActionType_GetDefaultValues) { FillCurrencyList(); }
 
-            if (UpdateAction == GalmeBex.ActionTypeENUM.AddFirstRecord)
+            if (UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 if (CreateFirstEntry)
                 {
@@ -562,7 +562,7 @@ namespace OA_BusinessObject
             ActiveDatabase = pActiveDataBase;
             _ID = 0;
 
-            return GetProperties(GalmeBex.ActionTypeENUM.AddFirstRecord, true, CreateFirstEntry);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Insert, true, CreateFirstEntry);
         }
 
         #endregion

@@ -244,7 +244,7 @@ namespace OA_BusinessObject
 
         private Boolean PostUpdateActionStageIII(GalmeBex.ActionTypeENUM pUpdateAction)
         {
-            if (pUpdateAction == GalmeBex.ActionTypeENUM.ActionType_Clear)
+            if (pUpdateAction == GalmeBex.ActionTypeENUM.ActionType_Delete)
             {
                 MyDORVOTRO_Tools.RunSQLCommand("DELETE [OA_TransactionLinks] WHERE [OA_TransactionsIDLink]=" + _ID.ToString() + " OR [OA_TransactionsID]=" + _ID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans, 0, "", "", 0, false);
 

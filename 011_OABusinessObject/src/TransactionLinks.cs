@@ -237,7 +237,7 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            if (ActiveDatabase.IsActionEnable(GalmeBex.ActionTypeENUM.ModifyRecord, "", this.TableName, this.DataTable_) == false)
+            if (ActiveDatabase.IsActionEnable(GalmeBex.ActionTypeENUM.ActionType_Update, "", this.TableName, this.DataTable_) == false)
             {
                 return false;
             }
@@ -306,7 +306,7 @@ namespace OA_BusinessObject
                     Ret = MyORIS_Tools.FindInDataTable(RelatedTransactions, "OA_TransactionsID", DR["OA_TransactionsIDLink"].ToString(), 0, false);
                     if (Ret == -1)
                     {
-                        if (DataChanged == false && ActiveDatabase.IsActionEnable(GalmeBex.ActionTypeENUM.DeleteRecord, "", this.TableName, this.DataTable_) == false)
+                        if (DataChanged == false && ActiveDatabase.IsActionEnable(GalmeBex.ActionTypeENUM.ActionType_Delete, "", this.TableName, this.DataTable_) == false)
                         {
                             return true;
                         }
@@ -327,7 +327,7 @@ namespace OA_BusinessObject
                 DRs = this.DataTable_.Select("OA_TransactionsID=" + this._ID + " AND OA_TransactionsIDLink=" + MyORIS_Tools.GetIntValue(DRR["OA_TransactionsID"].ToString()));
                 if (DRs.Length == 0)
                 {
-                    if (DataChanged == false && ActiveDatabase.IsActionEnable(GalmeBex.ActionTypeENUM.CreateRecord, "", this.TableName, this.DataTable_) == false)
+                    if (DataChanged == false && ActiveDatabase.IsActionEnable(GalmeBex.ActionTypeENUM.ActionType_Insert, "", this.TableName, this.DataTable_) == false)
                     {
                         return true;
                     }

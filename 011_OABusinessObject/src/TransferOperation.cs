@@ -103,7 +103,7 @@ namespace OA_BusinessObject
             get { return _DocumentDate; }
             set
             {
-                if (UpdateAction == ActionTypeENUM.ActionType_Add)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 {
                     if(_DocumentDate.Year!=value.Year) DocumentNumber=GetNewNumericDocumentNumber(value);
                 }
@@ -573,7 +573,7 @@ namespace OA_BusinessObject
             ItemsView.RowDeleted += new DataRowChangeEventHandler(OnRowDelete);
 
 
-            if ((UpdateAction != ActionTypeENUM.ActionType_Add) && (DataTable_.Rows.Count == 0))
+            if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count == 0))
             {
                 if (!pIgnoreError) ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + _ID, "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "GetProperties", "JaldaDor", 0);
                 return false;
@@ -677,7 +677,7 @@ namespace OA_BusinessObject
 
             _ID = 0;
             _DocumentalConfirm = false;
-            UpdateAction = ActionTypeENUM.ActionType_Add;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearIDs(ItemsView, "OA_ManagerialEntriesID");
             ClearIDs(ItemsDataTable, "OA_ManagerialEntriesID");
@@ -695,7 +695,7 @@ namespace OA_BusinessObject
         {
             MyOwner.Get(ActiveDatabase, true);
 
-            if (UpdateAction == ActionTypeENUM.ActionType_Add) _ID = 0;
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert) _ID = 0;
             _DocumentDate = MyTools.GetServerDateTime(ActiveDatabase);
             InitDocumentDate = _DocumentDate;
             _OA_CostCentreID = 0;
@@ -720,7 +720,7 @@ namespace OA_BusinessObject
         {
             BOTransaction.AddNew(ActiveDatabase, false);
 
-            UpdateAction = ActionTypeENUM.ActionType_Add;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables();
 
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
@@ -979,7 +979,7 @@ namespace OA_BusinessObject
             {
 
                 string TransactionsCount = MyDORVOTRO_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
-                if ((UpdateAction == ActionTypeENUM.ActionType_Add && MyDORVOTRO_Tools.GetIntValue(TransactionsCount) >= 200) || (UpdateAction == ActionTypeENUM.ActionType_Update && MyDORVOTRO_Tools.GetIntValue(TransactionsCount) > 200))
+                if ((UpdateAction == ActionTypeENUM.ActionType_Insert && MyDORVOTRO_Tools.GetIntValue(TransactionsCount) >= 200) || (UpdateAction == ActionTypeENUM.ActionType_Update && MyDORVOTRO_Tools.GetIntValue(TransactionsCount) > 200))
                 {
                     ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of transactions allowed.</T> (200)", "", ErrorTypeENUM.ErrorType_Permission, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckProperties", "JaldaDor", 0);
                     return false;

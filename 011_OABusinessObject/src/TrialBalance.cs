@@ -3,15 +3,8 @@ using GalmeBex;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.SqlServerCe;
-using AS=GalmeBex.ActivityTypeENUM;
-using AE=GalmeBex.AppLevelENUM;
-using DS=GalmeBex.DebugStatusENUM;
-using EL=GalmeBex.EventLevelENUM;
-using ET=GalmeBex.ErrorTypeENUM;
-using F =GalmeBex.FontTypeENUM;
-using LA=GalmeBex.LogActiveENUM;
-using LC=GalmeBex.LicenseCurrencyTypeENUM;
-using WL=GalmeBex.WarningLevelENUM;
+using ET=OA_BusinessObject.ErrorTypeENUM;
+using LC=GalmeBex.LicenseTypeENUM;
 using System.Collections.Generic;
 
 namespace OA_BusinessObject
@@ -482,7 +475,7 @@ namespace OA_BusinessObject
 		{
 			System.Data.DataTable TmpLDT = this.Balances.Copy();
 			ListFillData(pActiveDataBase, ref TmpLDT, pDPCC.Structure, 0, 0);
-			if (pActiveDataBase.LicenseType == LC.LicenseCurrencyType_Unknown)
+			if (pActiveDataBase.LicenseType == LC.LicenseTypeENUM_SingleCurrency)
 			{
 				foreach (DataRow DR in this.Balances.Rows)
 				{

@@ -128,7 +128,7 @@ namespace OA_BusinessObject
             {
                 // The WHERE text is rebuilt from the caller's filter plus the user's view
                 // permission on every refresh, replacing what ListFillData stored.
-                MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, Filter_String, (int)ActionTypeENUM.Select);
+                MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, Filter_String, (int)ActionTypeENUM.ActionType_None);
             }
             else
             {
@@ -137,7 +137,7 @@ namespace OA_BusinessObject
                 MySaveDataToDatabaseForList[0].WHERE_String = "1=2";
             }
 
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.Select, MySaveDataToDatabaseForList, WorkingDataTableForList, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ref DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_None, MySaveDataToDatabaseForList, WorkingDataTableForList, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ref DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor", 0);
 
@@ -145,7 +145,7 @@ namespace OA_BusinessObject
                 // ordering, so callers still get a table with the view's columns but no rows.
                 MySaveDataToDatabaseForList[0].WHERE_String = "1=2";
                 MySaveDataToDatabaseForList[0].ORDERBY_String = "";
-                MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.Select, MySaveDataToDatabaseForList, WorkingDataTableForList, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ref DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion);
+                MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_None, MySaveDataToDatabaseForList, WorkingDataTableForList, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ref DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion);
                 // If the fallback read also failed the slot may be empty; any exception here is
                 // swallowed and the caller's table may stay as it was.
                 try
@@ -175,13 +175,13 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Update, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Update, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool GetValueByID, bool pIgnoreError = true)
         {
@@ -210,7 +210,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabase[0].ViewForPermission = ViewName;
 
 
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.Update, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Update, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
                 return false;
@@ -219,7 +219,7 @@ namespace OA_BusinessObject
 
             // For Update and Delete a missing row is a failure; Insert is exempt because it starts
             // from an empty row set.
-            if ((UpdateAction != ActionTypeENUM.Insert) & (DataTable_.Rows.Count == 0))
+            if ((UpdateAction != ActionTypeENUM.ActionType_Insert) & (DataTable_.Rows.Count == 0))
             {
                 // Error 51051 is only logged when the caller asks for errors; by default a missing
                 // record just returns false quietly.
@@ -263,7 +263,7 @@ namespace OA_BusinessObject
         {
             // _ID is only reset for inserts; Get and Delete set _ID before this runs and must keep
             // it.
-            if (UpdateAction == ActionTypeENUM.Insert)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 _ID = 0;
             }
@@ -275,7 +275,7 @@ namespace OA_BusinessObject
 
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.Insert;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables();
 
             MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[1];
@@ -288,7 +288,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabase[0].WHERE_String = "WHERE " + IDFieldName + " = 0";
             MySaveDataToDatabase[0].ViewForPermission = ViewName;
 
-            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.Insert, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (!MyORIS_Tools.ReadDataFromDatabase((int)ActionTypeENUM.ActionType_Insert, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "PrepareNewProperties", "JaldaDor", 0);
                 return false;
@@ -354,7 +354,7 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            if (!GetProperties(ActionTypeENUM.Delete, true, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
             {
                 return false;
             }
@@ -365,7 +365,7 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            if (!GetProperties(ActionTypeENUM.Delete, true, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
             {
                 return false;
             }
@@ -378,7 +378,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool RealDelete()
         {
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {

@@ -212,13 +212,13 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.UpdateRecord, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             this._ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.UpdateRecord, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
 
         }
         /// <summary>
@@ -268,7 +268,7 @@ namespace OA_BusinessObject
 
             // A missing row is reported only when pIgnoreError is false; in both cases the method
             // returns false and the fields stay cleared.
-            if (UpdateAction != ActionTypeENUM.AddNewRecord && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -297,7 +297,7 @@ namespace OA_BusinessObject
         private void ClearPublicVariables()
         {
             // The ID is kept for update and delete, because the lookup that follows uses it.
-            if (UpdateAction == ActionTypeENUM.AddNewRecord)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 this._ID = 0;
             this.OA_AccountsID = 0;
             this.Comment1 = "";
@@ -311,7 +311,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.AddNewRecord;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables();
             //-----------------
             MySaveDataToDatabase = new GalmeBex.ORIS_Tools.SaveDataToDatabasestruct[1];
@@ -370,7 +370,7 @@ namespace OA_BusinessObject
             if (!CheckProperties(UpdateAction)) return false;
             MyORIS_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
 
-            if (UpdateAction == ActionTypeENUM.AddNewRecord)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 // Opens a gap for the new entry: every active row at or after the requested
                 // position moves down one, so 1,2,3 with a new entry at 2 becomes 1,3,4 and the
@@ -408,7 +408,7 @@ namespace OA_BusinessObject
         {
             // Checks update permission against the current record's data, then saves the whole
             // given table outside any open transaction.
-            if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.UpdateRecord, ViewName, TableName, DataTable_)) return false;
+            if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Update, ViewName, TableName, DataTable_)) return false;
 
             if (!MyORIS_Tools.SaveTreeStructure(pDatatable, TableName, IDFieldName, ActiveDatabase.DBCeConnection, null, ActiveDatabase.DBConnection, null, ActiveDatabase.CommandTimeout, ActiveDatabase.OA_UsersID, this.GetType().Name, true))
             {
@@ -426,7 +426,7 @@ namespace OA_BusinessObject
         {
             this._ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.RecordDelete, true, pIgnoreError)) return false;
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError)) return false;
             return RealDelete();
         }
         /// <summary>
@@ -436,7 +436,7 @@ namespace OA_BusinessObject
         {
             this._ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.RecordDelete, true, pIgnoreError)) return false;
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError)) return false;
             return RealDelete();
         }
         /// <summary>
@@ -445,7 +445,7 @@ namespace OA_BusinessObject
         /// </summary>
         private bool RealDelete()
         {
-            UpdateAction = ActionTypeENUM.RecordDelete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_)) return false;
             MyORIS_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
             bool ResultBoolean_t = MyORIS_Tools.SaveOneToManyDataToDatabase(UpdateAction.GetHashCode(), ref this._ID, -1, "Type", MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MakeActionLog, ActiveDatabase.OA_UsersID, GetType().Name);
@@ -500,10 +500,10 @@ namespace OA_BusinessObject
                 // doubled to keep the text inside the N'' literal. On update the record's own ID
                 // is excluded so it does not count as its own duplicate; on add there is no ID to
                 // exclude.
-                MyORIS_Tools.FillDataTableFromDatabase("SELECT [OA_TrialBalanceAccountsID],[Comment1] FROM [OA_TrialBalanceAccounts] WHERE [Comment1]=N'" + this.Comment1.Replace("'", "''") + "' AND [Type]=0" + (UpdateAction == ActionTypeENUM.UpdateRecord ? " AND [OA_TrialBalanceAccountsID]<>" + this.ID.ToString() : ""), DataTableForCheckProps, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
+                MyORIS_Tools.FillDataTableFromDatabase("SELECT [OA_TrialBalanceAccountsID],[Comment1] FROM [OA_TrialBalanceAccounts] WHERE [Comment1]=N'" + this.Comment1.Replace("'", "''") + "' AND [Type]=0" + (UpdateAction == ActionTypeENUM.ActionType_Update ? " AND [OA_TrialBalanceAccountsID]<>" + this.ID.ToString() : ""), DataTableForCheckProps, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                 if (DataTableForCheckProps.Rows.Count > 0)
                 {
-                    ActiveDatabase.ErrorAdd(51233, "", "<T>Comment1</T>[" + Comment1 + "]\nOA_TrialBalanceAccountsID [" + DataTableForCheckProps.Rows[0]["OA_TrialBalanceAccountsID"].ToString() + "]\n", "", GalmeBex.ErrorTypeENUM.ErrorType_Permission, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties","JaldaDor");
+                    ActiveDatabase.ErrorAdd(51233, "", "<T>Comment1</T>[" + Comment1 + "]\nOA_TrialBalanceAccountsID [" + DataTableForCheckProps.Rows[0]["OA_TrialBalanceAccountsID"].ToString() + "]\n", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Permission, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties","JaldaDor");
                     DataTableForCheckProps = null;
                     return false;
                 }

@@ -239,7 +239,7 @@ namespace OA_BusinessObject
             // from _ID and replaces it with the stored value once a row is found.
             this._ID = pID;
             this.ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Get, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         /******************************************************************************************************/
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
@@ -247,7 +247,7 @@ namespace OA_BusinessObject
             // This has the same behaviour as Get; both load by ID with the Get action.
             this._ID = pID;
             this.ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.Get, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         /******************************************************************************************************/
         private DORVOTRO_Tools.SaveDataToDatabasestruct[] MySaveDataToDatabase;
@@ -319,7 +319,7 @@ namespace OA_BusinessObject
             // A missing record is an error for every action except AddNew. With pIgnoreError true
             // it fails silently; otherwise code 51051 is logged with the key, for example
             // "OA_TrialBalanceCategoriesID = 42".
-            if (UpdateAction != ActionTypeENUM.AddNew && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -363,7 +363,7 @@ namespace OA_BusinessObject
         {
             // The key is kept for Get and Delete because the caller set _ID just before and the
             // load needs it. Only a new record starts at 0.
-            if (this.UpdateAction == ActionTypeENUM.AddNew)
+            if (this.UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 _ID = 0;
             }
@@ -377,7 +377,7 @@ namespace OA_BusinessObject
         {
             // AddNew is set first so ClearPublicVariables resets _ID to 0, and Update later saves
             // the record as an insert.
-            this.UpdateAction = ActionTypeENUM.AddNew;
+            this.UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables();
 
             MySaveDataToDatabase = new DORVOTRO_Tools.SaveDataToDatabasestruct[1];
@@ -535,7 +535,7 @@ namespace OA_BusinessObject
 
             // When the record is missing or unreadable the method returns false, and no delete is
             // attempted.
-            if (!this.GetProperties(ActionTypeENUM.Delete, true, pIgnoreError))
+            if (!this.GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
             {
                 return false;
             }
@@ -548,7 +548,7 @@ namespace OA_BusinessObject
             this._ID = pID;
             this.ActiveDatabase = pActiveDataBase;
 
-            if (!this.GetProperties(ActionTypeENUM.Delete, true, pIgnoreError))
+            if (!this.GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
             {
                 return false;
             }
@@ -561,7 +561,7 @@ namespace OA_BusinessObject
         {
             // The action is set again here because RealDelete relies on it being Delete when the
             // permission check runs.
-            this.UpdateAction = ActionTypeENUM.Delete;
+            this.UpdateAction = ActionTypeENUM.ActionType_Delete;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {
                 return false;

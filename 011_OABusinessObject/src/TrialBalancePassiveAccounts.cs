@@ -6,7 +6,7 @@ using System.Data.SqlServerCe; // SQL Server Compact
 using System.IO;
 using System.Runtime.InteropServices;
 using GalmeBex;                    // nagy adattömegekhez kell
-using static GalmeBex.ORIS_Tools;
+using static GalmeBex.DORVOTRO_Tools;
 
 namespace OA_BusinessObject
 {

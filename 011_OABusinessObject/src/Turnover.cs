@@ -442,7 +442,7 @@ namespace OA_BusinessObject
         {
             bool PlusWHERE = false;
             String TmpSQl = "SELECT " + ((pDPCCstruct.CurrenciesIDs != "-1") && (pDPCCstruct.CurrenciesIDs != "0") ? "SUM(E.Amount) AS Amount," : "0 AS Amount,") + "SUM(E.Equivalent) AS Equivalent," +
-                (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.TwoCurrency ? "SUM(E.Equivalent2) AS Equivalent2," : "0 AS Equivalent2,") + "SUM(E.Stock) AS Stock " +
+                (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency ? "SUM(E.Equivalent2) AS Equivalent2," : "0 AS Equivalent2,") + "SUM(E.Stock) AS Stock " +
                 ",[E].[OA_AccountsID] AS [OA_AccountsID]" +
                 " FROM [OA_Accounts] AS [A] RIGHT JOIN ([OA_Transactions] AS [T] RIGHT JOIN [OA_Entries] AS [E] ON [T].[OA_TransactionsID] = [E].[OA_TransactionsID]) ON [A].[OA_AccountsID] = [E].[OA_AccountsID]";
             if (MySaveDataToDatabaseForList[0].WHERE_String != "")
@@ -510,7 +510,7 @@ namespace OA_BusinessObject
                         "SELECT 0 AS DebitAmount,0 AS CreditAmount,0 AS DebitEquivalent,CAST(SUM([E].[Equivalent]) AS float)*(-1) AS CreditEquivalent,0 AS DebitEquivalent2,0 AS CreditEquivalent2,0 AS DebitStock,0 AS CreditStock " +
                      ConstrucFROM_And_WHERE("(([E].[Equivalent]<0 AND [E].[IsReverseEntry]=0) OR ([E].[Equivalent]>0 AND [E].[IsReverseEntry]<>0))", pDPCCstruct, ConstructByParent, AllCombineParenIDs, IsStartBalance) + " UNION ";
 
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.TwoCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
             {
                 TmpSQl = TmpSQl +
                             "SELECT 0 AS DebitAmount,0 AS CreditAmount,0 AS DebitEquivalent,0 AS CreditEquivalent,SUM([E].[Equivalent2]) AS DebitEquivalent2,0 AS CreditEquivalent2,0 AS DebitStock,0 AS CreditStock " +
@@ -1057,7 +1057,7 @@ namespace OA_BusinessObject
                 if (MyDORVOTRO_Tools.GetDoubleValue(Dr["Start credit equivalent"].ToString()) != 0)
                     return true;
 
-                if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.TwoCurrency)
+                if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
                 {
 
                     if (MyDORVOTRO_Tools.GetDoubleValue(Dr["Debit equivalent2"].ToString()) != 0)

@@ -231,7 +231,7 @@ namespace OA_BusinessObject
         {
             UserName = pUserName;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.GetValue, false, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
         #endregion public bool Get(string pUserName, bool pIgnoreError = true)
 
@@ -240,7 +240,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.GetValue, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         #endregion public bool Get(int pID, bool pIgnoreError = true)
 
@@ -249,7 +249,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.GetValue, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         #endregion public bool GetByID(int pID, bool pIgnoreError = true)
 
@@ -301,7 +301,7 @@ namespace OA_BusinessObject
 
             DataTable_ = WorkingDataTable[0];
 
-            if ((UpdateAction != ActionTypeENUM.Create) && DataTable_.Rows.Count == 0)
+            if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && DataTable_.Rows.Count == 0)
             {
                 if (pIgnoreError == false)
                     ActiveDatabase.ErrorAdd(51051, "", GetValueByID == true
@@ -385,7 +385,7 @@ namespace OA_BusinessObject
         bool PrepareNewProperties(bool GetAccountInfoByID)
         {
 
-            UpdateAction = ActionTypeENUM.Create;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables(GetAccountInfoByID);
 
@@ -428,7 +428,7 @@ namespace OA_BusinessObject
             DataTable_.Rows[0]["NeedsChange"] = NeedsChange;
             DataTable_.Rows[0]["ShowUser"] = ShowUser;
             DataTable_.Rows[0]["Comment"] = Comment;
-            if ((ActiveDatabase.OA_UsersID == _ID) || (ActiveDatabase.UserIsAdministrator == true) || (UpdateAction == ActionTypeENUM.Create))
+            if ((ActiveDatabase.OA_UsersID == _ID) || (ActiveDatabase.UserIsAdministrator == true) || (UpdateAction == ActionTypeENUM.ActionType_Insert))
             {
                 Byte[] MyValue = MyORIS_Tools.EncreptPassword(Password);
                 if (MyORIS_Tools.ErrorNumber != 0)
@@ -562,7 +562,7 @@ namespace OA_BusinessObject
             ActiveDatabase = pActiveDataBase;
 
 
-            if (GetProperties(ActionTypeENUM.Delete, false, pIgnoreError) == false)
+            if (GetProperties(ActionTypeENUM.ActionType_Delete, false, pIgnoreError) == false)
                 return false;
 
             return RealDelete();
@@ -576,7 +576,7 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            if (GetProperties(ActionTypeENUM.Delete, true, pIgnoreError) == false)
+            if (GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError) == false)
                 return false;
 
             return RealDelete();
@@ -584,7 +584,7 @@ namespace OA_BusinessObject
 
         private bool RealDelete()
         {
-            UpdateAction = ActionTypeENUM.Delete;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
 
             if (CheckProperties(UpdateAction) == false)
                 return false;
@@ -652,7 +652,7 @@ namespace OA_BusinessObject
             if (ActiveDatabase.IsError() == true)
                 return false;
 
-            if (UpdateAction == ActionTypeENUM.GetValue)
+            if (UpdateAction == ActionTypeENUM.ActionType_Update)
                 if ((ActiveDatabase.DepartmentParentID != 0) && (ActiveDatabase.OA_UsersID != _ID) && (Password != ""))
                 {
                     ActiveDatabase.ErrorAdd(51081, "", "<T>You can change only your password.</T>\n<T>Only administrator can change other user password.</T>", "",
@@ -661,7 +661,7 @@ namespace OA_BusinessObject
                     return false;
                 }
 
-            if (UpdateAction == ActionTypeENUM.GetValue)
+            if (UpdateAction == ActionTypeENUM.ActionType_Update)
                 if ((ActiveDatabase.OA_UsersID == _ID) && (ActiveDatabase.OA_DepartmentsID != OA_DepartmentsID))
                 {
                     ActiveDatabase.ErrorAdd(51191, "", "<T>You can change [Department] field only for sub department users.</T>", "",
@@ -669,7 +669,7 @@ namespace OA_BusinessObject
                                 "CheckProperties", "MelroRo");
                     return false;
                 }
-            if ((UpdateAction == ActionTypeENUM.Create) || (UpdateAction == ActionTypeENUM.GetValue))
+            if ((UpdateAction == ActionTypeENUM.ActionType_Insert) || (UpdateAction == ActionTypeENUM.ActionType_Update))
             {
                 if (ConfirmPassword != Password)
                 {
@@ -681,7 +681,7 @@ namespace OA_BusinessObject
             }
 
 
-            if (UpdateAction == ActionTypeENUM.GetValue)
+            if (UpdateAction == ActionTypeENUM.ActionType_Update)
             {
                 bool isDisable = MyORIS_Tools.GetBooleanValue(MyORIS_Tools.GetValue("Disable", "OA_Users", "OA_UsersID=" + _ID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
                 if ((isDisable != Disable) && (ActiveDatabase.OA_DepartmentsID == OA_DepartmentsID))
@@ -693,7 +693,7 @@ namespace OA_BusinessObject
                 }
             }
 
-            if (UpdateAction == ActionTypeENUM.Create)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 if (ActiveDatabase.DepartmentParentID == OA_DepartmentsID)
                 {
                     ActiveDatabase.ErrorAdd(51083, "", "<T>You can add new user in child department(s).</T>", "",
@@ -703,7 +703,7 @@ namespace OA_BusinessObject
                 }
 
 
-            if (UpdateAction == ActionTypeENUM.Delete)
+            if (UpdateAction == ActionTypeENUM.ActionType_Delete)
             {
                 if (ActiveDatabase.OA_UsersID == _ID)
                 {

@@ -182,7 +182,7 @@ namespace OA_BusinessObject
 
 			if (!MyDORVOTRO_Tools.ReadDataFromDatabase(-1, MySaveDataToDatabaseForList, WorkingDataTableForList, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ref DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion))
 			{
-				ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor");
+				ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor");
 
 				// After a failed read, the query is run again with a filter that matches nothing
 				// and with no sort, so the caller can still get an empty table with the view's
@@ -240,7 +240,7 @@ namespace OA_BusinessObject
 
 			ActiveDatabase = pActiveDataBase;
 
-			return GetProperties(GalmeBex.ActionTypeENUM.TypeAction_Copy, false, pIgnoreError);
+			return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, false, pIgnoreError);
 		}
 
         /// <summary>
@@ -255,7 +255,7 @@ namespace OA_BusinessObject
 
 			ActiveDatabase = pActiveDataBase;
 
-			return GetProperties(GalmeBex.ActionTypeENUM.TypeAction_Copy, true, pIgnoreError);
+			return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
 		}
         
         /// <summary>
@@ -270,7 +270,7 @@ namespace OA_BusinessObject
 			
 			ActiveDatabase = pActiveDataBase;
 
-			return GetProperties(GalmeBex.ActionTypeENUM.TypeAction_Copy, true, pIgnoreError);
+			return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
 		}
 
 		
@@ -312,9 +312,9 @@ namespace OA_BusinessObject
 			}
 			MySaveDataToDatabase[0].ViewForPermission = ViewName;
 
-			if (!MyDORVOTRO_Tools.ReadDataFromDatabase((int)GalmeBex.ActionTypeENUM.TypeAction_Copy, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+			if (!MyDORVOTRO_Tools.ReadDataFromDatabase((int)GalmeBex.ActionTypeENUM.ActionType_Update, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
 			{
-				ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
+				ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
 				return false;
 			}
 
@@ -322,14 +322,14 @@ namespace OA_BusinessObject
 
 			// A missing row counts as a failure for every action except Create. For a lookup by
 			// Number, the error text shows the ID as 0, because ClearPublicVariables has reset it.
-			if (UpdateAction != ActionTypeENUM.TypeAction_Create && DataTable_.Rows.Count == 0)//Записи по этому условию не найдены
+			if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)//Записи по этому условию не найдены
 			{
 				if (!pIgnoreError)
 				{
 					// 51051 is the error number this code uses for a record that was not found. It
 					// is logged only when the caller asks for the error, through pIgnoreError =
 					// false.
-					ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + _ID, "", GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
+					ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + _ID, "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
 				}
 				return false;
 			}
@@ -391,7 +391,7 @@ namespace OA_BusinessObject
         /// <param name="GetAccountInfoByID">Если 1 - обнуляются по полям, выбирающим по ID, Иначе - по Number</param>
 		private bool PrepareNewProperties(bool GetAccountInfoByID)
 		{
-			UpdateAction = GalmeBex.ActionTypeENUM.TypeAction_Create;
+			UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
 
 			ClearPublicVariables(GetAccountInfoByID);
 
@@ -406,9 +406,9 @@ namespace OA_BusinessObject
 			MySaveDataToDatabase[0].WHERE_String = "WHERE " + IDFieldName + " = 0";//Not process
 			MySaveDataToDatabase[0].ViewForPermission = ViewName;
 
-			if (!MyDORVOTRO_Tools.ReadDataFromDatabase((int)GalmeBex.ActionTypeENUM.TypeAction_Create, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+			if (!MyDORVOTRO_Tools.ReadDataFromDatabase((int)GalmeBex.ActionTypeENUM.ActionType_Insert, MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
 			{
-				ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "PrepareNewProperties", "JaldaDor");
+				ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "PrepareNewProperties", "JaldaDor");
 				return false;
 			}
 
@@ -464,7 +464,7 @@ namespace OA_BusinessObject
 				// The rollback is done before the error is logged. The logged text starts with the
 				// record's key, so the failed row can be found.
 				MyDORVOTRO_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
-				ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Error!", RecordVisualizer() + MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "Update", "MelroRo");
+				ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Error!", RecordVisualizer() + MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "Update", "MelroRo");
 				return false;
 			}
 
@@ -500,14 +500,14 @@ namespace OA_BusinessObject
 			// The record is loaded before deleting, so the permission check can see the row's
 			// values. A missing record ends the call here, and no error is logged unless
 			// pIgnoreError is false.
-			if (!GetProperties(GalmeBex.ActionTypeENUM.TypeAction_Remove, true, pIgnoreError))
+			if (!GetProperties(GalmeBex.ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
 			{
 				return false;
 			}
 
 			// GetProperties has already set the Remove action. This line sets it again before the
 			// permission check and the save.
-			UpdateAction = ActionTypeENUM.TypeAction_Remove;
+			UpdateAction = ActionTypeENUM.ActionType_Delete;
 
 
 			if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
@@ -520,7 +520,7 @@ namespace OA_BusinessObject
             if (!MyDORVOTRO_Tools.SaveOneToManyDataToDatabase(UpdateAction.GetHashCode(), ref _ID, -1, "Comment", MySaveDataToDatabase, WorkingDataTable, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MakeActionLog, ActiveDatabase.OA_UsersID, GetType().Name))
 			{
 				MyDORVOTRO_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
-				ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, GalmeBex.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "RealDelete", "MelroRo");
+				ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "RealDelete", "MelroRo");
 				return false;
 			}
 

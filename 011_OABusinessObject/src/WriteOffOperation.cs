@@ -144,7 +144,7 @@ namespace OA_BusinessObject
 			}
 			set
 			{
-                if(UpdateAction == ActionTypeENUM.ModeADD)
+                if(UpdateAction == ActionTypeENUM.ActionType_Insert)
                 {
 				    if (_DocumentDate.Year != value.Year)
                     {
@@ -505,14 +505,14 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ModeUPDATE, true,pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true,pIgnoreError);
         }
 
         public Boolean GetByID(int pID, DataBase pActiveDataBase, Boolean pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ModeUPDATE, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         private bool GetTransactionTypeForWriteOffOperation()
@@ -586,7 +586,7 @@ namespace OA_BusinessObject
             ItemsView.RowDeleted += new DataRowChangeEventHandler(OnRowDelete);
 
 
-            if (UpdateAction != ActionTypeENUM.ModeADD && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if(!pIgnoreError)
                     ActiveDatabase.ErrorAdd(51051, "", IDFieldName + " = " + _ID, "", ErrorTypeENUM.ErrorType_Error, 
@@ -663,7 +663,7 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDataBase;
             _ID = pID;
-            if (!GetProperties(ActionTypeENUM.ModeUPDATE, false))
+            if (!GetProperties(ActionTypeENUM.ActionType_Update, false))
             {
                 return false;
             }
@@ -674,7 +674,7 @@ namespace OA_BusinessObject
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
             _ID = 0;
             _DocumentalConfirm = false;
-            UpdateAction = ActionTypeENUM.ModeADD;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearIDs(ItemsView, "OA_ManagerialEntriesID");
             ClearIDs(ItemsDataTable, "OA_ManagerialEntriesID");
 
@@ -695,7 +695,7 @@ namespace OA_BusinessObject
 		{
 			MyOwner.Get(ActiveDatabase);
 
-			if(UpdateAction == ActionTypeENUM.ModeADD)
+			if(UpdateAction == ActionTypeENUM.ActionType_Insert)
 				_ID = 0;
 
 			_DocumentDate = MyTools.GetServerDateTime(ActiveDatabase);
@@ -721,7 +721,7 @@ namespace OA_BusinessObject
 		  
 			BOTransaction.AddNew(ActiveDatabase, false);
 
-			UpdateAction = ActionTypeENUM.ModeADD;
+			UpdateAction = ActionTypeENUM.ActionType_Insert;
 			ClearPublicVariables();
 
 			DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
@@ -1105,7 +1105,7 @@ namespace OA_BusinessObject
 		{
 			_ID = pID;
             ActiveDatabase = pActiveDataBase;
-            if (!GetProperties(ActionTypeENUM.ModeDELETE, true, pIgnoreError))
+            if (!GetProperties(ActionTypeENUM.ActionType_Delete, true, pIgnoreError))
             {
                 return false;
             }
@@ -1114,7 +1114,7 @@ namespace OA_BusinessObject
 
         private Boolean RealDelete()
         {
-            UpdateAction = ActionTypeENUM.ModeDELETE;
+            UpdateAction = ActionTypeENUM.ActionType_Delete;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {
                 return false;
@@ -1178,13 +1178,13 @@ namespace OA_BusinessObject
             if (ActiveDatabase.IsError())
                 return false;
 
-            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.ModeDELETE)
+            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 string cntStr = MyDORVOTRO_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                 if (
-                       ((UpdateAction == ActionTypeENUM.ModeADD) && (MyDORVOTRO_Tools.GetIntValue(cntStr) >= 200))
+                       ((UpdateAction == ActionTypeENUM.ActionType_Insert) && (MyDORVOTRO_Tools.GetIntValue(cntStr) >= 200))
                         ||
-                        ((UpdateAction == ActionTypeENUM.ModeUPDATE) && (MyDORVOTRO_Tools.GetIntValue(cntStr) > 200))
+                        ((UpdateAction == ActionTypeENUM.ActionType_Update) && (MyDORVOTRO_Tools.GetIntValue(cntStr) > 200))
                     )
                 {
                     ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of transactions allowed.</T> (200)", "",
@@ -1193,7 +1193,7 @@ namespace OA_BusinessObject
                 }
             }
 
-            if (UpdateAction != ActionTypeENUM.ModeDELETE && _OA_CostCentreID < 1)
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete && _OA_CostCentreID < 1)
             {
                 ActiveDatabase.ErrorAdd(51174, "", "[" + _OA_CostCentreID.ToString() + "] " + TransactionsID_AndMessage(),
                         "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "JaldaDor");

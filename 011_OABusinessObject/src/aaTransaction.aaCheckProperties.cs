@@ -179,15 +179,15 @@ namespace OA_BusinessObject
         /// </summary>
         private bool CheckLimits(ActionTypeENUM UpdateAction)
         {
-            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.Delete)
+            if (ActiveDatabase.EvaluationCopy && UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 String CountStr = MyORIS_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                 // Adding is refused once 200 non-start-balance transactions already exist, since
                 // the new one would be number 201. An update is refused only above 200, because
                 // the record being edited is already counted. For example, with a count of 200 an
                 // add fails but an update passes.
-                if (((UpdateAction == ActionTypeENUM.AddNew) && (MyORIS_Tools.GetIntValue(CountStr) >= 200))
-                        || ((UpdateAction == ActionTypeENUM.Update) && (MyORIS_Tools.GetIntValue(CountStr) > 200)))
+                if (((UpdateAction == ActionTypeENUM.ActionType_Insert) && (MyORIS_Tools.GetIntValue(CountStr) >= 200))
+                        || ((UpdateAction == ActionTypeENUM.ActionType_Update) && (MyORIS_Tools.GetIntValue(CountStr) > 200)))
                 {
                     ActiveDatabase.ErrorAdd(51205, "",
                     "<T>You have reached the maximum number of transactions allowed.</T> (200)",
@@ -203,9 +203,9 @@ namespace OA_BusinessObject
             {
                 foreach (DataRow CurrEntry in EntriesListView.Rows)
                 {
-                    if (((UpdateAction == ActionTypeENUM.AddNew) &&
+                    if (((UpdateAction == ActionTypeENUM.ActionType_Insert) &&
                         (MyORIS_Tools.GetIntValue(CurrEntry["OA_CostUnitID"].ToString()) != ActiveDatabase.OA_CostUnitID)) ||
-                        ((UpdateAction == ActionTypeENUM.Update) && (MyORIS_Tools.GetIntValue(CurrEntry["OA_CostUnitID"].ToString()) == 0)))
+                        ((UpdateAction == ActionTypeENUM.ActionType_Update) && (MyORIS_Tools.GetIntValue(CurrEntry["OA_CostUnitID"].ToString()) == 0)))
                     {
                         ActiveDatabase.ErrorAdd(51214, "",
                         "<T>You can use only first cost unit.</T>[" + MyORIS_Tools.GetValue("Name", "OA_CostUnit", "OA_CostUnitID=" + ActiveDatabase.OA_CostUnitID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans) + "]\n" +
@@ -234,7 +234,7 @@ namespace OA_BusinessObject
 
             // Start-balance transactions may only be created here. Updating or deleting them is
             // refused. This reads DataTable_.Rows[0], so the header row must be present.
-            if (UpdateAction != ActionTypeENUM.AddNew && MyORIS_Tools.GetBooleanValue(DataTable_.Rows[0]["IsStartBalance"].ToString()))
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && MyORIS_Tools.GetBooleanValue(DataTable_.Rows[0]["IsStartBalance"].ToString()))
             {
                 ActiveDatabase.ErrorAdd(51037, "",
                     "<T>You can update/delete start balance by start balance business object.</T>" + TransactionMessage(),
@@ -246,12 +246,12 @@ namespace OA_BusinessObject
             {
                 // A delete only needs the documental confirmation check. The budget checks below
                 // apply to add and update only.
-                if (UpdateAction != ActionTypeENUM.AddNew && !CheckDocumentalConfirm())
+                if (UpdateAction != ActionTypeENUM.ActionType_Insert && !CheckDocumentalConfirm())
                 {
                     return false;
                 }
 
-                if (UpdateAction == ActionTypeENUM.Delete)
+                if (UpdateAction == ActionTypeENUM.ActionType_Delete)
                 {
                     return true;
                 }
@@ -547,7 +547,7 @@ namespace OA_BusinessObject
             // Under a registered-currency licence, every entry must use the registered currency,
             // and its amounts must equal its equivalents exactly (both rounded to 8 places). Any
             // other rate is therefore rejected.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.LicenceCurrencyType_RegisteredCurrancy)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 if (ActiveDatabase.RegisterCurrenciesID != MyORIS_Tools.GetIntValue(DR["OA_CurrenciesID"].ToString()))
                 {
