@@ -65,6 +65,10 @@ namespace GalmeBex
             // A group separator that is also one of the decimal characters is not stripped.
             if (groupSeparator != "" && groupSeparator != "." && groupSeparator != "," && groupSeparator.Trim() != "")
                 s = s.Replace(groupSeparator, "");
+            // With both characters present ("1,234.56" or "1.234,56") the last one is the
+            // decimal separator and the other groups digits.
+            if (s.IndexOf(',') != -1 && s.IndexOf('.') != -1)
+                s = s.LastIndexOf(',') > s.LastIndexOf('.') ? s.Replace(".", "") : s.Replace(",", "");
             s = s.Replace(",", ".");
             double Result;
             if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out Result))
@@ -107,6 +111,17 @@ namespace GalmeBex
             return (int)d;
         }
 
+        /// <summary>
+        /// As GetIntValue, for IDs beyond the int range.
+        /// </summary>
+        public long GetLongValue(string Value)
+        {
+            long Result;
+            if (Value != null && long.TryParse(Value.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out Result))
+                return Result;
+            return GetIntValue(Value);
+        }
+
         public int GetIntValue(object Value)
         {
             if (Value == null || Value == DBNull.Value) return 0;
@@ -114,17 +129,11 @@ namespace GalmeBex
         }
 
         /// <summary>
-        /// null (and DBNull) read as "".
+        /// null reads as "".
         /// </summary>
         public string GetStringValue(string Value)
         {
             return Value ?? "";
-        }
-
-        public string GetStringValue(object Value)
-        {
-            if (Value == null || Value == DBNull.Value) return "";
-            return Value.ToString();
         }
 
         /// <summary>
@@ -137,13 +146,6 @@ namespace GalmeBex
             if (string.Equals(s, "True", StringComparison.OrdinalIgnoreCase)) return true;
             if (s == "") return false;
             return GetDoubleValue(s) != 0;
-        }
-
-        public bool GetBooleanValue(object Value)
-        {
-            if (Value == null || Value == DBNull.Value) return false;
-            if (Value is bool) return (bool)Value;
-            return GetBooleanValue(Value.ToString());
         }
 
         /// <summary>
@@ -232,11 +234,6 @@ namespace GalmeBex
         public string SQLNumber(string Value)
         {
             return GetDoubleValue(Value).ToString("0.##########", CultureInfo.InvariantCulture);
-        }
-
-        public string SQLNumber(double Value)
-        {
-            return Value.ToString("0.##########", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
