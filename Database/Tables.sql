@@ -1,21 +1,22 @@
 -- Tables of every InitDatabase<Type><Language>.sdf (SQLite: an .sdf file is a SQLite file); the columns are those the code reads and writes.
+-- Text compares case-insensitively (COLLATE NOCASE), as in SQL Server Compact's default collation.
 CREATE TABLE [OA_Accounts] (
     [OA_AccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [BackColor] int NULL,
-    [Account] nvarchar(50) NULL,
+    [Account] nvarchar(50) COLLATE NOCASE NULL,
     [Close] bit NULL,
     [Leaf] bit NULL,
     [ParentID] int NULL,
     [Category] int NULL,
     [OA_ItemsID] int NULL,
     [OA_DebitorCreditorID] int NULL,
-    [Name] nvarchar(255) NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
     [Type] int NULL,
     [Nonbalance] bit NULL,
     [WriteOffMethod] int NULL,
     [EnableMinusStockBalance] bit NULL,
     [Level] int NULL,
-    [Comment] ntext NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
     [OA_EntriesID] int NULL,
     [OA_TransactionsID] int NULL,
     [Amount] numeric(38, 8) NULL,
@@ -27,12 +28,12 @@ CREATE TABLE [OA_Accounts] (
     [Quantity] numeric(38, 8) NULL,
     [StockRegisterRate] numeric(38, 8) NULL,
     [IsRateFixed] bit NULL,
-    [MainEntry] nvarchar(255) NULL,
+    [MainEntry] nvarchar(255) COLLATE NOCASE NULL,
     [Rate] numeric(38, 8) NULL,
     [Rate2] numeric(38, 8) NULL,
-    [ActionInCaseDisbalance] nvarchar(255) NULL,
-    [InternalTurnOver] nvarchar(255) NULL,
-    [TransferWithinCostCentreGroup] nvarchar(255) NULL,
+    [ActionInCaseDisbalance] nvarchar(255) COLLATE NOCASE NULL,
+    [InternalTurnOver] nvarchar(255) COLLATE NOCASE NULL,
+    [TransferWithinCostCentreGroup] nvarchar(255) COLLATE NOCASE NULL,
     [IsReverseEntry] bit NULL,
     [OA_CurrenciesID] int NULL,
     [OA_CostCentreID] int NULL,
@@ -40,15 +41,15 @@ CREATE TABLE [OA_Accounts] (
 );
 CREATE TABLE [OA_AccountsMatchingInBankStatement] (
     [OA_AccountsMatchingInBankStatementID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [CorrespondentAccountName] nvarchar(255) NULL,
-    [OperType] nvarchar(100) NULL,
-    [AccountInBank] nvarchar(50) NULL,
-    [CorrespondentAccount] nvarchar(50) NULL,
-    [AccountInOA] nvarchar(50) NULL,
-    [AccountNameInOA] nvarchar(255) NULL,
+    [CorrespondentAccountName] nvarchar(255) COLLATE NOCASE NULL,
+    [OperType] nvarchar(100) COLLATE NOCASE NULL,
+    [AccountInBank] nvarchar(50) COLLATE NOCASE NULL,
+    [CorrespondentAccount] nvarchar(50) COLLATE NOCASE NULL,
+    [AccountInOA] nvarchar(50) COLLATE NOCASE NULL,
+    [AccountNameInOA] nvarchar(255) COLLATE NOCASE NULL,
     [IsDebitAmount] bit NULL,
     [IsCreditAmount] bit NULL,
-    [DebitorCreditorCode] nvarchar(50) NULL
+    [DebitorCreditorCode] nvarchar(50) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_AgreementItems] (
     [OA_AgreementItemsID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -67,8 +68,8 @@ CREATE TABLE [OA_AgreementItems] (
 CREATE TABLE [OA_Agreements] (
     [OA_AgreementsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Date] datetime NULL,
-    [Number] nvarchar(50) NULL,
-    [Comment] nvarchar(255) NULL,
+    [Number] nvarchar(50) COLLATE NOCASE NULL,
+    [Comment] nvarchar(255) COLLATE NOCASE NULL,
     [CreateDate] datetime NULL,
     [LastUpdateDate] datetime NULL,
     [Amount] numeric(38, 8) NULL,
@@ -80,11 +81,11 @@ CREATE TABLE [OA_Agreements] (
     [DocumentNumber] int NULL,
     [TermOfValidityFrom] datetime NULL,
     [TermOfValidityTo] datetime NULL,
-    [TermOfValidityDays] nvarchar(255) NULL,
-    [Basis] ntext NULL,
+    [TermOfValidityDays] nvarchar(255) COLLATE NOCASE NULL,
+    [Basis] ntext COLLATE NOCASE NULL,
     [PurposeDate] datetime NULL,
-    [NameOfPurchaseObject] nvarchar(255) NULL,
-    [AdditionalInformation] ntext NULL,
+    [NameOfPurchaseObject] nvarchar(255) COLLATE NOCASE NULL,
+    [AdditionalInformation] ntext COLLATE NOCASE NULL,
     [PurchaseType] int NULL
 );
 CREATE TABLE [OA_AgreementsLog] (
@@ -92,35 +93,35 @@ CREATE TABLE [OA_AgreementsLog] (
     [Date] datetime NULL,
     [OA_UsersID] int NULL,
     [RecordID] int NULL,
-    [XML] ntext NULL
+    [XML] ntext COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_BankTransfersTaxDepartCodes] (
     [OA_BankTransfersTaxDepartCodesID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(255) NULL,
-    [Code] nvarchar(50) NULL
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [Code] nvarchar(50) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_BankTransfersTransitCodes] (
     [OA_BankTransfersTransitCodesID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(255) NULL,
-    [Code] nvarchar(50) NULL
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [Code] nvarchar(50) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_BankTransfersTreasuryCodes] (
     [OA_BankTransfersTreasuryCodesID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(255) NULL,
-    [Code] nvarchar(50) NULL,
-    [BackTaxation] nvarchar(255) NULL
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [Code] nvarchar(50) COLLATE NOCASE NULL,
+    [BackTaxation] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_Banks] (
     [OA_BanksID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(255) NULL,
-    [Code] nvarchar(50) NULL
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [Code] nvarchar(50) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_BinaryDocuments] (
     [OA_BinaryDocumentsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_ItemGroupID] int NULL,
     [IsDefaultImage] bit NULL,
     [OA_DocumentsID] int NULL,
-    [Comment] ntext NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
     [Type] int NULL,
     [OA_DebitorCreditorID] int NULL,
     [OA_ItemsID] int NULL,
@@ -132,23 +133,23 @@ CREATE TABLE [OA_BinaryDocuments] (
 CREATE TABLE [OA_Budget] (
     [OA_BudgetID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_SourceOfFinancingID] int NULL,
-    [Comment] nvarchar(250) NULL,
+    [Comment] nvarchar(250) COLLATE NOCASE NULL,
     [Close] bit NULL,
     [OA_CurrenciesID] int NULL,
-    [Name] nvarchar(100) NULL,
+    [Name] nvarchar(100) COLLATE NOCASE NULL,
     [PeriodStartDate] datetime NULL,
     [PeriodEndDate] datetime NULL,
     [SplitCriteria] int NULL
 );
 CREATE TABLE [OA_Calendars] (
     [OA_CalendarsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(50) NULL
+    [Name] nvarchar(50) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_CalendarsDedicatedDays] (
     [OA_CalendarsDedicatedDaysID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Date] datetime NULL,
     [OA_CalendarsID] int NULL,
-    [Comment] nvarchar(255) NULL
+    [Comment] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_CalendarsWeekWorkingDays] (
     [OA_CalendarsWeekWorkingDaysID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -157,7 +158,7 @@ CREATE TABLE [OA_CalendarsWeekWorkingDays] (
 );
 CREATE TABLE [OA_CashFlowAccounts] (
     [OA_CashFlowAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [NotMoneyAccount] nvarchar(255) NULL,
+    [NotMoneyAccount] nvarchar(255) COLLATE NOCASE NULL,
     [OA_AccountsID] int NULL
 );
 CREATE TABLE [OA_CashflowCategories] (
@@ -165,29 +166,29 @@ CREATE TABLE [OA_CashflowCategories] (
     [FieldDouble] numeric(38, 8) NULL,
     [FieldInteger] int NULL,
     [FieldBoolean] bit NULL,
-    [Comment] ntext NULL,
-    [Abridgment] nvarchar(255) NULL,
-    [AlternativeComment] nvarchar(255) NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
+    [Abridgment] nvarchar(255) COLLATE NOCASE NULL,
+    [AlternativeComment] nvarchar(255) COLLATE NOCASE NULL,
     [ParentID] int NULL,
     [Leaf] bit NULL
 );
 CREATE TABLE [OA_CashflowCategoriesMatchingInBankStatement] (
     [OA_CashflowCategoriesMatchingInBankStatementID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [AccountInOA] nvarchar(50) NULL,
-    [AccountNameInOA] nvarchar(50) NULL,
+    [AccountInOA] nvarchar(50) COLLATE NOCASE NULL,
+    [AccountNameInOA] nvarchar(50) COLLATE NOCASE NULL,
     [IsDebitAmount] bit NULL,
     [IsCreditAmount] bit NULL,
-    [OperType] nvarchar(50) NULL,
-    [CashflowCategory] nvarchar(50) NULL
+    [OperType] nvarchar(50) COLLATE NOCASE NULL,
+    [CashflowCategory] nvarchar(50) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_City] (
     [OA_CityID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_CountryID] int NULL,
-    [Name] nvarchar(255) NULL
+    [Name] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_Comments] (
     [OA_CommentsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Comment] ntext NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
     [OA_UsersID] int NULL
 );
 CREATE TABLE [OA_CostCentre] (
@@ -195,31 +196,31 @@ CREATE TABLE [OA_CostCentre] (
     [FieldDouble] numeric(38, 8) NULL,
     [FieldBoolean] bit NULL,
     [OA_CityID] int NULL,
-    [Zip] nvarchar(50) NULL,
+    [Zip] nvarchar(50) COLLATE NOCASE NULL,
     [SequenceNumber] int NULL,
     [OA_SalePriceTypesID] int NULL,
-    [Name] nvarchar(255) NULL,
-    [Address] nvarchar(255) NULL,
-    [Comment] ntext NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [Address] nvarchar(255) COLLATE NOCASE NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
     [ParentID] int NULL,
     [OA_CostCentreGroupID] int NULL
 );
 CREATE TABLE [OA_CostCentreGroup] (
     [OA_CostCentreGroupID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Comment] ntext NULL,
-    [Name] nvarchar(255) NULL
+    [Comment] ntext COLLATE NOCASE NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_CostCentreLocations] (
     [OA_CostCentreLocationsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_CostCentreID] int NULL,
-    [Location] nvarchar(100) NULL,
-    [Comment] nvarchar(255) NULL
+    [Location] nvarchar(100) COLLATE NOCASE NULL,
+    [Comment] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_CostDriver] (
     [OA_CostDriverID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_ItemsID] int NULL,
     [OA_StockUnitsID] int NULL,
-    [Description] nvarchar(500) NULL,
+    [Description] nvarchar(500) COLLATE NOCASE NULL,
     [Quantity] numeric(38, 8) NULL,
     [FieldDouble] numeric(38, 8) NULL,
     [FieldBoolean] bit NULL
@@ -237,22 +238,22 @@ CREATE TABLE [OA_CostUnit] (
     [OA_CostUnitID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [FieldDouble] numeric(38, 8) NULL,
     [FieldBoolean] bit NULL,
-    [Code] nvarchar(50) NULL,
-    [Name] nvarchar(255) NULL,
-    [Comment] ntext NULL,
+    [Code] nvarchar(50) COLLATE NOCASE NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
     [ParentID] int NULL,
     [OA_TransactionsID] int NULL
 );
 CREATE TABLE [OA_Country] (
     [OA_CountryID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [CountryCode] nvarchar(2) NULL,
+    [CountryCode] nvarchar(2) COLLATE NOCASE NULL,
     [NumericCode] int NULL,
-    [Name] nvarchar(50) NULL
+    [Name] nvarchar(50) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_Currencies] (
     [OA_CurrenciesID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Currency] nvarchar(255) NULL,
-    [Name] nvarchar(255) NULL,
+    [Currency] nvarchar(255) COLLATE NOCASE NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
     [Image] image NULL
 );
 CREATE TABLE [OA_DatabaseReadOnlyMode] (
@@ -269,68 +270,68 @@ CREATE TABLE [OA_DebitorCreditor] (
     [OA_DebitorCreditorGroupID] int NULL,
     [OA_SalePriceTypesID] int NULL,
     [OA_CountryID] int NULL,
-    [Name] nvarchar(255) NULL,
-    [Code] nvarchar(50) NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [Code] nvarchar(50) COLLATE NOCASE NULL,
     [BirthDay] datetime NULL,
-    [ClockNumber] nvarchar(255) NULL,
+    [ClockNumber] nvarchar(255) COLLATE NOCASE NULL,
     [IsForeigner] bit NULL,
     [OA_CityID] int NULL,
-    [Address] nvarchar(255) NULL,
-    [Zip] nvarchar(255) NULL,
-    [Comment] ntext NULL,
+    [Address] nvarchar(255) COLLATE NOCASE NULL,
+    [Zip] nvarchar(255) COLLATE NOCASE NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
     [IncomeTax] bit NULL,
     [AccumulatedPension] bit NULL,
     [IsPerson] bit NULL,
-    [SWIFT_Code] nvarchar(255) NULL,
-    [FirstPerson] nvarchar(255) NULL,
-    [SecondPerson] nvarchar(255) NULL,
-    [TreasuryCode] nvarchar(255) NULL
+    [SWIFT_Code] nvarchar(255) COLLATE NOCASE NULL,
+    [FirstPerson] nvarchar(255) COLLATE NOCASE NULL,
+    [SecondPerson] nvarchar(255) COLLATE NOCASE NULL,
+    [TreasuryCode] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_DebitorCreditorAddresses] (
     [OA_DebitorCreditorAddressesID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_CountryID] int NULL,
     [OA_CityID] int NULL,
-    [Zip] nvarchar(50) NULL,
+    [Zip] nvarchar(50) COLLATE NOCASE NULL,
     [OA_DebitorCreditorID] int NULL,
-    [Address] nvarchar(255) NULL
+    [Address] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_DebitorCreditorBankAccounts] (
     [OA_DebitorCreditorBankAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Code] nvarchar(50) NULL,
-    [Name] nvarchar(255) NULL,
+    [Code] nvarchar(50) COLLATE NOCASE NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
     [OA_DebitorCreditorGroupID] int NULL,
     [OA_SalePriceTypesID] int NULL,
     [OA_CityID] int NULL,
     [OA_CountryID] int NULL,
     [OA_AccountsID] int NULL,
-    [Address] nvarchar(255) NULL,
-    [Zip] nvarchar(255) NULL,
+    [Address] nvarchar(255) COLLATE NOCASE NULL,
+    [Zip] nvarchar(255) COLLATE NOCASE NULL,
     [IsForeigner] bit NULL,
-    [SWIFT_Code] nvarchar(255) NULL,
-    [FirstPerson] nvarchar(255) NULL,
-    [SecondPerson] nvarchar(255) NULL,
-    [TreasuryCode] nvarchar(255) NULL,
-    [Comment] ntext NULL,
+    [SWIFT_Code] nvarchar(255) COLLATE NOCASE NULL,
+    [FirstPerson] nvarchar(255) COLLATE NOCASE NULL,
+    [SecondPerson] nvarchar(255) COLLATE NOCASE NULL,
+    [TreasuryCode] nvarchar(255) COLLATE NOCASE NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
     [VATType] int NULL,
     [IsPerson] bit NULL,
     [OA_DebitorCreditorID] int NULL,
     [OA_BanksID] int NULL,
-    [Account] nvarchar(50) NULL
+    [Account] nvarchar(50) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_DebitorCreditorGroup] (
     [OA_DebitorCreditorGroupID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(255) NULL
+    [Name] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_DebitorCreditorPhones] (
     [OA_DebitorCreditorPhonesID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Phone] nvarchar(255) NULL,
+    [Phone] nvarchar(255) COLLATE NOCASE NULL,
     [OA_DebitorCreditorID] int NULL
 );
 CREATE TABLE [OA_Departments] (
     [OA_DepartmentsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [ParentID] int NULL,
-    [Name] nvarchar(255) NULL,
-    [Comment] ntext NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
     [SequenceNumber] int NULL,
     [Level] int NULL,
     [Leaf] bit NULL
@@ -345,15 +346,15 @@ CREATE TABLE [OA_DiaryDedicatedDays] (
 CREATE TABLE [OA_DifferentChartOfAccounts] (
     [OA_DifferentChartOfAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_DifferentChartOfAccountsTypeID] int NULL,
-    [Account] nvarchar(100) NULL,
+    [Account] nvarchar(100) COLLATE NOCASE NULL,
     [ParentID] int NULL,
-    [Name] nvarchar(255) NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
     [Level] int NULL,
-    [Comment] nvarchar(500) NULL,
+    [Comment] nvarchar(500) COLLATE NOCASE NULL,
     [Leaf] bit NULL,
     [Type] tinyint NULL,
     [Nonbalance] bit NULL,
-    [FieldString] nvarchar(1) NULL,
+    [FieldString] nvarchar(1) COLLATE NOCASE NULL,
     [FieldDouble] numeric(38, 8) NULL,
     [FieldInt] int NULL,
     [FieldBoolean] bit NULL
@@ -366,7 +367,7 @@ CREATE TABLE [OA_DifferentChartOfAccountsRelatedAccounts] (
 );
 CREATE TABLE [OA_DifferentChartOfAccountsType] (
     [OA_DifferentChartOfAccountsTypeID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(255) NULL
+    [Name] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_DocumentLinkedPersons] (
     [OA_DocumentLinkedPersonsID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -376,17 +377,17 @@ CREATE TABLE [OA_DocumentLinkedPersons] (
 );
 CREATE TABLE [OA_DocumentTypes] (
     [OA_DocumentTypesID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(255) NULL
+    [Name] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_Documents] (
     [OA_DocumentsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Date] datetime NULL,
-    [Number] nvarchar(50) NULL,
-    [Subject] nvarchar(255) NULL,
-    [Description] ntext NULL,
+    [Number] nvarchar(50) COLLATE NOCASE NULL,
+    [Subject] nvarchar(255) COLLATE NOCASE NULL,
+    [Description] ntext COLLATE NOCASE NULL,
     [TermOfValidityFrom] datetime NULL,
     [TermOfValidityTo] datetime NULL,
-    [Comment] nvarchar(255) NULL,
+    [Comment] nvarchar(255) COLLATE NOCASE NULL,
     [OA_DocumentTypesID] int NULL
 );
 CREATE TABLE [OA_Employee] (
@@ -405,13 +406,13 @@ CREATE TABLE [OA_Employee] (
     [OA_DebitorCreditorBankAccountsID] int NULL,
     [OA_LegalIdentifiersID] int NULL,
     [OA_CostCentreID] int NULL,
-    [Comment] ntext NULL
+    [Comment] ntext COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_EmployeeDepartment] (
     [OA_EmployeeDepartmentID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Comment] nvarchar(500) NULL,
+    [Comment] nvarchar(500) COLLATE NOCASE NULL,
     [Leaf] bit NULL,
-    [Name] nvarchar(255) NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
     [ParentID] int NULL,
     [Level] int NULL
 );
@@ -419,12 +420,12 @@ CREATE TABLE [OA_EmployeePositionTitle] (
     [OA_EmployeePositionTitleID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [SequenceNumber] int NULL,
     [NominalWage] numeric(38, 8) NULL,
-    [Name] nvarchar(255) NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
     [OA_EmployeeDepartmentID] int NULL
 );
 CREATE TABLE [OA_EmploymentHistory] (
     [OA_EmploymentHistoryID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Comment] nvarchar(255) NULL,
+    [Comment] nvarchar(255) COLLATE NOCASE NULL,
     [EmploymentStartDate] datetime NULL,
     [EmploymentEndDate] datetime NULL,
     [SequenceNumber] int NULL,
@@ -432,7 +433,7 @@ CREATE TABLE [OA_EmploymentHistory] (
 );
 CREATE TABLE [OA_Entries] (
     [OA_EntriesID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Comment] nvarchar(500) NULL,
+    [Comment] nvarchar(500) COLLATE NOCASE NULL,
     [OA_SalaryResultsID] int NULL,
     [RelatedOA_TransactionsID] int NULL,
     [BudgetTransactionDate] int NULL,
@@ -446,8 +447,8 @@ CREATE TABLE [OA_Entries] (
     [SequenceNumber] int NULL,
     [OA_CostCentreID] int NULL,
     [MainEntryID] int NULL,
-    [InternalTurnOver] nvarchar(255) NULL,
-    [TransferWithinCostCentreGroup] nvarchar(255) NULL,
+    [InternalTurnOver] nvarchar(255) COLLATE NOCASE NULL,
+    [TransferWithinCostCentreGroup] nvarchar(255) COLLATE NOCASE NULL,
     [RelatedOA_EntriesID] int NULL,
     [OA_CurrenciesID] int NULL,
     [OA_CostUnitID] int NULL,
@@ -455,12 +456,12 @@ CREATE TABLE [OA_Entries] (
     [TransactionDate] datetime NULL,
     [Delay] bit NULL,
     [DocumentalConfirm] bit NULL,
-    [DocumentNumber] nvarchar(255) NULL,
+    [DocumentNumber] nvarchar(255) COLLATE NOCASE NULL,
     [Amount] numeric(38, 8) NULL,
     [OA_TransactionTypesID] int NULL,
     [Equivalent] numeric(38, 8) NULL,
     [Equivalent2] numeric(38, 8) NULL,
-    [WOB_RelatedDocNumber] nvarchar(255) NULL,
+    [WOB_RelatedDocNumber] nvarchar(255) COLLATE NOCASE NULL,
     [Quantity] numeric(38, 8) NULL,
     [Stock] numeric(38, 8) NULL,
     [StockRegisterRate] numeric(38, 8) NULL,
@@ -484,14 +485,14 @@ CREATE TABLE [OA_FIFOLIFO] (
 );
 CREATE TABLE [OA_FixedAssetsFormula] (
     [OA_FixedAssetsFormulaID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [E] nvarchar(255) NULL,
-    [G] nvarchar(255) NULL,
-    [S] nvarchar(255) NULL
+    [E] nvarchar(255) COLLATE NOCASE NULL,
+    [G] nvarchar(255) COLLATE NOCASE NULL,
+    [S] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_Gender] (
     [OA_GenderID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Code] int NULL,
-    [Name] nvarchar(50) NULL
+    [Name] nvarchar(50) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_InvoiceExpensesItems] (
     [OA_InvoiceExpensesItemsID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -504,18 +505,18 @@ CREATE TABLE [OA_ItemChangeOfResponsiblePerson] (
     [OA_DebitorCreditorIDNext] int NULL,
     [OA_DebitorCreditorIDPrevious] int NULL,
     [OA_CostCentreID] int NULL,
-    [Comment] nvarchar(500) NULL,
+    [Comment] nvarchar(500) COLLATE NOCASE NULL,
     [Transmetted] datetime NULL
 );
 CREATE TABLE [OA_ItemGroup] (
     [OA_ItemGroupID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [FieldBoolean] bit NULL,
     [FieldDouble] numeric(38, 8) NULL,
-    [Code] nvarchar(50) NULL,
+    [Code] nvarchar(50) COLLATE NOCASE NULL,
     [ParentID] int NULL,
     [Level] int NULL,
     [Leaf] bit NULL,
-    [Name] nvarchar(255) NULL
+    [Name] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_ItemLocations] (
     [OA_ItemLocationsID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -536,7 +537,7 @@ CREATE TABLE [OA_ItemRelations] (
     [OA_ItemsID] int NULL,
     [OA_StockUnitsID] int NULL,
     [Quantity] numeric(38, 8) NULL,
-    [Comment] nvarchar(255) NULL,
+    [Comment] nvarchar(255) COLLATE NOCASE NULL,
     [Amount] numeric(38, 8) NULL,
     [Price] numeric(38, 8) NULL
 );
@@ -555,7 +556,7 @@ CREATE TABLE [OA_ItemStockUnits] (
     [StockRegisterRate] numeric(38, 8) NULL,
     [Measure] numeric(38, 8) NULL,
     [RelatedUnitQuantity] numeric(38, 8) NULL,
-    [Unit] nvarchar(255) NULL
+    [Unit] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_Items] (
     [OA_ItemsID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -567,7 +568,7 @@ CREATE TABLE [OA_Items] (
     [OA_StockUnitsID_SaleUnit] int NULL,
     [CodeContainsWeight] bit NULL,
     [DateOfExpiration] datetime NULL,
-    [FieldCurrency] nvarchar(3) NULL,
+    [FieldCurrency] nvarchar(3) COLLATE NOCASE NULL,
     [FieldInt] int NULL,
     [CodeContainsQuantity] bit NULL,
     [DepreciationAccrueMethod2] int NULL,
@@ -589,57 +590,57 @@ CREATE TABLE [OA_Items] (
     [OA_StockUnitsID_ExciseUnit] int NULL,
     [HasDoubleRegisterUnit] bit NULL,
     [PriceIncreasePercentage] numeric(38,8) NULL,
-    [Code] nvarchar(50) NULL,
-    [Name] nvarchar(255) NULL,
+    [Code] nvarchar(50) COLLATE NOCASE NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
     [CloseDate] datetime NULL,
     [ItemType] int NULL,
-    [Comment] ntext NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
     [OA_StockUnitsID] int NULL,
     [OA_AccountsID] int NULL,
     [SalePrice] numeric(38, 8) NULL,
     [OA_ItemGroupID] int NULL,
     [OA_DebitorCreditorID] int NULL,
-    [TechnicalDatas] nvarchar(255) NULL,
-    [DepreciationAccrueMethod] nvarchar(255) NULL,
-    [InventoryNumber] nvarchar(255) NULL,
+    [TechnicalDatas] nvarchar(255) COLLATE NOCASE NULL,
+    [DepreciationAccrueMethod] nvarchar(255) COLLATE NOCASE NULL,
+    [InventoryNumber] nvarchar(255) COLLATE NOCASE NULL,
     [ProductionDate] datetime NULL,
     [IncomeDate] datetime NULL,
-    [DateFunctioningBegan] nvarchar(255) NULL,
+    [DateFunctioningBegan] nvarchar(255) COLLATE NOCASE NULL,
     [BalanceCost] numeric(38, 8) NULL,
     [Quantity] numeric(38, 8) NULL,
-    [LiquidationValue] nvarchar(255) NULL,
-    [ServiceLife] nvarchar(255) NULL,
-    [ProductionQuantityServiceLife] nvarchar(255) NULL,
-    [ProductionQuantityChargingPeriod] nvarchar(255) NULL,
-    [RemainedMonthsQuantityServiceLife] nvarchar(255) NULL,
+    [LiquidationValue] nvarchar(255) COLLATE NOCASE NULL,
+    [ServiceLife] nvarchar(255) COLLATE NOCASE NULL,
+    [ProductionQuantityServiceLife] nvarchar(255) COLLATE NOCASE NULL,
+    [ProductionQuantityChargingPeriod] nvarchar(255) COLLATE NOCASE NULL,
+    [RemainedMonthsQuantityServiceLife] nvarchar(255) COLLATE NOCASE NULL,
     [YearDepreciationCoefficient] numeric(38, 8) NULL,
     [ChargingMonthsQuantity] numeric(38, 8) NULL,
     [DepreciationCost] numeric(38, 8) NULL,
     [DepreciationAccrueAmount] numeric(38, 8) NULL,
     [TotalWearRevaluationAmount] numeric(38, 8) NULL,
-    [TotalWear] nvarchar(255) NULL,
+    [TotalWear] nvarchar(255) COLLATE NOCASE NULL,
     [BalanceCostRevaluationAmount] numeric(38, 8) NULL,
     [VAT] numeric(38, 8) NULL,
-    [ClosedByDesintegration] nvarchar(255) NULL,
-    [ClosedByIntegration] nvarchar(255) NULL,
+    [ClosedByDesintegration] nvarchar(255) COLLATE NOCASE NULL,
+    [ClosedByIntegration] nvarchar(255) COLLATE NOCASE NULL,
     [TotalWearOA_AccountsID] int NULL,
     [OA_EmployeeDepartmentID] int NULL,
-    [ManufacturerNumber] nvarchar(255) NULL,
-    [WrittenOff] nvarchar(255) NULL,
-    [TotalWearByPurchaseDocument] nvarchar(255) NULL,
+    [ManufacturerNumber] nvarchar(255) COLLATE NOCASE NULL,
+    [WrittenOff] nvarchar(255) COLLATE NOCASE NULL,
+    [TotalWearByPurchaseDocument] nvarchar(255) COLLATE NOCASE NULL,
     [Transmetted] bit NULL,
     [OA_CostCentreID] int NULL,
-    [NotValuable] nvarchar(255) NULL,
-    [TechnicalDatasTMP] nvarchar(255) NULL,
+    [NotValuable] nvarchar(255) COLLATE NOCASE NULL,
+    [TechnicalDatasTMP] nvarchar(255) COLLATE NOCASE NULL,
     [FieldBoolean] bit NULL,
     [ID] int NULL,
-    [Currency] nvarchar(255) NULL,
+    [Currency] nvarchar(255) COLLATE NOCASE NULL,
     [OA_SalePricesID] int NULL,
     [OA_SalePriceTypesID] int NULL,
     [Sale price] numeric(38, 8) NULL,
-    [InventaryNumber] nvarchar(255) NULL,
+    [InventaryNumber] nvarchar(255) COLLATE NOCASE NULL,
     [IsProductForRetailSale] bit NULL,
-    [Account] nvarchar(50) NULL
+    [Account] nvarchar(50) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_LegalIdentifiers] (
     [OA_LegalIdentifiersID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -650,25 +651,25 @@ CREATE TABLE [OA_LegalIdentifiers] (
 );
 CREATE TABLE [OA_Log] (
     [OA_LogID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Action] nvarchar(255) NULL,
-    [Comment] ntext NULL,
-    [ActionSource] nvarchar(255) NULL,
+    [Action] nvarchar(255) COLLATE NOCASE NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
+    [ActionSource] nvarchar(255) COLLATE NOCASE NULL,
     [RecordID] int NULL,
     [Date] datetime NULL,
-    [TableName] nvarchar(255) NULL,
+    [TableName] nvarchar(255) COLLATE NOCASE NULL,
     [OA_UsersID] int NULL
 );
 CREATE TABLE [OA_MacroDesable] (
     [OA_MacroDesableID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(255) NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
     [OA_DepartmentsID] int NULL,
     [OA_UsersID] int NULL
 );
 CREATE TABLE [OA_Macros] (
     [OA_MacrosID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Comment] ntext NULL,
-    [Name] nvarchar(255) NULL,
-    [MacroCode] ntext NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [MacroCode] ntext COLLATE NOCASE NULL,
     [ParentID] int NULL,
     [Level] int NULL,
     [Leaf] bit NULL,
@@ -683,7 +684,7 @@ CREATE TABLE [OA_ManagerialEntries] (
     [OA_CostDriverID] int NULL,
     [OA_CostUnitID] int NULL,
     [OA_CurrenciesID] int NULL,
-    [Comment] nvarchar(255) NULL,
+    [Comment] nvarchar(255) COLLATE NOCASE NULL,
     [OA_AccountsIDExpenseAccount] int NULL,
     [FreeSupply] bit NULL,
     [StockBalance] numeric(38, 8) NULL,
@@ -721,19 +722,19 @@ CREATE TABLE [OA_ManagerialEntries] (
     [ToOA_CostCentreID] int NULL,
     [DocumentDate] datetime NULL,
     [DueDate] datetime NULL,
-    [SupplierAddress] nvarchar(255) NULL,
-    [Receiver] nvarchar(255) NULL,
-    [ReceiverAddress] nvarchar(255) NULL,
+    [SupplierAddress] nvarchar(255) COLLATE NOCASE NULL,
+    [Receiver] nvarchar(255) COLLATE NOCASE NULL,
+    [ReceiverAddress] nvarchar(255) COLLATE NOCASE NULL,
     [Rate] numeric(38, 8) NULL,
     [IsRateFixed] bit NULL,
     [Amount] numeric(38, 8) NULL,
     [VAT] numeric(38, 8) NULL,
     [Excise] numeric(38, 8) NULL,
-    [RedistributableInvoiceExpense] nvarchar(255) NULL,
+    [RedistributableInvoiceExpense] nvarchar(255) COLLATE NOCASE NULL,
     [OA_TransactionTypesID] int NULL,
-    [DocumentComment] ntext NULL,
+    [DocumentComment] ntext COLLATE NOCASE NULL,
     [NumericDocumentNumber] int NULL,
-    [DocumentNumber] nvarchar(255) NULL,
+    [DocumentNumber] nvarchar(255) COLLATE NOCASE NULL,
     [SellerID] int NULL,
     [SupplierID] int NULL,
     [OA_CostCentreID] int NULL,
@@ -749,16 +750,16 @@ CREATE TABLE [OA_ManagerialEntries] (
     [OA_AccumulatedPensionExpenseAccountID] int NULL,
     [ReceiverAddressID] int NULL,
     [RS_Waybill_ID] int NULL,
-    [RS_Waybill_Number] nvarchar(255) NULL,
+    [RS_Waybill_Number] nvarchar(255) COLLATE NOCASE NULL,
     [RS_VAT_ID] int NULL,
-    [RS_VAT_Number] nvarchar(255) NULL,
+    [RS_VAT_Number] nvarchar(255) COLLATE NOCASE NULL,
     [RS_TaxDocument_ID] int NULL,
-    [RS_TaxDocument_Number] nvarchar(255) NULL,
+    [RS_TaxDocument_Number] nvarchar(255) COLLATE NOCASE NULL,
     [OwnerVATType] int NULL,
     [DebitorCreditorVATType] int NULL,
     [OA_ItemsID] int NULL,
     [OA_TransactionsID] int NULL,
-    [Supplier] nvarchar(255) NULL,
+    [Supplier] nvarchar(255) COLLATE NOCASE NULL,
     [OA_ParentAccountForBuyerID] int NULL,
     [OA_IncomeAccountForEqualizeID] int NULL,
     [OA_IncomeAccountForZeroVATID] int NULL,
@@ -769,7 +770,7 @@ CREATE TABLE [OA_ManagerialEntries] (
     [IsStartBalance] bit NULL,
     [TransactionDate] datetime NULL,
     [OrderDate] datetime NULL,
-    [OrderNumber] nvarchar(255) NULL,
+    [OrderNumber] nvarchar(255) COLLATE NOCASE NULL,
     [OA_ParentForBuyerAccountsID] int NULL,
     [OA_IncomesAccountForSupplyID] int NULL,
     [OA_NonOperatingProfitAccountID] int NULL,
@@ -783,25 +784,25 @@ CREATE TABLE [OA_ManagerialEntries] (
     [OA_SalePriceTypesID] int NULL,
     [OA_StockUnitsID] int NULL,
     [Price] numeric(38, 8) NULL,
-    [Item] nvarchar(255) NULL,
-    [Unit] nvarchar(255) NULL,
+    [Item] nvarchar(255) COLLATE NOCASE NULL,
+    [Unit] nvarchar(255) COLLATE NOCASE NULL,
     [ExciseRate] numeric(38, 8) NULL,
     [Quantity] numeric(38, 8) NULL,
     [VATRate] numeric(38, 8) NULL,
-    [ItemCode] nvarchar(255) NULL,
+    [ItemCode] nvarchar(255) COLLATE NOCASE NULL,
     [OA_EntriesID] int NULL,
-    [Name] nvarchar(255) NULL,
-    [Description] nvarchar(255) NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [Description] nvarchar(255) COLLATE NOCASE NULL,
     [SequenceNumber] int NULL
 );
 CREATE TABLE [OA_Manufacturers] (
     [OA_ManufacturersID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(255) NULL
+    [Name] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_ManufacturingAccounts] (
     [OA_ManufacturingAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(255) NULL,
-    [Description] nvarchar(255) NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [Description] nvarchar(255) COLLATE NOCASE NULL,
     [OA_AccountsID] int NULL
 );
 CREATE TABLE [OA_ManufacturingDesign] (
@@ -809,7 +810,7 @@ CREATE TABLE [OA_ManufacturingDesign] (
     [OA_ItemsID] int NULL,
     [OA_StockUnitsID] int NULL,
     [Quantity] numeric(38, 8) NULL,
-    [Comment] ntext NULL
+    [Comment] ntext COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_ManufacturingDesignBOM] (
     [OA_ManufacturingDesignBOMID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -824,14 +825,14 @@ CREATE TABLE [OA_ManufacturingExecutionOrder] (
     [NumericDocumentNumber] int NULL,
     [RedistributeTotalCost] numeric(38, 8) NULL,
     [Date] datetime NULL,
-    [Comment] ntext NULL
+    [Comment] ntext COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_ManufacturingPlanning] (
     [OA_ManufacturingPlanningID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_ItemsID] int NULL,
     [OA_StockUnitsID] int NULL,
     [Quantity] numeric(38,8) NULL,
-    [Comment] nvarchar(255) NULL,
+    [Comment] nvarchar(255) COLLATE NOCASE NULL,
     [OA_ManufacturingPlanningOrderID] int NULL,
     [QuantityInRegisterUnit] numeric(38,8) NULL,
     [StockRegisterRate] numeric(38,8) NULL,
@@ -869,53 +870,53 @@ CREATE TABLE [OA_ManufacturingPlanningOrder] (
     [OA_ManufacturingPlanningOrderID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Date] datetime NULL,
     [NumericDocumentNumber] int NULL,
-    [Comment] nvarchar(255) NULL,
+    [Comment] nvarchar(255) COLLATE NOCASE NULL,
     [OA_DebitorCreditorID] int NULL
 );
 CREATE TABLE [OA_MenuDesable] (
     [OA_MenuDesableID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [GUID] nvarchar(40) NULL,
+    [GUID] nvarchar(40) COLLATE NOCASE NULL,
     [OA_DepartmentsID] int NULL,
     [OA_UsersID] int NULL
 );
 CREATE TABLE [OA_OperPeriods] (
     [OA_OperPeriodsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [CanChangeOperationPeriod] nvarchar(255) NULL,
-    [ProgPeriodSQLStart] nvarchar(255) NULL,
-    [ProgPeriodSQLEnd] nvarchar(255) NULL,
+    [CanChangeOperationPeriod] nvarchar(255) COLLATE NOCASE NULL,
+    [ProgPeriodSQLStart] nvarchar(255) COLLATE NOCASE NULL,
+    [ProgPeriodSQLEnd] nvarchar(255) COLLATE NOCASE NULL,
     [OA_UsersID] int NULL,
     [OA_DepartmentsID] int NULL,
     [Type] int NULL,
     [DateFrom] datetime NULL,
     [DateTo] datetime NULL,
-    [Comment] ntext NULL
+    [Comment] ntext COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_OwnerAddresses] (
     [OA_OwnerAddressesID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_CountryID] int NULL,
     [OA_CityID] int NULL,
-    [Zip] nvarchar(50) NULL,
-    [Address] nvarchar(255) NULL
+    [Zip] nvarchar(50) COLLATE NOCASE NULL,
+    [Address] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_OwnerBankAccounts] (
     [OA_OwnerBankAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_CurrenciesID] int NULL,
     [OA_AccountsID] int NULL,
     [OA_BanksID] int NULL,
-    [Account] nvarchar(50) NULL,
+    [Account] nvarchar(50) COLLATE NOCASE NULL,
     [OA_ParametersID] int NULL
 );
 CREATE TABLE [OA_OwnerPhones] (
     [OA_OwnerPhonesID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Phone] nvarchar(255) NULL,
-    [Comment] ntext NULL,
+    [Phone] nvarchar(255) COLLATE NOCASE NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
     [OA_ParametersID] int NULL
 );
 CREATE TABLE [OA_POSTerminals] (
     [OA_POSTerminalsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_BanksID] int NULL,
     [OA_AccountsID] int NULL,
-    [Comment] nvarchar(255) NULL
+    [Comment] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_Parameters] (
     [OA_ParametersID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -925,17 +926,17 @@ CREATE TABLE [OA_Parameters] (
     [VATType] int NULL,
     [BuildNumber] int NULL,
     [OA_CityID] int NULL,
-    [OwnerZip] nvarchar(50) NULL,
+    [OwnerZip] nvarchar(50) COLLATE NOCASE NULL,
     [MakeActionLog] bit NULL,
     [SetTransactionCreateAndLastUpdateDateTime] bit NULL,
     [DatabaseType] int NULL,
     [DatabaseLanguage] int NULL,
     [OA_CountryID] int NULL,
-    [OwnerCode] nvarchar(255) NULL,
-    [OwnerName] nvarchar(255) NULL,
-    [OwnerAddress] nvarchar(255) NULL,
-    [OwnerFirstPerson] nvarchar(255) NULL,
-    [OwnerSecondPerson] nvarchar(255) NULL,
+    [OwnerCode] nvarchar(255) COLLATE NOCASE NULL,
+    [OwnerName] nvarchar(255) COLLATE NOCASE NULL,
+    [OwnerAddress] nvarchar(255) COLLATE NOCASE NULL,
+    [OwnerFirstPerson] nvarchar(255) COLLATE NOCASE NULL,
+    [OwnerSecondPerson] nvarchar(255) COLLATE NOCASE NULL,
     [RegisterCurrenciesID] int NULL,
     [RegisterCurrenciesID2] int NULL,
     [OA_CostCentreID] int NULL,
@@ -945,36 +946,36 @@ CREATE TABLE [OA_Parameters] (
     [Revision] int NULL,
     [CostCentreID] int NULL,
     [OA_UsersIDUpgrader] int NULL,
-    [Name] nvarchar(255) NULL,
-    [CostUnit] nvarchar(255) NULL,
-    [CostUnitCode] nvarchar(255) NULL
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [CostUnit] nvarchar(255) COLLATE NOCASE NULL,
+    [CostUnitCode] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_ProfitAndLossCategories] (
     [OA_ProfitAndLossCategoriesID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [FieldDouble] numeric(38, 8) NULL,
     [FieldBoolean] bit NULL,
     [OA_AccountsID] int NULL,
-    [Name] nvarchar(255) NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
     [ParentID] int NULL,
     [Leaf] bit NULL,
     [Level] int NULL
 );
 CREATE TABLE [OA_PurchaseMeans] (
     [OA_PurchaseMeansID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(255) NULL
+    [Name] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_PurchasePlan] (
     [OA_PurchasePlanID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(100) NULL,
+    [Name] nvarchar(100) COLLATE NOCASE NULL,
     [Close] bit NULL,
-    [Comment] nvarchar(255) NULL,
+    [Comment] nvarchar(255) COLLATE NOCASE NULL,
     [OA_PurchaseMeansID] int NULL,
     [OA_PurchaseTypesID] int NULL,
     [Year] int NULL
 );
 CREATE TABLE [OA_PurchaseTypes] (
     [OA_PurchaseTypesID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(255) NULL
+    [Name] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_Rates] (
     [OA_RatesID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -990,16 +991,16 @@ CREATE TABLE [OA_Rates] (
 CREATE TABLE [OA_SalaryAccounts] (
     [OA_SalaryAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [IsDefault] bit NULL,
-    [Name] nvarchar(255) NULL,
-    [Description] nvarchar(255) NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [Description] nvarchar(255) COLLATE NOCASE NULL,
     [OA_AccountsID] int NULL,
     [CreateSubAccounts] bit NULL
 );
 CREATE TABLE [OA_SalaryAccruedFields] (
     [OA_SalaryAccruedFieldsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [RepeatableField] nvarchar(255) NULL,
-    [Name] nvarchar(255) NULL,
-    [Declaration] ntext NULL
+    [RepeatableField] nvarchar(255) COLLATE NOCASE NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [Declaration] ntext COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_SalaryAccrueds] (
     [OA_SalaryAccruedsID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1020,7 +1021,7 @@ CREATE TABLE [OA_SalaryAccrueds] (
     [AO] numeric(38, 8) NULL,
     [OA_G] numeric(38, 8) NULL,
     [OA_H] numeric(38, 8) NULL,
-    [AP] nvarchar(255) NULL,
+    [AP] nvarchar(255) COLLATE NOCASE NULL,
     [AQ] numeric(38, 8) NULL,
     [OA_A] numeric(38, 8) NULL,
     [OA_B] datetime NULL,
@@ -1039,33 +1040,33 @@ CREATE TABLE [OA_SalaryAccrueds] (
     [AG] numeric(38, 8) NULL,
     [AH] numeric(38, 8) NULL,
     [J] numeric(38, 8) NULL,
-    [AA] nvarchar(255) NULL,
+    [AA] nvarchar(255) COLLATE NOCASE NULL,
     [OA_EmployeeID] int NULL,
     [Year] int NULL,
     [Month] int NULL,
-    [A] nvarchar(255) NULL,
-    [B] nvarchar(255) NULL,
-    [C] nvarchar(255) NULL,
-    [D] nvarchar(255) NULL,
-    [E] nvarchar(255) NULL,
-    [F] nvarchar(255) NULL,
-    [G] nvarchar(255) NULL,
-    [H] nvarchar(255) NULL,
-    [I] nvarchar(255) NULL,
-    [L] nvarchar(255) NULL,
-    [M] nvarchar(255) NULL,
-    [O] nvarchar(255) NULL,
-    [P] nvarchar(255) NULL,
-    [Q] nvarchar(255) NULL,
-    [R] nvarchar(255) NULL,
-    [S] nvarchar(255) NULL,
-    [T] nvarchar(255) NULL,
-    [U] nvarchar(255) NULL,
-    [V] nvarchar(255) NULL,
-    [W] nvarchar(255) NULL,
+    [A] nvarchar(255) COLLATE NOCASE NULL,
+    [B] nvarchar(255) COLLATE NOCASE NULL,
+    [C] nvarchar(255) COLLATE NOCASE NULL,
+    [D] nvarchar(255) COLLATE NOCASE NULL,
+    [E] nvarchar(255) COLLATE NOCASE NULL,
+    [F] nvarchar(255) COLLATE NOCASE NULL,
+    [G] nvarchar(255) COLLATE NOCASE NULL,
+    [H] nvarchar(255) COLLATE NOCASE NULL,
+    [I] nvarchar(255) COLLATE NOCASE NULL,
+    [L] nvarchar(255) COLLATE NOCASE NULL,
+    [M] nvarchar(255) COLLATE NOCASE NULL,
+    [O] nvarchar(255) COLLATE NOCASE NULL,
+    [P] nvarchar(255) COLLATE NOCASE NULL,
+    [Q] nvarchar(255) COLLATE NOCASE NULL,
+    [R] nvarchar(255) COLLATE NOCASE NULL,
+    [S] nvarchar(255) COLLATE NOCASE NULL,
+    [T] nvarchar(255) COLLATE NOCASE NULL,
+    [U] nvarchar(255) COLLATE NOCASE NULL,
+    [V] nvarchar(255) COLLATE NOCASE NULL,
+    [W] nvarchar(255) COLLATE NOCASE NULL,
     [X] int NULL,
     [Y] int NULL,
-    [Z] nvarchar(255) NULL
+    [Z] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_SalaryDepartmentAccounts] (
     [OA_SalaryDepartmentAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT
@@ -1082,17 +1083,17 @@ CREATE TABLE [OA_SalaryParameters] (
     [MissEmployerPensionFundAccruingEntries] bit NULL,
     [Year] int NULL,
     [Month] int NULL,
-    [MonthWorkingDays] nvarchar(255) NULL,
-    [ReportNumber] nvarchar(255) NULL,
-    [MonthWorkingDaysColumnInAccruedTable] nvarchar(255) NULL,
-    [WorkedDaysColumnInAccruedTable] nvarchar(255) NULL,
+    [MonthWorkingDays] nvarchar(255) COLLATE NOCASE NULL,
+    [ReportNumber] nvarchar(255) COLLATE NOCASE NULL,
+    [MonthWorkingDaysColumnInAccruedTable] nvarchar(255) COLLATE NOCASE NULL,
+    [WorkedDaysColumnInAccruedTable] nvarchar(255) COLLATE NOCASE NULL,
     [OA_EmployeeID] int NULL
 );
 CREATE TABLE [OA_SalaryResultFields] (
     [OA_SalaryResultFieldsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [PrintSequenceNumber] int NULL,
-    [Name] nvarchar(255) NULL,
-    [Declaration] ntext NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [Declaration] ntext COLLATE NOCASE NULL,
     [EnablePrint] bit NULL
 );
 CREATE TABLE [OA_SalaryResults] (
@@ -1146,18 +1147,18 @@ CREATE TABLE [OA_SalaryResults] (
     [Year] int NULL,
     [Month] int NULL,
     [OA_MacrosID] int NULL,
-    [ReportNumber] nvarchar(255) NULL
+    [ReportNumber] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_SalePriceFormulas] (
     [OA_SalePriceFormulasID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [SalePriceField] nvarchar(255) NULL,
-    [Formula] ntext NULL,
+    [SalePriceField] nvarchar(255) COLLATE NOCASE NULL,
+    [Formula] ntext COLLATE NOCASE NULL,
     [SequenceNumber] int NULL,
     [EnableFormula] bit NULL
 );
 CREATE TABLE [OA_SalePriceTypes] (
     [OA_SalePriceTypesID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Description] nvarchar(100) NULL,
+    [Description] nvarchar(100) COLLATE NOCASE NULL,
     [OA_CostCentreID] int NULL,
     [OA_DebitorCreditorGroupID] int NULL,
     [OA_DebitorCreditorID] int NULL,
@@ -1172,61 +1173,61 @@ CREATE TABLE [OA_SalePrices] (
 );
 CREATE TABLE [OA_SourceOfFinancing] (
     [OA_SourceOfFinancingID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(100) NULL
+    [Name] nvarchar(100) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_Status] (
     [OA_StatusID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(50) NULL
+    [Name] nvarchar(50) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_StockUnits] (
     [OA_StockUnitsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Unit] nvarchar(255) NULL,
-    [Comment] ntext NULL,
+    [Unit] nvarchar(255) COLLATE NOCASE NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
     [OA_ItemsID] int NULL
 );
 CREATE TABLE [OA_Styles] (
     [OA_StylesID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Style] ntext NULL,
-    [TableName] nvarchar(255) NULL,
-    [Description] nvarchar(255) NULL,
+    [Style] ntext COLLATE NOCASE NULL,
+    [TableName] nvarchar(255) COLLATE NOCASE NULL,
+    [Description] nvarchar(255) COLLATE NOCASE NULL,
     [IsDefaultStyle] bit NULL,
     [StyleType] int NULL
 );
 CREATE TABLE [OA_SystemOptions] (
     [OA_SystemOptionsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [ValueString] ntext NULL,
-    [SectionName] nvarchar(255) NULL,
+    [ValueString] ntext COLLATE NOCASE NULL,
+    [SectionName] nvarchar(255) COLLATE NOCASE NULL,
     [ParentID] int NULL,
-    [KeyName] nvarchar(255) NULL,
+    [KeyName] nvarchar(255) COLLATE NOCASE NULL,
     [ValueBinary] image NULL,
     [Level] int NULL
 );
 CREATE TABLE [OA_TablePermissions] (
     [OA_TablePermissionsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [TableName] nvarchar(255) NULL,
+    [TableName] nvarchar(255) COLLATE NOCASE NULL,
     [DenyRead] bit NULL,
     [DenyInsert] bit NULL,
     [DenyUpdate] bit NULL,
     [DenyDelete] bit NULL,
-    [XML_InsertCondition] ntext NULL,
-    [XML_UpdateCondition] ntext NULL,
-    [XML_DeleteCondition] ntext NULL,
+    [XML_InsertCondition] ntext COLLATE NOCASE NULL,
+    [XML_UpdateCondition] ntext COLLATE NOCASE NULL,
+    [XML_DeleteCondition] ntext COLLATE NOCASE NULL,
     [OA_UsersID] int NULL,
     [OA_DepartmentsID] int NULL
 );
 CREATE TABLE [OA_TaskMenu] (
     [OA_TaskMenuID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_StylesID] int NULL,
-    [ViewName] nvarchar(100) NULL,
+    [ViewName] nvarchar(100) COLLATE NOCASE NULL,
     [IsDefault] bit NULL,
     [Leaf] bit NULL,
     [ViewUpdateOA_MacrosID] int NULL,
     [ParentID] int NULL,
-    [MenuText] nvarchar(255) NULL,
-    [DLL] nvarchar(255) NULL,
-    [FormName] nvarchar(255) NULL,
+    [MenuText] nvarchar(255) COLLATE NOCASE NULL,
+    [DLL] nvarchar(255) COLLATE NOCASE NULL,
+    [FormName] nvarchar(255) COLLATE NOCASE NULL,
     [OA_MacrosID] int NULL,
-    [GUID] nvarchar(40) NULL,
+    [GUID] nvarchar(40) COLLATE NOCASE NULL,
     [SequenceNumber] int NULL,
     [Image] image NULL,
     [Level] int NULL
@@ -1240,16 +1241,16 @@ CREATE TABLE [OA_TransactionLinks] (
 CREATE TABLE [OA_TransactionTypes] (
     [OA_TransactionTypesID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [ContainsManagerialInformation] bit NULL,
-    [GUID] nvarchar(40) NULL,
-    [Name] nvarchar(255) NULL,
-    [Comment] ntext NULL,
+    [GUID] nvarchar(40) COLLATE NOCASE NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
     [Image] image NULL,
     [OA_TransactionsID] int NULL,
     [OA_ExpenseAccountForFreeSupplyID] int NULL
 );
 CREATE TABLE [OA_TransactionUpdateDisable] (
     [OA_TransactionUpdateDisableID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [GUID] nvarchar(40) NULL,
+    [GUID] nvarchar(40) COLLATE NOCASE NULL,
     [OA_DepartmentsID] int NULL,
     [OA_UsersID] int NULL
 );
@@ -1262,24 +1263,24 @@ CREATE TABLE [OA_Transactions] (
     [OA_IncomeAccountForUntaxedID] int NULL,
     [OA_IncomeAccountForFreeSupplyID] int NULL,
     [RS_TaxDocument_ID] int NULL,
-    [RS_TaxDocument_Number] nvarchar(50) NULL,
+    [RS_TaxDocument_Number] nvarchar(50) COLLATE NOCASE NULL,
     [OA_ManufacturingPlanningOrderID] int NULL,
     [OA_EntriesIDProduct] int NULL,
     [OA_NonOperatingProfitAccountID] int NULL,
     [OA_ProfitTaxPayableAccountID] int NULL,
     [ProfitTaxRate] numeric(38, 8) NULL,
     [OA_CorrespondentExpenseAccountID] int NULL,
-    [OrderNumber] nvarchar(50) NULL,
+    [OrderNumber] nvarchar(50) COLLATE NOCASE NULL,
     [DeliveryDate] datetime NULL,
-    [RegistrationCountryCode] nvarchar(2) NULL,
-    [CountryCode] nvarchar(2) NULL,
-    [City] nvarchar(50) NULL,
-    [ReportingValue] nvarchar(3) NULL,
+    [RegistrationCountryCode] nvarchar(2) COLLATE NOCASE NULL,
+    [CountryCode] nvarchar(2) COLLATE NOCASE NULL,
+    [City] nvarchar(50) COLLATE NOCASE NULL,
+    [ReportingValue] nvarchar(3) COLLATE NOCASE NULL,
     [OwnerVATType] int NULL,
     [DebitorCreditorVATType] int NULL,
-    [SupplierCode] nvarchar(50) NULL,
-    [Comment] nvarchar(300) NULL,
-    [DocumentComment] nvarchar(300) NULL,
+    [SupplierCode] nvarchar(50) COLLATE NOCASE NULL,
+    [Comment] nvarchar(300) COLLATE NOCASE NULL,
+    [DocumentComment] nvarchar(300) COLLATE NOCASE NULL,
     [TransactionDate] datetime NULL,
     [ExpenseSharingType] int NULL,
     [Memorial] int NULL,
@@ -1310,18 +1311,18 @@ CREATE TABLE [OA_Transactions] (
     [ReturnFromCustomerOperationsSupplierAddressID] int NULL,
     [ReturnFromCustomerOperationsReceiverAddressID] real NULL,
     [OA_EmployeeID] int NULL,
-    [AddvanceAccountNumber] nvarchar(50) NULL,
+    [AddvanceAccountNumber] nvarchar(50) COLLATE NOCASE NULL,
     [AddvanceAmount] numeric(38,8) NULL,
     [RecievedAmount] numeric(38,8) NULL,
     [OrderDate] datetime NULL,
     [DateFrom] datetime NULL,
     [DateTo] datetime NULL,
-    [Destination] nvarchar(255) NULL,
+    [Destination] nvarchar(255) COLLATE NOCASE NULL,
     [OA_TransactionTypesID] int NULL,
     [DocumentDate] datetime NULL,
     [IsStartBalance] bit NULL,
     [NumericDocumentNumber] int NULL,
-    [DocumentNumber] nvarchar(255) NULL,
+    [DocumentNumber] nvarchar(255) COLLATE NOCASE NULL,
     [OA_CostCentreID] int NULL,
     [ToOA_CostCentreID] int NULL,
     [Amount] numeric(38, 8) NULL,
@@ -1329,7 +1330,7 @@ CREATE TABLE [OA_Transactions] (
     [LastUpdateDate] datetime NULL,
     [OA_DepartmentsID] int NULL,
     [OA_UsersID] int NULL,
-    [Supplier] nvarchar(255) NULL,
+    [Supplier] nvarchar(255) COLLATE NOCASE NULL,
     [OA_ParentForBuyerAccountsID] int NULL,
     [OA_IncomesAccountForSupplyID] int NULL,
     [Rate] numeric(38, 8) NULL,
@@ -1345,41 +1346,41 @@ CREATE TABLE [OA_Transactions] (
     [Delay] bit NULL,
     [HasEntries] bit NULL,
     [PayerID] int NULL,
-    [Payer] nvarchar(255) NULL,
-    [PayerCode] nvarchar(255) NULL,
+    [Payer] nvarchar(255) COLLATE NOCASE NULL,
+    [PayerCode] nvarchar(255) COLLATE NOCASE NULL,
     [PayerBankID] int NULL,
-    [PayerBankCode] nvarchar(255) NULL,
-    [PayerBankName] nvarchar(255) NULL,
-    [PayerBankAccount] nvarchar(255) NULL,
-    [TaxPayerCode] nvarchar(255) NULL,
-    [TaxPayerName] nvarchar(255) NULL,
+    [PayerBankCode] nvarchar(255) COLLATE NOCASE NULL,
+    [PayerBankName] nvarchar(255) COLLATE NOCASE NULL,
+    [PayerBankAccount] nvarchar(255) COLLATE NOCASE NULL,
+    [TaxPayerCode] nvarchar(255) COLLATE NOCASE NULL,
+    [TaxPayerName] nvarchar(255) COLLATE NOCASE NULL,
     [ReceiverID] int NULL,
-    [Receiver] nvarchar(255) NULL,
-    [ReceiverCode] nvarchar(255) NULL,
+    [Receiver] nvarchar(255) COLLATE NOCASE NULL,
+    [ReceiverCode] nvarchar(255) COLLATE NOCASE NULL,
     [ReceiverBankID] int NULL,
-    [ReceiverBankCode] nvarchar(255) NULL,
-    [ReceiverBankName] nvarchar(255) NULL,
-    [ReceiverBankAccount] nvarchar(255) NULL,
-    [TreasuryCode] nvarchar(255) NULL,
-    [AdditionalInfo] nvarchar(255) NULL,
+    [ReceiverBankCode] nvarchar(255) COLLATE NOCASE NULL,
+    [ReceiverBankName] nvarchar(255) COLLATE NOCASE NULL,
+    [ReceiverBankAccount] nvarchar(255) COLLATE NOCASE NULL,
+    [TreasuryCode] nvarchar(255) COLLATE NOCASE NULL,
+    [AdditionalInfo] nvarchar(255) COLLATE NOCASE NULL,
     [BankAccountsID] int NULL,
     [ReceiverParentAccountsID] int NULL,
     [OA_CashflowCategoriesID] int NULL,
-    [PurposeCode] nvarchar(255) NULL,
+    [PurposeCode] nvarchar(255) COLLATE NOCASE NULL,
     [TransactionReceiverCashAccountInRegisterCurrencyID] int NULL,
     [TransactionReceiverCashAccountInOtherCurrencyID] int NULL,
-    [Document] nvarchar(255) NULL,
-    [DateAndPlace] nvarchar(255) NULL,
+    [Document] nvarchar(255) COLLATE NOCASE NULL,
+    [DateAndPlace] nvarchar(255) COLLATE NOCASE NULL,
     [RS_VAT_ID] int NULL,
     [RS_Waybill_ID] int NULL,
     [BuyerID] int NULL,
-    [ReceiverAddress] nvarchar(255) NULL,
-    [SupplierAddress] nvarchar(255) NULL,
-    [RS_Waybill_Number] nvarchar(255) NULL,
-    [RS_VAT_Number] nvarchar(255) NULL,
+    [ReceiverAddress] nvarchar(255) COLLATE NOCASE NULL,
+    [SupplierAddress] nvarchar(255) COLLATE NOCASE NULL,
+    [RS_Waybill_Number] nvarchar(255) COLLATE NOCASE NULL,
+    [RS_VAT_Number] nvarchar(255) COLLATE NOCASE NULL,
     [SellerID] int NULL,
     [SupplierID] int NULL,
-    [RedistributableInvoiceExpense] nvarchar(255) NULL,
+    [RedistributableInvoiceExpense] nvarchar(255) COLLATE NOCASE NULL,
     [OA_ParentAccountForSellerID] int NULL,
     [OA_IncomeTaxAccountID] int NULL,
     [OA_IncomeTaxExpenseAccountID] int NULL,
@@ -1390,28 +1391,28 @@ CREATE TABLE [OA_Transactions] (
     [OA_ManufacturingExecutionOrderID] int NULL,
     [Quantity] numeric(38, 8) NULL,
     [SupplierBankID] int NULL,
-    [SupplierBankCode] nvarchar(255) NULL,
-    [SupplierBankName] nvarchar(255) NULL,
-    [SupplierBankAccount] nvarchar(255) NULL,
-    [ReceiverName] nvarchar(255) NULL,
-    [Name] nvarchar(255) NULL,
+    [SupplierBankCode] nvarchar(255) COLLATE NOCASE NULL,
+    [SupplierBankName] nvarchar(255) COLLATE NOCASE NULL,
+    [SupplierBankAccount] nvarchar(255) COLLATE NOCASE NULL,
+    [ReceiverName] nvarchar(255) COLLATE NOCASE NULL,
+    [Name] nvarchar(255) COLLATE NOCASE NULL,
     [Number] int NULL,
     [OA_DebitorCreditorID] int NULL,
-    [Code] nvarchar(50) NULL,
-    [PayerAddress] nvarchar(255) NULL,
-    [Currency] nvarchar(255) NULL,
-    [ReceiverBankSWIFT] nvarchar(255) NULL,
-    [IntermediateBankName] nvarchar(255) NULL,
-    [IntermediateBankSWIFT] nvarchar(255) NULL,
+    [Code] nvarchar(50) COLLATE NOCASE NULL,
+    [PayerAddress] nvarchar(255) COLLATE NOCASE NULL,
+    [Currency] nvarchar(255) COLLATE NOCASE NULL,
+    [ReceiverBankSWIFT] nvarchar(255) COLLATE NOCASE NULL,
+    [IntermediateBankName] nvarchar(255) COLLATE NOCASE NULL,
+    [IntermediateBankSWIFT] nvarchar(255) COLLATE NOCASE NULL,
     [IntermediateBankServiceType] int NULL,
-    [DebitAmountAccount] nvarchar(255) NULL,
-    [DebitTransfersAccount] nvarchar(255) NULL,
-    [CompanyManager] nvarchar(255) NULL,
-    [ChiefAccountant] nvarchar(255) NULL,
-    [ReceiverAccount] nvarchar(255) NULL,
-    [IntermediateBankAddress] nvarchar(255) NULL,
-    [AnalyticalAccountingCode] nvarchar(255) NULL,
-    [GUID] nvarchar(40) NULL,
+    [DebitAmountAccount] nvarchar(255) COLLATE NOCASE NULL,
+    [DebitTransfersAccount] nvarchar(255) COLLATE NOCASE NULL,
+    [CompanyManager] nvarchar(255) COLLATE NOCASE NULL,
+    [ChiefAccountant] nvarchar(255) COLLATE NOCASE NULL,
+    [ReceiverAccount] nvarchar(255) COLLATE NOCASE NULL,
+    [IntermediateBankAddress] nvarchar(255) COLLATE NOCASE NULL,
+    [AnalyticalAccountingCode] nvarchar(255) COLLATE NOCASE NULL,
+    [GUID] nvarchar(40) COLLATE NOCASE NULL,
     [Equivalent] numeric(38, 8) NULL,
     [Equivalent2] numeric(38, 8) NULL,
     [Stock] numeric(38, 8) NULL,
@@ -1430,22 +1431,22 @@ CREATE TABLE [OA_TreeBranchesIdentity] (
 CREATE TABLE [OA_TrialBalanceAccounts] (
     [OA_TrialBalanceAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [SequenceNumber] int NULL,
-    [Comment1] ntext NULL,
+    [Comment1] ntext COLLATE NOCASE NULL,
     [OA_AccountsID] int NULL,
-    [Comment2] ntext NULL,
+    [Comment2] ntext COLLATE NOCASE NULL,
     [Type] int NULL
 );
 CREATE TABLE [OA_TrialBalanceAccountsRelations] (
     [OA_TrialBalanceAccountsRelationsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [MainAccountID] int NULL,
     [CorrAccountID] int NULL,
-    [DebitCredit] nvarchar(255) NULL
+    [DebitCredit] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_TrialBalanceCategories] (
     [OA_TrialBalanceCategoriesID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [AccountsID1] int NULL,
     [AccountsID2] int NULL,
-    [Note] ntext NULL
+    [Note] ntext COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_Users] (
     [OA_UsersID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1454,24 +1455,24 @@ CREATE TABLE [OA_Users] (
     [Answer] image NULL,
     [NeedsChange] bit NULL,
     [OA_DepartmentsID] int NULL,
-    [UserName] nvarchar(255) NULL,
+    [UserName] nvarchar(255) COLLATE NOCASE NULL,
     [Disable] bit NULL,
-    [Comment] ntext NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
     [Password] image NULL
 );
 CREATE TABLE [OA_Vehicles] (
     [OA_VehiclesID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Number] int NULL,
-    [Mark] nvarchar(255) NULL,
-    [Trailer] nvarchar(255) NULL,
-    [Comment] ntext NULL
+    [Mark] nvarchar(255) COLLATE NOCASE NULL,
+    [Trailer] nvarchar(255) COLLATE NOCASE NULL,
+    [Comment] ntext COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_ViewFields] (
     [OA_ViewFieldsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [IsUserField] bit NULL,
-    [Field] nvarchar(255) NULL,
-    [Description] nvarchar(255) NULL,
-    [GUID] nvarchar(40) NULL,
+    [Field] nvarchar(255) COLLATE NOCASE NULL,
+    [Description] nvarchar(255) COLLATE NOCASE NULL,
+    [GUID] nvarchar(40) COLLATE NOCASE NULL,
     [ID] int NULL,
     [IsAutoIncrement] bit NULL,
     [OA_ViewsID] int NULL,
@@ -1480,15 +1481,15 @@ CREATE TABLE [OA_ViewFields] (
     [Level] int NULL,
     [Hide] bit NULL,
     [FieldUpdateType] int NULL,
-    [Caption] nvarchar(255) NULL,
-    [ViewName] nvarchar(255) NULL,
+    [Caption] nvarchar(255) COLLATE NOCASE NULL,
+    [ViewName] nvarchar(255) COLLATE NOCASE NULL,
     [IsAttachedDocument] bit NULL,
     [IsCustom] bit NULL,
     [IsPicture] bit NULL,
-    [RelatedField] nvarchar(255) NULL,
-    [RelatedTable] nvarchar(255) NULL,
-    [RelatedView] nvarchar(255) NULL,
-    [RelationCriteria] nvarchar(255) NULL,
+    [RelatedField] nvarchar(255) COLLATE NOCASE NULL,
+    [RelatedTable] nvarchar(255) COLLATE NOCASE NULL,
+    [RelatedView] nvarchar(255) COLLATE NOCASE NULL,
+    [RelationCriteria] nvarchar(255) COLLATE NOCASE NULL,
     [ShowCheckBox] bit NULL,
     [FieldWithImage] bit NULL
 );
@@ -1498,30 +1499,30 @@ CREATE TABLE [OA_ViewPermissions] (
     [DenyInsert] bit NULL,
     [DenyUpdate] bit NULL,
     [DenyDelete] bit NULL,
-    [XML_InsertCondition] ntext NULL,
-    [XML_UpdateCondition] ntext NULL,
-    [XML_DeleteCondition] ntext NULL,
-    [ViewName] nvarchar(255) NULL,
-    [XML_WHERE] ntext NULL,
+    [XML_InsertCondition] ntext COLLATE NOCASE NULL,
+    [XML_UpdateCondition] ntext COLLATE NOCASE NULL,
+    [XML_DeleteCondition] ntext COLLATE NOCASE NULL,
+    [ViewName] nvarchar(255) COLLATE NOCASE NULL,
+    [XML_WHERE] ntext COLLATE NOCASE NULL,
     [OA_DepartmentsID] int NULL,
     [OA_UsersID] int NULL
 );
 CREATE TABLE [OA_ViewRelated] (
     [OA_ViewRelatedID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_ViewsID] int NULL,
-    [GUID] nvarchar(40) NULL,
-    [RelatedField] nvarchar(255) NULL,
-    [RelatedView] nvarchar(255) NULL
+    [GUID] nvarchar(40) COLLATE NOCASE NULL,
+    [RelatedField] nvarchar(255) COLLATE NOCASE NULL,
+    [RelatedView] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_Views] (
     [OA_ViewsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [IsDefault] bit NULL,
-    [ViewDeclaration] ntext NULL,
-    [Description] nvarchar(255) NULL,
-    [ViewName] nvarchar(255) NULL,
-    [DLL] nvarchar(255) NULL,
-    [TableName] nvarchar(255) NULL,
-    [Filter] ntext NULL,
+    [ViewDeclaration] ntext COLLATE NOCASE NULL,
+    [Description] nvarchar(255) COLLATE NOCASE NULL,
+    [ViewName] nvarchar(255) COLLATE NOCASE NULL,
+    [DLL] nvarchar(255) COLLATE NOCASE NULL,
+    [TableName] nvarchar(255) COLLATE NOCASE NULL,
+    [Filter] ntext COLLATE NOCASE NULL,
     [AllowManualChange] bit NULL,
     [ParentID] int NULL
 );
