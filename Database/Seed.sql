@@ -5,8 +5,8 @@ INSERT INTO [OA_Departments] ([OA_DepartmentsID],[ParentID],[Level],[Leaf],[Sequ
 INSERT INTO [OA_Users] ([OA_UsersID],[UserName],[Password],[OA_DepartmentsID],[Disable],[NeedsChange],[ShowUser]) VALUES (1,'sa',X'05A1B2C3D4E500F6',1,0,0,1);
 -- OA_CurrenciesID 1 is the register currency GEL (CreateDB_FromWOB.12.cs: Fill_CRT keeps "1" for GEL).
 INSERT INTO [OA_Currencies] ([OA_CurrenciesID],[Currency],[Name]) VALUES (1,'GEL',CASE @DatabaseLanguage WHEN 0 THEN 'ლარი' WHEN 2 THEN 'Лари' ELSE 'Lari' END);
-INSERT INTO [OA_CostCentre] ([OA_CostCentreID],[ParentID],[SequenceNumber],[Name]) VALUES (1,0,0,CASE @DatabaseLanguage WHEN 0 THEN 'ცენტრალური ოფისი' WHEN 2 THEN 'Центральный офис' ELSE 'Head office' END);
-INSERT INTO [OA_CostUnit] ([OA_CostUnitID],[ParentID],[Code],[Name]) VALUES (1,0,'1',CASE @DatabaseLanguage WHEN 0 THEN 'ძირითადი' WHEN 2 THEN 'Основной' ELSE 'Main' END);
+INSERT INTO [OA_CostCentre] ([OA_CostCentreID],[ParentID],[Level],[Leaf],[SequenceNumber],[Name]) VALUES (1,0,0,1,0,CASE @DatabaseLanguage WHEN 0 THEN 'ცენტრალური ოფისი' WHEN 2 THEN 'Центральный офис' ELSE 'Head office' END);
+INSERT INTO [OA_CostUnit] ([OA_CostUnitID],[ParentID],[Level],[Leaf],[Code],[Name]) VALUES (1,0,0,1,'1',CASE @DatabaseLanguage WHEN 0 THEN 'ძირითადი' WHEN 2 THEN 'Основной' ELSE 'Main' END);
 -- the version equals DataBase.SystemVersion (7.0.0.10173), so no upgrade runs on a new database
 INSERT INTO [OA_Parameters] ([OA_ParametersID],[OwnerCode],[OwnerName],[MakeActionLog],[SetTransactionCreateAndLastUpdateDateTime],[RegisterCurrenciesID],[RegisterCurrenciesID2],[OA_CostCentreID],[OA_CostUnitID],[ComboButtonListItemsCount],[ComboButtonListEnableItemCodeContecstSearch],[DatabaseType],[DatabaseLanguage],[Major],[Minor],[Revision],[BuildNumber])
   VALUES (1,'','',1,1,1,NULL,1,1,10,0,@DatabaseType,@DatabaseLanguage,7,0,0,10173);

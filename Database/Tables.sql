@@ -170,7 +170,8 @@ CREATE TABLE [OA_CashflowCategories] (
     [Abridgment] nvarchar(255) COLLATE NOCASE NULL,
     [AlternativeComment] nvarchar(255) COLLATE NOCASE NULL,
     [ParentID] int NULL,
-    [Leaf] bit NULL
+    [Leaf] bit NULL,
+    [Level] int NULL
 );
 CREATE TABLE [OA_CashflowCategoriesMatchingInBankStatement] (
     [OA_CashflowCategoriesMatchingInBankStatementID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -203,7 +204,9 @@ CREATE TABLE [OA_CostCentre] (
     [Address] nvarchar(255) COLLATE NOCASE NULL,
     [Comment] ntext COLLATE NOCASE NULL,
     [ParentID] int NULL,
-    [OA_CostCentreGroupID] int NULL
+    [OA_CostCentreGroupID] int NULL,
+    [Level] int NULL,
+    [Leaf] bit NULL
 );
 CREATE TABLE [OA_CostCentreGroup] (
     [OA_CostCentreGroupID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -242,7 +245,9 @@ CREATE TABLE [OA_CostUnit] (
     [Name] nvarchar(255) COLLATE NOCASE NULL,
     [Comment] ntext COLLATE NOCASE NULL,
     [ParentID] int NULL,
-    [OA_TransactionsID] int NULL
+    [OA_TransactionsID] int NULL,
+    [Level] int NULL,
+    [Leaf] bit NULL
 );
 CREATE TABLE [OA_Country] (
     [OA_CountryID] INTEGER PRIMARY KEY AUTOINCREMENT,
