@@ -244,7 +244,7 @@ namespace OA_BusinessObject
         }
 
         //------------
-        private string SafeIDList(object IDs)
+        private string SafeIDList(string IDs)
         {
             string Value = MyORIS_Tools.GetStringValue(IDs);
 

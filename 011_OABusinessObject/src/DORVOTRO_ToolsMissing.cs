@@ -7,7 +7,7 @@ using GalmeBex;
 namespace OA_BusinessObject
 {
     // Forms of GalmeBex.DORVOTRO_Tools members that the business objects call and GalmeBex does not
-    // have yet (SQL Server and combined forms of GetProgenyParents, SQLDateTime of a nullable date),
+    // have yet (the SQL Server form of GetProgenyParents, SQLDateTime of a nullable date),
     // written after their SQL Server Compact twins; an instance member of the same form in GalmeBex
     // takes precedence over these.
     public static class DORVOTRO_ToolsMissing
@@ -22,18 +22,6 @@ namespace OA_BusinessObject
                 {
                     Tools.GetProgenyParents(ref CombineParenIDs, TableName, ID_FieldName, ReTable6ReadSelect.Rows[i][ID_FieldName].ToString(), DBConnection, oTrans, CommandTimeout);
                 }
-            }
-        }
-
-        public static void GetProgenyParents(this DORVOTRO_Tools Tools, ref string CombineParenIDs, string TableName, string ID_FieldName, string ID_Value, SqlCeConnection DBCeConnection, SqlCeTransaction oCeTrans, SqlConnection DBConnection, SqlTransaction oTrans, int CommandTimeout)
-        {
-            if (DBCeConnection != null && DBCeConnection.State == ConnectionState.Open)
-            {
-                Tools.GetProgenyParents(ref CombineParenIDs, TableName, ID_FieldName, ID_Value, DBCeConnection, oCeTrans, CommandTimeout);
-            }
-            if (DBConnection != null && DBConnection.State == ConnectionState.Open)
-            {
-                Tools.GetProgenyParents(ref CombineParenIDs, TableName, ID_FieldName, ID_Value, DBConnection, oTrans, CommandTimeout);
             }
         }
 
