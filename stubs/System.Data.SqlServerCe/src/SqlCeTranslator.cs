@@ -28,7 +28,7 @@ namespace System.Data.SqlServerCe
             R(@"\bLEN\s*\(", "LENGTH("),
             R(@"\b(LEFT|RIGHT)\s*\(", "CE_$1("),
             R(@"\b(DATEADD|DATEDIFF|DATEPART|DATENAME)\s*\(\s*\[?(\w+)\]?\s*,", "$1('$2',"),
-            R(@"\bCONVERT\s*\(\s*\[?(\w+)\]?\s*(\([^)]*\))?\s*,", "CE_CONVERT('$1',"),
+            R(@"\bCONVERT\s*\(\s*\[?(\w+)\]?\s*(\([^)]*\))?\s*,", "CE_CONVERT('$1$2',"),
             R(@"\(\s*max\s*\)", ""),
             R(@"\b(NON)?CLUSTERED\b", ""),
             R(@"\bON\s+\[PRIMARY\]", ""),
@@ -196,7 +196,7 @@ namespace System.Data.SqlServerCe
         }
 
         static readonly Regex InsertValues = new Regex(@"^(\s*INSERT\s+INTO\s+(?:\[[^\]]+\]|\w+))\s*\(([^)]*)\)\s*VALUES\s*\((.*)\)\s*$", I | RegexOptions.Singleline);
-        static readonly Regex TextCall = new Regex(@"(\b(CE_LEFT|CE_RIGHT|SUBSTRING|SUBSTR|UPPER|LOWER|LTRIM|RTRIM|REPLACE)|\bCAST\s*\(.*\bAS\s+(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b[^()]*|\bCE_CONVERT\s*\(\s*'(N?VARCHAR|N?CHAR|NTEXT)'.*)$", I | RegexOptions.Singleline);
+        static readonly Regex TextCall = new Regex(@"(\b(CE_LEFT|CE_RIGHT|SUBSTRING|SUBSTR|UPPER|LOWER|LTRIM|RTRIM|REPLACE)|\bCAST\s*\(.*\bAS\s+(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b[^()]*|\bCE_CONVERT\s*\(\s*'(N?VARCHAR|N?CHAR|NTEXT)\b.*)$", I | RegexOptions.Singleline);
 
         // INSERT ... (a, b) VALUES (DEFAULT, x): SQLite has no DEFAULT value keyword, so such columns are left out
         static string TranslateInsertDefaults(string s)
@@ -539,6 +539,24 @@ INSERT INTO temp.INFORMATION_SCHEMA_REFERENTIAL_CONSTRAINTS (CONSTRAINT_NAME, CO
             }
         }
 
+        // text of a value; a date by style 101/103/104/108/112, else as stored (yyyy-MM-dd HH:mm:ss, as style 120)
+        static string ToText(object v, object style)
+        {
+            if (style != null && v is string && Regex.IsMatch((string)v, @"^\d{4}-\d\d-\d\d"))
+            {
+                DateTime d = (DateTime)SqlCeDataReader.Convert(v, typeof(DateTime));
+                switch (Convert.ToInt32(style, CultureInfo.InvariantCulture))
+                {
+                    case 103: return d.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
+                    case 104: return d.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
+                    case 101: return d.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+                    case 112: return d.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
+                    case 108: return d.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
+                }
+            }
+            return v is double ? ((double)v).ToString(CultureInfo.InvariantCulture) : Convert.ToString(v, CultureInfo.InvariantCulture);
+        }
+
         // CONVERT(type, value[, style]): to the storage form of the target type; dates to text by style 103/104/112/120 or ISO
         static object ConvertTo(string type, object v, object style)
         {
@@ -546,19 +564,10 @@ INSERT INTO temp.INFORMATION_SCHEMA_REFERENTIAL_CONSTRAINTS (CONSTRAINT_NAME, CO
             Type t = SqlCeDataReader.MapDeclaredType(type) ?? typeof(string);
             if (t == typeof(string))
             {
-                if (style != null && v is string && Regex.IsMatch((string)v, @"^\d{4}-\d\d-\d\d"))
-                {
-                    DateTime d = (DateTime)SqlCeDataReader.Convert(v, typeof(DateTime));
-                    switch (Convert.ToInt32(style, CultureInfo.InvariantCulture))
-                    {
-                        case 103: return d.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
-                        case 104: return d.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
-                        case 101: return d.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
-                        case 112: return d.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
-                        case 108: return d.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
-                    }
-                }
-                return v is double ? ((double)v).ToString(CultureInfo.InvariantCulture) : Convert.ToString(v, CultureInfo.InvariantCulture);
+                // nvarchar(n) keeps the first n characters
+                Match size = Regex.Match(type, @"\(\s*(\d+)");
+                string text = ToText(v, style);
+                return size.Success && text.Length > int.Parse(size.Groups[1].Value) ? text.Substring(0, int.Parse(size.Groups[1].Value)) : text;
             }
             if (t == typeof(DateTime))
             {
