@@ -44,7 +44,7 @@ namespace System.Data.SqlServerCe
                 throw new InvalidOperationException(method + " requires an open and available Connection. The connection's current state is Closed.");
             var c = connection.Inner.CreateCommand();
             c.CommandText = CommandType == CommandType.TableDirect ? "SELECT * FROM [" + commandText + "]" : SqlCeTranslator.Translate(commandText, connection.CaseSensitive);
-            c.Transaction = connection.CurrentTransaction == null ? null : connection.CurrentTransaction.Inner;
+            c.Transaction = connection.SqliteTransaction;
             foreach (SqlCeParameter p in parameters)
             {
                 string name = p.ParameterName.Length > 0 && "@$:".IndexOf(p.ParameterName[0]) >= 0 ? p.ParameterName : "@" + p.ParameterName;

@@ -75,7 +75,7 @@ namespace System.Data.SqlServerCe
         public override void Close()
         {
             if (Inner == null) return;
-            if (CurrentTransaction != null) { try { CurrentTransaction.Rollback(); } catch { } }
+            while (CurrentTransaction != null) { try { CurrentTransaction.Rollback(); } catch { CurrentTransaction = null; } }
             Inner.Dispose();
             Inner = null;
         }
@@ -94,13 +94,29 @@ namespace System.Data.SqlServerCe
         public new SqlCeTransaction BeginTransaction() { return BeginTransaction(IsolationLevel.ReadCommitted); }
         public new SqlCeTransaction BeginTransaction(IsolationLevel isolationLevel) { return (SqlCeTransaction)BeginDbTransaction(isolationLevel); }
 
+        // A transaction begun inside another is nested (a SQLite savepoint), as SQL CE nests them.
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
             if (Inner == null) throw new InvalidOperationException("The connection is not open.");
-            if (CurrentTransaction != null) throw new InvalidOperationException("SqlCeConnection does not support parallel transactions.");
-            try { CurrentTransaction = new SqlCeTransaction(this, Inner.BeginTransaction(), isolationLevel); }
+            try
+            {
+                CurrentTransaction = CurrentTransaction == null
+                    ? new SqlCeTransaction(this, Inner.BeginTransaction(), null, isolationLevel)
+                    : new SqlCeTransaction(this, null, CurrentTransaction, isolationLevel);
+            }
             catch (SqliteException e) { throw SqlCeException.From(e); }
             return CurrentTransaction;
+        }
+
+        // the SQLite transaction the connection's commands run in
+        internal SqliteTransaction SqliteTransaction
+        {
+            get
+            {
+                SqlCeTransaction t = CurrentTransaction;
+                while (t != null && t.Parent != null) t = t.Parent;
+                return t == null ? null : t.Inner;
+            }
         }
 
         public new SqlCeCommand CreateCommand() { return new SqlCeCommand("", this); }
@@ -123,40 +139,60 @@ namespace System.Data.SqlServerCe
         readonly SqlCeConnection connection;
         readonly IsolationLevel isolationLevel;
         internal SqliteTransaction Inner;
+        internal readonly SqlCeTransaction Parent;
+        readonly string savepoint;
+        bool completed;
 
-        internal SqlCeTransaction(SqlCeConnection connection, SqliteTransaction inner, IsolationLevel isolationLevel)
+        internal SqlCeTransaction(SqlCeConnection connection, SqliteTransaction inner, SqlCeTransaction parent, IsolationLevel isolationLevel)
         {
-            this.connection = connection; Inner = inner; this.isolationLevel = isolationLevel;
+            this.connection = connection; Inner = inner; Parent = parent; this.isolationLevel = isolationLevel;
+            if (parent != null)
+            {
+                savepoint = "ce" + Guid.NewGuid().ToString("N");
+                Run("SAVEPOINT " + savepoint);
+            }
         }
 
-        public new SqlCeConnection Connection { get { return Inner == null ? null : connection; } }
+        public new SqlCeConnection Connection { get { return completed ? null : connection; } }
         protected override DbConnection DbConnection { get { return Connection; } }
         public override IsolationLevel IsolationLevel { get { return isolationLevel; } }
 
-        public override void Commit()
+        void Run(string sql)
         {
-            if (Inner == null) throw new InvalidOperationException("This SqlCeTransaction has completed; it is no longer usable.");
-            try { Inner.Commit(); } catch (SqliteException e) { throw SqlCeException.From(e); }
-            finally { End(); }
+            using (var cmd = connection.Inner.CreateCommand())
+            {
+                cmd.Transaction = connection.SqliteTransaction;
+                cmd.CommandText = sql;
+                cmd.ExecuteNonQuery();
+            }
         }
 
-        public override void Rollback()
-        {
-            if (Inner == null) throw new InvalidOperationException("This SqlCeTransaction has completed; it is no longer usable.");
-            try { Inner.Rollback(); } catch (SqliteException e) { throw SqlCeException.From(e); }
-            finally { End(); }
-        }
+        public override void Commit() { End(true); }
+        public override void Rollback() { End(false); }
 
-        void End()
+        void End(bool commit)
         {
-            Inner.Dispose();
-            Inner = null;
-            if (connection.CurrentTransaction == this) connection.CurrentTransaction = null;
+            if (completed || connection.Inner == null) throw new InvalidOperationException("This SqlCeTransaction has completed; it is no longer usable.");
+            try
+            {
+                if (Parent != null) Run(commit ? "RELEASE " + savepoint : "ROLLBACK TO " + savepoint + "; RELEASE " + savepoint);
+                else if (commit) Inner.Commit();
+                else Inner.Rollback();
+            }
+            catch (SqliteException e) { throw SqlCeException.From(e, connection); }
+            finally
+            {
+                completed = true;
+                if (Inner != null) { Inner.Dispose(); Inner = null; }
+                // ending a transaction ends those begun inside it
+                for (SqlCeTransaction t = connection.CurrentTransaction; t != null && t != Parent; t = t.Parent) t.completed = true;
+                connection.CurrentTransaction = Parent != null && !Parent.completed ? Parent : null;
+            }
         }
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && Inner != null) { try { Rollback(); } catch { } }
+            if (disposing && !completed && connection.Inner != null) { try { Rollback(); } catch { } }
             base.Dispose(disposing);
         }
     }
