@@ -43,7 +43,7 @@ namespace System.Data.SqlServerCe
             if (connection == null || connection.Inner == null || connection.State != ConnectionState.Open)
                 throw new InvalidOperationException(method + " requires an open and available Connection. The connection's current state is Closed.");
             var c = connection.Inner.CreateCommand();
-            c.CommandText = CommandType == CommandType.TableDirect ? "SELECT * FROM [" + commandText + "]" : SqlCeTranslator.Translate(commandText, connection.CaseSensitive);
+            c.CommandText = SqlCeTranslator.Translate(commandText, connection.CaseSensitive);
             c.Transaction = connection.SqliteTransaction;
             foreach (SqlCeParameter p in parameters)
             {
@@ -112,8 +112,6 @@ namespace System.Data.SqlServerCe
         public SqlCeParameter() { }
         public SqlCeParameter(string parameterName, object value) { ParameterName = parameterName; Value = value; }
         public SqlCeParameter(string parameterName, SqlDbType dbType) { ParameterName = parameterName; SqlDbType = dbType; }
-        public SqlCeParameter(string parameterName, SqlDbType dbType, int size) : this(parameterName, dbType) { Size = size; }
-        public SqlCeParameter(string parameterName, SqlDbType dbType, int size, string sourceColumn) : this(parameterName, dbType, size) { SourceColumn = sourceColumn; }
 
         public override string ParameterName { get { return name; } set { name = value ?? ""; } }
         public override object Value { get; set; }
@@ -182,8 +180,6 @@ namespace System.Data.SqlServerCe
         public SqlCeParameter Add(SqlCeParameter value) { items.Add(value); return value; }
         public SqlCeParameter Add(string parameterName, object value) { return Add(new SqlCeParameter(parameterName, value)); }
         public SqlCeParameter Add(string parameterName, SqlDbType type) { return Add(new SqlCeParameter(parameterName, type)); }
-        public SqlCeParameter Add(string parameterName, SqlDbType type, int size) { return Add(new SqlCeParameter(parameterName, type, size)); }
-        public SqlCeParameter Add(string parameterName, SqlDbType type, int size, string sourceColumn) { return Add(new SqlCeParameter(parameterName, type, size, sourceColumn)); }
         public SqlCeParameter AddWithValue(string parameterName, object value) { return Add(new SqlCeParameter(parameterName, value ?? DBNull.Value)); }
 
         public new SqlCeParameter this[int index] { get { return items[index]; } set { items[index] = value; } }

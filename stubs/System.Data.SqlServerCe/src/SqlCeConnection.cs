@@ -121,17 +121,6 @@ namespace System.Data.SqlServerCe
 
         public new SqlCeCommand CreateCommand() { return new SqlCeCommand("", this); }
         protected override DbCommand CreateDbCommand() { return CreateCommand(); }
-
-        public override DataTable GetSchema() { return GetSchema("Tables"); }
-
-        // "Tables": the user tables and views of the file, as INFORMATION_SCHEMA.TABLES shows them.
-        public override DataTable GetSchema(string collectionName)
-        {
-            DataTable t = new DataTable(collectionName);
-            using (var a = new SqlCeDataAdapter("SELECT * FROM INFORMATION_SCHEMA.TABLES ORDER BY TABLE_NAME", this))
-                a.Fill(t);
-            return t;
-        }
     }
 
     public sealed class SqlCeTransaction : DbTransaction
@@ -221,10 +210,6 @@ namespace System.Data.SqlServerCe
 
         // A SQLite file has no older format to upgrade from.
         public void Upgrade() { }
-        public void Upgrade(string destConnectionString) { }
-        public void Shrink() { }
-        public void Compact(string connectionString) { }
-        public bool Verify() { return File.Exists(SqlCeConnection.FilePath(LocalConnectionString)); }
         public void Dispose() { }
     }
 }

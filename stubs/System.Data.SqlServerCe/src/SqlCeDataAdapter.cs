@@ -15,12 +15,9 @@ namespace System.Data.SqlServerCe
         public SqlCeDataAdapter(string selectCommandText, string selectConnectionString) { SelectCommand = new SqlCeCommand(selectCommandText, new SqlCeConnection(selectConnectionString)); }
 
         public new SqlCeCommand SelectCommand { get { return (SqlCeCommand)base.SelectCommand; } set { base.SelectCommand = value; } }
-        public new SqlCeCommand InsertCommand { get { return (SqlCeCommand)base.InsertCommand; } set { base.InsertCommand = value; } }
-        public new SqlCeCommand UpdateCommand { get { return (SqlCeCommand)base.UpdateCommand; } set { base.UpdateCommand = value; } }
-        public new SqlCeCommand DeleteCommand { get { return (SqlCeCommand)base.DeleteCommand; } set { base.DeleteCommand = value; } }
 
-        public event EventHandler<RowUpdatingEventArgs> RowUpdating;
-        public event EventHandler<RowUpdatedEventArgs> RowUpdated;
+        // the command builder writes the row's command here
+        internal event EventHandler<RowUpdatingEventArgs> RowUpdating;
 
         protected override void OnRowUpdating(RowUpdatingEventArgs value)
         {
@@ -44,7 +41,6 @@ namespace System.Data.SqlServerCe
                     col.ReadOnly = ro;
                 }
             }
-            if (RowUpdated != null) RowUpdated(this, value);
         }
     }
 
@@ -55,9 +51,6 @@ namespace System.Data.SqlServerCe
         public SqlCeCommandBuilder(SqlCeDataAdapter adapter) : this() { DataAdapter = adapter; }
 
         public new SqlCeDataAdapter DataAdapter { get { return (SqlCeDataAdapter)base.DataAdapter; } set { base.DataAdapter = value; } }
-        public new SqlCeCommand GetInsertCommand() { return (SqlCeCommand)base.GetInsertCommand(); }
-        public new SqlCeCommand GetUpdateCommand() { return (SqlCeCommand)base.GetUpdateCommand(); }
-        public new SqlCeCommand GetDeleteCommand() { return (SqlCeCommand)base.GetDeleteCommand(); }
 
         protected override void ApplyParameterInfo(DbParameter parameter, DataRow row, StatementType statementType, bool whereClause) { }
         protected override string GetParameterName(int parameterOrdinal) { return "@p" + parameterOrdinal; }
