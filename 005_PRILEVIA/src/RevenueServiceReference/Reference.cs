@@ -1,4 +1,8 @@
+#if NETFRAMEWORK
 namespace PRILEVIA.RevenueServiceReference {
+#else
+namespace RevenueServiceReference {
+#endif
     
     
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -50,12 +54,12 @@ namespace PRILEVIA.RevenueServiceReference {
     public partial class save_bar_codeRequest {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="save_bar_code", Namespace="http://tempuri.org/", Order=0)]
-        public PRILEVIA.RevenueServiceReference.save_bar_codeRequestBody Body;
+        public save_bar_codeRequestBody Body;
         
         public save_bar_codeRequest() {
         }
         
-        public save_bar_codeRequest(PRILEVIA.RevenueServiceReference.save_bar_codeRequestBody Body) {
+        public save_bar_codeRequest(save_bar_codeRequestBody Body) {
             this.Body = Body;
         }
     }
@@ -150,12 +154,12 @@ namespace PRILEVIA.RevenueServiceReference {
     public partial class delete_bar_codeResponse {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="delete_bar_codeResponse", Namespace="http://tempuri.org/", Order=0)]
-        public PRILEVIA.RevenueServiceReference.delete_bar_codeResponseBody Body;
+        public delete_bar_codeResponseBody Body;
         
         public delete_bar_codeResponse() {
         }
         
-        public delete_bar_codeResponse(PRILEVIA.RevenueServiceReference.delete_bar_codeResponseBody Body) {
+        public delete_bar_codeResponse(delete_bar_codeResponseBody Body) {
             this.Body = Body;
         }
     }
@@ -166,12 +170,12 @@ namespace PRILEVIA.RevenueServiceReference {
     public partial class get_bar_codesRequest {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="get_bar_codes", Namespace="http://tempuri.org/", Order=0)]
-        public PRILEVIA.RevenueServiceReference.get_bar_codesRequestBody Body;
+        public get_bar_codesRequestBody Body;
         
         public get_bar_codesRequest() {
         }
         
-        public get_bar_codesRequest(PRILEVIA.RevenueServiceReference.get_bar_codesRequestBody Body) {
+        public get_bar_codesRequest(get_bar_codesRequestBody Body) {
             this.Body = Body;
         }
     }
@@ -206,12 +210,12 @@ namespace PRILEVIA.RevenueServiceReference {
     public partial class get_bar_codesResponse {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="get_bar_codesResponse", Namespace="http://tempuri.org/", Order=0)]
-        public PRILEVIA.RevenueServiceReference.get_bar_codesResponseBody Body;
+        public get_bar_codesResponseBody Body;
         
         public get_bar_codesResponse() {
         }
         
-        public get_bar_codesResponse(PRILEVIA.RevenueServiceReference.get_bar_codesResponseBody Body) {
+        public get_bar_codesResponse(get_bar_codesResponseBody Body) {
             this.Body = Body;
         }
     }
@@ -285,12 +289,12 @@ namespace PRILEVIA.RevenueServiceReference {
     public partial class delete_car_numbersRequest {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="delete_car_numbers", Namespace="http://tempuri.org/", Order=0)]
-        public PRILEVIA.RevenueServiceReference.delete_car_numbersRequestBody Body;
+        public delete_car_numbersRequestBody Body;
         
         public delete_car_numbersRequest() {
         }
         
-        public delete_car_numbersRequest(PRILEVIA.RevenueServiceReference.delete_car_numbersRequestBody Body) {
+        public delete_car_numbersRequest(delete_car_numbersRequestBody Body) {
             this.Body = Body;
         }
     }
@@ -327,12 +331,12 @@ namespace PRILEVIA.RevenueServiceReference {
     public partial class delete_car_numbersResponse {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="delete_car_numbersResponse", Namespace="http://tempuri.org/", Order=0)]
-        public PRILEVIA.RevenueServiceReference.delete_car_numbersResponseBody Body;
+        public delete_car_numbersResponseBody Body;
         
         public delete_car_numbersResponse() {
         }
         
-        public delete_car_numbersResponse(PRILEVIA.RevenueServiceReference.delete_car_numbersResponseBody Body) {
+        public delete_car_numbersResponse(delete_car_numbersResponseBody Body) {
             this.Body = Body;
         }
     }
@@ -380,12 +384,12 @@ namespace PRILEVIA.RevenueServiceReference {
     public partial class get_car_numbersResponse {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="get_car_numbersResponse", Namespace="http://tempuri.org/", Order=0)]
-        public PRILEVIA.RevenueServiceReference.get_car_numbersResponseBody Body;
+        public get_car_numbersResponseBody Body;
         
         public get_car_numbersResponse() {
         }
         
-        public get_car_numbersResponse(PRILEVIA.RevenueServiceReference.get_car_numbersResponseBody Body) {
+        public get_car_numbersResponse(get_car_numbersResponseBody Body) {
             this.Body = Body;
         }
     }
@@ -442,12 +446,12 @@ namespace PRILEVIA.RevenueServiceReference {
     public partial class get_name_from_tinResponse {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="get_name_from_tinResponse", Namespace="http://tempuri.org/", Order=0)]
-        public PRILEVIA.RevenueServiceReference.get_name_from_tinResponseBody Body;
+        public get_name_from_tinResponseBody Body;
         
         public get_name_from_tinResponse() {
         }
         
-        public get_name_from_tinResponse(PRILEVIA.RevenueServiceReference.get_name_from_tinResponseBody Body) {
+        public get_name_from_tinResponse(get_name_from_tinResponseBody Body) {
             this.Body = Body;
         }
     }
