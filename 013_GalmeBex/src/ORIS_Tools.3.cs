@@ -6,7 +6,7 @@ using System.Data.SqlClient;
 
 namespace GalmeBex
 {
-    public partial class ORIS_Tools
+    public partial class DORVOTRO_Tools
     {
         /// <summary>
         /// Saves one main row (DataStruct[0]) and its child tables in one transaction.
@@ -151,9 +151,8 @@ namespace GalmeBex
                 if (WorkingDataTable[0].Rows.Count > 0)
                     WorkingDataTable[0].Rows[0][DataStruct[0].ID_FieldName] = MainID_Value;
 
-                // Unlike the other log calls, this one gets the caller's transaction (possibly
-                // null), not tr.
-                LogInsert(MakeLog, OA_UsersID, ActionSource, DataStruct[0].TableName, MainID_Value, DBCeConnection, oCeTrans, null, null, CommandTimeout);
+                // The log row is written in the save's transaction, like the other log calls.
+                LogInsert(MakeLog, OA_UsersID, ActionSource, DataStruct[0].TableName, MainID_Value, DBCeConnection, tr, null, null, CommandTimeout);
             }
 
             try
@@ -314,7 +313,7 @@ namespace GalmeBex
                         // Subscribers to OnBeforeUpdateDataBase see the tables as loaded from the
                         // database and can cancel. Cancelling rolls back a transaction started
                         // here.
-                        if (j != null)
+                        if (BeforeUpdateDataBase != null)
                         {
                             BeforeUpdateDataBaseArgs e = new BeforeUpdateDataBaseArgs(false, UpdateAction, DataTable);
                             OnBeforeUpdateDataBase(e);
@@ -401,7 +400,7 @@ namespace GalmeBex
 
 
                         }
-                        if (j != null)
+                        if (BeforeUpdateDataBase != null)
                         {
                             BeforeUpdateDataBaseArgs e = new BeforeUpdateDataBaseArgs(false, UpdateAction, DataTable);
                             OnBeforeUpdateDataBase(e);
