@@ -169,7 +169,7 @@ public class OrdersFromByuers : IDisposable
                 if (_OwnerVATType != value) 
                 { 
                     _OwnerVATType = value; 
-                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.OwnerVATType_converted);
+                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.SupplierVATType);
                 }
             }
         }
@@ -202,7 +202,7 @@ public class OrdersFromByuers : IDisposable
             {
                 DateTime pOldDocumentDate = _DocumentDate;
 
-                if (UpdateAction == ActionTypeENUM.ActionType_New)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 {
                     if (_DocumentDate.Year != value.Year) // Номер сбрасывается
                     {
@@ -229,7 +229,7 @@ public class OrdersFromByuers : IDisposable
 
                     if (oldRate != _Rate || ExistsItemInDiffCurrency())
                     {
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Rate_converted);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                     }
                 }
             }
@@ -281,7 +281,7 @@ public class OrdersFromByuers : IDisposable
 
                     if (oldOA_CurrenciesID != _OA_CurrenciesID || oldRate != _Rate || ExistsItemInDiffCurrency())
                     {
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency_converted);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency);
                     }
                 }
                 else
@@ -315,7 +315,7 @@ public class OrdersFromByuers : IDisposable
 
                     if (oldCurrency != _Currency || oldRate != _Rate || ExistsItemInDiffCurrency())
                     {
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency_converted);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency);
                     }
                 }
                 else
@@ -337,7 +337,7 @@ public class OrdersFromByuers : IDisposable
                 if(_Rate != value)
                 {
                     _Rate = value;
-                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Rate_converted);
+                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                 }
             }
         }
@@ -355,7 +355,7 @@ public class OrdersFromByuers : IDisposable
 
                     if (oldRate != _Rate)
                     {
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Rate_converted);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                     }
                 }
             }
@@ -502,7 +502,7 @@ public class OrdersFromByuers : IDisposable
                 {
                     if (OA_SalePriceTypesID != pOA_SalePriceTypesID_From_OA_CostCentre)
                     {
-                        ResetPrices(pOA_SalePriceTypesID_From_OA_CostCentre, SalePriceChangingReasonENUM.SalePriceType_from_Document_converted);
+                        ResetPrices(pOA_SalePriceTypesID_From_OA_CostCentre, SalePriceChangingReasonENUM.CostCentrePriceTypeSpecified);
                         return;
                     }
                 }
@@ -510,7 +510,7 @@ public class OrdersFromByuers : IDisposable
                 {
                     if (OA_SalePriceTypesID != pOA_SalePriceTypesID_From_OA_CostCentre)
                     {
-                        ResetPrices(pOA_SalePriceTypesID_From_OA_CostCentre, SalePriceChangingReasonENUM.SalePriceType_from_Document_converted);
+                        ResetPrices(pOA_SalePriceTypesID_From_OA_CostCentre, SalePriceChangingReasonENUM.CostCentrePriceTypeSpecified);
                         return;
                     }
                 }
@@ -519,14 +519,14 @@ public class OrdersFromByuers : IDisposable
             {
                 if (OA_SalePriceTypesID != pOA_SalePriceTypesID)
                 {
-                    ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.SalePriceType_from_Buyer_converted);
+                    ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.ChangingBuyerOrReceiver);
                     return;
                 }
             }
 
             if (VATTypeCganged)
             {
-                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BuyerVATType_converted);
+                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.ChangingBuyerOrReceiverVATType);
             }
         }
         public string BuyerCode
@@ -673,7 +673,7 @@ public class OrdersFromByuers : IDisposable
                 {
                     if (_OA_SalePriceTypesID != pOA_SalePriceTypesID_From_OA_DebitorCreditor)
                     {
-                        ResetPrices(pOA_SalePriceTypesID_From_OA_DebitorCreditor, SalePriceChangingReasonENUM.SalePriceType_from_Buyer_converted);
+                        ResetPrices(pOA_SalePriceTypesID_From_OA_DebitorCreditor, SalePriceChangingReasonENUM.ChangingBuyerOrReceiver);
                     }
                     return;
                 }
@@ -681,7 +681,7 @@ public class OrdersFromByuers : IDisposable
 
             if (_OA_SalePriceTypesID != pOA_SalePriceTypesID)
             {
-                ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.SalePriceType_from_CostCentre_converted);
+                ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.CostCentre);
             }
 
         }
@@ -706,7 +706,7 @@ public class OrdersFromByuers : IDisposable
                     _OA_SalePriceTypesID = 0;
                     _SalePriceType = "";
                 }
-                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.SalePriceType_converted);
+                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
                 MyTable = null;
             }
         }
@@ -727,7 +727,7 @@ public class OrdersFromByuers : IDisposable
                     _OA_SalePriceTypesID = 0;
                     _SalePriceType = "";
                 }
-                ResetPrices(_OA_SalePriceTypesID,SalePriceChangingReasonENUM.SalePriceType_converted);
+                ResetPrices(_OA_SalePriceTypesID,SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
                 MyTable = null;
             }
         }
@@ -883,13 +883,13 @@ public class OrdersFromByuers : IDisposable
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return (GetProperties(ActionTypeENUM.ActionType_Edit, true, pIgnoreError));
+            return (GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError));
         }
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return (GetProperties(ActionTypeENUM.ActionType_Edit, true, pIgnoreError));
+            return (GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError));
         }
 
         private bool GetTransactionTypeForOrdersFromByuers()
@@ -955,7 +955,7 @@ public class OrdersFromByuers : IDisposable
             ItemsView.ColumnChanging += new DataColumnChangeEventHandler(OnColumnChanging);
             ItemsView.RowDeleted += new DataRowChangeEventHandler(OnRowDelete);
 
-            if (UpdateAction != ActionTypeENUM.ActionType_New && DataTable_.Rows.Count == 0)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
             {
                 if (!pIgnoreError)
                 {
@@ -1084,7 +1084,7 @@ public class OrdersFromByuers : IDisposable
             ActiveDatabase = pActiveDataBase;
             _ID = pID;
 
-            if (!GetProperties(ActionTypeENUM.ActionType_Edit, false, true))
+            if (!GetProperties(ActionTypeENUM.ActionType_Update, false, true))
             {
                 return false;
             }
@@ -1093,7 +1093,7 @@ public class OrdersFromByuers : IDisposable
             DocumentNumber = GetNewNumericDocumentNumber(_DocumentDate);
 
             _ID = 0;
-            UpdateAction = ActionTypeENUM.ActionType_New;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearIDs(ItemsView, "OA_ManagerialEntriesID");
             ClearIDs(ItemsDataTable, "OA_ManagerialEntriesID");
             return true;
@@ -1113,7 +1113,7 @@ public class OrdersFromByuers : IDisposable
         {
             MyOwner.Get(ActiveDatabase);
 
-            if (UpdateAction == ActionTypeENUM.ActionType_New)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 _ID = 0;
             }
@@ -1159,7 +1159,7 @@ public class OrdersFromByuers : IDisposable
 
         private bool PrepareNewProperties(bool GetByID)
         {
-            UpdateAction = ActionTypeENUM.ActionType_New;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables();
 
@@ -1368,7 +1368,7 @@ public class OrdersFromByuers : IDisposable
             {
                 DataTable_.Rows[0]["DeliveryDate"] = DeliveryDate;
             }
-            if (UpdateAction == ActionTypeENUM.ActionType_New)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 DataTable_.Rows[0]["OA_UsersID"] = ActiveDatabase.OA_UsersID;
                 DataTable_.Rows[0]["OA_DepartmentsID"] = ActiveDatabase.OA_DepartmentsID;
@@ -1396,7 +1396,7 @@ public class OrdersFromByuers : IDisposable
             {
                 DataTable_.Rows[0]["LastUpdateDate"] = DBNull.Value;
             }
-            if (UpdateAction == ActionTypeENUM.ActionType_New)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 if (ActiveDatabase.SetTransactionCreateAndLastUpdateDateTime)
                 {
@@ -1548,7 +1548,7 @@ public class OrdersFromByuers : IDisposable
                 {
                     string CNT_ = MyDORVOTRO_Tools.GetValue("SELECT COUNT(*) FROM OA_Transactions WHERE IsStartBalance=0", ActiveDatabase.DBCeConnection,
                         ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
-                    if (UpdateAction == ActionTypeENUM.ActionType_New && MyDORVOTRO_Tools.GetIntValue(CNT_) >= 200 || UpdateAction == ActionTypeENUM.ActionType_Edit && MyDORVOTRO_Tools.GetIntValue(CNT_) > 200)
+                    if (UpdateAction == ActionTypeENUM.ActionType_Insert && MyDORVOTRO_Tools.GetIntValue(CNT_) >= 200 || UpdateAction == ActionTypeENUM.ActionType_Update && MyDORVOTRO_Tools.GetIntValue(CNT_) > 200)
                     {
                         ActiveDatabase.ErrorAdd(51205, "", "<T>You have reached the maximum number of transactions allowed.</T> (200)", "",
                             ErrorTypeENUM.ErrorType_Permission, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckProperties", "JaldaDor", 0);
@@ -1559,10 +1559,10 @@ public class OrdersFromByuers : IDisposable
 
             switch (_DebitorCreditorVATType)
             {
-                case (int)VATTypeENUM.VATType_SecondSale:
-                case (int)VATTypeENUM.VATType_UniversalWithVAT:
-                case (int)VATTypeENUM.VATType_Without:
-                case (int)VATTypeENUM.VATType_UniversalWithoutVAT:
+                case (int)VATTypeENUM.Untaxed:
+                case (int)VATTypeENUM.Standard:
+                case (int)VATTypeENUM.Undefined:
+                case (int)VATTypeENUM.ZeroRate:
                     break;
                 default:
                     ActiveDatabase.ErrorAdd(51056, "", "<T>Wrong Debitor-Creditor VAT Type.</T> DebitorCreditorVATType=" + _DebitorCreditorVATType,
@@ -1572,10 +1572,10 @@ public class OrdersFromByuers : IDisposable
 
             switch (_OwnerVATType)
             {
-                case (int)VATTypeENUM.VATType_SecondSale:
-                case (int)VATTypeENUM.VATType_UniversalWithVAT:
-                case (int)VATTypeENUM.VATType_Without:
-                case (int)VATTypeENUM.VATType_UniversalWithoutVAT:
+                case (int)VATTypeENUM.Untaxed:
+                case (int)VATTypeENUM.Standard:
+                case (int)VATTypeENUM.Undefined:
+                case (int)VATTypeENUM.ZeroRate:
                     break;
                 default:
                     ActiveDatabase.ErrorAdd(51056, "", "<T>Wrong Owner VAT Type.</T> OwnerVATType=" + _OwnerVATType,
@@ -1656,11 +1656,11 @@ public class OrdersFromByuers : IDisposable
 
         private int GenerateVATRate(int OwnerVATType, int ItemVATType, int DebitorCreditorVATType)
         {
-            if (OwnerVATType != (int)VATTypeENUM.VATType_UniversalWithVAT)
+            if (OwnerVATType != (int)VATTypeENUM.Standard)
                 return 0;
-            if (ItemVATType != (int)VATTypeENUM.VATType_UniversalWithVAT)
+            if (ItemVATType != (int)VATTypeENUM.Standard)
                 return 0;
-            if (DebitorCreditorVATType != (int)VATTypeENUM.VATType_Without && DebitorCreditorVATType != (int)VATTypeENUM.VATType_UniversalWithVAT)
+            if (DebitorCreditorVATType != (int)VATTypeENUM.Undefined && DebitorCreditorVATType != (int)VATTypeENUM.Standard)
                 return 0;
             return VATRate;
         }
@@ -1668,11 +1668,11 @@ public class OrdersFromByuers : IDisposable
         {
             if (BuyerID == 0)
                 return Price;
-            if (OwnerVATType != (int)VATTypeENUM.VATType_UniversalWithVAT)
+            if (OwnerVATType != (int)VATTypeENUM.Standard)
                 return Price;
-            if (ItemVATType != (int)VATTypeENUM.VATType_UniversalWithVAT)
+            if (ItemVATType != (int)VATTypeENUM.Standard)
                 return Price;
-            if (DebitorCreditorVATType != (int)VATTypeENUM.VATType_UniversalWithoutVAT && DebitorCreditorVATType != (int)VATTypeENUM.VATType_SecondSale)
+            if (DebitorCreditorVATType != (int)VATTypeENUM.ZeroRate && DebitorCreditorVATType != (int)VATTypeENUM.Untaxed)
                 return Price;
 
             return Price / (1 + VATRate / 100.0);
