@@ -1,10 +1,22 @@
 using System;
+using System.Data;
 using System.Data.SqlClient;
 
 namespace BeltaBex {
     public class ClassTest {
 
-        public string Get(string Par1 ) {
+        /// <summary>
+        /// The form in which macros call it by name (GetDataSetFromDLL): Par1 comes from the first row
+        /// of the first table, the text comes back in the one row of table Result.
+        /// </summary>
+        public DataSet Get(OA_BusinessObject.DataBase ActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, DataSet InDataset) {
+            DataSet OutDataSet = new DataSet();
+            OutDataSet.Tables.Add("Result").Columns.Add("Result");
+            OutDataSet.Tables["Result"].Rows.Add(Get(InDataset.Tables[0].Rows[0]["Par1"].ToString()));
+            return OutDataSet;
+        }
+
+        private string Get(string Par1 ) {
             SqlConnection conn = new SqlConnection();
             try {
                 using (SqlCommand command = new SqlCommand("GETDATE()", conn)) {
