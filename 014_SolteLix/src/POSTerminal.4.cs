@@ -1,6 +1,4 @@
 using OA_BusinessObject;
-using OA_BusinessObject.FormData;
-using OA_Common;
 using GalmeBex;
 using System;
 using System.Data;

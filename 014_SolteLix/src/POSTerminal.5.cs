@@ -1,5 +1,4 @@
 using System;
-using OA.Tools;
 namespace SolteLix
 {
     public partial class POSTerminal

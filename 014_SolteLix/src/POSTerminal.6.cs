@@ -2,16 +2,7 @@ using System;
 using Dynamic = System.Dynamic;
 using System.Windows.Forms;
 using GalmeBex;
-using COAS_Application;
-using COAS_ApplicationUser;
-using COAS_Company;
-using COAS_CompanySetting;
-using COAS_Payment;
-using COAS_Receipt;
-using COAS_TenantCash;
-using COAS_Tenement;
 using Newtonsoft.Json;
-using SSS;
 
 
 

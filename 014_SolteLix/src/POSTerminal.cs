@@ -189,7 +189,7 @@ namespace SolteLix
 
             // The stored token is blanked only after ClosePos succeeds, so a failed close leaves
             // the saved token in the registry.
-            _myOrisTools.SetRegistry("POSTerminalAccessToken", "", @"HKEY_CURRENT_USER\JaldaDor");
+            _myDorvotroTools.SetRegistry("POSTerminalAccessToken", "", @"HKEY_CURRENT_USER\JaldaDor");
 
             return ResultDataSet(result);
 
