@@ -1,6 +1,7 @@
 using System;
 namespace JaldaDor
 {
+    public delegate void AfterRestoreLogEventHandler(object sender, AfterRestoreLogArgs e);
     /// <summary>
     /// Event data raised after a log entry is restored; carries only the record id, which is fixed
     /// at construction.

@@ -5,6 +5,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetProformaInvoicesIDEventHandler(object sender, GetProformaInvoicesIDEventArgs e);
     /// <summary>
     /// Immutable event data: both values are set once in the constructor and only exposed through
     /// read-only properties.

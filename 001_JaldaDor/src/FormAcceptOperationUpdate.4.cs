@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using VELVETRO;
-using VELVETRO.ProgressBarClasses;
 using OA_BusinessObject;
 using GalmeBex;
 using OA_InterfaceOptions;

@@ -10,10 +10,8 @@ using System.Reflection;
 using OA_InterfaceTools;
 using GalmeBex;
 using OA_BusinessObject;
-using OA_ComplexObject_View;
 using OA_InterfaceOptions;
 
-using ORIStsm.Controls;
 using VELVETRO;
 
 namespace JaldaDor

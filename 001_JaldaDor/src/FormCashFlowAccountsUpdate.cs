@@ -17,6 +17,7 @@ namespace JaldaDor
 {
     #region EventArgs
 
+    public delegate void GetCashFlowAccountsIDEventHandler(object sender, GetCashFlowAccountsIDEventArgs e);
     /// <summary>
     /// Carries a cash-flow account ID and whether the dialog was confirmed with OK.
     /// </summary>

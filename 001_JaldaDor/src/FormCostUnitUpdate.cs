@@ -10,6 +10,7 @@ using VELVETRO;
 
 namespace JaldaDor
 {
+    public delegate void GetCostUnitIDEventHandler(object sender, GetCostUnitIDEventArgs e);
     /// <summary>
     /// These event arguments carry a cost unit ID and whether OK was clicked. Both are read-only
     /// after construction.

@@ -13,6 +13,7 @@ using GalmeBex;
 
 namespace JaldaDor
 {
+    public delegate void GetDifferentChartOfAccountsTypeIDEventHandler(object sender, GetDifferentChartOfAccountsTypeIDEventArgs e);
     /// <summary>
     /// Carries a record ID and whether OK was clicked.
     /// </summary>

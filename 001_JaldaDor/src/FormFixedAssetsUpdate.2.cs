@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 using OA_InterfaceTools;
 using OA_BusinessObject;
-using OA_Accounting;
 using OA_InterfaceOptions;
 using VELVETRO;
 using System.Data.SqlServerCe;

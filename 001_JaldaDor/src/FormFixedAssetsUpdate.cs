@@ -7,7 +7,6 @@ using OA_InterfaceOptions;
 using GalmeBex;
 using VELVETRO;
 using SolteLix;
-using OA_BusFunc = OA_BusinessObject.BusinessObjectFunctions;
 using OA_BusinessObject;
 
 namespace JaldaDor

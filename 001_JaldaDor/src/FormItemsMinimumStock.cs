@@ -11,7 +11,6 @@ using OA_BusinessObject;
 using OA_InterfaceOptions;
 using VELVETRO;
 using GalmeBex;
-using TreeGridHierarchy;
 
 namespace JaldaDor
 {

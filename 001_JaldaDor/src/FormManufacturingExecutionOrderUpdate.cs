@@ -12,6 +12,7 @@ using GalmeBex;
 
 namespace JaldaDor
 {
+    public delegate void GetExecutionOrderIDEventHandler(object sender, GetExecutionOrderIDEventArgs e);
     /// <summary>
     /// Carries an order ID and whether the dialog ended with OK.
     /// </summary>

@@ -6,7 +6,6 @@ using VELVETRO;
 using OA_BusinessObject;
 using GalmeBex;
 using OA_InterfaceOptions;
-using Office2007Renderer;
 
 namespace JaldaDor
 {

@@ -12,6 +12,7 @@ using OA_InterfaceOptions;
 
 namespace JaldaDor
 {
+    public delegate void GetPlanningOrderIDEventHandler(object sender, GetPlanningOrderIDEventArgs e);
     /// <summary>
     /// Carries an ID as a string together with whether OK was clicked.
     /// </summary>

@@ -10,7 +10,6 @@ using OA_BusinessObject;
 using OA_InterfaceOptions;
 using GalmeBex;
 using VELVETRO;
-using VELVETRO.Style.XML;
 
 namespace JaldaDor
 {

@@ -17,6 +17,7 @@ using GalmeBex;
 
 namespace JaldaDor
 {
+    public delegate void GetProfitAndLossCategoryIDEventHandler(object sender, GetProfitAndLossCategoryIDEventArgs e);
     public class GetProfitAndLossCategoryIDEventArgs : EventArgs
     {
         String _ID;

@@ -6,7 +6,6 @@ using System.Reflection;
 using OA_BusinessObject;
 using VELVETRO;
 using GalmeBex;
-using vbAccelerator.Components.DataTreeGridView;
 
 
 namespace JaldaDor

@@ -14,6 +14,7 @@ using OA_InterfaceOptions;
 namespace JaldaDor
 {
     #region FormPurchasePlanUpdate's event args
+    public delegate void GetPurchasePlanTransactionUpdateIDEventHandler(object sender, GetPurchasePlanTransactionUpdateIDEventArgs e);
     /// <summary>
     /// This carries the result of the update window to the main window. All values are fixed at
     /// construction.

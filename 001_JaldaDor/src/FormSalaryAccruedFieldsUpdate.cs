@@ -13,6 +13,7 @@ using System.Resources;
 
 namespace JaldaDor
 {
+    public delegate void GetSalaryAccruedFieldsIDEventHandler(object sender, GetSalaryAccruedFieldsIDEventArgs e);
     /// <summary>
     /// Carries the chosen ID and whether OK was clicked. Both are fixed at construction.
     /// </summary>

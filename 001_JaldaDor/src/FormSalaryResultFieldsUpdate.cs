@@ -13,34 +13,6 @@ using VELVETRO;
 
 namespace JaldaDor
 {
-    #region
-    /// <summary>
-    /// This carries a record ID and whether OK was pressed. Both are read-only after construction.
-    /// </summary>
-    public class GetSalaryResultFieldsIDEventArgs : EventArgs
-    {
-        //Private
-        private string _ID;         //0
-        private bool _OKClicked;    //1
-        //Public
-        public GetSalaryResultFieldsIDEventArgs(string ID, bool OKClicked)
-        {
-            this._ID = ID;
-            this._OKClicked = OKClicked;
-        }
-
-        public string IDValue
-        {
-            get { return _ID; }
-        }
-
-        public bool OKClicked
-        {
-            get { return _OKClicked; }
-        }
-    }
-    #endregion
-
     public class FormSalaryResultFieldsUpdate : Form
     {
         #region

@@ -11,6 +11,7 @@ using OA_BusinessObject;
 
 namespace JaldaDor
 {
+    public delegate void GetStockUnitsIDEventHandler(object sender, GetStockUnitsIDEventArgs e);
     /// <summary>
     /// Carries a stock unit ID and whether the dialog ended with OK.
     /// </summary>

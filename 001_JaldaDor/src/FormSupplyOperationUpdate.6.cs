@@ -14,11 +14,8 @@ using VELVETRO;
 using OA_BusinessObject;
 using OA_InterfaceOptions;
 using GalmeBex;
-using GalmeBex.FSOProcessForm;
-using UO_Password;
 
 using DevExpress.XtraPdfViewer;
-using GalmeBex.FSOProcessForm.Steps;
 
 #endregion
 

@@ -14,6 +14,7 @@ namespace JaldaDor
     // ******************************************************************************
     // * Begin ClassEventArgs 
     // ******************************************************************************
+    public delegate void GetTrialBalanceAccountsRelationsIDEventHandler(object sender, GetTrialBalanceAccountsRelationsIDEventArgs e);
     public class GetTrialBalanceAccountsRelationsIDEventArgs : EventArgs
     {
         private string _ID;

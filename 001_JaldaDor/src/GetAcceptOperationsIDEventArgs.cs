@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetAcceptOperationsIDEventHandler(object sender, GetAcceptOperationsIDEventArgs e);
     /// <summary>
     /// Carries the dialog's result to the handler; both values are fixed at construction and have
     /// no setters.

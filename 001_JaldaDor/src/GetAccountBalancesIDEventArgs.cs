@@ -2,6 +2,7 @@ using System;
 using System.Data;
 namespace JaldaDor
 {
+    public delegate void GetAccountBalancesIDEventHandler(object sender, GetAccountBalancesIDEventArgs e);
     /// <summary>
     /// Event data raised when the account-balance lookup closes; it is read-only after
     /// construction, so a handler cannot change what the dialog reported.

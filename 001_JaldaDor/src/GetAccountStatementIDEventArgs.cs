@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetAccountStatementIDEventHandler(object sender, GetAccountStatementIDEventArgs e);
     /// <summary>
     /// Immutable event data: both values are fixed in the constructor and exposed read-only, so
     /// handlers cannot alter them.

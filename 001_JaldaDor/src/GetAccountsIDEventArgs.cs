@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor {
 
+    public delegate void GetAccountsIDEventHandler(object sender, GetAccountsIDEventArgs e);
     /// <summary>
     /// Immutable event payload: the entered ID and the confirm flag are fixed at construction and
     /// exposed read-only.

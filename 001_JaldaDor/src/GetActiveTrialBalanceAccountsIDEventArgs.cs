@@ -1,6 +1,7 @@
 namespace JaldaDor
 {
 
+    public delegate void GetActiveTrialBalanceAccountsIDEventHandler(object sender, GetActiveTrialBalanceAccountsIDEventArgs e);
     /// <summary>
     /// Immutable event data: ID and OK state are fixed at construction and exposed read-only to
     /// handlers.

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetAgreementItemsIDEventHandler(object sender, GetAgreementItemsIDEventArgs e);
     /// <summary>
     /// Immutable event payload: both values are fixed at construction and only readable afterwards,
     /// so handlers cannot alter them.

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetBalancesAccountsIDEventHandler(object sender, GetBalancesAccountsIDEventArgs e);
     /// <summary>
     /// Event data holding the selected balance account ID and the OK status.
     /// </summary>

@@ -3,6 +3,7 @@ using GalmeBex;
 
 namespace JaldaDor
 {
+    public delegate void GetBudgetIDEventHandler(object sender, GetBudgetIDEventArgs e);
     /// <summary>
     /// 获取预算ID事件参数类
     /// </summary>

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetBudgetResultsCostUnitIDEventHandler(object sender, GetBudgetResultsCostUnitIDEventArgs e);
     /// <summary>
     /// Immutable payload: both values are fixed at construction, so every listener of one event
     /// sees the same selection.

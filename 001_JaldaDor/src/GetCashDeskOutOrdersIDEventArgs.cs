@@ -2,6 +2,7 @@ using System;
 namespace JaldaDor
 {
     //==========================================================
+    public delegate void GetCashDeskOutOrdersIDEventHandler(object sender, GetCashDeskOutOrdersIDEventArgs e);
     public class GetCashDeskOutOrdersIDEventArgs : EventArgs
     {
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetCashFlowIDEventHandler(object sender, GetCashFlowIDEventArgs e);
     /// <summary>
     /// Immutable after construction: both values are fixed by the constructor and exposed only
     /// through read-only properties.

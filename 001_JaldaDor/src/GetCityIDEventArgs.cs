@@ -1,6 +1,7 @@
 using System;
 
 namespace JaldaDor {
+    public delegate void GetCityIDEventHandler(object sender, GetCityIDEventArgs e);
     /// <summary>
     /// Carries a city ID and whether the user confirmed with OK; both are fixed at construction.
     /// </summary>

@@ -4,6 +4,7 @@ using OA_BusinessObject;
 
 namespace JaldaDor
 {
+    public delegate void GetCostCentreIDEventHandler(object sender, GetCostCentreIDEventArgs e);
     /// <summary>
     /// Immutable event payload: both values are fixed at construction and exposed read-only, so
     /// every listener sees the same selection.

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+	public delegate void GetCurrencyRatesIDEventHandler(object sender, GetCurrencyRatesIDEventArgs e);
 	/// <summary>
 	/// Immutable event payload: ID and OKClicked are fixed at construction and exposed read-only.
 	/// </summary>

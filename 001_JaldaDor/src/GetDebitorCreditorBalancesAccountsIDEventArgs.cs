@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+   public delegate void GetDebitorCreditorBalancesAccountsIDEventHandler(object sender, GetDebitorCreditorBalancesAccountsIDEventArgs e);
    /// <summary>
    /// Immutable event payload: ID and OK state are fixed at construction and only exposed through
    /// read-only properties.

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetDebitorCreditorGroupIDEventHandler(object sender, GetDebitorCreditorGroupIDEventArgs e);
     /// <summary>
     /// Event data carrying a group ID and whether OK was clicked; both values are fixed at
     /// construction and read-only afterwards.

@@ -4,6 +4,7 @@ using OA_InterfaceTools;
 
 namespace JaldaDor
 {
+    public delegate void GetDebitorCreditorTurnoverAccountsIDEventHandler(object sender, GetDebitorCreditorTurnoverAccountsIDEventArgs e);
     /// <summary>
     /// Immutable after construction: both values are set once in the constructor and exposed
     /// through read-only properties.

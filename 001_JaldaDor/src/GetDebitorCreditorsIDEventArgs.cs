@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetDebitorCreditorsIDEventHandler(object sender, GetDebitorCreditorsIDEventArgs e);
     /// <summary>
     /// Immutable event data: the chosen account ID and OK flag are fixed at construction and
     /// exposed read-only.

@@ -1,5 +1,6 @@
 namespace JaldaDor
 {
+    public delegate void GetDifferentChartOfAccountsBalancesAccountsIDEventHandler(object sender, GetDifferentChartOfAccountsBalancesAccountsIDEventArgs e);
     /// <summary>
     /// Immutable event payload: both values are fixed at construction and exposed read-only, so
     /// handlers cannot alter the dialog's result.

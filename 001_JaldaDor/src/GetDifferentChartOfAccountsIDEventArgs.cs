@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetDifferentChartOfAccountsIDEventHandler(object sender, GetDifferentChartOfAccountsIDEventArgs e);
     /// <summary>
     /// Immutable once built: both values are set only by the constructor, so handlers cannot change
     /// the result another handler sees.

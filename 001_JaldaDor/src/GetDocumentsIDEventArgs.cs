@@ -3,6 +3,7 @@ using OA_BusinessObject;
 
 namespace JaldaDor
 {
+    public delegate void GetDocumentsIDEventHandler(object sender, GetDocumentsIDEventArgs e);
     /// <summary>
     /// Immutable event data: both values are fixed in the constructor and exposed read-only, so
     /// handlers cannot change them.

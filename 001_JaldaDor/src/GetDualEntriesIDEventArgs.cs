@@ -3,6 +3,7 @@ using VELVETRO;
 
 namespace JaldaDor
 {
+    public delegate void GetDualEntriesIDEventHandler(object sender, GetDualEntriesIDEventArgs e);
     /// <summary>
     /// Values are fixed at construction and exposed read-only, so handlers cannot change what the
     /// dialog reported.

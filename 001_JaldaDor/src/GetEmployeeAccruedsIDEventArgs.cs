@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetEmployeeAccruedsIDEventHandler(object sender, GetEmployeeAccruedsIDEventArgs e);
     /// <summary>
     /// Event data carrying the chosen accrued-pay record ID and whether OK was clicked; both values
     /// are fixed at construction.

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 
 namespace JaldaDor
 {
+    public delegate void GetEmployeeDepartmentIDEventHandler(object sender, GetEmployeeDepartmentIDEventArgs e);
     /// <summary>
     /// Read-only event data: both values are fixed at construction, so handlers cannot alter what
     /// the dialog reported.

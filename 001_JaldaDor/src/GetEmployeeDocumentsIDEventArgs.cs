@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetEmployeeDocumentsIDEventHandler(object sender, GetEmployeeDocumentsIDEventArgs e);
     /// <summary>
     /// items which will be transfered when an employee document ID is selected
     /// </summary>

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetEmployeePositionTitleIDEventHandler(object sender, GetEmployeePositionTitleIDEventArgs e);
     /// <summary>
     /// Immutable payload set once in the constructor; both values are read-only afterwards.
     /// </summary>

@@ -1,6 +1,7 @@
 using System;
 namespace JaldaDor
 {
+	public delegate void GetEntriesIDEventHandler(object sender, GetEntriesIDEventArgs e);
 	/// <summary>
 	/// Immutable result of the edit-account dialog; values are fixed at construction and exposed
 	/// read-only.

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 
 namespace JaldaDor
 {
+    public delegate void GetFixedAssetsIDEventHandler(object sender, GetFixedAssetsIDEventArgs e);
     /// <summary>
     /// Event data set once in the constructor and read-only after, so handlers receiving it cannot
     /// alter the chosen identifier or confirmation.

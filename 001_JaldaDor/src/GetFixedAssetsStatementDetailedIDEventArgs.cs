@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetFixedAssetsStatementDetailedIDEventHandler(object sender, GetFixedAssetsStatementDetailedIDEventArgs e);
     /// <summary>
     /// Immutable dialog result; both values are fixed at construction and exposed read-only, so
     /// handlers cannot alter them.

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetFixedAssetsStatementIDEventHandler(object sender, GetFixedAssetsStatementIDEventArgs e);
     /// <summary>
     /// Immutable after construction; IDValue is meaningful to the receiver only when OKClicked is
     /// true.

@@ -6,6 +6,7 @@ using OA_InterfaceTools;
 
 namespace JaldaDor
 {
+    public delegate void GetFormMacroTransactionsIDEventHandler(object sender, GetFormMacroTransactionsIDEventArgs e);
     /// <summary>
     /// Immutable event payload: both values are fixed at construction, so handlers cannot alter the
     /// selection reported by the dialog.

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetInventoryOperationsIDEventHandler(object sender, GetInventoryOperationsIDEventArgs e);
     /// <summary>
     /// Immutable once constructed; both values are fixed at creation, and properties expose them
     /// read-only.

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 
 namespace JaldaDor
 {
+    public delegate void GetInvoiceItemsAndExpensesIDEventHandler(object sender, GetInvoiceItemsAndExpensesIDEventArgs e);
     /// <summary>
     /// Get EventArgs to Check Is Panel Form is Close, no && yes
     /// </summary>

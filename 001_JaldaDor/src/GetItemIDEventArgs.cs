@@ -3,6 +3,7 @@ using System.Windows.Forms;
 
 namespace JaldaDor
 {
+    public delegate void GetItemIDEventHandler(object sender, GetItemIDEventArgs e);
     /// <summary>
     /// Immutable event payload: both values are fixed at construction, so handlers cannot change
     /// the selection they receive.

@@ -4,6 +4,7 @@ using System.Data;
 
 namespace JaldaDor
 {
+    public delegate void GetItemsBalancesItemsIDEventHandler(object sender, GetItemsBalancesItemsIDEventArgs e);
     public class GetItemsBalancesItemsIDEventArgs : EventArgs
     {
         private string _IDs;

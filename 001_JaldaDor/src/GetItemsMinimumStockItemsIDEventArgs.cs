@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetItemsMinimumStockItemsIDEventHandler(object sender, GetItemsMinimumStockItemsIDEventArgs e);
     /// <summary>
     /// Immutable event data: values are fixed at construction and exposed read-only, so handlers
     /// cannot change what the picker reported.

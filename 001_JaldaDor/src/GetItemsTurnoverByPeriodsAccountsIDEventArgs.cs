@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetItemsTurnoverByPeriodsAccountsIDEventHandler(object sender, GetItemsTurnoverByPeriodsAccountsIDEventArgs e);
     /// <summary>
     /// Immutable event data: both values are fixed at construction and exposed read-only, so
     /// handlers cannot alter them.

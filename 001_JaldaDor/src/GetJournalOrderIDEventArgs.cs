@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetJournalOrderIDEventHandler(object sender, GetJournalOrderIDEventArgs e);
     /// <summary>
     /// Immutable dialog result; IDValue may be set even when OKClicked is false, so callers should
     /// check OKClicked first.

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetMemorialIDEventHandler(object sender, GetMemorialIDEventArgs e);
     /// <summary>
     /// Immutable carrier: both values are fixed in the constructor and exposed read-only, so
     /// handlers cannot alter the result.

@@ -2,6 +2,7 @@ namespace JaldaDor
 {
     using System;
 
+    public delegate void GetOrdersFromByuersIDEventHandler(object sender, GetOrdersFromByuersIDEventArgs e);
     /// <summary>
     /// Immutable result of the buyer-selection dialog; both values are fixed at construction, so
     /// handlers cannot alter what the user chose.

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+   public delegate void GetOrdersOfTransfersOperationsIDEventHandler(object sender, GetOrdersOfTransfersOperationsIDEventArgs e);
    /// <summary>
    /// Immutable once built; the ID and OK flag are fixed at construction and exposed read-only to
    /// event handlers.

@@ -8,6 +8,7 @@ using GalmeBex;
 
 namespace JaldaDor
 {
+    public delegate void GetOrdersOfTransfersUpdateIDEventHandler(object sender, GetOrdersOfTransfersUpdateIDEventArgs e);
     /// <summary>
     /// Immutable result of the transfer-order picker: every value is fixed in the constructor and
     /// only exposed through getters, so a handler cannot change what the dialog reported.

@@ -3,6 +3,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetOrdersToSupplyersIDEventHandler(object sender, GetOrdersToSupplyersIDEventArgs e);
     /// <summary>
     /// Read-only event data: values are fixed at construction, so handlers see the same order ID
     /// and confirmation state.

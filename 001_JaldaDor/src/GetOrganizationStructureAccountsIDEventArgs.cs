@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetOrganizationStructureAccountsIDEventHandler(object sender, GetOrganizationStructureAccountsIDEventArgs e);
     /// <summary>
     /// Values are fixed at construction and exposed read-only, so a handler cannot alter what the
     /// chooser reported.

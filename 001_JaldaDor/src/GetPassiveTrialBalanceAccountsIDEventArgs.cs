@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetPassiveTrialBalanceAccountsIDEventHandler(object sender, GetPassiveTrialBalanceAccountsIDEventArgs e);
     /// <summary>
     /// This class is used to simplify usage of EventArgs for
     /// OKClick event of Passive Trial Balance info selection

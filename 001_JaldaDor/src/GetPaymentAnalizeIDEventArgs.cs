@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetPaymentAnalizeIDEventHandler(object sender, GetPaymentAnalizeIDEventArgs e);
     /// <summary>
     /// Immutable result of the selection dialog; both values are fixed at construction so every
     /// handler sees the same choice.

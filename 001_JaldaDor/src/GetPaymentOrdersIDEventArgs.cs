@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetPaymentOrdersIDEventHandler(object sender, GetPaymentOrdersIDEventArgs e);
     /// <summary>
     /// Class for returned payment order ID
     /// </summary>

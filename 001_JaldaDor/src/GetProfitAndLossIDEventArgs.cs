@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetProfitAndLossIDEventHandler(object sender, GetProfitAndLossIDEventArgs e);
     /// <summary>
     /// Immutable dialog result: values are fixed at construction and exposed read-only, so handlers
     /// cannot alter them.

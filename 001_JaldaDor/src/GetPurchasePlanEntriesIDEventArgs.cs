@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+  public delegate void GetPurchasePlanEntriesIDEventHandler(object sender, GetPurchasePlanEntriesIDEventArgs e);
   /// <summary>
   /// Immutable after construction: both values are fixed by the constructor and exposed read-only.
   /// </summary>

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetPurchasePlanIDEventHandler(object sender, GetPurchasePlanIDEventArgs e);
     /// <summary>
     /// Immutable: both values are fixed at construction, so handlers receive exactly what the
     /// dialog reported and cannot alter it.

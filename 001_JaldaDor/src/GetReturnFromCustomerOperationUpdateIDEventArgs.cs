@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetReturnFromCustomerOperationUpdateIDEventHandler(object sender, GetReturnFromCustomerOperationUpdateIDEventArgs e);
     /// <summary>
     /// Immutable event data: all three values are fixed by the constructor and exposed read-only,
     /// so a handler cannot alter what later handlers see.

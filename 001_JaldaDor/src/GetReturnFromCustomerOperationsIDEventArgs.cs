@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetReturnFromCustomerOperationsIDEventHandler(object sender, GetReturnFromCustomerOperationsIDEventArgs e);
     /// <summary>
     /// Immutable event payload: values are set once in the constructor and exposed through
     /// read-only properties.

@@ -2,6 +2,7 @@ namespace JaldaDor {
     using System;
     using System.Windows.Forms;
 
+    public delegate void GetReturnToSupplierOperationUpdateIDEventHandler(object sender, GetReturnToSupplierOperationUpdateIDEventArgs e);
     public class GetReturnToSupplierOperationUpdateIDEventArgs : EventArgs {
         #region Private Data Members
         private string _ID;

@@ -3,6 +3,7 @@ using System.Data.SqlServerCe;
 
 namespace JaldaDor
 {
+    public delegate void GetSalaryAccountsIDEventHandler(object sender, GetSalaryAccountsIDEventArgs e);
     /// <summary>
     /// Immutable event payload: values are fixed at construction and exposed read-only.
     /// </summary>

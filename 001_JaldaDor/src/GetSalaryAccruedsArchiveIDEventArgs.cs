@@ -7,6 +7,7 @@ namespace JaldaDor
 {
     /* EventArgs */
 
+    public delegate void GetSalaryAccruedsArchiveIDEventHandler(object sender, GetSalaryAccruedsArchiveIDEventArgs e);
     public class GetSalaryAccruedsArchiveIDEventArgs : EventArgs
     {
         private string _ID;

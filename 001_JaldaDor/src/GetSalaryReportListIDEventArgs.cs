@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetSalaryReportListIDEventHandler(object sender, GetSalaryReportListIDEventArgs e);
     /// <summary>
     /// Immutable event payload: both values are fixed at construction, so handlers can read but
     /// never change the picker's result.

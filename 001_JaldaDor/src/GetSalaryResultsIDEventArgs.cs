@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetSalaryResultsIDEventHandler(object sender, GetSalaryResultsIDEventArgs e);
     /// <summary>
     /// Immutable payload: both values are fixed at construction and exposed read-only, so handlers
     /// cannot alter the dialog's result.

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetServiceIDEventHandler(object sender, GetServiceIDEventArgs e);
     /// <summary>
     /// Immutable event data: both values are fixed at construction and exposed read-only to
     /// handlers.

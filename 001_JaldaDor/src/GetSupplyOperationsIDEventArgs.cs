@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetSupplyOperationsIDEventHandler(object sender, GetSupplyOperationsIDEventArgs e);
     /// <summary>
     /// Immutable after construction; values are set only by the constructor, so handlers cannot
     /// alter the dialog's result.

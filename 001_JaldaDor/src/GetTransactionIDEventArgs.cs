@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetTransactionIDEventHandler(object sender, GetTransactionIDEventArgs e);
     /// <summary>
     /// Immutable event data: both values are fixed at construction, so handlers cannot alter the
     /// dialog result. ID is stored as passed, including null.

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetTransactionLinksEventHandler(object sender, GetTransactionLinksEventArgs e);
     /// <summary>
     /// Carries the outcome of closing the transaction-links dialog; both flags are fixed at
     /// construction and cannot change afterwards.

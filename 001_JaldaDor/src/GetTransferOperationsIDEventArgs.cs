@@ -3,6 +3,7 @@ using System.Windows.Forms;
 
 namespace JaldaDor
 {
+    public delegate void GetTransferOperationsIDEventHandler(object sender, GetTransferOperationsIDEventArgs e);
     /// <summary>
     /// Immutable after construction: both values are set once in the constructor and exposed only
     /// through read-only properties.

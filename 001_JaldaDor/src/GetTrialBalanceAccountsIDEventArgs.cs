@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetTrialBalanceAccountsIDEventHandler(object sender, GetTrialBalanceAccountsIDEventArgs e);
     /// <summary>
     /// Read-only result passed to handlers when the dialog closes; both values are fixed at
     /// construction.

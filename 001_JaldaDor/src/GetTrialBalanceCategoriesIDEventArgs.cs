@@ -13,6 +13,7 @@ using DevExpress.XtraPdfViewer;
 using System.Windows.Forms.DataVisualization.Charting;
 namespace JaldaDor
 {
+    public delegate void GetTrialBalanceCategoriesIDEventHandler(object sender, GetTrialBalanceCategoriesIDEventArgs e);
     /// <summary>
     /// Event data for a trial balance category pick; both values are fixed at construction and
     /// exposed read-only, so handlers cannot alter what the dialog reported.

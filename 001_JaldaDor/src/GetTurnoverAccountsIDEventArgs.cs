@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetTurnoverAccountsIDEventHandler(object sender, GetTurnoverAccountsIDEventArgs e);
     /// <summary>
     /// Аргументы события выбора счетов
     /// </summary>

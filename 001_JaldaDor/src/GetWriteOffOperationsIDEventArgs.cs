@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetWriteOffOperationsIDEventHandler(object sender, GetWriteOffOperationsIDEventArgs e);
     /// <summary>
     /// Immutable event payload: both values are fixed at construction and exposed read-only, so
     /// handlers cannot alter what the dialog reported.
