@@ -161,7 +161,7 @@ namespace JaldaDor
             {
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataSet.Tables[i], ImportObject.IDFieldName))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", OA_BusinessObject.ErrorTypeENUM.Fatal, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
             }
@@ -193,7 +193,7 @@ namespace JaldaDor
             // rows to their header.
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.Fatal, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
            
@@ -208,7 +208,7 @@ namespace JaldaDor
                 }
                 else
                 {
-                    ActiveDatabase.ErrorAdd(0, "", "Date<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.Fatal, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(0, "", "Date<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
             //~~~
@@ -241,7 +241,7 @@ namespace JaldaDor
                 }
                 else
                 {
-                    ActiveDatabase.ErrorAdd(0, "", "Term of validity from<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.Fatal, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(0, "", "Term of validity from<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
             if (MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[0], "Term of validity to"))
@@ -252,7 +252,7 @@ namespace JaldaDor
                 }
                 else
                 {
-                    ActiveDatabase.ErrorAdd(0, "", "Term of validity to<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.Fatal, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(0, "", "Term of validity to<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
             
@@ -275,7 +275,7 @@ namespace JaldaDor
                 // count sees zero.
                 if (IsImport)
                 {
-                    ActiveDatabase.ErrorAdd(51195, "", "[OA_AgreementsID]= " + row["OA_AgreementsID"].ToString() + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51195, "", "[OA_AgreementsID]= " + row["OA_AgreementsID"].ToString() + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                     // The row's index in table 0 is used as an index into the error table, which
                     // was just cleared to a single entry. Past the first row this index does not
                     // point at that entry.

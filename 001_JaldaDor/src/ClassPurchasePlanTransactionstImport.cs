@@ -234,7 +234,7 @@ namespace JaldaDor
             {
                 if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataSet.Tables[i] , ImportObject.IDFieldName) == false)
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
 
                     return false;
                 }
@@ -278,7 +278,7 @@ namespace JaldaDor
         // its items in table 1.
         if (row[ImportObject.IDFieldName].ToString() == "")
         {
-            ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName  + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+            ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName  + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
             return false;
         }
 
@@ -291,7 +291,7 @@ namespace JaldaDor
             }
             else
             {
-                ActiveDatabase.ErrorAdd(0, "", "Transaction date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                ActiveDatabase.ErrorAdd(0, "", "Transaction date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
             }
 
         }
@@ -311,7 +311,7 @@ namespace JaldaDor
             else
             {
                 ImportObject.TransactionDelay = false;
-                ActiveDatabase.ErrorAdd(0, "", "Delay" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                ActiveDatabase.ErrorAdd(0, "", "Delay" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
             }
         }
 
@@ -324,7 +324,7 @@ namespace JaldaDor
             }
             else
             {
-                ActiveDatabase.ErrorAdd(0, "", "Document date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                ActiveDatabase.ErrorAdd(0, "", "Document date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
             }
         }
 
@@ -379,7 +379,7 @@ namespace JaldaDor
                 // Missing items are logged as a warning and copied onto the row. The error table
                 // is then cleared, so a transaction without items does not fail the check at the
                 // end of this method.
-                ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann\'t found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.Warning, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann\'t found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                 row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                 row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                 ActiveDatabase.ErrorDataTable.Rows.Clear();

@@ -526,7 +526,7 @@ namespace JaldaDor
             // An empty ID field fails the row before any property is filled.
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] " + "<T>Field value required!</T>" + " " + "<T>Row number</T>" + " [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] " + "<T>Field value required!</T>" + " " + "<T>Row number</T>" + " [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
             if (MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[0], "Documental confirm"))
@@ -538,7 +538,7 @@ namespace JaldaDor
                 if (System.DateTime.TryParse(row["Transaction date"].ToString(), out NewDate))
                     ImportObject.TransactionDate = NewDate;
                 else
-                    ActiveDatabase.ErrorAdd(51328, "", "[" + row["Transaction date"].ToString() + "]. Check short date format in controll panell! MM/dd/yyyy <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "] ", "", OA_BusinessObject.ErrorTypeENUM.Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51328, "", "[" + row["Transaction date"].ToString() + "]. Check short date format in controll panell! MM/dd/yyyy <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "] ", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
 
             }
             // This runs after the parsed date, so "move to today" always overrides a valid
@@ -560,7 +560,7 @@ namespace JaldaDor
                 else
                 {
                     ImportObject.TransactionDelay = false;
-                    ActiveDatabase.ErrorAdd(0, "", "Delay" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(0, "", "Delay" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
 
@@ -588,7 +588,7 @@ namespace JaldaDor
                 // and the database error list is then cleared.
                 if (IsImport)
                 {
-                    ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"] + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.Major, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"] + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                     row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                     row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                     ActiveDatabase.ErrorDataTable.Rows.Clear();

@@ -20,7 +20,7 @@ namespace JaldaDor
         /// </summary>
         private bool ShowCreateEntriesMessage()
         {
-            if (MyAcceptOperation.UpdateAction != ActionTypeENUM.Update) //Only in Update mode
+            if (MyAcceptOperation.UpdateAction != ActionTypeENUM.ActionType_Update) //Only in Update mode
                 return true;
             // A document that already has entries is never asked about again, so the question
             // appears at most until the first entries exist.
@@ -385,7 +385,7 @@ namespace JaldaDor
             {
                 FormOwner MyFormOwner;
 
-                MyFormOwner = new FormOwner(OAFormShowModeENUM.List, ActiveDatabase, MyDORVOTRO_Interface);
+                MyFormOwner = new FormOwner(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface);
                 if (MyFormOwner.ShowDialog() == DialogResult.OK)
                 {
                     int LastOwnerVATType;
@@ -507,7 +507,7 @@ namespace JaldaDor
                 FormDebitorCreditors MyFormDebitorCreditors;
                 string[] SelectedIDs;
 
-                MyFormDebitorCreditors = new FormDebitorCreditors(OAFormShowModeENUM.OnlySelection, ActiveDatabase, MyDORVOTRO_Interface,
+                MyFormDebitorCreditors = new FormDebitorCreditors(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
                                                                   MyAcceptOperation.SupplierID.ToString(), "", "", true);
                 if (MyFormDebitorCreditors.ShowDialog() == DialogResult.OK)
                 {

@@ -527,7 +527,7 @@ namespace JaldaDor
             // Если в комбо-листе выбрали свой комментарий
             if (e.ButtonClicked)
             {
-                FormComments MyComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ToChoseFromList,
+                FormComments MyComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                               ActiveDatabase,
                                                               MyORIS_Interface,
                                                               "",
@@ -587,7 +587,7 @@ namespace JaldaDor
                     Code = OAID;
 
                     // Получаем список номенклатур, отвечающий нашему условию отбора
-                    FormItems MyFormItems = new FormItems(OA_InterfaceOptions.OAFormShowModeENUM.ToChoseFromListWithEdit,
+                    FormItems MyFormItems = new FormItems(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                               ActiveDatabase,
                                                               MyORIS_Interface,
                                                               Code,
@@ -656,7 +656,7 @@ namespace JaldaDor
 
                     // OAID is still empty in this branch; the item id is held in Code and is not
                     // what is passed here.
-                    FormStockUnits MyFormStockUnits = new FormStockUnits(OA_InterfaceOptions.OAFormShowModeENUM.ToChoseFromListWithEdit,
+                    FormStockUnits MyFormStockUnits = new FormStockUnits(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                               ActiveDatabase,
                                                               MyORIS_Interface,
                                                               MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(),
@@ -680,7 +680,7 @@ namespace JaldaDor
                     // Получаем список счетов, отвечающий нашему условию отбора
                     int AccountID = MyORIS_Tools.GetIntValue(MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_AccountsID"].ToString());
 
-                    FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ToChoseFromList,
+                    FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                               ActiveDatabase,
                                                               MyORIS_Interface,
                                                               AccountID.ToString(),
@@ -718,7 +718,7 @@ namespace JaldaDor
                     // Получаем список ЦФУ, отвечающий нашему условию отбора
                     int CodeOfCostCentre = MyORIS_Tools.GetIntValue(MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_CostCentreID"].ToString());
 
-                    FormCostCentre MyFormCostCentre = new FormCostCentre(OA_InterfaceOptions.OAFormShowModeENUM.ToChoseFromList,
+                    FormCostCentre MyFormCostCentre = new FormCostCentre(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                               ActiveDatabase,
                                                               MyORIS_Interface,
                                                               CodeOfCostCentre.ToString(),
@@ -755,7 +755,7 @@ namespace JaldaDor
                     // Получаем список ЕТ, отвечающий нашему условию отбора
                     int CodeOfCostUnit = MyORIS_Tools.GetIntValue(MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_CostUnitID"].ToString());
 
-                    FormCostUnit MyFormCostUnit = new FormCostUnit(OA_InterfaceOptions.OAFormShowModeENUM.ToChoseFromList,
+                    FormCostUnit MyFormCostUnit = new FormCostUnit(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                               ActiveDatabase,
                                                               MyORIS_Interface,
                                                               CodeOfCostUnit.ToString(),
@@ -790,7 +790,7 @@ namespace JaldaDor
                 // Обработка для комментария строки
                 case "Comment":
                     // Получаем список комментариев, отвечающий нашему условию отбора
-                    FormComments MyFormComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ToChoseFromList,
+                    FormComments MyFormComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                               ActiveDatabase,
                                                               MyORIS_Interface,
                                                               "",

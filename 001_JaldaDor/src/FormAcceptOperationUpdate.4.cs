@@ -59,7 +59,7 @@ namespace JaldaDor
       {
           if (e.ButtonClicked)
           {
-              FormDebitorCreditors FormObject = new FormDebitorCreditors(OA_InterfaceOptions.OAFormShowModeENUM.OAFormShowMode_Select,
+              FormDebitorCreditors FormObject = new FormDebitorCreditors(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                 ActiveDatabase,
                                                 MyDORVOTRO_Interface,
                                                 MyAcceptOperation.SellerID.ToString(),
@@ -234,7 +234,7 @@ namespace JaldaDor
             if (e.ButtonClicked) // if the button is clicked
             {
                 // Create new form
-                FormCostCentre FormObject = new FormCostCentre(OA_InterfaceOptions.OAFormShowModeENUM.OAFormShowMode_Select,
+                FormCostCentre FormObject = new FormCostCentre(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                              ActiveDatabase,
                                                              MyDORVOTRO_Interface,
                                                              MyAcceptOperation.OA_CostCentreID.ToString(),
@@ -529,7 +529,7 @@ namespace JaldaDor
         {
             if (e.ButtonClicked) // if the button is clicked
             {
-                FormOwner FormObject = new FormOwner(OA_InterfaceOptions.OAFormShowModeENUM.OAFormShowMode_ForSelect,
+                FormOwner FormObject = new FormOwner(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                              ActiveDatabase,
                                                              MyDORVOTRO_Interface,
                                                              (int)GalmeBex.OA_Constants.OwnerTypes.Owner,
@@ -637,7 +637,7 @@ namespace JaldaDor
                 string City = "";
                 if (!IsOrganization)
                 {
-                    FormOrganizationsUpdate FormObject = new FormOrganizationsUpdate((int)OA_InterfaceOptions.OAFormShowModeENUM.OAFormShowMode_ForSelect,
+                    FormOrganizationsUpdate FormObject = new FormOrganizationsUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update,
                                                        MyAcceptOperation.SupplierID,
                                                        ActiveDatabase,
                                                        MyDORVOTRO_Interface,
@@ -662,7 +662,7 @@ namespace JaldaDor
                 }
                 else
                 {
-                    FormPersonUpdate FormObject = new FormPersonUpdate((int)OA_InterfaceOptions.OAFormShowModeENUM.OAFormShowMode_ForSelect,
+                    FormPersonUpdate FormObject = new FormPersonUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update,
                                                            MyAcceptOperation.SupplierID,
                                                            ActiveDatabase,
                                                            MyDORVOTRO_Interface,

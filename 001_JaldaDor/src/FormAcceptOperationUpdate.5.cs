@@ -106,7 +106,7 @@ namespace JaldaDor
 				// The chooser opens with mandatory conditions, so the user cannot drop the filters
 				// that exclude item and debtor or creditor accounts.
 				FormAccountsChoosenAccount = 
-					new FormAccounts( OA_InterfaceOptions.OAFormShowModeENUM.ChooseItemFromListMandatoryConditions,
+					new FormAccounts( OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
 					                 this.ActiveDatabase,
 					                 this.MyDORVOTRO_Interface,
 					                 this.MyAccount.ID.ToString(),
@@ -197,7 +197,7 @@ namespace JaldaDor
 				#region Show form for manual choosing an Account
 				FormAccounts FormAccountsChoosenAccount;
 				FormAccountsChoosenAccount = 
-					new FormAccounts( OA_InterfaceOptions.OAFormShowModeENUM.ChooseItemFromListMandatoryConditions,
+					new FormAccounts( OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
 					                 this.ActiveDatabase,
 					                 this.MyDORVOTRO_Interface,
 					                 this.MyAccount.ID.ToString(), 
@@ -729,7 +729,7 @@ namespace JaldaDor
 			//Show form to choose items
 			FormAccounts FormChooseAccount;
 			// The chooser opens on the account of the first selected line.
-			FormChooseAccount = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ChooseItemFromListMandatoryConditions,
+			FormChooseAccount = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
 			                                     this.ActiveDatabase,
 			                                     this.MyDORVOTRO_Interface,
 			                                     this.MyAcceptOperation.ItemsView.Rows[RowIDs[0]]["OA_AccountsID"].ToString(),

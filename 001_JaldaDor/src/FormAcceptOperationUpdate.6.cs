@@ -66,7 +66,7 @@ namespace JaldaDor
                         MyAcceptOperation.OA_CurrenciesID = MyCurrency.ID;
 
                 FormCurrencies myFormCurrencies = new FormCurrencies(
-                                OA_InterfaceOptions.OAFormShowModeENUM.Normal,
+                                OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                 ActiveDatabase,
                                 MyORIS_Interface,
                                 DiapazonPeriodCurrCost,
@@ -369,7 +369,7 @@ namespace JaldaDor
                                                                           "OA_ItemsID IS NOT NULL))";
 
             FormTransactions FormTransactions = new FormTransactions(            
-                                                                        OA_InterfaceOptions.OAFormShowModeENUM.Normal, 
+                                                                        OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, 
                                                                         ActiveDatabase,
                                                                         MyORIS_Interface, 
                                                                         DiapazonPeriodCurrCost,
@@ -589,7 +589,7 @@ namespace JaldaDor
             if (MyORIS_Tools.IsDataTableEmpty(ImportedResultsDataTable))
             {
                 ActiveDatabase.ErrorAdd(51002, "", "Check import file.", "",
-                                ErrorTypeENUM.Custom,
+                                ErrorTypeENUM.ErrorType_Error,
                     System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                     GetType().Name, "CheckImportDataTableColumns", "", 0);
                 return false;
@@ -603,7 +603,7 @@ namespace JaldaDor
                 {
                     ActiveDatabase.ErrorAdd(51003, "", "<T>Column</T> :" + sColumnNamesForImport[i] +
                                                     "\n<T>Following columns have to be in import file:</T> " + ColumnNamesForImport, "",
-                                ErrorTypeENUM.Custom,
+                                ErrorTypeENUM.ErrorType_Error,
                         System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                         GetType().Name, "CheckImportDataTableColumns", "", 0);
                     return false;
@@ -676,17 +676,17 @@ namespace JaldaDor
                     switch (ItemType)
                     {
                         case 0:
-                            FormItemsUpdate myFormItemsUpdate = new FormItemsUpdate(ActionTypeENUM.View, ItemID, ActiveDatabase, MyORIS_Interface, null);
+                            FormItemsUpdate myFormItemsUpdate = new FormItemsUpdate(ActionTypeENUM.ActionType_Update, ItemID, ActiveDatabase, MyORIS_Interface, null);
                             if (myFormItemsUpdate.ShowDialog() == DialogResult.OK)
                                 SetItemProperties(SelRI, ItemID);
                             break;
                         case 1:
-                            FormFixedAssetsUpdate myFormFixedAssetsUpdate = new FormFixedAssetsUpdate((int)ActionTypeENUM.View, ItemID, ActiveDatabase, MyORIS_Interface, null);
+                            FormFixedAssetsUpdate myFormFixedAssetsUpdate = new FormFixedAssetsUpdate((int)ActionTypeENUM.ActionType_Update, ItemID, ActiveDatabase, MyORIS_Interface, null);
                             if (myFormFixedAssetsUpdate.ShowDialog() == DialogResult.OK)
                                 SetItemProperties(SelRI, ItemID);
                             break;
                         case 2:
-                            FormServiceUpdate myFormServiceUpdate = new FormServiceUpdate(ActionTypeENUM.View, ItemID, ActiveDatabase, MyORIS_Interface, null);
+                            FormServiceUpdate myFormServiceUpdate = new FormServiceUpdate(ActionTypeENUM.ActionType_Update, ItemID, ActiveDatabase, MyORIS_Interface, null);
                             if (myFormServiceUpdate.ShowDialog() == DialogResult.OK)
                                 SetItemProperties(SelRI, ItemID);
                             break;
@@ -780,7 +780,7 @@ namespace JaldaDor
                 // The balances form is opened modeless. Its choice comes back through the
                 // GetAccountBalancesID event.
                 MyFormAccountBalances =
-                        new FormAccountBalances(OAFormShowModeENUM.Modal,
+                        new FormAccountBalances(OAFormShowModeENUM.Show,
                                                 ActiveDatabase,
                                                 MyORIS_Interface,
                                                 PeriodDates,
@@ -878,7 +878,7 @@ namespace JaldaDor
             PeriodDates.Date = dateTimePickerTransactionDate.Value;
 
             MyFormAccountBalances =
-                    new FormAccountBalances(OAFormShowModeENUM.Modal,
+                    new FormAccountBalances(OAFormShowModeENUM.Show,
                                             ActiveDatabase,
                                             MyORIS_Interface,
                                             PeriodDates,

@@ -83,7 +83,7 @@ namespace JaldaDor
                     // Opened for picking a value, with the row's current stock unit ID handed
                     // over.
                     FormStockUnits fsu = new FormStockUnits(
-                                                            OAFormShowModeENUM.forGetValue,
+                                                            OAFormShowModeENUM.ShowDialog,
                                                             ActiveDatabase,
                                                             MyDORVOTRO_Interface,
                                                             MyAcceptOperation.InvoiceExpensesItemsView.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(),
@@ -200,19 +200,19 @@ namespace JaldaDor
             switch (ItemTypeID)
             {
                 case (int)ItemTypeEnum.Item:
-                    FormItemsUpdate fiu = new FormItemsUpdate(ActionTypeENUM.Update, CurrentItemID, ActiveDatabase, MyDORVOTRO_Interface);
+                    FormItemsUpdate fiu = new FormItemsUpdate(ActionTypeENUM.ActionType_Update, CurrentItemID, ActiveDatabase, MyDORVOTRO_Interface);
                     if (fiu.ShowDialog() != DialogResult.OK) break;
                     SetItemProperties(i, CurrentItemID);
                     break;
 
                 case (int)ItemTypeEnum.FixedAsset:
-                    FormFixedAssetsUpdate ffo = new FormFixedAssetsUpdate((int)GalmeBex.ActionTypeENUM.Update, CurrentItemID, ActiveDatabase, MyDORVOTRO_Interface);
+                    FormFixedAssetsUpdate ffo = new FormFixedAssetsUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, CurrentItemID, ActiveDatabase, MyDORVOTRO_Interface);
                     if (ffo.ShowDialog() != DialogResult.OK) break;
                     SetItemProperties(i, CurrentItemID);
                     break;
 
                 case (int)ItemTypeEnum.Service:
-                    FormServiceUpdate fscs = new FormServiceUpdate(GalmeBex.ActionTypeENUM.Update, CurrentItemID, ActiveDatabase, MyDORVOTRO_Interface);
+                    FormServiceUpdate fscs = new FormServiceUpdate(GalmeBex.ActionTypeENUM.ActionType_Update, CurrentItemID, ActiveDatabase, MyDORVOTRO_Interface);
                     if (fscs.ShowDialog() != DialogResult.OK) break;
                     SetItemProperties(i, CurrentItemID);
                     break;

@@ -272,7 +272,7 @@ namespace JaldaDor
             }
             catch (Exception E)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", E.ToString(), "", ErrorTypeENUM.User, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", E.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 

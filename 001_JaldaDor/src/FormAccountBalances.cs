@@ -107,7 +107,7 @@ namespace JaldaDor
             }
             catch (Exception ex) 
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -166,7 +166,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
 
             // This runs after Init, so the box text Init set from pAccount is replaced by the
@@ -212,7 +212,7 @@ namespace JaldaDor
             string GlobalPeriod;
 
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Browsing)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 // The key is spelled "ReprtType" to match FormClosed. The default "1" opens the
                 // form compressed.
@@ -355,12 +355,12 @@ namespace JaldaDor
 
             oucdpcc1.SetStructToRichText();
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Browsing)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
 
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Browsing)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
 
@@ -459,7 +459,7 @@ namespace JaldaDor
             
             TranslateMDIForm();
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Browsing)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 Cursor.Current = Cursors.Default;
             else
                 System.Windows.Forms.Application.UseWaitCursor = false;
@@ -668,7 +668,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -713,7 +713,7 @@ namespace JaldaDor
         {
             // In browsing mode, every period or option change is saved at once, so the next
             // browsing session reopens with it.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Browsing)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + this.DBName, this.oucdpcc1.GetXML_FromDPCCstruct(), MyDORVOTRO_Interface);
 
             // RefreshGrid raises BeforeRefreshGrid, which reloads the data. Column visibility is
@@ -841,7 +841,7 @@ namespace JaldaDor
         private void FormAccountBalances_KeyDown(object sender, KeyEventArgs e)
         {
             // In browsing mode, Escape and Enter are left to the controls.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Browsing) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                 Close();
@@ -932,7 +932,7 @@ namespace JaldaDor
         private void FormAccountBalances_FormClosed(object sender, FormClosedEventArgs e)
         {
             
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Browsing)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
             // Filter, sort and the sale-unit choice are stored per form name and database. This
             // happens only in browsing mode.
@@ -986,7 +986,7 @@ namespace JaldaDor
                 ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
             if (ResearchAccountsID != "")
             {
-                FormAccountsUpdate MyFormAccountsUpdate = new FormAccountsUpdate((int)OA_InterfaceOptions.OAFormShowModeENUM.Update, int.Parse(ResearchAccountsID),
+                FormAccountsUpdate MyFormAccountsUpdate = new FormAccountsUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, int.Parse(ResearchAccountsID),
             0, ActiveDatabase, this.MyDORVOTRO_Interface, null);
 
                 MyFormAccountsUpdate.Owner = this;
@@ -1045,7 +1045,7 @@ namespace JaldaDor
 
                 if (v == "") XML = "";
 
-                FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.Selection, ActiveDatabase, this.MyDORVOTRO_Interface,
+                FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, this.MyDORVOTRO_Interface,
                     MyAccount.ID.ToString(), XML, "", true, true);
 
                 if (MyFormAccounts.ShowDialog() == DialogResult.OK)

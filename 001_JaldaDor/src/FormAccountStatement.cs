@@ -245,7 +245,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Exception, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -289,7 +289,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Exception, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
 			
 
@@ -332,7 +332,7 @@ namespace JaldaDor
 
             // In Full mode the period, currency and cost settings come from the saved user
             // setting. The Choose and Close buttons are hidden and the grid takes their space.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Full)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -479,7 +479,7 @@ namespace JaldaDor
             MyVELVETRO_Tools.ChangeEquivalentColumns(this.dataTreeGridView1.treeGridView1, MyORIS_Interface,
                 ActiveDatabase.RegisterCurrencies, MyDPCCstruct);
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Full)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             else
                 System.Windows.Forms.Application.UseWaitCursor = false;
@@ -591,7 +591,7 @@ namespace JaldaDor
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
             // Only Full mode saves the choice, under the key Init reads.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Full)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + this.DBName,
                     this.oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
 
@@ -632,7 +632,7 @@ namespace JaldaDor
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             // FilterXML is kept for SetDataSourse. The WHERE text is built only in Full mode.
             FilterXML = e.FilterXML;
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Full)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
             }
@@ -894,7 +894,7 @@ namespace JaldaDor
         private void FormFormAccountStatement_KeyDown(object sender, KeyEventArgs e)
         {
             // In Full mode Escape and Enter are left to the controls.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Full) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
                 Close();
@@ -1520,7 +1520,7 @@ namespace JaldaDor
                 // The accounts form is prefiltered to numbers starting with the typed text; an
                 // empty box opens it unfiltered. The XML holds the same condition both as SQL and
                 // as a Start with criterion.
-                FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowInGridAndUpdateOpportunity,
+                FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                   ActiveDatabase, this.MyORIS_Interface, MyAccount.ID.ToString(),
                   (Filter == "" ? "" : "<?xml version=\"1.0\"?><MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] Like N'" + MyORIS_Tools.CorrectForTSQLLike(Filter) + "%' ESCAPE '╚'\" SQL_WHEREManual=\"False\"><Fields><Field FieldName=\"Account\"><CriteriaPart Criteria=\"Start with\" FieldValue=\"" + Filter + "\" FieldTag=\"\" OrAnd=\"\" /></Field></Fields></MainInfo>"),
                   "", true, true);
@@ -1757,7 +1757,7 @@ namespace JaldaDor
             {
                 // Errors are logged to ActiveDatabase, so a failure leaves visibility partly
                 // applied.
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Exception, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 

@@ -137,7 +137,7 @@ namespace JaldaDor
             }
             catch (System.Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Other,
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error,
                     this.Name, this.Name, "", "", 0);
             }
 
@@ -190,7 +190,7 @@ namespace JaldaDor
             }
             catch (System.Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Other,
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error,
                     this.Name, this.Name, "", "", 0);
             }
 
@@ -234,7 +234,7 @@ namespace JaldaDor
 
             // When embedded, the OK and Close buttons are hidden and the grid grows by their
             // height. The period comes from the setting saved per form and database.
-            if (OAFormShowMode == OAFormShowModeENUM.InsideAnotherForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -392,7 +392,7 @@ namespace JaldaDor
             TranslateMDIForm();
             TranslateStartAndFinalRecord();
 
-            if (OAFormShowMode == OAFormShowModeENUM.InsideAnotherForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -512,7 +512,7 @@ namespace JaldaDor
         /// </summary>
         private void oucdpcc1_OUCCDPCCChanged(object sender, VELVETRO.OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.InsideAnotherForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit",
                     this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyDORVOTRO_Interface);
@@ -544,7 +544,7 @@ namespace JaldaDor
         {
             Cursor.Current = Cursors.WaitCursor;
             FilterXML = e.FilterXML;
-            if (OAFormShowMode == OAFormShowModeENUM.InsideAnotherForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
             }
@@ -686,7 +686,7 @@ namespace JaldaDor
         /// </summary>
         private void FormAccountStatementDetailed_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.InsideAnotherForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1337,7 +1337,7 @@ namespace JaldaDor
                 string TMP_String;
                 TMP_String = e.ComboBoxValue.Trim();
                 FormAccounts TMP_FormAccounts = new FormAccounts(
-                    OAFormShowModeENUM.PickValue,
+                    OAFormShowModeENUM.ShowDialog,
                     ActiveDatabase,
                     MyDORVOTRO_Interface,
                     MyAccount.ID.ToString(),
@@ -1564,7 +1564,7 @@ namespace JaldaDor
             }
             catch (System.Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Other,
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error,
                     this.Name, this.Name, "", "", 0);
             }
         }

@@ -193,7 +193,7 @@ namespace JaldaDor
                 // Init failures are logged, not thrown, so the form still opens. FormAccounts_Load
                 // shows them, because ErrorsCount() is then above zero.
                 ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", 
-                    ErrorTypeENUM.ERROR, Name, Name, "", "", 0);
+                    ErrorTypeENUM.ErrorType_Error, Name, Name, "", "", 0);
             }
 
         }
@@ -250,7 +250,7 @@ namespace JaldaDor
             catch (Exception err)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", 
-                    ErrorTypeENUM.ERROR, Name, Name, "", "", 0);
+                    ErrorTypeENUM.ErrorType_Error, Name, Name, "", "", 0);
             }
             
         }
@@ -262,7 +262,7 @@ namespace JaldaDor
         {
             // The MDI child hides the buttons and fills its area with the grid. The picker keeps a
             // minimum size and lays out the tool strips by hand.
-            if (OAFormShowMode == OAFormShowModeENUM.MDICHILD)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -332,7 +332,7 @@ namespace JaldaDor
             // and sort, for example "FormAccounts/MyDb". Selection mode uses Name + "/Selection" +
             // DBName, with no slash before the database name, and stores only the sort.
             // FormAccounts_FormClosing must build the same keys.
-            if (OAFormShowMode == OAFormShowModeENUM.MDICHILD)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 //retrive query setting
@@ -390,7 +390,7 @@ namespace JaldaDor
             AccountWriteOffMethod[3] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.AVERAGE.ToString(), LocRM);
             // The wait cursor is reset the same way it was set at the top: Cursor.Current for the
             // MDI child, and Application.UseWaitCursor for the picker.
-            if (OAFormShowMode== OAFormShowModeENUM.MDICHILD)
+            if (OAFormShowMode== OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -476,7 +476,7 @@ namespace JaldaDor
         private void FormAccounts_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
             // These keys must match the ones read in Init, or the saved filter and sort are lost.
-            if (OAFormShowMode == OAFormShowModeENUM.MDICHILD)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + this.DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + this.DBName, SORT_String, MyDORVOTRO_Interface);
@@ -1086,7 +1086,7 @@ namespace JaldaDor
                     ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName +
                         "] <T>Field value required!</T> <T>Row number</T> [" +
                         (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                        ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                        ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                         System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                         "CheckImportDataSetColumns", "JaldaDor");
                     return false;
@@ -1124,7 +1124,7 @@ namespace JaldaDor
                     ActiveDatabase.ErrorAdd(51001, "",
                                 "<T>Parent</T> :" + row["Parent account"].ToString().Trim() + " <T>Account is not in table.</T>" +
                                 ImportObject.TableName,
-                                "", ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                                "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                         System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                         "GetProperties", "JaldaDor");
                     return false;
@@ -1141,7 +1141,7 @@ namespace JaldaDor
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "",
-                    ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                    ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                     System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                     "CheckImportDataTableColumns", "JaldaDor");
                 return false;
@@ -1149,7 +1149,7 @@ namespace JaldaDor
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Category"))
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Category</T>]", "",
-                    ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                    ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                     System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                     "CheckImportDataTableColumns", "JaldaDor");
                 return false;
@@ -1157,7 +1157,7 @@ namespace JaldaDor
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Account"))
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Account</T>]", "",
-                    ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                    ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                     System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                     "CheckImportDataTableColumns", "JaldaDor");
                 return false;
@@ -1165,7 +1165,7 @@ namespace JaldaDor
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Parent account"))
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Parent account</T>]", "",
-                    ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                    ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                     System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                     "CheckImportDataTableColumns", "JaldaDor");
                 return false;
@@ -1185,7 +1185,7 @@ namespace JaldaDor
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName +
                     "] <T>Field value required!</T> <T>Row number</T> [" +
                     (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                    ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                    ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                         System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                         "CheckImportDataSetColumns", "JaldaDor");
                 return false;
@@ -1255,7 +1255,7 @@ namespace JaldaDor
                     ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>Type</T> [" + row["Type"].ToString() +
                         "].\n<T>Available</T> <T>Value</T> [0,1].\n<T>Account</T>" +
                         ImportObject.AccountNumber, "",
-                        ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                        ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                         System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties");
                     RetValue = false;
                 }
@@ -1274,7 +1274,7 @@ namespace JaldaDor
                     ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>Category</T> [" + row["Category"].ToString() +
                         "].\n<T>Available</T> <T>Value</T> [0,1,2,3].\n<T>Account</T>" +
                         ImportObject.AccountNumber, "",
-                        ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                        ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                         System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties");
                     RetValue = false;
                 }
@@ -1293,7 +1293,7 @@ namespace JaldaDor
                     ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>Write-off method</T> [" + row["WriteOff method"].ToString() +
                         "].\n<T>Available</T> <T>Value</T> [0,1,2,3].\n<T>Account</T>" +
                         ImportObject.AccountNumber, "",
-                        ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                        ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                         System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties");
                     RetValue = false;
                 }
@@ -1354,7 +1354,7 @@ namespace JaldaDor
         {
             // Keys are handled only in picker mode. KeyPreview lets the form see them before the
             // focused control does.
-            if (OAFormShowMode == OAFormShowModeENUM.MDICHILD) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
            
                 
                 if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))

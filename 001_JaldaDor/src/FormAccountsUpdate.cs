@@ -85,7 +85,7 @@ namespace JaldaDor
 
             catch (Exception Ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.Exclamation, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
             
         }
@@ -97,14 +97,14 @@ namespace JaldaDor
             {
                 switch (UpdateAction)
                 {
-                    case (int)ActionTypeENUM.AddNew:
+                    case (int)ActionTypeENUM.ActionType_Insert:
                         PreviousParentAccount = "";
                         if(!MyAccount.AddNew(ParentID, ActiveDatabase))
                         {
                             ErrorInAddNewAccount = true;
                         }
                             break;
-                    case (int)ActionTypeENUM.Update:
+                    case (int)ActionTypeENUM.ActionType_Update:
                             if (!MyAccount.Get(ID, ActiveDatabase))
                             {
                                 return false;
@@ -119,7 +119,7 @@ namespace JaldaDor
                UpdateAction = MyAccount.UpdateAction.GetHashCode();
             }
 
-            if (UpdateAction == (int)ActionTypeENUM.AddNew) { this.Text = "New account"; }
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert) { this.Text = "New account"; }
 
             LocRM = MyVELVETRO_Tools.TranslateForm(Assembly.GetExecutingAssembly().FullName, this, MyORIS_Interface, toolTip1);
             
@@ -190,7 +190,7 @@ namespace JaldaDor
             int ColorInt = MyORIS_Tools.GetIntValue(textBoxAccountBackColor.Text);
             MyAccount.AccountBackColor = ColorInt;
 
-            if (MyAccount.UpdateAction != ActionTypeENUM.Update || ((MyAccount.UpdateAction == ActionTypeENUM.Update) && _dirtyTracker.IsDirty))
+            if (MyAccount.UpdateAction != ActionTypeENUM.ActionType_Update || ((MyAccount.UpdateAction == ActionTypeENUM.ActionType_Update) && _dirtyTracker.IsDirty))
             {
                 if (!MyAccount.Update())
                 {
@@ -221,7 +221,7 @@ namespace JaldaDor
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
             }
 
-            if (UpdateAction == (int)ActionTypeENUM.AddNew)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert)
             {
                 if(MyAccount.AccountHasAtLeastOneProgenyItem(MyAccount.AccountParentID, ActiveDatabase))
                 {
@@ -273,7 +273,7 @@ namespace JaldaDor
                     OpenItemForm();
                     break;
                 case (int)AccountCategoryENUM.DebitorCreditor:
-                    FormDebitorCreditors MyFormDebitorCreditors = new FormDebitorCreditors(OA_InterfaceOptions.OAFormShowModeENUM.Shaw, ActiveDatabase, MyORIS_Interface, OA_DebitorCreditorID.ToString(), "", "", true);
+                    FormDebitorCreditors MyFormDebitorCreditors = new FormDebitorCreditors(OA_InterfaceOptions.OAFormShowModeENUM.Show, ActiveDatabase, MyORIS_Interface, OA_DebitorCreditorID.ToString(), "", "", true);
                     // Handle the event 
                     MyFormDebitorCreditors.GetDebitorCreditorsID += new GetDebitorCreditorsIDEventHandler(this.MyGetDebitorCreditorsID);
                     MyFormDebitorCreditors.Owner = this;
@@ -287,7 +287,7 @@ namespace JaldaDor
         private void OpenItemForm()
         {
             MyFormItems = new FormItems(
-                    OA_InterfaceOptions.OAFormShowModeENUM.Shaw
+                    OA_InterfaceOptions.OAFormShowModeENUM.Show
                     , ActiveDatabase
                     , MyORIS_Interface
                     , OA_ItemID.ToString()
@@ -310,7 +310,7 @@ namespace JaldaDor
 
                 string IDValues = e.IDValue;
                 string[] IDValuesArray = IDValues.Split(',');
-                if (IDValuesArray.Length == 1 || UpdateAction == (int)ActionTypeENUM.Update)
+                if (IDValuesArray.Length == 1 || UpdateAction == (int)ActionTypeENUM.ActionType_Update)
                 {
                     OA_ItemID = Int32.Parse(IDValuesArray[0]);
                     textBoxName.Text = MyAccount.GetItemName(ActiveDatabase, OA_ItemID);
@@ -365,7 +365,7 @@ namespace JaldaDor
 
                 string IDValues = e.IDValue;
                 string[] IDValuesArray = IDValues.Split(',');
-                if (IDValuesArray.Length == 1 || UpdateAction == (int)ActionTypeENUM.Update)
+                if (IDValuesArray.Length == 1 || UpdateAction == (int)ActionTypeENUM.ActionType_Update)
                 {
                     OA_DebitorCreditorID = MyORIS_Tools.GetIntValue(IDValuesArray[0]);
                     textBoxName.Text = MyAccount.GetOrganizationName(ActiveDatabase, OA_DebitorCreditorID);
@@ -454,7 +454,7 @@ namespace JaldaDor
                 {
                     whereString = "[OA_ItemsID] IS NULL";
                 }
-                FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.Shaw, ActiveDatabase, MyORIS_Interface, MyAccount.AccountParentID.ToString(), whereString, "", true, true);
+                FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.AccountParentID.ToString(), whereString, "", true, true);
                 
                 if (MyFormAccounts.ShowDialog() == DialogResult.OK)
                 {
@@ -560,7 +560,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormComments MyFormComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.Shaw, ActiveDatabase, MyORIS_Interface, "", "", "", true);
+                FormComments MyFormComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "", "", "", true);
                 if (MyFormComments.ShowDialog() == DialogResult.OK)
                 {
                     string[] IDArrayString = MyFormComments.SelectedIDs.Split(',');

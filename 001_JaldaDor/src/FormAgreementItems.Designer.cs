@@ -81,7 +81,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Critical, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
@@ -123,13 +123,13 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1,"Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Critical, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1,"Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
         private void Init()
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Data)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -198,12 +198,12 @@ namespace JaldaDor
             dataTreeGridView1.EnablePaste = false;
             dataTreeGridView1.ForceRefrerGridAfterSort = false;
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Data)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
 
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Data)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
             }
@@ -241,7 +241,7 @@ namespace JaldaDor
             if (SelectedColumnName != "")
                 SelCol = MyVELVETRO_Tools.GetColumnIndexByName(dataTreeGridView1.treeGridView1, SelectedColumnName);
             TranslateMDIForm();
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Data)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             else
                 System.Windows.Forms.Application.UseWaitCursor = false;
@@ -293,7 +293,7 @@ namespace JaldaDor
 
         private void FormAgreementItems_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Data)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -535,7 +535,7 @@ namespace JaldaDor
 
         private void FormAgreementItems_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Data) { return; }
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) { return; }
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                 this.Close();
 

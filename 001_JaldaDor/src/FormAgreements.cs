@@ -102,7 +102,7 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 // Errors from Init are logged and not rethrown, so the form still opens.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Forced, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -138,7 +138,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Forced, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -148,7 +148,7 @@ namespace JaldaDor
         private void Init()
         {
             //**********************************************
-            if (OAFormShowMode == OAFormShowModeENUM.IndependentlyChoose)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -216,13 +216,13 @@ namespace JaldaDor
 
             dataTreeGridView1.exportCheckBoxAddRelationHyperlinks = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.IndependentlyChoose)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 // IndependentlyChoose restores the last filter XML and sort saved on close. The
                 // filter XML is converted to the WHERE text that ListFillData uses.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.IndependentlyChoose)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
 
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
@@ -260,7 +260,7 @@ namespace JaldaDor
             TranslateMDIForm();
 
             //*******************************************
-            if (OAFormShowMode == OAFormShowModeENUM.IndependentlyChoose)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -317,7 +317,7 @@ namespace JaldaDor
             // These setting keys must match the ones read in Init. The selection form stores only
             // the sort, under Name + "/Selection" + DBName, for example
             // "FormAgreements/SelectionSales".
-            if (OAFormShowMode == OAFormShowModeENUM.IndependentlyChoose)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -755,7 +755,7 @@ namespace JaldaDor
         {
             // KeyPreview lets the form see keys first. IndependentlyChoose ignores Escape and
             // Enter entirely.
-            if (OAFormShowMode == OAFormShowModeENUM.IndependentlyChoose)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1048,7 +1048,7 @@ namespace JaldaDor
             }
             tmpID = Int32.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyAgreement.IDFieldName].ToString());
 
-            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.MDI, ActiveDatabase, MyDORVOTRO_Interface, 0, 0, 0, false, tmpID, 0, 0, 0);
+            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, 0, 0, 0, false, tmpID, 0, 0, 0);
             // Modal, so the row is resynchronized only after the documents dialog closes.
             MyFormBinaryDocuments.ShowDialog();
 

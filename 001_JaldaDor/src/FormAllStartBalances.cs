@@ -110,7 +110,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -152,14 +152,14 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
         private void Init()
         {
             // Forma rodoma barinimo veiksmo reikmems
-            if (this.OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -219,12 +219,12 @@ namespace JaldaDor
             this.dataTreeGridView1.FieldsManagedFromDPCC = "Start stock,Start quantity,Unit,Start debit equivalent,Start credit equivalent,Start debit equivalent2,Start credit equivalent2,Is rate fixed";
 
             // Jei reziks SELECTION tai nuskaitomi filtrai is ankstesnio karto
-            if (this.OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 this.FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", this.MyORIS_Interface, true);
 
-                if (this.OAFormShowMode == OAFormShowModeENUM.Selection)
+                if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     this.Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML);
                 }
@@ -284,7 +284,7 @@ namespace JaldaDor
             this.HideColumns();
             this.TranslateMDIForm();
 
-            if (this.OAFormShowMode == OAFormShowModeENUM.Selection) System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm) System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             else Application.UseWaitCursor = false;
 
             // Errors collected anywhere in Init are shown once at the end.
@@ -357,7 +357,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -405,7 +405,7 @@ namespace JaldaDor
             // In Selection mode the filter, sort and date, currency, cost centre and cost unit
             // selection are saved under Name/DBName. In normal mode only the sort is saved, under
             // the "/Selection" key that Init reads.
-            if (this.OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, this.FilterXML, this.MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, this.SORT_String, this.MyORIS_Interface);
@@ -581,7 +581,7 @@ namespace JaldaDor
                     string AccountTMP = e.CellTextBox.Text.Trim();
                     // The current ID is passed on to the dialog. A non-empty cell also opens the
                     // list filtered to accounts whose code starts with the typed text.
-                    FormAccounts AccountsForm = new FormAccounts(OAFormShowModeENUM.Normal, ActiveDatabase, MyORIS_Interface, SALGR_OA_TypesID.ToString(), (e.CellTextBox.Text.Trim() == "") ? "" : "<?xml version=\"1.0\"?><MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] Like N'" + this.MyORIS_Tools.CorrectForTSQLLike(AccountTMP) + "%' ESCAPE '╚'\" SQL_WHEREManual=\"False\"><Fields><Field FieldName=\"Account\"><CriteriaPart Criteria=\"Start with\" FieldValue=\"" + AccountTMP + "\" FieldTag=\"\" OrAnd=\"\" /></Field></Fields></MainInfo>", "", true, true);
+                    FormAccounts AccountsForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, SALGR_OA_TypesID.ToString(), (e.CellTextBox.Text.Trim() == "") ? "" : "<?xml version=\"1.0\"?><MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] Like N'" + this.MyORIS_Tools.CorrectForTSQLLike(AccountTMP) + "%' ESCAPE '╚'\" SQL_WHEREManual=\"False\"><Fields><Field FieldName=\"Account\"><CriteriaPart Criteria=\"Start with\" FieldValue=\"" + AccountTMP + "\" FieldTag=\"\" OrAnd=\"\" /></Field></Fields></MainInfo>", "", true, true);
                     if (AccountsForm.ShowDialog() == DialogResult.OK)
                     {
                         // Only the first returned ID is used, and its code or name is written into
@@ -598,7 +598,7 @@ namespace JaldaDor
                     GalmeBex.DPCCstruct dpccTMP = new DPCCstruct();
                     // The currency dialog gets only the current date in its struct.
                     dpccTMP.Date = this.MyDCPWstruct.Date;
-                    FormCurrencies CurrenciesForm = new FormCurrencies(OAFormShowModeENUM.Normal, ActiveDatabase, MyORIS_Interface, dpccTMP, SALGR_OA_TypesID.ToString(), "", "", true);
+                    FormCurrencies CurrenciesForm = new FormCurrencies(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, dpccTMP, SALGR_OA_TypesID.ToString(), "", "", true);
                     if (CurrenciesForm.ShowDialog() == DialogResult.OK)
                     {
                         string[] ReturnValues = CurrenciesForm.SelectedIDs.Split(',');
@@ -610,7 +610,7 @@ namespace JaldaDor
                     break;
                 case "Cost centre":
                     SALGR_OA_TypesID = this.MyORIS_Tools.GetIntValue(this.dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_CostCentreID"].ToString());
-                    FormCostCentre CostCentreForm = new FormCostCentre(OAFormShowModeENUM.Normal, ActiveDatabase, MyORIS_Interface, SALGR_OA_TypesID.ToString(), "", "", true, true);
+                    FormCostCentre CostCentreForm = new FormCostCentre(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, SALGR_OA_TypesID.ToString(), "", "", true, true);
                     if (CostCentreForm.ShowDialog() == DialogResult.OK)
                     {
                         string[] ReturnValues = CostCentreForm.SelectedIDs.Split(',');
@@ -622,7 +622,7 @@ namespace JaldaDor
                     break;
                 case "Cost unit":
                     SALGR_OA_TypesID = this.MyORIS_Tools.GetIntValue(this.dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_CostunitID"].ToString());
-                    FormCostUnit CostUnitForm = new FormCostUnit(OAFormShowModeENUM.Normal, ActiveDatabase, MyORIS_Interface, SALGR_OA_TypesID.ToString(), "", "", true);
+                    FormCostUnit CostUnitForm = new FormCostUnit(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, SALGR_OA_TypesID.ToString(), "", "", true);
                     if (CostUnitForm.ShowDialog() == DialogResult.OK)
                     {
                         string[] ReturnValues = CostUnitForm.SelectedIDs.Split(',');
@@ -741,7 +741,7 @@ namespace JaldaDor
                         bool exists = this.MyAccount.Get(e.NewValue.ToString(), this.ActiveDatabase, true);
                         if (exists == false)
                         {
-                            this.ActiveDatabase.ErrorAdd(51051, "", "<T>Account</T> [" + e.NewValue.ToString() + "]", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
+                            this.ActiveDatabase.ErrorAdd(51051, "", "<T>Account</T> [" + e.NewValue.ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
                             break;
                         }
                         else
@@ -1117,7 +1117,7 @@ namespace JaldaDor
         private void FormAllStartBalances_KeyDown(object sender, KeyEventArgs e)
         {
             // In Selection mode Esc and Enter are left to the control.
-            if (this.OAFormShowMode == OAFormShowModeENUM.Selection) return;
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape && this.MyVELVETRO_Tools.DetectFocusOnFormControll(this) == true)
             {
@@ -1195,7 +1195,7 @@ namespace JaldaDor
                 MyORIS_Tools.FillDataTableFromDatabase("SELECT [Name],[OA_CostCentreID] FROM [OA_CostCentre]", this.CostCentreForImport, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout) == false ||
                 MyORIS_Tools.FillDataTableFromDatabase("SELECT [Name],[OA_CostUnitID] FROM [OA_CostUnit]", this.CostUnitForImport, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout) == false)
             {
-                ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Import error!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Import error!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
                 return false;
             }
 
@@ -1271,7 +1271,7 @@ namespace JaldaDor
             int FindRow = MyORIS_Tools.FindInDataTable(CurrenciesForImport, "Currency", row["Currency"].ToString());
             if (FindRow == -1)
             {
-                ActiveDatabase.ErrorAdd(51034, "", "<T>Currency does not exist!</T>" + row["Currency"].ToString(), "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51034, "", "<T>Currency does not exist!</T>" + row["Currency"].ToString(), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
                 return false;
             }
             DCPCstructForImport.CurrenciesIDs = CurrenciesForImport.Rows[FindRow]["OA_CurrenciesID"].ToString();
@@ -1283,7 +1283,7 @@ namespace JaldaDor
                 FindRow = MyORIS_Tools.FindInDataTable(CostCentreForImport, "Name", row["Cost centre"].ToString());
                 if (FindRow == -1)
                 {
-                    ActiveDatabase.ErrorAdd(51034, "", "<T>Cost Centre does not exist!</T>" + row["Cost centre"].ToString(), "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51034, "", "<T>Cost Centre does not exist!</T>" + row["Cost centre"].ToString(), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
                     return false;
                 }
                 DCPCstructForImport.CostCentreIDs = CostCentreForImport.Rows[FindRow]["OA_CostCentreID"].ToString();
@@ -1293,7 +1293,7 @@ namespace JaldaDor
                 FindRow = MyORIS_Tools.FindInDataTable(CostUnitForImport, "Name", row["Cost unit"].ToString());
                 if (FindRow == -1)
                 {
-                    ActiveDatabase.ErrorAdd(51034, "", "<T>Cost Unit does not exist!</T>" + row["Cost unit"].ToString(), "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51034, "", "<T>Cost Unit does not exist!</T>" + row["Cost unit"].ToString(), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
                     return false;
                 }
                 DCPCstructForImport.CostUnitIDs = CostUnitForImport.Rows[FindRow]["OA_CostunitID"].ToString();
@@ -1309,7 +1309,7 @@ namespace JaldaDor
                 if (ImportObject.StartBalanceDataTable_.Rows.Count > 0 && (MyORIS_Tools.GetDoubleValue(ImportObject.StartBalanceDataTable_.Rows[0]["Amount"].ToString(), 8) != 0 || MyORIS_Tools.GetDoubleValue(ImportObject.StartBalanceDataTable_.Rows[0]["Equivalent"].ToString(), 8) != 0 || MyORIS_Tools.GetDoubleValue(ImportObject.StartBalanceDataTable_.Rows[0]["Equivalent2"].ToString(), 8) != 0 || MyORIS_Tools.GetDoubleValue(ImportObject.StartBalanceDataTable_.Rows[0]["Stock"].ToString(), 8) != 0 || MyORIS_Tools.GetDoubleValue(ImportObject.StartBalanceDataTable_.Rows[0]["StockAvailable"].ToString(), 8) != 0))
                 {
                     OA_BusinessObject.Tools t = new OA_BusinessObject.Tools();
-                    ActiveDatabase.ErrorAdd(51035, "", "<T>Account</T>=" + MyORIS_Tools.GetStringValue(row["Account"].ToString()) + t.ConstructDPCCString(DCPCstructForImport, ActiveDatabase), "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListImportData", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51035, "", "<T>Account</T>=" + MyORIS_Tools.GetStringValue(row["Account"].ToString()) + t.ConstructDPCCString(DCPCstructForImport, ActiveDatabase), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListImportData", "JaldaDor", 0);
                     return false;
                 }
             }
@@ -1323,7 +1323,7 @@ namespace JaldaDor
                 // reported with its account, currency, cost centre and cost unit.
                 if (ImportObject.StartBalanceDataTable_.Rows.Count == 0)
                 {
-                    ActiveDatabase.ErrorAdd(51034, "", "<T>Cant find start balance.</T>\n<T>Account</T> [" + row["Account"].ToString() + "] " + "<T>Currency</T> [" + row["Currency"].ToString() + "] " + "<T>Cost centre</T> [" + row["Cost centre"].ToString() + "] " + "<T>Cost unit</T> [" + row["Cost unit"].ToString() + "]", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51034, "", "<T>Cant find start balance.</T>\n<T>Account</T> [" + row["Account"].ToString() + "] " + "<T>Currency</T> [" + row["Currency"].ToString() + "] " + "<T>Cost centre</T> [" + row["Cost centre"].ToString() + "] " + "<T>Cost unit</T> [" + row["Cost unit"].ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
                     return false;
                 }
             }
@@ -1339,7 +1339,7 @@ namespace JaldaDor
         {
             if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_EntriesID") == false)
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_EntriesID", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_EntriesID", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
             return true;
@@ -1351,7 +1351,7 @@ namespace JaldaDor
             // reported row number is 1-based, so the first data row reads as 1.
             if (row["OA_EntriesID"].ToString() == "")
             {
-                this.ActiveDatabase.ErrorAdd(0, "", "[OA_EntriesID] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                this.ActiveDatabase.ErrorAdd(0, "", "[OA_EntriesID] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
 

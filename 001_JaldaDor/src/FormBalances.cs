@@ -89,7 +89,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
             }
         }
 
@@ -135,7 +135,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
             }
         }
 
@@ -144,7 +144,7 @@ namespace JaldaDor
         /// </summary>
         private void Init()
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
@@ -253,10 +253,10 @@ namespace JaldaDor
             this.oucdpcc1.SetStructToRichText();
 
             // узнать Filter и SORT_String
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Selection) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
             }
             else
@@ -306,7 +306,7 @@ namespace JaldaDor
 
             HideColumns();
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
@@ -441,7 +441,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
             }
         }
 
@@ -491,7 +491,7 @@ namespace JaldaDor
             // In Selection mode, both filter and sort are saved under Name/DBName, which Init
             // reads back. Other modes save only the sort, because their filter comes from the
             // caller.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Selection) /// сохраняет настройки по умолчанию
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) /// сохраняет настройки по умолчанию
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -675,7 +675,7 @@ namespace JaldaDor
         private void Balances_KeyDown(object sender, KeyEventArgs e)
         {
             // In Selection mode, Escape and Enter do not close or choose.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Selection) return;  /// при поиске клавиши работать не будут
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;  /// при поиске клавиши работать не будут
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this)) this.Close();
             // Enter acts as Choose only when that button is allowed. buttonOK_Click ignores its
@@ -846,7 +846,7 @@ namespace JaldaDor
 
         private void oucdpcc1_OUCCDPCCChanged(object sender, VELVETRO.OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Selection) /// сохраняет настройки по умолчанию
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) /// сохраняет настройки по умолчанию
             {
                 // In Selection mode, every change is saved at once, so the next Selection window
                 // opens with it.
@@ -1069,7 +1069,7 @@ namespace JaldaDor
             if (ObjectID == 0 && ItemID == 0) return;
 
             //открывать форму или сразу выделять и добавлять
-            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.Modal, this.ActiveDatabase, this.MyDORVOTRO_Interface, 0, ItemID, ObjectID, true);
+            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, 0, ItemID, ObjectID, true);
             MyFormBinaryDocuments.ShowDialog();
         }
 

@@ -115,7 +115,7 @@ namespace JaldaDor
             }
             catch (Exception Err)
             {                
-                ActiveDatabase.ErrorAdd(-1, "Error!", Err.ToString(), "", ErrorTypeENUM.WindowsShow, this.Name, this.Name,"","",0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Err.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name,"","",0);
             }
         }
 
@@ -167,14 +167,14 @@ namespace JaldaDor
             }
             catch (Exception Err)
             {                
-                ActiveDatabase.ErrorAdd(-1, "Error!", Err.ToString(), "", ErrorTypeENUM.WindowsShow, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Err.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
         private void Init()
         {
             //----NEW: CENTRALIZED CONSTRUCTOR CODE(FOR ALL FORMS) BEGIN---------------------
-            if (OAFormShowMode == OAFormShowModeENUM.ORIS_Synchronization)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Sync mode uses a local cursor, while other modes set the application-wide wait
                 // cursor. Each is reset by the matching branch at the end of Init.
@@ -244,13 +244,13 @@ namespace JaldaDor
 
             // Sync mode restores the filter and sort saved under "FormName/DBName". Selection mode
             // uses the caller's values instead.
-            if (OAFormShowMode == OAFormShowModeENUM.ORIS_Synchronization)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new Size(0, 0);      //to enable form resizing in Sync mode
 
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
 
-                if (OAFormShowMode == OAFormShowModeENUM.ORIS_Synchronization)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -289,7 +289,7 @@ namespace JaldaDor
                                             toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);                      
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.ORIS_Synchronization)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -346,7 +346,7 @@ namespace JaldaDor
         private void FormPaymentOrders_FormClosing(object sender, FormClosingEventArgs e)
         {
             //*** SAVE SELECTED FILTER IN USER SETTINGS ***
-            if (OAFormShowMode == OAFormShowModeENUM.ORIS_Synchronization)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -820,7 +820,7 @@ namespace JaldaDor
             {
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.WindowsShow, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
             }
@@ -832,7 +832,7 @@ namespace JaldaDor
         {
             // KeyPreview is on, so the form sees keys before the grid. In sync mode Escape and
             // Enter are left to the controls.
-            if (OAFormShowMode == OAFormShowModeENUM.ORIS_Synchronization)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1094,7 +1094,7 @@ namespace JaldaDor
             //*** Filling properties ***
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.WindowsShow, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
 
@@ -1372,7 +1372,7 @@ namespace JaldaDor
             // The current row's ID identifies the record whose documents are shown.
             CurrentID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyPaymentOrders.IDFieldName].ToString());
 
-            FormBinaryDocuments MyForm = new FormBinaryDocuments(OAFormShowModeENUM.Update, ActiveDatabase, MyORIS_Interface, CurrentID, 0,0,false,0,0,0,0);
+            FormBinaryDocuments MyForm = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, CurrentID, 0,0,false,0,0,0,0);
             MyForm.ShowDialog();
             // After the modal documents window closes, the row is resynced so columns derived from
             // attachments refresh.

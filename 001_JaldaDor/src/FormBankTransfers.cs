@@ -161,7 +161,7 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "",
-                ErrorTypeENUM.Exception, this.Name, this.Name, "", "", 0);
+                ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -210,7 +210,7 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "",
-                ErrorTypeENUM.Exception, this.Name, this.Name, "", "", 0);
+                ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -218,7 +218,7 @@ namespace JaldaDor
         {
             // Embedded mode hides both buttons, docks the grid to fill and sets the wait cursor
             // only on Cursor.Current.
-            if (OAFormShowMode == OAFormShowModeENUM.AsParentChildControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
@@ -292,13 +292,13 @@ namespace JaldaDor
             // Embedded mode restores both filter and sort under the key
             // "FormBankTransfers/<DBName>". The key names must match those written in
             // FormBankTransfers_FormClosing.
-            if (OAFormShowMode == OAFormShowModeENUM.AsParentChildControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
 
                 //Setting
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.AsParentChildControl)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
 
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
@@ -331,7 +331,7 @@ namespace JaldaDor
             // fails.
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.AsParentChildControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             else
                 Application.UseWaitCursor = false;
@@ -368,7 +368,7 @@ namespace JaldaDor
 
         private void FormBankTransfers_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.AsParentChildControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -841,7 +841,7 @@ namespace JaldaDor
                 {
                     ActiveDatabase.ErrorAdd(51003, "",
                         "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "",
-                        ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                        ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                         this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
 
                     return false;
@@ -860,7 +860,7 @@ namespace JaldaDor
         /// </summary>
         private void FormBankTransfers_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.AsParentChildControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -1093,7 +1093,7 @@ namespace JaldaDor
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] " +
                     "<T>Field value required!</T> <T>Row number</T>" + " [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]"
                     , "",
-                    ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                    ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                     this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
 
                 return false;
@@ -1329,7 +1329,7 @@ namespace JaldaDor
 
             Current_ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyBankTransfers.IDFieldName].ToString());
 
-            FormBinaryDocuments FormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.AsModalDialog,
+            FormBinaryDocuments FormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog,
                 ActiveDatabase, MyDORVOTRO_Interface, Current_ID, 0, 0, false, 0, 0, 0, 0);
             FormBinaryDocuments.ShowDialog();
 

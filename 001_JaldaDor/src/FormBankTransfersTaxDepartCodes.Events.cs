@@ -72,7 +72,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
@@ -116,7 +116,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name); 
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); 
             }
         }
 
@@ -312,7 +312,7 @@ namespace JaldaDor
                                       "",
                                       "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName,
                                       "",
-                                      ErrorTypeENUM.Error,
+                                      ErrorTypeENUM.ErrorType_Error,
                                       Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                       this.GetType().Name,
                                       "CheckImportDataTableColumns",
@@ -327,7 +327,7 @@ namespace JaldaDor
                                       "",
                                       "<T>Following columns have to be in import file:</T> [<T>Code</T>]",
                                       "",
-                                      ErrorTypeENUM.Error,
+                                      ErrorTypeENUM.ErrorType_Error,
                                       Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                       this.GetType().Name,
                                       "CheckImportDataTableColumns",
@@ -347,7 +347,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> " +
                     "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                    ErrorTypeENUM.Error,
+                    ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                     "CheckImportDataSetColumns", "JaldaDor");
 

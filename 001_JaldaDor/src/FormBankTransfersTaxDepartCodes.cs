@@ -36,7 +36,7 @@ namespace JaldaDor
         /// </summary>
         private void Init()
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Embedded)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 // Embedded mode uses Cursor.Current and standalone mode uses
                 // Application.UseWaitCursor. Each is reset in the matching branch at the end of
@@ -106,7 +106,7 @@ namespace JaldaDor
             dataTreeGridView1.EnableFormOptions = true;
             dataTreeGridView1.EnableDrillDown = true;
             
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Embedded)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
 
@@ -114,7 +114,7 @@ namespace JaldaDor
                 // must match the one written in FormClosing.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface);
 
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Embedded)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 {
                     // Filter holds the WHERE text built from FilterXML. FilterXML is what the grid
                     // and the settings keep.
@@ -171,7 +171,7 @@ namespace JaldaDor
 
             TranslateMDIForm();
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Embedded)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -236,7 +236,7 @@ namespace JaldaDor
         /// </summary>
         private void FormBankTransfersTaxDepartCodes_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Embedded)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);

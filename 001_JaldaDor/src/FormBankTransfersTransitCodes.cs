@@ -61,7 +61,7 @@ namespace JaldaDor
       }
       catch (Exception E)
       {
-        ActiveDatabase.ErrorAdd(-1, "Error!", E.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+        ActiveDatabase.ErrorAdd(-1, "Error!", E.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
       }
 
     }
@@ -100,14 +100,14 @@ namespace JaldaDor
       }
       catch (Exception E)
       {
-        ActiveDatabase.ErrorAdd(-1, "Error!", E.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+        ActiveDatabase.ErrorAdd(-1, "Error!", E.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
       }
 
     }
 
     private void Init()
     {
-      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI)
+      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
       {
         Cursor.Current = Cursors.WaitCursor;
         this.MinimumSize = new Size(0, 0);
@@ -164,11 +164,11 @@ namespace JaldaDor
       dataTreeGridView1.EnableFormOptions = true;
       dataTreeGridView1.EnableDrillDown = true;
 
-      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI)
+      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
       {
         this.MinimumSize = new Size(0, 0);
         FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-        if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI) { Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML); }
+        if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) { Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML); }
         SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
       }
       else
@@ -195,7 +195,7 @@ namespace JaldaDor
 
       TranslateMDIForm();
 
-      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI)
+      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
       {
         Cursor.Current = Cursors.Default;
       }
@@ -592,8 +592,8 @@ namespace JaldaDor
     {
       // Only the ID column and Code are required here. Name is read in fillPropertiesFromImportRow
       // as well, and DataRow's indexer throws for a column that does not exist.
-      if (!(MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))) { ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", OA_BusinessObject.ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "JaldaDor"); return false; }
-      if (!(MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Code"))) { ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Code</T>]", "", OA_BusinessObject.ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "JaldaDor"); return false; }
+      if (!(MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))) { ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "JaldaDor"); return false; }
+      if (!(MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Code"))) { ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Code</T>]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "JaldaDor"); return false; }
       return true;
     }
 
@@ -602,7 +602,7 @@ namespace JaldaDor
       // The ID cell must be non-empty even when records are inserted as new. The row number is
       // 1-based: the third row reports [3].
       if (row[ImportObject.IDFieldName].ToString() == "")
-      { ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataSetColumns", "JaldaDor"); return false; }
+      { ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataSetColumns", "JaldaDor"); return false; }
       ImportObject.Code = row["Code"].ToString().Trim();
       ImportObject.Name = row["Name"].ToString().Trim();
       // Any error already in the database error list fails this row, including errors left over
@@ -615,7 +615,7 @@ namespace JaldaDor
     {
       // KeyDown handles keys only in dialog mode; KeyPreview lets the form see keys first. Enter
       // picks only when the Choose button is shown.
-      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI) { return; }
+      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) { return; }
       if ((e.KeyCode == Keys.Escape) && (MyVELVETRO_Tools.DetectFocusOnFormControll(this))) { Close(); }
       if ((e.KeyCode == Keys.Return) && (ShowChooseButton) && (MyVELVETRO_Tools.DetectFocusOnFormControll(this))) { buttonOK_Click(null, null); }
     }
@@ -681,7 +681,7 @@ namespace JaldaDor
     {
       // In dialog mode only the sort is saved, under the "/Selection" key, because the filter
       // comes from the caller. In MDI mode both filter and sort are saved.
-      if (OAFormShowMode != OA_InterfaceOptions.OAFormShowModeENUM.MDI)
+      if (OAFormShowMode != OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
       {
         MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/Selection" + DBName, SORT_String, MyDORVOTRO_Interface);
       }

@@ -111,7 +111,7 @@ namespace JaldaDor
       }
       catch (Exception ex)
       {
-        ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+        ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
       }
     }
     public FormBankTransfersTreasuryCodes(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
@@ -156,13 +156,13 @@ namespace JaldaDor
       }
       catch (Exception ex)
       {
-        ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+        ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
       }
     }
 
     private void Init()
     {
-      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.FormEmbededInControl)
+      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
       {
         Cursor.Current = Cursors.WaitCursor;
         this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -215,11 +215,11 @@ namespace JaldaDor
       dataTreeGridView1.EnableDrillDown = true;
 
       // Embedded mode restores the filter and sort saved under "Name/DBName" by FormClosing.
-      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.FormEmbededInControl)
+      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
       {
         this.MinimumSize = new System.Drawing.Size(0, 0);
         FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-        if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.FormEmbededInControl)
+        if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
           Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
         SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);
       }
@@ -256,7 +256,7 @@ namespace JaldaDor
 
       TranslateMDIForm();
 
-      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.FormEmbededInControl)
+      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
         Cursor.Current = Cursors.Default;
       else
         Application.UseWaitCursor = false;
@@ -313,7 +313,7 @@ namespace JaldaDor
     /// </summary>
     private void FormBankTransfersTreasuryCodes_FormClosing(object sender, FormClosingEventArgs e)
 		{
-      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.FormEmbededInControl)
+      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
       {
         MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
         MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -749,7 +749,7 @@ namespace JaldaDor
       if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
       {
         ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, ""
-                                 , OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                                 , OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
         return false;
       }
 
@@ -757,7 +757,7 @@ namespace JaldaDor
           )
       {
         ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Code</T>]", ""
-                                 , OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                                 , OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
          return false;
       }
 
@@ -769,7 +769,7 @@ namespace JaldaDor
       // The row number is 1-based, so the third data row is reported as 3.
       if (row[ImportObject.IDFieldName].ToString() == "")
       {
-        ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] " + "<T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.Error,
+        ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] " + "<T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error,
           System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
         return false;
       }
@@ -794,7 +794,7 @@ namespace JaldaDor
     private void FormBankTransfersTreasuryCodes_KeyDown(object sender, KeyEventArgs e)
     {
 			//For embedded mode we have to disable UC key handling
-      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.FormEmbededInControl)
+      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
         return;
 
       if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))

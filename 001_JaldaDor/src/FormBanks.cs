@@ -86,7 +86,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Internal,
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error,
                 this.Name, this.Name, "", "", 0);
             }
         }
@@ -124,7 +124,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Internal,
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error,
                 this.Name, this.Name, "", "", 0);
             }
         }
@@ -132,7 +132,7 @@ namespace JaldaDor
         {
             // Klassifikators mode hides the dialog buttons and fills the form with the grid. The
             // other mode lays the three toolbars side by side above it.
-            if (OAFormShowMode == OAFormShowModeENUM.Klassifikators)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 MinimumSize = new Size(0, 0);
@@ -178,14 +178,14 @@ namespace JaldaDor
             dataTreeGridView1.EnableCopy = true;
             dataTreeGridView1.EnablePaste = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.Klassifikators)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new Size(0, 0);
                 // In Klassifikators mode, filter and sort are kept per form and database. The
                 // other mode uses a separate "/Selection" key and keeps only the sort, because its
                 // filter comes from the caller.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.Klassifikators)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
             }
@@ -216,7 +216,7 @@ namespace JaldaDor
 
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.Klassifikators)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -265,7 +265,7 @@ namespace JaldaDor
         }
         private void FormBanks_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.Klassifikators)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // The filter and sort in effect are saved under the same keys Init reads them
                 // from.
@@ -671,14 +671,14 @@ namespace JaldaDor
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T>" +
-                               " [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.Internal,
+                               " [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.ErrorType_Error,
                 Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                 this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return (false);
             }
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Name"))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.Internal,
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.ErrorType_Error,
                 Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                 this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return (false);
@@ -693,7 +693,7 @@ namespace JaldaDor
         {
             // Klassifikators mode shows no dialog buttons, so Escape and Enter are left to the
             // controls.
-            if (OAFormShowMode == OAFormShowModeENUM.Klassifikators) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 
             // KeyPreview lets the form see keys before the grid. Escape and Enter act only when
             // DetectFocusOnFormControll allows it.
@@ -891,7 +891,7 @@ namespace JaldaDor
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T>" +
-                               " <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1) + "]", "", ErrorTypeENUM.Internal,
+                               " <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1) + "]", "", ErrorTypeENUM.ErrorType_Error,
                 Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                 this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return (false);

@@ -70,7 +70,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Warning, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -117,7 +117,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Warning, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -136,7 +136,7 @@ namespace JaldaDor
         private void Init()
         {
             this.InitPreviewHandlerHost();
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Tab)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -184,11 +184,11 @@ namespace JaldaDor
             buttonEdit.Enabled = !Readonly;
             buttonSave.Enabled = true;
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Tab)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
 
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Tab)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 {
                     if (OA_TransactionsID != 0)
                     {
@@ -289,7 +289,7 @@ namespace JaldaDor
 
             TranslateMDIForm();
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Tab)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -625,7 +625,7 @@ namespace JaldaDor
             if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName) == false)
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " +
-                    ImportObject.IDFieldName, "", OA_BusinessObject.ErrorTypeENUM.Warning,
+                    ImportObject.IDFieldName, "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
@@ -633,7 +633,7 @@ namespace JaldaDor
             if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Comment") == false)
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Comment</T>]",
-                    "", OA_BusinessObject.ErrorTypeENUM.Warning,
+                    "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
@@ -833,7 +833,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T>" +
                     " <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                    OA_BusinessObject.ErrorTypeENUM.Warning,
+                    OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
@@ -1048,7 +1048,7 @@ namespace JaldaDor
             switch (e.ColumnName)
             {
                 case "Comment":
-                    var frm1 = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.Modal, ActiveDatabase, MyORIS_Interface, "", "", "", true);
+                    var frm1 = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "", "", "", true);
                     if (frm1.ShowDialog() == DialogResult.OK)
                     {
                         string[] ReturnValues = frm1.SelectedIDs.Split(new char[] { ',' });
@@ -1065,13 +1065,13 @@ namespace JaldaDor
 
         private void buttonOpen_Click(object sender, EventArgs e)
         {
-            if (DataTable.Rows.Count == 0 && !ActiveDatabase.IsActionEnable(GalmeBex.ActionTypeENUM.Insert, MyBinaryDocuments.ViewName, MyBinaryDocuments.TableName, null))
+            if (DataTable.Rows.Count == 0 && !ActiveDatabase.IsActionEnable(GalmeBex.ActionTypeENUM.ActionType_Insert, MyBinaryDocuments.ViewName, MyBinaryDocuments.TableName, null))
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
                 return;
             }
 
-            if (DataTable.Rows.Count != 0 && !ActiveDatabase.IsActionEnable(GalmeBex.ActionTypeENUM.Update, MyBinaryDocuments.ViewName, MyBinaryDocuments.TableName, null))
+            if (DataTable.Rows.Count != 0 && !ActiveDatabase.IsActionEnable(GalmeBex.ActionTypeENUM.ActionType_Update, MyBinaryDocuments.ViewName, MyBinaryDocuments.TableName, null))
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
                 return;
@@ -1143,7 +1143,7 @@ namespace JaldaDor
                 return;
             }
 
-            if (!ActiveDatabase.IsActionEnable(GalmeBex.ActionTypeENUM.Delete, MyBinaryDocuments.ViewName, MyBinaryDocuments.TableName, null))
+            if (!ActiveDatabase.IsActionEnable(GalmeBex.ActionTypeENUM.ActionType_Delete, MyBinaryDocuments.ViewName, MyBinaryDocuments.TableName, null))
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
                 return;

@@ -92,7 +92,7 @@ namespace JaldaDor
             // Init errors are logged instead of thrown, so the form still opens. Load shows them
             // when ErrorsCount() > 0.
             try { Init(); }
-            catch(Exception ex) { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Red, this.Name, this.Name); }
+            catch(Exception ex) { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); }
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace JaldaDor
             else { ShowInTaskbar = false; }
 
             try { Init(); }
-            catch (Exception ex) { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Red, this.Name, this.Name); }
+            catch (Exception ex) { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); }
         }
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace JaldaDor
         /// </summary>
         void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.IsolatedForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -181,12 +181,12 @@ namespace JaldaDor
             dataTreeGridView1.EnableCopy = true;
             dataTreeGridView1.EnablePaste = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.IsolatedForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
 
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.IsolatedForm) { Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML); }
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML); }
 
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
             }
@@ -208,7 +208,7 @@ namespace JaldaDor
             dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, null, MyBudget.ViewName, this.Name, MyDORVOTRO_Interface, FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
 
             TranslateMDIForm();
-            if (OAFormShowMode == OAFormShowModeENUM.IsolatedForm) { Cursor.Current = Cursors.Default; }
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { Cursor.Current = Cursors.Default; }
             else { Application.UseWaitCursor = false; }
 
             // Load translates these names later, so they must exist before Load runs.
@@ -255,7 +255,7 @@ namespace JaldaDor
         /// </summary>
         private void FormBudget_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.IsolatedForm) 
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) 
             { 
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -519,7 +519,7 @@ namespace JaldaDor
         /// </summary>
         private void FormBudget_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.IsolatedForm) { return; }
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { return; }
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this)) { Close(); }
             if (e.KeyCode == Keys.Return && ShowChooseButton && MyVELVETRO_Tools.DetectFocusOnFormControll(this)) { buttonOK_Click(null, null); }
@@ -702,13 +702,13 @@ namespace JaldaDor
         {
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.Red, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }
 
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Comment"))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Comment</T>]", "", ErrorTypeENUM.Red, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Comment</T>]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }
 
@@ -825,7 +825,7 @@ namespace JaldaDor
         private bool fillPropertiesFromImportRow(DataTable PastedDataTable, DataRow row, OA_BusinessObject.Budget PasteObject)
         {
             if (row[PasteObject.IDFieldName].ToString() == "")
-            { ActiveDatabase.ErrorAdd(0, "", "[" + PasteObject.IDFieldName + "] " + "<T>Field value required!</T>" + " " + "<T>Row number</T>" + " " + "[" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Red, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor"); return false; }
+            { ActiveDatabase.ErrorAdd(0, "", "[" + PasteObject.IDFieldName + "] " + "<T>Field value required!</T>" + " " + "<T>Row number</T>" + " " + "[" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor"); return false; }
 
             if (MyVELVETRO_Tools.IsColumnExists(PastedDataTable, "Name")) { PasteObject.Name = row["Name"].ToString().Trim(); }
             if (MyVELVETRO_Tools.IsColumnExists(PastedDataTable, "Comment")) { PasteObject.Comment = row["Comment"].ToString().Trim(); }
@@ -837,18 +837,18 @@ namespace JaldaDor
                 // Split criteria must be a defined SplitPeiodTypeENUM value (0..7 per the
                 // message). Otherwise the row is rejected at once.
                 if (!Enum.IsDefined(typeof(SplitPeiodTypeENUM), MyDORVOTRO_Tools.GetIntValue(row["Split criteria"].ToString())))
-                { ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>Split criteria</T> [" + row["Split criteria"].ToString() + "].\n<T>Available</T> <T>Value</T> [0,1,2,3,4,5,6,7].", "", ErrorTypeENUM.Red, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties"); return false; }
+                { ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>Split criteria</T> [" + row["Split criteria"].ToString() + "].\n<T>Available</T> <T>Value</T> [0,1,2,3,4,5,6,7].", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties"); return false; }
                 PasteObject.SplitCriteria = (SplitPeiodTypeENUM)MyDORVOTRO_Tools.GetIntValue(row["Split criteria"].ToString());
             }
             DateTime tmpDT;
             if (MyVELVETRO_Tools.IsColumnExists(PastedDataTable, "Diapazon start date"))
             { if (DateTime.TryParse(row["Diapazon start date"].ToString(), out tmpDT)) { PasteObject.PeriodStartDate = tmpDT; } 
-            else { ActiveDatabase.ErrorAdd(0, "", "Diapazon start date" + "<T>Row number</T>" + " " + "[" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Red, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor"); } }
+            else { ActiveDatabase.ErrorAdd(0, "", "Diapazon start date" + "<T>Row number</T>" + " " + "[" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor"); } }
 
             DateTime tmpDT2; 
             if (MyVELVETRO_Tools.IsColumnExists(PastedDataTable, "Diapazon end date"))
             { if (DateTime.TryParse(row["Diapazon end date"].ToString(), out tmpDT2)) { PasteObject.PeriodStartDate = tmpDT2; }
-            else { ActiveDatabase.ErrorAdd(0, "", "Diapazon end date" + "<T>Row number</T>" + " " + "[" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Red, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor"); } }
+            else { ActiveDatabase.ErrorAdd(0, "", "Diapazon end date" + "<T>Row number</T>" + " " + "[" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor"); } }
 
             // ErrorsCount() covers every error queued in ActiveDatabase, not only this row's. A
             // failed date parse does not return early: the row continues and is rejected here.

@@ -204,7 +204,7 @@ namespace JaldaDor
                     ActiveDatabase);
                 // The window offers only budget entries with Delay 0 and budget transaction type 2
                 // that are not closed, with Close either null or 0.
-                FormBudgetEntries Dlg = new FormBudgetEntries(OAFormShowModeENUM.SelectMode, ActiveDatabase, 
+                FormBudgetEntries Dlg = new FormBudgetEntries(OAFormShowModeENUM.ShowDialog, ActiveDatabase, 
                     MyORIS_Interface, DP, 
                     OA_ManagerialEntriesIDCommitment.ToString(),
                     "[ViewOA_BudgetEntries].[Delay]=0 AND " +
@@ -250,7 +250,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormBudget Dlg = new FormBudget(OAFormShowModeENUM.SelectMode, ActiveDatabase,
+                FormBudget Dlg = new FormBudget(OAFormShowModeENUM.ShowDialog, ActiveDatabase,
                     MyORIS_Interface, OA_BudgetID.ToString(), " ([Close] IS NULL" +
                     " OR [Close]=N'') ", "", true);
                 if (Dlg.ShowDialog() == DialogResult.OK)
@@ -304,7 +304,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormCostCentre Dlg = new FormCostCentre(OAFormShowModeENUM.SelectMode,
+                FormCostCentre Dlg = new FormCostCentre(OAFormShowModeENUM.ShowDialog,
                     ActiveDatabase, MyORIS_Interface, OA_CostCentreID.ToString(), "", "",
                     true, true);
                 if (Dlg.ShowDialog() == DialogResult.OK)
@@ -391,7 +391,7 @@ namespace JaldaDor
                 }
 
 
-                var Dlg = new FormCostUnit(OAFormShowModeENUM.SelectMode, ActiveDatabase,
+                var Dlg = new FormCostUnit(OAFormShowModeENUM.ShowDialog, ActiveDatabase,
                     MyORIS_Interface, CostUnitID.ToString(), FilterCostUnits,
                     "", true);
 
@@ -460,7 +460,7 @@ namespace JaldaDor
                 // AND".
                 var CostUnitID = OA_CostUnitID;
 
-                var Dlg = new FormCostUnit(OAFormShowModeENUM.SelectMode, ActiveDatabase,
+                var Dlg = new FormCostUnit(OAFormShowModeENUM.ShowDialog, ActiveDatabase,
                     MyORIS_Interface, CostUnitID.ToString(), GetCostUnitFilter(""),
                     "", true);
 
@@ -536,7 +536,7 @@ namespace JaldaDor
                 // attribute. Without a commitment it offers agreements whose status is null or
                 // below 3. With agreement 17 it would carry
                 // "[ViewOA_Agreements].[OA_AgreementsID]=17".
-                var Dlg = new FormAgreements(OAFormShowModeENUM.SelectMode,
+                var Dlg = new FormAgreements(OAFormShowModeENUM.ShowDialog,
                     ActiveDatabase, MyORIS_Interface, AgreementID.ToString(), 
                     FilterPartOAAgreementID == "" ?
                         "<MainInfo SQL_WHERESring=\"([ViewOA_Agreements].[OA_StatusID] Is null "+
@@ -616,7 +616,7 @@ namespace JaldaDor
                         ActiveDatabase.oTrans))
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!",
-                    MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.Program,
+                    MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error,
                     System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                     this.GetType().Name, "SetOA_ManagerialEntriesIDCommitment", "JaldaDor", 0);
                 DT = null;

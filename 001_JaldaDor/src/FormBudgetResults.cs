@@ -78,7 +78,7 @@ private ResourceManager LocRM;
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Exception, Name, Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, Name, Name);
             }
         }
 
@@ -119,7 +119,7 @@ public FormBudgetResults(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDat
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Exception, Name, Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, Name, Name);
             }
         }
 
@@ -133,7 +133,7 @@ private void Init()
             #region Инициализация DataTreeGridView
 
             
-            if (OAFormShowMode == OAFormShowModeENUM.WizardGrandChildForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -232,14 +232,14 @@ oucdpcc1.Location = new Point(0, toolStripAction.Location.Y + toolStripAction.He
             dataTreeGridView1.EnableExpandAll = true;
             dataTreeGridView1.EnableCollapsAll = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.WizardGrandChildForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new Size(0, 0);
 
                 // These keys must stay equal to the ones written in FormBudgetResults_FormClosing,
                 // or the saved filter and sort are lost.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.WizardGrandChildForm)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
 
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", Name + "/" + DBName, "", MyORIS_Interface, true);
@@ -328,7 +328,7 @@ dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, FieldDescription, MyB
             TranslateMDIForm();
             ReorganizeColumns(true);
 
-            if (OAFormShowMode == OAFormShowModeENUM.WizardGrandChildForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 Cursor.Current = Cursors.Default;
             else
                 Application.UseWaitCursor = false;
@@ -624,7 +624,7 @@ oucdpcc1.InitOUCDPCC(ActiveDatabase, MyORIS_Interface, ref MyDPCCstruct);
         /// </summary>
         private void FormBudgetResults_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.WizardGrandChildForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -836,7 +836,7 @@ private void exportToolStripMenuItem_Click(object sender, EventArgs e)
         private void Turnover_KeyDown(object sender, KeyEventArgs e)
         {
             //Не работает F12 для формы
-            if (OAFormShowMode == OAFormShowModeENUM.WizardGrandChildForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -983,7 +983,7 @@ private void dataTreeGridView1_DrillDownButtonClick(object sender, DrillDownButt
         private void FormBudgetResults_KeyDown(object sender, KeyEventArgs e)
         {
             //Не работает F12 для формы
-            if (OAFormShowMode == OAFormShowModeENUM.WizardGrandChildForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -1074,7 +1074,7 @@ private void ShowAttach()
 
             ID = Int32.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyBudgetResults.IDFieldName].ToString());
 
-            FormBinaryDocuments MyFormDocuments = new FormBinaryDocuments(OAFormShowModeENUM.AddAttach, ActiveDatabase, MyORIS_Interface, 0, 0, ID, true,
+            FormBinaryDocuments MyFormDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, 0, 0, ID, true,
                                                                           0, 0, 0, 0);
             MyFormDocuments.ShowDialog();
         }

@@ -116,7 +116,7 @@ namespace JaldaDor
             }
             catch (System.Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
 
         }
@@ -147,7 +147,7 @@ namespace JaldaDor
                 {
                     // Insert with a non-zero ID duplicates that transaction and takes its type.
                     // Insert with ID 0 creates a new one of the type passed in.
-                    case (int)ActionTypeENUM.Insert:
+                    case (int)ActionTypeENUM.ActionType_Insert:
                         if (ID != 0)
                         {
                             if (!MyBudgetTransaction.Duplicate(ActiveDatabase, ID)) return false;
@@ -158,7 +158,7 @@ namespace JaldaDor
                             if (!MyBudgetTransaction.AddNew(ActiveDatabase, BudgetTransactionType)) return false;
                         }
                         break;
-                    case (int)ActionTypeENUM.Update:
+                    case (int)ActionTypeENUM.ActionType_Update:
                         if (!MyBudgetTransaction.Get(ID, ActiveDatabase, true)) return false;
                         BudgetTransactionType = (int)MyBudgetTransaction.BudgetTransactionType;
 
@@ -174,7 +174,7 @@ namespace JaldaDor
             }
 
 
-            if (UpdateAction == (int)ActionTypeENUM.Insert )
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert )
             {
                 this.Text = "New budget transaction";
             }
@@ -269,7 +269,7 @@ namespace JaldaDor
 
             // Inserts are always saved. Updates are saved only when the dirty tracker saw a
             // change. Load marks external objects dirty, so they are always saved too.
-            if ((MyBudgetTransaction.UpdateAction != ActionTypeENUM.Update) || ((MyBudgetTransaction.UpdateAction == ActionTypeENUM.Update) && _dirtyTracker.IsDirty == true))
+            if ((MyBudgetTransaction.UpdateAction != ActionTypeENUM.ActionType_Update) || ((MyBudgetTransaction.UpdateAction == ActionTypeENUM.ActionType_Update) && _dirtyTracker.IsDirty == true))
             {  //Update changes
 
                 dataTreeGridViewEntries.Refresh();
@@ -342,7 +342,7 @@ namespace JaldaDor
         private void SetPosition()
         {
             // New transactions have no stored entry to position on.
-            if (UpdateAction == (int)ActionTypeENUM.Insert)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert)
             {
                 return;
             }
@@ -606,7 +606,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {   //Show form
-                FormComments MyFormComments = new FormComments(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
+                FormComments MyFormComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
                 if (MyFormComments.ShowDialog() == DialogResult.OK)
                 {
                     // Several selected comments are joined with single spaces after any text
@@ -643,7 +643,7 @@ namespace JaldaDor
                     {
                         AdditionalWherr = "([OA_CostUnitID] IN (SELECT [OA_CostUnitID] FROM [OA_ManagerialEntries] WHERE [OA_TransactionsID] IN (SELECT [OA_TransactionsID] FROM [OA_Transactions] WHERE [OA_BudgetID]=" + MyBudgetTransaction.OA_BudgetID + " AND ([BudgetTransactionType]=0 OR [BudgetTransactionType]=1))))";
                     }
-                    MyFormCostUnit = new FormCostUnit(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, CostUnitID.ToString(), AdditionalWherr, "", true);
+                    MyFormCostUnit = new FormCostUnit(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, CostUnitID.ToString(), AdditionalWherr, "", true);
                     if (MyFormCostUnit.ShowDialog() == DialogResult.OK && MyFormCostUnit.SelectedIDs != "")
                     {
                         // A multi-selection is split by comma. The first ID goes into every
@@ -676,7 +676,7 @@ namespace JaldaDor
                 case "Commitment cost unit code":
                 case "Commitment cost unit":
                     int CostUnitIDCommitment = MyDORVOTRO_Tools.GetIntValue(MyBudgetTransaction.EntriesView.Rows[e.RowIndex]["OA_CostUnitIDCommitment"].ToString());
-                    MyFormCostUnit = new FormCostUnit(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, CostUnitIDCommitment.ToString(), "([OA_CostUnitID]=" + MyBudgetTransaction.EntriesView.Rows[e.RowIndex]["OA_CostUnitID"].ToString() + " OR [ParentID] IN (" + GetCostUnitProgeny(e.RowIndex) + "))", "", true);
+                    MyFormCostUnit = new FormCostUnit(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, CostUnitIDCommitment.ToString(), "([OA_CostUnitID]=" + MyBudgetTransaction.EntriesView.Rows[e.RowIndex]["OA_CostUnitID"].ToString() + " OR [ParentID] IN (" + GetCostUnitProgeny(e.RowIndex) + "))", "", true);
                     if (MyFormCostUnit.ShowDialog() == DialogResult.OK && MyFormCostUnit.SelectedIDs != "")
                     {
                         String[] CostUnitIDs = MyFormCostUnit.SelectedIDs.Split(',');
@@ -822,7 +822,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormBudget MyFormBudget = new FormBudget(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, MyBudgetTransaction.OA_BudgetID.ToString(), " ([Close] IS NULL OR [Close]=N'') ", "", true); //Cleared flag
+                FormBudget MyFormBudget = new FormBudget(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyBudgetTransaction.OA_BudgetID.ToString(), " ([Close] IS NULL OR [Close]=N'') ", "", true); //Cleared flag
                 if (MyFormBudget.ShowDialog() == DialogResult.OK)
                 {
                     GetBudgetInfo(MyFormBudget.SelectedID);
@@ -912,7 +912,7 @@ namespace JaldaDor
                 MyTempStruct.BudgetIDs = MyBudgetTransaction.OA_BudgetID.ToString(); ;
                 MyTempStruct.CostCentreIDs = MyBudgetTransaction.OA_CostCentreID.ToString();
                 MyTempStruct.DiapazonSplitPeriod = MyBudget.SplitCriteria;  
-                FormBudgetResults FormBudgetResults1 = new FormBudgetResults(OA_InterfaceOptions.OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, MyTempStruct, MyBudgetTransaction.ID.ToString(), ProgenyList, "<MainInfo SQL_WHERESring=\"[ViewBudgetResults].[OA_CostUnitID] IN (" + ProgenyList + ")\" SQL_WHEREManual=\"False\" AdditionalFilter=\"\">  <Fields>    <Field FieldName=\"OA_CostUnitID\">      <CriteriaPart Criteria=\"Matches any comma separated character value in a list\" FieldValue=\""+ProgenyList+"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, "");
+                FormBudgetResults FormBudgetResults1 = new FormBudgetResults(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyTempStruct, MyBudgetTransaction.ID.ToString(), ProgenyList, "<MainInfo SQL_WHERESring=\"[ViewBudgetResults].[OA_CostUnitID] IN (" + ProgenyList + ")\" SQL_WHEREManual=\"False\" AdditionalFilter=\"\">  <Fields>    <Field FieldName=\"OA_CostUnitID\">      <CriteriaPart Criteria=\"Matches any comma separated character value in a list\" FieldValue=\""+ProgenyList+"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, "");
                 FormBudgetResults1.ShowDialog();
             }
         }
@@ -936,7 +936,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormCostCentre MyFormCostCentre = new FormCostCentre(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, MyBudgetTransaction.OA_CostCentreID.ToString(), "", "", true, true);
+                FormCostCentre MyFormCostCentre = new FormCostCentre(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyBudgetTransaction.OA_CostCentreID.ToString(), "", "", true, true);
                 if (MyFormCostCentre.ShowDialog() == DialogResult.OK)
                 {
                     MyBudgetTransaction.OA_CostCentreID = MyFormCostCentre.SelectedID;
@@ -1026,7 +1026,7 @@ namespace JaldaDor
                                                     " \" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_StatusID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"OR\" />      <CriteriaPart Criteria=\"&lt;\" FieldValue=\"3\" FieldTag=\"3\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>";
                 }
 
-                FormAgreements MyFormAgreements = new FormAgreements(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, MyBudgetTransaction.OA_CostCentreID.ToString(), WHEREString, "", true);
+                FormAgreements MyFormAgreements = new FormAgreements(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyBudgetTransaction.OA_CostCentreID.ToString(), WHEREString, "", true);
                 if (MyFormAgreements.ShowDialog() == DialogResult.OK)
                 {
                     MyBudgetTransaction.OA_AgreementsID = MyFormAgreements.SelectedID;
@@ -1064,7 +1064,7 @@ namespace JaldaDor
             // Opens the agreement non-modally, and only when one is set.
             if (MyBudgetTransaction.OA_AgreementsID != 0)
             {
-                FormAgreementsUpdate MyFormAgreementsUpdate = new FormAgreementsUpdate((int)ActionTypeENUM.Update, MyBudgetTransaction.OA_AgreementsID, ActiveDatabase, MyDORVOTRO_Interface);
+                FormAgreementsUpdate MyFormAgreementsUpdate = new FormAgreementsUpdate((int)ActionTypeENUM.ActionType_Update, MyBudgetTransaction.OA_AgreementsID, ActiveDatabase, MyDORVOTRO_Interface);
                 MyFormAgreementsUpdate.Show();
             }
         }

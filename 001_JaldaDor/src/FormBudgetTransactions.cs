@@ -57,7 +57,7 @@ namespace JaldaDor
         private bool isDBCompactEdition = false;
         public string SelectedIDs = "";
         private ORIS_Interface MyORIS_Interface = null;
-        private OAFormShowModeENUM OAFormShowMode = OAFormShowModeENUM.ShowMDI;
+        private OAFormShowModeENUM OAFormShowMode = OAFormShowModeENUM.MDIChildForm;
         public int SelectedID = 0;
         public DPCCstruct MyDPCCstruct = new DPCCstruct();
         string[] BudgetTransactionType = new string[3];
@@ -139,7 +139,7 @@ namespace JaldaDor
             {
                 // Errors during start-up are logged rather than thrown, so the form still opens
                 // and the error list reports them.
-                ActiveDatabase.ErrorAdd(-1, "Error!", e11.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e11.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -174,13 +174,13 @@ namespace JaldaDor
             }
             catch (Exception e11)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e11.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e11.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
         void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.ShowWORKSHEET)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 MinimumSize = new Size(0, 0);
@@ -293,12 +293,12 @@ namespace JaldaDor
 
             // The filter is kept as XML and Filter holds the WHERE clause derived from it. In
             // selection mode the caller's pFilter_String is treated as filter XML.
-            if (OAFormShowMode == OAFormShowModeENUM.ShowWORKSHEET)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new Size(0, 0);
 
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.ShowWORKSHEET) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);
             }
             else
@@ -333,7 +333,7 @@ namespace JaldaDor
             TranslateMDIForm();
 
 
-            if (OAFormShowMode == OAFormShowModeENUM.ShowWORKSHEET)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 Cursor.Current = Cursors.Default;
             else
                 Application.UseWaitCursor = false;
@@ -427,7 +427,7 @@ namespace JaldaDor
         /// </summary>
         private void FormBudgetTransactions_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.ShowWORKSHEET)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -873,7 +873,7 @@ namespace JaldaDor
         /// </summary>
         private void FormBudgetTransactions_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.ShowWORKSHEET) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
@@ -891,7 +891,7 @@ namespace JaldaDor
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
             // The period selection is saved only in worksheet mode, under the key Init reads back.
-            if (OAFormShowMode == OAFormShowModeENUM.ShowWORKSHEET) MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
             dataTreeGridView1.RefreshGrid();
         }
 
@@ -1220,7 +1220,7 @@ namespace JaldaDor
             RecordID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyBudgetTransaction.IDFieldName].ToString());
 
 
-            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowMDI, ActiveDatabase, MyORIS_Interface, RecordID);
+            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, RecordID);
             MyFormBinaryDocuments.ShowDialog();
 
             MyBudgetTransaction.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView1.SourceDataTable, MyBudgetTransaction.ViewName, MyBudgetTransaction.IDFieldName, RecordID);

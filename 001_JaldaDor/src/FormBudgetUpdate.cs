@@ -86,7 +86,7 @@ namespace JaldaDor
          {
             // Init failures are logged to ActiveDatabase rather than thrown, so the form still
             // opens. Load then shows the logged errors once ErrorsCount is above zero.
-            ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Unknown, this.Name, this.Name, "", "", 0);
+            ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
          }
       }
 
@@ -173,7 +173,7 @@ namespace JaldaDor
          
          // An unchanged existing budget is not written again. The dialog still closes with OK and
          // returns the same ID, so callers cannot tell a real save from a no-op edit.
-         if (MyBudget.UpdateAction!=ActionTypeENUM.UpdateRecord||(MyBudget.UpdateAction==ActionTypeENUM.UpdateRecord&&_dirtyTracker.IsDirty==true))
+         if (MyBudget.UpdateAction!=ActionTypeENUM.ActionType_Update||(MyBudget.UpdateAction==ActionTypeENUM.ActionType_Update&&_dirtyTracker.IsDirty==true))
             
             if (MyBudget.Update() == false)
             {
@@ -288,7 +288,7 @@ namespace JaldaDor
          }
          else if (e.ButtonClicked)
          {
-            FormSourceOfFinancing _Form = new FormSourceOfFinancing(OAFormShowModeENUM.ShowFormWithSelectButtons, ActiveDatabase, MyDORVOTRO_Interface, OA_SourceOfFinancingID.ToString(), "", "", true);
+            FormSourceOfFinancing _Form = new FormSourceOfFinancing(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, OA_SourceOfFinancingID.ToString(), "", "", true);
             if (_Form.ShowDialog() == DialogResult.OK)
             {
                String[] _SelectedIds = _Form.SelectedIDs.Split(',');
@@ -346,7 +346,7 @@ namespace JaldaDor
          }
          else if (e.ButtonClicked)
          {
-            FormComments _Form = new FormComments(OAFormShowModeENUM.ShowFormWithSelectButtons, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
+            FormComments _Form = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
             if (_Form.ShowDialog() == DialogResult.OK)
             {
                String[] _SelectedIds = _Form.SelectedIDs.Split(',');

@@ -81,7 +81,7 @@ namespace JaldaDor
             }
             catch (System.Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
             }
         }
 
@@ -111,13 +111,13 @@ namespace JaldaDor
             }
             catch (System.Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
             }
         }
 
         private void Init()
         {
-            if (OAFormShowMode== OAFormShowModeENUM.EmbeddingInForm)
+            if (OAFormShowMode== OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -170,13 +170,13 @@ namespace JaldaDor
             dataTreeGridView1.EnablePaste = true;
 
             //*** Refresh Datatable ***//
-            if (OAFormShowMode== OAFormShowModeENUM.EmbeddingInForm)
+            if (OAFormShowMode== OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 // Embedded grids restore their own saved filter and sort, kept per form name and
                 // database. FormClosing saves them under the same keys.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);   //Get last saved Filtr 
-                if (OAFormShowMode== OAFormShowModeENUM.EmbeddingInForm) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
+                if (OAFormShowMode== OAFormShowModeENUM.MDIChildForm) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);    //Get last saved SORT
             }
             else
@@ -200,7 +200,7 @@ namespace JaldaDor
             dataTreeGridView1.DLL_NameForTranslate = this.GetType().Namespace;
             dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, null, MyCalendars.ViewName, this.Name, MyORIS_Interface, FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
             TranslateMDIForm();
-            if (OAFormShowMode== OAFormShowModeENUM.EmbeddingInForm)
+            if (OAFormShowMode== OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -244,7 +244,7 @@ namespace JaldaDor
 
         private void FormCalendars_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode== OAFormShowModeENUM.EmbeddingInForm)
+            if (OAFormShowMode== OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -511,7 +511,7 @@ namespace JaldaDor
         {
             // Embedded grids leave Escape and Enter to the host form. KeyPreview lets this window
             // see keys before its controls.
-            if (OAFormShowMode== OAFormShowModeENUM.EmbeddingInForm) return;
+            if (OAFormShowMode== OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode== Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
                 this.Close();
@@ -741,7 +741,7 @@ namespace JaldaDor
             // currently three.
             if (ColumnNamesForImport.Length != ImportedResultsDataSet.Tables.Count)
             {
-                ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> [" + ColumnNamesForImport.Length + "].", MyORIS_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> [" + ColumnNamesForImport.Length + "].", MyORIS_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
             for (int TableNo = 0; TableNo < ColumnNamesForImport.Length; TableNo++)
@@ -759,7 +759,7 @@ namespace JaldaDor
             {
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_CalendarsID"))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_CalendarsID", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_CalendarsID", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }
             }

@@ -604,7 +604,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormDebitorCreditors MyFormDebitorCreditors = new FormDebitorCreditors(OAFormShowModeENUM.FormNormal, ActiveDatabase, MyORIS_Interface, BO_SupplyOperation.BuyerID.ToString(),"", "", true);
+                FormDebitorCreditors MyFormDebitorCreditors = new FormDebitorCreditors(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, BO_SupplyOperation.BuyerID.ToString(),"", "", true);
                 if (MyFormDebitorCreditors.ShowDialog() == DialogResult.OK)
                 {
                     // Only the first selected ID is used.
@@ -1504,7 +1504,7 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 // გამოიძახებს "ტიპიური კომენტარების" ფორმას   
-                FormComments MyFormComments = new FormComments(OAFormShowModeENUM.FormNormal, ActiveDatabase, MyORIS_Interface, "", "", "", true);
+                FormComments MyFormComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "", "", "", true);
                 if (MyFormComments.ShowDialog() == DialogResult.OK)
                 {
                     string[] Ss = MyFormComments.SelectedIDs.Split(',');

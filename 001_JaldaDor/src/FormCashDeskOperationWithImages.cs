@@ -95,7 +95,7 @@ namespace JaldaDor
         private void Init()
         {
 
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.shmWaiting)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
@@ -109,12 +109,12 @@ namespace JaldaDor
             // messages at this point.
             System.Windows.Forms.Application.DoEvents();
 
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.shmWaiting)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
             }
 
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.shmWaiting)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
                 return;
@@ -234,7 +234,7 @@ namespace JaldaDor
                                         "Error!",
                                         ex.ToString(),
                                         "",
-                                        ErrorTypeENUM.etAddErrorRecodAndError,
+                                        ErrorTypeENUM.ErrorType_Error,
                                         this.Name,
                                         this.Name,
                                         "",

@@ -125,7 +125,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.MessageBoxError, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
                 return;
             }
         }
@@ -171,7 +171,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.MessageBoxError, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
                 return;
             }
         }
@@ -183,7 +183,7 @@ namespace JaldaDor
         private void Init()
         {
             BoldFont = new Font(dataTreeGridView1.Font, FontStyle.Bold);
-            if (OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // The key "ReprtType" must stay spelled exactly as in FormCashFlow_FormClosing,
                 // where it is written. The default "0" gives the expanded report.
@@ -305,7 +305,7 @@ namespace JaldaDor
 
 
 
-            if (OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Selection mode restores filter and sort under this.Name + "/" + DBName, the same
                 // keys FormCashFlow_FormClosing writes back.
@@ -373,7 +373,7 @@ namespace JaldaDor
             TranslateMDIForm();
             ReorganizeColumns();
 
-            if(OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if(OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -678,7 +678,7 @@ namespace JaldaDor
             FilterXML = e.FilterXML;
 
             // Filter is rebuilt only in selection mode; RefreshGrid does not read Filter.
-            if (OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
             }
@@ -851,7 +851,7 @@ namespace JaldaDor
         /// </summary>
         private void FormCashFlow_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1071,7 +1071,7 @@ namespace JaldaDor
         /// </summary>
         private void FormCashFlow_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -1110,7 +1110,7 @@ namespace JaldaDor
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
 
         {
-            if (OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
             }
@@ -1131,7 +1131,7 @@ namespace JaldaDor
         /// </summary>
         private void FormCashFlow_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);

@@ -147,7 +147,7 @@ namespace JaldaDor
                 // Exceptions from Init are logged to the database error list instead of being
                 // thrown. The Load handler shows them through ErrorsCount, so construction still
                 // finishes.
-                ActiveDatabase.ErrorAdd(-1, "Error!", R.ToString(), "", ErrorTypeENUM.FormLoading, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", R.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -249,7 +249,7 @@ namespace JaldaDor
 
                 // An empty box opens the search form unfiltered. Otherwise it opens preset to
                 // accounts whose number starts with the trimmed text.
-                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.SelectUseOKCancel, this.ActiveDatabase, MyDORVOTRO_Interface, this.MyAccount.ID.ToString(), (st == "" ? "" : "<?xml version=\"1.0\"?><MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] Like N'" + this.MyDORVOTRO_Tools.CorrectForTSQLLike(st) + "%' ESCAPE '╚'\" SQL_WHEREManual=\"False\"><Fields><Field FieldName=\"Account\"><CriteriaPart Criteria=\"Start with\" FieldValue=\"" + st + "\" FieldTag=\"\" OrAnd=\"\" /></Field></Fields></MainInfo>"), "", true, true);
+                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, MyDORVOTRO_Interface, this.MyAccount.ID.ToString(), (st == "" ? "" : "<?xml version=\"1.0\"?><MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] Like N'" + this.MyDORVOTRO_Tools.CorrectForTSQLLike(st) + "%' ESCAPE '╚'\" SQL_WHEREManual=\"False\"><Fields><Field FieldName=\"Account\"><CriteriaPart Criteria=\"Start with\" FieldValue=\"" + st + "\" FieldTag=\"\" OrAnd=\"\" /></Field></Fields></MainInfo>"), "", true, true);
 
                 if (MyFormAccounts.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
@@ -324,7 +324,7 @@ namespace JaldaDor
 
             if (AccountID != "")
             {
-                FormAccountsUpdate MyFormAccountsInput = new FormAccountsUpdate((int)GalmeBex.ActionTypeENUM.Update, Int32.Parse(AccountID), 0, ActiveDatabase, this.MyDORVOTRO_Interface, null);
+                FormAccountsUpdate MyFormAccountsInput = new FormAccountsUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, Int32.Parse(AccountID), 0, ActiveDatabase, this.MyDORVOTRO_Interface, null);
                 MyFormAccountsInput.Owner = this;
                 // Opened modeless with this form as owner, so the account can be edited while this
                 // dialog stays open.
@@ -351,7 +351,7 @@ namespace JaldaDor
 
             // A new entry is always written. An existing one is written only when the tracker
             // reports a change, so pressing Save without edits just closes the dialog with OK.
-            if ((MyCashFlowAccounts.UpdateAction != ActionTypeENUM.Update) || (MyCashFlowAccounts.UpdateAction == ActionTypeENUM.Update && _dirtyTracker.IsDirty == true))
+            if ((MyCashFlowAccounts.UpdateAction != ActionTypeENUM.ActionType_Update) || (MyCashFlowAccounts.UpdateAction == ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty == true))
             {
                 if (!MyCashFlowAccounts.Update())
                 {

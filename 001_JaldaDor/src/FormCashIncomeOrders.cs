@@ -100,7 +100,7 @@ namespace JaldaDor
             // Init failures are recorded in the database error list instead of thrown, so the form
             // is still created.
             try { Init(); }
-            catch (Exception ex) { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Interface, this.Name, this.Name); }
+            catch (Exception ex) { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); }
         }
 
         /// <summary>
@@ -129,12 +129,12 @@ namespace JaldaDor
             else this.ShowInTaskbar = false;
 
             try { Init(); }
-            catch (Exception ex) { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Interface, this.Name, this.Name); }
+            catch (Exception ex) { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); }
         }
 
         void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.AsMDIChildInMainForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -200,11 +200,11 @@ namespace JaldaDor
             // dialog stores only sort, under "<form name>/Selection" + DBName, e.g.
             // "FormCashIncomeOrders/SelectionMain" for database Main. FormClosing writes back to
             // the same keys, so both places must change together.
-            if (OAFormShowMode == OAFormShowModeENUM.AsMDIChildInMainForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.AsMDIChildInMainForm)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML); // in case of ShowChooseOKButton Filter set properly in calling form
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
             }
@@ -231,7 +231,7 @@ namespace JaldaDor
                 toolStripTools: toolStripTools, toolStripMiscellaneous: toolStripMiscellaneous, menuStripTools: toolsToolStripMenuItem, TaskMenuGUID: TaskMenuGUID);
 
             TranslateMDIForm();
-            if (OAFormShowMode == OAFormShowModeENUM.AsMDIChildInMainForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 Cursor.Current = Cursors.Default;
             else
                 Application.UseWaitCursor = false;
@@ -667,7 +667,7 @@ namespace JaldaDor
             {
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", OA_BusinessObject.ErrorTypeENUM.Interface, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, MethodBase.GetCurrentMethod().Name, "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, MethodBase.GetCurrentMethod().Name, "JaldaDor", 0);
                     return false;
                 }
             }
@@ -680,7 +680,7 @@ namespace JaldaDor
         /// </summary>
         private void FormCashDeskInOrders_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.AsMDIChildInMainForm) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                 this.Close();
@@ -750,7 +750,7 @@ namespace JaldaDor
         /// </summary>
         private void FormCashDeskInOrders_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.AsMDIChildInMainForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -893,7 +893,7 @@ namespace JaldaDor
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]",
-                    "", OA_BusinessObject.ErrorTypeENUM.Interface, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                    "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
 
@@ -1029,7 +1029,7 @@ namespace JaldaDor
             if (dataTreeGridView1.CurrentRowIndex == -1) return;
             ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyCashDeskInOrders.IDFieldName].ToString());
 
-            FormBinaryDocuments frmBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.AsDialog, ActiveDatabase, MyDORVOTRO_Interface, ID);
+            FormBinaryDocuments frmBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ID);
             frmBinaryDocuments.ShowDialog();
 
             MyCashDeskInOrders.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView1.SourceDataTable,

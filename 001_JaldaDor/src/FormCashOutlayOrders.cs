@@ -86,7 +86,7 @@ namespace JaldaDor
             {
                 // Init failures are logged rather than thrown, so the form still opens, possibly
                 // with an empty grid.
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ProgramError, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -125,7 +125,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ProgramError, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -136,7 +136,7 @@ namespace JaldaDor
         {
             // Embedded as a top-level control, the form has no Choose or Close buttons and the
             // grid fills it.
-            if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
@@ -196,13 +196,13 @@ namespace JaldaDor
             this.dataTreeGridView1.EnablePaste = true;
             this.dataTreeGridView1.ForceRefrerGridAfterSort = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 // Settings are keyed by form name and database name, for example
                 // "FormCashOutlayOrders/Main", so each database keeps its own filter and sort.
                 this.FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + this.DBName, "", this.MyDORVOTRO_Interface);
-                if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelControl)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     this.Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML);
                 }
@@ -227,7 +227,7 @@ namespace JaldaDor
             this.dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase,  pView: MyCashDeskOutOrders.ViewName, pFormName: this.Name, pDORVOTRO_Interface: MyDORVOTRO_Interface, pFilterXML: this.FilterXML, pSORT_String: this.SORT_String, pToolStripTools: this.toolStripTools, pToolStripMiscellaneous: this.toolStripMiscellaneous, pToolStripMenuItemTools: this.toolsToolStripMenuItem, pTaskMenuGUID: this.TaskMenuGUID);
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
@@ -350,7 +350,7 @@ namespace JaldaDor
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
                     this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName,
-                        "", ErrorTypeENUM.ProgramError, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                        "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }
             }
@@ -664,7 +664,7 @@ namespace JaldaDor
         {
             // A top-level list does not react to Escape or Enter. KeyPreview lets these keys reach
             // the form before its controls.
-            if (this.OAFormShowMode == OAFormShowModeENUM.AsTopLevelControl)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -753,7 +753,7 @@ namespace JaldaDor
         {
             // The top-level list keeps its filter and sort between sessions. A selection window
             // saves only the sort, because its filter comes from the caller.
-            if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, this.MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, this.MyDORVOTRO_Interface);
@@ -900,7 +900,7 @@ namespace JaldaDor
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]",
-                    "", ErrorTypeENUM.ProgramError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                    "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
 
@@ -922,7 +922,7 @@ namespace JaldaDor
                     ImportObject.DocumentDate = DocDate;
                 else
                     ActiveDatabase.ErrorAdd(0, "", "Date<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]",
-                     "", ErrorTypeENUM.ProgramError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                     "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
             }
 
             if (MyVELVETRO_Tools.IsColumnExists(PastedDataTable, "Document number"))
@@ -1078,7 +1078,7 @@ namespace JaldaDor
                 return;
             }
             ob_ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyCashDeskOutOrders.IDFieldName].ToString());
-            FormBinaryDocuments FSB = new FormBinaryDocuments(OAFormShowModeENUM.AsDialog, ActiveDatabase, MyDORVOTRO_Interface, ACCODID: ob_ID);
+            FormBinaryDocuments FSB = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ACCODID: ob_ID);
             FSB.ShowDialog();
             // The dialog is modal, so the row is re-read only after it closes and shows any change
             // made to the attachments.

@@ -83,7 +83,7 @@ namespace JaldaDor
                 }
                 catch (Exception ex)
                 {
-                    ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "");
+                    ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "");
                 }
             }
             public FormCashFlowAccounts(
@@ -120,7 +120,7 @@ namespace JaldaDor
                 }
                 catch (Exception ex)
                 {
-                    ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "");
+                    ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "");
                 }
             }
         #endregion
@@ -130,7 +130,7 @@ namespace JaldaDor
             {
                 // As an MDI child the form has no Choose or Close buttons, and the grid fills the
                 // whole client area.
-                if (this.OAFormShowMode == OAFormShowModeENUM.MDI_FORM)
+                if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Cursor.Current = Cursors.WaitCursor;
                     this.MinimumSize = new Size(0, 0);
@@ -181,12 +181,12 @@ namespace JaldaDor
                 this.dataTreeGridView1.EnableFormOptions = true;
                 this.dataTreeGridView1.EnableDrillDown = true;
 
-                if (this.OAFormShowMode == OAFormShowModeENUM.MDI_FORM)
+                if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     // The MDI form restores the filter and sort saved by FormClosing for this
                     // database.
                     FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                    if (this.OAFormShowMode == OAFormShowModeENUM.MDI_FORM)
+                    if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     {
                         Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                     }
@@ -236,7 +236,7 @@ namespace JaldaDor
 
                 TranslateMDIForm();
 
-                if (this.OAFormShowMode == OAFormShowModeENUM.MDI_FORM)
+                if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Cursor.Current = Cursors.Default;
                 }
@@ -295,7 +295,7 @@ namespace JaldaDor
                 // "FormCashFlowAccounts/Books" and the picker uses
                 // "FormCashFlowAccounts/SelectionBooks". These keys must match the ones Init
                 // reads.
-                if (this.OAFormShowMode == OAFormShowModeENUM.MDI_FORM)
+                if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface); 
                     MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);                    
@@ -802,7 +802,7 @@ namespace JaldaDor
                      {
                         if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName) == false)
                         {
-                            ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ERROR,
+                            ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ErrorType_Error,
                                 System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                 this.GetType().Name,
                                 "CheckImportDataTableColumns", "JaldaDor");
@@ -811,7 +811,7 @@ namespace JaldaDor
 
                         if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Account") == false)
                         {
-                            ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Account</T>]", "", ErrorTypeENUM.ERROR,
+                            ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Account</T>]", "", ErrorTypeENUM.ErrorType_Error,
                                 System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                 this.GetType().Name,
                                 "CheckImportDataTableColumns", "JaldaDor");
@@ -828,7 +828,7 @@ namespace JaldaDor
                         // third data row is reported as [3].
                         if (row[ImportObject.IDFieldName].ToString() == "")
                         {
-                            ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ERROR,
+                            ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error,
                                 System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                 this.GetType().Name,
                                 "CheckImportDataSetColumns", "JaldaDor");
@@ -857,7 +857,7 @@ namespace JaldaDor
                 {
                     // Keys are handled only when the form runs as a dialog. KeyPreview is set in
                     // the designer, so the form sees keys before its controls do.
-                    if (OAFormShowMode == OAFormShowModeENUM.MDI_FORM) { return; }
+                    if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { return; }
                     if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                     {
                         this.Close();

@@ -116,7 +116,7 @@ namespace JaldaDor
             catch (Exception err)
             {
                 // Сообщение об ошибке
-                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.Message,
+                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.ErrorType_Error,
                     Name, Name, "", "", 0);
             }
         }
@@ -161,7 +161,7 @@ namespace JaldaDor
             catch (Exception err)
             {
                 // Сообщение об ошибке
-                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.Message,
+                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.ErrorType_Error,
                     Name, Name, "", "", 0);
             }
         }
@@ -172,7 +172,7 @@ namespace JaldaDor
         private void Init()
         {
             // DataTreeGridView settings if form opens in selection mode
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Set Cursor looking glass
                 Cursor.Current = Cursors.WaitCursor;
@@ -253,14 +253,14 @@ namespace JaldaDor
             dataTreeGridView1.EnableCollapsAll = true;
 
             // Экран отбора
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // MinimumSize
                 MinimumSize = new Size(0, 0);
 
                 // Определяем Filter для запроса
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.Selection)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -302,7 +302,7 @@ namespace JaldaDor
 
             // The cursor is reset the same way it was set at the start: Cursor.Current in
             // selection mode, Application.UseWaitCursor otherwise.
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Set Cursor looking glass
                 Cursor.Current = Cursors.Default;
@@ -363,7 +363,7 @@ namespace JaldaDor
             // "/Selection" + DBName, and these keys must match the ones Init reads. With DBName
             // "Acc" they are "FormCashflowCategories/Acc" and
             // "FormCashflowCategories/SelectionAcc". Only selection mode keeps its filter.
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Запоминаем последний фильтр
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
@@ -940,7 +940,7 @@ namespace JaldaDor
                                 "",
                                 "<T>Parent</T> [" + row["Parent Abridgment"].ToString().Trim() +
                                 "] <T>Record is not in table.</T>[" + ImportObject.TableName + "]", "",
-                                ErrorTypeENUM.Message, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                                ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                 GetType().Name, "DetectCodeAndParent", "JaldaDor", 0);
                             return false;
                         }
@@ -966,7 +966,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(0, "",
                         "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                        ErrorTypeENUM.Message,
+                        ErrorTypeENUM.ErrorType_Error,
                         Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                         GetType().Name,
                         "CheckImportDataSetColumns", "JaldaDor", 0);
@@ -992,7 +992,7 @@ namespace JaldaDor
         private void FormCashflowCategories_KeyDown(object sender, KeyEventArgs e)
         {
             // Проверка на всё, но не для экрана выбора
-            if (OAFormShowMode == OAFormShowModeENUM.Selection) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 
             // KeyPreview is on in the designer, so these keys reach the form before the focused
             // control. Escape and Return act only when DetectFocusOnFormControll allows it.

@@ -100,7 +100,7 @@ namespace JaldaDor
                 }
             catch (Exception ex)
                 {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
                 }
             }
 
@@ -108,17 +108,17 @@ namespace JaldaDor
             {
             Cursor.Current = Cursors.WaitCursor;
 
-            if (UpdateAction == (int)ActionTypeENUM.AddNew)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert)
                 this.Text = "New cashflow category";
             LocRM = MyVELVETRO_Tools.TranslateForm(System.Reflection.Assembly.GetExecutingAssembly().FullName, this, MyORIS_Interface, toolTip1, false);
 
             switch (UpdateAction)
                 {
-                case (int)ActionTypeENUM.AddNew:
+                case (int)ActionTypeENUM.ActionType_Insert:
                     if (!MyCashflowCategories.AddNew(ParentID, ActiveDatabase))
                         return false;
                     break;
-                case (int)ActionTypeENUM.Update:
+                case (int)ActionTypeENUM.ActionType_Update:
                     if (!MyCashflowCategories.Get(ID, ActiveDatabase, true))
                         return false;
                     break;
@@ -152,7 +152,7 @@ namespace JaldaDor
 
             // Only an unchanged existing category skips Update(); a new category is always saved,
             // even if nothing was typed.
-            if (MyCashflowCategories.UpdateAction != ActionTypeENUM.Update || (MyCashflowCategories.UpdateAction == ActionTypeENUM.Update && _dirtyTracker.IsDirty == true))
+            if (MyCashflowCategories.UpdateAction != ActionTypeENUM.ActionType_Update || (MyCashflowCategories.UpdateAction == ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty == true))
                 {
                 if (!MyCashflowCategories.Update())
                     {//Error
@@ -229,7 +229,7 @@ namespace JaldaDor
                 }
             else if (e.ButtonClicked)
                 {
-                FormCashflowCategories FormCC1 = new FormCashflowCategories(OAFormShowModeENUM.FormAsDialog, ActiveDatabase, this.MyORIS_Interface, MyCashflowCategories.CashflowParentID.ToString(), "", "", true, true);
+                FormCashflowCategories FormCC1 = new FormCashflowCategories(OAFormShowModeENUM.ShowDialog, ActiveDatabase, this.MyORIS_Interface, MyCashflowCategories.CashflowParentID.ToString(), "", "", true, true);
                 if (FormCC1.ShowDialog() == DialogResult.OK)
                     {
                     string[] SelectedArray = FormCC1.SelectedIDs.Split(new char[] { ',' });
@@ -328,7 +328,7 @@ namespace JaldaDor
                 }
             else if (e.ButtonClicked)
                 {
-                FormComments FormC1 = new FormComments(OAFormShowModeENUM.FormAsDialog, ActiveDatabase, this.MyORIS_Interface, "", "", "", true);
+                FormComments FormC1 = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, this.MyORIS_Interface, "", "", "", true);
                 if (FormC1.ShowDialog() == DialogResult.OK)
                     {
                     string[] SelectedArray = FormC1.SelectedIDs.Split(new char[] { ',' });
@@ -382,7 +382,7 @@ namespace JaldaDor
                 }
             else if (e.ButtonClicked)
                 {
-                FormComments FormC1 = new FormComments(OAFormShowModeENUM.FormAsDialog, ActiveDatabase, this.MyORIS_Interface, "", "", "", true);
+                FormComments FormC1 = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, this.MyORIS_Interface, "", "", "", true);
                 if (FormC1.ShowDialog() == DialogResult.OK)
                     {
                     string[] SelectedArray = FormC1.SelectedIDs.Split(new char[] { ',' });

@@ -108,7 +108,7 @@ namespace JaldaDor
             {
                 // Init errors are logged to the database error list instead of stopping
                 // construction. Load shows them if any were logged.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Exception, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
@@ -152,14 +152,14 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Exception, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
         private void Init()
         {
             // 1) Init behavior and visual feel of form components
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // 1.1) init cursor and visual feel
                 Cursor.Current = Cursors.WaitCursor;
@@ -256,11 +256,11 @@ namespace JaldaDor
             dataTreeGridView1.treeGridView1.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(treeGridView1ColumnHeaderMouseClick);
 
             // 2) load state from previous session
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.EmbeddedUserControl)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -340,7 +340,7 @@ namespace JaldaDor
             // text after re-translation.
             dataTreeGridView1.treeGridView1.Columns["Account"].HeaderText = "         " + MyVELVETRO_Tools.TranslateString("Credit", LocRM) + "\n         |\n" + MyVELVETRO_Tools.TranslateString("Debit", LocRM);
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -485,7 +485,7 @@ namespace JaldaDor
 
         private void FormChessReport_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // These keys mirror the ones read in Init, so filter and sort survive to the next
                 // session for the same form and database.
@@ -504,7 +504,7 @@ namespace JaldaDor
         {
             // The selection is saved only in embedded mode, matching Init, which restores it only
             // in that mode.
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
             }
@@ -659,7 +659,7 @@ namespace JaldaDor
 
         private void FormChessReport_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -980,7 +980,7 @@ namespace JaldaDor
                 return;
             }
             FormBinaryDocuments frmbinrydocuments = new FormBinaryDocuments(
-                OAFormShowModeENUM.ModalDialog,
+                OAFormShowModeENUM.ShowDialog,
                 ActiveDatabase,
                 MyORIS_Interface,
                 0,

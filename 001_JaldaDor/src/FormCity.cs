@@ -87,7 +87,7 @@ namespace JaldaDor
             }
             catch (Exception Err)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Err.ToString(), "", ErrorTypeENUM.Program, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Err.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
                 return;
             }
         }
@@ -132,7 +132,7 @@ namespace JaldaDor
             }
             catch (Exception Err)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Err.ToString(), "", ErrorTypeENUM.Program, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Err.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
                 return;
             }
         }
@@ -148,7 +148,7 @@ namespace JaldaDor
         {
             // ChoosingForm hides Choose and Close and lets the grid fill the form.
             // FormCity_KeyDown also ignores Esc and Enter in this mode.
-            if (OAFormShowMode == OAFormShowModeENUM.ChoosingForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {                
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -209,11 +209,11 @@ namespace JaldaDor
             dataTreeGridView1.EnableDrillDown = true;
             dataTreeGridView1.EnableCopy = true;
             dataTreeGridView1.EnablePaste = true;
-            if (OAFormShowMode == OAFormShowModeENUM.ChoosingForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.ChoosingForm)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -241,7 +241,7 @@ namespace JaldaDor
             dataTreeGridView1.DLL_NameForTranslate = this.GetType().Namespace;
             dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, null, MyCity.ViewName, this.Name, MyORIS_Interface, FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
             TranslateMDIForm();
-            if (OAFormShowMode == OAFormShowModeENUM.ChoosingForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -294,7 +294,7 @@ namespace JaldaDor
             // ChoosingForm keeps filter and sort under Name + "/" + DBName. The other mode keeps
             // only the sort, under Name + "/Selection" + DBName, e.g. "FormCity/Acc" and
             // "FormCity/SelectionAcc" for database Acc. These keys must match the ones Init reads.
-            if (OAFormShowMode == OAFormShowModeENUM.ChoosingForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -741,14 +741,14 @@ namespace JaldaDor
             if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName) == false)
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", ""
-                    , ErrorTypeENUM.Program, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                    , ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }
 
             if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Name") == false)
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", ""
-                    , ErrorTypeENUM.Program, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                    , ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }
             return true;
@@ -756,7 +756,7 @@ namespace JaldaDor
 
         private void FormCity_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.ChoosingForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -978,7 +978,7 @@ namespace JaldaDor
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", ""
-                    , ErrorTypeENUM.Program, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                    , ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
             if (MyVELVETRO_Tools.IsColumnExists(PastedDataTable, "Name") == true)

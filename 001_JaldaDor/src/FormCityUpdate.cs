@@ -84,7 +84,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, Name, Name, "", "", 0);                
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, Name, Name, "", "", 0);                
             }
         }
 
@@ -96,7 +96,7 @@ namespace JaldaDor
         {
             Cursor.Current = Cursors.WaitCursor;
 
-            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.Add)
+            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 Text = "New City";
             }
@@ -108,10 +108,10 @@ namespace JaldaDor
 
             switch (UpdateAction)
             {
-                case ((int)GalmeBex.ActionTypeENUM.Add):
+                case ((int)GalmeBex.ActionTypeENUM.ActionType_Insert):
                     if (!MyCity.AddNew(ActiveDatabase)) { return false; }
                     break;
-                case ((int)GalmeBex.ActionTypeENUM.Edit):
+                case ((int)GalmeBex.ActionTypeENUM.ActionType_Update):
                     if (!MyCity.Get(ID, ActiveDatabase, true)) { return false; }
                     break;
             }
@@ -140,7 +140,7 @@ namespace JaldaDor
 
             // Add always saves, while Edit calls Update only when the dirty tracker has recorded a
             // change.
-            if (MyCity.UpdateAction != GalmeBex.ActionTypeENUM.Edit || (MyCity.UpdateAction == GalmeBex.ActionTypeENUM.Edit && _dirtyTracker.IsDirty == true))
+            if (MyCity.UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Update || (MyCity.UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty == true))
             {
                 if (MyCity.Update() == false)
                 {
@@ -257,7 +257,7 @@ namespace JaldaDor
 
             if (e.ButtonClicked == true)
             {
-                FormCountry frmMyPagePartitions = new FormCountry(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, CountryID.ToString(), "", "", true);
+                FormCountry frmMyPagePartitions = new FormCountry(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, CountryID.ToString(), "", "", true);
 
                 if (frmMyPagePartitions.ShowDialog() == DialogResult.OK)
                 {

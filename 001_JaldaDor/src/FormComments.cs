@@ -106,7 +106,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Alarm, this.Name,
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name,
                                                                  this.Name, "", "", 0);
             }
         }
@@ -158,7 +158,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Alarm, this.Name,
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name,
                                                                  this.Name, "", "", 0);
             }
         }
@@ -173,7 +173,7 @@ namespace JaldaDor
         {
             // In Selection mode the grid fills the whole form with no toolbars and no Choose or
             // Close buttons, and the designer minimum size is lifted.
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 MinimumSize = new Size(0, 0);
@@ -237,7 +237,7 @@ namespace JaldaDor
             dataTreeGridView1.EnableCopy = true;
             dataTreeGridView1.EnablePaste = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new Size(0, 0);
 
@@ -246,7 +246,7 @@ namespace JaldaDor
                 // passed in. This key must match the one FormComments_FormClosing writes for the
                 // same mode.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.Selection)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     //If Filter is provided from calling object use it, otherwise use last used filter
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
@@ -282,7 +282,7 @@ namespace JaldaDor
             //if in form.Show() mode then GUI has to be translated after control transfer to called window via 
             //System.Windows.Forms.Application.OnFormOpened which is wrapped in VELVETRO object.
             TranslateMDIForm();
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 Cursor.Current = Cursors.Default;
             else
                 Application.UseWaitCursor = false;
@@ -342,7 +342,7 @@ namespace JaldaDor
         private void FormComments_FormClosing(object sender, FormClosingEventArgs e)
         {
             //Save filter settings.
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 //Sorting by last used clumn and in last used order
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
@@ -646,7 +646,7 @@ namespace JaldaDor
         {
             // In Selection mode the form handles no keys itself. KeyPreview is set in the
             // designer, so the keys below reach the form before the focused control.
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -897,7 +897,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" +
                                         ImportObject.IDFieldName + "]",
-                    /*SubjectName*/"", ErrorTypeENUM.Alarm, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                    /*SubjectName*/"", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                         /*TraceClassName*/GetType().Name,
                                         /*TraceProcedureName*/"CheckImportDataTableColumns",
                                         /*TraceModuleName*/"JaldaDor", 0);
@@ -908,7 +908,7 @@ namespace JaldaDor
             {
                 
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Comment</T>]", 
-                                        /*SubjectName*/"", ErrorTypeENUM.Alarm, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                                        /*SubjectName*/"", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                         /*TraceClassName*/GetType().Name,
                                         /*TraceProcedureName*/"CheckImportDataTableColumns",
                                         /*TraceModuleName*/"JaldaDor", 0);
@@ -1039,7 +1039,7 @@ namespace JaldaDor
             if (row[PasteObject.IDFieldName].ToString() == "")
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + PasteObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]",
-                    /*SubjectName*/"", ErrorTypeENUM.Alarm, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                    /*SubjectName*/"", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                         /*TraceClassName*/GetType().Name,
                                         /*TraceProcedureName*/"CheckImportDataSetColumns",
                                         /*TraceModuleName*/"JaldaDor", 0);

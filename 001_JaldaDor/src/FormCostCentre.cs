@@ -98,7 +98,7 @@ namespace JaldaDor
             catch (System.Exception exc)
             {
                 this.ActiveDatabase.ErrorAdd(-1, "Error!", exc.ToString(), "",
-                    ErrorTypeENUM.Technical, this.Name, this.Name, "", "", 0);
+                    ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         #endregion Constructors
@@ -140,7 +140,7 @@ namespace JaldaDor
             catch (System.Exception exc)
             {
                 this.ActiveDatabase.ErrorAdd(-1, "Error!", exc.ToString(), "",
-                    ErrorTypeENUM.Technical, this.Name, this.Name, "", "", 0);
+                    ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         #endregion Constructors
@@ -150,7 +150,7 @@ namespace JaldaDor
         #region Methods private
         private void Init()
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.DisplayMode)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -220,13 +220,13 @@ namespace JaldaDor
             // filter passed to the constructor is treated as filter XML and turned into a WHERE
             // clause here. The sort comes from the caller or, if empty, from the saved
             // selection-mode sort.
-            if (this.OAFormShowMode == OAFormShowModeENUM.DisplayMode)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 //Data initial set up
 
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (this.OAFormShowMode == OAFormShowModeENUM.DisplayMode)
+                if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
             }
@@ -262,7 +262,7 @@ namespace JaldaDor
 
             TranslateMDIForm();
 
-            if (this.OAFormShowMode == OAFormShowModeENUM.DisplayMode)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
             }
@@ -313,7 +313,7 @@ namespace JaldaDor
             // before DBName. With DBName "Main" that gives "FormCostCentre/SelectionMain". The
             // filter is stored only in display mode, because in selection mode it comes from the
             // caller.
-            if (this.OAFormShowMode == OAFormShowModeENUM.DisplayMode)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -738,7 +738,7 @@ namespace JaldaDor
                         else
                         {
                             ActiveDatabase.ErrorAdd(51001, "", "<T>Parent</T> [" +
-                               row["Parent Cost Centre"].ToString().Trim() + "] <T>Record is not in table.</T> [" + ImportObject.TableName + "]", "", ErrorTypeENUM.Technical,
+                               row["Parent Cost Centre"].ToString().Trim() + "] <T>Record is not in table.</T> [" + ImportObject.TableName + "]", "", ErrorTypeENUM.ErrorType_Error,
                                 System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "DetectCodeAndParent", "JaldaDor");
                             return false;
                         }
@@ -756,21 +756,21 @@ namespace JaldaDor
         {
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
-                this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.Technical,
+                this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.ErrorType_Error,
                     System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
 
                 return false;
             }
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Name"))
             {
-                this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.Technical,
+                this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.ErrorType_Error,
                     System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
 
                 return false;
             }
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Parent Cost Centre"))
             {
-                this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Parent Cost Centre</T>]", "", ErrorTypeENUM.Technical,
+                this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Parent Cost Centre</T>]", "", ErrorTypeENUM.ErrorType_Error,
                     System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
 
                 return false;
@@ -790,7 +790,7 @@ namespace JaldaDor
         /// </summary>
         private void FormCostCentre_KeyDown(object sender, KeyEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.DisplayMode)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             if ((e.KeyCode == Keys.Escape) && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -983,7 +983,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" +
                         (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                    ErrorTypeENUM.Technical, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                    ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
 
@@ -1015,7 +1015,7 @@ namespace JaldaDor
                     ImportObject.CostCentreGroup.Trim().Replace("'", "''") + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
                 if (MyDORVOTRO_Tools.GetIntValue(CostCentreGroupID) == 0)
                 {
-                    ActiveDatabase.ErrorAdd(51036, "", "<T>Cost centre group</T> :" + ImportObject.CostCentreGroup, "", ErrorTypeENUM.Technical,
+                    ActiveDatabase.ErrorAdd(51036, "", "<T>Cost centre group</T> :" + ImportObject.CostCentreGroup, "", ErrorTypeENUM.ErrorType_Error,
                         System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "");
                     return false;
                 }

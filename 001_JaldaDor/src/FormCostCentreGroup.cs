@@ -120,7 +120,7 @@ namespace JaldaDor
    catch (Exception Exc)
    {
     ActiveDatabase.ErrorAdd(-1, "Error!", Exc.ToString(), "",
-     ErrorTypeENUM.ERROR, this.Name , this.Name, "", "", 0);
+     ErrorTypeENUM.ErrorType_Error, this.Name , this.Name, "", "", 0);
    }
 
   }
@@ -154,7 +154,7 @@ namespace JaldaDor
    catch (Exception Exc)
    {
     ActiveDatabase.ErrorAdd(-1, "Error!", Exc.ToString(), "",
-     ErrorTypeENUM.ERROR, this.Name , this.Name, "", "", 0);
+     ErrorTypeENUM.ErrorType_Error, this.Name , this.Name, "", "", 0);
    }
   }
   #endregion Construct
@@ -163,7 +163,7 @@ namespace JaldaDor
   {
    //*** Begin - set toolbars and menu ***
    #region"Set toolbar to grid option"
-   if (OAFormShowMode == OAFormShowModeENUM.INTERNAL_USE)
+   if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
    {
     // Internal mode uses Cursor.Current, which is reset at the end of Init. The other mode uses
     // Application.UseWaitCursor, so the two resets must stay paired with their branch.
@@ -244,13 +244,13 @@ namespace JaldaDor
 
    //*** Begin - take filter and sort settings ***
    #region"take filter and sort settings"
-   if (OAFormShowMode == OAFormShowModeENUM.INTERNAL_USE)
+   if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
    {
     this.MinimumSize = new System.Drawing.Size(0, 0);
     // Settings keys are per form and database. The selection mode key below has no separator, so
     // for database "Acc" it becomes "FormCostCentreGroup/SelectionAcc".
     FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-    if (OAFormShowMode == OAFormShowModeENUM.INTERNAL_USE)
+    if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
     {//Only call is selecting filter
      Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
     }
@@ -297,7 +297,7 @@ namespace JaldaDor
 
    TranslateMDIForm();
 
-   if (OAFormShowMode == OAFormShowModeENUM.INTERNAL_USE)
+   if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
    {
     System.Windows.Forms.Cursor.Current = Cursors.Default;
    }
@@ -364,7 +364,7 @@ namespace JaldaDor
   /// </summary>
   private void FormCostCentreGroup_FormClosing(object sender, FormClosingEventArgs e)
   {
-   if (OAFormShowMode == OAFormShowModeENUM.INTERNAL_USE)
+   if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
    {
     MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
     MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -779,7 +779,7 @@ namespace JaldaDor
   {
    if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName) == false)
    {
-    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.ERROR,
+    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.ErrorType_Error,
      Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns",
      "JaldaDor", 0);
     return false;
@@ -787,7 +787,7 @@ namespace JaldaDor
 
    if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Name") == false)
    {
-    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.ERROR,
+    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.ErrorType_Error,
      Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns",
      "JaldaDor", 0);
     return false;
@@ -850,7 +850,7 @@ namespace JaldaDor
   {
    // Escape and Return are ignored when the form is used internally. KeyPreview lets the form see
    // these keys before the grid.
-   if (OAFormShowMode == OAFormShowModeENUM.INTERNAL_USE) return;
+   if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 
    if (e.KeyCode == Keys.Escape)
    {
@@ -1087,7 +1087,7 @@ namespace JaldaDor
   {
    if (row[ImportObject.IDFieldName].ToString() == "")
    {
-    ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ERROR,
+    ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error,
      Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns",
      "JaldaDor", 0);
 

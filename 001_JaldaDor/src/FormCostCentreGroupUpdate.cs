@@ -105,7 +105,7 @@ namespace JaldaDor
             {
                 // Errors from Init are only logged in ActiveDatabase. The Load handler shows them
                 // when ErrorsCount is above zero.
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -121,7 +121,7 @@ namespace JaldaDor
                 switch (this.UpdateAction)
                 {
                     //--------------------
-                    case (int)ActionTypeENUM.AddNew:
+                    case (int)ActionTypeENUM.ActionType_Insert:
                         {
                             if (!this.MyCostCentreGroup.AddNew(this.ActiveDatabase))
                             {
@@ -130,7 +130,7 @@ namespace JaldaDor
                             break;
                         }
                     //--------------------
-                    case (int)ActionTypeENUM.Edit:
+                    case (int)ActionTypeENUM.ActionType_Update:
                         {
                             if (!this.MyCostCentreGroup.Get(this.ID, this.ActiveDatabase, true))
                             {
@@ -147,7 +147,7 @@ namespace JaldaDor
                 this.UpdateAction = (int)this.MyCostCentreGroup.UpdateAction;
             }
 
-            if (this.UpdateAction == (int)ActionTypeENUM.AddNew)
+            if (this.UpdateAction == (int)ActionTypeENUM.ActionType_Insert)
             {
                 this.Text = "New cost centre group";
             }
@@ -171,7 +171,7 @@ namespace JaldaDor
             this.MyCostCentreGroup.Name = this.textBoxCostCentreGroup.Text;
             this.MyCostCentreGroup.Comment = this.oucComboButtonComment.textBox1.Text;
             //--------------------
-            if ((this.MyCostCentreGroup.UpdateAction != ActionTypeENUM.Edit) || ((this.MyCostCentreGroup.UpdateAction == ActionTypeENUM.Edit) && this._dirtyTracker.IsDirty))
+            if ((this.MyCostCentreGroup.UpdateAction != ActionTypeENUM.ActionType_Update) || ((this.MyCostCentreGroup.UpdateAction == ActionTypeENUM.ActionType_Update) && this._dirtyTracker.IsDirty))
             {
                 if (!this.MyCostCentreGroup.Update())
                 {
@@ -299,7 +299,7 @@ namespace JaldaDor
             if (e.ButtonClicked)
             {
                 //--------------------
-                FormComments FormSelect = new FormComments(OAFormShowModeENUM.ReadOnly, this.ActiveDatabase, this.MyDORVOTRO_Interface, "", "", "", true);
+                FormComments FormSelect = new FormComments(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, "", "", "", true);
                 if (FormSelect.ShowDialog() == DialogResult.OK)
                 {
                     // SelectedIDs is a comma-separated list. Each comment is looked up in turn and

@@ -69,7 +69,7 @@ namespace JaldaDor
                 ActiveDatabase.ErrorAdd(-1, "Error!",
                                         ex.ToString(),
                                         "",
-                                        ErrorTypeENUM.Critical,
+                                        ErrorTypeENUM.ErrorType_Error,
                                         Name,
                                         Name,
                                         "",
@@ -124,7 +124,7 @@ namespace JaldaDor
                 ActiveDatabase.ErrorAdd(-1, "Error!",
                                         ex.ToString(),
                                         "",
-                                        ErrorTypeENUM.Critical,
+                                        ErrorTypeENUM.ErrorType_Error,
                                         Name,
                                         Name,
                                         "",
@@ -186,7 +186,7 @@ namespace JaldaDor
 
         private void Init()
         {
-            if(OAFormShowMode == OAFormShowModeENUM.Standalone)
+            if(OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 MinimumSize = new Size(0,0);
@@ -253,7 +253,7 @@ namespace JaldaDor
             dataTreeGridView1.EnableCopy = true;
             dataTreeGridView1.EnablePaste = true;
 
-			if (OAFormShowMode == OAFormShowModeENUM.Standalone)
+			if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
 			{
                 MinimumSize = new Size(0, 0);
 
@@ -263,7 +263,7 @@ namespace JaldaDor
 				// database name. FormClosing writes to the same keys.
 				FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
                 
-                if (OAFormShowMode == OAFormShowModeENUM.Standalone)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
 				    Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
 
 				SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
@@ -305,7 +305,7 @@ namespace JaldaDor
 
 			TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.Standalone)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
@@ -383,7 +383,7 @@ namespace JaldaDor
 		/// </summary>
 		private void FormCostCentreLocations_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			if (OAFormShowMode == OAFormShowModeENUM.Standalone)
+			if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
 			{
 				MyVELVETRO_Tools.SetSetting("CurrentFilter", Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
 				MyVELVETRO_Tools.SetSetting("CurrentSort", Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -980,7 +980,7 @@ namespace JaldaDor
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
                     ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "",
-                                               ErrorTypeENUM.Critical,
+                                               ErrorTypeENUM.ErrorType_Error,
                                                Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                                GetType().Name, "CheckImportDataTableColumns",
                                                "JaldaDor",
@@ -1001,7 +1001,7 @@ namespace JaldaDor
         /// </summary>
         private void FormCostCentreLocations_KeyDown(object sender, KeyEventArgs e)
 		{
-			if (OAFormShowMode == OAFormShowModeENUM.Standalone)
+			if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
 				return;
 
 			if (e.KeyCode == Keys.Escape)
@@ -1311,7 +1311,7 @@ namespace JaldaDor
                 // The row number is 1-based: the first data row, at index 0, is reported as Row
                 // number [1].
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                           ErrorTypeENUM.Critical,
+                                           ErrorTypeENUM.ErrorType_Error,
                                            Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                            GetType().Name, "CheckImportDataSetColumns",
                                            "JaldaDor",

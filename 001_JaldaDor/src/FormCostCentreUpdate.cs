@@ -108,7 +108,7 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 // Последняя ошибка
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Debug, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -216,8 +216,8 @@ namespace JaldaDor
 
             // Existing records are always written. A new record is written only if something
             // changed, and an external object counts as changed from Load onwards.
-            if ((MyCostCentre.UpdateAction != ActionTypeENUM.NewRecord)
-                || ((MyCostCentre.UpdateAction == ActionTypeENUM.NewRecord) && this._dirtyTracker.IsDirty)
+            if ((MyCostCentre.UpdateAction != ActionTypeENUM.ActionType_Insert)
+                || ((MyCostCentre.UpdateAction == ActionTypeENUM.ActionType_Insert) && this._dirtyTracker.IsDirty)
                 )
 
             {
@@ -362,7 +362,7 @@ namespace JaldaDor
             }
             if (e.ButtonClicked)
             {
-                FormCostCentre frmCostCentre = new FormCostCentre(OAFormShowModeENUM.SelectIDs, ActiveDatabase, MyORIS_Interface, MyCostCentre.CostCentreParentID.ToString());
+                FormCostCentre frmCostCentre = new FormCostCentre(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyCostCentre.CostCentreParentID.ToString());
                 if (frmCostCentre.ShowDialog() == DialogResult.OK)
                 {
                     // Only the first selected ID is used.
@@ -464,7 +464,7 @@ namespace JaldaDor
             }
             if (e.ButtonClicked)
             {
-                FormCostCentreGroup frmCostCentreGroup = new FormCostCentreGroup(OAFormShowModeENUM.SelectIDs, ActiveDatabase, MyORIS_Interface, OA_CostCentreGroupID.ToString());
+                FormCostCentreGroup frmCostCentreGroup = new FormCostCentreGroup(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, OA_CostCentreGroupID.ToString());
                 if (frmCostCentreGroup.ShowDialog() == DialogResult.OK)
                 {
                     string[] Result = frmCostCentreGroup.SelectedIDs.Split(new Char[] { ',' });
@@ -556,7 +556,7 @@ namespace JaldaDor
             }
             if (e.ButtonClicked)
             {
-                FormComments frmComments = new FormComments(OAFormShowModeENUM.SelectIDs, ActiveDatabase, MyORIS_Interface);
+                FormComments frmComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface);
                 if (frmComments.ShowDialog() == DialogResult.OK)
                 {
                     string[] Result = frmComments.SelectedIDs.Split(new Char[] { ',' });
@@ -614,7 +614,7 @@ namespace JaldaDor
             if (e.ButtonClicked)
             {
                 // Single-selection mode, preselected with the current city.
-                FormCity frmCity = new FormCity(OAFormShowModeENUM.SelectID, ActiveDatabase, MyORIS_Interface, CityID.ToString());
+                FormCity frmCity = new FormCity(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, CityID.ToString());
                 if (frmCity.ShowDialog() == DialogResult.OK)
                 {
                     string[] Result = frmCity.SelectedIDs.Split(new Char[] { ',' });

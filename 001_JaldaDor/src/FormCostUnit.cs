@@ -73,7 +73,7 @@ namespace JaldaDor
             try
             { Init(); }
             catch (Exception ex)
-            { this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name); }
+            { this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); }
         }
 
         public FormCostUnit(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pDORVOTRO_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", Boolean pShowChooseButton = true)
@@ -104,7 +104,7 @@ namespace JaldaDor
             try
             { Init(); }
             catch (Exception ex)
-            { this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name); }                        
+            { this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); }                        
         }
         /// <summary>
         /// Sets the layout per mode, grid features, filter and sort, then loads, binds and
@@ -116,7 +116,7 @@ namespace JaldaDor
             //--------------
             // Init
             //--------------
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Data)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 // Data mode uses Cursor.Current, while selection mode uses
                 // Application.UseWaitCursor. The reset at the end of Init must take the same
@@ -196,13 +196,13 @@ namespace JaldaDor
             //--------------
             // Find filter && sort values
             //--------------
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Data)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
 
                 //Current Filter saved to disk
                 this.FilterXML = this.MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + this.DBName, "", this.MyDORVOTRO_Interface, true);
-                if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Data)
+                if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 { this.Filter = this.MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML); }
 
                 //Sort order saved to disk
@@ -242,7 +242,7 @@ namespace JaldaDor
             this.TranslateMDIForm();           
 
             // Must mirror the cursor choice made at the top of Init.
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Data)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             { System.Windows.Forms.Cursor.Current = Cursors.Default; }
             else
             { System.Windows.Forms.Application.UseWaitCursor = false; }
@@ -307,7 +307,7 @@ namespace JaldaDor
             //--------------
             //Filter & Sort save to disk (only if program mode)
             //--------------
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Data)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + this.DBName, this.FilterXML, this.MyDORVOTRO_Interface);
                 this.MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + this.DBName, this.SORT_String, this.MyDORVOTRO_Interface);
@@ -767,7 +767,7 @@ namespace JaldaDor
                                 ImportObject.CostUnitParentID = MyDORVOTRO_Tools.GetIntValue(GetValueResult);
                             else
                             {
-                                this.ActiveDatabase.ErrorAdd(51001, "", "<T>Parent</T> [" + MyDORVOTRO_Tools.GetStringValue(row["Parent Cost Unit"].ToString().Trim()) + "],[" + MyDORVOTRO_Tools.GetStringValue(row["Parent Code"].ToString().Trim()) + "] <T>Record is not in table.</T> [" + ImportObject.TableName + "]", "", OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "DetectCodeAndParent", "JaldaDor");
+                                this.ActiveDatabase.ErrorAdd(51001, "", "<T>Parent</T> [" + MyDORVOTRO_Tools.GetStringValue(row["Parent Cost Unit"].ToString().Trim()) + "],[" + MyDORVOTRO_Tools.GetStringValue(row["Parent Code"].ToString().Trim()) + "] <T>Record is not in table.</T> [" + ImportObject.TableName + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "DetectCodeAndParent", "JaldaDor");
                                 return false;
                             }
                         }
@@ -784,22 +784,22 @@ namespace JaldaDor
         {
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
-                this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Name"))
             {
-                this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Parent Cost Unit"))
             {
-                this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Parent Cost Unit</T>]", "", OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Parent Cost Unit</T>]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Parent Code"))
             {
-                this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Parent Code</T>]", "", OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Parent Code</T>]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }            
             return true;
@@ -815,7 +815,7 @@ namespace JaldaDor
             //----------------------
             //Close this window with escape
             //----------------------
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Data)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             { return; }
 
             //Escape 
@@ -1034,7 +1034,7 @@ namespace JaldaDor
         {
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                this.ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                this.ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
 

@@ -121,7 +121,7 @@ namespace JaldaDor
             }
             catch (Exception Error)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Error.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Error.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
@@ -133,12 +133,12 @@ namespace JaldaDor
             {
                 switch (UpdateAction)
                 {
-                    case (Int32)ActionTypeENUM.INSERT:
+                    case (Int32)ActionTypeENUM.ActionType_Insert:
                         {
                             if (!MyCostUnit.AddNew(ParentID, ActiveDatabase)) return false;
                             break;
                         }
-                    case (Int32)ActionTypeENUM.UPDATE:
+                    case (Int32)ActionTypeENUM.ActionType_Update:
                         {
                             if (!MyCostUnit.Get(ID, ActiveDatabase, true)) return false;
                             break;
@@ -151,7 +151,7 @@ namespace JaldaDor
             // constructor's pUpdateAction is replaced.
             UpdateAction = MyCostUnit.UpdateAction.GetHashCode();
 
-            if (UpdateAction == ActionTypeENUM.INSERT.GetHashCode()) this.Text = "New Cost Unit";
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert.GetHashCode()) this.Text = "New Cost Unit";
 
             LocRM = MyVELVETRO_Tools.TranslateForm(Assembly.GetExecutingAssembly().FullName, this, MyORIS_Interface, toolTip1);
 
@@ -176,7 +176,7 @@ namespace JaldaDor
             // with the object and the parent text box.
             MyCostUnit.CostUnitParentID = ParentID;
             // An insert is always written. An update is written only when the tracker saw an edit.
-            if ((MyCostUnit.UpdateAction != ActionTypeENUM.UPDATE) || (MyCostUnit.UpdateAction == ActionTypeENUM.UPDATE && _dirtyTracker.IsDirty))
+            if ((MyCostUnit.UpdateAction != ActionTypeENUM.ActionType_Update) || (MyCostUnit.UpdateAction == ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
             {
                 // If the save fails, the form stays open and the dirty flag is kept, so closing
                 // still asks for confirmation.
@@ -265,7 +265,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormCostUnit o = new FormCostUnit(OAFormShowModeENUM.BROWSE, ActiveDatabase, MyORIS_Interface, MyCostUnit.CostUnitParentID.ToString(), "", "", true);
+                    FormCostUnit o = new FormCostUnit(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyCostUnit.CostUnitParentID.ToString(), "", "", true);
                     if (o.ShowDialog() == DialogResult.OK)
                     {
                         String[] s = o.SelectedIDs.Split(',');
@@ -370,7 +370,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormComments o = new FormComments(OAFormShowModeENUM.BROWSE, ActiveDatabase, MyORIS_Interface, "", "", "", true);
+                    FormComments o = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "", "", "", true);
                     if (o.ShowDialog() == DialogResult.OK)
                     {
                         String[] s = o.SelectedIDs.Split(',');

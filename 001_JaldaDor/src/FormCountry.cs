@@ -106,7 +106,7 @@ namespace JaldaDor
 			}
 			catch (Exception ex)
 			{
-				this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Warning, this.Name, this.Name, "", "", 0);
+				this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Warning, this.Name, this.Name, "", "", 0);
 			}
 		}
 
@@ -146,13 +146,13 @@ namespace JaldaDor
 			}
 			catch (Exception ex)
 			{
-				this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Warning, this.Name, this.Name, "", "", 0);
+				this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Warning, this.Name, this.Name, "", "", 0);
 			}
 		}
 
 		private void Init()
 		{
-			bool flag = this.OAFormShowMode == OAFormShowModeENUM.NODLL_DM;
+			bool flag = this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm;
 			if (flag)
 			{
 				Cursor.Current = Cursors.WaitCursor;
@@ -207,14 +207,14 @@ namespace JaldaDor
 			this.dataTreeGridView1.EnableDrillDown = true;
 			this.dataTreeGridView1.EnableCopy = true;
 			this.dataTreeGridView1.EnablePaste = true;
-			bool flag3 = this.OAFormShowMode == OAFormShowModeENUM.NODLL_DM;
+			bool flag3 = this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm;
 			if (flag3)
 			{
 				this.MinimumSize = new Size(0, 0);
 				// Embedded mode restores the last filter and sort saved for this form and
 				// database. Init and FormClosing must use the same setting keys.
 				this.FilterXML = this.MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + this.DBName, "", this.MyORIS_Interface, true);
-				bool flag4 = this.OAFormShowMode == OAFormShowModeENUM.NODLL_DM;
+				bool flag4 = this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm;
 				if (flag4)
 				{
 					this.Filter = this.MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML);
@@ -246,7 +246,7 @@ namespace JaldaDor
 			this.dataTreeGridView1.DLL_NameForTranslate = base.GetType().Namespace;
 			this.dataTreeGridView1.SetDataSourse(this.DataTable, this.ActiveDatabase, null, this.MyCountry.ViewName, this.Name, this.MyORIS_Interface, this.FilterXML, this.SORT_String, this.toolStripTools, this.toolStripMiscellaneous, this.toolsToolStripMenuItem, this.TaskMenuGUID);
 			this.TranslateMDIForm();
-			bool flag7 = this.OAFormShowMode == OAFormShowModeENUM.NODLL_DM;
+			bool flag7 = this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm;
 			if (flag7)
 			{
 				Cursor.Current = Cursors.Default;
@@ -293,7 +293,7 @@ namespace JaldaDor
 
 		private void FormCountry_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			bool flag = this.OAFormShowMode == OAFormShowModeENUM.NODLL_DM;
+			bool flag = this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm;
 			if (flag)
 			{
 				// Embedded mode keeps filter and sort under "Name/DBName". Selection mode keeps
@@ -720,7 +720,7 @@ namespace JaldaDor
 			bool result;
 			if (flag)
 			{
-				this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+				this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
 				result = false;
 			}
 			else
@@ -728,7 +728,7 @@ namespace JaldaDor
 				bool flag2 = !this.MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Name");
 				if (flag2)
 				{
-					this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+					this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
 					result = false;
 				}
 				else
@@ -741,7 +741,7 @@ namespace JaldaDor
 
 		private void FormCountry_KeyDown(object sender, KeyEventArgs e)
 		{
-			bool flag = this.OAFormShowMode == OAFormShowModeENUM.NODLL_DM;
+			bool flag = this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm;
 			if (!flag)
 			{
 				// Keys reach the form first because KeyPreview is on. Embedded mode ignores Esc
@@ -960,7 +960,7 @@ namespace JaldaDor
 					"] <T>Field value required!</T> <T>Row number</T> [",
 					(row.Table.Rows.IndexOf(row) + 1).ToString(),
 					"]"
-				}), "", ErrorTypeENUM.Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+				}), "", ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
 				result = false;
 			}
             else

@@ -79,7 +79,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }            
         } //Конструктор                     
 
@@ -94,7 +94,7 @@ namespace JaldaDor
                 {
                     // For a new currency the date passed in is replaced by the start date from
                     // GetStartDate.
-                    case ((int)GalmeBex.ActionTypeENUM.ADD):
+                    case ((int)GalmeBex.ActionTypeENUM.ActionType_Insert):
                         OA_BusinessObject.Tools MyBOTools = new OA_BusinessObject.Tools();//20.10.2017
                         DateForCurrerncyRate = MyBOTools.GetStartDate(ActiveDatabase);//20.10.2017
 
@@ -103,7 +103,7 @@ namespace JaldaDor
                             return false;
                         }
                         break;
-                    case ((int)GalmeBex.ActionTypeENUM.UPDATE):
+                    case ((int)GalmeBex.ActionTypeENUM.ActionType_Update):
                         if (!MyCurrency.GetByID(ID, DateForCurrerncyRate, ActiveDatabase, true))
                         {
                             return false;
@@ -116,7 +116,7 @@ namespace JaldaDor
                 UpdateAction = ((int)MyCurrency.UpdateAction);               
             }
 
-            if (UpdateAction == ((int)GalmeBex.ActionTypeENUM.ADD))
+            if (UpdateAction == ((int)GalmeBex.ActionTypeENUM.ActionType_Insert))
             {
                 this.Text = "New currency";
             }
@@ -243,8 +243,8 @@ namespace JaldaDor
 
             // A new currency is always saved, but an existing one only when something was edited.
             // An external currency is marked dirty on Load, so it is always saved.
-            if (MyCurrency.UpdateAction != GalmeBex.ActionTypeENUM.UPDATE
-                || (MyCurrency.UpdateAction == GalmeBex.ActionTypeENUM.UPDATE && _dirtyTracker.IsDirty))
+            if (MyCurrency.UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Update
+                || (MyCurrency.UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
             {
                 //29.05.2016
                 if (!MyCurrency.Update(true))

@@ -104,7 +104,7 @@ using System.Windows.Forms.DataVisualization.Charting;
             }
             catch (Exception o)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", o.ToString(), "", ErrorTypeENUM.Error
+                ActiveDatabase.ErrorAdd(-1, "Error!", o.ToString(), "", ErrorTypeENUM.ErrorType_Error
                     , Name, Name);
             } 
         }
@@ -151,14 +151,14 @@ using System.Windows.Forms.DataVisualization.Charting;
             }
             catch (Exception o)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", o.ToString(), "", ErrorTypeENUM.Error
+                ActiveDatabase.ErrorAdd(-1, "Error!", o.ToString(), "", ErrorTypeENUM.ErrorType_Error
                     , Name, Name);
             } 
         }
 
         private void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 MinimumSize = new System.Drawing.Size(0, 0);
@@ -252,11 +252,11 @@ using System.Windows.Forms.DataVisualization.Charting;
             dataTreeGridView1.EnableFormOptions = true;
             dataTreeGridView1.EnableDrillDown = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new System.Drawing.Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", Name + "/" + DBName, "", MyORIS_Interface,true);
-                if (OAFormShowMode == OAFormShowModeENUM.EmbededUserControl)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -298,7 +298,7 @@ using System.Windows.Forms.DataVisualization.Charting;
             FillChart();
             TranslateMDIForm(); 
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 
                 Cursor.Current = Cursors.Default;
@@ -457,7 +457,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 
         private void FormCurrencyRates_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // These keys must match the ones Init reads, or saved filter, sort and period are
                 // lost on reopen.
@@ -906,7 +906,7 @@ using System.Windows.Forms.DataVisualization.Charting;
                 // Only the ID column is required; a file without it is rejected with error 51003.
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.Error
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ErrorType_Error
                 , Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }
@@ -920,7 +920,7 @@ using System.Windows.Forms.DataVisualization.Charting;
             // DetectCodeAndParent has already called AddNew.
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1) + "]", "", ErrorTypeENUM.Error
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1) + "]", "", ErrorTypeENUM.ErrorType_Error
                 , Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
@@ -933,7 +933,7 @@ using System.Windows.Forms.DataVisualization.Charting;
             {
                 // A bad date is logged but does not stop the rest of the row; the ErrorsCount
                 // check below then fails the row.
-                ActiveDatabase.ErrorAdd(0, "", "Date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1) + "]", "", ErrorTypeENUM.Error
+                ActiveDatabase.ErrorAdd(0, "", "Date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1) + "]", "", ErrorTypeENUM.ErrorType_Error
                , Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
             }
 
@@ -962,7 +962,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 
         private void FormCurrencyRates_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -987,7 +987,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // The embedded view saves the period at once, so it survives even without a normal
                 // close.

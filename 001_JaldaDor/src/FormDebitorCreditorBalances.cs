@@ -87,7 +87,7 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "",
-                        ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                        ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
 
             }
         }
@@ -153,7 +153,7 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "",
-                        ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                        ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
 
             }
         }
@@ -163,7 +163,7 @@ namespace JaldaDor
             string DataPeriodCurCCIDs;
             bool SetGlobalPeriod;
             string GlobalPeriodXML;
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.AsForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
 
                 Cursor.Current = Cursors.WaitCursor;
@@ -245,13 +245,13 @@ namespace JaldaDor
             dataTreeGridView1.EnableCollapsAll = true;
 
             //If we are in as form - mode, then set filter
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.AsForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new System.Drawing.Size(0, 0);
 
                 // In form mode the last saved filter XML is loaded and turned into a WHERE clause.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface);
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.AsForm)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface);
             }
@@ -343,7 +343,7 @@ namespace JaldaDor
             ReorganizeColumns(true);
 
             // The cursor is restored the same way it was set at the start of Init for this mode.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.AsForm) Cursor.Current = Cursors.Default;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) Cursor.Current = Cursors.Default;
             else Application.UseWaitCursor = false;
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
         }
@@ -504,7 +504,7 @@ namespace JaldaDor
         {
 
             //Ako forma se izpolzwa kato forma, a ne na ekrana da se izberat obekti, to shte se zapishat dannive i za ekrana
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.AsForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -640,7 +640,7 @@ namespace JaldaDor
 
         private void Balances_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.AsForm) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                 Close();
             if (e.KeyCode == Keys.Enter && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -828,7 +828,7 @@ namespace JaldaDor
             // KeyPreview is on, so the form sees keys first. Esc and Enter act only outside form
             // mode, and only when DetectFocusOnFormControll allows it. Enter chooses only when the
             // choose button is shown.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.AsForm) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                 Close();
             if (e.KeyCode == Keys.Enter && ShowChooseButton && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -895,7 +895,7 @@ namespace JaldaDor
                 return;
             Index = Int32.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyDebitorCreditorBalances.IDFieldName].ToString());
             // This opens the binary documents list for the record ID of the current row.
-            FormBinaryDocuments FormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.AsLOV, ActiveDatabase,
+            FormBinaryDocuments FormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase,
                 MyDORVOTRO_Interface, 0, 0, Index, true);
             FormBinaryDocuments.ShowDialog();
         }

@@ -91,7 +91,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.End, Name, Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, Name, Name);
             }
         }
 
@@ -130,7 +130,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.End, Name, Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, Name, Name);
             }
         }
 
@@ -167,7 +167,7 @@ namespace JaldaDor
             // In MDI mode the designer minimum of 500 x 452 is cleared, Choose and Close are
             // hidden, and the grid fills the window. The toolbars keep their designer setting of
             // hidden.
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 MinimumSize = new System.Drawing.Size(0, 0);
@@ -222,14 +222,14 @@ namespace JaldaDor
             dataTreeGridView1.EnableDrillDown = true;
 
             //Set Size for grid overview mode
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
 
                 //Get filter from user setings
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", Name + "/" + DBName, "", MyDORVOTRO_Interface);
                 //Convert the FilterXML to string that will be used as a WHERE condition
-                if (OAFormShowMode == OAFormShowModeENUM.MDI)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -263,7 +263,7 @@ namespace JaldaDor
             dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, null, MyDebitorCreditorGroup.ViewName, Name,
                 MyDORVOTRO_Interface, FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
             TranslateMDIForm();
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -323,7 +323,7 @@ namespace JaldaDor
         private void FormItemGroup_FormClosing(object sender, FormClosingEventArgs e)
         {
             //Save current filter and sort to user settings variables if form opened not like a SELECT
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -640,7 +640,7 @@ namespace JaldaDor
         private void FormItemGroup_KeyDown(object sender, KeyEventArgs e)
         {
             //Key" Filter for all events on form in the case of grid, or other controlles is in focus But Close form is early to grid
-            if (OAFormShowMode == OAFormShowModeENUM.MDI) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == Keys.Escape)
             {
                 if (MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -910,7 +910,7 @@ namespace JaldaDor
             {
                 if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName) == false)
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.End, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                         GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }
@@ -927,7 +927,7 @@ namespace JaldaDor
                 ActiveDatabase.ErrorAdd(00, "",
                     "[" + ImportObject.IDFieldName + "] " + "<T>Field value required!</T>" + " " + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() +
                     "]",
-                    "", ErrorTypeENUM.End,
+                    "", ErrorTypeENUM.ErrorType_Error,
                     System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                     GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;

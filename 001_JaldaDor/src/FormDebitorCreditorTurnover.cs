@@ -129,7 +129,7 @@ namespace JaldaDor
             }
             catch (Exception f)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", f.ToString(), "", ErrorTypeENUM.Error, this.Name, Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", f.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, Name, "", "", 0);
             }
         }
         /// <summary>
@@ -161,7 +161,7 @@ namespace JaldaDor
             }
             catch (Exception f)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", f.ToString(), "", ErrorTypeENUM.Error, this.Name, Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", f.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, Name, "", "", 0);
             }
         }
         #endregion Constructors
@@ -172,7 +172,7 @@ namespace JaldaDor
             // default to compressed.
             radioButtonCompressed.Checked = MyDORVOTRO_Tools.GetBooleanValue(MyVELVETRO_Tools.GetSetting("ReprtType", this.Name + "/" + DBName, "true", MyDORVOTRO_Interface));
 
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 MinimumSize = new Size(0, 0);
@@ -257,11 +257,11 @@ namespace JaldaDor
 
             // In MDI mode the filter and sort come from saved settings. In selection mode the
             // filter parameter carries filter XML and is turned into a WHERE clause here.
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface);
-                if (OAFormShowMode == OAFormShowModeENUM.MDI)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -339,7 +339,7 @@ namespace JaldaDor
             for (int i = 0; i < 4; i++)
                 VATTypes[i] = MyVELVETRO_Tools.TranslateString(((VATTypeENUM)(i - 1)).ToString(), LocRM, "", "");
             ReorganizeColumns(true);
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 Cursor.Current = Cursors.Default;
             else Application.UseWaitCursor = false;
 
@@ -604,7 +604,7 @@ namespace JaldaDor
         /// </summary>
         private void FormDebitorCreditorTurnover_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -726,7 +726,7 @@ namespace JaldaDor
         }
         private void Turnover_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
             if (e.KeyCode == Keys.Escape)
                 if (MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -899,7 +899,7 @@ namespace JaldaDor
         /// </summary>
         private void FormDebitorCreditorTurnover_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
             if (e.KeyCode == Keys.Escape)
                 if (MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -972,7 +972,7 @@ namespace JaldaDor
             if (this.dataTreeGridView1.CurrentRowIndex == -1)
                 return;
             CurrencyEntryID = Int32.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyDebitorCreditorTurnover.IDFieldName].ToString());
-            FormBinaryDocuments BinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.Selection, ActiveDatabase, MyDORVOTRO_Interface, 0, 0, CurrencyEntryID);
+            FormBinaryDocuments BinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, 0, 0, CurrencyEntryID);
             BinaryDocuments.ShowDialog();
         }
         private void dataTreeGridView1_BeforeShowAttach(object sender, BeforeShowAttachArgs e)

@@ -95,7 +95,7 @@ namespace JaldaDor
             {
                 // Errors from Init are logged as critical and the form still opens. The Load
                 // handler shows them when ErrorsCount is above zero.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
@@ -131,7 +131,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
@@ -144,7 +144,7 @@ namespace JaldaDor
         {
             // In child mode the grid fills the form, and the tool strips keep their designer
             // Visible = false.
-            if (OAFormShowMode == OAFormShowModeENUM.ShowChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 MinimumSize = new Size(0, 0);
@@ -203,14 +203,14 @@ namespace JaldaDor
             dataTreeGridView1.ForceRefrerGridAfterSort = true;
             dataTreeGridView1.EnableGroup = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.ShowChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new Size(0, 0);
                 // Child mode restores both filter and sort under the key Name + "/" + DBName, the
                 // same key FormClosing writes. For a database "Main" that is
                 // "FormDebitorCreditors/Main".
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface);
-                if (OAFormShowMode == OAFormShowModeENUM.ShowChild) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface);
             }
             else
@@ -247,7 +247,7 @@ namespace JaldaDor
                  {
                      VATTypes[i] = MyVELVETRO_Tools.TranslateString(((VATTypeENUM)(i-1)).ToString(), LocRM);
                 }
-            if (OAFormShowMode == OAFormShowModeENUM.ShowChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -297,7 +297,7 @@ namespace JaldaDor
 
         private void FormDebitorCreditors_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.ShowChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -750,7 +750,7 @@ namespace JaldaDor
         {
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.Critical, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }
             return true;
@@ -822,7 +822,7 @@ namespace JaldaDor
 
         private void FormDebitorCreditors_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.ShowChild) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
             // KeyPreview is set in the designer, so the form sees Escape and Enter before the
             // focused control. In child mode keys are left alone, and Enter acts as Choose only
             // when ShowChooseButton is set.
@@ -1040,7 +1040,7 @@ namespace JaldaDor
             // Row numbers in messages are 1-based, so the third row is reported as [3].
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Critical, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
             if (MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[0], "Code"))
@@ -1068,7 +1068,7 @@ namespace JaldaDor
                 else
                 {
                     ImportObject.IsPerson = false;
-                    ActiveDatabase.ErrorAdd(0, "", "Is person" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Critical, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(0, "", "Is person" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                 }
             }
             if (MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[0], "Is foreigner"))
@@ -1084,7 +1084,7 @@ namespace JaldaDor
                 else
                 {
                     ImportObject.IsForeigner = false;
-                    ActiveDatabase.ErrorAdd(0, "", "Is foreigner" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Critical, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(0, "", "Is foreigner" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                 }
             }
             DateTime ImportedDateTime;
@@ -1101,7 +1101,7 @@ namespace JaldaDor
                     else
                     {
                         ImportObject.IsBirthDayNull = false;
-                        ActiveDatabase.ErrorAdd(0, "", "Birth day" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Critical, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                        ActiveDatabase.ErrorAdd(0, "", "Birth day" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                     }
                 else
                 {
@@ -1150,7 +1150,7 @@ namespace JaldaDor
                     {
                         ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>VAT type</T> [" + row["VAT type"].ToString() + "].\n" +
                             "<T>Available</T> <T>Value</T> [-1,0,1,2].",
-                            "", ErrorTypeENUM.Critical, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow");
+                            "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow");
                         return false;
                     }
                     else
@@ -1190,7 +1190,7 @@ namespace JaldaDor
                 if ((SelectRows.Length == 0) && (ImportedDataSet.Tables[TableIndex].Rows.Count != 0))
                 {
                     ActiveDatabase.ErrorAdd(51195, "", "[" + IDFieldName + "]=" + row[IDFieldName].ToString() + ". <T>cann't found in table</T>: <T>" + TableName + "</T>" +
-                        " [Table" + TableIndex + "]", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.Warning, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                        " [Table" + TableIndex + "]", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                     row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                     row["OA_ImportErrorDescriprion"] = row["OA_ImportErrorDescriprion"] + (row["OA_ImportErrorDescriprion"].ToString() == "" ? "" : "\n")
                                     + ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
@@ -1233,7 +1233,7 @@ namespace JaldaDor
             // A current row index of -1 means there is no record to attach to.
             if (dataTreeGridView1.CurrentRowIndex == -1) return;
             ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyDebitorCreditor.IDFieldName].ToString());
-            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowModal, ActiveDatabase, MyDORVOTRO_Interface, 0, 0, ID);
+            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, 0, 0, ID);
             MyFormBinaryDocuments.ShowDialog();
             // The row is re-read after the dialog closes, so changes made there show in the grid.
             MyDebitorCreditor.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView1.SourceDataTable, MyDebitorCreditor.ViewName, MyDebitorCreditor.IDFieldName, ID);

@@ -792,7 +792,7 @@ namespace JaldaDor
                     "[" + ImportObject.IDFieldName + "] " + "<T>Field value required!</T>" + " " + "<T>Row number</T>" + " " +
                     "[" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]",
                     "",
-                    ErrorTypeENUM.Critical,
+                    ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                     this.GetType().Name,
                     "CheckImportDataSetColumns",
@@ -838,7 +838,7 @@ namespace JaldaDor
         {
             // Escape does not close the form in POS mode. KeyPreview lets the form see the key
             // before its controls do.
-            if (OAFormShowMode == OAFormShowModeENUM.FormForPOS)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
             if (e.KeyCode == Keys.Escape
                 && MyVELVETRO_Tools.DetectFocusOnFormControll(this) == true)
@@ -987,7 +987,7 @@ namespace JaldaDor
                     "Error!",
                     ex.ToString(),
                     "",
-                    ErrorTypeENUM.Critical,
+                    ErrorTypeENUM.ErrorType_Error,
                     this.Name,
                     this.Name,
                     "",

@@ -164,7 +164,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Logic, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
         //*** Form constructor used by other forms *********
@@ -201,14 +201,14 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Logic, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
         private void Init()
         {
             // Docked mode hides Choose and Close and gives their height to the split container.
             // The type shown is the one saved for this form and database at the last close.
-            if (OAFormShowMode == OAFormShowModeENUM.DockMDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -284,11 +284,11 @@ namespace JaldaDor
             // Docked mode restores filter and sort from settings. Selection mode treats the
             // caller's filter string as filter XML and converts it, and takes sort from settings
             // only when the caller passed none.
-            if (OAFormShowMode == OAFormShowModeENUM.DockMDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.DockMDI) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
 
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
 
@@ -343,7 +343,7 @@ namespace JaldaDor
             AccountTypes[(int)AccountTypeENUM.Debit] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Debit.ToString(), LocRM, "", "");
 
 
-            if (OAFormShowMode == OAFormShowModeENUM.DockMDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -394,7 +394,7 @@ namespace JaldaDor
         private void FormDifferentChartOfAccounts_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Save grid style to grid file
-            if (OAFormShowMode == OAFormShowModeENUM.DockMDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // These keys must match the ones Init reads. Docked mode uses form name + "/" +
                 // DBName; selection mode uses form name + "/Selection" + DBName with no separator
@@ -855,7 +855,7 @@ namespace JaldaDor
                 if (DifferentChartOfAccountsTypeName != NewObject.DifferentChartOfAccountsType)
                 {
                     ActiveDatabase.ErrorAdd(0, "<T>Wrong different chart of accounts type!</T> [" + DifferentChartOfAccountsTypeName + "]. <T>Must be</T> [" + NewObject.DifferentChartOfAccountsType + "].",
-                                        MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.Logic, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                                        MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                     return false;
                 }
 
@@ -877,7 +877,7 @@ namespace JaldaDor
                         else
                         {
                             // Error "Parent record is not in table"
-                            ActiveDatabase.ErrorAdd(51001, "", "<T>Parent</T> [" + row["Parent account"].ToString().Trim() + "] <T>Record is not in table.</T> [" + NewObject.TableName + "]", "", ErrorTypeENUM.Logic, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
+                            ActiveDatabase.ErrorAdd(51001, "", "<T>Parent</T> [" + row["Parent account"].ToString().Trim() + "] <T>Record is not in table.</T> [" + NewObject.TableName + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
                             return false;
                         }
                     }
@@ -897,7 +897,7 @@ namespace JaldaDor
             if (ColumnNamesForImport.Length != ImportedResultsDataSet.Tables.Count)
             {
                 ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> [" + ColumnNamesForImport.Length + "].",
-                                         MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.Logic, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                                         MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
             for (int i = 0; i < ColumnNamesForImport.Length; i++)
@@ -917,7 +917,7 @@ namespace JaldaDor
             {
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_DifferentChartOfAccountsID"))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_DifferentChartOfAccountsID", "", ErrorTypeENUM.Logic, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_DifferentChartOfAccountsID", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
                 // Only the accounts table needs Account and Parent account. Every table needs
@@ -926,12 +926,12 @@ namespace JaldaDor
                 {
                     if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Account"))
                     {
-                        ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Account</T>]", "", ErrorTypeENUM.Logic, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                        ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Account</T>]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                         return false;
                     }
                     if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Parent account"))
                     {
-                        ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Parent account</T>]", "", ErrorTypeENUM.Logic, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                        ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Parent account</T>]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                         return false;
                     }
                 }
@@ -943,19 +943,19 @@ namespace JaldaDor
         {
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.Logic, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
 
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Account"))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Account</T>]", "", ErrorTypeENUM.Logic, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Account</T>]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
 
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Parent account"))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Parent account</T>]", "", ErrorTypeENUM.Logic, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Parent account</T>]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
 
@@ -967,7 +967,7 @@ namespace JaldaDor
             // Keys are handled only in selection mode; KeyPreview lets the form see them before
             // the grid. Escape closes and Enter chooses only when DetectFocusOnFormControll
             // returns true, and Enter also needs the Choose button to be shown.
-            if (OAFormShowMode == OAFormShowModeENUM.DockMDI) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape)
             {
@@ -1167,7 +1167,7 @@ namespace JaldaDor
             // to its related-account rows in the second table.
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Logic, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
 
@@ -1185,7 +1185,7 @@ namespace JaldaDor
                     // row.
                     if (!Enum.IsDefined(typeof(OA_BusinessObject.AccountTypeENUM), MyDORVOTRO_Tools.GetIntValue(row["Type"].ToString())))
                     {
-                        ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>Type</T> [" + row["Type"].ToString() + "].\n<T>Available</T> <T>Value</T> [0,1].\n<T>Account</T>" + ImportObject.DifferentChartOfAccount, "", ErrorTypeENUM.Logic, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "", 0);
+                        ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>Type</T> [" + row["Type"].ToString() + "].\n<T>Available</T> <T>Value</T> [0,1].\n<T>Account</T>" + ImportObject.DifferentChartOfAccount, "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "", 0);
                         return false;
                     }
                     ImportObject.AccountTypeInt = MyDORVOTRO_Tools.GetIntValue(row["Type"].ToString());
@@ -1330,7 +1330,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormDifferentChartOfAccountsType ChooseForm = new FormDifferentChartOfAccountsType(OAFormShowModeENUM.Selection, ActiveDatabase, MyDORVOTRO_Interface, MyDifferentChartOfAccounts.OA_DifferentChartOfAccountsTypeID.ToString(), "", "");
+                    FormDifferentChartOfAccountsType ChooseForm = new FormDifferentChartOfAccountsType(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyDifferentChartOfAccounts.OA_DifferentChartOfAccountsTypeID.ToString(), "", "");
                     if (ChooseForm.ShowDialog() == DialogResult.OK)
                     {
                         MyDifferentChartOfAccountsType.Get(ChooseForm.SelectedID, ActiveDatabase, true);

@@ -128,7 +128,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -184,7 +184,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -200,7 +200,7 @@ namespace JaldaDor
             // In MDI mode the OK and Close buttons are hidden and the grid grows by one button
             // height to fill their place. The type name and the date, currency and cost centre
             // selection come from settings saved per form and database.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
@@ -327,10 +327,10 @@ namespace JaldaDor
             INIT_MyDPCCstruct();
             oucdpcc1.SetStructToRichText();
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIForm)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
             }
@@ -408,7 +408,7 @@ namespace JaldaDor
             // reload or style change, because those can rebuild the columns.
             HideColumns();
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
             }
@@ -529,7 +529,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -581,7 +581,7 @@ namespace JaldaDor
         /// </summary>
         private void DifferentChartOfAccountsBalances_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -714,7 +714,7 @@ namespace JaldaDor
         /// </summary>
         private void DifferentChartOfAccountsBalances_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIForm) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
@@ -920,7 +920,7 @@ namespace JaldaDor
         /// </summary>
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyDORVOTRO_Interface);
             }
@@ -1041,7 +1041,7 @@ namespace JaldaDor
                 OA_ItemsID = MyDORVOTRO_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]["OA_ItemsID"].ToString());
                 if (OA_DebitorCreditorID != 0 || OA_ItemsID != 0)
                 {
-                    FormBinaryDocuments MyForm = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.DialogForm,
+                    FormBinaryDocuments MyForm = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                                                     ActiveDatabase,
                                                                                     MyDORVOTRO_Interface,
                                                                                     0,
@@ -1130,7 +1130,7 @@ namespace JaldaDor
             if (e.ButtonClicked)
             {
                 // The current type ID is passed as the preselected entry of the chooser.
-                FormDifferentChartOfAccountsType MyForm = new FormDifferentChartOfAccountsType(OA_InterfaceOptions.OAFormShowModeENUM.ChoiseMode,
+                FormDifferentChartOfAccountsType MyForm = new FormDifferentChartOfAccountsType(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                           ActiveDatabase,
                                           MyDORVOTRO_Interface,
                                           OA_DifferentChartOfAccountsTypeID.ToString());

@@ -96,7 +96,7 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 // Init failures are logged here and shown later by the Load handler.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -135,7 +135,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         private void Init()
@@ -144,7 +144,7 @@ namespace JaldaDor
 
             // Maximized mode hides OK and Close and gives their height to the grid. Type, period
             // and currency are reloaded from the settings saved for this form and database.
-            if (this.OAFormShowMode == OAFormShowModeENUM.Maximized)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -259,12 +259,12 @@ namespace JaldaDor
 
 
 
-            if (this.OAFormShowMode == OAFormShowModeENUM.Maximized)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.FilterXML = (string)this.MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + this.DBName, "", this.MyDORVOTRO_Interface);
                 // In Maximized mode the filter and sort come from stored settings keyed by form
                 // name and database name.
-                if (this.OAFormShowMode == OAFormShowModeENUM.Maximized) { this.Filter = this.MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML); };
+                if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { this.Filter = this.MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML); };
                 this.SORT_String = (string)this.MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + this.DBName, "", this.MyDORVOTRO_Interface);
             }
             else
@@ -318,7 +318,7 @@ namespace JaldaDor
             HideColumns();
 
             // The cursor is restored the same way it was set, which depends on the mode.
-            if (this.OAFormShowMode == OAFormShowModeENUM.Maximized) { Cursor.Current = Cursors.Default; } else { Application.UseWaitCursor = false; }
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { Cursor.Current = Cursors.Default; } else { Application.UseWaitCursor = false; }
             MyVELVETRO_Tools.ShowErrorMessage(this.MyDORVOTRO_Interface, this.ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName);
         }
 
@@ -487,7 +487,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-            this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+            this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -538,7 +538,7 @@ namespace JaldaDor
         /// </summary>
         private void DifferentChartOfAccountsTurnover_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.Maximized)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + this.DBName, this.FilterXML, this.MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + this.DBName, this.SORT_String, this.MyDORVOTRO_Interface);
@@ -660,7 +660,7 @@ namespace JaldaDor
         {
             // KeyPreview is on, so the form sees keys before its controls. In Maximized mode
             // Escape and Enter are left to the controls.
-            if (this.OAFormShowMode == OAFormShowModeENUM.Maximized) { return; }
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { return; }
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this)) { Close(); };
             // Enter confirms a choice only when the Choose button is offered.
             if (e.KeyCode == Keys.Enter && ShowChooseButton && MyVELVETRO_Tools.DetectFocusOnFormControll(this)) { buttonOK_Click(null, null); };
@@ -818,7 +818,7 @@ namespace JaldaDor
         /// </summary>
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.Maximized)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + this.DBName, this.oucdpcc1.GetXML_FromDPCCstruct(), this.MyDORVOTRO_Interface);
             }
@@ -941,7 +941,7 @@ namespace JaldaDor
             if (TurnoverID == 0 && DisturbanceTurnoverID == 0)
             { return; };
 
-            FormBinaryDocuments form = new FormBinaryDocuments(OAFormShowModeENUM.Modal, ActiveDatabase, MyDORVOTRO_Interface
+            FormBinaryDocuments form = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface
                 , 0, DisturbanceTurnoverID, TurnoverID, true);
             form.ShowDialog();
         }
@@ -1003,7 +1003,7 @@ namespace JaldaDor
                 if (e.ButtonClicked)
                 {
                     // The picker opens with the current type ID preselected.
-                    FormDifferentChartOfAccountsType Form = new FormDifferentChartOfAccountsType(OAFormShowModeENUM.StayVisible, this.ActiveDatabase, this.MyDORVOTRO_Interface
+                    FormDifferentChartOfAccountsType Form = new FormDifferentChartOfAccountsType(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface
                         , OA_DifferentChartOfAccountsTypeID.ToString());
 
                     if (Form.ShowDialog() == DialogResult.OK)

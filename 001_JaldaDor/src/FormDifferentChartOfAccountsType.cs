@@ -31,7 +31,7 @@ namespace JaldaDor
       //---------------------- Table specific parameters------------------------
         private string ColumnNamesForImport = "OA_DifferentChartOfAccountsTypeID,Name";
         private bool ShowChooseButton = false;
-        private OAFormShowModeENUM OAFormShowMode = OAFormShowModeENUM.Modal;
+        private OAFormShowModeENUM OAFormShowMode = OAFormShowModeENUM.ShowDialog;
         /// <summary>
         /// Callers read SelectedID and SelectedIDs after the form closes.
         /// </summary>
@@ -78,7 +78,7 @@ namespace JaldaDor
                }
             catch (Exception err)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0); 
+                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0); 
             }
         }
 
@@ -120,14 +120,14 @@ namespace JaldaDor
            }
             catch (Exception err)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
 
         private void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Control mode uses Cursor.Current, and the other modes use
                 // Application.UseWaitCursor with DoEvents so the cursor repaints. The end of Init
@@ -199,13 +199,13 @@ namespace JaldaDor
             dataTreeGridView1.EnableCopy = true;
             dataTreeGridView1.EnablePaste = true;
             
-                       if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+                       if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 // In control mode, filter and sort are restored per form and per database, under
                 // "FormName/DBName". FormClosing writes them back under the same key.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -242,7 +242,7 @@ namespace JaldaDor
                 toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
 
             TranslateMDIForm();
-            if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -298,7 +298,7 @@ namespace JaldaDor
 
         private void FormDifferentChartOfAccountsType_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -567,7 +567,7 @@ namespace JaldaDor
 
         private void FormDifferentChartOfAccountsType_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -820,13 +820,13 @@ namespace JaldaDor
             {
           
               ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", ""
-                        , ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                        , ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }   
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Name"))
             {              
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", ""
-                           , ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                           , ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }
             return true;
@@ -940,7 +940,7 @@ namespace JaldaDor
             //------fill columns names
             if (row[PasteObject.IDFieldName].ToString() == "") {
                 ActiveDatabase.ErrorAdd(0, "", "[" + PasteObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" +
-                (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false; 
             }
             

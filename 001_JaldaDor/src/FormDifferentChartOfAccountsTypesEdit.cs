@@ -105,7 +105,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ERROR, Name, Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, Name, Name, "", "", 0);
             }
         }
 
@@ -153,8 +153,8 @@ namespace JaldaDor
             // A new record is always saved, even with an unchanged name; an existing record is
             // written only when the tracker saw an edit, otherwise the dialog still closes with
             // OK.
-            if ((MyDifferentChartOfAccountsType.UpdateAction != ActionTypeENUM.UPDATE) ||
-                ((MyDifferentChartOfAccountsType.UpdateAction == ActionTypeENUM.UPDATE) && (_dirtyTracker.IsDirty == true)))
+            if ((MyDifferentChartOfAccountsType.UpdateAction != ActionTypeENUM.ActionType_Update) ||
+                ((MyDifferentChartOfAccountsType.UpdateAction == ActionTypeENUM.ActionType_Update) && (_dirtyTracker.IsDirty == true)))
             {
                 if (MyDifferentChartOfAccountsType.Update() == false)
                 {

@@ -100,7 +100,7 @@ namespace JaldaDor
             {
                 // Init errors are only logged to the database error list. Load shows them when the
                 // form opens.
-                ActiveDatabase.ErrorAdd(-1, "Error!", er.ToString(), "", ErrorTypeENUM.Critical, Name, Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", er.ToString(), "", ErrorTypeENUM.ErrorType_Error, Name, Name);
             }
         }
 
@@ -231,7 +231,7 @@ namespace JaldaDor
 
             // An existing record is written only when the dirty tracker saw a change. New records,
             // and any business object whose action is not Update, are always written.
-            if ((MyDifferentChartOfAccounts.UpdateAction != GalmeBex.ActionTypeENUM.Update) || ((MyDifferentChartOfAccounts.UpdateAction == GalmeBex.ActionTypeENUM.Update) && (_dirtyTracker.IsDirty)))
+            if ((MyDifferentChartOfAccounts.UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Update) || ((MyDifferentChartOfAccounts.UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update) && (_dirtyTracker.IsDirty)))
             {
                 if (!MyDifferentChartOfAccounts.Update())
                 {
@@ -335,7 +335,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormDifferentChartOfAccounts f = new FormDifferentChartOfAccounts(OA_InterfaceOptions.OAFormShowModeENUM.Browse, ActiveDatabase, MyDORVOTRO_Interface, MyDifferentChartOfAccounts.DifferentChartOfAccountsType.ToString(), "", "", "", true);
+                FormDifferentChartOfAccounts f = new FormDifferentChartOfAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyDifferentChartOfAccounts.DifferentChartOfAccountsType.ToString(), "", "", "", true);
                 if (f.ShowDialog() == DialogResult.OK)
                 {
                     // Only the first selected record is used as the parent.
@@ -457,7 +457,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormComments f = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.Browse, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
+                FormComments f = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
                 if (f.ShowDialog() == DialogResult.OK)
                 {
                     string[] IDs = f.SelectedIDs.Split(',');
@@ -595,7 +595,7 @@ namespace JaldaDor
                     // ways of picking an account offer the same set.
                     var filter = "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\" AdditionalFilter=\"\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>";
 
-                    FormAccounts f = new FormAccounts(OAFormShowModeENUM.Browse, ActiveDatabase, MyDORVOTRO_Interface, ID.ToString(), filter, "", true, true );
+                    FormAccounts f = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ID.ToString(), filter, "", true, true );
                     if (f.ShowDialog() == DialogResult.OK)
                     {
                         string[] IDs = f.SelectedIDs.Split(',');

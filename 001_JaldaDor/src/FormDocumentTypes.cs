@@ -86,7 +86,7 @@ namespace JaldaDor
             try
             {  Init();  }
             catch (Exception err)
-            {   ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.Other, Name, Name, "", "", 0);  }
+            {   ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.ErrorType_Error, Name, Name, "", "", 0);  }
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace JaldaDor
             try
             {  Init();  }
             catch (Exception err)
-            {   ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.Other, Name, Name, "", "", 0);  }
+            {   ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.ErrorType_Error, Name, Name, "", "", 0);  }
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace JaldaDor
         /// </summary>
         private void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.View)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 MinimumSize = new Size(0, 0);
@@ -181,7 +181,7 @@ namespace JaldaDor
             dataTreeGridView1.EnableCopy = true;
             dataTreeGridView1.EnablePaste = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.View)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new Size(0, 0);
 
@@ -189,7 +189,7 @@ namespace JaldaDor
                 // "/" + DBName, for example "FormDocumentTypes/" followed by the database name.
                 // FormClosing writes the same keys.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.View)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -225,7 +225,7 @@ namespace JaldaDor
             dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, null, MyDocumentTypes.ViewName, Name, MyDORVOTRO_Interface, FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
             TranslateMDIForm();
             // The cursor is restored the same way it was set for the current mode.
-            if (OAFormShowMode == OAFormShowModeENUM.View) {Cursor.Current = Cursors.Default;} else { Application.UseWaitCursor = false; }
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) {Cursor.Current = Cursors.Default;} else { Application.UseWaitCursor = false; }
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
         }
 
@@ -271,7 +271,7 @@ namespace JaldaDor
         /// </summary>
         private void FormDocumentTypes_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.View)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -551,7 +551,7 @@ namespace JaldaDor
         /// </summary>
         private void FormDocumentTypes_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.View) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {   Close();  }
@@ -801,14 +801,14 @@ namespace JaldaDor
         {
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.Other,
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.ErrorType_Error,
                                         Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
 
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Name"))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.Other,
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.ErrorType_Error,
                                         Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
@@ -941,7 +941,7 @@ namespace JaldaDor
             if (row[PasteObject.IDFieldName].ToString() == "")
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + PasteObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]",
-                                        "", ErrorTypeENUM.Other, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataSetColumns",
+                                        "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataSetColumns",
                                         "JaldaDor", 0);
                 return false;
             }

@@ -66,7 +66,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Message, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
         private bool Init()
@@ -142,7 +142,7 @@ namespace JaldaDor
 
             // A new document is always saved. An existing one (Udate) is written back only when
             // the dirty tracker reports a change; otherwise OK just closes with the stored ID.
-            if (MyDocuments.UpdateAction != GalmeBex.ActionTypeENUM.Udate || (MyDocuments.UpdateAction == GalmeBex.ActionTypeENUM.Udate && _dirtyTracker.IsDirty))
+            if (MyDocuments.UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Update || (MyDocuments.UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
                 if (!MyDocuments.Update())
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, LocRM.BaseName, true);
@@ -248,7 +248,7 @@ namespace JaldaDor
                 if (e.ButtonClicked)
                 {
                     // Opens the type list on the current type. Only an OK result replaces it.
-                    FormDocumentTypes MyForm = new FormDocumentTypes(OA_InterfaceOptions.OAFormShowModeENUM.Normal, ActiveDatabase, MyORIS_Interface, MyDocuments.OA_DocumentTypesID.ToString(), "", "", true);
+                    FormDocumentTypes MyForm = new FormDocumentTypes(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyDocuments.OA_DocumentTypesID.ToString(), "", "", true);
                     if (MyForm.ShowDialog() == DialogResult.OK)
                     {
                         MyDocuments.OA_DocumentTypesID = MyForm.SelectedID;
@@ -288,7 +288,7 @@ namespace JaldaDor
             }   
             else if (e.ButtonClicked)
             {
-                FormComments MyForm = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.Normal, ActiveDatabase, MyORIS_Interface, "", "", "", true);
+                FormComments MyForm = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "", "", "", true);
                 if (MyForm.ShowDialog() == DialogResult.OK)
                 {
                     // SelectedIDs is a comma-separated list. Each comment text is looked up and
@@ -405,7 +405,7 @@ namespace JaldaDor
                     string sID = (e.TagValue != "" ? e.TagValue : MyDocuments.PersonsView.Rows[e.RowIndex]["OA_DebitorCreditorID"].ToString());
 
                     // The filter limits the picker to persons that have a row in OA_Employee.
-                    FormPerson MyForm = new FormPerson(OA_InterfaceOptions.OAFormShowModeENUM.Select, ActiveDatabase, MyORIS_Interface, sID,
+                    FormPerson MyForm = new FormPerson(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, sID,
                         " [OA_DebitorCreditorID] IN (SELECT [OA_DebitorCreditorID] FROM [OA_Employee] )","", true);
 
                     if (MyForm.ShowDialog() == DialogResult.OK && MyForm.SelectedIDs != "")

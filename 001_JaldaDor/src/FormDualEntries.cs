@@ -85,7 +85,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         //CONSTRUCTOR - use when select new account
@@ -133,7 +133,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -143,7 +143,7 @@ namespace JaldaDor
         private void Init()
         {
             
-            if (OAFormShowMode == OAFormShowModeENUM.FormUsingService)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -255,12 +255,12 @@ namespace JaldaDor
 
 
             //OptionRefreshMode
-            if (OAFormShowMode == OAFormShowModeENUM.FormUsingService)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 // Service mode restores the filter and sort saved at closing under the same keys.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.FormUsingService)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
             }
@@ -327,7 +327,7 @@ namespace JaldaDor
             ActiInCaseDisb[1] = MyVELVETRO_Tools.TranslateString(MyJaldaDorTools.ActionInCaseDisbalance[1], LocRM, "", "");
 
             // Restores the cursor the same way it was set for each mode.
-            if (OAFormShowMode == OAFormShowModeENUM.FormUsingService)            
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)            
                 Cursor.Current = Cursors.Default;
             else            
                 Application.UseWaitCursor = false;
@@ -423,7 +423,7 @@ namespace JaldaDor
         private void FormEntries_FormClosing(object sender, FormClosingEventArgs e)
         {         
             //FORM OPTIONS LAST SAVE
-            if (OAFormShowMode == OAFormShowModeENUM.FormUsingService)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, this.FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, this.SORT_String, MyDORVOTRO_Interface);
@@ -1102,7 +1102,7 @@ namespace JaldaDor
         private void FormEntries_KeyDown(object sender, KeyEventArgs e)
         {//Use MultiChangeForm for correct working all hot button
             // Service mode ignores these keys.
-            if (OAFormShowMode == OAFormShowModeENUM.FormUsingService)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -1125,7 +1125,7 @@ namespace JaldaDor
         private void oucdpcc1_OUCCDPCCChanged(object sender, VELVETRO.OUCCDPCCEventArgs e)
         {
             // Only service mode persists the DPCC choice, under the same key Init reads it from.
-            if (OAFormShowMode == OAFormShowModeENUM.FormUsingService)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyDORVOTRO_Interface);
 
             dataTreeGridView1.RefreshGrid();
@@ -1521,7 +1521,7 @@ namespace JaldaDor
             // without a current row. The dialog is modal, so the refresh below runs after it
             // closes.
             SelectedID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]["OA_TransactionsID"].ToString());
-            FormBinaryDocuments TmpDocuments = new FormBinaryDocuments(OAFormShowModeENUM.LikeDailog, ActiveDatabase, MyDORVOTRO_Interface, SelectedID);
+            FormBinaryDocuments TmpDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, SelectedID);
             TmpDocuments.ShowDialog();
             // Refresh pen reference after back set alarm triger in case binary document attached
             RefreshTransactionRecords(1, SelectedID.ToString());

@@ -104,7 +104,7 @@ public event GetEmployeeAccruedsIDEventHandler GetEmployeeAccruedsID;
             }
             catch (Exception er)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", er.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", er.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
             }
         }
 
@@ -146,7 +146,7 @@ public event GetEmployeeAccruedsIDEventHandler GetEmployeeAccruedsID;
             }
             catch (Exception er)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", er.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", er.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
             }
 
         }
@@ -167,7 +167,7 @@ public event GetEmployeeAccruedsIDEventHandler GetEmployeeAccruedsID;
             // aiļu skaitu import failā nevar mainīt un kolonnu secība failā nedrīkst mainīt failu tipus (string,int,decimal,date..), jo no tā ir atkarīga array ColumnNamesForImport nosaukuma atbilstība failam)
             // debitor creditor, === Identity number, Legal name, Department, Position title, Phone, Bank account, Bank code, ID card number, Cost centre, Comment, Valid from, Close date, Cost unit, Calendar, Fired date, Freelancer
             // aiļu skaitam un secībai jāatbilst tām aiļu grupām, kuras var trasportēt starp inner un outer databāzi !! (tās, kuras nesatur ID)
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 // for Form toolsettings test
@@ -214,13 +214,13 @@ public event GetEmployeeAccruedsIDEventHandler GetEmployeeAccruedsID;
             dataTreeGridView1.EnableCopy = true;
             dataTreeGridView1.EnablePaste = true;
             dataTreeGridView1.ForceRefrerGridAfterSort = true;
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new Size(0, 0);
                 // Settings are keyed per form and database name, so each database keeps its own
                 // filter and sort. FormClosing writes back under the same keys.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.Selection)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     // override Filter setting when Form open by user
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
@@ -297,7 +297,7 @@ public event GetEmployeeAccruedsIDEventHandler GetEmployeeAccruedsID;
             // Form translation to active language
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.Selection) { Cursor.Current = Cursors.Default; } else { Application.UseWaitCursor = false; }
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { Cursor.Current = Cursors.Default; } else { Application.UseWaitCursor = false; }
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
         }
 
@@ -336,7 +336,7 @@ private void RefreshGrid()
         private void FormEmployeeAccrueds_FormClosing(object sender, FormClosingEventArgs e)
         {
         // Saves under the same keys that Init reads for each mode.
-        if (OAFormShowMode == OAFormShowModeENUM.Selection)
+        if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -995,7 +995,7 @@ private void RefreshGrid()
         {
             // The file must hold exactly one table per entry of ColumnNamesForImport, which is
             // two.
-            if (ColumnNamesForImport.Length != ImportedResultsDataSet.Tables.Count) { ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> [" + ColumnNamesForImport.Length + "].", MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor"); return false; }
+            if (ColumnNamesForImport.Length != ImportedResultsDataSet.Tables.Count) { ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> [" + ColumnNamesForImport.Length + "].", MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor"); return false; }
             if (!CheckImportDataTableColumns(ImportedResultsDataSet.Tables[0], InsertImportedRecords, 0, ColumnNamesForImport)) { return false; }
             return true;
         }
@@ -1008,7 +1008,7 @@ private void RefreshGrid()
                 // OA_EmployeeID is required even when inserting, because it links each employee
                 // row to its accrual rows.
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_EmployeeID"))
-                { ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_EmployeeID", "", ErrorTypeENUM.Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor"); return false; }
+                { ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_EmployeeID", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor"); return false; }
             }
             return true;
         }
@@ -1210,7 +1210,7 @@ private void RefreshGrid()
         private bool fillPropertiesFromImportRow(DataRow row, System.Data.DataSet ImportedDataSet, Employee ImportObject, bool InsertImportedRecords, bool IsImport = true)
         {
             // A row without an ID is rejected, and the error reports its 1-based row number.
-            if (row[ImportObject.IDFieldName].ToString() == "") { ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor"); return false; }
+            if (row[ImportObject.IDFieldName].ToString() == "") { ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor"); return false; }
             if (MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[0], "Identity number")) { ImportDebCred(row, ImportedDataSet, ImportObject); }
             if (MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[0], "Department")) { if (MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[0], "Position title")) { ImportDepAndPosTotle(row, ImportedDataSet, ImportObject, true); } else { ImportDepAndPosTotle(row, ImportedDataSet, ImportObject, false); } }
             if (MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[0], "Cost centre")) { ImportObject.CostCentre = row["Cost centre"].ToString(); }
@@ -1228,7 +1228,7 @@ private void RefreshGrid()
                 if (DateTime.TryParse(row["Valid from"].ToString(), out FirstDate)) 
                     { ImportObject.ValidFrom = FirstDate; }
                 else
-                    {ActiveDatabase.ErrorAdd(0, "", "Valid from" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");}
+                    {ActiveDatabase.ErrorAdd(0, "", "Valid from" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");}
                 if (string.IsNullOrEmpty(row["Valid from"].ToString()))
                     {
                            ImportObject.IsValidFromNULL = true;
@@ -1255,7 +1255,7 @@ private void RefreshGrid()
                     if (DateTime.TryParse(row["Close date"].ToString(), out CDate))
                     { ImportObject.CloseDate = CDate; ImportObject.IsCloseDateNULL = false; }
                     else
-                    { ActiveDatabase.ErrorAdd(0, "", "Close date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor"); }
+                    { ActiveDatabase.ErrorAdd(0, "", "Close date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor"); }
                 }
             }
             DateTime FDate;
@@ -1271,7 +1271,7 @@ private void RefreshGrid()
                     if (DateTime.TryParse(row["Fired date"].ToString(), out FDate))
                     { ImportObject.FiredDate = FDate; ImportObject.IsFiredDateNULL=false; }
                     else
-                    { ActiveDatabase.ErrorAdd(0, "", "Fired date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor"); }
+                    { ActiveDatabase.ErrorAdd(0, "", "Fired date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor"); }
                 }
             }
 
@@ -1280,7 +1280,7 @@ private void RefreshGrid()
             // Every existing SalaryView row is unmarked first, so only a row added by this import
             // ends up Checked.
             for (int i = 0; i < ImportObject.SalaryView.Rows.Count; i++) { ImportObject.SalaryView.Rows[i]["Checked"] = false; }
-            if (!MyDORVOTRO_Tools.CheckColumnExistanceInDataTable(ImportedDataSet.Tables[1], "Year") || !MyDORVOTRO_Tools.CheckColumnExistanceInDataTable(ImportedDataSet.Tables[1], "Month")) { ActiveDatabase.ErrorAdd(51136, "", "<T>Table</T> - <T>Salary accrued fields</T>: <T>Year</T> , <T>Month</T> ", "", ErrorTypeENUM.Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor"); return false; }
+            if (!MyDORVOTRO_Tools.CheckColumnExistanceInDataTable(ImportedDataSet.Tables[1], "Year") || !MyDORVOTRO_Tools.CheckColumnExistanceInDataTable(ImportedDataSet.Tables[1], "Month")) { ActiveDatabase.ErrorAdd(51136, "", "<T>Table</T> - <T>Salary accrued fields</T>: <T>Year</T> , <T>Month</T> ", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor"); return false; }
             // Single quotes are doubled because the ID is placed inside a quoted DataTable.Select
             // literal. For example, "12" gives "[OA_EmployeeID]='12'".
             string EmployeeIDForSelect = row["OA_EmployeeID"].ToString().Replace("'", "''");
@@ -1317,7 +1317,7 @@ private void RefreshGrid()
                         }
                     }
                 } 
-                else {ActiveDatabase.ErrorAdd(51252, "", "<T>Employee</T> [" + MyDebitorCreditor.Code + " " + MyDebitorCreditor.Name + "] <T>Accrued year</T> [" + SalaryParametersYear + "] <T>Month</T> [" + SalaryParametersMonth + "]", "", ErrorTypeENUM.Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "DBUpdateAction", "JaldaDor"); return false;}
+                else {ActiveDatabase.ErrorAdd(51252, "", "<T>Employee</T> [" + MyDebitorCreditor.Code + " " + MyDebitorCreditor.Name + "] <T>Accrued year</T> [" + SalaryParametersYear + "] <T>Month</T> [" + SalaryParametersMonth + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "DBUpdateAction", "JaldaDor"); return false;}
             }
             ImportObject.SalaryView.AcceptChanges();
             // Date parse failures above only log an error and do not return. This check is what
@@ -1387,7 +1387,7 @@ private void RefreshGrid()
         {
             // In Selection mode Escape and Enter are left to the hosting form. KeyPreview lets
             // this form see keys before its controls do.
-            if (OAFormShowMode == OAFormShowModeENUM.Selection) { return; }
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { return; }
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this)) { Close(); }
             // Enter confirms only when the form was opened with ShowChooseButton set.
             if (e.KeyCode == Keys.Return && ShowChooseButton && MyVELVETRO_Tools.DetectFocusOnFormControll(this)) { buttonOK_Click(null, null); }

@@ -84,7 +84,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -125,7 +125,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -135,7 +135,7 @@ namespace JaldaDor
         /// </summary>
         private void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.MDIChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -192,7 +192,7 @@ namespace JaldaDor
 
             // An MDI child restores its last filter and sort per form and database. A dialog uses
             // the filter passed in and falls back to the saved sort only when no sort was passed.
-            if (OAFormShowMode == OAFormShowModeENUM.MDIChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
@@ -223,7 +223,7 @@ namespace JaldaDor
             dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, (System.Data.DataTable)null, MyEmployeeDepartment.ViewName, this.Name, MyORIS_Interface, FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.MDIChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -273,7 +273,7 @@ namespace JaldaDor
         /// </summary>
         private void FormEmployeeDepartment_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.MDIChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Filter and sort are written back to the keys Init reads them from. A dialog
                 // saves only its sort.
@@ -683,7 +683,7 @@ namespace JaldaDor
                     // raised. Zero or less skips the lookup and is assigned as it is.
                     if (ParentID > 0 && MyORIS_Tools.GetValue(ImportObject.IDFieldName, ImportObject.TableName, "WHERE [" + ImportObject.IDFieldName + "]=" + ParentID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, (System.Data.SqlServerCe.SqlCeTransaction)null, (System.Data.SqlClient.SqlTransaction)null) == "")
                     {
-                        ActiveDatabase.ErrorAdd(51001, "", "<T>Parent</T> [" + ParentID.ToString() + "] <T>Record is not in table.</T> [" + ImportObject.TableName + "]", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "DetectCodeAndParent", "JaldaDor", 0);
+                        ActiveDatabase.ErrorAdd(51001, "", "<T>Parent</T> [" + ParentID.ToString() + "] <T>Record is not in table.</T> [" + ImportObject.TableName + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "DetectCodeAndParent", "JaldaDor", 0);
                         return false;
                     }
                     ImportObject.ParentID = ParentID;
@@ -698,7 +698,7 @@ namespace JaldaDor
             // every table must carry the department ID column.
             if (ColumnNamesForImport.Length != ImportedResultsDataSet.Tables.Count)
             {
-                ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> [" + ColumnNamesForImport.Length + "].", MyORIS_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> [" + ColumnNamesForImport.Length + "].", MyORIS_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
             for (int i = 0; i < ColumnNamesForImport.Length; i++)
@@ -717,7 +717,7 @@ namespace JaldaDor
             {
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
             }
@@ -730,7 +730,7 @@ namespace JaldaDor
             // third data row is reported as [3].
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
             ImportObject.Name = row["Name"].ToString();
@@ -754,7 +754,7 @@ namespace JaldaDor
             // KeyPreview lets the form see keys before the focused control, but MDI children
             // ignore them here. Escape closes the form and Enter acts as Choose, both only when
             // DetectFocusOnFormControll agrees. Enter also requires Choose to be shown.
-            if (OAFormShowMode == OAFormShowModeENUM.MDIChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }

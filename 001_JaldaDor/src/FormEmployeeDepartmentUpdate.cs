@@ -10,7 +10,7 @@ namespace JaldaDor
         public int ParentID = -1;
         public int ID = 0;
         public int ChildID = -1;
-        public int UpdateAction = (int)GalmeBex.ActionTypeENUM.ViewForInsert;
+        public int UpdateAction = (int)GalmeBex.ActionTypeENUM.ActionType_Insert;
 
         private VELVETRO.VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO.VELVETRO_Tools();
         private GalmeBex.ORIS_Tools MyORIS_Tools = new GalmeBex.ORIS_Tools();
@@ -73,7 +73,7 @@ namespace JaldaDor
             // Exceptions from Init are recorded in ActiveDatabase's error list, not thrown. Load
             // shows them when ErrorsCount is above zero.
             try { Init(); }
-            catch (Exception FormException) { ActiveDatabase.ErrorAdd(-1, "Error!", FormException.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ОшибкаПриложения, this.Name, this.Name); }
+            catch (Exception FormException) { ActiveDatabase.ErrorAdd(-1, "Error!", FormException.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); }
         }
 
         private bool Init()
@@ -86,11 +86,11 @@ namespace JaldaDor
             {
                 switch (UpdateAction)
                 {
-                    case (int)GalmeBex.ActionTypeENUM.ViewForInsert:
+                    case (int)GalmeBex.ActionTypeENUM.ActionType_Insert:
                         if (!MyEmployeeDepartment.AddNew(ParentID, ActiveDatabase))
                         { return false; }
                         break;
-                    case (int)GalmeBex.ActionTypeENUM.ViewForUpdate:
+                    case (int)GalmeBex.ActionTypeENUM.ActionType_Update:
                         if (!MyEmployeeDepartment.Get((int)ID, ActiveDatabase, true))
                         { return false; }
                         break;
@@ -99,7 +99,7 @@ namespace JaldaDor
             else
                 UpdateAction = MyEmployeeDepartment.UpdateAction.GetHashCode();
 
-            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.ViewForInsert)
+            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 this.Text = "New employee department";
             }
@@ -133,7 +133,7 @@ namespace JaldaDor
             // Saving is skipped only when the object's action is Update and the dirty tracker saw
             // no change. Any other action always saves. An externally supplied object is marked
             // dirty in Load, so it saves too.
-            if (MyEmployeeDepartment.UpdateAction != GalmeBex.ActionTypeENUM.Update || (MyEmployeeDepartment.UpdateAction == GalmeBex.ActionTypeENUM.Update && _dirtyTracker.IsDirty))
+            if (MyEmployeeDepartment.UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Update || (MyEmployeeDepartment.UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
             {
                 if (!MyEmployeeDepartment.Update())
                 {
@@ -286,7 +286,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormEmployeeDepartment MyFormEmployeeDepartment = new FormEmployeeDepartment(OA_InterfaceOptions.OAFormShowModeENUM.OnlyShow, ActiveDatabase, MyORIS_Interface,
+                FormEmployeeDepartment MyFormEmployeeDepartment = new FormEmployeeDepartment(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
                     MyEmployeeDepartment.ParentID.ToString(), "", "", true);
                 if (MyFormEmployeeDepartment.ShowDialog() == DialogResult.OK)
                 {
@@ -348,7 +348,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormComments MyFormComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.OnlyShow,
+                FormComments MyFormComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                     ActiveDatabase, MyORIS_Interface, "", "", "", true);
                 if (MyFormComments.ShowDialog() == DialogResult.OK)
                 {

@@ -83,7 +83,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.INFO, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Information, this.Name, this.Name);
             }
         }
 
@@ -119,7 +119,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.INFO, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Information, this.Name, this.Name);
             }
         }
 
@@ -127,7 +127,7 @@ namespace JaldaDor
         {
             // In MDI mode the OK and Close buttons are hidden and the split container fills the
             // form. In modal mode the three tool strips are laid out side by side above it.
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -172,13 +172,13 @@ namespace JaldaDor
             dataTreeGridView1.ForceRefrerGridAfterSort = true;
 
 
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 // Settings are keyed by form name and database name, so each database keeps its
                 // own filter and sort.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.MDI)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -231,7 +231,7 @@ namespace JaldaDor
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "MelroRo");
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -283,7 +283,7 @@ namespace JaldaDor
 
         private void FormEmployeeDocuments_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // The filter is saved only in MDI mode; the picker always takes its filter from
                 // the caller.
@@ -657,7 +657,7 @@ namespace JaldaDor
         {
             // In MDI mode keys are left to the host. KeyPreview is on, so the form sees these keys
             // before the grids do.
-            if (OAFormShowMode == OAFormShowModeENUM.MDI) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this) == true)
             {
                 Close();
@@ -710,7 +710,7 @@ namespace JaldaDor
             int documentID = 0;
             if (dataTreeGridView1.CurrentRowIndex == -1) return;
             documentID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyDebitorCreditor.IDFieldName].ToString());
-            FormBinaryDocuments MyBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.MODAL, ActiveDatabase, MyDORVOTRO_Interface, 0, 0, 0, false, 0, documentID, 0, 0);
+            FormBinaryDocuments MyBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, 0, 0, 0, false, 0, documentID, 0, 0);
             MyBinaryDocuments.ShowDialog();
             MyDocuments.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView1.SourceDataTable, MyDebitorCreditor.ViewName, MyDebitorCreditor.IDFieldName, documentID);
 
@@ -724,7 +724,7 @@ namespace JaldaDor
             int documentID = 0;
             if (dataTreeGridView2.CurrentRowIndex == -1) return;
             documentID = int.Parse(dataTreeGridView2.SourceDataTable.Rows[dataTreeGridView2.CurrentRowIndex][MyDocuments.IDFieldName].ToString());
-            FormBinaryDocuments MyBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.MODAL, ActiveDatabase, MyDORVOTRO_Interface, 0, 0, 0, false, 0, documentID, 0, 0);
+            FormBinaryDocuments MyBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, 0, 0, 0, false, 0, documentID, 0, 0);
             MyBinaryDocuments.ShowDialog();
             MyDocuments.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView2.SourceDataTable, MyDocuments.ViewName, MyDocuments.IDFieldName, documentID);
 

@@ -94,7 +94,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Exception, this.Name,
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name,
                     this.Name, "", "", 0);
             }
         }
@@ -137,7 +137,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Exception, this.Name,
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name,
                     this.Name, "", "", 0);
             }
         }
@@ -147,7 +147,7 @@ namespace JaldaDor
         private void Init()
         {
 
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 MinimumSize = new Size(0, 0);
@@ -202,14 +202,14 @@ namespace JaldaDor
             dataTreeGridView1.EnableFormOptions = true;
             dataTreeGridView1.EnableDrillDown = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new Size(0, 0);
                 // Selection mode reads filter and sort from key Name + "/" + DBName. For database
                 // "Main" that is "FormEmployeePositionTitle/Main". FormClosing writes the same key
                 // back.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface);
-                if (OAFormShowMode == OAFormShowModeENUM.Selection)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface);
             }
@@ -237,7 +237,7 @@ namespace JaldaDor
 
             TranslateMDIForm();
             // Undoes whichever wait cursor the first branch set.
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 Cursor.Current = Cursors.Default;
             else
                 Application.UseWaitCursor = false;
@@ -273,7 +273,7 @@ namespace JaldaDor
         {
             // Mirrors the keys read in Init: filter and sort in Selection mode, sort only
             // otherwise.
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -543,7 +543,7 @@ namespace JaldaDor
                     "]. <T>Must be</T> [" + ColumnNamesForImport.Length + "].",
                     MyORIS_Interface.GetInterfaceErrorDescription(1),
                     "",
-                    ErrorTypeENUM.InterfaceMethod,
+                    ErrorTypeENUM.ErrorType_Error,
                     System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                     this.GetType().Name,
                     "CheckImportDataSetColumns",
@@ -573,7 +573,7 @@ namespace JaldaDor
         {
             // In Selection mode the form ignores Esc and Enter. KeyPreview lets it see these keys
             // before the focused control does.
-            if (OAFormShowMode == OAFormShowModeENUM.Selection) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == (System.Windows.Forms.Keys.Escape))
             {
                 if (!MyVELVETRO_Tools.DetectFocusOnFormControll(this)) return;

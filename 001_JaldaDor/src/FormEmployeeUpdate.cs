@@ -109,7 +109,7 @@ namespace JaldaDor
             }
             catch (System.Exception exc)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", exc.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorOfMacros, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", exc.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -143,7 +143,7 @@ namespace JaldaDor
             oucComboButtonBankAccount.textBox1.ReadOnly = true;
             textBoxNominalWage.ReadOnly = true;
 
-            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.AddNew)
+            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 Text = "New employee";
             }
@@ -152,7 +152,7 @@ namespace JaldaDor
 
             switch (UpdateAction)
             {
-                case ((int)GalmeBex.ActionTypeENUM.AddNew):
+                case ((int)GalmeBex.ActionTypeENUM.ActionType_Insert):
                     // With AddNew, ID > 0 means copy that existing employee and ID 0 starts a
                     // blank record. Any other UpdateAction value leaves MyEmployee as constructed.
                     if (ID > 0)
@@ -169,7 +169,7 @@ namespace JaldaDor
                         return false;
                     }
                     break;
-                case ((int)GalmeBex.ActionTypeENUM.UpdateRow):
+                case ((int)GalmeBex.ActionTypeENUM.ActionType_Update):
                     if (!MyEmployee.Get(ID, ActiveDatabase, true))
                     {
                         return false;
@@ -179,7 +179,7 @@ namespace JaldaDor
 
             // Only a blank new record clears the pickers and links. A duplicate (AddNew with ID >
             // 0) takes the else branch and shows the copied values like an edited record.
-            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.AddNew && ID == 0)
+            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert && ID == 0)
             {
                 dateTimePickerValidFrom.Value = DateTime.Now;
                 dateTimePickerValidFrom.Checked = false;
@@ -349,10 +349,10 @@ namespace JaldaDor
 
             // A new or duplicated record is always written. An edited record is written only when
             // the tracker saw a change. An unchanged edit still closes with OK and returns its ID.
-            if ((MyEmployee.UpdateAction != GalmeBex.ActionTypeENUM.UpdateRow) ||
-                (MyEmployee.UpdateAction == GalmeBex.ActionTypeENUM.UpdateRow && _dirtyTracker.IsDirty))
+            if ((MyEmployee.UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Update) ||
+                (MyEmployee.UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
             {
-                if (!MyEmployee.Update(MyEmployee.UpdateAction == GalmeBex.ActionTypeENUM.AddNew))
+                if (!MyEmployee.Update(MyEmployee.UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Insert))
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, LocRM.BaseName, true);
 
@@ -483,7 +483,7 @@ namespace JaldaDor
             }
             if (e.ButtonClicked)
             {
-                FormComments TableManagerForm = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ModalForSingleSelect,
+                FormComments TableManagerForm = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                     ActiveDatabase, MyORIS_Interface, "", "", "", true);
                 if (TableManagerForm.ShowDialog() == DialogResult.OK)
                 {
@@ -576,7 +576,7 @@ namespace JaldaDor
             {
                 string DebitorCreditorIDs = MyEmployee.OA_DebitorCreditorID.ToString();
 
-                FormPerson TableManagerForm = new FormPerson(OA_InterfaceOptions.OAFormShowModeENUM.ModalForSingleSelect,
+                FormPerson TableManagerForm = new FormPerson(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                     ActiveDatabase, MyORIS_Interface, DebitorCreditorIDs, "", "", true);
 
                 if (TableManagerForm.ShowDialog() == DialogResult.OK)
@@ -587,7 +587,7 @@ namespace JaldaDor
                     {
                         // With one selection, or when editing an existing record, only the first
                         // selected person is used.
-                        if ((IDsArray.Length == 1) || MyEmployee.UpdateAction == GalmeBex.ActionTypeENUM.UpdateRow)
+                        if ((IDsArray.Length == 1) || MyEmployee.UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update)
                         {
                             MyPerson.Get(MyORIS_Tools.GetIntValue(IDsArray[0]), ActiveDatabase, true);
                             DebitorCreditorID = MyPerson.ID;
@@ -808,7 +808,7 @@ namespace JaldaDor
             if (e.ButtonClicked)
             {
                 FormPersonUpdate TableManagerForm = new FormPersonUpdate(
-                    (int)GalmeBex.ActionTypeENUM.UpdateRow, DebitorCreditorID,
+                    (int)GalmeBex.ActionTypeENUM.ActionType_Update, DebitorCreditorID,
                     ActiveDatabase, MyORIS_Interface, 2,
                     DebitorCreditorBankAccountsID, DebitorCreditorPhonesID, LegalIdentifiersID, -1, null, -1);
                 if (TableManagerForm.ShowDialog() == DialogResult.OK)
@@ -877,7 +877,7 @@ namespace JaldaDor
             if (e.ButtonClicked)
             {
                 FormEmployeeDepartment TableManagerForm = new FormEmployeeDepartment(
-                    OA_InterfaceOptions.OAFormShowModeENUM.ModalForSingleSelect,
+                    OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                     ActiveDatabase, MyORIS_Interface, EmployeeDepartmentID.ToString(), "", "", true);
 
                 if (TableManagerForm.ShowDialog() == DialogResult.OK)
@@ -980,7 +980,7 @@ namespace JaldaDor
             if (e.ButtonClicked)
             {
                 FormEmployeeDepartmentUpdate TableManagerForm = new FormEmployeeDepartmentUpdate(
-                    (int)GalmeBex.ActionTypeENUM.UpdateRow, EmployeeDepartmentID, EmployeeParentDepartmentID,
+                    (int)GalmeBex.ActionTypeENUM.ActionType_Update, EmployeeDepartmentID, EmployeeParentDepartmentID,
                     ActiveDatabase, MyORIS_Interface, PositionTitleID, null);
                 if (TableManagerForm.ShowDialog() == DialogResult.OK)
                 {
@@ -1018,7 +1018,7 @@ namespace JaldaDor
             if (e.ButtonClicked)
             {
                 FormPersonUpdate TableManagerForm = new FormPersonUpdate(
-                    (int)GalmeBex.ActionTypeENUM.UpdateRow, DebitorCreditorID,
+                    (int)GalmeBex.ActionTypeENUM.ActionType_Update, DebitorCreditorID,
                     ActiveDatabase, MyORIS_Interface, 3,
                     DebitorCreditorBankAccountsID, DebitorCreditorPhonesID, LegalIdentifiersID, -1, null, -1);
                 if (TableManagerForm.ShowDialog() == DialogResult.OK)
@@ -1100,7 +1100,7 @@ namespace JaldaDor
             if (e.ButtonClicked)
             {
                 FormPersonUpdate TableManagerForm = new FormPersonUpdate(
-                    (int)GalmeBex.ActionTypeENUM.UpdateRow, DebitorCreditorID,
+                    (int)GalmeBex.ActionTypeENUM.ActionType_Update, DebitorCreditorID,
                     ActiveDatabase, MyORIS_Interface, 0,
                     DebitorCreditorBankAccountsID, DebitorCreditorPhonesID, LegalIdentifiersID, -1, null, -1);
                 if (TableManagerForm.ShowDialog() == DialogResult.OK)
@@ -1162,7 +1162,7 @@ namespace JaldaDor
                 // Opened with -1 for the bank, phone and ID card links, where the bank code
                 // handler passes the current ones.
                 FormPersonUpdate TableManagerForm = new FormPersonUpdate(
-                    (int)GalmeBex.ActionTypeENUM.UpdateRow, DebitorCreditorID,
+                    (int)GalmeBex.ActionTypeENUM.ActionType_Update, DebitorCreditorID,
                     ActiveDatabase, MyORIS_Interface, 0,
                     -1, -1, -1, -1, null, -1);
                 if (TableManagerForm.ShowDialog() == DialogResult.OK)
@@ -1201,7 +1201,7 @@ namespace JaldaDor
             if (e.ButtonClicked)
             {
                 FormCostCentre TableManagerForm = new FormCostCentre(
-                    OA_InterfaceOptions.OAFormShowModeENUM.ModalForSingleSelect,
+                    OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                     ActiveDatabase, MyORIS_Interface, OA_CostscentreID.ToString(), "", "", true, true);
 
                 if (TableManagerForm.ShowDialog() == DialogResult.OK)
@@ -1277,7 +1277,7 @@ namespace JaldaDor
             }
             if (e.ButtonClicked)
             {
-                FormCostUnit TableManagerForm = new FormCostUnit(OA_InterfaceOptions.OAFormShowModeENUM.ModalForSingleSelect,
+                FormCostUnit TableManagerForm = new FormCostUnit(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                     ActiveDatabase, MyORIS_Interface, OA_CostUnitID.ToString(), "", "", true);
 
                 if (TableManagerForm.ShowDialog() == DialogResult.OK)
@@ -1355,7 +1355,7 @@ namespace JaldaDor
             }
             if (e.ButtonClicked)
             {
-                FormCalendars TableManagerForm = new FormCalendars(OA_InterfaceOptions.OAFormShowModeENUM.ModalForSingleSelect,
+                FormCalendars TableManagerForm = new FormCalendars(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                     ActiveDatabase, MyORIS_Interface, OA_CalendarsID.ToString(), "", "", true);
 
                 if (TableManagerForm.ShowDialog() == DialogResult.OK)

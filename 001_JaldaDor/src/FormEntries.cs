@@ -142,7 +142,7 @@ namespace JaldaDor
             // An initialization failure is recorded in the database error list instead of stopping
             // the form from being created.
             try { Init(); }
-            catch (Exception ex) { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Unknown, this.Name, this.Name); }
+            catch (Exception ex) { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); }
         }
 
         /// <summary>
@@ -200,7 +200,7 @@ namespace JaldaDor
             }
 
             try { Init(); }
-            catch (Exception e) { ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Unknown, Name, Name); }
+            catch (Exception e) { ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, Name, Name); }
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace JaldaDor
 
             // In MDI mode the choose and close buttons are hidden and their space is given to the
             // grid. The period and the filter come from saved settings.
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -302,13 +302,13 @@ namespace JaldaDor
             dataTreeGridView1.EnablePaste = true;
             dataTreeGridView1.ForceRefrerGridAfterSort = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 // These setting keys must match the ones written in FormEntries_FormClosing, or
                 // the saved filter and sort are lost.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.MDI) { Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML); }
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML); }
 
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);
             }
@@ -381,7 +381,7 @@ namespace JaldaDor
             ActiInCaseDisb[1] = MyVELVETRO_Tools.TranslateString(MyJaldaDorTools.ActionInCaseDisbalance[1], LocRM, "", "");
 
 
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -498,7 +498,7 @@ namespace JaldaDor
         {
             // Filter and sort are saved only in MDI mode. Selection mode keeps only its sort,
             // under its own key.
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -1214,7 +1214,7 @@ namespace JaldaDor
         {
             // Escape and Enter shortcuts apply only to a form opened for selection. In MDI mode
             // the keys are left to the grid.
-            if (OAFormShowMode == OAFormShowModeENUM.MDI) { return; }
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { return; }
 
             // The key is acted on only when focus is on a control of this form.
             if ((e.KeyCode == Keys.Escape) && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -1233,7 +1233,7 @@ namespace JaldaDor
         /// </summary>
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // The period, currency, cost centre and cost unit are saved only in MDI mode. A
                 // selection form uses what its caller passed in.
@@ -1766,7 +1766,7 @@ namespace JaldaDor
 
             OA_TransactionsID = Int32.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]["OA_TransactionsID"].ToString());
 
-            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.Selection, ActiveDatabase, MyORIS_Interface, OA_TransactionsID);
+            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, OA_TransactionsID);
             MyFormBinaryDocuments.ShowDialog();
             // The transaction's rows are re-read after the documents dialog, because attaching can
             // change what the rows show.

@@ -149,7 +149,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.Err, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
 
 
@@ -198,7 +198,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.Err, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
 
         }
@@ -215,7 +215,7 @@ namespace JaldaDor
             // soon as the grid is bound.
             ServerDate = MyTools.GetServerDateTime(ActiveDatabase);
             //--------------------
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 // MDI children use Cursor.Current. The other modes set Application.UseWaitCursor
                 // and call DoEvents so the cursor appears before the load holds the UI thread.
@@ -282,7 +282,7 @@ namespace JaldaDor
             dataTreeGridView1.EnablePaste = true;
             dataTreeGridView1.ForceRefrerGridAfterSort = true;
             //--------------------
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 //Build where from Filter_String
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -291,7 +291,7 @@ namespace JaldaDor
                 // database, under the same keys FormClosing writes.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
 
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -340,7 +340,7 @@ namespace JaldaDor
             }
 
             //--------------------
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -410,7 +410,7 @@ namespace JaldaDor
         {
             // Saved under the same keys Init reads: filter and sort per database in MDI mode, and
             // only the sort under "/Selection" otherwise.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
 
@@ -773,7 +773,7 @@ namespace JaldaDor
                         // preselect it.
                         string ItemGroupID = dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.GetSelectedRowIndexes()[0]]["OA_ItemGroupID"].ToString();
 
-                        FormItemGroup frmItemGroup = new FormItemGroup(OA_InterfaceOptions.OAFormShowModeENUM.StandAlone, ActiveDatabase, MyDORVOTRO_Interface, ItemGroupID, "", "", true);
+                        FormItemGroup frmItemGroup = new FormItemGroup(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ItemGroupID, "", "", true);
                         if (frmItemGroup.ShowDialog() == DialogResult.OK)
                         {
                             // Pickers return a comma list; only the first ID is used.
@@ -795,7 +795,7 @@ namespace JaldaDor
                     {
                         string ManufacturersID = dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.GetSelectedRowIndexes()[0]]["OA_ManufacturersID"].ToString();
 
-                        FormManufacturers frmManufacturers = new FormManufacturers(OA_InterfaceOptions.OAFormShowModeENUM.StandAlone, ActiveDatabase, MyDORVOTRO_Interface, ManufacturersID, "", "", true);
+                        FormManufacturers frmManufacturers = new FormManufacturers(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ManufacturersID, "", "", true);
                         if (frmManufacturers.ShowDialog() == DialogResult.OK)
                         {
                             string[] RetValList = frmManufacturers.SelectedIDs.Split(',');
@@ -814,7 +814,7 @@ namespace JaldaDor
                     {
                         string UnitID = dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.GetSelectedRowIndexes()[0]]["OA_StockUnitsID"].ToString();
 
-                        FormStockUnits frmStockUnits = new FormStockUnits(OA_InterfaceOptions.OAFormShowModeENUM.ChildForm, ActiveDatabase, MyDORVOTRO_Interface, UnitID, "", "", true);
+                        FormStockUnits frmStockUnits = new FormStockUnits(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, UnitID, "", "", true);
                         if (frmStockUnits.ShowDialog() == DialogResult.OK)
                         {
                             string[] RetValList = frmStockUnits.SelectedIDs.Split(',');
@@ -833,7 +833,7 @@ namespace JaldaDor
                     {
                         string DebitorCreditorID = dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.GetSelectedRowIndexes()[0]]["OA_DebitorCreditorID"].ToString();
 
-                        FormPerson frmPerson = new FormPerson(OA_InterfaceOptions.OAFormShowModeENUM.StandAlone, ActiveDatabase, MyDORVOTRO_Interface, DebitorCreditorID, "", "", true);
+                        FormPerson frmPerson = new FormPerson(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, DebitorCreditorID, "", "", true);
                         if (frmPerson.ShowDialog() == DialogResult.OK)
                         {
                             string[] RetValList = frmPerson.SelectedIDs.Split(',');
@@ -856,7 +856,7 @@ namespace JaldaDor
                     {
                         string EmployeeDepartmentID = dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.GetSelectedRowIndexes()[0]]["OA_EmployeeDepartmentID"].ToString();
 
-                        FormEmployeeDepartment frmEmployeeDepartment = new FormEmployeeDepartment(OA_InterfaceOptions.OAFormShowModeENUM.StandAlone, ActiveDatabase, MyDORVOTRO_Interface, EmployeeDepartmentID, "", "", true);
+                        FormEmployeeDepartment frmEmployeeDepartment = new FormEmployeeDepartment(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, EmployeeDepartmentID, "", "", true);
                         if (frmEmployeeDepartment.ShowDialog() == DialogResult.OK)
                         {
                             string[] RetValList = frmEmployeeDepartment.SelectedIDs.Split(',');
@@ -880,7 +880,7 @@ namespace JaldaDor
                         // creditor whose number starts with the typed text. The WHERE part embeds
                         // the text after CorrectForTSQLLike, while the Field entry keeps the raw
                         // text.
-                        FormAccounts frmAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.StandAlone, ActiveDatabase, MyDORVOTRO_Interface, AccountsID,
+                        FormAccounts frmAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, AccountsID,
                                                                     "<MainInfo SQL_WHERESring=\"[OA_ItemsID] is null AND [OA_DebitorCreditorID] is null AND [Account] LIKE N'"
                                                                     + MyDORVOTRO_Tools.CorrectForTSQLLike(e.CellTextBox.Text) + "%' ESCAPE '╚' \" SQL_WHEREManual=\"False\">" +
                                                                     "  <Fields>" +
@@ -915,7 +915,7 @@ namespace JaldaDor
                         // TotalWearOA_AccountsID.
                         string TotalWearOA_AccountsID = dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.GetSelectedRowIndexes()[0]]["TotalWearOA_AccountsID"].ToString();
 
-                        FormAccounts frmAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.StandAlone, ActiveDatabase, MyDORVOTRO_Interface, TotalWearOA_AccountsID,
+                        FormAccounts frmAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, TotalWearOA_AccountsID,
                                                                       "<MainInfo SQL_WHERESring=\"[OA_ItemsID] is null AND [OA_DebitorCreditorID] is null AND [Account] LIKE N'"
                                                                     + MyDORVOTRO_Tools.CorrectForTSQLLike(e.CellTextBox.Text) + "%' ESCAPE '╚' \" SQL_WHEREManual=\"False\">" +
                                                                     "  <Fields>" +
@@ -950,7 +950,7 @@ namespace JaldaDor
                         // OA_AccountsIDExpenseAccount.
                         string OA_AccountsIDExpenseAccount = dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.GetSelectedRowIndexes()[0]]["OA_AccountsIDExpenseAccount"].ToString();
 
-                        FormAccounts frmAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.StandAlone, ActiveDatabase, MyDORVOTRO_Interface, OA_AccountsIDExpenseAccount,
+                        FormAccounts frmAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, OA_AccountsIDExpenseAccount,
                                                                       "<MainInfo SQL_WHERESring=\"[OA_ItemsID] is null AND [OA_DebitorCreditorID] is null AND [Account] LIKE N'"
                                                                     + MyDORVOTRO_Tools.CorrectForTSQLLike(e.CellTextBox.Text) + "%' ESCAPE '╚' \" SQL_WHEREManual=\"False\">" +
                                                                     "  <Fields>" +
@@ -984,7 +984,7 @@ namespace JaldaDor
                     {
                         // No preselection is made. Only the comment text is copied into the cell,
                         // with no ID.
-                        FormComments frmComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.StandAlone, ActiveDatabase, MyDORVOTRO_Interface,
+                        FormComments frmComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
                                                                     "", "", "", true);
 
                         if (frmComments.ShowDialog() == DialogResult.OK)
@@ -1003,7 +1003,7 @@ namespace JaldaDor
                     {
                         string CostCentreID = dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.GetSelectedRowIndexes()[0]]["OA_CostCentreID"].ToString();
 
-                        FormCostCentre frmCostCentre = new FormCostCentre(OA_InterfaceOptions.OAFormShowModeENUM.StandAlone, ActiveDatabase, MyDORVOTRO_Interface, CostCentreID,
+                        FormCostCentre frmCostCentre = new FormCostCentre(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, CostCentreID,
                                                                           "", "", true, true);
 
                         if (frmCostCentre.ShowDialog() == DialogResult.OK)
@@ -1028,7 +1028,7 @@ namespace JaldaDor
                     {
                         string CostUnitID = dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.GetSelectedRowIndexes()[0]]["OA_CostUnitID"].ToString();
 
-                        FormCostUnit frmCostUnit = new FormCostUnit(OA_InterfaceOptions.OAFormShowModeENUM.StandAlone, ActiveDatabase, MyDORVOTRO_Interface, CostUnitID,
+                        FormCostUnit frmCostUnit = new FormCostUnit(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, CostUnitID,
                                                                           "", "", true);
 
                         if (frmCostUnit.ShowDialog() == DialogResult.OK)
@@ -1070,7 +1070,7 @@ namespace JaldaDor
                         }
 
 
-                        FormCurrencies frmCurrencies = new FormCurrencies(OA_InterfaceOptions.OAFormShowModeENUM.StandAlone, ActiveDatabase, MyDORVOTRO_Interface, TmpDPCC, TmpCurrencyID.ToString(),
+                        FormCurrencies frmCurrencies = new FormCurrencies(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, TmpDPCC, TmpCurrencyID.ToString(),
                                                                                  "", "", true);
 
                         if (frmCurrencies.ShowDialog() == DialogResult.OK)
@@ -1847,7 +1847,7 @@ namespace JaldaDor
                 // An import file must have exactly as many tables as ColumnNamesForImport has
                 // entries: two, assets and their locations.
                 ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> [" + ColumnNamesForImport.Length + "].", MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "",
-                ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
 
@@ -1889,7 +1889,7 @@ namespace JaldaDor
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_ItemsID"))
                 {
                     ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_ItemsID", "",
-                    ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                    ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
             }
@@ -1903,7 +1903,7 @@ namespace JaldaDor
         {
             // KeyPreview is on, so the form sees keys before the grid. MDI children ignore Escape
             // and Enter here.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -2267,7 +2267,7 @@ namespace JaldaDor
             if ((row[ImportObject.IDFieldName].ToString() == ""))
             {//Row without ID
                 ActiveDatabase.ErrorAdd(0, "" ,"[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                                     ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                                                     ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
 
@@ -2291,7 +2291,7 @@ namespace JaldaDor
 
                 {
                     ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>Depreciation accrue method</T> [" + row["Depreciation accrue method"].ToString() + "].\n<T>Available</T> <T>Value</T> [0,1,2,3,4,5,6].\n<T>Code</T>" + ImportObject.Code, "",
-                                                          ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "", 0);
+                                                          ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "", 0);
                     Success = false;
                 }
                 else
@@ -2358,7 +2358,7 @@ namespace JaldaDor
                 else
                 {
                     ActiveDatabase.ErrorAdd(0, "" ,"Production date<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                      ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                      ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
 
@@ -2378,7 +2378,7 @@ namespace JaldaDor
                 else
                 {
                     ActiveDatabase.ErrorAdd(0, "" ,"Income date<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                      ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                      ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
 
@@ -2398,7 +2398,7 @@ namespace JaldaDor
                 else
                 {
                     ActiveDatabase.ErrorAdd(0, "" ,"Date functioning began<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                      ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                      ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
 
@@ -2418,7 +2418,7 @@ namespace JaldaDor
                 else
                 {
                     ActiveDatabase.ErrorAdd(0, "" ,"Close date<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                      ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                      ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
 
@@ -2438,7 +2438,7 @@ namespace JaldaDor
                 else
                 {
                     ActiveDatabase.ErrorAdd(0, "" ,"Date of expiration<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                      ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                      ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
 
@@ -2545,7 +2545,7 @@ namespace JaldaDor
                     && MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString()) >= 0 && MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString()) <= 1)
                 {
                     ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>VAT type</T> [" + row["VAT type"].ToString() + "].\n<T>Available</T> <T>Value</T> [0,1].", "",
-                                                ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "", 0);
+                                                ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "", 0);
                     // Unlike the other checks, a rejected VAT type returns at once, so the columns
                     // after it are not read for this row.
                     return false;
@@ -2574,7 +2574,7 @@ namespace JaldaDor
                     {
                         ImportObject.WrittenOff = false;
                         ActiveDatabase.ErrorAdd(0, "" ,"Written off<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                       ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                       ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                     }
                 }
 
@@ -2601,7 +2601,7 @@ namespace JaldaDor
                 else
                 {
                     ActiveDatabase.ErrorAdd(0, "" ,"Transmetted<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                      ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                      ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
 
@@ -2644,7 +2644,7 @@ namespace JaldaDor
                     {
                         ImportObject.NotValuable = false;
                         ActiveDatabase.ErrorAdd(0, "" ,"Not valuable<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                       ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                       ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                     }
                 }
             }
@@ -2704,7 +2704,7 @@ namespace JaldaDor
                     {
                         ImportObject.ClosedByDesintegration = false;
                         ActiveDatabase.ErrorAdd(0, "" ,"Closed by desintegration<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                       ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                       ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                     }
                 }
 
@@ -2729,7 +2729,7 @@ namespace JaldaDor
                     {
                         ImportObject.ClosedByIntegration = false;
                         ActiveDatabase.ErrorAdd(0, "" ,"Closed by integration<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                       ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                       ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                     }
                 }
             }
@@ -2749,7 +2749,7 @@ namespace JaldaDor
                 else
                 {
                     ActiveDatabase.ErrorAdd(-1, "", "<T>Error in formula (E)</T>", "",
-                ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
 
@@ -2764,7 +2764,7 @@ namespace JaldaDor
                 else
                 {
                     ActiveDatabase.ErrorAdd(-1, "", "<T>Error in formula (G)</T>", "",
-                ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
 
@@ -2779,7 +2779,7 @@ namespace JaldaDor
                 else
                 {
                     ActiveDatabase.ErrorAdd(-1, "", "<T>Error in formula (S)</T>", "",
-                ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
 
@@ -2823,7 +2823,7 @@ namespace JaldaDor
                             else
                             {
                                 ActiveDatabase.ErrorAdd(-1, "", "<T>Table</T> 2. <T>No location!</T> [" + rowLoc["Cost centre"].ToString() + "],[" + rowLoc["Location"].ToString() + "].", "",
-                                                            ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                                            ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                             }
 
                         }
@@ -2835,7 +2835,7 @@ namespace JaldaDor
                     // Once the second table has OA_ItemLocationsID, it must also carry both Cost
                     // centre and Location; otherwise every asset row fails.
                     ActiveDatabase.ErrorAdd(-1, "", "<T>Fields required!</T> [<T>Cost centre</T>], [<T>Location</T>]", "",
-                                                            ErrorTypeENUM.Err, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                                            ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
                 // Location rows are matched to this asset by the OA_ItemsID value as it stands in
                 // the file. ListImportData overwrites that value with the stored ID only after
@@ -2892,7 +2892,7 @@ namespace JaldaDor
             }
 
             CurrentID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyFixedAssets.IDFieldName].ToString());
-            FormBinaryDocuments frmBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ChildForm, ActiveDatabase, MyDORVOTRO_Interface, 0, CurrentID, 0, false);
+            FormBinaryDocuments frmBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, 0, CurrentID, 0, false);
             frmBinaryDocuments.ShowDialog();
 
             // The row is re-read after the dialog closes, whatever its result, so the grid shows

@@ -114,7 +114,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.E, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
 
             }
         }
@@ -151,7 +151,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.E, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
 
             }
         }
@@ -165,7 +165,7 @@ namespace JaldaDor
             // In mode L the filter comes from the per-form, per-database setting rather than the
             // struct passed in. Choose and Close are hidden and the grid grows by the button
             // height to take their space.
-            if (this.OAFormShowMode == OAFormShowModeENUM.L)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -288,11 +288,11 @@ namespace JaldaDor
             INIT_MyDPCCstruct();
             oucdpcc1.SetStructToRichText();
 
-            if (this.OAFormShowMode == OAFormShowModeENUM.L)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.L) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);
             }
             else
@@ -333,7 +333,7 @@ namespace JaldaDor
             // table.
             TranslateStartAndFinalRecord();
 
-            if (OAFormShowMode == OAFormShowModeENUM.L) Cursor.Current = Cursors.Default;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) Cursor.Current = Cursors.Default;
             else Application.UseWaitCursor = false;
 
 
@@ -423,7 +423,7 @@ namespace JaldaDor
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
             // The filter is saved immediately only in mode L. FormClosed saves it again.
-            if (OAFormShowMode == OAFormShowModeENUM.L) MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, this.oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, this.oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
             this.dataTreeGridView1.RefreshGrid();
             HideColumns();
         }
@@ -442,7 +442,7 @@ namespace JaldaDor
             Cursor.Current = Cursors.WaitCursor;
             this.FilterXML = e.FilterXML;
             // FilterXML is kept in every mode, but the WHERE text is rebuilt only in mode L.
-            if (OAFormShowMode == OAFormShowModeENUM.L) this.Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) this.Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
             RefreshGrid();
             e.pDatatable = this.DataTable;
             Cursor.Current = Cursors.Default;
@@ -587,7 +587,7 @@ namespace JaldaDor
             // Keyboard shortcuts apply only outside mode L, and only when
             // DetectFocusOnFormControll allows them. Return acts as Choose only when the choose
             // button is shown.
-            if (OAFormShowMode == OAFormShowModeENUM.L) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this)) Close();
             if (e.KeyCode == Keys.Return && this.ShowChooseButton && MyVELVETRO_Tools.DetectFocusOnFormControll(this)) buttonOK_Click(null, null);
 
@@ -1029,7 +1029,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormFixedAssets MyNewForm = new FormFixedAssets(OAFormShowModeENUM.S, this.ActiveDatabase, this.MyORIS_Interface, this.MyFixedAssets.ID.ToString());
+                FormFixedAssets MyNewForm = new FormFixedAssets(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyORIS_Interface, this.MyFixedAssets.ID.ToString());
                 if (MyNewForm.ShowDialog() == DialogResult.OK)
                 {
                     this.FixedAssetsID = MyNewForm.SelectedID;
@@ -1126,7 +1126,7 @@ namespace JaldaDor
         /// </summary>
         private void FormFixedAssetsStatement_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.L)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -1232,7 +1232,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.E, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 

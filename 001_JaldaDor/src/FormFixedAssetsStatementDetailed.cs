@@ -94,7 +94,7 @@ namespace JaldaDor
 			this.ShowInTaskbar = true;
 			// Errors from Init are logged to the database's error list and not thrown, so the form
 			// is still constructed.
-			try{this.Init();}catch(Exception Exp){this.ActiveDatabase.ErrorAdd(-1, "Error!", Exp.ToString(), "", ErrorTypeENUM.Application, this.Name, this.Name, "", "", 0);}
+			try{this.Init();}catch(Exception Exp){this.ActiveDatabase.ErrorAdd(-1, "Error!", Exp.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);}
 		}
 		//Из других классов
         public FormFixedAssetsStatementDetailed(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, int pItemID, bool pReadStartBalanceRecords = false, bool pShowChooseButton = true)
@@ -119,13 +119,13 @@ namespace JaldaDor
 			else
 				this.ShowInTaskbar = false ;
 			
-			try{this.Init();}catch(Exception Exp){this.ActiveDatabase.ErrorAdd(-1, "Error!", Exp.ToString(), "", ErrorTypeENUM.Application, this.Name, this.Name, "", "", 0);}
+			try{this.Init();}catch(Exception Exp){this.ActiveDatabase.ErrorAdd(-1, "Error!", Exp.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);}
 		}
 		
 		private void Init()
 		{
 			string LocDPCCstructXML;
-			if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.UserControl)
+			if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
 			{
 				System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 				this.MinimumSize = new System.Drawing.Size(0,0);
@@ -242,11 +242,11 @@ namespace JaldaDor
 			// In UserControl mode the filter and sort come from settings saved at close. Otherwise
 			// the filter starts from whatever Filter holds, which is empty on construction, and
 			// the sort comes from the Selection key unless already set.
-			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.UserControl)
+			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
 			{
 				this.MinimumSize = new System.Drawing.Size(0, 0);
 				this.FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + this.DBName, "", this.MyORIS_Interface, true);
-				if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.UserControl) this.Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML);
+				if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) this.Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML);
 				this.SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + this.DBName, "", this.MyORIS_Interface, true);
 			}
 			else
@@ -284,7 +284,7 @@ namespace JaldaDor
 			// Перевод формы на другие языки согласно настройкам
 			this.TranslateMDIForm();
 			this.TranslateStartAndFinalRecord();
-			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.UserControl)
+			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
 			{
 				Cursor.Current = Cursors.Default;
 			}
@@ -373,7 +373,7 @@ namespace JaldaDor
 		/// </summary>
 		private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
 		{
-			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.UserControl)
+			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
 			{
 				MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + this.DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
 			}
@@ -401,7 +401,7 @@ namespace JaldaDor
 		{
 			Cursor.Current = Cursors.WaitCursor;
 			this.FilterXML = e.FilterXML;
-			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.UserControl) this.Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML);
+			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) this.Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML);
 			this.RefreshGrid();
 			e.pDatatable = this.DataTable;
 			Cursor.Current = Cursors.Default;
@@ -543,7 +543,7 @@ namespace JaldaDor
 		/// </summary>
 		private void FormFixedAssetsStatementDetailed_KeyDown(object sender, KeyEventArgs e)
 		{
-			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.UserControl) return;
+			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
 			if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
 			{
 				this.Close();
@@ -992,7 +992,7 @@ namespace JaldaDor
 			{
 				// The picker opens modally on the current asset. A returned SelectedID of 0 clears
 				// the selection.
-				FormFixedAssets frm = new FormFixedAssets(OA_InterfaceOptions.OAFormShowModeENUM.UpdateModal, this.ActiveDatabase, this.MyORIS_Interface, this.MyFixedAssets.ID.ToString());
+				FormFixedAssets frm = new FormFixedAssets(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyORIS_Interface, this.MyFixedAssets.ID.ToString());
 				if (frm.ShowDialog() == DialogResult.OK)
 				{
 					this.FixedAssetsID = frm.SelectedID;
@@ -1079,7 +1079,7 @@ namespace JaldaDor
 		/// </summary>
 		private void FormFixedAssetsStatementDetailed_FormClosed(object sender, FormClosedEventArgs e)
 		{
-			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.UserControl)
+			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
 			{
 				MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + this.DBName, this.FilterXML, this.MyORIS_Interface);
 				MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + this.DBName, this.SORT_String, this.MyORIS_Interface);
@@ -1182,7 +1182,7 @@ namespace JaldaDor
 			}
 			catch (Exception Exp)
 			{
-				this.ActiveDatabase.ErrorAdd(-1, "Error!", Exp.ToString(), "", ErrorTypeENUM.Application, this.Name, this.Name, "", "", 0);
+				this.ActiveDatabase.ErrorAdd(-1, "Error!", Exp.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
 			}
 		}
         

@@ -54,7 +54,7 @@ namespace JaldaDor
                 return;
             }
             // Проверка на наличие кода в базе данных.
-            if (UpdateAction == GalmeBex.ActionTypeENUM.Add && CheckCodeExistance()) return;
+            if (UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Insert && CheckCodeExistance()) return;
             
             Cursor.Current = Cursors.WaitCursor;
 
@@ -165,7 +165,7 @@ namespace JaldaDor
             // written, and an edited one is written only while the dirty tracker reports changes,
             // so pressing OK on an unchanged record still closes with DialogResult.OK and
             // refreshes the saved settings.
-            if ((MyFixedAssets.UpdateAction != ActionTypeENUM.Update) || (MyFixedAssets.UpdateAction == ActionTypeENUM.Update && _dirtyTracker.IsDirty))
+            if ((MyFixedAssets.UpdateAction != ActionTypeENUM.ActionType_Update) || (MyFixedAssets.UpdateAction == ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
             {
                 if (!MyFixedAssets.Update())
                 {
@@ -297,7 +297,7 @@ namespace JaldaDor
             FormAlreadyActivated = true;
 
             //Loading default value for depriciation type base on type from last added item
-            if (UpdateAction == ActionTypeENUM.Add && ID == 0 && !BOFixedAssetsIsExternal)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert && ID == 0 && !BOFixedAssetsIsExternal)
             {
                 string type = MyDORVOTRO_Tools.GetValue("SELECT TOP (1) [DepreciationAccrueMethod] FROM [OA_Items] WHERE [ItemType]=1 ORDER BY [OA_ItemsID] DESC " , ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
                 try
@@ -420,7 +420,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormComments formComments = new FormComments(OAFormShowModeENUM.ModalSelecter, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
+                FormComments formComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
                 if (formComments.ShowDialog() == DialogResult.OK)
                 {
                     formComments.SelectedIDs.Split(',');
@@ -453,7 +453,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormBanks formBanks = new FormBanks(OAFormShowModeENUM.ModalSelecter, ActiveDatabase, MyDORVOTRO_Interface, ID.ToString(), "", "", true);
+                FormBanks formBanks = new FormBanks(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ID.ToString(), "", "", true);
                 if (formBanks.ShowDialog() == DialogResult.OK)
                 {
                     string[] selectedIDs = formBanks.SelectedIDs.Split(',');
@@ -484,7 +484,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormComments formComments = new FormComments(OAFormShowModeENUM.ModalSelecter, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
+                FormComments formComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
                 if (formComments.ShowDialog() == DialogResult.OK)
                 {
                     string[] selectedIDs = formComments.SelectedIDs.Split(',');
@@ -499,7 +499,7 @@ namespace JaldaDor
         {
             if (e.ButtonClicked)
             {
-                FormOwner formOwner = new FormOwner(OA_InterfaceOptions.OAFormShowModeENUM.Modal, ActiveDatabase, MyDORVOTRO_Interface);
+                FormOwner formOwner = new FormOwner(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface);
                 if (formOwner.ShowDialog() == DialogResult.OK)
                 {
                     // A bank account is copied only when the owner form returns a bank ID above 0.
@@ -535,7 +535,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormItemGroup formItemGrupe = new FormItemGroup(OAFormShowModeENUM.ModalSelecter, ActiveDatabase, MyDORVOTRO_Interface, MyFixedAssets.OA_ItemGroupID.ToString(), "", "", true);
+                FormItemGroup formItemGrupe = new FormItemGroup(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyFixedAssets.OA_ItemGroupID.ToString(), "", "", true);
 
                 if (formItemGrupe.ShowDialog() == DialogResult.OK)
                 {
@@ -598,7 +598,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormComments formComments = new FormComments(OAFormShowModeENUM.ModalSelecter, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
+                FormComments formComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
                 if (formComments.ShowDialog() == DialogResult.OK)
                 {
                     string[] selectedIDs = formComments.SelectedIDs.Split(',');

@@ -55,7 +55,7 @@ namespace JaldaDor
             {//кнопка "Выбор" нажата FormAccounts
                 // The selection form receives the same filter as the drop-down, both as a WHERE
                 // string and as field criteria, so it opens showing the matching accounts.
-                FormAccounts childform = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.Show, ActiveDatabase, MyDORVOTRO_Interface,
+                FormAccounts childform = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
                         IDFieldVariable.ToString(),
                         "<MainInfo SQL_WHERESring=\"[OA_ItemsID] is null" +
                         " AND [OA_DebitorCreditorID] is null" +
@@ -371,7 +371,7 @@ new bool[] { false,false,false,false,false,false,false,false,false,false,true,fa
 
             if (e.ButtonClicked)
             {//кнопка "Выбор" нажата FormStockUnits
-                FormStockUnits childform = new FormStockUnits(OA_InterfaceOptions.OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface,
+                FormStockUnits childform = new FormStockUnits(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
                     QuantityUnitID.ToString(),
                     "",
                     "", true);
@@ -524,7 +524,7 @@ new bool[] { false,false,false,false,false,false,false,false,false,false,true,fa
 
             if (e.ButtonClicked)
             {//кнопка "Выбор" нажата FormPerson
-                FormPerson childform = new FormPerson(OA_InterfaceOptions.OAFormShowModeENUM.Show, ActiveDatabase, MyDORVOTRO_Interface,
+                FormPerson childform = new FormPerson(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
                     DebitorCreditorID.ToString(),
                     "", "", true);
                 if (childform.ShowDialog() == DialogResult.OK)
@@ -597,7 +597,7 @@ new bool[] { false,false,false,false,false,false,false,false,false,false,true,fa
 
             if (e.ButtonClicked)
             {//кнопка "Выбор" нажата FormEmployeeDepartment
-                FormEmployeeDepartment childform = new FormEmployeeDepartment(OA_InterfaceOptions.OAFormShowModeENUM.Show, ActiveDatabase, MyDORVOTRO_Interface,
+                FormEmployeeDepartment childform = new FormEmployeeDepartment(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
                     EmployeeDepartmentID.ToString(),
                     "", "", true);
                 if (childform.ShowDialog() == DialogResult.OK)
@@ -790,7 +790,7 @@ new bool[] { false,false,false,false,false,false,false,false,false,false,true,fa
 
             if (e.ButtonClicked)
             {//кнопка "Выбор" нажата FormCostCentre
-                FormCostCentre childform = new FormCostCentre(OA_InterfaceOptions.OAFormShowModeENUM.Show, ActiveDatabase, MyDORVOTRO_Interface,
+                FormCostCentre childform = new FormCostCentre(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
                     MyCostCentre.ID.ToString(), "", "", true, true);
                 if (childform.ShowDialog() == DialogResult.OK)
                 {
@@ -925,7 +925,7 @@ new bool[] { false,false,false,false,false,false,false,false,false,false,true,fa
                     }
                 }
 
-                FormCurrencies childform = new FormCurrencies(OA_InterfaceOptions.OAFormShowModeENUM.Show, ActiveDatabase, MyDORVOTRO_Interface,
+                FormCurrencies childform = new FormCurrencies(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
                     DPC,CurrencyID.ToString(),
                     "", "", true);
                 if (childform.ShowDialog() == DialogResult.OK)

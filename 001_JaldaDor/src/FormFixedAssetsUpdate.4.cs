@@ -53,7 +53,7 @@ namespace JaldaDor
 
             if (e.ButtonClicked == true)
             { // the button is clicked
-                FormManufacturers MyFormManufacturers = new FormManufacturers(OAFormShowModeENUM.SetSelect, ActiveDatabase, MyORIS_Interface, ManufacturersID.ToString());
+                FormManufacturers MyFormManufacturers = new FormManufacturers(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ManufacturersID.ToString());
                 if (MyFormManufacturers.ShowDialog() == DialogResult.OK)
                 {
                     // SelectedIDs is comma separated; only the first ID is used.
@@ -186,7 +186,7 @@ namespace JaldaDor
 
             if (e.ButtonClicked == true)
             { // the button is clicked
-                FormCostUnit MyFormCostUnit = new FormCostUnit(OAFormShowModeENUM.SetSelect, ActiveDatabase, MyORIS_Interface, CostUnitID.ToString());
+                FormCostUnit MyFormCostUnit = new FormCostUnit(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, CostUnitID.ToString());
                 if (MyFormCostUnit.ShowDialog() == DialogResult.OK)
                 {
                     string[] GetSelectedID = MyFormCostUnit.SelectedIDs.Split(',');
@@ -334,7 +334,7 @@ namespace JaldaDor
                     // Called without a keyword, so the dialog receives a bare
                     // "[OA_CostCentreLocationsID] NOT IN (...)" clause or an empty string.
                     string LocationID = GetExistingLocationWhereStr();
-                    FormCostCentreLocations MyFormCostCentreLocations = new FormCostCentreLocations(OAFormShowModeENUM.SetSelect, ActiveDatabase, MyORIS_Interface,
+                    FormCostCentreLocations MyFormCostCentreLocations = new FormCostCentreLocations(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
                         dataTreeGridViewLocations.SourceDataTable.Rows[e.GridRowIndex]["OA_CostCentreLocationsID"].ToString(), LocationID);
                     if (MyFormCostCentreLocations.ShowDialog() == DialogResult.OK)
                     {

@@ -55,7 +55,7 @@ namespace JaldaDor
         OA_BusinessObject.DPCC TMP_DPCC = new OA_BusinessObject.DPCC();
         private Font BoldFont = null;
         private Font RegularFont = null;
-        private OAFormShowModeENUM OAFormShowMode = OAFormShowModeENUM.NonSelect;
+        private OAFormShowModeENUM OAFormShowMode = OAFormShowModeENUM.MDIChildForm;
         private DPCCstruct MyDPCCstruct = new DPCCstruct();
 
         public FormFormMacroTransactions(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pDORVOTRO_Interface)
@@ -218,12 +218,12 @@ namespace JaldaDor
             // As an MDI child, the filter and sort are restored from settings. In every other
             // mode, the Filter passed to the constructor is treated as filter XML and converted to
             // a WHERE clause.
-            if (OAFormShowMode == OAFormShowModeENUM.MDIChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // The designer's minimum size is dropped so the MDI child can be shrunk freely.
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface);
-                if (OAFormShowMode == OAFormShowModeENUM.MDIChild)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -327,7 +327,7 @@ namespace JaldaDor
         /// </summary>
         private void FormFormMacroTransactions_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.MDIChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);

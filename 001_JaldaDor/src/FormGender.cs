@@ -108,7 +108,7 @@ namespace JaldaDor
             {
                 // Errors from Init are logged and shown rather than thrown, so the form still
                 // opens.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "",ErrorTypeENUM.ShowMessageBox_And_WriteInLogFile,this.Name,this.Name,"",  "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "",ErrorTypeENUM.ErrorType_Error,this.Name,this.Name,"",  "", 0);
             }
         }
 
@@ -152,7 +152,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ShowMessageBox_And_WriteInLogFile, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         #endregion	// Constructor
@@ -172,7 +172,7 @@ namespace JaldaDor
         {
             // Modal mode hides the choose buttons and lets the grid fill the form; the tool strips
             // stay hidden as set in the designer.
-            if (OAFormShowMode == OAFormShowModeENUM.InModalMode)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -236,12 +236,12 @@ namespace JaldaDor
             dataTreeGridView1.EnablePaste = true;
 
             //---LOAD FORM---
-            if (OAFormShowMode == OAFormShowModeENUM.InModalMode)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 //Take FilterXML,SORT_String from the user settings
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.InModalMode)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);
             }
@@ -272,7 +272,7 @@ namespace JaldaDor
             //-TRANSLATE -FORM- AND -FORM-CONTROLS-
             TranslateMDIForm();
             // Resets whichever wait cursor was set for this mode in Init.
-            if (OAFormShowMode == OAFormShowModeENUM.InModalMode)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 Cursor.Current = Cursors.Default;
             else
                 Application.UseWaitCursor = false;
@@ -341,7 +341,7 @@ namespace JaldaDor
         private void FormGender_FormClosing(object sender, FormClosingEventArgs e)
         {
             //Save Sort and Filter String
-            if (OAFormShowMode == OAFormShowModeENUM.InModalMode)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -913,14 +913,14 @@ namespace JaldaDor
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
                 //Write error
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.ShowMessageBox_And_WriteInLogFile, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
 
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Name"))
             {
                 //Write error
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.ShowMessageBox_And_WriteInLogFile, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
 
@@ -941,7 +941,7 @@ namespace JaldaDor
         private void FormGender_KeyDown(object sender, KeyEventArgs e)
         {
             // KeyPreview is on, so the form sees keys first. Modal mode ignores them.
-            if (OAFormShowMode == OAFormShowModeENUM.InModalMode)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             if (e.KeyCode == Keys.Escape)
@@ -1215,7 +1215,7 @@ namespace JaldaDor
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
                 // The row number is 1-based: the third row of the table reports [3].
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ShowMessageBox_And_WriteInLogFile, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
 

@@ -420,7 +420,7 @@ namespace JaldaDor
 			}
 			else if (e.ButtonClicked)
 			{
-				FormComments formComments = new FormComments(OAFormShowModeENUM.ShowEditTableForm, ActiveDatabase, MyDORVOTRO_Interface, "", "", "");
+				FormComments formComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, "", "", "");
 				if (formComments.ShowDialog() == DialogResult.OK)
 				{
 					// Each selected id is looked up and its comment appended, space-separated, to

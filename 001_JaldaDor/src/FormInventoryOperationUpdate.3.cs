@@ -29,7 +29,7 @@ namespace JaldaDor
                     if(e.TagValue!="") sValue=e.TagValue;
                     else sValue=MyInventoryOperation.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString();
                     
-                    FormItems F_Items=new FormItems(OAFormShowModeENUM.SelectedMultipleRows,
+                    FormItems F_Items=new FormItems(OAFormShowModeENUM.ShowDialog,
                                                   ActiveDatabase, MyDORVOTRO_Interface
                                                 , sValue
                                                 , "<MainInfo SQL_WHERESring=\"[ViewOA_Items].[Close date] Is null \" SQL_WHEREManual=\"False\">" +
@@ -118,7 +118,7 @@ namespace JaldaDor
                     if(e.ColumnName =="Actual stock balance unit")
                         sValue=MyInventoryOperation.ItemsView.Rows[e.RowIndex]["OA_StockUnitsIDActualStockUnit"].ToString();
 
-                    FormStockUnits F_StockUnits=new FormStockUnits(OAFormShowModeENUM.SelectedMultipleRows,ActiveDatabase,MyDORVOTRO_Interface,sValue,sCriteria,"",true);
+                    FormStockUnits F_StockUnits=new FormStockUnits(OAFormShowModeENUM.ShowDialog,ActiveDatabase,MyDORVOTRO_Interface,sValue,sCriteria,"",true);
                     
                     if(F_StockUnits.ShowDialog()!=DialogResult.OK) break;
                     
@@ -135,7 +135,7 @@ namespace JaldaDor
                     // dialog as the preselected value.
                     int iSelectedValue=MyDORVOTRO_Tools.GetIntValue(MyInventoryOperation.ItemsView.Rows[e.RowIndex]["OA_AccountsID"].ToString());
                     
-                    FormAccounts F_Accounts=new FormAccounts(OAFormShowModeENUM.SelectedSingleRow,ActiveDatabase,MyDORVOTRO_Interface,iSelectedValue.ToString()
+                    FormAccounts F_Accounts=new FormAccounts(OAFormShowModeENUM.ShowDialog,ActiveDatabase,MyDORVOTRO_Interface,iSelectedValue.ToString()
                         , "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA;" +
                                                     " AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null " +
                                                     "\" SQL_WHEREManual=\"False\">" +
@@ -180,7 +180,7 @@ namespace JaldaDor
                 case "Item write-off expense account":
                     int iSelectedValue_Account = MyDORVOTRO_Tools.GetIntValue(MyInventoryOperation.ItemsView.Rows[e.RowIndex]["OA_AccountsIDExpenseAccount"].ToString());
 
-                    FormAccounts F_AccountsExpense = new FormAccounts(OAFormShowModeENUM.SelectedSingleRow, ActiveDatabase, MyDORVOTRO_Interface, iSelectedValue_Account.ToString()
+                    FormAccounts F_AccountsExpense = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, iSelectedValue_Account.ToString()
                         , "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA;" +
                                                     " AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null " +
                                                     "\" SQL_WHEREManual=\"False\">" +
@@ -221,7 +221,7 @@ namespace JaldaDor
                 case "Cost centre":
                     int SelectedValue=MyDORVOTRO_Tools.GetIntValue(MyInventoryOperation.ItemsView.Rows[e.RowIndex]["OA_CostCentreID"].ToString());
                     
-                    FormCostCentre F_CostCentre=new FormCostCentre(OAFormShowModeENUM.SelectedSingleRow,ActiveDatabase,MyDORVOTRO_Interface,SelectedValue.ToString(),"","",  true, true);
+                    FormCostCentre F_CostCentre=new FormCostCentre(OAFormShowModeENUM.ShowDialog,ActiveDatabase,MyDORVOTRO_Interface,SelectedValue.ToString(),"","",  true, true);
                     
                     if(F_CostCentre.ShowDialog()!=DialogResult.OK) break;
                     
@@ -250,7 +250,7 @@ namespace JaldaDor
                 case "Identity number":
                     int iResponsiblePersonID=MyDORVOTRO_Tools.GetIntValue(MyInventoryOperation.ItemsView.Rows[e.RowIndex]["OA_DebitorCreditorID"].ToString());
                     
-                    FormPerson F_Person=new FormPerson(OAFormShowModeENUM.SelectedSingleRow,ActiveDatabase,MyDORVOTRO_Interface,iResponsiblePersonID.ToString()
+                    FormPerson F_Person=new FormPerson(OAFormShowModeENUM.ShowDialog,ActiveDatabase,MyDORVOTRO_Interface,iResponsiblePersonID.ToString()
                         ,"", "", true);
                    
                     if(F_Person.ShowDialog()!=DialogResult.OK) break;
@@ -276,7 +276,7 @@ namespace JaldaDor
                 case "Cost unit":
                     int iCostUnitID = MyDORVOTRO_Tools.GetIntValue(MyInventoryOperation.ItemsView.Rows[e.RowIndex]["OA_CostUnitID"].ToString());
 
-                    FormCostUnit F_CostUnit = new FormCostUnit(OAFormShowModeENUM.SelectedSingleRow, ActiveDatabase, MyDORVOTRO_Interface, iCostUnitID.ToString()
+                    FormCostUnit F_CostUnit = new FormCostUnit(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, iCostUnitID.ToString()
                         , "", "", true);
                    
                     if (F_CostUnit.ShowDialog() != DialogResult.OK) break;
@@ -303,7 +303,7 @@ namespace JaldaDor
                        
                     // No comment is preselected and no row column is written. Only the cell text
                     // gets the picked comment, and Finish is never set here.
-                    FormComments F_Comments=new FormComments(OAFormShowModeENUM.SelectedSingleRow, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
+                    FormComments F_Comments=new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
                       
                     if (F_Comments.ShowDialog() == DialogResult.OK)
                     {
@@ -352,7 +352,7 @@ namespace JaldaDor
 
             if (e.ButtonClicked)
             {
-                FormCostCentre F_CostCentre = new FormCostCentre(OAFormShowModeENUM.SelectedSingleRow, ActiveDatabase, MyDORVOTRO_Interface, MyInventoryOperation.OA_CostCentreID.ToString(), "", "", true, true);
+                FormCostCentre F_CostCentre = new FormCostCentre(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyInventoryOperation.OA_CostCentreID.ToString(), "", "", true, true);
 
                 if (F_CostCentre.ShowDialog() == DialogResult.OK)
                 {
@@ -414,7 +414,7 @@ namespace JaldaDor
                 // Whatever is in the box becomes the "starts with" filter for the account dialog.
                 // An empty box lists every account that is not tied to an item or a person.
                 string criteria = e.ComboBoxValue.Trim();
-                FormAccounts F_Accounts = new FormAccounts(OAFormShowModeENUM.SelectedSingleRow
+                FormAccounts F_Accounts = new FormAccounts(OAFormShowModeENUM.ShowDialog
                     ,ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString()
                     , "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(criteria) + "%' ESCAPE '╚' " +
                                                 "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +
@@ -481,7 +481,7 @@ namespace JaldaDor
             if (e.ButtonClicked)
             {
                 string criteria = e.ComboBoxValue.Trim();
-                FormAccounts F_Accounts = new FormAccounts(OAFormShowModeENUM.SelectedSingleRow
+                FormAccounts F_Accounts = new FormAccounts(OAFormShowModeENUM.ShowDialog
                     , ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString()
                     , "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(criteria) + "%' ESCAPE '╚' " +
                                                 "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +
@@ -544,7 +544,7 @@ namespace JaldaDor
             if (e.ButtonClicked)
             {
                 string criteria = e.ComboBoxValue.Trim();
-                FormAccounts F_Accounts = new FormAccounts(OAFormShowModeENUM.SelectedSingleRow
+                FormAccounts F_Accounts = new FormAccounts(OAFormShowModeENUM.ShowDialog
                     , ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString()
                     , "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(criteria) + "%' ESCAPE '╚' " +
                                                 "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +

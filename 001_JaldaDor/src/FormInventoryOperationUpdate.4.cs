@@ -80,7 +80,7 @@ namespace JaldaDor
                     // OA_DebitorCreditorID are offered. The typed text goes through
                     // CorrectForTSQLLike before it goes into the LIKE pattern, and the ESCAPE
                     // clause names the escape character for that pattern.
-                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.OAFormShowMode_Search, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
+                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
                          "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
@@ -153,7 +153,7 @@ namespace JaldaDor
                     String sKeyPressed = e.ComboBoxValue.Trim();
                     // The filter is the same as in the other pickers: the account begins with the
                     // typed text and has no item or debtor/creditor link.
-                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.OAFormShowMode_Search, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
+                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
                          "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
@@ -216,7 +216,7 @@ namespace JaldaDor
                     String sKeyPressed = e.ComboBoxValue.Trim();
                     // The filter is the same as in the other pickers: the account begins with the
                     // typed text and has no item or debtor/creditor link.
-                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.OAFormShowMode_Search, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
+                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
                          "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
@@ -279,7 +279,7 @@ namespace JaldaDor
                     String sKeyPressed = e.ComboBoxValue.Trim();
                     // The filter is the same as in the other pickers: the account begins with the
                     // typed text and has no item or debtor/creditor link.
-                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.OAFormShowMode_Search, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
+                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
                          "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
@@ -342,7 +342,7 @@ namespace JaldaDor
                     String sKeyPressed = e.ComboBoxValue.Trim();
                     // The filter is the same as in the other pickers: the account begins with the
                     // typed text and has no item or debtor/creditor link.
-                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.OAFormShowMode_Search, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
+                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
                          "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
@@ -405,7 +405,7 @@ namespace JaldaDor
                     String sKeyPressed = e.ComboBoxValue.Trim();
                     // The filter is the same as in the other pickers: the account begins with the
                     // typed text and has no item or debtor/creditor link.
-                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.OAFormShowMode_Search, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
+                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
                          "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
@@ -469,7 +469,7 @@ namespace JaldaDor
                     String sKeyPressed = e.ComboBoxValue.Trim();
                     // The filter is the same as in the other pickers: the account begins with the
                     // typed text and has no item or debtor/creditor link.
-                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.OAFormShowMode_Search, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
+                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
                          "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +

@@ -713,7 +713,7 @@ namespace JaldaDor
 
             BalanceDateTime.ShowZeroResults = false;
 
-            FormItemsBalances fb = new FormItemsBalances(OA_InterfaceOptions.OAFormShowModeENUM.FormSelection, ActiveDatabase, MyDORVOTRO_Interface, BalanceDateTime, "", "", "[Item type]", true, true );
+            FormItemsBalances fb = new FormItemsBalances(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, BalanceDateTime, "", "", "[Item type]", true, true );
             fb.GetItemsBalancesItemsID += new GetItemsBalancesItemsIDEventHandler(GettingItemsBalancesItemsID);
             fb.ShowDialog();
         }
@@ -778,7 +778,7 @@ namespace JaldaDor
 
             // Opened non-modally and owned by this form. Selections come back through
             // GetItemAccountFromBalances.
-            FormAccountBalances formAccountBalances = new FormAccountBalances(OA_InterfaceOptions.OAFormShowModeENUM.FormSelection, ActiveDatabase, MyDORVOTRO_Interface, BalanceDateTime, -1, str, MyInventoryOperation.ID, false, true, false, "");
+            FormAccountBalances formAccountBalances = new FormAccountBalances(OA_InterfaceOptions.OAFormShowModeENUM.Show, ActiveDatabase, MyDORVOTRO_Interface, BalanceDateTime, -1, str, MyInventoryOperation.ID, false, true, false, "");
             formAccountBalances.GetAccountBalancesID += new GetAccountBalancesIDEventHandler(GetItemAccountFromBalances);
             formAccountBalances.Owner = this;
             formAccountBalances.Show();

@@ -59,7 +59,7 @@ namespace JaldaDor
 
          // The dialog opens on the account of the first selected row. The filter shows only
          // accounts linked neither to an item nor to a debitor/creditor.
-         FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.Browse, ActiveDatabase, MyDORVOTRO_Interface,
+         FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
             MyInventoryOperation.ItemsView.Rows[iii[0]]["OA_AccountsID"].ToString(),
             "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
             "  <Fields>" +
@@ -123,7 +123,7 @@ namespace JaldaDor
                {
                   case 0:
                      FormItemsUpdate MyFormItems = new FormItemsUpdate(
-                        GalmeBex.ActionTypeENUM.Update,
+                        GalmeBex.ActionTypeENUM.ActionType_Update,
                         ItemID, ActiveDatabase, MyDORVOTRO_Interface, null);
                      if (MyFormItems.ShowDialog() == DialogResult.OK)
                         SetItemProperties(SelRowIndex, ItemID);
@@ -131,7 +131,7 @@ namespace JaldaDor
 
                   case 1:
                      FormFixedAssetsUpdate MyFormFixedAssets = new FormFixedAssetsUpdate(
-                        (int)GalmeBex.ActionTypeENUM.Update,
+                        (int)GalmeBex.ActionTypeENUM.ActionType_Update,
                         ItemID, ActiveDatabase, MyDORVOTRO_Interface, null);
                      if (MyFormFixedAssets.ShowDialog() == DialogResult.OK)
                         SetItemProperties(SelRowIndex, ItemID);
@@ -139,7 +139,7 @@ namespace JaldaDor
 
                   case 2:
                      FormServiceUpdate MyFormService = new FormServiceUpdate(
-                        GalmeBex.ActionTypeENUM.Update,
+                        GalmeBex.ActionTypeENUM.ActionType_Update,
                         ItemID, ActiveDatabase, MyDORVOTRO_Interface, null);
                      if (MyFormService.ShowDialog() == DialogResult.OK)
                         SetItemProperties(SelRowIndex, ItemID);
@@ -195,7 +195,7 @@ namespace JaldaDor
             {
                GalmeBex.DPCCstruct DPCCs = new DPCCstruct();
                DPCCs.Date = dateTimePickerTransactionDate.Value;
-               FormCurrencies MyFormCurrencies = new FormCurrencies(OAFormShowModeENUM.Browse, ActiveDatabase, MyDORVOTRO_Interface, DPCCs, MyInventoryOperation.OA_CurrenciesID.ToString(), "", "", true);
+               FormCurrencies MyFormCurrencies = new FormCurrencies(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, DPCCs, MyInventoryOperation.OA_CurrenciesID.ToString(), "", "", true);
                if (MyFormCurrencies.ShowDialog() == DialogResult.OK)
                {
                   // The date is set before the currency so the object holds both when Rate is read
@@ -419,7 +419,7 @@ namespace JaldaDor
          DPCCstruct MyDPCCs = new DPCCstruct();
          MyDPCCs.Date = dateTimePickerTransactionDate.Value;
          MyDPCCs.CostCentreIDs = MyInventoryOperation.OA_CostCentreID.ToString();
-         FormSalePrices MyFormSalePrices = new FormSalePrices(OAFormShowModeENUM.Browse, ActiveDatabase, MyDORVOTRO_Interface, MyDPCCs, "", "[OA_ItemsID] IN (" + ItemIDs + ")", "", true);
+         FormSalePrices MyFormSalePrices = new FormSalePrices(OAFormShowModeENUM.Show, ActiveDatabase, MyDORVOTRO_Interface, MyDPCCs, "", "[OA_ItemsID] IN (" + ItemIDs + ")", "", true);
          MyFormSalePrices.Show();
       }
 

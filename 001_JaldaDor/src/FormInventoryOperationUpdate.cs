@@ -69,7 +69,7 @@ namespace JaldaDor
             //-------------------------------------------------------------------
             // сохранение объекта в базе
             //-------------------------------------------------------------------
-            if ((MyInventoryOperation.UpdateAction != GalmeBex.ActionTypeENUM.DocumentEdit) || ((MyInventoryOperation.UpdateAction == GalmeBex.ActionTypeENUM.DocumentEdit) && (_dirtyTracker.IsDirty == true)))
+            if ((MyInventoryOperation.UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Update) || ((MyInventoryOperation.UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update) && (_dirtyTracker.IsDirty == true)))
             {
                 // Old error marks are cleared before saving so a successful save leaves no row
                 // coloured from an earlier failed attempt.
@@ -413,7 +413,7 @@ namespace JaldaDor
             }
             if (e.ButtonClicked)//нажата кнопка
             {
-                FormOwner _FormOwner = new FormOwner(OA_InterfaceOptions.OAFormShowModeENUM.Select, ActiveDatabase, MyORIS_Interface);
+                FormOwner _FormOwner = new FormOwner(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface);
                 if (_FormOwner.ShowDialog() == DialogResult.OK)
                 {
                     // The old VAT type is kept so prices are recalculated only when the chosen

@@ -99,7 +99,7 @@ namespace JaldaDor
             {
                 // Init errors are logged in ActiveDatabase instead of thrown, so the form can
                 // still open. Load reports them if any are present.
-                ActiveDatabase.ErrorAdd(-1, "Error!", Error.ToString(), "", ErrorTypeENUM.VariableValueError, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", Error.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
             }
         }
         
@@ -135,7 +135,7 @@ namespace JaldaDor
             }
             catch (Exception Error)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Error.ToString(), "", ErrorTypeENUM.VariableValueError, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", Error.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
             }
           
         }
@@ -144,7 +144,7 @@ namespace JaldaDor
         {   
             // UserControl mode embeds the list in a host: there are no buttons, the grid fills the
             // area, and keys are left to the host.
-            if (OAFormShowMode == OAFormShowModeENUM.UserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -208,13 +208,13 @@ namespace JaldaDor
             dataTreeGridView1.ForceRefrerGridAfterSort = true;
 
             //Filter & Sort & Selected Items by User
-            if (OAFormShowMode == OAFormShowModeENUM.UserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 // In UserControl mode the filter and sort are restored from settings kept per form
                 // and database name. FormClosing saves them under the same keys.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name+"/" +DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.UserControl)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -252,7 +252,7 @@ namespace JaldaDor
                 VATTypes[ii] = MyVELVETRO_Tools.TranslateString(((VATTypeENUM)(ii - 1)).ToString(), LocRM);
             }
 
-            if (OAFormShowMode == OAFormShowModeENUM.UserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -303,7 +303,7 @@ namespace JaldaDor
 
         private void FormInventoryOperations_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.UserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // The filter is saved only in UserControl mode, so a window opened for selection
                 // never overwrites the user's current filter.
@@ -745,7 +745,7 @@ namespace JaldaDor
         {
             if (ColumnNamesForImport.Length != ImportedResultsDataSet.Tables.Count)
             {
-                ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count.ToString() + "]. <T>Must be</T> [" + ColumnNamesForImport.Length.ToString() + "].", MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.VariableValueError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count.ToString() + "]. <T>Must be</T> [" + ColumnNamesForImport.Length.ToString() + "].", MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
 
@@ -765,7 +765,7 @@ namespace JaldaDor
             {
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_TransactionsID"))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_TransactionsID", "", ErrorTypeENUM.VariableValueError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_TransactionsID", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }
             }
@@ -774,7 +774,7 @@ namespace JaldaDor
 
         private void FormInventoryOperations_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.UserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1041,7 +1041,7 @@ namespace JaldaDor
             // the row's item lines. The reported row number is 1-based.
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T>" + " <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]" , "", ErrorTypeENUM.VariableValueError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T>" + " <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]" , "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
 
@@ -1056,7 +1056,7 @@ namespace JaldaDor
                 {
                     // An unparsable date leaves the previous DocumentDate in place and only
                     // records an error. The row is then rejected by the IsError check.
-                    ActiveDatabase.ErrorAdd(0, "", "Document date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.VariableValueError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(0, "", "Document date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                 }
             }
 
@@ -1184,7 +1184,7 @@ namespace JaldaDor
                 {
                     if (IsImport)
                     {
-                        ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.WrongData, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                        ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                         row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
@@ -1345,7 +1345,7 @@ namespace JaldaDor
                 {
                     if (IsImport)
                     {
-                        ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.WrongData, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                        ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                         row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
@@ -1627,7 +1627,7 @@ namespace JaldaDor
                 return;
             }
             FiledIDValue = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyInventoryOperation.IDFieldName].ToString());
-            FormBinaryDocuments RelatedDocumentForm = new FormBinaryDocuments(OAFormShowModeENUM.MDIChild, ActiveDatabase, MyDORVOTRO_Interface, FiledIDValue);
+            FormBinaryDocuments RelatedDocumentForm = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, FiledIDValue);
             RelatedDocumentForm.ShowDialog();
 
             // The row is reloaded after the modal attachments window closes, picking up changes

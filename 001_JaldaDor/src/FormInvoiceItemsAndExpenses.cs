@@ -74,7 +74,7 @@ namespace JaldaDor
             try
             { this.Init(); }
             catch (Exception ex)
-            { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.AplicationError, this.Name, this.Name); }
+            { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); }
         }
         public FormInvoiceItemsAndExpenses(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pDORVOTRO_Interface, DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
@@ -97,12 +97,12 @@ namespace JaldaDor
             try
             { this.Init(); }
             catch (Exception ex)
-            { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.AplicationError, this.Name, this.Name); }
+            { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); }
         }
         
         private void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.NonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -159,11 +159,11 @@ namespace JaldaDor
                     
             // NonModal mode restores the filter and sort saved under Name/DBName. The keys here
             // must match the ones written in FormClosing.
-            if (OAFormShowMode == OAFormShowModeENUM.NonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.NonModal)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -196,7 +196,7 @@ namespace JaldaDor
             HideColumns();
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.NonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -236,7 +236,7 @@ namespace JaldaDor
                 }
             }
             catch (Exception ex)
-            { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.AplicationError, this.Name, this.Name); }
+            { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); }
         }
 
         private void RefreshGrid()
@@ -426,7 +426,7 @@ namespace JaldaDor
         {
             // The filter matches the Load check. It picks rows whose OA_AccountsID differs from
             // Related OA_AccountsID; the &lt;&gt; is the XML-escaped <> operator.
-            FormViewBrows formViewBrows = new FormViewBrows(OAFormShowModeENUM.Modal, ActiveDatabase, MyDORVOTRO_Interface, "ViewOA_EntriesRelatedItemsAnalyse", "JaldaDor", "Related entries", "371ede25-c133-4653-b1b9-4bb8018a95fd",                                    "<MainInfo SQL_WHERESring=\"[ViewOA_EntriesRelatedItemsAnalyse].[OA_AccountsID]&lt;&gt;[ViewOA_EntriesRelatedItemsAnalyse].[Related OA_AccountsID]\" SQL_WHEREManual=\"True\">  <Fields>    <Field FieldName=\"OA_AccountsID\">      <CriteriaPart Criteria=\"=\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"Related OA_AccountsID\">      <CriteriaPart Criteria=\"=\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>","");
+            FormViewBrows formViewBrows = new FormViewBrows(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, "ViewOA_EntriesRelatedItemsAnalyse", "JaldaDor", "Related entries", "371ede25-c133-4653-b1b9-4bb8018a95fd",                                    "<MainInfo SQL_WHERESring=\"[ViewOA_EntriesRelatedItemsAnalyse].[OA_AccountsID]&lt;&gt;[ViewOA_EntriesRelatedItemsAnalyse].[Related OA_AccountsID]\" SQL_WHEREManual=\"True\">  <Fields>    <Field FieldName=\"OA_AccountsID\">      <CriteriaPart Criteria=\"=\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"Related OA_AccountsID\">      <CriteriaPart Criteria=\"=\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>","");
             formViewBrows.ShowDialog();
         }
         
@@ -435,7 +435,7 @@ namespace JaldaDor
             #region  Save grid and form Options 
             // These keys mirror the ones read in Init. Changing one side only loses the saved
             // filter or sort.
-            if (OAFormShowMode == OAFormShowModeENUM.NonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -455,7 +455,7 @@ namespace JaldaDor
         {
             // Keys are only handled in modal mode. Esc closes, and Enter acts as Choose when
             // ShowChooseButton is set; both require focus on a form control.
-            if (OAFormShowMode == OAFormShowModeENUM.NonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             { return; }
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -509,7 +509,7 @@ namespace JaldaDor
           
             // The current OA_TransactionsID is passed as the preselected ID. On OK, RefreshGrid
             // raises BeforeRefreshGrid, which reloads with the new ID.
-            FormTransactions formTransactions = new FormTransactions(OAFormShowModeENUM.Modal, ActiveDatabase, MyDORVOTRO_Interface, MyDPCCstruct, OA_TransactionsID.ToString(), "", "", false, true);
+            FormTransactions formTransactions = new FormTransactions(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyDPCCstruct, OA_TransactionsID.ToString(), "", "", false, true);
             if (formTransactions.ShowDialog() == DialogResult.OK)
             {
                 OA_TransactionsID=formTransactions.SelectedID;

@@ -95,7 +95,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!",
                                         ex.ToString(),
-                                        "", OA_BusinessObject.ErrorTypeENUM.Exception, this.Name, this.Name, "", "", 0);
+                                        "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
 
 
@@ -177,7 +177,7 @@ namespace JaldaDor
 
             // New records are always written. Edited records are written only if the dirty tracker
             // saw a change, so an unchanged edit still closes with OK.
-            if (MyItemChangeOfResponsiblePerson.UpdateAction != ActionTypeENUM.Edit || (MyItemChangeOfResponsiblePerson.UpdateAction == ActionTypeENUM.Edit && _dirtyTracker.IsDirty == true))
+            if (MyItemChangeOfResponsiblePerson.UpdateAction != ActionTypeENUM.ActionType_Update || (MyItemChangeOfResponsiblePerson.UpdateAction == ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty == true))
             {
                 if (!MyItemChangeOfResponsiblePerson.Update())
                 {
@@ -307,7 +307,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormPerson MyFormPerson = new FormPerson(OAFormShowModeENUM.ChoiseModal, ActiveDatabase, MyORIS_Interface,
+                    FormPerson MyFormPerson = new FormPerson(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
                                                                  MyItemChangeOfResponsiblePerson.OA_DebitorCreditorIDPrevious.ToString(),
                                                                  "", "", true);
 
@@ -373,7 +373,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormPerson MyFormPerson = new FormPerson(OAFormShowModeENUM.ChoiseModal, ActiveDatabase, MyORIS_Interface,
+                    FormPerson MyFormPerson = new FormPerson(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
                                                                  MyItemChangeOfResponsiblePerson.OA_DebitorCreditorIDNext.ToString(),
                                                                  "", "", true);
 
@@ -447,7 +447,7 @@ namespace JaldaDor
                 if (e.ButtonClicked)
                 {
                     // The chooser is limited to item types 0 and 1 and opens on the current item.
-                    FormItems MyFormItems = new FormItems(OAFormShowModeENUM.ChoiseModalSingle, ActiveDatabase, MyORIS_Interface, MyItemChangeOfResponsiblePerson.OA_ItemsID.ToString(), "[Item type] IN (0,1)", "", true);
+                    FormItems MyFormItems = new FormItems(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyItemChangeOfResponsiblePerson.OA_ItemsID.ToString(), "[Item type] IN (0,1)", "", true);
 
                     MyFormItems.Owner = this;
 
@@ -542,7 +542,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormComments MyFormComments = new FormComments(OAFormShowModeENUM.ChoiseModal, ActiveDatabase, MyORIS_Interface, "", "", "", true);
+                    FormComments MyFormComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "", "", "", true);
 
                     if (MyFormComments.ShowDialog() == DialogResult.OK)
                     {
@@ -594,7 +594,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormCostCentre MyFormCostCentre = new FormCostCentre(OAFormShowModeENUM.ChoiseModal, ActiveDatabase, MyORIS_Interface, MyItemChangeOfResponsiblePerson.OA_CostCentreID.ToString(), "", "", true, true);
+                    FormCostCentre MyFormCostCentre = new FormCostCentre(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyItemChangeOfResponsiblePerson.OA_CostCentreID.ToString(), "", "", true, true);
 
                     if (MyFormCostCentre.ShowDialog() == DialogResult.OK)
                     {

@@ -93,7 +93,7 @@ namespace JaldaDor {
                 Init();
             }
             catch (Exception ex) {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         public FormItemGroup(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pDORVOTRO_Interface, string pSelectedIDs="", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true) {
@@ -124,13 +124,13 @@ namespace JaldaDor {
                 Init();
             }
             catch (Exception ex) {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         void Init(){
             // As a child form the OK and Close buttons are hidden, the grid fills the form, and
             // the minimum size is dropped so the container can shrink it.
-            if (OAFormShowMode == OAFormShowModeENUM.FormShowMode_ChildForm){
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm){
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 buttonOK.Visible = false;
@@ -186,12 +186,12 @@ namespace JaldaDor {
             dataTreeGridView1.EnableCopy = true;
             dataTreeGridView1.EnablePaste = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.FormShowMode_ChildForm){
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm){
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 // Child mode restores both filter and sort under the key "<form name>/<DBName>".
                 // The filter is stored as XML and turned into a WHERE clause here.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.FormShowMode_ChildForm) {
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);   
@@ -218,7 +218,7 @@ namespace JaldaDor {
 
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.FormShowMode_ChildForm) {
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) {
                 Cursor.Current = Cursors.Default;
             }
             else {
@@ -248,7 +248,7 @@ namespace JaldaDor {
             MyVELVETRO_Tools.SelectMultipleCellsByID(MyDORVOTRO_Tools.GetStringValue(SelectedIDs), dataTreeGridView1, MyItemGroup.IDFieldName);
         }
         private void FormItemGroup_FormClosing(object sender, FormClosingEventArgs e) {
-            if (OAFormShowMode == OAFormShowModeENUM.FormShowMode_ChildForm){
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm){
                 // These keys must match the ones read in Init. In picker mode only the sort is
                 // kept, so a filter built there is not restored next time.
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
@@ -429,7 +429,7 @@ namespace JaldaDor {
             // Keys are handled only outside child mode. KeyPreview is set in the designer, so the
             // form sees Escape and Enter before the grid does. Enter chooses only when the choose
             // button is shown.
-            if (OAFormShowMode == OAFormShowModeENUM.FormShowMode_ChildForm) { return; }
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { return; }
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this)) { Close();}
             if (e.KeyCode == Keys.Return &&  ShowChooseButton && MyVELVETRO_Tools.DetectFocusOnFormControll(this)) { buttonOK_Click(null, null); }
 
@@ -553,7 +553,7 @@ namespace JaldaDor {
                         }
                         else {
                             ActiveDatabase.ErrorAdd(51001, "", "<T>Parent</T> [" + row["Parent Item Group"].ToString().Trim() + "],[" + MyDORVOTRO_Tools.GetStringValue(row["Parent Code"].ToString().Trim()) + "] <T>Record is not in table.</T> [" + ImportObject.TableName + "]", "",
-                                                       ErrorTypeENUM.Critical, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "DetectCodeAndParent", "JaldaDor", 0);
+                                                       ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "DetectCodeAndParent", "JaldaDor", 0);
                             return false;
                         }
                     }                    
@@ -564,7 +564,7 @@ namespace JaldaDor {
         private bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable, bool InsertImportedRecords, ItemGroup ImportObject) {
             for (int i = 0; i < ColumnNamesForImport.Length; i++) {
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName)) {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.Critical,
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ErrorType_Error,
                                                Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
@@ -576,7 +576,7 @@ namespace JaldaDor {
             // message counts from 1.
             if (row[ImportObject.IDFieldName].ToString() == "") {
                 ActiveDatabase.ErrorAdd(00, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                           ErrorTypeENUM.Critical,
+                                           ErrorTypeENUM.ErrorType_Error,
                                            Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
@@ -620,7 +620,7 @@ namespace JaldaDor {
             // With no current row there is no group to attach documents to.
             if(dataTreeGridView1.CurrentRowIndex == -1) return;
             intOA_ItemGroupID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyItemGroup.IDFieldName].ToString());
-            FormBinaryDocuments pFromBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.FormShowMode_Normal,ActiveDatabase, MyDORVOTRO_Interface, 0, 0, 0, false, 0, 0, 0, intOA_ItemGroupID);
+            FormBinaryDocuments pFromBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog,ActiveDatabase, MyDORVOTRO_Interface, 0, 0, 0, false, 0, 0, 0, intOA_ItemGroupID);
             pFromBinaryDocuments.ShowDialog();
             // The row is re-read from the view after the dialog closes.
             MyItemGroup.ListSynchronizeOneRecord(ActiveDatabase,dataTreeGridView1.SourceDataTable,MyItemGroup.ViewName,MyItemGroup.IDFieldName,intOA_ItemGroupID);

@@ -116,7 +116,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "");
             }
         }
 
@@ -172,7 +172,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "");
             }
         }
 
@@ -186,7 +186,7 @@ namespace JaldaDor
             // The server date, not the local clock, decides which rows CellFormatting shows as
             // expired.
             ServerDate = MyTools.GetServerDateTime(ActiveDatabase);
-            if (OAFormShowMode == OAFormShowModeENUM.Component)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -245,13 +245,13 @@ namespace JaldaDor
             dataTreeGridView1.ForceRefrerGridAfterSort = true;
             dataTreeGridView1.EnableGroup          = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.Component)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 // Component mode restores the filter XML saved on the last close and derives the
                 // WHERE expression from it.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface);
-                if (OAFormShowMode == OAFormShowModeENUM.Component)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -298,7 +298,7 @@ namespace JaldaDor
                 ItemTypes[i] = ((ItemTypeENUM)(i)).ToString();
             }
 
-            if (OAFormShowMode == OAFormShowModeENUM.Component)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -385,7 +385,7 @@ namespace JaldaDor
             // Component mode keeps filter and sort under "Name/DBName". Selection mode keeps only
             // the sort, under "Name/Selection" followed by DBName, so each mode restores its own
             // settings. Example with DBName "Acc": "FormItems/Acc" and "FormItems/SelectionAcc".
-            if (OAFormShowMode == OAFormShowModeENUM.Component)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -431,7 +431,7 @@ namespace JaldaDor
         {
             // Deletion never opens a form; it is handled row by row in
             // dataTreeGridView1_BeforeStartDelete.
-            if (pUpdateAction == ActionTypeENUM.Delete)
+            if (pUpdateAction == ActionTypeENUM.ActionType_Delete)
             {
                 return;
             }
@@ -441,7 +441,7 @@ namespace JaldaDor
             int ItemType = 0;
             // Relies on the order of ActionTypeENUM: every action after Insert works on the
             // current row and needs its ID.
-            if (pUpdateAction > ActionTypeENUM.Insert)
+            if (pUpdateAction > ActionTypeENUM.ActionType_Insert)
             {
                 ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyItem.IDFieldName].ToString());
                 // The item type decides which edit form opens. It is read from OA_Items for this
@@ -473,7 +473,7 @@ namespace JaldaDor
                 if (MyFormItemsUpdate.ShowDialog() == DialogResult.OK)
                 {
                     ID = MyFormItemsUpdate.ID;
-                    if (pUpdateAction == ActionTypeENUM.Insert)
+                    if (pUpdateAction == ActionTypeENUM.ActionType_Insert)
                     {
                         // The new row holds only the ID. ListSynchronizeOneRecord then fills its
                         // other columns from the view.
@@ -498,7 +498,7 @@ namespace JaldaDor
                 {
                     ID = MyFormFixedAssetsUpdate.ID;
                     FixedAssets MyFixedAssets = new FixedAssets();
-                    if (pUpdateAction == ActionTypeENUM.Insert)
+                    if (pUpdateAction == ActionTypeENUM.ActionType_Insert)
                     {
                         DataRow MyDataRow = dataTreeGridView1.SourceDataTable.NewRow();
                         MyDataRow[MyFixedAssets.IDFieldName] = MyFormFixedAssetsUpdate.ID;
@@ -518,7 +518,7 @@ namespace JaldaDor
                 {
                     ID = MyFormServiceUpdate.ID;
                     Service MyService = new Service();
-                    if (pUpdateAction == ActionTypeENUM.Insert)
+                    if (pUpdateAction == ActionTypeENUM.ActionType_Insert)
                     {
                         DataRow MyDataRow = dataTreeGridView1.SourceDataTable.NewRow();
                         MyDataRow[MyService.IDFieldName] = MyFormServiceUpdate.ID;
@@ -832,7 +832,7 @@ namespace JaldaDor
         {
             // Cancels the grid's own insert; records are added through the type-specific forms.
             e.Cancel = true;
-            CallFormUpdate(ActionTypeENUM.Insert, e.AddChild);
+            CallFormUpdate(ActionTypeENUM.ActionType_Insert, e.AddChild);
         }
 
         /// <summary>
@@ -845,7 +845,7 @@ namespace JaldaDor
         {
             // Cancels the grid's own editing; the type-specific form is opened instead.
             e.Cancel = true;
-            CallFormUpdate(ActionTypeENUM.Update, false);
+            CallFormUpdate(ActionTypeENUM.ActionType_Update, false);
         }
 
         /// <summary>
@@ -1138,7 +1138,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> ["
                     + ColumnNamesForImport.Length + "].",
-                MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.Error,
+                MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.ErrorType_Error,
                                 Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
@@ -1178,7 +1178,7 @@ namespace JaldaDor
                     ActiveDatabase.ErrorAdd(51003, "", 
                         "<T>Following columns have to be in import file:</T> OA_ItemsID"
                         , "",
-                    ErrorTypeENUM.Error,
+                    ErrorTypeENUM.ErrorType_Error,
                         Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }
@@ -1255,7 +1255,7 @@ namespace JaldaDor
         private void FormItems_KeyDown(object sender, KeyEventArgs e)
         {
             // In component mode keys are left to the host.
-            if (OAFormShowMode == OAFormShowModeENUM.Component)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1681,7 +1681,7 @@ namespace JaldaDor
                     }
                     else
                     {
-                        ActiveDatabase.ErrorAdd(0, "", "Close date<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error,
+                        ActiveDatabase.ErrorAdd(0, "", "Close date<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error,
                             Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                     }
                 }
@@ -1706,7 +1706,7 @@ namespace JaldaDor
                     }
                     else
                     {
-                        ActiveDatabase.ErrorAdd(0, "", "Date of expiration<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error,
+                        ActiveDatabase.ErrorAdd(0, "", "Date of expiration<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error,
                             Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                     }
                 }
@@ -1763,7 +1763,7 @@ namespace JaldaDor
 
                     ActiveDatabase.ErrorAdd(-1, "",
                     "<T>Invalid</T> <T>VAT type</T> [" + row["VAT type"].ToString() + "].\n<T>Available</T> <T>Value</T> [0,1]."
-                    , "", ErrorTypeENUM.Error,
+                    , "", ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                     return false;
                 }
@@ -1857,7 +1857,7 @@ namespace JaldaDor
                                     ActiveDatabase.ErrorAdd(-1, "",
                                         "<T>Table</T> 2. <T>No location!</T> [" + Location["Cost centre"].ToString() + "],[" +
                                         Location["Location"].ToString() + "].", "",
-                                        ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                                        ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                         this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                                 }
                             }
@@ -1868,7 +1868,7 @@ namespace JaldaDor
                         // Without both columns no location can be resolved, so this error fails
                         // the row at the final check.
                         ActiveDatabase.ErrorAdd(-1, "",
-                            "<T>Fields required!</T> [<T>Cost centre</T>], [<T>Location</T>]", "", ErrorTypeENUM.Error,
+                            "<T>Fields required!</T> [<T>Cost centre</T>], [<T>Location</T>]", "", ErrorTypeENUM.ErrorType_Error,
                             Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                     }
 
@@ -1919,7 +1919,7 @@ namespace JaldaDor
                 if ((ItemProperty.Length == 0) && (ImportedDataSet.Tables[TableIndex].Rows.Count != 0))
                 {
                     ActiveDatabase.ErrorAdd(51195, "", "[" + IDFieldName + "]=" + row[IDFieldName].ToString() + ". <T>cann't found in table</T>: <T>" + TableName + "</T>"
-                        + " [Table" + TableIndex + "]", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.Alert,
+                        + " [Table" + TableIndex + "]", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error,
                         Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                     row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                     row["OA_ImportErrorDescriprion"] = row["OA_ImportErrorDescriprion"] +
@@ -1944,7 +1944,7 @@ namespace JaldaDor
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName
-                    + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error,
+                    + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error,
                              Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
@@ -2109,7 +2109,7 @@ namespace JaldaDor
                 return;
             }
             ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyItem.IDFieldName].ToString());
-            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.MDI, ActiveDatabase, 
+            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, 
                 MyDORVOTRO_Interface, 0, ID);
             MyFormBinaryDocuments.ShowDialog();
             // After the dialog closes the row is read again, so it shows changes made there.

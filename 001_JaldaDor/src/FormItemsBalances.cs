@@ -133,7 +133,7 @@ namespace JaldaDor
             }
             catch (Exception exp)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", exp.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", exp.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
@@ -182,7 +182,7 @@ namespace JaldaDor
             }
             catch (Exception exp)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", exp.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", exp.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
@@ -194,7 +194,7 @@ namespace JaldaDor
             bool HasGlobalPeriod;
             String GlobalPeriod;
 
-            if (OAFormShowMode == OAFormShowModeENUM.AsInterface)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
                 this.MinimumSize = new Size(0, 0);
@@ -310,11 +310,11 @@ namespace JaldaDor
             dataTreeGridView1.EnableExpandAll = true;
             dataTreeGridView1.EnableCollapsAll = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.AsInterface)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.AsInterface)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -444,7 +444,7 @@ namespace JaldaDor
             // Needs the data source bound first, because columns are addressed by name.
             ReorganizeColumns(true);
 
-            if (OAFormShowMode == OAFormShowModeENUM.AsInterface)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -576,7 +576,7 @@ namespace JaldaDor
         /// </summary>
         private void FormItemsBalances_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.AsInterface)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -1107,7 +1107,7 @@ namespace JaldaDor
         /// </summary>
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.AsInterface)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit",
                                            this.Name + "/" + DBName,
@@ -1226,7 +1226,7 @@ namespace JaldaDor
         /// </summary>
         private void FormItemsBalances_KeyDown(object sender, KeyEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.AsInterface)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1388,7 +1388,7 @@ namespace JaldaDor
                 return;
             }
             RecordID = Int32.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyItemsBalances.IDFieldName].ToString());
-            FormBinaryDocuments TMPForm = new FormBinaryDocuments(OAFormShowModeENUM.AsPOPUP, 
+            FormBinaryDocuments TMPForm = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, 
                                                                    ActiveDatabase, 
                                                                    MyDORVOTRO_Interface,
                                                                    0,

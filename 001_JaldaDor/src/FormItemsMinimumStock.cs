@@ -106,7 +106,7 @@ namespace JaldaDor
             }
             catch (Exception error)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", error.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error,
+                ActiveDatabase.ErrorAdd(-1, "Error!", error.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error,
                     this.Name,
                     this.Name, "", "", 0);
             }
@@ -146,7 +146,7 @@ namespace JaldaDor
             }
             catch (Exception error)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", error.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error,
+                ActiveDatabase.ErrorAdd(-1, "Error!", error.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error,
                     this.Name,
                     this.Name, "", "", 0);
             }
@@ -156,7 +156,7 @@ namespace JaldaDor
         {
             ServerDate = MyTools.GetServerDateTime(ActiveDatabase);
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Modal)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
                 this.MinimumSize = new Size(0, 0);
@@ -246,7 +246,7 @@ namespace JaldaDor
             this.dataTreeGridView1.EnableQuickSearch = false;
             // Outside modal mode quick search is on and in-grid editing is off. Only modal mode
             // allows editing the minimum stock.
-            if (OAFormShowMode != OAFormShowModeENUM.Modal)
+            if (OAFormShowMode != OAFormShowModeENUM.MDIChildForm)
             {
                 this.dataTreeGridView1.EnableQuickSearch = true;
                 this.dataTreeGridView1.EnableUpdate = false;
@@ -266,11 +266,11 @@ namespace JaldaDor
             this.dataTreeGridView1.EnableCollapsAll = true;
 
             //for modal forms
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Modal)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Modal)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -358,7 +358,7 @@ namespace JaldaDor
             for (int i = 0; i < 3; i++) ItemTypes[i] = ((ItemTypeENUM)i).ToString();
             ReorganizeColumns(true);
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Modal)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -468,7 +468,7 @@ namespace JaldaDor
 
         private void FormItemsMinimumStock_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Modal)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -789,7 +789,7 @@ namespace JaldaDor
 
         private void oucdpcc1_OUCCDPCCChanged(object sender, VELVETRO.OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Modal)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 // Only modal mode keeps the period and cost centre choice between sessions.
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
@@ -902,7 +902,7 @@ namespace JaldaDor
         {
             // Keyboard shortcuts apply only outside modal mode. Escape closes the form and Enter
             // acts as Choose, but only while a form control has focus.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Modal) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape)
                 if (MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -1059,7 +1059,7 @@ namespace JaldaDor
         
 
 
-            FormBinaryDocuments FormBinaryDocuments1 = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.MDIChild, ActiveDatabase, MyORIS_Interface, 0, ID, 0);
+            FormBinaryDocuments FormBinaryDocuments1 = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, 0, ID, 0);
             FormBinaryDocuments1.ShowDialog();
         }
 
@@ -1217,7 +1217,7 @@ namespace JaldaDor
 
         private void FormItemsMinimumStock_Shown(object sender, EventArgs e)
         {
-            if (OAFormShowMode != OA_InterfaceOptions.OAFormShowModeENUM.Modal)
+            if (OAFormShowMode != OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1400,7 +1400,7 @@ namespace JaldaDor
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "]" + " <T>Field value required!</T> " + "<T>Row number</T>" + " [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                    OA_BusinessObject.ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns",
+                    OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns",
                     "JaldaDor");
 
                 return false;
@@ -1456,7 +1456,7 @@ namespace JaldaDor
             // failure logs one error and returns false.
             if (MyORIS_Tools.IsDataTableEmpty(ImportedResultsDataTable))
             {
-                ActiveDatabase.ErrorAdd(51002, "", "Check import file.", "", OA_BusinessObject.ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns",
+                ActiveDatabase.ErrorAdd(51002, "", "Check import file.", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns",
                     "");
 
                 return false;
@@ -1465,7 +1465,7 @@ namespace JaldaDor
 
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T>" + " [" + ImportObject.IDFieldName + "]", "", OA_BusinessObject.ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns",
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T>" + " [" + ImportObject.IDFieldName + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns",
 
                     "JaldaDor");
                 return false;
@@ -1473,7 +1473,7 @@ namespace JaldaDor
 
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_ItemsID"))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T>" + " [<T>OA_ItemsID</T>]", "", OA_BusinessObject.ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns",
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T>" + " [<T>OA_ItemsID</T>]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns",
 
                     "JaldaDor");
                 return false;
@@ -1485,7 +1485,7 @@ namespace JaldaDor
             // another language will fail this check.
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, UnitColumnName))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T>" + " [" + UnitColumnName + "]", "", OA_BusinessObject.ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns","JaldaDor");
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T>" + " [" + UnitColumnName + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns","JaldaDor");
 
                 return false;
             }

@@ -98,7 +98,7 @@ namespace JaldaDor
         private DateTime ServerDate;
 
         /// <summary>
-        /// Constructor for OAFormShowMode = OAFormShowModeENUM.AsSeparateNonModalWindowFromMDIForm
+        /// Constructor for OAFormShowMode = OAFormShowModeENUM.MDIChildForm
         /// </summary>
         /// <param name="pOAFormShowMode"></param>
         /// <param name="pActiveDatabase"></param>
@@ -142,12 +142,12 @@ namespace JaldaDor
             }
             catch (Exception err)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
         /// <summary>
-        /// Constructor for OAFormShowMode = OAFormShowModeENUM.AsChooserFromMDIForm
+        /// Constructor for OAFormShowMode = OAFormShowModeENUM.ShowDialog
         /// </summary>
         /// <param name="pOAFormShowMode"></param>
         /// <param name="pActiveDatabase"></param>
@@ -208,7 +208,7 @@ namespace JaldaDor
             }
             catch (Exception err)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
 
         }
@@ -219,7 +219,7 @@ namespace JaldaDor
         private void Init()
         {
             ServerDate = MyTools.GetServerDateTime(ActiveDatabase);
-            if (this.OAFormShowMode == OAFormShowModeENUM.AsSeparateNonModalWindowFromMDIForm)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -325,11 +325,11 @@ namespace JaldaDor
             this.dataTreeGridView1.EnableExpandAll = true;
             this.dataTreeGridView1.EnableCollapsAll = true;
 
-            if (this.OAFormShowMode == OAFormShowModeENUM.AsSeparateNonModalWindowFromMDIForm)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", this.MyORIS_Interface, true);
-                if (this.OAFormShowMode == OAFormShowModeENUM.AsSeparateNonModalWindowFromMDIForm)
+                if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -423,7 +423,7 @@ namespace JaldaDor
                 ItemTypes[TMPti] = ((OA_BusinessObject.ItemTypeENUM)TMPti).ToString();
             }
 
-            if(this.OAFormShowMode == OAFormShowModeENUM.AsSeparateNonModalWindowFromMDIForm)
+            if(this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
@@ -536,7 +536,7 @@ namespace JaldaDor
             {
                 if (MyVELVETRO_Tools.ShowMessageBox(this.MyORIS_Interface, InconsistencyMessageHeade, InconsistencyMessageText, "JaldaDor", "Items turnover / item inconsistency ", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Error) == System.Windows.Forms.DialogResult.Yes)
                 {
-                    FormViewBrows FormViewBrows = new FormViewBrows(OAFormShowModeENUM.AsChooserFromMDIForm, this.ActiveDatabase, this.MyORIS_Interface, "ViewOA_ManagerialEntriesInconsistency",
+                    FormViewBrows FormViewBrows = new FormViewBrows(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyORIS_Interface, "ViewOA_ManagerialEntriesInconsistency",
                     "JaldaDor", "Managerial entries", "af4463b9-21c2-4044-a72e-2f6127e1b2e2",
 
                     @"<MainInfo SQL_WHERESring=""[ViewOA_ManagerialEntriesInconsistency].[Delay]=0 &#xA; AND [ViewOA_ManagerialEntriesInconsistency].[Has entries]=1 &#xA; AND [ViewOA_ManagerialEntriesInconsistency].[ItemType]&lt;2&#xA; AND ([ViewOA_ManagerialEntriesInconsistency].[OA_ItemsID]&lt;&gt;[ViewOA_ManagerialEntriesInconsistency].[Entries OA_ItemsID] OR  [ViewOA_ManagerialEntriesInconsistency].[Entries OA_ItemsID] IS NULL)&#xA; AND [ViewOA_ManagerialEntriesInconsistency].[OA_TransactionTypesID] IN (SELECT [OA_TransactionTypesID] FROM [OA_TransactionTypes] WHERE [GUID] IN ('DBE6D069-453E-4DB5-A010-D528DD66227D','FD27857F-2AA4-45E6-9C51-C6DF6284D0B9','51FB3A8D-1B84-4668-B7F9-1F69D269E9B6','D8EBEA85-FF7A-4459-8293-6F280D17A818','BC1B5A6E-07AE-4933-A34C-9ED7F923C5B8','D535E216-9A2E-4049-AF77-70B03859F948'))&#xA;"" SQL_WHEREManual=""True"">  <Fields>    <Field FieldName=""Delay"">      <CriteriaPart Criteria=""="" FieldValue=""0"" FieldTag="""" OrAnd="""" />    </Field>    <Field FieldName=""Has entries"">      <CriteriaPart Criteria=""="" FieldValue=""1"" FieldTag="""" OrAnd="""" />    </Field>    <Field FieldName=""OA_ItemsID"">      <CriteriaPart Criteria=""="" FieldValue="""" FieldTag="""" OrAnd="""" />    </Field>    <Field FieldName=""ItemType"">      <CriteriaPart Criteria=""&lt;"" FieldValue=""2"" FieldTag="""" OrAnd="""" />    </Field>    <Field FieldName=""Entries OA_ItemsID"">      <CriteriaPart Criteria=""="" FieldValue="""" FieldTag="""" OrAnd="""" />    </Field>  </Fields></MainInfo>", "");
@@ -611,7 +611,7 @@ namespace JaldaDor
             }
             catch (Exception err)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
@@ -658,7 +658,7 @@ namespace JaldaDor
         /// </summary>
         private void FormItemsTurnover_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.AsSeparateNonModalWindowFromMDIForm)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, this.MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, this.MyORIS_Interface);
@@ -879,7 +879,7 @@ namespace JaldaDor
 
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.AsSeparateNonModalWindowFromMDIForm)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Only the separate window saves the changed period and currency settings.
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, this.oucdpcc1.GetXML_FromDPCCstruct(), this.MyORIS_Interface);
@@ -981,7 +981,7 @@ namespace JaldaDor
         {
             // In the separate window, Escape and Enter are not handled. KeyPreview lets the form
             // see them before the grid does.
-            if (this.OAFormShowMode == OAFormShowModeENUM.AsSeparateNonModalWindowFromMDIForm)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1112,7 +1112,7 @@ namespace JaldaDor
                 return;
             SelectedID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyItemsTurnover.IDFieldName].ToString());
 
-            FormBinaryDocuments Form_BinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.AsSeparateModalWindowFromMDIForm, this.ActiveDatabase, MyORIS_Interface, 0, SelectedID, 0, true);
+            FormBinaryDocuments Form_BinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, MyORIS_Interface, 0, SelectedID, 0, true);
             Form_BinaryDocuments.ShowDialog();
             
         }
@@ -1189,7 +1189,7 @@ namespace JaldaDor
             {
                     // The chooser opens with the current ID preselected. Only the first returned
                     // ID is used.
-                    FormDebitorCreditors FormDebitorCreditors = new FormDebitorCreditors(OAFormShowModeENUM.AsChooserFromMDIForm, ActiveDatabase, this.MyORIS_Interface, OA_DebitorCreditorID.ToString());
+                    FormDebitorCreditors FormDebitorCreditors = new FormDebitorCreditors(OAFormShowModeENUM.ShowDialog, ActiveDatabase, this.MyORIS_Interface, OA_DebitorCreditorID.ToString());
                     if (FormDebitorCreditors.ShowDialog() == DialogResult.OK)
                     {
                         string[] SelectedIDs = FormDebitorCreditors.SelectedIDs.Split(',');

@@ -218,7 +218,7 @@ namespace JaldaDor
             }
             catch (Exception y)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", y.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", y.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
         /// <summary>
@@ -263,7 +263,7 @@ namespace JaldaDor
             }
             catch (Exception y)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", y.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", y.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
         #endregion
@@ -281,7 +281,7 @@ namespace JaldaDor
             // to refresh.
             radioButtonCompressed.Checked = MyORIS_Tools.GetBooleanValue(MyVELVETRO_Tools.GetSetting("ReprtType", this.Name + "/" + DBName, "true", MyORIS_Interface));
 
-            if (OAFormShowMode == OAFormShowModeENUM.MDIChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -391,14 +391,14 @@ namespace JaldaDor
             dataTreeGridView1.EnableExpandAll = true;
             dataTreeGridView1.EnableCollapsAll = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.MDIChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
 
                 // In MDI mode the filter XML and sort come from stored settings, and the filter is
                 // converted to a WHERE clause.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface);
-                if (OAFormShowMode == OAFormShowModeENUM.MDIChild)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -494,7 +494,7 @@ namespace JaldaDor
 
             ReorganizeColumns(true);
 
-            if (OAFormShowMode == OAFormShowModeENUM.MDIChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // set the default cursor back 
                 Cursor.Current = Cursors.Default;
@@ -924,7 +924,7 @@ namespace JaldaDor
         /// </summary>
         void FormItemsTurnoverByPeriods_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.MDIChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -1114,7 +1114,7 @@ namespace JaldaDor
 
         private void Turnover_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.MDIChild) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
@@ -1333,7 +1333,7 @@ namespace JaldaDor
         /// </summary>
         private void FormItemsTurnoverByPeriods_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.MDIChild) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
@@ -1447,7 +1447,7 @@ namespace JaldaDor
             RecordID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyItemsTurnoverByPeriods.IDFieldName].ToString());
 
 
-            FormBinaryDocuments F = new FormBinaryDocuments(OAFormShowModeENUM.Selection
+            FormBinaryDocuments F = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog
                 , ActiveDatabase, MyORIS_Interface, 0, 0, RecordID);
             F.ShowDialog();
         }
@@ -1540,7 +1540,7 @@ namespace JaldaDor
             {
                 // The dialog opens with the current ID preselected; only the first returned ID is
                 // used.
-                FormDebitorCreditors MyForm = new FormDebitorCreditors(OAFormShowModeENUM.SelectionNoGlobalFilter, ActiveDatabase, MyORIS_Interface, OA_DebitorCreditorID.ToString(), "");
+                FormDebitorCreditors MyForm = new FormDebitorCreditors(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, OA_DebitorCreditorID.ToString(), "");
                 if (MyForm.ShowDialog() == DialogResult.OK)
                 {
                     string[] SelectedIDString = MyForm.SelectedIDs.Split(new char[] { ',' });

@@ -151,7 +151,7 @@ namespace JaldaDor
             }
             catch (Exception Exception_Err)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Exception_Err.ToString(), "", ErrorTypeENUM.ShowDialog, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Exception_Err.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -197,7 +197,7 @@ namespace JaldaDor
             dateTimePickerTransmetted.Format = DateTimePickerFormat.Custom;
             dateTimePickerTransmetted.CustomFormat = DateFormat;
 
-            if (UpdateAction == ActionTypeENUM.AddNew)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 this.Text = "New commodity";
 
@@ -220,7 +220,7 @@ namespace JaldaDor
             {
                 switch (UpdateAction)
                 {
-                    case ActionTypeENUM.AddNew:
+                    case ActionTypeENUM.ActionType_Insert:
                         // AddNew with a positive ID duplicates that item; with 0 or less a blank
                         // item is created.
                         if (ID > 0)
@@ -252,7 +252,7 @@ namespace JaldaDor
                         }
 
                         break;
-                    case ActionTypeENUM.Update:
+                    case ActionTypeENUM.ActionType_Update:
                         if (!MyItem.Get(ID, ActiveDatabase, true))
                         {
                             return false;
@@ -305,7 +305,7 @@ namespace JaldaDor
             }
 
             // Repeated because with an external item the mode is known only after the block above.
-            if (UpdateAction == ActionTypeENUM.AddNew)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 this.Text = "New commodity";
             }
@@ -467,7 +467,7 @@ namespace JaldaDor
             }
 
             // If the item has been changed
-            if (MyItem.UpdateAction != ActionTypeENUM.Update || (MyItem.UpdateAction == ActionTypeENUM.Update && _dirtyTracker.IsDirty))
+            if (MyItem.UpdateAction != ActionTypeENUM.ActionType_Update || (MyItem.UpdateAction == ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
             {
                 if (!MyItem.Update())
                 {
@@ -671,7 +671,7 @@ namespace JaldaDor
         {
             string SQLExeption = "";
 
-            MyFormStockUnits = new FormStockUnits(OAFormShowModeENUM.ShowModeModal, ActiveDatabase, MyORIS_Interface,
+            MyFormStockUnits = new FormStockUnits(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
                                   dataTreeGridViewItemStockUnits.SourceDataTable.Rows[OtherStockUnitRow]["RelatedOA_StockUnitsID"].ToString(), SQLExeption);
 
             // We declare how the form was called
@@ -813,7 +813,7 @@ namespace JaldaDor
 
                         string ExistingLocationWhereStr=GetExistingLocationWhereStr();
 
-                        FormCostCentreLocations MyFormCostCentreLocations = new FormCostCentreLocations(OAFormShowModeENUM.ShowModeModal, ActiveDatabase, MyORIS_Interface,
+                        FormCostCentreLocations MyFormCostCentreLocations = new FormCostCentreLocations(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
                                         dataTreeGridViewLocations.SourceDataTable.Rows[e.GridRowIndex]["OA_CostCentreLocationsID"].ToString(), ExistingLocationWhereStr);
 
                         if (MyFormCostCentreLocations.ShowDialog() == DialogResult.OK)
@@ -929,7 +929,7 @@ namespace JaldaDor
                     case
                           "Cost centre":
                         CostCentreID = MyORIS_Tools.GetIntValue(MyItem.DataTableResponsiblePersonView.Rows[e.RowIndex]["OA_CostCentreID"].ToString());
-                        FormCostCentre MyFormCostCentre = new FormCostCentre(OAFormShowModeENUM.ShowModeModal, ActiveDatabase, MyORIS_Interface, CostCentreID.ToString(), "", "", true, true);
+                        FormCostCentre MyFormCostCentre = new FormCostCentre(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, CostCentreID.ToString(), "", "", true, true);
                         if (MyFormCostCentre.ShowDialog() == DialogResult.OK)
                         {
                             string[] ArrayID = MyFormCostCentre.SelectedIDs.Split(',');
@@ -952,7 +952,7 @@ namespace JaldaDor
                         break;
                     case "Responsible person":
                         DebitorCreditorID = MyORIS_Tools.GetIntValue(MyItem.DataTableResponsiblePersonView.Rows[e.RowIndex]["OA_DebitorCreditorID"].ToString());
-                        FormPerson MyFormPerson = new FormPerson(OAFormShowModeENUM.ShowModeModal, ActiveDatabase, MyORIS_Interface, DebitorCreditorID.ToString(), "", "", true);
+                        FormPerson MyFormPerson = new FormPerson(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, DebitorCreditorID.ToString(), "", "", true);
                         if (MyFormPerson.ShowDialog() == DialogResult.OK)
                         {
                             string[] ArrayID = MyFormPerson.SelectedIDs.Split(',');
@@ -1295,7 +1295,7 @@ namespace JaldaDor
 
                     // The XML gives the accounts form the same filter twice: once as a ready SQL
                     // condition and once as per-field criteria.
-                    FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowModeModal, ActiveDatabase, MyORIS_Interface, "",
+                    FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "",
                                 "<MainInfo SQL_WHERESring=\"[OA_ItemsID] is null AND [OA_DebitorCreditorID] is null AND ([Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonRegisterParentAccount.textBox1.Text) + "%' ESCAPE '╚' OR [Name] LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonRegisterParentAccount.textBox1.Text) + "%' ESCAPE '╚') \" SQL_WHEREManual=\"False\">"
                               + "  <Fields>"
                               + "    <Field FieldName=\"Account\">"
@@ -1379,7 +1379,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormStockUnits MyFormStockUnits = new FormStockUnits(OAFormShowModeENUM.ShowModeModal, ActiveDatabase, MyORIS_Interface, MyItem.OA_StockUnitsID.ToString(), "");
+                    FormStockUnits MyFormStockUnits = new FormStockUnits(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyItem.OA_StockUnitsID.ToString(), "");
                     if (MyFormStockUnits.ShowDialog() == DialogResult.OK)
                     {
                         string[] ArrayID = MyFormStockUnits.SelectedIDs.Split(',');
@@ -1453,7 +1453,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormItemGroup MyFormItemGroup = new FormItemGroup(OAFormShowModeENUM.ShowModeModal, ActiveDatabase, MyORIS_Interface, MyItem.OA_ItemGroupID.ToString(), "");
+                    FormItemGroup MyFormItemGroup = new FormItemGroup(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyItem.OA_ItemGroupID.ToString(), "");
                     if (MyFormItemGroup.ShowDialog() == DialogResult.OK)
                     {
                         string[] ArrayID = MyFormItemGroup.SelectedIDs.Split(',');
@@ -1609,7 +1609,7 @@ namespace JaldaDor
 
 
 
-                    FormCurrencies MyFormCurrencies = new FormCurrencies(OAFormShowModeENUM.ShowModeModal, ActiveDatabase, MyORIS_Interface, SelectedCurrencies, CurrencyID.ToString(),"");
+                    FormCurrencies MyFormCurrencies = new FormCurrencies(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, SelectedCurrencies, CurrencyID.ToString(),"");
                     if (MyFormCurrencies.ShowDialog() == DialogResult.OK)
                     {
                         string[] ArrayID = MyFormCurrencies.SelectedIDs.Split(',');
@@ -1651,7 +1651,7 @@ namespace JaldaDor
                 if (e.ButtonClicked)
                 {
                     // The picker opens on the current sale unit.
-                    FormStockUnits MyFormStockUnits = new FormStockUnits(OAFormShowModeENUM.ShowModeModal, ActiveDatabase, MyORIS_Interface, MyItem.OA_StockUnitsID_SaleUnit.ToString(), "");
+                    FormStockUnits MyFormStockUnits = new FormStockUnits(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyItem.OA_StockUnitsID_SaleUnit.ToString(), "");
                     if (MyFormStockUnits.ShowDialog() == DialogResult.OK)
                     {
                         string[] ArrayID = MyFormStockUnits.SelectedIDs.Split(',');
@@ -1723,7 +1723,7 @@ namespace JaldaDor
 
                     // ManufacturersID is kept in step with the selection so the picker reopens on
                     // the current manufacturer.
-                    FormManufacturers MyFormManufacturers = new FormManufacturers(OAFormShowModeENUM.ShowModeModal, ActiveDatabase, MyORIS_Interface, ManufacturersID.ToString(),"");
+                    FormManufacturers MyFormManufacturers = new FormManufacturers(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ManufacturersID.ToString(),"");
                     if (MyFormManufacturers.ShowDialog() == DialogResult.OK)
                     {
                         string[] ArrayID = MyFormManufacturers.SelectedIDs.Split(',');
@@ -1793,7 +1793,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormComments MyFormComments = new FormComments(OAFormShowModeENUM.ShowModeModal, ActiveDatabase, MyORIS_Interface, "", "");
+                    FormComments MyFormComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "", "");
                     if (MyFormComments.ShowDialog() == DialogResult.OK)
                     {
                         string[] ArrayID = MyFormComments.SelectedIDs.Split(',');
@@ -2036,7 +2036,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormStockUnits MyFormStockUnits = new FormStockUnits(OAFormShowModeENUM.ShowModeModal, ActiveDatabase, MyORIS_Interface, MyItem.OA_StockUnitsID_ExciseUnit.ToString(), "");
+                    FormStockUnits MyFormStockUnits = new FormStockUnits(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyItem.OA_StockUnitsID_ExciseUnit.ToString(), "");
                     if (MyFormStockUnits.ShowDialog() == DialogResult.OK)
                     {
                         string[] ArrayID = MyFormStockUnits.SelectedIDs.Split(',');
@@ -2110,7 +2110,7 @@ namespace JaldaDor
                 if (e.ButtonClicked)
                 {
 
-                    FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowModeModal, ActiveDatabase, MyORIS_Interface, "",
+                    FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "",
                                 "<MainInfo SQL_WHERESring=\"[OA_ItemsID] is null AND [OA_DebitorCreditorID] is null AND ([Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonExpenseAccount.textBox1.Text) + "%' ESCAPE '╚' OR [Name] LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonExpenseAccount.textBox1.Text) + "%' ESCAPE '╚') \" SQL_WHEREManual=\"False\">"
                               + "  <Fields>"
                               + "    <Field FieldName=\"Account\">"
@@ -2192,7 +2192,7 @@ namespace JaldaDor
                 if (e.ButtonClicked)
                 {
 
-                    FormPerson MyFormPerson = new FormPerson(OAFormShowModeENUM.ShowModeModal, ActiveDatabase, MyORIS_Interface, DebitorCreditorID.ToString(),"");
+                    FormPerson MyFormPerson = new FormPerson(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, DebitorCreditorID.ToString(),"");
                     if (MyFormPerson.ShowDialog() == DialogResult.OK)
                     {
                         string[] ArrayID = MyFormPerson.SelectedIDs.Split(',');
@@ -2269,7 +2269,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormCostUnit MyFormCostUnit = new FormCostUnit(OAFormShowModeENUM.ShowModeModal, ActiveDatabase, MyORIS_Interface, MyItem.OA_CostUnitID.ToString(), "");
+                    FormCostUnit MyFormCostUnit = new FormCostUnit(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyItem.OA_CostUnitID.ToString(), "");
                     if (MyFormCostUnit.ShowDialog() == DialogResult.OK)
                     {
                         string[] ArrayID = MyFormCostUnit.SelectedIDs.Split(',');

@@ -114,7 +114,7 @@ namespace JaldaDor
             }
             catch (System.Exception ex)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
             
         }
@@ -157,7 +157,7 @@ namespace JaldaDor
             }
             catch (System.Exception ex)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
 
             // A non-blank account preloads the box and the grid. An unknown number (ID 0) clears
@@ -192,7 +192,7 @@ namespace JaldaDor
         private void Init()
         {
             BoldFont = new Font(dataTreeGridView1.Font, FontStyle.Bold);
-            if (OAFormShowMode == OAFormShowModeENUM.Work)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -315,11 +315,11 @@ namespace JaldaDor
 
             // Work mode reads the saved filter and sort for this form and database. Selection use
             // reads only a sort, kept under its own key that FormClosed writes back.
-            if (OAFormShowMode == OAFormShowModeENUM.Work)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.Work)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -358,7 +358,7 @@ namespace JaldaDor
 
             TranslateStartAndFinalRecord();
 
-            if (OAFormShowMode == OAFormShowModeENUM.Work)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -502,7 +502,7 @@ namespace JaldaDor
         /// </summary>
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.Work)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, this.oucdpcc1.GetXML_FromDPCCstruct(), this.MyORIS_Interface);
             }
@@ -533,7 +533,7 @@ namespace JaldaDor
         {
             Cursor.Current = Cursors.WaitCursor;
             FilterXML = e.FilterXML;
-            if (OAFormShowMode == OAFormShowModeENUM.Work)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
             }
@@ -673,7 +673,7 @@ namespace JaldaDor
         /// </summary>
         private void FormJournalOrder_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.Work) { return; }
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { return; }
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
                 Close();
@@ -1149,7 +1149,7 @@ namespace JaldaDor
 
                 // Opens the account list in selection mode, pre-filtered to numbers starting with
                 // the typed text; the filter is empty when the box is empty.
-                FormAccounts FormAccounts1 = new FormAccounts(OAFormShowModeENUM.Selection, ActiveDatabase,MyORIS_Interface,
+                FormAccounts FormAccounts1 = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase,MyORIS_Interface,
                     MyAccount.ID.ToString(),
                     TextBoxValue == "" ? "" : "<?xml version=\"1.0\"?><MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] Like N'" + MyORIS_Tools.CorrectForTSQLLike(TextBoxValue) + "%' ESCAPE '╚'\" SQL_WHEREManual=\"False\"><Fields><Field FieldName=\"Account\"><CriteriaPart Criteria=\"Start with\" FieldValue=\"" + TextBoxValue + "\" FieldTag=\"\" OrAnd=\"\" /></Field></Fields></MainInfo>"
                     ,"", true, true);
@@ -1253,7 +1253,7 @@ namespace JaldaDor
         /// </summary>
         private void FormJournalOrder_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.Work)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, this.MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, this.MyORIS_Interface);
@@ -1340,7 +1340,7 @@ namespace JaldaDor
             }
             catch (System.Exception ex)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 

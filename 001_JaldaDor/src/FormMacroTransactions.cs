@@ -110,7 +110,7 @@ namespace JaldaDor
             }
             catch (Exception errmessage)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", errmessage.ToString(), "", ErrorTypeENUM.Error , this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", errmessage.ToString(), "", ErrorTypeENUM.ErrorType_Error , this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -158,7 +158,7 @@ namespace JaldaDor
             }
             catch (Exception errmessage)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", errmessage.ToString(), "", ErrorTypeENUM.Error , this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", errmessage.ToString(), "", ErrorTypeENUM.ErrorType_Error , this.Name, this.Name, "", "", 0);
             }
         }
         private void Init()
@@ -269,11 +269,11 @@ namespace JaldaDor
 
             // MDI mode restores the filter and sort saved on closing under Name/DBName. These keys
             // must match FormClosing.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.AsMDIChildMenu)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.AsMDIChildMenu)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -401,7 +401,7 @@ namespace JaldaDor
         private void FormMacroTransactions_FormClosing(object sender, FormClosingEventArgs e)
         {
             //------- Save State to Database
-            if (OAFormShowMode==OA_InterfaceOptions.OAFormShowModeENUM.AsMDIChildMenu)
+            if (OAFormShowMode==OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -423,7 +423,7 @@ namespace JaldaDor
         /// </summary>
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.AsMDIChildMenu)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
             }
@@ -1265,7 +1265,7 @@ namespace JaldaDor
 
                 RelatedToID = int.Parse(dataTreeGridView2.SourceDataTable.Rows[dataTreeGridView2.CurrentRowIndex][MyTransaction.IDFieldName].ToString());
 
-                FormBinaryDocuments FormBinaryFiles = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.AsModalDialog, this.ActiveDatabase, this.MyORIS_Interface, RelatedToID, 0, 0, false, 0,0,0,0);
+                FormBinaryDocuments FormBinaryFiles = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyORIS_Interface, RelatedToID, 0, 0, false, 0,0,0,0);
                 FormBinaryFiles.ShowDialog();
 
                 MyTransaction.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView2.SourceDataTable, MyTransaction.ViewName, MyTransaction.IDFieldName, RelatedToID);

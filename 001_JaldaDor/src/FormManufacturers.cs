@@ -121,7 +121,7 @@ namespace JaldaDor
             {
                 // Init errors are logged instead of thrown so the form still opens;
                 // FormManufacturers_Load shows them.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Business_Logic,
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error,
                                          this.Name, this.Name, "", "", 0);
             }
         }
@@ -185,7 +185,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Business_Logic,
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error,
                                         this.Name, this.Name, "", "", 0);
             }
         }
@@ -201,7 +201,7 @@ namespace JaldaDor
 			// Embedded mode sets only Cursor.Current. A standalone window sets
 			// Application.UseWaitCursor and pumps messages so the wait cursor shows before the
 			// data load; the same branch is undone at the end of Init.
-			if (OAFormShowMode == OAFormShowModeENUM.Embedded)
+			if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 // Drops the designer minimum of 500 x 452 so the form can shrink to its host.
@@ -268,7 +268,7 @@ namespace JaldaDor
             dataTreeGridView1.EnableFormOptions = true;
             dataTreeGridView1.EnableDrillDown = true;
 
-			if (OAFormShowMode == OAFormShowModeENUM.Embedded)
+			if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new Size(0, 0);
 
@@ -281,7 +281,7 @@ namespace JaldaDor
                                                         "",
                                                         MyDORVOTRO_Interface,
                                                         true);
-                if (OAFormShowMode == OAFormShowModeENUM.Embedded)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -342,7 +342,7 @@ namespace JaldaDor
             // Assigns LocRM, which the delete handler reads for its error message.
             TranslateMDIForm();
 
-			if (OAFormShowMode == OAFormShowModeENUM.Embedded)
+			if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -425,7 +425,7 @@ namespace JaldaDor
         {
             // Embedded mode stores both filter and sort. Selection mode stores only the sort, so a
             // filter handed in by a caller never replaces the stored one.
-            if (OAFormShowMode == OAFormShowModeENUM.Embedded)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -728,7 +728,7 @@ namespace JaldaDor
         private void FormManufacturers_KeyDown(object sender, KeyEventArgs e)
         {
 			// Embedded forms leave Escape and Return to the host.
-			if (OAFormShowMode == OAFormShowModeENUM.Embedded)
+			if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1033,7 +1033,7 @@ namespace JaldaDor
                                             "",
                                             "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName,
                                             "",
-                                            ErrorTypeENUM.Business_Logic,
+                                            ErrorTypeENUM.ErrorType_Error,
                                             System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                                             this.GetType().Name,
                                             "CheckImportDataTableColumns",
@@ -1056,7 +1056,7 @@ namespace JaldaDor
                                         "",
                                         "[" + ImportObject.IDFieldName + "] " + "<T>Field value required!</T> " + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]",
                                         "",
-                                        ErrorTypeENUM.Business_Logic,
+                                        ErrorTypeENUM.ErrorType_Error,
                                         System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                                         this.GetType().Name,
                                         "CheckImportDataSetColumns",

@@ -92,7 +92,7 @@ namespace JaldaDor
             {
                 // Logged instead of rethrown so the form still opens; the Load handler shows any
                 // errors collected in ActiveDatabase.
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
                 return;
             }
         }
@@ -102,20 +102,20 @@ namespace JaldaDor
             TransactionDateFormat = MyVELVETRO_Tools.GetSetting("CurrentSettings", "DateFormat", "dd.MM.yyyy", MyDORVOTRO_Interface);
             dateTimePickerDate.Format = DateTimePickerFormat.Custom;
             dateTimePickerDate.CustomFormat = TransactionDateFormat;
-            if (UpdateAction == (int)ActionTypeENUM.AddNew)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert)
             {
                 this.Text = "New manufacturing execution order";
             }
             LocRM = MyVELVETRO_Tools.TranslateForm(Assembly.GetExecutingAssembly().FullName, this, MyDORVOTRO_Interface, toolTip1);
             switch (UpdateAction)
             {
-                case (int)ActionTypeENUM.AddNew:
+                case (int)ActionTypeENUM.ActionType_Insert:
                     {
                         if (MyExecutionOrder.AddNew(ActiveDatabase) == false)
                             return false;
                         break;
                     }
-                case (int)ActionTypeENUM.Modify:
+                case (int)ActionTypeENUM.ActionType_Update:
                     {
                         if (MyExecutionOrder.Get(ID, ActiveDatabase) == false)
                             return false;
@@ -171,7 +171,7 @@ namespace JaldaDor
                 MyExecutionOrder.RedistributeTotalCost = checkBoxRedistributeTotalCost.Checked;
                 // A new order is always saved; an existing one is written only when the dirty
                 // tracker saw a change, and in both cases the dialog then closes with OK.
-                if ((MyExecutionOrder.UpdateAction != ActionTypeENUM.Modify) || (MyExecutionOrder.UpdateAction == ActionTypeENUM.Modify && _dirtyTracker.IsDirty))
+                if ((MyExecutionOrder.UpdateAction != ActionTypeENUM.ActionType_Update) || (MyExecutionOrder.UpdateAction == ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
                 {
                     if (MyExecutionOrder.Update(false) == false)
                     {
@@ -257,7 +257,7 @@ namespace JaldaDor
                 string[] SplitedIDs;
                 // The picker opens with the same filter as the XML criteria: accounts starting
                 // with the typed text and linked to neither an item nor a debtor/creditor.
-                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowModal, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(sValue) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"Account\">      <CriteriaPart Criteria=\"Start with\" FieldValue=\"" + sValue + "\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
+                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(sValue) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"Account\">      <CriteriaPart Criteria=\"Start with\" FieldValue=\"" + sValue + "\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
                 if (MyFormAccounts.ShowDialog() == DialogResult.OK)
                 {
                     SplitedIDs = MyFormAccounts.SelectedIDs.Split(',');
@@ -312,7 +312,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked == true)
             {
-                FormComments MyFormComments = new FormComments(OAFormShowModeENUM.ShowModal, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
+                FormComments MyFormComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
                 if (MyFormComments.ShowDialog() == DialogResult.OK)
                 {
                     string[] SplitedIDs;

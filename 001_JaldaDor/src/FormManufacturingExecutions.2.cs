@@ -303,7 +303,7 @@ namespace JaldaDor
             // refreshed grid.
             string tCode =  MyExecution.ManufacturingExecutionBOMView.Rows[MyExecution.ManufacturingExecutionBOMView.Rows.Count - 1]["SequenceNumber"].ToString();
             
-            MyExecution.UpdateAction = ActionTypeENUM.Update;
+            MyExecution.UpdateAction = ActionTypeENUM.ActionType_Update;
             // Update(true) is used here to save the added row, while the edit paths below mostly
             // use Update(false).
             if (!MyExecution.Update(true))
@@ -521,7 +521,7 @@ namespace JaldaDor
                     if (tCurrentItemID!="")
                     {
                         MyExecution.ManufacturingExecutionBOMView.Rows[tGetMyExecutionBOMRowIndex]["OA_ItemsID"] = tCurrentItemID;
-                        MyExecution.UpdateAction = ActionTypeENUM.Update;
+                        MyExecution.UpdateAction = ActionTypeENUM.ActionType_Update;
                         if (!MyExecution.Update(false))                        
                             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
                         SynchronizeBOMRecord(tSelectedRootRowIndex);
@@ -531,7 +531,7 @@ namespace JaldaDor
 
                 case "Used quantity":
                     MyExecution.ManufacturingExecutionBOMView.Rows[tGetMyExecutionBOMRowIndex]["Used quantity"] = MyORIS_Tools.GetDoubleValue(e.NewValue, 8);
-                    MyExecution.UpdateAction = ActionTypeENUM.Update;
+                    MyExecution.UpdateAction = ActionTypeENUM.ActionType_Update;
                     if (!MyExecution.Update(false))
                         MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
                     SynchronizeBOMRecord(tSelectedRootRowIndex);
@@ -540,7 +540,7 @@ namespace JaldaDor
 
                 case "Quantity for one product":
                     MyExecution.ManufacturingExecutionBOMView.Rows[tGetMyExecutionBOMRowIndex]["Quantity for one product"] = MyORIS_Tools.GetDoubleValue(e.NewValue, 8);
-                    MyExecution.UpdateAction = ActionTypeENUM.Update;
+                    MyExecution.UpdateAction = ActionTypeENUM.ActionType_Update;
                     if (!MyExecution.Update(false))
                         MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
                     SynchronizeBOMRecord(tSelectedRootRowIndex);
@@ -554,7 +554,7 @@ namespace JaldaDor
                     int[] tRowIndexes=dataTreeGridView2.GetSelectedRowIndexes();
                     for (int i = 0; i < tRowIndexes.Length; i++)
                         MyExecution.ManufacturingExecutionBOMView.Rows[tRowIndexes[i]]["Comment"] = e.NewValue;
-                    MyExecution.UpdateAction = ActionTypeENUM.Update;
+                    MyExecution.UpdateAction = ActionTypeENUM.ActionType_Update;
                     if (!MyExecution.Update(false))
                         MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
                     SynchronizeBOMRecord(tSelectedRootRowIndex);
@@ -565,7 +565,7 @@ namespace JaldaDor
                     if (e.TagValue != "")
                     {
                         MyExecution.ManufacturingExecutionBOMView.Rows[tGetMyExecutionBOMRowIndex]["OA_StockUnitsID"] = MyORIS_Tools.GetIntValue(e.TagValue);
-                        MyExecution.UpdateAction = ActionTypeENUM.Update;
+                        MyExecution.UpdateAction = ActionTypeENUM.ActionType_Update;
                         if (!MyExecution.Update(false))
                             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
                         SynchronizeBOMRecord(tSelectedRootRowIndex);
@@ -584,7 +584,7 @@ namespace JaldaDor
                         int[] tChoosedRowIndexes = dataTreeGridView2.GetSelectedRowIndexes();
                         for (int i = 0; i < tChoosedRowIndexes.Length; i++)
                             MyExecution.ManufacturingExecutionBOMView.Rows[tChoosedRowIndexes[i]]["OA_CostCentreID"] = tOA_CostCentreID;
-                        MyExecution.UpdateAction = ActionTypeENUM.Update;
+                        MyExecution.UpdateAction = ActionTypeENUM.ActionType_Update;
                         if (!MyExecution.Update(true))
                             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
                         // Multi-row changes sync the grid from the BOM table by entry ID and
@@ -618,7 +618,7 @@ namespace JaldaDor
                         int[] tChoosedRowIndexes = dataTreeGridView2.GetSelectedRowIndexes();
                         for (int i = 0; i < tChoosedRowIndexes.Length; i++)
                             MyExecution.ManufacturingExecutionBOMView.Rows[tChoosedRowIndexes[i]]["MaterialOA_AccountsID"] = tMaterialOA_AccountCodeID;
-                        MyExecution.UpdateAction = ActionTypeENUM.Update;
+                        MyExecution.UpdateAction = ActionTypeENUM.ActionType_Update;
                         if (!MyExecution.Update(true))
                             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
                         MyExecution.SynchronizeTwoDataTable(MyExecution.ManufacturingExecutionBOMView, dataTreeGridView2.SourceDataTable, "OA_ManagerialEntriesID");
@@ -638,7 +638,7 @@ namespace JaldaDor
                         MyExecution.ManufacturingExecutionBOMView.Rows[tGetMyExecutionBOMRowIndex]["Scrap unit prime cost"] = MyORIS_Tools.GetDoubleValue(e.NewValue, 8);
                     else
                         MyExecution.ManufacturingExecutionBOMView.Rows[tGetMyExecutionBOMRowIndex]["Scrap prime cost"] = MyORIS_Tools.GetDoubleValue(e.NewValue, 8);
-                    MyExecution.UpdateAction = ActionTypeENUM.Update;
+                    MyExecution.UpdateAction = ActionTypeENUM.ActionType_Update;
                     if (!MyExecution.Update(true))
                     {
                         MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);

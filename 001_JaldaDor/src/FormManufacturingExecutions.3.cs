@@ -76,7 +76,7 @@ namespace JaldaDor
                         MyID = e.TagValue;
                     }
                     FormItems MyForm;
-                    MyForm = new FormItems(OAFormShowModeENUM.smShowChoose, ActiveDatabase, MyORIS_Interface, MyID.ToString());
+                    MyForm = new FormItems(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyID.ToString());
                     MyForm.Owner = this;
                     if (MyForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
@@ -138,7 +138,7 @@ namespace JaldaDor
                     // OA_ItemStockUnits are offered.
                     MyFilter = "(OA_StockUnitsID IN (SELECT OA_StockUnitsID FROM OA_Items WHERE OA_ItemsID=" + MyID + " UNION SELECT RelatedOA_StockUnitsID FROM OA_ItemStockUnits WHERE OA_ItemsID=" + MyID + "))";
 
-                    FormStockUnits MyStockUnits = new FormStockUnits(OAFormShowModeENUM.smShowChoose,
+                    FormStockUnits MyStockUnits = new FormStockUnits(OAFormShowModeENUM.ShowDialog,
                         ActiveDatabase, MyORIS_Interface,
                         dataTreeGridView2.SourceDataTable.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(),
                         MyFilter,
@@ -156,7 +156,7 @@ namespace JaldaDor
                     break;
                 case ("Comment"):
                     FormComments MyFormComments;
-                    MyFormComments = new FormComments(OAFormShowModeENUM.smShowAsNormal, ActiveDatabase, MyORIS_Interface);
+                    MyFormComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface);
                     MyFormComments.Owner = this;
                     if (MyFormComments.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
@@ -170,7 +170,7 @@ namespace JaldaDor
                     break;
                 case ("Cost centre name"):
                     string MyIDs = dataTreeGridView2.SourceDataTable.Rows[e.RowIndex]["OA_CostCentreID"].ToString();
-                    FormCostCentre MyCostCentreForm = new FormCostCentre(OAFormShowModeENUM.smShowAsNormal, ActiveDatabase, MyORIS_Interface, MyIDs);
+                    FormCostCentre MyCostCentreForm = new FormCostCentre(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyIDs);
                     MyCostCentreForm.Owner = this;
                     if (MyCostCentreForm.ShowDialog() == DialogResult.OK)
                     {
@@ -188,7 +188,7 @@ namespace JaldaDor
                     string MyCostDriversIDCostDriver = dataTreeGridView2.SourceDataTable.Rows[e.RowIndex]["OA_CostDriverID"].ToString();
                     // Cost drivers are limited to those of the line's item. An empty item ID
                     // becomes OA_ItemsID=0.
-                    FormCostDriver MyFormCostDriver = new FormCostDriver(OAFormShowModeENUM.smShowAsNormal, ActiveDatabase, MyORIS_Interface, MyCostDriversIDCostDriver, "OA_ItemsID=" + MyORIS_Tools.GetIntValue(MyItemIDCostDriver));
+                    FormCostDriver MyFormCostDriver = new FormCostDriver(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyCostDriversIDCostDriver, "OA_ItemsID=" + MyORIS_Tools.GetIntValue(MyItemIDCostDriver));
                     MyFormCostDriver.Owner = this;
                     if (MyFormCostDriver.ShowDialog() == DialogResult.OK)
                     {
@@ -220,7 +220,7 @@ namespace JaldaDor
                     int MyAccountsID = MyORIS_Tools.GetIntValue(dataTreeGridView2.SourceDataTable.Rows[e.RowIndex]["MaterialOA_AccountsID"].ToString());
                     // The filter offers only accounts that are tied neither to an item nor to a
                     // debitor/creditor.
-                    FormAccounts MyFormSelectFromChartOfAccounts = new FormAccounts(OAFormShowModeENUM.smShowAsNormal, ActiveDatabase, MyORIS_Interface,
+                    FormAccounts MyFormSelectFromChartOfAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
                     MyAccountsID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>",
                     "");
@@ -310,7 +310,7 @@ namespace JaldaDor
 
 
             // escape, enter i function tastere akcije se pojavljuju samo ukoliko je forma samostalna - nije child forma neke druge forme 
-            if (OAFormShowMode == OAFormShowModeENUM.smShowChild)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             // Pozivanje akcija za escape, enter, ctrl tastere, nezavisno da li je editabilni ili ne
@@ -510,7 +510,7 @@ namespace JaldaDor
 
             // The balances form is opened by account number, so that number is loaded first from
             // the found account ID.
-            FormAccountBalances MyFormAccountBalances = new FormAccountBalances(OAFormShowModeENUM.smShowAsNormal, ActiveDatabase, MyORIS_Interface, MyDPCCstruct, -1, MyAccount.AccountNumber, 0, false, true);
+            FormAccountBalances MyFormAccountBalances = new FormAccountBalances(OAFormShowModeENUM.Show, ActiveDatabase, MyORIS_Interface, MyDPCCstruct, -1, MyAccount.AccountNumber, 0, false, true);
 
             MyFormAccountBalances.Show();
         }
@@ -605,7 +605,7 @@ namespace JaldaDor
             {
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_TransactionsID"))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_TransactionsID", "", ErrorTypeENUM.etError, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_TransactionsID", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
             }
@@ -621,7 +621,7 @@ namespace JaldaDor
             if (ColumnNamesForImport.Length != ImportedResultsDataSet.Tables.Count)
             {
                 ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> [" + ColumnNamesForImport.Length + "].",
-                MyORIS_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.etError, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                MyORIS_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
             #endregion

@@ -21,7 +21,7 @@ namespace JaldaDor
             // one-based.
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.InformationOnly, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Information, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                 return false;
             }
 
@@ -37,7 +37,7 @@ namespace JaldaDor
                 {
                     // An unparsable date is logged but does not return at once. The ErrorsCount
                     // check at the end makes the call return false.
-                    ActiveDatabase.ErrorAdd(0, "", "Date" +  "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.InformationOnly, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(0, "", "Date" +  "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Information, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                 }
             }
 
@@ -98,7 +98,7 @@ namespace JaldaDor
                     ActiveDatabase.ErrorAdd(51195, "", 
                         "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.",
                         MyORIS_Tools.ErrorCommand,
-                        OA_BusinessObject.ErrorTypeENUM.DataError, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                        OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
 
                     // The error is copied onto the import row, and then the error table is
                     // cleared. The message therefore stays only on that row.
@@ -272,7 +272,7 @@ namespace JaldaDor
 
             // int.Parse throws if the ID cell is not numeric.
             id = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyExecution.IDFieldName].ToString());
-            FormBinaryDocuments formBinary = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.MDI, ActiveDatabase,
+            FormBinaryDocuments formBinary = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase,
                 MyORIS_Interface, id, 0);
 
             formBinary.ShowDialog();
@@ -420,7 +420,7 @@ namespace JaldaDor
             filter = "<MainInfo SQL_WHERESring=\"[ViewOA_Items].[OA_ItemsID] IN (" + filter + ")\" SQL_WHEREManual=\"False\" AdditionalFilter=\"\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Matches any comma separated character value in a list\" FieldValue=\"" + filter + "\" FieldTag=\"" + filter + "\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>";
 
 
-            FormItemsBalances formShowBalances = new FormItemsBalances(OA_InterfaceOptions.OAFormShowModeENUM.Modal, ActiveDatabase, MyORIS_Interface,
+            FormItemsBalances formShowBalances = new FormItemsBalances(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
                 MyDPCCstruct, "", filter, "",true,false,false);
 
             formShowBalances.ShowDialog();

@@ -162,7 +162,7 @@ namespace JaldaDor
                         ID = e.TagValue;
                     else
                         ID = dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_ItemsID"].ToString();
-                    FormItems MyFormItems = new FormItems(OAFormShowModeENUM.SelectMode, ActiveDatabase, MyDORVOTRO_Interface, ID, "", "", true);
+                    FormItems MyFormItems = new FormItems(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ID, "", "", true);
                     MyFormItems.Owner = this;
                     if (MyFormItems.ShowDialog() != DialogResult.OK)
                         break;
@@ -261,7 +261,7 @@ namespace JaldaDor
                         return;
                     ItemID = dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_ItemsID"].ToString();
                     WhereUnit = "(OA_StockUnitsID IN (SELECT OA_StockUnitsID FROM OA_Items WHERE OA_ItemsID=" + ItemID + " UNION SELECT RelatedOA_StockUnitsID FROM OA_ItemStockUnits WHERE OA_ItemsID=" + ItemID + "))";
-                    FormStockUnits MyFormStockUnits = new FormStockUnits(OAFormShowModeENUM.SelectMode, ActiveDatabase, MyDORVOTRO_Interface, dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(), WhereUnit, "", true);
+                    FormStockUnits MyFormStockUnits = new FormStockUnits(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(), WhereUnit, "", true);
                     MyFormStockUnits.Owner = this;
                     if (MyFormStockUnits.ShowDialog() != DialogResult.OK)
                         break;
@@ -273,7 +273,7 @@ namespace JaldaDor
                     // Several comments can be picked. Each one's text is appended to the cell,
                     // separated by a space. Nothing is saved here and Finish is not set, so the
                     // grid's own edit handles the combined text.
-                    FormComments MyFormComments = new FormComments(OAFormShowModeENUM.SelectModeMultiSelect, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
+                    FormComments MyFormComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
                     MyFormComments.Owner = this;
                     if (MyFormComments.ShowDialog() == DialogResult.OK)
                     {
@@ -286,7 +286,7 @@ namespace JaldaDor
                     break;
                 case "Cost centre name":
                     string SelectedCostCentreID = dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_CostCentreID"].ToString();
-                    FormCostCentre MyFormCostCentre = new FormCostCentre(OAFormShowModeENUM.SelectModeMultiSelect, ActiveDatabase, MyDORVOTRO_Interface, SelectedCostCentreID, "", "", true, true);
+                    FormCostCentre MyFormCostCentre = new FormCostCentre(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, SelectedCostCentreID, "", "", true, true);
                     MyFormCostCentre.Owner = this;
                     if (MyFormCostCentre.ShowDialog() != DialogResult.OK)
                         break;
@@ -297,7 +297,7 @@ namespace JaldaDor
                 case "Execution order document number":
                     string ExecutionOrderID = dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_ManufacturingExecutionOrderID"].ToString();
                     // This dialog is given no Owner, unlike the others.
-                    FormManufacturingExecutionOrder MyFormExecutionOrder = new FormManufacturingExecutionOrder(OAFormShowModeENUM.SelectModeMultiSelect, ActiveDatabase, MyDORVOTRO_Interface, ExecutionOrderID, "", "", true);
+                    FormManufacturingExecutionOrder MyFormExecutionOrder = new FormManufacturingExecutionOrder(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ExecutionOrderID, "", "", true);
                     if (MyFormExecutionOrder.ShowDialog() != DialogResult.OK)
                         break;
                     SetIDs(MyFormExecutionOrder.SelectedID, 0, false, true, false, false, false, false, false, DateTime.Now, false, "");
@@ -312,7 +312,7 @@ namespace JaldaDor
                         PlanningID = e.TagValue;
                     else
                         PlanningID = dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_ManufacturingPlanningOrderID"].ToString();
-                    FormManufacturingPlanningOrder MyFormPlanningOrder = new FormManufacturingPlanningOrder(OAFormShowModeENUM.SelectModeMultiSelect, ActiveDatabase, MyDORVOTRO_Interface, PlanningID, "", "", true);
+                    FormManufacturingPlanningOrder MyFormPlanningOrder = new FormManufacturingPlanningOrder(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, PlanningID, "", "", true);
                     MyFormPlanningOrder.Owner = this;
                     if (MyFormPlanningOrder.ShowDialog() == DialogResult.OK)
                     {

@@ -167,7 +167,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Code, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
 		}
 		
@@ -215,7 +215,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Code, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
 		}
 
@@ -224,7 +224,7 @@ namespace JaldaDor
 		{
 		// Display mode hides the choose buttons and lets the grid fill the form. Selection mode
 		// shows the tool strips and leaves room for the buttons.
-		if(OAFormShowMode == OAFormShowModeENUM.DisplayData)
+		if(OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
 		{
 			Cursor.Current = Cursors.WaitCursor;
 
@@ -283,14 +283,14 @@ namespace JaldaDor
         dataTreeGridView1.EnablePaste = true;
         dataTreeGridView1.ForceRefrerGridAfterSort = true;
 
-        if (OAFormShowMode == OAFormShowModeENUM.DisplayData)
+        if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
         {
             this.MinimumSize = new System.Drawing.Size(0, 0);
             // Settings keys are per form and database: "Name/" + DBName in display mode,
             // "Name/Selection" + DBName in selection mode. The two modes therefore keep separate
             // sorts.
             FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-            if (OAFormShowMode == OAFormShowModeENUM.DisplayData) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
             
             SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
         }
@@ -317,7 +317,7 @@ namespace JaldaDor
         dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, null, MyPlanningOrder.ViewName, this.Name, MyDORVOTRO_Interface, FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
         TranslateMDIForm();
 
-        if (OAFormShowMode == OAFormShowModeENUM.DisplayData)
+        if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
         {
             Cursor.Current = Cursors.Default;
         }
@@ -370,7 +370,7 @@ namespace JaldaDor
 
 		private void FormPlanningOrder_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
-			if(OAFormShowMode == OAFormShowModeENUM.DisplayData)
+			if(OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
 			{
 				// Only display mode persists its filter; in selection mode the filter comes from
 				// the caller on each opening.
@@ -828,7 +828,7 @@ namespace JaldaDor
                     {
                         ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName,
                             "",
-                            ErrorTypeENUM.Code,
+                            ErrorTypeENUM.ErrorType_Error,
                             System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                             this.GetType().Name,
                             "CheckImportDataTableColumns",
@@ -843,7 +843,7 @@ namespace JaldaDor
 
 		private void FormPlanningOrder_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-            if (OAFormShowMode == OAFormShowModeENUM.DisplayData) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 			// KeyPreview is set in the designer, so these keys reach the form before the grid.
 			// Display mode ignores them, and Enter acts as Choose only when the choose button is
 			// shown.
@@ -1042,7 +1042,7 @@ namespace JaldaDor
             // 1-based, so the third row is reported as [3].
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Code, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
 
@@ -1055,7 +1055,7 @@ ImportObject.Date = date;
 }
 else
 {
-ActiveDatabase.ErrorAdd(0, "", "Date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Code, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+ActiveDatabase.ErrorAdd(0, "", "Date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
 }
 }
 // Optional columns overwrite a property only when present. An update import therefore keeps the

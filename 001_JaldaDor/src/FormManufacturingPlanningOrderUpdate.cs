@@ -114,7 +114,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.UnhandledError, this.Name,
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name,
                     this.Name, "", "", 0);
             }
         }
@@ -130,7 +130,7 @@ namespace JaldaDor
             dateTimePickerDate.Format = DateTimePickerFormat.Custom;
             dateTimePickerDate.CustomFormat = TransactionDateFormat;
 
-            if (UpdateAction == (int)ActionTypeENUM.Add)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert)
             {
                 this.Text = "New manufacturing planning order";
             }
@@ -139,13 +139,13 @@ namespace JaldaDor
             // If adding or loading fails, Init returns before the controls are filled.
             switch (UpdateAction)
             {
-                case (int)ActionTypeENUM.Add:
+                case (int)ActionTypeENUM.ActionType_Insert:
                     if (!MyPlanningOrder.AddNew(ActiveDatabase))
                     {
                         return false;
                     }
                     break;
-                case (int)ActionTypeENUM.Edit:
+                case (int)ActionTypeENUM.ActionType_Update:
                     if (!MyPlanningOrder.Get(ID, ActiveDatabase, true))
                     {
                         return false;
@@ -188,7 +188,7 @@ namespace JaldaDor
             }
 
             Boolean IsAnyElementInPlanning = false;
-            if (MyPlanningOrder.UpdateAction == ActionTypeENUM.Edit)
+            if (MyPlanningOrder.UpdateAction == ActionTypeENUM.ActionType_Update)
             {
                 DataTable MyTable = new DataTable();
                 // The stored date is read back from the database rather than taken from
@@ -241,8 +241,8 @@ namespace JaldaDor
 
             // A new order is always saved. An edited one is saved only when the dirty tracker saw
             // a change. Either way the dialog then closes with OK and ID set.
-            if (MyPlanningOrder.UpdateAction != ActionTypeENUM.Edit ||
-                (MyPlanningOrder.UpdateAction == ActionTypeENUM.Edit && _dirtyTracker.IsDirty))
+            if (MyPlanningOrder.UpdateAction != ActionTypeENUM.ActionType_Update ||
+                (MyPlanningOrder.UpdateAction == ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
             {
                 // On a failed save the form stays open with the user's input intact.
                 if (!MyPlanningOrder.Update(false, IsAnyElementInPlanning))
@@ -342,7 +342,7 @@ namespace JaldaDor
             else if (e.ButtonClicked == true)
             {
                 FormDebitorCreditors MyFormDebitorCreditors =
-                    new FormDebitorCreditors(OAFormShowModeENUM.Select, ActiveDatabase,
+                    new FormDebitorCreditors(OAFormShowModeENUM.ShowDialog, ActiveDatabase,
                         MyORIS_Interface, MyPlanningOrder.OA_DebitorCreditorID.ToString(), "", "", true);
                 if (MyFormDebitorCreditors.ShowDialog() == DialogResult.OK)
                 {
@@ -396,7 +396,7 @@ namespace JaldaDor
             else if (e.ButtonClicked == true)
             {
                 FormComments MyFormComments = new FormComments
-                    (OAFormShowModeENUM.Select, ActiveDatabase,
+                    (OAFormShowModeENUM.ShowDialog, ActiveDatabase,
                     MyORIS_Interface, "", "", "", true);
                 if (MyFormComments.ShowDialog() == DialogResult.OK)
                 {

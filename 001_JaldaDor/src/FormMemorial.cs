@@ -154,7 +154,7 @@ namespace JaldaDor
         }
         catch (Exception e)
         {
-            ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ExceptionError, this.Name, this.Name, "", "", 0);
+            ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
         }
     }
     #endregion +++++  Constructors  ++++++
@@ -202,7 +202,7 @@ namespace JaldaDor
         }
         catch (Exception e)
         {
-            ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ExceptionError, this.Name, this.Name, "", "", 0);
+            ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
         }
     }
 
@@ -217,7 +217,7 @@ namespace JaldaDor
       bool IsSetGlobalPeriod;
       string TMP_DPCC_XMLString;
 
-      if (OAFormShowMode == OAFormShowModeENUM.ShowForSuscribeTo)
+      if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
       {
         // The two modes use different wait cursors: Cursor.Current here, Application.UseWaitCursor
         // in the other branch. Each is reset by its own branch near the end of Init, so the pairs
@@ -317,10 +317,10 @@ namespace JaldaDor
         // Settings keys are built from the form name and the database name. FormClosed writes to
         // the same keys, so both places must change together. The non-subscribe sort key has no
         // slash before DBName.
-        if (OAFormShowMode == OAFormShowModeENUM.ShowForSuscribeTo)
+        if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
         {
           FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-          if (OAFormShowMode == OAFormShowModeENUM.ShowForSuscribeTo)
+          if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
           {
             Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
           }
@@ -376,7 +376,7 @@ namespace JaldaDor
 
         TranslateStartAndFinalRecord();
 
-        if (OAFormShowMode == OAFormShowModeENUM.ShowForSuscribeTo)
+        if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
         {
           Cursor.Current = Cursors.Default;
         }
@@ -525,7 +525,7 @@ namespace JaldaDor
         System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
         this.FilterXML = e.FilterXML;
 
-        if (OAFormShowMode == OAFormShowModeENUM.ShowForSuscribeTo)
+        if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
         {
             this.Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML);
         }
@@ -661,7 +661,7 @@ namespace JaldaDor
     {
         // KeyPreview is on, so the form sees keys before its controls do. In ShowForSuscribeTo,
         // Escape and Return are left to the controls.
-        if (OAFormShowMode == OAFormShowModeENUM.ShowForSuscribeTo)
+        if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
         {
             return;
         }
@@ -1059,7 +1059,7 @@ namespace JaldaDor
     /// </summary>
     private void FormMemorial_FormClosed(object sender, FormClosedEventArgs e)
     {
-        if (OAFormShowMode == OAFormShowModeENUM.ShowForSuscribeTo)
+        if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
         {
             MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, this.FilterXML, MyDORVOTRO_Interface);
             MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, this.SORT_String, MyDORVOTRO_Interface);
@@ -1131,7 +1131,7 @@ namespace JaldaDor
     private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
     {
         // The changed selection is saved only in ShowForSuscribeTo. Other modes just refresh.
-        if (OAFormShowMode == OAFormShowModeENUM.ShowForSuscribeTo)
+        if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
         {
             MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + this.DBName, this.oucdpcc1.GetXML_FromDPCCstruct(), MyDORVOTRO_Interface);
         }

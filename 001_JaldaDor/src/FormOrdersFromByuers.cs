@@ -126,7 +126,7 @@ namespace JaldaDor
             {
                 // Init failures are logged in ActiveDatabase instead of thrown. The form is still
                 // created, and the errors are shown in Load.
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
 
             }
         }
@@ -192,7 +192,7 @@ namespace JaldaDor
             }
             catch (System.Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }        
 
@@ -207,7 +207,7 @@ namespace JaldaDor
         {
             // In MDI mode the grid fills the form and the dialog buttons are hidden. In dialog
             // mode the tool strips are shown and laid out by hand.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -289,13 +289,13 @@ namespace JaldaDor
 
             this.dataTreeGridView1.ForceRefrerGridAfterSort = true;
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI)   // ORIS saskarnes režīms
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)   // ORIS saskarnes režīms
             {
                 this.MinimumSize = new Size(0, 0);
                 // MDI settings are keyed per form and database name. Dialog mode uses "/Selection"
                 // + DBName, so the picker's sort is stored apart from the list's.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -348,7 +348,7 @@ namespace JaldaDor
                 VATTypes[i] = MyVELVETRO_Tools.TranslateString(((VATTypeENUM)(i - 1)).ToString(),LocRM);
             }
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -420,7 +420,7 @@ namespace JaldaDor
         {
             #region Saglabā saskarnes iestatījumus ORIS ini datnē
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI)   // ORIS saskarnes režīms
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)   // ORIS saskarnes režīms
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);        
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -1067,7 +1067,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count +
                     "]. <T>Must be</T> [" + ColumnNamesForImport.Length + "].",
-                    MyORIS_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                    MyORIS_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                     this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
@@ -1096,7 +1096,7 @@ namespace JaldaDor
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_TransactionsID"))
                 {
                     ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_TransactionsID", "",
-                        ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                        ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                         this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }
@@ -1110,7 +1110,7 @@ namespace JaldaDor
         {
             // In MDI mode Escape and Enter are left to the host. KeyPreview lets the form see
             // these keys before its controls do.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1402,7 +1402,7 @@ namespace JaldaDor
             // lines. Row numbers are reported from 1, so the first row shows "Row number [1]".
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                             this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
@@ -1424,7 +1424,7 @@ namespace JaldaDor
                 }
                 else
                 {
-                    ActiveDatabase.ErrorAdd(0, "", "Document date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                    ActiveDatabase.ErrorAdd(0, "", "Document date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                                 this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                 }
             }
@@ -1548,7 +1548,7 @@ namespace JaldaDor
                 {
                     if (IsImport)
                     {
-                        ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.Warning,
+                        ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Warning,
                                                     Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                                     this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
@@ -1569,7 +1569,7 @@ namespace JaldaDor
                 {
                     if (IsImport)
                     {
-                        ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.Warning,
+                        ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Warning,
                                                     Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                                     this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
@@ -1821,7 +1821,7 @@ namespace JaldaDor
 
             MyID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyOrdersFromByuer.IDFieldName].ToString());
 
-            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(    OA_InterfaceOptions.OAFormShowModeENUM.SimpleDialog,
+            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(    OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                                                     ActiveDatabase,
                                                                                     MyORIS_Interface,
                                                                                     MyID

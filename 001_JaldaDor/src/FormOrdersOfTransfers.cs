@@ -105,7 +105,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.FormLoad, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         /// <summary>
@@ -143,7 +143,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.FormLoad, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         /// <summary>
@@ -152,7 +152,7 @@ namespace JaldaDor
         /// </summary>
         private void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.FormEmbeded)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Embedded mode sets Cursor.Current and standalone mode sets
                 // Application.UseWaitCursor. The reset after loading must use the same branch.
@@ -212,13 +212,13 @@ namespace JaldaDor
 
             dataTreeGridView1.ForceRefrerGridAfterSort = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.FormEmbeded)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new System.Drawing.Size(0, 0);
                 // The settings key is form name plus "/" plus database, so each database keeps its
                 // own filter and sort. FormClosing must save under the same key.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.FormEmbeded)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);
             }
@@ -243,7 +243,7 @@ namespace JaldaDor
             dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, null, MyOrdersOfTransfersOperation.ViewName, this.Name, MyORIS_Interface,
                  FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
             TranslateMDIForm();
-            if (OAFormShowMode == OAFormShowModeENUM.FormEmbeded)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 Cursor.Current = Cursors.Default;
             else
                 Application.UseWaitCursor = false;
@@ -291,7 +291,7 @@ namespace JaldaDor
         /// </summary>
         private void FormOrdersOfTransfers_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.FormEmbeded)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -697,7 +697,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count +
                   "]. <T>Must be</T> [" + ColumnNamesForImport.Length + "]."
-                    , MyORIS_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.FormLoad, (Path.GetFileName(Assembly.GetExecutingAssembly().Location)),
+                    , MyORIS_Interface.GetInterfaceErrorDescription(1), "", ErrorTypeENUM.ErrorType_Error, (Path.GetFileName(Assembly.GetExecutingAssembly().Location)),
                     this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
@@ -722,7 +722,7 @@ namespace JaldaDor
                 if (!(MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_TransactionsID")))
                 {
                     ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_TransactionsID", ""
-                            , ErrorTypeENUM.FormLoad, (Path.GetFileName(Assembly.GetExecutingAssembly().Location)), this.GetType().Name
+                            , ErrorTypeENUM.ErrorType_Error, (Path.GetFileName(Assembly.GetExecutingAssembly().Location)), this.GetType().Name
                             , "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
@@ -735,7 +735,7 @@ namespace JaldaDor
         /// </summary>
         private void FormOrdersOfTransfers_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.FormEmbeded)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             if (e.KeyCode == Keys.Escape)
@@ -987,7 +987,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] " +
                   "<T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]"
-                    , "", ErrorTypeENUM.FormLoad, (Path.GetFileName(Assembly.GetExecutingAssembly().Location)),
+                    , "", ErrorTypeENUM.ErrorType_Error, (Path.GetFileName(Assembly.GetExecutingAssembly().Location)),
                     this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
@@ -1000,7 +1000,7 @@ namespace JaldaDor
                 else
                     ActiveDatabase.ErrorAdd(0, "", "Document date" +
                      "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]"
-                     , "", ErrorTypeENUM.FormLoad, (Path.GetFileName(Assembly.GetExecutingAssembly().Location)),
+                     , "", ErrorTypeENUM.ErrorType_Error, (Path.GetFileName(Assembly.GetExecutingAssembly().Location)),
                      this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
             }
             if (MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[0], "Document number"))
@@ -1039,7 +1039,7 @@ namespace JaldaDor
                     if (IsImport)
                     {
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() +
-                            " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.Critical
+                            " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error
                             , (Path.GetFileName(Assembly.GetExecutingAssembly().Location)),
                             this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
@@ -1118,7 +1118,7 @@ namespace JaldaDor
                     if (IsImport)
                     {
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() +
-                            " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.Critical
+                            " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error
                             , (Path.GetFileName(Assembly.GetExecutingAssembly().Location)),
                             this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
@@ -1275,7 +1275,7 @@ namespace JaldaDor
             currentRecordID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]
                     [MyOrdersOfTransfersOperation.IDFieldName].ToString());
 
-            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.FormShowModal, ActiveDatabase, MyORIS_Interface
+            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface
                                                                                      , currentRecordID, 0, 0, false, 0 ,0, 0, 0);
             MyFormBinaryDocuments.ShowDialog();
             MyOrdersOfTransfersOperation.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView1.SourceDataTable, MyOrdersOfTransfersOperation.ViewName, MyOrdersOfTransfersOperation.IDFieldName, currentRecordID);

@@ -147,7 +147,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorForDevelopers, this.Name, this.Name);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
@@ -328,7 +328,7 @@ namespace JaldaDor
                 // when the dirty tracker reports a change. An unchanged edit skips Update but
                 // still stores the cost centres, returns OK, raises the ID event and closes. The
                 // tracker is created in Load, so this path needs Load to have run.
-                if (this.MyOrdersOfTransfers.UpdateAction != ActionTypeENUM.ACTION_UPDATE || this.MyOrdersOfTransfers.UpdateAction == ActionTypeENUM.ACTION_UPDATE && this._dirtyTracker.IsDirty)
+                if (this.MyOrdersOfTransfers.UpdateAction != ActionTypeENUM.ActionType_Update || this.MyOrdersOfTransfers.UpdateAction == ActionTypeENUM.ActionType_Update && this._dirtyTracker.IsDirty)
                 {
                     // Every ErrorPointer is reset to 0 before saving. CellFormatting paints
                     // Quantity red only for a value that is neither DBNull nor 0, so marks from an
@@ -779,7 +779,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormComments formComments = new FormComments(OAFormShowModeENUM.FSM_ChooseAndReturnSelected, this.ActiveDatabase, this.MyDORVOTRO_Interface, "", "", "", true);
+                    FormComments formComments = new FormComments(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, "", "", "", true);
                     if (formComments.ShowDialog() == DialogResult.OK)
                     {
                         string[] strArray = formComments.SelectedIDs.Split(',');
@@ -821,7 +821,7 @@ namespace JaldaDor
                         tagValue1 = e.TagValue;
                     string iD1 = tagValue1;
                     // The dialog is limited to items with a type below 2 and no close date.
-                    FormItems formItems = new FormItems(OAFormShowModeENUM.FSM_UpdateORChooseAndReturnSelected, this.ActiveDatabase, this.MyDORVOTRO_Interface, iD1, "<MainInfo SQL_WHERESring=\"[ViewOA_Items].[Item type]&lt;2 &#xA; AND [ViewOA_Items].[Close date] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"Item type\">      <CriteriaPart Criteria=\"&lt;\" FieldValue=\"2\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"Close date\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true);
+                    FormItems formItems = new FormItems(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, iD1, "<MainInfo SQL_WHERESring=\"[ViewOA_Items].[Item type]&lt;2 &#xA; AND [ViewOA_Items].[Close date] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"Item type\">      <CriteriaPart Criteria=\"&lt;\" FieldValue=\"2\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"Close date\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true);
                     if (formItems.ShowDialog() != DialogResult.OK || !(formItems.SelectedIDs != ""))
                         break;
                     string[] strArray = formItems.SelectedIDs.Split(',');
@@ -857,7 +857,7 @@ namespace JaldaDor
                     string str = this.MyOrdersOfTransfers.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString();
                     // Uses the same unit restriction as the suggestion list: the item's base unit
                     // and its related units. Nothing opens while the row has no item.
-                    FormStockUnits formStockUnits = new FormStockUnits(OAFormShowModeENUM.FSM_UpdateORChooseAndReturnSelected, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyOrdersOfTransfers.ItemsView.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(), "(OA_StockUnitsID IN (SELECT OA_StockUnitsID FROM OA_Items WHERE OA_ItemsID=" + str + " UNION SELECT RelatedOA_StockUnitsID FROM OA_ItemStockUnits WHERE OA_ItemsID=" + str + "))", "", true);
+                    FormStockUnits formStockUnits = new FormStockUnits(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyOrdersOfTransfers.ItemsView.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(), "(OA_StockUnitsID IN (SELECT OA_StockUnitsID FROM OA_Items WHERE OA_ItemsID=" + str + " UNION SELECT RelatedOA_StockUnitsID FROM OA_ItemStockUnits WHERE OA_ItemsID=" + str + "))", "", true);
                     if (formStockUnits.ShowDialog() != DialogResult.OK)
                         break;
                     e.TagValue = formStockUnits.SelectedID.ToString();
@@ -877,7 +877,7 @@ namespace JaldaDor
                     }
                     // Preselects the row's current account. Only accounts not tied to an item or a
                     // debitor/creditor are offered.
-                    FormAccounts formAccounts1 = new FormAccounts(OAFormShowModeENUM.FSM_ChooseAndReturnSelected, this.ActiveDatabase, this.MyDORVOTRO_Interface, num1.ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
+                    FormAccounts formAccounts1 = new FormAccounts(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, num1.ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
                     if (formAccounts1.ShowDialog() != DialogResult.OK)
                         break;
                     string[] strArray1 = formAccounts1.SelectedIDs.Split(',');
@@ -896,7 +896,7 @@ namespace JaldaDor
                     break;
                 case "Cost centre from":
                     int num3 = this.MyDORVOTRO_Tools.GetIntValue(this.MyOrdersOfTransfers.ItemsView.Rows[e.RowIndex]["OA_CostCentreID"].ToString());
-                    FormCostCentre formCostCentre1 = new FormCostCentre(OAFormShowModeENUM.FSM_ChooseAndReturnSelected, this.ActiveDatabase, this.MyDORVOTRO_Interface, num3.ToString(), "", "", true, true);
+                    FormCostCentre formCostCentre1 = new FormCostCentre(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, num3.ToString(), "", "", true, true);
                     if (formCostCentre1.ShowDialog() != DialogResult.OK)
                         break;
                     string[] selectedIds1 = formCostCentre1.SelectedIDs.Split(',');
@@ -914,7 +914,7 @@ namespace JaldaDor
                     break;
                 case "Cost centre to":
                     int num4 = this.MyDORVOTRO_Tools.GetIntValue(this.MyOrdersOfTransfers.ItemsView.Rows[e.RowIndex]["ToOA_CostCentreID"].ToString());
-                    FormCostCentre formCostCentre2 = new FormCostCentre(OAFormShowModeENUM.FSM_ChooseAndReturnSelected, this.ActiveDatabase, this.MyDORVOTRO_Interface, num4.ToString(), "", "", true, true);
+                    FormCostCentre formCostCentre2 = new FormCostCentre(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, num4.ToString(), "", "", true, true);
                     if (formCostCentre2.ShowDialog() != DialogResult.OK)
                         break;
                     string[] selectedIds2 = formCostCentre2.SelectedIDs.Split(',');
@@ -929,7 +929,7 @@ namespace JaldaDor
                     e.Finish = true;
                     break;
                 case "Comment":
-                    FormComments formComments = new FormComments(OAFormShowModeENUM.FSM_ChooseAndReturnSelected, this.ActiveDatabase, this.MyDORVOTRO_Interface, "", "", "", true);
+                    FormComments formComments = new FormComments(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, "", "", "", true);
                     if (formComments.ShowDialog() != DialogResult.OK)
                         break;
                     string[] selectedIds3 = formComments.SelectedIDs.Split(',');
@@ -966,7 +966,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormCostCentre formCostCentre = new FormCostCentre(OAFormShowModeENUM.FSM_ChooseAndReturnSelected, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyOrdersOfTransfers.OA_CostCentreID.ToString(), "", "", true, true);
+                FormCostCentre formCostCentre = new FormCostCentre(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyOrdersOfTransfers.OA_CostCentreID.ToString(), "", "", true, true);
                 if (formCostCentre.ShowDialog() != DialogResult.OK)
                     return;
                 this.MyOrdersOfTransfers.OA_CostCentreID = formCostCentre.SelectedID;
@@ -1164,7 +1164,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormCostCentre formCostCentre = new FormCostCentre(OAFormShowModeENUM.FSM_ChooseAndReturnSelected, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyOrdersOfTransfers.ToOA_CostCentreID.ToString(), "", "", true, true);
+                FormCostCentre formCostCentre = new FormCostCentre(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyOrdersOfTransfers.ToOA_CostCentreID.ToString(), "", "", true, true);
                 if (formCostCentre.ShowDialog() != DialogResult.OK)
                     return;
                 this.MyOrdersOfTransfers.ToOA_CostCentreID = formCostCentre.SelectedID;
@@ -1253,7 +1253,7 @@ namespace JaldaDor
                 string str1 = "";
                 foreach (DataRow row in (InternalDataCollectionBase)dtToFill.Rows)
                     str1 += (str1 == "" ? "" : ",") + row[0].ToString();
-                FormAccountBalances formAccountBalances = new FormAccountBalances(OAFormShowModeENUM.FSM_UpdateORChooseAndReturnSelected, this.ActiveDatabase, this.MyDORVOTRO_Interface, new DPCCstruct()
+                FormAccountBalances formAccountBalances = new FormAccountBalances(OAFormShowModeENUM.Show, this.ActiveDatabase, this.MyDORVOTRO_Interface, new DPCCstruct()
                 {
                     ShowStockValues = true,
                     Date = this.dateTimePickerTransactionDate.Value
@@ -1295,7 +1295,7 @@ namespace JaldaDor
             int[] selectedRowIndexes = this.dataTreeGridViewItems.GetSelectedRowIndexes();
             if (selectedRowIndexes == null || selectedRowIndexes.Length == 0)
                 return;
-            FormAccounts formAccounts = new FormAccounts(OAFormShowModeENUM.FSM_ChooseAndReturnSelected, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyOrdersOfTransfers.ItemsView.Rows[selectedRowIndexes[0]]["OA_AccountsID"].ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
+            FormAccounts formAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyOrdersOfTransfers.ItemsView.Rows[selectedRowIndexes[0]]["OA_AccountsID"].ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
             if (formAccounts.ShowDialog() != DialogResult.OK)
                 return;
             string[] selectedIds = formAccounts.SelectedIDs.Split(',');
@@ -1332,7 +1332,7 @@ namespace JaldaDor
                     switch (this.MyDORVOTRO_Tools.GetIntValue(this.MyDORVOTRO_Tools.GetValue("ItemType", "OA_Items", "OA_ItemsID=" + (object)intValue, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.ConnectionTimeout, this.ActiveDatabase.oCeTrans, this.ActiveDatabase.oTrans)))
                     {
                         case 0:
-                            if (new FormItemsUpdate(ActionTypeENUM.ACTION_UPDATE, intValue, this.ActiveDatabase, this.MyDORVOTRO_Interface, null).ShowDialog() != DialogResult.OK)
+                            if (new FormItemsUpdate(ActionTypeENUM.ActionType_Update, intValue, this.ActiveDatabase, this.MyDORVOTRO_Interface, null).ShowDialog() != DialogResult.OK)
                                 return;
                             this.SetItemProperties(currentRowIndex, intValue);
                             return;
@@ -1342,7 +1342,7 @@ namespace JaldaDor
                             this.SetItemProperties(currentRowIndex, intValue);
                             return;
                         case 2:
-                            if (new FormServiceUpdate(ActionTypeENUM.ACTION_UPDATE, intValue, this.ActiveDatabase, this.MyDORVOTRO_Interface, null).ShowDialog() != DialogResult.OK)
+                            if (new FormServiceUpdate(ActionTypeENUM.ActionType_Update, intValue, this.ActiveDatabase, this.MyDORVOTRO_Interface, null).ShowDialog() != DialogResult.OK)
                                 return;
                             this.SetItemProperties(currentRowIndex, intValue);
                             return;
@@ -1372,7 +1372,7 @@ namespace JaldaDor
             int[] selectedRowIndexes = this.dataTreeGridViewItems.GetSelectedRowIndexes();
             if (selectedRowIndexes == null || selectedRowIndexes.Length == 0)
                 return;
-            FormAccounts formAccounts = new FormAccounts(OAFormShowModeENUM.FSM_ChooseAndReturnSelected, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyOrdersOfTransfers.ItemsView.Rows[selectedRowIndexes[0]]["OA_AccountsIDTo"].ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
+            FormAccounts formAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyOrdersOfTransfers.ItemsView.Rows[selectedRowIndexes[0]]["OA_AccountsIDTo"].ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
             if (formAccounts.ShowDialog() != DialogResult.OK)
                 return;
             string[] selectedIds = formAccounts.SelectedIDs.Split(',');
@@ -1412,7 +1412,7 @@ namespace JaldaDor
                 Date = this.dateTimePickerTransactionDate.Value,
                 CostCentreIDs = this.MyOrdersOfTransfers.OA_CostCentreID.ToString()
             };
-            FormItemsBalances FormItemsBalances = new FormItemsBalances(OAFormShowModeENUM.FSM_UpdateORChooseAndReturnSelected, this.ActiveDatabase, this.MyDORVOTRO_Interface, DPCC, "", "", "[Item type]", true, false, false);
+            FormItemsBalances FormItemsBalances = new FormItemsBalances(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, DPCC, "", "", "[Item type]", true, false, false);
             FormItemsBalances.GetItemsBalancesItemsID += new GetItemsBalancesItemsIDEventHandler(this.GettingItemsBalancesItemsID);
             FormItemsBalances.ShowDialog();
         }

@@ -101,7 +101,7 @@ namespace JaldaDor
             {
                 // Errors from Init are logged to the database error list instead of thrown, so the
                 // form still opens. Load shows them when ErrorsCount is above zero.
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.SYSTEM, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -175,7 +175,7 @@ namespace JaldaDor
             {
                 // Same as in the MDI constructor: failures in Init are logged, and the form is
                 // still built.
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.SYSTEM, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         
@@ -184,7 +184,7 @@ namespace JaldaDor
         //
         private void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 // Reset so the MDI child can shrink below the 500x452 minimum set in
@@ -351,7 +351,7 @@ namespace JaldaDor
             oucdpcc1.SetStructToRichText();
 
             // On Mdi Case
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 FilterXML = MyVELVETRO_Tools.GetSetting(
                     "CurrentFilter",
@@ -360,7 +360,7 @@ namespace JaldaDor
                     MyORIS_Interface,
                     true);
 
-                if (OAFormShowMode == OAFormShowModeENUM.MDI)  
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)  
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -439,7 +439,7 @@ namespace JaldaDor
             TranslateMDIForm();
 
             // The cursor reset must match the way Init set it in each mode.
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
@@ -651,7 +651,7 @@ namespace JaldaDor
         {
             // MDI saves both filter and sort. A dialog saves only its sort under the Selection
             // key, because its filter comes from the caller each time.
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Save Filter Settings
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
@@ -787,7 +787,7 @@ namespace JaldaDor
 
         private void OrganizationStructure_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             // KeyPreview is on, so the form sees keys before its controls. Esc and Enter act only
@@ -991,7 +991,7 @@ namespace JaldaDor
         {
                 // Only the MDI form stores the date choice, under the same key Init reads. A
                 // dialog always starts from the struct its caller passed.
-                if (OAFormShowMode == OAFormShowModeENUM.MDI)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
                 }
@@ -1091,7 +1091,7 @@ namespace JaldaDor
 
             // Opened modally in dialog mode, so this form waits until the documents form closes.
             FormBinaryDocuments MyFormAttach = new FormBinaryDocuments(
-                OAFormShowModeENUM.DIALOG,
+                OAFormShowModeENUM.ShowDialog,
                 ActiveDatabase,
                 MyORIS_Interface,
                 0,

@@ -128,7 +128,7 @@ namespace JaldaDor
 			{
                 // Init errors are only logged here. The Load handler shows them once the form
                 // appears.
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
 			}
 		}
 		public FormOrganizations(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pDORVOTRO_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
@@ -165,14 +165,14 @@ namespace JaldaDor
 			}
 			catch (System.Exception ex)
 			{
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
 			}
 		}
 		private void Init()
 		{
 			// Task mode hides the Choose and Close buttons and lets the grid fill the form. The
 			// other modes lay the toolbars out by hand and size the grid to end above the buttons.
-			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.DisplayFormOnTask)
+			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
 			{
 				System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 				this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -223,7 +223,7 @@ namespace JaldaDor
 			this.dataTreeGridView1.EnableRefresh = true;
 			this.dataTreeGridView1.EnableFormOptions = true;
 			this.dataTreeGridView1.EnableDrillDown = true;
-			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.DisplayFormOnTask)
+			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
 			{
 				this.MinimumSize = new System.Drawing.Size(0, 0);
 				// Task mode restores both filter and sort under the key Name/DBName. Selection
@@ -231,7 +231,7 @@ namespace JaldaDor
 				// passed none. That sort is stored under "Name/Selection" + DBName, with no slash
 				// before the database name.
 				this.FilterXML = this.MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + this.DBName, "", this.MyDORVOTRO_Interface, true);
-				if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.DisplayFormOnTask)
+				if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
 				{
 					this.Filter = this.MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML);
 				}
@@ -267,7 +267,7 @@ namespace JaldaDor
                 // formatter and the import check both rely on this offset and range.
                 this.VATTypes[i] = this.MyVELVETRO_Tools.TranslateString(((OA_BusinessObject.VATTypeENUM)(i - 1)).ToString(), this.LocRM, "", "");
             }
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.DisplayFormOnTask)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
 			{
 				System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 			}
@@ -305,7 +305,7 @@ namespace JaldaDor
 		}
 		private void FormOrganizations_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
-			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.DisplayFormOnTask)
+			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
 			{
 				// The filter is saved only in task mode, which matches how Init restores it. The
 				// grid style and form options are saved in both modes.
@@ -670,7 +670,7 @@ namespace JaldaDor
 		{
 			if (this.ColumnNamesForImport.Length != ImportedResultsDataSet.Tables.Count)
 			{
-                this.ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> [" + this.ColumnNamesForImport.Length + "].", this.MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "", OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                this.ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> [" + this.ColumnNamesForImport.Length + "].", this.MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
 				return false;
 			}
 			for (int i = 0; i < this.ColumnNamesForImport.Length; i++)
@@ -689,7 +689,7 @@ namespace JaldaDor
 		{
 			if (!this.MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_DebitorCreditorID"))
 			{
-				this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_DebitorCreditorID", "", OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+				this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_DebitorCreditorID", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
 				return false;
 			}
 			return true;
@@ -702,7 +702,7 @@ namespace JaldaDor
 			// reported as 1.
 			if (row[ImportObject.IDFieldName].ToString() == "")
 			{
-				this.ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+				this.ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
 				result = false;
 			}
 			else
@@ -773,7 +773,7 @@ namespace JaldaDor
 				// contain that column. Only the enum values listed in the message are accepted.
 				if (!System.Enum.IsDefined(typeof(OA_BusinessObject.VATTypeENUM), this.MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString())))
 				{
-                    this.ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>VAT type</T> [" + row["VAT type"].ToString() + "].\n<T>Available</T> <T>Value</T> [-1,0,1,2].", "", OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), base.GetType().Name, "fillPropertiesFromImportRow", "", 0);
+                    this.ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>VAT type</T> [" + row["VAT type"].ToString() + "].\n<T>Available</T> <T>Value</T> [-1,0,1,2].", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), base.GetType().Name, "fillPropertiesFromImportRow", "", 0);
 					result = false;
 					return result;
 				}
@@ -847,7 +847,7 @@ namespace JaldaDor
 		{
 			// Task mode ignores these keys. KeyPreview lets the form see them before the focused
 			// control does.
-			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.DisplayFormOnTask)
+			if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
 			{
 				return;
 			}
@@ -958,7 +958,7 @@ namespace JaldaDor
 				return;
 			}
 			num = System.Convert.ToInt32(this.dataTreeGridView1.SourceDataTable.Rows[this.dataTreeGridView1.CurrentRowIndex][this.MyOrganization.IDFieldName].ToString());
-			FormBinaryDocuments formBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowFormAsModal, this.ActiveDatabase, this.MyDORVOTRO_Interface, 0, 0, num, false, 0, 0, 0, 0);
+			FormBinaryDocuments formBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, 0, 0, num, false, 0, 0, 0, 0);
 			formBinaryDocuments.ShowDialog();
 			// The row is re-read after the dialog closes, so the grid reflects any changes made
 			// there.

@@ -140,7 +140,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -157,7 +157,7 @@ namespace JaldaDor
             {
                 switch (UpdateAction)
                 {
-                    case (int)ActionTypeENUM.INSERT:
+                    case (int)ActionTypeENUM.ActionType_Insert:
                         if (ID > 0)
                         {
                             if (!MyOrganization.Duplicate(ActiveDatabase, ID)) return false;
@@ -167,7 +167,7 @@ namespace JaldaDor
                             if (!MyOrganization.AddNew(ActiveDatabase)) return false;
                         }
                         break;
-                    case (int)ActionTypeENUM.UPDATE:
+                    case (int)ActionTypeENUM.ActionType_Update:
                         if (!MyOrganization.Get(ID, ActiveDatabase, true)) return false;
                         break;
                 }
@@ -182,7 +182,7 @@ namespace JaldaDor
 
 
             // Only inserts are retitled; other actions keep the designer title.
-            if (UpdateAction == (int)ActionTypeENUM.INSERT)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert)
             {
                 this.Text = "New organization";
             }
@@ -233,7 +233,7 @@ namespace JaldaDor
                 return;
             }
 
-            if (MyOrganization.UpdateAction == ActionTypeENUM.INSERT)
+            if (MyOrganization.UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 // CheckCodeExistance returns true whenever the code is taken, even after it has
                 // put a generated code in the box. The user must press OK again, and the new code
@@ -263,7 +263,7 @@ namespace JaldaDor
 
             // Inserts are always saved. An existing record is written only when the tracker saw a
             // change, so OK on an untouched record just returns the selection.
-            if (MyOrganization.UpdateAction != ActionTypeENUM.UPDATE || (MyOrganization.UpdateAction == ActionTypeENUM.UPDATE && _dirtyTracker.IsDirty == true))
+            if (MyOrganization.UpdateAction != ActionTypeENUM.ActionType_Update || (MyOrganization.UpdateAction == ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty == true))
             {
                 if (!MyOrganization.Update())
                 {
@@ -622,7 +622,7 @@ namespace JaldaDor
                     // The grid's e.RowIndex indexes the bound view directly, so grid rows must
                     // stay in the same order as the view's rows.
                     OA_BanksID = MyDORVOTRO_Tools.GetIntValue(MyOrganization.OrganizationBankAccountsView.Rows[e.RowIndex]["OA_BanksID"].ToString());
-                    FormBanks frm = new FormBanks(OA_InterfaceOptions.OAFormShowModeENUM.MultiSelect, ActiveDatabase, MyDORVOTRO_Interface, OA_BanksID.ToString());
+                    FormBanks frm = new FormBanks(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, OA_BanksID.ToString());
                     if (frm.ShowDialog() == DialogResult.OK)
                     {
                         // The picker may return several IDs separated by commas, but only the
@@ -731,7 +731,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormDebitorCreditorGroup frm = new FormDebitorCreditorGroup(OA_InterfaceOptions.OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, DebitorCreditorGroupID.ToString());
+                FormDebitorCreditorGroup frm = new FormDebitorCreditorGroup(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, DebitorCreditorGroupID.ToString());
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
                     string[] FormIDs = frm.SelectedIDs.Split(new Char[] { ',' });
@@ -756,7 +756,7 @@ namespace JaldaDor
                     // reported and the text is cleared, so no stale name remains.
                     if (DebitorCreditorGroupID == 0)
                     {
-                        ActiveDatabase.ErrorAdd(51220, "", "[" + oucComboGroup.textBox1.Text + "] <T>Record is not in table.</T>", "", ErrorTypeENUM.Critical, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboGroup_OUCComboButtonChanged", "JaldaDor");
+                        ActiveDatabase.ErrorAdd(51220, "", "[" + oucComboGroup.textBox1.Text + "] <T>Record is not in table.</T>", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboGroup_OUCComboButtonChanged", "JaldaDor");
                         MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
                         oucComboGroup.textBox1.Text = "";
                         return;
@@ -806,7 +806,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormCity frm = new FormCity(OA_InterfaceOptions.OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, CityID.ToString());
+                FormCity frm = new FormCity(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, CityID.ToString());
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
                     string[] FormIDs = frm.SelectedIDs.Split(new Char[] { ',' });
@@ -836,7 +836,7 @@ namespace JaldaDor
                     oucComboButtonCountry.textBox1.Text = MyDORVOTRO_Tools.GetValue("Name", "OA_Country", "OA_CountryID=" + CountryID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
                     if (CityID == 0)
                     {
-                        ActiveDatabase.ErrorAdd(51147, "", "[" + oucComboButtonCity.textBox1.Text + "] <T>Record is not in table.</T>", "", ErrorTypeENUM.Critical, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboButtonCity_OUCComboButtonChanged", "JaldaDor");
+                        ActiveDatabase.ErrorAdd(51147, "", "[" + oucComboButtonCity.textBox1.Text + "] <T>Record is not in table.</T>", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboButtonCity_OUCComboButtonChanged", "JaldaDor");
                         MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
                         oucComboButtonCity.textBox1.Text = "";
                         return;
@@ -988,7 +988,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormComments frm = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.MultiSelect, ActiveDatabase, MyDORVOTRO_Interface);
+                FormComments frm = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface);
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
                     string[] FormIDs = frm.SelectedIDs.Split(new Char[] { ',' });
@@ -1035,7 +1035,7 @@ namespace JaldaDor
                 case "City":
                     {
                         OA_CityID = MyDORVOTRO_Tools.GetIntValue(MyOrganization.OrganizationAddressesView.Rows[e.RowIndex]["OA_CityID"].ToString());
-                        FormCity frm = new FormCity(OA_InterfaceOptions.OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, OA_CityID.ToString());
+                        FormCity frm = new FormCity(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, OA_CityID.ToString());
                         if (frm.ShowDialog() == DialogResult.OK)
                         {
                             string[] FormIDs = frm.SelectedIDs.Split(new Char[] { ',' });
@@ -1050,7 +1050,7 @@ namespace JaldaDor
                 case "Country":
                     {
                         OA_CountryID = MyDORVOTRO_Tools.GetIntValue(MyOrganization.OrganizationAddressesView.Rows[e.RowIndex]["OA_CountryID"].ToString());
-                        FormCountry frm = new FormCountry(OA_InterfaceOptions.OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, OA_CountryID.ToString());
+                        FormCountry frm = new FormCountry(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, OA_CountryID.ToString());
                         if (frm.ShowDialog() == DialogResult.OK)
                         {
                             string[] FormIDs = frm.SelectedIDs.Split(new Char[] { ',' });
@@ -1158,7 +1158,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormCountry frm = new FormCountry(OA_InterfaceOptions.OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, CountryID.ToString());
+                FormCountry frm = new FormCountry(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, CountryID.ToString());
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
                     string[] FormIDs = frm.SelectedIDs.Split(new Char[] { ',' });
@@ -1181,7 +1181,7 @@ namespace JaldaDor
                     // reported and the box is cleared.
                     if (CountryID == 0)
                     {
-                        ActiveDatabase.ErrorAdd(51212, "", "[" + oucComboButtonCountry.textBox1.Text + "] <T>Record is not in table.</T>", "", ErrorTypeENUM.Critical, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboButtonCountry_OUCComboButtonChanged", "JaldaDor");
+                        ActiveDatabase.ErrorAdd(51212, "", "[" + oucComboButtonCountry.textBox1.Text + "] <T>Record is not in table.</T>", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboButtonCountry_OUCComboButtonChanged", "JaldaDor");
                         MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
                         oucComboButtonCountry.textBox1.Text = "";
                         return;
@@ -1298,7 +1298,7 @@ namespace JaldaDor
             {
                 // The picker is opened with the same two null filters and the typed text. The text
                 // is a prefix on Account and appears anywhere in Name, matching the combo list.
-                FormAccounts frm = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.MultiSelect, ActiveDatabase, MyDORVOTRO_Interface, "",
+                FormAccounts frm = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, "",
 "<MainInfo SQL_WHERESring=\"[OA_ItemsID] is null AND [OA_DebitorCreditorID] is null AND ([Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(oucComboButtonRegisterParentAccount.textBox1.Text) + "%' ESCAPE '╚' OR [Name] LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(oucComboButtonRegisterParentAccount.textBox1.Text) + "%' ESCAPE '╚') \" SQL_WHEREManual=\"False\">" +
 "  <Fields>" +
 "    <Field FieldName=\"Account\">" +

@@ -114,7 +114,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
 
         }
@@ -165,7 +165,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
    
@@ -322,7 +322,7 @@ namespace JaldaDor
             // A record that is not in update mode is always written. A record in update mode is
             // written only when the dirty tracker reports a change. The tracker is created at the
             // end of Load, so this handler needs Load to have finished first.
-            if (MyOwner.UpdateAction != ActionTypeENUM.Update || (MyOwner.UpdateAction == ActionTypeENUM.Update && _dirtyTracker.IsDirty))
+            if (MyOwner.UpdateAction != ActionTypeENUM.ActionType_Update || (MyOwner.UpdateAction == ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
             {
                 if (MyOwner.Update() == false)
                 {
@@ -645,7 +645,7 @@ namespace JaldaDor
                         // The row's current bank ID is passed so the lookup opens on it. The cell
                         // receives the bank code, not the ID.
                         ID = MyORIS_Tools.GetIntValue(MyOwner.OwnerBankAccountsView.Rows[e.RowIndex]["OA_BanksID"].ToString());
-                        FormBanks FBa = new FormBanks(OAFormShowModeENUM.SimpleOwned, ActiveDatabase, MyORIS_Interface, ID.ToString());
+                        FormBanks FBa = new FormBanks(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ID.ToString());
                         if (FBa.ShowDialog() == DialogResult.OK)
                         {
                             // Only the first of the comma-separated selected IDs is used.
@@ -662,7 +662,7 @@ namespace JaldaDor
                     {
                         // The cell receives the account number of the first selected account.
                         ID = MyORIS_Tools.GetIntValue(MyOwner.OwnerBankAccountsView.Rows[e.RowIndex]["OA_AccountsID"].ToString());
-                        FormAccounts FAc = new FormAccounts(OAFormShowModeENUM.SimpleOwned, ActiveDatabase, MyORIS_Interface, ID.ToString(), "", "", true, true);
+                        FormAccounts FAc = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ID.ToString(), "", "", true, true);
 
                         if (FAc.ShowDialog() == DialogResult.OK)
                         {
@@ -681,7 +681,7 @@ namespace JaldaDor
                         GalmeBex.DPCCstruct SDate = new GalmeBex.DPCCstruct();
                         // The currency form is opened with today's date in the DPCCstruct.
                         SDate.Date = DateTime.Now;
-                        FormCurrencies FCu = new FormCurrencies(OAFormShowModeENUM.SimpleOwned, ActiveDatabase, MyORIS_Interface, SDate, ID.ToString());
+                        FormCurrencies FCu = new FormCurrencies(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, SDate, ID.ToString());
                    
 
                         if (FCu.ShowDialog() == DialogResult.OK)
@@ -813,7 +813,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormCity FCi = new FormCity(OAFormShowModeENUM.ForSelect, ActiveDatabase, MyORIS_Interface, CityID.ToString());
+                FormCity FCi = new FormCity(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, CityID.ToString());
                 if (FCi.ShowDialog() == DialogResult.OK)
                 {
                     string[] SelectedValues = FCi.SelectedIDs.Split(',');
@@ -844,7 +844,7 @@ namespace JaldaDor
 
                 if (OA_CityID == 0)
                 {
-                    ActiveDatabase.ErrorAdd(51147, "", "[" + oucComboButtonCity.textBox1.Text + "] <T>Record is not in table.</T>", "", ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboButtonCity_OUCComboButtonChanged", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(51147, "", "[" + oucComboButtonCity.textBox1.Text + "] <T>Record is not in table.</T>", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboButtonCity_OUCComboButtonChanged", "JaldaDor");
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                     oucComboButtonCity.textBox1.Text = ""; 
                 }
@@ -867,7 +867,7 @@ namespace JaldaDor
                         // The row's current city ID opens the lookup, and the cell receives the
                         // city name.
                         ID = MyORIS_Tools.GetIntValue(MyOwner.OwnerAddressesView.Rows[e.RowIndex]["OA_CityID"].ToString());
-                        FormCity FC = new FormCity(OAFormShowModeENUM.ForSelect, ActiveDatabase, MyORIS_Interface, ID.ToString());
+                        FormCity FC = new FormCity(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ID.ToString());
                         if (FC.ShowDialog() == DialogResult.OK)
                         {
                             string[] SelectedValues = FC.SelectedIDs.Split(',');
@@ -881,7 +881,7 @@ namespace JaldaDor
                 case "Country":
                     {
                         ID = MyORIS_Tools.GetIntValue(MyOwner.OwnerAddressesView.Rows[e.RowIndex]["OA_CountryID"].ToString());
-                        FormCountry FCo = new FormCountry(OAFormShowModeENUM.ForSelect, ActiveDatabase, MyORIS_Interface, ID.ToString());
+                        FormCountry FCo = new FormCountry(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ID.ToString());
                        
                         if (FCo.ShowDialog() == DialogResult.OK)
                         {
@@ -955,7 +955,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormCountry FCo = new FormCountry(OAFormShowModeENUM.ForSelect, ActiveDatabase, MyORIS_Interface, CountryID.ToString());
+                FormCountry FCo = new FormCountry(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, CountryID.ToString());
                 if (FCo.ShowDialog() == DialogResult.OK)
                 {
                     string[] SelectedValues = FCo.SelectedIDs.Split(',');

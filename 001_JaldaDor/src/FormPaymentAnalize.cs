@@ -99,7 +99,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -136,7 +136,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -144,7 +144,7 @@ namespace JaldaDor
         {
     	    // REPORT mode has no Choose or Close buttons. The split container grows by the button
     	    // height, and the period is restored from settings saved per form and database.
-    	    if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.REPORT)
+    	    if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
 	        {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -235,12 +235,12 @@ namespace JaldaDor
             
             dataTreeGridView1.AfterUpdateMoveCursorOnNextRow = false;
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.REPORT)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface);
                
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.REPORT) Filter = (MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML));
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) Filter = (MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML));
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface);
             }
             else
@@ -275,7 +275,7 @@ namespace JaldaDor
 
             TranslateMDIForm();
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.REPORT)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -394,7 +394,7 @@ namespace JaldaDor
 
 		void FormTransactions_FormClosing(object sender, FormClosingEventArgs e)
 		{
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.REPORT)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -630,7 +630,7 @@ namespace JaldaDor
 		{
             // REPORT mode has no keyboard shortcuts here. KeyPreview lets the form see keys before
             // its controls.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.REPORT) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
 
 			if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
@@ -650,7 +650,7 @@ namespace JaldaDor
 		private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
 		{
             // Only REPORT mode persists the period. Grid 1 reloads in both modes.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.REPORT) MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, this.oucdpcc1.GetXML_FromDPCCstruct(), MyDORVOTRO_Interface);
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, this.oucdpcc1.GetXML_FromDPCCstruct(), MyDORVOTRO_Interface);
 			dataTreeGridView1.RefreshGrid();
 		}
 
@@ -826,7 +826,7 @@ namespace JaldaDor
             int SelectedID = 0;
             if (dataTreeGridView1.CurrentRowIndex == -1) return;
             SelectedID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyPaymentAnalize.IDFieldName].ToString());
-            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.UPDATE, ActiveDatabase, MyDORVOTRO_Interface, SelectedID, 0, 0, false);
+            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, SelectedID, 0, 0, false);
             MyFormBinaryDocuments.ShowDialog();
 
             MyPaymentAnalize.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView1.SourceDataTable, MyPaymentAnalize.ViewName,
@@ -1159,7 +1159,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {                    
-                    FormDebitorCreditors MyFormDebitorCreditors = new FormDebitorCreditors(OA_InterfaceOptions.OAFormShowModeENUM.SELECTFORMSELECT, ActiveDatabase, MyDORVOTRO_Interface, CurrenctOA_DebitorCreditorID.ToString(), "", "", true);
+                    FormDebitorCreditors MyFormDebitorCreditors = new FormDebitorCreditors(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, CurrenctOA_DebitorCreditorID.ToString(), "", "", true);
                     if (MyFormDebitorCreditors.ShowDialog() == DialogResult.OK)
                     {
                         // The chooser can return several IDs, comma separated. Only the first is

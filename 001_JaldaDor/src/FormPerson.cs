@@ -135,7 +135,7 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "",
-                                ErrorTypeENUM.Error, this.Name,
+                                ErrorTypeENUM.ErrorType_Error, this.Name,
                                 this.Name, "", "");
             }
         }
@@ -179,7 +179,7 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "",
-                                ErrorTypeENUM.Error, this.Name,
+                                ErrorTypeENUM.ErrorType_Error, this.Name,
                                 this.Name, "", "");
             }
         }
@@ -194,7 +194,7 @@ namespace JaldaDor
             int i;
 
             // As a top-level window the choose buttons are hidden and the grid fills the form.
-            if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelWindow)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -254,13 +254,13 @@ namespace JaldaDor
             this.dataTreeGridView1.EnableDrillDown = true;
             this.dataTreeGridView1.ForceRefrerGridAfterSort = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelWindow)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 // Top-level windows restore the last filter and sort saved for this form and
                 // database. FormClosing writes them back under the same keys.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface);
-                if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelWindow)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface);
             }
@@ -295,7 +295,7 @@ namespace JaldaDor
             for (i = 0; i < 4; i++)
                 VATTypes[i] = MyVELVETRO_Tools.TranslateString(((VATTypeENUM)(i - 1)).ToString(), LocRM, "", "");
 
-            if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelWindow)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 Cursor.Current = Cursors.Default;
             else
                 Application.UseWaitCursor = false;
@@ -339,7 +339,7 @@ namespace JaldaDor
         {
             // The filter is saved only for the top-level window. In dialog mode it comes from the
             // caller each time, so only the sort is kept.
-            if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelWindow)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -775,7 +775,7 @@ namespace JaldaDor
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_DebitorCreditorID"))
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_DebitorCreditorID", "",
-                                        ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                                        ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                         this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }
@@ -797,7 +797,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + 
                                         (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                        ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                                        ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                         this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
@@ -850,7 +850,7 @@ namespace JaldaDor
                 {
                     ImportObject.IsBirthDayNull = false;
                     ActiveDatabase.ErrorAdd(0, "", "Birth day" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                        ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                                        ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                         this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                 }
             }
@@ -862,7 +862,7 @@ namespace JaldaDor
                 if (!Enum.IsDefined(typeof(VATTypeENUM), MyORIS_Tools.GetIntValue(row["VAT type"].ToString())))
                 {
                     ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>VAT type</T> [" + row["VAT type"].ToString() + "].\n<T>Available</T> <T>Value</T> [-1,0,1,2].", "",
-                                            ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                                            ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                             this.GetType().Name, "fillPropertiesFromImportRow", "");
                     return false;
                 }
@@ -947,7 +947,7 @@ namespace JaldaDor
         {
             // As a top-level window the form ignores Escape and Enter. With KeyPreview on, these
             // keys reach the form before the focused control.
-            if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelWindow) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == Keys.Escape)
                 if (MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                     this.Close();
@@ -1135,7 +1135,7 @@ namespace JaldaDor
             if (dataTreeGridView1.CurrentRowIndex == -1) return;
 
             ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyPerson.IDFieldName].ToString());
-            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.AsModalDialog, ActiveDatabase, MyORIS_Interface, 0, 0, ID, false, 0, 0, 0, 0);
+            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, 0, 0, ID, false, 0, 0, 0, 0);
             MyFormBinaryDocuments.ShowDialog();
             // The row is synchronised after the dialog so the grid reflects anything changed
             // there.

@@ -152,7 +152,7 @@ namespace JaldaDor
             {
                 // Exceptions from Init are logged as warnings instead of escaping the constructor,
                 // so the form still opens. Load then displays what was recorded.
-                ActiveDatabase.ErrorAdd(-1, "Error!", er.ToString(), "", ErrorTypeENUM.Warning, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", er.ToString(), "", ErrorTypeENUM.ErrorType_Warning, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -176,7 +176,7 @@ namespace JaldaDor
             {
                 switch (UpdateAction)
                 {
-                    case (int)ActionTypeENUM.Add:
+                    case (int)ActionTypeENUM.ActionType_Insert:
                         {
                             // Add with a positive ID copies that record. An ID of zero or less
                             // starts an empty new record.
@@ -199,7 +199,7 @@ namespace JaldaDor
                             }
                             break;
                         }
-                    case (int)ActionTypeENUM.Update:
+                    case (int)ActionTypeENUM.ActionType_Update:
                         {
                             if (!MyPerson.Get(ID, ActiveDatabase, true))
                             {
@@ -221,7 +221,7 @@ namespace JaldaDor
                 UpdateAction = MyPerson.UpdateAction.GetHashCode();
             }
 
-            if (UpdateAction == (int)ActionTypeENUM.Add)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert)
             {
                 this.Text = "New person";
             }
@@ -299,7 +299,7 @@ namespace JaldaDor
                 MyVELVETRO_Tools.AlarmIsReaqired(textBoxCode, true);
                 return;
             }
-            if (MyPerson.UpdateAction == ActionTypeENUM.Add)
+            if (MyPerson.UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 // CheckCodeExistance returns true whenever the code is taken, whichever answer the
                 // user gives, so the save stops here. After Yes, the proposed code is in the box
@@ -370,7 +370,7 @@ namespace JaldaDor
             // New and copied records are always written. An existing record is written only when
             // the tracker has seen a change. Several handlers write into MyPerson as soon as a
             // control changes, so MyPerson can hold values that this call does not send.
-            if (MyPerson.UpdateAction != GalmeBex.ActionTypeENUM.Update || (MyPerson.UpdateAction == GalmeBex.ActionTypeENUM.Update && _dirtyTracker.IsDirty))
+            if (MyPerson.UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Update || (MyPerson.UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
             {
                 if (!MyPerson.Update())
                 {
@@ -861,7 +861,7 @@ namespace JaldaDor
                         // e.RowIndex indexes PersonBankAccountsView directly, so the grid rows
                         // must be in the same order as the view.
                         ControlPersonID = MyORIS_Tools.GetIntValue(MyPerson.PersonBankAccountsView.Rows[e.RowIndex]["OA_BanksID"].ToString());
-                        FormBanks TmpFormBanks = new FormBanks(OAFormShowModeENUM.AsDialog, ActiveDatabase, MyORIS_Interface, ControlPersonID.ToString(), ""
+                        FormBanks TmpFormBanks = new FormBanks(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ControlPersonID.ToString(), ""
                                                                          , "", true);
                         if (TmpFormBanks.ShowDialog() == DialogResult.OK)
                         {
@@ -999,7 +999,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormDebitorCreditorGroup TmpFormDebitorCreditorGroup = new FormDebitorCreditorGroup(OAFormShowModeENUM.AsModalessDialog, ActiveDatabase, MyORIS_Interface,
+                    FormDebitorCreditorGroup TmpFormDebitorCreditorGroup = new FormDebitorCreditorGroup(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
                         DebitorCreditorGroupID.ToString(), "", "", true);
                     if (TmpFormDebitorCreditorGroup.ShowDialog() == DialogResult.OK)
                     {
@@ -1028,7 +1028,7 @@ namespace JaldaDor
                             if (DebitorCreditorGroupID == 0)
                             {
                                 ActiveDatabase.ErrorAdd(51220, "", "[" + oucComboGroup.textBox1.Text + "] <T>Record is not in table.</T>", "",
-                                    ErrorTypeENUM.Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboGroup_OUCComboButtonChanged", "JaldaDor", 0);
+                                    ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboGroup_OUCComboButtonChanged", "JaldaDor", 0);
                                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                                 oucComboGroup.textBox1.Text = "";
                             }
@@ -1117,7 +1117,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormCity TmpFormCity = new FormCity(OAFormShowModeENUM.AsModalessDialog, ActiveDatabase, MyORIS_Interface, CityID.ToString(), "", "", true);
+                    FormCity TmpFormCity = new FormCity(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, CityID.ToString(), "", "", true);
                     if (TmpFormCity.ShowDialog() == DialogResult.OK)
                     {
                         String[] TmpSelectedIDs = TmpFormCity.SelectedIDs.Split(new Char[] { ',' });
@@ -1147,7 +1147,7 @@ namespace JaldaDor
                             if (CityID == 0)
                             {
                                 ActiveDatabase.ErrorAdd(51147, "", "[" + oucComboButtonCity.textBox1.Text + "] <T>Record is not in table.</T>", "",
-                                    ErrorTypeENUM.Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboButtonCity_OUCComboButtonChanged", "JaldaDor", 0);
+                                    ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboButtonCity_OUCComboButtonChanged", "JaldaDor", 0);
                                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                                 oucComboButtonCity.textBox1.Text = "";
                             }
@@ -1260,7 +1260,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormComments TmpFormComments = new FormComments(OAFormShowModeENUM.AsDialog, ActiveDatabase, MyORIS_Interface, "", "", "", true);
+                    FormComments TmpFormComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "", "", "", true);
                     if (TmpFormComments.ShowDialog() == DialogResult.OK)
                     {
                         String[] TmpSelectedIDs = TmpFormComments.SelectedIDs.Split(new Char[] { ',' });
@@ -1307,7 +1307,7 @@ namespace JaldaDor
                     {
                         // The same row-order rule as the bank grid applies to PersonAddressesView.
                         ControlPersonID = MyORIS_Tools.GetIntValue(MyPerson.PersonAddressesView.Rows[e.RowIndex]["OA_CityID"].ToString());
-                        FormCity TmpFormCity = new FormCity(OAFormShowModeENUM.AsModalessDialog, ActiveDatabase, MyORIS_Interface, ControlPersonID.ToString(), ""
+                        FormCity TmpFormCity = new FormCity(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ControlPersonID.ToString(), ""
                                                                          , "", true);
                         if (TmpFormCity.ShowDialog() == DialogResult.OK)
                         {
@@ -1322,7 +1322,7 @@ namespace JaldaDor
                 case "Country":
                     {
                         ControlPersonID = MyORIS_Tools.GetIntValue(MyPerson.PersonAddressesView.Rows[e.RowIndex]["OA_CountryID"].ToString());
-                        FormCountry TmpFormCountry = new FormCountry(OAFormShowModeENUM.AsModalessDialog, ActiveDatabase, MyORIS_Interface, ControlPersonID.ToString(), ""
+                        FormCountry TmpFormCountry = new FormCountry(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ControlPersonID.ToString(), ""
                                                                          , "", true);
                         if (TmpFormCountry.ShowDialog() == DialogResult.OK)
                         {
@@ -1409,7 +1409,7 @@ namespace JaldaDor
             else
                 if (e.ButtonClicked)
                 {
-                    FormCountry TmpFormCountry = new FormCountry(OAFormShowModeENUM.AsModalessDialog, ActiveDatabase, MyORIS_Interface, CountryID.ToString(), "", "", true);
+                    FormCountry TmpFormCountry = new FormCountry(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, CountryID.ToString(), "", "", true);
                     if (TmpFormCountry.ShowDialog() == DialogResult.OK)
                     {
                         String[] TmpSelectedIDs = TmpFormCountry.SelectedIDs.Split(new Char[] { ',' });
@@ -1434,7 +1434,7 @@ namespace JaldaDor
                             if (CountryID == 0)
                             {
                                 ActiveDatabase.ErrorAdd(51212, "", "[" + oucComboButtonCountry.textBox1.Text + "] <T>Record is not in table.</T>", "",
-                                    ErrorTypeENUM.Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboButtonCountry_OUCComboButtonChanged", "JaldaDor", 0);
+                                    ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboButtonCountry_OUCComboButtonChanged", "JaldaDor", 0);
                                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                                 oucComboButtonCountry.textBox1.Text = "";
                             }
@@ -1608,7 +1608,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
                 {
-                    FormAccounts TmpFormAccounts = new FormAccounts(OAFormShowModeENUM.AsDialog, ActiveDatabase, MyORIS_Interface, "",
+                    FormAccounts TmpFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "",
                         "<MainInfo SQL_WHERESring=\"[OA_ItemsID] is null AND [OA_DebitorCreditorID] is null AND ([Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonRegisterParentAccount.textBox1.Text) + "%' ESCAPE '╚' OR [Name] LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonRegisterParentAccount.textBox1.Text) + "%' ESCAPE '╚') \" SQL_WHEREManual=\"False\">" + 
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
@@ -1694,7 +1694,7 @@ namespace JaldaDor
             else
                 if (e.ButtonClicked)
                 {
-                    FormGender TmpFormGender = new FormGender(OAFormShowModeENUM.AsDialog, ActiveDatabase, MyORIS_Interface, "", "", "", true);
+                    FormGender TmpFormGender = new FormGender(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "", "", "", true);
                     if (TmpFormGender.ShowDialog() == DialogResult.OK)
                     {
                         String[] TmpSelectedIDs = TmpFormGender.SelectedIDs.Split(new Char[] { ',' });

@@ -134,7 +134,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ProgramError, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -188,7 +188,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ProgramError, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -208,7 +208,7 @@ namespace JaldaDor
                 tabControl1.TabPages.Remove(tabPage5);
             }
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -292,10 +292,10 @@ namespace JaldaDor
                 MyDPCCstruct.DiapazonEndDate = new DateTime(MyDPCCstruct.DiapazonStartDate.Year + 1, 1, 1);
             }
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", Name + "/" + DBName, "", MyDORVOTRO_Interface);
-                if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -379,7 +379,7 @@ namespace JaldaDor
             CollapseAboveAccountRows();
 
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
@@ -1238,7 +1238,7 @@ namespace JaldaDor
         {
             FilterXML = e.FilterXML;
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
             }
@@ -1699,7 +1699,7 @@ namespace JaldaDor
         {
             // KeyPreview is on, so the form sees keys before its controls. In embedded mode the
             // keys are left to the host.
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1803,7 +1803,7 @@ namespace JaldaDor
         private void FormProfitAndLoss_FormClosed(object sender, FormClosedEventArgs e)
         {
             // These keys mirror the ones Init reads, so changing one side breaks the restore.
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -1859,7 +1859,7 @@ namespace JaldaDor
 
         private void oucdpcc1_OUCCDPCCChanged(object sender, VELVETRO.OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // In embedded mode the struct is saved under the key Init reads, so the next open
                 // restores it.
@@ -2020,7 +2020,7 @@ namespace JaldaDor
 
         private void button1_Click(object sender, EventArgs e)
         {
-            FormEntries FormEntriesChild = new FormEntries(OAFormShowModeENUM.ModalMode, ActiveDatabase, MyDORVOTRO_Interface, MyDPCCstruct,
+            FormEntries FormEntriesChild = new FormEntries(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyDPCCstruct,
                                                   "", MyProfitAndLoss.EntriesFilterXML, "", false, "", true);
             DialogResult FormEntriesChildResult = FormEntriesChild.ShowDialog();
             // The entries filter is saved whatever the dialog result is. The turnover grid is

@@ -171,7 +171,7 @@ namespace JaldaDor
             }
             catch (Exception exception)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", exception.ToString(), "", ErrorTypeENUM.Critical, base.Name, base.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", exception.ToString(), "", ErrorTypeENUM.ErrorType_Error, base.Name, base.Name, "", "", 0);
             }
         }
 
@@ -224,7 +224,7 @@ namespace JaldaDor
             }
             catch (Exception exception)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", exception.ToString(), "", ErrorTypeENUM.Critical, base.Name, base.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", exception.ToString(), "", ErrorTypeENUM.ErrorType_Error, base.Name, base.Name, "", "", 0);
             }
         }
 
@@ -362,7 +362,7 @@ namespace JaldaDor
             {
                 if (!this.MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
-                    this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.Critical, Path.GetFileName(Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                    this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
             }
@@ -411,7 +411,7 @@ namespace JaldaDor
                         }
                         else
                         {
-                            this.ActiveDatabase.ErrorAdd(51001, "", "<T>Parent</T> [" + row["Parent category"].ToString().Trim() + "] <T>Record is not in table.</T> [" + ImportObject.TableName + "]", "", ErrorTypeENUM.Critical, Path.GetFileName(Assembly.GetExecutingAssembly().Location), base.GetType().Name, "DetectCodeAndParent", "JaldaDor", 0);
+                            this.ActiveDatabase.ErrorAdd(51001, "", "<T>Parent</T> [" + row["Parent category"].ToString().Trim() + "] <T>Record is not in table.</T> [" + ImportObject.TableName + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), base.GetType().Name, "DetectCodeAndParent", "JaldaDor", 0);
                             return false;
                         }
                     }
@@ -620,7 +620,7 @@ namespace JaldaDor
             // Row numbers are 1-based, so the first data row is reported as [1].
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                this.ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Critical, Path.GetFileName(Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                this.ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), base.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
             if (this.MyVELVETRO_Tools.IsColumnExists(row.Table, "Account"))
@@ -670,7 +670,7 @@ namespace JaldaDor
             // The setting keys here must match the reads in Init. The embedded mode keeps filter
             // and sort under Name/DBName; the other modes keep only the sort under Name/Selection
             // followed by DBName.
-            if (this.OAFormShowMode == OAFormShowModeENUM.WithSelectionControllIntegration)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MyVELVETRO_Tools.SetSetting("CurrentFilter", base.Name + "/" + this.DBName, this.FilterXML, this.MyORIS_Interface);
                 this.MyVELVETRO_Tools.SetSetting("CurrentSort", base.Name + "/" + this.DBName, this.SORT_String, this.MyORIS_Interface);
@@ -692,7 +692,7 @@ namespace JaldaDor
         /// </summary>
         private void FormProfitAndLossCategory_KeyDown(object sender, KeyEventArgs e)
         {
-            if (this.OAFormShowMode != OAFormShowModeENUM.WithSelectionControllIntegration)
+            if (this.OAFormShowMode != OAFormShowModeENUM.MDIChildForm)
             {
                 if ((e.KeyCode == Keys.Escape) && this.MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                 {
@@ -729,7 +729,7 @@ namespace JaldaDor
         /// </summary>
         private void Init()
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.WithSelectionControllIntegration)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 base.MinimumSize = new Size(0, 0);
@@ -784,11 +784,11 @@ namespace JaldaDor
             this.dataTreeGridView1.EnableDrillDown = true;
             this.dataTreeGridView1.EnableExpandAll = true;
             this.dataTreeGridView1.EnableCollapsAll = true;
-            if (this.OAFormShowMode == OAFormShowModeENUM.WithSelectionControllIntegration)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 base.MinimumSize = new Size(0, 0);
                 this.FilterXML = this.MyVELVETRO_Tools.GetSetting("CurrentFilter", base.Name + "/" + this.DBName, "", this.MyORIS_Interface, true);
-                if (this.OAFormShowMode == OAFormShowModeENUM.WithSelectionControllIntegration)
+                if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     this.Filter = this.MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML);
                 }
@@ -816,7 +816,7 @@ namespace JaldaDor
             this.dataTreeGridView1.SetDataSourse(this.DataTable, this.ActiveDatabase, null, this.MyProfitAndLossCategory.ViewName, base.Name, this.MyORIS_Interface, this.FilterXML, this.SORT_String, this.toolStripTools, this.toolStripMiscellaneous, this.toolsToolStripMenuItem, this.TaskMenuGUID);
             // Sets LocRM, which the add-child warning and the delete error messages use.
             this.TranslateMDIForm();
-            if (this.OAFormShowMode == OAFormShowModeENUM.WithSelectionControllIntegration)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }

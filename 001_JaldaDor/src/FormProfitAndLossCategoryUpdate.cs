@@ -119,7 +119,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.WindowsError, this.Name,
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name,
                                             this.Name, "", "", 0);
             }
         }
@@ -236,7 +236,7 @@ namespace JaldaDor
                 MyProfitAndLossCategory.ProfitAndLossCategoryName = "";
             }
 
-            if ((MyProfitAndLossCategory.UpdateAction != ActionTypeENUM.Edited) || ((MyProfitAndLossCategory.UpdateAction == ActionTypeENUM.Edited) && (_dirtyTracker.IsDirty)))
+            if ((MyProfitAndLossCategory.UpdateAction != ActionTypeENUM.ActionType_Update) || ((MyProfitAndLossCategory.UpdateAction == ActionTypeENUM.ActionType_Update) && (_dirtyTracker.IsDirty)))
             {
                 if (!MyProfitAndLossCategory.Update())
                 {
@@ -325,7 +325,7 @@ namespace JaldaDor
             if (e.ButtonClicked)
             {
                 string Filter = e.ComboBoxValue.Trim();
-                FormAccounts MyProfitAndLossCategoryAccountSelect = new FormAccounts(OAFormShowModeENUM.Selector, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(), (Filter == "" ? "" : "<?xml version=\"1.0\"?><MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] Like N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(Filter) + "%' ESCAPE '╚'\" SQL_WHEREManual=\"False\"><Fields><Field FieldName=\"Account\"><CriteriaPart Criteria=\"Start with\" FieldValue=\"" + Filter + "\" FieldTag=\"\" OrAnd=\"\" /></Field></Fields></MainInfo>"), "", true, true);
+                FormAccounts MyProfitAndLossCategoryAccountSelect = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(), (Filter == "" ? "" : "<?xml version=\"1.0\"?><MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] Like N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(Filter) + "%' ESCAPE '╚'\" SQL_WHEREManual=\"False\"><Fields><Field FieldName=\"Account\"><CriteriaPart Criteria=\"Start with\" FieldValue=\"" + Filter + "\" FieldTag=\"\" OrAnd=\"\" /></Field></Fields></MainInfo>"), "", true, true);
                 if (MyProfitAndLossCategoryAccountSelect.ShowDialog() == DialogResult.OK)
                 {
                     MyProfitAndLossCategory.OA_AccountsID = MyProfitAndLossCategoryAccountSelect.SelectedID;

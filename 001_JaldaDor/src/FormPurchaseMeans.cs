@@ -98,7 +98,7 @@ namespace JaldaDor
       }
       catch (Exception ex)
       {
-        this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.FormError, this.Name, this.Name, "", "", 0);
+        this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
       }
     }
     /// <summary>
@@ -144,7 +144,7 @@ namespace JaldaDor
       }
       catch (Exception ex)
       {
-        this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.FormError, this.Name, this.Name, "", "", 0);
+        this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
       }
     }
 
@@ -155,7 +155,7 @@ namespace JaldaDor
     {
       // Unregistered mode shows no toolstrips or buttons, and the grid fills the form. KeyDown
       // also ignores Escape and Enter in this mode.
-      if (OAFormShowMode == OAFormShowModeENUM.Unregistered)
+      if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
       {
         Cursor.Current = Cursors.WaitCursor;
 
@@ -219,13 +219,13 @@ namespace JaldaDor
       dataTreeGridView1.EnableCopy = true;
       dataTreeGridView1.EnablePaste = true;
 
-      if (OAFormShowMode == OAFormShowModeENUM.Unregistered)
+      if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
       {
         this.MinimumSize = new Size(0, 0);
 
         FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface);
 
-        if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Unregistered)
+        if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
         {
           Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
         }
@@ -256,7 +256,7 @@ namespace JaldaDor
 
       TranslateMDIForm();
 
-      if (OAFormShowMode == OAFormShowModeENUM.Unregistered)
+      if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
       {
         Cursor.Current = Cursors.Default;
       }
@@ -323,7 +323,7 @@ namespace JaldaDor
       // Settings keys must match those read in Init. Unregistered mode keeps filter and sort under
       // Name + "/" + DBName. Other modes keep only the sort, under Name + "/Selection" + DBName
       // with no slash before DBName.
-      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Unregistered)
+      if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
       {
         MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
         MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -680,7 +680,7 @@ namespace JaldaDor
     #region void FormPurchaseMeans_KeyDown
     private void FormPurchaseMeans_KeyDown(object sender, KeyEventArgs e)
     {
-      if (OAFormShowMode == OAFormShowModeENUM.Unregistered)
+      if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
         return;
 
       // KeyPreview is on, so the form sees these keys before its controls do. Enter acts as Choose
@@ -944,13 +944,13 @@ namespace JaldaDor
       // The ID column is required even when every row is inserted as new.
       if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
       {
-        ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T>" + " [" + ImportObject.IDFieldName + "]", "", OA_BusinessObject.ErrorTypeENUM.FormError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", this.GetType().Namespace);
+        ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T>" + " [" + ImportObject.IDFieldName + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", this.GetType().Namespace);
         return false;
       }
 
       if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Name"))
       {
-        ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T>" + " [<T>Name</T>]", "", OA_BusinessObject.ErrorTypeENUM.FormError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", this.GetType().Namespace);
+        ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T>" + " [<T>Name</T>]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", this.GetType().Namespace);
         return false;
       }
 
@@ -1095,7 +1095,7 @@ namespace JaldaDor
       // The reported row number is 1-based, so the first row is reported as 1.
       if (row[PasteObject.IDFieldName].ToString() == "")
       {
-        ActiveDatabase.ErrorAdd(0, "", "[" + PasteObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.FormError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", this.GetType().Namespace);
+        ActiveDatabase.ErrorAdd(0, "", "[" + PasteObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", this.GetType().Namespace);
         return false;
       }
 

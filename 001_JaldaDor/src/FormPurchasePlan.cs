@@ -89,7 +89,7 @@ namespace JaldaDor
             catch (Exception exp)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", exp.ToString(),
-                        "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                        "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -132,13 +132,13 @@ namespace JaldaDor
             catch (Exception exp)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", exp.ToString(),
-                        "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                        "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
         private void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.Entire_Screen)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -204,7 +204,7 @@ namespace JaldaDor
             dataTreeGridView1.EnableCopy = true;
             dataTreeGridView1.EnablePaste = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.Entire_Screen)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new System.Drawing.Size(0, 0);
                 // Entire_Screen keys its saved filter and sort by form name and database, for
@@ -213,7 +213,7 @@ namespace JaldaDor
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", 
                     MyDORVOTRO_Interface, true);
 
-                if (OAFormShowMode == OAFormShowModeENUM.Entire_Screen)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -249,7 +249,7 @@ namespace JaldaDor
 
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.Entire_Screen)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -302,7 +302,7 @@ namespace JaldaDor
 
         private void FormPurchasePlan_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.Entire_Screen)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Only Entire_Screen saves the filter. Selection mode saves the sort alone, so a
                 // caller's filter is never stored.
@@ -587,7 +587,7 @@ namespace JaldaDor
 
         private void FormPurchasePlan_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.Entire_Screen)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -847,14 +847,14 @@ namespace JaldaDor
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]",
-                            "", ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
+                            "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                             "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Name"))
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]",
-                            "", ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
+                            "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                             "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
@@ -990,7 +990,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + PasteObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" +
                     (row.Table.Rows.IndexOf(row) + 1).ToString() + "]",
-                            "", ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
+                            "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                             "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }

@@ -95,7 +95,7 @@ namespace JaldaDor
             {
                 // Init errors are logged, not thrown, so the form still opens, possibly with an
                 // empty grid.
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.CError, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -133,14 +133,14 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.CError, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
         private void Init()
         {
             //for form show mode
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Standard)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
@@ -241,11 +241,11 @@ namespace JaldaDor
             this.dataTreeGridView1.ForceRefrerGridAfterSort = true;
 
             //for form show mode
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Standard)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + this.DBName, "", this.MyORIS_Interface);
-                if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Standard)
+                if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + this.DBName, "", this.MyORIS_Interface);
             }
@@ -289,7 +289,7 @@ namespace JaldaDor
             this.TranslateMDIForm();
 
             //for form show mode
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Standard)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             else
                 System.Windows.Forms.Application.UseWaitCursor = false;
@@ -384,7 +384,7 @@ namespace JaldaDor
         /// </summary>
         private void FormPurchasePlanEntries_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Standard)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + this.DBName, FilterXML, this.MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + this.DBName, SORT_String, this.MyORIS_Interface);
@@ -966,7 +966,7 @@ namespace JaldaDor
         private void FormPurchasePlanEntries_KeyDown(object sender, KeyEventArgs e)
         {
             //-----------------v.2.27
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Standard) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
             //-------------^-v.2.27-^
 
             if (e.KeyCode == System.Windows.Forms.Keys.Escape)
@@ -983,7 +983,7 @@ namespace JaldaDor
         {
             //-----------------v.2.29
             //-----------------v.2.36
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Standard)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + this.DBName, this.oucdpcc1.GetXML_FromDPCCstruct(), this.MyORIS_Interface);
             //-------------^-v.2.36-^
             this.dataTreeGridView1.RefreshGrid();
@@ -1381,7 +1381,7 @@ namespace JaldaDor
             if (this.dataTreeGridView1.CurrentRowIndex == -1) return;
             _RecordID = int.Parse(this.dataTreeGridView1.SourceDataTable.Rows[this.dataTreeGridView1.CurrentRowIndex]["OA_TransactionsID"].ToString());
             
-            FormBinaryDocuments TMPFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.Selection, this.ActiveDatabase, this.MyORIS_Interface, _RecordID, 0, 0);
+            FormBinaryDocuments TMPFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyORIS_Interface, _RecordID, 0, 0);
             TMPFormBinaryDocuments.ShowDialog();
 
             // The attachment dialog is modal, so the transaction's entries reload after it closes

@@ -91,7 +91,7 @@ namespace JaldaDor
             {
                 // Init failures are logged instead of thrown, so the form is still created. Load
                 // shows the logged errors.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.InitializeComponentError, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -132,7 +132,7 @@ namespace JaldaDor
             }
             catch (System.Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.InitializeComponentError, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         #endregion
@@ -140,7 +140,7 @@ namespace JaldaDor
         private void Init()
         {
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Child)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -224,12 +224,12 @@ namespace JaldaDor
             dataTreeGridView1.EnableCollapsAll = true;
 
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Child)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 // чтение установок из БД
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Child)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
 
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);
@@ -302,7 +302,7 @@ namespace JaldaDor
 
 
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Child)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -617,7 +617,7 @@ namespace JaldaDor
 
         private void FormPurchasePlanResults_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Child)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 // These keys must match the ones Init reads. Otherwise the saved filter and sort
                 // are not restored on the next open.
@@ -770,7 +770,7 @@ namespace JaldaDor
 
         private void Turnover_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Child) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
                 Close();
@@ -945,7 +945,7 @@ namespace JaldaDor
         private void FormPurchasePlanResults_KeyDown(object sender, KeyEventArgs e)
         {
             // A child form leaves Escape and Return to its host.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Child) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
                 Close();
@@ -988,7 +988,7 @@ namespace JaldaDor
                 return;
             // int.Parse throws if the row's ID is not an integer.
             ChildPurchasePlanResults_ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[SelectedRowIndex][MyPurchasePlanResults.IDFieldName].ToString());
-            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.MDIChild, ActiveDatabase, MyORIS_Interface, 0, 0, ChildPurchasePlanResults_ID, true, 0, 0, 0, 0);
+            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, 0, 0, ChildPurchasePlanResults_ID, true, 0, 0, 0, 0);
             // The documents form opens modally, so this form waits until it closes.
             MyFormBinaryDocuments.ShowDialog();
         }

@@ -151,7 +151,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Error, Name, Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, Name, Name, "", "", 0);
             }
         }
 
@@ -179,7 +179,7 @@ namespace JaldaDor
             {
                 switch (UpdateAction)
                 {
-                    case (int)ActionTypeENUM.Save:
+                    case (int)ActionTypeENUM.ActionType_Insert:
                         // On Save, ID 0 creates a new record of the requested type. A non-zero ID
                         // duplicates that record and takes its type from the copy.
                         if (ID == 0)
@@ -201,7 +201,7 @@ namespace JaldaDor
                         }
                         break;
 
-                    case (int)ActionTypeENUM.Open:
+                    case (int)ActionTypeENUM.ActionType_Update:
                         if (!MyPurchasePlanTransaction.Get(ID, ActiveDatabase))
                         {
                             return false;
@@ -218,7 +218,7 @@ namespace JaldaDor
                 UpdateAction = MyPurchasePlanTransaction.UpdateAction.GetHashCode();
             }
 
-            if (UpdateAction == (int)ActionTypeENUM.Save)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert)
             {
                 Text = "New purchase plan transaction";
             }
@@ -304,7 +304,7 @@ namespace JaldaDor
             MyPurchasePlanTransaction.PurchasePlanTransactionType = PurchasePlanTransactionType;
 
             /* Update in DB */
-            if ((MyPurchasePlanTransaction.UpdateAction != ActionTypeENUM.Open) || ((MyPurchasePlanTransaction.UpdateAction == ActionTypeENUM.Open) && (_dirtyTracker.IsDirty)))
+            if ((MyPurchasePlanTransaction.UpdateAction != ActionTypeENUM.ActionType_Update) || ((MyPurchasePlanTransaction.UpdateAction == ActionTypeENUM.ActionType_Update) && (_dirtyTracker.IsDirty)))
             {
                 /* Ця команда встановлюєтьс лише тоді, коли закінчені зміни в таблиці і потрібно внести цілі покомірні дані у базу даних. Мазакрівки при цьому не трапляється. */
                 dataTreeGridViewEntries.Refresh();
@@ -378,7 +378,7 @@ namespace JaldaDor
         {
             // A new record has no entry to focus. FindInDataTable returns -1 when the ID is not in
             // the grid, and then the cursor stays where it is.
-            if (UpdateAction == (int)ActionTypeENUM.Save)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert)
                 return;
             int FindPosition = MyDORVOTRO_Tools.FindInDataTable(dataTreeGridViewEntries.SourceDataTable, "OA_ManagerialEntriesID", OA_ManagerialEntriesIDForSetCursor.ToString());
             if (FindPosition != -1)
@@ -714,7 +714,7 @@ namespace JaldaDor
             {
                 // Picked comments are appended in order, separated by a space. Example: "Urgent"
                 // then "Checked" gives "Urgent Checked". The caret is then moved to the end.
-                FormComments fc = new FormComments(OAFormShowModeENUM.BrowseSelect, ActiveDatabase, MyDORVOTRO_Interface, "");
+                FormComments fc = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, "");
                 if (fc.ShowDialog() == DialogResult.OK)
                 {
                     string[] Ids = fc.SelectedIDs.Split(',');
@@ -748,7 +748,7 @@ namespace JaldaDor
                     {
                         StructureString = "([OA_ItemGroupID] IN (SELECT [OA_ItemGroupID] FROM [OA_ManagerialEntries] WHERE [OA_TransactionsID] IN (SELECT [OA_TransactionsID] FROM [OA_Transactions] WHERE [OA_PurchasePlanID]=" + MyPurchasePlanTransaction.OA_PurchasePlanID + " AND ([BudgetTransactionType]=0 OR [BudgetTransactionType]=1))))";
                     }
-                    MyFormItemGroup = new FormItemGroup(OAFormShowModeENUM.BrowseSelect, ActiveDatabase, MyDORVOTRO_Interface, OA_ItemGroupIDApproved.ToString(), StructureString, "");
+                    MyFormItemGroup = new FormItemGroup(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, OA_ItemGroupIDApproved.ToString(), StructureString, "");
                     if (MyFormItemGroup.ShowDialog() == DialogResult.OK)
                     {
                         if (MyFormItemGroup.SelectedIDs != "")
@@ -782,7 +782,7 @@ namespace JaldaDor
                 case "CPV code":
                 case "CPV":
                     OA_ItemGroupIDApproved = MyDORVOTRO_Tools.GetIntValue(MyPurchasePlanTransaction.EntriesView.Rows[e.RowIndex]["OA_ItemGroupIDCommitment"].ToString());
-                    MyFormItemGroup = new FormItemGroup(OAFormShowModeENUM.BrowseSelect, ActiveDatabase, MyDORVOTRO_Interface, OA_ItemGroupIDApproved.ToString(), "([OA_ItemGroupID]=" + MyPurchasePlanTransaction.EntriesView.Rows[e.RowIndex]["OA_ItemGroupID"].ToString() + " OR [ParentID] IN (" + GetItemGroupProgeny(e.RowIndex) + "))", "");
+                    MyFormItemGroup = new FormItemGroup(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, OA_ItemGroupIDApproved.ToString(), "([OA_ItemGroupID]=" + MyPurchasePlanTransaction.EntriesView.Rows[e.RowIndex]["OA_ItemGroupID"].ToString() + " OR [ParentID] IN (" + GetItemGroupProgeny(e.RowIndex) + "))", "");
                     if (MyFormItemGroup.ShowDialog() == DialogResult.OK)
                     {
                         if (MyFormItemGroup.SelectedIDs != "")
@@ -818,7 +818,7 @@ namespace JaldaDor
                     int OA_CostUnitIDApprovedBudget = MyDORVOTRO_Tools.GetIntValue(MyPurchasePlanTransaction.EntriesView.Rows[e.RowIndex]["OA_CostUnitIDApprovedBudget"].ToString());
                     Filter = "";
                     Filter = "([OA_CostUnitID] IN (SELECT [OA_CostUnitID] FROM [OA_ManagerialEntries] WHERE [OA_TransactionsID] IN (SELECT [OA_TransactionsID] FROM [OA_Transactions] WHERE [OA_BudgetID]=" + MyPurchasePlanTransaction.OA_BudgetID + " AND ([BudgetTransactionType]=0 OR [BudgetTransactionType]=1))))";
-                    MyFormCostUnit = new FormCostUnit(OAFormShowModeENUM.BrowseSelect, ActiveDatabase, MyDORVOTRO_Interface, OA_CostUnitIDApprovedBudget.ToString(), Filter, "");
+                    MyFormCostUnit = new FormCostUnit(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, OA_CostUnitIDApprovedBudget.ToString(), Filter, "");
                     if (MyFormCostUnit.ShowDialog() == DialogResult.OK)
                     {
                         if (MyFormCostUnit.SelectedIDs != "")
@@ -849,7 +849,7 @@ namespace JaldaDor
                 case "Unit":
                     // The initial ID comes from the row that was clicked, but the picked IDs go to
                     // all selected rows.
-                    FormStockUnits fu = new FormStockUnits(OAFormShowModeENUM.Browse, ActiveDatabase, MyDORVOTRO_Interface, MyPurchasePlanTransaction.EntriesView.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(), "");
+                    FormStockUnits fu = new FormStockUnits(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyPurchasePlanTransaction.EntriesView.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(), "");
                     if (fu.ShowDialog() == DialogResult.OK)
                     {
                         if (fu.SelectedIDs != "")
@@ -1080,7 +1080,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormPurchasePlan fpp = new FormPurchasePlan(OAFormShowModeENUM.BrowseSelect, ActiveDatabase, MyDORVOTRO_Interface, MyPurchasePlanTransaction.OA_PurchasePlanID.ToString(), " ([Close] IS NULL OR [Close]=N'') ");
+                FormPurchasePlan fpp = new FormPurchasePlan(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyPurchasePlanTransaction.OA_PurchasePlanID.ToString(), " ([Close] IS NULL OR [Close]=N'') ");
 
                 if (fpp.ShowDialog() == DialogResult.OK)
                 {
@@ -1167,7 +1167,7 @@ namespace JaldaDor
                     }
                     // The same ID list feeds both the SQL filter and the criteria XML. Example:
                     // "3,4,7" gives "[ViewPurchasePlanResults].[OA_ItemGroupID] IN (3,4,7)".
-                    FormPurchasePlanResults FormPanel = new FormPurchasePlanResults(OAFormShowModeENUM.BrowseSelect, ActiveDatabase, MyDORVOTRO_Interface, ForPrintingstructure, MyPurchasePlanTransaction.ID, 0, ItemGroupIDs, "<MainInfo SQL_WHERESring=\"[ViewPurchasePlanResults].[OA_ItemGroupID] IN (" + ItemGroupIDs + ")\" SQL_WHEREManual=\"False\" AdditionalFilter=\"\">" +
+                    FormPurchasePlanResults FormPanel = new FormPurchasePlanResults(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ForPrintingstructure, MyPurchasePlanTransaction.ID, 0, ItemGroupIDs, "<MainInfo SQL_WHERESring=\"[ViewPurchasePlanResults].[OA_ItemGroupID] IN (" + ItemGroupIDs + ")\" SQL_WHEREManual=\"False\" AdditionalFilter=\"\">" +
                                                                                                                                                                                        "  <Fields>" +
                                                                                                                                                                                        "    <Field FieldName=\"OA_ItemGroupID\">" +
                                                                                                                                                                                        "      <CriteriaPart Criteria=\"Matches any comma separated character value in a list\" FieldValue=\"" + ItemGroupIDs + "\" FieldTag=\"\" OrAnd=\"\" />" +
@@ -1230,7 +1230,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormCostCentre fcc = new FormCostCentre(OAFormShowModeENUM.BrowseSelect, ActiveDatabase, MyDORVOTRO_Interface, MyPurchasePlanTransaction.OA_CostCentreID.ToString(), "", "");
+                FormCostCentre fcc = new FormCostCentre(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyPurchasePlanTransaction.OA_CostCentreID.ToString(), "", "");
                 if (fcc.ShowDialog() == DialogResult.OK)
                 {
                     MyPurchasePlanTransaction.OA_CostCentreID = fcc.SelectedID;
@@ -1288,7 +1288,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormBudget fb = new FormBudget(OAFormShowModeENUM.BrowseSelect, ActiveDatabase, MyDORVOTRO_Interface, MyPurchasePlanTransaction.OA_BudgetID.ToString(), " ([Close] IS NULL OR [Close]=N'') ");
+                FormBudget fb = new FormBudget(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyPurchasePlanTransaction.OA_BudgetID.ToString(), " ([Close] IS NULL OR [Close]=N'') ");
                 if (fb.ShowDialog() == DialogResult.OK)
                 {
                     MyPurchasePlanTransaction.OA_BudgetID = fb.SelectedID;
@@ -1346,7 +1346,7 @@ namespace JaldaDor
                     ForPrintingstructure.BudgetIDs = MyPurchasePlanTransaction.OA_BudgetID.ToString();
                     ForPrintingstructure.CostCentreIDs = MyPurchasePlanTransaction.OA_CostCentreID.ToString();
                     ForPrintingstructure.DiapazonSplitPeriod = MyBudget.SplitCriteria;
-                    FormBudgetResults FormPanel = new FormBudgetResults(OAFormShowModeENUM.BrowseSelect, ActiveDatabase, MyDORVOTRO_Interface, ForPrintingstructure, MyPurchasePlanTransaction.ID.ToString(), CostUnitIDs, "<MainInfo SQL_WHERESring=\"[ViewBudgetResults].[OA_CostUnitID] IN (" + CostUnitIDs + ")\" SQL_WHEREManual=\"False\" AdditionalFilter=\"\">" +
+                    FormBudgetResults FormPanel = new FormBudgetResults(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ForPrintingstructure, MyPurchasePlanTransaction.ID.ToString(), CostUnitIDs, "<MainInfo SQL_WHERESring=\"[ViewBudgetResults].[OA_CostUnitID] IN (" + CostUnitIDs + ")\" SQL_WHEREManual=\"False\" AdditionalFilter=\"\">" +
                                                                                                                                                                                      "  <Fields>" +
                                                                                                                                                                                        "    <Field FieldName=\"OA_CostUnitID\">" +
                                                                                                                                                                                        "      <CriteriaPart Criteria=\"Matches any comma separated character value in a list\" FieldValue=\"" + CostUnitIDs + "\" FieldTag=\"\" OrAnd=\"\" />" +

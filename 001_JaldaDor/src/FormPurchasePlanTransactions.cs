@@ -96,7 +96,7 @@ namespace JaldaDor
                 // Error has been detected
                 ActiveDatabase.ErrorAdd(-1, "Error!",
                     ex.ToString(), "",
-                    ErrorTypeENUM.ExplicitError, this.Name, this.Name, "", "", 0);
+                    ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -148,14 +148,14 @@ namespace JaldaDor
                 // Error has been detected
                 ActiveDatabase.ErrorAdd(-1, "Error!",
                     ex.ToString(), "",
-                    ErrorTypeENUM.ExplicitError, this.Name, this.Name, "", "", 0);
+                    ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }//no wizard construct
         private void Init()
         {
             // The embedded mode reads its range from saved settings. The standalone mode lays out
             // the toolstrips, panel and grid by code.
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededFormSQLTask)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -267,11 +267,11 @@ namespace JaldaDor
             this.dataTreeGridView1.exportCheckBoxAddRelationHyperlinks = true;
             #endregion
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededFormSQLTask)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 this.FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.EmbededFormSQLTask)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 this.SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);
             }
@@ -309,7 +309,7 @@ namespace JaldaDor
             TranslateMDIForm();
 
             // Resets the cursor the same way it was set at the start of Init for this mode.
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededFormSQLTask)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 Cursor.Current = Cursors.Default;
             else
                 Application.UseWaitCursor = false;
@@ -384,7 +384,7 @@ namespace JaldaDor
         }
         private void FormPurchasePlanTransactions_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededFormSQLTask)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // The embedded form saves filter and sort under the same keys Init reads them
                 // from. A standalone form saves only the sort, under its selection key.
@@ -870,7 +870,7 @@ namespace JaldaDor
         private void FormPurchasePlanTransactions_KeyDown(object sender, KeyEventArgs e)
         {
             // Escape and Enter are left to the host when the form is embedded.
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededFormSQLTask)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -885,7 +885,7 @@ namespace JaldaDor
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
             // The embedded form saves the new range at once, under the key Init reads it from.
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededFormSQLTask)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // сохраняем настройки диапазонов в панель быстрых форм
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
@@ -1212,7 +1212,7 @@ namespace JaldaDor
                 return;
 
             ActiveRow = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyPurchasePlanTransaction.IDFieldName].ToString());
-            FormBinaryDocuments FormBinaryDocumentsObj = new FormBinaryDocuments(OAFormShowModeENUM.FormShowModal, ActiveDatabase, MyORIS_Interface, ActiveRow, 0, 0, false, 0, 0, 0, 0);
+            FormBinaryDocuments FormBinaryDocumentsObj = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ActiveRow, 0, 0, false, 0, 0, 0, 0);
             FormBinaryDocumentsObj.ShowDialog();
 
             // Resynchronises the row after the documents dialog closes, so values depending on

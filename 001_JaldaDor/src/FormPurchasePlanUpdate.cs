@@ -111,14 +111,14 @@ namespace JaldaDor
             }
             catch (System.Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.MessageToEndUser, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
         private bool Init()
         {
             Cursor.Current = Cursors.WaitCursor;
-            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.New)
+            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 this.Text = "New purchase plan";
             }
@@ -126,7 +126,7 @@ namespace JaldaDor
             LocRM = MyVELVETRO_Tools.TranslateForm((Assembly.GetExecutingAssembly()).FullName, this, MyORIS_Interface, toolTip1, false);
             switch (UpdateAction)
             {
-                case (int)GalmeBex.ActionTypeENUM.New:
+                case (int)GalmeBex.ActionTypeENUM.ActionType_Insert:
                     {
                         if (!MyPurchasePlan.AddNew(ActiveDatabase))
                         {
@@ -134,7 +134,7 @@ namespace JaldaDor
                         }
                         break;
                     }
-                case (int)GalmeBex.ActionTypeENUM.Update:
+                case (int)GalmeBex.ActionTypeENUM.ActionType_Update:
                     {
                         if (!MyPurchasePlan.Get(ID, ActiveDatabase, true))
                         {
@@ -165,7 +165,7 @@ namespace JaldaDor
             MyPurchasePlan.Comment = oucComboButtonComment.textBox1.Text;
             // Only an existing plan with no edits skips the database call. A new plan is always
             // written, even if nothing was typed. Either way the dialog closes with OK.
-            if (MyPurchasePlan.UpdateAction!= GalmeBex.ActionTypeENUM.Update || (MyPurchasePlan.UpdateAction == GalmeBex.ActionTypeENUM.Update && _dirtyTracker.IsDirty))
+            if (MyPurchasePlan.UpdateAction!= GalmeBex.ActionTypeENUM.ActionType_Update || (MyPurchasePlan.UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
             {
                 if (!MyPurchasePlan.Update())
                 {
@@ -279,7 +279,7 @@ namespace JaldaDor
                 if (e.ButtonClicked)
                 {
                     //Button was clicked
-                    FormPurchaseTypes o = new FormPurchaseTypes(OAFormShowModeENUM.SelectMultirows, ActiveDatabase, MyORIS_Interface, MyPurchasePlan.OA_PurchaseTypesID.ToString());
+                    FormPurchaseTypes o = new FormPurchaseTypes(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyPurchasePlan.OA_PurchaseTypesID.ToString());
                     if (o.ShowDialog() == DialogResult.OK)
                     {
                         // Only the first ID of the comma-separated selection is used. For example,
@@ -350,7 +350,7 @@ namespace JaldaDor
                 if (e.ButtonClicked)
                 {
                     //Button was clicked
-                    FormPurchaseMeans o = new FormPurchaseMeans(OAFormShowModeENUM.SelectMultirows, ActiveDatabase, MyORIS_Interface, MyPurchasePlan.OA_PurchaseMeansID.ToString());
+                    FormPurchaseMeans o = new FormPurchaseMeans(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyPurchasePlan.OA_PurchaseMeansID.ToString());
                     if (o.ShowDialog() == DialogResult.OK)
                     {
                         string[] s = o.SelectedIDs.Split(',');
@@ -435,7 +435,7 @@ namespace JaldaDor
                 {
 
                     //Button was clicked
-                    FormComments o = new FormComments(OAFormShowModeENUM.SelectMultirows, ActiveDatabase, MyORIS_Interface);
+                    FormComments o = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface);
                     if (o.ShowDialog() == DialogResult.OK)
                     {
                         string[] s = o.SelectedIDs.Split(',');

@@ -85,7 +85,7 @@ namespace JaldaDor
             {
                 // Init errors are not thrown. They are queued on ActiveDatabase so the form still
                 // opens, and Load shows them.
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
             }
 
         }
@@ -128,7 +128,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
             }
 
         }
@@ -136,7 +136,7 @@ namespace JaldaDor
         private void Init()
         {
             //ovo se mora uraditi ovde. Nesto se desava sa dataTreeGridView kad se ucitaju podaci.
-            if (OAFormShowMode == OAFormShowModeENUM.Modal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Modal mode uses only the thread cursor, reset in the matching branch at the end
                 // of Init.
@@ -204,7 +204,7 @@ namespace JaldaDor
             dataTreeGridView1.EnablePaste = true;
 
             //obtinem setari Filter, Sort pentru forma
-            if (OAFormShowMode == OAFormShowModeENUM.Modal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new System.Drawing.Size(0, 0);
                 // Modal mode restores the last filter and sort from keys made of the form name,
@@ -212,7 +212,7 @@ namespace JaldaDor
                 // filter on close.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface);
 
-                if (OAFormShowMode == OAFormShowModeENUM.Modal)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -249,7 +249,7 @@ namespace JaldaDor
             dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, null, MyPurchaseTypes.ViewName, this.Name, MyDORVOTRO_Interface, FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
 
             TranslateMDIForm();
-            if (OAFormShowMode == OAFormShowModeENUM.Modal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
 
@@ -298,7 +298,7 @@ namespace JaldaDor
 
         private void FormPurchaseTypes_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.Modal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -582,7 +582,7 @@ namespace JaldaDor
 
         private void FormPurchaseTypes_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.Modal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -818,12 +818,12 @@ namespace JaldaDor
             // with an empty ID.
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Name"))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }
             return true;
@@ -965,7 +965,7 @@ namespace JaldaDor
             // row is reported as [3].
             if (row[PasteObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + PasteObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                ActiveDatabase.ErrorAdd(0, "", "[" + PasteObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
 

@@ -77,8 +77,8 @@ namespace JaldaDor
             MyReturnFromCustomer.RS_TaxDocument_Number = textBoxTaxDocumentNumber.Text;
 
             // Add New
-            if ((MyReturnFromCustomer.UpdateAction != GalmeBex.ActionTypeENUM.NotNewRec) ||
-                ((MyReturnFromCustomer.UpdateAction == GalmeBex.ActionTypeENUM.NotNewRec) && (_dirtyTracker.IsDirty)))
+            if ((MyReturnFromCustomer.UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Update) ||
+                ((MyReturnFromCustomer.UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update) && (_dirtyTracker.IsDirty)))
             {
                 // An existing record is written only when the dirty tracker reports a change; a
                 // new record is always written. On failure the wait cursor is reset and the form
@@ -292,7 +292,7 @@ namespace JaldaDor
                 return;
             }
             if (e.ButtonClicked)
-                using (FormOwner MyForm = new FormOwner(OA_InterfaceOptions.OAFormShowModeENUM.ShowEscButton, ActiveDatabase, MyDORVOTRO_Interface))
+                using (FormOwner MyForm = new FormOwner(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface))
                 {
                     if (MyForm.ShowDialog() == DialogResult.OK)
                     {
@@ -389,7 +389,7 @@ namespace JaldaDor
             if (e.ButtonClicked)
             {
                 // open form for select value on which pressed button
-                using (FormDebitorCreditors MyForm = new FormDebitorCreditors(OA_InterfaceOptions.OAFormShowModeENUM.ShowNullButton, ActiveDatabase, MyDORVOTRO_Interface, MyReturnFromCustomer.ReceiverID.ToString(), "", "", true))
+                using (FormDebitorCreditors MyForm = new FormDebitorCreditors(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyReturnFromCustomer.ReceiverID.ToString(), "", "", true))
                     if (MyForm.ShowDialog() == DialogResult.OK)
                     {
                         string[] IDArray = MyForm.SelectedIDs.Split(new char[] { ',' });
@@ -524,17 +524,17 @@ namespace JaldaDor
                     switch (ItemType)
                     {
                         case 0:
-                            FormItemsUpdate myFormItemsUpdate = new FormItemsUpdate(GalmeBex.ActionTypeENUM.NotNewRec, ID, ActiveDatabase, MyDORVOTRO_Interface);
+                            FormItemsUpdate myFormItemsUpdate = new FormItemsUpdate(GalmeBex.ActionTypeENUM.ActionType_Update, ID, ActiveDatabase, MyDORVOTRO_Interface);
                             if (myFormItemsUpdate.ShowDialog() == DialogResult.OK)
                                 SetItemProperties(SelRowIndex, ID);
                             break;
                         case 1:
-                            FormFixedAssetsUpdate myFormFixedAssetsUpdate = new FormFixedAssetsUpdate((int)GalmeBex.ActionTypeENUM.NotNewRec, ID, ActiveDatabase, MyDORVOTRO_Interface);
+                            FormFixedAssetsUpdate myFormFixedAssetsUpdate = new FormFixedAssetsUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, ID, ActiveDatabase, MyDORVOTRO_Interface);
                             if (myFormFixedAssetsUpdate.ShowDialog() == DialogResult.OK)
                                 SetItemProperties(SelRowIndex, ID);
                             break;
                         case 2:
-                            FormServiceUpdate myFormServiceUpdate = new FormServiceUpdate(GalmeBex.ActionTypeENUM.NotNewRec, ID, ActiveDatabase, MyDORVOTRO_Interface);
+                            FormServiceUpdate myFormServiceUpdate = new FormServiceUpdate(GalmeBex.ActionTypeENUM.ActionType_Update, ID, ActiveDatabase, MyDORVOTRO_Interface);
                             if (myFormServiceUpdate.ShowDialog() == DialogResult.OK)
                                 SetItemProperties(SelRowIndex, ID);
                             break;

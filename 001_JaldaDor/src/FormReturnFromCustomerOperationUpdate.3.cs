@@ -393,7 +393,7 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 //Запустить форму комментарии
-                FormComments MyFormComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.NormalBrows
+                FormComments MyFormComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog
                                 ,ActiveDatabase, MyDORVOTRO_Interface);
 
                 if (MyFormComments.ShowDialog() == DialogResult.OK)
@@ -442,7 +442,7 @@ namespace JaldaDor
                     else
                         ItemID = MyReturnFromCustomer.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString();
 
-                    FormItems MyFormItems = new FormItems(OA_InterfaceOptions.OAFormShowModeENUM.Selectable
+                    FormItems MyFormItems = new FormItems(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog
                         , ActiveDatabase, MyDORVOTRO_Interface, ItemID, "<MainInfo SQL_WHERESring=\"[ViewOA_Items].[Close date] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"Close date\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>");
                     if (MyFormItems.ShowDialog() == DialogResult.OK)
                     {
@@ -502,7 +502,7 @@ namespace JaldaDor
                         + " UNION SELECT RelatedOA_StockUnitsID FROM OA_ItemStockUnits WHERE OA_ItemsID="
                         + ItemID + "))";
 
-                    FormStockUnits MyFormStockUnits = new FormStockUnits(OA_InterfaceOptions.OAFormShowModeENUM.Selectable
+                    FormStockUnits MyFormStockUnits = new FormStockUnits(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog
                         , ActiveDatabase, MyDORVOTRO_Interface
                         , MyReturnFromCustomer.ItemsView.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(), Criteria);
 
@@ -520,7 +520,7 @@ namespace JaldaDor
                 case "Register parent account":
                     int AccountID = MyDORVOTRO_Tools.GetIntValue(MyReturnFromCustomer.ItemsView.Rows[e.RowIndex]["OA_AccountsID"].ToString());
 
-                    FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.NormalBrows
+                    FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog
                         , ActiveDatabase, MyDORVOTRO_Interface, AccountID.ToString()
                         , "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>");
                     if (MyFormAccounts.ShowDialog() == DialogResult.OK)
@@ -555,7 +555,7 @@ namespace JaldaDor
 
                     CostCentreID = MyDORVOTRO_Tools.GetIntValue(MyReturnFromCustomer.ItemsView.Rows[e.RowIndex]["OA_CostCentreID"].ToString());
 
-                    FormCostCentre MyFormCostCentre = new FormCostCentre(OA_InterfaceOptions.OAFormShowModeENUM.NormalBrows
+                    FormCostCentre MyFormCostCentre = new FormCostCentre(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog
                         , ActiveDatabase, MyDORVOTRO_Interface, CostCentreID.ToString());
 
                     if (MyFormCostCentre.ShowDialog() == DialogResult.OK)
@@ -584,7 +584,7 @@ namespace JaldaDor
 
                     CostUnitID = MyDORVOTRO_Tools.GetIntValue(MyReturnFromCustomer.ItemsView.Rows[e.RowIndex]["OA_CostUnitID"].ToString());
 
-                    FormCostUnit MyFormCostUnit = new FormCostUnit(OA_InterfaceOptions.OAFormShowModeENUM.NormalBrows
+                    FormCostUnit MyFormCostUnit = new FormCostUnit(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog
                         , ActiveDatabase, MyDORVOTRO_Interface, CostUnitID.ToString());
 
                     if (MyFormCostUnit.ShowDialog() == DialogResult.OK)
@@ -609,7 +609,7 @@ namespace JaldaDor
 
                 case "Comment":
 
-                    FormComments MyFormComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.NormalBrows, ActiveDatabase, MyDORVOTRO_Interface);
+                    FormComments MyFormComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface);
                     if (MyFormComments.ShowDialog() == DialogResult.OK)
                     {
                         string[] SelectedIDs = MyFormComments.SelectedIDs.Split(',');

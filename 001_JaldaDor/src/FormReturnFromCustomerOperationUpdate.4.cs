@@ -55,7 +55,7 @@ namespace JaldaDor
                 if (e.ButtonClicked)
                 {
                     // The search form opens with the current buyer preselected.
-                    var FormForSearch = new FormDebitorCreditors(OAFormShowModeENUM.Search, ActiveDatabase, MyDORVOTRO_Interface, MyReturnFromCustomer.BuyerID.ToString(), "", "", true);
+                    var FormForSearch = new FormDebitorCreditors(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyReturnFromCustomer.BuyerID.ToString(), "", "", true);
                     if (FormForSearch.ShowDialog() == DialogResult.OK)
                     {
                         string[] ss = FormForSearch.SelectedIDs.Split(',');
@@ -213,7 +213,7 @@ namespace JaldaDor
             else
                 if (e.ButtonClicked)
                 {
-                    var FormForSearch = new FormCostCentre(OAFormShowModeENUM.Search, ActiveDatabase, MyDORVOTRO_Interface, MyReturnFromCustomer.OA_CostCentreID.ToString(), "", "", true, true);
+                    var FormForSearch = new FormCostCentre(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyReturnFromCustomer.OA_CostCentreID.ToString(), "", "", true, true);
                     if (FormForSearch.ShowDialog() == DialogResult.OK)
                     {
                         MyReturnFromCustomer.OA_CostCentreID = FormForSearch.SelectedID;
@@ -293,7 +293,7 @@ namespace JaldaDor
                         {
                             MyReturnFromCustomer.OA_CurrenciesID = MyCurrency.ID;
                         }
-                    var FormForSearch = new FormCurrencies(OAFormShowModeENUM.Search, ActiveDatabase, MyDORVOTRO_Interface, TempDPCCstruct,
+                    var FormForSearch = new FormCurrencies(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, TempDPCCstruct,
                       MyReturnFromCustomer.OA_CurrenciesID.ToString(), "", "", true);
                     if (FormForSearch.ShowDialog() == DialogResult.OK)
                     {
@@ -419,7 +419,7 @@ namespace JaldaDor
                     // The search form shows accounts whose number starts with the entered text and
                     // that are linked neither to an item nor to a debitor or creditor. The WHERE
                     // text and the criteria fields below describe the same filter.
-                    var FormForSearch = new FormAccounts(OAFormShowModeENUM.Search, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                    var FormForSearch = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
                       "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(ss) + "%' ESCAPE '╚' " +
                       "AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null " +
                       "\" SQL_WHEREManual=\"False\">" +
@@ -483,7 +483,7 @@ namespace JaldaDor
                     string ss = e.ComboBoxValue.Trim();
                     // This uses the same account filter: the number starts with the entered text,
                     // and the account has no item and no debitor or creditor link.
-                    var FormForSearch = new FormAccounts(OAFormShowModeENUM.Search, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                    var FormForSearch = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
                       "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(ss) + "%' ESCAPE '╚' " +
                       "AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null " +
                       "\" SQL_WHEREManual=\"False\">" +
@@ -544,7 +544,7 @@ namespace JaldaDor
                 {
                     string ss = e.ComboBoxValue.Trim();
                     // This uses the same account filter as the other account searches.
-                    var FormForSearch = new FormAccounts(OAFormShowModeENUM.Search, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                    var FormForSearch = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
                       "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(ss) + "%' ESCAPE '╚' " +
                       "AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null " +
                       "\" SQL_WHEREManual=\"False\">" +

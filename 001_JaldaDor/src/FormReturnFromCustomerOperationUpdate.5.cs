@@ -35,7 +35,7 @@ namespace JaldaDor
                 // text. Only accounts not linked to an item or a debtor/creditor are included.
                 // CorrectForTSQLLike prepares the text for LIKE, and the escape character given
                 // here is what the query uses for escaping.
-                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.Dialog, ActiveDatabase, MyORIS_Interface,
+                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
                 MyAccount.ID.ToString(), @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(SearchText)
                         + @"%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">"
                 + @"  <Fields>"
@@ -99,7 +99,7 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 string SearchText = e.ComboBoxValue.Trim();
-                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.Dialog, ActiveDatabase, MyORIS_Interface,
+                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
                 MyAccount.ID.ToString(), @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(SearchText)
                         + @"%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">"
                 + @"  <Fields>"
@@ -153,7 +153,7 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 string SearchText = e.ComboBoxValue.Trim();
-                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.Dialog, ActiveDatabase, MyORIS_Interface,
+                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
                 MyAccount.ID.ToString(), @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(SearchText)
                         + @"%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">"
                 + @"  <Fields>"
@@ -207,7 +207,7 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 string SearchText = e.ComboBoxValue.Trim();
-                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.Dialog, ActiveDatabase, MyORIS_Interface,
+                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
                 MyAccount.ID.ToString(), @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(SearchText)
                         + @"%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">"
                 + @"  <Fields>"
@@ -661,7 +661,7 @@ namespace JaldaDor
 
             else if (e.ButtonClicked)
             {
-                FormOwner MyForm = new FormOwner(OAFormShowModeENUM.Select, ActiveDatabase, MyORIS_Interface,
+                FormOwner MyForm = new FormOwner(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
                 1, -1, MyReturnFromCustomer.SupplierAddressesID, -1);
 
                 if (MyForm.ShowDialog() == DialogResult.OK)

@@ -298,7 +298,7 @@ namespace JaldaDor
 			}
 			GalmeBex.DPCCstruct managementDateIntervalCCLastUsedValues = default(GalmeBex.DPCCstruct);
 			managementDateIntervalCCLastUsedValues.Date = this.dateTimePickerTransactionDate.Value;
-			FormAccountBalances formAccountBalances = new FormAccountBalances(OAFormShowModeENUM.SelectOne, this.ActiveDatabase, this.MyORIS_Interface, managementDateIntervalCCLastUsedValues, -1, text, this.MyReturnFromCustomer.ID, false, true, false, "");
+			FormAccountBalances formAccountBalances = new FormAccountBalances(OAFormShowModeENUM.Show, this.ActiveDatabase, this.MyORIS_Interface, managementDateIntervalCCLastUsedValues, -1, text, this.MyReturnFromCustomer.ID, false, true, false, "");
 			formAccountBalances.GetAccountBalancesID += this.GetAccAccountFromBalances;
 			formAccountBalances.Owner = this;
 			formAccountBalances.Show();
@@ -376,7 +376,7 @@ namespace JaldaDor
 			// Stock values are shown here, unlike the buyer balances opened by button2_Click.
 			managementDateIntervalCCLastUsedValues.ShowStockValues = true;
 			managementDateIntervalCCLastUsedValues.Date = this.dateTimePickerTransactionDate.Value;
-			FormAccountBalances formAccountBalances = new FormAccountBalances(OAFormShowModeENUM.SelectOne, this.ActiveDatabase, this.MyORIS_Interface, managementDateIntervalCCLastUsedValues, -1, text, this.MyReturnFromCustomer.ID, false, true, false, "");
+			FormAccountBalances formAccountBalances = new FormAccountBalances(OAFormShowModeENUM.Show, this.ActiveDatabase, this.MyORIS_Interface, managementDateIntervalCCLastUsedValues, -1, text, this.MyReturnFromCustomer.ID, false, true, false, "");
 			formAccountBalances.GetAccountBalancesID += this.GetItemAccountFromBalances;
 			formAccountBalances.Owner = this;
 			formAccountBalances.Show();
@@ -424,7 +424,7 @@ namespace JaldaDor
 			{
 				return;
 			}
-			FormAccounts formAccounts = new FormAccounts(OAFormShowModeENUM.Basic, this.ActiveDatabase, this.MyORIS_Interface, this.MyReturnFromCustomer.ItemsView.Rows[selectedRowIndexes[0]]["OA_AccountsID"].ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
+			FormAccounts formAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyORIS_Interface, this.MyReturnFromCustomer.ItemsView.Rows[selectedRowIndexes[0]]["OA_AccountsID"].ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
 			if (formAccounts.ShowDialog() != DialogResult.OK)
 			{
 				return;

@@ -214,7 +214,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.System,
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error,
                                 this.Name, this.Name, "", "", 0);
             }
         }
@@ -283,7 +283,7 @@ namespace JaldaDor
             {
                 switch (UpdateAction)
                 {
-                    case (int)ActionTypeENUM.Insert:
+                    case (int)ActionTypeENUM.ActionType_Insert:
                         // ID 0 on insert creates an empty document. A non-zero ID creates a new
                         // document as a copy of that existing one.
                         if (ID == 0)
@@ -301,7 +301,7 @@ namespace JaldaDor
                             }
                         }
                         break;
-                    case (int)ActionTypeENUM.Update:
+                    case (int)ActionTypeENUM.ActionType_Update:
                         if (MyReturnFromCustomer.Get(ID, ActiveDatabase, true) == false)
                         {
                             return false;
@@ -311,7 +311,7 @@ namespace JaldaDor
             }
             else UpdateAction = (int)MyReturnFromCustomer.UpdateAction;
 
-            if (UpdateAction == (int)ActionTypeENUM.Insert)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert)
             {
                 this.Text = "New return from customer operation";
             }
@@ -322,7 +322,7 @@ namespace JaldaDor
             textBoxTransactionDocumentNumber.Text = MyReturnFromCustomer.TransactionDocumentNumber;
 
             //-----------------------------
-            if (UpdateAction == (int)ActionTypeENUM.Insert && ID == 0 && !BOReturnFromCustomerIsExternal)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert && ID == 0 && !BOReturnFromCustomerIsExternal)
             {
                 string tempSetting = "";
 
@@ -560,7 +560,7 @@ namespace JaldaDor
         {
             // Only a new document can raise the question. Updates always return true, which lets
             // the caller carry on saving.
-            if (MyReturnFromCustomer.UpdateAction != ActionTypeENUM.Insert)
+            if (MyReturnFromCustomer.UpdateAction != ActionTypeENUM.ActionType_Insert)
             {
                 return true;
             }

@@ -63,7 +63,7 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "",
-                            OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                            OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -112,7 +112,7 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "",
-                            OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                            OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -120,7 +120,7 @@ namespace JaldaDor
         {
             //Initialization must go first!!!
             //----------------------------------------------------------
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.SelectionExternalForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -184,11 +184,11 @@ namespace JaldaDor
 
             dataTreeGridView1.ForceRefrerGridAfterSort = true;
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.SelectionExternalForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.SelectionExternalForm)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -227,7 +227,7 @@ namespace JaldaDor
                 VATTypes[i] = MyVELVETRO_Tools.TranslateString(((OA_BusinessObject.VATTypeENUM)(i - 1)).ToString(), LocRM, "", "");
             }
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.SelectionExternalForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
@@ -745,7 +745,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> [" + ColumnNamesForImport.Length + "].",
                                                     MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "",
-                                                    OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                                                    OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
 
@@ -770,7 +770,7 @@ namespace JaldaDor
                 if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_TransactionsID") == false)
                 {
                     ActiveDatabase.ErrorAdd(51003, "","<T>Following columns have to be in import file:</T> OA_TransactionsID",
-                                        "", OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                                        "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
             }
@@ -782,7 +782,7 @@ namespace JaldaDor
         //--------------------------------------------------
         private void FormReturnFromCustomers_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.SelectionExternalForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 return;
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
@@ -1061,7 +1061,7 @@ namespace JaldaDor
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> "+"[" + (row.Table.Rows.IndexOf(row)+1).ToString() + "]",
-                                                    "", OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                                                    "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
 
@@ -1081,7 +1081,7 @@ namespace JaldaDor
                 else
                 {
                     ActiveDatabase.ErrorAdd(0, "", "Document date" + "<T>Row number</T> "+"[" + (row.Table.Rows.IndexOf(row) +1).ToString() + "]",
-                                                    "", OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                                    "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
 
@@ -1235,7 +1235,7 @@ namespace JaldaDor
                     if (IsImport == true)
                     {
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.",
-                                            MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                            MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                         //Add information about errors on row & clear errors
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                         row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
@@ -1273,7 +1273,7 @@ namespace JaldaDor
                     if (IsImport == true)
                     {
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table2.",
-                                            MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                            MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                         //Add information about errors on row & clear errors
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                         row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
@@ -1289,7 +1289,7 @@ namespace JaldaDor
                     if (IsImport == true)
                     {
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.",
-                                            MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                            MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                         //Add information about errors on row & clear errors
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                         row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
@@ -1336,7 +1336,7 @@ namespace JaldaDor
                     if (IsImport == true)
                     {
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table2.",
-                                            MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                            MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                         //Add information about errors on row & clear errors
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                         row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
@@ -1489,7 +1489,7 @@ namespace JaldaDor
         {
             //Tools
             //---------------------------------
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.SelectionExternalForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -1534,7 +1534,7 @@ namespace JaldaDor
             }
             CurrentRow_ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyReturnFromCustomer.IDFieldName].ToString());
 
-            FormBinaryDocuments MyForm = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.MDIForm, ActiveDatabase, MyDORVOTRO_Interface, CurrentRow_ID, 0, 0);
+            FormBinaryDocuments MyForm = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, CurrentRow_ID, 0, 0);
             MyForm.ShowDialog();
 
             MyReturnFromCustomer.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView1.SourceDataTable, MyReturnFromCustomer.ViewName,

@@ -418,7 +418,7 @@ namespace JaldaDor
             }
             if (e.ButtonClicked)
             {
-                FormOwner formOwner = new FormOwner(OAFormShowModeENUM.ShowModal, ActiveDatabase, MyDORVOTRO_Interface);
+                FormOwner formOwner = new FormOwner(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface);
                 if (formOwner.ShowDialog() == DialogResult.OK)
                 {
                     // The previous VAT type is kept so that a change can be detected after the new
@@ -525,7 +525,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormDebitorCreditors f = new FormDebitorCreditors(OAFormShowModeENUM.ShowModalForSelect, 
+                FormDebitorCreditors f = new FormDebitorCreditors(OAFormShowModeENUM.ShowDialog, 
                     ActiveDatabase, MyDORVOTRO_Interface, MyReturnToSupplier.SupplierID.ToString(), "", "", true);
                 if (f.ShowDialog() == DialogResult.OK)
                 {

@@ -287,7 +287,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked == true)
                 {
-                    FormComments formComments = new FormComments(OAFormShowModeENUM.ormMultiSelect, ActiveDatabase, MyORIS_Interface, "", "", "", true);
+                    FormComments formComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "", "", "", true);
                     if (formComments.ShowDialog() == DialogResult.OK)
                     {
                         // Each picked comment is fetched separately and appended in selection
@@ -336,7 +336,7 @@ namespace JaldaDor
                         TagValue = MyReturnToSupplier.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString();
                     }
                     // Only items with no close date are offered for selection.
-                    SelectionForm = new FormItems(OAFormShowModeENUM.ormSelect, ActiveDatabase, MyORIS_Interface, TagValue, "<MainInfo SQL_WHERESring=\"[ViewOA_Items].[Close date] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"Close date\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true);
+                    SelectionForm = new FormItems(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, TagValue, "<MainInfo SQL_WHERESring=\"[ViewOA_Items].[Close date] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"Close date\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true);
                     if (SelectionForm.ShowDialog() == DialogResult.OK)
                     {
                         if (SelectionForm.SelectedIDs != "")
@@ -392,7 +392,7 @@ namespace JaldaDor
                             string ItemsID;
                             ItemsID = MyReturnToSupplier.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString();
                             Where = "(OA_StockUnitsID IN (SELECT OA_StockUnitsID FROM OA_Items WHERE OA_ItemsID=" + ItemsID + " UNION SELECT RelatedOA_StockUnitsID FROM OA_ItemStockUnits WHERE OA_ItemsID=" + ItemsID + "))";
-                            FormStockUnits SelectionForm2 = new FormStockUnits(OAFormShowModeENUM.ormSelect, ActiveDatabase, MyORIS_Interface, MyReturnToSupplier.ItemsView.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(), Where, "", true);
+                            FormStockUnits SelectionForm2 = new FormStockUnits(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyReturnToSupplier.ItemsView.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(), Where, "", true);
                             if (SelectionForm2.ShowDialog() == DialogResult.OK)
                             {
                                 e.TagValue = SelectionForm2.SelectedID.ToString();
@@ -408,7 +408,7 @@ namespace JaldaDor
 
                         // Only accounts linked to neither an item nor a debitor/creditor are
                         // listed. Several may be picked, but only the first selected ID is used.
-                        FormAccounts EditForm = new FormAccounts(OAFormShowModeENUM.ormMultiSelect, ActiveDatabase, MyORIS_Interface, OA_AccountsID.ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
+                        FormAccounts EditForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, OA_AccountsID.ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
                         if (EditForm.ShowDialog() == DialogResult.OK)
                         {
                             SelectedIDs = EditForm.SelectedIDs.Split(',');
@@ -433,7 +433,7 @@ namespace JaldaDor
                     {
                         int OA_AccountsIDExpenseAccount = MyORIS_Tools.GetIntValue(MyReturnToSupplier.ItemsView.Rows[e.RowIndex]["OA_AccountsIDExpenseAccount"].ToString());
 
-                        FormAccounts EditForm = new FormAccounts(OAFormShowModeENUM.ormMultiSelect, ActiveDatabase, MyORIS_Interface, OA_AccountsIDExpenseAccount.ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
+                        FormAccounts EditForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, OA_AccountsIDExpenseAccount.ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
                         if (EditForm.ShowDialog() == DialogResult.OK)
                         {
                             SelectedIDs = EditForm.SelectedIDs.Split(',');
@@ -459,7 +459,7 @@ namespace JaldaDor
                         // The current cost centre is preselected, and only the first chosen ID is
                         // applied to the selected rows.
                         int CostCentreID = MyORIS_Tools.GetIntValue(MyReturnToSupplier.ItemsView.Rows[e.RowIndex]["OA_CostCentreID"].ToString());
-                        FormCostCentre EditForm = new FormCostCentre(OAFormShowModeENUM.ormMultiSelect, ActiveDatabase, MyORIS_Interface, CostCentreID.ToString(), "", "", true, true);
+                        FormCostCentre EditForm = new FormCostCentre(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, CostCentreID.ToString(), "", "", true, true);
 
                         if (EditForm.ShowDialog() == DialogResult.OK)
                         {
@@ -486,7 +486,7 @@ namespace JaldaDor
                         // The same pattern as the cost centre: the current cost unit is
                         // preselected and the first chosen ID is applied to every selected row.
                         int CostUnitID = MyORIS_Tools.GetIntValue(MyReturnToSupplier.ItemsView.Rows[e.RowIndex]["OA_CostUnitID"].ToString());
-                        FormCostUnit EditForm = new FormCostUnit(OAFormShowModeENUM.ormMultiSelect, ActiveDatabase, MyORIS_Interface, CostUnitID.ToString(), "", "", true);
+                        FormCostUnit EditForm = new FormCostUnit(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, CostUnitID.ToString(), "", "", true);
 
                         if (EditForm.ShowDialog() == DialogResult.OK)
                         {
@@ -509,7 +509,7 @@ namespace JaldaDor
                     }
                     break;
                 case "Comment":
-                    FormComments CommentForm = new FormComments(OAFormShowModeENUM.ormMultiSelect, ActiveDatabase, MyORIS_Interface, "", "", "", true);
+                    FormComments CommentForm = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "", "", "", true);
 
                     if (CommentForm.ShowDialog() == DialogResult.OK)
                     {
@@ -565,7 +565,7 @@ namespace JaldaDor
                 {
                     // The dialog opens on the current seller. Although several can be picked, only
                     // the first ID is loaded.
-                    FormDebitorCreditors ChoiceForm = new FormDebitorCreditors(OAFormShowModeENUM.ormMultiSelect, ActiveDatabase, MyORIS_Interface, MyReturnToSupplier.SellerID.ToString(), "", "", true);
+                    FormDebitorCreditors ChoiceForm = new FormDebitorCreditors(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyReturnToSupplier.SellerID.ToString(), "", "", true);
                     if (ChoiceForm.ShowDialog() == DialogResult.OK)
                     {
                         string[] SelectedIDs = ChoiceForm.SelectedIDs.Split(',');

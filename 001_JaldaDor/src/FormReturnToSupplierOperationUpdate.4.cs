@@ -53,7 +53,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormCostCentre MyFormCostCentre = new FormCostCentre(OAFormShowModeENUM.Select, ActiveDatabase, MyORIS_Interface, MyReturnToSupplier.OA_CostCentreID.ToString(), "", "", true);
+                FormCostCentre MyFormCostCentre = new FormCostCentre(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyReturnToSupplier.OA_CostCentreID.ToString(), "", "", true);
                 if (MyFormCostCentre.ShowDialog() == DialogResult.OK)
                 {
                     MyReturnToSupplier.OA_CostCentreID = MyFormCostCentre.SelectedID;
@@ -297,7 +297,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormOwner MyFormOwner = new FormOwner(OAFormShowModeENUM.SelectSingleValue, ActiveDatabase, MyORIS_Interface, 1, -1, MyReturnToSupplier.ReceiverAddressesID);
+                FormOwner MyFormOwner = new FormOwner(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, 1, -1, MyReturnToSupplier.ReceiverAddressesID);
                 if (MyFormOwner.ShowDialog() == DialogResult.OK)
                 {
                     MyReturnToSupplier.ReceiverAddressesID = MyFormOwner.OA_OwnerAddressesID;
@@ -545,7 +545,7 @@ namespace JaldaDor
                 // combo's first pass.
                 string AccountNamePart = e.ComboBoxValue.Trim();
 
-                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.Select, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(AccountNamePart) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"Account\">      <CriteriaPart Criteria=\"Start with\" FieldValue=\"" + AccountNamePart + "\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>");
+                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(AccountNamePart) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"Account\">      <CriteriaPart Criteria=\"Start with\" FieldValue=\"" + AccountNamePart + "\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>");
                 if (MyFormAccounts.ShowDialog() == DialogResult.OK)
                 {
                     MyReturnToSupplier.OA_ParentAccountOfSupplierID = MyFormAccounts.SelectedID;

@@ -82,7 +82,7 @@ namespace JaldaDor
             {
                 string tryToFindValue = e.ComboBoxValue.Trim();
 
-                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowOAFormAsModalDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
+                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tryToFindValue) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                     "  <Fields>" +
                     "    <Field FieldName=\"Account\">" +
@@ -189,7 +189,7 @@ namespace JaldaDor
             {
                 string tryToFindValue = e.ComboBoxValue.Trim();
 
-                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowOAFormAsModalDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
+                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tryToFindValue) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                     "  <Fields>" +
                     "    <Field FieldName=\"Account\">" +
@@ -292,7 +292,7 @@ namespace JaldaDor
             {
                 string tryToFindValue = e.ComboBoxValue.Trim();
 
-                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowOAFormAsModalDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
+                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tryToFindValue) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                     "  <Fields>" +
                     "    <Field FieldName=\"Account\">" +
@@ -358,7 +358,7 @@ namespace JaldaDor
             {
                 string tryToFindValue = e.ComboBoxValue.Trim();
 
-                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowOAFormAsModalDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
+                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tryToFindValue) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                     "  <Fields>" +
                     "    <Field FieldName=\"Account\">" +
@@ -424,7 +424,7 @@ namespace JaldaDor
             {
                 string tryToFindValue = e.ComboBoxValue.Trim();
 
-                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowOAFormAsModalDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
+                FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tryToFindValue) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                     "  <Fields>" +
                     "    <Field FieldName=\"Account\">" +

@@ -197,7 +197,7 @@ namespace JaldaDor
                 {
                     MyReturnToSupplier.OA_CurrenciesID = MyCurrency.ID;
                 };
-                FormCurrencies frmCurrencies = new FormCurrencies(OAFormShowModeENUM.DirectoriesBrows, ActiveDatabase, MyORIS_Interface, dpcc, MyReturnToSupplier.OA_CurrenciesID.ToString());
+                FormCurrencies frmCurrencies = new FormCurrencies(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, dpcc, MyReturnToSupplier.OA_CurrenciesID.ToString());
                 if (frmCurrencies.ShowDialog() == DialogResult.OK)
                 {
                     MyReturnToSupplier.OA_CurrenciesID = frmCurrencies.SelectedID;
@@ -474,21 +474,21 @@ namespace JaldaDor
                     switch (type)
                     {
                         case 0:
-                            FormItemsUpdate frmItemsUpdate = new FormItemsUpdate(ActionTypeENUM.Edit, actionId, ActiveDatabase, MyORIS_Interface);
+                            FormItemsUpdate frmItemsUpdate = new FormItemsUpdate(ActionTypeENUM.ActionType_Update, actionId, ActiveDatabase, MyORIS_Interface);
                             if (frmItemsUpdate.ShowDialog() == DialogResult.OK)
                             {
                                 SetItemProperties(j, actionId);
                             };
                             break;
                         case 1:
-                            FormFixedAssetsUpdate frmFixedAssetsUpdate = new FormFixedAssetsUpdate((int)ActionTypeENUM.Edit, actionId, ActiveDatabase, MyORIS_Interface);
+                            FormFixedAssetsUpdate frmFixedAssetsUpdate = new FormFixedAssetsUpdate((int)ActionTypeENUM.ActionType_Update, actionId, ActiveDatabase, MyORIS_Interface);
                             if (frmFixedAssetsUpdate.ShowDialog() == DialogResult.OK)
                             {
                                 SetItemProperties(j, actionId);
                             };
                             break;
                         case 2:
-                            FormServiceUpdate frmServiceUpdate = new FormServiceUpdate(ActionTypeENUM.Edit, actionId, ActiveDatabase, MyORIS_Interface);
+                            FormServiceUpdate frmServiceUpdate = new FormServiceUpdate(ActionTypeENUM.ActionType_Update, actionId, ActiveDatabase, MyORIS_Interface);
                             if (frmServiceUpdate.ShowDialog() == DialogResult.OK)
                             {
                                 SetItemProperties(j, actionId);
@@ -639,7 +639,7 @@ namespace JaldaDor
                 return;
             };
 
-            FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.DirectoriesBrows, ActiveDatabase, MyORIS_Interface, ID.ToString(), @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">  <Fields>    <Field FieldName=""OA_ItemsID"">      <CriteriaPart Criteria=""Is null"" FieldValue="""" FieldTag="""" OrAnd="""" />    </Field>    <Field FieldName=""OA_DebitorCreditorID"">      <CriteriaPart Criteria=""Is null"" FieldValue="""" FieldTag="""" OrAnd="""" />    </Field>  </Fields></MainInfo>");
+            FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ID.ToString(), @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">  <Fields>    <Field FieldName=""OA_ItemsID"">      <CriteriaPart Criteria=""Is null"" FieldValue="""" FieldTag="""" OrAnd="""" />    </Field>    <Field FieldName=""OA_DebitorCreditorID"">      <CriteriaPart Criteria=""Is null"" FieldValue="""" FieldTag="""" OrAnd="""" />    </Field>  </Fields></MainInfo>");
             if (frmAccounts.ShowDialog() == DialogResult.OK)
             {
                 string[] id1 = frmAccounts.SelectedIDs.Split(',');

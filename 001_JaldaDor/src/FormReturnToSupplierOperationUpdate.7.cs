@@ -191,7 +191,7 @@ namespace JaldaDor
                     }
                     DPCCstruct dpccstruct = new DPCCstruct();
                     dpccstruct.Date = this.dateTimePickerTransactionDate.Value;
-                    FormAccountBalances balances = new FormAccountBalances(OAFormShowModeENUM.SelectingMultiple, this.ActiveDatabase, this.MyDORVOTRO_Interface, dpccstruct, -1, text, this.MyReturnToSupplier.ID, false, true, false, "");
+                    FormAccountBalances balances = new FormAccountBalances(OAFormShowModeENUM.Show, this.ActiveDatabase, this.MyDORVOTRO_Interface, dpccstruct, -1, text, this.MyReturnToSupplier.ID, false, true, false, "");
                     balances.GetAccountBalancesID += new GetAccountBalancesIDEventHandler(this.GetAccAccountFromBalances);
                     balances.Owner = this;
                     balances.Show();
@@ -259,7 +259,7 @@ namespace JaldaDor
                     // account balances.
                     dpccstruct.ShowStockValues = true;
                     dpccstruct.Date = this.dateTimePickerTransactionDate.Value;
-                    FormAccountBalances balances = new FormAccountBalances(OAFormShowModeENUM.SelectingMultiple, this.ActiveDatabase, this.MyDORVOTRO_Interface, dpccstruct, -1, text, this.MyReturnToSupplier.ID, false, true, false, "");
+                    FormAccountBalances balances = new FormAccountBalances(OAFormShowModeENUM.Show, this.ActiveDatabase, this.MyDORVOTRO_Interface, dpccstruct, -1, text, this.MyReturnToSupplier.ID, false, true, false, "");
                     balances.GetAccountBalancesID += new GetAccountBalancesIDEventHandler(this.GetItemAccountFromBalances);
                     balances.Owner = this;
                     balances.Show();
@@ -304,7 +304,7 @@ namespace JaldaDor
             {
                 // The filter offers only accounts tied neither to an item nor to a
                 // debitor/creditor. The account of the first selected row is preselected.
-                FormAccounts accounts = new FormAccounts(OAFormShowModeENUM.SelectingOne, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyReturnToSupplier.ItemsView.Rows[selectedRowIndexes[0]]["OA_AccountsID"].ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
+                FormAccounts accounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyReturnToSupplier.ItemsView.Rows[selectedRowIndexes[0]]["OA_AccountsID"].ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
                 if (accounts.ShowDialog() != DialogResult.OK)
                 {
                     return;
@@ -374,7 +374,7 @@ namespace JaldaDor
             dpccstruct.Date = this.dateTimePickerTransactionDate.Value;
             dpccstruct.CostCentreIDs = this.MyReturnToSupplier.OA_CostCentreID.ToString();
             dpccstruct.ShowZeroResults = false;
-            FormItemsBalances balances = new FormItemsBalances(OAFormShowModeENUM.SelectingMultiple, this.ActiveDatabase, this.MyDORVOTRO_Interface, dpccstruct, "", "", "[Item type]", true, false, false);
+            FormItemsBalances balances = new FormItemsBalances(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, dpccstruct, "", "", "[Item type]", true, false, false);
             balances.GetItemsBalancesItemsID += new GetItemsBalancesItemsIDEventHandler(this.GettingItemsBalancesItemsID);
             balances.ShowDialog();
         }
@@ -518,7 +518,7 @@ namespace JaldaDor
             // touched.
             if (this.ActiveDatabase.LicenseManagerialAccounting != 1)
             {
-                this.ActiveDatabase.ErrorAdd(51214, "", this.toolStripButtonSetStock.ToolTipText, "", ErrorTypeENUM.Information, base.Name, base.Name, "toolStripButtonSetStock_Click", "JaldaDor", 0);
+                this.ActiveDatabase.ErrorAdd(51214, "", this.toolStripButtonSetStock.ToolTipText, "", ErrorTypeENUM.ErrorType_Information, base.Name, base.Name, "toolStripButtonSetStock_Click", "JaldaDor", 0);
                 this.MyVELVETRO_Tools.ShowErrorMessage(this.MyDORVOTRO_Interface, this.ActiveDatabase, "", true);
             }
             else

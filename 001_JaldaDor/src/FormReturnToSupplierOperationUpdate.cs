@@ -274,7 +274,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Ordinary, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -336,7 +336,7 @@ namespace JaldaDor
             {
                 switch (UpdateAction)
                 {
-                    case (int)GalmeBex.ActionTypeENUM.Add:
+                    case (int)GalmeBex.ActionTypeENUM.ActionType_Insert:
                         // Add with a positive ID copies an existing document as the start of a new
                         // one; Add with ID 0 or less starts an empty document.
                         if (this.ID > 0)
@@ -351,7 +351,7 @@ namespace JaldaDor
                         }
                         break;
 
-                    case (int)GalmeBex.ActionTypeENUM.Update:
+                    case (int)GalmeBex.ActionTypeENUM.ActionType_Update:
                         if (!MyReturnToSupplier.Get(ID, ActiveDatabase, true)) return false;
                         break;
                 }
@@ -361,7 +361,7 @@ namespace JaldaDor
 
             #endregion Get Business Object
 
-            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.Add) this.Text = "New return to supplier operation";
+            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert) this.Text = "New return to supplier operation";
 
             #region Set variable fiels from BO
 
@@ -377,7 +377,7 @@ namespace JaldaDor
 
             // Saved defaults are only applied to new documents this form creates itself, so an
             // edited document or one passed in is shown as stored.
-            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.Add && !BOReturnToSupplierIsExternal)
+            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert && !BOReturnToSupplierIsExternal)
             {
                 String setting;
 
@@ -532,7 +532,7 @@ namespace JaldaDor
         private bool ShowCreateEntriesMessage()
         {
             // add new purchased return
-            if (MyReturnToSupplier.UpdateAction != GalmeBex.ActionTypeENUM.Add)
+            if (MyReturnToSupplier.UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 return true;
             }

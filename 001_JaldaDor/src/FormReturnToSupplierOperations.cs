@@ -68,7 +68,7 @@ namespace JaldaDor
         #region public definitions
 
         /// <summary>
-        /// used when the form opens as OAFormShowModeENUM.AsSelectForm to return multiple IDs 
+        /// used when the form opens as OAFormShowModeENUM.ShowDialog to return multiple IDs 
         /// </summary>
         public string SelectedIDs = "";
 
@@ -140,7 +140,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.System, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
 
             }
         }
@@ -183,7 +183,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.System, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         #endregion
@@ -193,7 +193,7 @@ namespace JaldaDor
         private void Init()
         {
 
-            if (this.OAFormShowMode == OAFormShowModeENUM.AsSelectForm)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 // Clears the designer minimum of 500x452 so the select form can be sized freely.
@@ -263,13 +263,13 @@ namespace JaldaDor
             this.dataTreeGridView1.EnablePaste = true;
             this.dataTreeGridView1.ForceRefrerGridAfterSort = true;
 
-            if (this.OAFormShowMode == OAFormShowModeENUM.AsSelectForm)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 // Select mode restores the filter XML and sort saved on close under the key
                 // "Name/DBName".
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.AsSelectForm)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);
             }
@@ -305,7 +305,7 @@ namespace JaldaDor
                 VATTypes[i] = MyVELVETRO_Tools.TranslateString(((VATTypeENUM)(i - 1)).ToString(), LocRM, "", "");
             }
 
-            if (this.OAFormShowMode == OAFormShowModeENUM.AsSelectForm)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -369,7 +369,7 @@ namespace JaldaDor
         {
             // These settings keys match the ones read in Init, so the next opening restores this
             // filter and sort.
-            if (this.OAFormShowMode == OAFormShowModeENUM.AsSelectForm)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -830,7 +830,7 @@ namespace JaldaDor
                        "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> [" + this.ColumnNamesForImport.Length + "].",
                        MyORIS_Interface.GetInterfaceErrorDescription(1),
                        "",
-                       ErrorTypeENUM.System,
+                       ErrorTypeENUM.ErrorType_Error,
                        Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                        this.GetType().Name,
                        "CheckImportDataSetColumns",
@@ -864,7 +864,7 @@ namespace JaldaDor
                         "",
                         "<T>Following columns have to be in import file:</T> " + "OA_TransactionsID",
                         "",
-                        ErrorTypeENUM.System,
+                        ErrorTypeENUM.ErrorType_Error,
                         Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                         this.GetType().Name,
                         "CheckImportDataTableColumns",
@@ -880,7 +880,7 @@ namespace JaldaDor
         private void FormReturnToSupplierOperations_KeyDown(object sender, KeyEventArgs e)
         {
             // Keys are not handled here in select mode.
-            if (OAFormShowMode == OAFormShowModeENUM.AsSelectForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -1160,7 +1160,7 @@ namespace JaldaDor
                     "",
                     "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]",
                     "",
-                    ErrorTypeENUM.System,
+                    ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                     this.GetType().Name,
                     "CheckImportDataSetColumns",
@@ -1190,7 +1190,7 @@ namespace JaldaDor
                     "",
                     "Document date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]",
                     "",
-                    ErrorTypeENUM.System,
+                    ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                     this.GetType().Name,
                     "fillPropertiesFromImportRow",
@@ -1346,7 +1346,7 @@ namespace JaldaDor
                         "",
                         "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.",
                         MyORIS_Tools.ErrorCommand,
-                         ErrorTypeENUM.Internal,
+                         ErrorTypeENUM.ErrorType_Error,
                          Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                          this.GetType().Name,
                          "fillPropertiesFromImportRow",
@@ -1485,7 +1485,7 @@ namespace JaldaDor
                     "",
                     "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.",
                     MyORIS_Tools.ErrorCommand,
-                     ErrorTypeENUM.Internal,
+                     ErrorTypeENUM.ErrorType_Error,
                      Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                      this.GetType().Name,
                      "fillPropertiesFromImportRow",
@@ -1746,7 +1746,7 @@ namespace JaldaDor
 
             ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyReturnToSupplierOperation.IDFieldName].ToString());
 
-            FormBinaryDocuments formBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.AsMDIForm, ActiveDatabase, MyORIS_Interface, ID, 0, 0, false, 0, 0, 0, 0);
+            FormBinaryDocuments formBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ID, 0, 0, false, 0, 0, 0, 0);
             formBinaryDocuments.ShowDialog();
             // The attachments form is modal, so the row is refreshed only after it closes.
             MyReturnToSupplierOperation.ListSynchronizeOneRecord(this.ActiveDatabase, this.dataTreeGridView1.SourceDataTable, MyReturnToSupplierOperation.ViewName, MyReturnToSupplierOperation.IDFieldName, ID);

@@ -114,7 +114,7 @@ namespace JaldaDor
 
             catch (Exception Ex)
                 {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.Normal, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
                 }
             }
 
@@ -167,7 +167,7 @@ namespace JaldaDor
 
             catch (Exception Ex)
                 {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.Normal, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
                 }
             }
         #endregion Constructors
@@ -175,7 +175,7 @@ namespace JaldaDor
         private void Init()
             {
             // Hosted as a control, the form drops its OK and Close buttons and fills its host.
-            if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -229,14 +229,14 @@ namespace JaldaDor
             dataTreeGridView1.EnableQuickSearch = false;
 
 
-            if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
 
                 // As a control, filter and sort come from the per-database settings that
                 // FormClosing stores.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                     }
@@ -296,7 +296,7 @@ namespace JaldaDor
 
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                 Cursor.Current = Cursors.Default;
                 }
@@ -357,7 +357,7 @@ namespace JaldaDor
             // These keys must match the ones read in Init. With DBName "Payroll" they are
             // "FormSalaryAccounts/Payroll" as a control and "FormSalaryAccounts/SelectionPayroll"
             // in dialog modes; the latter has no slash after Selection.
-            if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -571,7 +571,7 @@ namespace JaldaDor
 
             // Preselects the row's current account in the picker.
             ID = DataTable.Rows[dataTreeGridView1.CurrentRowIndex]["OA_AccountsID"].ToString();
-            FormAccounts MyControl = new FormAccounts(OAFormShowModeENUM.AsDialogSelectOne, 
+            FormAccounts MyControl = new FormAccounts(OAFormShowModeENUM.ShowDialog, 
                 ActiveDatabase, MyDORVOTRO_Interface, ID, SELECT_1, "", true, true);
 
             if (MyControl.ShowDialog() == DialogResult.OK)
@@ -959,7 +959,7 @@ namespace JaldaDor
                 {
                 string SELECT_1 = "[OA_ItemsID] IS NULL AND [OA_DebitorCreditorID] IS NULL";
 
-                FormAccounts MyControl = new FormAccounts(OAFormShowModeENUM.AsDialogSelectOne,
+                FormAccounts MyControl = new FormAccounts(OAFormShowModeENUM.ShowDialog,
                     ActiveDatabase, MyDORVOTRO_Interface, MySalaryAccounts.OA_SalaryDepartmentAccountsID.ToString(), SELECT_1, "", true, true);
 
                 if (MyControl.ShowDialog() == DialogResult.OK)
@@ -1022,7 +1022,7 @@ namespace JaldaDor
             {
                 e.Cancel = true;
 
-                FormEmployeeDepartment MyForm =   new  FormEmployeeDepartment(OAFormShowModeENUM.AsDialogSelectOne, ActiveDatabase, MyDORVOTRO_Interface, MySalaryAccounts.OA_EmployeeDepartmentID.ToString(), "", "", true);
+                FormEmployeeDepartment MyForm =   new  FormEmployeeDepartment(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MySalaryAccounts.OA_EmployeeDepartmentID.ToString(), "", "", true);
 
                 if (MyForm.ShowDialog() == DialogResult.OK)
                     {
@@ -1066,7 +1066,7 @@ namespace JaldaDor
         /// </summary>
         private void FormSalaryAccounts_KeyDown(object sender, KeyEventArgs e)
             {
-            if (OAFormShowMode == OAFormShowModeENUM.AsControl) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                 {

@@ -98,7 +98,7 @@ namespace JaldaDor
             {
                 // Init failures are added to the database error list instead of thrown, so the
                 // form is still created. Load shows them when ErrorsCount is above zero.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ActionForbidden, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Permission, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -137,7 +137,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ActionForbidden, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Permission, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -150,7 +150,7 @@ namespace JaldaDor
         {
             // Tab mode hides the Choose and Close buttons and lets the grid fill the form. Dialog
             // mode shows the tool strips instead of the menu.
-            if (OAFormShowMode == OAFormShowModeENUM.OAFormShowTab)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -204,7 +204,7 @@ namespace JaldaDor
             dataTreeGridView1.EnableFormOptions = true;
             dataTreeGridView1.EnableDrillDown = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.OAFormShowTab)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new Size(0, 0);
 
@@ -212,7 +212,7 @@ namespace JaldaDor
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
                 // Tab mode restores the filter and sort saved by FormClosing under the key Name +
                 // "/" + DBName. These keys must stay identical in both places.
-                if (OAFormShowMode == OAFormShowModeENUM.OAFormShowTab)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -245,7 +245,7 @@ namespace JaldaDor
             dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, null, MySalaryAccuredFields.ViewName, this.Name, MyDORVOTRO_Interface, FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
 
             TranslateMDIForm();
-            if (OAFormShowMode == OAFormShowModeENUM.OAFormShowTab)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Mouse cursor.
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
@@ -292,7 +292,7 @@ namespace JaldaDor
 
         private void FormSalaryAccruedFields_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.OAFormShowTab)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -667,7 +667,7 @@ namespace JaldaDor
 
             // Escape and Enter are handled only outside tab mode. Enter chooses only when the
             // Choose button is shown.
-            if (OAFormShowMode == OAFormShowModeENUM.OAFormShowTab) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                 Close();

@@ -58,22 +58,22 @@ namespace JaldaDor
             // Init errors are logged to ActiveDatabase rather than thrown. Load shows them through
             // ErrorsCount.
             try { Init(); }
-            catch (Exception Error) { ActiveDatabase.ErrorAdd(-1, "Error!", Error.ToString(), "", ErrorTypeENUM.INTERNAL, Name, Name, "", "", 0); }
+            catch (Exception Error) { ActiveDatabase.ErrorAdd(-1, "Error!", Error.ToString(), "", ErrorTypeENUM.ErrorType_Error, Name, Name, "", "", 0); }
         }
 
         private bool Init()
         {
             Cursor.Current = Cursors.WaitCursor;
-            if (UpdateAction == (int)ActionTypeENUM.New) { this.Text = "New salary accrued fields"; }
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert) { this.Text = "New salary accrued fields"; }
             LocRM = MyVELVETRO_Tools.TranslateForm(Assembly.GetExecutingAssembly().FullName, this, MyDORVOTRO_Interface, toolTip1, false);
 
             switch (UpdateAction)
             {
-                case (int)ActionTypeENUM.New:
+                case (int)ActionTypeENUM.ActionType_Insert:
                     if (!MySalaryAccruedFields.AddNew(ActiveDatabase)) { return false; }
                     break;
 
-                case (int)ActionTypeENUM.Edit:
+                case (int)ActionTypeENUM.ActionType_Update:
                     if (!MySalaryAccruedFields.Get(ID, ActiveDatabase, true)) { return false; }
                     // Name and type are locked on edit because the column already exists under
                     // them, and AddFields can only add a column, never rename or alter one.
@@ -120,8 +120,8 @@ namespace JaldaDor
 
             // New records are always written; an edit is written only when the dirty tracker saw a
             // change. If the write fails, the dialog stays open and no column is added.
-            if ((MySalaryAccruedFields.UpdateAction != ActionTypeENUM.Edit) || 
-                ((MySalaryAccruedFields.UpdateAction == ActionTypeENUM.Edit) && 
+            if ((MySalaryAccruedFields.UpdateAction != ActionTypeENUM.ActionType_Update) || 
+                ((MySalaryAccruedFields.UpdateAction == ActionTypeENUM.ActionType_Update) && 
                  (_dirtyTracker.IsDirty))){ if (!MySalaryAccruedFields.Update()) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, LocRM.BaseName, true); Cursor.Current = Cursors.Default; return; } }
 
 

@@ -68,7 +68,7 @@ namespace JaldaDor
                 }
             catch (Exception ex) 
                 {
-                    ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "");
+                    ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
                 }
         }
         /// <summary>
@@ -102,13 +102,13 @@ namespace JaldaDor
                 }
             catch (Exception ex)
                 {
-                    ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "");
+                    ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
                 }
         }
         private void Init()
         {
 
-            if (OAFormShowMode == OAFormShowModeENUM.SELECT)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 MinimumSize = new Size(0,0);
@@ -158,14 +158,14 @@ namespace JaldaDor
             dataTreeGridView1.EnableGroup = true;
             dataTreeGridView1.ForceRefrerGridAfterSort = true;
             dataTreeGridView1.exportCheckBoxAddRelationHyperlinks = true;
-            if (OAFormShowMode == OAFormShowModeENUM.SELECT)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new Size(0, 0);
                 // In SELECT mode the caller's filter and sort are replaced by the values saved
                 // under Name/DBName. These keys must stay identical to the ones written in
                 // FormClosing.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.SELECT)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
             }
@@ -218,7 +218,7 @@ namespace JaldaDor
             dataTreeGridView1.SetDataSourse(SalaryAccruedsArchive, ActiveDatabase, dtDescr, "ViewOA_SalaryAccrueds", Name, MyDORVOTRO_Interface, FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
             TranslateMDIForm();
             
-            if (OAFormShowMode == OAFormShowModeENUM.SELECT) 
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) 
                 Cursor.Current = Cursors.Default; 
             else 
                 Application.UseWaitCursor = false;
@@ -323,7 +323,7 @@ namespace JaldaDor
         {            
             // The keys written here must match those read in Init, or the saved filter and sort
             // will not be restored.
-            if (OAFormShowMode == OAFormShowModeENUM.SELECT) 
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) 
                     {
                         MyVELVETRO_Tools.SetSetting("CurrentFilter", Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                         MyVELVETRO_Tools.SetSetting("CurrentSort", Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -367,7 +367,7 @@ namespace JaldaDor
         {
             // In SELECT mode Escape and Return are ignored entirely. The OK and Close buttons are
             // also hidden in that mode.
-            if (OAFormShowMode == OAFormShowModeENUM.SELECT) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                 Close();
             // Return acts as Choose only when the choose button is enabled for this instance.

@@ -98,7 +98,7 @@ namespace JaldaDor
 			}
 			catch (Exception ex)
 			{
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Fatal, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
 			}
 		}
 
@@ -450,7 +450,7 @@ namespace JaldaDor
 		{
 			if(MacrosDT.Rows.Count == 0)
 			{
-				ActiveDatabase.ErrorAdd(51051, "", "Salary calculation macro", "", ErrorTypeENUM.Fatal, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
+				ActiveDatabase.ErrorAdd(51051, "", "Salary calculation macro", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
 				MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase,"", true);
 				return false;
 			}

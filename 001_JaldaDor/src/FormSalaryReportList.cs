@@ -137,7 +137,7 @@ namespace JaldaDor
             {
                 // Init failures are logged as critical errors instead of thrown, so the form still
                 // opens. The Load handler shows the logged errors.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         /// <summary>
@@ -186,7 +186,7 @@ namespace JaldaDor
             {
                 // Init failures are logged as critical errors instead of thrown, so the form still
                 // opens. The Load handler shows the logged errors.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         /// <summary>
@@ -227,7 +227,7 @@ namespace JaldaDor
             {
                 // Init failures are logged as critical errors instead of thrown, so the form still
                 // opens. The Load handler shows the logged errors.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         /// <summary>
@@ -235,7 +235,7 @@ namespace JaldaDor
         /// </summary>
         private void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.ShowAsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
@@ -293,7 +293,7 @@ namespace JaldaDor
                 MyDPCCstruct.DiapazonEndDate = new DateTime(MyDPCCstruct.DiapazonStartDate.Year + 1, 1, 1);
             }
 
-            if (OAFormShowMode == OAFormShowModeENUM.ShowAsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Deleting is enabled only when the form is hosted as a control. The selection
                 // dialog cannot delete reports.
@@ -318,14 +318,14 @@ namespace JaldaDor
 
             dataTreeGridView1.exportCheckBoxAddRelationHyperlinks = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.ShowAsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
 
                 // These keys must match the ones FormClosing writes, or the saved filter and sort
                 // will not be read back.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.ShowAsControl)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -359,7 +359,7 @@ namespace JaldaDor
 
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.ShowAsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -601,7 +601,7 @@ namespace JaldaDor
 
         private void FormSalaryReportList_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.ShowAsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Control mode saves both filter and sort under the keys Init reads. Selection
                 // mode saves only the sort.
@@ -640,7 +640,7 @@ namespace JaldaDor
         private void FormSalaryReportList_KeyDown(object sender, KeyEventArgs e)
         {
             // When hosted as a control, the key handling below is skipped.
-            if (OAFormShowMode == OAFormShowModeENUM.ShowAsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }

@@ -112,7 +112,7 @@ namespace JaldaDor
             {
                 // Errors during setup are added to the database error list instead of being
                 // thrown, and the form still opens. Load shows them.
-                ActiveDatabase.ErrorAdd(-1, "Error!", exc.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", exc.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -156,7 +156,7 @@ namespace JaldaDor
             }
             catch (Exception exc)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", exc.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", exc.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -166,7 +166,7 @@ namespace JaldaDor
         /// </summary>
         void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.GRID_VIEW)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -229,13 +229,13 @@ namespace JaldaDor
             dataTreeGridView1.EnableFormOptions = true;
             dataTreeGridView1.EnableDrillDown = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.GRID_VIEW)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 // Settings are keyed by form name and database name, so each database keeps its
                 // own filter and sort.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.GRID_VIEW)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -274,7 +274,7 @@ namespace JaldaDor
 
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.GRID_VIEW)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
@@ -329,7 +329,7 @@ namespace JaldaDor
         /// </summary>
         private void FormSalaryResultFields_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.GRID_VIEW)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -752,7 +752,7 @@ namespace JaldaDor
         /// </summary>
         private void FormSalaryResultFields_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.GRID_VIEW)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }

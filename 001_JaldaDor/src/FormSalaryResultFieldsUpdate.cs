@@ -67,7 +67,7 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 // Errors from Init are logged to the database error list, and Load shows them.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
             #endregion
         }
@@ -156,8 +156,8 @@ namespace JaldaDor
             #region MySalaryResultFields.Update
             // A new record is always written. An edited record is written only when the dirty
             // tracker saw a change.
-            if ((MySalaryResultFields.UpdateAction != ActionTypeENUM.Edit) ||
-                ((MySalaryResultFields.UpdateAction == ActionTypeENUM.Edit) && (_dirtyTracker.IsDirty)))
+            if ((MySalaryResultFields.UpdateAction != ActionTypeENUM.ActionType_Update) ||
+                ((MySalaryResultFields.UpdateAction == ActionTypeENUM.ActionType_Update) && (_dirtyTracker.IsDirty)))
             {
                 if (!MySalaryResultFields.Update())
                 {

@@ -91,7 +91,7 @@ namespace JaldaDor
                 Init();
             }
             catch (Exception ex)
-            { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name); }//Critical
+            { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); }//Critical
         }
         /// <summary>
         /// ClassConstructor
@@ -131,7 +131,7 @@ namespace JaldaDor
                 Init();
             }
             catch (Exception ex)
-            { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name); }//Critical
+            { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); }//Critical
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace JaldaDor
         /// </summary>
         private void Init()
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.Normal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
 
                 // Normal mode uses only the current cursor. It is restored at the end of Init.
@@ -236,14 +236,14 @@ namespace JaldaDor
             this.dataTreeGridView1.ForceRefrerGridAfterSort = true;
             this.dataTreeGridView1.exportCheckBoxAddRelationHyperlinks = true;
 
-            if (this.OAFormShowMode == OAFormShowModeENUM.Normal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
 
                 // These keys use this.Name, which InitializeComponent sets to "FormSalaryResults",
                 // so Init has to run after it.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.Normal)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
 
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);
@@ -302,7 +302,7 @@ namespace JaldaDor
             this.dataTreeGridView1.SetDataSourse(MySalary.SalaryReportResult, ActiveDatabase, PreDataTable, "ViewOA_SalaryResults", this.Name, MyORIS_Interface, FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
             TranslateMDIForm();
 
-            if (this.OAFormShowMode == OAFormShowModeENUM.Normal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
             }
@@ -445,7 +445,7 @@ namespace JaldaDor
         {
             // MySalary is passed by reference. On OK, its Selected fields are read back into the
             // text boxes and the grid is reloaded.
-            FormSalaryReportList MyFormSalaryReportList = new FormSalaryReportList(OAFormShowModeENUM.Select, ActiveDatabase, MyORIS_Interface, ref MySalary);
+            FormSalaryReportList MyFormSalaryReportList = new FormSalaryReportList(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ref MySalary);
             MyFormSalaryReportList.ShowDialog();
 
             if (MyFormSalaryReportList.DialogResult == System.Windows.Forms.DialogResult.OK)
@@ -653,7 +653,7 @@ namespace JaldaDor
 
         private void FormSalaryResults_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.Normal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // The filter is saved only in normal mode. In selection mode it comes from the
                 // caller each time.
@@ -694,7 +694,7 @@ namespace JaldaDor
         {
             // Keys are handled only in selection mode. KeyPreview is set, so the form sees them
             // before the focused control.
-            if (this.OAFormShowMode == OAFormShowModeENUM.Normal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))

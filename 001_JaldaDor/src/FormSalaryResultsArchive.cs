@@ -80,7 +80,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.Exclamation, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }//End FormSalaryResultsArchive
 
@@ -123,13 +123,13 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.Exclamation, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }//End FormSalaryResultsArchive
 
         void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.ToMIDIForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -207,11 +207,11 @@ namespace JaldaDor
             dataTreeGridView1.exportCheckBoxAddRelationHyperlinks = true;
             #endregion
 
-            if (OAFormShowMode == OAFormShowModeENUM.ToMIDIForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.ToMIDIForm)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -264,7 +264,7 @@ namespace JaldaDor
             TranslateMDIForm();
 
             // This undoes whichever cursor mechanism the matching branch of Init turned on.
-            if (OAFormShowMode == OAFormShowModeENUM.ToMIDIForm) Cursor.Current = Cursors.Default;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) Cursor.Current = Cursors.Default;
             else Application.UseWaitCursor = false;
 
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName);
@@ -486,7 +486,7 @@ namespace JaldaDor
         {
             // MDI mode saves both filter and sort. Modal mode saves only the sort, so its filter
             // always comes from the caller.
-            if (OAFormShowMode == OAFormShowModeENUM.ToMIDIForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -508,7 +508,7 @@ namespace JaldaDor
 
         private void FormSalaryResultsArchive_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.ToMIDIForm) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 
             // Keys are handled only outside MDI mode. KeyPreview lets the form see them before the
             // focused control.

@@ -69,7 +69,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Information, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Information, this.Name, this.Name);
             }
         }
 
@@ -94,7 +94,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Information, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Information, this.Name, this.Name);
             }
         }
 
@@ -179,7 +179,7 @@ namespace JaldaDor
                 if (!MyDORVOTRO_Tools.CheckColumnExistanceInDataTable(SalePricesDataTable, dr["Variable"].ToString()))
                 {
                     ActiveDatabase.ErrorAdd(51136, "", "<T>Sale price field</T> [" + dr["Variable"].ToString() + "]" + "\n" + "<T>Reopen [Sale prices] form in case they was opened.</T>",
-                        "", ErrorTypeENUM.Information, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CalculatePrice", "JaldaDor");
+                        "", ErrorTypeENUM.ErrorType_Information, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CalculatePrice", "JaldaDor");
                     continue;
                 }
 

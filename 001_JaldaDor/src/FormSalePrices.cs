@@ -90,7 +90,7 @@ namespace JaldaDor
             {
                 // Init failures are only logged. Load shows them through ErrorsCount() when the
                 // form opens.
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Option, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -136,7 +136,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Option, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -146,7 +146,7 @@ namespace JaldaDor
             // The saved-settings mode restores this form's struct, filter and sort from settings
             // keyed by form name and database. It hides Choose and Close and gives their height to
             // the grid.
-            if (OAFormShowMode == OAFormShowModeENUM.FormLoadSaveChanges)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -258,12 +258,12 @@ namespace JaldaDor
 
             dataTreeGridView1.EnableDrillDown = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.FormLoadSaveChanges)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
 
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.FormLoadSaveChanges)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -379,7 +379,7 @@ namespace JaldaDor
                 ItemTypes[i] = ((ItemTypeENUM)i).ToString();
             }
 
-            if (OAFormShowMode == OAFormShowModeENUM.FormLoadSaveChanges)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -657,7 +657,7 @@ namespace JaldaDor
         /// </summary>
         private void FormSalePrices_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.FormLoadSaveChanges)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -926,7 +926,7 @@ namespace JaldaDor
 
             if (ItemType == 0)
             {
-                FormItemsUpdate frmUpdate = new FormItemsUpdate(ActionTypeENUM.Update, ID, ActiveDatabase, MyORIS_Interface, null);
+                FormItemsUpdate frmUpdate = new FormItemsUpdate(ActionTypeENUM.ActionType_Update, ID, ActiveDatabase, MyORIS_Interface, null);
 
                 if (frmUpdate.ShowDialog() == DialogResult.OK)
                 {
@@ -958,7 +958,7 @@ namespace JaldaDor
             }
             else if (ItemType == 2)
             {
-                FormServiceUpdate frmUpdate = new FormServiceUpdate(ActionTypeENUM.Update, ID, ActiveDatabase, MyORIS_Interface, null);
+                FormServiceUpdate frmUpdate = new FormServiceUpdate(ActionTypeENUM.ActionType_Update, ID, ActiveDatabase, MyORIS_Interface, null);
 
                 if (frmUpdate.ShowDialog() == DialogResult.OK)
                 {
@@ -1135,7 +1135,7 @@ namespace JaldaDor
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
                 // The row number in the message is 1-based. The first data row is reported as [1].
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Option, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
 
@@ -1153,7 +1153,7 @@ namespace JaldaDor
             {
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.Option, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
             }
@@ -1165,7 +1165,7 @@ namespace JaldaDor
         {
             if (!InsertImportedRecords && row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Option, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
 
@@ -1245,7 +1245,7 @@ namespace JaldaDor
         /// </summary>
         private void FormSalePrices_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.FormLoadSaveChanges)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1472,7 +1472,7 @@ namespace JaldaDor
                 if (foundRows.Length == 0 && ImportedDataSet.Tables[TableIndex].Rows.Count != 0)
                 {
                     ActiveDatabase.ErrorAdd(51195, "", "[" + IDFieldName + "]=" + row[IDFieldName].ToString() + ". <T>cann't found in table</T>: <T>" + TableName + "</T> [Table" + TableIndex + "]"
-                                                       , MyORIS_Tools.ErrorCommand, ErrorTypeENUM.External, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                                                       , MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
 
                     row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                     row["OA_ImportErrorDescriprion"] = row["OA_ImportErrorDescriprion"] + (row["OA_ImportErrorDescriprion"].ToString() == "" ? "" : "\n") + ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
@@ -1626,7 +1626,7 @@ namespace JaldaDor
 
             ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MySalePrices.IDFieldName].ToString());
 
-            FormBinaryDocuments frm = new FormBinaryDocuments(OAFormShowModeENUM.FormShowDialog,
+            FormBinaryDocuments frm = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog,
                                                         ActiveDatabase, MyORIS_Interface, 0, ID, 0, false, 0, 0, 0, 0);
 
             frm.ShowDialog();
@@ -1840,7 +1840,7 @@ namespace JaldaDor
 
                 DPCCcurrency.Date = MyDPCCstruct.Date;
 
-                FormCurrencies frmTMP = new FormCurrencies(OAFormShowModeENUM.FormChoose,
+                FormCurrencies frmTMP = new FormCurrencies(OAFormShowModeENUM.ShowDialog,
                                                            ActiveDatabase, MyORIS_Interface, DPCCcurrency, "", "", "", true);
 
                 if (frmTMP.ShowDialog() == DialogResult.OK)
@@ -1915,7 +1915,7 @@ namespace JaldaDor
         /// </summary>
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.FormLoadSaveChanges)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
             }

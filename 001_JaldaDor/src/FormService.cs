@@ -98,7 +98,7 @@ namespace JaldaDor {
             try {
                 Init();
             } catch (Exception ex) {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -130,7 +130,7 @@ namespace JaldaDor {
             try {
                 Init();
             } catch (Exception ex) {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         /// <summary>
@@ -138,7 +138,7 @@ namespace JaldaDor {
         /// translated with LocRM, so those loops must stay after it.
         /// </summary>
         private void Init() {
-            if (OAFormShowMode == OAFormShowModeENUM.Normal) {
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
                 buttonOK.Visible = false;
@@ -191,13 +191,13 @@ namespace JaldaDor {
 
 
 
-            if (OAFormShowMode == OAFormShowModeENUM.Normal) {
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) {
                 this.MinimumSize = new Size(0, 0);
                 // Normal mode restores both filter and sort under the key Name/DBName. Picker mode
                 // keys its sort as Name/Selection+DBName, so a picker never overwrites the main
                 // list's sort, and it never restores or saves a filter.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.Normal) {
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
@@ -233,7 +233,7 @@ namespace JaldaDor {
 
 
 
-            if (OAFormShowMode == OAFormShowModeENUM.Normal) {
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) {
                 Cursor.Current = Cursors.Default;
             } else {
                 Application.UseWaitCursor = false;
@@ -270,7 +270,7 @@ namespace JaldaDor {
         /// event is raised last, after the settings are stored.
         /// </summary>
         private void FormService_FormClosing(object sender, FormClosingEventArgs e) {
-            if (OAFormShowMode == OAFormShowModeENUM.Normal) {
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
             } else {
@@ -301,7 +301,7 @@ namespace JaldaDor {
         /// </summary>
         private void dataTreeGridView1_BeforeInsert(object sender, BeforeInsertArgs e) {
             e.Cancel = true;
-            CallFormUpdate(ActionTypeENUM.Insert, e.AddChild);
+            CallFormUpdate(ActionTypeENUM.ActionType_Insert, e.AddChild);
         }
 
         private void dataTreeGridView1_BeforeRefreshGrid(object sender, BeforeRefreshGridArgs e) {
@@ -328,7 +328,7 @@ namespace JaldaDor {
 
         private void dataTreeGridView1_BeforeUpdate(object sender, BeforeUpdateArgs e) {
             e.Cancel = true;
-            CallFormUpdate(ActionTypeENUM.Update, false);
+            CallFormUpdate(ActionTypeENUM.ActionType_Update, false);
         }
 
         private bool OKClicked = false;
@@ -367,7 +367,7 @@ namespace JaldaDor {
         /// returns to the same column on the edited record's row.
         /// </summary>
         private void CallFormUpdate(ActionTypeENUM pUpdateAction, bool AddChild) {
-            if (pUpdateAction == ActionTypeENUM.View) return;
+            if (pUpdateAction == ActionTypeENUM.ActionType_View) return;
             int ColIndex = dataTreeGridView1.GetGridViewColIndex();
             int SelectedRowIndex = dataTreeGridView1.GetGridViewRowIndex();
             int ID_value = 0;
@@ -378,7 +378,7 @@ namespace JaldaDor {
             frm.Owner = this;
             if (frm.ShowDialog() == DialogResult.OK) {
                 ID_value = frm.ID;
-                if (pUpdateAction == ActionTypeENUM.Insert) {
+                if (pUpdateAction == ActionTypeENUM.ActionType_Insert) {
                     // A new record has no row yet. A stub holding only the ID is added so that
                     // ListSynchronizeOneRecord has a row to fill.
                     DataRow tmpdr = dataTreeGridView1.SourceDataTable.NewRow();
@@ -580,7 +580,7 @@ namespace JaldaDor {
         private bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable, bool InsertImportedRecords, Service ImportObject) {
             for (int i = 0; i < ColumnNamesForImport.Length; i++)
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName)) {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }
             return true;
@@ -590,7 +590,7 @@ namespace JaldaDor {
         /// </summary>
         private bool fillPropertiesFromImportRow(DataRow row, Service ImportObject) {
             if (row[ImportObject.IDFieldName].ToString() == "") {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
             bool ResultOK = true;
@@ -605,7 +605,7 @@ namespace JaldaDor {
 
             try {
                 if (!Enum.IsDefined(typeof(VATTypeENUM), MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString())) && MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString()) >= 0 && MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString()) <= 1) {
-                    ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>VAT type</T> [" + row["VAT type"].ToString() + "].\n<T>Available</T> <T>Value</T> [0,1].", "", ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "");
+                    ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>VAT type</T> [" + row["VAT type"].ToString() + "].\n<T>Available</T> <T>Value</T> [0,1].", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "");
                     return false;
                 } else ImportObject.VATType = (OA_BusinessObject.VATTypeItemENUM)MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString());
             } catch { }
@@ -626,7 +626,7 @@ namespace JaldaDor {
         /// closes the form. Return acts as Choose, but only when the Choose button is shown.
         /// </summary>
         private void FormService_KeyDown(object sender, KeyEventArgs e) {
-            if (OAFormShowMode == OAFormShowModeENUM.Normal) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this)) {
                 this.Close();
             }
@@ -712,7 +712,7 @@ namespace JaldaDor {
             int ID = 0;
             if (dataTreeGridView1.CurrentRowIndex == -1) return;
             ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyService.IDFieldName].ToString());
-            FormBinaryDocuments frm = new FormBinaryDocuments(OAFormShowModeENUM.WindowsForm, ActiveDatabase, MyDORVOTRO_Interface, 0, ID);
+            FormBinaryDocuments frm = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, 0, ID);
             frm.ShowDialog();
             MyService.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView1.SourceDataTable, MyService.ViewName, MyService.IDFieldName, ID);
         }

@@ -190,7 +190,7 @@ namespace JaldaDor
             }
             catch (System.Exception excpt)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", excpt.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Critical, this.Name, this.Name, "", "");                
+                ActiveDatabase.ErrorAdd(-1, "Error!", excpt.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");                
             }
             #endregion
 
@@ -227,7 +227,7 @@ namespace JaldaDor
             dateTimePickerCloseDate.Format = DateTimePickerFormat.Custom;
             dateTimePickerCloseDate.CustomFormat = DateFormat;
 
-            if (UpdateAction == GalmeBex.ActionTypeENUM.Insert)
+            if (UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 dateTimePickerCloseDate.Value = System.DateTime.Now;
                 dateTimePickerCloseDate.Checked = false;
@@ -243,7 +243,7 @@ namespace JaldaDor
             {
                 switch (UpdateAction)
                 {
-                    case ActionTypeENUM.Insert:
+                    case ActionTypeENUM.ActionType_Insert:
                         // On Insert, an ID above zero means copy that existing service. Zero or
                         // less means start from a blank service.
                         if (ID > 0)
@@ -278,7 +278,7 @@ namespace JaldaDor
                         }
                         break;
 
-                    case ActionTypeENUM.Update:
+                    case ActionTypeENUM.ActionType_Update:
                         if (!MyService.Get(ID, this.ActiveDatabase, true)) { return false; }
                         // Kept from load so the group picker opens on the service's original
                         // group, even after a different group is chosen.
@@ -308,7 +308,7 @@ namespace JaldaDor
             #endregion
 
             #region Popunjavanje polja
-            if (UpdateAction == ActionTypeENUM.Insert)
+            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 this.Text = "New Service";
             }
@@ -414,7 +414,7 @@ namespace JaldaDor
             // New and duplicated services are always written. An update is written only when the
             // dirty tracker saw a change. MyService.UpdateAction decides this, not the form's
             // UpdateAction.
-            if (MyService.UpdateAction != ActionTypeENUM.Update || (MyService.UpdateAction == ActionTypeENUM.Update && _dirtyTracker.IsDirty))
+            if (MyService.UpdateAction != ActionTypeENUM.ActionType_Update || (MyService.UpdateAction == ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
             {
                 if (!MyService.Update())
                 {
@@ -582,7 +582,7 @@ namespace JaldaDor
             if (e.ButtonClicked == true)
             {
                 // The picker opens on the unit currently set on the service.
-                FormStockUnits frmStockUnits = new FormStockUnits(OAFormShowModeENUM.SelectSingle, ActiveDatabase, MyORIS_Interface, MyService.OA_StockUnitsID.ToString());
+                FormStockUnits frmStockUnits = new FormStockUnits(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyService.OA_StockUnitsID.ToString());
                 if (frmStockUnits.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     // SelectedIDs is comma-separated, and only the first ID is taken.
@@ -658,7 +658,7 @@ namespace JaldaDor
             #region Button clicked
             if (e.ButtonClicked == true)
             {
-                FormAccounts frmAccount = new FormAccounts(OAFormShowModeENUM.SelectSingle, ActiveDatabase, MyORIS_Interface, MyService.OA_AccountsID.ToString());
+                FormAccounts frmAccount = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyService.OA_AccountsID.ToString());
                 if (frmAccount.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     string[] StringTempArray = frmAccount.SelectedIDs.Split(',');
@@ -721,7 +721,7 @@ namespace JaldaDor
             #region Button clicked
             if (e.ButtonClicked == true)
             {
-                FormItemGroup frmItemGroup = new FormItemGroup(OAFormShowModeENUM.SelectSingle, ActiveDatabase, MyORIS_Interface, this.ItemGroupID.ToString());
+                FormItemGroup frmItemGroup = new FormItemGroup(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, this.ItemGroupID.ToString());
                 if (frmItemGroup.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     string[] StringTempArray = frmItemGroup.SelectedIDs.Split(',');
@@ -847,7 +847,7 @@ namespace JaldaDor
                     }
                 }
 
-                FormCurrencies frmCurrencies = new FormCurrencies(OAFormShowModeENUM.SelectSingle, ActiveDatabase, MyORIS_Interface, tempDPCC, ValutaForDPCC.ToString());
+                FormCurrencies frmCurrencies = new FormCurrencies(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, tempDPCC, ValutaForDPCC.ToString());
                 if (frmCurrencies.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
 
@@ -887,7 +887,7 @@ namespace JaldaDor
             #region Button clicked
             if (e.ButtonClicked == true)
             {
-                FormComments frmComments = new FormComments(OAFormShowModeENUM.SelectSingle, ActiveDatabase, MyORIS_Interface);
+                FormComments frmComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface);
                 if (frmComments.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     // Several comments may be chosen. Each is appended with one space; for
@@ -971,7 +971,7 @@ namespace JaldaDor
             #region Button clicked
             if (e.ButtonClicked == true)
             {
-                FormCostUnit frmCostUnit = new FormCostUnit(OAFormShowModeENUM.SelectSingle, ActiveDatabase, MyORIS_Interface, MyService.OA_CostUnitID.ToString());
+                FormCostUnit frmCostUnit = new FormCostUnit(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyService.OA_CostUnitID.ToString());
                 if (frmCostUnit.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     string[] StringTempArray = frmCostUnit.SelectedIDs.Split(',');
@@ -1046,7 +1046,7 @@ namespace JaldaDor
             if (e.ButtonClicked == true)
             {
                 // Opens on the group from load time (ItemGroupID), not on the one picked since.
-                FormItemGroup frmItemGroup = new FormItemGroup(OAFormShowModeENUM.SelectSingle, ActiveDatabase, MyORIS_Interface, this.ItemGroupID.ToString());
+                FormItemGroup frmItemGroup = new FormItemGroup(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, this.ItemGroupID.ToString());
                 if (frmItemGroup.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     string[] StringTempArray = frmItemGroup.SelectedIDs.Split(',');

@@ -79,7 +79,7 @@ namespace JaldaDor
                 // Failures in Init are not rethrown: they are added to ActiveDatabase's error
                 // list, and the Load handler shows that list, so the window still opens with
                 // whatever fields were filled before the failure.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
@@ -238,7 +238,7 @@ namespace JaldaDor
             // whatever its date and only the OA_EntriesID filter narrows the list.
             MyToolsOA.GetFullPeriod(ref MyOA_DPCC.DiapazonStartDate, ref MyOA_DPCC.DiapazonEndDate, ActiveDatabase);
              
-            FormEntries FormEntriesTemp = new FormEntries(OAFormShowModeENUM.ViewFiltered, ActiveDatabase, MyORIS_Interface,MyOA_DPCC , "", "[OA_EntriesID]=" + OA_EntriesID,"", true, "", true);
+            FormEntries FormEntriesTemp = new FormEntries(OAFormShowModeENUM.Show, ActiveDatabase, MyORIS_Interface,MyOA_DPCC , "", "[OA_EntriesID]=" + OA_EntriesID,"", true, "", true);
             // Shown modelessly, so this window stays usable while the entries window is open.
             FormEntriesTemp.Show(); 
         }

@@ -52,7 +52,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Internal, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
 
         }
@@ -111,7 +111,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Internal, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
 
         }
@@ -211,7 +211,7 @@ namespace JaldaDor
             // In Wizard mode the Choose and Close buttons are hidden, and the grid grows by one
             // button height into the freed space. The DPCC selection is restored from the saved
             // setting.
-            if (OAFormShowMode == OAFormShowModeENUM.Wizard)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
                 
@@ -347,13 +347,13 @@ namespace JaldaDor
             // Wizard mode reads the filter XML and sort from settings keyed by form name and
             // database. FormClosed writes them back under the same keys, so the keys must stay in
             // step.
-            if (OAFormShowMode == OAFormShowModeENUM.Wizard)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // allow window resize
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 //Get value from setting
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface);
-                if (OAFormShowMode == OAFormShowModeENUM.Wizard)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     //Get where clausule from Filter string
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
@@ -433,7 +433,7 @@ namespace JaldaDor
             // and adjusts the equivalent columns for the register currencies.
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.Wizard)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
             }
@@ -562,7 +562,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Internal, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
         #endregion
@@ -632,7 +632,7 @@ namespace JaldaDor
 
             // Wizard mode saves the filter XML, sort and DPCC selection. Selection mode saves only
             // the sort, under its own key.
-            if (OAFormShowMode == OAFormShowModeENUM.Wizard)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -957,17 +957,17 @@ namespace JaldaDor
             //Fill currencies, cost centres and cost units datatables
             if (!MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [Currency],[OA_CurrenciesID] FROM [OA_Currencies]", CurrenciesForImport, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout))
             {
-                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Import error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.Internal, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
+                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Import error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
                 return false;
             }
             if (!MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [Name],[OA_CostCentreID] FROM [OA_CostCentre]", CostCentreForImport, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout))
             {
-                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Import error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.Internal, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
+                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Import error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
                 return false;
             }
             if (!MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [Name],[OA_CostUnitID] FROM [OA_CostUnit]", CostUnitForImport, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout))
             {
-                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Import error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.Internal, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
+                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Import error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
                 return false;
             }
 
@@ -1051,7 +1051,7 @@ namespace JaldaDor
             ItemIndex = MyDORVOTRO_Tools.FindInDataTable(CurrenciesForImport, "Currency", row["Currency"].ToString(), 0, false);
             if (ItemIndex == -1)
             {
-                ActiveDatabase.ErrorAdd(51034, "", "<T>Currency does not exist!</T>" + row["Currency"].ToString(), "", ErrorTypeENUM.Internal, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
+                ActiveDatabase.ErrorAdd(51034, "", "<T>Currency does not exist!</T>" + row["Currency"].ToString(), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
                 return false;
             }
             DCPCstructForImport.CurrenciesIDs = CurrenciesForImport.Rows[ItemIndex]["OA_CurrenciesID"].ToString();
@@ -1062,7 +1062,7 @@ namespace JaldaDor
                 ItemIndex = MyDORVOTRO_Tools.FindInDataTable(CostCentreForImport, "Name", row["Cost centre"].ToString(), 0, false);
                 if (ItemIndex == -1)
                 {
-                    ActiveDatabase.ErrorAdd(51034, "", "<T>Cost Centre does not exist!</T>" + row["Cost centre"].ToString(), "", ErrorTypeENUM.Internal, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(51034, "", "<T>Cost Centre does not exist!</T>" + row["Cost centre"].ToString(), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
                     return false;
                 }
                 DCPCstructForImport.CostCentreIDs = CostCentreForImport.Rows[ItemIndex]["OA_CostCentreID"].ToString();
@@ -1074,7 +1074,7 @@ namespace JaldaDor
                 ItemIndex = MyDORVOTRO_Tools.FindInDataTable(CostUnitForImport, "Name", row["Cost unit"].ToString(), 0, false);
                 if (ItemIndex == -1)
                 {
-                    ActiveDatabase.ErrorAdd(51034, "", "<T>Cost Unit does not exist!</T>" + row["Cost unit"].ToString(), "", ErrorTypeENUM.Internal, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(51034, "", "<T>Cost Unit does not exist!</T>" + row["Cost unit"].ToString(), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
                     return false;
                 }
                 DCPCstructForImport.CostUnitIDs = CostUnitForImport.Rows[ItemIndex]["OA_CostunitID"].ToString();
@@ -1096,7 +1096,7 @@ namespace JaldaDor
                    (MyDORVOTRO_Tools.GetDoubleValue(ImportObject.StartBalanceDataTable_.Rows[0]["StockAvailable"].ToString()) != 0.0)))
                 {
                     OA_BusinessObject.Tools MyAccountingTools = new OA_BusinessObject.Tools();
-                    ActiveDatabase.ErrorAdd(51035, "", "<T>Account</T>=" + MyDORVOTRO_Tools.GetStringValue(row["Account"].ToString()) + MyAccountingTools.ConstructDPCCString(DCPCstructForImport, ActiveDatabase), "", ErrorTypeENUM.Internal, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListImportData", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(51035, "", "<T>Account</T>=" + MyDORVOTRO_Tools.GetStringValue(row["Account"].ToString()) + MyAccountingTools.ConstructDPCCString(DCPCstructForImport, ActiveDatabase), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListImportData", "JaldaDor");
                     return false;
                 }
 
@@ -1112,7 +1112,7 @@ namespace JaldaDor
 
                 if (ImportObject.StartBalanceDataTable_.Rows.Count == 0)
                 {
-                    ActiveDatabase.ErrorAdd(51034, "", "<T>Cant find start balance.</T>\n<T>Account</T> " + row["Account"].ToString() + "<T>Currency</T> " + row["Currency"].ToString() + "<T>Cost centre</T> " + row["Cost centre"].ToString() + "<T>Cost unit</T> " + row["Cost unit"].ToString(), "", ErrorTypeENUM.Internal, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(51034, "", "<T>Cant find start balance.</T>\n<T>Account</T> " + row["Account"].ToString() + "<T>Currency</T> " + row["Currency"].ToString() + "<T>Cost centre</T> " + row["Cost centre"].ToString() + "<T>Cost unit</T> " + row["Cost unit"].ToString(), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
                     return false;
                 }
 
@@ -1149,7 +1149,7 @@ namespace JaldaDor
             {
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + (ImportObject.IDFieldName).ToString(), "", ErrorTypeENUM.Internal, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + (ImportObject.IDFieldName).ToString(), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }
             }
@@ -1170,7 +1170,7 @@ namespace JaldaDor
             // row number, so the third data row is reported as [3].
             if (row["OA_EntriesID"].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[OA_EntriesID] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Internal, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                ActiveDatabase.ErrorAdd(0, "", "[OA_EntriesID] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
 
@@ -1498,7 +1498,7 @@ namespace JaldaDor
         /// </summary>
         private void FormStartBalances_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.Wizard) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {

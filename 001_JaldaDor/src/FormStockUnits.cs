@@ -102,7 +102,7 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "",
-                                        ErrorTypeENUM.OtherError,
+                                        ErrorTypeENUM.ErrorType_Error,
                                         this.Name, this.Name,
                                         "", "", 0);
             }
@@ -155,7 +155,7 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "",
-                                        ErrorTypeENUM.OtherError, 
+                                        ErrorTypeENUM.ErrorType_Error, 
                                         this.Name, this.Name,
                                         "", "", 0);
             }
@@ -168,7 +168,7 @@ namespace JaldaDor
             // Embedded mode hides OK and Close, lets the grid fill the form and removes the
             // minimum size. It sets only the current cursor instead of the application-wide wait
             // cursor.
-            if (OAFormShowMode == OAFormShowModeENUM.ksLikeUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -233,7 +233,7 @@ namespace JaldaDor
 
             #region "Set filter and sort: "
 
-            if (OAFormShowMode == OAFormShowModeENUM.ksLikeUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
 
@@ -246,7 +246,7 @@ namespace JaldaDor
                                                        true
                                                       );
 
-                if (OAFormShowMode == OAFormShowModeENUM.ksLikeUserControl)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
 
                 SORT_String = MyVELVETRO_Tools.GetSetting(
@@ -307,7 +307,7 @@ namespace JaldaDor
             // uses LocRM.BaseName.
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.ksLikeUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 Cursor.Current = Cursors.Default;
             else
                 Application.UseWaitCursor = false;
@@ -361,7 +361,7 @@ namespace JaldaDor
             // When embedded, both filter and sort are saved under Name + "/" + DBName. As a
             // dialog, only sort is saved, under a key with no slash before DBName: "Stock" gives
             // "FormStockUnits/SelectionStock".
-            if (OAFormShowMode == OAFormShowModeENUM.ksLikeUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting(
                                            "CurrentFilter", 
@@ -885,7 +885,7 @@ namespace JaldaDor
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
                     ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName,
-                                            "", ErrorTypeENUM.OtherError,
+                                            "", ErrorTypeENUM.ErrorType_Error,
                                             Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns",
                                             "JaldaDor", 0);
                     return false;
@@ -903,7 +903,7 @@ namespace JaldaDor
         /// </summary>
         private void FormStockUnits_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.ksLikeUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -1121,7 +1121,7 @@ namespace JaldaDor
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" +
-                                                (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.OtherError,
+                                                (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error,
                                                 Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns",
                                                 "JaldaDor", 0);
                 return false;

@@ -111,7 +111,7 @@ namespace JaldaDor
             }
             catch (Exception t_E)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", t_E.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Exceptions, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", t_E.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
 
         }
@@ -167,7 +167,7 @@ namespace JaldaDor
             // Saves when the business object already has a pending action, such as the record made
             // by AddNew, or when the user edited a field. A new unit is therefore saved even if
             // nothing was typed, and an unchanged edit closes without a write.
-            if ((MyStockUnits.UpdateAction != GalmeBex.ActionTypeENUM.NoAction) || ((MyStockUnits.UpdateAction == GalmeBex.ActionTypeENUM.NoAction) && this._dirtyTracker.IsDirty))
+            if ((MyStockUnits.UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Update) || ((MyStockUnits.UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update) && this._dirtyTracker.IsDirty))
             {
 
                 if (!MyStockUnits.Update())
@@ -283,7 +283,7 @@ namespace JaldaDor
             {
                 if (e.ButtonClicked)
                 {
-                    FormComments frm = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.Select, this.ActiveDatabase, this.MyORIS_Interface, "", "", "", true);
+                    FormComments frm = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyORIS_Interface, "", "", "", true);
 
                     if (frm.ShowDialog() == DialogResult.OK)
                     {

@@ -470,7 +470,7 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 FormComments MyFormComments
-                    = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowFormInGetOneValueBrowseMode, ActiveDatabase
+                    = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase
                         , MyORIS_Interface, "", "", "", true);
                 if (MyFormComments.ShowDialog() == DialogResult.OK)
                 {

@@ -50,7 +50,7 @@ namespace JaldaDor
                         // The initial filter matches the typed text anywhere in the item name and
                         // hides closed items. Single quotes are doubled so the text stays inside
                         // the SQL string literal.
-                        FormItemsBalances formItems = new FormItemsBalances(OAFormShowModeENUM.MultiSelectFromList, 
+                        FormItemsBalances formItems = new FormItemsBalances(OAFormShowModeENUM.ShowDialog, 
                             ActiveDatabase, MyDORVOTRO_Interface, ItemLocationStruct, SearchItemID,
                             "<MainInfo SQL_WHERESring=\"UPPER([ViewOA_Items].[Name]) LIKE N'%"
                             + e.CellTextBox.Text.Trim().Replace("'", "''") + "%' " +
@@ -109,7 +109,7 @@ namespace JaldaDor
                     SearchItemID = e.TagValue != "" ? e.TagValue
                         : MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString();
                     // The plain list shows all open items with no stock or cost centre limit.
-                    FormItems formItems1 = new FormItems(OAFormShowModeENUM.MultiSelectFromList, ActiveDatabase,
+                    FormItems formItems1 = new FormItems(OAFormShowModeENUM.ShowDialog, ActiveDatabase,
                                         MyDORVOTRO_Interface, SearchItemID,
                                         "<MainInfo SQL_WHERESring=\"[ViewOA_Items].[Close date] Is null \" SQL_WHEREManual=\"False\">" +
                                         "  <Fields>" +
@@ -167,7 +167,7 @@ namespace JaldaDor
                     SearchStockUnitID = "(OA_StockUnitsID IN (SELECT OA_StockUnitsID FROM OA_Items WHERE OA_ItemsID="
                         + SearchItemID
                         + " UNION SELECT RelatedOA_StockUnitsID FROM OA_ItemStockUnits WHERE OA_ItemsID=" + SearchItemID + "))";
-                    FormStockUnits formUnits = new FormStockUnits(OAFormShowModeENUM.MultiSelectFromList,
+                    FormStockUnits formUnits = new FormStockUnits(OAFormShowModeENUM.ShowDialog,
                                         ActiveDatabase, MyDORVOTRO_Interface, MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(),
                                         SearchStockUnitID, "", true);
 
@@ -189,7 +189,7 @@ namespace JaldaDor
                     int accountID = MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_AccountsID"].ToString());
                     // Only accounts bound to neither an item nor a debtor/creditor are offered as
                     // the parent account.
-                    FormAccounts formAccounts = new FormAccounts(OAFormShowModeENUM.SelectFromList,
+                    FormAccounts formAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog,
                         ActiveDatabase, MyDORVOTRO_Interface, accountID.ToString(),
                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null " +
                         " &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "
@@ -230,7 +230,7 @@ namespace JaldaDor
                     int expenseAccountID = MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_AccountsIDExpenseAccount"].ToString());
                     // The expense account list uses the same filter as the parent account: no item
                     // or debtor/creditor accounts.
-                    FormAccounts formExpenseAccounts = new FormAccounts(OAFormShowModeENUM.SelectFromList,
+                    FormAccounts formExpenseAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog,
                         ActiveDatabase, MyDORVOTRO_Interface, expenseAccountID.ToString(),
                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null " +
                         " &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "
@@ -269,7 +269,7 @@ namespace JaldaDor
                     // A missing or non-numeric cost centre on the row becomes 0, which the list
                     // receives as its starting selection.
                     int CostCentreID = MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_CostCentreID"].ToString());
-                    FormCostCentre formCostCentres = new FormCostCentre(OAFormShowModeENUM.SelectFromList,
+                    FormCostCentre formCostCentres = new FormCostCentre(OAFormShowModeENUM.ShowDialog,
                         ActiveDatabase, MyDORVOTRO_Interface, CostCentreID.ToString(), "", "", true, true);
                     if (formCostCentres.ShowDialog() == DialogResult.OK)
                     {
@@ -294,7 +294,7 @@ namespace JaldaDor
                 case "Cost unit":
                     #region Cost unit column
                     int CostUnitID = MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_CostUnitID"].ToString());
-                    FormCostUnit formCostUnits = new FormCostUnit(OAFormShowModeENUM.SelectFromList,
+                    FormCostUnit formCostUnits = new FormCostUnit(OAFormShowModeENUM.ShowDialog,
                         ActiveDatabase, MyDORVOTRO_Interface, CostUnitID.ToString(), "", "", true);
                     if (formCostUnits.ShowDialog() == DialogResult.OK)
                     {
@@ -321,7 +321,7 @@ namespace JaldaDor
 
                     // The comment list opens with no preselection. The comment text, not its ID,
                     // is copied into the rows.
-                    FormComments formComment = new FormComments(OAFormShowModeENUM.SelectFromList,
+                    FormComments formComment = new FormComments(OAFormShowModeENUM.ShowDialog,
                         ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
                     if (formComment.ShowDialog() == DialogResult.OK)
                     {
@@ -382,7 +382,7 @@ namespace JaldaDor
 
             if (e.ButtonClicked)
             {
-                FormDebitorCreditors form = new FormDebitorCreditors(OAFormShowModeENUM.SelectFromList, ActiveDatabase, MyDORVOTRO_Interface, MySupplyOperation.BuyerID.ToString(), "", "", true);
+                FormDebitorCreditors form = new FormDebitorCreditors(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MySupplyOperation.BuyerID.ToString(), "", "", true);
 
                 if (form.ShowDialog() == DialogResult.OK)
                 {
@@ -512,7 +512,7 @@ namespace JaldaDor
 
             if (e.ButtonClicked)
             {
-                FormCostCentre form = new FormCostCentre(OAFormShowModeENUM.SelectFromList,
+                FormCostCentre form = new FormCostCentre(OAFormShowModeENUM.ShowDialog,
                 ActiveDatabase, MyDORVOTRO_Interface, MySupplyOperation.OA_CostCentreID.ToString(), "", "", true, true);
 
                 if (form.ShowDialog() == DialogResult.OK)
@@ -583,7 +583,7 @@ namespace JaldaDor
                 // the saved "Start with" criterion.
                 string accountPart = e.ComboBoxValue.Trim();
                 // Only accounts bound to neither an item nor a debtor/creditor are offered.
-                FormAccounts form = new FormAccounts(OAFormShowModeENUM.SelectFromList, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                FormAccounts form = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(accountPart) + "%' ESCAPE '╚'"
                                         + " AND [ViewOA_Accounts].[OA_ItemsID] Is null "
                                         + "AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "

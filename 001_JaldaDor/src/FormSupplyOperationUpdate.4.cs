@@ -49,7 +49,7 @@ namespace JaldaDor
                 // describes the same three conditions so the form can show them as editable
                 // criteria. If you change one, change the other.
                 FormAccounts fp = new FormAccounts(
-                    OAFormShowModeENUM.FormShowModeSimpleDialog,
+                    OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
                     this.MyORIS_Interface,
                     this.MyAccount.ID.ToString(),
@@ -167,7 +167,7 @@ namespace JaldaDor
                 // WHERE string and the Fields block state the same filter and must be kept in
                 // step.
                 FormAccounts fp = new FormAccounts(
-                    OAFormShowModeENUM.FormShowModeSimpleDialog,
+                    OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
                     this.MyORIS_Interface,
                     this.MyAccount.ID.ToString(),
@@ -270,7 +270,7 @@ namespace JaldaDor
                 // The lookup lists only accounts without an item or debitor/creditor link. Keep
                 // the SQL string and the Fields description identical in meaning.
                 FormAccounts fp = new FormAccounts(
-                    OAFormShowModeENUM.FormShowModeSimpleDialog,
+                    OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
                     this.MyORIS_Interface,
                     this.MyAccount.ID.ToString(),
@@ -374,7 +374,7 @@ namespace JaldaDor
                 // Same account filter as the other pickers: prefix match, no item link, no
                 // debitor/creditor link.
                 FormAccounts fp = new FormAccounts(
-                    OAFormShowModeENUM.FormShowModeSimpleDialog,
+                    OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
                     this.MyORIS_Interface,
                     this.MyAccount.ID.ToString(),
@@ -477,7 +477,7 @@ namespace JaldaDor
                 // Lookup restricted to accounts with no item and no debitor/creditor. The SQL and
                 // the criteria description must match.
                 FormAccounts fp = new FormAccounts(
-                    OAFormShowModeENUM.FormShowModeSimpleDialog,
+                    OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
                     this.MyORIS_Interface,
                     this.MyAccount.ID.ToString(),
@@ -579,7 +579,7 @@ namespace JaldaDor
                 // Same three-condition account filter as the other pickers. Keep both
                 // representations in sync.
                 FormAccounts fp = new FormAccounts(
-                    OAFormShowModeENUM.FormShowModeSimpleDialog,
+                    OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
                     this.MyORIS_Interface,
                     this.MyAccount.ID.ToString(),
@@ -681,7 +681,7 @@ namespace JaldaDor
                 String tstr = e.ComboBoxValue.Trim();
                 // The lookup shows only accounts not tied to an item or a debitor/creditor.
                 FormAccounts fp = new FormAccounts(
-                    OAFormShowModeENUM.FormShowModeSimpleDialog,
+                    OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
                     this.MyORIS_Interface,
                     this.MyAccount.ID.ToString(),

@@ -438,7 +438,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormOwner NewOwnerForm = new FormOwner(OA_InterfaceOptions.OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, 1, -1, MySupplyOperation.SupplierAddressesID, -1);
+                FormOwner NewOwnerForm = new FormOwner(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, 1, -1, MySupplyOperation.SupplierAddressesID, -1);
 
                 if (NewOwnerForm.ShowDialog() == DialogResult.OK)
                 {
@@ -511,7 +511,7 @@ namespace JaldaDor
                 // read from the database, chooses which form opens.
                 if (!IsPerson)
                 {
-                    FormOrganizationsUpdate FO = new FormOrganizationsUpdate((int)OA_InterfaceOptions.OAFormShowModeENUM.Select, MySupplyOperation.ReceiverID, ActiveDatabase, MyDORVOTRO_Interface, 1, -1, MySupplyOperation.ReceiverAddressesID, -1);
+                    FormOrganizationsUpdate FO = new FormOrganizationsUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, MySupplyOperation.ReceiverID, ActiveDatabase, MyDORVOTRO_Interface, 1, -1, MySupplyOperation.ReceiverAddressesID, -1);
 
                     if (FO.ShowDialog() == DialogResult.OK)
                     {
@@ -524,7 +524,7 @@ namespace JaldaDor
                 }
                 else
                 {
-                    FormPersonUpdate FP = new FormPersonUpdate((int)OA_InterfaceOptions.OAFormShowModeENUM.Select, MySupplyOperation.ReceiverID, ActiveDatabase, this.MyDORVOTRO_Interface, 1, -1, -1, -1, MySupplyOperation.ReceiverAddressesID);
+                    FormPersonUpdate FP = new FormPersonUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, MySupplyOperation.ReceiverID, ActiveDatabase, this.MyDORVOTRO_Interface, 1, -1, -1, -1, MySupplyOperation.ReceiverAddressesID);
                     if (FP.ShowDialog() == DialogResult.OK)
                     {
                         MySupplyOperation.ReceiverAddressesID = FP.OA_DebitorCreditorAddressesID;

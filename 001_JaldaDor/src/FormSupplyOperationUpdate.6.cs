@@ -46,7 +46,7 @@ namespace JaldaDor
                 // The same prefix goes both into the raw WHERE clause and into the criteria block
                 // that the accounts form displays, so the two have to stay in step.
                 FormAccounts f = new FormAccounts
-                    (OAFormShowModeENUM.ListSelect, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                    (OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(AccountNumber) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
@@ -200,7 +200,7 @@ namespace JaldaDor
 
                 // The balance form is modeless, with this form as its owner. Its answer arrives
                 // later through the event handler.
-                FormAccountBalances f = new FormAccountBalances(OAFormShowModeENUM.Manual, ActiveDatabase, MyDORVOTRO_Interface, StruceParameters,
+                FormAccountBalances f = new FormAccountBalances(OAFormShowModeENUM.Show, ActiveDatabase, MyDORVOTRO_Interface, StruceParameters,
                     -1, AccountsForBalances, MySupplyOperation.ID, false, true, false, "");
                 f.GetAccountBalancesID += new GetAccountBalancesIDEventHandler(GetAccAccountFromBalances);
                 f.Owner = this;
@@ -262,7 +262,7 @@ namespace JaldaDor
             StruceParameters.CostCentreIDs = MySupplyOperation.OA_CostCentreID.ToString();
             StruceParameters.ShowZeroResults = false;
 
-            FormItemsBalances MyForm = new FormItemsBalances(OAFormShowModeENUM.Manual, ActiveDatabase, MyDORVOTRO_Interface,
+            FormItemsBalances MyForm = new FormItemsBalances(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
                 StruceParameters, "", "", "[Item type]", true, true, false);
             MyForm.GetItemsBalancesItemsID += new GetItemsBalancesItemsIDEventHandler(GettingItemsBalancesItemsID);
             MyForm.ShowDialog();
@@ -342,7 +342,7 @@ namespace JaldaDor
             DPCCstruct StruceParameters = new DPCCstruct();
             StruceParameters.ShowStockValues = true;
             StruceParameters.Date = dateTimePickerTransactionDate.Value;
-            FormAccountBalances f = new FormAccountBalances(OAFormShowModeENUM.Manual, ActiveDatabase, MyDORVOTRO_Interface, StruceParameters,
+            FormAccountBalances f = new FormAccountBalances(OAFormShowModeENUM.Show, ActiveDatabase, MyDORVOTRO_Interface, StruceParameters,
                 -1, AccountsForBalances, MySupplyOperation.ID,false,true,false, StockUnit);
             f.GetAccountBalancesID += new GetAccountBalancesIDEventHandler(GetItemAccountFromBalances);
             f.Owner = this;
@@ -392,7 +392,7 @@ namespace JaldaDor
             if (SelectIndex == null || SelectIndex.Length == 0)
                 return;
 
-            FormAccounts f = new FormAccounts(OAFormShowModeENUM.ListSelect, ActiveDatabase, MyDORVOTRO_Interface,
+            FormAccounts f = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
                 MySupplyOperation.ItemsView.Rows[SelectIndex[0]]["OA_AccountsID"].ToString(),
                 "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  " +
                 "&#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
@@ -469,7 +469,7 @@ namespace JaldaDor
             {
                 // Item
                 case 0:
-                    FormItemsUpdate fiu = new FormItemsUpdate(GalmeBex.ActionTypeENUM.Update, ItemID, ActiveDatabase, MyDORVOTRO_Interface, null);
+                    FormItemsUpdate fiu = new FormItemsUpdate(GalmeBex.ActionTypeENUM.ActionType_Update, ItemID, ActiveDatabase, MyDORVOTRO_Interface, null);
                     if (fiu.ShowDialog() == DialogResult.OK)
                     {
                         SetItemProperties(SelRowIndex, ItemID);
@@ -477,7 +477,7 @@ namespace JaldaDor
                     break;
                 // Fixed asset
                 case 1:
-                    FormFixedAssetsUpdate ffau = new FormFixedAssetsUpdate((int)GalmeBex.ActionTypeENUM.Update, ItemID, ActiveDatabase, MyDORVOTRO_Interface, null);
+                    FormFixedAssetsUpdate ffau = new FormFixedAssetsUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, ItemID, ActiveDatabase, MyDORVOTRO_Interface, null);
                     if (ffau.ShowDialog() == DialogResult.OK)
                     {
                         SetItemProperties(SelRowIndex, ItemID);
@@ -485,7 +485,7 @@ namespace JaldaDor
                     break;
                 // Service
                 case 2:
-                    FormServiceUpdate fsu = new FormServiceUpdate(GalmeBex.ActionTypeENUM.Update, ItemID, ActiveDatabase, MyDORVOTRO_Interface, null);
+                    FormServiceUpdate fsu = new FormServiceUpdate(GalmeBex.ActionTypeENUM.ActionType_Update, ItemID, ActiveDatabase, MyDORVOTRO_Interface, null);
                     if (fsu.ShowDialog() == DialogResult.OK)
                     {
                         SetItemProperties(SelRowIndex, ItemID);
@@ -557,7 +557,7 @@ namespace JaldaDor
                 DPCCstruct StruceParameters = new DPCCstruct();
                 StruceParameters.Date = dateTimePickerTransactionDate.Value;
 
-                FormCurrencies f = new FormCurrencies(OAFormShowModeENUM.ListSelect, ActiveDatabase,
+                FormCurrencies f = new FormCurrencies(OAFormShowModeENUM.ShowDialog, ActiveDatabase,
                    MyDORVOTRO_Interface, StruceParameters, MySupplyOperation.OA_CurrenciesID.ToString(),
                     "", "", true);
 

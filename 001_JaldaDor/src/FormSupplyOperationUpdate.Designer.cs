@@ -38,7 +38,7 @@ namespace JaldaDor
             DC = new DPCCstruct();
             DC.Date = dateTimePickerTransactionDate.Value;
             DC.CostCentreIDs = MySupplyOperation.OA_CostCentreID.ToString();
-            FSP = new FormSalePrices(OA_InterfaceOptions.OAFormShowModeENUM.MODELESS,
+            FSP = new FormSalePrices(OA_InterfaceOptions.OAFormShowModeENUM.Show,
                                      ActiveDatabase,
                                      MyDORVOTRO_Interface,
                                      DC,
@@ -119,7 +119,7 @@ namespace JaldaDor
                                         "",
                                         toolStripButtonSetStock.ToolTipText,
                                         "",
-                                        ErrorTypeENUM.WARNING,
+                                        ErrorTypeENUM.ErrorType_Warning,
                                         this.Name,
                                         this.Name,
                                         "toolStripButtonSetStock_Click",

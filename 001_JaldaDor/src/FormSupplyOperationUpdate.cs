@@ -78,8 +78,8 @@ namespace JaldaDor
       MySupplyOperation.RS_TaxDocument_Number = textBoxTaxDocumentNumber.Text;
 
       //  оновити дані операції
-      if ((MySupplyOperation.UpdateAction != ActionTypeENUM.Update) ||
-        (MySupplyOperation.UpdateAction == ActionTypeENUM.Update) && _dirtyTracker.IsDirty)
+      if ((MySupplyOperation.UpdateAction != ActionTypeENUM.ActionType_Update) ||
+        (MySupplyOperation.UpdateAction == ActionTypeENUM.ActionType_Update) && _dirtyTracker.IsDirty)
       {
         // Очистка вказівника помилки для відображення кольором в'юшки кількості
         // Clear the error pointer for displaying the color in quantity view
@@ -447,7 +447,7 @@ namespace JaldaDor
       else
         if (e.ButtonClicked)
         {
-          FormOwner ShowOwnerForm = new FormOwner(OAFormShowModeENUM.CalledModally, ActiveDatabase, MyORIS_Interface);
+          FormOwner ShowOwnerForm = new FormOwner(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface);
           if (ShowOwnerForm.ShowDialog() == DialogResult.OK)
           {
             int VATType = MySupplyOperation.OwnerVATType;
@@ -554,7 +554,7 @@ namespace JaldaDor
       else
         if (e.ButtonClicked)
         {
-          FormDebitorCreditors ShowForm = new FormDebitorCreditors(OAFormShowModeENUM.Normal, ActiveDatabase, MyORIS_Interface,
+          FormDebitorCreditors ShowForm = new FormDebitorCreditors(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
             MySupplyOperation.ReceiverID.ToString(), "", "", true);
           if (ShowForm.ShowDialog() == DialogResult.OK)
           {

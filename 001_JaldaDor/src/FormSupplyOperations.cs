@@ -77,7 +77,7 @@ namespace JaldaDor
             // Exceptions from Init are recorded in the database error list rather than thrown.
             // Load shows them.
             try { Init(); }
-            catch (Exception e) { ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.OK, this.Name, this.Name, "", "", 0); }
+            catch (Exception e) { ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0); }
         }
         #endregion
 
@@ -100,12 +100,12 @@ namespace JaldaDor
             if (Owner == null) { ShowInTaskbar = true; }
             else { ShowInTaskbar = false; } 
             try { Init(); }
-            catch (Exception e) { ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.OK, this.Name, this.Name, "", "", 0); }
+            catch (Exception e) { ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0); }
         }
 
         private void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededInControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -164,13 +164,13 @@ namespace JaldaDor
             dataTreeGridView1.EnablePaste = true;
             dataTreeGridView1.ForceRefrerGridAfterSort = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededInControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 // Must use the same keys as FormClosing so the embedded view reopens with its last
                 // filter and sort.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.EmbededInControl) { Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML); }
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML); }
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
             }
             // Open from menu (or from list to select by X)
@@ -212,7 +212,7 @@ namespace JaldaDor
                 VATTypes[i] = MyVELVETRO_Tools.TranslateString(((VATTypeENUM)(i-1)).ToString(), LocRM);
             }
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededInControl) Cursor.Current = Cursors.Default;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) Cursor.Current = Cursors.Default;
             else { Application.UseWaitCursor = false; }
 
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
@@ -254,7 +254,7 @@ namespace JaldaDor
         #region Form events
         private void FormSupplyOperations_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededInControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Embedded mode keeps filter and sort per form and database, under
                 // "FormSupplyOperations/" + DBName.
@@ -701,7 +701,7 @@ namespace JaldaDor
             if (ColumnNamesForImport.Length != ImportedResultsDataSet.Tables.Count)
             {
                 ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count.ToString() + "]. <T>Must be</T> [" + ColumnNamesForImport.Length.ToString() + "].", MyDORVOTRO_Interface.GetInterfaceErrorDescription(1)
-                    , "", ErrorTypeENUM.OK, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                    , "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
 
@@ -722,7 +722,7 @@ namespace JaldaDor
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_TransactionsID"))
                 {
                     ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_TransactionsID", ""
-                        , ErrorTypeENUM.OK, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                        , ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }
             }
@@ -733,7 +733,7 @@ namespace JaldaDor
 
         private void FormSupplyOperations_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededInControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1001,7 +1001,7 @@ namespace JaldaDor
             // through it. The row number in the message is 1-based: the first row reports 1.
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.OK
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error
                     , Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
@@ -1022,7 +1022,7 @@ namespace JaldaDor
                 if (DateTime.TryParse(row["Document date"].ToString(), out TMPDateTime)) { ImportObject.DocumentDate = TMPDateTime; }
                 else
                 {
-                    ActiveDatabase.ErrorAdd(0, "", "Document date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.OK
+                    ActiveDatabase.ErrorAdd(0, "", "Document date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error
                     , Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                 }
             }
@@ -1109,7 +1109,7 @@ namespace JaldaDor
                     if (IsImport)
                     {
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand
-                            , ErrorTypeENUM.ExceptionWOM, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                            , ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                         row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
@@ -1152,7 +1152,7 @@ namespace JaldaDor
                     if (IsImport)
                     {
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand
-                            , ErrorTypeENUM.ExceptionWOM, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                            , ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                         row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
@@ -1311,7 +1311,7 @@ namespace JaldaDor
             // With no current row, nothing opens.
             if (dataTreeGridView1.CurrentRowIndex == -1) return;
             EditID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MySupplyOperation.IDFieldName].ToString());
-            FormBinaryDocuments WDF = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.OpenForm, ActiveDatabase, MyDORVOTRO_Interface, EditID, 0, 0, false);
+            FormBinaryDocuments WDF = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, EditID, 0, 0, false);
             WDF.ShowDialog();
             // Resynced after the modal dialog closes, so the row shows attachment changes.
             MySupplyOperation.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView1.SourceDataTable,

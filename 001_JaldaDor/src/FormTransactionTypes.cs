@@ -76,10 +76,10 @@ namespace JaldaDor
             catch (Exception err)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "",
-                    ErrorTypeENUM.Acknowledgment, this.Name, this.Name, "", "", 0);
+                    ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
-        private OAFormShowModeENUM OAFormShowMode = OAFormShowModeENUM.Modal;
+        private OAFormShowModeENUM OAFormShowMode = OAFormShowModeENUM.ShowDialog;
 
         public int SelectedID = 0;
         public string SelectedIDs = "";
@@ -120,14 +120,14 @@ namespace JaldaDor
             catch (Exception err)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "",
-                    ErrorTypeENUM.Acknowledgment, this.Name, this.Name, "", "", 0);
+                    ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
         private void Init()
         {
 
-            if (OAFormShowMode == OAFormShowModeENUM.Embedded)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -190,14 +190,14 @@ namespace JaldaDor
             dataTreeGridView1.EnableFormOptions = true;
             dataTreeGridView1.EnableDrillDown = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.Embedded)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
 
                 // Embedded mode restores the filter and sort saved for this form and database by
                 // FormClosing.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.Embedded)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
 
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);
@@ -226,7 +226,7 @@ namespace JaldaDor
             //insert translation 
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.Embedded)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
             else
                 System.Windows.Forms.Application.UseWaitCursor = false;
@@ -274,7 +274,7 @@ namespace JaldaDor
             // Settings keys are per database. Embedded mode stores filter and sort under
             // "<Name>/<DBName>". Selection dialogs store only the sort, under
             // "<Name>/Selection<DBName>", because their filter always comes from the caller.
-            if (OAFormShowMode == OAFormShowModeENUM.Embedded)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -679,7 +679,7 @@ namespace JaldaDor
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "",
-                    ErrorTypeENUM.Acknowledgment, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
+                    ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                     this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
@@ -694,7 +694,7 @@ namespace JaldaDor
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                                                ErrorTypeENUM.Acknowledgment,
+                                                ErrorTypeENUM.ErrorType_Error,
                                                 System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                                                 this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
@@ -711,7 +711,7 @@ namespace JaldaDor
 
         private void FormTransactionTypes_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.Embedded)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             // With KeyPreview on, the form sees keys first. Esc closes the form and Enter acts as

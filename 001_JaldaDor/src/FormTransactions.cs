@@ -80,7 +80,7 @@ namespace JaldaDor
             {
                 // Exceptions from Init are added to the database's error list instead of being
                 // thrown, so the form still opens. Load shows them.
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         public FormTransactions(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pDORVOTRO_Interface, GalmeBex.DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pReadStartBalanceRecord = false, bool pShowChooseButton = true)
@@ -114,7 +114,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
 
         }
@@ -122,7 +122,7 @@ namespace JaldaDor
         #endregion Defaults
         void Init()
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.OADashboardForm)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -223,13 +223,13 @@ namespace JaldaDor
             this.dataTreeGridView1.exportCheckBoxAddRelationHyperlinks = true;
 
             // Установки фильтра и  сортировки в гриде
-            if (this.OAFormShowMode == OAFormShowModeENUM.OADashboardForm)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 // Dashboard mode keeps filter and sort per form and database. They are written
                 // back on close under the same keys.
                 this.FilterXML = this.MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + this.DBName, "", this.MyDORVOTRO_Interface, true);
-                if (this.OAFormShowMode == OAFormShowModeENUM.OADashboardForm)
+                if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     this.Filter = this.MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML);
                 }
@@ -271,7 +271,7 @@ namespace JaldaDor
 
             this.TranslateMDIForm();
 
-            if (this.OAFormShowMode == OAFormShowModeENUM.OADashboardForm)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -346,7 +346,7 @@ namespace JaldaDor
         }
         private void FormTransactions_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.OADashboardForm)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + this.DBName, this.FilterXML, this.MyDORVOTRO_Interface);
                 this.MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + this.DBName, this.SORT_String, this.MyDORVOTRO_Interface);
@@ -787,7 +787,7 @@ namespace JaldaDor
         private void FormTransactions_KeyDown(object sender, KeyEventArgs e)
         {
             // Если вызов из рабочего стола или это дети главной формы, то закрывать ее не нужно совсем
-            if (this.OAFormShowMode == OAFormShowModeENUM.OADashboardForm)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -809,7 +809,7 @@ namespace JaldaDor
 
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.OADashboardForm)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // In dashboard mode every panel change is saved at once, which Init reads back on
                 // the next open.
@@ -1125,7 +1125,7 @@ namespace JaldaDor
             OA_TransactionsID = int.Parse(this.dataTreeGridView1.SourceDataTable.Rows[this.dataTreeGridView1.CurrentRowIndex][this.MyTransaction.IDFieldName].ToString());
 
             FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(
-                                              OAFormShowModeENUM.MDIChildFunctionalForm,
+                                              OAFormShowModeENUM.ShowDialog,
                                               this.ActiveDatabase,
                                               this.MyDORVOTRO_Interface,
                                               OA_TransactionsID,

@@ -95,7 +95,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Programm, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
 
             }
         }
@@ -139,7 +139,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.Programm, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         #endregion
@@ -152,7 +152,7 @@ namespace JaldaDor
         {
             // MDI mode hides Choose and Close and gives their row to the grid, restores the stored
             // period from settings, and leaves the toolstrips hidden.
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -264,12 +264,12 @@ MyVELVETRO_Tools.GetSetting("CurrentSettings", "SetGlobalPeriod/" + DBName, "tru
             dataTreeGridView1.exportCheckBoxAddRelationHyperlinks = true;
 
 
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 // Read Filter and sort settings
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.MDI)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -310,7 +310,7 @@ MyVELVETRO_Tools.GetSetting("CurrentSettings", "SetGlobalPeriod/" + DBName, "tru
                 ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -410,7 +410,7 @@ MyVELVETRO_Tools.GetSetting("CurrentSettings", "SetGlobalPeriod/" + DBName, "tru
         /// <param name="e"></param>
         private void FormTransactions_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -666,7 +666,7 @@ MyVELVETRO_Tools.GetSetting("CurrentSettings", "SetGlobalPeriod/" + DBName, "tru
         {
             // Escape and Enter shortcuts apply only to the dialog. KeyPreview is on, so the form
             // sees these keys before the focused control does.
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
@@ -687,7 +687,7 @@ MyVELVETRO_Tools.GetSetting("CurrentSettings", "SetGlobalPeriod/" + DBName, "tru
         /// </summary>
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.MDI)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
 
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyDORVOTRO_Interface);
@@ -834,7 +834,7 @@ MyVELVETRO_Tools.GetSetting("CurrentSettings", "SetGlobalPeriod/" + DBName, "tru
             }
             // int.Parse throws if the ID cell is not an integer.
             RecordID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyTransaction.IDFieldName].ToString());
-            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.Modal, ActiveDatabase,
+            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase,
                     MyDORVOTRO_Interface, RecordID, 0, 0, false, 0, 0, 0, 0);
             MyFormBinaryDocuments.ShowDialog();
             // The row is reloaded after the dialog closes so data changed by attachments is shown.

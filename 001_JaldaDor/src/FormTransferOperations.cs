@@ -106,7 +106,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.InterfaceIssue, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -147,7 +147,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.InterfaceIssue, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -156,7 +156,7 @@ namespace JaldaDor
 
             // ViewDialog shows the list embedded without choose buttons, with the grid filling the
             // form.
-            if (OAFormShowMode == OAFormShowModeENUM.ViewDialog)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -214,12 +214,12 @@ namespace JaldaDor
             dataTreeGridView1.EnableCopy = true;
             dataTreeGridView1.EnablePaste = true;
             dataTreeGridView1.ForceRefrerGridAfterSort = true;
-            if (OAFormShowMode == OAFormShowModeENUM.ViewDialog)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 //----------------------
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface);
-                if (OAFormShowMode == OAFormShowModeENUM.ViewDialog)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -247,7 +247,7 @@ namespace JaldaDor
             // All tool strip and menu items start disabled in the designer.
             dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, null, MyTransferOperation.ViewName, this.Name, MyDORVOTRO_Interface, FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
             TranslateMDIForm();
-            if (OAFormShowMode == OAFormShowModeENUM.ViewDialog)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -293,7 +293,7 @@ namespace JaldaDor
         /// </summary>
         private void FormTransferOperations_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.ViewDialog)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -705,7 +705,7 @@ namespace JaldaDor
             if (ColumnNamesForImport.Length != ImportedResultsDataSet.Tables.Count)
             {
                 ActiveDatabase.ErrorAdd(00, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> [" + ColumnNamesForImport.Length + "].", MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "",
-                                                            ErrorTypeENUM.InterfaceIssue, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                                                            ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                                             this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
@@ -729,7 +729,7 @@ namespace JaldaDor
             {
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_TransactionsID"))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_TransactionsID", "", ErrorTypeENUM.InterfaceIssue,
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_TransactionsID", "", ErrorTypeENUM.ErrorType_Error,
                                             System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
@@ -743,7 +743,7 @@ namespace JaldaDor
         /// </summary>
         private void FormTransferOperations_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.ViewDialog) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
             if ((e.KeyCode == Keys.Escape) && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                 Close();
             if ((e.KeyCode == Keys.Enter) && ShowChooseButton && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -974,7 +974,7 @@ namespace JaldaDor
             // 1.
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(00, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.InterfaceIssue, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(00, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
             DateTime DateTimeResult;
@@ -991,7 +991,7 @@ namespace JaldaDor
                 {
                     // An unparsable date only logs an error here. The row fails later at the
                     // IsError check.
-                    ActiveDatabase.ErrorAdd(00, "", "Document date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.InterfaceIssue, 
+                    ActiveDatabase.ErrorAdd(00, "", "Document date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, 
                                                                         System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, 
                                                                         "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
@@ -1068,7 +1068,7 @@ namespace JaldaDor
                 {
                     if (IsImport)
                     {
-                        ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.AccouningIssue,
+                        ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error,
                                                                         System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                                                                         "fillPropertiesFromImportRow", "JaldaDor", 0);
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
@@ -1130,7 +1130,7 @@ namespace JaldaDor
                 {
                     if (IsImport)
                     {
-                        ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.AccouningIssue,
+                        ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error,
                                                                         System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                                                                         "fillPropertiesFromImportRow", "JaldaDor", 0);
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
@@ -1309,7 +1309,7 @@ namespace JaldaDor
             int ID = 0;
             if (dataTreeGridView1.CurrentRowIndex == -1) return;
             ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyTransferOperation.IDFieldName].ToString());
-            FormBinaryDocuments FR = new FormBinaryDocuments(OAFormShowModeENUM.View, ActiveDatabase, MyDORVOTRO_Interface, ID);
+            FormBinaryDocuments FR = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ID);
             //---------------
             FR.ShowDialog();
             //---------------

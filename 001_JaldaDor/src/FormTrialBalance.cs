@@ -100,7 +100,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
@@ -149,7 +149,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
         #endregion Constructors
@@ -184,7 +184,7 @@ namespace JaldaDor
 
             #region Control Sizing, Location and Text
 
-            if (this.OAFormShowMode == OAFormShowModeENUM.TaskMenu)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -286,14 +286,14 @@ namespace JaldaDor
             #region 2.- Data Get and Translate
 
             // Filter String
-            if (this.OAFormShowMode == OAFormShowModeENUM.TaskMenu)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
 
                 // These keys must match the ones FormClosing writes for TaskMenu mode.
                 this.FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", this.MyDORVOTRO_Interface, true);
 
-                if (this.OAFormShowMode == OAFormShowModeENUM.TaskMenu) { this.Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML); }
+                if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { this.Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML); }
 
                 // Sort String
                 this.SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
@@ -374,7 +374,7 @@ namespace JaldaDor
             TranslateMDIForm();
 
             HideColumns();
-            if (this.OAFormShowMode == OAFormShowModeENUM.TaskMenu)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 Cursor.Current = Cursors.Default;
             else
                 Application.UseWaitCursor = false;
@@ -495,7 +495,7 @@ namespace JaldaDor
         /// </summary>
         private void FormTrialBalance_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.TaskMenu)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, this.FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, this.SORT_String, MyDORVOTRO_Interface);
@@ -569,7 +569,7 @@ namespace JaldaDor
         /// </summary>
         private void FormTrialBalance_KeyDown(object sender, KeyEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.TaskMenu) { return; }
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { return; }
 
             if ((e.KeyCode == Keys.Escape) && (MyVELVETRO_Tools.DetectFocusOnFormControll(this)))
             {
@@ -723,7 +723,7 @@ namespace JaldaDor
 
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.TaskMenu)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyDORVOTRO_Interface);
 
             dataTreeGridView1.RefreshGrid();

@@ -95,7 +95,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Catch,
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error,
                     this.Name, this.Name, "", "", 0);
             }
         }
@@ -135,7 +135,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Catch,
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error,
                     this.Name, this.Name, "", "", 0);
             }
         }
@@ -146,7 +146,7 @@ namespace JaldaDor
             // Standart mode uses Cursor.Current. Other modes set Application.UseWaitCursor and
             // call DoEvents so the wait cursor paints before the load starts. The block after the
             // data load resets the matching one.
-            if (OAFormShowMode == OAFormShowModeENUM.Standart)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -210,10 +210,10 @@ namespace JaldaDor
             // The setting key must match the one FormClosing writes: Name + "/" + DBName in
             // Standart mode. Other modes use Name + "/Selection" + DBName, with no slash before
             // DBName, and keep only the sort.
-            if (OAFormShowMode == OAFormShowModeENUM.Standart)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.Standart)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -242,7 +242,7 @@ namespace JaldaDor
 
             #endregion
 
-            if (OAFormShowMode == OAFormShowModeENUM.Standart)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -676,7 +676,7 @@ namespace JaldaDor
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
                     ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "",
-                        ErrorTypeENUM.Catch, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
+                        ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                     "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
@@ -693,7 +693,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> " +
                     "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                    ErrorTypeENUM.Catch, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
+                    ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                     "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
@@ -742,7 +742,7 @@ namespace JaldaDor
         {
             // Keyboard shortcuts apply only outside Standart mode. KeyPreview lets the form see
             // these keys before the focused control does.
-            if (OAFormShowMode == OAFormShowModeENUM.Standart)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -815,7 +815,7 @@ namespace JaldaDor
         {
             // The keys must match the ones Init reads, or the saved filter and sort will not come
             // back on the next open.
-            if (OAFormShowMode == OAFormShowModeENUM.Standart)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);

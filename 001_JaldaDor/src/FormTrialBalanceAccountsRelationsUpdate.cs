@@ -86,7 +86,7 @@ namespace JaldaDor
             {
                 // Exceptions from Init are recorded in ActiveDatabase instead of being thrown.
                 // Load reports them once the form is shown.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ErrorException.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Critical, Name, Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ErrorException.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Name, Name, "", "", 0);
             }
         }
 
@@ -128,7 +128,7 @@ namespace JaldaDor
         private bool Init()
         {
             Cursor.Current = Cursors.WaitCursor;
-            if (UpdateAction == (int)ActionTypeENUM.New)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert)
             {
                 Text = "New closable accounts";
             }
@@ -137,12 +137,12 @@ namespace JaldaDor
             //
             switch (UpdateAction)
             {
-                case (int)ActionTypeENUM.New:
+                case (int)ActionTypeENUM.ActionType_Insert:
                     // New starts a fresh record and Update loads the one with this ID. With any
                     // other UpdateAction the record is neither created nor loaded.
                     if (!MyTrialBalanceAccountsRelations.AddNew(ActiveDatabase)) return false;
                     break;
-                case (int)ActionTypeENUM.Update:
+                case (int)ActionTypeENUM.ActionType_Update:
                     if (!MyTrialBalanceAccountsRelations.GetByID(ID, ActiveDatabase, true)) return false;
                     break;
             }
@@ -234,7 +234,7 @@ namespace JaldaDor
                     string FormCriteria = e.ComboBoxValue.Trim();
                     // An empty criterion opens the picker unfiltered. Otherwise it opens already
                     // limited to account numbers starting with the typed text.
-                    FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowFormAndCreateNew, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(), FormCriteria == "" ? "" : "<?xml version=\"1.0\"?><MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] Like N'" + MyORIS_Tools.CorrectForTSQLLike(FormCriteria) + "%' ESCAPE '╚'\" SQL_WHEREManual=\"False\"><Fields><Field FieldName=\"Account\"><CriteriaPart Criteria=\"Start with\" FieldValue=\"" + FormCriteria + "\" FieldTag=\"\" OrAnd=\"\" /></Field></Fields></MainInfo>", "", true, true);
+                    FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(), FormCriteria == "" ? "" : "<?xml version=\"1.0\"?><MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] Like N'" + MyORIS_Tools.CorrectForTSQLLike(FormCriteria) + "%' ESCAPE '╚'\" SQL_WHEREManual=\"False\"><Fields><Field FieldName=\"Account\"><CriteriaPart Criteria=\"Start with\" FieldValue=\"" + FormCriteria + "\" FieldTag=\"\" OrAnd=\"\" /></Field></Fields></MainInfo>", "", true, true);
                     //
                     if (MyFormAccounts.ShowDialog() == DialogResult.OK)
                     {
@@ -331,7 +331,7 @@ namespace JaldaDor
                 if (e.ButtonClicked)
                 {
                     string FormCriteria = e.ComboBoxValue.Trim();
-                    FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowFormAndCreateNew, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(), FormCriteria == "" ? "" : "<?xml version=\"1.0\"?><MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] Like N'" + MyORIS_Tools.CorrectForTSQLLike(FormCriteria) + "%' ESCAPE '╚'\" SQL_WHEREManual=\"False\"><Fields><Field FieldName=\"Account\"><CriteriaPart Criteria=\"Start with\" FieldValue=\"" + FormCriteria + "\" FieldTag=\"\" OrAnd=\"\" /></Field></Fields></MainInfo>", "", true, true);
+                    FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(), FormCriteria == "" ? "" : "<?xml version=\"1.0\"?><MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] Like N'" + MyORIS_Tools.CorrectForTSQLLike(FormCriteria) + "%' ESCAPE '╚'\" SQL_WHEREManual=\"False\"><Fields><Field FieldName=\"Account\"><CriteriaPart Criteria=\"Start with\" FieldValue=\"" + FormCriteria + "\" FieldTag=\"\" OrAnd=\"\" /></Field></Fields></MainInfo>", "", true, true);
                     //
                     if (MyFormAccounts.ShowDialog() == DialogResult.OK)
                     {
@@ -432,7 +432,7 @@ namespace JaldaDor
                 MyTrialBalanceAccountsRelations.DebitCredit = 1;
             }
             //
-            if ((MyTrialBalanceAccountsRelations.UpdateAction != ActionTypeENUM.Update) || ((MyTrialBalanceAccountsRelations.UpdateAction == ActionTypeENUM.Update) && _dirtyTracker.IsDirty))
+            if ((MyTrialBalanceAccountsRelations.UpdateAction != ActionTypeENUM.ActionType_Update) || ((MyTrialBalanceAccountsRelations.UpdateAction == ActionTypeENUM.ActionType_Update) && _dirtyTracker.IsDirty))
             {
                 // A new record is always written, while an existing one is written only when the
                 // dirty tracker reports a change. Either way the dialog then closes with OK.

@@ -87,7 +87,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.RuntimeError, this.Name, this.Name, String.Empty, String.Empty, 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, String.Empty, String.Empty, 0);
             }
         }
 
@@ -124,7 +124,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.RuntimeError, this.Name, this.Name, String.Empty, String.Empty, 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, String.Empty, String.Empty, 0);
             }
         }
 
@@ -140,7 +140,7 @@ namespace JaldaDor
         {
             BoldFont = new Font(this.dataTreeGridView1.Font, FontStyle.Bold);
 
-            if (OAFormShowMode == OAFormShowModeENUM.PopUpFormGrid)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Pop-up mode only sets the cursor for this call. Window mode sets the
                 // application-wide wait cursor and pumps messages so it appears before the
@@ -199,12 +199,12 @@ namespace JaldaDor
             dataTreeGridView1.EnableTreeMoveDown = true;
             dataTreeGridView1.EnableDragDrop = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.PopUpFormGrid)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Pop-up mode restores the filter and sort saved under "<form name>/<database
                 // name>", so each database keeps its own choices.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.PopUpFormGrid)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
             }
@@ -232,7 +232,7 @@ namespace JaldaDor
                 this.Name, MyDORVOTRO_Interface, FilterXML, SORT_String,
                 toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
             TranslateMDIForm();
-            if (OAFormShowMode == OAFormShowModeENUM.PopUpFormGrid)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 Cursor.Current = Cursors.Default;
             else
                 System.Windows.Forms.Application.UseWaitCursor = false;
@@ -667,7 +667,7 @@ namespace JaldaDor
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
                     this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, ""
-                        , ErrorTypeENUM.RuntimeError,
+                        , ErrorTypeENUM.ErrorType_Error,
                         System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns",
                         "JaldaDor", 0);
                     return false;
@@ -683,7 +683,7 @@ namespace JaldaDor
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
                 this.ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", ""
-                , ErrorTypeENUM.RuntimeError,
+                , ErrorTypeENUM.ErrorType_Error,
                 System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns",
                 "JaldaDor", 0);
                 return false;
@@ -710,7 +710,7 @@ namespace JaldaDor
         /// </summary>
         private void FormActiveTrialBalanceAccounts_KeyDown(object sender, KeyEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.PopUpFormGrid) return;
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                 this.Close();
             if (e.KeyCode == Keys.Return && ShowChooseButton && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
@@ -795,7 +795,7 @@ namespace JaldaDor
         /// </summary>
         private void FormActiveTrialBalanceAccounts_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.PopUpFormGrid)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);

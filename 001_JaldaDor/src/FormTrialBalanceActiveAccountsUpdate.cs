@@ -79,7 +79,7 @@ namespace JaldaDor
             }
             catch (System.Exception e)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.OAERROR, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -182,7 +182,7 @@ namespace JaldaDor
                     SearchText = e.ComboBoxValue.Trim();
 
                     //open te form to list all appropriate records and let the user make selection
-                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.FORMSELECT/*FormSelect*/, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyAccount.ID.ToString(),
+                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog/*FormSelect*/, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyAccount.ID.ToString(),
                                                     SearchText == "" ? "" : "<?xml version=\"1.0\"?><MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] Like N'" + this.MyDORVOTRO_Tools.CorrectForTSQLLike(SearchText) + "%' ESCAPE '╚'\" SQL_WHEREManual=\"False\"><Fields><Field FieldName=\"Account\"><CriteriaPart Criteria=\"Start with\" FieldValue=\"" + SearchText + "\" FieldTag=\"\" OrAnd=\"\" /></Field></Fields></MainInfo>",
                                                     "", true, true);
 
@@ -300,7 +300,7 @@ namespace JaldaDor
             // Save runs for a new record (the business object's UpdateAction is not NONE after
             // AddNew) or when the user changed something. An unchanged existing line skips Update
             // but still closes with OK.
-            if (this.MyActiveTrialBalanceAccounts.UpdateAction != ActionTypeENUM.NONE || (this.MyActiveTrialBalanceAccounts.UpdateAction == ActionTypeENUM.NONE && this._dirtyTracker.IsDirty))
+            if (this.MyActiveTrialBalanceAccounts.UpdateAction != ActionTypeENUM.ActionType_Update || (this.MyActiveTrialBalanceAccounts.UpdateAction == ActionTypeENUM.ActionType_Update && this._dirtyTracker.IsDirty))
             {
                 // On failure the form stays open with the entered values and the cursor is
                 // restored.
@@ -421,7 +421,7 @@ namespace JaldaDor
                 if (e.ButtonClicked == true)
                 {
                     //open te form to list all appropriate records and let the user make selection
-                    FormComments MyForm = new FormComments(OAFormShowModeENUM.FORMSELECT /*FormSelect*/, ActiveDatabase, MyDORVOTRO_Interface,
+                    FormComments MyForm = new FormComments(OAFormShowModeENUM.ShowDialog /*FormSelect*/, ActiveDatabase, MyDORVOTRO_Interface,
                                                     "", "", "", true);
 
                     if (MyForm.ShowDialog() == DialogResult.OK)
@@ -483,7 +483,7 @@ namespace JaldaDor
                 if (e.ButtonClicked == true)
                 {
                     //open te form to list all appropriate records and let the user make selection
-                    FormComments MyForm = new FormComments(OAFormShowModeENUM.FORMSELECT /*FormSelect*/, ActiveDatabase, MyDORVOTRO_Interface,
+                    FormComments MyForm = new FormComments(OAFormShowModeENUM.ShowDialog /*FormSelect*/, ActiveDatabase, MyDORVOTRO_Interface,
                                                     "", "", "", true);
 
                     if (MyForm.ShowDialog() == DialogResult.OK)

@@ -94,7 +94,7 @@ namespace JaldaDor
             catch (Exception e)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "",
-                            ErrorTypeENUM.Fatal_Error, this.Name, this.Name, "", "", 0);
+                            ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
 
 
@@ -145,7 +145,7 @@ namespace JaldaDor
             catch (Exception e)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", 
-                            ErrorTypeENUM.Fatal_Error, this.Name, this.Name, "", "", 0);
+                            ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
 
            
@@ -160,7 +160,7 @@ namespace JaldaDor
 
         private void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.ShowInModulWindow)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -232,11 +232,11 @@ namespace JaldaDor
             // In module mode both filter and sort are restored under Name + "/" + DBName. In
             // picker mode only the sort is restored, under Name + "/Selection" + DBName. The two
             // modes and each database therefore keep separate settings.
-            if (OAFormShowMode == OAFormShowModeENUM.ShowInModulWindow)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Get users last settings for this form
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.ShowInModulWindow) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
 
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);
             }
@@ -271,7 +271,7 @@ namespace JaldaDor
             TranslateMDIForm();
 
             // Change cursor
-            if (OAFormShowMode == OAFormShowModeENUM.ShowInModulWindow)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -407,7 +407,7 @@ namespace JaldaDor
         {
             // Esc and Enter are ignored in module mode. Enter chooses only when the choose button
             // is shown, and both keys act only when DetectFocusOnFormControll returns true.
-            if (OAFormShowMode == OAFormShowModeENUM.ShowInModulWindow) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
             // Esc ... close application, same as buttonClose_Click
             
             if (e.KeyCode == Keys.Escape)
@@ -798,7 +798,7 @@ namespace JaldaDor
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
                     ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "",
-                            ErrorTypeENUM.ApplicationWarning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
+                            ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                             "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
@@ -814,7 +814,7 @@ namespace JaldaDor
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row)+1).ToString() + "]", "",
-                            ErrorTypeENUM.ApplicationWarning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
+                            ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                             "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
@@ -919,7 +919,7 @@ namespace JaldaDor
         private void FormTrialBalanceCategories_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Save users last settings for this form
-            if (OAFormShowMode == OAFormShowModeENUM.ShowInModulWindow)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);

@@ -97,7 +97,7 @@ namespace JaldaDor
             {
                 Init();
             }
-            catch (Exception ex) { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.CriticalError, this.Name, this.Name, "", ""); }
+            catch (Exception ex) { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", ""); }
         }
 
         /// <summary>
@@ -135,7 +135,7 @@ namespace JaldaDor
             {
                 Init();
             }
-            catch (Exception ex) { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.CriticalError, this.Name, this.Name, "", ""); }
+            catch (Exception ex) { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", ""); }
         }
  
         void Init()
@@ -143,7 +143,7 @@ namespace JaldaDor
             // Derived from the grid font and used by CellFormatting.
             BoldFont = new Font(dataTreeGridView1.Font, FontStyle.Bold);
 
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 MinimumSize = new Size(0, 0);
@@ -200,12 +200,12 @@ namespace JaldaDor
 
 
             // Check the Form is in 'master form' mode, 'selection mode' or ... and set the filter and sort
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // In Selection mode, filter and sort both come from saved settings keyed by form
                 // name and database. These keys must match the ones written in FormClosing.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.Selection)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
             }
@@ -234,7 +234,7 @@ namespace JaldaDor
             // start.
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -683,7 +683,7 @@ namespace JaldaDor
             {
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.CriticalError,
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }
@@ -700,7 +700,7 @@ namespace JaldaDor
             // rows by ID. Row numbers are 1-based; for example, the third row reports [3].
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.CriticalError,
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error,
                 Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
@@ -723,7 +723,7 @@ namespace JaldaDor
         {
             // Keys are ignored in Selection mode. Elsewhere, Escape closes, and Enter acts as
             // Choose only when the Choose button is shown.
-            if (OAFormShowMode == OAFormShowModeENUM.Selection) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
@@ -801,7 +801,7 @@ namespace JaldaDor
         /// </summary>
         private void FormPassiveTrialBalanceAccounts_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // These setting keys must stay identical to the ones read in Init, or the filter
                 // and sort will not be restored on the next open.

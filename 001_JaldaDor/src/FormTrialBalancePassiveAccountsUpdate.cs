@@ -79,7 +79,7 @@ namespace JaldaDor
           catch (System.Exception e)
               {
               // Register Error
-              ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.General, this.Name, this.Name, "", "", 0);
+              ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
               }
           }
 
@@ -173,7 +173,7 @@ namespace JaldaDor
          // New records are always written. An existing record is written only when the dirty
          // tracker saw a change, so pressing Save on an untouched record closes the dialog without
          // an update.
-         if (MyPassiveTrialBalanceAccounts.UpdateAction != ActionTypeENUM.Update || (MyPassiveTrialBalanceAccounts.UpdateAction == ActionTypeENUM.Update && _dirtyTracker.IsDirty))
+         if (MyPassiveTrialBalanceAccounts.UpdateAction != ActionTypeENUM.ActionType_Update || (MyPassiveTrialBalanceAccounts.UpdateAction == ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
           if (!MyPassiveTrialBalanceAccounts.Update())
             {
               MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, LocRM.BaseName, true);
@@ -232,7 +232,7 @@ namespace JaldaDor
                                 "<Fields><Field FieldName=\"Account\"><CriteriaPart Criteria=\"Start with\" FieldValue=\"" + CorrectedFileterValue + "\" FieldTag=\"\" OrAnd=\"\" /></Field></Fields></MainInfo>";
 
         // The current account id is passed so the picker can start on it.
-        FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.Select, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(), FilterXML, "", true, true);
+        FormAccounts MyFormAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(), FilterXML, "", true, true);
 
         if (MyFormAccounts.ShowDialog() == DialogResult.OK)
         {
@@ -390,7 +390,7 @@ namespace JaldaDor
           // button is clicked
           else if (e.ButtonClicked)
           {
-              FormComments MyFormSelectComments = new FormComments(OAFormShowModeENUM.Select, ActiveDatabase, MyORIS_Interface);
+              FormComments MyFormSelectComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface);
 
               if (MyFormSelectComments.ShowDialog() == DialogResult.OK)
               {
@@ -435,7 +435,7 @@ namespace JaldaDor
           // button is clicked
           else if (e.ButtonClicked)
           {
-              FormComments MyFormSelectComments = new FormComments(OAFormShowModeENUM.Select, ActiveDatabase, MyORIS_Interface);
+              FormComments MyFormSelectComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface);
 
               if (MyFormSelectComments.ShowDialog() == DialogResult.OK)
               {

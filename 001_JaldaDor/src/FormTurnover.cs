@@ -190,7 +190,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -227,7 +227,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -251,7 +251,7 @@ namespace JaldaDor
         {
             // Only selection mode saves the DPCC choice, keyed by form name and database. Both
             // modes reload the grid and re-apply column visibility.
-            if (this.OAFormShowMode == OAFormShowModeENUM.AccountingSelection)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + this.DBName, this.oucdpcc1.GetXML_FromDPCCstruct(), this.MyDORVOTRO_Interface);
             }
@@ -430,7 +430,7 @@ namespace JaldaDor
         /// </summary>
         private void form_DLLMDIForm_KeyDown(object sender, KeyEventArgs e)
         {
-            if (this.OAFormShowMode != OAFormShowModeENUM.AccountingSelection)
+            if (this.OAFormShowMode != OAFormShowModeENUM.MDIChildForm)
             {
                 if (((e.KeyCode == Keys.Escape) && this.MyVELVETRO_Tools.DetectFocusOnFormControll(this)))
                 {
@@ -731,7 +731,7 @@ namespace JaldaDor
                 int ItemID = this.MyDORVOTRO_Tools.GetIntValue(this.dataTreeGridView1.SourceDataTable.Rows[this.dataTreeGridView1.CurrentRowIndex]["OA_ItemsID"].ToString());
                 if ((DCID != 0) || (ItemID != 0))
                 {
-                    FormBinaryDocuments formBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.AccountingMDIChild, this.ActiveDatabase, this.MyDORVOTRO_Interface, 0, ItemID, DCID, true, 0, 0, 0, 0);
+                    FormBinaryDocuments formBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, 0, ItemID, DCID, true, 0, 0, 0, 0);
                     formBinaryDocuments.ShowDialog();
                 }
             }
@@ -1287,7 +1287,7 @@ namespace JaldaDor
         /// </summary>
         private void FormTurnover_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.AccountingSelection)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + this.DBName, this.FilterXML, this.MyDORVOTRO_Interface);
                 this.MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + this.DBName, this.SORT_String, this.MyDORVOTRO_Interface);
@@ -1321,7 +1321,7 @@ namespace JaldaDor
         /// </summary>
         private void Init()
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.AccountingSelection)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -1421,13 +1421,13 @@ namespace JaldaDor
                     this.MyDPCCstruct.CurrenciesIDs = "0";
                 }
             }
-            if (this.OAFormShowMode == OAFormShowModeENUM.AccountingSelection)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 // In selection mode, the stored filter and sort replace whatever the constructor
                 // received.
                 this.FilterXML = this.MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + this.DBName, "", this.MyDORVOTRO_Interface, true);
-                if (this.OAFormShowMode == OAFormShowModeENUM.AccountingSelection)
+                if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     this.Filter = this.MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML);
                 }
@@ -1478,7 +1478,7 @@ namespace JaldaDor
             this.ItemType[1] = this.MyVELVETRO_Tools.TranslateString(ItemTypeENUM.FixedAssets.ToString(), this.LocRM, "", "");
             this.ItemType[2] = this.MyVELVETRO_Tools.TranslateString(ItemTypeENUM.Service.ToString(), this.LocRM, "", "");
             this.HideColumns();
-            if (this.OAFormShowMode == OAFormShowModeENUM.AccountingSelection)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -1627,7 +1627,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 

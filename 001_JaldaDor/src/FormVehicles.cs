@@ -106,7 +106,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.PARADOX, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
 
             }
         }
@@ -160,7 +160,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.PARADOX, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -169,7 +169,7 @@ namespace JaldaDor
             #region UI settings
 
             // The search view is embedded: no Choose or Close, and the grid fills the form.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.SearchContainer)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
 
@@ -243,7 +243,7 @@ namespace JaldaDor
 
             #endregion
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.SearchContainer)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
             }
@@ -251,11 +251,11 @@ namespace JaldaDor
             // The search view restores both filter and sort under "<form name>/<database>". The
             // selection view restores only sort, under "<form name>/Selection<database>" with no
             // slash, and takes its filter from the caller.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.SearchContainer)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
 
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.SearchContainer)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -296,7 +296,7 @@ namespace JaldaDor
             TranslateMDIForm();
             
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.SearchContainer)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -376,7 +376,7 @@ namespace JaldaDor
         /// </summary>
         private void FormVehicles_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.SearchContainer)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -645,7 +645,7 @@ namespace JaldaDor
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
                     ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName,
-                        "", ErrorTypeENUM.PARADOX, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
+                        "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                         this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
@@ -762,7 +762,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + PasteObject.IDFieldName + "] " +
                     "<T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]" ,
-                "", ErrorTypeENUM.PARADOX, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
+                "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                 this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
@@ -1088,7 +1088,7 @@ namespace JaldaDor
         /// </summary>
         private void FormVehicles_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.SearchContainer)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }

@@ -105,7 +105,7 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "",
-                    OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                    OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -141,13 +141,13 @@ namespace JaldaDor
             catch (Exception ex)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "",
-                    OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                    OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
         void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.TaskbarInterface)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 MinimumSize = new Size(0, 0);
@@ -214,11 +214,11 @@ namespace JaldaDor
             // Taskbar mode restores the filter and sort saved under form name plus database.
             // Selection mode keeps the caller's filter and falls back only to a sort saved under a
             // separate "/Selection" key, so a picker never overwrites the main list's settings.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.TaskbarInterface)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.TaskbarInterface)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -243,7 +243,7 @@ namespace JaldaDor
             dataTreeGridView1.DLL_NameForTranslate = this.GetType().Namespace;
             dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, null, MyWriteOffOperation.ViewName, this.Name, MyDORVOTRO_Interface, FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
             TranslateMDIForm();
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.TaskbarInterface)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -293,7 +293,7 @@ namespace JaldaDor
         /// </summary>
         void FormWriteOffOperations_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.TaskbarInterface)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -664,7 +664,7 @@ namespace JaldaDor
                 ActiveDatabase.ErrorAdd(0, "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count.ToString() + "]. <T>Must be</T> ["
                     + ColumnNamesForImport.Length.ToString() + "].",
                 MyDORVOTRO_Interface.GetInterfaceErrorDescription(1), "",
-                OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
+                OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                 this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
@@ -688,7 +688,7 @@ namespace JaldaDor
                 {
                     ActiveDatabase.ErrorAdd(51003, "",
                         "<T>Following columns have to be in import file:</T> OA_TransactionsID", "",
-                        OA_BusinessObject.ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
+                        OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                         this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }
@@ -699,7 +699,7 @@ namespace JaldaDor
         {
             // KeyPreview is on, so these keys reach the form first. They do nothing in taskbar
             // mode, and Enter chooses only when the Choose button is shown.
-            if (OAFormShowMode == OAFormShowModeENUM.TaskbarInterface)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -934,7 +934,7 @@ namespace JaldaDor
             {
                 // The reported row number is 1-based: the row at index 0 is reported as 1.
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]",
-                "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
+                "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                 "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
@@ -948,7 +948,7 @@ namespace JaldaDor
                 else
                 {
                     ActiveDatabase.ErrorAdd(0, "", "Document date<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]",
-                        "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
+                        "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                         this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
@@ -995,7 +995,7 @@ namespace JaldaDor
                     if (IsImport)
                     {
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.",
-                            MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
+                            MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                             this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                         row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
@@ -1067,7 +1067,7 @@ namespace JaldaDor
                     if (IsImport)
                     {
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.",
-                            MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
+                            MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                             this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                         row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                         row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
@@ -1257,7 +1257,7 @@ namespace JaldaDor
                 return;
             }
             RecordID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyWriteOffOperation.IDFieldName].ToString());
-            FormBinaryDocuments AttachForm = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialogForm, ActiveDatabase, MyDORVOTRO_Interface, RecordID);
+            FormBinaryDocuments AttachForm = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, RecordID);
             AttachForm.ShowDialog();
             MyWriteOffOperation.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView1.SourceDataTable, MyWriteOffOperation.ViewName, MyWriteOffOperation.IDFieldName, RecordID);
         }

@@ -494,7 +494,7 @@ namespace JaldaDor
                     // Manufacturing executions have no update form. A browse list filtered to this
                     // one transaction is shown, and its SelectedID on OK becomes the result.
                     FormManufacturingExecutions MyFormManufacturingExecutions =
-                        new FormManufacturingExecutions(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormManufacturingExecutions(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true, 0);
 
@@ -697,7 +697,7 @@ namespace JaldaDor
                     
                 case "B5D522B1-79EE-432C-BAB3-FA42A677128E": // Manufacturing execution
                     FormManufacturingExecutions MyFormManufacturingExecutions =
-                        new FormManufacturingExecutions(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormManufacturingExecutions(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true, 0);
                     
@@ -817,7 +817,7 @@ namespace JaldaDor
             {
                 case "1C4345B5-D0C3-448C-BF64-CA76E5E124EE": // Bank transfer
                     FormBankTransfers MyFormBankTransfers =
-                        new FormBankTransfers(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormBankTransfers(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true);
                     
@@ -827,7 +827,7 @@ namespace JaldaDor
 
                 case "229D16CA-96C9-4AB2-8BE9-C61FA8B724E6": // Bank transfer (foreign)
                     FormBankTransferForeign MyFormBankTransferForeign =
-                        new FormBankTransferForeign(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormBankTransferForeign(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true);
                     
@@ -837,7 +837,7 @@ namespace JaldaDor
 
                 case "FB8EB091-B40A-459E-986B-336C4EEC0E48": // Cash outlay order
                     FormCashOutlayOrders MyFormCashOutlayOrders =
-                        new FormCashOutlayOrders(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormCashOutlayOrders(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true);
                     
@@ -847,7 +847,7 @@ namespace JaldaDor
 
                 case "E37A63A5-4A78-4A8A-870F-1D59AC9DC0AD": // Cash income order
                     FormCashIncomeOrders MyFormCashIncomeOrders =
-                        new FormCashIncomeOrders(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormCashIncomeOrders(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true);
                     
@@ -857,7 +857,7 @@ namespace JaldaDor
 
                 case "34B0FE1C-94A0-4F47-8266-29FF87F10EE6": // Proforma invoice
                     FormProformaInvoices MyFormFormProformaInvoices =
-                        new FormProformaInvoices(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormProformaInvoices(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true);
                     
@@ -867,7 +867,7 @@ namespace JaldaDor
 
                 case "51FB3A8D-1B84-4668-B7F9-1F69D269E9B6": // Supply operation
                     FormSupplyOperations MyFormSupplyOperations =
-                        new FormSupplyOperations(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormSupplyOperations(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true);
                     
@@ -877,7 +877,7 @@ namespace JaldaDor
 
                 case "0E534767-98E6-452E-A872-406F2114FE0A": // Inventory operation
                     FormInventoryOperations MyFormInventoryOperations =
-                        new FormInventoryOperations(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormInventoryOperations(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true);
                     
@@ -887,7 +887,7 @@ namespace JaldaDor
 
                 case "FD27857F-2AA4-45E6-9C51-C6DF6284D0B9": // Transfer operation
                     FormTransferOperations MyFormTransferOperations =
-                        new FormTransferOperations(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormTransferOperations(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true);
                     
@@ -897,7 +897,7 @@ namespace JaldaDor
 
                 case "DBE6D069-453E-4DB5-A010-D528DD66227D": // Accept operation
                     FormAcceptOperations MyFormAcceptOperations =
-                        new FormAcceptOperations(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormAcceptOperations(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true);
                     
@@ -907,7 +907,7 @@ namespace JaldaDor
 
                 case "B5D522B1-79EE-432C-BAB3-FA42A677128E": // Manufacturing execution
                     FormManufacturingExecutions MyFormManufacturingExecutions =
-                        new FormManufacturingExecutions(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormManufacturingExecutions(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true,0);
                     
@@ -918,7 +918,7 @@ namespace JaldaDor
 
                 case "D8EBEA85-FF7A-4459-8293-6F280D17A818": // Write off operation
                     FormWriteOffOperations MyFormWriteOffOperations =
-                        new FormWriteOffOperations(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormWriteOffOperations(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true);
                     
@@ -928,7 +928,7 @@ namespace JaldaDor
 
                 case "BC1B5A6E-07AE-4933-A34C-9ED7F923C5B8": // Return to supplier operation
                     FormReturnToSupplierOperations MyFormReturnToSupplierOperations =
-                        new FormReturnToSupplierOperations(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormReturnToSupplierOperations(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true);
                     
@@ -938,7 +938,7 @@ namespace JaldaDor
 
                 case "D535E216-9A2E-4049-AF77-70B03859F948": // Return from customer operation
                     FormReturnFromCustomers MyFormReturnFromCustomers =
-                        new FormReturnFromCustomers(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormReturnFromCustomers(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true);
                     
@@ -948,7 +948,7 @@ namespace JaldaDor
 
                 case "7C1CFD45-8B15-4D7B-9752-4B11CE5CA7B3": // Orders from byuers
                     FormOrdersFromByuers MyFormOrdersFromByuers =
-                        new FormOrdersFromByuers(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormOrdersFromByuers(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true);
                     
@@ -957,7 +957,7 @@ namespace JaldaDor
                     break;
                 case "C996BECD-7441-4D07-988D-4A1C2190383D": // Orders of transfers
                     FormOrdersOfTransfers MyFormOrdersOfTransfers =
-                        new FormOrdersOfTransfers(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormOrdersOfTransfers(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true);
 
@@ -967,7 +967,7 @@ namespace JaldaDor
 
                 case "BCF7EFDB-4A3A-44AC-8387-738F9C3A86F9": // Orders to supplyers
                     FormOrdersToSupplyers MyFormOrdersToSupplyers =
-                        new FormOrdersToSupplyers(OAFormShowModeENUM.Browse, pActiveDatabase,
+                        new FormOrdersToSupplyers(OAFormShowModeENUM.ShowDialog, pActiveDatabase,
                         pMyDORVOTRO_Interface, OA_TransactionsID.ToString(),
                          "OA_TransactionsID=" + OA_TransactionsID, "", true);
                     
@@ -1052,7 +1052,7 @@ namespace JaldaDor
                 {
                     ActiveDatabase.ErrorAdd(-1, "Error!",
                         "OA_LogID=[" + MyRow["OA_LogID"].ToString() + "] <T>Record ID</T>=[" + MyRow["Record ID"].ToString() +  "] <T>No data for restore!</T>", "",
-                        ErrorTypeENUM.Error,
+                        ErrorTypeENUM.ErrorType_Error,
                         Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                         this.GetType().Name,
                         "RestoreOperationFromLog", "JaldaDor");
@@ -1230,7 +1230,7 @@ namespace JaldaDor
                 {
                     ActiveDatabase.ErrorAdd(-1, "Error!",
                         "OA_LogID=[" + MyRow["OA_LogID"].ToString() + "] <T>Record ID</T>=[" + MyRow["Record ID"].ToString() + "] <T>No data for restore!</T>", "",
-                        ErrorTypeENUM.Error,
+                        ErrorTypeENUM.ErrorType_Error,
                         Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                         this.GetType().Name,
                         "RestoreOperationFromLog", "JaldaDor");
@@ -1298,7 +1298,7 @@ namespace JaldaDor
             #endregion // Init MyTableListStruct
 
             // Read data structure to DataBase DataTables
-            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(Convert.ToInt32(DataUpdateActionENUM.Add),
+            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                     DataBaseStruct, DataBaseTables,
                     ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans,
                     ActiveDatabase.DBConnection, ActiveDatabase.oTrans,
@@ -1306,7 +1306,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(
                     MyDORVOTRO_Tools.ErrorNumber, "Error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,
-                    ErrorTypeENUM.Error,
+                    ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                     this.GetType().Name,
                     "RestoreOperationFromLog", "JaldaDor");
@@ -1400,7 +1400,7 @@ namespace JaldaDor
                 int ID = 0;
 
                 // Save datatables
-                if (!MyDORVOTRO_Tools.SaveOneToManyDataToDatabase((int)(GalmeBex.DataUpdateActionENUM.Add)
+                if (!MyDORVOTRO_Tools.SaveOneToManyDataToDatabase((int)(ActionTypeENUM.ActionType_Insert)
                                     , ref ID
                                     , -1
                                     , "DocumentalConfirm,Delay,TransactionDate,IsStartBalance,HasEntries"
@@ -1424,7 +1424,7 @@ namespace JaldaDor
                     {
                         ActiveDatabase.ErrorAdd(
                             MyDORVOTRO_Tools.ErrorNumber, "Error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,
-                            ErrorTypeENUM.Error,
+                            ErrorTypeENUM.ErrorType_Error,
                             Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                             this.GetType().Name,
                             "RestoreOperationFromLog", "JaldaDor");
@@ -1799,7 +1799,7 @@ namespace JaldaDor
             #endregion // Init MyTableListStruct
 
             // Read data structure to DataBase DataTables
-            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(Convert.ToInt32(DataUpdateActionENUM.Add),
+            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                     DataBaseStruct, DataBaseTables,
                     ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans,
                     ActiveDatabase.DBConnection, ActiveDatabase.oTrans,
@@ -1807,7 +1807,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(
                     MyDORVOTRO_Tools.ErrorNumber, "Error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,
-                    ErrorTypeENUM.Error,
+                    ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                     this.GetType().Name,
                     "RestoreOperationFromLog", "JaldaDor");
@@ -1857,7 +1857,7 @@ namespace JaldaDor
                 int ID = 0;
 
                 // Save datatables
-                if (!MyDORVOTRO_Tools.SaveOneToManyDataToDatabase((int)(GalmeBex.DataUpdateActionENUM.Add)
+                if (!MyDORVOTRO_Tools.SaveOneToManyDataToDatabase((int)(ActionTypeENUM.ActionType_Insert)
                                     , ref ID
                                     , -1
                                     , "Comment,TransactionDate"
@@ -1880,7 +1880,7 @@ namespace JaldaDor
                     {
                         ActiveDatabase.ErrorAdd(
                             MyDORVOTRO_Tools.ErrorNumber, "Error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,
-                            ErrorTypeENUM.Error,
+                            ErrorTypeENUM.ErrorType_Error,
                             Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                             this.GetType().Name,
                             "RestoreOperationFromLog", "JaldaDor");
@@ -1970,7 +1970,7 @@ namespace JaldaDor
             #endregion // Init MyTableListStruct
 
             // Read data structure to DataBase DataTables
-            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(Convert.ToInt32(DataUpdateActionENUM.Add),
+            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                     DataBaseStruct, DataBaseTables,
                     ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans,
                     ActiveDatabase.DBConnection, ActiveDatabase.oTrans,
@@ -1978,7 +1978,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(
                     MyDORVOTRO_Tools.ErrorNumber, "Error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,
-                    ErrorTypeENUM.Error,
+                    ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                     this.GetType().Name,
                     "RestoreOperationFromLog", "JaldaDor");
@@ -2024,7 +2024,7 @@ namespace JaldaDor
             int ID = 0;
 
             // Save datatables
-            if (!MyDORVOTRO_Tools.SaveOneToManyDataToDatabase((int)(GalmeBex.DataUpdateActionENUM.Add)
+            if (!MyDORVOTRO_Tools.SaveOneToManyDataToDatabase((int)(ActionTypeENUM.ActionType_Insert)
                                 , ref ID
                                 , -1
                                 , ""
@@ -2047,7 +2047,7 @@ namespace JaldaDor
                 {
                     ActiveDatabase.ErrorAdd(
                         MyDORVOTRO_Tools.ErrorNumber, "Error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,
-                        ErrorTypeENUM.Error,
+                        ErrorTypeENUM.ErrorType_Error,
                         Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                         this.GetType().Name,
                         "RestoreOperationFromLog", "JaldaDor");
@@ -2112,7 +2112,7 @@ namespace JaldaDor
             #endregion // Init MyTableListStruct
 
             // Read data structure to DataBase DataTables
-            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(Convert.ToInt32(DataUpdateActionENUM.Add),
+            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                     DataBaseStruct, DataBaseTables,
                     ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans,
                     ActiveDatabase.DBConnection, ActiveDatabase.oTrans,
@@ -2120,7 +2120,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(
                     MyDORVOTRO_Tools.ErrorNumber, "Error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,
-                    ErrorTypeENUM.Error,
+                    ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                     this.GetType().Name,
                     "RestoreOperationFromLog", "JaldaDor");
@@ -2167,7 +2167,7 @@ namespace JaldaDor
             int ID = 0;
 
             // Save datatables
-            if (!MyDORVOTRO_Tools.SaveOneToManyDataToDatabase((int)(GalmeBex.DataUpdateActionENUM.Add)
+            if (!MyDORVOTRO_Tools.SaveOneToManyDataToDatabase((int)(ActionTypeENUM.ActionType_Insert)
                                 , ref ID
                                 , -1
                                 , ""
@@ -2190,7 +2190,7 @@ namespace JaldaDor
                 {
                     ActiveDatabase.ErrorAdd(
                         MyDORVOTRO_Tools.ErrorNumber, "Error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,
-                        ErrorTypeENUM.Error,
+                        ErrorTypeENUM.ErrorType_Error,
                         Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                         this.GetType().Name,
                         "Update", "JaldaDor");
@@ -2202,10 +2202,10 @@ namespace JaldaDor
                 switch (ItemType)
                 {
                     case 0:
-                        // Items and services open in ActionTypeENUM.Update on the temporary ID,
+                        // Items and services open in ActionTypeENUM.ActionType_Update on the temporary ID,
                         // while fixed assets open in ADD. In every case the form is built before
                         // the rollback.
-                        this.MyFormItemsUpdate = new FormItemsUpdate(ActionTypeENUM.Update,
+                        this.MyFormItemsUpdate = new FormItemsUpdate(ActionTypeENUM.ActionType_Update,
                             ID,
                             ActiveDatabase, pMyDORVOTRO_Interface, null);
 
@@ -2255,7 +2255,7 @@ namespace JaldaDor
                         break;
 
                     case 2:
-                        this.MyFormServiceUpdate = new FormServiceUpdate(ActionTypeENUM.Update,
+                        this.MyFormServiceUpdate = new FormServiceUpdate(ActionTypeENUM.ActionType_Update,
                             ID,
                             ActiveDatabase, pMyDORVOTRO_Interface, null);
 
@@ -2332,7 +2332,7 @@ namespace JaldaDor
             #endregion // Init MyTableListStruct
 
             // Read data structure to DataBase DataTables
-            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(Convert.ToInt32(DataUpdateActionENUM.Add),
+            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                     DataBaseStruct, DataBaseTables,
                     ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans,
                     ActiveDatabase.DBConnection, ActiveDatabase.oTrans,
@@ -2340,7 +2340,7 @@ namespace JaldaDor
             {
                 ActiveDatabase.ErrorAdd(
                     MyDORVOTRO_Tools.ErrorNumber, "Error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,
-                    ErrorTypeENUM.Error,
+                    ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                     this.GetType().Name,
                     "RestoreOperationFromLog", "JaldaDor");
@@ -2420,7 +2420,7 @@ namespace JaldaDor
             int ID = 0;
 
             // Save datatables
-            if (!MyDORVOTRO_Tools.SaveOneToManyDataToDatabase((int)(GalmeBex.DataUpdateActionENUM.Add)
+            if (!MyDORVOTRO_Tools.SaveOneToManyDataToDatabase((int)(ActionTypeENUM.ActionType_Insert)
                                 , ref ID
                                 , -1
                                 , "Name"
@@ -2443,7 +2443,7 @@ namespace JaldaDor
                 {
                     ActiveDatabase.ErrorAdd(
                         MyDORVOTRO_Tools.ErrorNumber, "Error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,
-                        ErrorTypeENUM.Error,
+                        ErrorTypeENUM.ErrorType_Error,
                         Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                         this.GetType().Name,
                         "RestoreOperationFromLog", "JaldaDor");
@@ -2937,7 +2937,7 @@ namespace JaldaDor
             ActiveDatabase.ErrorAdd(-1, "Attention!",
                                                         "<T>This log record contains the operation:</T>" + " "  + "<T>"+ MenuName + "</T>" + "\n" +
                                                         "<T>To create a new operation, select the appropriate menu.</T>",
-                                                        "", ErrorTypeENUM.Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                                                        "", ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                                         this.GetType().Name, "RestoreOperationFromLog", "JaldaDor");
             return false;
         }

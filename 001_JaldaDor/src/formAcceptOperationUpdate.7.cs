@@ -32,7 +32,7 @@ namespace JaldaDor
                 // Shown as a dialog, so the operation is updated only when the user confirms with
                 // OK. The filter limits the browser to accounts with no linked item and no
                 // debitor/creditor.
-                FormAccounts frm = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowForEdit, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                FormAccounts frm = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
                     @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(TrimmedAccount) + @"%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">" +
                     @"  <Fields>" +
                     @"    <Field FieldName=""Account"">" +
@@ -129,7 +129,7 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 String TrimmedAccount = e.ComboBoxValue.Trim();
-                FormAccounts frm = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowForEdit, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                FormAccounts frm = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
                     @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(TrimmedAccount) + @"%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">" +
                     @"  <Fields>" +
                     @"    <Field FieldName=""Account"">" +
@@ -280,7 +280,7 @@ namespace JaldaDor
             {
                 // The browser lists only agreements with no status or a status ID below 4. It
                 // opens positioned on the operation's current agreement.
-                FormAgreements frm = new FormAgreements(OA_InterfaceOptions.OAFormShowModeENUM.ShowForEdit, ActiveDatabase, MyDORVOTRO_Interface,
+                FormAgreements frm = new FormAgreements(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
                                                         MyAcceptOperation.OA_AgreementsID.ToString(), "([OA_StatusID] IS NULL OR [OA_StatusID]<4)", "", true);
                 if (frm.ShowDialog() == DialogResult.OK)
                     CombineAgreementInfo(frm.SelectedID);
@@ -351,7 +351,7 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 String TrimmedAccount = e.ComboBoxValue.Trim();
-                FormAccounts frm = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowForEdit, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                FormAccounts frm = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
                     @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(TrimmedAccount) + @"%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">" +
                     @"  <Fields>" +
                     @"    <Field FieldName=""Account"">" +
@@ -404,7 +404,7 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 String TrimmedAccount = e.ComboBoxValue.Trim();
-                FormAccounts frm = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowForEdit, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                FormAccounts frm = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
                     @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(TrimmedAccount) + @"%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">" +
                     @"  <Fields>" +
                     @"    <Field FieldName=""Account"">" +
@@ -457,7 +457,7 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 String TrimmedAccount = e.ComboBoxValue.Trim();
-                FormAccounts frm = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowForEdit, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                FormAccounts frm = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
                     @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(TrimmedAccount) + @"%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">" +
                     @"  <Fields>" +
                     @"    <Field FieldName=""Account"">" +
@@ -510,7 +510,7 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 String TrimmedAccount = e.ComboBoxValue.Trim();
-                FormAccounts frm = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowForEdit, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                FormAccounts frm = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
                     @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(TrimmedAccount) + @"%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">" +
                     @"  <Fields>" +
                     @"    <Field FieldName=""Account"">" +
