@@ -51,7 +51,7 @@ namespace JaldaDor
             // Reset to the default cursor further down. The early clipboard return skips that
             // reset.
             Cursor.Current = Cursors.WaitCursor; // Keiciasi pelytes rodykles piktograma ta, kuri nustaciau zemiau
-            if (ImportType == VELVETRO.ExportTypeENUM.Clipboard)
+            if (ImportType == VELVETRO.ExportTypeENUM.ExportTypeToClipboard)
             {
                 System.Windows.Forms.IDataObject importedClipboardInfo = System.Windows.Forms.Clipboard.GetDataObject();//=============
                 // Only a DataSet placed on the clipboard is accepted; plain text or grid cells are

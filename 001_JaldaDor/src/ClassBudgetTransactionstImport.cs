@@ -45,7 +45,7 @@ namespace JaldaDor
             bool ImportPartResult = true; bool ListImportPartResult = true;
             DataTableForImport = new DataSet();
             Cursor.Current = Cursors.WaitCursor; // Keiciasi pelytes rodykles piktograma ta, kuri nustaciau zemiau
-            if (ImportType == VELVETRO.ExportTypeENUM.Clipboard)
+            if (ImportType == VELVETRO.ExportTypeENUM.ExportTypeToClipboard)
             {
                 System.Windows.Forms.IDataObject importedClipboardInfo = System.Windows.Forms.Clipboard.GetDataObject();//=============
                 if (importedClipboardInfo.GetDataPresent("System.Data.DataSet"))

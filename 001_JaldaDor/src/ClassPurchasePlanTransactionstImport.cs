@@ -72,7 +72,7 @@ namespace JaldaDor
         // Clipboard import accepts only data stored in the System.Data.DataSet format. Any other
         // clipboard content returns false at once, with no error message and with the wait cursor
         // left in place.
-        if (ImportType == VELVETRO.ExportTypeENUM.Copy)
+        if (ImportType == VELVETRO.ExportTypeENUM.ExportTypeToClipboard)
         {      
                 IDataObject data = Clipboard.GetDataObject();
                 if (data.GetDataPresent("System.Data.DataSet"))

@@ -99,7 +99,7 @@ namespace JaldaDor
             DataTableForImport = new DataSet();
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
-            if (ImportType == VELVETRO.ExportTypeENUM.Clipboard)
+            if (ImportType == VELVETRO.ExportTypeENUM.ExportTypeToClipboard)
             {
                 // Only a DataSet placed on the clipboard is accepted. Anything else ends the
                 // import without a message.

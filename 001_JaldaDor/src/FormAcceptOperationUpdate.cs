@@ -304,7 +304,7 @@ namespace JaldaDor
         {
             Cursor.Current = Cursors.WaitCursor;
             // A single-currency licence fixes the currency, so the currency selector is locked.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SingleCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
                 this.oucComboButtonCurrency.Enabled = false;
 
             // Without budget accounting there is no agreement field, so the seller row is moved

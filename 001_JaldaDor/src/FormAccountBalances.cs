@@ -328,7 +328,7 @@ namespace JaldaDor
 
             // With a single-currency licence, the struct is forced to the register currency and
             // the equivalent columns are hidden.
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.SingleCurrency)
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent balance,Credit equivalent balance,Debit equivalent,Credit equivalent,Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2";
                 if (MyDPCCstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString())
@@ -339,7 +339,7 @@ namespace JaldaDor
                 }
             }
 
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.TwoCurrencies)
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2";
                 // The two-currency licence does not accept "-1" as the currency selection here, so
@@ -428,10 +428,10 @@ namespace JaldaDor
             // licence keeps that earlier list.
             switch (ActiveDatabase.LicenseType)
             {
-                case GalmeBex.LicenseCurrencyTypeENUM.SingleCurrency:
+                case GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Currency,OA_CurrenciesID,Debit equivalent,Credit equivalent,Debit equivalent2,Credit equivalent2,Cost unit,OA_CostUnitID,Unit cost by equivalent,Unit cost by equivalent2";
                     break;
-                case GalmeBex.LicenseCurrencyTypeENUM.TwoCurrencies:
+                case GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Rate,Debit equivalent2,Credit equivalent2,Rate2,Cost unit,OA_CostUnitID,Debit equivalent2,Credit equivalent2,Unit cost by equivalent2";
                     break;
             }
@@ -627,7 +627,7 @@ namespace JaldaDor
                 // columns it may just have shown.
                 switch (ActiveDatabase.LicenseType)
                 {
-                    case GalmeBex.LicenseCurrencyTypeENUM.SingleCurrency:
+                    case GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency:
                         RealHideColumns("Unit cost by equivalent", false);
                         RealHideColumns("Unit cost by equivalent2", false);
                         RealHideColumns("Equivalent", false);
@@ -637,13 +637,13 @@ namespace JaldaDor
                         RealHideColumns("Debit equivalent2", false);
                         RealHideColumns("Credit equivalent2", false);
                         break;
-                    case GalmeBex.LicenseCurrencyTypeENUM.TwoCurrencies:
+                    case GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency:
                         RealHideColumns("Unit cost by equivalent", MyDPCCstruct.ShowStockValues);
                         RealHideColumns("Equivalent2", false);
                         RealHideColumns("Debit equivalent2", false);
                         RealHideColumns("Credit equivalent2", false);
                         break;
-                    case GalmeBex.LicenseCurrencyTypeENUM.MulticurrencyOnline:
+                    case GalmeBex.LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency:
                         RealHideColumns("Unit cost by equivalent", MyDPCCstruct.ShowStockValues);
                         RealHideColumns("Unit cost by equivalent2", MyDPCCstruct.ShowStockValues);
                         break;

@@ -425,7 +425,7 @@ namespace JaldaDor
 
 
 
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.OneCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent balance,Credit equivalent balance,Debit equivalent,Credit equivalent,Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2";
                 // With a one-currency licence only the register currency can be shown, so any
@@ -437,7 +437,7 @@ namespace JaldaDor
                     MyDPCCstruct.ShowEquivalent = false;
                 }
             }
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SeveralCurrencies)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2";
                 // With several currencies "-1" is turned into "0". FieldsNotVisible above already
@@ -1876,7 +1876,7 @@ namespace JaldaDor
 
             ClassTransactionstImport MyTransactionstImportClass = new ClassTransactionstImport();
             // ImportData is not given PastedDataSet; here PastedDataSet is only checked for rows.
-            if (!MyTransactionstImportClass.ImportData(ActiveDatabase, MyORIS_Interface, VELVETRO.ExportTypeENUM.Paste,
+            if (!MyTransactionstImportClass.ImportData(ActiveDatabase, MyORIS_Interface, VELVETRO.ExportTypeENUM.ExportTypeToClipboard,
                 "", true, System.Reflection.Assembly.GetExecutingAssembly().FullName, this.Name))
             {
                 MyTransactionstImportClass.DataTableForImport = null;

@@ -338,7 +338,7 @@ namespace JaldaDor
 
             // Under a Conventional licence all equivalent columns are hidden and the currency is
             // forced to the register currency.
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.Conventional)
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent balance,Credit equivalent balance,Debit equivalent,Credit equivalent," + "Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2";
                 if (MyDPCCstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString())
@@ -350,7 +350,7 @@ namespace JaldaDor
             }
             // A Group licence hides the equivalent2 columns, so "-1", whose column set in
             // HideColumns shows only equivalent2 amounts, is turned into "0".
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.Group)
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2";
                 if (MyDPCCstruct.CurrenciesIDs == "-1")
@@ -1701,7 +1701,7 @@ namespace JaldaDor
             }
 
             ClassTransactionstImport ClassTransactionstImport = new ClassTransactionstImport();
-            if (!ClassTransactionstImport.ImportData(ActiveDatabase, MyDORVOTRO_Interface, VELVETRO.ExportTypeENUM.ClipBoard, "",
+            if (!ClassTransactionstImport.ImportData(ActiveDatabase, MyDORVOTRO_Interface, VELVETRO.ExportTypeENUM.ExportTypeToClipboard, "",
                 true, System.Reflection.Assembly.GetExecutingAssembly().FullName, this.Name))
             {
                 ClassTransactionstImport.DataTableForImport = null;

@@ -377,17 +377,17 @@ namespace JaldaDor
 
             // LocRM must already be set by TranslateMDIForm above, because every TranslateString
             // call here uses it.
-            AccountTypes[0] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.DT.ToString(), LocRM);
-            AccountTypes[1] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.KR.ToString(), LocRM);
+            AccountTypes[0] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Active.ToString(), LocRM);
+            AccountTypes[1] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Passive.ToString(), LocRM);
 
-            AccountCategory[0] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.CHART_OF_ACCOUNTS.ToString(), LocRM);
-            AccountCategory[1] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.COMMODITY.ToString(), LocRM);
-            AccountCategory[2] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.DEBITOR_CREDITOR.ToString(), LocRM);
+            AccountCategory[0] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Financial.ToString(), LocRM);
+            AccountCategory[1] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Item.ToString(), LocRM);
+            AccountCategory[2] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.DebitorCreditor.ToString(), LocRM);
 
-            AccountWriteOffMethod[0] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.DEFAULT.ToString(), LocRM);
+            AccountWriteOffMethod[0] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.None.ToString(), LocRM);
             AccountWriteOffMethod[1] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.FIFO.ToString(), LocRM);
             AccountWriteOffMethod[2] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.LIFO.ToString(), LocRM);
-            AccountWriteOffMethod[3] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.AVERAGE.ToString(), LocRM);
+            AccountWriteOffMethod[3] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.Avarage.ToString(), LocRM);
             // The wait cursor is reset the same way it was set at the top: Cursor.Current for the
             // MDI child, and Application.UseWaitCursor for the picker.
             if (OAFormShowMode== OAFormShowModeENUM.MDIChildForm)
@@ -1015,7 +1015,7 @@ namespace JaldaDor
                 int Category = MyDORVOTRO_Tools.GetIntValue(row["Category"].ToString()); 
                 switch (Category)
                 {
-                    case (int)AccountCategoryENUM.CHART_OF_ACCOUNTS:
+                    case (int)AccountCategoryENUM.Financial:
                         if (MyDORVOTRO_Tools.GetIntValue(row["OA_ItemsID"].ToString()) != 0)
                         {
                             // A chart-of-accounts row that carries an item ID becomes a commodity
@@ -1023,8 +1023,8 @@ namespace JaldaDor
                             // debitor/creditor account. The item ID is checked first and wins when
                             // both are set. The category is rewritten in the row so that later
                             // steps see the new category.
-                            row["Category"] = (int)AccountCategoryENUM.COMMODITY;
-                            if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.COMMODITY,
+                            row["Category"] = (int)AccountCategoryENUM.Item;
+                            if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.Item,
                                 MyDORVOTRO_Tools.GetIntValue(row["OA_ItemsID"].ToString())))
                             {
                                 return false;
@@ -1034,8 +1034,8 @@ namespace JaldaDor
                         {
                             if (MyDORVOTRO_Tools.GetIntValue(row["OA_DebitorCreditorID"].ToString()) != 0)
                             {
-                                row["Category"] = (int)AccountCategoryENUM.DEBITOR_CREDITOR;
-                                if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.DEBITOR_CREDITOR,
+                                row["Category"] = (int)AccountCategoryENUM.DebitorCreditor;
+                                if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.DebitorCreditor,
                                     MyDORVOTRO_Tools.GetIntValue(row["OA_DebitorCreditorID"].ToString())))
                                 {
                                     return false;
@@ -1043,7 +1043,7 @@ namespace JaldaDor
                             }
                             else
                             {
-                                if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.CHART_OF_ACCOUNTS,
+                                if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.Financial,
                                     MyDORVOTRO_Tools.GetIntValue(row["OA_ItemsID"].ToString())))
                                 {
                                     return false;
@@ -1053,16 +1053,16 @@ namespace JaldaDor
 
                         break;
 
-                    case (int)AccountCategoryENUM.COMMODITY:
-                        if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.COMMODITY,
+                    case (int)AccountCategoryENUM.Item:
+                        if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.Item,
                             MyDORVOTRO_Tools.GetIntValue(row["OA_ItemsID"].ToString())))
                         {
                             return false;
                         }
                         break;
 
-                    case (int)AccountCategoryENUM.DEBITOR_CREDITOR:
-                        if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.DEBITOR_CREDITOR,
+                    case (int)AccountCategoryENUM.DebitorCreditor:
+                        if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.DebitorCreditor,
                                 MyDORVOTRO_Tools.GetIntValue(row["OA_DebitorCreditorID"].ToString())))
                         {
                             return false;
@@ -1209,7 +1209,7 @@ namespace JaldaDor
             try
             {
                 //  Категория
-                if (MyDORVOTRO_Tools.GetIntValue(row["Category"].ToString()) == (int)AccountCategoryENUM.CHART_OF_ACCOUNTS)
+                if (MyDORVOTRO_Tools.GetIntValue(row["Category"].ToString()) == (int)AccountCategoryENUM.Financial)
                 {
                     ImportObject.AccountName = row["Name"].ToString().Trim();
                 }
@@ -1320,7 +1320,7 @@ namespace JaldaDor
            
             // In insert mode the number is set here only for chart-of-accounts rows. Update mode
             // always takes it from the file.
-            if (ImportObject.AccountCategory == AccountCategoryENUM.CHART_OF_ACCOUNTS ||
+            if (ImportObject.AccountCategory == AccountCategoryENUM.Financial ||
                 !InsertImportedRecords)
             {
                 try

@@ -124,19 +124,19 @@ namespace JaldaDor
             LocRM = MyVELVETRO_Tools.TranslateForm(Assembly.GetExecutingAssembly().FullName, this, MyORIS_Interface, toolTip1);
             
             comboBoxType.Items.Clear();
-            comboBoxType.Items.Add(MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Debit.ToString(), LocRM));
-            comboBoxType.Items.Add(MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Credit.ToString(), LocRM));
+            comboBoxType.Items.Add(MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Active.ToString(), LocRM));
+            comboBoxType.Items.Add(MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Passive.ToString(), LocRM));
 
             comboBoxCategory.Items.Clear();
-            comboBoxCategory.Items.Add(MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.NonItem.ToString(), LocRM));
+            comboBoxCategory.Items.Add(MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Financial.ToString(), LocRM));
             comboBoxCategory.Items.Add(MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Item.ToString(), LocRM));
             comboBoxCategory.Items.Add(MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.DebitorCreditor.ToString(), LocRM));
 
             comboBoxWriteOffMethod.Items.Clear();
             comboBoxWriteOffMethod.Items.Add(MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.None.ToString(), LocRM));
-            comboBoxWriteOffMethod.Items.Add(MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.ByBalance.ToString(), LocRM));
-            comboBoxWriteOffMethod.Items.Add(MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.ByRevaluation.ToString(), LocRM));
-            comboBoxWriteOffMethod.Items.Add(MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.AdvancedCostControl.ToString(), LocRM));
+            comboBoxWriteOffMethod.Items.Add(MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.FIFO.ToString(), LocRM));
+            comboBoxWriteOffMethod.Items.Add(MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.LIFO.ToString(), LocRM));
+            comboBoxWriteOffMethod.Items.Add(MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.Avarage.ToString(), LocRM));
 
             {
                 oucComboButton1.textBox1.Text = MyAccount.ParentAccountNumber;
@@ -148,7 +148,7 @@ namespace JaldaDor
                 checkBoxNonbalance.Checked = MyAccount.AccountNonbalance;
                 comboBoxType.SelectedIndex = MyAccount.AccountTypeInt;
                 comboBoxCategory.SelectedIndex = MyAccount.AccountCategoryInt;
-                if (MyAccount.AccountCategoryInt != (int)AccountCategoryENUM.NonItem)
+                if (MyAccount.AccountCategoryInt != (int)AccountCategoryENUM.Financial)
                 {
                     textBoxName.ReadOnly = true;
                 }
@@ -263,7 +263,7 @@ namespace JaldaDor
             if (!ForAlreadyActivated){return;}
             switch (comboBoxCategory.SelectedIndex)
             {
-                case (int)AccountCategoryENUM.NonItem:
+                case (int)AccountCategoryENUM.Financial:
                     OA_ItemID = 0;
                     OA_DebitorCreditorID = 0;
                     textBoxName.ReadOnly = false;
@@ -424,7 +424,7 @@ namespace JaldaDor
             }
             else
             {
-                MyAccount.AccountCategoryInt = (int)AccountCategoryENUM.NonItem;
+                MyAccount.AccountCategoryInt = (int)AccountCategoryENUM.Financial;
                 comboBoxCategory.SelectedIndex = MyAccount.AccountCategoryInt;
             }
         }

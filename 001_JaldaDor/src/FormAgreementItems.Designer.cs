@@ -220,11 +220,11 @@ namespace JaldaDor
 
             switch (ActiveDatabase.LicenseType)
             {
-                case GalmeBex.LicenseCurrencyTypeENUM.SingleCurrency:
+                case GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Debit equivalent,Credit equivalent,Rate,Debit equivalent2,Credit equivalent2,Rate2,Is rate fixed";
                     break;
 
-                case GalmeBex.LicenseCurrencyTypeENUM.DoubleCurrency:
+                case GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Debit equivalent2,Credit equivalent2,Rate2";
                     break;
             }

@@ -943,7 +943,7 @@ namespace JaldaDor
 
             DataSet BO_Specificstion = MyAgreements.ListDataSet;
             // The whole DataSet goes to the clipboard. PasteFromClipboard reads it back through
-            // ClassAgreementsImport with ExportTypeENUM.Clipboard.
+            // ClassAgreementsImport with ExportTypeENUM.ExportTypeToClipboard.
             System.Windows.Forms.Clipboard.SetDataObject(BO_Specificstion);
 
             //*...................................
@@ -952,7 +952,7 @@ namespace JaldaDor
         private void PasteFromClipboard()
         {
             ClassAgreementsImport MyClassAgreementsImport = new ClassAgreementsImport();
-            if (MyClassAgreementsImport.ImportData(ActiveDatabase, MyDORVOTRO_Interface, ExportTypeENUM.Clipboard, "", true, Assembly.GetExecutingAssembly().FullName, "FormAgreementEntries") == false)
+            if (MyClassAgreementsImport.ImportData(ActiveDatabase, MyDORVOTRO_Interface, ExportTypeENUM.ExportTypeToClipboard, "", true, Assembly.GetExecutingAssembly().FullName, "FormAgreementEntries") == false)
             {
                 MyClassAgreementsImport.DataTableForImport = null;
                 return;

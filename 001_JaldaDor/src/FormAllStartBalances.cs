@@ -254,7 +254,7 @@ namespace JaldaDor
             {
                 // A single-currency license hides every equivalent and rate column. It also forces
                 // the register currency with both equivalents off.
-                case LicenseCurrencyTypeENUM.SingleCurrency:
+                case LicenseTypeENUM.LicenseTypeENUM_SingleCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Start debit equivalent,Start credit equivalent,Rate,Start debit equivalent2,Start credit equivalent2,Rate2,Is rate fixed";
 
                     if (MyDCPWstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString())
@@ -264,7 +264,7 @@ namespace JaldaDor
                         MyDCPWstruct.ShowEquivalent2 = false;
                     }
                     break;
-                case LicenseCurrencyTypeENUM.MultiCurrency:
+                case LicenseTypeENUM.LicenseTypeENUM_MultyCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Rate,Start debit equivalent2,Start credit equivalent2,Rate2";
                     if (MyDCPWstruct.CurrenciesIDs == "-1") MyDCPWstruct.CurrenciesIDs = "0";
                     break;

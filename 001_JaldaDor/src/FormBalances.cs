@@ -225,7 +225,7 @@ namespace JaldaDor
             this.dataTreeGridView1.FieldsManagedFromDPCC = "Stock balance,Unit,Debit balance,Credit balance,Debit equivalent,Credit equivalent,Debit equivalent2,Credit equivalent2,Unit cost,Unit cost by equivalent";
             // With this license, the equivalent columns are never shown, and the currency is
             // forced to the register currency whatever was saved.
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.Unduplicate)
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 this.dataTreeGridView1.FieldsNotVisible = "Debit equivalent,Credit equivalent,Debit equivalent2,Credit equivalent2,Unit cost by equivalent,Unit cost by equivalent2";
                 if (MyDPCCstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString()) /// если в настройка прошлая или по умолчанию
@@ -235,7 +235,7 @@ namespace JaldaDor
                     MyDPCCstruct.ShowEquivalent = false;
                 }
             }
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.Duplicate)
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 this.dataTreeGridView1.FieldsNotVisible = "Debit equivalent2,Credit equivalent2,Unit cost by equivalent2";
                 // The second-equivalent columns are hidden under this license, so the "-1" mode is
@@ -293,15 +293,15 @@ namespace JaldaDor
             // swaps the stored number for this translated text.
             AccountTypes[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountTypeENUM.Active.ToString(), LocRM, "", "");
             AccountTypes[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountTypeENUM.Passive.ToString(), LocRM, "", "");
-            AccountCategory[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.Account.ToString(), LocRM, "", "");
+            AccountCategory[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.Financial.ToString(), LocRM, "", "");
             AccountCategory[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.Item.ToString(), LocRM, "", "");
             AccountCategory[2] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.DebitorCreditor.ToString(), LocRM, "", "");
-            AccountWriteOffMethod[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.No.ToString(), LocRM, "", "");
-            AccountWriteOffMethod[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.Arrival.ToString(), LocRM, "", "");
-            AccountWriteOffMethod[2] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.Consumption.ToString(), LocRM, "", "");
+            AccountWriteOffMethod[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.None.ToString(), LocRM, "", "");
+            AccountWriteOffMethod[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.FIFO.ToString(), LocRM, "", "");
+            AccountWriteOffMethod[2] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.LIFO.ToString(), LocRM, "", "");
             AccountWriteOffMethod[3] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.FIFO.ToString(), LocRM, "", "");
             ItemType[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Commodity.ToString(), LocRM, "", "");
-            ItemType[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.FixedAssets.ToString(), LocRM, "", "");
+            ItemType[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.FixedAsset.ToString(), LocRM, "", "");
             ItemType[2] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Service.ToString(), LocRM, "", "");
 
             HideColumns();

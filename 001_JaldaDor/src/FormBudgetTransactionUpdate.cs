@@ -182,15 +182,15 @@ namespace JaldaDor
             // Only commitments show the agreement controls, which start hidden.
             switch (BudgetTransactionType)
             {
-                case (int)BudgetTransactionTypeENUM.BudgetApproved:
+                case (int)BudgetTransactionTypeENUM.BudgetTransactionType_Approved:
                     labelBudgeTransactionType.Text = "Approved";
                     labelBudgeTransactionType.BackColor = Color.White;
                     break;
-                case (int)BudgetTransactionTypeENUM.BudgetModification:
+                case (int)BudgetTransactionTypeENUM.BudgetTransactionType_Modification:
                     labelBudgeTransactionType.Text = "Modification";
                     labelBudgeTransactionType.BackColor = MyVELVETRO_Tools.BackColorBudgetModification;
                     break;
-                case (int)BudgetTransactionTypeENUM.BudgetCommitment:
+                case (int)BudgetTransactionTypeENUM.BudgetTransactionType_Commitment:
                     labelBudgeTransactionType.Text = "Commitment";
                     labelBudgeTransactionType.BackColor = MyVELVETRO_Tools.BackColorCommitment;
                     labelAgreement.Visible = true;
@@ -262,7 +262,7 @@ namespace JaldaDor
             MyBudgetTransaction.BudgetTransactionType = BudgetTransactionType;
             // The cost centre name is copied back only for approved transactions. For other types,
             // the typed text is not saved from here.
-            if (MyBudgetTransaction.BudgetTransactionType == (int)BudgetTransactionTypeENUM.BudgetApproved)
+            if (MyBudgetTransaction.BudgetTransactionType == (int)BudgetTransactionTypeENUM.BudgetTransactionType_Approved)
             {
                 MyBudgetTransaction.CostCentreName = oucComboButtonCostCentre.textBox1.Text;  //Save only for the BudgetTransactioType==0
             }
@@ -460,7 +460,7 @@ namespace JaldaDor
                     // For any type other than approved, only cost units already used by type 0 or
                     // 1 entries of the chosen budget may be picked. This is why the grid refuses
                     // inserts until a budget is set.
-                    if (MyBudgetTransaction.BudgetTransactionType != (int)(int)BudgetTransactionTypeENUM.BudgetApproved)
+                    if (MyBudgetTransaction.BudgetTransactionType != (int)(int)BudgetTransactionTypeENUM.BudgetTransactionType_Approved)
                     {
                         ParentFilter = "AND ([OA_CostUnitID] IN (SELECT [OA_CostUnitID] FROM [OA_ManagerialEntries] WHERE [OA_TransactionsID] IN (SELECT [OA_TransactionsID] FROM [OA_Transactions] WHERE [OA_BudgetID]=" + MyBudgetTransaction.OA_BudgetID + " AND ([BudgetTransactionType]=0 OR [BudgetTransactionType]=1))))";
                     }
@@ -639,7 +639,7 @@ namespace JaldaDor
                 case "Cost unit":
                     int CostUnitID = MyDORVOTRO_Tools.GetIntValue(MyBudgetTransaction.EntriesView.Rows[e.RowIndex]["OA_CostUnitID"].ToString());
                     String AdditionalWherr = "";
-                    if (MyBudgetTransaction.BudgetTransactionType != (int)(int)BudgetTransactionTypeENUM.BudgetApproved)
+                    if (MyBudgetTransaction.BudgetTransactionType != (int)(int)BudgetTransactionTypeENUM.BudgetTransactionType_Approved)
                     {
                         AdditionalWherr = "([OA_CostUnitID] IN (SELECT [OA_CostUnitID] FROM [OA_ManagerialEntries] WHERE [OA_TransactionsID] IN (SELECT [OA_TransactionsID] FROM [OA_Transactions] WHERE [OA_BudgetID]=" + MyBudgetTransaction.OA_BudgetID + " AND ([BudgetTransactionType]=0 OR [BudgetTransactionType]=1))))";
                     }
@@ -728,7 +728,7 @@ namespace JaldaDor
                     break;
                 case "Commitment cost unit code":
                 case "Commitment cost unit":
-                    if (BudgetTransactionType != (int)BudgetTransactionTypeENUM.BudgetCommitment)  //Only fort Commitment
+                    if (BudgetTransactionType != (int)BudgetTransactionTypeENUM.BudgetTransactionType_Commitment)  //Only fort Commitment
                     {
                         e.Cancel = true;
                     }

@@ -1133,7 +1133,7 @@ namespace JaldaDor
         void PasteFromClipboard()
         {
             ClassBudgetTransactionstImport MyClassBudgetTransactionstImport = new ClassBudgetTransactionstImport();
-            if (!MyClassBudgetTransactionstImport.ImportData(ActiveDatabase, MyORIS_Interface, VELVETRO.ExportTypeENUM.ClipBoard,
+            if (!MyClassBudgetTransactionstImport.ImportData(ActiveDatabase, MyORIS_Interface, VELVETRO.ExportTypeENUM.ExportTypeToClipboard,
             "", true, System.Reflection.Assembly.GetExecutingAssembly().FullName, "FormBudgetTransactions"))
             {
                 MyClassBudgetTransactionstImport.DataTableForImport = null;

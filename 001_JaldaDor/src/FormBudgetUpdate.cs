@@ -134,7 +134,7 @@ namespace JaldaDor
             oucComboBox1.comboBox1.SelectedIndex = 1;
             oucComboBox1.comboBox1.Tag = ActiveDatabase.RegisterCurrency2;
          }
-         if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SingleCurrencyUnlimited || ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SingleCurrencyLimited)
+         if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency || ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
          {
             oucComboBox1.Enabled = false;
          }

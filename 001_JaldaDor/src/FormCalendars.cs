@@ -626,15 +626,15 @@ namespace JaldaDor
             bool boolDay;
             foreach(DataRow row in calendarsWeekWorkingDaysTable.Rows)
             {
-                weekDays = WeekDays.None;
+                weekDays = 0;
                 for (j = 1, pow2=2; j <= weekDaysArray.Length; j++)
                 {
                     if(bool.TryParse(row[2+j].ToString(), out boolDay) && boolDay) weekDays = weekDays | (WeekDays)pow2;
                     pow2 = pow2 * 2;
                     pow2 = j == 7 ? 1 : pow2;
                 }
-                // A row with no day ticked is stored as WeekDays.Work, not as None.
-                if (weekDays == WeekDays.None) weekDays = WeekDays.Work;
+                // A row with no day ticked is stored as the working days Monday to Friday, not as none.
+                if (weekDays == 0) weekDays = WeekDays.Monday | WeekDays.Tuesday | WeekDays.Wednesday | WeekDays.Thursday | WeekDays.Friday;
                 row["WorkingDays"] = (byte)weekDays;
             }
             DeleteWorkingDaysBoolFields(calendarsWeekWorkingDaysTable);

@@ -329,7 +329,7 @@ namespace JaldaDor
 
             // A single-currency licence always forces the register currency and switches off
             // ShowEquivalent.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SingleCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 if (MyDPCCstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString())
                 {
@@ -340,7 +340,7 @@ namespace JaldaDor
             }
 
             // Under a multi-currency licence "-1" is not kept; it becomes "0".
-            if ((ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.MultiCurrency) && (MyDPCCstruct.CurrenciesIDs == "-1"))
+            if ((ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency) && (MyDPCCstruct.CurrenciesIDs == "-1"))
             {
                 MyDPCCstruct.CurrenciesIDs = "0";
             }
@@ -358,7 +358,7 @@ namespace JaldaDor
 
             MyVELVETRO_Tools.CreateFieldDescriptionTable(ref FieldDescriptionRelation);
 
-            FieldDescriptionRelation.Rows.Add(new object[] { "ID", "ID", "ID", "", "", "", false, true, false, false, ColumnEditTypeENUM.NoEdit});
+            FieldDescriptionRelation.Rows.Add(new object[] { "ID", "ID", "ID", "", "", "", false, true, false, false, ColumnEditTypeENUM.Disable});
 
 
             // Comments are translated inside DataTable before SetDataSourse hands it to the grid,

@@ -322,17 +322,17 @@ namespace JaldaDor
             AccountTypes[(int)AccountTypeENUM.Active] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Active.ToString(), LocRM);
             AccountTypes[(int)AccountTypeENUM.Passive] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Passive.ToString(), LocRM);
 
-            AccountCategory[(int)AccountCategoryENUM.Balance] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Balance.ToString(), LocRM);
-            AccountCategory[(int)AccountCategoryENUM.Comparational] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Comparational.ToString(), LocRM);
-            AccountCategory[(int)AccountCategoryENUM.CreditDebit] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.CreditDebit.ToString(), LocRM);
+            AccountCategory[(int)AccountCategoryENUM.Financial] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Financial.ToString(), LocRM);
+            AccountCategory[(int)AccountCategoryENUM.Item] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Item.ToString(), LocRM);
+            AccountCategory[(int)AccountCategoryENUM.DebitorCreditor] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.DebitorCreditor.ToString(), LocRM);
 
             AccountWriteOffMethod[(int)AccountWriteOffMethodENUM.None] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.None.ToString(), LocRM);
-            AccountWriteOffMethod[(int)AccountWriteOffMethodENUM.WriteOffAllBalanceExpenses] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.WriteOffAllBalanceExpenses.ToString(), LocRM);
-            AccountWriteOffMethod[(int)AccountWriteOffMethodENUM.WriteOffOnlyRolledUpBalanceExpenses] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.WriteOffOnlyRolledUpBalanceExpenses.ToString(), LocRM);
-            AccountWriteOffMethod[(int)AccountWriteOffMethodENUM.StockAccountBalanceAveraging] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.StockAccountBalanceAveraging.ToString(), LocRM);
+            AccountWriteOffMethod[(int)AccountWriteOffMethodENUM.FIFO] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.FIFO.ToString(), LocRM);
+            AccountWriteOffMethod[(int)AccountWriteOffMethodENUM.LIFO] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.LIFO.ToString(), LocRM);
+            AccountWriteOffMethod[(int)AccountWriteOffMethodENUM.Avarage] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.Avarage.ToString(), LocRM);
 
             ItemType[(int)ItemTypeENUM.Commodity] = MyVELVETRO_Tools.TranslateString(ItemTypeENUM.Commodity.ToString(), LocRM);
-            ItemType[(int)ItemTypeENUM.FixedAssets] = MyVELVETRO_Tools.TranslateString(ItemTypeENUM.FixedAssets.ToString(), LocRM);
+            ItemType[(int)ItemTypeENUM.FixedAsset] = MyVELVETRO_Tools.TranslateString(ItemTypeENUM.FixedAsset.ToString(), LocRM);
             ItemType[(int)ItemTypeENUM.Service] = MyVELVETRO_Tools.TranslateString(ItemTypeENUM.Service.ToString(), LocRM);
 
             // The padding and line breaks draw "Credit" on top and "Debit" underneath, with a bar

@@ -298,8 +298,8 @@ namespace JaldaDor
             // license type shows them.
             switch (ActiveDatabase.LicenseType)
             {
-                case LicenseCurrencyTypeENUM.OnlyUseCurrency: dataTreeGridView1.FieldsNotVisible = "Rate2,NumberOfUnits2"; break;
-                case LicenseCurrencyTypeENUM.UseCurrency: dataTreeGridView1.FieldsNotVisible = "Rate2,NumberOfUnits2"; break;
+                case LicenseTypeENUM.LicenseTypeENUM_SingleCurrency: dataTreeGridView1.FieldsNotVisible = "Rate2,NumberOfUnits2"; break;
+                case LicenseTypeENUM.LicenseTypeENUM_MultyCurrency: dataTreeGridView1.FieldsNotVisible = "Rate2,NumberOfUnits2"; break;
             }
 
             dataTreeGridView1.DLL_NameForTranslate =  this.GetType().Namespace;

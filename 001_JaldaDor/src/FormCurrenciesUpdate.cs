@@ -202,7 +202,7 @@ namespace JaldaDor
             // Without the MULTI license the second rate row and the recalculation checkbox are
             // hidden. If the first row is hidden too, no rate row remains, so its column headers
             // go as well.
-            if (MyORIS_Tools.LicenseType != GalmeBex.LicenseCurrencyTypeENUM.MULTI)
+            if (MyORIS_Tools.LicenseType != GalmeBex.LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
             {
                 oucNumericTextBoxQuantity2.Visible = false;
                 labelCurrency2.Visible = false;

@@ -285,10 +285,10 @@ using System.Windows.Forms.DataVisualization.Charting;
             // visible.
             switch (ActiveDatabase.LicenseType)
             {
-                case LicenseCurrencyTypeENUM.MultiCurrency:
+                case LicenseTypeENUM.LicenseTypeENUM_MultyCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Rate2,Number of units2";
                     break;
-                case LicenseCurrencyTypeENUM.OneCurrency:
+                case LicenseTypeENUM.LicenseTypeENUM_SingleCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Rate2,Number of units2";
                     break;
             }
@@ -318,8 +318,8 @@ using System.Windows.Forms.DataVisualization.Charting;
             VShowChart = MyORIS_Tools.GetBooleanValue(MyVELVETRO_Tools.GetSetting("CurrentSettings", "FormCurrencyRate/ShowChart/DB_" + ActiveDatabase.DatabaseName, "True", MyORIS_Interface, true));
             VShowRate2 = MyORIS_Tools.GetBooleanValue(MyVELVETRO_Tools.GetSetting("CurrentSettings", "FormCurrencyRate/ShowRate2InChart/DB_" + ActiveDatabase.DatabaseName, "False", MyORIS_Interface, true));
 
-            // Rate2 is charted only under the CashRegister license, whatever the setting says.
-            if (ActiveDatabase.LicenseType != LicenseCurrencyTypeENUM.CashRegister)
+            // Rate2 is charted only under the dual register currency license, whatever the setting says.
+            if (ActiveDatabase.LicenseType != LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
                 VShowRate2 = false;
 
             if (VShowChart)

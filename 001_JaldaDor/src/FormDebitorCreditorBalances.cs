@@ -270,7 +270,7 @@ namespace JaldaDor
             }
 
             //-------------------------------------------------
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.OneCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
                 if (MyDPCCstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString())
                 {
                     MyDPCCstruct.CurrenciesIDs = ActiveDatabase.RegisterCurrenciesID.ToString();
@@ -278,7 +278,7 @@ namespace JaldaDor
                     MyDPCCstruct.ShowEquivalent = false;
                 }
             // Under a some-currency license, "-1" is not allowed and falls back to "0".
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SomeCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
                 if (MyDPCCstruct.CurrenciesIDs == "-1") MyDPCCstruct.CurrenciesIDs = "0";
 
             INIT_MyDPCCstruct();

@@ -279,7 +279,7 @@ namespace JaldaDor
 
             #region Currencies
             // A single-currency license forces the register currency and turns off equivalents.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.One)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 if (MyDPCCstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString())
                 {
@@ -288,7 +288,7 @@ namespace JaldaDor
                     MyDPCCstruct.ShowEquivalent = false;
                 }
             }
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Multi)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 if (MyDPCCstruct.CurrenciesIDs == "-1")
                     MyDPCCstruct.CurrenciesIDs = "0"; //If you have Multi currency license and do not have DORVOTRO_Currencies table     

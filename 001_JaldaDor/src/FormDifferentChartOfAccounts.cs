@@ -339,8 +339,8 @@ namespace JaldaDor
             TranslateMDIForm();
 
             // Indexed by the enum's numeric value; only these two slots are filled.
-            AccountTypes[(int)AccountTypeENUM.Credit] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Credit.ToString(), LocRM, "", "");
-            AccountTypes[(int)AccountTypeENUM.Debit] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Debit.ToString(), LocRM, "", "");
+            AccountTypes[(int)AccountTypeENUM.Passive] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Passive.ToString(), LocRM, "", "");
+            AccountTypes[(int)AccountTypeENUM.Active] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Active.ToString(), LocRM, "", "");
 
 
             if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)

@@ -300,7 +300,7 @@ namespace JaldaDor
             
             // Both license checks run before INIT_MyDPCCstruct, because the struct is handed to
             // the control by reference there. Changes made afterwards would not be shown.
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.SINGLE)
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent,Credit equivalent,Debit equivalent2,Credit equivalent2,Unit cost by equivalent,Unit cost by equivalent2";
 
@@ -314,7 +314,7 @@ namespace JaldaDor
                 }
             }
 
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.DOUBLE)
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent2,Credit equivalent2,Unit cost by equivalent2";
 
@@ -381,27 +381,27 @@ namespace JaldaDor
             #region Array AccountTypes
             // Each array is indexed by enum value, so every enum value must be smaller than the
             // array length.
-            AccountTypes[(int)OA_BusinessObject.AccountTypeENUM.ActiveAccount] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountTypeENUM.ActiveAccount.ToString(), LocRM, "", "");
-            AccountTypes[(int)OA_BusinessObject.AccountTypeENUM.PassiveAccount] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountTypeENUM.PassiveAccount.ToString(), LocRM, "", "");
+            AccountTypes[(int)OA_BusinessObject.AccountTypeENUM.Active] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountTypeENUM.Active.ToString(), LocRM, "", "");
+            AccountTypes[(int)OA_BusinessObject.AccountTypeENUM.Passive] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountTypeENUM.Passive.ToString(), LocRM, "", "");
             #endregion
              
             #region Array AccountCategory    
-            AccountCategory[(int)OA_BusinessObject.AccountCategoryENUM.OfficialAccount] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.OfficialAccount.ToString(), LocRM, "", "");
-            AccountCategory[(int)OA_BusinessObject.AccountCategoryENUM.UnficialAccount] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.UnficialAccount.ToString(), LocRM, "", "");
-            AccountCategory[(int)OA_BusinessObject.AccountCategoryENUM.ControlAccount] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.ControlAccount.ToString(), LocRM, "", "");
+            AccountCategory[(int)OA_BusinessObject.AccountCategoryENUM.Financial] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.Financial.ToString(), LocRM, "", "");
+            AccountCategory[(int)OA_BusinessObject.AccountCategoryENUM.Item] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.Item.ToString(), LocRM, "", "");
+            AccountCategory[(int)OA_BusinessObject.AccountCategoryENUM.DebitorCreditor] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.DebitorCreditor.ToString(), LocRM, "", "");
             #endregion
 
             #region Array AccountWriteOffMethod
             AccountWriteOffMethod[(int)OA_BusinessObject.AccountWriteOffMethodENUM.FIFO] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.FIFO.ToString(), LocRM, "", "");
-            AccountWriteOffMethod[(int)OA_BusinessObject.AccountWriteOffMethodENUM.FILO] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.FILO.ToString(), LocRM, "", "");
-            AccountWriteOffMethod[(int)OA_BusinessObject.AccountWriteOffMethodENUM.Average] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.Average.ToString(), LocRM, "", "");
+            AccountWriteOffMethod[(int)OA_BusinessObject.AccountWriteOffMethodENUM.LIFO] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.LIFO.ToString(), LocRM, "", "");
+            AccountWriteOffMethod[(int)OA_BusinessObject.AccountWriteOffMethodENUM.Avarage] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.Avarage.ToString(), LocRM, "", "");
             AccountWriteOffMethod[(int)OA_BusinessObject.AccountWriteOffMethodENUM.LIFO] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.LIFO.ToString(), LocRM, "", "");
             #endregion
 
             #region Array ItemType
-            ItemType[(int)OA_BusinessObject.ItemTypeENUM.Product] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Product.ToString(), LocRM, "", "");
+            ItemType[(int)OA_BusinessObject.ItemTypeENUM.Commodity] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Commodity.ToString(), LocRM, "", "");
             ItemType[(int)OA_BusinessObject.ItemTypeENUM.Service] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Service.ToString(), LocRM, "", "");
-            ItemType[(int)OA_BusinessObject.ItemTypeENUM.Package] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Package.ToString(), LocRM, "", "");
+            ItemType[(int)OA_BusinessObject.ItemTypeENUM.FixedAsset] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.FixedAsset.ToString(), LocRM, "", "");
             #endregion
 
             // Column visibility depends on the currency selection and runs again after every

@@ -234,7 +234,7 @@ namespace JaldaDor
             // Under this license all equivalent columns are listed as not visible, and the
             // currency is forced to the register currency. With a single currency ID, HideColumns
             // then shows the base amounts.
-            if (this.ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Multi_Currency)
+            if (this.ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 this.dataTreeGridView1.FieldsNotVisible = "Start debit equivalent,Start credit equivalent,Turnover debit equivalent,Turnover credit equivalent,Debit equivalent,Credit equivalent" +
                                                           ",Start debit equivalent2,Start credit equivalent2,Turnover debit equivalent2,Turnover credit equivalent2,Debit equivalent2,Credit equivalent2";
@@ -248,7 +248,7 @@ namespace JaldaDor
             // Equivalent2 columns are listed as not visible under this license. With "-1" only
             // those columns would be switched on in HideColumns, so "-1" is mapped to "0", which
             // shows the equivalent columns instead.
-            if (this.ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Multi_Valute)
+            if (this.ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 this.dataTreeGridView1.FieldsNotVisible = "Start debit equivalent2,Start credit equivalent2,Turnover debit equivalent2,Turnover credit equivalent2,Debit equivalent2,Credit equivalent2";
                 if (this.MyDPCCstruct.CurrenciesIDs == "-1") { this.MyDPCCstruct.CurrenciesIDs = "0"; };
@@ -299,18 +299,18 @@ namespace JaldaDor
             this.AccountTypes[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountTypeENUM.Active.ToString(), this.LocRM, "", "");
             this.AccountTypes[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountTypeENUM.Passive.ToString(), this.LocRM, "", "");
 
-            this.AccountCategory[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.Simple.ToString(), this.LocRM, "", "");
-            this.AccountCategory[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.Composite.ToString(), this.LocRM, "", "");
-            this.AccountCategory[2] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.Workmanliness.ToString(), this.LocRM, "", "");
+            this.AccountCategory[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.Financial.ToString(), this.LocRM, "", "");
+            this.AccountCategory[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.Item.ToString(), this.LocRM, "", "");
+            this.AccountCategory[2] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.DebitorCreditor.ToString(), this.LocRM, "", "");
 
             this.AccountWriteOffMethod[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.None.ToString(), this.LocRM, "", "");
-            this.AccountWriteOffMethod[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.Debit.ToString(), this.LocRM, "", "");
-            this.AccountWriteOffMethod[2] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.Credit.ToString(), this.LocRM, "", "");
-            this.AccountWriteOffMethod[3] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.NONE_INTERNAL.ToString(), this.LocRM, "", "");
+            this.AccountWriteOffMethod[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.FIFO.ToString(), this.LocRM, "", "");
+            this.AccountWriteOffMethod[2] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.LIFO.ToString(), this.LocRM, "", "");
+            this.AccountWriteOffMethod[3] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.Avarage.ToString(), this.LocRM, "", "");
 
-            this.ItemType[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Money.ToString(), this.LocRM, "", "");
-            this.ItemType[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Transfer.ToString(), this.LocRM, "", "");
-            this.ItemType[2] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Cross_Transfer.ToString(), this.LocRM, "", "");
+            this.ItemType[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Commodity.ToString(), this.LocRM, "", "");
+            this.ItemType[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.FixedAsset.ToString(), this.LocRM, "", "");
+            this.ItemType[2] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Service.ToString(), this.LocRM, "", "");
 
 
             // Runs after the data source is bound, because RealHideColumns only acts on columns

@@ -157,8 +157,8 @@ namespace JaldaDor
 
 
             comboBoxType.Items.Clear();
-            comboBoxType.Items.Add(MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Debet.ToString(), LocRM));
-            comboBoxType.Items.Add(MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Credit.ToString(), LocRM));
+            comboBoxType.Items.Add(MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Active.ToString(), LocRM));
+            comboBoxType.Items.Add(MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Passive.ToString(), LocRM));
             // Item order is the stored value. Save writes SelectedIndex back into AccountTypeInt,
             // so adding or reordering items above changes what gets saved.
             comboBoxType.SelectedIndex = MyDifferentChartOfAccounts.AccountTypeInt;
@@ -170,8 +170,8 @@ namespace JaldaDor
 
             oucComboButtonComment.textBox1.Text = MyDifferentChartOfAccounts.DifferentChartOfAccountsComment;
 
-            AccountTypes[(int)AccountTypeENUM.Debet] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Debet.ToString(), LocRM);
-            AccountTypes[(int)AccountTypeENUM.Credit] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Credit.ToString(), LocRM);
+            AccountTypes[(int)AccountTypeENUM.Active] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Active.ToString(), LocRM);
+            AccountTypes[(int)AccountTypeENUM.Passive] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Passive.ToString(), LocRM);
 
             // The type name passed to the constructor always replaces the one held by the business
             // object.
@@ -547,7 +547,7 @@ namespace JaldaDor
                         int i = int.Parse(Row["Type"].ToString());
                         // Only known type values are replaced by their translated name. Any other
                         // value is shown as stored.
-                        if ((i >= (int)AccountTypeENUM.Debet) && (i <= (int)AccountTypeENUM.Credit))
+                        if ((i >= (int)AccountTypeENUM.Active) && (i <= (int)AccountTypeENUM.Passive))
                         {
                             e.Value = AccountTypes[i];
                         }

@@ -286,10 +286,10 @@ namespace JaldaDor
             //hide Epuivalent columns if unselected in Manage program companies and currencies
             switch (ActiveDatabase.LicenseType)
             {
-                case GalmeBex.LicenseCurrencyTypeENUM.SingleCurrency:
+                case GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Equivalent,Equivalent2";
                     break;
-                case GalmeBex.LicenseCurrencyTypeENUM.TwoCurrency:
+                case GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Equivalent2";
                     break;
             }
@@ -1414,7 +1414,7 @@ namespace JaldaDor
         {
             ClassTransactionstImport MyTransactionsImport = new ClassTransactionstImport();
             // When the import fails, the imported data is dropped and the grid is left as it is.
-            if (MyTransactionsImport.ImportData(ActiveDatabase, MyDORVOTRO_Interface, VELVETRO.ExportTypeENUM.InternalMemory, "", true, System.Reflection.Assembly.GetExecutingAssembly().FullName, "FormDualEntrie") == false)
+            if (MyTransactionsImport.ImportData(ActiveDatabase, MyDORVOTRO_Interface, VELVETRO.ExportTypeENUM.ExportTypeToClipboard, "", true, System.Reflection.Assembly.GetExecutingAssembly().FullName, "FormDualEntrie") == false)
             {
                 MyTransactionsImport.DataTableForImport = null;
                 return;

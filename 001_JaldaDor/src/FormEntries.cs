@@ -334,10 +334,10 @@ namespace JaldaDor
             // third currency. Other licence types leave FieldsNotVisible as set before.
             switch (ActiveDatabase.LicenseType)
             {
-                case LicenseCurrencyTypeENUM.OneCurrency:
+                case LicenseTypeENUM.LicenseTypeENUM_SingleCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Debit equivalent,Credit equivalent,Rate,Debit equivalent2,Credit equivalent2,Rate2,Is rate fixed";
                     break;
-                case LicenseCurrencyTypeENUM.TwoCurrency:
+                case LicenseTypeENUM.LicenseTypeENUM_MultyCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Debit equivalent2,Credit equivalent2,Rate2";
                     break;
             }

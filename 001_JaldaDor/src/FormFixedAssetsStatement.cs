@@ -259,7 +259,7 @@ namespace JaldaDor
 
             // License SW hides all equivalent columns and forces the register currency with
             // equivalents off.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SW)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 this.dataTreeGridView1.FieldsNotVisible = "Debit equivalent balance,Credit equivalent balance,Debit equivalent,Credit equivalent,Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2";
 
@@ -273,7 +273,7 @@ namespace JaldaDor
 
             // License MW hides only the equivalent2 columns and replaces a currency selection of
             // "-1" with "0".
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.MW)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             { 
                 this.dataTreeGridView1.FieldsNotVisible = "Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2";
                 if (this.MyDPCCstruct.CurrenciesIDs == "-1") this.MyDPCCstruct.CurrenciesIDs = "0";

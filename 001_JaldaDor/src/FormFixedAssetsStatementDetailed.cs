@@ -213,7 +213,7 @@ namespace JaldaDor
 
 			// Under this license the equivalent columns are hidden and the currency is forced to
 			// the register currency, so the statement cannot show equivalents.
-			if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.IsCanNotUseEquivalent) 
+			if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency) 
 			{
 			  this.dataTreeGridView1.FieldsNotVisible = "Debit equivalent balance,Credit equivalent balance,Debit equivalent,Credit equivalent,Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2";
 			  if(MyDPCCstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString()) 
@@ -224,7 +224,7 @@ namespace JaldaDor
 			  }
 			} 
 
-			if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.IsCanNotUseEquivalent2) 
+			if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency) 
 			{
 			  this.dataTreeGridView1.FieldsNotVisible = "Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2";
 			  if (MyDPCCstruct.CurrenciesIDs == "-1") MyDPCCstruct.CurrenciesIDs = "0"; 

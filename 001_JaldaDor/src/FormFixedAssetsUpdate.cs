@@ -268,7 +268,7 @@ namespace JaldaDor
 
             // With a UAH licence the currency picker is disabled, though it is still filled from
             // the record below.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.UAH)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 oucComboButtonCurrency.Enabled = false;
             }

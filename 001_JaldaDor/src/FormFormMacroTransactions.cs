@@ -246,8 +246,8 @@ namespace JaldaDor
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
             }
 
-            // Manager licenses do not see the currency columns.
-            if (ActiveDatabase.LicenseType == LicenseTypeENUM.Manager)
+            // Single-currency licences do not see the currency columns.
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 dataTreeGridView2.FieldsNotVisible = "Currency,OA_CurrenciesID";
             }

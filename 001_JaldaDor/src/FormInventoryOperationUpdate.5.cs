@@ -56,7 +56,7 @@ namespace JaldaDor
                     {
                         boExciseExist = true;
                     }
-                    if (MyDORVOTRO_Tools.GetIntValue(MyInventoryOperation.ItemsView.Rows[i]["Item type"].ToString()) == (int)ItemTypeENUM.Item)
+                    if (MyDORVOTRO_Tools.GetIntValue(MyInventoryOperation.ItemsView.Rows[i]["Item type"].ToString()) == (int)ItemTypeENUM.Commodity)
                     {
                         boItemExist = true;
                     }

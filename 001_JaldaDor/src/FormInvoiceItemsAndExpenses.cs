@@ -217,7 +217,7 @@ namespace JaldaDor
             try
             {
                 // Any license other than MultiCurrency hides the second-equivalent ("2") columns.
-                if (ActiveDatabase.LicenseType != LicenseCurrencyTypeENUM.MultiCurrency)
+                if (ActiveDatabase.LicenseType != LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
                 {
                     RealHideColumns("Debit equivalent2", false);
                     RealHideColumns("Credit equivalent2", false);
@@ -229,7 +229,7 @@ namespace JaldaDor
                     RealHideColumns("Register unit cost2", false);
                 }
                 // SingleCurrency also hides the first equivalent columns, so both sets are hidden.
-                if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SingleCurrency)
+                if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
                 {
                     RealHideColumns("Debit equivalent", false);
                     RealHideColumns("Credit equivalent", false);

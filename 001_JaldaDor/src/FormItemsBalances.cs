@@ -339,7 +339,7 @@ namespace JaldaDor
 
             // For this license type the register currency always replaces the saved or passed
             // currency.
-            if(ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Integrard)
+            if(ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 if(MyDPCCstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString())
                 {
@@ -351,7 +351,7 @@ namespace JaldaDor
 
             // For a multi-currency license, "-1" is replaced by "0" before the struct is handed to
             // the control.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.MultiCurrency && this.MyDPCCstruct.CurrenciesIDs == "-1")
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency && this.MyDPCCstruct.CurrenciesIDs == "-1")
             {
                 this.MyDPCCstruct.CurrenciesIDs = "0";
             }

@@ -293,7 +293,7 @@ namespace JaldaDor
             }
 
             //during program initialization if DatePeriod parameters from preferences settings are incorect - are set default - Wit out zero results... 
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SingleCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 if (MyDPCCstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString())
                 {
@@ -304,7 +304,7 @@ namespace JaldaDor
             }
 
             //when users changing from a multicurrency to one-currency acount
-            if ((ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.MultipleCurrency) && (MyDPCCstruct.CurrenciesIDs == "-1"))
+            if ((ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency) && (MyDPCCstruct.CurrenciesIDs == "-1"))
             {
                 MyDPCCstruct.CurrenciesIDs = "0";
             }

@@ -352,7 +352,7 @@ namespace JaldaDor
 
             // With this license type the register currency is forced and equivalents are switched
             // off, whatever the saved settings say.
-            if (this.ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.OneCrossRateCurrency)
+            if (this.ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 if (this.MyDPCCstruct.CurrenciesIDs != this.ActiveDatabase.RegisterCurrenciesID.ToString())
                 {
@@ -361,7 +361,7 @@ namespace JaldaDor
                     this.MyDPCCstruct.ShowEquivalent = false;
                 }
             }
-            if (this.ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SideBySideCurrencies)
+            if (this.ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 // With side-by-side currencies, "-1" is not kept and is replaced by "0".
                 if (this.MyDPCCstruct.CurrenciesIDs == "-1")

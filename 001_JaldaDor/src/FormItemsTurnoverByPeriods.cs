@@ -420,7 +420,7 @@ namespace JaldaDor
             }
 
             /// Visible or not statistical between valuess
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.FullWithoutCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 if (MyDPCCstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString())
                 {
@@ -431,7 +431,7 @@ namespace JaldaDor
             }
 
             // Under FullWithCurrency "-1" is replaced by "0".
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.FullWithCurrency && MyDPCCstruct.CurrenciesIDs == "-1") MyDPCCstruct.CurrenciesIDs = "0";
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency && MyDPCCstruct.CurrenciesIDs == "-1") MyDPCCstruct.CurrenciesIDs = "0";
 
             // This must follow the currency adjustments so the control initialises with the final
             // values.

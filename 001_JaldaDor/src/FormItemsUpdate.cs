@@ -161,7 +161,7 @@ namespace JaldaDor
 
             // Unlicensed features are disabled, not hidden; values loaded into those controls
             // below are still shown.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.LicenseWithoutCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 oucComboButtonCurrency.Enabled = false;
             }
@@ -1062,13 +1062,13 @@ namespace JaldaDor
             MyVELVETRO_Tools.CreateFieldDescriptionTable(ref ItemStockDT);
             ItemStockDT.Rows.Add(new object[] { "Related unit quantity", "Related unit quantity", "Related unit quantity", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.TextBox });
             ItemStockDT.Rows.Add(new object[] { "Related unit", "Related unit", "Related unit", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.TextBoxButton });
-            ItemStockDT.Rows.Add(new object[] { " ", " ", " ", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Custom1 });
+            ItemStockDT.Rows.Add(new object[] { " ", " ", " ", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Auto });
             ItemStockDT.Rows.Add(new object[] { "Measure", "Measure", "Measure", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.TextBox });
-            ItemStockDT.Rows.Add(new object[] { "Register unit", "Register unit", "Register unit", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Custom1 });
-            ItemStockDT.Rows.Add(new object[] { "OA_ItemsID", "", "", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Custom1 });
-            ItemStockDT.Rows.Add(new object[] { "Stock register", "", "", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Custom1 });
-            ItemStockDT.Rows.Add(new object[] { "OA_ItemStockUnitsID", "", "", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Custom1 });
-            ItemStockDT.Rows.Add(new object[] { "Code", "", "", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Custom1 });
+            ItemStockDT.Rows.Add(new object[] { "Register unit", "Register unit", "Register unit", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Auto });
+            ItemStockDT.Rows.Add(new object[] { "OA_ItemsID", "", "", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Auto });
+            ItemStockDT.Rows.Add(new object[] { "Stock register", "", "", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Auto });
+            ItemStockDT.Rows.Add(new object[] { "OA_ItemStockUnitsID", "", "", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Auto });
+            ItemStockDT.Rows.Add(new object[] { "Code", "", "", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Auto });
 
             // The namespace for translation is set before SetDataSourse builds the columns.
             dataTreeGridViewItemStockUnits.DLL_NameForTranslate = this.GetType().Namespace;

@@ -289,7 +289,7 @@ namespace JaldaDor
             // With a one-currency licence, the equivalent columns are always hidden and the
             // currency is forced to the register currency. Equivalents are switched off only when
             // the currency had to be changed.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.OneCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent balance,Credit equivalent balance,Debit equivalent,Credit equivalent,Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2";
                 if (MyDPCCstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString())
@@ -299,7 +299,7 @@ namespace JaldaDor
                     MyDPCCstruct.ShowEquivalent = false;
                 }
             }
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.TwoCurrencies)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2"; 
                 // With a two-currency licence, the equivalent2 columns are hidden. "-1" selects
@@ -347,7 +347,7 @@ namespace JaldaDor
             MyVELVETRO_Tools.CreateFieldDescriptionTable(ref FieldDescriptionRelation);
             // Adds a description for the ID column, which must be in place before the table is
             // bound below.
-            FieldDescriptionRelation.Rows.Add(new Object[] { "ID" ,"ID","ID","","","",false,true,false,false,ColumnEditTypeENUM.None});
+            FieldDescriptionRelation.Rows.Add(new Object[] { "ID" ,"ID","ID","","","",false,true,false,false,ColumnEditTypeENUM.Auto});
             // Column captions are translated using this form's namespace as the resource source.
             dataTreeGridView1.DLL_NameForTranslate = this.GetType().Namespace;
 

@@ -304,7 +304,7 @@ namespace JaldaDor
             switch (ActiveDatabase.LicenseType)
             {
                 // This license type hides the currency columns of the transaction grid.
-                case LicenseCurrencyTypeENUM.OUN_SUN:
+                case LicenseTypeENUM.LicenseTypeENUM_SingleCurrency:
                  
                     dataTreeGridView2.FieldsNotVisible = "Currency,OA_CurrenciesID";
                     break;

@@ -423,12 +423,12 @@ namespace JaldaDor
                 // fixed asset gets the service colour.
                 if (dataTreeGridView1.treeGridView1.Columns[e.ColumnIndex].Name == "Code")
                 {
-                    if (MyRow["Item type"].ToString() == ((int)OA_BusinessObject.ItemTypeENUM.itCommodity).ToString())
+                    if (MyRow["Item type"].ToString() == ((int)OA_BusinessObject.ItemTypeENUM.Commodity).ToString())
                     {
                         e.CellStyle.ForeColor = MyVELVETRO_Tools.CommodityForeColor;
                         e.CellStyle.SelectionForeColor = MyVELVETRO_Tools.CommoditySelectionForeColor;
                     }
-                    else if (MyRow["Item type"].ToString() == ((int)OA_BusinessObject.ItemTypeENUM.itFixedAssets).ToString())
+                    else if (MyRow["Item type"].ToString() == ((int)OA_BusinessObject.ItemTypeENUM.FixedAsset).ToString())
                     {
                         e.CellStyle.ForeColor = MyVELVETRO_Tools.FixedAssetsForeColor;
                         e.CellStyle.SelectionForeColor = MyVELVETRO_Tools.FixedAssetsSelectionForeColor;
@@ -495,7 +495,7 @@ namespace JaldaDor
             MyMaterialOA_AccountsID = MyORIS_Tools.GetIntValue(dataTreeGridView2.SourceDataTable.Rows[dataTreeGridView2.CurrentRowIndex]["MaterialOA_AccountsID"].ToString());
 
             // trazenje analitickog konta za odredjen sintetiki konto + item
-            MyViewOA_AccountsID = MyAccount.GetAccountByParent(MyMaterialOA_AccountsID, AccountCategoryENUM.atInventory, MyItemsID, ActiveDatabase, false, true);
+            MyViewOA_AccountsID = MyAccount.GetAccountByParent(MyMaterialOA_AccountsID, AccountCategoryENUM.Item, MyItemsID, ActiveDatabase, false, true);
             if (MyViewOA_AccountsID == 0)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);

@@ -215,10 +215,10 @@ namespace JaldaDor
                             ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                         if (MyORIS_Tools.GetIntValue(MyRetValueStr) != 0)
                         {
-                            // With a Limited license the flag is set without asking. Otherwise the
+                            // With a single-currency license the flag is set without asking. Otherwise the
                             // user's answer to the date-change message decides it. The flag is
                             // passed to Update as its second argument.
-                            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Limited)
+                            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
                             {
                                 IsAnyElementInPlanning = true; 
 

@@ -339,14 +339,14 @@ namespace JaldaDor
 
         // A single-currency licence always shows the registered currency. A several-currency
         // licence turns "-1" into "0".
-        if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.One)
+        if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
         {
             if (MyDPCCstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString())
             {
                 MyDPCCstruct.CurrenciesIDs = ActiveDatabase.RegisterCurrenciesID.ToString();
             }
         }
-        if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Several && MyDPCCstruct.CurrenciesIDs == "-1")
+        if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency && MyDPCCstruct.CurrenciesIDs == "-1")
         {
             MyDPCCstruct.CurrenciesIDs = "0";
         }
@@ -366,7 +366,7 @@ namespace JaldaDor
         }
 
         MyVELVETRO_Tools.CreateFieldDescriptionTable(ref FieldDescriptionRelation);
-        FieldDescriptionRelation.Rows.Add(new Object[] { "ID", "ID", "ID", "", "", "", false, true, false, false, ColumnEditTypeENUM.IsNumeric });
+        FieldDescriptionRelation.Rows.Add(new Object[] { "ID", "ID", "ID", "", "", "", false, true, false, false, ColumnEditTypeENUM.NumericBox });
 
         dataTreeGridView1.DLL_NameForTranslate = this.GetType().Namespace;
         dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, FieldDescriptionRelation, MyFormMemorial.ViewName, this.Name,

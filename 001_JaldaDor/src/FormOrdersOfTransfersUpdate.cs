@@ -261,31 +261,31 @@ namespace JaldaDor
             string str = "";
             switch (e.ResetSalePriceReason)
             {
-                case SalePriceChangingReasonENUM.NO:
+                case SalePriceChangingReasonENUM.None:
                     str = "";
                     break;
-                case SalePriceChangingReasonENUM.BUYER:
+                case SalePriceChangingReasonENUM.ChangingBuyerOrReceiver:
                     str = "Buyer or receiver has been changed!";
                     break;
-                case SalePriceChangingReasonENUM.BUYERVATTYPE:
+                case SalePriceChangingReasonENUM.ChangingBuyerOrReceiverVATType:
                     str = "Buyer or receiver VAT type has been changed!";
                     break;
-                case SalePriceChangingReasonENUM.CC:
+                case SalePriceChangingReasonENUM.CostCentre:
                     str = "Cost centre has been changed!";
                     break;
-                case SalePriceChangingReasonENUM.CURRENCY:
+                case SalePriceChangingReasonENUM.Currency:
                     str = "Currrency has been changed!";
                     break;
-                case SalePriceChangingReasonENUM.CURRENCYRATE:
+                case SalePriceChangingReasonENUM.CurrencyRate:
                     str = "Currrency rate has been changed!";
                     break;
-                case SalePriceChangingReasonENUM.ITEMROW:
+                case SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType:
                     str = "Sale price type has been changed!";
                     break;
-                case SalePriceChangingReasonENUM.SUPPLIERVATTYPE:
+                case SalePriceChangingReasonENUM.SupplierVATType:
                     str = "Supplier VAT type has been changed!";
                     break;
-                case SalePriceChangingReasonENUM.TTBUYER:
+                case SalePriceChangingReasonENUM.CostCentrePriceTypeSpecified:
                     str = "Specified cost centre price type becouse buyer or receiver has not price type!";
                     break;
             }

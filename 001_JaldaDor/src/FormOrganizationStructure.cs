@@ -315,7 +315,7 @@ namespace JaldaDor
             dataTreeGridView1.FieldsManagedFromDPCC = "Stock balance,Unit,Debit balance,Credit balance,Debit equivalent,Credit equivalent,Debit equivalent2,Credit equivalent2,Unit cost,Unit cost by equivalent";
             // Only the SINGLE_CURRENCY and MULTI_CURRENCY branches set FieldsNotVisible; any other
             // licence type leaves it unset here.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SINGLE_CURRENCY)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 //
                 // Single currency licence type - we can't see only eqivalent
@@ -332,7 +332,7 @@ namespace JaldaDor
                 }
             }
 
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.MULTI_CURRENCY)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 // Multi Currency Licence type - we can see valuta and equivalent, but not equivalent2
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent2,Credit equivalent2,Unit cost by equivalent2";

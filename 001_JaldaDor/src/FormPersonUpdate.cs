@@ -558,7 +558,7 @@ namespace JaldaDor
             FillItemsSalePticeTypes();
 
             comboBoxVATType.Items.Clear();
-            for (int i = (int)VATTypeENUM.Normal; i <= (int)VATTypeENUM.Free; i++)
+            for (int i = (int)VATTypeENUM.Standard; i <= (int)VATTypeENUM.Untaxed; i++)
             {
                 comboBoxVATType.Items.Add(MyVELVETRO_Tools.TranslateString(((VATTypeENUM)i).ToString(), this.LocRM, "", ""));
             }
@@ -1538,7 +1538,7 @@ namespace JaldaDor
             }
             // Any VAT type other than Normal clears both tax boxes. Their handlers then write
             // false into MyPerson straight away.
-            if (comboBoxVATType.SelectedIndex - 1 != (int)VATTypeENUM.Normal)
+            if (comboBoxVATType.SelectedIndex - 1 != (int)VATTypeENUM.Standard)
             {
                 checkBoxIncomeTax.Checked = false;
                 checkBoxAccumulatedPension.Checked = false;
@@ -1551,9 +1551,9 @@ namespace JaldaDor
         /// </summary>
         private void DisableBeTaxed()
         {
-            // The tax block is enabled only for VATTypeENUM.Normal. This runs at load and after
+            // The tax block is enabled only for VATTypeENUM.Standard. This runs at load and after
             // every VAT change.
-            if (comboBoxVATType.SelectedIndex - 1 == (int)VATTypeENUM.Normal)
+            if (comboBoxVATType.SelectedIndex - 1 == (int)VATTypeENUM.Standard)
             {
                 checkBoxIncomeTax.Enabled = true;
                 oucNumericTextBoxIncomeTaxRate.Enabled = true;

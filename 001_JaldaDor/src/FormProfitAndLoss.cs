@@ -315,8 +315,8 @@ namespace JaldaDor
                 }
             }
 
-            //LicenseCurrencyTypeENUM.baseCurrency
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.baseCurrency)
+            //LicenseTypeENUM.LicenseTypeENUM_SingleCurrency
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 // A baseCurrency licence pins the struct to the register currency and turns the
                 // equivalent display off.
@@ -328,7 +328,7 @@ namespace JaldaDor
                 }
             }
 
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.allCurrencies)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 // Under allCurrencies, "-1" is replaced by "0". That also changes the background
                 // colour the grids pick.

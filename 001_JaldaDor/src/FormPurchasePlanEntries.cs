@@ -264,9 +264,9 @@ namespace JaldaDor
 
             // Single-currency licences hide every equivalent and rate column, while multi-to-one
             // licences hide only the second set.
-            if (this.ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SingleCurrency)
+            if (this.ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
                 this.dataTreeGridView1.FieldsNotVisible = "Debit equivalent,Credit equivalent,Rate,Debit equivalent2,Credit equivalent2,Rate2,Is rate fixed";
-            if (this.ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.MoreToOneCurrency)
+            if (this.ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
                 this.dataTreeGridView1.FieldsNotVisible = "Debit equivalent2,Credit equivalent2,Rate2";
             
             //Make restore log handler
@@ -1244,7 +1244,7 @@ namespace JaldaDor
 
             // Paste is a clipboard import; on failure the import table is dropped and the grid is
             // left as it was.
-            if (!TMP_ClassPurchasePlanTransactionstImport.ImportData(this.ActiveDatabase, this.MyORIS_Interface, VELVETRO.ExportTypeENUM.Clipboard, "", true, System.Reflection.Assembly.GetExecutingAssembly().FullName, "FormPurchasePlanEntries"))
+            if (!TMP_ClassPurchasePlanTransactionstImport.ImportData(this.ActiveDatabase, this.MyORIS_Interface, VELVETRO.ExportTypeENUM.ExportTypeToClipboard, "", true, System.Reflection.Assembly.GetExecutingAssembly().FullName, "FormPurchasePlanEntries"))
             {
                 TMP_ClassPurchasePlanTransactionstImport.DataTableForImport = null;
                 return;

@@ -1120,7 +1120,7 @@ namespace JaldaDor
                             MyClassPurchasePlanTransactionstImport.ImportData(
                                     activeDataBase: ActiveDatabase,
                                     pORIS_Interface: MyORIS_Interface,
-                                    importType: VELVETRO.ExportTypeENUM.ClipBoardDataset,
+                                    importType: VELVETRO.ExportTypeENUM.ExportTypeToClipboard,
                                     importFilePathAndName: "",
                                     insertImportedRecords: true,
                                     assemblyFullName: System.Reflection.Assembly.GetExecutingAssembly().FullName, pLoadSettingsFrom: "FormPurchasePlanTransactions");

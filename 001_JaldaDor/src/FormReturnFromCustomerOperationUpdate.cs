@@ -239,7 +239,7 @@ namespace JaldaDor
         {
             Cursor.Current = Cursors.WaitCursor;
 
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Single)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 oucComboButtonCurrency.Enabled = false;
             }
@@ -523,13 +523,13 @@ namespace JaldaDor
                     // warning and the question.
                     tString = "";
                     break;
-                case PrimeCostChangingReasonENUM.ChangeDocumentDate:
+                case PrimeCostChangingReasonENUM.DocumentDate:
                     tString = "Document date has been changed!";
                     break;
-                case PrimeCostChangingReasonENUM.ChangeCurrency:
+                case PrimeCostChangingReasonENUM.Currency:
                     tString = "Currrency has been changed!";
                     break;
-                case PrimeCostChangingReasonENUM.ChangeCostCentre:
+                case PrimeCostChangingReasonENUM.CostCentre:
                     tString = "Cost centre has been changed!";
                     break;
             }

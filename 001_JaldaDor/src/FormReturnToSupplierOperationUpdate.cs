@@ -310,7 +310,7 @@ namespace JaldaDor
         {
             Cursor.Current = Cursors.WaitCursor;
 
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.NoCurrency) oucComboButtonCurrency.Enabled = false;
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency) oucComboButtonCurrency.Enabled = false;
 
             // VATTypeENUM starts at -1, so slot i holds enum value i - 1; a stored VAT type is
             // later read back with an index of type + 1.

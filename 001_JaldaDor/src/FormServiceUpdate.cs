@@ -209,7 +209,7 @@ namespace JaldaDor
             #region Postavljanje vrednosti u polja zavisno od action-a i dostupnosti za unos.
                         
             // A dinars-only license locks the currency field.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.DinarsOnly)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 oucComboButtonCurrency.Enabled = false;
             }

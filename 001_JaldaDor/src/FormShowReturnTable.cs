@@ -137,27 +137,27 @@ namespace JaldaDor
             MyVELVETRO_Tools.CreateFieldDescriptionTable(ref FieldDescriptionFieldDescriptionFIFO_LIFO);
             // Each array must follow the column order of the table built by
             // CreateFieldDescriptionTable just above.
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "TransactionDate", "TransactionDate", "Transaction date", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Document number", "DocumentNumber", "Document number", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff amount", "WriteOffAmount", "WriteOff amount", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff unit price", "WriteOffUnitPrice", "WriteOff unit price", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "TransactionDate", "TransactionDate", "Transaction date", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Document number", "DocumentNumber", "Document number", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff amount", "WriteOffAmount", "WriteOff amount", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff unit price", "WriteOffUnitPrice", "WriteOff unit price", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
 
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual Amount", "ActualAmount", "Actual amount", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual unit price", "ActualUnitPrice", "Actual unit price", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual Amount", "ActualAmount", "Actual amount", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual unit price", "ActualUnitPrice", "Actual unit price", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
 
             // The second value is the column name in DatatableInvoices and may differ from the
             // caption: "WriteOff quantity" reads InvoiceQuantity, and "Remaining quantity" reads
             // Stock.
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff quantity", "InvoiceQuantity", "WriteOff quantity", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Remaining quantity", "Stock", "Remaining quantity", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Transaction quantity", "TransactionQuantity", "Transaction quantity", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Calculated Cost", "CalculatedCost", "Calculated Cost", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff amount2", "WriteOffAmount2", "WriteOff amount2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff unit price2", "WriteOffUnitPrice2", "WriteOff unit price2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff quantity", "InvoiceQuantity", "WriteOff quantity", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Remaining quantity", "Stock", "Remaining quantity", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Transaction quantity", "TransactionQuantity", "Transaction quantity", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Calculated Cost", "CalculatedCost", "Calculated Cost", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff amount2", "WriteOffAmount2", "WriteOff amount2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff unit price2", "WriteOffUnitPrice2", "WriteOff unit price2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
 
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual amount2", "ActualAmount2", "Actual amount2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual unit price2", "ActualUnitPrice2", "Actual unit price2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Calculated Cost2", "CalculatedCost2", "Calculated Cost2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual amount2", "ActualAmount2", "Actual amount2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual unit price2", "ActualUnitPrice2", "Actual unit price2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Calculated Cost2", "CalculatedCost2", "Calculated Cost2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
             dataTreeGridViewInvoises.DLL_NameForTranslate = this.GetType().Namespace;
             // The key combines the form's Name with a fixed suffix, so renaming the form changes
             // the key this grid is registered under.

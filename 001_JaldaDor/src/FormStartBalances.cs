@@ -377,7 +377,7 @@ namespace JaldaDor
             //Filter for License Currency Type
             switch (ActiveDatabase.LicenseType)
             {
-                case LicenseCurrencyTypeENUM.Zero:
+                case LicenseTypeENUM.LicenseTypeENUM_SingleCurrency:
                     {
                         dataTreeGridView1.FieldsNotVisible = "Start debit equivalent,Start credit equivalent,Start debit equivalent2,Start credit equivalent2";
                         // This is a string comparison, so any selection other than exactly the
@@ -391,7 +391,7 @@ namespace JaldaDor
                         }
                     }
                     break;
-                case LicenseCurrencyTypeENUM.Limited:
+                case LicenseTypeENUM.LicenseTypeENUM_MultyCurrency:
                     {
                         dataTreeGridView1.FieldsNotVisible = "Start debit equivalent2,Start credit equivalent2";
                         if (MyDPCCstruct.CurrenciesIDs == "-1") MyDPCCstruct.CurrenciesIDs = "0";

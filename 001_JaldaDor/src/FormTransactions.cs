@@ -1036,7 +1036,7 @@ namespace JaldaDor
         private void PasteFromClipboard()
         {
             ClassTransactionstImport MyClassTransactionstImport = new ClassTransactionstImport();
-            if(!MyClassTransactionstImport.ImportData(this.ActiveDatabase, this.MyDORVOTRO_Interface, ExportTypeENUM.FromClipboardXMLorCSV, "", true, System.Reflection.Assembly.GetExecutingAssembly().FullName, "FormTransactions"))
+            if(!MyClassTransactionstImport.ImportData(this.ActiveDatabase, this.MyDORVOTRO_Interface, ExportTypeENUM.ExportTypeToClipboard, "", true, System.Reflection.Assembly.GetExecutingAssembly().FullName, "FormTransactions"))
             {
                 MyClassTransactionstImport.DataTableForImport = null;
                 return;

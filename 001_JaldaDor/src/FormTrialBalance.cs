@@ -315,7 +315,7 @@ namespace JaldaDor
 
 
             ///если база простая 
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Simple)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 // A Simple licence always works in the register currency. ShowEquivalent is
                 // cleared only when the currency had to be replaced.
@@ -327,7 +327,7 @@ namespace JaldaDor
                 }
             }
             //если базавалютная и не выбрано ни одной валюты - устанавливается басовая
-            if ((ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.MultiCurrency) && (MyDPCCstruct.CurrenciesIDs == "-1"))
+            if ((ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency) && (MyDPCCstruct.CurrenciesIDs == "-1"))
                 MyDPCCstruct.CurrenciesIDs = "0";
 
             // The struct is passed by ref to the DPCC control here. This must come before

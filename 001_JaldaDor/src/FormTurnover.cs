@@ -1401,7 +1401,7 @@ namespace JaldaDor
             this.dataTreeGridView1.FieldsManagedFromDPCC = "Start stock balance,Turnover stock debit,Turnover stock credit,Stock balance,Unit,Start debit balance,Start credit balance," + "Turnover debit,Turnover credit," + "Debit balance,Credit balance," + "Start debit equivalent,Start credit equivalent,Turnover debit equivalent,Turnover credit equivalent,Debit equivalent,Credit equivalent," + "Start debit equivalent2,Start credit equivalent2,Turnover debit equivalent2,Turnover credit equivalent2,Debit equivalent2,Credit equivalent2";
             // A one-currency licence hides every equivalent column and forces the register
             // currency.
-            if (this.ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.OneCurrency)
+            if (this.ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 this.dataTreeGridView1.FieldsNotVisible = "Start debit equivalent,Start credit equivalent,Turnover debit equivalent,Turnover credit equivalent,Debit equivalent,Credit equivalent," + "Start debit equivalent2,Start credit equivalent2,Turnover debit equivalent2,Turnover credit equivalent2,Debit equivalent2,Credit equivalent2";
                 if (this.MyDPCCstruct.CurrenciesIDs != this.ActiveDatabase.RegisterCurrenciesID.ToString())
@@ -1413,7 +1413,7 @@ namespace JaldaDor
             }
             // A two-currency licence hides the second equivalent group and replaces "-1", which
             // HideColumns would use to show only the first equivalents, with "0".
-            if (this.ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.TwoCurrencies)
+            if (this.ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 this.dataTreeGridView1.FieldsNotVisible = "Start debit equivalent2,Start credit equivalent2,Turnover debit equivalent2,Turnover credit equivalent2,Debit equivalent2,Credit equivalent2";
                 if (this.MyDPCCstruct.CurrenciesIDs == "-1")
@@ -1466,16 +1466,16 @@ namespace JaldaDor
             // These arrays are indexed by the numeric codes stored in the row in CellFormatting,
             // so each index must keep matching its enum member.
             this.AccountTypes[0] = this.MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Active.ToString(), this.LocRM, "", "");
-            this.AccountTypes[1] = this.MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Pasive.ToString(), this.LocRM, "", "");
-            this.AccountCategory[0] = this.MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Synthetic.ToString(), this.LocRM, "", "");
-            this.AccountCategory[1] = this.MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Analytic.ToString(), this.LocRM, "", "");
-            this.AccountCategory[2] = this.MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Subject.ToString(), this.LocRM, "", "");
-            this.AccountWriteOffMethod[0] = this.MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.NoMethod.ToString(), this.LocRM, "", "");
+            this.AccountTypes[1] = this.MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Passive.ToString(), this.LocRM, "", "");
+            this.AccountCategory[0] = this.MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Financial.ToString(), this.LocRM, "", "");
+            this.AccountCategory[1] = this.MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Item.ToString(), this.LocRM, "", "");
+            this.AccountCategory[2] = this.MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.DebitorCreditor.ToString(), this.LocRM, "", "");
+            this.AccountWriteOffMethod[0] = this.MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.None.ToString(), this.LocRM, "", "");
             this.AccountWriteOffMethod[1] = this.MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.FIFO.ToString(), this.LocRM, "", "");
             this.AccountWriteOffMethod[2] = this.MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.LIFO.ToString(), this.LocRM, "", "");
-            this.AccountWriteOffMethod[3] = this.MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.MiddlePrice.ToString(), this.LocRM, "", "");
+            this.AccountWriteOffMethod[3] = this.MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.Avarage.ToString(), this.LocRM, "", "");
             this.ItemType[0] = this.MyVELVETRO_Tools.TranslateString(ItemTypeENUM.Commodity.ToString(), this.LocRM, "", "");
-            this.ItemType[1] = this.MyVELVETRO_Tools.TranslateString(ItemTypeENUM.FixedAssets.ToString(), this.LocRM, "", "");
+            this.ItemType[1] = this.MyVELVETRO_Tools.TranslateString(ItemTypeENUM.FixedAsset.ToString(), this.LocRM, "", "");
             this.ItemType[2] = this.MyVELVETRO_Tools.TranslateString(ItemTypeENUM.Service.ToString(), this.LocRM, "", "");
             this.HideColumns();
             if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
