@@ -196,7 +196,7 @@ namespace System.Data.SqlServerCe
         }
 
         static readonly Regex InsertValues = new Regex(@"^(\s*INSERT\s+INTO\s+(?:\[[^\]]+\]|\w+))\s*\(([^)]*)\)\s*VALUES\s*\((.*)\)\s*$", I | RegexOptions.Singleline);
-        static readonly Regex TextCall = new Regex(@"(\b(CE_LEFT|CE_RIGHT|SUBSTRING|SUBSTR|UPPER|LOWER|LTRIM|RTRIM|REPLACE)|\bCAST\s*\(.*\bAS\s+(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b[^()]*|\bCE_CONVERT\s*\(\s*'(N?VARCHAR|N?CHAR|NTEXT)\b.*)$", I | RegexOptions.Singleline);
+        static readonly Regex TextCall = new Regex(@"^(?:(CE_LEFT|CE_RIGHT|SUBSTRING|SUBSTR|UPPER|LOWER|LTRIM|RTRIM|REPLACE)\s*\(|CAST\s*\(.*\bAS\s+\[?(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b[^()]*(\([^()]*\))?\s*\)$|CE_CONVERT\s*\(\s*'(N?VARCHAR|N?CHAR|NTEXT)\b)", I | RegexOptions.Singleline);
 
         // INSERT ... (a, b) VALUES (DEFAULT, x): SQLite has no DEFAULT value keyword, so such columns are left out
         static string TranslateInsertDefaults(string s)
@@ -234,7 +234,6 @@ namespace System.Data.SqlServerCe
             if (k < 0) return false;
             int w = k - 1;
             while (w >= 0 && char.IsWhiteSpace(s[w])) w--;
-            int e = w;
             while (w >= 0 && (char.IsLetterOrDigit(s[w]) || s[w] == '_')) w--;
             return TextCall.IsMatch(s.Substring(w + 1, j - w));
         }
