@@ -50,7 +50,7 @@ namespace System.Data.SqlServerCe
                 string name = p.ParameterName.Length > 0 && "@$:".IndexOf(p.ParameterName[0]) >= 0 ? p.ParameterName : "@" + p.ParameterName;
                 c.Parameters.Add(new SqliteParameter(name, ToSqlite(p)));
             }
-            try { SqlCeTranslator.RefreshSchema(c); }
+            try { SqlCeTranslator.RefreshSchema(c, connection); }
             catch (SqliteException e) { c.Dispose(); throw SqlCeException.From(e, connection); }
             return c;
         }

@@ -12,6 +12,7 @@ namespace System.Data.SqlServerCe
         internal SqliteConnection Inner;
         internal SqlCeTransaction CurrentTransaction;
         internal bool CaseSensitive;
+        internal long SchemaVersion = -1;
         string connectionString = "";
 
         public SqlCeConnection() { }
@@ -62,6 +63,7 @@ namespace System.Data.SqlServerCe
             try
             {
                 Inner.Open();
+                SchemaVersion = -1;
                 SqlCeTranslator.Prepare(Inner);
                 using (var cmd = Inner.CreateCommand())
                 {
@@ -172,6 +174,7 @@ namespace System.Data.SqlServerCe
             finally
             {
                 completed = true;
+                if (!commit) connection.SchemaVersion = -1; // the INFORMATION_SCHEMA tables are rolled back too
                 if (Inner != null) { Inner.Dispose(); Inner = null; }
                 // ending a transaction ends those begun inside it
                 for (SqlCeTransaction t = connection.CurrentTransaction; t != null && t != Parent; t = t.Parent) t.completed = true;

@@ -476,15 +476,19 @@ INSERT INTO temp.INFORMATION_SCHEMA_REFERENTIAL_CONSTRAINTS (CONSTRAINT_NAME, CO
  SELECT DISTINCT 'FK_' || m.name || '_' || f.id, m.name, 'PK_' || f.""table"", f.""table"", 'SIMPLE', f.on_update, f.on_delete FROM main.sqlite_master m JOIN pragma_foreign_key_list(m.name) f WHERE m.type = 'table';
 ";
 
-        // before a command reads INFORMATION_SCHEMA, its tables are filled from the current catalog
-        public static void RefreshSchema(SqliteCommand command)
+        // before a command reads INFORMATION_SCHEMA, its tables are filled from the catalog, when that changed since
+        public static void RefreshSchema(SqliteCommand command, SqlCeConnection connection)
         {
             if (command.CommandText.IndexOf("INFORMATION_SCHEMA_", StringComparison.OrdinalIgnoreCase) < 0) return;
             using (var cmd = command.Connection.CreateCommand())
             {
                 cmd.Transaction = command.Transaction;
+                cmd.CommandText = "PRAGMA schema_version";
+                long version = (long)cmd.ExecuteScalar();
+                if (version == connection.SchemaVersion) return;
                 cmd.CommandText = Refresh;
                 cmd.ExecuteNonQuery();
+                connection.SchemaVersion = version;
             }
         }
 
