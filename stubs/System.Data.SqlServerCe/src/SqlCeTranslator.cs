@@ -49,6 +49,7 @@ namespace System.Data.SqlServerCe
         static readonly Regex DateLiteral = new Regex(@"^'(?:(\d{4}-\d\d-\d\d[ T]\d\d:\d\d(?::\d\d(?:\.\d+)?)?)|\d{1,2}/\d{1,2}/\d{4}(?: \d{1,2}:\d\d(?::\d\d)?)?)'$");
         static readonly string[] IsoDate = { "yyyy-MM-dd HH:mm", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-dd HH:mm:ss.FFFFFFF", "yyyy-MM-ddTHH:mm:ss.FFFFFFF" };
         static readonly string[] UsDate = { "M/d/yyyy", "M/d/yyyy H:mm", "M/d/yyyy H:mm:ss" };
+        static readonly Regex HexLiteral = new Regex(@"\b0x([0-9A-Fa-f]*)\b");
         static readonly Regex BoolLiteral = new Regex("(=|<>|!=)\\s*\u0001(\\d+)\u0002");
         static readonly Regex Top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*\(?\s*(\d+)\s*\)?(\s*PERCENT\b)?", I);
         static readonly Regex CreateTable = new Regex(@"^\s*CREATE\s+TABLE\s+(?:\[[^\]]+\]|""[^""]+""|\w+)\s*\(", I);
@@ -93,6 +94,8 @@ namespace System.Data.SqlServerCe
             {
                 string st = part;
                 foreach (var r in Rewrites) st = r.Key.Replace(st, r.Value);
+                // binary 0x0102... -> X'0102'
+                st = HexLiteral.Replace(st, m => "X'" + (m.Groups[1].Length % 2 == 1 ? "0" : "") + m.Groups[1].Value + "'");
                 st = TranslateTop(st);
                 st = NestJoins(st);
                 st = Concatenation(st);
