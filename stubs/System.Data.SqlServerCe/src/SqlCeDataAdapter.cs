@@ -98,13 +98,7 @@ namespace System.Data.SqlServerCe
     {
         readonly SqlCeErrorCollection errors;
 
-        public SqlCeException(string message, int nativeError, string[] errorParameters) : base(message)
-        {
-            errors = new SqlCeErrorCollection(new SqlCeError(message, nativeError, errorParameters));
-            HResult = -2147467259;
-        }
-
-        SqlCeException(string message, int nativeError, string[] errorParameters, Exception inner) : base(message, inner)
+        internal SqlCeException(string message, int nativeError, string[] errorParameters, Exception inner = null) : base(message, inner)
         {
             errors = new SqlCeErrorCollection(new SqlCeError(message, nativeError, errorParameters));
             HResult = -2147467259;
