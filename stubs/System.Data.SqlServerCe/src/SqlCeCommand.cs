@@ -1,7 +1,6 @@
 // Stand-in for SQL Server Compact commands and parameters: the SQL is translated to SQLite and run through Microsoft.Data.Sqlite.
 using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Data.Common;
 using System.Globalization;
 using Microsoft.Data.Sqlite;
