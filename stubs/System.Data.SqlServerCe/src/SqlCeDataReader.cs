@@ -153,8 +153,14 @@ namespace System.Data.SqlServerCe
         public override bool HasRows { get { return rows != null ? rows.Count > 0 : inner.HasRows; } }
         public override bool IsClosed { get { return inner.IsClosed; } }
         public override int RecordsAffected { get { return inner.RecordsAffected; } }
-        public override string GetName(int ordinal) { return inner.GetName(ordinal); }
-        public override int GetOrdinal(string name) { return inner.GetOrdinal(name); }
+        // SQLite names a column of a parenthesized join "Name:1" where the join holds Name twice; SQL CE says "Name"
+        public override string GetName(int ordinal) { return Regex.Replace(inner.GetName(ordinal), @":\d+$", ""); }
+        public override int GetOrdinal(string name)
+        {
+            for (int i = 0; i < FieldCount; i++)
+                if (string.Equals(GetName(i), name, StringComparison.OrdinalIgnoreCase)) return i;
+            throw new IndexOutOfRangeException(name);
+        }
         public override string GetDataTypeName(int ordinal) { return inner.GetDataTypeName(ordinal); }
         public override bool IsDBNull(int ordinal) { return Raw(ordinal) is DBNull; }
         public override bool Read()

@@ -29,6 +29,8 @@ namespace System.Data.SqlServerCe
             R(@"\b(LEFT|RIGHT)\s*\(", "CE_$1("),
             R(@"\b(DATEADD|DATEDIFF|DATEPART|DATENAME)\s*\(\s*\[?(\w+)\]?\s*,", "$1('$2',"),
             R(@"\bCONVERT\s*\(\s*\[?(\w+)\]?\s*(\([^)]*\))?\s*,", "CE_CONVERT('$1$2',"),
+            R(@"\bOFFSET\s+(\d+|@\w+)\s+ROWS?\s+FETCH\s+(?:NEXT|FIRST)\s+(\d+|@\w+)\s+ROWS?\s+ONLY\b", "LIMIT $2 OFFSET $1"),
+            R(@"\bOFFSET\s+(\d+|@\w+)\s+ROWS?\b", "LIMIT -1 OFFSET $1"),
             R(@"\(\s*max\s*\)", ""),
             R(@"\b(NON)?CLUSTERED\b", ""),
             R(@"\bON\s+\[PRIMARY\]", ""),
