@@ -206,7 +206,7 @@ namespace System.Data.SqlServerCe
                 // user_version 1 keeps "Case Sensitive=True" of the new database
                 object v;
                 bool caseSensitive = SqlCeConnection.Parse(LocalConnectionString).TryGetValue("Case Sensitive", out v) && string.Equals(Convert.ToString(v), "true", StringComparison.OrdinalIgnoreCase);
-                try { c.Open(); using (var cmd = c.CreateCommand()) { cmd.CommandText = "PRAGMA user_version = " + (caseSensitive ? 1 : 0); cmd.ExecuteNonQuery(); } }
+                try { c.Open(); using (var cmd = c.CreateCommand()) { cmd.CommandText = "PRAGMA application_id = " + 0x43453031 + "; PRAGMA user_version = " + (caseSensitive ? 1 : 0); cmd.ExecuteNonQuery(); } }
                 catch (SqliteException e) { throw SqlCeException.From(e); }
             }
         }

@@ -378,6 +378,18 @@ namespace System.Data.SqlServerCe
         // functions of the T-SQL dialect and the INFORMATION_SCHEMA views, per connection
         public static void Prepare(SqliteConnection c)
         {
+            // NOCASE ignores case in every script, as SQL CE's collation does (SQLite's own folds A-Z only); indexes made
+            // with SQLite's NOCASE (sqlite3 tool) are rebuilt once in this order, marked by the application_id
+            c.CreateCollation("NOCASE", (a, b) => string.Compare(a, b, StringComparison.OrdinalIgnoreCase));
+            using (var cmd = c.CreateCommand())
+            {
+                cmd.CommandText = "PRAGMA application_id";
+                if ((long)cmd.ExecuteScalar() != 0x43453031)
+                {
+                    cmd.CommandText = "REINDEX NOCASE; PRAGMA application_id = " + 0x43453031;
+                    try { cmd.ExecuteNonQuery(); } catch (SqliteException) { }
+                }
+            }
             c.CreateFunction("GETDATE", () => FormatDate(DateTime.Now), false);
             c.CreateFunction("GETUTCDATE", () => FormatDate(DateTime.UtcNow), false);
             c.CreateFunction("NEWID", () => FormatGuid(Guid.NewGuid()), false);
