@@ -81,7 +81,7 @@ CREATE TABLE [OA_Agreements] (
     [DocumentNumber] int NULL,
     [TermOfValidityFrom] datetime NULL,
     [TermOfValidityTo] datetime NULL,
-    [TermOfValidityDays] nvarchar(255) COLLATE NOCASE NULL,
+    [TermOfValidityDays] int NULL,
     [Basis] ntext COLLATE NOCASE NULL,
     [PurposeDate] datetime NULL,
     [NameOfPurchaseObject] nvarchar(255) COLLATE NOCASE NULL,
@@ -109,7 +109,7 @@ CREATE TABLE [OA_BankTransfersTreasuryCodes] (
     [OA_BankTransfersTreasuryCodesID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Name] nvarchar(255) COLLATE NOCASE NULL,
     [Code] nvarchar(50) COLLATE NOCASE NULL,
-    [BackTaxation] nvarchar(255) COLLATE NOCASE NULL
+    [BackTaxation] bit NULL
 );
 CREATE TABLE [OA_Banks] (
     [OA_BanksID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -158,7 +158,7 @@ CREATE TABLE [OA_CalendarsWeekWorkingDays] (
 );
 CREATE TABLE [OA_CashFlowAccounts] (
     [OA_CashFlowAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [NotMoneyAccount] nvarchar(255) COLLATE NOCASE NULL,
+    [NotMoneyAccount] bit NULL,
     [OA_AccountsID] int NULL
 );
 CREATE TABLE [OA_CashflowCategories] (
@@ -631,7 +631,7 @@ CREATE TABLE [OA_Items] (
     [TotalWearOA_AccountsID] int NULL,
     [OA_EmployeeDepartmentID] int NULL,
     [ManufacturerNumber] nvarchar(255) COLLATE NOCASE NULL,
-    [WrittenOff] nvarchar(255) COLLATE NOCASE NULL,
+    [WrittenOff] bit NULL,
     [TotalWearByPurchaseDocument] nvarchar(255) COLLATE NOCASE NULL,
     [Transmetted] bit NULL,
     [OA_CostCentreID] int NULL,
@@ -650,8 +650,8 @@ CREATE TABLE [OA_Items] (
 CREATE TABLE [OA_LegalIdentifiers] (
     [OA_LegalIdentifiersID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Date] datetime NULL,
-    [IssuedBy] bit NULL,
-    [Number] int NULL,
+    [IssuedBy] nvarchar(255) COLLATE NOCASE NULL,
+    [Number] nvarchar(50) COLLATE NOCASE NULL,
     [OA_DebitorCreditorID] int NULL
 );
 CREATE TABLE [OA_Log] (
@@ -735,7 +735,7 @@ CREATE TABLE [OA_ManagerialEntries] (
     [Amount] numeric(38, 8) NULL,
     [VAT] numeric(38, 8) NULL,
     [Excise] numeric(38, 8) NULL,
-    [RedistributableInvoiceExpense] nvarchar(255) COLLATE NOCASE NULL,
+    [RedistributableInvoiceExpense] numeric(38, 8) NULL,
     [OA_TransactionTypesID] int NULL,
     [DocumentComment] ntext COLLATE NOCASE NULL,
     [NumericDocumentNumber] int NULL,
@@ -1003,7 +1003,7 @@ CREATE TABLE [OA_SalaryAccounts] (
 );
 CREATE TABLE [OA_SalaryAccruedFields] (
     [OA_SalaryAccruedFieldsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [RepeatableField] nvarchar(255) COLLATE NOCASE NULL,
+    [RepeatableField] bit NULL,
     [Name] nvarchar(255) COLLATE NOCASE NULL,
     [Declaration] ntext COLLATE NOCASE NULL
 );
@@ -1088,7 +1088,7 @@ CREATE TABLE [OA_SalaryParameters] (
     [MissEmployerPensionFundAccruingEntries] bit NULL,
     [Year] int NULL,
     [Month] int NULL,
-    [MonthWorkingDays] nvarchar(255) COLLATE NOCASE NULL,
+    [MonthWorkingDays] int NULL,
     [ReportNumber] nvarchar(255) COLLATE NOCASE NULL,
     [MonthWorkingDaysColumnInAccruedTable] nvarchar(255) COLLATE NOCASE NULL,
     [WorkedDaysColumnInAccruedTable] nvarchar(255) COLLATE NOCASE NULL,
@@ -1385,7 +1385,7 @@ CREATE TABLE [OA_Transactions] (
     [RS_VAT_Number] nvarchar(255) COLLATE NOCASE NULL,
     [SellerID] int NULL,
     [SupplierID] int NULL,
-    [RedistributableInvoiceExpense] nvarchar(255) COLLATE NOCASE NULL,
+    [RedistributableInvoiceExpense] numeric(38, 8) NULL,
     [OA_ParentAccountForSellerID] int NULL,
     [OA_IncomeTaxAccountID] int NULL,
     [OA_IncomeTaxExpenseAccountID] int NULL,
@@ -1401,7 +1401,7 @@ CREATE TABLE [OA_Transactions] (
     [SupplierBankAccount] nvarchar(255) COLLATE NOCASE NULL,
     [ReceiverName] nvarchar(255) COLLATE NOCASE NULL,
     [Name] nvarchar(255) COLLATE NOCASE NULL,
-    [Number] int NULL,
+    [Number] nvarchar(50) COLLATE NOCASE NULL,
     [OA_DebitorCreditorID] int NULL,
     [Code] nvarchar(50) COLLATE NOCASE NULL,
     [PayerAddress] nvarchar(255) COLLATE NOCASE NULL,
@@ -1467,7 +1467,7 @@ CREATE TABLE [OA_Users] (
 );
 CREATE TABLE [OA_Vehicles] (
     [OA_VehiclesID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Number] int NULL,
+    [Number] nvarchar(50) COLLATE NOCASE NULL,
     [Mark] nvarchar(255) COLLATE NOCASE NULL,
     [Trailer] nvarchar(255) COLLATE NOCASE NULL,
     [Comment] ntext COLLATE NOCASE NULL
