@@ -86,7 +86,7 @@ namespace OA_BusinessObject
                     {
                         if (this._OA_SalePriceTypesID != BuyerSalePriceType)
                         {
-                            ResetPrices(BuyerSalePriceType, GalmeBex.SalePriceChangingReasonENUM.SALEPRICETYPE_BUYER_CHANGING);
+                            ResetPrices(BuyerSalePriceType, GalmeBex.SalePriceChangingReasonENUM.ChangingBuyerOrReceiver);
                         }
                         return;
                     }
@@ -94,7 +94,7 @@ namespace OA_BusinessObject
             }
             if (this._OA_SalePriceTypesID != pOA_SalePriceTypesID)
             {
-                ResetPrices(pOA_SalePriceTypesID, GalmeBex.SalePriceChangingReasonENUM.SALEPRICETYPE_COSTCENTER_CHANGING );
+                ResetPrices(pOA_SalePriceTypesID, GalmeBex.SalePriceChangingReasonENUM.CostCentre );
             }
         }
         
@@ -397,7 +397,7 @@ namespace OA_BusinessObject
                 }
                 TableWork = null;
                 //================
-                ResetPrices(this._OA_SalePriceTypesID, GalmeBex.SalePriceChangingReasonENUM.SALEPRICETYPE_CHANGING_MANUAL);
+                ResetPrices(this._OA_SalePriceTypesID, GalmeBex.SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
                 //================
             }
         }
@@ -421,7 +421,7 @@ namespace OA_BusinessObject
                 }
                 TableWork = null;
                 //================
-                ResetPrices(this._OA_SalePriceTypesID, GalmeBex.SalePriceChangingReasonENUM.SALEPRICETYPE_CHANGING_MANUAL);
+                ResetPrices(this._OA_SalePriceTypesID, GalmeBex.SalePriceChangingReasonENUM.InsteadCostCentreFieldSalePriceType);
                 //================
             }
         }
@@ -608,14 +608,14 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             this.ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.INTERFACE_CALL, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         public bool GetByID(Int32 pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             this.ActiveDatabase = pActiveDataBase;
-            return GetProperties(GalmeBex.ActionTypeENUM.INTERFACE_CALL, true, pIgnoreError);
+            return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
         
         #endregion

@@ -151,9 +151,8 @@ namespace GalmeBex
                 if (WorkingDataTable[0].Rows.Count > 0)
                     WorkingDataTable[0].Rows[0][DataStruct[0].ID_FieldName] = MainID_Value;
 
-                // Unlike the other log calls, this one gets the caller's transaction (possibly
-                // null), not tr.
-                LogInsert(MakeLog, OA_UsersID, ActionSource, DataStruct[0].TableName, MainID_Value, DBCeConnection, oCeTrans, null, null, CommandTimeout);
+                // The log row is written in the save's transaction, like the other log calls.
+                LogInsert(MakeLog, OA_UsersID, ActionSource, DataStruct[0].TableName, MainID_Value, DBCeConnection, tr, null, null, CommandTimeout);
             }
 
             try
@@ -174,7 +173,7 @@ namespace GalmeBex
                             {
                                 if (!DataStruct[i].TableIsNotForUpdate)
                                 {
-                                    if (!CheckViewPermission(MainID_Value, i, DBCeConnection, oCeTrans, CommandTimeout, DataStruct, WorkingDataTable))
+                                    if (!CheckViewPermission(MainID_Value, i, DBCeConnection, tr, CommandTimeout, DataStruct, WorkingDataTable))
                                     {
                                         if (oCeTrans == null)
                                             tr.Rollback();
@@ -225,11 +224,7 @@ namespace GalmeBex
                                             SqlCeCommand ceCommand1 = new SqlCeCommand(s, DBCeConnection);
                                             try
                                             {
-                                                // The command is enlisted only in a caller-supplied
-                                                // transaction. When tr was started here, the command
-                                                // is not given tr.
-                                                if (oCeTrans != null)
-                                                    ceCommand1.Transaction = oCeTrans;
+                                                ceCommand1.Transaction = tr;
                                                 ceCommand1.ExecuteNonQuery();
                                             }
                                             finally
@@ -259,8 +254,8 @@ namespace GalmeBex
                                         }
                                         catch (Exception exc)
                                         {
-                                            // Unlike the SqlCeException branch above, this branch
-                                            // leaves the transaction open.
+                                            if (oCeTrans == null)
+                                                tr.Rollback();
                                             ErrorNumber = 51109;
                                             ErrorDescription = exc.Message;
                                             ErrorCommand = s;
@@ -288,7 +283,7 @@ namespace GalmeBex
                                 string s = "";
                                 if (GetStringValue(DataStruct[i].TableName) != "")
                                 {
-                                    s = ConstructSelectString(DataStruct[i].TableName, DataStruct[0].ID_FieldName, MainID_Value, DBCeConnection, CommandTimeout, oCeTrans);
+                                    s = ConstructSelectString(DataStruct[i].TableName, DataStruct[0].ID_FieldName, MainID_Value, DBCeConnection, CommandTimeout, tr);
 
                                 }
                                 else if ((GetStringValue(DataStruct[i].TableName) == "") && (GetStringValue(DataStruct[i].SQL_SELECT_String) != ""))
@@ -364,7 +359,7 @@ namespace GalmeBex
                                 string s = "";
                                 if (GetStringValue(DataStruct[i].TableName) != "")
                                 {
-                                    s = ConstructSelectString(DataStruct[i].TableName, DataStruct[0].ID_FieldName, MainID_Value, DBCeConnection, CommandTimeout, oCeTrans);
+                                    s = ConstructSelectString(DataStruct[i].TableName, DataStruct[0].ID_FieldName, MainID_Value, DBCeConnection, CommandTimeout, tr);
 
                                 }
                                 else if ((GetStringValue(DataStruct[i].TableName) == "") && (GetStringValue(DataStruct[i].SQL_SELECT_String) != ""))
@@ -481,7 +476,7 @@ namespace GalmeBex
                             }
                             // Checked after the write: a change that would hide the record from
                             // the user's permission view undoes the whole transaction.
-                            if (!CheckViewPermission(MainID_Value, i, DBCeConnection, oCeTrans, CommandTimeout, DataStruct, WorkingDataTable))
+                            if (!CheckViewPermission(MainID_Value, i, DBCeConnection, tr, CommandTimeout, DataStruct, WorkingDataTable))
                             {
                                 if (oCeTrans == null)
                                     tr.Rollback();
@@ -510,7 +505,8 @@ namespace GalmeBex
             }
             catch (Exception e)
             {
-
+                if (oCeTrans == null)
+                    tr.Rollback();
                 ErrorNumber = 51109;
                 ErrorDescription = e.Message;
                 NoError = false;
