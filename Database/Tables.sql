@@ -471,7 +471,11 @@ CREATE TABLE [OA_Entries] (
     [Stock] numeric(38, 8) NULL,
     [StockRegisterRate] numeric(38, 8) NULL,
     [OA_DebitorCreditorID] int NULL,
-    [OA_CashflowCategoriesID] int NULL
+    [OA_CashflowCategoriesID] int NULL,
+    [StockAvailable] numeric(38, 8) NULL,
+    [IsRateFixed] bit NULL,
+    [Rate] numeric(38, 8) NULL,
+    [Rate2] numeric(38, 8) NULL
 );
 CREATE TABLE [OA_EntriesAudit] (
     [OA_EntriesAuditID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -486,7 +490,8 @@ CREATE TABLE [OA_FIFOLIFO] (
     [Equivalent] numeric(38, 8) NULL,
     [Equivalent2] numeric(38, 8) NULL,
     [InvoiceOA_EntriesID] int NULL,
-    [OA_EntriesID] int NULL
+    [OA_EntriesID] int NULL,
+    [Stock] numeric(38, 8) NULL
 );
 CREATE TABLE [OA_FixedAssetsFormula] (
     [OA_FixedAssetsFormulaID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -682,7 +687,8 @@ CREATE TABLE [OA_Macros] (
     [SequenceNumber] int NULL,
     [IsDefault] bit NULL,
     [RunAtSystemStartup] bit NULL,
-    [Hide] bit NULL
+    [Hide] bit NULL,
+    [rate] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_ManagerialEntries] (
     [OA_ManagerialEntriesID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1074,7 +1080,11 @@ CREATE TABLE [OA_SalaryAccrueds] (
     [Z] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_SalaryDepartmentAccounts] (
-    [OA_SalaryDepartmentAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT
+    [OA_SalaryDepartmentAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [OA_EmployeeDepartmentID] int NULL,
+    [CreateSubAccounts] bit NULL,
+    [OA_AccountsID] int NULL,
+    [OA_SalaryAccountsID] int NULL
 );
 CREATE TABLE [OA_SalaryMonthList] (
     [OA_SalaryMonthListID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1092,7 +1102,8 @@ CREATE TABLE [OA_SalaryParameters] (
     [ReportNumber] nvarchar(255) COLLATE NOCASE NULL,
     [MonthWorkingDaysColumnInAccruedTable] nvarchar(255) COLLATE NOCASE NULL,
     [WorkedDaysColumnInAccruedTable] nvarchar(255) COLLATE NOCASE NULL,
-    [OA_EmployeeID] int NULL
+    [OA_EmployeeID] int NULL,
+    [OA_MacrosID] int NULL
 );
 CREATE TABLE [OA_SalaryResultFields] (
     [OA_SalaryResultFieldsID] INTEGER PRIMARY KEY AUTOINCREMENT,
