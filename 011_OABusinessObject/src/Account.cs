@@ -544,7 +544,7 @@ namespace OA_BusinessObject
             AccountCategory = pAccountCategory;
             return (PrepareNewProperties(true, ItemOrOrganizationOrPerson_Code, 0));
         }
-        public bool AddNew(string pParentAccountNumber, DataBase pActiveDataBase, AccountCategoryENUM pAccountCategory = AccountCategoryENUM.Financial, int ItemOrOrganizationOrPersonID = 0)
+        public bool AddNew(string pParentAccountNumber, DataBase pActiveDataBase, AccountCategoryENUM pAccountCategory, int ItemOrOrganizationOrPersonID)
         {
             this._ParentAccountNumber = pParentAccountNumber;
             ActiveDatabase = pActiveDataBase;
@@ -557,7 +557,7 @@ namespace OA_BusinessObject
         /// </summary>
         /// <param name="pParentID"></param>
         /// <param name="pActiveDataBase"></param>
-        public bool AddNew(int pParentID, DataBase pActiveDataBase, AccountCategoryENUM pAccountCategory = AccountCategoryENUM.Financial, int ItemOrOrganizationOrPersonID = 0)
+        public bool AddNew(int pParentID, DataBase pActiveDataBase, AccountCategoryENUM pAccountCategory, int ItemOrOrganizationOrPersonID)
         {
             this._AccountParentID = pParentID;
             ActiveDatabase = pActiveDataBase;

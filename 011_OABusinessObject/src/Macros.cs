@@ -169,10 +169,6 @@ namespace OA_BusinessObject
                 ActiveDatabase.ErrorAdd(51219, "", "", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "Update", "IxsaLor");
                 return false;
             }
-            if (DataTable_.Rows.Count == 0)
-            {
-                DataTable_.Rows.Add(DataTable_.NewRow());
-            }
             DataRow Row = DataTable_.Rows[0];
             Row["Name"] = (Name ?? "").Replace(Environment.NewLine, "");
             Row["MacroType"] = Type;
