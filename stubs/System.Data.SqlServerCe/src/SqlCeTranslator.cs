@@ -49,6 +49,7 @@ namespace System.Data.SqlServerCe
         static readonly Regex DateLiteral = new Regex(@"^'(?:(\d{4}-\d\d-\d\d[ T]\d\d:\d\d(?::\d\d(?:\.\d+)?)?)|\d{1,2}/\d{1,2}/\d{4}(?: \d{1,2}:\d\d(?::\d\d)?)?)'$");
         static readonly string[] IsoDate = { "yyyy-MM-dd HH:mm", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-dd HH:mm:ss.FFFFFFF", "yyyy-MM-ddTHH:mm:ss.FFFFFFF" };
         static readonly string[] UsDate = { "M/d/yyyy", "M/d/yyyy H:mm", "M/d/yyyy H:mm:ss" };
+        static readonly Regex HexLiteral = new Regex(@"\b0x([0-9A-Fa-f]*)\b");
         static readonly Regex BoolLiteral = new Regex("(=|<>|!=)\\s*\u0001(\\d+)\u0002");
         static readonly Regex Top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*\(?\s*(\d+)\s*\)?(\s*PERCENT\b)?", I);
         static readonly Regex CreateTable = new Regex(@"^\s*CREATE\s+TABLE\s+(?:\[[^\]]+\]|""[^""]+""|\w+)\s*\(", I);
@@ -93,6 +94,8 @@ namespace System.Data.SqlServerCe
             {
                 string st = part;
                 foreach (var r in Rewrites) st = r.Key.Replace(st, r.Value);
+                // binary 0x0102... -> X'0102'
+                st = HexLiteral.Replace(st, m => "X'" + (m.Groups[1].Length % 2 == 1 ? "0" : "") + m.Groups[1].Value + "'");
                 st = TranslateTop(st);
                 st = NestJoins(st);
                 st = Concatenation(st);
@@ -476,15 +479,19 @@ INSERT INTO temp.INFORMATION_SCHEMA_REFERENTIAL_CONSTRAINTS (CONSTRAINT_NAME, CO
  SELECT DISTINCT 'FK_' || m.name || '_' || f.id, m.name, 'PK_' || f.""table"", f.""table"", 'SIMPLE', f.on_update, f.on_delete FROM main.sqlite_master m JOIN pragma_foreign_key_list(m.name) f WHERE m.type = 'table';
 ";
 
-        // before a command reads INFORMATION_SCHEMA, its tables are filled from the current catalog
-        public static void RefreshSchema(SqliteCommand command)
+        // before a command reads INFORMATION_SCHEMA, its tables are filled from the catalog, when that changed since
+        public static void RefreshSchema(SqliteCommand command, SqlCeConnection connection)
         {
             if (command.CommandText.IndexOf("INFORMATION_SCHEMA_", StringComparison.OrdinalIgnoreCase) < 0) return;
             using (var cmd = command.Connection.CreateCommand())
             {
                 cmd.Transaction = command.Transaction;
+                cmd.CommandText = "PRAGMA schema_version";
+                long version = (long)cmd.ExecuteScalar();
+                if (version == connection.SchemaVersion) return;
                 cmd.CommandText = Refresh;
                 cmd.ExecuteNonQuery();
+                connection.SchemaVersion = version;
             }
         }
 
