@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlServerCe;
 using System.IO;
 using GalmeBex;
 using OA_BusinessObject;
@@ -73,6 +74,47 @@ namespace Tests
                     Assert.True(db.TaskMenu.Rows.Count != 0, Errors(db));
                     db.CloseDatabase();
                 }
+        }
+
+        // Until the two pending tests run: each template read through the stand-in as GalmeBex reads it
+        // (GetParameters' own fallback query, the view declarations as GetDataTable reads them).
+        [Fact]
+        public void EachTemplateKeepsItsTypeLanguageAndVersion()
+        {
+            var tools = new ORIS_Tools();
+            for (int t = 0; t < Types.Length; t++)
+                for (int l = 0; l < Languages.Length; l++)
+                    using (var connection = new SqlCeConnection("Data Source = " + Copy(Types[t], Languages[l])))
+                    {
+                        connection.Open();
+                        var parameters = new DataTable();
+                        Assert.True(tools.FillDataTableFromDatabase("SELECT * FROM [OA_Parameters]", parameters, connection, 0, null), tools.ErrorDescription);
+                        DataRow p = parameters.Rows[0];
+                        Assert.Equal(t.ToString(), p["DatabaseType"].ToString());
+                        Assert.Equal(l.ToString(), p["DatabaseLanguage"].ToString());
+                        Assert.Equal(new DataBase().SystemVersion, p["Major"] + "." + p["Minor"] + "." + p["Revision"] + "." + p["BuildNumber"]);
+                    }
+        }
+
+        [Fact]
+        public void EveryViewDeclarationReads()
+        {
+            var tools = new ORIS_Tools();
+            using (var connection = new SqlCeConnection("Data Source = " + Copy("Entrepreneurial", "Ge")))
+            {
+                connection.Open();
+                var views = new DataTable();
+                tools.FillDataTableFromDatabase("SELECT [OA_ViewsID],[ViewName],[ViewDeclaration] FROM [OA_Views]", views, connection, 0, null);
+                Assert.NotEqual(0, views.Rows.Count);
+                foreach (DataRow view in views.Rows)
+                {
+                    var rows = new DataTable();
+                    Assert.True(tools.FillDataTableFromDatabase("SELECT  * FROM (" + view["ViewDeclaration"] + " ) AS " + view["ViewName"] + " ", rows, connection, 0, null), view["ViewName"] + ": " + tools.ErrorDescription);
+                    var fields = new DataTable();
+                    tools.FillDataTableFromDatabase("SELECT [ID] FROM [OA_ViewFields] WHERE [OA_ViewsID]=" + view["OA_ViewsID"], fields, connection, 0, null);
+                    Assert.Equal(fields.Rows.Count, rows.Columns.Count);
+                }
+            }
         }
 
         [Fact]
