@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Data.SqlServerCe;
 using System.Reflection;
 using GalmeBex;
-using GalmeBex.SqlAutoGenerator;
 using System.Runtime.InteropServices;
 
 
@@ -249,7 +248,7 @@ namespace OA_BusinessObject
                 if (_OwnerVATType != value)
                 {
                     _OwnerVATType = value;
-                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfOwnerVATTypeHasChanged);
+                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.SupplierVATType);
                 }
             }
         }
@@ -301,7 +300,7 @@ namespace OA_BusinessObject
                 // For a new document, a new number is taken only when the year differs from the
                 // current date's year. For example, moving from 2023-12-31 to 2024-01-02 takes a
                 // new 2024 number, while any date within 2023 keeps the number.
-                if (UpdateAction == ActionTypeENUM.Creating)
+                if (UpdateAction == ActionTypeENUM.ActionType_Insert)
                 {
                     if (_DocumentDate.Year != value.Year)
                     {
@@ -336,7 +335,7 @@ namespace OA_BusinessObject
                         // converted at a rate for the new date.
                         if (oldrate != _Rate || ExistsItemInDiffCurrency())
                         {
-                            ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfDocumentDateHasChanged);
+                            ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                         }
                     }
                 }
@@ -383,7 +382,7 @@ namespace OA_BusinessObject
                     _Currency = dt.Rows[0]["Currency"].ToString();
                     if (oldcurr != _OA_CurrenciesID || oldrate != _Rate || ExistsItemInDiffCurrency())
                     {
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfCurrencyHasChanged);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency);
                     }
                     // Unit costs are recalculated on every successful assignment, even when the
                     // currency and rate are unchanged, unlike prices.
@@ -419,7 +418,7 @@ namespace OA_BusinessObject
                     _Currency = value;
                     if (oldcurr != _Currency || oldrate != _Rate || ExistsItemInDiffCurrency())
                     {
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfCurrencyHasChanged);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.Currency);
                     }
                     ResetUnitCosts();
                 }
@@ -445,7 +444,7 @@ namespace OA_BusinessObject
                 if (_Rate != value)
                 {
                     _Rate = value;
-                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfDocumentDateHasChanged);
+                    ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                     ResetUnitCosts();
                 }
             }
@@ -469,7 +468,7 @@ namespace OA_BusinessObject
                     GetCurrencyRate(_Currency);
                     if (oldrate != _Rate)
                     {
-                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfDocumentDateHasChanged);
+                        ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.CurrencyRate);
                     }
                 }
             }
@@ -728,7 +727,7 @@ namespace OA_BusinessObject
             {
                 if (OA_SalePriceTypesID != pOA_SalePriceTypesID)
                 {
-                    ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfBuyerHasChanged);
+                    ResetPrices(pOA_SalePriceTypesID, SalePriceChangingReasonENUM.ChangingBuyerOrReceiver);
                     return;
                 }
             }
@@ -741,7 +740,7 @@ namespace OA_BusinessObject
                 {
                     if (OA_SalePriceTypesID != o)
                     {
-                        ResetPrices(o, SalePriceChangingReasonENUM.BecasueOfCostCentreSalePriceType);
+                        ResetPrices(o, SalePriceChangingReasonENUM.CostCentrePriceTypeSpecified);
                         return;
                     }
                 }
@@ -749,7 +748,7 @@ namespace OA_BusinessObject
                 {
                     if (OA_SalePriceTypesID != o)
                     {
-                        ResetPrices(o, SalePriceChangingReasonENUM.BecasueOfCostCentreSalePriceType);
+                        ResetPrices(o, SalePriceChangingReasonENUM.CostCentrePriceTypeSpecified);
                         return;
                     }
                 }
@@ -758,7 +757,7 @@ namespace OA_BusinessObject
             // sale price.
             if (VATTypeCganged)
             {
-                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.BecasueOfDebitorCreditorVATTypeHasChanged);
+                ResetPrices(_OA_SalePriceTypesID, SalePriceChangingReasonENUM.ChangingBuyerOrReceiverVATType);
             }
         }
 
