@@ -11,6 +11,7 @@ namespace System.Data.SqlServerCe
         static bool initialized;
         internal SqliteConnection Inner;
         internal SqlCeTransaction CurrentTransaction;
+        internal bool CaseSensitive;
         string connectionString = "";
 
         public SqlCeConnection() { }
@@ -35,13 +36,19 @@ namespace System.Data.SqlServerCe
         // The Data Source key names the file; every other key (Password, Max Database Size, Mode...) is ignored.
         internal static string FilePath(string connectionString)
         {
-            var b = new DbConnectionStringBuilder();
-            try { b.ConnectionString = connectionString; } catch (ArgumentException) { }
+            var b = Parse(connectionString);
             object v;
             string path = b.TryGetValue("Data Source", out v) || b.TryGetValue("DataSource", out v) ? Convert.ToString(v) : "";
             path = path.Replace("|DataDirectory|", AppDomain.CurrentDomain.BaseDirectory);
             if (Path.DirectorySeparatorChar == '/') path = path.Replace('\\', '/');
             return path;
+        }
+
+        internal static DbConnectionStringBuilder Parse(string connectionString)
+        {
+            var b = new DbConnectionStringBuilder();
+            try { b.ConnectionString = connectionString; } catch (ArgumentException) { }
+            return b;
         }
 
         public override void Open()
@@ -56,6 +63,11 @@ namespace System.Data.SqlServerCe
             {
                 Inner.Open();
                 SqlCeTranslator.Prepare(Inner);
+                using (var cmd = Inner.CreateCommand())
+                {
+                    cmd.CommandText = "PRAGMA foreign_keys = ON; PRAGMA user_version";
+                    CaseSensitive = Convert.ToInt64(cmd.ExecuteScalar()) == 1;
+                }
             }
             catch (SqliteException e) { Inner.Dispose(); Inner = null; throw SqlCeException.From(e); }
         }
@@ -63,7 +75,7 @@ namespace System.Data.SqlServerCe
         public override void Close()
         {
             if (Inner == null) return;
-            if (CurrentTransaction != null) { try { CurrentTransaction.Rollback(); } catch { } }
+            while (CurrentTransaction != null) { try { CurrentTransaction.Rollback(); } catch { CurrentTransaction = null; } }
             Inner.Dispose();
             Inner = null;
         }
@@ -82,28 +94,33 @@ namespace System.Data.SqlServerCe
         public new SqlCeTransaction BeginTransaction() { return BeginTransaction(IsolationLevel.ReadCommitted); }
         public new SqlCeTransaction BeginTransaction(IsolationLevel isolationLevel) { return (SqlCeTransaction)BeginDbTransaction(isolationLevel); }
 
+        // A transaction begun inside another is nested (a SQLite savepoint), as SQL CE nests them.
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
             if (Inner == null) throw new InvalidOperationException("The connection is not open.");
-            if (CurrentTransaction != null) throw new InvalidOperationException("SqlCeConnection does not support parallel transactions.");
-            try { CurrentTransaction = new SqlCeTransaction(this, Inner.BeginTransaction(), isolationLevel); }
+            try
+            {
+                CurrentTransaction = CurrentTransaction == null
+                    ? new SqlCeTransaction(this, Inner.BeginTransaction(), null, isolationLevel)
+                    : new SqlCeTransaction(this, null, CurrentTransaction, isolationLevel);
+            }
             catch (SqliteException e) { throw SqlCeException.From(e); }
             return CurrentTransaction;
         }
 
+        // the SQLite transaction the connection's commands run in
+        internal SqliteTransaction SqliteTransaction
+        {
+            get
+            {
+                SqlCeTransaction t = CurrentTransaction;
+                while (t != null && t.Parent != null) t = t.Parent;
+                return t == null ? null : t.Inner;
+            }
+        }
+
         public new SqlCeCommand CreateCommand() { return new SqlCeCommand("", this); }
         protected override DbCommand CreateDbCommand() { return CreateCommand(); }
-
-        public override DataTable GetSchema() { return GetSchema("Tables"); }
-
-        // "Tables": the user tables and views of the file, as INFORMATION_SCHEMA.TABLES shows them.
-        public override DataTable GetSchema(string collectionName)
-        {
-            DataTable t = new DataTable(collectionName);
-            using (var a = new SqlCeDataAdapter("SELECT * FROM INFORMATION_SCHEMA.TABLES ORDER BY TABLE_NAME", this))
-                a.Fill(t);
-            return t;
-        }
     }
 
     public sealed class SqlCeTransaction : DbTransaction
@@ -111,40 +128,60 @@ namespace System.Data.SqlServerCe
         readonly SqlCeConnection connection;
         readonly IsolationLevel isolationLevel;
         internal SqliteTransaction Inner;
+        internal readonly SqlCeTransaction Parent;
+        readonly string savepoint;
+        bool completed;
 
-        internal SqlCeTransaction(SqlCeConnection connection, SqliteTransaction inner, IsolationLevel isolationLevel)
+        internal SqlCeTransaction(SqlCeConnection connection, SqliteTransaction inner, SqlCeTransaction parent, IsolationLevel isolationLevel)
         {
-            this.connection = connection; Inner = inner; this.isolationLevel = isolationLevel;
+            this.connection = connection; Inner = inner; Parent = parent; this.isolationLevel = isolationLevel;
+            if (parent != null)
+            {
+                savepoint = "ce" + Guid.NewGuid().ToString("N");
+                Run("SAVEPOINT " + savepoint);
+            }
         }
 
-        public new SqlCeConnection Connection { get { return Inner == null ? null : connection; } }
+        public new SqlCeConnection Connection { get { return completed ? null : connection; } }
         protected override DbConnection DbConnection { get { return Connection; } }
         public override IsolationLevel IsolationLevel { get { return isolationLevel; } }
 
-        public override void Commit()
+        void Run(string sql)
         {
-            if (Inner == null) throw new InvalidOperationException("This SqlCeTransaction has completed; it is no longer usable.");
-            try { Inner.Commit(); } catch (SqliteException e) { throw SqlCeException.From(e); }
-            finally { End(); }
+            using (var cmd = connection.Inner.CreateCommand())
+            {
+                cmd.Transaction = connection.SqliteTransaction;
+                cmd.CommandText = sql;
+                cmd.ExecuteNonQuery();
+            }
         }
 
-        public override void Rollback()
-        {
-            if (Inner == null) throw new InvalidOperationException("This SqlCeTransaction has completed; it is no longer usable.");
-            try { Inner.Rollback(); } catch (SqliteException e) { throw SqlCeException.From(e); }
-            finally { End(); }
-        }
+        public override void Commit() { End(true); }
+        public override void Rollback() { End(false); }
 
-        void End()
+        void End(bool commit)
         {
-            Inner.Dispose();
-            Inner = null;
-            if (connection.CurrentTransaction == this) connection.CurrentTransaction = null;
+            if (completed || connection.Inner == null) throw new InvalidOperationException("This SqlCeTransaction has completed; it is no longer usable.");
+            try
+            {
+                if (Parent != null) Run(commit ? "RELEASE " + savepoint : "ROLLBACK TO " + savepoint + "; RELEASE " + savepoint);
+                else if (commit) Inner.Commit();
+                else Inner.Rollback();
+            }
+            catch (SqliteException e) { throw SqlCeException.From(e, connection); }
+            finally
+            {
+                completed = true;
+                if (Inner != null) { Inner.Dispose(); Inner = null; }
+                // ending a transaction ends those begun inside it
+                for (SqlCeTransaction t = connection.CurrentTransaction; t != null && t != Parent; t = t.Parent) t.completed = true;
+                connection.CurrentTransaction = Parent != null && !Parent.completed ? Parent : null;
+            }
         }
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && Inner != null) { try { Rollback(); } catch { } }
+            if (disposing && !completed && connection.Inner != null) { try { Rollback(); } catch { } }
             base.Dispose(disposing);
         }
     }
@@ -163,17 +200,16 @@ namespace System.Data.SqlServerCe
             SqlCeConnection.Init();
             using (var c = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = path, Mode = SqliteOpenMode.ReadWriteCreate, Pooling = false }.ToString()))
             {
-                try { c.Open(); using (var cmd = c.CreateCommand()) { cmd.CommandText = "PRAGMA user_version = 0"; cmd.ExecuteNonQuery(); } }
+                // user_version 1 keeps "Case Sensitive=True" of the new database
+                object v;
+                bool caseSensitive = SqlCeConnection.Parse(LocalConnectionString).TryGetValue("Case Sensitive", out v) && string.Equals(Convert.ToString(v), "true", StringComparison.OrdinalIgnoreCase);
+                try { c.Open(); using (var cmd = c.CreateCommand()) { cmd.CommandText = "PRAGMA user_version = " + (caseSensitive ? 1 : 0); cmd.ExecuteNonQuery(); } }
                 catch (SqliteException e) { throw SqlCeException.From(e); }
             }
         }
 
         // A SQLite file has no older format to upgrade from.
         public void Upgrade() { }
-        public void Upgrade(string destConnectionString) { }
-        public void Shrink() { }
-        public void Compact(string connectionString) { }
-        public bool Verify() { return File.Exists(SqlCeConnection.FilePath(LocalConnectionString)); }
         public void Dispose() { }
     }
 }
