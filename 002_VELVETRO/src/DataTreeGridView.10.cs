@@ -271,7 +271,7 @@ namespace VELVETRO
             }
             else
             {
-                DORVOTRO_XtraReport dorvotroXtraReport = new DORVOTRO_XtraReport();
+                ORIS_XtraReport dorvotroXtraReport = new ORIS_XtraReport();
                 if (ActiveDatabase != null)
                 {
                     dorvotroXtraReport.EvaluationCopy = ActiveDatabase.EvaluationCopy;

@@ -711,7 +711,7 @@ namespace VELVETRO
                     // The macro page runs a macro only when one was chosen.
                     if (formImport.MacroName!="")
                     {
-                        this.RunMacro(formImport.MacroName);
+                        this.RunMacro(formImport.MacroName, new DPCCstruct());
                     }
                 }
             }
@@ -898,7 +898,7 @@ namespace VELVETRO
                         {                            
                             if (this.ActiveDatabase != null)
                             {
-                                this.ActiveDatabase.ErrorAdd(51068, "", exc.Message, "", ErrorTypeENUM.ApplicationError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
+                                this.ActiveDatabase.ErrorAdd(51068, "", exc.Message, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
                             }
                             else
                             {
@@ -921,7 +921,7 @@ namespace VELVETRO
 
                             if (this.ActiveDatabase != null)
                             {
-                                this.ActiveDatabase.ErrorAdd(51068, "", str, "", ErrorTypeENUM.ApplicationError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
+                                this.ActiveDatabase.ErrorAdd(51068, "", str, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
                             }
                             else
                             {
@@ -944,7 +944,7 @@ namespace VELVETRO
                             {
                                 if (this.ActiveDatabase != null)
                                 {
-                                    this.ActiveDatabase.ErrorAdd(51068, "", exc.Message, "", ErrorTypeENUM.ApplicationError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
+                                    this.ActiveDatabase.ErrorAdd(51068, "", exc.Message, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
                                 }
                                 else
                                 {
@@ -965,7 +965,7 @@ namespace VELVETRO
 
                                 if (this.ActiveDatabase != null)
                                 {
-                                    this.ActiveDatabase.ErrorAdd(51068, "", str, "", ErrorTypeENUM.ApplicationError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
+                                    this.ActiveDatabase.ErrorAdd(51068, "", str, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
                                 }
                                 else
                                 {
@@ -999,7 +999,7 @@ namespace VELVETRO
                             }
                             if (this.ActiveDatabase != null)
                             {
-                                this.ActiveDatabase.ErrorAdd(51068, "", str, "", ErrorTypeENUM.ApplicationError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
+                                this.ActiveDatabase.ErrorAdd(51068, "", str, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
                             }
                             else
                             {
@@ -1027,7 +1027,7 @@ namespace VELVETRO
 
                             if (this.ActiveDatabase != null)
                             {
-                                this.ActiveDatabase.ErrorAdd(51068, "", str, "", ErrorTypeENUM.ApplicationError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
+                                this.ActiveDatabase.ErrorAdd(51068, "", str, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
                             }
                             else
                             {

@@ -658,7 +658,7 @@ namespace VELVETRO
                                 {
                                     rr.RejectChanges();
                                     DonotRiseSelectionChange = false;
-                                    if (this.OnSelectionChanged != null) this.OnSelectionChanged(null, null);
+                                    if (this.bp != null) this.bp(null, null);
                                     return false;
                                 }
                                 #endregion Only TreeView Table
@@ -694,7 +694,7 @@ namespace VELVETRO
                         }
                     }
                     catch { }
-                    if (this.OnSelectionChanged != null) this.OnSelectionChanged(null, null);
+                    if (this.bp != null) this.bp(null, null);
                     DonotRiseSelectionChange = false;
                 }
             }

@@ -747,7 +747,7 @@ namespace VELVETRO
 			if (!MyGalmeBex.GetBooleanValue(this.treeGridView1.Rows[this.treeGridView1.CurrentCell.RowIndex].Cells[FieldName].Value.ToString()))
 				return false;
 
-			System.Windows.Forms.MessageBox.Show(MyVELVETRO_Tools.TranslateString("Row is marked as 'default'.", MyORIS_Interface, "VELVETRO"), MyVELVETRO_Tools.TranslateString("Movement Prohibition!", MyORIS_Interface, "VELVETRO"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+			System.Windows.Forms.MessageBox.Show(MyVELVETRO_Tools.TranslateString("Row is marked as 'default'.", MyDORVOTRO_Interface, "VELVETRO"), MyVELVETRO_Tools.TranslateString("Movement Prohibition!", MyDORVOTRO_Interface, "VELVETRO"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
 
 			return true;
 		}

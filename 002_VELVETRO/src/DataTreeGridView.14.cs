@@ -316,7 +316,7 @@ namespace VELVETRO
             {
                 ID = MyGalmeBex.GetIntValue(SourceDataTable.Rows[CurrentRowIndex][AutoIncrementField1].ToString());
             }
-            FormRecordLog FormRecordLog1 = new FormRecordLog(MyORIS_Interface, ActiveDatabase, "MelroRo", ViewIdentification, ID, EnableRestoreFromLog, "");
+            FormRecordLog FormRecordLog1 = new FormRecordLog(MyDORVOTRO_Interface, ActiveDatabase, "MelroRo", ViewIdentification, ID, EnableRestoreFromLog, "");
             FormRecordLog1.BeforeFormRestoreLog += new BeforeFormRestoreLogEventHandler(EventMaintRestoreLog);
             FormRecordLog1.Owner = MyVELVETRO_Tools.GetParentForm(this);
             // The form is modeless. Owner ties it to the form that contains this control, and

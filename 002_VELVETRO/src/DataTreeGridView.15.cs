@@ -62,7 +62,7 @@ namespace VELVETRO
 
 
 
-            FormOptions MyFormOptions = new FormOptions(TaskMenuGUID,ActiveDatabase, MyORIS_Interface, DPCC,this);
+            FormOptions MyFormOptions = new FormOptions(TaskMenuGUID,ActiveDatabase, MyDORVOTRO_Interface, DPCC,this);
             // Because Show does not wait, the OK result arrives through this event rather than as
             // a return value.
             MyFormOptions.GetOptionsUpdate += new GetOptionsUpdateEventHandler(GetUpdateID);
@@ -267,7 +267,7 @@ namespace VELVETRO
             if (this.oucNumericTextBox1.Visible)
             {
                 string MyText = Clipboard.GetText(TextDataFormat.UnicodeText);
-                if (MyGalmeBex.IsNumeric(MyText))
+                if (MyGalmeBex.IsStringNumber(MyText))
                 {
                     this.oucNumericTextBox1.numericTextBox1.SelectedText = MyText;
                 }
@@ -339,7 +339,7 @@ namespace VELVETRO
                     {
                         Clipboard.SetText(s);
                         int n = 1000;
-                        toolTip1.Show("  " + MyVELVETRO_Tools.TranslateString("Saved to clipboard", typeof(DataTreeGridView).Assembly, "VELVETRO", MyORIS_Interface), this, e.X, e.Y, n);
+                        toolTip1.Show("  " + MyVELVETRO_Tools.TranslateString("Saved to clipboard", typeof(DataTreeGridView).Assembly, "VELVETRO", MyDORVOTRO_Interface), this, e.X, e.Y, n);
                     }
                     break;
                 }

@@ -334,10 +334,10 @@ namespace VELVETRO
         /// This overload has no connection. It sets no connection or save flags, and it adds no
         /// tool buttons.
         /// </summary>
-        public void SetDataSourse(DataTable pDataTable, DataTable pFieldsDescriptionTable, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public void SetDataSourse(DataTable pDataTable, DataTable pFieldsDescriptionTable, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             FieldsDescription = true;
-            MyORIS_Interface = pORIS_Interface;
+            MyDORVOTRO_Interface = pORIS_Interface;
 
             SourceDataTable = pDataTable;
 
@@ -355,7 +355,7 @@ namespace VELVETRO
             DetermineParentIsMDI();
         }
 
-        public void SetDataSourse(DataTable pDataTable, SqlConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlDataAdapter pDataAdapterForGridDateSaveing, DataTable pFieldsDescriptionTable, string ViewOrTableName, string StyleName, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
+        public void SetDataSourse(DataTable pDataTable, SqlConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlDataAdapter pDataAdapterForGridDateSaveing, DataTable pFieldsDescriptionTable, string ViewOrTableName, string StyleName, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
         {
             SQL_Update = true;
             FieldsDescription = true;
@@ -384,7 +384,7 @@ namespace VELVETRO
 
             _StyleName = CorrectStryleName(ViewOrTableName, StyleName);
 
-            MyORIS_Interface = pORIS_Interface;
+            MyDORVOTRO_Interface = pORIS_Interface;
 
             _FilterXML = pFilterXML;
             // The WHERE text is derived once from the filter XML, and both are kept. They must be
@@ -410,7 +410,7 @@ namespace VELVETRO
             AdditionalButtons();
         }
 
-        public void SetDataSourse(DataTable pDataTable, SqlCeConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlCeDataAdapter pDataAdapterForGridDateSaveing, DataTable pFieldsDescriptionTable, string ViewOrTableName, string StyleName, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
+        public void SetDataSourse(DataTable pDataTable, SqlCeConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlCeDataAdapter pDataAdapterForGridDateSaveing, DataTable pFieldsDescriptionTable, string ViewOrTableName, string StyleName, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
         {
             SQLCE_Update = true;
             FieldsDescription = true;
@@ -434,7 +434,7 @@ namespace VELVETRO
 
             _StyleName = CorrectStryleName(ViewOrTableName, StyleName);
 
-            MyORIS_Interface = pORIS_Interface;
+            MyDORVOTRO_Interface = pORIS_Interface;
 
             _FilterXML = pFilterXML;
             _SQL_WHERESring = MyVELVETRO_Tools.GetWHERE_From_FilterXML(_FilterXML);
@@ -456,7 +456,7 @@ namespace VELVETRO
             AdditionalButtons();
         }
 
-        public void SetDataSourse(DataTable pDataTable, DataBase pActiveDataBase, DataTable pFieldsDescriptionTable, string ViewOrTableName, string StyleName, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
+        public void SetDataSourse(DataTable pDataTable, DataBase pActiveDataBase, DataTable pFieldsDescriptionTable, string ViewOrTableName, string StyleName, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
         {
             FieldsDescription = true;
             SaveProperties = true;
@@ -490,7 +490,7 @@ namespace VELVETRO
 
             _StyleName = CorrectStryleName(ViewOrTableName, StyleName);
 
-            MyORIS_Interface = pORIS_Interface;
+            MyDORVOTRO_Interface = pORIS_Interface;
 
             _FilterXML = pFilterXML;
             _SQL_WHERESring = MyVELVETRO_Tools.GetWHERE_From_FilterXML(_FilterXML);
@@ -598,7 +598,7 @@ namespace VELVETRO
         /// No field description table is given here, so FieldsDescription is not set and
         /// GetFieldDescriptions is not called.
         /// </summary>
-        public void SetDataSourse(DataTable pDataTable, SqlConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlDataAdapter pDataAdapterForGridDateSaveing, string ViewOrTableName, string StyleName, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
+        public void SetDataSourse(DataTable pDataTable, SqlConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlDataAdapter pDataAdapterForGridDateSaveing, string ViewOrTableName, string StyleName, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
         {
             SQL_Update = true;
             SaveProperties = true;
@@ -617,7 +617,7 @@ namespace VELVETRO
 
             _StyleName = CorrectStryleName(ViewOrTableName, StyleName);
 
-            MyORIS_Interface = pORIS_Interface;
+            MyDORVOTRO_Interface = pORIS_Interface;
 
             _FilterXML = pFilterXML;
             _SQL_WHERESring = MyVELVETRO_Tools.GetWHERE_From_FilterXML(_FilterXML);
@@ -639,7 +639,7 @@ namespace VELVETRO
             AdditionalButtons();
         }
 
-        public void SetDataSourse(DataTable pDataTable, SqlCeConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlCeDataAdapter pDataAdapterForGridDateSaveing, string ViewOrTableName, string StyleName, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
+        public void SetDataSourse(DataTable pDataTable, SqlCeConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlCeDataAdapter pDataAdapterForGridDateSaveing, string ViewOrTableName, string StyleName, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
         {
             SQLCE_Update = true;
             SaveProperties = true;
@@ -658,7 +658,7 @@ namespace VELVETRO
 
             _StyleName = CorrectStryleName(ViewOrTableName, StyleName);
 
-            MyORIS_Interface = pORIS_Interface;
+            MyDORVOTRO_Interface = pORIS_Interface;
 
             _FilterXML = pFilterXML;
             _SQL_WHERESring = MyVELVETRO_Tools.GetWHERE_From_FilterXML(_FilterXML);
@@ -686,7 +686,7 @@ namespace VELVETRO
         /// With no adapter, SQL_Update is left as it was. The connection is stored for saving
         /// styles and properties.
         /// </summary>
-        public void SetDataSourse(DataTable pDataTable, SqlConnection pConnectionForGridDateAndPublicStyleSaveing, string ViewOrTableName, string StyleName, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
+        public void SetDataSourse(DataTable pDataTable, SqlConnection pConnectionForGridDateAndPublicStyleSaveing, string ViewOrTableName, string StyleName, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
         {
             SaveProperties = true;
 
@@ -701,7 +701,7 @@ namespace VELVETRO
 
             _StyleName = CorrectStryleName(ViewOrTableName, StyleName);
 
-            MyORIS_Interface = pORIS_Interface;
+            MyDORVOTRO_Interface = pORIS_Interface;
 
             _FilterXML = pFilterXML;
             _SQL_WHERESring = MyVELVETRO_Tools.GetWHERE_From_FilterXML(_FilterXML);

@@ -508,7 +508,7 @@ namespace VELVETRO {
                     MyError = true;
                     if (ActiveDatabase != null) {
                         ActiveDatabase.ErrorAdd(51068, "", ex.Message, "",
-                            ErrorTypeENUM.Code, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                            ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                             GetType().Name, "UpdateDB", "", 0);
                     } else {
                         MessageBox.Show(ex.Message);

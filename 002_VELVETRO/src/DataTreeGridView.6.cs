@@ -208,7 +208,7 @@ namespace VELVETRO
                 UpdateEditCancel = true;
                 if (this.ActiveDatabase != null)
                 {
-                    this.ActiveDatabase.ErrorAdd(51068, "", e.Message, "", OA_BusinessObject.ErrorTypeENUM.Databebase, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
+                    this.ActiveDatabase.ErrorAdd(51068, "", e.Message, "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
                 }
                 else
                 {
@@ -509,7 +509,7 @@ namespace VELVETRO
                 UpdateEditCancel = true;
                 if (this.ActiveDatabase != null)
                 {
-                    this.ActiveDatabase.ErrorAdd(51068, "", e.Message, "", OA_BusinessObject.ErrorTypeENUM.Databebase, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
+                    this.ActiveDatabase.ErrorAdd(51068, "", e.Message, "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
                 }
                 else
                 {
@@ -727,7 +727,7 @@ namespace VELVETRO
                 UpdateEditCancel = true;
                 if (this.ActiveDatabase != null)
                 {
-                    this.ActiveDatabase.ErrorAdd(51068, "", e.Message, "", OA_BusinessObject.ErrorTypeENUM.Databebase, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
+                    this.ActiveDatabase.ErrorAdd(51068, "", e.Message, "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
                 }
                 else
                 {
@@ -926,7 +926,7 @@ namespace VELVETRO
                 UpdateEditCancel = true;
                 if (this.ActiveDatabase != null)
                 {
-                    this.ActiveDatabase.ErrorAdd(51068, "", e.Message, "", OA_BusinessObject.ErrorTypeENUM.Databebase, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
+                    this.ActiveDatabase.ErrorAdd(51068, "", e.Message, "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "UpdateDB", "", 0);
                 }
                 else
                 {

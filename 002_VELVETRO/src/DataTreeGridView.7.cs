@@ -172,7 +172,7 @@ namespace VELVETRO
                 if (ActiveDatabase != null)
                 {
                     ActiveDatabase.ErrorAdd(51068, "", exe.Message, ""
-                                      , ErrorTypeENUM.Technical
+                                      , ErrorTypeENUM.ErrorType_Error
                                       , Path.GetFileName(Assembly.GetExecutingAssembly().Location)
                                       , this.GetType().Name, "UpdateDB");
                 }
@@ -317,9 +317,9 @@ namespace VELVETRO
                      (_TableName == ""
                      ? ""
                      : "<T>Table name</T>[" + _TableName + "].\n") +
-                     "<T>AutoIncrement field name</T>[" + IDName + "].", MyORIS_Interface, "VELVETRO"),
+                     "<T>AutoIncrement field name</T>[" + IDName + "].", MyDORVOTRO_Interface, "VELVETRO"),
                      MyVELVETRO_Tools.TranslateString("Attention!", 
-                     MyORIS_Interface, "VELVETRO"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                     MyDORVOTRO_Interface, "VELVETRO"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return false;
             }
         }
@@ -332,10 +332,10 @@ namespace VELVETRO
             ClassDatagridTools.DoubleBuffered(treeGridView1, true);
             ClassDatagridTools.DoubleBuffered(dataGridViewStat, true);
 
-            if (MyORIS_Interface != null)
+            if (MyDORVOTRO_Interface != null)
             {
-                DateTimeFormat = MyVELVETRO_Tools.GetSetting("CurrentSettings", "DateFormat", @"dd.MM.yyyy", MyORIS_Interface, true);
-                ouQuickSearch1.QuickSearchInSelectedColumn = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("CurrentFind", "QuickSearchInGridBySelectedColumn", "False", MyORIS_Interface, true));
+                DateTimeFormat = MyVELVETRO_Tools.GetSetting("CurrentSettings", "DateFormat", @"dd.MM.yyyy", MyDORVOTRO_Interface, true);
+                ouQuickSearch1.QuickSearchInSelectedColumn = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("CurrentFind", "QuickSearchInGridBySelectedColumn", "False", MyDORVOTRO_Interface, true));
             }
 
             this.ExistsTreeColumn = false;

@@ -42,7 +42,7 @@ namespace VELVETRO
             if ((TagValue == "") || (TagValue.Length <= 2)) return;
 
             string strFirstTwoChars = TagValue.Substring(0, 2);
-            int intItemIndex = GalmeBex.MyGalmeBex.GetIntValue(TagValue.Substring(2));
+            int intItemIndex = MyGalmeBex.GetIntValue(TagValue.Substring(2));
 
             switch (strFirstTwoChars)
             {
@@ -69,12 +69,12 @@ namespace VELVETRO
                     if (SQLCE_Connection)
                     {
                         f = new FormFilter(ref SourceDataTable, ref _FieldTable, this, _CeConnection
-                                    , _TableName, _FilterXML, _StyleName_Default, MyORIS_Interface, FieldsNotVisible);
+                                    , _TableName, _FilterXML, _StyleName_Default, MyDORVOTRO_Interface, FieldsNotVisible);
                     }
                     else if (SQL_Connection)
                     {
                         f = new FormFilter(ref SourceDataTable, ref _FieldTable, this, _Connection
-                                    , _TableName, _FilterXML, _StyleName_Default, MyORIS_Interface, FieldsNotVisible);
+                                    , _TableName, _FilterXML, _StyleName_Default, MyDORVOTRO_Interface, FieldsNotVisible);
                     }
                     else
                     {
@@ -284,7 +284,7 @@ namespace VELVETRO
             //Create field
             MyVELVETRO_Tools.CreateGroupDataField(ref GroupFieldsDataTable);
             //--
-            MyVELVETRO_Tools.FillGroupTypes(MyORIS_Interface);
+            MyVELVETRO_Tools.FillGroupTypes(MyDORVOTRO_Interface);
 
             //Create new columns
             for (int j = 0; j < this.treeGridView1.ColumnCount; j++)
@@ -323,7 +323,7 @@ namespace VELVETRO
                 DPCC = DrillDownArgs.DPCC;
             }
             //---------------------------
-            FormGroupBrows FGB = new FormGroupBrows(ActiveDatabase, strGroupFields, MyORIS_Interface, GroupFieldsDataTable, DontShowGroupField, strGroupXML, DPCC
+            FormGroupBrows FGB = new FormGroupBrows(ActiveDatabase, strGroupFields, MyDORVOTRO_Interface, GroupFieldsDataTable, DontShowGroupField, strGroupXML, DPCC
                                 , _FilterXML
                                 , _StyleName_Default
                                 , "VELVETRO", strSelDescription_T);
@@ -339,9 +339,9 @@ namespace VELVETRO
         private void RealAnalizeDrillDown(System.Data.DataTable optionDT, int ItemIndex)
         {
             System.Data.DataRow DrillDownRow = optionDT.Rows[ItemIndex];
-            string strMacroName = GalmeBex.MyGalmeBex.GetStringValue(DrillDownRow["Macro"].ToString());
-            string strDLLName = GalmeBex.MyGalmeBex.GetStringValue(DrillDownRow["DLL"].ToString());
-            string strFormName = GalmeBex.MyGalmeBex.GetStringValue(DrillDownRow["FormName"].ToString());
+            string strMacroName = MyGalmeBex.GetStringValue(DrillDownRow["Macro"].ToString());
+            string strDLLName = MyGalmeBex.GetStringValue(DrillDownRow["DLL"].ToString());
+            string strFormName = MyGalmeBex.GetStringValue(DrillDownRow["FormName"].ToString());
             //DPCC
             DPCCstruct DPCC = new DPCCstruct();
 
@@ -379,9 +379,9 @@ namespace VELVETRO
         private void RealAnalizeMiscelenious(System.Data.DataTable optionDT, int ItemIndex)
         {
             System.Data.DataRow Row = optionDT.Rows[ItemIndex];
-            string strMacroName = GalmeBex.MyGalmeBex.GetStringValue(Row["Macro"].ToString());
-            string strDLLName = GalmeBex.MyGalmeBex.GetStringValue(Row["DLL"].ToString());
-            string strFormName = GalmeBex.MyGalmeBex.GetStringValue(Row["FormName"].ToString());
+            string strMacroName = MyGalmeBex.GetStringValue(Row["Macro"].ToString());
+            string strDLLName = MyGalmeBex.GetStringValue(Row["DLL"].ToString());
+            string strFormName = MyGalmeBex.GetStringValue(Row["FormName"].ToString());
             //DPCC
             DPCCstruct DPCC = new DPCCstruct();
             //Event Fire - Analize return parameters
@@ -508,7 +508,7 @@ namespace VELVETRO
                 // The order and count of these ten arguments must match the RunMacro signature in
                 // IxsaLor.ClassRunMacro, because Invoke matches them by position only.
                 object[] parameters5 = new object[] { ActiveDatabase
-                                                    , MyORIS_Interface
+                                                    , MyDORVOTRO_Interface
                                                     , MacroName
                                                     , SourceDataTable
                                                     , SelectedDT
@@ -540,7 +540,7 @@ namespace VELVETRO
                         //---
                         if (ReturnVal != "")
                         {
-                            if (MacroReturnsValue != null)
+                            if (AdditionalButtonReturnsValue != null)
                             {
                                 AdditionalButtonReturnsValueArgs args = new AdditionalButtonReturnsValueArgs(ReturnVal);
                                 OnMacroReturnsValue(args);
@@ -594,13 +594,13 @@ namespace VELVETRO
 
             foreach(System.Data.DataRow Row in ReportsDataTable.Rows)
             {
-                if (GalmeBex.MyGalmeBex.GetBooleanValue(Row["Checked"].ToString()))
+                if (MyGalmeBex.GetBooleanValue(Row["Checked"].ToString()))
                 {
-                    if (GalmeBex.MyGalmeBex.GetStringValue(Row["FormName"].ToString()) != "")
+                    if (MyGalmeBex.GetStringValue(Row["FormName"].ToString()) != "")
                     {
                         CurrentPrint = CurrentPrint + ",F" + Row["FormName"].ToString();
                     }
-                    if (GalmeBex.MyGalmeBex.GetStringValue(Row["Macro"].ToString()) != "")
+                    if (MyGalmeBex.GetStringValue(Row["Macro"].ToString()) != "")
                     {
                         CurrentPrint = CurrentPrint + ",M" + Row["Macro"].ToString();
                     }
@@ -609,7 +609,7 @@ namespace VELVETRO
 
             // The key joins the table name and the database name with "/", and the database part
             // is empty when no database is active.
-            MyVELVETRO_Tools.SetSetting("CurrentPrint", _TableName + "/" + (ActiveDatabase != null ? ActiveDatabase.DatabaseName : ""), CurrentPrint.Trim(), MyORIS_Interface);
+            MyVELVETRO_Tools.SetSetting("CurrentPrint", _TableName + "/" + (ActiveDatabase != null ? ActiveDatabase.DatabaseName : ""), CurrentPrint.Trim(), MyDORVOTRO_Interface);
         }
 
         private void CheckUncheckPrintItems()
@@ -626,7 +626,7 @@ namespace VELVETRO
                     Btn = (ToolStripButton)ItemObj;
                     if ((Btn != null) && (Btn.Tag.ToString().Substring(0,2) != "[C"))
                     {
-                        ItemIndex = GalmeBex.MyGalmeBex.GetIntValue(Btn.Tag.ToString().Substring(2));
+                        ItemIndex = MyGalmeBex.GetIntValue(Btn.Tag.ToString().Substring(2));
                         if (ItemIndex == -1)
                         {
                             Btn.Checked = PrintDataGrid;
@@ -640,7 +640,7 @@ namespace VELVETRO
                             if ((ItemIndex >= 0)
                                 && (ItemIndex < ReportsDataTable.Rows.Count))
                             {
-                                Btn.Checked = GalmeBex.MyGalmeBex.GetBooleanValue(ReportsDataTable.Rows[ItemIndex]["Checked"].ToString());
+                                Btn.Checked = MyGalmeBex.GetBooleanValue(ReportsDataTable.Rows[ItemIndex]["Checked"].ToString());
                             }
                         }
                     }
@@ -663,7 +663,7 @@ namespace VELVETRO
                     Btn = (ToolStripMenuItem)ItemObj;
                     if ((Btn != null) && (Btn.Tag.ToString().Substring(0, 2) != "[C"))
                     {
-                        ItemIndex = GalmeBex.MyGalmeBex.GetIntValue(Btn.Tag.ToString().Substring(2));
+                        ItemIndex = MyGalmeBex.GetIntValue(Btn.Tag.ToString().Substring(2));
                         if (ItemIndex == -1)
                         {
                             Btn.Checked = PrintDataGrid;
@@ -677,7 +677,7 @@ namespace VELVETRO
                             if ((ItemIndex >= 0)
                                 && (ItemIndex < ReportsDataTable.Rows.Count))
                             {
-                                Btn.Checked = GalmeBex.MyGalmeBex.GetBooleanValue(ReportsDataTable.Rows[ItemIndex]["Checked"].ToString());
+                                Btn.Checked = MyGalmeBex.GetBooleanValue(ReportsDataTable.Rows[ItemIndex]["Checked"].ToString());
                             }
                         }
                     }
@@ -696,7 +696,7 @@ namespace VELVETRO
             if (PrintDataGridSelectedRows) return;
             foreach (System.Data.DataRow Row in ReportsDataTable.Rows)
             {
-                if (GalmeBex.MyGalmeBex.GetBooleanValue(Row["Checked"].ToString()))
+                if (MyGalmeBex.GetBooleanValue(Row["Checked"].ToString()))
                 {
                     return;
                 }
@@ -844,7 +844,7 @@ namespace VELVETRO
             Bitmap FilterImage;
             // filterToolStripMenuItem is also set here. When FilterMenu is that same item, the
             // later menu check in MarkToolstripFilter decides its final image.
-            if (GalmeBex.MyGalmeBex.GetStringValue(_SQL_WHERESring).Trim() != "")
+            if (MyGalmeBex.GetStringValue(_SQL_WHERESring).Trim() != "")
             {
                 FilterImage = Resources.FilterMarked;
                 pFilterButton.Image = (Image)FilterImage;
@@ -867,13 +867,13 @@ namespace VELVETRO
         private void TranslatePopupMenu()
         {
             //--------------------------------
-            if (MyORIS_Interface == null) return;
+            if (MyDORVOTRO_Interface == null) return;
 
             //--
             //'Reports','Groups','Filters','Sorts','Styles'
             ResourceManager LocRM = new ResourceManager("VELVETRO.Dictionary", typeof(DataTreeGridView).Assembly);
             //Change culture
-            Thread.CurrentThread.CurrentUICulture = new CultureInfo(MyORIS_Interface.LanguageAbreviation);
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo(MyDORVOTRO_Interface.LanguageAbreviation);
             for (int i = 0; i < contextMenuStrip1.Items.Count; i++)
             {
                 //SubMenu's
@@ -898,7 +898,7 @@ namespace VELVETRO
         private void TranslateDrillDownPopupMenu()
         {
             //--------------------------------
-            if (MyORIS_Interface == null) return;
+            if (MyDORVOTRO_Interface == null) return;
             //--
             for (int i = 0; i < contextMenuStrip2.Items.Count; i++)
             {
@@ -908,11 +908,11 @@ namespace VELVETRO
                     // Items with negative indexes are built-in and keep their text. The others
                     // take MenuText from the matching DrillDownsDataTable row, translated with
                     // that row's DLL name.
-                    int ItemIndex = GalmeBex.MyGalmeBex.GetIntValue(contextMenuStrip2.Items[i].Tag.ToString().Substring(2));
+                    int ItemIndex = MyGalmeBex.GetIntValue(contextMenuStrip2.Items[i].Tag.ToString().Substring(2));
                     if (ItemIndex >= 0)
                     {
                         #region sub_menu
-                        contextMenuStrip2.Items[i].Text = MyVELVETRO_Tools.TranslateString(DrillDownsDataTable.Rows[ItemIndex]["MenuText"].ToString(), MyORIS_Interface, DrillDownsDataTable.Rows[ItemIndex]["DLL"].ToString());
+                        contextMenuStrip2.Items[i].Text = MyVELVETRO_Tools.TranslateString(DrillDownsDataTable.Rows[ItemIndex]["MenuText"].ToString(), MyDORVOTRO_Interface, DrillDownsDataTable.Rows[ItemIndex]["DLL"].ToString());
                         #endregion
                     }
                 }
@@ -978,7 +978,7 @@ namespace VELVETRO
                 }
                 catch
                 {
-                    MyVELVETRO_Tools.ShowMessageBox(MyORIS_Interface, "Attention!", "<T>Error in building tree structure!</T>\n\n<T>See black color column and uncheck [Show tree] in grid the style.</T>", "VELVETRO", "",  MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                    MyVELVETRO_Tools.ShowMessageBox(MyDORVOTRO_Interface, "Attention!", "<T>Error in building tree structure!</T>\n\n<T>See black color column and uncheck [Show tree] in grid the style.</T>", "VELVETRO", "",  MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                     ExistsTreeColumn = false; //Запретить формировать иерархическую структуру
                     treeGridView1.DataSource = SourceDataTable;
                 }

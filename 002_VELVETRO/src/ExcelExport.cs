@@ -39,7 +39,7 @@ namespace VELVETRO
         /// filename. It returns true with no file written when ds is null or every table is empty.
         /// On false, ErrorDescription may hold the reason, but it is not set when the user cancels.
         /// </summary>
-        public bool SaveToExcelFile(DataSet ds, string filename, string[] pColumnNamesForImport, bool ExportColumnNames = true, bool ShowProgress = true, bool AdddRelationHyperlins = false, string IDFieldNameForHyperlins = "", string ExcelSheetNames = "", OA_InterfaceOptions.ORIS_Interface MyORIS_Interface = null)
+        public bool SaveToExcelFile(DataSet ds, string filename, string[] pColumnNamesForImport, bool ExportColumnNames = true, bool ShowProgress = true, bool AdddRelationHyperlins = false, string IDFieldNameForHyperlins = "", string ExcelSheetNames = "", OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface = null)
         {
             string DateTimeFormat = MyVELVETRO_Tools.GetSetting("CurrentExportImport", "Datetime format for export to excell", "dd/mm/yyyy hh:mm:ss", MyORIS_Interface, true);
 
@@ -147,7 +147,7 @@ namespace VELVETRO
                         if (dat.Columns[n].DataType == typeof(System.String))
                         {
                             //set cell format for explicity regional settings - as string
-                            Excel.Range range = oXL.Range[oSheet.Cells[begin, n + 1], oSheet.Cells[end, n + 1]];
+                            Excel.Range range = oXL.get_Range(oSheet.Cells[begin, n + 1], oSheet.Cells[end, n + 1]);
                             // The "@" text format stops Excel from turning strings that look like
                             // numbers or dates into other values.
                             range.NumberFormat = "@";
@@ -157,7 +157,7 @@ namespace VELVETRO
                             //set cell format for explicity regional settings - as datetime
                             try
                             {
-                                Excel.Range range = oXL.Range[oSheet.Cells[begin, n + 1], oSheet.Cells[end, n + 1]];
+                                Excel.Range range = oXL.get_Range(oSheet.Cells[begin, n + 1], oSheet.Cells[end, n + 1]);
                                 range.NumberFormat = DateTimeFormat;
                             }
                             catch { }
@@ -165,7 +165,7 @@ namespace VELVETRO
                         else if (dat.Columns[n].DataType == typeof(Byte[]))
                         {
                             //set cell format for explicity regional settings - as string
-                            Excel.Range range = oXL.Range[oSheet.Cells[begin, n + 1], oSheet.Cells[end, n + 1]];
+                            Excel.Range range = oXL.get_Range(oSheet.Cells[begin, n + 1], oSheet.Cells[end, n + 1]);
                             range.NumberFormat = "@";
                         }
                     }
@@ -338,7 +338,7 @@ namespace VELVETRO
                     // row 2, under the header row.
                     int rowInexc = i + 2;
 
-                    Range cell = Sheet1.Range[MainExcelColumnName + rowInexc, MainExcelColumnName + rowInexc];
+                    Range cell = Sheet1.get_Range(MainExcelColumnName + rowInexc, MainExcelColumnName + rowInexc);
                     indx = indx + 2;
                     // The link goes to the ID cell of the matching row on the other sheet, for
                     // example Sheet2!A5.
@@ -377,7 +377,7 @@ namespace VELVETRO
                     {
                         int rowInexc = i + 2;
 
-                        Range cell = SheetNext.Range[SheetNextColumnName + rowInexc, SheetNextColumnName + rowInexc];
+                        Range cell = SheetNext.get_Range(SheetNextColumnName + rowInexc, SheetNextColumnName + rowInexc);
                         indx = indx + 2;
                         SheetNext.Hyperlinks.Add(cell, "", "Sheet1" + "!" + MainExcelColumnName + indx, Missing.Value, Missing.Value);
                     }
@@ -458,7 +458,7 @@ namespace VELVETRO
         /// Writes one table to the first worksheet and saves it. Unlike the DataSet overload, it
         /// still opens Excel for an empty table, and dt must not be null.
         /// </summary>
-        public bool SaveToExcelFile(DataTable dt, string filename, string pColumnNamesForImport = "", bool ExportColumnNames = true, bool ShowProgress = true, string ExcelSheetName = "", OA_InterfaceOptions.ORIS_Interface MyORIS_Interface = null)
+        public bool SaveToExcelFile(DataTable dt, string filename, string pColumnNamesForImport = "", bool ExportColumnNames = true, bool ShowProgress = true, string ExcelSheetName = "", OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface = null)
         {
             string DateTimeFormat = MyVELVETRO_Tools.GetSetting("CurrentExportImport", "Datetime format for export to excell", "dd/mm/yyyy hh:mm:ss", MyORIS_Interface, true);
 
@@ -526,7 +526,7 @@ namespace VELVETRO
                     if (dt.Columns[n].DataType == typeof(System.String))
                     {
                         //set cell format for explicity regional settings - as string
-                        Excel.Range range = oXL.Range[oSheet.Cells[begin, n + 1], oSheet.Cells[end, n + 1]];
+                        Excel.Range range = oXL.get_Range(oSheet.Cells[begin, n + 1], oSheet.Cells[end, n + 1]);
                         range.NumberFormat = "@";
 
                     }
@@ -535,7 +535,7 @@ namespace VELVETRO
                         //set cell format for explicity regional settings - as datetime
                         try
                         {
-                            Excel.Range range = oXL.Range[oSheet.Cells[begin, n + 1], oSheet.Cells[end, n + 1]];
+                            Excel.Range range = oXL.get_Range(oSheet.Cells[begin, n + 1], oSheet.Cells[end, n + 1]);
                             range.NumberFormat = DateTimeFormat;
                         }
                         catch { }
@@ -543,7 +543,7 @@ namespace VELVETRO
                     else if (dt.Columns[n].DataType == typeof(Byte[]))
                     {
                         //set cell format for explicity regional settings - as string
-                        Excel.Range range = oXL.Range[oSheet.Cells[begin, n + 1], oSheet.Cells[end, n + 1]];
+                        Excel.Range range = oXL.get_Range(oSheet.Cells[begin, n + 1], oSheet.Cells[end, n + 1]);
                         range.NumberFormat = "@";
                     }
                 }

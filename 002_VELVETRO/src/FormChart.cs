@@ -19,7 +19,7 @@ namespace VELVETRO
         public DataTable _FieldTable;
         private DataGridView _dataGridView;
 
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
         private VELVETRO_Tools MyORIS_OC_Tools = new VELVETRO_Tools();
         private DataGridViewCheckBoxColumn ColmSort = new DataGridViewCheckBoxColumn();
@@ -40,7 +40,7 @@ namespace VELVETRO
             OUCSetChartXML(this, e);
         }
 
-        public FormChart(int currentColumn, DataTable pSourceTable, DataTable pFieldTable,DataGridView pdataGridView,string ChartXML, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormChart(int currentColumn, DataTable pSourceTable, DataTable pFieldTable,DataGridView pdataGridView,string ChartXML, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             MyORIS_Interface = pORIS_Interface;
             _SourceTable = pSourceTable;

@@ -450,13 +450,13 @@ namespace VELVETRO
             // The licence overrides the checkboxes. ltNone clears cross rate and both equivalents.
             // ltSingle clears only the second equivalent, since there is no second register
             // currency.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.ltNone)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 MyDPCCstruct.ShowCrossRate = false;
                 MyDPCCstruct.ShowEquivalent = false;
                 MyDPCCstruct.ShowEquivalent2 = false;
             }
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.ltSingle)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
                 MyDPCCstruct.ShowEquivalent2 = false;
 
             // Without cross rate, the returned cross-rate currency is emptied so a stale value
@@ -650,12 +650,12 @@ namespace VELVETRO
                 // ltSingle hides the second one. For any licence other than ltSingle the checks
                 // are cleared here, but the assignments just below set them again from
                 // MyDPCCstruct.
-                if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.ltMulty)
+                if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
                 {
                     checkBoxShowEquivalent.Visible = MyDPCCstruct.ShowEquivalentCheckBox;
                     checkBoxShowEquivalent2.Visible = MyDPCCstruct.ShowEquivalentCheckBox2;
                 }
-                if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.ltSingle)
+                if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
                 {
                     checkBoxShowEquivalent.Visible = MyDPCCstruct.ShowEquivalentCheckBox;
                     checkBoxShowEquivalent2.Visible = false;
@@ -685,7 +685,7 @@ namespace VELVETRO
             else
             {
                 // With no currency licence, the tab is removed even if the caller asked for it.
-                if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.ltNone)
+                if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
                 {
                     tabControl1.TabPages.Remove(tabPage2);
                 }
@@ -866,7 +866,7 @@ namespace VELVETRO
             AllCurrencyList.Columns.Add("OA_CurrenciesID", typeof (int));
             AllCurrencyList.Columns.Add("Image", typeof (Image));
 
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.ltMulty)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
             {
                 if (MyDPCCstruct.ShowConsolidateCurrencies)
                 {
@@ -889,7 +889,7 @@ namespace VELVETRO
                     AddCurrencyRow(CurrencyList.Rows[i]);
                 }
             }
-            else if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.ltSingle)
+            else if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 if (MyDPCCstruct.ShowConsolidateCurrencies)
                 {
@@ -1187,7 +1187,7 @@ namespace VELVETRO
                 if (dataTreeGridView1.SourceDataTable.Columns[e.ColumnIndex].ColumnName == "Currency")
                 {
                     if (MyDPCCstruct.ShowConsolidateCurrencies &&
-                        ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.ltMulty)
+                        ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
                     {
                         if (e.RowIndex == 0)
                             ((TextBoxAndImageCell) dataTreeGridView1.treeGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex])
@@ -1202,7 +1202,7 @@ namespace VELVETRO
                                 MyDORVOTRO_Tools.byteArrayToImage((byte[]) CurrencyList.Rows[e.RowIndex - 2]["Image"]);
                     }
                     else if (MyDPCCstruct.ShowConsolidateCurrencies &&
-                        ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.ltSingle)
+                        ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
                     {
                         if (e.RowIndex == 0)
                             ((TextBoxAndImageCell) dataTreeGridView1.treeGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex])
@@ -1279,13 +1279,13 @@ namespace VELVETRO
         {
             if (MyDPCCstruct.ShowConsolidateCurrencies)
             {
-                if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.ltMulty)
+                if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
                 {
                     if (e.RowIndex <= 1)
                         dataTreeGridView1.treeGridView1.Rows[e.RowIndex].DefaultCellStyle.Font =
                             new Font(dataTreeGridView1.Font, FontStyle.Bold);
                 }
-                else if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.ltSingle)
+                else if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
                 {
                     if (e.RowIndex < 1)
                         dataTreeGridView1.treeGridView1.Rows[e.RowIndex].DefaultCellStyle.Font =
@@ -1377,8 +1377,8 @@ namespace VELVETRO
         /// </summary>
         private void HideCrossRate()
         {
-            if ((ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.ltSingle) ||
-                (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.ltMulty))
+            if ((ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency) ||
+                (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency))
             {
                 for (int i = 0; i < AllCurrencyList.Rows.Count; i++)
                 {
@@ -1401,14 +1401,14 @@ namespace VELVETRO
                             checkBoxCrossRate.Visible = false;
                             comboBoxCrossRate.Visible = false;
                             pictureBoxCrossRate.Visible = false;
-                            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.ltMulty)
+                            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
                             {
                                 if (MyDPCCstruct.ShowEquivalentCheckBox)
                                     checkBoxShowEquivalent.Visible = true;
                                 if (MyDPCCstruct.ShowEquivalentCheckBox2)
                                     checkBoxShowEquivalent2.Visible = true;
                             }
-                            else if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.ltSingle)
+                            else if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
                             {
                                 if (MyDPCCstruct.ShowEquivalentCheckBox)
                                     checkBoxShowEquivalent.Visible = true;

@@ -81,7 +81,7 @@ namespace VELVETRO
         /// Grid mode. _SourceDataTable must hold the grid's data with the same column names and
         /// order, because the matching reads values from it, not from the grid cells.
         /// </summary>
-        public FormFind(TreeGridView treeGridView, DataGridView dataGridView, DataTable POldFindDataTable, OA_InterfaceOptions.DORVOTRO_Interface pDORVOTRO_Interface, ref string pFinedWhat, ref DataTable SourceDataTable, Boolean ExistsTreeColumn = false, string GridTableName = "", Boolean ContextSearch = false)
+        public FormFind(TreeGridViewLib.TreeGridView treeGridView, DataGridView dataGridView, DataTable POldFindDataTable, OA_InterfaceOptions.DORVOTRO_Interface pDORVOTRO_Interface, ref string pFinedWhat, ref DataTable SourceDataTable, Boolean ExistsTreeColumn = false, string GridTableName = "", Boolean ContextSearch = false)
         {
             IsRichTextBox = false;
             MyDORVOTRO_Interface = pDORVOTRO_Interface;
@@ -709,7 +709,7 @@ namespace VELVETRO
         }
         DataGridView _dataGridView;
 
-        TreeGridView _treeGridView;
+        TreeGridViewLib.TreeGridView _treeGridView;
 
         DataTable _DataTable;
         DataTable _SourceDataTable;

@@ -68,7 +68,7 @@ namespace VELVETRO
             ActiveDatabase = pActiveDatabase;
             this.InitializeComponent();
             this.ShowInTaskbar = true;
-            this.OAFormShowMode = OAFormShowModeENUM.WithElementConstruct;
+            this.OAFormShowMode = OAFormShowModeENUM.MDIChildForm;
             this.Init();
         }
 
@@ -106,7 +106,7 @@ namespace VELVETRO
         private void Init()
         {
 
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.WithElementConstruct)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 if (GroupDataTable == null)
                 {
@@ -310,7 +310,7 @@ namespace VELVETRO
                 // On failure the error is recorded, and slot 0 is read again with WHERE "1=2".
                 // This leaves WorkingDataTableForList with column shapes but no rows. DataTable is
                 // not replaced, so the grid keeps its previous data.
-                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.Error
+                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error
                 , Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor", 0);
 
                 this.MySaveDataToDatabaseForList[0].WHERE_String = "1=2";

@@ -11,7 +11,7 @@ namespace VELVETRO
 {
     public partial class FormLoadSaveStyle : Form
     {
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private DataTable DBDataTable = new DataTable();
         private SqlConnection DBConnection;
         private SqlDataAdapter DBDataAdapter;
@@ -30,7 +30,7 @@ namespace VELVETRO
         private GalmeBex.ORIS_Tools MyORIS_Tools = new GalmeBex.ORIS_Tools();
         private System.Resources.ResourceManager LocRM = null;
 
-        public FormLoadSaveStyle(Boolean pIsSaveMode, StyleTypeENUM pStyleType, string pTableName, string pStyle, SqlConnection pDBConnection, ORIS_Interface pORIS_Interface)
+        public FormLoadSaveStyle(Boolean pIsSaveMode, StyleTypeENUM pStyleType, string pTableName, string pStyle, SqlConnection pDBConnection, DORVOTRO_Interface pORIS_Interface)
         {
             IsSaveMode = pIsSaveMode;
             DBConnection = pDBConnection;
@@ -90,7 +90,7 @@ namespace VELVETRO
         /// This constructor serves the local SQL Server Compact database. IsCe routes every later
         /// insert and update through the Ce adapter.
         /// </summary>
-        public FormLoadSaveStyle(Boolean pIsSaveMode, StyleTypeENUM pStyleType, string pStyleName, string pStyle, SqlCeConnection pDBCeConnection, ORIS_Interface pORIS_Interface)
+        public FormLoadSaveStyle(Boolean pIsSaveMode, StyleTypeENUM pStyleType, string pStyleName, string pStyle, SqlCeConnection pDBCeConnection, DORVOTRO_Interface pORIS_Interface)
         {
             IsCe = true;
             IsSaveMode = pIsSaveMode;

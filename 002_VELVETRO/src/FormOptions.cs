@@ -72,7 +72,7 @@ namespace VELVETRO
         public FormOptions(
             string pGUID,
             DataBase pActiveDatabase,
-            OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+            OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
             GalmeBex.DPCCstruct pCallerFormDPCC,
             VELVETRO.DataTreeGridView pdataTreeGridView = null)
         {
@@ -103,7 +103,7 @@ namespace VELVETRO
             get;
             set;
         }
-        OA_InterfaceOptions.ORIS_Interface MyORIS_Interface = null;
+        OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface = null;
         #endregion
 
         #region Methods

@@ -199,7 +199,7 @@ namespace VELVETRO
             // appearing twice.
             this.Name = this.Name + "/" + ViewName.Trim();
 
-            if (this.OAFormShowMode == OAFormShowModeENUM.Module)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0,0);
                 this.buttonOK.Visible = false;
@@ -258,7 +258,7 @@ namespace VELVETRO
             // Only Module mode restores the last saved filter and sort. Other modes use the filter
             // and sort passed to the constructor, even though closing saves the current ones in
             // every mode.
-            if (this.OAFormShowMode == OAFormShowModeENUM.Module)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + ViewName.Trim() + "/" + DBName, "", MyDORVOTRO_Interface, true);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + ViewName.Trim() + "/" + DBName, "", MyDORVOTRO_Interface, true);
@@ -321,7 +321,7 @@ namespace VELVETRO
             RefreshGrid();
             dataTreeGridView1.DLL_NameForTranslate = DLLName;
             //Убираем поля, которые появляются только если включены мультивалюты
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SingleCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 switch (ViewName)
                 {
@@ -346,7 +346,7 @@ namespace VELVETRO
 
                 }
             }
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.DoubleCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
             {
                 switch (ViewName)
                 {
@@ -422,7 +422,7 @@ namespace VELVETRO
 
             if (MyDORVOTRO_Tools.ReadDataFromDatabase(-1, MySaveDataToDatabaseForList, WorkingDataTableForList, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, null, ActiveDatabase.DBConnection, ref DBSqlDataAdapter, null, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion) == false)
             {
-                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.BusinessLogic, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor", 0);
 
                 // The first read failed, so the error is recorded and the read is repeated with no
                 // filter and no ordering. This still gives the grid a table with the view's
@@ -463,7 +463,7 @@ namespace VELVETRO
                     case "ViewOA_ManufacturingExecutionBOMAnalize":
                     case "ViewOA_ManufacturingPlannedAndManufacturedProducts":
                     case "ViewOA_ManufacturingPlannedAndManufacturedMaterial":
-                        ActiveDatabase.ErrorAdd(51214, "", "You can not use this object.", "", ErrorTypeENUM.BusinessLogic, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor", 0);
+                        ActiveDatabase.ErrorAdd(51214, "", "You can not use this object.", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor", 0);
                         return false;
                 }
             }
@@ -474,7 +474,7 @@ namespace VELVETRO
                     case "ViewOA_BudgetEntries":
                     case "ViewOA_BudgetTransactionEntries":
                     case "ViewOA_BudgetTransaction":
-                        ActiveDatabase.ErrorAdd(51214, "", "You can not use this object.", "", ErrorTypeENUM.BusinessLogic, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor", 0);
+                        ActiveDatabase.ErrorAdd(51214, "", "You can not use this object.", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor", 0);
                         return false;
                 }
             }
@@ -832,7 +832,7 @@ namespace VELVETRO
 
             if (MyDORVOTRO_Tools.ReadDataFromDatabase(-1, LocalMySaveDataToDatabaseForList, LocalWorkingDataTableForList, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, null, ActiveDatabase.DBConnection, ref DBSqlDataAdapter, null, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion) == false)
             {
-                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.BusinessLogic, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor", 0);
                 return;
             }
 
@@ -916,7 +916,7 @@ namespace VELVETRO
         {
             // In Module mode the form ignores Escape and Enter, so it can't be closed or used to
             // pick from the keyboard.
-            if (this.OAFormShowMode == OAFormShowModeENUM.Module)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }

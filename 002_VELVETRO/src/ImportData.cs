@@ -7,7 +7,7 @@ namespace VELVETRO
 {
 	public class ImportData
 	{
-		private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+		private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 		public string ErrorDescription = "";
 
 		public ImportData()
@@ -21,7 +21,7 @@ namespace VELVETRO
 		/// Returns false with ErrorDescription set on failure. The CSV and text branches add
 		/// columns to DataTableForImport, so a null table there fails through their catch.
 		/// </summary>
-		public bool ImportDataTable(OA_InterfaceOptions.ORIS_Interface pORIS_Interface, ref DataTable DataTableForImport, ExportTypeENUM exportType, string FilePathAndName, string ExcellSheetName = "", bool UseFirstRowAsTableHeader = true)
+		public bool ImportDataTable(OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, ref DataTable DataTableForImport, ExportTypeENUM exportType, string FilePathAndName, string ExcellSheetName = "", bool UseFirstRowAsTableHeader = true)
 		{
 			if (!File.Exists(FilePathAndName))
 			{
@@ -140,7 +140,7 @@ namespace VELVETRO
 		/// Unlike ImportDataTable, DataSetForImport is not cleared, so tables are added to whatever
 		/// it already holds.
 		/// </summary>
-		public bool ImportDataSet(OA_InterfaceOptions.ORIS_Interface pORIS_Interface, ref DataSet DataSetForImport, ExportTypeENUM exportType, string FilePathAndName, bool UseFirstRowAsTableHeader = true, bool SetSheetNamesToTables = false)
+		public bool ImportDataSet(OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, ref DataSet DataSetForImport, ExportTypeENUM exportType, string FilePathAndName, bool UseFirstRowAsTableHeader = true, bool SetSheetNamesToTables = false)
 		{
 			if (!File.Exists(FilePathAndName))
 			{

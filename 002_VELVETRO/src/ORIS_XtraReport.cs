@@ -12,7 +12,7 @@ namespace VELVETRO
         private VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO_Tools();
         private GalmeBex.ORIS_Tools MyORIS_Tools = new GalmeBex.ORIS_Tools();
 
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
         public bool EvaluationCopy;
         private string PrintHeaderComment;
@@ -21,7 +21,7 @@ namespace VELVETRO
         private ReportPrintTool tool;
         private string StyleNameForSaveSettings;
         
-        public void XtraReportPrintPreview(DataTable SourceDataTable, DataTable FieldTable, DataTable Statistics, TreeGridViewLib.TreeGridView pDataTreeGridView, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, string pPrintHeaderText, string pPrintHeaderComment, string pPrintFooterText, bool ShowStatistic, string pStyleNameForSaveSettings = "", bool ShowCheckBoxInGridPreview = false, int[] SelectedRowsIndex = null, int AutoIncrementField = -1, DataTable StatisticFuncionts = null)
+        public void XtraReportPrintPreview(DataTable SourceDataTable, DataTable FieldTable, DataTable Statistics, TreeGridViewLib.TreeGridView pDataTreeGridView, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, string pPrintHeaderText, string pPrintHeaderComment, string pPrintFooterText, bool ShowStatistic, string pStyleNameForSaveSettings = "", bool ShowCheckBoxInGridPreview = false, int[] SelectedRowsIndex = null, int AutoIncrementField = -1, DataTable StatisticFuncionts = null)
         {
             Cursor.Current = Cursors.WaitCursor;
             DataTable pStatistics = Statistics.Copy();

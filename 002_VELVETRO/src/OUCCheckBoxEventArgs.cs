@@ -20,7 +20,11 @@ namespace VELVETRO
             _Shift = Shift;
             _Leave = Leave;
         }
-        public bool CheckValue { get { return _CheckValue; } }
+        public bool CheckValue
+        {
+            get { return _CheckValue; }
+            set { _CheckValue = value; }
+        }
         public Keys PressedKey { get { return _PressedKey; } }
         public bool Shift { get { return _Shift; } }
         public bool Leave { get { return _Leave; } }

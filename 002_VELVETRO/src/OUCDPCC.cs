@@ -457,7 +457,7 @@ namespace VELVETRO
             {
                 DPCCRichText.AppendText("  ");
 
-                if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.TwoCurrency || ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.MaximumCurrency)
+                if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency || ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
                 {
                     // With a two-currency or multi-currency license, an empty selection becomes
                     // the register currency when only one currency may be chosen.
@@ -665,7 +665,7 @@ namespace VELVETRO
                         {
                             MyDPCCstruct.CurrenciesIDs = ActiveDatabase.RegisterCurrenciesID.ToString();
 
-                            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.TwoCurrency || ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.MaximumCurrency)
+                            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency || ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
                             {
                                 try
                                 {

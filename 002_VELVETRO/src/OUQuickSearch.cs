@@ -38,7 +38,7 @@ namespace VELVETRO
         private string QuickSearchPreviousFind = "";
         public bool QuickSearchInSelectedColumn;
         private bool SavesaveGridHeightIsResizeEvent = true;
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         public System.Resources.ResourceManager LocRM;
         private string QuickSuearchIsContext;
 
@@ -48,7 +48,7 @@ namespace VELVETRO
             this.Visible = false;
         }
 
-        private TreeGridView _treeGridView;
+        private TreeGridViewLib.TreeGridView _treeGridView;
         private System.Data.DataTable _SourceDataTable;
         private bool _ExistsTreeColumn;
         private DataGridView dataGridView;
@@ -58,7 +58,7 @@ namespace VELVETRO
         /// <summary>
         /// Quick search
         /// </summary>
-        public void KeyPressAnalizer(char KeyChar, TreeGridView treeGridView, DataGridView dataGridView1, ref System.Data.DataTable SourceDataTable, int CellIndex, ORIS_Interface pORIS_Interface, string pStyleName, DataGridView pdataGridViewStat, bool ExistsTreeColumn)
+        public void KeyPressAnalizer(char KeyChar, TreeGridViewLib.TreeGridView treeGridView, DataGridView dataGridView1, ref System.Data.DataTable SourceDataTable, int CellIndex, DORVOTRO_Interface pORIS_Interface, string pStyleName, DataGridView pdataGridViewStat = null, bool ExistsTreeColumn = false)
         {
             _treeGridView = treeGridView;
             _SourceDataTable = null;
@@ -607,7 +607,7 @@ namespace VELVETRO
             return false;
         }
 
-        public void KeyDownAnalizer(Keys KeyCode, TreeGridView treeGridView, DataGridView dataGridView1, ref System.Data.DataTable SourceDataTable, int CellIndex, bool KeyControl, bool ExistsTreeColumn)
+        public void KeyDownAnalizer(Keys KeyCode, TreeGridViewLib.TreeGridView treeGridView, DataGridView dataGridView1, ref System.Data.DataTable SourceDataTable, int CellIndex, bool KeyControl, bool ExistsTreeColumn = false)
         {
         
             _treeGridView = treeGridView;

@@ -52,7 +52,7 @@ namespace VELVETRO
         private string[] _headers;
 
         // Grid View Pass
-        TreeGridView dataTreeGridView = null;
+        TreeGridViewLib.TreeGridView dataTreeGridView = null;
         DataTable DataTableForGridView = null;
         string HeaderText = null;
         string HeaderComment = null;
@@ -741,7 +741,7 @@ namespace VELVETRO
         /// GetRdlcStream() or GetRdlcString() call on this instance until this overload is called
         /// again.
         /// </summary>
-        public MemoryStream GetRdlcStream(TreeGridView pDataTreeGridView, DataTable pDataTableForGridView, string pHeaderText, string pHeaderComment, string pFooterHeaderText)
+        public MemoryStream GetRdlcStream(TreeGridViewLib.TreeGridView pDataTreeGridView, DataTable pDataTableForGridView, string pHeaderText, string pHeaderComment, string pFooterHeaderText)
         {
             dataTreeGridView = pDataTreeGridView;
             DataTableForGridView = pDataTableForGridView;

@@ -23,7 +23,7 @@ namespace VELVETRO
         /// ColumnStyle are added only when their flags are set. The Column elements written here
         /// are what GetNotVisibleColumnFromStyle and GetColumnsByDisplayIndexFromStyle read back.
         /// </summary>
-        public string GetGridStyle(TreeGridView _dataGridView, 
+        public string GetGridStyle(TreeGridViewLib.TreeGridView _dataGridView, 
                                             DataTable _StatisticFunctions,
                                             bool _ShowRowHeadeNumber, int _EvenRowBackColor,
                                             string _TreeColumnName, 
@@ -481,7 +481,7 @@ namespace VELVETRO
         /// a grid is given; otherwise the name arrays taken from a stored style are used.
         /// NecessaryFields are never dropped and always end up first.
         /// </summary>
-        public void ReorderAndRemoveTableColumns(DataTable DT, string NecessaryFields, TreeGridView _dataGridView = null, string[] ColumnsByDislayIndex = null, string[] NotVisibleColumns = null)
+        public void ReorderAndRemoveTableColumns(DataTable DT, string NecessaryFields, TreeGridViewLib.TreeGridView _dataGridView = null, string[] ColumnsByDislayIndex = null, string[] NotVisibleColumns = null)
         {
             // Split on commas with no trimming, so "ID, Name" yields " Name", which matches no
             // column. A null NecessaryFields throws.

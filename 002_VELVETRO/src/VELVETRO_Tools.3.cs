@@ -21,7 +21,7 @@ namespace VELVETRO
         /// through the ref parameters. Settings are applied one after another. An exception outside
         /// the local try blocks leaves the method with the earlier settings already applied.
         /// </summary>
-        public void SetGridStyle(TreeGridView _dataGridView, DataTable _StatisticFunctions, ref bool _ShowRowHeadeNumber, ref int _EvenRowBackColor, ref string _TreeColumnName, ref string _ImageColumnNameForTreeColumn, ref bool _ShowStatistic, string GriStyleXML,
+        public void SetGridStyle(TreeGridViewLib.TreeGridView _dataGridView, DataTable _StatisticFunctions, ref bool _ShowRowHeadeNumber, ref int _EvenRowBackColor, ref string _TreeColumnName, ref string _ImageColumnNameForTreeColumn, ref bool _ShowStatistic, string GriStyleXML,
             bool HideNewColumnList, ref string NewColumnsList, 
             ref bool _ShowCollapsedTree, ref bool _ShowCheckBoxInGridPreview, ref decimal _CollapsLevel)
         {

@@ -523,7 +523,7 @@ namespace VELVETRO
 
     // Назначение: сообщение перед вычислением статистики, если колличетсво выбранных строк больше заданного предела
     private void ShowSatatisticCalculateMessage(
-      OA_InterfaceOptions.ORIS_Interface pORIS_Interface
+      OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface
       , int SelectedRecCounts, int SelectedCellCounts)
     {
       ShowMessageBox(pORIS_Interface, "Attention!", 
@@ -546,7 +546,7 @@ namespace VELVETRO
                                              , DataTable StatisticFuncionts 
                                              , DataTable StatisticsSavedForRestore, ref bool RestoreStatistic
                                              , ref int SelectedRowsCount
-                                             , ref OA_InterfaceOptions.ORIS_Interface pORIS_Interface
+                                             , ref OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface
                                              , ref int[,] SelectedCells, ref int[] SelectedRows)
     {
 

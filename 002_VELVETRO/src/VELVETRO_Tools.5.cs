@@ -141,7 +141,7 @@ namespace VELVETRO
                                     // A GUID not found in TaskMenu gives -1 and the button is
                                     // dropped. So a saved button whose task is no longer in the
                                     // menu table is not restored.
-                                    int iRow = MyDORVOTRO_Tools.FindInDataTable(TaskMenu, "GUID", TaskGUID, 0, false);
+                                    int iRow = MyORIS_Tools.FindInDataTable(TaskMenu, "GUID", TaskGUID, 0, false);
 
                                     if (iRow > -1)
                                     {
@@ -150,10 +150,10 @@ namespace VELVETRO
                                         MyToolStripButtons.Rows[LastRow]["Panel"] = ToolStripPanel;
                                         if (!DBNull.Value.Equals(TaskMenu.Rows[iRow]["Image"]))
                                         {
-                                            MyToolStripButtons.Rows[LastRow]["Image"] = MyDORVOTRO_Tools.byteArrayToImage((byte[])TaskMenu.Rows[iRow]["Image"]);
+                                            MyToolStripButtons.Rows[LastRow]["Image"] = MyORIS_Tools.byteArrayToImage((byte[])TaskMenu.Rows[iRow]["Image"]);
                                         }
                                         MyToolStripButtons.Rows[LastRow]["Text"] = TaskMenu.Rows[iRow]["MenuText_Translated"];
-                                        bool ShowText = MyDORVOTRO_Tools.GetBooleanValue(XmlNodeToolStrip.Item(i).ChildNodes.Item(z).Attributes["ShowText"].Value);
+                                        bool ShowText = MyORIS_Tools.GetBooleanValue(XmlNodeToolStrip.Item(i).ChildNodes.Item(z).Attributes["ShowText"].Value);
                                         MyToolStripButtons.Rows[LastRow]["ShowText"] = ShowText;
                                         MyToolStripButtons.Rows[LastRow]["GUID"] = TaskMenu.Rows[iRow]["GUID"];
                                         MyToolStripButtons.Rows[LastRow]["ToolStrip"] = ToolStripName;
@@ -540,7 +540,7 @@ namespace VELVETRO
             int iOptionsParentID = 0;
 
 
-            OptID = MyDORVOTRO_Tools.GetValue("[SystemOptionsID]", "[SystemOptions]",
+            OptID = MyORIS_Tools.GetValue("[SystemOptionsID]", "[SystemOptions]",
                 "[SectionName] ='" + EscapeSqlText(SectionName) + "' ", pDORVOTRO_Interface.InterfaceDBConnection, 0);
             SqlCeCommand MyCommand;
             if (OptID != "" && int.Parse(OptID) > 0)
@@ -555,7 +555,7 @@ namespace VELVETRO
                 try
                 {
                     MyCommand.ExecuteNonQuery();
-                    OptID = MyDORVOTRO_Tools.GetValue("[SystemOptionsID]", "[SystemOptions]",
+                    OptID = MyORIS_Tools.GetValue("[SystemOptionsID]", "[SystemOptions]",
                         "[SectionName] ='" + EscapeSqlText(SectionName) + "' ", pDORVOTRO_Interface.InterfaceDBConnection, 0);
 
                     iOptionsParentID = int.Parse(OptID);
@@ -566,7 +566,7 @@ namespace VELVETRO
                 }
             }
 
-            OptID = MyDORVOTRO_Tools.GetValue("[SystemOptionsID]", "[SystemOptions]",
+            OptID = MyORIS_Tools.GetValue("[SystemOptionsID]", "[SystemOptions]",
                 "ParentID=" + iOptionsParentID + " AND KeyName = '" + EscapeSqlText(KeyName) + "' ", pDORVOTRO_Interface.InterfaceDBConnection, 0);
 
 
@@ -666,7 +666,7 @@ namespace VELVETRO
             // An empty section name is stored under "CurrentSettings".
             if (SectionName == "") SectionName = "CurrentSettings";
 
-            OptID = MyDORVOTRO_Tools.GetValue("[SystemOptionsID]", "[SystemOptions]",
+            OptID = MyORIS_Tools.GetValue("[SystemOptionsID]", "[SystemOptions]",
                 "[SectionName] = '" + EscapeSqlText(SectionName) + "' ", pDORVOTRO_Interface.InterfaceDBConnection, 0);
             SqlCeCommand MyCommand;
             if (OptID != "" && int.Parse(OptID) > 0)
@@ -682,7 +682,7 @@ namespace VELVETRO
                 try
                 {
                     MyCommand.ExecuteNonQuery();
-                    OptID = MyDORVOTRO_Tools.GetValue("[SystemOptionsID]", "[SystemOptions]",
+                    OptID = MyORIS_Tools.GetValue("[SystemOptionsID]", "[SystemOptions]",
                         "[SectionName] = '" + EscapeSqlText(SectionName) + "' ", pDORVOTRO_Interface.InterfaceDBConnection, 0);
 
                     iOptionsParentID = int.Parse(OptID);
@@ -692,7 +692,7 @@ namespace VELVETRO
                     return;
                 }
             }
-            OptID = MyDORVOTRO_Tools.GetValue("[SystemOptionsID]", "[SystemOptions]",
+            OptID = MyORIS_Tools.GetValue("[SystemOptionsID]", "[SystemOptions]",
                 "ParentID=" + iOptionsParentID + " AND KeyName = '" + EscapeSqlText(KeyName) + "' ", pDORVOTRO_Interface.InterfaceDBConnection, 0);
 
             if (OptID != "" && int.Parse(OptID) > 0)
@@ -822,7 +822,7 @@ namespace VELVETRO
             {
             }
 
-            if (MyDORVOTRO_Tools.GetStringValue(value) == "")
+            if (MyORIS_Tools.GetStringValue(value) == "")
             {
                 value = DefaultValue;
                 if (CreateIfNotExists)

@@ -22,7 +22,7 @@ namespace VELVETRO
         /// MDI children and standalone forms are saved under separate keys, for example "Orders"
         /// and "Orders/MDI", so each keeps its own layout.
         /// </summary>
-        public void SetFormOptionsFromUI(Form DestinationForm, string pTableName, ORIS_Interface plORIS_Interface)
+        public void SetFormOptionsFromUI(Form DestinationForm, string pTableName, DORVOTRO_Interface plORIS_Interface)
         {
             if (plORIS_Interface == null)
             {
@@ -496,7 +496,7 @@ namespace VELVETRO
         /// Returns null when there is no interface, no GlobalRM, or no resource set registered for
         /// the DLL name. Controls are still tagged in that last case.
         /// </summary>
-        public System.Resources.ResourceManager TranslateForm(String DLL_Name, Form FRM, ORIS_Interface pORIS_Interface, ToolTip CntrlToolTip, bool WizardFormAutoScaleMode = false)
+        public System.Resources.ResourceManager TranslateForm(String DLL_Name, Form FRM, DORVOTRO_Interface pORIS_Interface, ToolTip CntrlToolTip, bool WizardFormAutoScaleMode = false)
         {
             if (pORIS_Interface == null)
             {
@@ -570,7 +570,7 @@ namespace VELVETRO
             return VELVETRO_ResourceManager;
         }
 
-        public string TranslateString(string TextForTranslate, System.Reflection.Assembly ClassName, String DLL_Name, ORIS_Interface pORIS_Interface)
+        public string TranslateString(string TextForTranslate, System.Reflection.Assembly ClassName, String DLL_Name, DORVOTRO_Interface pORIS_Interface)
         {
             if (pORIS_Interface == null)
             {
@@ -592,7 +592,7 @@ namespace VELVETRO
             return GetTagSubString(TextForTranslate, VELVETRO_ResourceManager, ORIS_DateTimeFormat, ORIS_DateFormat);
         }
 
-        public string TranslateString(string TextForTranslate, ORIS_Interface pORIS_Interface, String pDLL_Name)
+        public string TranslateString(string TextForTranslate, DORVOTRO_Interface pORIS_Interface, String pDLL_Name)
         {
             // Blank text and a missing DLL name are returned unchanged without any lookup.
             if (TextForTranslate.Trim() == "")

@@ -75,7 +75,7 @@ namespace VELVETRO
         /// Opens the record log without waiting; the two overloads differ only in taking one ID or
         /// a string of IDs.
         /// </summary>
-        public void ShowLog(OA_InterfaceOptions.ORIS_Interface pORIS_Interface, OA_BusinessObject.DataBase pActiveDataBase, string TableName,  int ID)
+        public void ShowLog(OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, OA_BusinessObject.DataBase pActiveDataBase, string TableName,  int ID)
         {
             FormRecordLog wFormRecordLog = new FormRecordLog(pORIS_Interface, pActiveDataBase, 
                 "MelroRo",
@@ -85,7 +85,7 @@ namespace VELVETRO
             wFormRecordLog.Show();
         }
 
-        public void ShowLog(OA_InterfaceOptions.ORIS_Interface pORIS_Interface, OA_BusinessObject.DataBase pActiveDataBase, string TableName,  string IDs)
+        public void ShowLog(OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, OA_BusinessObject.DataBase pActiveDataBase, string TableName,  string IDs)
         {
             FormRecordLog wFormRecordLog = new FormRecordLog(pORIS_Interface, pActiveDataBase,
                 "MelroRo",
@@ -99,7 +99,7 @@ namespace VELVETRO
 		/// Returns true only when the user answers Yes. A non-empty FormName is shown in brackets
 		/// on its own first line, e.g. "[Orders]" above the translated warning.
 		/// </summary>
-		public bool MessageAreYouSure(OA_InterfaceOptions.ORIS_Interface pORIS_Interface, string FormName = "", bool ForceShowMessageBox = false)
+		public bool MessageAreYouSure(OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, string FormName = "", bool ForceShowMessageBox = false)
         {
             // The plain MessageBox defaults to No, so Enter keeps the changes; the ShowMessageBox
             // path defaults to Yes.
@@ -376,7 +376,7 @@ namespace VELVETRO
         /// after StartPosition, or before it when IsForward is false, or -1. A start outside the
         /// rows returns -1 at once.
         /// </summary>
-        public int FindInDataGridView(TreeGridView treeGridView, DataTable SourceDataTable, DataGridViewColumn DGVC, string FieldNameForFind, string FindWhat, int StartPosition = -1, bool FindContecst = true, bool FindStartString = false, bool ExistsTreeColumn = false, bool IsForward = true)
+        public int FindInDataGridView(TreeGridViewLib.TreeGridView treeGridView, DataTable SourceDataTable, DataGridViewColumn DGVC, string FieldNameForFind, string FindWhat, int StartPosition = -1, bool FindContecst = true, bool FindStartString = false, bool ExistsTreeColumn = false, bool IsForward = true)
         {
             if (SourceDataTable == null)
             {
@@ -946,7 +946,7 @@ namespace VELVETRO
         /// Returns true when the value is missing, i.e. empty or only whitespace, after showing a
         /// one-second tooltip and moving focus to the control.
         /// </summary>
-        public bool FormFiledValueRequired(Control cntrl, OA_InterfaceOptions.ORIS_Interface MyORIS_Interface,string  pDLL_Name)
+        public bool FormFiledValueRequired(Control cntrl, OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface,string  pDLL_Name)
         {
             if (cntrl.Text.Trim() == "")
             {

@@ -311,6 +311,35 @@ namespace TreeGridViewLib
             ResumeLayout(true);
         }
 
+        // Expands the nodes whose level is below the given one and collapses the others, so the
+        // grid shows levels 0..level (0 shows the top-level nodes only)
+        public void ExpandToLevel(decimal level)
+        {
+            LockVerticalScrollBarUpdate(true);
+            SuspendLayout();
+
+            foreach (TreeNode node in m_NodesMap.Values)
+            {
+                node.Expanded = node.Level < level;
+            }
+            UpdateRowsCount();
+
+            LockVerticalScrollBarUpdate(false);
+            ResumeLayout(true);
+        }
+
+        // Returns the grid row index of the node with the user-ID, -1 when it is not shown
+        public int GetTreeIndexByNodeID(int id)
+        {
+            TreeNode node = GetTreeNodeByID(id);
+            if (node == null)
+            {
+                return -1;
+            }
+
+            return m_NodesList.IndexOf(node);
+        }
+
         // Collapses all tree nodes
         public void CollapseAll()
         {

@@ -18,7 +18,8 @@ namespace Microsoft.Office.Interop.Excel
         /// top-left cell of the range.
         /// </summary>
         [IndexerName("_Default")]
-        object this[[MarshalAs(UnmanagedType.Struct), Optional, In] object RowIndex, [Optional, In, MarshalAs(UnmanagedType.Struct)] object ColumnIndex] { [DispId(0), MethodImpl(MethodImplOptions.PreserveSig)] [return: MarshalAs(UnmanagedType.Struct)] get; [DispId(0), MethodImpl(MethodImplOptions.PreserveSig)] [param: MarshalAs(UnmanagedType.Struct), Optional, In] set; }
+        dynamic this[[MarshalAs(UnmanagedType.Struct), Optional, In] object RowIndex, [Optional, In, MarshalAs(UnmanagedType.Struct)] object ColumnIndex] { [DispId(0), MethodImpl(MethodImplOptions.PreserveSig)] [return: MarshalAs(UnmanagedType.Struct)] get; [DispId(0), MethodImpl(MethodImplOptions.PreserveSig)] [param: MarshalAs(UnmanagedType.Struct), Optional, In] set; }
+        object NumberFormat { [DispId(0xc1)] [return: MarshalAs(UnmanagedType.Struct)] get; [DispId(0xc1)] [param: MarshalAs(UnmanagedType.Struct), In] set; }
         Range Rows { [DispId(0x102), MethodImpl(MethodImplOptions.PreserveSig)] [return: MarshalAs(UnmanagedType.Interface)] get; }
         /// <summary>
         /// Value takes an optional XlRangeValueDataType; with it left out, the plain cell value

@@ -23,7 +23,7 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>
         /// Index can be a 1-based number or a sheet name.
         /// </summary>
-        object this[[MarshalAs(UnmanagedType.Struct), In] object Index] { [DispId(170)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
+        dynamic this[[MarshalAs(UnmanagedType.Struct), In] object Index] { [DispId(170)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
         [DispId(0), SpecialName]
         [return: MarshalAs(UnmanagedType.IDispatch)]
         object get__Default([MarshalAs(UnmanagedType.Struct), In] object Index);

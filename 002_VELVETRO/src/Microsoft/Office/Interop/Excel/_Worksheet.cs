@@ -18,8 +18,9 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         string Name { [DispId(110)] [return: MarshalAs(UnmanagedType.BStr)] get; [DispId(110)] [param: MarshalAs(UnmanagedType.BStr), In] set; }
         Range Cells { [DispId(238)] [return: MarshalAs(UnmanagedType.Interface)] get; }
-        [IndexerName("Range")]
-        Range this[[MarshalAs(UnmanagedType.Struct), In] object Cell1, [Optional, MarshalAs(UnmanagedType.Struct), In] object Cell2] { [DispId(0xc5)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+        [DispId(0xc5)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        Range get_Range([MarshalAs(UnmanagedType.Struct), In] object Cell1, [Optional, MarshalAs(UnmanagedType.Struct), In] object Cell2);
         /// <summary>
         /// UsedRange covers the area from the first to the last used cell, not necessarily starting
         /// at A1.
