@@ -10,7 +10,6 @@ using TreeGridViewLib;
 using GalmeBex;
 using OA_InterfaceTools;
 using OA_BusinessObject;
-using OA_BusinessObject.DAO;
 using System.Linq;
 using System.Xml.Serialization;
 using System.Drawing.Design;
@@ -82,7 +81,7 @@ namespace VELVETRO
         /// Grid mode. _SourceDataTable must hold the grid's data with the same column names and
         /// order, because the matching reads values from it, not from the grid cells.
         /// </summary>
-        public FormFind(TreeGridView treeGridView, DataGridView dataGridView, DataTable POldFindDataTable, OA_InterfaceOptions.DORVOTRO_Interface pDORVOTRO_Interface, ref string pFinedWhat, ref DataTable SourceDataTable, Boolean ExistsTreeColumn = false, string GridTableName = "", Boolean ContextSearch = false)
+        public FormFind(TreeGridViewLib.TreeGridView treeGridView, DataGridView dataGridView, DataTable POldFindDataTable, OA_InterfaceOptions.DORVOTRO_Interface pDORVOTRO_Interface, ref string pFinedWhat, ref DataTable SourceDataTable, Boolean ExistsTreeColumn = false, string GridTableName = "", Boolean ContextSearch = false)
         {
             IsRichTextBox = false;
             MyDORVOTRO_Interface = pDORVOTRO_Interface;
@@ -710,7 +709,7 @@ namespace VELVETRO
         }
         DataGridView _dataGridView;
 
-        TreeGridView _treeGridView;
+        TreeGridViewLib.TreeGridView _treeGridView;
 
         DataTable _DataTable;
         DataTable _SourceDataTable;
