@@ -353,25 +353,25 @@ namespace PRILEVIA
                 {
                     FieldDescriptions = new System.Data.DataTable();
                     MyVELVETRO_Tools.CreateFieldDescriptionTable(ref FieldDescriptions);
-                    FieldDescriptions.Rows.Add(new object[] { "F_SERIES", "F_SERIES", "სერია", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "F_NUMBER", "F_NUMBER", "ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "OPERATION_DT", "OPERATION_DT", "ოპერაციის თარიღი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "REG_DATE", "REG_DATE", "გამოწერის თარიღი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "SELLER_UN_ID", "SELLER_UN_ID", "გამყიდველის გადამხდელის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "BUYER_UN_ID", "BUYER_UN_ID", "მყიდველის გადამხდელის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "STATUS", "STATUS", "სტატუსი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });                    
-                    FieldDescriptions.Rows.Add(new object[] { "SEQ_NUM_S_K", "SEQ_NUM_S_K", "გამყიდველის დეკლარაციის ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "USER_ID", "USER_ID", "ელ. დეკლარირების მომხმარებლის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "S_USER_ID", "S_USER_ID", "სერვისის მომხმარებლის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "K_ID", "K_ID", "კორექტირების ანგარიშ ფაქტურის ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "K_TYPE", "K_TYPE", "კორექტირების ტიპი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "WAS_REF", "WAS_REF", "უარყოფილი მეორე მხარის მიერ 0-არა 1-კი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "SEQ_NUM_B_K", "SEQ_NUM_B_K", "მყიდველის დეკლარაციის ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "B_S_USER_ID", "B_S_USER_ID", "მყიდველის სერვისის მომხმარებლის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "SELLER_SN", "SELLER_SN", "გამყიდველის საიდენტიფიკაციო ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "SELLER_NM", "SELLER_NM", "გამყიდველის დასახელება", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "BUYER_SN", "BUYER_SN", "მყიდველის საიდენტიფიკაციო ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
-                    FieldDescriptions.Rows.Add(new object[] { "BUYER_NM", "BUYER_NM", "მყიდველის დასახელება", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.UnEditable });
+                    FieldDescriptions.Rows.Add(new object[] { "F_SERIES", "F_SERIES", "სერია", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "F_NUMBER", "F_NUMBER", "ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "OPERATION_DT", "OPERATION_DT", "ოპერაციის თარიღი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "REG_DATE", "REG_DATE", "გამოწერის თარიღი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "SELLER_UN_ID", "SELLER_UN_ID", "გამყიდველის გადამხდელის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "BUYER_UN_ID", "BUYER_UN_ID", "მყიდველის გადამხდელის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "STATUS", "STATUS", "სტატუსი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });                    
+                    FieldDescriptions.Rows.Add(new object[] { "SEQ_NUM_S_K", "SEQ_NUM_S_K", "გამყიდველის დეკლარაციის ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "USER_ID", "USER_ID", "ელ. დეკლარირების მომხმარებლის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "S_USER_ID", "S_USER_ID", "სერვისის მომხმარებლის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "K_ID", "K_ID", "კორექტირების ანგარიშ ფაქტურის ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "K_TYPE", "K_TYPE", "კორექტირების ტიპი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "WAS_REF", "WAS_REF", "უარყოფილი მეორე მხარის მიერ 0-არა 1-კი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "SEQ_NUM_B_K", "SEQ_NUM_B_K", "მყიდველის დეკლარაციის ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "B_S_USER_ID", "B_S_USER_ID", "მყიდველის სერვისის მომხმარებლის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "SELLER_SN", "SELLER_SN", "გამყიდველის საიდენტიფიკაციო ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "SELLER_NM", "SELLER_NM", "გამყიდველის დასახელება", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "BUYER_SN", "BUYER_SN", "მყიდველის საიდენტიფიკაციო ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
+                    FieldDescriptions.Rows.Add(new object[] { "BUYER_NM", "BUYER_NM", "მყიდველის დასახელება", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable });
                 }
 
                 dataTreeGridView1.EnableStyle = true;
@@ -380,7 +380,7 @@ namespace PRILEVIA
                 // Must run before SetDataSourse. It may add the "exists" column to
                 // VATInvoicesDataTable, and the grid is bound only after that.
                 SetColorsForExistingVATInvoices();
-                dataTreeGridView1.SetDataSourse(VATInvoicesDataTable, ActiveDatabase, FieldDescriptions, "", this.Name, MyORIS_Interface);
+                dataTreeGridView1.SetDataSourse(VATInvoicesDataTable, ActiveDatabase, FieldDescriptions, "", this.Name, MyORIS_Interface, "", "");
                 dataTreeGridView1.Visible = true;
                 buttonReceive.Visible = true; buttonInDetails.Visible = true;
             }

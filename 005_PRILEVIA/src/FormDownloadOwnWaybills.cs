@@ -1374,60 +1374,60 @@ namespace PRILEVIA
             if (FieldDescriptions.Rows.Count == 0)
             {
                 FieldDescriptions.Rows.Add("IS_CONFIRMED", "IS_CONFIRMED", "მდგომარეობა", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("TYPE", "TYPE", "ტიპი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("CREATE_DATE", "CREATE_DATE", "შექმნის თარიღი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("BUYER_TIN", "BUYER_TIN", "მყიდველის კოდი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("BUYER_NAME", "BUYER_NAME", "მყიდველის დასახელება", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("SELLER_TIN", "SELLER_TIN", "გამყიდველის კოდი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("SELLER_NAME", "SELLER_NAME", "გამყიდველის დასახელება", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("START_ADDRESS", "START_ADDRESS", "ტრანსპორტირების დაწყების ადგილი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("END_ADDRESS", "END_ADDRESS", "ტრანსპორტირების დასრულების ადგილი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("DRIVER_TIN", "DRIVER_TIN", "მძღოლის პირადი ნომერი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("DRIVER_NAME", "DRIVER_NAME", "მძღოლი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("TRANSPORT_COAST", "TRANSPORT_COAST", "ტრანსპორტირების ღირებულება", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("RECEPTION_INFO", "RECEPTION_INFO", "მომწოდებლის ინფორმაცია", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("RECEIVER_INFO", "RECEIVER_INFO", "მიმღების ინფორმაცია", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("RECEIVER_INFO", "RECEIVER_INFO", "მიმღების ინფორმაცია", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("DELIVERY_DATE", "DELIVERY_DATE", "ჩაბარების თარიღი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("STATUS", "STATUS", "სტატუსი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("ACTIVATE_DATE", "ACTIVATE_DATE", "გააქტიურების თარიღი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("PAR_ID", "PAR_ID", "ძირითადი ID", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("FULL_AMOUNT", "FULL_AMOUNT", "მთლიანი თანხა", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("CAR_NUMBER", "CAR_NUMBER", "მანქანის ნომერი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("WAYBILL_NUMBER", "WAYBILL_NUMBER", "ზედნადების ნომერი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("CLOSE_DATE", "CLOSE_DATE", "დასრულების თარიღი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("S_USER_ID", "S_USER_ID", "სერვისის მომხმარებლის ID", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("BEGIN_DATE", "BEGIN_DATE", "ტრანსპორტირების დაწყების თარიღი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("WAYBILL_COMMENT", "WAYBILL_COMMENT", "კომენტარი", 
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
                 FieldDescriptions.Rows.Add("Waybill exists in JaldaDor data base", 
                     "Waybill exists in JaldaDor data base", "ზედნადები არსებობს ორის ბუღატერიის ბაზაში",
-                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.NotDefined);
+                    "", "", "", false, false, false, false, false, VELVETRO.ColumnEditTypeENUM.Auto);
             }
 
             // Fill datatable columns

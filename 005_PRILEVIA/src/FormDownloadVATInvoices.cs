@@ -108,7 +108,7 @@ namespace PRILEVIA
         {
             FillCUserCombo();
             GetFilterValues(); //ადგენს მაგ ფილტრის ელემენტებს რაც უკანასკნელად იყო შენახული
-            MyVELVETRO_Tools.SetFormOptionsFromUI(this, Name, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetFormOptionsFromUI(this, Name, (OA_InterfaceOptions.ORIS_Interface)MyDORVOTRO_Interface);
         }
 
         private void FillCUserCombo()
@@ -537,32 +537,32 @@ namespace PRILEVIA
                 {
                     FieldDescriptions = new DataTable();
                     MyVELVETRO_Tools.CreateFieldDescriptionTable(ref FieldDescriptions);
-                    FieldDescriptions.Rows.Add("F_SERIES", "F_SERIES", "სერია", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("F_NUMBER", "F_NUMBER", "ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("OPERATION_DT", "OPERATION_DT", "ოპერაციის თარიღი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("REG_DT", "REG_DT", "რეგისტრაციის თარიღი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("SELLER_UN_ID", "SELLER_UN_ID", "გამყიდველის გადამხდელის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("BUYER_UN_ID", "BUYER_UN_ID", "მყიდველის გადამხდელის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("STATUS", "STATUS", "სტატუსი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("SEQ_NUM_S", "SEQ_NUM_S", "გამყიდველის დეკლარაციის ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("USER_ID", "USER_ID", "ელ. დეკლარირების მომხმარებლის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("S_USER_ID", "S_USER_ID", "სერვისის მომხმარებლის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("K_ID", "K_ID", "კორექტირების ანგარიშ ფაქტურის ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("K_TYPE", "K_TYPE", "კორექტირების ტიპი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("WAS_REF", "WAS_REF", "უარყოფილი მეორე მხარის მიერ 0-არა 1-კი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
+                    FieldDescriptions.Rows.Add("F_SERIES", "F_SERIES", "სერია", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("F_NUMBER", "F_NUMBER", "ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("OPERATION_DT", "OPERATION_DT", "ოპერაციის თარიღი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("REG_DT", "REG_DT", "რეგისტრაციის თარიღი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("SELLER_UN_ID", "SELLER_UN_ID", "გამყიდველის გადამხდელის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("BUYER_UN_ID", "BUYER_UN_ID", "მყიდველის გადამხდელის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("STATUS", "STATUS", "სტატუსი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("SEQ_NUM_S", "SEQ_NUM_S", "გამყიდველის დეკლარაციის ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("USER_ID", "USER_ID", "ელ. დეკლარირების მომხმარებლის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("S_USER_ID", "S_USER_ID", "სერვისის მომხმარებლის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("K_ID", "K_ID", "კორექტირების ანგარიშ ფაქტურის ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("K_TYPE", "K_TYPE", "კორექტირების ტიპი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("WAS_REF", "WAS_REF", "უარყოფილი მეორე მხარის მიერ 0-არა 1-კი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
 
-                    FieldDescriptions.Rows.Add("SEQ_NUM_B", "SEQ_NUM_B", "მყიდველის დეკლარაციის ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("B_S_USER_ID", "B_S_USER_ID", "მყიდველის სერვისის მომხმარებლის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("SA_IDENT_NO", "SA_IDENT_NO", "მყიდველის საიდენტიფიკაციო ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("ORG_NAME", "ORG_NAME", "მყიდველის დასახელება", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("NOTES", "NOTES", "მყიდველის მაღაზიის ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("TANXA", "TANXA", "თანხა", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
-                    FieldDescriptions.Rows.Add("VAT", "VAT", "დღგ", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
+                    FieldDescriptions.Rows.Add("SEQ_NUM_B", "SEQ_NUM_B", "მყიდველის დეკლარაციის ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("B_S_USER_ID", "B_S_USER_ID", "მყიდველის სერვისის მომხმარებლის უნიკალური ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("SA_IDENT_NO", "SA_IDENT_NO", "მყიდველის საიდენტიფიკაციო ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("ORG_NAME", "ORG_NAME", "მყიდველის დასახელება", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("NOTES", "NOTES", "მყიდველის მაღაზიის ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("TANXA", "TANXA", "თანხა", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
+                    FieldDescriptions.Rows.Add("VAT", "VAT", "დღგ", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
                 }
 
                 if (CheckDownloadWaybillNumbers.Checked && !F_NUMBERFieldAdded)
                 {
-                    FieldDescriptions.Rows.Add("WaybillNumber", "WaybillNumber", "ზედნადების ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.NonEdit);
+                    FieldDescriptions.Rows.Add("WaybillNumber", "WaybillNumber", "ზედნადების ნომერი", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Disable);
                     F_NUMBERFieldAdded = true;
                 }
 
@@ -587,7 +587,7 @@ namespace PRILEVIA
                 dataTreeGridView1.EnableQuickSearch = true;
                 dataTreeGridView1.EnableSort = true;
                 SetColorsForExistingVATInvoices();
-                dataTreeGridView1.SetDataSourse(VATInvoicesDataTable, ActiveDatabase, FieldDescriptions, "", Name, MyDORVOTRO_Interface);
+                dataTreeGridView1.SetDataSourse(VATInvoicesDataTable, ActiveDatabase, FieldDescriptions, "", Name, (OA_InterfaceOptions.ORIS_Interface)MyDORVOTRO_Interface, "", "");
                 dataTreeGridView1.Visible = true;
                 buttonReceive.Visible = true;
                 if (!OwnList)

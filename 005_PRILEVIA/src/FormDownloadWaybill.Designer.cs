@@ -1315,7 +1315,7 @@ namespace PRILEVIA
                 AddFieldDescription(FieldDescriptions ,"END_ADDRESS" ,"ტრანსპორტირების დასრულების ადგილი" ,ColumnEditTypeENUM.TextBox);
                 AddFieldDescription(FieldDescriptions ,"DRIVER_TIN" ,"მძღოლის პირადი ნომერი" ,ColumnEditTypeENUM.TextBox);
                 AddFieldDescription(FieldDescriptions ,"DRIVER_NAME" ,"მძღოლი" ,ColumnEditTypeENUM.TextBox);
-                AddFieldDescription(FieldDescriptions ,"TRANSPORT_COAST" ,"ტრანსპორტირების ღირებულება" ,ColumnEditTypeENUM.DecimalTextBox);
+                AddFieldDescription(FieldDescriptions ,"TRANSPORT_COAST" ,"ტრანსპორტირების ღირებულება" ,ColumnEditTypeENUM.NumericBox);
                 AddFieldDescription(FieldDescriptions ,"RECEPTION_INFO" ,"მომწოდებლის ინფორმაცია" ,ColumnEditTypeENUM.TextBox);
                 AddFieldDescription(FieldDescriptions ,"RECEIVER_INFO" ,"მიმღების ინფორმაცია" ,ColumnEditTypeENUM.TextBox);
                 AddFieldDescription(FieldDescriptions ,"RECEIVER_INFO" ,"მიმღების ინფორმაცია" ,ColumnEditTypeENUM.TextBox);
@@ -1323,7 +1323,7 @@ namespace PRILEVIA
                 AddFieldDescription(FieldDescriptions ,"STATUS" ,"სტატუსი" ,ColumnEditTypeENUM.TextBox);
                 AddFieldDescription(FieldDescriptions ,"ACTIVATE_DATE" ,"გააქტიურების თარიღი" ,ColumnEditTypeENUM.TextBox);
                 AddFieldDescription(FieldDescriptions ,"PAR_ID" ,"ძირითადი ID" ,ColumnEditTypeENUM.TextBox);
-                AddFieldDescription(FieldDescriptions ,"FULL_AMOUNT" ,"მთლიანი თანხა" ,ColumnEditTypeENUM.DecimalTextBox);
+                AddFieldDescription(FieldDescriptions ,"FULL_AMOUNT" ,"მთლიანი თანხა" ,ColumnEditTypeENUM.NumericBox);
                 AddFieldDescription(FieldDescriptions ,"CAR_NUMBER" ,"მანქანის ნომერი" ,ColumnEditTypeENUM.TextBox);
                 AddFieldDescription(FieldDescriptions ,"WAYBILL_NUMBER" ,"ზედნადების ნომერი" ,ColumnEditTypeENUM.TextBox);
                 AddFieldDescription(FieldDescriptions ,"CLOSE_DATE" ,"დასრულების თარიღი" ,ColumnEditTypeENUM.TextBox);

@@ -52,7 +52,7 @@ namespace PRILEVIA
                 textBoxPassword.Text = "";
             }
 
-            MyVELVETRO_Tools.SetFormOptionsFromUI(this, this.Name, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetFormOptionsFromUI(this, this.Name, (OA_InterfaceOptions.ORIS_Interface)MyDORVOTRO_Interface);
         }
 
         private void FillCUserCombo()

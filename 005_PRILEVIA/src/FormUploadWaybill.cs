@@ -159,7 +159,7 @@ namespace PRILEVIA
                 textBoxPassword.Text = "";
             }
 
-            MyVELVETRO_Tools.SetFormOptionsFromUI(this, this.Name, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetFormOptionsFromUI(this, this.Name, (OA_InterfaceOptions.ORIS_Interface)MyDORVOTRO_Interface);
 
             // Connects automatically only when both a user name and a password are stored.
             if (textBoxServiceUserName.Text.Trim() != "" & textBoxPassword.Text.Trim() != "")

@@ -1,6 +1,5 @@
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using OA;
 using System;
 using System.Dynamic;
 using System.IO;

@@ -28,7 +28,7 @@ namespace PRILEVIA
 
         private VELVETRO.VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO.VELVETRO_Tools();
 
-        private ORIS_Tools MyORIS_Tools = new ORIS_Tools();
+        private ORIS_Tools MyDORVOTRO_Tools = new ORIS_Tools();
 
         /// <summary>
         /// Returns true only when the service answers with status "0". On false the ref arguments

@@ -353,7 +353,7 @@ namespace PRILEVIA
         }
 
         //The method for the Download notpresent in InterfaceDataBase one VATInvoice by internal ID
-        public System.Data.DataSet DownloadVATInvoiceByID(DataBase ActiveDatabase, ORIS_Interface pORIS_Interface, long invois_id, string su, string sp)
+        public System.Data.DataSet DownloadVATInvoiceByID(DataBase ActiveDatabase, DORVOTRO_Interface pORIS_Interface, long invois_id, string su, string sp)
         {
             OutDataSet = new System.Data.DataSet();
 

@@ -1,0 +1,52 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+
+namespace PRILEVIA
+{
+    /// <summary>
+    /// Shows one tax document (header and goods) as TaxDocument.DownloadDocument downloads it.
+    /// </summary>
+    public class FormTaxDocumentDetails : Form
+    {
+        private Label labelCaption;
+        private DataGridView dataGridView1;
+        private DataGridView dataGridView2;
+
+        public FormTaxDocumentDetails(int ID, OA_BusinessObject.DataBase ActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, DataTable WaybillDataTable, DataTable WaybillGoodsDataTable, bool ReadOnlyMode)
+        {
+            InitializeComponent();
+            labelCaption.Text = "ID = " + ID.ToString();
+            dataGridView1.DataSource = WaybillDataTable;
+            dataGridView2.DataSource = WaybillGoodsDataTable;
+            dataGridView1.ReadOnly = ReadOnlyMode;
+            dataGridView2.ReadOnly = ReadOnlyMode;
+        }
+
+        private void InitializeComponent()
+        {
+            this.labelCaption = new Label();
+            this.dataGridView1 = new DataGridView();
+            this.dataGridView1.Name = "dataGridView1";
+            this.dataGridView1.Dock = DockStyle.Top;
+            this.dataGridView1.Height = 150;
+            this.dataGridView1.AllowUserToAddRows = false;
+            this.dataGridView1.AllowUserToDeleteRows = false;
+            this.dataGridView2 = new DataGridView();
+            this.dataGridView2.Name = "dataGridView2";
+            this.dataGridView2.Dock = DockStyle.Fill;
+            this.dataGridView2.Height = 150;
+            this.dataGridView2.AllowUserToAddRows = false;
+            this.dataGridView2.AllowUserToDeleteRows = false;
+            this.SuspendLayout();
+            this.labelCaption.Dock = DockStyle.Top;
+            this.labelCaption.Height = 24;
+            this.ClientSize = new System.Drawing.Size(800, 450);
+            this.Controls.AddRange(new Control[] { this.dataGridView2, this.dataGridView1, this.labelCaption });
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Name = "FormTaxDocumentDetails";
+            this.Text = "Tax document";
+            this.ResumeLayout(false);
+        }
+    }
+}
