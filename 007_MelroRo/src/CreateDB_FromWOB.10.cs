@@ -28,7 +28,7 @@ namespace MelroRo
                 // so type 3 uses DocName[2].
                 if (RowSource1["TYPE"].ToString()!="0")
                 {
-                    if (divider != 0 && counter % divider == 0) MyORIS_Interface.SetStatusBarLabel("ARC_SAL -> OA_SalaryResults. " + MyORIS_Interface.TextualProgress(TotalRows, counter, 20, ".", "|") + " " + TotalRows + "/" + counter);
+                    if (divider != 0 && counter % divider == 0) MyDORVOTRO_Interface.SetStatusBarLabel("ARC_SAL -> OA_SalaryResults. " + MyDORVOTRO_Interface.TextualProgress(TotalRows, counter, 20, ".", "|") + " " + TotalRows + "/" + counter);
                     counter++;
 
                     //OA_EmployeeID
@@ -230,7 +230,7 @@ namespace MelroRo
             {
                 for (z = 1; z < 23; z++)
                 {
-                    MyORIS_Interface.SetStatusBarLabel("ARC_HED -> OA_SalaryResultFields. " + MyORIS_Interface.TextualProgress(TotalRows, counter, 20, ".", "|") + " " + TotalRows + "/" + counter);
+                    MyDORVOTRO_Interface.SetStatusBarLabel("ARC_HED -> OA_SalaryResultFields. " + MyDORVOTRO_Interface.TextualProgress(TotalRows, counter, 20, ".", "|") + " " + TotalRows + "/" + counter);
                     counter++;
 
                     // Headers in this list map to fixed letter columns through GetHeaderLetter, so
@@ -429,7 +429,7 @@ namespace MelroRo
                     Process = RowSource1["N_KDR"].ToString();
                     for (int i = 1; i < 13; i++)
                     {
-                        MyORIS_Interface.SetStatusBarLabel("KDRSAL -> OA_SalaryAccrueds. " + MyORIS_Interface.TextualProgress(TotalRows, counter, 20, ".", "|") + " " + TotalRows + "/" + counter);
+                        MyDORVOTRO_Interface.SetStatusBarLabel("KDRSAL -> OA_SalaryAccrueds. " + MyDORVOTRO_Interface.TextualProgress(TotalRows, counter, 20, ".", "|") + " " + TotalRows + "/" + counter);
                         counter++;
 
                         int x = MyORIS_Tools.FindInDataTable(_MyORIS_OA_Employee, "POINTER", RowSource1["N_KDR"].ToString(), 0, false);
@@ -487,7 +487,7 @@ namespace MelroRo
             int TotalRows = SourceTD.Rows.Count;
             for (int i = 0; i < SourceTD.Rows.Count; i++)
             {
-                MyORIS_Interface.SetStatusBarLabel("TOO -> OA_DebitorCreditorPhones. " + MyORIS_Interface.TextualProgress(TotalRows, i + 1, 20, ".", "|") + " " + TotalRows + "/" + (i + 1));
+                MyDORVOTRO_Interface.SetStatusBarLabel("TOO -> OA_DebitorCreditorPhones. " + MyDORVOTRO_Interface.TextualProgress(TotalRows, i + 1, 20, ".", "|") + " " + TotalRows + "/" + (i + 1));
                 
                 // The organisation ID is taken as the row position plus one. This assumes
                 // organisations were inserted in this table's order.
@@ -543,7 +543,7 @@ namespace MelroRo
             int TotalRows = SourceTD.Rows.Count;
             foreach (DataRow RowSource in SourceTD.Rows)
             {
-                if (divider != 0 && counter % divider == 0) MyORIS_Interface.SetStatusBarLabel("TOOACC -> OA_DebitorCreditorBankAccounts. " + MyORIS_Interface.TextualProgress(TotalRows, counter, 20, ".", "|") + " " + TotalRows + "/" + counter);
+                if (divider != 0 && counter % divider == 0) MyDORVOTRO_Interface.SetStatusBarLabel("TOOACC -> OA_DebitorCreditorBankAccounts. " + MyDORVOTRO_Interface.TextualProgress(TotalRows, counter, 20, ".", "|") + " " + TotalRows + "/" + counter);
                 counter++;
 
                 int OA_DebitorCreditorID = GetOrgID(RowSource["ToPoint"].ToString());

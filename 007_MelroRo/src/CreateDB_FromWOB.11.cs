@@ -62,7 +62,7 @@ namespace MelroRo
 				}
 				num++;
 				int cityID = this.GetCityID(dataRow["TO_TOWN"].ToString());
-				bool flag2 = this.MyDORVOTRO_Tools.RunSQLCommand(string.Concat(new string[]
+				bool flag2 = this.MyORIS_Tools.RunSQLCommand(string.Concat(new string[]
 				{
 					"INSERT INTO [OA_DebitorCreditor] (Code,Name,IsPerson,Address,Zip,OA_CityID)  VALUES (N'",
 					(dataRow["INDCODE"].ToString() == "" ? "[" + dataRow["POINT"].ToString().Replace("'", "''") + "]" : dataRow["INDCODE"].ToString().Replace("'", "''")),
@@ -90,7 +90,7 @@ namespace MelroRo
 					this.OrganizationList.Add(dataRow["POINT"].ToString().Trim() + "," + num3.ToString());
 				}
 			}
-			int intValue = this.MyDORVOTRO_Tools.GetIntValue(this.MyDORVOTRO_Tools.GetValue("SELECT COUNT (*) FROM [OA_DebitorCreditor] WHERE IsPerson = 0", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
+			int intValue = this.MyORIS_Tools.GetIntValue(this.MyORIS_Tools.GetValue("SELECT COUNT (*) FROM [OA_DebitorCreditor] WHERE IsPerson = 0", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
 			// Stats entries take the form "name,source rows,rows in the new database" so the two
 			// counts can be compared.
 			this.Stats.Add(string.Concat(new object[]
@@ -127,11 +127,11 @@ namespace MelroRo
 			}
 			if (this.CityDT.Rows.Count != 0)
 			{
-				int num = this.MyDORVOTRO_Tools.FindInDataTable(this.CityDT, "Name", CityName, 0, false);
+				int num = this.MyORIS_Tools.FindInDataTable(this.CityDT, "Name", CityName, 0, false);
 				if (num != -1)
 				{
 					this.PrevousCity = CityName;
-					this.PrevousCityID = this.MyDORVOTRO_Tools.GetIntValue(this.CityDT.Rows[num]["OA_CityID"].ToString());
+					this.PrevousCityID = this.MyORIS_Tools.GetIntValue(this.CityDT.Rows[num]["OA_CityID"].ToString());
 					return this.PrevousCityID;
 				}
 			}
@@ -172,11 +172,11 @@ namespace MelroRo
 				num++;
 				// Each lookup returns an empty string when nothing matches, and that becomes NULL
 				// in the UPDATE below.
-				string value = this.MyDORVOTRO_Tools.GetValue("SELECT OA_ItemGroupID FROM [OA_ItemGroup] WHERE Name = N'" + WOBFAA["STOCKTYPE"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
-				string value2 = this.MyDORVOTRO_Tools.GetValue("SELECT OA_AccountsID FROM [OA_Accounts] WHERE Account = N'" + WOBFAA["ACCOUNT"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
+				string value = this.MyORIS_Tools.GetValue("SELECT OA_ItemGroupID FROM [OA_ItemGroup] WHERE Name = N'" + WOBFAA["STOCKTYPE"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
+				string value2 = this.MyORIS_Tools.GetValue("SELECT OA_AccountsID FROM [OA_Accounts] WHERE Account = N'" + WOBFAA["ACCOUNT"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
 				string text = "";
-				string value3 = this.MyDORVOTRO_Tools.GetValue("SELECT OA_EmployeeDepartmentID FROM [OA_EmployeeDepartment] WHERE Name = N'" + WOBFAA["DEPARTMENT"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
-				string value4 = this.MyDORVOTRO_Tools.GetValue("SELECT OA_AccountsID FROM [OA_Accounts] WHERE Account = N'" + WOBFAA["ACCSumTsv"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
+				string value3 = this.MyORIS_Tools.GetValue("SELECT OA_EmployeeDepartmentID FROM [OA_EmployeeDepartment] WHERE Name = N'" + WOBFAA["DEPARTMENT"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
+				string value4 = this.MyORIS_Tools.GetValue("SELECT OA_AccountsID FROM [OA_Accounts] WHERE Account = N'" + WOBFAA["ACCSumTsv"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
 				string text2 = "";
 				// EmployeeList entries are "code,id". The row's USER is matched against the code
 				// part.
@@ -203,7 +203,7 @@ namespace MelroRo
 					{
 						','
 					})[1];
-					this.MyDORVOTRO_Tools.RunSQLCommand(string.Concat(new string[]
+					this.MyORIS_Tools.RunSQLCommand(string.Concat(new string[]
 					{
 						"UPDATE [OA_Items] SET [OA_ItemGroupID] = ",
 						(value == "") ? "NULL" : ("'" + value + "'"),
@@ -246,7 +246,7 @@ namespace MelroRo
 					num.ToString()
 				}));
 				num++;
-				this.MyDORVOTRO_Tools.RunSQLCommand("INSERT INTO [OA_ItemsGroup] (Name)  VALUES (N'" + dataRow["STOCKTYPE"].ToString().Trim().Replace("'", "''") + "')", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
+				this.MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_ItemsGroup] (Name)  VALUES (N'" + dataRow["STOCKTYPE"].ToString().Trim().Replace("'", "''") + "')", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
 				if (!this.ErrorAnalizer())
 				{
 					return false;
@@ -280,8 +280,8 @@ namespace MelroRo
 					}));
 				}
 				num++;
-				var pointerNumber = this.MyDORVOTRO_Tools.GetIntValue(dataRows[i]["POINTER"].ToString());
-				this.MyDORVOTRO_Tools.GetDoubleValue(this.MyDORVOTRO_Tools.GetValue("SELECT MAX(OA_ItemsID) FROM [OA_Items]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null), 8);
+				var pointerNumber = this.MyORIS_Tools.GetIntValue(dataRows[i]["POINTER"].ToString());
+				this.MyORIS_Tools.GetDoubleValue(this.MyORIS_Tools.GetValue("SELECT MAX(OA_ItemsID) FROM [OA_Items]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null), 8);
 				// This keeps OA_ItemsID equal to the source POINTER when pointers skip values. num
 				// holds the previous pointer plus one. If the next pointer is higher, the identity
 				// seed is moved so the next insert receives that pointer. For example, after
@@ -294,7 +294,7 @@ namespace MelroRo
 					{
 						// On SQL Server Compact the new identity seed is set directly to the
 						// wanted pointer.
-						this.MyDORVOTRO_Tools.RunSQLCommand("ALTER TABLE OA_Items ALTER COLUMN OA_ItemsID IDENTITY (" + pointerNumber + ",1)", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
+						this.MyORIS_Tools.RunSQLCommand("ALTER TABLE OA_Items ALTER COLUMN OA_ItemsID IDENTITY (" + pointerNumber + ",1)", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
 						if (!this.ErrorAnalizer())
 						{
 							return false;
@@ -304,7 +304,7 @@ namespace MelroRo
 					{
 						// CHECKIDENT RESEED stores the last used value, so the next generated id
 						// is pointerNumber.
-						this.MyDORVOTRO_Tools.RunSQLCommand("DBCC CHECKIDENT ('OA_Items', RESEED, " + (pointerNumber - 1) + ")", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
+						this.MyORIS_Tools.RunSQLCommand("DBCC CHECKIDENT ('OA_Items', RESEED, " + (pointerNumber - 1) + ")", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
 						if (!this.ErrorAnalizer())
 						{
 							return false;
@@ -314,11 +314,11 @@ namespace MelroRo
 				// num tracks the pointer rather than the row position, so the progress check above
 				// also counts in pointer values.
 				num = pointerNumber;
-				var index = this.MyDORVOTRO_Tools.FindInDataTable(this.ItemUnits, "Unit", dataRows[i]["VALUE"].ToString().Trim(), 0, false);
+				var index = this.MyORIS_Tools.FindInDataTable(this.ItemUnits, "Unit", dataRows[i]["VALUE"].ToString().Trim(), 0, false);
 				// An unknown unit name leaves the item's unit NULL instead of failing.
 				var itemUnitId = (index == -1) ? "NULL" : this.ItemUnits.Rows[index]["OA_StockUnitsID"].ToString();
-				var currentCostCentreID = this.MyDORVOTRO_Tools.GetValue("SELECT OA_CostCentreID FROM [OA_Parameters]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
-				var num2 = this.MyDORVOTRO_Tools.GetValue("SELECT OA_ItemGroupID FROM [OA_ItemGroup] WHERE Name = N'" + dataRows[i]["STOCKTYPE"].ToString().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
+				var currentCostCentreID = this.MyORIS_Tools.GetValue("SELECT OA_CostCentreID FROM [OA_Parameters]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
+				var num2 = this.MyORIS_Tools.GetValue("SELECT OA_ItemGroupID FROM [OA_ItemGroup] WHERE Name = N'" + dataRows[i]["STOCKTYPE"].ToString().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
 				// An empty STOCKTYPE gives no group. A non-empty type that does not exist yet is
 				// created as a top-level leaf, and its id is read back as MAX(OA_ItemGroupID).
 				if (dataRows[i]["STOCKTYPE"].ToString() == "")
@@ -327,12 +327,12 @@ namespace MelroRo
 				}
 				else if (num2 == "")
 				{
-					this.MyDORVOTRO_Tools.RunSQLCommand("INSERT INTO [OA_ItemGroup] (Name,ParentID,Level,Leaf)  VALUES (N'" + dataRows[i]["STOCKTYPE"].ToString().Replace("'", "''") + "',0,0,'TRUE')", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
+					this.MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_ItemGroup] (Name,ParentID,Level,Leaf)  VALUES (N'" + dataRows[i]["STOCKTYPE"].ToString().Replace("'", "''") + "',0,0,'TRUE')", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
 					if (!this.ErrorAnalizer())
 					{
 						return false;
 					}
-					num2 = this.MyDORVOTRO_Tools.GetValue("SELECT MAX(OA_ItemGroupID) FROM [OA_ItemGroup]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
+					num2 = this.MyORIS_Tools.GetValue("SELECT MAX(OA_ItemGroupID) FROM [OA_ItemGroup]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
 				}
 				string itemType = "0";
 				// AMORT_IND 0 is inserted as a plain item (ItemType 0) and 1 as a fixed asset
@@ -341,7 +341,7 @@ namespace MelroRo
 				{
 				case "0":
 					itemType = "0";
-					this.MyDORVOTRO_Tools.RunSQLCommand("INSERT INTO [OA_Items] (Code,Name,SalePrice,OA_StockUnitsID,OA_ItemGroupID,ItemType,WrittenOff,ClosedByDesintegration,ClosedByIntegration,FieldBoolean)  VALUES ('" + dataRows[i]["POINT"].ToString().Trim().Replace("'", "''") + "',N'" + dataRows[i]["NAME"].ToString().Trim().Replace("'", "''") + "','" + dataRows[i]["PRISE"].ToString().Trim().Replace("'", "''") + "'," + itemUnitId + "," + num2 + "," + itemType + ",'FALSE','FALSE','FALSE','FALSE')", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
+					this.MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_Items] (Code,Name,SalePrice,OA_StockUnitsID,OA_ItemGroupID,ItemType,WrittenOff,ClosedByDesintegration,ClosedByIntegration,FieldBoolean)  VALUES ('" + dataRows[i]["POINT"].ToString().Trim().Replace("'", "''") + "',N'" + dataRows[i]["NAME"].ToString().Trim().Replace("'", "''") + "','" + dataRows[i]["PRISE"].ToString().Trim().Replace("'", "''") + "'," + itemUnitId + "," + num2 + "," + itemType + ",'FALSE','FALSE','FALSE','FALSE')", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
 					if (!this.ErrorAnalizer())
 					{
 						return false;
@@ -365,7 +365,7 @@ namespace MelroRo
 							value3 = "'TRUE'";
 						}
 					}
-					this.MyDORVOTRO_Tools.RunSQLCommand(string.Concat(new string[]
+					this.MyORIS_Tools.RunSQLCommand(string.Concat(new string[]
 					{
 						"INSERT INTO [OA_Items] (Code,Name,SalePrice,OA_StockUnitsID,Quantity,Comment,InventoryNumber,ProductionDate,DateFunctioningBegan,CloseDate,BalanceCost,YearDepreciationCoefficient,ChargingMonthsQuantity,DepreciationCost,DepreciationAccrueAmount,TotalWear,BalanceCostRevaluationAmount,Transmetted,IncomeDate,LiquidationValue,ServiceLife,ProductionQuantityServiceLife,ProductionQuantityChargingPeriod,RemainedMonthsQuantityServiceLife,WrittenOff,VAT,ManufacturerNumber,TotalWearByPurchaseDocument,TechnicalDatas,OA_AccountsID,OA_DebitorCreditorID,OA_EmployeeDepartmentID,TotalWearOA_AccountsID,DepreciationAccrueMethod,OA_CostCentreID,OA_ItemGroupID,ItemType,ClosedByDesintegration,ClosedByIntegration,FieldBoolean)  VALUES ('",
 						dataRows[i]["POINT"].ToString().Trim().Replace("'", "''"),
@@ -423,7 +423,7 @@ namespace MelroRo
 						"',N'",
 						dataRows[i]["TecDatas"].ToString().Trim().Replace("'", "''"),
 						"',NULL,NULL,NULL,NULL,'",
-						((this.MyDORVOTRO_Tools.GetIntValue(dataRows[i]["Method"].ToString().Trim()) + 1)).ToString(),
+						((this.MyORIS_Tools.GetIntValue(dataRows[i]["Method"].ToString().Trim()) + 1)).ToString(),
 						"','",
 						currentCostCentreID.Replace("'", "''"),
 						"',",
@@ -444,7 +444,7 @@ namespace MelroRo
 				}
 				// The newest item's id is read back as MAX(OA_ItemsID). This relies on each item
 				// being inserted one at a time with ascending ids.
-				int intValue = this.MyDORVOTRO_Tools.GetIntValue(this.MyDORVOTRO_Tools.GetValue("SELECT MAX(OA_ItemsID) FROM [OA_Items]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
+				int intValue = this.MyORIS_Tools.GetIntValue(this.MyORIS_Tools.GetValue("SELECT MAX(OA_ItemsID) FROM [OA_Items]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
 				// Entries are stored as "pointer,itemId". Fill_FixedAssetsAccounts splits them on
 				// the comma, so this method must run before it.
 				this.FixedAssetsList.Add(dataRows[i]["POINTER"].ToString().Trim() + "," + intValue.ToString());
@@ -455,8 +455,8 @@ namespace MelroRo
 					return false;
 				}
 			}
-			int intValue2 = this.MyDORVOTRO_Tools.GetIntValue(this.MyDORVOTRO_Tools.GetValue("SELECT COUNT (*) FROM [OA_Items] WHERE ItemType = 0", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
-			int intValue3 = this.MyDORVOTRO_Tools.GetIntValue(this.MyDORVOTRO_Tools.GetValue("SELECT COUNT (*) FROM [OA_Items] WHERE ItemType = 1", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
+			int intValue2 = this.MyORIS_Tools.GetIntValue(this.MyORIS_Tools.GetValue("SELECT COUNT (*) FROM [OA_Items] WHERE ItemType = 0", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
+			int intValue3 = this.MyORIS_Tools.GetIntValue(this.MyORIS_Tools.GetValue("SELECT COUNT (*) FROM [OA_Items] WHERE ItemType = 1", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
 			this.Stats.Add(string.Concat(new object[]
 			{
 				"Items,",
@@ -493,12 +493,12 @@ namespace MelroRo
 			// "1", otherwise 4. For example, POINT "42" becomes "00042" or "0042".
 			if (datarow["StockCode5Digit"].ToString() == "1")
 			{
-				int intValue = this.MyDORVOTRO_Tools.GetIntValue(text);
+				int intValue = this.MyORIS_Tools.GetIntValue(text);
 				text = intValue.ToString("00000");
 			}
 			else
 			{
-				text = this.MyDORVOTRO_Tools.GetIntValue(text).ToString("0000");
+				text = this.MyORIS_Tools.GetIntValue(text).ToString("0000");
 			}
 			var list = new List<string>();
 			// The ten NEXT_VALUE columns are checked. Blank and "0" entries are ignored, so they
@@ -541,10 +541,10 @@ namespace MelroRo
 			// is written to both Measure and StockRegisterRate.
 			if (DRS[NEXT_VALUE].ToString().Trim() != "" && DRS[NEXT_QTY].ToString() != "0")
 			{
-				int index = this.MyDORVOTRO_Tools.FindInDataTable(this.ItemUnits, "Unit", DRS[NEXT_VALUE].ToString().Trim(), 0, false);
+				int index = this.MyORIS_Tools.FindInDataTable(this.ItemUnits, "Unit", DRS[NEXT_VALUE].ToString().Trim(), 0, false);
 				// An unknown unit name inserts a row with a NULL related unit.
 				string value = (index == -1) ? "NULL" : this.ItemUnits.Rows[index]["OA_StockUnitsID"].ToString();
-				this.MyDORVOTRO_Tools.RunSQLCommand(string.Concat(new string[]
+				this.MyORIS_Tools.RunSQLCommand(string.Concat(new string[]
 				{
 					"INSERT INTO [OA_ItemStockUnits] (OA_ItemsID,RelatedOA_StockUnitsID,Measure,StockRegisterRate,RelatedUnitQuantity)  VALUES (",
 					OA_ItemsID.ToString(),

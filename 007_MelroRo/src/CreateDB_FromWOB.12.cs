@@ -20,7 +20,7 @@ namespace MelroRo
 			int RowsCount = SourceTD.Rows.Count;
 			foreach (DataRow TD in SourceTD.Rows)
 			{
-				MyORIS_Interface.SetStatusBarLabel("STOCK -> OA_StockUnits. " + MyORIS_Interface.TextualProgress(RowsCount, CycleProgress, 20, ".", "|") + " " + RowsCount + "/" + CycleProgress.ToString());
+				MyDORVOTRO_Interface.SetStatusBarLabel("STOCK -> OA_StockUnits. " + MyDORVOTRO_Interface.TextualProgress(RowsCount, CycleProgress, 20, ".", "|") + " " + RowsCount + "/" + CycleProgress.ToString());
 				CycleProgress++;
 				if (!AddNewUnit(TD["VALUE"].ToString().Trim())) return false;
 				if (!AddNewUnit(TD["NEXT_VALUE1"].ToString().Trim())) return false;
@@ -57,7 +57,7 @@ namespace MelroRo
 
 		private bool Fill_CRT(DataTable SourceTD, DataTable SourceDTD, string RegCurrID2)
 		{
-			MyORIS_Interface.SetStatusBarLabel("CRT -> OA_Parameters. #1");
+			MyDORVOTRO_Interface.SetStatusBarLabel("CRT -> OA_Parameters. #1");
 
 			// The system version must have at least four dot separated parts, since they are
 			// written as Major, Minor, Revision and BuildNumber.
@@ -171,7 +171,7 @@ namespace MelroRo
 			{
 				foreach (DataRow TD in CurrenciesTable.Rows)
 				{
-					if (MaxReportCount != 0 && CycleProgress % MaxReportCount == 0) MyORIS_Interface.SetStatusBarLabel("RATE -> OA_Rates. " + MyORIS_Interface.TextualProgress(RowsCount, CycleProgress, 20, ".", "|") + " " + RowsCount + "/" + CycleProgress.ToString());
+					if (MaxReportCount != 0 && CycleProgress % MaxReportCount == 0) MyDORVOTRO_Interface.SetStatusBarLabel("RATE -> OA_Rates. " + MyDORVOTRO_Interface.TextualProgress(RowsCount, CycleProgress, 20, ".", "|") + " " + RowsCount + "/" + CycleProgress.ToString());
 					CycleProgress++;
 					DataRow[] SourceRateTD = SourceTD.Select("[MON_TYPE]='" + TD["Currency"].ToString().Trim() + "'");
 					for (int I = 0; I < SourceRateTD.Length; I++)
@@ -256,7 +256,7 @@ namespace MelroRo
 			for (int I = 0; I < Rates.Rows.Count; I++)
 			{
 				int RowsCount = Rates.Rows.Count;
-				MyORIS_Interface.SetStatusBarLabel("Recalculate second rate. " + MyORIS_Interface.TextualProgress(RowsCount, CycleProgress, 20, ".", "|") + " " + RowsCount + "/" + CycleProgress.ToString());
+				MyDORVOTRO_Interface.SetStatusBarLabel("Recalculate second rate. " + MyDORVOTRO_Interface.TextualProgress(RowsCount, CycleProgress, 20, ".", "|") + " " + RowsCount + "/" + CycleProgress.ToString());
 				CycleProgress++;
 
 				if (PrevDate != Rates.Rows[I]["Date"].ToString())
@@ -330,7 +330,7 @@ namespace MelroRo
 			int RowsCount = SourceTD.Rows.Count;
 			for (int I = 0; I < SourceTD.Rows.Count; I++)
 			{
-				MyORIS_Interface.SetStatusBarLabel("PRJ_NAME -> OA_CostCentre. " + MyORIS_Interface.TextualProgress(RowsCount, I + 1, 20, ".", "|") + " " + RowsCount + "/" + (I + 1).ToString());
+				MyDORVOTRO_Interface.SetStatusBarLabel("PRJ_NAME -> OA_CostCentre. " + MyDORVOTRO_Interface.TextualProgress(RowsCount, I + 1, 20, ".", "|") + " " + RowsCount + "/" + (I + 1).ToString());
 
 				DataRow TD = SourceTD.Rows[I];
 				int NowLevel = MyORIS_Tools.GetIntValue(TD["LEVEL"].ToString()) - 1;
@@ -365,7 +365,7 @@ namespace MelroRo
 			{
 				foreach (DataRow TD in SourceTD.Rows)
 				{
-					MyORIS_Interface.SetStatusBarLabel("TASKS -> OA_Comments. " + MyORIS_Interface.TextualProgress(RowsCount, CycleProgress, 20, ".", "|") + " " + RowsCount + "/" + CycleProgress.ToString());
+					MyDORVOTRO_Interface.SetStatusBarLabel("TASKS -> OA_Comments. " + MyDORVOTRO_Interface.TextualProgress(RowsCount, CycleProgress, 20, ".", "|") + " " + RowsCount + "/" + CycleProgress.ToString());
 					CycleProgress++;
 					bool Result = MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_Comments] (OA_UsersID,Comment) VALUES (" + User["OA_UsersID"].ToString() + ",N'" + TD["TASK"].ToString().Trim().Replace("'", "''") + "')",
 																NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
@@ -411,7 +411,7 @@ namespace MelroRo
 
 			for (int I = 0; I < SortedTD.Length; I++)
 			{
-				MyORIS_Interface.SetStatusBarLabel("USERS -> BO_Users. " + MyORIS_Interface.TextualProgress(RowsCount, I + 1, 20, ".", "|") + " " + RowsCount + "/" + (I + 1).ToString());
+				MyDORVOTRO_Interface.SetStatusBarLabel("USERS -> BO_Users. " + MyDORVOTRO_Interface.TextualProgress(RowsCount, I + 1, 20, ".", "|") + " " + RowsCount + "/" + (I + 1).ToString());
 				string UserCheckDuplicate = MyORIS_Tools.GetValue("OA_UsersID"
 					, "OA_Users"
 					, "UserName='" + SortedTD[I]["Name"].ToString().Trim().Replace("'", "''") + "'"
@@ -457,7 +457,7 @@ namespace MelroRo
 			int RowsCount = SortedTD.Length;
 			for (int I = 0; I < SortedTD.Length; I++)
 			{
-				MyORIS_Interface.SetStatusBarLabel("Category -> OA_CashflowCategories. " + MyORIS_Interface.TextualProgress(RowsCount, CycleProgress, 20, ".", "|") + " " + RowsCount + "/" + CycleProgress);
+				MyDORVOTRO_Interface.SetStatusBarLabel("Category -> OA_CashflowCategories. " + MyDORVOTRO_Interface.TextualProgress(RowsCount, CycleProgress, 20, ".", "|") + " " + RowsCount + "/" + CycleProgress);
 				CycleProgress++;
 				int NowLevel = MyORIS_Tools.GetIntValue(SortedTD[I]["LEVEL"].ToString()) - 1;
 				ParentIDs[NowLevel] = I + 1;
@@ -486,7 +486,7 @@ namespace MelroRo
 			int RowsCount = SourceTD.Rows.Count;
 			foreach (DataRow TD in SourceTD.Rows)
 			{
-				MyORIS_Interface.SetStatusBarLabel(WOB_TableName + " -> " + OA_TableName + ". " + MyORIS_Interface.TextualProgress(RowsCount, CycleProgress, 20, ".", "|")
+				MyDORVOTRO_Interface.SetStatusBarLabel(WOB_TableName + " -> " + OA_TableName + ". " + MyDORVOTRO_Interface.TextualProgress(RowsCount, CycleProgress, 20, ".", "|")
 				+ " " + RowsCount + "/" + CycleProgress.ToString());
 				CycleProgress++;
 				string CodesSQL = "";
@@ -513,7 +513,7 @@ namespace MelroRo
 			int RowsCount = SourceTD.Rows.Count;
 			foreach (DataRow TD in SourceTD.Rows)
 			{
-				MyORIS_Interface.SetStatusBarLabel(WOB_TableName + " -> " + OA_TableName + ". " + MyORIS_Interface.TextualProgress(RowsCount, CycleProgress, 20, ".", "|")
+				MyDORVOTRO_Interface.SetStatusBarLabel(WOB_TableName + " -> " + OA_TableName + ". " + MyDORVOTRO_Interface.TextualProgress(RowsCount, CycleProgress, 20, ".", "|")
 				+ " " + RowsCount + "/" + CycleProgress.ToString());
 				CycleProgress++;
 				if (!LoopByRows(TD, OA_TableName, WOB_Fields, OA_Fields)) return false;

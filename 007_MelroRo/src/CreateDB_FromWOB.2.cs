@@ -24,7 +24,7 @@ namespace MelroRo
 
             // Temporary column that the fill steps use to hold a related document number.
             // Relate_FIFOLIFO reads it, and it is dropped again near the end.
-            MyDORVOTRO_Tools.RunSQLCommand("ALTER TABLE [OA_Entries] ADD [WOB_RelatedDocNumber] nvarchar(255)",
+            MyORIS_Tools.RunSQLCommand("ALTER TABLE [OA_Entries] ADD [WOB_RelatedDocNumber] nvarchar(255)",
                                      NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, false, null, null);
 
             // The status is set to FALSE for the whole run and to TRUE only after every step
@@ -192,7 +192,7 @@ namespace MelroRo
 
             // The temporary column is removed only after Relate_FIFOLIFO has read it. If any
             // earlier step fails and returns, the column stays in OA_Entries.
-            MyDORVOTRO_Tools.RunSQLCommand("ALTER TABLE [OA_Entries] DROP COLUMN [WOB_RelatedDocNumber]",
+            MyORIS_Tools.RunSQLCommand("ALTER TABLE [OA_Entries] DROP COLUMN [WOB_RelatedDocNumber]",
                                       NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, false, null, null);
 
             // These steps run after the column drop and do not advance the progress bar.
@@ -239,8 +239,8 @@ namespace MelroRo
             {
                 string GetValueCommand = "SELECT CONVERT(VARCHAR,SUM(CONVERT(float,size))*8/1024) AS [Total disk space] FROM sys.databases JOIN " +
                                       "sys.master_files ON sys.databases.database_id=sys.master_files.database_id WHERE sys.databases.name = '" + NewDatabaseName.Replace("'", "''") + "' GROUP BY sys.databases.name";
-                string Value = MyDORVOTRO_Tools.GetValue(GetValueCommand, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
-                DbLength = MyDORVOTRO_Tools.GetDoubleValue(Value,8);
+                string Value = MyORIS_Tools.GetValue(GetValueCommand, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
+                DbLength = MyORIS_Tools.GetDoubleValue(Value,8);
             }
 
             Stats.Add("OA_length," + DbLength.ToString("0.00") + ", MB.");
@@ -258,7 +258,7 @@ namespace MelroRo
         /// </summary>
         private bool TrimCostCentreTableNameField()
         {
-            MyDORVOTRO_Tools.RunSQLCommand("UPDATE [OA_CostCentre] SET [Name] = LTRIM(RTRIM([Name]))",
+            MyORIS_Tools.RunSQLCommand("UPDATE [OA_CostCentre] SET [Name] = LTRIM(RTRIM([Name]))",
                                          NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, false, null, null);
             if (!ErrorAnalizer())
                 return false;
@@ -269,7 +269,7 @@ namespace MelroRo
         /// </summary>
         private void SetWOBConvertorStatus(bool status)
         {
-            MyDORVOTRO_Tools.RunSQLCommand("UPDATE [OA_Parameters] SET [WOBConvertorStatus] = '" + (status ? "TRUE" : "FALSE") + "'",
+            MyORIS_Tools.RunSQLCommand("UPDATE [OA_Parameters] SET [WOBConvertorStatus] = '" + (status ? "TRUE" : "FALSE") + "'",
                                          NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, false, null, null);
         }
 
@@ -297,7 +297,7 @@ namespace MelroRo
                     // Error 51108 from the reconnect is cleared and not treated as a failure.
                     // Other reconnect failures also do not return false here; only a
                     // SqlCeException does.
-                    if (!MyDORVOTRO_Tools.DatabaseConnection(ref NewDataBase.DBCeConnection, DATASOURCE + OwnerApp.ToUpper(), MaxCEDatabaseSize))
+                    if (!MyORIS_Tools.DatabaseConnection(ref NewDataBase.DBCeConnection, DATASOURCE + OwnerApp.ToUpper(), MaxCEDatabaseSize))
                         if (NewDataBase.Error_IsErrorNumberExists(51108) != -1)
                             NewDataBase.ErrorClear();
                 }
@@ -310,7 +310,7 @@ namespace MelroRo
                     else
                         ERROR = ex.Errors[0].Message + "\r\nData Source = " + DATASOURCE;
 
-                    NewDataBase.ErrorAdd(-1, "", ERROR, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.Def,
+                    NewDataBase.ErrorAdd(-1, "", ERROR, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.Def,
                        "MelroRo", "CreateDB_FromWOB", "ErrorAnalizer", "MelroRo", 0);
                     return false;
                 }
@@ -349,7 +349,7 @@ namespace MelroRo
                         i++;
                     }
 
-                MyDORVOTRO_Tools.RunSQLCommand("INSERT INTO [OA_SystemOptions] (" + Columns + ") VALUES (" + Values + ")",
+                MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_SystemOptions] (" + Columns + ") VALUES (" + Values + ")",
                                         NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, false, null, null);
                 if (!ErrorAnalizer())
                     return false;
@@ -362,7 +362,7 @@ namespace MelroRo
             Accounts.Clear();
             // Rows.Find needs Accounts to have a primary key on Account, which must already be
             // defined on the shared table.
-            MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [OA_AccountsID], [Account] FROM [OA_Accounts]", Accounts,
+            MyORIS_Tools.FillDataTableFromDatabase("SELECT [OA_AccountsID], [Account] FROM [OA_Accounts]", Accounts,
                                         NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
             // If an account number is not found in the new database, the row is still inserted,
             // with OA_AccountsID set to NULL.
@@ -375,7 +375,7 @@ namespace MelroRo
                 if (AccountRow != null)
                     OA_AccountsID = AccountRow["OA_AccountsID"].ToString();
 
-                MyDORVOTRO_Tools.RunSQLCommand("INSERT INTO [OA_ManufacturingAccounts] (Name,Description,OA_AccountsID) VALUES (N'" +
+                MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_ManufacturingAccounts] (Name,Description,OA_AccountsID) VALUES (N'" +
                                         DR.ItemArray.GetValue(1).ToString().Replace("'", "''") + "',N'" +
                                         DR.ItemArray.GetValue(2).ToString().Replace("'", "''") + "'," + OA_AccountsID + ")",
                                         NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, false, null, null);
@@ -387,7 +387,7 @@ namespace MelroRo
         private bool RestoreSalaryAccounts()
         {
             Accounts.Clear();
-            MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [OA_AccountsID], [Account], [Name] FROM [OA_Accounts]", Accounts,
+            MyORIS_Tools.FillDataTableFromDatabase("SELECT [OA_AccountsID], [Account], [Name] FROM [OA_Accounts]", Accounts,
                                         NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
             foreach (System.Data.DataRow DR in SalaryAccounts.Rows)
             {
@@ -410,7 +410,7 @@ namespace MelroRo
 
                 // Item positions 1, 2 and 5 of the saved row are taken to be Name, Description and
                 // CreateSubAccounts.
-                MyDORVOTRO_Tools.RunSQLCommand("INSERT INTO [OA_SalaryAccounts] (Name,Description,OA_AccountsID,CreateSubAccounts) VALUES (N'" +
+                MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_SalaryAccounts] (Name,Description,OA_AccountsID,CreateSubAccounts) VALUES (N'" +
                                         DR.ItemArray.GetValue(1).ToString().Replace("'", "''") + "',N'" +
                                         DR.ItemArray.GetValue(2).ToString().Replace("'", "''") + "'," + OA_AccountsID + ",N'" +
                                         DR.ItemArray.GetValue(5).ToString().Replace("'", "''") + "')",
@@ -422,14 +422,14 @@ namespace MelroRo
             return true;
         }
         /// <summary>
-        /// Turns a nonzero MyDORVOTRO_Tools.ErrorNumber from the last command into a logged error
+        /// Turns a nonzero MyORIS_Tools.ErrorNumber from the last command into a logged error
         /// and returns false. This depends on the tools resetting ErrorNumber on each call.
         /// </summary>
         private bool ErrorAnalizer()
         {
-            if (MyDORVOTRO_Tools.ErrorNumber != 0)
+            if (MyORIS_Tools.ErrorNumber != 0)
             {
-                NewDataBase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.Def,
+                NewDataBase.ErrorAdd(MyORIS_Tools.ErrorNumber, "", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.Def,
                     "MelroRo", "CreateDB_FromWOB", "ErrorAnalizer", "MelroRo", 0);
                 return false;
             }
@@ -449,7 +449,7 @@ namespace MelroRo
             System.Data.DataTable OA_Entries = new System.Data.DataTable();
             // The RIGHT JOINs keep every entry, even one without a transaction or account, but the
             // WHERE test on OA_Accounts.OA_ItemsID > 0 drops rows with no account.
-            MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT  OA_Entries.OA_EntriesID,OA_Transactions.DocumentNumber,OA_Entries.OA_AccountsID,OA_Entries.WOB_RelatedDocNumber"
+            MyORIS_Tools.FillDataTableFromDatabase("SELECT  OA_Entries.OA_EntriesID,OA_Transactions.DocumentNumber,OA_Entries.OA_AccountsID,OA_Entries.WOB_RelatedDocNumber"
                                                     + " FROM OA_Accounts RIGHT JOIN (OA_Transactions RIGHT JOIN OA_Entries ON OA_Transactions.OA_TransactionsID=OA_Entries.OA_TransactionsID)"
                                                     + " ON OA_Accounts.OA_AccountsID=OA_Entries.OA_AccountsID"
                                                     + " WHERE OA_Entries.Amount>0 AND OA_Entries.Quantity=0 AND OA_Accounts.OA_ItemsID>0", OA_Entries,
@@ -477,7 +477,7 @@ namespace MelroRo
                 // skipping the current entry. GetValue returns one value, so if several entries
                 // match, only one of them becomes the related entry.
                 string _OA_RelatedEntriesID =
-                        MyDORVOTRO_Tools.GetValue("SELECT OA_Entries.OA_EntriesID FROM OA_Transactions RIGHT JOIN OA_Entries ON OA_Transactions.OA_TransactionsID=OA_Entries.OA_TransactionsID"
+                        MyORIS_Tools.GetValue("SELECT OA_Entries.OA_EntriesID FROM OA_Transactions RIGHT JOIN OA_Entries ON OA_Transactions.OA_TransactionsID=OA_Entries.OA_TransactionsID"
                                             + " WHERE OA_Transactions.DocumentNumber = N'" + _DocumentNumber.Replace("'", "''") + "' AND OA_Entries.OA_AccountsID = " + DR["OA_AccountsID"].ToString()
                                             + " AND OA_Entries.OA_EntriesID <> " + DR["OA_EntriesID"].ToString(),
                                             NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
@@ -487,7 +487,7 @@ namespace MelroRo
                 if (_OA_RelatedEntriesID == "")
                     continue;
 
-                MyDORVOTRO_Tools.RunSQLCommand("UPDATE [OA_Entries] SET [RelatedOA_EntriesID] = " + _OA_RelatedEntriesID + " WHERE OA_EntriesID = " + DR["OA_EntriesID"].ToString(),
+                MyORIS_Tools.RunSQLCommand("UPDATE [OA_Entries] SET [RelatedOA_EntriesID] = " + _OA_RelatedEntriesID + " WHERE OA_EntriesID = " + DR["OA_EntriesID"].ToString(),
                                         NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, false, null, null);
                 if (!ErrorAnalizer())
                     return false;

@@ -32,8 +32,8 @@ namespace MelroRo
 
             foreach (DataRow dr in SourceTD.Rows)
             {
-                MyORIS_Interface.SetStatusBarLabel("CashAcc -> OA_CashFlowAccounts. " +
-                    MyORIS_Interface.TextualProgress(SourceRowsCount, j, 20, ".", "|") + " " + SourceRowsCount + "/" + j.ToString());
+                MyDORVOTRO_Interface.SetStatusBarLabel("CashAcc -> OA_CashFlowAccounts. " +
+                    MyDORVOTRO_Interface.TextualProgress(SourceRowsCount, j, 20, ".", "|") + " " + SourceRowsCount + "/" + j.ToString());
                 j++;
 
                 DataRow[] TempRow = Temp_Accounts.Select("Account = '" + dr["ACCOUNT"].ToString() + "'");
@@ -79,8 +79,8 @@ namespace MelroRo
 
             foreach (DataRow dr in SourceTD.Rows)
             {
-                MyORIS_Interface.SetStatusBarLabel("BALOPER -> OA_TrialBalanceAccountsRelations. " +
-                    MyORIS_Interface.TextualProgress(SourceRowsCount, j, 20, ".", "|") + " " + SourceRowsCount + "/" + j.ToString());
+                MyDORVOTRO_Interface.SetStatusBarLabel("BALOPER -> OA_TrialBalanceAccountsRelations. " +
+                    MyDORVOTRO_Interface.TextualProgress(SourceRowsCount, j, 20, ".", "|") + " " + SourceRowsCount + "/" + j.ToString());
                 j++;
 
                 string OA_AccountsID1 = "";
@@ -123,8 +123,8 @@ namespace MelroRo
 
             foreach (DataRow dr in SourceTD.Rows)
             {
-                MyORIS_Interface.SetStatusBarLabel("BALSAXE -> OA_TrialBalanceCategories. " +
-                    MyORIS_Interface.TextualProgress(SourceRowsCount, j, 20, ".", "|") + " " + SourceRowsCount + "/" + j.ToString());
+                MyDORVOTRO_Interface.SetStatusBarLabel("BALSAXE -> OA_TrialBalanceCategories. " +
+                    MyDORVOTRO_Interface.TextualProgress(SourceRowsCount, j, 20, ".", "|") + " " + SourceRowsCount + "/" + j.ToString());
                 j++;
 
                 string OA_AccountsID1 = "";
@@ -158,8 +158,8 @@ namespace MelroRo
             // Rows are processed in SORT order because SequenceNumber depends on the previous row.
             foreach (DataRow dr in SourceTD.Select("", "SORT"))
             {
-                MyORIS_Interface.SetStatusBarLabel("BALACC -> OA_TrialBalanceAccounts. " +
-                    MyORIS_Interface.TextualProgress(SourceRowsCount, j, 20, ".", "|") + " " + SourceRowsCount + "/" + j.ToString());
+                MyDORVOTRO_Interface.SetStatusBarLabel("BALACC -> OA_TrialBalanceAccounts. " +
+                    MyDORVOTRO_Interface.TextualProgress(SourceRowsCount, j, 20, ".", "|") + " " + SourceRowsCount + "/" + j.ToString());
                 j++;
 
                 DataRow[] TemporaryRow = Temp_Accounts.Select("Account = '" + dr["COUNT"].ToString() + "'");
@@ -206,8 +206,8 @@ namespace MelroRo
 
             foreach (DataRow dr in SourceTD.Select("BalType = '1'", "SORT"))
             {
-                MyORIS_Interface.SetStatusBarLabel("MOGACC -> OA_ProfitAndLossCategories. " +
-                    MyORIS_Interface.TextualProgress(SourceRowsCount, j, 20, ".", "|") + " " + SourceRowsCount + "/" + j.ToString());
+                MyDORVOTRO_Interface.SetStatusBarLabel("MOGACC -> OA_ProfitAndLossCategories. " +
+                    MyDORVOTRO_Interface.TextualProgress(SourceRowsCount, j, 20, ".", "|") + " " + SourceRowsCount + "/" + j.ToString());
                 j++;
 
                 string OA_AccountsID = "";
@@ -302,8 +302,8 @@ namespace MelroRo
                 foreach (DataRow dr in ForUpdate.Rows)
                 {
                     int j = ForUpdate.Rows.IndexOf(dr);
-                    MyORIS_Interface.SetStatusBarLabel("Item code corrector. " +
-                        MyORIS_Interface.TextualProgress(rowsCount, j, 20, ".", "|") + " "
+                    MyDORVOTRO_Interface.SetStatusBarLabel("Item code corrector. " +
+                        MyDORVOTRO_Interface.TextualProgress(rowsCount, j, 20, ".", "|") + " "
                         + rowsCount + "/" + j.ToString());
 
                     int MyCode = MyORIS_Tools.GetIntValue(dr["Code"].ToString());
@@ -324,7 +324,7 @@ namespace MelroRo
 
         private bool ParentWriteOffMethodCorrector()
         {
-            MyORIS_Interface.SetStatusBarLabel("Set parent WriteOffMethod.");
+            MyDORVOTRO_Interface.SetStatusBarLabel("Set parent WriteOffMethod.");
 
             // SQL Server supports UPDATE ... FROM, so a single statement does the work there. SQL
             // Server Compact instead reads the same rows and updates each parent one at a time.
@@ -377,8 +377,8 @@ namespace MelroRo
             int rowsCount = TempDT.Rows.Count;
             foreach (DataRow dr in TempDT.Rows)
             {
-                MyORIS_Interface.SetStatusBarLabel("WOB_INI -> OA_Accounts (template). " +
-                MyORIS_Interface.TextualProgress(rowsCount, j, 20, ".", "|") + " " + rowsCount + "/" + j.ToString());
+                MyDORVOTRO_Interface.SetStatusBarLabel("WOB_INI -> OA_Accounts (template). " +
+                MyDORVOTRO_Interface.TextualProgress(rowsCount, j, 20, ".", "|") + " " + rowsCount + "/" + j.ToString());
                 j++;
 
                 string account = GenerateAccountString(dr["Account"].ToString());
@@ -542,8 +542,8 @@ namespace MelroRo
             int rowsCount = SourceTD.Rows.Count;
             foreach (DataRow dr in SourceTD.Rows)
             {
-                MyORIS_Interface.SetStatusBarLabel("WOB_INI -> OA_FixedAssetsFormula. " + 
-                    MyORIS_Interface.TextualProgress(rowsCount, j, 20, ".", "|") + " " + rowsCount + "/" + j.ToString());
+                MyDORVOTRO_Interface.SetStatusBarLabel("WOB_INI -> OA_FixedAssetsFormula. " + 
+                    MyDORVOTRO_Interface.TextualProgress(rowsCount, j, 20, ".", "|") + " " + rowsCount + "/" + j.ToString());
                 j++;
 
                 string[] str = { "E_Formula", "E_Formula_1", "E_Formula_2", "E_Formula_3", "E_Formula_4" };

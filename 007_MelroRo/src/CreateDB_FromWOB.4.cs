@@ -66,7 +66,7 @@ namespace MelroRo
 
                 if ((PercentVal != 0) && (RecordCount % PercentVal == 0))
                 {
-                    MyORIS_Interface.SetStatusBarLabel("WIRING -> OA_Transactions, OA_Entries. " + MyORIS_Interface.TextualProgress(RecordsCount, RecordCount, 20, ".", "|") + " " + RecordsCount.ToString() + "/" + RecordCount.ToString());
+                    MyDORVOTRO_Interface.SetStatusBarLabel("WIRING -> OA_Transactions, OA_Entries. " + MyDORVOTRO_Interface.TextualProgress(RecordsCount, RecordCount, 20, ".", "|") + " " + RecordsCount.ToString() + "/" + RecordCount.ToString());
                 }
                 if (Connection_Reopening == 0)
                 {
@@ -167,7 +167,7 @@ namespace MelroRo
                     {
                         if ((PercentVal2 != 0) && (DocCount % PercentVal2 == 0))
                         {
-                            MyORIS_Interface.SetStatusBarLabel("WIRING -> OA_Transactions, OA_Entries. (Ext.)" + MyORIS_Interface.TextualProgress(RecordsCount2, DocCount, 20, ".", "|") + " " + RecordsCount2.ToString() + "/" + DocCount.ToString());
+                            MyDORVOTRO_Interface.SetStatusBarLabel("WIRING -> OA_Transactions, OA_Entries. (Ext.)" + MyDORVOTRO_Interface.TextualProgress(RecordsCount2, DocCount, 20, ".", "|") + " " + RecordsCount2.ToString() + "/" + DocCount.ToString());
                         }
                         if (Connection_Reopening2 == 0)
                         {

@@ -80,7 +80,7 @@ namespace MelroRo
                 if (step != 0 && RecordNumber % step == 0)
                 {
                     // The status text shows the total first and then the current record number.
-                    MyORIS_Interface.SetStatusBarLabel("LSTO -> OA_Items. " + MyORIS_Interface.TextualProgress(x, RecordNumber, 20, ".", "|") + " " + x + "/" + RecordNumber);
+                    MyDORVOTRO_Interface.SetStatusBarLabel("LSTO -> OA_Items. " + MyDORVOTRO_Interface.TextualProgress(x, RecordNumber, 20, ".", "|") + " " + x + "/" + RecordNumber);
                 }
 
                 RecordNumber++;
@@ -217,7 +217,7 @@ namespace MelroRo
                 // отображение состояния в StatusBar
                 if (step != 0 && RecordNumber % step == 0)
                 {
-                    MyORIS_Interface.SetStatusBarLabel("DOCUMENTS -> OA_Transactions(supply operations). " + MyORIS_Interface.TextualProgress(x, RecordNumber, 20, ".", "|") + " " + x + "/" + RecordNumber);
+                    MyDORVOTRO_Interface.SetStatusBarLabel("DOCUMENTS -> OA_Transactions(supply operations). " + MyDORVOTRO_Interface.TextualProgress(x, RecordNumber, 20, ".", "|") + " " + x + "/" + RecordNumber);
                 }
 
                 RecordNumber++;

@@ -49,8 +49,8 @@ namespace MelroRo
                 // the number already done.
                 if (Public_ReceiveStepLoader != 0 && Public_ReceiveOperationCounter % Public_ReceiveStepLoader == 0)
                 {
-                    this.MyORIS_Interface.SetStatusBarLabel("DOCUMENTS -> OA_Transactions(proformainvoice). " +
-                        this.MyORIS_Interface.TextualProgress(RecordCount, Public_ReceiveOperationCounter, 20, ".", "|") + " " + RecordCount.ToString() + "/" + Public_ReceiveOperationCounter.ToString());
+                    this.MyDORVOTRO_Interface.SetStatusBarLabel("DOCUMENTS -> OA_Transactions(proformainvoice). " +
+                        this.MyDORVOTRO_Interface.TextualProgress(RecordCount, Public_ReceiveOperationCounter, 20, ".", "|") + " " + RecordCount.ToString() + "/" + Public_ReceiveOperationCounter.ToString());
                 }
                 Public_ReceiveOperationCounter++;
 
@@ -180,8 +180,8 @@ namespace MelroRo
             {
                 if (Public_ReceiveStepLoader != 0 && Public_ReceiveOperationCounter % Public_ReceiveStepLoader == 0)
                 {
-                    this.MyORIS_Interface.SetStatusBarLabel("DOCUMENTS -> OA_Transactions(income). " +
-                        this.MyORIS_Interface.TextualProgress(RecordCount, Public_ReceiveOperationCounter, 20, ".", "|") + " " + RecordCount.ToString() + "/" + Public_ReceiveOperationCounter.ToString());
+                    this.MyDORVOTRO_Interface.SetStatusBarLabel("DOCUMENTS -> OA_Transactions(income). " +
+                        this.MyDORVOTRO_Interface.TextualProgress(RecordCount, Public_ReceiveOperationCounter, 20, ".", "|") + " " + RecordCount.ToString() + "/" + Public_ReceiveOperationCounter.ToString());
                 }
                 Public_ReceiveOperationCounter++;
 
@@ -246,8 +246,8 @@ namespace MelroRo
             {
                 if (Public_ReceiveStepLoader != 0 && Public_ReceiveOperationCounter % Public_ReceiveStepLoader == 0)
                 {
-                    this.MyORIS_Interface.SetStatusBarLabel("DOCUMENTS -> OA_Transactions(Outlay). " +
-                        this.MyORIS_Interface.TextualProgress(RecordCount, Public_ReceiveOperationCounter, 20, ".", "|") + " " + RecordCount.ToString() + "/" + Public_ReceiveOperationCounter.ToString());
+                    this.MyDORVOTRO_Interface.SetStatusBarLabel("DOCUMENTS -> OA_Transactions(Outlay). " +
+                        this.MyDORVOTRO_Interface.TextualProgress(RecordCount, Public_ReceiveOperationCounter, 20, ".", "|") + " " + RecordCount.ToString() + "/" + Public_ReceiveOperationCounter.ToString());
                 }
                 Public_ReceiveOperationCounter++;
 
@@ -309,8 +309,8 @@ namespace MelroRo
             {
                 if (Public_ReceiveStepLoader != 0 && Public_ReceiveOperationCounter % Public_ReceiveStepLoader == 0)
                 {
-                    this.MyORIS_Interface.SetStatusBarLabel("DOCUMENTS -> OA_Transactions(Foreign). " +
-                        this.MyORIS_Interface.TextualProgress(RecordCount, Public_ReceiveOperationCounter, 20, ".", "|") + " " + RecordCount.ToString() + "/" + Public_ReceiveOperationCounter.ToString());
+                    this.MyDORVOTRO_Interface.SetStatusBarLabel("DOCUMENTS -> OA_Transactions(Foreign). " +
+                        this.MyDORVOTRO_Interface.TextualProgress(RecordCount, Public_ReceiveOperationCounter, 20, ".", "|") + " " + RecordCount.ToString() + "/" + Public_ReceiveOperationCounter.ToString());
                 }
                 Public_ReceiveOperationCounter++;
 
@@ -365,8 +365,8 @@ namespace MelroRo
             {
                 if (Public_ReceiveStepLoader != 0 && Public_ReceiveOperationCounter % Public_ReceiveStepLoader == 0)
                 {
-                    this.MyORIS_Interface.SetStatusBarLabel("DOCUMENTS -> OA_Transactions. " +
-                        this.MyORIS_Interface.TextualProgress(RecordCount, Public_ReceiveOperationCounter, 20, ".", "|") + " " + RecordCount.ToString() + "/" + Public_ReceiveOperationCounter.ToString());
+                    this.MyDORVOTRO_Interface.SetStatusBarLabel("DOCUMENTS -> OA_Transactions. " +
+                        this.MyDORVOTRO_Interface.TextualProgress(RecordCount, Public_ReceiveOperationCounter, 20, ".", "|") + " " + RecordCount.ToString() + "/" + Public_ReceiveOperationCounter.ToString());
                 }
                 Public_ReceiveOperationCounter++;
 

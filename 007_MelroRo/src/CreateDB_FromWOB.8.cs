@@ -56,7 +56,7 @@ namespace MelroRo
             {
                 // The status text shows the total first and the current row second, for example
                 // "1200/37".
-                if (roof != 0 && RowNumber % roof == 0) MyORIS_Interface.SetStatusBarLabel("ACC_YEAR -> OA_Transactions. OA_Entries " + MyORIS_Interface.TextualProgress(Num, RowNumber, 20, ".", "|") + " " + Num + "/" + RowNumber.ToString());
+                if (roof != 0 && RowNumber % roof == 0) MyDORVOTRO_Interface.SetStatusBarLabel("ACC_YEAR -> OA_Transactions. OA_Entries " + MyDORVOTRO_Interface.TextualProgress(Num, RowNumber, 20, ".", "|") + " " + Num + "/" + RowNumber.ToString());
                 RowNumber++;
 
                 // Если вводное сальдо на бухгалтерских счетах не на последний день предудущего периода, то оно далее не анализируется 
@@ -143,7 +143,7 @@ namespace MelroRo
 
             foreach (DataRow SourceRow in SourceTD.Rows)
             {
-                MyORIS_Interface.SetStatusBarLabel("DTD -> OA_Transactions. " + MyORIS_Interface.TextualProgress(roof, RowNumber, 20, ".", "|") + " " + roof + "/" + RowNumber.ToString());
+                MyDORVOTRO_Interface.SetStatusBarLabel("DTD -> OA_Transactions. " + MyDORVOTRO_Interface.TextualProgress(roof, RowNumber, 20, ".", "|") + " " + roof + "/" + RowNumber.ToString());
                 RowNumber++;
 
                 // Every source period is inserted as a start-balance transaction. The other fill
@@ -185,7 +185,7 @@ namespace MelroRo
             // single transaction. The transaction changes whenever the code changes.
             foreach (DataRow SourceRow in SourceTD.Select("", "RS_SUPPLIERCODE"))
             {
-                MyORIS_Interface.SetStatusBarLabel("SUPPLGOODS -> OA_Transactions,OA_ManagerialEntries. " + MyORIS_Interface.TextualProgress(roof, RowNumber, 20, ".", "|") + " " + roof + "/" + RowNumber.ToString());
+                MyDORVOTRO_Interface.SetStatusBarLabel("SUPPLGOODS -> OA_Transactions,OA_ManagerialEntries. " + MyDORVOTRO_Interface.TextualProgress(roof, RowNumber, 20, ".", "|") + " " + roof + "/" + RowNumber.ToString());
                 RowNumber++;
 
                 // New OA_Transactions
@@ -281,7 +281,7 @@ namespace MelroRo
             // as "3110 5". CalcParentID only finds parents that are already inserted.
             foreach (DataRow SourceRow in SourceTD.Select("", "COUNT"))
             {
-                if (roof != 0 && RowNumber % roof == 0) MyORIS_Interface.SetStatusBarLabel("ACC_NAME -> OA_Accounts. " + MyORIS_Interface.TextualProgress(SourceTD.Rows.Count, RowNumber, 20, ".", "|") + " " + Num + "/" + RowNumber.ToString());
+                if (roof != 0 && RowNumber % roof == 0) MyDORVOTRO_Interface.SetStatusBarLabel("ACC_NAME -> OA_Accounts. " + MyDORVOTRO_Interface.TextualProgress(SourceTD.Rows.Count, RowNumber, 20, ".", "|") + " " + Num + "/" + RowNumber.ToString());
                 RowNumber++;
 
                 string Type = "";
@@ -509,7 +509,7 @@ namespace MelroRo
             int Num = CashOrders.Length;
             foreach (DataRow DataRow in CashOrders)
             {
-                if (roof != 0 && RowNumber % roof == 0) MyORIS_Interface.SetStatusBarLabel("TOOACC -> OA_OwnerBankAccounts. " + MyORIS_Interface.TextualProgress(Num, RowNumber, 20, ".", "|") + " " + Num + "/" + RowNumber.ToString()); RowNumber++;
+                if (roof != 0 && RowNumber % roof == 0) MyDORVOTRO_Interface.SetStatusBarLabel("TOOACC -> OA_OwnerBankAccounts. " + MyDORVOTRO_Interface.TextualProgress(Num, RowNumber, 20, ".", "|") + " " + Num + "/" + RowNumber.ToString()); RowNumber++;
 
                 string OA_Acc_Account = DataRow["To_Count"].ToString().Trim();
                 // A cash order whose bank is not found in BANK, or whose bank code is not in
@@ -569,7 +569,7 @@ namespace MelroRo
 
             foreach (DataRow SourceRow in SourceTD.Rows)
             {
-                MyORIS_Interface.SetStatusBarLabel("KDR -> OA_EmployeeDepartment. " + MyORIS_Interface.TextualProgress(roof, RowNumber, 20, ".", "|") + " " + roof + "/" + RowNumber.ToString());
+                MyDORVOTRO_Interface.SetStatusBarLabel("KDR -> OA_EmployeeDepartment. " + MyDORVOTRO_Interface.TextualProgress(roof, RowNumber, 20, ".", "|") + " " + roof + "/" + RowNumber.ToString());
                 RowNumber++;
                 string Department = SourceRow["SECT"].ToString().Trim();
                 string PositionTitle = SourceRow["STATUS"].ToString().Trim().Replace("'", "''");

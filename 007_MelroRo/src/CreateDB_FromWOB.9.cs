@@ -51,8 +51,8 @@ namespace MelroRo
 
             foreach (DataRow REC in SourceTD.Rows)
             {
-                this.MyORIS_Interface.SetStatusBarLabel("DBMProducts -> OA_ManufacturingDesign. " +
-                    MyORIS_Interface.TextualProgress(AllRecs, CurrRec, 20, ".", "|") +
+                this.MyDORVOTRO_Interface.SetStatusBarLabel("DBMProducts -> OA_ManufacturingDesign. " +
+                    MyDORVOTRO_Interface.TextualProgress(AllRecs, CurrRec, 20, ".", "|") +
                     " " + AllRecs + "/" + CurrRec.ToString());
                 CurrRec++;
 
@@ -110,8 +110,8 @@ namespace MelroRo
 
             foreach (DataRow REC in SourceTD.Rows)
             {
-                this.MyORIS_Interface.SetStatusBarLabel("DBMDesign -> OA_ManufacturingDesignBOM. " +
-                    MyORIS_Interface.TextualProgress(AllRecs, CurrRec, 20, ".", "|") +
+                this.MyDORVOTRO_Interface.SetStatusBarLabel("DBMDesign -> OA_ManufacturingDesignBOM. " +
+                    MyDORVOTRO_Interface.TextualProgress(AllRecs, CurrRec, 20, ".", "|") +
                     " " + AllRecs + "/" + CurrRec.ToString());
                 CurrRec++;
 
@@ -217,8 +217,8 @@ namespace MelroRo
             {
                 if (LocalCyclesForInfo != 0 && CurrRec % LocalCyclesForInfo == 0)
                 {
-                    this.MyORIS_Interface.SetStatusBarLabel("SECTIONS -> OA_EmployeeDepartment. " +
-                        MyORIS_Interface.TextualProgress(AllRecs, CurrRec, 20, ".", "|") +
+                    this.MyDORVOTRO_Interface.SetStatusBarLabel("SECTIONS -> OA_EmployeeDepartment. " +
+                        MyDORVOTRO_Interface.TextualProgress(AllRecs, CurrRec, 20, ".", "|") +
                         " " + AllRecs + "/" + CurrRec.ToString());
                 }
                 CurrRec++;
@@ -278,8 +278,8 @@ namespace MelroRo
             {
                 if (LocalCyclesForInfo != 0 && CurrRec % LocalCyclesForInfo == 0)
                 {
-                    this.MyORIS_Interface.SetStatusBarLabel("KDR -> OA_DebitorCreditor,OA_DebitorCreditorBankAccounts,OA_DebitorCreditorPhones,OA_LegalIdentifiers. " +
-                        MyORIS_Interface.TextualProgress(AllRecs, CurrRec, 20, ".", "|") +
+                    this.MyDORVOTRO_Interface.SetStatusBarLabel("KDR -> OA_DebitorCreditor,OA_DebitorCreditorBankAccounts,OA_DebitorCreditorPhones,OA_LegalIdentifiers. " +
+                        MyDORVOTRO_Interface.TextualProgress(AllRecs, CurrRec, 20, ".", "|") +
                         " " + AllRecs + "/" + CurrRec.ToString());
                 }
                 CurrRec++;

@@ -46,7 +46,7 @@ namespace MelroRo
             if (disposing)
             {
                 MyVELVETRO_Tools.Dispose();
-                MyDORVOTRO_Tools.Dispose();
+                MyORIS_Tools.Dispose();
                 MyMelroRo_Tools.Dispose();
                 MyUsers.Dispose();
                 MyCurrency.Dispose();
@@ -119,7 +119,7 @@ namespace MelroRo
             // covers the whole import including the converter run.
             ProcessSW.Start();
 
-            MaxCEDatabaseSize = MyDORVOTRO_Tools.GetIntValue(MyVELVETRO_Tools.GetSetting("CurrentDB", "MaxDatabaseSize", "4091", MyDORVOTRO_Interface, true));
+            MaxCEDatabaseSize = MyORIS_Tools.GetIntValue(MyVELVETRO_Tools.GetSetting("CurrentDB", "MaxDatabaseSize", "4091", MyDORVOTRO_Interface, true));
 
             //Path
             string strAppPath = System.Windows.Forms.Application.StartupPath;
@@ -452,8 +452,8 @@ namespace MelroRo
 
             // Both sizes come from settings; 4091 and 0 are the defaults used when a setting is
             // absent.
-            int DBMaxSize = MyDORVOTRO_Tools.GetIntValue(MyVELVETRO_Tools.GetSetting("CurrentDB", "MaxDatabaseSize", "4091", MyDORVOTRO_Interface, true));
-            int MaxBufferSize = MyDORVOTRO_Tools.GetIntValue(MyVELVETRO_Tools.GetSetting("CurrentDB", "MaxBufferSize", "0", MyDORVOTRO_Interface, true));
+            int DBMaxSize = MyORIS_Tools.GetIntValue(MyVELVETRO_Tools.GetSetting("CurrentDB", "MaxDatabaseSize", "4091", MyDORVOTRO_Interface, true));
+            int MaxBufferSize = MyORIS_Tools.GetIntValue(MyVELVETRO_Tools.GetSetting("CurrentDB", "MaxBufferSize", "0", MyDORVOTRO_Interface, true));
             if (!NewDataBase.DatabaseConnection(pNewDatabaseName, "sa", "", false, false, DBMaxSize, MaxBufferSize, false, false, "", "")) { return false; }
 
             // Action logging is turned off for the bulk import so the converted rows are not
@@ -464,23 +464,23 @@ namespace MelroRo
             //Store some information which is stored in the 'InitDatabase.sdf' and lost after Clear Table
 
             //-1--[OA_SalaryAccounts] view 
-            string tmpSQLStr = MyDORVOTRO_Tools.GetValue("ViewDeclaration", "OA_Views", " ViewName =N'ViewOA_SalaryAccounts'", NewDataBase.DBCeConnection, NewDataBase.CommandTimeout);
+            string tmpSQLStr = MyORIS_Tools.GetValue("ViewDeclaration", "OA_Views", " ViewName =N'ViewOA_SalaryAccounts'", NewDataBase.DBCeConnection, NewDataBase.CommandTimeout);
             // The view is run through its stored SQL text from OA_Views and not by name, so its
             // rows are read even if the view object is not present in the file.
-            MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT * FROM (" + tmpSQLStr + ") AS  [ViewOA_SalaryAccounts]", SalaryAccounts, NewDataBase.DBCeConnection,
+            MyORIS_Tools.FillDataTableFromDatabase("SELECT * FROM (" + tmpSQLStr + ") AS  [ViewOA_SalaryAccounts]", SalaryAccounts, NewDataBase.DBCeConnection,
                 NewDataBase.DBConnection, NewDataBase.CommandTimeout);
 
             //-2--[OA_SalaryResultFields] 
-            MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT * FROM [OA_SalaryResultFields]", SalaryResultFields, NewDataBase.DBCeConnection, NewDataBase.DBConnection,
+            MyORIS_Tools.FillDataTableFromDatabase("SELECT * FROM [OA_SalaryResultFields]", SalaryResultFields, NewDataBase.DBCeConnection, NewDataBase.DBConnection,
                 NewDataBase.CommandTimeout);
 
             //-3--[OA_SystemOptions] 
-            MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT * FROM [OA_SystemOptions]", OA_SystemOptions, NewDataBase.DBCeConnection, NewDataBase.DBConnection,
+            MyORIS_Tools.FillDataTableFromDatabase("SELECT * FROM [OA_SystemOptions]", OA_SystemOptions, NewDataBase.DBCeConnection, NewDataBase.DBConnection,
                 NewDataBase.CommandTimeout);
 
             //-4--[OA_ManufacturingAccounts] view 
-            tmpSQLStr = MyDORVOTRO_Tools.GetValue("ViewDeclaration", "OA_Views", " ViewName =N'ViewOA_ManufacturingAccounts'", NewDataBase.DBCeConnection, NewDataBase.CommandTimeout);
-            MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT * FROM (" + tmpSQLStr + ") AS  [ViewOA_ManufacturingAccounts]", ManufacturingAccounts, NewDataBase.DBCeConnection,
+            tmpSQLStr = MyORIS_Tools.GetValue("ViewDeclaration", "OA_Views", " ViewName =N'ViewOA_ManufacturingAccounts'", NewDataBase.DBCeConnection, NewDataBase.CommandTimeout);
+            MyORIS_Tools.FillDataTableFromDatabase("SELECT * FROM (" + tmpSQLStr + ") AS  [ViewOA_ManufacturingAccounts]", ManufacturingAccounts, NewDataBase.DBCeConnection,
                 NewDataBase.DBConnection, NewDataBase.CommandTimeout);
 
 
@@ -511,10 +511,10 @@ namespace MelroRo
 
             // On the server the views exist as real objects, so they are queried by name instead
             // of through OA_Views.
-            MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT * FROM [ViewOA_SalaryAccounts]", SalaryAccounts, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
-            MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT * FROM [OA_SalaryResultFields]", SalaryResultFields, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
-            MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT * FROM [OA_SystemOptions]", OA_SystemOptions, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
-            MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT * FROM [ViewOA_ManufacturingAccounts]", ManufacturingAccounts, NewDataBase.DBCeConnection,
+            MyORIS_Tools.FillDataTableFromDatabase("SELECT * FROM [ViewOA_SalaryAccounts]", SalaryAccounts, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
+            MyORIS_Tools.FillDataTableFromDatabase("SELECT * FROM [OA_SalaryResultFields]", SalaryResultFields, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
+            MyORIS_Tools.FillDataTableFromDatabase("SELECT * FROM [OA_SystemOptions]", OA_SystemOptions, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
+            MyORIS_Tools.FillDataTableFromDatabase("SELECT * FROM [ViewOA_ManufacturingAccounts]", ManufacturingAccounts, NewDataBase.DBCeConnection,
                 NewDataBase.DBConnection, NewDataBase.CommandTimeout);
 
 
@@ -541,7 +541,7 @@ namespace MelroRo
 
         private void HaspDetect()
         {
-            bool isLocalServer = MyDORVOTRO_Tools.GetBooleanValue(MyVELVETRO_Tools.GetRegistry("HASP_IsLocal", "true", true));
+            bool isLocalServer = MyORIS_Tools.GetBooleanValue(MyVELVETRO_Tools.GetRegistry("HASP_IsLocal", "true", true));
             string strHaspServer = MyVELVETRO_Tools.GetRegistry("HASP_IP_Address", "", true);
             int intFeatureID = 0;
             int intExpected = 0;

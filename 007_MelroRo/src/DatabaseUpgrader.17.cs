@@ -21,7 +21,7 @@ namespace MelroRo
         /// </summary>
         private void SetEntriesIDToOA_TransactionsAndOA_ManagerialEntries()
         {
-            MyDORVOTRO_Interface.SetStatusBarLabel("Set OA_EntriesID for manufacturing executrion");
+            MyORIS_Interface.SetStatusBarLabel("Set OA_EntriesID for manufacturing executrion");
 
             string OA_TransactionTypesID = MyDORVOTRO_Tools.GetValue("[OA_TransactionTypesID]",
                                                                  "[OA_TransactionTypes]",

@@ -10,9 +10,6 @@ namespace MelroRo
 {
 	public partial class DatabaseUpgrader
 	{
-		private DataBase ActiveDatabase;
-		private ORIS_Tools MyORIS_Tools;
-
 		/// <summary>
 		/// This brings the database to 7.0.0.7379. It refreshes the item and salary views, a list
 		/// of macros and several grid styles, and adds three deduction columns to both salary

@@ -16,14 +16,8 @@ namespace MelroRo
 {
     //
     //Database updates
-    public class DatabaseUpgrader
+    public partial class DatabaseUpgrader
     {
-        //current database object
-        private DataBase ActiveDatabase;
-
-        //tools object
-        private ORIS_Tools MyORIS_Tools;
-
         //upgrades database from version 7.0.0.0 to 7.0.0.4191
         private bool UpgradeTo_7_0_0_4191()
         {

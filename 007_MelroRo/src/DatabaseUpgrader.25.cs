@@ -20,8 +20,8 @@ namespace MelroRo
         /// </summary>
         private bool UpgradeTo_7_0_0_2301()
         {
-            MyDORVOTRO_Interface.Progress(- 1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 7.0.0.2301");
+            MyORIS_Interface.Progress(- 1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 7.0.0.2301");
 
             // The new transaction column must exist before the UPDATE at the end of this method
             // fills it; otherwise that statement would reference a missing column.
@@ -155,8 +155,8 @@ namespace MelroRo
         /// </summary>
         private bool UpgradeTo_7_0_0_2150()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 7.0.0.2150");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 7.0.0.2150");
 
             if (!Upgrade_Macro("IncomeTaxExemptionEntries", "", "", false)) return false;//Модификация документа списания подоходного налога
             if (!Upgrade_Macro("SalaryAccruedReport", "", "", false)) return false;//Остаток начисленной зарплаты

@@ -8,7 +8,7 @@ using OA_BusinessObject;
 using OA_InterfaceOptions;
 using GalmeBex;
 using OA_InterfaceTools;
-using TreeGridView;
+using TreeGridViewLib;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace MelroRo

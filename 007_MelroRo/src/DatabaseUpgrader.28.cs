@@ -10,8 +10,8 @@ namespace MelroRo
     {
         private bool UpgradeTo_7_0_0_0()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 7.0.0.0");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 7.0.0.0");
 
             // The result of this call is not checked, so it can never stop the upgrade. It runs
             // before the address columns are added and before the address view fields below are

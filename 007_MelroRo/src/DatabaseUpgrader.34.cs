@@ -14,8 +14,8 @@ namespace MelroRo
             // Every step starts with Progress(-1) before its status text is shown, and it returns
             // false at the first failed action. The actions that already ran are not undone by
             // this method.
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6214");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6214");
 
             if (!Upgrade_Style("FormWriteOffOperations", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
             if (!Upgrade_Style("FormReturnToSupplierOperations", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
@@ -67,8 +67,8 @@ namespace MelroRo
         //6.0.0.6176
         private Boolean UpgradeTo_6_0_0_6176()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6176");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6176");
 
             // The same form gets two styles, one brief and one full. Both are applied, and a
             // failure in either stops the step.
@@ -122,8 +122,8 @@ namespace MelroRo
         //6.0.0.6038
         private Boolean UpgradeTo_6_0_0_6038()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6038");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6038");
 
             // Adds a nullable bit column with the arguments shown. Since the step that adds it
             // also runs it through the helper, the helper should be able to skip an existing
@@ -144,8 +144,8 @@ namespace MelroRo
         //6.0.0.6037
         private Boolean UpgradeTo_6_0_0_6037()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6037");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6037");
 
             if (!Upgrade_Macro("SalaryAccruedReport", "", "", false)) return false;
             if (!Upgrade_Macro("SalaryAccruedEntries", "", "", false)) return false;
@@ -166,8 +166,8 @@ namespace MelroRo
         //6.0.0.5936
         private Boolean UpgradeTo_6_0_0_5936()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5936");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5936");
 
             // Both the raw ID field and the display field are cleared before being added again.
             // That way neither one is added twice, whichever of them already existed.
@@ -210,8 +210,8 @@ namespace MelroRo
         //6.0.0.5775
         private Boolean UpgradeTo_6_0_0_5775()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5775");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5775");
 
             if (!Upgrade_Macro("FormSalaryResults_EmployeeSalaryAccrueds", "", "", false)) return false;
             if (!Upgrade_Macro("FormSalaryResults_EmployeeSalaryPayments", "", "", false)) return false;
@@ -231,8 +231,8 @@ namespace MelroRo
         //6.0.0.5632
         private Boolean UpgradeTo_6_0_0_5632()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5632");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5632");
 
             // The computed "Account name" is dropped first and added again last, after the two ID
             // fields it sits beside.
@@ -253,8 +253,8 @@ namespace MelroRo
         //6.0.0.5631
         private Boolean UpgradeTo_6_0_0_5631()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5631");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5631");
 
 
             if (!Upgrade_Macro("FormEmployeeAccrueds_PersonSalaryPayment", "", "", false)) return false;
@@ -285,8 +285,8 @@ namespace MelroRo
         //6.0.0.5478
         private Boolean UpgradeTo_6_0_0_5478()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5478");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5478");
             if (!Upgrade_Macro("FormAccounts_DrillDownButtonAccountStatement", "", "", false)) return false;
             if (!Upgrade_Macro("FormAccounts_DrillDownButtonAccountStatementDetailed", "", "", false)) return false;
             if (!Upgrade_Task("927ba2eb-2220-4016-a3fe-5b09a5f3dd6e", "", "fca7e6f8-e42a-4238-af77-bf5d003fd876", false)) return false;
@@ -298,8 +298,8 @@ namespace MelroRo
         //6.0.0.5335
         private Boolean UpgradeTo_6_0_0_5335()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5335");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5335");
             // This edits the stored view definition rows in OA_ViewFields directly, matched by
             // view name and field Description, and not through the view-field helper. If the
             // Description text in a database differs, no row matches and the update changes
@@ -316,8 +316,8 @@ namespace MelroRo
         //6.0.0.5313
         private Boolean UpgradeTo_6_0_0_5313()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5313");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5313");
 
             // These four calls only remove fields, and nothing is added back in this step.
             if (!Upgrade_AddRemoveViewFields("ViewOA_BankTransfers", "", "PayerID", "", "", false, false, false, false, "", "", "", "", false, "", 0, false, false, false, "-1")) return false;

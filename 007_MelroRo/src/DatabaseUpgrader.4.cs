@@ -7,11 +7,6 @@ namespace MelroRo
 {
     public partial class DatabaseUpgrader
     {
-        /// <summary>
-        /// Supplies the connections, transactions and timeout used by every SQL command in these
-        /// steps.
-        /// </summary>
-        private OA_BusinessObject.DataBase ActiveDatabase;
-        GalmeBex.DORVOTRO_Tools MyDORVOTRO_Tools;
+        GalmeBex.DORVOTRO_Tools MyDORVOTRO_Tools = new GalmeBex.DORVOTRO_Tools();
     }
 }

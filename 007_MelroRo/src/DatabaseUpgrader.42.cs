@@ -14,7 +14,7 @@ using GalmeBex;
 using OA_InterfaceTools;
 using OA_InterfaceOptions;
 using OA_BusinessObject;
-using TreeGridViewLib.TreeGridView;
+using TreeGridViewLib;
 
 namespace MelroRo
 {

@@ -11,7 +11,7 @@ using GalmeBex;
 using VELVETRO;
 using Microsoft.Win32;
 using System.ServiceProcess;
-using TreeGridView;
+using TreeGridViewLib;
 using System.Security.AccessControl;
 #endregion Import
 

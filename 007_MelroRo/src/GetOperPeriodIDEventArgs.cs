@@ -1,0 +1,29 @@
+using System;
+
+namespace MelroRo
+{
+    /// <summary>
+    /// Immutable payload raised when the OperPeriod selection form closes.
+    /// </summary>
+    public class GetOperPeriodIDEventArgs : EventArgs
+    {
+        private string _ID;
+        private bool _OKClicked;
+
+        public GetOperPeriodIDEventArgs(string ID, bool OKClicked)
+        {
+            _ID = ID;
+            _OKClicked = OKClicked;
+        }
+
+        public string IDValue
+        {
+            get { return _ID; }
+        }
+
+        public bool OKClicked
+        {
+            get { return _OKClicked; }
+        }
+    }
+}
