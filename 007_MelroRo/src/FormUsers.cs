@@ -62,7 +62,7 @@ namespace MelroRo
             MyVELVETRO_Tools.TranslateForm(System.Reflection.Assembly.GetExecutingAssembly().FullName, this, MyORIS_Interface, null, false);
         }
 
-        private void (object sender, EventArgs e)
+        private void FormUsers_Shown(object sender, EventArgs e)
         {
             // Restore the rows of the IDs passed in.
             string[] IDs = SelectedIDs.Split(',');
