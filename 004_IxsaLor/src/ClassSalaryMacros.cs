@@ -15,7 +15,7 @@ namespace IxsaLor
 
         public ClassSalaryMacros(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
         {
-            FormMacros MyFormMacros = new FormMacros(OAFormShowModeENUM.OnlyShow, pActiveDatabase, pORIS_Interface, "", "[Macro type]=4 OR [ParentID] IN (SELECT [OA_MacrosID] FROM [OA_Macros] WHERE [Name]='Salary')", "", "[Macro type]=0 OR [Macro type]=4");
+            FormMacros MyFormMacros = new FormMacros(OAFormShowModeENUM.Show, pActiveDatabase, pORIS_Interface, "", "[Macro type]=4 OR [ParentID] IN (SELECT [OA_MacrosID] FROM [OA_Macros] WHERE [Name]='Salary')", "", "[Macro type]=0 OR [Macro type]=4");
             MyFormMacros.Show();
         }
 

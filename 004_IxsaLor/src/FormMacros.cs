@@ -154,9 +154,9 @@ namespace IxsaLor
 
             private void Init()
             {
-                // In FORMSHOW_DSPLC mode the form has no OK or Close button and the grid fills it.
+                // In MDI child mode the form has no OK or Close button and the grid fills it.
                 // The toolbars keep the hidden state set in the designer.
-                if (OAFormShowMode == OAFormShowModeENUM.FORMSHOW_DSPLC)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     this.buttonOK.Visible = false;
                     this.buttonClose.Visible = false;
@@ -209,16 +209,16 @@ namespace IxsaLor
                 this.dataTreeGridView1.EnableTreeMoveRight = true;
                 this.dataTreeGridView1.EnableTreeMoveUp = true;
 
-                // Only in FORMSHOW_DSPLC mode are the filter and sort restored from settings. They
+                // Only in MDI child mode are the filter and sort restored from settings. They
                 // are keyed by form name and database, e.g. "FormMacros/" followed by DBName. This
                 // replaces any filter or sort given to the constructor, and FormMacros_FormClosing
                 // writes them back under the same keys.
-                if (OAFormShowMode == OAFormShowModeENUM.FORMSHOW_DSPLC)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     this.MinimumSize = new System.Drawing.Size(0, 0);
                     //Get FilterXML
                     FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                    if (OAFormShowMode == OAFormShowModeENUM.FORMSHOW_DSPLC)
+                    if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     {
                         Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                     }
@@ -331,9 +331,9 @@ namespace IxsaLor
             /// <param name="e"></param>
             private void FormMacros_FormClosing(object sender, FormClosingEventArgs e)
             {
-                // Filter and sort are saved only in FORMSHOW_DSPLC mode, the only mode in which
+                // Filter and sort are saved only in MDI child mode, the only mode in which
                 // Init reads them back.
-                if (OAFormShowMode == OAFormShowModeENUM.FORMSHOW_DSPLC)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     //Save FilterXML
                     MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
@@ -357,12 +357,12 @@ namespace IxsaLor
             /// <param name="e"></param>
             private void dataTreeGridView1_AfterConstructFilter(object sender, VELVETRO.AfterConstructFilterArgs e)
             {
-                // In FORMSHOW_DSPLC mode the WHERE condition is rebuilt from the new filter XML.
+                // In MDI child mode the WHERE condition is rebuilt from the new filter XML.
                 // In other modes only FilterXML changes, and the reload keeps the constructor's
                 // Filter. The reloaded table goes back to the grid through e.pDatatable.
                 Cursor.Current = Cursors.WaitCursor;
                 this.FilterXML = e.FilterXML;
-                if (OAFormShowMode == OAFormShowModeENUM.FORMSHOW_DSPLC)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -439,7 +439,7 @@ namespace IxsaLor
             private void dataTreeGridView1_AfterConstructSort(object sender, VELVETRO.AfterConstructSortArgs e)
             {
                 // The sort is only stored here. Init reads it at load, and FormMacros_FormClosing
-                // saves it in FORMSHOW_DSPLC mode.
+                // saves it in MDI child mode.
                 this.SORT_String = e.SortResult;
             } // AfterConstructSort
 
@@ -1107,9 +1107,9 @@ namespace IxsaLor
             /// <param name="e"></param>
             private void FormMacros_KeyDown(object sender, KeyEventArgs e)
             {
-                // In FORMSHOW_DSPLC mode Escape and Enter are left alone, since there are no OK or
+                // In MDI child mode Escape and Enter are left alone, since there are no OK or
                 // Close buttons. KeyPreview is on, so these keys reach the form before the grid.
-                if (OAFormShowMode == OAFormShowModeENUM.FORMSHOW_DSPLC)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     return;
                 }

@@ -106,13 +106,13 @@ namespace MelroRo
             if (!Upgrade_Macro("FormEntries_ToolBoxButtonEntriesBulkUpdate", "", "", false)) { return false; }
 
 
-            if (!Upgrade_Style("FormAgreementsUpdate/AgreementItems", "StyleOris", VELVETRO.StyleTypeENUM.StyleTable)) { return false; }
+            if (!Upgrade_Style("FormAgreementsUpdate/AgreementItems", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
 
-            if (!Upgrade_Style("ViewOA_BankTransfers", "StyleOris", VELVETRO.StyleTypeENUM.StyleTable)) { return false; }
-            if (!Upgrade_Style("ViewOA_BankTransferForeign", "StyleOris", VELVETRO.StyleTypeENUM.StyleTable)) { return false; }
-            if (!Upgrade_Style("ViewOA_CashIncomeOrders", "StyleOris", VELVETRO.StyleTypeENUM.StyleTable)) { return false; }
-            if (!Upgrade_Style("ViewOA_CashOutlayOrders", "StyleOris", VELVETRO.StyleTypeENUM.StyleTable)) { return false; }
-            if (!Upgrade_Style("ViewOA_BusinessTrip", "StyleOris", VELVETRO.StyleTypeENUM.StyleTable)) { return false; }
+            if (!Upgrade_Style("ViewOA_BankTransfers", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("ViewOA_BankTransferForeign", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("ViewOA_CashIncomeOrders", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("ViewOA_CashOutlayOrders", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("ViewOA_BusinessTrip", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
 
             if (!Upgrade_Macro("FormFixedAssets_CheckBalances", "", "", false)) { return false; }
 
@@ -202,7 +202,7 @@ namespace MelroRo
             Upgrade_AddRemoveViewFields(ViewName, "", "Department", "OA_DepartmentsID", "90c4674e-54f2-4faa-b53d-1689773bc14f", false, false, false, false, "Name", "OA_Departments", "", "", false, "", 0, false, true, true, "-1");
             Upgrade_AddRemoveViewFields(ViewName, "", "Create date", "CreateDate", "90c4674e-54f2-4faa-b53d-1689773bc14f", false, false, false, false, "", "", "", "", false, "", 0, false, true, true, "-1");
             Upgrade_AddRemoveViewFields(ViewName, "", "Last update date", "LastUpdateDate", "90c4674e-54f2-4faa-b53d-1689773bc14f", false, false, false, false, "", "", "", "", false, "", 0, false, true, true, "-1");
-            Upgrade_Style(ViewName, "StyleOris", VELVETRO.StyleTypeENUM.StyleTable);
+            Upgrade_Style(ViewName, "StyleOris", VELVETRO.StyleTypeENUM.GridStyle);
         }
 
         private void UpdateBudgetTransactionDateInEntriesTable()

@@ -18,50 +18,50 @@ namespace MelroRo
 		{
 			// The table is created before its fields, index and view, all of which depend on it.
 			// The result is not checked.
-			Upgrade_AddRemoveTables(ORIS_TableENUM.OA_AgreementsLog.ToString(), true, false, true);
+			Upgrade_AddRemoveTables("OA_AgreementsLog", true, false, true);
 			// A failed column step only clears the database error, so the upgrade goes on. This
 			// lets the step run again on a database that already has the column. Errors are
 			// cleared after each field so that one failure is not carried into the next call.
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementsLog.ToString(), ViewOA_AgreementsLog.field_Comment, "nvarchar(255)", "true", "''", true, false))
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementsLog", "Comment", "nvarchar(255)", "true", "''", true, false))
 			{
 				ActiveDatabase.ErrorClear();
 			}
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementsLog.ToString(), ViewOA_AgreementsLog.field_OA_UsersID, "int", "true", "", true, false))
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementsLog", "OA_UsersID", "int", "true", "", true, false))
 			{
 				ActiveDatabase.ErrorClear();
 			}
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementsLog.ToString(), ViewOA_AgreementsLog.field_Date, "datetime", "true", "", true, false))
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementsLog", "Date", "datetime", "true", "", true, false))
 			{
 				ActiveDatabase.ErrorClear();
 			}
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementsLog.ToString(), ViewOA_AgreementsLog.field_XML, "ntext", "true", "", true, false))
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementsLog", "XML", "ntext", "true", "", true, false))
 			{
 				ActiveDatabase.ErrorClear();
 			}
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementsLog.ToString(), ViewOA_AgreementsLog.field_RecordID, "int", "true", "", true, false))
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementsLog", "RecordID", "int", "true", "", true, false))
 			{
 				ActiveDatabase.ErrorClear();
 			}
 			// The index is built on RecordID, so it must come after that column is added above.
-			Upgrade_AddRemoveIndexes(ORIS_TableENUM.OA_AgreementsLog.ToString(), "IndxOA_AgreementsLog1", ViewOA_AgreementsLog.field_RecordID, false, true);
+			Upgrade_AddRemoveIndexes("OA_AgreementsLog", "IndxOA_AgreementsLog1", "RecordID", false, true);
 
 			// Views are rebuilt only after the table and its columns exist. Any view that fails
 			// aborts the upgrade, and the views after it are not attempted.
-			if (!AddUpdateView(ViewENUM.ViewOA_AgreementsLog.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_ProformaInvoicesItemsAnalyse.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_AcceptOperationItemsAnalyse.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_TransferOperationItemsAnalise.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_SupplyOperationItemsAnalyse.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_WriteOffOperationsAnalyse.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_ReturnToSupplierOperationsAnalyse.ToString(), true)) return false;
-            if (!AddUpdateView(ViewENUM.ViewOA_ReturnFromCustomerOperationItemsAnalyse.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_ManagerialEntries.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_OrdersToSupplyersItemsAnalise.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_OrdersOfTransfersItemsAnalise.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_OrdersFromByuersItemsAnalise.ToString(), true)) return false;
+			if (!AddUpdateView("ViewOA_AgreementsLog", true)) return false;
+			if (!AddUpdateView("ViewOA_ProformaInvoicesItemsAnalyse", true)) return false;
+			if (!AddUpdateView("ViewOA_AcceptOperationItemsAnalyse", true)) return false;
+			if (!AddUpdateView("ViewOA_TransferOperationItemsAnalise", true)) return false;
+			if (!AddUpdateView("ViewOA_SupplyOperationItemsAnalyse", true)) return false;
+			if (!AddUpdateView("ViewOA_WriteOffOperationsAnalyse", true)) return false;
+			if (!AddUpdateView("ViewOA_ReturnToSupplierOperationsAnalyse", true)) return false;
+            if (!AddUpdateView("ViewOA_ReturnFromCustomerOperationItemsAnalyse", true)) return false;
+			if (!AddUpdateView("ViewOA_ManagerialEntries", true)) return false;
+			if (!AddUpdateView("ViewOA_OrdersToSupplyersItemsAnalise", true)) return false;
+			if (!AddUpdateView("ViewOA_OrdersOfTransfersItemsAnalise", true)) return false;
+			if (!AddUpdateView("ViewOA_OrdersFromByuersItemsAnalise", true)) return false;
 
-			if (!Upgrade_Macro(MacroENUM.FormItems_ToolBoxButtonBulkUpdate.ToString(), "", "", false)) return false;
-			if (!Upgrade_Macro(MacroENUM.FormFixedAssets_BatchUpdate.ToString(), "", "", false)) return false;
+			if (!Upgrade_Macro("FormItems_ToolBoxButtonBulkUpdate", "", "", false)) return false;
+			if (!Upgrade_Macro("FormFixedAssets_BatchUpdate", "", "", false)) return false;
 
 			// Task GUIDs reference each other in a chain. The GUID registered in each call is
 			// passed to the next call, so these lines must keep their order.
@@ -74,20 +74,20 @@ namespace MelroRo
 
 			// The style key for a grid inside the agreements edit form is the form name, then "/",
 			// then the log name.
-			if (!Upgrade_Style(FormENUM.FormAgreementsUpdate.ToString() + "/" + DocumentMovementLogENUM.AgreementsLog.ToString(), StyleENUM.StyleOris.ToString(), StyleTypeENUM.Linear)) return false;
+			if (!Upgrade_Style("FormAgreementsUpdate" + "/" + "AgreementsLog", "StyleOris", StyleTypeENUM.GridStyle)) return false;
 
-			if (!Upgrade_Style(ViewENUM.ViewOA_OrdersToSupplyersItemsAnalise.ToString(), StyleENUM.StyleOris.ToString(), StyleTypeENUM.Linear)) return false;
-			if (!Upgrade_Style(ViewENUM.ViewOA_OrdersOfTransfersItemsAnalise.ToString(), StyleENUM.StyleOris.ToString(), StyleTypeENUM.Linear)) return false;
-			if (!Upgrade_Style(ViewENUM.ViewOA_OrdersFromByuersItemsAnalise.ToString(), StyleENUM.StyleOris.ToString(), StyleTypeENUM.Linear)) return false;
+			if (!Upgrade_Style("ViewOA_OrdersToSupplyersItemsAnalise", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+			if (!Upgrade_Style("ViewOA_OrdersOfTransfersItemsAnalise", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+			if (!Upgrade_Style("ViewOA_OrdersFromByuersItemsAnalise", "StyleOris", StyleTypeENUM.GridStyle)) return false;
 
 			// Entries on accounts flagged Nonbalance=1 lose their MainEntryID link, and links on
 			// all other accounts are kept. The result of RunSQLCommand is ignored, so a failure
 			// here does not stop the upgrade. The command runs on the active connection and
 			// transaction pair, so it commits or rolls back with the steps above.
-			MyORIS_Tools.RunSQLCommand("UPDATE [" + ORIS_TableENUM.OA_Entries.ToString() + "]" +
-				" SET [" + ViewOA_Entries.field_MainEntryID + "]=NULL" +
-				" WHERE [" + ViewOA_Entries.field_MainEntryID + "] IS NOT NULL" +
-				" AND [" + ViewOA_Entries.field_OA_AccountsID + "] IN (SELECT [" + ViewOA_Accounts.field_OA_AccountsID + "] FROM [" + ORIS_TableENUM.OA_Accounts.ToString() + "] WHERE [" + ViewOA_Accounts.field_Nonbalance + "]=1)",
+			MyORIS_Tools.RunSQLCommand("UPDATE [" + "OA_Entries" + "]" +
+				" SET [" + "MainEntryID" + "]=NULL" +
+				" WHERE [" + "MainEntryID" + "] IS NOT NULL" +
+				" AND [" + "OA_AccountsID" + "] IN (SELECT [" + "OA_AccountsID" + "] FROM [" + "OA_Accounts" + "] WHERE [" + "Nonbalance" + "]=1)",
 				ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
 
 			// Reached only when every checked view, macro, task and style step has succeeded.
@@ -112,76 +112,76 @@ namespace MelroRo
 
 			// The table must exist before the columns and references below. Its result is not
 			// checked, so the step also passes when the table is already there.
-			Upgrade_AddRemoveTables(ORIS_TableENUM.OA_AgreementItems.ToString(), true, false, true);
+			Upgrade_AddRemoveTables("OA_AgreementItems", true, false, true);
 			
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementItems.ToString(), ViewOA_AgreementItems.field_OA_AgreementsID, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementItems.ToString(), ViewOA_AgreementItems.field_OA_PurchasePlanID, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementItems.ToString(), ViewOA_AgreementItems.field_OA_CostCentreID, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementItems.ToString(), ViewOA_AgreementItems.field_OA_ItemGroupID, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementItems.ToString(), ViewOA_AgreementItems.field_OA_ItemGroupIDCommitment, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementItems.ToString(), ViewOA_AgreementItems.field_OA_StockUnitsID, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementItems.ToString(), ViewOA_AgreementItems.field_OA_BudgetID, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementItems.ToString(), ViewOA_AgreementItems.field_OA_CostUnitIDApprovedBudget, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementItems.ToString(), ViewOA_AgreementItems.field_OA_ItemsID, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementItems", "OA_AgreementsID", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementItems", "OA_PurchasePlanID", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementItems", "OA_CostCentreID", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementItems", "OA_ItemGroupID", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementItems", "OA_ItemGroupIDCommitment", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementItems", "OA_StockUnitsID", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementItems", "OA_BudgetID", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementItems", "OA_CostUnitIDApprovedBudget", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementItems", "OA_ItemsID", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
 			// Quantity, price and amount use numeric(38, 8), which keeps 8 decimal places.
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementItems.ToString(), ViewOA_AgreementItems.field_Quantity, "numeric(38, 8)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementItems.ToString(), ViewOA_AgreementItems.field_Price, "numeric(38, 8)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementItems.ToString(), ViewOA_AgreementItems.field_Amount, "numeric(38, 8)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementItems.ToString(), ViewOA_AgreementItems.field_Comment, "nvarchar(255)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementItems.ToString(), ViewOA_AgreementItems.field_SequenceNumber, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_AgreementItems.ToString(), ViewOA_AgreementItems.field_DeliveryDate, "datetime", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementItems", "Quantity", "numeric(38, 8)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementItems", "Price", "numeric(38, 8)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementItems", "Amount", "numeric(38, 8)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementItems", "Comment", "nvarchar(255)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementItems", "SequenceNumber", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_AgreementItems", "DeliveryDate", "datetime", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
 
 			// References are added only after every column they use exists above. Unlike the
 			// column steps, a failed reference stops the whole upgrade by returning false.
-			if (!Upgrade_AddRemoveReference(ORIS_TableENUM.OA_AgreementItems.ToString(), "FK_" + ORIS_TableENUM.OA_AgreementItems.ToString() + "_" + ORIS_TableENUM.OA_Agreements.ToString(), ViewOA_AgreementItems.field_OA_AgreementsID, ORIS_TableENUM.OA_Agreements.ToString(), false)) return false;
-			if (!Upgrade_AddRemoveReference(ORIS_TableENUM.OA_AgreementItems.ToString(), "FK_" + ORIS_TableENUM.OA_AgreementItems.ToString() + "_" + ORIS_TableENUM.OA_Budget.ToString(), ViewOA_AgreementItems.field_OA_BudgetID, ORIS_TableENUM.OA_Budget.ToString(), false)) return false;
-			if (!Upgrade_AddRemoveReference(ORIS_TableENUM.OA_AgreementItems.ToString(), "FK_" + ORIS_TableENUM.OA_AgreementItems.ToString() + "_" + ORIS_TableENUM.OA_CostCentre.ToString(), ViewOA_AgreementItems.field_OA_CostCentreID, ORIS_TableENUM.OA_CostCentre.ToString(), false)) return false;
+			if (!Upgrade_AddRemoveReference("OA_AgreementItems", "FK_" + "OA_AgreementItems" + "_" + "OA_Agreements", "OA_AgreementsID", "OA_Agreements", false)) return false;
+			if (!Upgrade_AddRemoveReference("OA_AgreementItems", "FK_" + "OA_AgreementItems" + "_" + "OA_Budget", "OA_BudgetID", "OA_Budget", false)) return false;
+			if (!Upgrade_AddRemoveReference("OA_AgreementItems", "FK_" + "OA_AgreementItems" + "_" + "OA_CostCentre", "OA_CostCentreID", "OA_CostCentre", false)) return false;
 			// The "ApprovedBudget" suffix is part of the constraint name, so the same name must be
 			// used when this reference is looked up or removed.
-			if (!Upgrade_AddRemoveReference(ORIS_TableENUM.OA_AgreementItems.ToString(), "FK_" + ORIS_TableENUM.OA_AgreementItems.ToString() + "_" + ORIS_TableENUM.OA_CostUnit.ToString() + "ApprovedBudget", ViewOA_AgreementItems.field_OA_CostUnitIDApprovedBudget, ORIS_TableENUM.OA_CostUnit.ToString(), false)) return false;
-			if (!Upgrade_AddRemoveReference(ORIS_TableENUM.OA_AgreementItems.ToString(), "FK_" + ORIS_TableENUM.OA_AgreementItems.ToString() + "_" + ORIS_TableENUM.OA_ItemGroup.ToString(), ViewOA_AgreementItems.field_OA_ItemGroupID, ORIS_TableENUM.OA_ItemGroup.ToString(), false)) return false;
+			if (!Upgrade_AddRemoveReference("OA_AgreementItems", "FK_" + "OA_AgreementItems" + "_" + "OA_CostUnit" + "ApprovedBudget", "OA_CostUnitIDApprovedBudget", "OA_CostUnit", false)) return false;
+			if (!Upgrade_AddRemoveReference("OA_AgreementItems", "FK_" + "OA_AgreementItems" + "_" + "OA_ItemGroup", "OA_ItemGroupID", "OA_ItemGroup", false)) return false;
 			// Two columns of this table reference OA_ItemGroup. The "Commitment" suffix keeps the
 			// constraint name apart from the plain OA_ItemGroup reference above.
-			if (!Upgrade_AddRemoveReference(ORIS_TableENUM.OA_AgreementItems.ToString(), "FK_" + ORIS_TableENUM.OA_AgreementItems.ToString() + "_" + ORIS_TableENUM.OA_ItemGroup.ToString() + "Commitment", ViewOA_AgreementItems.field_OA_ItemGroupIDCommitment, ORIS_TableENUM.OA_ItemGroup.ToString(), false)) return false;
-			if (!Upgrade_AddRemoveReference(ORIS_TableENUM.OA_AgreementItems.ToString(), "FK_" + ORIS_TableENUM.OA_AgreementItems.ToString() + "_" + ORIS_TableENUM.OA_Items.ToString(), ViewOA_AgreementItems.field_OA_ItemsID, ORIS_TableENUM.OA_Items.ToString(), false)) return false;
-			if (!Upgrade_AddRemoveReference(ORIS_TableENUM.OA_AgreementItems.ToString(), "FK_" + ORIS_TableENUM.OA_AgreementItems.ToString() + "_" + ORIS_TableENUM.OA_PurchasePlan.ToString(), ViewOA_AgreementItems.field_OA_PurchasePlanID, ORIS_TableENUM.OA_PurchasePlan.ToString(), false)) return false;
-			if (!Upgrade_AddRemoveReference(ORIS_TableENUM.OA_AgreementItems.ToString(), "FK_" + ORIS_TableENUM.OA_AgreementItems.ToString() + "_" + ORIS_TableENUM.OA_StockUnits.ToString(), ViewOA_AgreementItems.field_OA_StockUnitsID, ORIS_TableENUM.OA_StockUnits.ToString(), false)) return false;
+			if (!Upgrade_AddRemoveReference("OA_AgreementItems", "FK_" + "OA_AgreementItems" + "_" + "OA_ItemGroup" + "Commitment", "OA_ItemGroupIDCommitment", "OA_ItemGroup", false)) return false;
+			if (!Upgrade_AddRemoveReference("OA_AgreementItems", "FK_" + "OA_AgreementItems" + "_" + "OA_Items", "OA_ItemsID", "OA_Items", false)) return false;
+			if (!Upgrade_AddRemoveReference("OA_AgreementItems", "FK_" + "OA_AgreementItems" + "_" + "OA_PurchasePlan", "OA_PurchasePlanID", "OA_PurchasePlan", false)) return false;
+			if (!Upgrade_AddRemoveReference("OA_AgreementItems", "FK_" + "OA_AgreementItems" + "_" + "OA_StockUnits", "OA_StockUnitsID", "OA_StockUnits", false)) return false;
 
 			#endregion
 
 			#region OA_Agreements - Договори
 
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_Agreements.ToString(), ViewOA_Agreements.field_TermOfValidityFrom, "datetime", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_Agreements.ToString(), ViewOA_Agreements.field_TermOfValidityTo, "datetime", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_Agreements.ToString(), ViewOA_Agreements.field_TermOfValidityDays, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_Agreements.ToString(), ViewOA_Agreements.field_Basis, "nvarchar(255)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_Agreements.ToString(), ViewOA_Agreements.field_PurposeDate, "nvarchar(255)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_Agreements.ToString(), ViewOA_Agreements.field_NameOfPurchaseObject, "nvarchar(255)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_Agreements.ToString(), ViewOA_Agreements.field_AdditionalInformation, "nvarchar(255)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_Agreements.ToString(), ViewOA_Agreements.field_PurchaseType, "nvarchar(255)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_Agreements.ToString(), ViewOA_Agreements.field_FieldDouble, "numeric(38, 8)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_Agreements", "TermOfValidityFrom", "datetime", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_Agreements", "TermOfValidityTo", "datetime", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_Agreements", "TermOfValidityDays", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_Agreements", "Basis", "nvarchar(255)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_Agreements", "PurposeDate", "nvarchar(255)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_Agreements", "NameOfPurchaseObject", "nvarchar(255)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_Agreements", "AdditionalInformation", "nvarchar(255)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_Agreements", "PurchaseType", "nvarchar(255)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_Agreements", "FieldDouble", "numeric(38, 8)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
 
 			// The index is on DocumentNumber, named as a literal rather than through a field
 			// constant.
-			Upgrade_AddRemoveIndexes(ORIS_TableENUM.OA_Agreements.ToString(), "IndxOA_Agreements1", "DocumentNumber", true, true);
+			Upgrade_AddRemoveIndexes("OA_Agreements", "IndxOA_Agreements1", "DocumentNumber", true, true);
 
 			#endregion
 
 			#region OA_PurchaseMeans - Способи купівлі
 
-			Upgrade_AddRemoveTables(ORIS_TableENUM.OA_PurchaseMeans.ToString(), true, false, true);
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_PurchaseMeans.ToString(), ViewOA_PurchaseMeans.field_Name, "nvarchar(100)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			Upgrade_AddRemoveTables("OA_PurchaseMeans", true, false, true);
+			if (!Upgrade_AddRemoveTableFields("OA_PurchaseMeans", "Name", "nvarchar(100)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
 			// The unique name index is created after the Name column it covers.
-			Upgrade_AddRemoveIndexes(ORIS_TableENUM.OA_PurchaseMeans.ToString(), "IndxOA_PurchaseMeans1", ViewOA_PurchaseMeans.field_Name, true, true);
+			Upgrade_AddRemoveIndexes("OA_PurchaseMeans", "IndxOA_PurchaseMeans1", "Name", true, true);
 
 			#endregion
 
 			#region OA_PurchaseTypes - Види закупівлі
 
-			Upgrade_AddRemoveTables(ORIS_TableENUM.OA_PurchaseTypes.ToString(), true, false, true);
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_PurchaseTypes.ToString(), ViewOA_PurchaseTypes.field_Name, "nvarchar(100)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			Upgrade_AddRemoveTables("OA_PurchaseTypes", true, false, true);
+			if (!Upgrade_AddRemoveTableFields("OA_PurchaseTypes", "Name", "nvarchar(100)", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
 			// Same order as OA_PurchaseMeans: table, then Name column, then index.
-			Upgrade_AddRemoveIndexes(ORIS_TableENUM.OA_PurchaseTypes.ToString(), "IndxOA_PurchaseTypes1", ViewOA_PurchaseTypes.field_Name, true, true);
+			Upgrade_AddRemoveIndexes("OA_PurchaseTypes", "IndxOA_PurchaseTypes1", "Name", true, true);
 
 			#endregion
 
@@ -189,35 +189,35 @@ namespace MelroRo
 
 			// These columns must exist before the references to OA_PurchaseMeans and
 			// OA_PurchaseTypes further down.
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_PurchasePlan.ToString(), ViewOA_PurchasePlan.field_OA_PurchaseMeansID, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_PurchasePlan.ToString(), ViewOA_PurchasePlan.field_OA_PurchaseTypesID, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_PurchasePlan.ToString(), ViewOA_PurchasePlan.field_Year, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_PurchasePlan", "OA_PurchaseMeansID", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_PurchasePlan", "OA_PurchaseTypesID", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_PurchasePlan", "Year", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
 
 			// The referenced tables OA_PurchaseMeans and OA_PurchaseTypes are created earlier in
 			// this method, so these references must stay below those regions.
-			if (!Upgrade_AddRemoveReference(ORIS_TableENUM.OA_PurchasePlan.ToString(), "FK_" + ORIS_TableENUM.OA_PurchasePlan.ToString() + "_" + ORIS_TableENUM.OA_PurchaseMeans.ToString(), ViewOA_PurchasePlan.field_OA_PurchaseMeansID, ORIS_TableENUM.OA_PurchaseMeans.ToString(), false)) return false;
-			if (!Upgrade_AddRemoveReference(ORIS_TableENUM.OA_PurchasePlan.ToString(), "FK_" + ORIS_TableENUM.OA_PurchasePlan.ToString() + "_" + ORIS_TableENUM.OA_PurchaseTypes.ToString(), ViewOA_PurchasePlan.field_OA_PurchaseTypesID, ORIS_TableENUM.OA_PurchaseTypes.ToString(), false)) return false;
+			if (!Upgrade_AddRemoveReference("OA_PurchasePlan", "FK_" + "OA_PurchasePlan" + "_" + "OA_PurchaseMeans", "OA_PurchaseMeansID", "OA_PurchaseMeans", false)) return false;
+			if (!Upgrade_AddRemoveReference("OA_PurchasePlan", "FK_" + "OA_PurchasePlan" + "_" + "OA_PurchaseTypes", "OA_PurchaseTypesID", "OA_PurchaseTypes", false)) return false;
 
 			#endregion
 
 			#region OA_DebitorCreditor, OA_Transactions, OA_BinaryDocuments
 
 			//OA_DebitorCreditor
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_DebitorCreditor.ToString(), ViewOA_DebitorCreditor.field_IncomeTax, "bit", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_DebitorCreditor", "IncomeTax", "bit", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
 			// Flag columns for the DebitorCreditor, paired with the account options that are set
 			// up further down.
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_DebitorCreditor.ToString(), ViewOA_DebitorCreditor.field_AccumulatedPension, "bit", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_DebitorCreditor", "AccumulatedPension", "bit", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
 
 			//OA_Transactions
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_Transactions.ToString(), ViewOA_Transactions.field_OA_IncomeTaxAccountID, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_Transactions", "OA_IncomeTaxAccountID", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
 			// Account columns for the income tax and pension postings. Their defaults come from
 			// the system options added below.
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_Transactions.ToString(), ViewOA_Transactions.field_OA_IncomeTaxExpenseAccountID, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_Transactions.ToString(), ViewOA_Transactions.field_OA_AccumulatedPensionAccountID, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_Transactions.ToString(), ViewOA_Transactions.field_OA_AccumulatedPensionExpenseAccountID, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_Transactions", "OA_IncomeTaxExpenseAccountID", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_Transactions", "OA_AccumulatedPensionAccountID", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_Transactions", "OA_AccumulatedPensionExpenseAccountID", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
 
 			//OA_BinaryDocuments
-			if (!Upgrade_AddRemoveTableFields(ORIS_TableENUM.OA_BinaryDocuments.ToString(), ViewOA_BinaryDocuments.field_OA_AgreementsID, "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
+			if (!Upgrade_AddRemoveTableFields("OA_BinaryDocuments", "OA_AgreementsID", "int", "true", "", true, false)) { ActiveDatabase.ErrorClear(); }
 
 			#endregion
 
@@ -225,7 +225,7 @@ namespace MelroRo
 
 			// Removes one transaction type by its GUID. The result is ignored, so the step does
 			// nothing and the upgrade goes on when the row is already gone.
-			MyORIS_Tools.RunSQLCommand("DELETE [" + ORIS_TableENUM.OA_TransactionTypes.ToString() + "]" +
+			MyORIS_Tools.RunSQLCommand("DELETE [" + "OA_TransactionTypes" + "]" +
 				" WHERE [GUID]=N'A57E77E8-23E0-4DE5-8D91-1170A749BA04'",
 				ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
 
@@ -235,26 +235,26 @@ namespace MelroRo
 
 			// The agreement views are rebuilt after OA_AgreementItems and the new OA_Agreements
 			// columns are in place.
-			if (!AddUpdateView(ViewENUM.ViewOA_AgreementItems.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_AgreementItemsAnalise.ToString(), true)) return false;
+			if (!AddUpdateView("ViewOA_AgreementItems", true)) return false;
+			if (!AddUpdateView("ViewOA_AgreementItemsAnalise", true)) return false;
 
-			if (!AddUpdateView(ViewENUM.ViewOA_AgreementsAnalyse.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_Agreements.ToString(), true)) return false;
+			if (!AddUpdateView("ViewOA_AgreementsAnalyse", true)) return false;
+			if (!AddUpdateView("ViewOA_Agreements", true)) return false;
 
 			// The purchase type and means views come before the purchase plan views.
-			if (!AddUpdateView(ViewENUM.ViewOA_PurchaseTypes.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_PurchaseMeans.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_PurchasePlan.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_PurchasePlanEntries.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_PurchasePlanCPVs.ToString(), true)) return false;
+			if (!AddUpdateView("ViewOA_PurchaseTypes", true)) return false;
+			if (!AddUpdateView("ViewOA_PurchaseMeans", true)) return false;
+			if (!AddUpdateView("ViewOA_PurchasePlan", true)) return false;
+			if (!AddUpdateView("ViewOA_PurchasePlanEntries", true)) return false;
+			if (!AddUpdateView("ViewOA_PurchasePlanCPVs", true)) return false;
 
-			if (!AddUpdateView(ViewENUM.ViewOA_AcceptOperations.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_AcceptOperationItemsAnalyse.ToString(), true)) return false;
+			if (!AddUpdateView("ViewOA_AcceptOperations", true)) return false;
+			if (!AddUpdateView("ViewOA_AcceptOperationItemsAnalyse", true)) return false;
 
-			if (!AddUpdateView(ViewENUM.ViewOA_DebitorCreditors.ToString(), true)) return false;
-			if (!AddUpdateView(ViewENUM.ViewOA_Person.ToString(), true)) return false;
+			if (!AddUpdateView("ViewOA_DebitorCreditors", true)) return false;
+			if (!AddUpdateView("ViewOA_Person", true)) return false;
 
-			if (!AddUpdateView(ViewENUM.ViewOA_BinaryDocuments.ToString(), true)) return false;
+			if (!AddUpdateView("ViewOA_BinaryDocuments", true)) return false;
 
 			#endregion
 
@@ -305,18 +305,18 @@ namespace MelroRo
 
 			// Styles are registered last, after the views and forms they refer to exist. A failure
 			// aborts the upgrade.
-			if (!Upgrade_Style(FormENUM.FormPurchasePlan.ToString(), StyleENUM.StyleOris.ToString(), StyleTypeENUM.Linear)) return false;
-			if (!Upgrade_Style(FormENUM.FormAgreements.ToString(), StyleENUM.StyleOris.ToString(), StyleTypeENUM.Linear)) return false;
-			if (!Upgrade_Style(ViewENUM.ViewOA_AgreementsAnalyse.ToString(), StyleENUM.StyleOris.ToString(), StyleTypeENUM.Linear)) return false;
-			if (!Upgrade_Style(FormENUM.FormPurchaseTypes.ToString(), StyleENUM.StyleOris.ToString(), StyleTypeENUM.Linear)) return false;
-			if (!Upgrade_Style(FormENUM.FormPurchaseMeans.ToString(), StyleENUM.StyleOris.ToString(), StyleTypeENUM.Linear)) return false;
-			if (!Upgrade_Style(ViewENUM.ViewOA_AgreementItemsAnalyse.ToString(), StyleENUM.StyleOris.ToString(), StyleTypeENUM.Linear)) return false;
+			if (!Upgrade_Style("FormPurchasePlan", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+			if (!Upgrade_Style("FormAgreements", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+			if (!Upgrade_Style("ViewOA_AgreementsAnalyse", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+			if (!Upgrade_Style("FormPurchaseTypes", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+			if (!Upgrade_Style("FormPurchaseMeans", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+			if (!Upgrade_Style("ViewOA_AgreementItemsAnalyse", "StyleOris", StyleTypeENUM.GridStyle)) return false;
 			// Same form/log key shape as the AgreementsLog style, here for the agreement items
 			// grid.
-			if (!Upgrade_Style(FormENUM.FormAgreementsUpdate.ToString() + "/" + DocumentMovementLogENUM.AgreementItems.ToString(), StyleENUM.StyleOris.ToString(), StyleTypeENUM.Linear)) return false;
-			if (!Upgrade_Style(FormENUM.FormBinaryDocuments.ToString(), StyleENUM.StyleOris.ToString(), StyleTypeENUM.Linear)) return false;
-			if (!Upgrade_Style(FormENUM.FormDebitorCreditors.ToString(), StyleENUM.StyleOris.ToString(), StyleTypeENUM.Linear)) return false;
-			if (!Upgrade_Style(FormENUM.FormPerson.ToString(), StyleENUM.StyleOris.ToString(), StyleTypeENUM.Linear)) return false;
+			if (!Upgrade_Style("FormAgreementsUpdate" + "/" + "AgreementItems", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+			if (!Upgrade_Style("FormBinaryDocuments", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+			if (!Upgrade_Style("FormDebitorCreditors", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+			if (!Upgrade_Style("FormPerson", "StyleOris", StyleTypeENUM.GridStyle)) return false;
 
 			#endregion
 
@@ -340,7 +340,7 @@ namespace MelroRo
 			#region ViewENUM
 
 			// Only the employee view is rebuilt. A failure ends this step with false.
-			if (!AddUpdateView(ViewENUM.ViewOA_Employee.ToString(), true)) return false;
+			if (!AddUpdateView("ViewOA_Employee", true)) return false;
 
 			#endregion
 

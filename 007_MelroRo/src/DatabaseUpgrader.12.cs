@@ -326,64 +326,64 @@ namespace MelroRo
             if (!Upgrade_OA_TransactionTypes("001A7FFF-755E-4408-84ED-6B4B94ED0AE2"))
                 return false; ;
 
-            if (!Upgrade_Style("FormTransactionsUpdate/Entries", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormTransactionsUpdate/Entries", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormBudget", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormBudget", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormBudgetEntries", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormBudgetEntries", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormPurchasePlanEntries", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormPurchasePlanEntries", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormAgreements", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormAgreements", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormBudgetResults", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormBudgetResults", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormPurchasePlanResults", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormPurchasePlanResults", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormBudgetTransactions", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormBudgetTransactions", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormPurchasePlanTransactions", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormPurchasePlanTransactions", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/0", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/0", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/1", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/1", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/2", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/2", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormPurchasePlanTransactionUpdate/PurchasePlanTransactionEntries/0", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormPurchasePlanTransactionUpdate/PurchasePlanTransactionEntries/0", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormPurchasePlanTransactionUpdate/PurchasePlanTransactionEntries/1", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormPurchasePlanTransactionUpdate/PurchasePlanTransactionEntries/1", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormPurchasePlanTransactionUpdate/PurchasePlanTransactionEntries/2", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormPurchasePlanTransactionUpdate/PurchasePlanTransactionEntries/2", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormAgreementsUpdate/AgreementItems/0", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormAgreementsUpdate/AgreementItems/0", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormPurchasePlan", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormPurchasePlan", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormEmployeeAccrueds", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormEmployeeAccrueds", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormFixedAssets", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormFixedAssets", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormItems", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormItems", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
             if (!Upgrade_Macro("ViewOA_BusinessTripUpdate", "", "", false))
@@ -426,7 +426,7 @@ namespace MelroRo
             if (!Upgrade_Task("22b751db-e664-457f-95f0-058524dac95c", "5F8D0C12-68DB-41B6-8892-D2AD971FE287", "", false))
                 return false;
 
-            if (!Upgrade_Style("ViewOA_BusinessTripAnalize", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("ViewOA_BusinessTripAnalize", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
             // The letter-named payroll columns are added to the table first, then to their view,
@@ -582,51 +582,51 @@ namespace MelroRo
             if (!Upgrade_Macro("SalaryPaymentEntries", "", "", false))
                 return false;
 
-            if (!Upgrade_Style("FormEmployeeAccrueds/CalendarsDedicatedDays", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormEmployeeAccrueds/CalendarsDedicatedDays", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormCalendarsUpdate/CalendarsDedicatedDays", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormCalendarsUpdate/CalendarsDedicatedDays", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormCalendars", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormCalendars", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormEntries", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormEntries", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("StyleDorvotroBreaf", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("StyleDorvotroBreaf", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("StyleDorvotroShowCorrAccount", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("StyleDorvotroShowCorrAccount", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
             // This style was already applied earlier in this step. The call is repeated here after
             // the calendar and entry styles.
-            if (!Upgrade_Style("FormTransactionsUpdate/Entries", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormTransactionsUpdate/Entries", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
             
-            if (!Upgrade_Style("FormStatus", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormStatus", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("ViewOA_PurchasePlanCPVs", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("ViewOA_PurchasePlanCPVs", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormAgreementsUpdate/AgreementItems", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormAgreementsUpdate/AgreementItems", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
             if (!Upgrade_Macro("UploadAdvanceVAT", "", "", false))
                 return false;
 
-            if (!Upgrade_Style("FormSalaryResults", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormSalaryResults", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
             
-            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleDorvotro", StyleTypeENUM.Normal))
+            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
 

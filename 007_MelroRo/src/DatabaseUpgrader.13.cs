@@ -66,7 +66,7 @@ namespace MelroRo
 
             // Each style call sets StyleOris as the parent style of the named form or grid. A
             // failure aborts the step.
-            if (!Upgrade_Style("FormTransactionsUpdate/Entries", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
+            if (!Upgrade_Style("FormTransactionsUpdate/Entries", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
 
             // Each macro is refreshed in turn, and the first one that fails stops the step with
             // false.
@@ -86,12 +86,12 @@ namespace MelroRo
             if (!Upgrade_Macro("ImportBankStatement", "", "", false)) { return false; }
             if (!Upgrade_Macro("FormProfitAndLoss_DrillDownButton1", "", "", false)) { return false; }
 
-            if (!Upgrade_Style("FormEntries", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
+            if (!Upgrade_Style("FormEntries", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
 
-            if (!Upgrade_Style("StyleOrisBreaf", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
-            if (!Upgrade_Style("StyleOrisShowCorrAccount", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
+            if (!Upgrade_Style("StyleOrisBreaf", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("StyleOrisShowCorrAccount", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
 
-            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
+            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
 
             return true;
         }
@@ -222,17 +222,17 @@ namespace MelroRo
             if (!Upgrade_Task("1b5cc1e3-fd83-4f01-9879-128e4e20d669", "923bbe0a-0b4d-49e1-a763-1af327894899", "", false)) { return false; }
             if (!Upgrade_Task("25DCA357-D350-499D-A121-17894F904530", "", "1b5cc1e3-fd83-4f01-9879-128e4e20d669", false)) { return false; }
 
-            if (!Upgrade_Style("FormBudgetEntries", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
-            if (!Upgrade_Style("FormBudget", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
-            if (!Upgrade_Style("FormBudgetResults", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
-            if (!Upgrade_Style("FormBudgetTransactions", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
-            if (!Upgrade_Style("FormSourceOfFinancing", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
+            if (!Upgrade_Style("FormBudgetEntries", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormBudget", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormBudgetResults", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormBudgetTransactions", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormSourceOfFinancing", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
 
             // Each of the three BudgetTransactionEntries grid styles (0, 1 and 2) gets the
             // StyleOris parent separately.
-            if (!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/0", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
-            if (!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/1", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
-            if (!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/2", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
+            if (!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/0", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/1", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/2", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
             
             return true;
         }
@@ -340,10 +340,10 @@ namespace MelroRo
             if (!Upgrade_Macro("FormSupplyOperations_UploadVAT", "", "", false)) { return false; }
             if (!Upgrade_Macro("FormAcceptOperations_WaybillBulkDownload", "", "", false)) { return false; }
 
-            if (!Upgrade_Style("FormCostUnit", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
-            if (!Upgrade_Style("FormItemGroup", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
-            if (!Upgrade_Style("FormAccountStatement", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
-            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleOris", VELVETRO.StyleTypeENUM.tParent)) { return false; }
+            if (!Upgrade_Style("FormCostUnit", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormItemGroup", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormAccountStatement", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
 
             return true;
         }

@@ -25,7 +25,7 @@ namespace MelroRo
             Upgrade_AddRemoveViewFields("ViewOA_EmployeeSalaryCalculation", "", "Cost unit", "OA_CostUnitID", "fc1092a3-8fb0-4d99-bbb9-833d55a27df8", false, false, false, false, "Name", "OA_CostUnit", "", "", false, "", 0, false, false, true);
             Upgrade_AddRemoveViewFields("ViewOA_EmployeeSalaryCalculation", "", "Comment", "Comment", "b6f3d420-bbd4-470d-afbf-e306b703ee87", false, false, false, false, "", "", "", "", false, "", 0, false, false, true);
 
-            if (!Upgrade_Style("FormSalaryCalculation", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style("FormSalaryCalculation", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
@@ -149,42 +149,42 @@ namespace MelroRo
                 return false;
             }
 
-            if (!Upgrade_Style("FormManufacturingPlannings", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style("FormManufacturingPlannings", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormManufacturingExecutions", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style("FormManufacturingExecutions", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormManufacturingDesigns/DataTableManufacturingDesignsBOM", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style("FormManufacturingDesigns/DataTableManufacturingDesignsBOM", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormManufacturingPlannings/DataTableManufacturingPlanningsBOM", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style("FormManufacturingPlannings/DataTableManufacturingPlanningsBOM", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormManufacturingExecutions/DataTableManufacturingExecutionsBOM", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style("FormManufacturingExecutions/DataTableManufacturingExecutionsBOM", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style(@"ViewOA_ManufacturingDesignBOMAnalize", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style(@"ViewOA_ManufacturingDesignBOMAnalize", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style(@"ViewOA_ManufacturingPlanningBOMAnalize", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style(@"ViewOA_ManufacturingPlanningBOMAnalize", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style(@"ViewOA_ManufacturingExecutionBOMAnalize", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style(@"ViewOA_ManufacturingExecutionBOMAnalize", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
@@ -209,17 +209,17 @@ namespace MelroRo
                 return false;
             }
 
-            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormSalaryResults", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style("FormSalaryResults", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("ViewOA_ManufacturingExecutionAnalize", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style("ViewOA_ManufacturingExecutionAnalize", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
@@ -526,22 +526,22 @@ namespace MelroRo
                 return false;
             }
 
-            if (!Upgrade_Style("FormAccountStatement", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style("FormAccountStatement", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormItemsBalances", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style("FormItemsBalances", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormItemsMinimumStock", "StyleOris", StyleTypeENUM.Oris))
+            if (!Upgrade_Style("FormItemsMinimumStock", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }

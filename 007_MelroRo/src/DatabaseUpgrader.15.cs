@@ -68,9 +68,9 @@ namespace MelroRo
             if (!Upgrade_Macro("FormFixedAssets_DrillDownEntries", "", "")) return false;
             if (!Upgrade_Macro("FormFixedAssets_DrillDownTurnover", "", "")) return false;
 
-            if (!Upgrade_Style("ViewOA_Items", "StyleOris", VELVETRO.StyleTypeENUM.Check)) return false;
-            if (!Upgrade_Style("FormFixedAssets", "StyleOris", VELVETRO.StyleTypeENUM.Check)) return false;
-            if (!Upgrade_Style("FormItemsBalances", "StyleOris", VELVETRO.StyleTypeENUM.Check)) return false;
+            if (!Upgrade_Style("ViewOA_Items", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormFixedAssets", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormItemsBalances", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
             
             #endregion CostUnit
 
@@ -119,9 +119,9 @@ namespace MelroRo
 
             #region ManufacturingExecution
             // The style key is a path whose parts are separated by slashes.
-            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", VELVETRO.StyleTypeENUM.Check)) return false;
-            if (!Upgrade_Style("FormProfitAndLossViewOA_CostUnit", "StyleOris", VELVETRO.StyleTypeENUM.Check)) return false;
-            if (!Upgrade_Style("FormProfitAndLossViewOA_CostCentre", "StyleOris", VELVETRO.StyleTypeENUM.Check)) return false;
+            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormProfitAndLossViewOA_CostUnit", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormProfitAndLossViewOA_CostCentre", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
             #endregion ManufacturingExecution
             
             #region SalaryDay
@@ -347,13 +347,13 @@ namespace MelroRo
             // The two strings are a section and an option name, passed as they stand.
             if (!Upgrade_OA_SystemOptions("Accept operations", "Payed excise account")) return false;
 
-            if (!Upgrade_Style("FormOptions/Import", "StyleOris", VELVETRO.StyleTypeENUM.Check)) return false;
+            if (!Upgrade_Style("FormOptions/Import", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
 
             #endregion Parameters
 
             #region Upgrade ItemTurnoverReport And Debitor_CreditorTurnover
-            if (!Upgrade_Style("FormDebitorCreditorTurnover", "StyleOris", VELVETRO.StyleTypeENUM.Check)) return false;
-            if (!Upgrade_Style("FormItemsTurnoverByPeriods", "StyleOris", VELVETRO.StyleTypeENUM.Check)) return false;
+            if (!Upgrade_Style("FormDebitorCreditorTurnover", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormItemsTurnoverByPeriods", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
 
             if (!Upgrade_Macro("FormDebitorCreditorTurnover_DrillDownButton1", "", "")) return false;
             if (!Upgrade_Macro("FormDebitorCreditorTurnover_DrillDownButton2", "", "")) return false;
@@ -408,7 +408,7 @@ namespace MelroRo
             if (!Upgrade_Task("ad3d68d4-3b41-4def-8842-4dbae8c292ab", "", "af22e7c5-9cd9-42bf-847a-6c4340c0eb3b", false)) return false;
             // The style key is a path with a trailing index, in the same slash-separated form as
             // other keys in this file.
-            if (!Upgrade_Style("ShowFixedAssetsErrors/TableErrors/0", "StyleOris", VELVETRO.StyleTypeENUM.Check)) return false;
+            if (!Upgrade_Style("ShowFixedAssetsErrors/TableErrors/0", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
             #endregion ChangeHoursDivideMode
 
 

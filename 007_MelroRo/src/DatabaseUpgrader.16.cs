@@ -325,19 +325,19 @@ ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.Comma
 
 			// Applies the StyleOris style as a style part to the new forms and analysis views. Any
 			// failure stops the upgrade before the entry IDs are filled in.
-			if (!Upgrade_Style("FormManufacturingPlanningOrder", "StyleOris", StyleTypeENUM.StylePart)) { return false; }
-			if (!Upgrade_Style("FormManufacturingPlannings/DataTableManufacturingPlanningsBOM", "StyleOris", StyleTypeENUM.StylePart)) { return false; }
-			if (!Upgrade_Style("FormManufacturingPlannings", "StyleOris", StyleTypeENUM.StylePart)) { return false; }
-			if (!Upgrade_Style("FormManufacturingExecutions", "StyleOris", StyleTypeENUM.StylePart)) { return false; }
+			if (!Upgrade_Style("FormManufacturingPlanningOrder", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+			if (!Upgrade_Style("FormManufacturingPlannings/DataTableManufacturingPlanningsBOM", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+			if (!Upgrade_Style("FormManufacturingPlannings", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+			if (!Upgrade_Style("FormManufacturingExecutions", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
 
-			if (!Upgrade_Style("FormItemsTurnover", "StyleOris", StyleTypeENUM.StylePart)) { return false; }
-			if (!Upgrade_Style("ViewOA_ManufacturingDesignBOMAnalize", "StyleOris", StyleTypeENUM.StylePart)) { return false; }
-			if (!Upgrade_Style("ViewOA_ManufacturingPlanningBOMAnalize", "StyleOris", StyleTypeENUM.StylePart)) { return false; }
-			if (!Upgrade_Style("ViewOA_ManufacturingExecutionBOMAnalize", "StyleOris", StyleTypeENUM.StylePart)) { return false; }
-			if (!Upgrade_Style("ViewOA_ManufacturingPlannedAndManufacturedProducts", "StyleOris", StyleTypeENUM.StylePart)) { return false; }
-			if (!Upgrade_Style("ViewOA_ManufacturingPlannedAndManufacturedMaterial", "StyleOris", StyleTypeENUM.StylePart)) { return false; }
-			if (!Upgrade_Style("ViewOA_ManufacturingExecutionAnalize", "StyleOris", StyleTypeENUM.StylePart)) { return false; }
-			if (!Upgrade_Style("FormDebitorCreditorBalances", "StyleOris", StyleTypeENUM.StylePart)) { return false; }
+			if (!Upgrade_Style("FormItemsTurnover", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+			if (!Upgrade_Style("ViewOA_ManufacturingDesignBOMAnalize", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+			if (!Upgrade_Style("ViewOA_ManufacturingPlanningBOMAnalize", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+			if (!Upgrade_Style("ViewOA_ManufacturingExecutionBOMAnalize", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+			if (!Upgrade_Style("ViewOA_ManufacturingPlannedAndManufacturedProducts", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+			if (!Upgrade_Style("ViewOA_ManufacturingPlannedAndManufacturedMaterial", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+			if (!Upgrade_Style("ViewOA_ManufacturingExecutionAnalize", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+			if (!Upgrade_Style("FormDebitorCreditorBalances", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
 
 			// Runs last, once every column it may write to has been added. Its result is not
 			// checked.

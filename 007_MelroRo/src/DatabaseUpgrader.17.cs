@@ -261,15 +261,15 @@ namespace MelroRo
                 return false;
             }
 
-            if (!Upgrade_Style("FormInventoryOperations", "StyleDorvotro", StyleTypeENUM.TreeStyle))
+            if (!Upgrade_Style("FormInventoryOperations", "StyleDorvotro", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-            if (!Upgrade_Style("FormInventoryOperationUpdate/InventoryOperation", "StyleDorvotro", StyleTypeENUM.TreeStyle))
+            if (!Upgrade_Style("FormInventoryOperationUpdate/InventoryOperation", "StyleDorvotro", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-            if (!Upgrade_Style("FormItemsTurnover", "StyleDorvotro", StyleTypeENUM.TreeStyle))
+            if (!Upgrade_Style("FormItemsTurnover", "StyleDorvotro", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
@@ -408,23 +408,23 @@ namespace MelroRo
             RebuildViewDescription("ViewOA_AccountStatementDetailed", true);
             RebuildViewDescription("ViewOA_AccountStatementDetailedStock", true);
 
-            if (!Upgrade_Style("FormAccountStatement", "StyleDorvotro", StyleTypeENUM.TreeStyle))
+            if (!Upgrade_Style("FormAccountStatement", "StyleDorvotro", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleDorvotro", StyleTypeENUM.TreeStyle))
+            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleDorvotro", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-            if (!Upgrade_Style("FormFixedAssetsStatement", "StyleDorvotro", StyleTypeENUM.TreeStyle))
+            if (!Upgrade_Style("FormFixedAssetsStatement", "StyleDorvotro", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-            if (!Upgrade_Style("FormFixedAssetsStatementDetailed", "StyleDorvotro", StyleTypeENUM.TreeStyle))
+            if (!Upgrade_Style("FormFixedAssetsStatementDetailed", "StyleDorvotro", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-            if (!Upgrade_Style("FormPermissions/AccTransUpdate", "StyleDorvotro", StyleTypeENUM.TreeStyle))
+            if (!Upgrade_Style("FormPermissions/AccTransUpdate", "StyleDorvotro", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
@@ -553,11 +553,11 @@ namespace MelroRo
             {
                 return false;
             }
-            if (!Upgrade_Style("FormSalaryResults", "StyleDorvotro", StyleTypeENUM.TreeStyle))
+            if (!Upgrade_Style("FormSalaryResults", "StyleDorvotro", StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleDorvotro", StyleTypeENUM.TreeStyle))
+            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleDorvotro", StyleTypeENUM.GridStyle))
             {
                 return false;
             }

@@ -216,19 +216,19 @@ namespace MelroRo
 
             // Grid styles are refreshed for forms whose views or columns changed in this step.
             // Child grids are addressed as "Form/Grid".
-            if (!Upgrade_Style("FormItems", "StyleOris", StyleTypeENUM.OrisTreeGridStyle1))
+            if (!Upgrade_Style("FormItems", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("FormViews", "StyleOris", StyleTypeENUM.OrisTreeGridStyle1))
+            if (!Upgrade_Style("FormViews", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("FormCeViewUpdate/FieldDescriptions", "StyleOris", StyleTypeENUM.OrisTreeGridStyle1))
+            if (!Upgrade_Style("FormCeViewUpdate/FieldDescriptions", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("FormSalaryResults", "StyleOris", StyleTypeENUM.OrisTreeGridStyle1))
+            if (!Upgrade_Style("FormSalaryResults", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", StyleTypeENUM.OrisTreeGridStyle1))
+            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", StyleTypeENUM.OrisTreeGridStyle1))
+            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleOris", StyleTypeENUM.OrisTreeGridStyle1))
+            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 		    return true;
 		}
@@ -334,9 +334,9 @@ namespace MelroRo
 		    if (!Upgrade_Macro("POS_DATA_IMPORT", "", "", false))
 		        return false;
 
-		    if (!Upgrade_Style("FormDualEntries", "StyleOris", StyleTypeENUM.OrisTreeGridStyle1))
+		    if (!Upgrade_Style("FormDualEntries", "StyleOris", StyleTypeENUM.GridStyle))
 		        return false;
-		    if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", StyleTypeENUM.OrisTreeGridStyle1))
+		    if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", StyleTypeENUM.GridStyle))
 		        return false;
 		    
 		    if (!Upgrade_Macro("CompareOwnRSVATToBazeVAT", "", "", false))
@@ -460,11 +460,11 @@ namespace MelroRo
 		/// </summary>
 		private bool UpgradeTo_7_0_0_7080()
 		{
-		    if (!Upgrade_Style("FormSalaryResults", "StyleOris", StyleTypeENUM.OrisTreeGridStyle1))
+		    if (!Upgrade_Style("FormSalaryResults", "StyleOris", StyleTypeENUM.GridStyle))
 		        return false;
-		    if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", StyleTypeENUM.OrisTreeGridStyle1))
+		    if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", StyleTypeENUM.GridStyle))
 		        return false;
-		    if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", StyleTypeENUM.OrisTreeGridStyle1))
+		    if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", StyleTypeENUM.GridStyle))
 		        return false;
    		    
 		    if (!Upgrade_AddRemoveViewFields("ViewOA_SalaryAccrueds", "", "AI", "AI", "0e2e5dab-c963-4a92-82b8-67ebcb754586", false, false, false, false, "", "", "", "", false, "", 0, false, false, true, "-1"))

@@ -145,7 +145,7 @@ namespace MelroRo
 
                                 "StyleDorvotro", // StyleName
 
-                                VELVETRO.StyleTypeENUM.StyleFromDatabase) // StyleType
+                                VELVETRO.StyleTypeENUM.GridStyle) // StyleType
 
                 ) return false;
 
@@ -370,7 +370,7 @@ namespace MelroRo
             if (!Upgrade_AddRemoveViewFields("ViewTurnover", "", "Difference of turnover equivalent", "FieldDouble", "b74e4327-f766-49fc-995b-d9b6de3add29", false, false, false, false, "", "", "", "", false, "", 0, false, false, true, "-1")) return false;
             if (!Upgrade_AddRemoveViewFields("ViewTurnover", "", "Difference of turnover equivalent2", "FieldDouble", "10003dd3-da82-4c85-ab3e-089b0412d1ff", false, false, false, false, "", "", "", "", false, "", 0, false, false, true, "-1")) return false;
             if (!Upgrade_AddRemoveViewFields("ViewTurnover", "", "Difference of turnover stock", "FieldDouble", "39aa9fdd-9ca6-4283-9abf-dc4add972814", false, false, false, false, "", "", "", "", false, "", 0, false, false, true, "-1")) return false;
-            if (!Upgrade_Style("FormTurnover", "StyleDorvotro", VELVETRO.StyleTypeENUM.StyleFromDatabase)) return false;
+            if (!Upgrade_Style("FormTurnover", "StyleDorvotro", VELVETRO.StyleTypeENUM.GridStyle)) return false;
 
 
             return true;

@@ -255,7 +255,7 @@ namespace MelroRo
             if (!Upgrade_Task("25b5348c-bb10-4b35-bd91-b616cbaf8b1e", "e9dc3fb4-4efa-4df7-84c9-fb38f685781d", "", false))
                 return false;
 
-            if (!Upgrade_Style("ViewOA_BusinessTrip", "StyleOris", StyleTypeENUM.View))
+            if (!Upgrade_Style("ViewOA_BusinessTrip", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
             return true;
@@ -353,19 +353,19 @@ namespace MelroRo
             AddUpdateView("ViewOA_DualEntries", true);
 
 
-            if (!Upgrade_Style("FormSalePrices", "StyleOris", StyleTypeENUM.View))
+            if (!Upgrade_Style("FormSalePrices", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormItems", "StyleOris", StyleTypeENUM.View))
+            if (!Upgrade_Style("FormItems", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormSalePriceFormulas/Firmulas", "StyleOris", StyleTypeENUM.View))
+            if (!Upgrade_Style("FormSalePriceFormulas/Firmulas", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormSalePriceFormulas/ViewOA_Items", "StyleOris", StyleTypeENUM.View))
+            if (!Upgrade_Style("FormSalePriceFormulas/ViewOA_Items", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormDualEntries", "StyleOris", StyleTypeENUM.View))
+            if (!Upgrade_Style("FormDualEntries", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
 

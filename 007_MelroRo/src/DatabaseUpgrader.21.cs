@@ -75,12 +75,12 @@ namespace MelroRo
             #region Styles
             // Applies the StyleOris grid style to each listed form or grid. Any failure aborts the
             // upgrade.
-            if (!Upgrade_Style("ViewOA_Items", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormAcceptOperations", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormAcceptOperationUpdate/AcceptOperationItems", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormSupplyOperationUpdate/SupplyOperation", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormReturnFromCustomerOperationUpdate/ReturnFromCustomer", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
+            if (!Upgrade_Style("ViewOA_Items", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormAcceptOperations", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormAcceptOperationUpdate/AcceptOperationItems", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSupplyOperationUpdate/SupplyOperation", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormReturnFromCustomerOperationUpdate/ReturnFromCustomer", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
             #endregion
 
 
@@ -164,16 +164,16 @@ namespace MelroRo
             #endregion
 
             #region styles
-            if (!Upgrade_Style("FormOperPeriod", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormPermissions", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormPermissions/TasksList", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormProformaInvoicesUpdate/ProformaInvoices", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormAcceptOperationUpdate/AcceptOperationItems", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormTransferOperationUpdate/TransferOperation", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormSupplyOperationUpdate/SupplyOperation", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormWriteOffOperationUpdate/WriteOffOperation", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormReturnFromCustomerOperationUpdate/ReturnFromCustomer", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
+            if (!Upgrade_Style("FormOperPeriod", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormPermissions", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormPermissions/TasksList", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormProformaInvoicesUpdate/ProformaInvoices", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormAcceptOperationUpdate/AcceptOperationItems", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormTransferOperationUpdate/TransferOperation", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSupplyOperationUpdate/SupplyOperation", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormWriteOffOperationUpdate/WriteOffOperation", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormReturnFromCustomerOperationUpdate/ReturnFromCustomer", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
 
             // Renames style rows so they match the new form names. Styles added in 7.0.0.6058
             // under FormOrdersOfTransfersOperations are moved, and the WHERE clause makes a second
@@ -269,18 +269,18 @@ namespace MelroRo
             #endregion
 
             #region Styles
-            if (!Upgrade_Style("FormItemsBalances", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormItemsTurnover", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormSalaryResults", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
+            if (!Upgrade_Style("FormItemsBalances", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormItemsTurnover", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryResults", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("FormOrdersToSupplyers", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormOrdersOfTransfersOperations", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormOrdersFromByuers", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormOrdersToSupplyersUpdate/OrdersToSupplyersItems", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormOrdersOfTransfersOperationUpdate/OrdersOfTransfersItems", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
-            if (!Upgrade_Style("FormOrdersFromByuerUpdate/OrdersFromByuersItems", "StyleOris", VELVETRO.StyleTypeENUM.ExchangeStyle2007)) return false;
+            if (!Upgrade_Style("FormOrdersToSupplyers", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormOrdersOfTransfersOperations", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormOrdersFromByuers", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormOrdersToSupplyersUpdate/OrdersToSupplyersItems", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormOrdersOfTransfersOperationUpdate/OrdersOfTransfersItems", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormOrdersFromByuerUpdate/OrdersFromByuersItems", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
             #endregion
 
             #region Tasks

@@ -115,7 +115,7 @@ namespace MelroRo
 			if (!Upgrade_Macro_SequenceNumber("ComparisonOfRSWithOADocuments","","RevenueService")) { return false; }
 			if (!Upgrade_Macro_SequenceNumber("MaintenanceOfVATOnTheCreditedAdvance", "", "RevenueService")) { return false; }
 			if (!Upgrade_Macro("ImportZSums","MaintenanceOfVATOnTheCreditedAdvance")) { return false; }
-			if (!Upgrade_Style("FormItems", "StyleOris", StyleTypeENUM.StyleOris)) { return false; }
+			if (!Upgrade_Style("FormItems", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
 
             
             return true;
@@ -167,8 +167,8 @@ namespace MelroRo
 			if (!Upgrade_Task("220167ae-0a30-45dd-b202-7da0bbd287e1", "", "5F8D0C12-68DB-41B6-8892-D2AD971FE287")) { return false; }
 			if (!Upgrade_Task("22ab6366-f6fc-4ae9-ab2d-424dd14fee06", "", "5F8D0C12-68DB-41B6-8892-D2AD971FE287")) { return false; }
 			if (!Upgrade_Task("cb01e800-21ee-4347-852a-9886e386700f", "", "5F8D0C12-68DB-41B6-8892-D2AD971FE287")) { return false; }
-			if (!Upgrade_Style("FormPaymentAnalize", "StyleOris", StyleTypeENUM.StyleOris)) { return false; }
-			if (!Upgrade_Style("FormPaymentAnalize/ViewOA_Entries", "StyleOris", StyleTypeENUM.StyleOris)) { return false; }
+			if (!Upgrade_Style("FormPaymentAnalize", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+			if (!Upgrade_Style("FormPaymentAnalize/ViewOA_Entries", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
 
 			// The section is created first so that the key below has a section to belong to.
 			AddOA_SystemOptionsSection("Payment analize");
@@ -254,8 +254,8 @@ namespace MelroRo
 			if (!Upgrade_Macro("RetailSaleParameters_Eeasy")) { return false; }
 			if (!Upgrade_Macro("FormFixedAssets_Revaluation")) { return false; }
 			if (!Upgrade_Task("15b2f101-ae96-47b9-93cd-e117a2fa65c1", "", "4B561F02-EE11-4B3C-9623-F4F6C0574966")) { return false; }
-			if (!Upgrade_Style("FormFixedAssets", "StyleOris", StyleTypeENUM.StyleOris)) { return false; }
-			if (!Upgrade_Style("FormItems", "StyleOris", StyleTypeENUM.StyleOris)) { return false; }
+			if (!Upgrade_Style("FormFixedAssets", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+			if (!Upgrade_Style("FormItems", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
 
 
 			return true;
@@ -303,8 +303,8 @@ namespace MelroRo
 			// Its result is not checked, so this correction never stops the upgrade.
 			CorrectSingleCurrencyRreverceTransaction();
 			if (!Upgrade_Task("940a8d7f-5f9b-4f87-85d5-9f43627c3f61", "914c87d6-7e23-450b-953d-676b8b8a91cc", "")) { return false; }
-			if (!Upgrade_Style("FormItemsBalances", "StyleOris", StyleTypeENUM.StyleOris)) { return false; }
-			if (!Upgrade_Style("FormItemsTurnover", "StyleOris", StyleTypeENUM.StyleOris)) { return false; }
+			if (!Upgrade_Style("FormItemsBalances", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+			if (!Upgrade_Style("FormItemsTurnover", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
 			return true;
 		}
 

@@ -338,55 +338,55 @@ namespace MelroRo
 
             // Context menu styles are applied per form or view name. Any failure stops the
             // upgrade.
-            if (!Upgrade_Style("FormAccountStatement", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("FormAccountStatement", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("FormAccountStatementDetailed", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
             // FormEntries receives three separate styles.
-            if (!Upgrade_Style("FormEntries", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("FormEntries", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("FormEntries", StyleTypeName.StyleDorvotroBreaf.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("FormEntries", "StyleDorvotroBreaf", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("FormEntries", StyleTypeName.StyleDorvotroShowCorrAccount.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("FormEntries", "StyleDorvotroShowCorrAccount", StyleTypeENUM.GridStyle))
                 return false;
 
             // The name is a path of form and sub-part, separated by a slash.
-            if (!Upgrade_Style("FormTransferOperationUpdate/TransferOperation", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("FormTransferOperationUpdate/TransferOperation", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormTransferOperations", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("FormTransferOperations", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
 
-            if (!Upgrade_Style("FormItems", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("FormItems", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormFixedAssets", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("FormFixedAssets", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
 
             //--
 
 
-            if (!Upgrade_Style("ViewOA_ProformaInvoicesItemsAnalyse", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("ViewOA_ProformaInvoicesItemsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("ViewOA_AcceptOperationItemsAnalyse", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("ViewOA_AcceptOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("ViewOA_TransferOperationItemsAnalise", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("ViewOA_TransferOperationItemsAnalise", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("ViewOA_WriteOffOperationsAnalyse", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("ViewOA_WriteOffOperationsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("ViewOA_ReturnToSupplierOperationsAnalyse", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("ViewOA_ReturnToSupplierOperationsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("ViewOA_ReturnFromCustomerOperationItemsAnalyse", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("ViewOA_ReturnFromCustomerOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
             //---
 
-            if (!Upgrade_Style("FormManufacturers", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("FormManufacturers", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
             // Reaching this line means every required step above returned true.
@@ -448,12 +448,12 @@ namespace MelroRo
             //------------------
 
 
-            if (!Upgrade_Style("ViewOA_DebitorCreditorBankAccountsAnalyse", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("ViewOA_DebitorCreditorBankAccountsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
             // Styles for the views created at the start of this step.
-            if (!Upgrade_Style("ViewOA_DebitorCreditorAddressesAnalyse", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("ViewOA_DebitorCreditorAddressesAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("ViewOA_DebitorCreditorPhonesAnalyse", StyleTypeName.StyleDorvotro.ToString(), StyleTypeENUM.ContextMenuStrip))
+            if (!Upgrade_Style("ViewOA_DebitorCreditorPhonesAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle))
                 return false;
 
             //----

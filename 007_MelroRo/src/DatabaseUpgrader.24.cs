@@ -29,7 +29,7 @@ namespace MelroRo
             if (!Upgrade_AddRemoveReference("OA_ManagerialEntries", "FK_OA_ManagerialEntries_OA_CostDriver", "OA_CostDriverID", "OA_CostDriver", true)) { return false; }
 
             //Entries info and table style to string type style
-            if (!Upgrade_Style("FormEntries", "საგნების კორესპონდენცია მომწოდებლებთან", StyleTypeENUM.String)) { return false; }
+            if (!Upgrade_Style("FormEntries", "საგნების კორესპონდენცია მომწოდებლებთან", StyleTypeENUM.GridStyle)) { return false; }
             //Form accept operations _waybill download and bulk download forms macros
             if (!Upgrade_Macro("FormAcceptOperations_WaybillDownload", "", "", false)) { return false; }
             // The bulk download macro is refreshed together with the single download macro,
@@ -70,10 +70,10 @@ namespace MelroRo
                                         ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans, 0, "", "", 0, false);
 
             //FormAcceptOperations_WaybillBulkDownload seller and items style
-            if (!Upgrade_Style("FormAcceptOperations_WaybillBulkDownload/SelleresDataTable/0", "StyleOris", StyleTypeENUM.Form)) { return false; }
+            if (!Upgrade_Style("FormAcceptOperations_WaybillBulkDownload/SelleresDataTable/0", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
             // The items table rename above pairs with this style, in the same order as the seller
             // table.
-            if (!Upgrade_Style("FormAcceptOperations_WaybillBulkDownload/ItemsDataTable/1", "StyleOris", StyleTypeENUM.Form)) { return false; }
+            if (!Upgrade_Style("FormAcceptOperations_WaybillBulkDownload/ItemsDataTable/1", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
         
             //Change constant display size and name for constants Sqldatetime min and max value Easter date calculation method used
             if (!Upgrade_Task("29c670aa-debd-4e71-af43-f8b7219e22b0", "882cba96-5493-4ec8-97e3-f95ae0501b47", "", false)) { return false; }
@@ -101,10 +101,10 @@ namespace MelroRo
             if (!Upgrade_Macro("FormAcceptOperations_WaybillDownload", "", "", false)) { return false; }
 
             //FormAcceptOperations_WaybillDownload seller and items style
-            if (!Upgrade_Style("FormAcceptOperations_WaybillDownload/SelleresDataTable/0", "StyleOris", StyleTypeENUM.Form)) { return false; }
+            if (!Upgrade_Style("FormAcceptOperations_WaybillDownload/SelleresDataTable/0", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
             // This pairs with the seller table style above. Any failure here stops the upgrade,
             // unlike the optional BG steps at the top of this method.
-            if (!Upgrade_Style("FormAcceptOperations_WaybillDownload/ItemsDataTable/1", "StyleOris", StyleTypeENUM.Form)) { return false; }
+            if (!Upgrade_Style("FormAcceptOperations_WaybillDownload/ItemsDataTable/1", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
 
             return true;
         }
@@ -226,23 +226,23 @@ namespace MelroRo
             if (!Upgrade_Macro("FormAcceptOperations_ToolBoxButtonCashOutlayOrder", "", "", false)) { return false; }
 
             //Manufacturing design BOM table style
-            if (!Upgrade_Style("FormManufacturingDesigns/DataTableManufacturingDesignsBOM", "StyleOris", StyleTypeENUM.Form)) { return false; }
+            if (!Upgrade_Style("FormManufacturingDesigns/DataTableManufacturingDesignsBOM", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
 
             //Manufacturing execution BOM table style
-            if (!Upgrade_Style("FormManufacturingExecutions/DataTableManufacturingExecutionsBOM", "StyleOris", StyleTypeENUM.Form)) { return false; }
+            if (!Upgrade_Style("FormManufacturingExecutions/DataTableManufacturingExecutionsBOM", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
 
             //execution form table styles changed
-            if (!Upgrade_Style("FormManufacturingExecutions_Execute/TableCostDriver/0", "StyleOris", StyleTypeENUM.Form)) { return false; }
+            if (!Upgrade_Style("FormManufacturingExecutions_Execute/TableCostDriver/0", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
             // The execution form table styles are refreshed together with the TableCostDriver
             // style above.
-            if (!Upgrade_Style("FormManufacturingExecutions_Execute/TableMaterialCosts/0", "StyleOris", StyleTypeENUM.Form)) { return false; }
+            if (!Upgrade_Style("FormManufacturingExecutions_Execute/TableMaterialCosts/0", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
             // This is the last of the execution form tables. Any failure stops the upgrade.
-            if (!Upgrade_Style("FormManufacturingExecutions_Execute/TableProductCosts/0", "StyleOris", StyleTypeENUM.Form)) { return false; }
+            if (!Upgrade_Style("FormManufacturingExecutions_Execute/TableProductCosts/0", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
 
             //Cost driver form table style
-            if (!Upgrade_Style("FormCostDriver", "StyleOris", StyleTypeENUM.Form)) { return false; }
+            if (!Upgrade_Style("FormCostDriver", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
             // The child table style follows the form style for the new cost driver form.
-            if (!Upgrade_Style("FormCostDriver/DataTableCostDriverProducts", "StyleOris", StyleTypeENUM.Form)) { return false; }
+            if (!Upgrade_Style("FormCostDriver/DataTableCostDriverProducts", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
 
             //Change constant display size and name for constants Maximum number of items in ComboButton list and Default number of rows showed in TreeView 
             if (!Upgrade_Task("89fc62ca-5e84-4e58-8bee-2ef9f8d571f9", "5e3eb815-6802-4d51-a692-78beaabafdae", "", false)) { return false; }
@@ -323,13 +323,13 @@ namespace MelroRo
             
             //form users. Can change date format in dbl click 
             //accound status. Shows "R" when used in direct cost calculation
-            if (!Upgrade_Style("FormUsers", "StyleOris", StyleTypeENUM.Form)) { return false; }
+            if (!Upgrade_Style("FormUsers", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
             // The account statement styles follow the view fields added above. Those view fields
             // must exist first.
-            if (!Upgrade_Style("FormAccountStatement", "StyleOris", StyleTypeENUM.Form)) { return false; }
+            if (!Upgrade_Style("FormAccountStatement", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
             // The detailed statement style matches the view fields added to
             // ViewOA_AccountStatementDetailed above.
-            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleOris", StyleTypeENUM.Form)) { return false; }
+            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
 
             //fill ShowUser = 1 and NeedsChange = 1
             MyORIS_Tools.RunSQLCommand("UPDATE [OA_Users] SET [ShowUser]=1 WHERE [ShowUser] IS NULL", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans, 0, "", "", 0, false);

@@ -121,8 +121,8 @@ namespace MelroRo
 
             // The style for FormDebitorCreditorGroup is applied after the group table and view
             // exist.
-            if (!Upgrade_Style("FormDebitorCreditorGroup", "StyleDorvotro", StyleTypeENUM.Form)) return false;//Группы контрагентов
-            if (!Upgrade_Style("FormDebitorCreditors", "StyleDorvotro", StyleTypeENUM.Form)) return false;//Организации
+            if (!Upgrade_Style("FormDebitorCreditorGroup", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;//Группы контрагентов
+            if (!Upgrade_Style("FormDebitorCreditors", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;//Организации
 
             //Затраты на сбыт нужно использовать строго
 
@@ -195,13 +195,13 @@ namespace MelroRo
             if (!Upgrade_Task("cb63e1f1-134f-4967-b820-efe5e2588327", "9581a0fa-e3df-4266-b1e4-db040395a50f", "", false)) return false;
             if (!Upgrade_Task("e089cae7-c36a-416a-bd36-ce6f3b90ff9e", "", "2039b06f-0094-4a09-a84a-e091f26f875c", false)) return false;//Task - Создание заказного филя для кассового приходного ордера
 
-            if (!Upgrade_Style("FormTransactionsLinks", "StyleDorvotro", StyleTypeENUM.Form)) return false;
+            if (!Upgrade_Style("FormTransactionsLinks", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
             // These styles target the analysis views rebuilt above, so they run after the views.
-            if (!Upgrade_Style("ViewOA_AcceptOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.Form)) return false;
-            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.Form)) return false;
-            if (!Upgrade_Style("ViewOA_ReturnToSupplierOperationsAnalyse", "StyleDorvotro", StyleTypeENUM.Form)) return false;
-            if (!Upgrade_Style("ViewOA_ReturnFromCustomerOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.Form)) return false;
-            if (!Upgrade_Style("ViewOA_ManagerialEntries", "StyleDorvotro", StyleTypeENUM.Form)) return false;
+            if (!Upgrade_Style("ViewOA_AcceptOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_ReturnToSupplierOperationsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_ReturnFromCustomerOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_ManagerialEntries", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
             // Rows in currency 1 with a missing or zero Rate are set to 1. Rows with a non-zero
             // rate are left unchanged, so the statement can run more than once. Its result is not

@@ -319,79 +319,79 @@ namespace MelroRo
 
             // Styles for the analysis views are refreshed after their Transaction comment fields
             // are added. A stored layout then has the new column to refer to.
-            if (!Upgrade_Style("FormMacro", "StyleOrisCommandMultyLine(For small macro)", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("FormMacro", "StyleOrisCommandMultyLine(For small macro)", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormSalaryResults", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("FormSalaryResults", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
             // FormSalaryResults is refreshed a second time with the same arguments as the earlier
             // call. The outcome depends on whether Upgrade_Style is repeatable.
-            if (!Upgrade_Style("FormSalaryResults", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("FormSalaryResults", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("ViewOA_AcceptOperationItemsAnalyse", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("ViewOA_AcceptOperationItemsAnalyse", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("ViewOA_EntriesRelatedItemsAnalyse", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("ViewOA_EntriesRelatedItemsAnalyse", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("ViewOA_ProformaInvoicesItemsAnalyse", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("ViewOA_ProformaInvoicesItemsAnalyse", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("ViewOA_ReturnFromCustomerOperationItemsAnalyse", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("ViewOA_ReturnFromCustomerOperationItemsAnalyse", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("ViewOA_ReturnToSupplierOperationsAnalyse", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("ViewOA_ReturnToSupplierOperationsAnalyse", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("ViewOA_WriteOffOperationsAnalyse", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("ViewOA_WriteOffOperationsAnalyse", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("ViewOA_TransferOperationItemsAnalise", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("ViewOA_TransferOperationItemsAnalise", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("ViewOA_ManagerialEntries", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("ViewOA_ManagerialEntries", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
@@ -528,17 +528,17 @@ namespace MelroRo
             AddOA_SystemOptionsKeyName("Profit and loss", "Entries", "<?xml version=\"1.0\"?><MainInfo SQL_WHERESring=\"([ViewOA_Entries].[Account] LIKE N'5%'  AND &#xA; ([ViewOA_Entries].[Correspondent account] LIKE N'6%' OR &#xA;  [ViewOA_Entries].[Correspondent account] LIKE N'7%' OR &#xA;  [ViewOA_Entries].[Correspondent account] LIKE N'8%' OR &#xA;  [ViewOA_Entries].[Correspondent account] LIKE N'9%'&#xA; ))&#xA;OR &#xA;([ViewOA_Entries].[Correspondent account] LIKE N'5%' AND &#xA; ([ViewOA_Entries].[Account] LIKE N'6%' OR &#xA;  [ViewOA_Entries].[Account] LIKE N'7%' OR &#xA;  [ViewOA_Entries].[Account] LIKE N'8%' OR &#xA;  [ViewOA_Entries].[Account] LIKE N'9%'&#xA;))\" SQL_WHEREManual=\"True\"><Fields /></MainInfo>");
             
             
-            if (!Upgrade_Style("FormAccountBalances", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("FormAccountBalances", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormProfitAndLossViewOA_AccountsResultColumns", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("FormProfitAndLossViewOA_AccountsResultColumns", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormProfitAndLossViewOA_Accounts", "StyleOris", VELVETRO.StyleTypeENUM.Style))
+            if (!Upgrade_Style("FormProfitAndLossViewOA_Accounts", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }

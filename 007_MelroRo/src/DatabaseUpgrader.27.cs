@@ -147,26 +147,26 @@ namespace MelroRo
 
             // Styles are installed after the views and fields they are named after have been
             // updated.
-            if (!Upgrade_Style("FormDebitorCreditorTurnover", "StyleOris", StyleTypeENUM.Form)) return false;
-            if (!Upgrade_Style("FormDebitorCreditorBalances", "StyleOris", StyleTypeENUM.Form)) return false;
+            if (!Upgrade_Style("FormDebitorCreditorTurnover", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormDebitorCreditorBalances", "StyleOris", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("ViewOA_AcceptOperationItemsAnalyse", "StyleOris", StyleTypeENUM.Form)) return false;
-            if (!Upgrade_Style("ViewOA_TransferOperationItemsAnalise", "StyleOris", StyleTypeENUM.Form)) return false;
-            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse", "StyleOris", StyleTypeENUM.Form)) return false;
-            if (!Upgrade_Style("ViewOA_WriteOffOperationsAnalyse", "StyleOris", StyleTypeENUM.Form)) return false;
-            if (!Upgrade_Style("ViewOA_ReturnToSupplierOperationsAnalyse", "StyleOris", StyleTypeENUM.Form)) return false;
-            if (!Upgrade_Style("ViewOA_ReturnFromCustomerOperationItemsAnalyse", "StyleOris", StyleTypeENUM.Form)) return false;
-            if (!Upgrade_Style("ViewOA_ManagerialEntries", "StyleOris", StyleTypeENUM.Form)) return false;
+            if (!Upgrade_Style("ViewOA_AcceptOperationItemsAnalyse", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_TransferOperationItemsAnalise", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_WriteOffOperationsAnalyse", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_ReturnToSupplierOperationsAnalyse", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_ReturnFromCustomerOperationItemsAnalyse", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_ManagerialEntries", "StyleOris", StyleTypeENUM.GridStyle)) return false;
 
             // A Server style named "Profit and loss" is installed before the Form style whose path
             // ends in that same name.
-            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse", "Profit and loss", StyleTypeENUM.Server)) return false;
-            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse/Group/Profit and loss", "StyleOris", StyleTypeENUM.Form)) return false;
+            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse", "Profit and loss", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse/Group/Profit and loss", "StyleOris", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse/Group/", "StyleOris", StyleTypeENUM.Form)) return false;
-            if (!Upgrade_Style("FormOptions/ToolBar", "StyleOris", StyleTypeENUM.Form)) return false;
-            if (!Upgrade_Style("FormSalaryCalculation", "StyleOris", StyleTypeENUM.Form)) return false;
-            if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", StyleTypeENUM.Form)) return false;
+            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse/Group/", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormOptions/ToolBar", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryCalculation", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", StyleTypeENUM.GridStyle)) return false;
 
 
             // Reaching this line means every checked call in the step succeeded.
@@ -196,7 +196,7 @@ namespace MelroRo
             if (!Upgrade_Macro("FormSupplyOperations_DownloadWaybill", "", "Treasury", false)) return false;
             if (!Upgrade_Macro("FormSupplyOperations_DownloadTaxDocument", "", "Treasury", false)) return false;
             if (!Upgrade_Macro("FormReturnFromCustomers_DownloadWaybill", "", "Treasury", false)) return false;
-            if (!Upgrade_Style("FormCostCentre", "StyleOris", StyleTypeENUM.Form)) return false;
+            if (!Upgrade_Style("FormCostCentre", "StyleOris", StyleTypeENUM.GridStyle)) return false;
 
             return true;
         }

@@ -222,42 +222,42 @@ namespace MelroRo
 
             if (!Upgrade_AddRemoveViewFields("ViewOA_TaskMenu", "", "Grouping description", "OA_StylesID", "0635e949-b478-4a15-98b8-e6789f793a3c", false, false, false, false, "Description", "OA_Styles", "", "", false, "", 0, false, false, true, "-1")) return false;
 
-            if (!Upgrade_Style("FormTaskMenu", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("FormTaskMenu", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("FormItemsTurnover", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("FormItemsTurnover", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("ViewOA_ProformaInvoicesItemsAnalyse", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("ViewOA_ProformaInvoicesItemsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("ViewOA_AcceptOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("ViewOA_AcceptOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("ViewOA_TransferOperationItemsAnalise", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("ViewOA_TransferOperationItemsAnalise", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("ViewOA_WriteOffOperationsAnalyse", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("ViewOA_WriteOffOperationsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("ViewOA_ReturnToSupplierOperationsAnalyse", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("ViewOA_ReturnToSupplierOperationsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("ViewOA_ReturnFromCustomerOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("ViewOA_ReturnFromCustomerOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("ViewOA_ManagerialEntries", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("ViewOA_ManagerialEntries", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("FormTransferOperations", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("FormTransferOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("ViewOA_ManagerialEntriesInconsistency", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("ViewOA_ManagerialEntriesInconsistency", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("FormInvoiceItemsAndExpenses", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("FormInvoiceItemsAndExpenses", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("ViewOA_EntriesRelatedItemsAnalyse", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("ViewOA_EntriesRelatedItemsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("FormSupplyOperationUpdate/SupplyOperation", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("FormSupplyOperationUpdate/SupplyOperation", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
             // Macro-s and styles
-            if (!Upgrade_Style("FormMacro", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("FormMacro", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
             // FormMacro receives a second, multi-line style in addition to the one applied just
             // above. Both calls are needed.
-            if (!Upgrade_Style("FormMacro", "StyleDorvotroCommandMultyLine(For small macro)", VELVETRO.StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("FormMacro", "StyleDorvotroCommandMultyLine(For small macro)", VELVETRO.StyleTypeENUM.GridStyle)) return false;
 
             // Task entries form chains. Each later call names, in its second or third argument, a
             // GUID handled in an earlier call (for example, 244 names 2371F65D from this line).
@@ -427,16 +427,16 @@ namespace MelroRo
             if (!AddUpdateView("ViewOA_FIFOLIFO", true)) return false;
 
             // Styles are applied after the matching views have been refreshed.
-            if (!Upgrade_Style("ViewOA_Transactions", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
-            if (!Upgrade_Style("ViewOA_AcceptOperations", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
-            if (!Upgrade_Style("ViewOA_ReturnFromCustomerOperations", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
-            if (!Upgrade_Style("ViewOA_ReturnToSupplierOperations", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
-            if (!Upgrade_Style("ViewOA_SupplyOperations", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
-            if (!Upgrade_Style("ViewOA_TransferOperations", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
-            if (!Upgrade_Style("ViewOA_AccountStatement", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
-            if (!Upgrade_Style("ViewOA_AccountStatementDetailed", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
-            if (!Upgrade_Style("ViewOA_Entries", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
-            if (!Upgrade_Style("ViewOA_FIFOLIFO", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("ViewOA_Transactions", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_AcceptOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_ReturnFromCustomerOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_ReturnToSupplierOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_SupplyOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_TransferOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_AccountStatement", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_AccountStatementDetailed", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_Entries", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_FIFOLIFO", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
             // Each pair creates one entry under a parent that is not handled in this method, then
             // a second entry under that new entry.
@@ -492,9 +492,9 @@ namespace MelroRo
 
             // The supply and return form styles are set after the income account defaults and
             // free-supply fields they display are in place.
-            if (!Upgrade_Style("FormSupplyOperations", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("FormSupplyOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("FormReturnFromCustomers", "StyleDorvotro", StyleTypeENUM.VScrollBar)) return false;
+            if (!Upgrade_Style("FormReturnFromCustomers", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
             if (!Upgrade_Task("882cba96-5493-4ec8-97e3-f95ae0501b47", "c0e86895-396a-43bc-b376-2563d2de43a1", "", false)) return false;
 

@@ -291,19 +291,19 @@ namespace MelroRo
 
             // A slash-separated name addresses a style inside a form, here the ViewList part of
             // FormPermissions.
-            if (!Upgrade_Style("FormPermissions/ViewList", "StyleOris", StyleTypeENUM.stSmall))
+            if (!Upgrade_Style("FormPermissions/ViewList", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormSupplyOperations", "StyleOris", StyleTypeENUM.stSmall))
+            if (!Upgrade_Style("FormSupplyOperations", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormTransactions", "StyleOris", StyleTypeENUM.stSmall))
+            if (!Upgrade_Style("FormTransactions", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormVATInvoiceDetails", "StyleOris", StyleTypeENUM.stSmall))
+            if (!Upgrade_Style("FormVATInvoiceDetails", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormVATInvoiceDetailsWaybill", "StyleOris", StyleTypeENUM.stSmall))
+            if (!Upgrade_Style("FormVATInvoiceDetailsWaybill", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
 
@@ -670,16 +670,16 @@ namespace MelroRo
             if (!Upgrade_Macro("FormSupplyOperations_DownloadWaybill", "", "", false))
                 return false;
 
-            if (!Upgrade_Style("FormAcceptOperationUpdate/AcceptOperationItems", "StyleOris", StyleTypeENUM.stSmall))
+            if (!Upgrade_Style("FormAcceptOperationUpdate/AcceptOperationItems", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormSupplyOperationUpdate/SupplyOperation", "StyleOris", StyleTypeENUM.stSmall))
+            if (!Upgrade_Style("FormSupplyOperationUpdate/SupplyOperation", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", StyleTypeENUM.stSmall))
+            if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormReturnFromCustomerOperationUpdate/ReturnFromCustomer", "StyleOris", StyleTypeENUM.stSmall))
+            if (!Upgrade_Style("FormReturnFromCustomerOperationUpdate/ReturnFromCustomer", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
 

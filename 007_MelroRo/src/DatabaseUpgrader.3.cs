@@ -442,7 +442,7 @@ namespace MelroRo
             }
 
             //FormDualEntries
-            if (!Upgrade_Style("FormDualEntries", "StyleOris", StyleTypeENUM.Default)) return false;
+            if (!Upgrade_Style("FormDualEntries", "StyleOris", StyleTypeENUM.GridStyle)) return false;
 
             if (!Upgrade_Macro("FormSupplyOperations_UploadVAT", "", "", false)) return false;
             if (!Upgrade_Macro("RevaluateOneAccountBalance - MakeTrans", "", "", false)) return false;
@@ -458,10 +458,10 @@ namespace MelroRo
             if (!Upgrade_Task("f1d04ce1-213c-4422-891c-16c263fa279a", "ca474df7-ef79-4432-bd79-a699ca3bc340", "", true)) return false;
 
             // Style paths may name a nested table inside a form, separated by "/".
-            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", StyleTypeENUM.Default)) return false;
-            if (!Upgrade_Style("FormSalaryResults", "StyleOris", StyleTypeENUM.Default)) return false;
-            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", StyleTypeENUM.Default)) return false;
-            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleOris", StyleTypeENUM.Default)) return false;
+            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryResults", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleOris", StyleTypeENUM.GridStyle)) return false;
 
             if (!Upgrade_Macro("FormSupplyOperations_UploadVAT", "", "", false)) return false;
             if (!Upgrade_Macro("ImportZSumChek", "", "", false)) return false;
@@ -509,7 +509,7 @@ namespace MelroRo
                     0, false, ActiveDatabase.oTrans);
             }
 
-            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleOris", StyleTypeENUM.Default)) return false;
+            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleOris", StyleTypeENUM.GridStyle)) return false;
             // This macro was already refreshed earlier in this step with a different second
             // argument, and this call runs last.
             if (!Upgrade_Macro("FormAccountStatementDetailed_PrintCashRegisterBook", "", "", false)) return false;

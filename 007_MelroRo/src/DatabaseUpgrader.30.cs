@@ -194,28 +194,28 @@ namespace MelroRo
             if (!Upgrade_AddRemoveViewFields("ViewOA_Service", "", RecordRelatedDocuments, RecordRelatedDocumentsRelatedColumn, "4e90eaf5-ef80-4efa-9ba4-719548bbf8ae", false, false, true, false, "", RecordRelatedDocsJoinTable, "", RecordRelatedDocsJoinCondition, false, "", 0, false, false, true, "-1")) { return false; }
 
             // style ების განახლება
-            if (!Upgrade_Style("FormEntries", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormEntries", "StyleOrisBreaf", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormEntries", "StyleOrisShowCorrAccount", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
+            if (!Upgrade_Style("FormEntries", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormEntries", "StyleOrisBreaf", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormEntries", "StyleOrisShowCorrAccount", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
 
-            if (!Upgrade_Style("FormDebitorCreditors", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormPerson", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormItems", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormFixedAssets", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormTransactions", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormBankTransferForeign", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormBankTransfers", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormCashIncomeOrders", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormCashOutlayOrders", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormManufacturingExecutions", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormTransferOperations", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormWriteOffOperations", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormProformaInvoices", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormReturnFromCustomers", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormReturnToSupplierOperations", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormSupplyOperations", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormAcceptOperations", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormItemsBalances", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
+            if (!Upgrade_Style("FormDebitorCreditors", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormPerson", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormItems", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormFixedAssets", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormTransactions", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormBankTransferForeign", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormBankTransfers", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormCashIncomeOrders", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormCashOutlayOrders", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormManufacturingExecutions", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormTransferOperations", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormWriteOffOperations", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormProformaInvoices", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormReturnFromCustomers", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormReturnToSupplierOperations", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormSupplyOperations", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormAcceptOperations", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormItemsBalances", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
 
             return true;
         }
@@ -254,9 +254,9 @@ namespace MelroRo
             if (!Upgrade_AddRemoveViewFields("ViewOA_BinaryDocuments", "", "OA_TransactionsID", "OA_TransactionsID", "9f649ec8-311e-40a0-addb-019beeb8ccf0", false, false, false, false, "", "", "", "", false, "", 0, false, false, true, "-1")) { return false; }
 
             // style ების განახლება
-            if (!Upgrade_Style("FormBinaryDocuments", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
-            if (!Upgrade_Style("FormAccountStatement", "StyleOris", VELVETRO.StyleTypeENUM.EnterLeave)) { return false; }
+            if (!Upgrade_Style("FormBinaryDocuments", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormAccountStatement", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) { return false; }
 
             // Each statement view gets three fields through OA_TransactionsID, taken from the
             // DocumentNumber, RS_Waybill_Number and RS_VAT_Number columns of OA_Transactions. The

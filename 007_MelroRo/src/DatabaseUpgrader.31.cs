@@ -150,7 +150,7 @@ namespace MelroRo
             }
 
             // FormTransactions
-            if (!Upgrade_Style("FormTransactions", "StyleOris", StyleTypeENUM.FormList))
+            if (!Upgrade_Style("FormTransactions", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 // Refreshes the transactions list style once the two new view columns exist.
                 return false;
@@ -316,13 +316,13 @@ namespace MelroRo
             }
 
             // Task view
-            if (!Upgrade_Style("FormTransactionLinks/RelatedTransaction", "StyleOris", StyleTypeENUM.FormList))
+            if (!Upgrade_Style("FormTransactionLinks/RelatedTransaction", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 // Styles for the two lists opened from the transaction links task, set up after
                 // the table and the view fields that the links rely on.
                 return false;
             }
-            if (!Upgrade_Style("FormTransactionLinks/DependendingTransactions", "StyleOris", StyleTypeENUM.FormList))
+            if (!Upgrade_Style("FormTransactionLinks/DependendingTransactions", "StyleOris", StyleTypeENUM.GridStyle))
             {
                 return false;
             }

@@ -171,17 +171,17 @@ namespace MelroRo
       if (!Upgrade_AddRemoveViewFields("ViewOA_OwnerAddresses", "", "Country", "OA_CountryID", "cbac2853-ec0a-4842-aca8-fe34c215b597", false, false, false, false, "Name", "OA_Country", "ViewOA_Country", "", false, "", 22, false, false, true))
         return false;
 
-      if (!Upgrade_Style("FormCountry", "StyleOris", VELVETRO.StyleTypeENUM.StyleFormList))
+      if (!Upgrade_Style("FormCountry", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
         return false;
-      if (!Upgrade_Style("FormCity", "StyleOris", VELVETRO.StyleTypeENUM.StyleFormList))
+      if (!Upgrade_Style("FormCity", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
         return false;
-      if (!Upgrade_Style("FormEmployeeAccrueds", "StyleOris", VELVETRO.StyleTypeENUM.StyleFormList))
+      if (!Upgrade_Style("FormEmployeeAccrueds", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
         return false;
-      if (!Upgrade_Style("FormDebitorCreditors", "StyleOris", VELVETRO.StyleTypeENUM.StyleFormList))
+      if (!Upgrade_Style("FormDebitorCreditors", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
         return false;
-      if (!Upgrade_Style("FormPerson", "StyleOris", VELVETRO.StyleTypeENUM.StyleFormList))
+      if (!Upgrade_Style("FormPerson", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
         return false;
-      if (!Upgrade_Style("FormSupplyOperations", "StyleOris", VELVETRO.StyleTypeENUM.StyleFormList))
+      if (!Upgrade_Style("FormSupplyOperations", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
         return false;
 
       if (!Upgrade_Task("807c1537-bcb8-4016-bf20-0990f8935fa3", "D5BE9FC2-9395-40ED-B2B8-04C0EF28B43E", "", false))

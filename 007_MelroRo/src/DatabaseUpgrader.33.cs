@@ -71,9 +71,9 @@ namespace MelroRo
             if (!Upgrade_Task("a43b79d7-eb7e-48a5-a9dd-46e8dc8b3714", "", "67adfbe6-f807-4c75-92b9-d7e72957bec2", false)) return false;
             if (!Upgrade_Task("9febf26a-7f33-4a4f-8bf6-7e94fd90a16d", "ebab1b5d-433b-4f03-9171-2b852ab1f457", "", false)) return false;
 
-            if (!Upgrade_Style("FormWaybillDetails", "StyleOris", StyleTypeENUM.Grid)) return false;
-            if (!Upgrade_Style("FormVATInvoiceDetails", "StyleOris", StyleTypeENUM.Grid)) return false;
-            if (!Upgrade_Style("FormVATInvoiceDetailsWaybill", "StyleOris", StyleTypeENUM.Grid)) return false;
+            if (!Upgrade_Style("FormWaybillDetails", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormVATInvoiceDetails", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormVATInvoiceDetailsWaybill", "StyleOris", StyleTypeENUM.GridStyle)) return false;
 
             return true;
         }
@@ -85,7 +85,7 @@ namespace MelroRo
 
             if (!Upgrade_Macro("RS_WaybillUploader", "", "", false)) return false;
 
-            if (!Upgrade_Style("FormEntries", "StyleOrisShowCorrAccount", StyleTypeENUM.Grid)) return false;
+            if (!Upgrade_Style("FormEntries", "StyleOrisShowCorrAccount", StyleTypeENUM.GridStyle)) return false;
 
             // Adds the correspondent item ID and counterparty ID as lookup fields. The
             // correspondent name expression below depends on these joins through its aliases.
@@ -565,8 +565,8 @@ true,
             MyORIS_Interface.Progress(-1);//Start LoadingSpiner        
             MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6472");
 
-            if (!Upgrade_Style("FormAccounts", "SortOrisDebitorCreditorItem", StyleTypeENUM.Grid)) return false;
-            if (!Upgrade_Style("FormDownloadWaybill", "StyleOris", StyleTypeENUM.Grid)) return false;
+            if (!Upgrade_Style("FormAccounts", "SortOrisDebitorCreditorItem", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormDownloadWaybill", "StyleOris", StyleTypeENUM.GridStyle)) return false;
             // Refreshes FormTurnover_DrillDownEntries, which the 6553 step also refreshes, so each
             // release step leaves the macro current on its own.
             if (!Upgrade_Macro("FormTurnover_DrillDownEntries", "", "", false)) return false;
@@ -602,10 +602,10 @@ true,
 
             if (!Upgrade_Task("88f3423a-2a48-492a-8764-2a9843780db5", "894a71bf-24d5-41f0-992b-3a9a4bd73e25", "4F2C7595-BEDB-4595-9E6C-BF0CD1F85DE3", false)) return false;
 
-            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", StyleTypeENUM.Grid)) return false;
-            if (!Upgrade_Style("FormSalaryResults", "StyleOris", StyleTypeENUM.Grid)) return false;
-            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", StyleTypeENUM.Grid)) return false;
-            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleOris", StyleTypeENUM.Grid)) return false;
+            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryResults", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleOris", StyleTypeENUM.GridStyle)) return false;
 
             if (!Upgrade_Macro("FormTransactions_ToolBoxButtonBulkUpdate", "", "", false)) return false;
             if (!Upgrade_Macro("Exchange", "", "", false)) return false;
@@ -616,8 +616,8 @@ true,
             MyORIS_Tools.RunSQLCommand("UPDATE [OA_Styles] SET [Description]='StyleOris'WHERE [Description]='OrisStyle' AND [IsDefaultStyle]=1", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
             MyORIS_Tools.RunSQLCommand("UPDATE [OA_Styles] SET [Description]='StyleOris'WHERE [Description]='SortOris' AND [IsDefaultStyle]=1", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
 
-            if (!Upgrade_Style("FormLog", "StyleOris", StyleTypeENUM.Grid)) return false;
-            if (!Upgrade_Style("FormRecordLog", "StyleOris", StyleTypeENUM.Grid)) return false;
+            if (!Upgrade_Style("FormLog", "StyleOris", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormRecordLog", "StyleOris", StyleTypeENUM.GridStyle)) return false;
 
             // Clears the main-entry link on every entry posted to a nonbalance account. Running it
             // again changes nothing more, because the value is already null.

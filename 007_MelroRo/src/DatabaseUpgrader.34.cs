@@ -17,10 +17,10 @@ namespace MelroRo
             MyORIS_Interface.Progress(-1);
             MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6214");
 
-            if (!Upgrade_Style("FormWriteOffOperations", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormReturnToSupplierOperations", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormReturnFromCustomers", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormParameters", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormWriteOffOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormReturnToSupplierOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormReturnFromCustomers", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormParameters", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
             // The same view field is passed twice, first with an empty source and then with a
             // source column and ID. The first call clears any existing definition, and the second
@@ -72,47 +72,47 @@ namespace MelroRo
 
             // The same form gets two styles, one brief and one full. Both are applied, and a
             // failure in either stops the step.
-            if (!Upgrade_Style("FormEntries", "StyleDorvotroBreaf", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormEntries", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormEntries", "StyleDorvotroBreaf", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormEntries", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
             
-            if (!Upgrade_Style("FormFormMacrActiveDatabase.oTransactions", "DorvotroStyle", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormBankTransfers", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormBankTransferForeign", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormCashIncomeOrders", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormCashOutlayOrders", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormProformaInvoices", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormAcceptOperations", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormSupplyOperations", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormReturnToSupplierOperations", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormReturnFromCustomers", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormFormMacrActiveDatabase.oTransactions", "DorvotroStyle", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormBankTransfers", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormBankTransferForeign", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormCashIncomeOrders", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormCashOutlayOrders", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormProformaInvoices", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormAcceptOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSupplyOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormReturnToSupplierOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormReturnFromCustomers", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("FormBalances", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormTurnover", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormAccountBalances", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormAccountStatement", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormJournalOrder", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormCashFlow", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormMemorial", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormItemsBalances", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormTrialBalance", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormProfitAndLoss", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormBalances", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormTurnover", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormAccountBalances", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormAccountStatement", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormJournalOrder", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormCashFlow", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormMemorial", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormItemsBalances", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormTrialBalance", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormProfitAndLoss", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
             
-            if (!Upgrade_Style("FormTransactions", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormFixedAssets", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormFixedAssetsStatement", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormFixedAssetsStatementDetailed", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormTransactions", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormFixedAssets", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormFixedAssetsStatement", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormFixedAssetsStatementDetailed", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormSalaryResults", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryResults", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("FormManufacturingDesigns", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormManufacturingDesigns/DataTableManufacturingDesignsBOM", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormManufacturingDesigns", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormManufacturingDesigns/DataTableManufacturingDesignsBOM", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("FormManufacturingExecutions", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormManufacturingExecutions/DataTableManufacturingExecutionsBOM", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormManufacturingExecutions", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormManufacturingExecutions/DataTableManufacturingExecutionsBOM", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
             
             if (!ErrorAnalizer(ActiveDatabase)) return false;
 
@@ -134,7 +134,7 @@ namespace MelroRo
             if (!Upgrade_Macro("SalaryAccruedReport", "", "", false)) return false;
             if (!Upgrade_Macro("RecalculateWriteOffAmontByStockValues", "", "", false)) return false;
 
-            if (!Upgrade_Style("FormSalaryAccruedFields", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormSalaryAccruedFields", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
             if (!ErrorAnalizer(ActiveDatabase)) return false;
 
@@ -152,9 +152,9 @@ namespace MelroRo
             if (!Upgrade_Macro("SalaryPaymentEntries", "", "", false)) return false;
             
 
-            if (!Upgrade_Style("FormSalaryResults", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormSalaryResults", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
             if (!ErrorAnalizer(ActiveDatabase)) return false;
 

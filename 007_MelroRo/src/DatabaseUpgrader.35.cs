@@ -334,9 +334,9 @@ namespace MelroRo
             MyORIS_Interface.Progress(-1);
             MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5205");
 
-            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", VELVETRO.StyleTypeENUM.StyleOris))
+            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             { return false; }
-            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleOris", VELVETRO.StyleTypeENUM.StyleOris))
+            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             { return false; }
 
             return true;

@@ -94,17 +94,17 @@ namespace MelroRo
 
             // The address grids on these three forms are registered with the ORIS style after
             // their views gain the new fields.
-            if (!Upgrade_Style("FormOwner/Addresses", "StyleOris", VELVETRO.StyleTypeENUM.ORISstyle))
+            if (!Upgrade_Style("FormOwner/Addresses", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormOrganizationsUpdate/Addresses", "StyleOris", VELVETRO.StyleTypeENUM.ORISstyle))
+            if (!Upgrade_Style("FormOrganizationsUpdate/Addresses", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormPersonUpdate/Addresses", "StyleOris", VELVETRO.StyleTypeENUM.ORISstyle))
+            if (!Upgrade_Style("FormPersonUpdate/Addresses", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
@@ -284,12 +284,12 @@ namespace MelroRo
                 return false;
             }
 
-            if (!Upgrade_Style("FormReturnFromCustomers", "StyleOris", VELVETRO.StyleTypeENUM.ORISstyle))
+            if (!Upgrade_Style("FormReturnFromCustomers", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormReturnFromCustomerOperationUpdate/ReturnFromCustomer", "StyleOris", VELVETRO.StyleTypeENUM.ORISstyle))
+            if (!Upgrade_Style("FormReturnFromCustomerOperationUpdate/ReturnFromCustomer", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
@@ -388,14 +388,14 @@ namespace MelroRo
             MyORIS_Interface.Progress(-1);
             MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.4217");
 
-            if (!Upgrade_Style("FormEntries", "StyleOris", VELVETRO.StyleTypeENUM.ORISstyle))
+            if (!Upgrade_Style("FormEntries", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
             // FormEntries gets two styles. The second one is registered under a different name,
             // StyleOrisBreaf, with the same style type.
-            if (!Upgrade_Style("FormEntries", "StyleOrisBreaf", VELVETRO.StyleTypeENUM.ORISstyle))
+            if (!Upgrade_Style("FormEntries", "StyleOrisBreaf", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
@@ -443,12 +443,12 @@ namespace MelroRo
             MyORIS_Interface.Progress(-1);
             MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.4212");
 
-            if (!Upgrade_Style("FormDownloadVATInvoices", "StyleOris", VELVETRO.StyleTypeENUM.ORISstyle))
+            if (!Upgrade_Style("FormDownloadVATInvoices", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormDownloadWaybill", "StyleOris", VELVETRO.StyleTypeENUM.ORISstyle))
+            if (!Upgrade_Style("FormDownloadWaybill", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }

@@ -40,8 +40,8 @@ namespace MelroRo
             // The transaction type is addressed by a fixed GUID. The upper-case spelling is kept
             // as it stands, because it may be compared as text elsewhere.
             if (!Upgrade_OA_TransactionTypes("BC1B5A6E-07AE-4933-A34C-9ED7F923C5B8")) return false;
-            if (!Upgrade_Style("FormReturnToSupplierOperations", "StyleOris", VELVETRO.StyleTypeENUM.StyleGradientPostanovka)) return false;
-            if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", VELVETRO.StyleTypeENUM.StyleGradientPostanovka)) return false;
+            if (!Upgrade_Style("FormReturnToSupplierOperations", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
             // The view has to be created on OA_Transactions before any of its fields are
             // registered below. Registering fields against a view that does not exist yet would
             // fail.

@@ -117,8 +117,8 @@ namespace MelroRo
 
             // Upgrade_Style addresses a form by path, with parts separated by "/" for a nested
             // control.
-            if (!Upgrade_Style("FormReturnToSupplierOperations", "StyleOris", VELVETRO.StyleTypeENUM.ExtraBlueStyle)) return false;
-            if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", VELVETRO.StyleTypeENUM.ExtraBlueStyle)) return false;
+            if (!Upgrade_Style("FormReturnToSupplierOperations", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
 
             return true;
         }
@@ -160,8 +160,8 @@ namespace MelroRo
             if (!Upgrade_Macro("RetailSaleParameters_Eeasy", "", "RetailSale_Easy", false)) return false;
             if (!Upgrade_Macro("RetailSale_Easy", "", "", false)) return false;
 
-            if (!Upgrade_Style("RetailSaleParameters_Eeasy/Table1/0", "StyleOris", VELVETRO.StyleTypeENUM.ExtraBlueStyle)) return false;
-            if (!Upgrade_Style("RetailSale_Easy/SupplyOperationTable/0", "StyleOris", VELVETRO.StyleTypeENUM.ExtraBlueStyle)) return false;
+            if (!Upgrade_Style("RetailSaleParameters_Eeasy/Table1/0", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("RetailSale_Easy/SupplyOperationTable/0", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
 
             return true;
         }
@@ -266,8 +266,8 @@ namespace MelroRo
             if (!Upgrade_AddRemoveViewFields("ViewOA_CashOutlayOrders", "", "OA_DebitorCreditorID", "OA_DebitorCreditorID", "785e4626-de1b-416d-aa34-bb0e25faa29a", false, false, false, false, "OA_DebitorCreditorID", "OA_DebitorCreditor", "ViewOA_Organizations", "", false, "OA_AccountsID", 0, false, false, true, "-1")) return false;
             if (!Upgrade_AddRemoveViewFields("ViewOA_CashOutlayOrders", "", "Corresponding account name", "CAST((CASE WHEN [OA_Accounts3].[OA_ItemsID] IS NOT NULL THEN [OA_Items1].[Code]+ ' ' + [OA_Items1].[Name] WHEN [OA_Accounts3].[OA_DebitorCreditorID] IS NOT NULL THEN [OA_DebitorCreditor1].[Code]+ ' ' + [OA_DebitorCreditor1].[Name] ELSE [OA_Accounts3].[Name] END)AS nvarchar(500))", "e3715cd6-6253-48fe-aa9e-d0e64843938d", false, false, true, false, "", "", "", "", false, "", 0, false, false, true, "-1")) return false;
 
-            if (!Upgrade_Style("FormCashIncomeOrders", "StyleOris", VELVETRO.StyleTypeENUM.ExtraBlueStyle)) return false;
-            if (!Upgrade_Style("FormCashOutlayOrders", "StyleOris", VELVETRO.StyleTypeENUM.ExtraBlueStyle)) return false;
+            if (!Upgrade_Style("FormCashIncomeOrders", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormCashOutlayOrders", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
 
             return true;
         }
@@ -309,8 +309,8 @@ namespace MelroRo
             if (!Upgrade_Macro("RetailSale_Easy", "", "", false)) return false;
             if (!Upgrade_Macro("RetailSaleParameters_Eeasy", "", "RetailSale_Easy", false)) return false;
 
-            if (!Upgrade_Style("RetailSale_Easy/SupplyOperationTable/0", "StyleOris", VELVETRO.StyleTypeENUM.ExtraBlueStyle)) return false;
-            if (!Upgrade_Style("RetailSaleParameters_Eeasy/Table1/0", "StyleOris", VELVETRO.StyleTypeENUM.ExtraBlueStyle)) return false;
+            if (!Upgrade_Style("RetailSale_Easy/SupplyOperationTable/0", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("RetailSaleParameters_Eeasy/Table1/0", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle)) return false;
 
 
 

@@ -333,7 +333,7 @@ namespace MelroRo
         /// A style is identified by TableName and Description. The reference row is also filtered
         /// by StyleType, so a style of another type counts as absent and returns true.
         /// </summary>
-        private bool Upgrade_Style(string StyleName, string Description, VELVETRO.StyleTypeENUM StyleType = VELVETRO.StyleTypeENUM.Column)
+        private bool Upgrade_Style(string StyleName, string Description, VELVETRO.StyleTypeENUM StyleType = VELVETRO.StyleTypeENUM.GridStyle)
         {
             MyORIS_Interface.SetStatusBarLabel("Style: " + StyleName);
             DataTable initOA_Styles = new DataTable();
@@ -350,7 +350,7 @@ namespace MelroRo
             {
                 myCommandString = "UPDATE [" + "OA_Styles" + "] SET [" + "StyleType" + "] = " + initOA_Styles.Rows[0]["StyleType"] +
                     ",[" + "TableName" + "] = N'" + EscapeSqlText(initOA_Styles.Rows[0]["TableName"]) +
-                    "',[" + "Style" + "] = N'" + (StyleType == VELVETRO.StyleTypeENUM.Table ? initOA_Styles.Rows[0]["Style"].ToString().Replace("'", "''") : initOA_Styles.Rows[0]["Style"]) +
+                    "',[" + "Style" + "] = N'" + (StyleType == VELVETRO.StyleTypeENUM.GridStyle ? initOA_Styles.Rows[0]["Style"].ToString().Replace("'", "''") : initOA_Styles.Rows[0]["Style"]) +
                     "',[IsDefaultStyle] = '" + initOA_Styles.Rows[0]["IsDefaultStyle"] +
                     "',[" + "Description" + "] = N'" + EscapeSqlText(initOA_Styles.Rows[0]["Description"]) +
                     "' WHERE [OA_StylesID] = " + OA_StylesID;
@@ -360,7 +360,7 @@ namespace MelroRo
                 myCommandString = "INSERT INTO [" + "OA_Styles" + "] ([" + "StyleType" + "],[" + "TableName" + "],[" + "Style" + "],[" + "IsDefaultStyle" + "],[" + "Description" + "]) VALUES (" +
                     initOA_Styles.Rows[0]["StyleType"] +
                     ",N'" + EscapeSqlText(initOA_Styles.Rows[0]["TableName"]) +
-                    "',N'" + (StyleType == VELVETRO.StyleTypeENUM.Table ? initOA_Styles.Rows[0]["Style"].ToString().Replace("'", "''") : initOA_Styles.Rows[0]["Style"]) +
+                    "',N'" + (StyleType == VELVETRO.StyleTypeENUM.GridStyle ? initOA_Styles.Rows[0]["Style"].ToString().Replace("'", "''") : initOA_Styles.Rows[0]["Style"]) +
                     "','" + initOA_Styles.Rows[0]["IsDefaultStyle"] +
                     "',N'" + EscapeSqlText(initOA_Styles.Rows[0]["Description"]) + "')";
             } // End If

@@ -103,7 +103,7 @@ namespace MelroRo
             Upgrade_AddRemoveIndexes("OA_Departments", "IndxOA_Departments1", "Name", true, true);
             Upgrade_AddRemoveViewFields("ViewOA_Departments", "", "Parent department", "ParentID", "5d655b48-bca6-4fbb-aa1c-d3b58f8d6f98", false, false, false, false,
                     "Name", "OA_Departments", "", "", false, "", 0, false, true, true, "-1");
-            Upgrade_Style("FormDepartments", "StyleOris", StyleTypeENUM.Minor);
+            Upgrade_Style("FormDepartments", "StyleOris", StyleTypeENUM.GridStyle);
             ActiveDatabase.ErrorClear();
         }
         /// <summary>

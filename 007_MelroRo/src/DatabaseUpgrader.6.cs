@@ -168,7 +168,7 @@ namespace MelroRo
             
 
             // forms
-            if (!Upgrade_Style("FormGender", "StyleOris", StyleTypeENUM.ModalFormCard)) { return false; }
+            if (!Upgrade_Style("FormGender", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
 
 
             if (!Upgrade_Macro("POS_DATA_IMPORT", "", "", false)) { return false; }
@@ -241,9 +241,9 @@ namespace MelroRo
 
 
             // forms
-            if (!Upgrade_Style("FormChessReport", "StyleOris", StyleTypeENUM.ModalFormCard)) { return false; }
-            if (!Upgrade_Style("FormCashDeskOperationWithImages", "StyleOris", StyleTypeENUM.ModalFormCard)) { return false; }
-            if (!Upgrade_Style("FormCashDeskOperationPayment", "StyleOris", StyleTypeENUM.ModalFormCard)) { return false; }
+            if (!Upgrade_Style("FormChessReport", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormCashDeskOperationWithImages", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormCashDeskOperationPayment", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
 
 
             // macro
@@ -329,8 +329,8 @@ namespace MelroRo
 
 
             // style
-            if (!Upgrade_Style("ViewOA_BinaryDocumentsAnalyse", "StyleOris", StyleTypeENUM.ModalFormCard)) { return false; }
-            if (!Upgrade_Style("FormBinaryDocuments", "StyleOris", StyleTypeENUM.ModalFormCard)) { return false; }
+            if (!Upgrade_Style("ViewOA_BinaryDocumentsAnalyse", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
+            if (!Upgrade_Style("FormBinaryDocuments", "StyleOris", StyleTypeENUM.GridStyle)) { return false; }
 
 
             if (!Upgrade_Macro("RetailSale_EasyPayments", "", "", false)) { return false; }

@@ -115,13 +115,13 @@ namespace MelroRo
                 return false;
 
             // Styles are reset to StyleOris as a base style, and any failure aborts the upgrade.
-            if (!Upgrade_Style("FormDebitorCreditorBalances", "StyleOris", StyleTypeENUM.BaseStyle))
+            if (!Upgrade_Style("FormDebitorCreditorBalances", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormDebitorCreditorTurnover", "StyleOris", StyleTypeENUM.BaseStyle))
+            if (!Upgrade_Style("FormDebitorCreditorTurnover", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
-            if (!Upgrade_Style("FormTaxDocumentDetails", "StyleOris", StyleTypeENUM.BaseStyle))
+            if (!Upgrade_Style("FormTaxDocumentDetails", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
 
             // Macros listed here were also refreshed in 9471. Running them again at this version
@@ -319,13 +319,13 @@ namespace MelroRo
 
             #region Styles
             // A slash in the name marks a grid within a form, for example FormOwner/BankAccounts.
-            if (!Upgrade_Style("FormOwner/BankAccounts", "StyleOris", StyleTypeENUM.BaseStyle))
+            if (!Upgrade_Style("FormOwner/BankAccounts", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("FormEmployeeDepartmentUpdate/EmployeeDepartment", "StyleOris", StyleTypeENUM.BaseStyle))
+            if (!Upgrade_Style("FormEmployeeDepartmentUpdate/EmployeeDepartment", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("FormEmployeePositionTitle", "StyleOris", StyleTypeENUM.BaseStyle))
+            if (!Upgrade_Style("FormEmployeePositionTitle", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
-            if (!Upgrade_Style("FormPersonUpdate/EmploymentHistory", "StyleOris", StyleTypeENUM.BaseStyle))
+            if (!Upgrade_Style("FormPersonUpdate/EmploymentHistory", "StyleOris", StyleTypeENUM.GridStyle))
                 return false;
             #endregion
 
@@ -653,23 +653,23 @@ namespace MelroRo
 
                         // This style is for the view rebuilt above with the second-accounting
                         // columns.
-                        if (!Upgrade_Style("ViewOA_FixedAssets2", "StyleOris", StyleTypeENUM.BaseStyle))
+                        if (!Upgrade_Style("ViewOA_FixedAssets2", "StyleOris", StyleTypeENUM.GridStyle))
                             return false;
 
                         //FormSupplyOperationUpdate/SupplyOperation
-                        if (!Upgrade_Style("FormSupplyOperationUpdate/SupplyOperation", "StyleOris", StyleTypeENUM.BaseStyle))
+                        if (!Upgrade_Style("FormSupplyOperationUpdate/SupplyOperation", "StyleOris", StyleTypeENUM.GridStyle))
                             return false;
 
                         //FormWriteOffOperationUpdate/WriteOffOperation
-                        if (!Upgrade_Style("FormWriteOffOperationUpdate/WriteOffOperation", "StyleOris", StyleTypeENUM.BaseStyle))
+                        if (!Upgrade_Style("FormWriteOffOperationUpdate/WriteOffOperation", "StyleOris", StyleTypeENUM.GridStyle))
                             return false;
 
                         //FormReturnToSupplierOperationUpdate/ReturnToSupplierItems
-                        if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", StyleTypeENUM.BaseStyle))
+                        if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", StyleTypeENUM.GridStyle))
                             return false;
 
                         //FormTransferOperationUpdate/TransferOperation
-                        if (!Upgrade_Style("FormTransferOperationUpdate/TransferOperation", "StyleOris", StyleTypeENUM.BaseStyle))
+                        if (!Upgrade_Style("FormTransferOperationUpdate/TransferOperation", "StyleOris", StyleTypeENUM.GridStyle))
                             return false;   
                         #endregion
 

@@ -140,8 +140,8 @@ namespace MelroRo
             if (!Upgrade_Macro("RetailSale_Easy", "", "", false)) return false;
 
 
-            if (!Upgrade_Style("FormEmployeeAccrueds", "StyleDorvotro", StyleTypeENUM.StyleDorvotro)) return false;
-            if (!Upgrade_Style("FormEmployee", "StyleDorvotro", StyleTypeENUM.StyleDorvotro)) return false;
+            if (!Upgrade_Style("FormEmployeeAccrueds", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormEmployee", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
             if (!Upgrade_Macro("FormSupplyOperations_ToolBoxButtonCashIncomeOrder", "", "", false)) return false;
             if (!Upgrade_Macro("FormAcceptOperations_ToolBoxButtonCashOutlayOrder", "", "", false)) return false;
@@ -256,7 +256,7 @@ namespace MelroRo
             if (!Upgrade_Macro("ConsiderationOfAdvanceRateInAccept_supplyOperation", "", "", false)) return false;
             if (!Upgrade_Macro("OverlappingAccountBalancesInDifferentCurrencies", "RevaluateOneAccountBalance2 - MakeTrans", "", false)) return false;
 
-            if (!Upgrade_Style("FormSupplyOperationUpdate/SupplyOperation", "StyleDorvotro", StyleTypeENUM.StyleDorvotro)) return false;
+            if (!Upgrade_Style("FormSupplyOperationUpdate/SupplyOperation", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
 
 
@@ -343,7 +343,7 @@ namespace MelroRo
             if (!Upgrade_Macro("FormFixedAssets_RelatedItems", "", "", false)) return false;
             if (!Upgrade_Macro("SalaryPaymentInformation_Sakaso", "", "", false)) return false;
 
-            if (!Upgrade_Style("ViewOA_ItemRelationsAnalize", "StyleDorvotro", StyleTypeENUM.StyleDorvotro)) return false;
+            if (!Upgrade_Style("ViewOA_ItemRelationsAnalize", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
             return true;
         }
@@ -455,8 +455,8 @@ namespace MelroRo
             if (!Upgrade_Task("24DCB2D2-36EE-4C01-9DD7-496EF0359330", "e2573412-ae62-4c96-ab58-d863f23c5bcf", "", false)) return false;
             if (!Upgrade_Task("24DCB2D2-36EE-4C01-9DD7-496EF0359331", "a7c917c7-2489-472b-b98d-a6f5d7a3c682", "", false)) return false;
 
-            if (!Upgrade_Style("FormItemChangeOfResponsiblePerson", "StyleDorvotro", StyleTypeENUM.StyleDorvotro)) return false;
-            if (!Upgrade_Style("FormItemsUpdate/ResponsiblePerson", "StyleDorvotro", StyleTypeENUM.StyleDorvotro)) return false;
+            if (!Upgrade_Style("FormItemChangeOfResponsiblePerson", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormItemsUpdate/ResponsiblePerson", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
             if (!Upgrade_Macro("ImportBankStatement", "", "", false)) return false;
             if (!Upgrade_Macro("SalaryPaymentInformation_Sakaso", "", "", false)) return false;

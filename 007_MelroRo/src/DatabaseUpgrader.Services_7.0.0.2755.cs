@@ -226,20 +226,20 @@ namespace MelroRo
 
             // The style refresh covers both the new forms (sale price types, sale prices, country)
             // and the forms and views that gained price-type fields above.
-            if (!Upgrade_Style("FormEmployeePositionTitle", "StyleDorvotro", StyleTypeENUM.OperationStyle)) return false;
-            if (!Upgrade_Style("FormCountry", "StyleDorvotro", StyleTypeENUM.OperationStyle)) return false;
-            if (!Upgrade_Style("FormSalePriceTypes", "StyleDorvotro", StyleTypeENUM.OperationStyle)) return false;
-            if (!Upgrade_Style("FormSalePrices", "StyleDorvotro", StyleTypeENUM.OperationStyle)) return false;
-            if (!Upgrade_Style("FormSupplyOperationUpdate/SupplyOperation", "StyleDorvotro", StyleTypeENUM.OperationStyle)) return false;
-            if (!Upgrade_Style("FormProformaInvoicesUpdate/ProformaInvoices", "StyleDorvotro", StyleTypeENUM.OperationStyle)) return false;
-            if (!Upgrade_Style("FormSupplyOperations", "StyleDorvotro", StyleTypeENUM.OperationStyle)) return false;
-            if (!Upgrade_Style("FormProformaInvoices", "StyleDorvotro", StyleTypeENUM.OperationStyle)) return false;
+            if (!Upgrade_Style("FormEmployeePositionTitle", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormCountry", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalePriceTypes", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalePrices", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSupplyOperationUpdate/SupplyOperation", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormProformaInvoicesUpdate/ProformaInvoices", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSupplyOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormProformaInvoices", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
             // These two entries name views rather than forms, because both analysis views got new
             // fields and computed columns.
-            if (!Upgrade_Style("ViewOA_ProformaInvoicesItemsAnalyse", "StyleDorvotro", StyleTypeENUM.OperationStyle)) return false;
-            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.OperationStyle)) return false;
-            if (!Upgrade_Style("FormDebitorCreditors", "StyleDorvotro", StyleTypeENUM.OperationStyle)) return false;
-            if (!Upgrade_Style("FormCostCentre", "StyleDorvotro", StyleTypeENUM.OperationStyle)) return false;
+            if (!Upgrade_Style("ViewOA_ProformaInvoicesItemsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("ViewOA_SupplyOperationItemsAnalyse", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormDebitorCreditors", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormCostCentre", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
             // This registers the BG salary-result column with its display name and printing turned
             // off. The result of the call is not checked, so a failed insert does not stop the

@@ -275,80 +275,80 @@ namespace MelroRo
             }
 			// Style keys are either a form or view name, or a path separated by '/' that points to
 			// a grid inside a form. Some paths end in a numeric index.
-			if(!Upgrade_Style("FormBinaryDocuments","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormBinaryDocuments","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormDocuments","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormDocuments","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormOrganizationStructure","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormOrganizationStructure","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormDocumentTypes","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormDocumentTypes","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormDocumentsUpdate/ViewOA_DocumentLinkedPersons","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormDocumentsUpdate/ViewOA_DocumentLinkedPersons","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("ViewOA_BinaryDocumentsAnalyse","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("ViewOA_BinaryDocumentsAnalyse","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormBudgetEntries","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormBudgetEntries","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 			// The trailing /0, /1 and /2 are separate keys, so each grid gets its own style entry.
-			if(!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/0","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/0","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/1","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/1","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/2","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormBudgetTransactionUpdate/BudgetTransactionEntries/2","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormPurchasePlanEntries","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormPurchasePlanEntries","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormPurchasePlanTransactionUpdate/PurchasePlanTransactionEntries/0","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormPurchasePlanTransactionUpdate/PurchasePlanTransactionEntries/0","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormPurchasePlanTransactionUpdate/PurchasePlanTransactionEntries/1","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormPurchasePlanTransactionUpdate/PurchasePlanTransactionEntries/1","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormAgreements","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormAgreements","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormAgreementsUpdate/AgreementItems","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormAgreementsUpdate/AgreementItems","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("ViewOA_AgreementsAnalyse","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("ViewOA_AgreementsAnalyse","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("ViewOA_AgreementItemsAnalyse","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("ViewOA_AgreementItemsAnalyse","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormBudgetTransactions","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormBudgetTransactions","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormBudgetResults","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormBudgetResults","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
@@ -658,27 +658,27 @@ namespace MelroRo
             {
                 return false;
             }
-			if(!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormSalaryResults","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormSalaryResults","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormSalaryResultsArchive","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormSalaryResultsArchive","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormSalaryAccruedsArchive","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormSalaryAccruedsArchive","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormEmployeeDocuments","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormEmployeeDocuments","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
-			if(!Upgrade_Style("FormEmployeeDocuments/DataTableEmployeeDocuments","StyleOris",VELVETRO.StyleTypeENUM._3DA))
+			if(!Upgrade_Style("FormEmployeeDocuments/DataTableEmployeeDocuments","StyleOris",VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }

@@ -469,47 +469,47 @@ namespace MelroRo
 
             // Each call applies the StyleOris style, across all style types, to the named form or
             // grid path.
-            if (!Upgrade_Style("FormItems", "StyleOris", VELVETRO.StyleTypeENUM.All))
+            if (!Upgrade_Style("FormItems", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormFixedAssets", "StyleOris", VELVETRO.StyleTypeENUM.All))
+            if (!Upgrade_Style("FormFixedAssets", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormItemsBalances", "StyleOris", VELVETRO.StyleTypeENUM.All))
+            if (!Upgrade_Style("FormItemsBalances", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormWriteOffOperationUpdate/WriteOffOperation", "StyleOris", VELVETRO.StyleTypeENUM.All))
+            if (!Upgrade_Style("FormWriteOffOperationUpdate/WriteOffOperation", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", VELVETRO.StyleTypeENUM.All))
+            if (!Upgrade_Style("FormReturnToSupplierOperationUpdate/ReturnToSupplierItems", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormProformaInvoices", "StyleOris", VELVETRO.StyleTypeENUM.All))
+            if (!Upgrade_Style("FormProformaInvoices", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("SalaryPaymentInformation/TableResults/1", "StyleOris", VELVETRO.StyleTypeENUM.All))
+            if (!Upgrade_Style("SalaryPaymentInformation/TableResults/1", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormSalaryResults", "StyleOris", VELVETRO.StyleTypeENUM.All))
+            if (!Upgrade_Style("FormSalaryResults", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }
 
-            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", VELVETRO.StyleTypeENUM.All))
+            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleOris", VELVETRO.StyleTypeENUM.GridStyle))
             {
                 return false;
             }

@@ -35,7 +35,7 @@ namespace MelroRo
             this.MyDORVOTRO_Tools.RunSQLCommand("INSERT INTO OA_CalendarsWeekWorkingDays (OA_CalendarsID, WorkingDays) " +
                 " SELECT a.[OA_CalendarsID], 62 AS [WorkingDays] FROM [OA_Calendars] AS a LEFT JOIN [OA_CalendarsWeekWorkingDays] AS b ON a.OA_CalendarsID = b.[OA_CalendarsID] WHERE b.[OA_CalendarsID] IS NULL ", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans, 0, "", "", 0, false);
 
-            if (!this.Upgrade_Style("FormCalendarsUpdate/CalendarsDedicatedDays", "StyleDorvotro", StyleTypeENUM.Proffesional)) { return false; }
+            if (!this.Upgrade_Style("FormCalendarsUpdate/CalendarsDedicatedDays", "StyleDorvotro", StyleTypeENUM.GridStyle)) { return false; }
 
             if (!Upgrade_Macro("ExpenseIncomeFromExcel", "", "", false)) { return false; }
 

@@ -103,7 +103,7 @@ namespace MelroRo
         private void Init()
         {
             // Other show modes start with no saved sort.
-            if (OAFormShowMode == OAFormShowModeENUM.FormShowMDIDocument)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name, "", MyORIS_Interface, true);
             }

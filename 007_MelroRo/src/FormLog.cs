@@ -107,7 +107,7 @@ namespace MelroRo
         {
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
-            if (OAFormShowMode == OAFormShowModeENUM.FreeForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 buttonOK.Visible = false;
                 buttonClose.Visible = false;
@@ -146,13 +146,13 @@ namespace MelroRo
 
             dataTreeGridView1.ForceRefrerGridAfterSort = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.FreeForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
-                //FreeForm should be able to resize
+                //MDI child should be able to resize
                 this.MinimumSize = new System.Drawing.Size(0, 0);
 
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.FreeForm)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
 
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
@@ -239,9 +239,9 @@ namespace MelroRo
 
         private void FormLog_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
-            // Free-form filter and sort are stored per form and database; selection mode stores
+            // MDI child filter and sort are stored per form and database; selection mode stores
             // only the sort.
-            if (OAFormShowMode == OAFormShowModeENUM.FreeForm)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);

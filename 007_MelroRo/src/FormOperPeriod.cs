@@ -171,7 +171,7 @@ namespace MelroRo
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
             // ************  Set form display mode ************************************
-            if (OAFormShowMode == OAFormShowModeENUM.Administrate)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.buttonOK.Visible = false;
                 this.buttonClose.Visible = false;
@@ -232,7 +232,7 @@ namespace MelroRo
             // END Initialise UserControl DataTreeGridView w/Events and Properties
 
             //Load Filter and sort information
-            if (OAFormShowMode == OAFormShowModeENUM.Administrate)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Clearing the minimum size lets the administration window shrink freely.
                 // Selection mode keeps the designer minimum of 493 x 412.
@@ -242,7 +242,7 @@ namespace MelroRo
                 // FormOperPeriod_FormClosing.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
 
-                if (OAFormShowMode == OAFormShowModeENUM.Administrate)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -462,7 +462,7 @@ namespace MelroRo
         private void FormOperPeriod_FormClosing(object sender, FormClosingEventArgs e)
         {
             // ***************  Set last filter options ***************
-            if (OAFormShowMode == OAFormShowModeENUM.Administrate)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + this.DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + this.DBName, SORT_String, MyORIS_Interface);
@@ -697,7 +697,7 @@ namespace MelroRo
         {
             // KeyPreview is on, so the form sees these keys first. In administration mode they are
             // left to the grid.
-            if (this.OAFormShowMode == OAFormShowModeENUM.Administrate) { return; }
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm) { return; }
 
             // ********************************************************
             // Listen to key for Esc

@@ -15,7 +15,7 @@ using VELVETRO;
 namespace MelroRo
 {
     /// <summary>
-    /// Window over the task menu tree. In Edit mode it manages entries; in any other mode it acts
+    /// Window over the task menu tree. In MDI child mode it manages entries; in any other mode it acts
     /// as a picker that returns the chosen IDs through SelectedIDs and GetTaskMenuID.
     /// </summary>
     public class FormTaskMenu : Form, TranslateMDI
@@ -105,7 +105,7 @@ namespace MelroRo
         /// <summary>
         /// A call with only the first three arguments binds to the constructor above, not this one.
         /// C# prefers the overload that needs no omitted optional parameters. That constructor
-        /// leaves ShowChooseButton false, which hides OK and Close outside Edit mode.
+        /// leaves ShowChooseButton false, which hides OK and Close outside MDI child mode.
         /// </summary>
         public FormTaskMenu(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface,
             string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
@@ -157,9 +157,9 @@ namespace MelroRo
         {
             #region Layout
 
-            // In Edit mode the window is an editor, not a picker, so OK and Close are hidden and
+            // In MDI child mode the window is an editor, not a picker, so OK and Close are hidden and
             // the grid fills the form.
-            if (this.OAFormShowMode == OAFormShowModeENUM.Edit)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.buttonOK.Visible = false;
                 this.buttonClose.Visible = false;
@@ -220,15 +220,15 @@ namespace MelroRo
             #endregion
 
             #region Filter and sort
-            // Edit mode restores the filter XML and the sort saved under "FormTaskMenu/" plus the
+            // MDI child mode restores the filter XML and the sort saved under "FormTaskMenu/" plus the
             // database name. Selection mode treats the passed filter as filter XML. It falls back
             // to a saved sort only when none was passed, and that sort is stored under a separate
             // key, e.g. "FormTaskMenu/SelectionMain" for a database named Main.
-            if (this.OAFormShowMode == OAFormShowModeENUM.Edit)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 this.FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (this.OAFormShowMode == OAFormShowModeENUM.Edit)
+                if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     this.Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML);
                 this.SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);
             }
@@ -393,7 +393,7 @@ namespace MelroRo
         /// </summary>
         private void FormTaskMenu_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.Edit )
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm )
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, this.FilterXML, this.MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, this.SORT_String, this.MyORIS_Interface);
@@ -885,12 +885,12 @@ namespace MelroRo
         #endregion
 
         /// <summary>
-        /// KeyPreview is on, so these keys reach the form before the grid. In Edit mode they are
+        /// KeyPreview is on, so these keys reach the form before the grid. In MDI child mode they are
         /// ignored. Enter acts as OK only when the choose button is shown.
         /// </summary>
         private void FormMacros_KeyDown(object sender, KeyEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.Edit)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
             
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))

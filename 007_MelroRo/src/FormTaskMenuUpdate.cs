@@ -357,7 +357,7 @@ namespace MelroRo
             }
             else if (e.ButtonClicked)
             {
-                FormTaskMenu frmSelecTaskMenu = new FormTaskMenu(OAFormShowModeENUM.NormalMode, ActiveDatabase, MyORIS_Interface, ParentID.ToString(), "", "", true);
+                FormTaskMenu frmSelecTaskMenu = new FormTaskMenu(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ParentID.ToString(), "", "", true);
                 if (frmSelecTaskMenu.ShowDialog() == DialogResult.OK)
                 {
                     // SelectedIDs is comma-separated, and only the first ID is used.
