@@ -107,6 +107,17 @@ namespace GalmeBex
             return (int)d;
         }
 
+        /// <summary>
+        /// As GetIntValue, for IDs beyond the int range.
+        /// </summary>
+        public long GetLongValue(string Value)
+        {
+            long Result;
+            if (Value != null && long.TryParse(Value.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out Result))
+                return Result;
+            return GetIntValue(Value);
+        }
+
         public int GetIntValue(object Value)
         {
             if (Value == null || Value == DBNull.Value) return 0;
@@ -114,17 +125,11 @@ namespace GalmeBex
         }
 
         /// <summary>
-        /// null (and DBNull) read as "".
+        /// null reads as "".
         /// </summary>
         public string GetStringValue(string Value)
         {
             return Value ?? "";
-        }
-
-        public string GetStringValue(object Value)
-        {
-            if (Value == null || Value == DBNull.Value) return "";
-            return Value.ToString();
         }
 
         /// <summary>
@@ -137,13 +142,6 @@ namespace GalmeBex
             if (string.Equals(s, "True", StringComparison.OrdinalIgnoreCase)) return true;
             if (s == "") return false;
             return GetDoubleValue(s) != 0;
-        }
-
-        public bool GetBooleanValue(object Value)
-        {
-            if (Value == null || Value == DBNull.Value) return false;
-            if (Value is bool) return (bool)Value;
-            return GetBooleanValue(Value.ToString());
         }
 
         /// <summary>
@@ -232,11 +230,6 @@ namespace GalmeBex
         public string SQLNumber(string Value)
         {
             return GetDoubleValue(Value).ToString("0.##########", CultureInfo.InvariantCulture);
-        }
-
-        public string SQLNumber(double Value)
-        {
-            return Value.ToString("0.##########", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
