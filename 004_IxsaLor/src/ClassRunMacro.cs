@@ -107,7 +107,7 @@ namespace IxsaLor
             else
             {
                 ImportData MyImportData = new ImportData();
-                MyImportData.ImportDataTable(MyORIS_Interface, ref MyMacro.MacroCode, ExportTypeENUM.Macro, pMacroName, "", true);
+                MyImportData.ImportDataTable(MyORIS_Interface, ref MyMacro.MacroCode, ExportTypeENUM.ExportTypeToXML, pMacroName, "", true);
                 bool AddBlobConversion = false;
                 // Imported files may store the text columns as binary B1 and B2. When the text
                 // columns are missing, they are rebuilt from that binary data.

@@ -42,27 +42,27 @@ namespace IxsaLor
             {
                 case 0:
                 {
-                    enExportType = VELVETRO.ExportTypeENUM.Excell;
+                    enExportType = VELVETRO.ExportTypeENUM.ExportTypeToExcell;
                     break;
                 }
                 case 1:
                 {
-                    enExportType = VELVETRO.ExportTypeENUM.XML;
+                    enExportType = VELVETRO.ExportTypeENUM.ExportTypeToXML;
                     break;
                 }
                 case 2:
                 {
-                    enExportType = VELVETRO.ExportTypeENUM.CSV;
+                    enExportType = VELVETRO.ExportTypeENUM.ExportTypeToCSV;
                     break;
                 }
                 case 3:
                 {
-                    enExportType = VELVETRO.ExportTypeENUM.TXT;
+                    enExportType = VELVETRO.ExportTypeENUM.ExportTypeToTxt;
                     break;
                 }
                 default:
                 {
-                    enExportType = VELVETRO.ExportTypeENUM.Excell;
+                    enExportType = VELVETRO.ExportTypeENUM.ExportTypeToExcell;
                     break;
                 }
             }
@@ -101,22 +101,22 @@ namespace IxsaLor
             {
                 case 0:
                     {
-                        enExportType = VELVETRO.ExportTypeENUM.Excell;
+                        enExportType = VELVETRO.ExportTypeENUM.ExportTypeToExcell;
                         break;
                     }
                 case 1:
                     {
-                        enExportType = VELVETRO.ExportTypeENUM.XML;
+                        enExportType = VELVETRO.ExportTypeENUM.ExportTypeToXML;
                         break;
                     }
                 case 2:
                     {
-                        enExportType = VELVETRO.ExportTypeENUM.CSV;
+                        enExportType = VELVETRO.ExportTypeENUM.ExportTypeToCSV;
                         break;
                     }
                 default:
                     {
-                        enExportType = VELVETRO.ExportTypeENUM.Excell;
+                        enExportType = VELVETRO.ExportTypeENUM.ExportTypeToExcell;
                         break;
                     }
             }
@@ -163,30 +163,30 @@ namespace IxsaLor
             {
                 case 0://EXCELL
                     {
-                        enExportType = VELVETRO.ExportTypeENUM.Excell;
+                        enExportType = VELVETRO.ExportTypeENUM.ExportTypeToExcell;
                         break;
                     }
                 case 1://XML
                     {
-                        enExportType = VELVETRO.ExportTypeENUM.XML;
+                        enExportType = VELVETRO.ExportTypeENUM.ExportTypeToXML;
                         MyTypeName = "XML - 1";
                         break;
                     }
                 case 2://CSV
                     {
-                        enExportType = VELVETRO.ExportTypeENUM.CSV;
+                        enExportType = VELVETRO.ExportTypeENUM.ExportTypeToCSV;
                         MyTypeName = "CSV - 2";
                         break;
                     }
                  case 3://TXT
                     {
-                        enExportType = VELVETRO.ExportTypeENUM.TXT;
+                        enExportType = VELVETRO.ExportTypeENUM.ExportTypeToTxt;
                         MyTypeName = "TXT - 3";
                         break;
                     }
                 default:
                     {
-                        enExportType = VELVETRO.ExportTypeENUM.Excell;
+                        enExportType = VELVETRO.ExportTypeENUM.ExportTypeToExcell;
                         break;
                     }
             }
@@ -196,7 +196,7 @@ namespace IxsaLor
             if (MyImportData.ImportDataTable(ORIS_Interface, ref MyImportTable, enExportType, FilePathAndName, ExcellSheetName, UseFirstRowAsTableHeader) == false)
             {
                 ActiveDatabase.ErrorAdd(51171, "", "<T>Import type</T> [" + MyTypeName + "].\r\n" + MyImportData.ErrorDescription, "",
-                   ErrorTypeENUM.Others,
+                   ErrorTypeENUM.ErrorType_Error,
                    Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                   this.GetType().Name, "GetDataTable", "VELVETRO", 0);
                 return MyImportTable;
@@ -217,24 +217,24 @@ namespace IxsaLor
             {
                 case 0://EXCELL
                     {
-                        enExportType = VELVETRO.ExportTypeENUM.Excell;
+                        enExportType = VELVETRO.ExportTypeENUM.ExportTypeToExcell;
                         break;
                     }
                 case 1://XML
                     {
-                        enExportType = VELVETRO.ExportTypeENUM.XML;
+                        enExportType = VELVETRO.ExportTypeENUM.ExportTypeToXML;
                         MyTypeName = "XML - 1";
                         break;
                     }
                 case 2://CSV
                     {
-                        enExportType = VELVETRO.ExportTypeENUM.CSV;
+                        enExportType = VELVETRO.ExportTypeENUM.ExportTypeToCSV;
                         MyTypeName = "CSV - 2";
                         break;
                     }
                 default:
                     {
-                        enExportType = VELVETRO.ExportTypeENUM.Excell;
+                        enExportType = VELVETRO.ExportTypeENUM.ExportTypeToExcell;
                         break;
                     }
             }
@@ -243,7 +243,7 @@ namespace IxsaLor
             if (MyImportData.ImportDataSet(ORIS_Interface, ref MyImportDataSet, enExportType, FilePathAndName, UseFirstRowAsTableHeader, SetSheetNamesToTables) == false)
             {
                 ActiveDatabase.ErrorAdd(51171, "", "<T>Import type</T> [" + MyTypeName + "].\r\n" + MyImportData.ErrorDescription, "",
-                   ErrorTypeENUM.Others,
+                   ErrorTypeENUM.ErrorType_Error,
                    Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                   this.GetType().Name, "GetDataSet", "VELVETRO", 0);
                 return MyImportDataSet;
@@ -409,7 +409,7 @@ namespace IxsaLor
             catch(Exception ex)
             {
                 ActiveDatabase.ErrorAdd(51172, "", SourcePath + "\r\n" + ex.Message, "",
-                    ErrorTypeENUM.Others,
+                    ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                    this.GetType().Name, "GetDataSet", "VELVETRO", 0);
 
@@ -430,7 +430,7 @@ namespace IxsaLor
             catch (Exception ex)
             {
                 ActiveDatabase.ErrorAdd(51172, "", SourcePathAndName + "\r\n" + DestinationPathAndName + "\r\n" + ex.Message, "",
-                    ErrorTypeENUM.Others,
+                    ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                    this.GetType().Name, "GetDataSet", "VELVETRO", 0);
                 return false;
@@ -450,7 +450,7 @@ namespace IxsaLor
             catch (Exception ex)
             {
                 ActiveDatabase.ErrorAdd(51172, "", FilePathAndName + "\r\n" + ex.Message, "",
-                    ErrorTypeENUM.Others,
+                    ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                    this.GetType().Name, "GetDataSet", "VELVETRO", 0);
                 return false;

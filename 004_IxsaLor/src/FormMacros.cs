@@ -9,9 +9,7 @@ using System.Data.SqlServerCe;
 
 
 using GalmeBex;
-using OA_TranslateOptions;
 using OA_InterfaceOptions;
-using OA_BPM;
 using OA_BusinessObject;
 
 namespace IxsaLor
@@ -1031,7 +1029,7 @@ namespace IxsaLor
                             else
                             {
                                 ActiveDatabase.ErrorAdd(51001, "", "<T>Parent</T> [" + row["Parent Macros"].ToString().Trim() + "] <T>Record is not in table.</T> [" + ImportObject.TableName + "]"
-                                                                , "", ErrorTypeENUM.ERROR_USER, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor",0);
+                                                                , "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor",0);
                                 return false;
                             }
                         }
@@ -1045,7 +1043,7 @@ namespace IxsaLor
                 // An empty table fails with error 51002 before any column is checked.
                 if (MyORIS_Tools.IsDataTableEmpty(ImportedResultsDataTable))
                 {
-                    ActiveDatabase.ErrorAdd(51002, "", "Check import file.", "", ErrorTypeENUM.ERROR_USER, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor",0);
+                    ActiveDatabase.ErrorAdd(51002, "", "Check import file.", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor",0);
                     return false;
                 }
                 
@@ -1058,7 +1056,7 @@ namespace IxsaLor
                 {
                     if (!MyORIS_Tools.CheckColumnExistanceInDataTable(ImportedResultsDataTable, ArrayOfColNames[i])) 
                     {
-                        ActiveDatabase.ErrorAdd(51003, "", "<T>Column</T> :" + ArrayOfColNames[i] + "\n<T>Following columns have to be in import file:</T> " + ColumnNamesForImport, "", ErrorTypeENUM.ERROR_USER, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor",0);
+                        ActiveDatabase.ErrorAdd(51003, "", "<T>Column</T> :" + ArrayOfColNames[i] + "\n<T>Following columns have to be in import file:</T> " + ColumnNamesForImport, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor",0);
                         return false;
                     }
                 }
@@ -1077,7 +1075,7 @@ namespace IxsaLor
                 if (row[ImportObject.IDFieldName].ToString() == "")
                 {
                    ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]"
-                                               , "", ErrorTypeENUM.ERROR_USER, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor",0);
+                                               , "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor",0);
                     return false;
                    
                 }

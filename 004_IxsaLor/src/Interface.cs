@@ -1400,7 +1400,7 @@ namespace IxsaLor
             lOA_ItemStockUnitsID = 0;
             if (OA_ItemsID == 0)
             {
-                FormItemsUpdate = new JaldaDor.FormItemsUpdate(ActionTypeENUM.Insert, OA_ItemsID, pActiveDataBase, this.MyDORVOTRO_Interface, lItem);
+                FormItemsUpdate = new JaldaDor.FormItemsUpdate(ActionTypeENUM.ActionType_Insert, OA_ItemsID, pActiveDataBase, this.MyDORVOTRO_Interface, lItem);
                 if (FormItemsUpdate.ShowDialog() == DialogResult.OK)
                 {
                     lOA_ItemStockUnitsID = FormItemsUpdate.OA_ItemStockUnitsID;
@@ -1409,7 +1409,7 @@ namespace IxsaLor
             }
             else
             {
-                FormItemsUpdate = new JaldaDor.FormItemsUpdate(ActionTypeENUM.Update, OA_ItemsID, pActiveDataBase, this.MyDORVOTRO_Interface, lItem);
+                FormItemsUpdate = new JaldaDor.FormItemsUpdate(ActionTypeENUM.ActionType_Update, OA_ItemsID, pActiveDataBase, this.MyDORVOTRO_Interface, lItem);
                 if (FormItemsUpdate.ShowDialog() == DialogResult.OK)
                 {
                     lOA_ItemStockUnitsID = FormItemsUpdate.OA_ItemStockUnitsID;
@@ -2314,7 +2314,7 @@ namespace IxsaLor
             JaldaDor.FormServiceUpdate FormServiceUpdate;
             if (OA_DebitorCreditorID == 0)
             {
-                FormServiceUpdate = new JaldaDor.FormServiceUpdate(ActionTypeENUM.Insert, OA_DebitorCreditorID, pActiveDataBase, this.MyDORVOTRO_Interface, lService);
+                FormServiceUpdate = new JaldaDor.FormServiceUpdate(ActionTypeENUM.ActionType_Insert, OA_DebitorCreditorID, pActiveDataBase, this.MyDORVOTRO_Interface, lService);
                 if (FormServiceUpdate.ShowDialog() == DialogResult.OK)
                 {
                     return FormServiceUpdate.ID;
@@ -2322,7 +2322,7 @@ namespace IxsaLor
             }
             else
             {
-                FormServiceUpdate = new JaldaDor.FormServiceUpdate(ActionTypeENUM.Update, OA_DebitorCreditorID, pActiveDataBase, this.MyDORVOTRO_Interface, lService);
+                FormServiceUpdate = new JaldaDor.FormServiceUpdate(ActionTypeENUM.ActionType_Update, OA_DebitorCreditorID, pActiveDataBase, this.MyDORVOTRO_Interface, lService);
                 if (FormServiceUpdate.ShowDialog() == DialogResult.OK)
                 {
                     return FormServiceUpdate.ID;

@@ -5,11 +5,7 @@ using DevExpress.XtraReports.UI;
 using DevExpress.Data.Design;
 using GalmeBex;
 using OA_InterfaceTools;
-using GalmeBex.BrowseWindow;
 using OA_BusinessObject;
-using ORIS;
-using ORIS.InvoicesAccounting;
-using Pricelist;
 
 namespace IxsaLor
 {
@@ -21,9 +17,9 @@ namespace IxsaLor
         /// </summary>
         private void AfterBO_TransactionComplete(object sender, OA_BusinessObject.AfterTransactionCompleteEventArgs e)
         {
-            // Ids are collected only while ap is set; otherwise completed transactions leave
+            // Ids are collected only while the script control is set; otherwise completed transactions leave
             // ReturnTransactionIDs unchanged.
-            if (ap != null)
+            if (sc != null)
             {
                 // The separator goes in before the action is checked, so an action other than
                 // insert, update or delete still leaves a trailing comma.
@@ -31,13 +27,13 @@ namespace IxsaLor
 
                 switch (e.UpdateAction)
                 {
-                    case ActionTypeENUM.Insert:
+                    case ActionTypeENUM.ActionType_Insert:
                         ReturnTransactionIDs += "A" + e.IDValue.ToString();
                         break;
-                    case ActionTypeENUM.Update:
+                    case ActionTypeENUM.ActionType_Update:
                         ReturnTransactionIDs += "U" + e.IDValue.ToString();
                         break;
-                    case ActionTypeENUM.Delete:
+                    case ActionTypeENUM.ActionType_Delete:
                         ReturnTransactionIDs += "D" + e.IDValue.ToString();
                         break;
                 }
@@ -49,7 +45,7 @@ namespace IxsaLor
             // Every setup error is logged under the same code 51088 and reported as coming from
             // InitializeVariables, whichever method called this.
             MyActiveDatabase.ErrorAdd(51088, "", "Macro: " + MacroName + " \n" + ObjectName + " \n" + ErrorMesaage, "",
-                ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
+                ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                     this.GetType().Name, "InitializeVariables", "IxsaLor", 0);
         }
 

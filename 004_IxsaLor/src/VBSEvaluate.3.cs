@@ -73,7 +73,7 @@ namespace IxsaLor
 					}
 				}
 
-				MyCallMacro.DORVOTRO_Interface = MyDORVOTRO_Interface;
+				MyCallMacro.ORIS_Interface = MyORIS_Interface;
 				DetectKayboardLanguage();
 
 				MyCallMacro.CallerTables = MyTables;
@@ -85,12 +85,12 @@ namespace IxsaLor
 				if (CallMacroSubName == "")
 				{
 					MyTables.DebugMode = DebugMode;
-					SC.ExecuteStatement(SourceCode);
+					sc.ExecuteStatement(SourceCode);
 				}
 				else
 				{
 
-					// SC.Run is called with a fixed list of arguments, one case per count up to
+					// sc.Run is called with a fixed list of arguments, one case per count up to
 					// ten. Larger counts are reported as an error, and the wizard and database are
 					// closed before returning.
 					if (myParams.Length > 10)
@@ -110,7 +110,7 @@ namespace IxsaLor
 						return;
 					}
 
-					SC.AddCode(SourceCode);
+					sc.AddCode(SourceCode);
 
 
 					MyTables.DebugMode = DebugMode;
@@ -120,7 +120,7 @@ namespace IxsaLor
 					{
 						case 1:
 
-							RetValue = SC.Run(CallMacroSubName, myParams[0]);
+							RetValue = sc.Run(CallMacroSubName, myParams[0]);
 
 							// A null or DBNull result leaves ReturnValue as the empty string set
 							// at the start.
@@ -133,7 +133,7 @@ namespace IxsaLor
 							break;
 						case 2:
 
-							RetValue = SC.Run(CallMacroSubName, myParams[0], myParams[1]);
+							RetValue = sc.Run(CallMacroSubName, myParams[0], myParams[1]);
 
 							if (RetValue != null && !System.DBNull.Value.Equals(RetValue))
 							{
@@ -144,7 +144,7 @@ namespace IxsaLor
 							break;
 						case 3:
 
-							RetValue = SC.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2]);
+							RetValue = sc.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2]);
 
 							if (RetValue != null && !System.DBNull.Value.Equals(RetValue))
 							{
@@ -155,7 +155,7 @@ namespace IxsaLor
 							break;
 						case 4:
 
-							RetValue = SC.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2], myParams[3]);
+							RetValue = sc.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2], myParams[3]);
 
 							if (RetValue != null && !System.DBNull.Value.Equals(RetValue))
 							{
@@ -165,7 +165,7 @@ namespace IxsaLor
 
 							break;
 						case 5:
-							RetValue = SC.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2], myParams[3], myParams[4]);
+							RetValue = sc.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2], myParams[3], myParams[4]);
 
 							if (RetValue != null && !System.DBNull.Value.Equals(RetValue))
 							{
@@ -175,7 +175,7 @@ namespace IxsaLor
 
 							break;
 						case 6:
-							RetValue = SC.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2], myParams[3], myParams[4], myParams[5]);
+							RetValue = sc.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2], myParams[3], myParams[4], myParams[5]);
 
 							if (RetValue != null && !System.DBNull.Value.Equals(RetValue))
 							{
@@ -185,7 +185,7 @@ namespace IxsaLor
 
 							break;
 						case 7:
-							RetValue = SC.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2], myParams[3], myParams[4], myParams[5], myParams[6]);
+							RetValue = sc.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2], myParams[3], myParams[4], myParams[5], myParams[6]);
 
 							if (RetValue != null && !System.DBNull.Value.Equals(RetValue))
 							{
@@ -195,7 +195,7 @@ namespace IxsaLor
 
 							break;
 						case 8:
-							RetValue = SC.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2], myParams[3], myParams[4], myParams[5], myParams[6], myParams[7]);
+							RetValue = sc.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2], myParams[3], myParams[4], myParams[5], myParams[6], myParams[7]);
 
 							if (RetValue != null && !System.DBNull.Value.Equals(RetValue))
 							{
@@ -205,7 +205,7 @@ namespace IxsaLor
 
 							break;
 						case 9:
-							RetValue = SC.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2], myParams[3], myParams[4], myParams[5], myParams[6], myParams[7], myParams[8]);
+							RetValue = sc.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2], myParams[3], myParams[4], myParams[5], myParams[6], myParams[7], myParams[8]);
 
 							if (RetValue != null && !System.DBNull.Value.Equals(RetValue))
 							{
@@ -215,7 +215,7 @@ namespace IxsaLor
 
 							break;
 						case 10:
-							RetValue = SC.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2], myParams[3], myParams[4], myParams[5], myParams[6], myParams[7], myParams[8], myParams[9]);
+							RetValue = sc.Run(CallMacroSubName, myParams[0], myParams[1], myParams[2], myParams[3], myParams[4], myParams[5], myParams[6], myParams[7], myParams[8], myParams[9]);
 
 							if (RetValue != null && !System.DBNull.Value.Equals(RetValue))
 							{
@@ -228,7 +228,7 @@ namespace IxsaLor
 						// Zero arguments land here, so the routine is called with no arguments.
 						default:
 
-							RetValue = SC.Run(CallMacroSubName);
+							RetValue = sc.Run(CallMacroSubName);
 
 							if (RetValue != null && !System.DBNull.Value.Equals(RetValue))
 							{
@@ -268,7 +268,7 @@ namespace IxsaLor
 
 				// A script error number of 13 whose message mentions 'HALT' is treated as a
 				// deliberate stop and reported without error text.
-				if (Convert.ToInt32(SC.Error.Number) == 13 && ScriptErrorTest.Trim().ToUpper().IndexOf("'HALT'") != -1)
+				if (Convert.ToInt32(sc.Error.Number) == 13 && ScriptErrorTest.Trim().ToUpper().IndexOf("'HALT'") != -1)
 				{
 					ScriptErrorTest = "";
 				}
@@ -281,7 +281,7 @@ namespace IxsaLor
 				// Map the script line where the error was raised back to a row index in the macro
 				// table. For example, index 4 reads row 4's "Command line" and is reported as line
 				// 5. An index outside the table leaves the error line and command unchanged.
-				ErrorLine = Convert.ToInt32(MyClassVBSCode.CalculateSourceDataTableIndex(SourceCodeDT, MyTables, SC.Error.Line));
+				ErrorLine = Convert.ToInt32(MyClassVBSCode.CalculateSourceDataTableIndex(SourceCodeDT, MyTables, sc.Error.Line));
 
 				if (ErrorLine >= 0 && ErrorLine < SourceCodeDT.Rows.Count)
 				{

@@ -107,8 +107,8 @@ namespace IxsaLor
 
         public void Break()
         {
-            // A break is reported only while ap is set; otherwise the call does nothing.
-            if (ap != null)
+            // A break is reported only while the script control is set; otherwise the call does nothing.
+            if (sc != null)
             {
                 VBSEvaluateArgs ev = new VBSEvaluateArgs(false, EvaluateTypeENUM.EvaluateType_Break, "", null, "", 0, "", "", "");
                 OnVBSEvaluate(ev);

@@ -161,7 +161,7 @@ namespace IxsaLor
             MyWizard.InputLangName = InputLangName;
             MyWizard.ActiveDatabase = MyActiveDatabase;
             MyWizard.MacroName = pMacroName;
-            MyWizard.DORVOTRO_Interface = MyDORVOTRO_Interface;
+            MyWizard.DORVOTRO_Interface = MyORIS_Interface;
             MyWizard.BO_DPCC = BO_DPCC;
             sc.AddObject("Wizard", MyWizard, true);
 
@@ -174,12 +174,12 @@ namespace IxsaLor
             MyInterface.InputLangName = InputLangName;
             MyInterface.ActiveDatabase = MyActiveDatabase;
             MyInterface.MacroName = pMacroName;
-            MyInterface.MyDORVOTRO_Interface = MyDORVOTRO_Interface;
+            MyInterface.MyDORVOTRO_Interface = MyORIS_Interface;
             sc.AddObject("Interface", MyInterface, true);
 
             MyInterface.MyTables = MyTables;
 
-            MyFiles.DORVOTRO_Interface = MyDORVOTRO_Interface;
+            MyFiles.ORIS_Interface = MyORIS_Interface;
             MyFiles.ActiveDatabase = MyActiveDatabase;
             sc.AddObject("Files", MyFiles, true);
 

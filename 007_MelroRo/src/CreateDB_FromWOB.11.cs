@@ -527,7 +527,7 @@ namespace MelroRo
 					"] <T>Name</T> [",
 					DRS["Name"].ToString(),
 					"]"
-				}), this.MyDORVOTRO_Interface, "MelroRo"), "Please correct this type of error in OA 5 and launch convertor again.", "", OA_BusinessObject.ErrorTypeENUM.Error, "MelroRo", "CreateDB_FromWOB", "CheckNext_ValueDuplication", "MelroRo", 0);
+				}), this.MyDORVOTRO_Interface, "MelroRo"), "Please correct this type of error in OA 5 and launch convertor again.", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, "MelroRo", "CreateDB_FromWOB", "CheckNext_ValueDuplication", "MelroRo", 0);
 				// Returning true means duplicates were found, and the error has already been
 				// logged.
 				return true;

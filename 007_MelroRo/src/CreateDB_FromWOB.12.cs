@@ -370,7 +370,7 @@ namespace MelroRo
 					bool Result = MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_Comments] (OA_UsersID,Comment) VALUES (" + User["OA_UsersID"].ToString() + ",N'" + TD["TASK"].ToString().Trim().Replace("'", "''") + "')",
 																NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
 					if (!ErrorAnalizer()) return false;
-					if (!Result) NewDataBase.ErrorAdd(-1, "Error in filling data.", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.WARNING, "MelroRo", "CreateDB_FromWOB", "ReadDatasetFromXML");
+					if (!Result) NewDataBase.ErrorAdd(-1, "Error in filling data.", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Warning, "MelroRo", "CreateDB_FromWOB", "ReadDatasetFromXML");
 				}
 			}
 			return true;
@@ -387,7 +387,7 @@ namespace MelroRo
 			if (!ErrorAnalizer()) return false;
 			Result = MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_Departments] (Name,ParentID,Comment,SequenceNumber,Level,Leaf) VALUES (N'თანამშრომელი',2,'',2,2,1)", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
 			if (!ErrorAnalizer()) return false;
-			if (!Result) NewDataBase.ErrorAdd(-1, "Error in filling data.", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.WARNING, "MelroRo", "CreateDB_FromWOB", "ReadDatasetFromXML");
+			if (!Result) NewDataBase.ErrorAdd(-1, "Error in filling data.", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Warning, "MelroRo", "CreateDB_FromWOB", "ReadDatasetFromXML");
 			return true;
 		}
 

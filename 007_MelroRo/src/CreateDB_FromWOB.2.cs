@@ -37,7 +37,7 @@ namespace MelroRo
 
             // With a double-currency license the user picks the second register currency.
             // Cancelling the dialog aborts the whole conversion before any data is moved.
-            if (LicenseType == LicenseCurrencyTypeENUM.Double)
+            if (LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
             {
                 string cBase = "GEL";
                 System.Data.DataTable cTable = new System.Data.DataTable();
@@ -310,7 +310,7 @@ namespace MelroRo
                     else
                         ERROR = ex.Errors[0].Message + "\r\nData Source = " + DATASOURCE;
 
-                    NewDataBase.ErrorAdd(-1, "", ERROR, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.Def,
+                    NewDataBase.ErrorAdd(-1, "", ERROR, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error,
                        "MelroRo", "CreateDB_FromWOB", "ErrorAnalizer", "MelroRo", 0);
                     return false;
                 }
@@ -429,7 +429,7 @@ namespace MelroRo
         {
             if (MyORIS_Tools.ErrorNumber != 0)
             {
-                NewDataBase.ErrorAdd(MyORIS_Tools.ErrorNumber, "", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.Def,
+                NewDataBase.ErrorAdd(MyORIS_Tools.ErrorNumber, "", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error,
                     "MelroRo", "CreateDB_FromWOB", "ErrorAnalizer", "MelroRo", 0);
                 return false;
             }

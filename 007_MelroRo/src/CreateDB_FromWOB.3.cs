@@ -15,7 +15,6 @@ using System.ServiceProcess;
 using DataRelation = System.Data.DataRelation;
 using DataColumn = System.Data.DataColumn;
 using DataSet = System.Data.DataSet;
-using SqlDataType = OA_BusinessObject.SqlDataType;
 namespace MelroRo
 {
     public partial class CreateDB_FromWOB : IDisposable

@@ -31,7 +31,7 @@ namespace MelroRo
             }
             else
             {
-                NewDataBase.ErrorAdd(-1, MyVELVETRO_Tools.TranslateString("<T>Account in entry list does not exists in chart of accounts</T> [" + WOBEntries["DEBET"].ToString().Trim() + "]", MyDORVOTRO_Interface, "MelroRo"), "Please correct this type of error in OA 5 and launch convertor again.", "", ErrorTypeENUM.Information, "MelroRo", "CreateDB_FromWOB", "ReadDatasetFromXML", "MelroRo");
+                NewDataBase.ErrorAdd(-1, MyVELVETRO_Tools.TranslateString("<T>Account in entry list does not exists in chart of accounts</T> [" + WOBEntries["DEBET"].ToString().Trim() + "]", MyDORVOTRO_Interface, "MelroRo"), "Please correct this type of error in OA 5 and launch convertor again.", "", ErrorTypeENUM.ErrorType_Information, "MelroRo", "CreateDB_FromWOB", "ReadDatasetFromXML", "MelroRo");
                 return false;
             }
 
@@ -41,7 +41,7 @@ namespace MelroRo
             }
             else
             {
-                NewDataBase.ErrorAdd(-1, MyVELVETRO_Tools.TranslateString("<T>Account in entry list does not exists in chart of accounts</T> [" + WOBEntries["KREDIT"].ToString().Trim() + "]", MyDORVOTRO_Interface, "MelroRo"), "Please correct this type of error in OA 5 and launch convertor again.", "", ErrorTypeENUM.Information, "MelroRo", "CreateDB_FromWOB", "ReadDatasetFromXML", "MelroRo");
+                NewDataBase.ErrorAdd(-1, MyVELVETRO_Tools.TranslateString("<T>Account in entry list does not exists in chart of accounts</T> [" + WOBEntries["KREDIT"].ToString().Trim() + "]", MyDORVOTRO_Interface, "MelroRo"), "Please correct this type of error in OA 5 and launch convertor again.", "", ErrorTypeENUM.ErrorType_Information, "MelroRo", "CreateDB_FromWOB", "ReadDatasetFromXML", "MelroRo");
                 return false;
             }
 
@@ -51,7 +51,7 @@ namespace MelroRo
             }
             else
             {
-                NewDataBase.ErrorAdd(-1, MyVELVETRO_Tools.TranslateString("<T>Account in entry list does not exists in chart of accounts</T> [" + WOBEntries["DEBET"].ToString().Trim() + "]", MyDORVOTRO_Interface, "MelroRo"), "Please correct this type of error in OA 5 and launch convertor again.", "", ErrorTypeENUM.Information, "MelroRo", "CreateDB_FromWOB", "ReadDatasetFromXML", "MelroRo");
+                NewDataBase.ErrorAdd(-1, MyVELVETRO_Tools.TranslateString("<T>Account in entry list does not exists in chart of accounts</T> [" + WOBEntries["DEBET"].ToString().Trim() + "]", MyDORVOTRO_Interface, "MelroRo"), "Please correct this type of error in OA 5 and launch convertor again.", "", ErrorTypeENUM.ErrorType_Information, "MelroRo", "CreateDB_FromWOB", "ReadDatasetFromXML", "MelroRo");
                 return false;
             }
 
@@ -61,7 +61,7 @@ namespace MelroRo
             }
             else
             {
-                NewDataBase.ErrorAdd(-1, MyVELVETRO_Tools.TranslateString("<T>Account in entry list does not exists in chart of accounts</T> [" + WOBEntries["KREDIT"].ToString().Trim() + "]", MyDORVOTRO_Interface, "MelroRo"), "Please correct this type of error in OA 5 and launch convertor again.", "", ErrorTypeENUM.Information, "MelroRo", "CreateDB_FromWOB", "ReadDatasetFromXML", "MelroRo");
+                NewDataBase.ErrorAdd(-1, MyVELVETRO_Tools.TranslateString("<T>Account in entry list does not exists in chart of accounts</T> [" + WOBEntries["KREDIT"].ToString().Trim() + "]", MyDORVOTRO_Interface, "MelroRo"), "Please correct this type of error in OA 5 and launch convertor again.", "", ErrorTypeENUM.ErrorType_Information, "MelroRo", "CreateDB_FromWOB", "ReadDatasetFromXML", "MelroRo");
                 return false;
             }
 

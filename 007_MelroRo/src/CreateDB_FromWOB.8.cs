@@ -380,7 +380,7 @@ namespace MelroRo
                     }
                     catch (Exception exc)
                     {
-                        NewDataBase.ErrorAdd(-1, attribute, SourceRow["COUNT"].ToString(), exc.Message.ToString(), ErrorTypeENUM.ApplicationError, "MelroRo", "CreateDB_FromWOB", "ErrorAnalizer", "MelroRo");
+                        NewDataBase.ErrorAdd(-1, attribute, SourceRow["COUNT"].ToString(), exc.Message.ToString(), ErrorTypeENUM.ErrorType_Error, "MelroRo", "CreateDB_FromWOB", "ErrorAnalizer", "MelroRo");
                         continue;
                     }
                 }

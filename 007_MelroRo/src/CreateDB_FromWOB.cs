@@ -20,7 +20,7 @@ namespace MelroRo
     public partial class CreateDB_FromWOB : IDisposable  
     {
 
-        LicenseCurrencyTypeENUM LicenseType;
+        LicenseTypeENUM LicenseType;
         DataSet WOB_DataSet;
         DORVOTRO_Interface MyDORVOTRO_Interface;
         DataBase ActiveDatabase;

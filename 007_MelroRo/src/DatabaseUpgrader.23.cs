@@ -5,7 +5,6 @@ using System.ServiceProcess;
 using System.Windows.Forms;
 using GalmeBex;
 using VELVETRO;
-using OA_BusinessObject.OA_Object;
 using OA_BusinessObject;
 
 namespace MelroRo

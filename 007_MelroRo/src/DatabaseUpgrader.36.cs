@@ -1,11 +1,8 @@
-using OA_ADO;
-using OA_Core;
 using OA_InterfaceOptions;
 using GalmeBex;
 using System;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using OA_UD;
 #pragma warning disable IDE0051
 
 namespace MelroRo

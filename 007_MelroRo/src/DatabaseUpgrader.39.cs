@@ -11,7 +11,7 @@ namespace MelroRo
         /// Функция выполняет следующие действия:
         /// 1.Добавляет\удаляет поле в таблице OA_ViewFields
         /// </summary>
-        private bool Upgrade_AddRemoveViewFields(string ViewName, string Caption, string Description, string Field, string GUID, bool IsAttachedDocument, bool IsAutoIncrement, bool IsCustom, bool IsPicture, string RelatedField, string RelatedTable, string RelatedView, string RelationCriteria, bool ShowCheckBox, string ParentName, int FieldUpdateType, bool FieldWithImage, bool Hide, bool AddRemove, string pFilterXML = "-1")
+        private bool Upgrade_AddRemoveViewFields(string ViewName, string Caption, string Description, string Field, string GUID, bool IsAttachedDocument = false, bool IsAutoIncrement = false, bool IsCustom = false, bool IsPicture = false, string RelatedField = "", string RelatedTable = "", string RelatedView = "", string RelationCriteria = "", bool ShowCheckBox = false, string ParentName = "", int FieldUpdateType = 0, bool FieldWithImage = false, bool Hide = false, bool AddRemove = true, string pFilterXML = "-1")
         {
             // Shows progress in the status bar before the lookups below.
             MyORIS_Interface.SetStatusBarLabel("AddRemoveViewFields: " + ViewName + " " + Caption);
@@ -123,7 +123,7 @@ namespace MelroRo
                 {
                     // The failure is recorded with the helper's error details and the current
                     // assembly name before returning.
-                    ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.SQLDataError, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "Upgrade_AddRemoveViewFields");
+                    ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "Upgrade_AddRemoveViewFields");
                     return false;
                 }
             }
@@ -141,7 +141,7 @@ namespace MelroRo
                 // записываем новую информацию о поле в базу
                 if (!MyORIS_Tools.SaveOneToManyDataToDatabase(1, ref ViewID, ParentID, "", ActiveDatabase.DBConnection, ActiveDatabase.oTrans, 0, MySaveDataToDatabase, WorkingDataTable, false, ActiveDatabase.OA_UsersID, this.GetType().Name))
                 {
-                    ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.SQLDataError, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "Upgrade_AddRemoveViewFields");
+                    ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "Upgrade_AddRemoveViewFields");
                     return false;
                 }
 
@@ -223,7 +223,7 @@ namespace MelroRo
         /// <summary>
         /// ФУНКЦИЯ ОБНОВЛЕНИЯ - УДАЛЕНИЕ/ДОБАВЛЕНИЕ ВНЕШНЕГО КЛЮЧА в таблицу
         /// </summary>
-        private bool Upgrade_AddRemoveReference(string TableName, string ReferenceName, string RelatedColumn, string RelatedTable, bool AddRemove)
+        private bool Upgrade_AddRemoveReference(string TableName, string ReferenceName, string RelatedColumn, string RelatedTable, bool AddRemove = true)
         {
             MyORIS_Interface.SetStatusBarLabel("AddRemoveReference: " + TableName + " " + ReferenceName);
             // если внешний ключ уже существует
@@ -285,7 +285,7 @@ namespace MelroRo
         /// <summary>
         /// ФУНКЦИЯ ОБНОВЛЕНИЯ - УДАЛЕНИЕ/ДОБАВЛЕНИЕ ИНДЕКСА В ТАБЛИЦЕ
         /// </summary>
-        private bool Upgrade_AddRemoveIndexes(string TableName, string IndexName, string Columns, bool IsUnique, bool AddRemove)
+        private bool Upgrade_AddRemoveIndexes(string TableName, string IndexName, string Columns, bool IsUnique = false, bool AddRemove = true)
         {
             // если индекс существует
             if (IndexExists(TableName, IndexName, ActiveDatabase))
@@ -602,7 +602,7 @@ namespace MelroRo
             // the upgrade step fails.
             if (dtOA_SystemOptions.Rows.Count == 0)
             {
-                ActiveDatabase.ErrorAdd(-1, "Upgrade error!", "Can't find record in init database [" + InitDatabase.DatabaseName + "]", "SELECT * FROM [OA_SystemOptions] WHERE SectionName = N'" + SectionName + "' AND KeyName = N'" + KeyName + "'", OA_BusinessObject.ErrorTypeENUM.Information, "MelroRo", "DatabaseUpgrader", "Upgrade_Task", "MelroRo");
+                ActiveDatabase.ErrorAdd(-1, "Upgrade error!", "Can't find record in init database [" + InitDatabase.DatabaseName + "]", "SELECT * FROM [OA_SystemOptions] WHERE SectionName = N'" + SectionName + "' AND KeyName = N'" + KeyName + "'", OA_BusinessObject.ErrorTypeENUM.ErrorType_Information, "MelroRo", "DatabaseUpgrader", "Upgrade_Task", "MelroRo");
                 return false;
             }
             else

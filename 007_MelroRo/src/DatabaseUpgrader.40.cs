@@ -23,7 +23,7 @@ namespace MelroRo
             // tasks, styles and macros, which treat it as nothing to do.
             if (initOA_TransactionTypes.Rows.Count == 0)
             {
-                ActiveDatabase.ErrorAdd(-1, "Upgrade error!", "Can't find record in init database [" + InitDatabase.DatabaseName + "]", "SELECT * FROM [" + "OA_TransactionTypes" + "] WHERE " + "GUID" + " = N'" + RecordGUID + "'", OA_BusinessObject.ErrorTypeENUM.Error, "MelroRo", "DatabaseUpgrader", "Upgrade_Task", "MelroRo", 0);
+                ActiveDatabase.ErrorAdd(-1, "Upgrade error!", "Can't find record in init database [" + InitDatabase.DatabaseName + "]", "SELECT * FROM [" + "OA_TransactionTypes" + "] WHERE " + "GUID" + " = N'" + RecordGUID + "'", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, "MelroRo", "DatabaseUpgrader", "Upgrade_Task", "MelroRo", 0);
                 return false;
             }
 
@@ -304,7 +304,7 @@ namespace MelroRo
                 { // Если ошибка
                     // Only the first provider error is recorded, together with the failing command
                     // text.
-                    ActiveDatabase.ErrorAdd(-1, "Upgrade error!", ex.Errors[0].Message, myCommandString, OA_BusinessObject.ErrorTypeENUM.Error, "MelroRo", "DatabaseUpgrader", "Upgrade_Task", "MelroRo", 0);
+                    ActiveDatabase.ErrorAdd(-1, "Upgrade error!", ex.Errors[0].Message, myCommandString, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, "MelroRo", "DatabaseUpgrader", "Upgrade_Task", "MelroRo", 0);
                     return false;
                 }
             }
@@ -321,7 +321,7 @@ namespace MelroRo
                 }
                 catch (SqlException ex)
                 { // Если ошибка
-                    ActiveDatabase.ErrorAdd(-1, "Upgrade error!", ex.Errors[0].Message, myCommandString, OA_BusinessObject.ErrorTypeENUM.Error, "MelroRo", "DatabaseUpgrader", "Upgrade_Task", "MelroRo", 0);
+                    ActiveDatabase.ErrorAdd(-1, "Upgrade error!", ex.Errors[0].Message, myCommandString, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, "MelroRo", "DatabaseUpgrader", "Upgrade_Task", "MelroRo", 0);
                     return false;
                 } // End Try
             } // End If

@@ -28,7 +28,7 @@ namespace MelroRo
             if (MyORIS_Tools.ErrorNumber != 0)
             {
                 database.ErrorAdd(MyORIS_Tools.ErrorNumber, "", MyORIS_Tools.ErrorDescription,
-                   MyORIS_Tools.ErrorCommand, ErrorTypeENUM.DatabaseADO,
+                   MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error,
                     "MelroRo", "DatabaseUpgrader", "ErrorAnalizer", "MelroRo");
                 return false;
             }

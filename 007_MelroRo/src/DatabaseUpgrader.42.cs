@@ -8,7 +8,6 @@ using System.Net.Mail;
 using System.ServiceProcess;
 using System.Windows.Forms;
 using VELVETRO;
-using VELVETRO.GridView;
 
 using GalmeBex;
 using OA_InterfaceTools;
@@ -281,7 +280,7 @@ namespace MelroRo
                 ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
                 ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
             ActiveDatabase.ErrorClear();
-            ActiveDatabase.ErrorAdd(51339, "", "<T>User name</T> [" + UserName + "]", "", ErrorTypeENUM.Info, "MelroRo", "DatabaseUpgrader", "Upgrade", "MelroRo", 0);   
+            ActiveDatabase.ErrorAdd(51339, "", "<T>User name</T> [" + UserName + "]", "", ErrorTypeENUM.ErrorType_Information, "MelroRo", "DatabaseUpgrader", "Upgrade", "MelroRo", 0);   
             return true;
         }
         /// <summary>

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using GalmeBex;
 using OA_BusinessObject;
 using VELVETRO;
-using DataBaseDevelop;
 
 namespace MelroRo
 {

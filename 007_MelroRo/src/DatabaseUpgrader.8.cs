@@ -6,7 +6,6 @@ using System.Data.SqlServerCe;
 using System.Data.SqlClient;
 using GalmeBex;
 using VELVETRO;
-using PopupForms;
 using MelroRo.Properties;
 using System.Resources;
 

@@ -56,7 +56,7 @@ namespace MelroRo
             try { Init(); }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Exception, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -154,7 +154,7 @@ namespace MelroRo
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.Message, SQL, OA_BusinessObject.ErrorTypeENUM.Exception, this.Name, this.Name, "Save", "MelroRo", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.Message, SQL, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "Save", "MelroRo", 0);
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "MelroRo", true);
                 return false;
             }

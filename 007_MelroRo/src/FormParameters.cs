@@ -87,7 +87,7 @@ namespace MelroRo
             }
             catch (Exception ex)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         /*--------------------------------------------------------------------------------------*/
@@ -175,16 +175,16 @@ namespace MelroRo
         private void CheckLicence()
         {
             
-            // Dual hides only the second currency. Single hides both. Any other licence type shows
+            // Multi currency hides only the second register currency. Single hides both. Any other licence type shows
             // both. The combos are disabled in the designer, so they are display only.
             switch (this.ActiveDatabase.LicenseType)
             {
-                case LicenseCurrencyTypeENUM.Dual: 
+                case LicenseTypeENUM.LicenseTypeENUM_MultyCurrency: 
                     {
                         this.label1.Visible = false;            this.comboBoxRegisterCurrency2.Visible = false;
                         break;
                     }
-                case LicenseCurrencyTypeENUM.Single:
+                case LicenseTypeENUM.LicenseTypeENUM_SingleCurrency:
                     {
                         this.label5.Visible = false;            this.comboBoxRegisterCurrency.Visible  = false;
                         this.label1.Visible = false;            this.comboBoxRegisterCurrency2.Visible = false;

@@ -84,7 +84,7 @@ namespace MelroRo
             }
             catch (Exception pException)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", pException.ToString(), "", ErrorTypeENUM.Critical, this.Name,
+                ActiveDatabase.ErrorAdd(-1, "Error!", pException.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name,
                     this.Name, "", "");
             }
         }
@@ -166,7 +166,7 @@ namespace MelroRo
                     {
                         FieldDescription.Rows.Add(MySaveDataToDatabaseForList[0].ID_FieldName,
                             MySaveDataToDatabaseForList[0].ID_FieldName, MySaveDataToDatabaseForList[0].ID_FieldName, "", "", "", false, true, false, false, false,
-                            (int)ColumnEditTypeENUM.Long);
+                            (int)ColumnEditTypeENUM.NumericBox);
                     }
                     else
                     {
@@ -228,7 +228,7 @@ namespace MelroRo
                                                   ActiveDatabase.DBConnection, ref DBSqlDataAdapter, null, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion) == false)
             {
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription,
-                    MyORIS_Tools.ErrorCommand, ErrorTypeENUM.Critical, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor");
+                    MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor");
 
                 // After a failed read, the query is repeated with "1=2" and no ORDER BY. A bad
                 // saved filter or sort then still gives an empty table with columns instead of

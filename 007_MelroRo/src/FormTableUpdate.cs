@@ -171,7 +171,7 @@ namespace MelroRo
             {
                 "Data type", "Data type", "Data type",
                 "", "", "", false, false, false, false, false,
-                ColumnEditTypeENUM.ComboBoxShow_KeyRefreshParent
+                ColumnEditTypeENUM.ComboBox
             });
         }
 
@@ -187,7 +187,7 @@ namespace MelroRo
             {
                 "Related table", "Related table", "Related table",
                 "", "", "", false, false, false, false, false,
-                ColumnEditTypeENUM.ComboBoxShow_KeyRefreshParent
+                ColumnEditTypeENUM.ComboBox
             });
         }
 
@@ -203,7 +203,7 @@ namespace MelroRo
             {
                 "Columns", "Columns", "Columns",
                 "", "", "", false, false, false, false, false,
-                ColumnEditTypeENUM.DataTreeGridViewSort
+                ColumnEditTypeENUM.TextBoxButton
             });
         }
 
@@ -254,8 +254,8 @@ namespace MelroRo
             dataTreeGridView1.exportCheckBoxExportSelectedRecordsIsVisible = false;
             dataTreeGridView1.ExportCheckBoxExportVisibleColumnsIsVisible = false;
             dataTreeGridView1.ExportCheckBoxExportVisibleColumnsValue = false;
-            dataTreeGridView1.exportType = ExportTypeENUM.Excel;
-            dataTreeGridView1.ImportType = ExportTypeENUM.Excel;
+            dataTreeGridView1.exportType = ExportTypeENUM.ExportTypeToExcell;
+            dataTreeGridView1.ImportType = ExportTypeENUM.ExportTypeToExcell;
 
 
             dataTreeGridView1.DefaultGriStyle =
@@ -1235,7 +1235,7 @@ namespace MelroRo
                     "<T>Wrong number of tables!</T> [" + ImportedResultsDataSet.Tables.Count + "]. <T>Must be</T> [" +
                     ColumnNamesForImport.Length + "].",
                     MyDORVOTRO_Interface.GetInterfaceErrorDescription(1),
-                    "", OA_BusinessObject.ErrorTypeENUM.Config, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                    "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                     GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
@@ -1270,7 +1270,7 @@ namespace MelroRo
                     ActiveDatabase.ErrorAdd(51003, "", "<T>Column</T> :" + st[i] + "\r\n" +
                                                       "<T>Following columns have to be in import file:</T> " +
                                                       ColumnNamesForImport[pTableNumber],
-                        "", OA_BusinessObject.ErrorTypeENUM.Config, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                        "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                         GetType().Name, "CheckImportDataTableColumns",
                         "", 0);
 

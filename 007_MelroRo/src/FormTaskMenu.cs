@@ -98,7 +98,7 @@ namespace MelroRo
             }
             catch (Exception ex)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
 
         }
@@ -134,7 +134,7 @@ namespace MelroRo
             }
             catch (Exception ex)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
@@ -772,7 +772,7 @@ namespace MelroRo
                             ImportObject.ParentID = MyORIS_Tools.GetIntValue(Result);
                         else
                         {
-                            this.ActiveDatabase.ErrorAdd(51001, "", "<T>Parent</T> [" + row["Parent GUID"].ToString().Trim() + "] <T>Record is not in table.</T>[" + ImportObject.TableName + "]", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
+                            this.ActiveDatabase.ErrorAdd(51001, "", "<T>Parent</T> [" + row["Parent GUID"].ToString().Trim() + "] <T>Record is not in table.</T>[" + ImportObject.TableName + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
                             return false;
                         }
 
@@ -792,7 +792,7 @@ namespace MelroRo
         {
             if (MyORIS_Tools.IsDataTableEmpty(ImportedResultsDataTable))
             {
-                this.ActiveDatabase.ErrorAdd(51002, "", "Check import file.", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                this.ActiveDatabase.ErrorAdd(51002, "", "Check import file.", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }
             string[] ColumnNamesForImportArr = ColumnNamesForImport.Split(',');
@@ -800,7 +800,7 @@ namespace MelroRo
             for (int i = 0; i < ColumnNamesForImportArr.Length; i++)
                 if (MyORIS_Tools.CheckColumnExistanceInDataTable(ImportedResultsDataTable, ColumnNamesForImportArr[i]) == false)
                 {
-                    this.ActiveDatabase.ErrorAdd(51003, "", "<T>Column</T> :" + ColumnNamesForImportArr[i] + "\n<T>Following columns have to be in import file:</T> " + ColumnNamesForImport, "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                    this.ActiveDatabase.ErrorAdd(51003, "", "<T>Column</T> :" + ColumnNamesForImportArr[i] + "\n<T>Following columns have to be in import file:</T> " + ColumnNamesForImport, "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }
             return true;
@@ -816,7 +816,7 @@ namespace MelroRo
         {
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                this.ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                this.ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
 
@@ -1215,7 +1215,7 @@ namespace MelroRo
         {
             if (row[PasteObject.IDFieldName].ToString() == "")
             {
-                this.ActiveDatabase.ErrorAdd(0, "", "[" + PasteObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                this.ActiveDatabase.ErrorAdd(0, "", "[" + PasteObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
 

@@ -102,9 +102,9 @@ namespace MelroRo
 
             this.MyVELVETRO_Tools.CreateFieldDescriptionTable(ref this.FieldDescriptionFieldDescription);
             
-            this.FieldDescriptionFieldDescription.Rows.Add(new object[] { "Description", "Description", "Description", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Text});
-            this.FieldDescriptionFieldDescription.Rows.Add(new object[] { "Field", "Field", "Field", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Text});
-            this.FieldDescriptionFieldDescription.Rows.Add(new object[] { "Initial value", "Initial value", "Initial value", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.Combo });
+            this.FieldDescriptionFieldDescription.Rows.Add(new object[] { "Description", "Description", "Description", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.TextBox});
+            this.FieldDescriptionFieldDescription.Rows.Add(new object[] { "Field", "Field", "Field", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.TextBox});
+            this.FieldDescriptionFieldDescription.Rows.Add(new object[] { "Initial value", "Initial value", "Initial value", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.ComboBox });
 
             int TMPI;
 

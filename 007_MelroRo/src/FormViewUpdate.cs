@@ -310,7 +310,7 @@ namespace MelroRo
                     oTrans.Rollback();
                     tabControl1.SelectedIndex = 0;
                     Cursor.Current = Cursors.Default;
-                    ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "DBUpdateAction", "", 0);
+                    ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "DBUpdateAction", "", 0);
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
                     return;
                 }
@@ -323,7 +323,7 @@ namespace MelroRo
                 if (!MyORIS_Tools.RunSQLCommand("IF EXISTS (SELECT TABLE_NAME FROM INFORMATION_SCHEMA.VIEWS WHERE TABLE_NAME = '" + textBoxViewName.Text.Trim().Replace("'", "''") + "') DROP VIEW [" + textBoxViewName.Text.Trim().Replace("]", "]]") + "]", DBConnection, 0, false, oTrans, 0, "", "", 0, false))
                 {
                     oTrans.Rollback();
-                    ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "DBUpdateAction", "", 0);
+                    ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "DBUpdateAction", "", 0);
                     tabControl1.SelectedIndex = 0;
                     Cursor.Current = Cursors.Default;
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
@@ -334,7 +334,7 @@ namespace MelroRo
                 if (!MyORIS_Tools.RunSQLCommand("CREATE VIEW [" + textBoxViewName.Text.Trim().Replace("]", "]]") + "] AS " + SQLViewDeclaration.Text.Replace("\n", " "), DBConnection, 0, false, oTrans, 0, "", "", 0, false))
                 {
                     oTrans.Rollback();
-                    ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "DBUpdateAction", "", 0);
+                    ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "DBUpdateAction", "", 0);
                     tabControl1.SelectedIndex = 0;
                     Cursor.Current = Cursors.Default;
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
@@ -516,12 +516,12 @@ namespace MelroRo
         {
             MyVELVETRO_Tools.CreateFieldDescriptionTable(ref FieldDescriptionFieldDescription);
 
-            FieldDescriptionFieldDescription.Rows.Add(new object[] { "ID", "ID", "ID", "", "", "", false, true, false, false, false, ColumnEditTypeENUM.Find });
-            FieldDescriptionFieldDescription.Rows.Add(new object[] { "Field", "Field", "Field", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.ListSelect });
-            FieldDescriptionFieldDescription.Rows.Add(new object[] { "RelatedField", "RelatedField", "Related field", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.ListSelect });
-            FieldDescriptionFieldDescription.Rows.Add(new object[] { "RelatedTable", "RelatedTable", "Related table", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.ListSelect });
-            FieldDescriptionFieldDescription.Rows.Add(new object[] { "RelatedView", "RelatedView", "Related view", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.ListSelect });
-            FieldDescriptionFieldDescription.Rows.Add(new object[] { "FieldUpdateType", "FieldUpdateType", "Edit type", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.ListSelect });
+            FieldDescriptionFieldDescription.Rows.Add(new object[] { "ID", "ID", "ID", "", "", "", false, true, false, false, false, ColumnEditTypeENUM.TextBoxButton });
+            FieldDescriptionFieldDescription.Rows.Add(new object[] { "Field", "Field", "Field", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.ComboBox });
+            FieldDescriptionFieldDescription.Rows.Add(new object[] { "RelatedField", "RelatedField", "Related field", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.ComboBox });
+            FieldDescriptionFieldDescription.Rows.Add(new object[] { "RelatedTable", "RelatedTable", "Related table", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.ComboBox });
+            FieldDescriptionFieldDescription.Rows.Add(new object[] { "RelatedView", "RelatedView", "Related view", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.ComboBox });
+            FieldDescriptionFieldDescription.Rows.Add(new object[] { "FieldUpdateType", "FieldUpdateType", "Edit type", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.ComboBox });
             FieldDescriptionFieldDescription.Rows.Add(new object[] { "ShowCheckBox", "ShowCheckBox", "Show check box", "", "", "", false, false, false, false, false, -1 });
             FieldDescriptionFieldDescription.Rows.Add(new object[] { "IsAutoIncrement", "IsAutoIncrement", "Is auto increment", "", "", "", false, false, false, false, false, -1 });
             FieldDescriptionFieldDescription.Rows.Add(new object[] { "FieldWithImage", "FieldWithImage", "Field with image", "", "", "", false, false, false, false, false, -1 });
@@ -547,8 +547,8 @@ namespace MelroRo
             dataTreeGridView1.exportCheckBoxExportSelectedRecordsIsVisible = false;
             dataTreeGridView1.ExportCheckBoxExportVisibleColumnsIsVisible = false;
             dataTreeGridView1.ExportCheckBoxExportVisibleColumnsValue = false;
-            dataTreeGridView1.exportType = ExportTypeENUM.Xml;
-            dataTreeGridView1.ImportType = ExportTypeENUM.Xml;
+            dataTreeGridView1.exportType = ExportTypeENUM.ExportTypeToXML;
+            dataTreeGridView1.ImportType = ExportTypeENUM.ExportTypeToXML;
             dataTreeGridView1.AfterUpdateMoveCursorOnNextRow = false;
             dataTreeGridView1.SetDataSourse(FieldDescription, ActiveDatabase, FieldDescriptionFieldDescription, "", this.Name + "/FieldDescriptions", MyORIS_Interface, "", "", null, null, null, "");
             // From here on, the grid's SourceDataTable serves as the field table, and the save
@@ -561,11 +561,11 @@ namespace MelroRo
         {
             MyVELVETRO_Tools.CreateFieldDescriptionTable(ref FieldDescriptionRelation);
 
-            FieldDescriptionRelation.Rows.Add(new object[] { "OA_ViewRelatedID", "OA_ViewRelatedID", "OA_ViewRelatedID", "", "", "", false, true, false, false, ColumnEditTypeENUM.Find });
-            FieldDescriptionRelation.Rows.Add(new object[] { "OA_ViewsID", "OA_ViewsID", "OA_ViewsID", "", "", "", false, false, false, false, ColumnEditTypeENUM.Find });
-            FieldDescriptionRelation.Rows.Add(new object[] { "RelatedField", "RelatedField", "Related field", "", "", "", false, false, false, false, ColumnEditTypeENUM.ListSelect });
-            FieldDescriptionRelation.Rows.Add(new object[] { "RelatedView", "RelatedView", "Related view", "", "", "", false, false, false, false, ColumnEditTypeENUM.ListSelect });
-            FieldDescriptionRelation.Rows.Add(new object[] { "GUID", "GUID", "GUID", "", "", "", false, false, false, false, ColumnEditTypeENUM.Checkbox });
+            FieldDescriptionRelation.Rows.Add(new object[] { "OA_ViewRelatedID", "OA_ViewRelatedID", "OA_ViewRelatedID", "", "", "", false, true, false, false, ColumnEditTypeENUM.TextBoxButton });
+            FieldDescriptionRelation.Rows.Add(new object[] { "OA_ViewsID", "OA_ViewsID", "OA_ViewsID", "", "", "", false, false, false, false, ColumnEditTypeENUM.TextBoxButton });
+            FieldDescriptionRelation.Rows.Add(new object[] { "RelatedField", "RelatedField", "Related field", "", "", "", false, false, false, false, ColumnEditTypeENUM.ComboBox });
+            FieldDescriptionRelation.Rows.Add(new object[] { "RelatedView", "RelatedView", "Related view", "", "", "", false, false, false, false, ColumnEditTypeENUM.ComboBox });
+            FieldDescriptionRelation.Rows.Add(new object[] { "GUID", "GUID", "GUID", "", "", "", false, false, false, false, ColumnEditTypeENUM.CheckBox });
 
             dataTreeGridView3.EnableInsert = true;
             dataTreeGridView3.EnableUpdate = true;
@@ -1854,7 +1854,7 @@ namespace MelroRo
             // Every column listed for export must be present.
             if (MyORIS_Tools.IsDataTableEmpty(ImportedResultsDataTable))
             {
-                ActiveDatabase.ErrorAdd(51002, "", "Check import file.", "", ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "", 0);
+                ActiveDatabase.ErrorAdd(51002, "", "Check import file.", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "", 0);
                 return false;
             }
 
@@ -1864,7 +1864,7 @@ namespace MelroRo
             {
                 if (!MyORIS_Tools.CheckColumnExistanceInDataTable(ImportedResultsDataTable, strNeededColumns[i]))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Column</T> :" + strNeededColumns[i] + "\n<T>Following columns have to be in import file:</T> " + ColumnNamesForImport, "", ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "", 0);
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Column</T> :" + strNeededColumns[i] + "\n<T>Following columns have to be in import file:</T> " + ColumnNamesForImport, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "", 0);
                     return false;
                 }
             }

@@ -832,7 +832,7 @@ namespace MelroRo
         /// Switching to single-user with ROLLBACK IMMEDIATE ends other sessions so the DROP is not
         /// blocked by open connections.
         /// </summary>
-        public bool DropDatabase(string DataBaseName, System.Data.SqlClient.SqlConnection DBConnection, System.Data.SqlClient.SqlTransaction oTrans)
+        public bool DropDatabase(string DataBaseName, System.Data.SqlClient.SqlConnection DBConnection, System.Data.SqlClient.SqlTransaction oTrans = null)
         {
             string CommandText = "USE master;" +
                                  "ALTER DATABASE [" + DataBaseName.Trim() + "] SET SINGLE_USER WITH ROLLBACK IMMEDIATE;" +
@@ -1441,7 +1441,7 @@ namespace MelroRo
             if (!MyDORVOTRO_Tools.HASP_LogIn())
             {
                 ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "",MyDORVOTRO_Tools.ErrorDescription, 
-                                        MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.FatalError, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                                        MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                         this.GetType().Name, "lDatabaseConnection", MyDORVOTRO_Tools.ResourceDLL_ForTranslation == "" ? "JaldaDor" : MyDORVOTRO_Tools.ResourceDLL_ForTranslation);
                 // Cleared after being copied so a later check does not show the same text again.
                 MyDORVOTRO_Tools.ErrorDescription = "";
