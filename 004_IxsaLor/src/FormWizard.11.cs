@@ -16,47 +16,14 @@ namespace IxsaLor
     //------------------------------------------------*
     public partial class FormWizard : Form
     {
-        private VELVETRO.OUCComboButtonPrompt[] oucComboButtonPrompt;
-
-
         #region  - VARIABLES -
 
         /// <summary>
         /// This helper runs the queries. It and ActiveDatabase must be set before any Receive
         /// method is called.
         /// </summary>
-        private GalmeBex.DORVOTRO_Tools MyDORVOTRO_Tools;
+        private GalmeBex.DORVOTRO_Tools MyDORVOTRO_Tools = new GalmeBex.DORVOTRO_Tools();
 
-        private OA_BusinessObject.DataBase ActiveDatabase;
-
-        /// <summary>
-        /// Holds one row per wizard variable. The Receive methods write into its "Value" column at
-        /// index WizardID.
-        /// </summary>
-        private DataTable WizardVariablesAndTablesForShow;
-        /// <summary>
-        /// The business objects are created on first use and then reused. Each one holds the last
-        /// record it loaded.
-        /// </summary>
-        OA_BusinessObject.Account MyAccount;
-        OA_BusinessObject.Banks MyBanks;
-        OA_BusinessObject.CashflowCategories MyCashflowCategories;
-        OA_BusinessObject.CashflowAccounts MyCashflowAccounts;
-        OA_BusinessObject.Comments MyComments;
-        OA_BusinessObject.City MyCity;
-        OA_BusinessObject.Country MyCountry;
-        OA_BusinessObject.CostCentre MyCostCentre;
-        OA_BusinessObject.CostUnit MyCostUnit;
-        OA_BusinessObject.Currency MyCurrency;
-        OA_BusinessObject.Departments MyDepartments;
-        OA_BusinessObject.EmployeeDepartment MyEmployeeDepartment;
-        OA_BusinessObject.Gender MyGender;
-        OA_BusinessObject.Employee MyEmployee;
-        OA_BusinessObject.Item MyItem;
-        OA_BusinessObject.ItemGroup MyItemGroup;
-        OA_BusinessObject.ManufacturingExecutionOrder MyManufacturingExecutionOrder;
-        OA_BusinessObject.Manufacturers MyManufacturers;
-        string DateFormat;
         #endregion
 
         /// <summary>

@@ -480,7 +480,7 @@ namespace IxsaLor
 										WizardVariablesAndTablesForShow.Rows[WizardID]["VariableName"].ToString() + ":" +
 										LintPageNumber.ToString();
 				LmyProcessEventArgs = new ProgressEventArgs(LstrEventFieldName);
-				at(this, LmyProcessEventArgs);
+				OnUpdateStatus(this, LmyProcessEventArgs);
 			}
 		}
 
@@ -929,7 +929,7 @@ namespace IxsaLor
 			myProgress = new ProgressEventArgs(ReturnCode);
 			// The macro is told "Finish" before the form closes, so it can still read the values;
 			// the form closes only if CloseWizardAfterPressFinish is set.
-			at(this, myProgress);
+			OnUpdateStatus(this, myProgress);
 			if (CloseWizardAfterPressFinish)
 			{
 				this.Close();
@@ -1005,7 +1005,7 @@ namespace IxsaLor
 			// tracker is created last so values set during loading do not count as changes.
 			ReturnCode = "Load";
 			LmyProcessEventArgs = new ProgressEventArgs(ReturnCode);
-			at(this, LmyProcessEventArgs);
+			OnUpdateStatus(this, LmyProcessEventArgs);
 			FormAlreadyLoaded = true;
 			_dirtyTracker = new VELVETRO.ClassFormDirtyTracker(this, "");
 		}

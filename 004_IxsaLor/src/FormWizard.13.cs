@@ -73,7 +73,7 @@ namespace IxsaLor
             if (ReturnCode != "Finish")
             {
                 ProgressEventArgs e2 = new ProgressEventArgs(ReturnCode);
-                this.at(this, e2);
+                this.OnUpdateStatus(this, e2);
             }
         }
 

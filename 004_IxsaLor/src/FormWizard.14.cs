@@ -870,7 +870,7 @@ namespace IxsaLor
             ReturnCode = CurrentPage.ToString() + "-" + NextPage.ToString();
             ProgressEventArgs e1 = new ProgressEventArgs(ReturnCode);
 
-            at(this, e1);
+            OnUpdateStatus(this, e1);
         }
         private void buttonBackward_Click(object sender, EventArgs e)
         {
@@ -886,7 +886,7 @@ namespace IxsaLor
             ReturnCode = CurrentPage.ToString() + "-" + NextPage.ToString();
             ProgressEventArgs e1 = new ProgressEventArgs(ReturnCode);
 
-            at(this, e1);
+            OnUpdateStatus(this, e1);
         }
         #endregion
 

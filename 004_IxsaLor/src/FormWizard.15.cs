@@ -256,7 +256,7 @@ namespace IxsaLor
         {
             // Each tick is reported with ReturnCode "Timer".
             ProgressEventArgs args = new ProgressEventArgs("Timer");
-            at(this, args);
+            OnUpdateStatus(this, args);
         }
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace IxsaLor
             WizardPageNumber++;
             string strVariableName = WizardVariablesAndTablesForShow.Rows[e.WizardID]["Objectype"].ToString() + ":" + WizardVariablesAndTablesForShow.Rows[e.WizardID]["VariableName"].ToString() + ":AfterInsert:" + WizardPageNumber.ToString();
             ProgressEventArgs Prog = new ProgressEventArgs(strVariableName);
-            at(this, Prog);
+            OnUpdateStatus(this, Prog);
         }
 
         private void dataTreeGridViewBeforeRefreshGrid(object selder, VELVETRO.BeforeRefreshGridArgs e)
@@ -49,7 +49,7 @@ namespace IxsaLor
                 Int32 WizardPageNumber = Int32.Parse(this.WizardVariablesAndTablesForShow.Rows[e.WizardID]["PageNumber"].ToString()) + 1;
                 string strVariableName = WizardVariablesAndTablesForShow.Rows[e.WizardID]["Objectype"].ToString() + ":" + WizardVariablesAndTablesForShow.Rows[e.WizardID]["VariableName"].ToString() + ":BeforeRefreshGrid:" + WizardPageNumber.ToString();
                 ProgressEventArgs Prog = new ProgressEventArgs(strVariableName);
-                at(this, Prog);
+                OnUpdateStatus(this, Prog);
             }
         }
 
@@ -63,7 +63,7 @@ namespace IxsaLor
             Int32 WizardPageNumber = Int32.Parse(this.WizardVariablesAndTablesForShow.Rows[e.WizardID]["PageNumber"].ToString()) + 1;
             string strVariableName = WizardVariablesAndTablesForShow.Rows[e.WizardID]["Objectype"].ToString() + ":" + WizardVariablesAndTablesForShow.Rows[e.WizardID]["VariableName"].ToString() + ":BeforeDelete:" + WizardPageNumber.ToString();
             ProgressEventArgs Prog = new ProgressEventArgs(strVariableName);
-            at(this, Prog);
+            OnUpdateStatus(this, Prog);
         }
 
         private void dataTreeGridBeforeImport(object selder, VELVETRO.BeforeImportArgs e)
@@ -71,7 +71,7 @@ namespace IxsaLor
             Int32 WizardPageNumber = Int32.Parse(this.WizardVariablesAndTablesForShow.Rows[e.WizardID]["PageNumber"].ToString()) + 1;
             string strVariableName = WizardVariablesAndTablesForShow.Rows[e.WizardID]["Objectype"].ToString() + ":" + WizardVariablesAndTablesForShow.Rows[e.WizardID]["VariableName"].ToString() + ":BeforeImport:" + WizardPageNumber.ToString();
             ProgressEventArgs Prog = new ProgressEventArgs(strVariableName);
-            at(this, Prog);
+            OnUpdateStatus(this, Prog);
         }
 
         private void dataTreeGridBeforePrint(object selder, VELVETRO.BeforePrintArgs e)
@@ -107,7 +107,7 @@ namespace IxsaLor
             string strMark = e.Checked ? "CheckRecords:" : "UnCheckRecords:";
             string strVariableName = WizardVariablesAndTablesForShow.Rows[e.WizardID]["Objectype"].ToString() + ":" + WizardVariablesAndTablesForShow.Rows[e.WizardID]["VariableName"].ToString() + ":" + strMark + WizardPageNumber.ToString();
             ProgressEventArgs Prog = new ProgressEventArgs(strVariableName);
-            at(this, Prog);
+            OnUpdateStatus(this, Prog);
         }
 
         private void dataTreeGridImporFormOKClick(object selder, VELVETRO.ImporFormOKClickArgs e)
@@ -115,7 +115,7 @@ namespace IxsaLor
             Int32 WizardPageNumber = Int32.Parse(this.WizardVariablesAndTablesForShow.Rows[e.WizardID]["PageNumber"].ToString()) + 1;
             string strVariableName = WizardVariablesAndTablesForShow.Rows[e.WizardID]["Objectype"].ToString() + ":" + WizardVariablesAndTablesForShow.Rows[e.WizardID]["VariableName"].ToString() + ":AfterImport:" + WizardPageNumber.ToString();
             ProgressEventArgs Prog = new ProgressEventArgs(strVariableName);
-            at(this, Prog);
+            OnUpdateStatus(this, Prog);
         }
 
         /// <summary>
@@ -653,7 +653,7 @@ namespace IxsaLor
                 Int32 WizardPageNumber = Int32.Parse(this.WizardVariablesAndTablesForShow.Rows[e.WizardID]["PageNumber"].ToString()) + 1;
                 string strVariableName = WizardVariablesAndTablesForShow.Rows[e.WizardID]["Objectype"].ToString() + ":" + WizardVariablesAndTablesForShow.Rows[e.WizardID]["VariableName"].ToString() + ":" + e.ColumnName + ":" + WizardPageNumber.ToString();
                 ProgressEventArgs Prog = new ProgressEventArgs(strVariableName);
-                at(this, Prog);
+                OnUpdateStatus(this, Prog);
             }
         }
 

@@ -110,7 +110,7 @@ namespace IxsaLor
                                 + ":ButtonClick:"
                                 + _WizardPageNumber.ToString();
         ProgressEventArgs evt = new ProgressEventArgs(_WizardObjectID);
-        doneWork(this, evt);
+        OnUpdateStatus(this, evt);
         // The handler returns here, so no picker opens. The final RaiseEnterEvent block is also
         // skipped, so only one event is sent per click.
         e.Finish = true;
@@ -1136,8 +1136,8 @@ namespace IxsaLor
                                 + ":"
                                 + _WizardPageNumber.ToString();
         ProgressEventArgs evt = new ProgressEventArgs(_WizardObjectID);
-        // Listeners of doneWork receive this ID as the signal that the current page is done.
-        doneWork(this, evt);
+        // Listeners of OnUpdateStatus receive this ID as the signal that the current page is done.
+        OnUpdateStatus(this, evt);
       }
   }  
 }

@@ -19,7 +19,7 @@ namespace IxsaLor
             // inside a name shifts the fields the host splits on.
             string s = WizardVariablesAndTablesForShow.Rows[e.WizardID]["Objectype"] + ":" + WizardVariablesAndTablesForShow.Rows[e.WizardID]["VariableName"] + ":" + (e.ColumnName.ToString()) + ":" + "ButtonClick" + ":" + Name;
             ProgressEventArgs arg = new ProgressEventArgs(s);
-            at(this, arg);
+            OnUpdateStatus(this, arg);
             e.FinishEditing = true;
         }
 
@@ -73,7 +73,7 @@ namespace IxsaLor
                             // ButtonClick message.
                             string s = WizardVariablesAndTablesForShow.Rows[e.WizardID]["Objectype"] + ":" + WizardVariablesAndTablesForShow.Rows[e.WizardID]["VariableName"] + ":" + "BeforeUpdate" + ":" + (e.ColumnName.ToString()) + ":" + Name;
                             ProgressEventArgs arg = new ProgressEventArgs(s);
-                            at(this, arg);
+                            OnUpdateStatus(this, arg);
                         }
                     }
                     else
@@ -87,7 +87,7 @@ namespace IxsaLor
                             // colon-separated fields: four here, five there.
                             string s = WizardVariablesAndTablesForShow.Rows[e.WizardID]["Objectype"] + ":" + WizardVariablesAndTablesForShow.Rows[e.WizardID]["VariableName"] + ":" + (e.ColumnName.ToString()) + ":" + Name;
                             ProgressEventArgs arg = new ProgressEventArgs(s);
-                            at(this, arg);
+                            OnUpdateStatus(this, arg);
                         }
                     }
                 }
@@ -119,7 +119,7 @@ namespace IxsaLor
                         string Name = (int.Parse(WizardVariablesAndTablesForShow.Rows[e.WizardID]["PageNumber"].ToString()) + 1).ToString();
                         string s = WizardVariablesAndTablesForShow.Rows[e.WizardID]["Objectype"] + ":" + WizardVariablesAndTablesForShow.Rows[e.WizardID]["VariableName"] + ":" + (e.ColumnName.ToString()) + ":" + Name;
                         ProgressEventArgs arg = new ProgressEventArgs(s);
-                        at(this, arg);
+                        OnUpdateStatus(this, arg);
                     }
                 }
         }

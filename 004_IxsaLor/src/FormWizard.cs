@@ -86,11 +86,6 @@ namespace IxsaLor
 
         // EventHandler
         /// <summary>
-        /// Event Handler Information
-        /// </summary>
-        public delegate void StatusUpdateHandler(FormWizard sender, string status);
-
-        /// <summary>
         /// EventHandler OnUpdateStatus
         /// </summary>
         public event StatusUpdateHandler OnUpdateStatus;

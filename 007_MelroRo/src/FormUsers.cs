@@ -12,6 +12,8 @@ namespace MelroRo
     public class FormUsers : Form
     {
         public string SelectedIDs = "";
+        /// <summary> The last chosen ID. </summary>
+        public int SelectedID;
 
         OA_BusinessObject.DataBase ActiveDatabase;
         ORIS_Interface MyORIS_Interface;
@@ -82,6 +84,7 @@ namespace MelroRo
             foreach (DataGridViewRow Row in dataGridView1.SelectedRows)
             {
                 SelectedIDs += (SelectedIDs == "" ? "" : ",") + Row.Cells[MyUsers.IDFieldName].Value.ToString();
+                SelectedID = Convert.ToInt32(Row.Cells[MyUsers.IDFieldName].Value);
             }
             this.DialogResult = DialogResult.OK;
             this.Close();
