@@ -9,26 +9,21 @@ namespace IxsaLor
 {
     /// <summary>
     /// Code editor of one macro: its rows (Variable, Command line, Comment) in a grid, saved with
-    /// the macro and run with the caller's form table, selected rows, DPCC and selected cells.
+    /// the macro. It takes the caller's form table, selected rows, DPCC and selected cells in the
+    /// order every caller passes them.
     /// </summary>
     public class FormMacro : Form
     {
         DataBase ActiveDatabase;
         ORIS_Interface MyORIS_Interface;
         string MacroName;
-        DataTable CallerFormDataTable;
-        DataTable CallerSelectedRowsDataTable;
-        DPCC CallerFormDPCC;
-        DataTable CallerSelectedCellsDataTable;
 
         Macro MyMacro = new Macro();
-        ClassRunMacro MyClassRunMacro;
         VELVETRO.VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO.VELVETRO_Tools();
 
         DataGridView dataGridView1;
         ToolStrip toolStrip1;
         ToolStripButton toolStripButtonSave;
-        ToolStripButton toolStripButtonRun;
 
         public FormMacro(DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, string pMacroName, ref DataTable pFormDataTable,
             ref DataTable pSelectedRowsDataTable, DPCC pFormDPCC, ref DataTable pSelectedCellsDataTable)
@@ -36,10 +31,6 @@ namespace IxsaLor
             ActiveDatabase = pActiveDatabase;
             MyORIS_Interface = pORIS_Interface;
             MacroName = pMacroName;
-            CallerFormDataTable = pFormDataTable;
-            CallerSelectedRowsDataTable = pSelectedRowsDataTable;
-            CallerFormDPCC = pFormDPCC;
-            CallerSelectedCellsDataTable = pSelectedCellsDataTable;
 
             InitializeComponent();
             this.Text = MacroName;
@@ -75,31 +66,16 @@ namespace IxsaLor
             }
         }
 
-        private void toolStripButtonRun_Click(object sender, EventArgs e)
-        {
-            toolStripButtonSave_Click(sender, e);
-            DataTable FormDataTable = CallerFormDataTable == null ? new DataTable() : CallerFormDataTable.Copy();
-            DataTable SelectedRowsDataTable = CallerSelectedRowsDataTable == null ? new DataTable() : CallerSelectedRowsDataTable.Copy();
-            DataTable SelectedCellsDataTable = CallerSelectedCellsDataTable == null ? new DataTable() : CallerSelectedCellsDataTable.Copy();
-            MyClassRunMacro = new ClassRunMacro();
-            MyClassRunMacro.RunMacro(ActiveDatabase, MyORIS_Interface, MacroName, ref FormDataTable, ref SelectedRowsDataTable,
-                CallerFormDPCC ?? new DPCC(), false, false, ref SelectedCellsDataTable);
-        }
-
         private void InitializeComponent()
         {
             this.toolStrip1 = new ToolStrip();
             this.toolStripButtonSave = new ToolStripButton();
-            this.toolStripButtonRun = new ToolStripButton();
             this.dataGridView1 = new DataGridView();
             this.SuspendLayout();
             this.toolStripButtonSave.Name = "toolStripButtonSave";
             this.toolStripButtonSave.Text = "Save";
             this.toolStripButtonSave.Click += new EventHandler(this.toolStripButtonSave_Click);
-            this.toolStripButtonRun.Name = "toolStripButtonRun";
-            this.toolStripButtonRun.Text = "Run";
-            this.toolStripButtonRun.Click += new EventHandler(this.toolStripButtonRun_Click);
-            this.toolStrip1.Items.AddRange(new ToolStripItem[] { this.toolStripButtonSave, this.toolStripButtonRun });
+            this.toolStrip1.Items.AddRange(new ToolStripItem[] { this.toolStripButtonSave });
             this.toolStrip1.Name = "toolStrip1";
             this.dataGridView1.Dock = DockStyle.Fill;
             this.dataGridView1.Name = "dataGridView1";

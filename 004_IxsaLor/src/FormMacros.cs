@@ -623,7 +623,7 @@ namespace IxsaLor
                 // Cancelling stops the grid's own insert. CallFormUpdate opens the edit dialog and
                 // adds the grid row itself once the dialog saves.
                 e.Cancel = true;
-                CallFormUpdate((int)UpdateActionENUM.ACTION_INSERT, e.AddChild);
+                CallFormUpdate((int)ActionTypeENUM.ActionType_Insert, e.AddChild);
             } // dataTreeGridView1_BeforeInsert
 
             /// <summary>
@@ -753,7 +753,7 @@ namespace IxsaLor
             {
                 // The grid's built-in edit is cancelled here as well; the dialog does the save.
                 e.Cancel = true;
-                CallFormUpdate((int)UpdateActionENUM.ACTION_UPDATE, false);
+                CallFormUpdate((int)ActionTypeENUM.ActionType_Update, false);
             } // Event BeforeUpdate in control Data Tree Grid View
 
             /// <summary>
@@ -764,7 +764,7 @@ namespace IxsaLor
             private void CallFormUpdate(int pUpdateAction, bool AddChild)
             {
                 //Read only
-                if (pUpdateAction == (int)UpdateActionENUM.ACTION_READ_ONLY)
+                if (pUpdateAction == (int)ActionTypeENUM.ActionType_View)
                 {
                     return;
                 }
@@ -776,7 +776,7 @@ namespace IxsaLor
                 int ParentID = 0;
 
                 // Parameters for update
-                if (pUpdateAction > (int)UpdateActionENUM.ACTION_INSERT)
+                if (pUpdateAction > (int)ActionTypeENUM.ActionType_Insert)
                 {
                     ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyMacros.IDFieldName].ToString());
                 }
@@ -790,7 +790,7 @@ namespace IxsaLor
                 }
 
                 // Parameters for AddChild
-                if (pUpdateAction == (int)UpdateActionENUM.ACTION_INSERT)
+                if (pUpdateAction == (int)ActionTypeENUM.ActionType_Insert)
                 {
                     // Add child replaces that with the current row's own ID, making the new record
                     // its child.
@@ -817,7 +817,7 @@ namespace IxsaLor
                     // The ID is taken from the dialog so that a newly inserted record's ID is
                     // known below.
                     ID = formMacrosUpdate.ID; // for new record
-                    if (pUpdateAction == (int)UpdateActionENUM.ACTION_INSERT)
+                    if (pUpdateAction == (int)ActionTypeENUM.ActionType_Insert)
                     {
                         // The new grid row starts with only the ID and ParentID.
                         // ListSynchronizeOneRecord below fills the other columns from the
@@ -835,7 +835,7 @@ namespace IxsaLor
                     dataTreeGridView1.Focus();
                 
                     //Reorder SequenceNumber
-                    if (pUpdateAction == (int)UpdateActionENUM.ACTION_INSERT)
+                    if (pUpdateAction == (int)ActionTypeENUM.ActionType_Insert)
                     {
                         // Reordering runs only when the new row is found at grid index 2 or later.
                         // At index 0 or 1, or when it is not found (-1), sequence numbers are left

@@ -52,7 +52,7 @@ namespace IxsaLor
                 if (Allowed) comboBoxType.Items.Add(Type);
             }
 
-            if (UpdateAction == (int)UpdateActionENUM.ACTION_INSERT)
+            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 MyMacros.AddNew(ParentID, ActiveDatabase);
                 comboBoxType.SelectedIndex = 0;
@@ -78,7 +78,7 @@ namespace IxsaLor
             MyMacros.Type = (int)comboBoxType.SelectedItem;
             MyMacros.Hide = checkBoxHide.Checked;
             MyMacros.RunAtSystemStartup = checkBoxRunAtSystemStartup.Checked;
-            if (!MyMacros.Update(UpdateAction == (int)UpdateActionENUM.ACTION_INSERT))
+            if (!MyMacros.Update())
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
                 return;
