@@ -574,7 +574,7 @@ namespace IxsaLor
 
                             // The dialog is opened in Select mode and restricted by the same
                             // Filter XML that the suggestions use.
-                            FormAccounts formAccounts = new FormAccounts(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true, true);
+                            FormAccounts formAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true, true);
                             if (formAccounts.ShowDialog() == DialogResult.OK)
                             {
                                 // Receive runs only when the dialog returns OK. RaiseEvent then
@@ -594,7 +594,7 @@ namespace IxsaLor
 
                             // The balances dialog is given the structure from BO_DPCC. The result
                             // is received as an account, like the Account case.
-                            FormBalances formBalances = new FormBalances(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, BO_DPCC.Structure, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true, true);
+                            FormBalances formBalances = new FormBalances(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, BO_DPCC.Structure, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true, true);
                             if (formBalances.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveAccount(e.WizardID, e.WizardObjectID, formBalances.SelectedIDs);
@@ -611,7 +611,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyBanks.Get(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text, ActiveDatabase, true))
                                 selectedID = MyBanks.ID.ToString();
 
-                            FormBanks formBanks = new FormBanks(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormBanks formBanks = new FormBanks(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formBanks.ShowDialog() == DialogResult.OK)
                             {
                                 // This dialog returns a single ID, unlike the multi-ID accounts
@@ -630,7 +630,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyCashflowCategories.Get(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text, ActiveDatabase, true))
                                 selectedID = MyCashflowCategories.ID.ToString();
 
-                            FormCashflowCategories formCashflowCategories = new FormCashflowCategories(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true, true);
+                            FormCashflowCategories formCashflowCategories = new FormCashflowCategories(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true, true);
                             if (formCashflowCategories.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveCashflowCategories(e.WizardID, e.WizardObjectID, formCashflowCategories.SelectedID);
@@ -647,7 +647,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyCashflowAccounts.Get(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text, ActiveDatabase, true))
                                 selectedID = MyCashflowAccounts.ID.ToString();
 
-                            FormCashFlowAccounts formCashFlowAccounts = new FormCashFlowAccounts(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormCashFlowAccounts formCashFlowAccounts = new FormCashFlowAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formCashFlowAccounts.ShowDialog() == DialogResult.OK)
                                 ReceiveCashFlowAccounts(e.WizardID, e.WizardObjectID, formCashFlowAccounts.SelectedID);
                         }
@@ -659,7 +659,7 @@ namespace IxsaLor
 
                             // No preselection is looked up here, so the dialog always opens with
                             // an empty selectedID.
-                            FormComments formComments = new FormComments(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormComments formComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formComments.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveComments(e.WizardID, e.WizardObjectID, formComments.SelectedID);
@@ -673,7 +673,7 @@ namespace IxsaLor
                                 MyCity = new OA_BusinessObject.City();
 
                             // Cities open without a preselected record.
-                            FormCity formCity = new FormCity(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormCity formCity = new FormCity(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formCity.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveCity(e.WizardID, e.WizardObjectID, formCity.SelectedID);
@@ -687,7 +687,7 @@ namespace IxsaLor
                                 MyCountry = new OA_BusinessObject.Country();
 
                             // Countries open without a preselected record.
-                            FormCountry formCountry = new FormCountry(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormCountry formCountry = new FormCountry(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formCountry.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveCountry(e.WizardID, e.WizardObjectID, formCountry.SelectedID);
@@ -704,7 +704,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyCostCentre.Get(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text, ActiveDatabase, true))
                                 selectedID = MyCostCentre.ID.ToString();
 
-                            FormCostCentre formCostCentre = new FormCostCentre(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true, true);
+                            FormCostCentre formCostCentre = new FormCostCentre(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true, true);
                             if (formCostCentre.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveCostCentre(e.WizardID, e.WizardObjectID, formCostCentre.SelectedID);
@@ -721,7 +721,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyCostUnit.Get(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text, ActiveDatabase, true))
                                 selectedID = MyCostUnit.ID.ToString();
 
-                            FormCostUnit formCostUnit = new FormCostUnit(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormCostUnit formCostUnit = new FormCostUnit(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formCostUnit.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveCostUnit(e.WizardID, e.WizardObjectID, formCostUnit.SelectedID);
@@ -743,7 +743,7 @@ namespace IxsaLor
                             OA_BusinessObject.DPCC newStructure = new OA_BusinessObject.DPCC();
                             newStructure.Date = DateTime.Now;
 
-                            FormCurrencies formCurrencies = new FormCurrencies(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, newStructure.Structure, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormCurrencies formCurrencies = new FormCurrencies(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, newStructure.Structure, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formCurrencies.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveCurrency(e.WizardID, e.WizardObjectID, formCurrencies.SelectedID);
@@ -760,7 +760,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyDepartments.Get(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text, ActiveDatabase, true))
                                 selectedID = MyDepartments.ID.ToString();
 
-                            FormDepartments formDepartments = new FormDepartments(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormDepartments formDepartments = new FormDepartments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formDepartments.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveDepartments(e.WizardID, e.WizardObjectID, formDepartments.SelectedID);
@@ -780,7 +780,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyEmployeeDepartment.Get(MyDORVOTRO_Tools.GetIntValue(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Tag.ToString()), ActiveDatabase, true))
                                 selectedID = MyEmployeeDepartment.ID.ToString();
 
-                            FormEmployeeDepartment formEmployeeDepartment = new FormEmployeeDepartment(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormEmployeeDepartment formEmployeeDepartment = new FormEmployeeDepartment(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formEmployeeDepartment.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveEmployeeDepartment(e.WizardID, e.WizardObjectID, formEmployeeDepartment.SelectedID);
@@ -797,7 +797,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyGender.Get(MyDORVOTRO_Tools.GetIntValue(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Tag.ToString()), ActiveDatabase, true))
                                 selectedID = MyGender.ID.ToString();
 
-                            FormGender formGender = new FormGender(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormGender formGender = new FormGender(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formGender.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveGender(e.WizardID, e.WizardObjectID, formGender.SelectedID);
@@ -814,7 +814,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyEmployee.Get(MyDORVOTRO_Tools.GetIntValue(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Tag.ToString()), ActiveDatabase, true))
                                 selectedID = MyEmployee.ID.ToString();
 
-                            FormEmployee formEmployee = new FormEmployee(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormEmployee formEmployee = new FormEmployee(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formEmployee.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveEmployee(e.WizardID, e.WizardObjectID, formEmployee.SelectedID);
@@ -831,7 +831,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyItem.Get(MyDORVOTRO_Tools.GetIntValue(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Tag.ToString()), ActiveDatabase, true))
                                 selectedID = MyItem.ID.ToString();
 
-                            FormItems formItems = new FormItems(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormItems formItems = new FormItems(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formItems.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveItem(e.WizardID, e.WizardObjectID, formItems.SelectedID);
@@ -851,7 +851,7 @@ namespace IxsaLor
                             // The value is escaped twice for the SQL attribute: quotes are doubled
                             // for SQL, then the result is XML-escaped for the attribute. FieldTag
                             // is only XML-escaped. &#xA; keeps a line break inside the attribute.
-                            FormItemsBalances formItemsBalances = new FormItemsBalances(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, BO_DPCC.Structure, selectedID, "<MainInfo SQL_WHERESring=\"UPPER([ViewOA_Items].[Name]) LIKE N'%" + System.Security.SecurityElement.Escape(itemFilterValue.Replace("'", "''")) + "%' &#xA; AND [ViewOA_Items].[Close date] Is null \" SQL_WHEREManual=\"False\" AdditionalFilter=\"\">  <Fields>    <Field FieldName=\"Name\">      <CriteriaPart Criteria=\"Contains\" FieldValue=\"F\" FieldTag=\"" + System.Security.SecurityElement.Escape(itemFilterValue) + "\" OrAnd=\"\" />    </Field>    <Field FieldName=\"Close date\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "[Name],[Manufacturer],[Date of expiration]", true, false, false);
+                            FormItemsBalances formItemsBalances = new FormItemsBalances(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, BO_DPCC.Structure, selectedID, "<MainInfo SQL_WHERESring=\"UPPER([ViewOA_Items].[Name]) LIKE N'%" + System.Security.SecurityElement.Escape(itemFilterValue.Replace("'", "''")) + "%' &#xA; AND [ViewOA_Items].[Close date] Is null \" SQL_WHEREManual=\"False\" AdditionalFilter=\"\">  <Fields>    <Field FieldName=\"Name\">      <CriteriaPart Criteria=\"Contains\" FieldValue=\"F\" FieldTag=\"" + System.Security.SecurityElement.Escape(itemFilterValue) + "\" OrAnd=\"\" />    </Field>    <Field FieldName=\"Close date\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "[Name],[Manufacturer],[Date of expiration]", true, false, false);
                             if (formItemsBalances.ShowDialog() == DialogResult.OK)
                             {
                                 // The item selected from the balances dialog is received through
@@ -870,7 +870,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyItemGroup.Get(MyDORVOTRO_Tools.GetIntValue(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Tag.ToString()), ActiveDatabase, true))
                                 selectedID = MyItemGroup.ID.ToString();
 
-                            FormItemGroup formItemGroup = new FormItemGroup(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormItemGroup formItemGroup = new FormItemGroup(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formItemGroup.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveItemGroup(e.WizardID, e.WizardObjectID, formItemGroup.SelectedID);
@@ -887,7 +887,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyManufacturingExecutionOrder.Get(MyDORVOTRO_Tools.GetIntValue(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Tag.ToString()), ActiveDatabase, true))
                                 selectedID = MyManufacturingExecutionOrder.ID.ToString();
 
-                            FormManufacturingExecutionOrder formManufacturingExecutionOrder = new FormManufacturingExecutionOrder(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormManufacturingExecutionOrder formManufacturingExecutionOrder = new FormManufacturingExecutionOrder(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formManufacturingExecutionOrder.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveManufacturingExecutionOrder(e.WizardID, e.WizardObjectID, formManufacturingExecutionOrder.SelectedID);
@@ -904,7 +904,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyManufacturers.Get(MyDORVOTRO_Tools.GetIntValue(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Tag.ToString()), ActiveDatabase, true))
                                 selectedID = MyManufacturers.ID.ToString();
 
-                            FormManufacturers formManufacturers = new FormManufacturers(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormManufacturers formManufacturers = new FormManufacturers(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formManufacturers.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveManufacturers(e.WizardID, e.WizardObjectID, formManufacturers.SelectedID);
@@ -921,7 +921,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyDebitorCreditorGroup.Get(MyDORVOTRO_Tools.GetIntValue(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Tag.ToString()), ActiveDatabase, true))
                                 selectedID = MyDebitorCreditorGroup.ID.ToString();
 
-                            FormDebitorCreditorGroup formDebitorCreditorGroup = new FormDebitorCreditorGroup(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormDebitorCreditorGroup formDebitorCreditorGroup = new FormDebitorCreditorGroup(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formDebitorCreditorGroup.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveDebitorCreditorGroup(e.WizardID, e.WizardObjectID, formDebitorCreditorGroup.SelectedID);
@@ -938,7 +938,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyDebitorCreditor.Get(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text, ActiveDatabase, true))
                                 selectedID = MyDebitorCreditor.ID.ToString();
 
-                            FormDebitorCreditors formDebitorCreditors = new FormDebitorCreditors(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormDebitorCreditors formDebitorCreditors = new FormDebitorCreditors(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formDebitorCreditors.ShowDialog() == DialogResult.OK)
                             {
                                 int id = formDebitorCreditors.SelectedID;
@@ -959,7 +959,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyOrganization.Get(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text, ActiveDatabase, true))
                                 selectedID = MyOrganization.ID.ToString();
 
-                            FormOrganizations formPerson = new FormOrganizations(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormOrganizations formPerson = new FormOrganizations(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formPerson.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveOrganization(e.WizardID, e.WizardObjectID, formPerson.SelectedID);
@@ -976,7 +976,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyPerson.Get(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text, ActiveDatabase, true))
                                 selectedID = MyPerson.ID.ToString();
 
-                            FormPerson formPerson = new FormPerson(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormPerson formPerson = new FormPerson(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formPerson.ShowDialog() == DialogResult.OK)
                             {
                                 ReceivePerson(e.WizardID, e.WizardObjectID, formPerson.SelectedID);
@@ -993,7 +993,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyStockUnits.Get(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text, ActiveDatabase, true))
                                 selectedID = MyStockUnits.ID.ToString();
 
-                            FormStockUnits formStockUnits = new FormStockUnits(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormStockUnits formStockUnits = new FormStockUnits(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formStockUnits.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveStockUnits(e.WizardID, e.WizardObjectID, formStockUnits.SelectedID);
@@ -1007,7 +1007,7 @@ namespace IxsaLor
                                 MyTransactionTypes = new OA_BusinessObject.TransactionTypes();
 
                             // Transaction types open without a preselected record.
-                            FormTransactionTypes formTransactionTypes = new FormTransactionTypes(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormTransactionTypes formTransactionTypes = new FormTransactionTypes(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formTransactionTypes.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveTransactionTypes(e.WizardID, e.WizardObjectID, formTransactionTypes.SelectedID);
@@ -1024,7 +1024,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyUsers.Get(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text, ActiveDatabase, true))
                                 selectedID = MyUsers.ID.ToString();
 
-                            FormUsers formUsers = new FormUsers(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormUsers formUsers = new FormUsers(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formUsers.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveUsers(e.WizardID, e.WizardObjectID, formUsers.SelectedID);
@@ -1041,7 +1041,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyVehicles.GetByID(MyDORVOTRO_Tools.GetIntValue(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Tag.ToString()), ActiveDatabase, true))
                                 selectedID = MyVehicles.ID.ToString();
 
-                            FormVehicles formVehicles = new FormVehicles(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormVehicles formVehicles = new FormVehicles(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formVehicles.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveVehicles(e.WizardID, e.WizardObjectID, formVehicles.SelectedID);
@@ -1058,7 +1058,7 @@ namespace IxsaLor
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyCostCentreGroup.Get(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text, ActiveDatabase, true))
                                 selectedID = MyCostCentreGroup.ID.ToString();
 
-                            FormCostCentreGroup formCostCentreGroup = new FormCostCentreGroup(OAFormShowModeENUM.Select, ActiveDatabase, MyDORVOTRO_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
+                            FormCostCentreGroup formCostCentreGroup = new FormCostCentreGroup(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, selectedID, WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), "", true);
                             if (formCostCentreGroup.ShowDialog() == DialogResult.OK)
                             {
                                 ReceiveCostCentreGroup(e.WizardID, e.WizardObjectID, formCostCentreGroup.SelectedID);
@@ -1071,7 +1071,7 @@ namespace IxsaLor
                             // Generic views are opened in Browse mode, with all settings taken
                             // from the configuration row, including the ORDER BY fields and the
                             // update macro.
-                            FormViewBrows formViewBrows = new FormViewBrows(OAFormShowModeENUM.Browse, ActiveDatabase, MyDORVOTRO_Interface, true,
+                            FormViewBrows formViewBrows = new FormViewBrows(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, true,
                                                         WizardVariablesAndTablesForShow.Rows[e.WizardID]["ViewName"].ToString(), "JaldaDor", WizardVariablesAndTablesForShow.Rows[e.WizardID]["Propmpt"].ToString(),
                                                         "", WizardVariablesAndTablesForShow.Rows[e.WizardID]["Filter"].ToString(), WizardVariablesAndTablesForShow.Rows[e.WizardID]["FieldsForORDER_BY"].ToString(),
                                                         WizardVariablesAndTablesForShow.Rows[e.WizardID]["IDFieldName"].ToString(), WizardVariablesAndTablesForShow.Rows[e.WizardID]["MacroForUpdate"].ToString());

@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using InterfaceTools;
-using BusinessObject;
 using VELVETRO;
 using System.Threading;
 using System.Globalization;

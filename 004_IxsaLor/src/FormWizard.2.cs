@@ -7,9 +7,7 @@ using OA_InterfaceTools;
 using System.Drawing;
 using System.Data;
 using OA_InterfaceOptions;
-using CydeDex.Controls;
 using System.Data.SqlServerCe;
-using Alsing.SourceCode.SyntaxBoxOA;
 
 namespace IxsaLor
 {

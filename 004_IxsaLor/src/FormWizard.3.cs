@@ -490,7 +490,7 @@ namespace IxsaLor
         /// </summary>
         private void SetChartValue(DataRow DRc, ColumnEditTypeENUM XColumnType, Series series1, string TableFieldNameForXValueDataPoint, string TableFieldNameForYValueDataPoint, string XValueDataFormat)
         {
-            if (XColumnType == ColumnEditTypeENUM.ORIS_MONTH_YEAR)
+            if (XColumnType == ColumnEditTypeENUM.DateTimePicker)
             {
                 if (XValueDataFormat != "")
                 {
@@ -512,7 +512,7 @@ namespace IxsaLor
                     series1.Points.AddXY(DRc[TableFieldNameForXValueDataPoint].ToString(), new object[] { DRc[TableFieldNameForYValueDataPoint]});
                 }
             }
-            else if (XColumnType == ColumnEditTypeENUM.ORIS_YEAR)
+            else if (XColumnType == ColumnEditTypeENUM.NumericBox)
             {
                 if (XValueDataFormat != "")
                 {

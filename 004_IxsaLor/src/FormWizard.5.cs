@@ -47,7 +47,7 @@ namespace IxsaLor
             this.oucTablePrompt[Index].labelPrompt.Text = this.WizardVariablesAndTablesForShow.Rows[DTIndex]["Propmpt"].ToString();
             this.oucTablePrompt[Index].Size = new System.Drawing.Size(wi, he);
             this.oucTablePrompt[Index].Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right;
-            this.oucTablePrompt[Index].MyORIS_Interface = this.MyORIS_Interface;
+            this.oucTablePrompt[Index].MyDORVOTRO_Interface = this.MyORIS_Interface;
             // Only a DataSet table whose name equals the row's VariableName gets grid settings and
             // data. If none matches, the control is still placed and its event handlers are still
             // attached, but no data source is set.
@@ -781,7 +781,7 @@ namespace IxsaLor
             string machine = this.WizardVariablesAndTablesForShow.Rows[e.WizardID]["Objectype"].ToString() + ":" + this.WizardVariablesAndTablesForShow.Rows[e.WizardID]["VariableName"].ToString() + ":AfterDelete:" + dn.ToString();
             ProgressEventArgs pe = new ProgressEventArgs(machine);
             // The macro receives the event as a colon-separated string in ProgressEventArgs.
-            this.at.Invoke(this, pe);
+            this.OnUpdateStatus.Invoke(this, pe);
         }
     }
 }

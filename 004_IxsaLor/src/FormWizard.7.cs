@@ -32,13 +32,13 @@ namespace IxsaLor
                     case "Account":
                     case "Balances":
                         if (MyAccount == null) { MyAccount = new Account(); }
-                        if (!MyAccount.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Account]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚' " + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Account]")) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyAccount.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Account]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚' " + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Account]")) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Account"].ToString() + " - " + ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Account"].ToString(), ListForBrows.Rows[i]["OA_AccountsID"].ToString());
                         }
                         if (ListForBrows.Rows.Count >= ActiveDatabase.ComboButtonListItemsCount) { break; }
-                        if (!MyAccount.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Account]")) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyAccount.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Account]")) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             if (MyDORVOTRO_Tools.FindInDataTable(e.ComboList, "IDValue", ListForBrows.Rows[i]["OA_AccountsID"].ToString(), 0, false) == -1)
@@ -49,13 +49,13 @@ namespace IxsaLor
                         break;
                     case "Banks":
                         if (MyBanks == null) { MyBanks = new Banks(); }
-                        if (!MyBanks.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Code]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyBanks.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Code]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Code"].ToString() + " - " + ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Code"].ToString(), ListForBrows.Rows[i]["OA_BanksID"].ToString());
                         }
                         if (ListForBrows.Rows.Count >= ActiveDatabase.ComboButtonListItemsCount) { break; }
-                        if (!MyBanks.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Code]")) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyBanks.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Code]")) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             if (MyDORVOTRO_Tools.FindInDataTable(e.ComboList, "IDValue", ListForBrows.Rows[i]["OA_BanksID"].ToString(), 0, false) == -1)
@@ -66,13 +66,13 @@ namespace IxsaLor
                         break;
                     case "CashFlowAccounts":
                         if (MyCashflowAccounts == null) { MyCashflowAccounts = new CashflowAccounts(); }
-                        if (!MyCashflowAccounts.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Account]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyCashflowAccounts.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Account]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Account"].ToString() + " - " + ListForBrows.Rows[i]["Account name"].ToString(), ListForBrows.Rows[i]["Account"].ToString(), ListForBrows.Rows[i]["OA_CashFlowAccountsID"].ToString());
                         }
                         if (ListForBrows.Rows.Count >= ActiveDatabase.ComboButtonListItemsCount) { break; }
-                        if (!MyCashflowAccounts.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Account name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Account]")) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyCashflowAccounts.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Account name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Account]")) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             if (MyDORVOTRO_Tools.FindInDataTable(e.ComboList, "IDValue", ListForBrows.Rows[i]["OA_CashFlowAccountsID"].ToString(), 0, false) == -1)
@@ -83,13 +83,13 @@ namespace IxsaLor
                         break;
                     case "CashflowCategories":
                         if (MyCashflowCategories == null) { MyCashflowCategories = new CashflowCategories(); }
-                        if (!MyCashflowCategories.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Abridgment]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyCashflowCategories.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Abridgment]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Abridgment"].ToString() + " - " + ListForBrows.Rows[i]["Comment"].ToString(), ListForBrows.Rows[i]["Abridgment"].ToString(), ListForBrows.Rows[i]["OA_CashflowCategoriesID"].ToString());
                         }
                         if (ListForBrows.Rows.Count >= ActiveDatabase.ComboButtonListItemsCount) { break; }
-                        if (!MyCashflowCategories.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Comment]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Abridgment]")) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyCashflowCategories.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Comment]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Abridgment]")) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             if (MyDORVOTRO_Tools.FindInDataTable(e.ComboList, "IDValue", ListForBrows.Rows[i]["OA_CashflowCategoriesID"].ToString(), 0, false) == -1)
@@ -100,7 +100,7 @@ namespace IxsaLor
                         break;
                     case "Comments":
                         if (MyComments == null) { MyComments = new Comments(); }
-                        if (!MyComments.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Comment]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyComments.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Comment]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Comment"].ToString(), ListForBrows.Rows[i]["Comment"].ToString(), ListForBrows.Rows[i]["OA_CommentsID"].ToString());
@@ -108,7 +108,7 @@ namespace IxsaLor
                         break;
                     case "City":
                         if (MyCity == null) { MyCity = new City(); }
-                        if (!MyCity.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyCity.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["OA_CityID"].ToString());
@@ -116,7 +116,7 @@ namespace IxsaLor
                         break;
                     case "CostCentre":
                         if (MyCostCentre == null) { MyCostCentre = new CostCentre(); }
-                        if (!MyCostCentre.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyCostCentre.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["OA_CostCentreID"].ToString());
@@ -124,7 +124,7 @@ namespace IxsaLor
                         break;
                     case "CostCentreGroup":
                         if (MyCostCentreGroup == null) { MyCostCentreGroup = new CostCentreGroup(); }
-                        if (!MyCostCentreGroup.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyCostCentreGroup.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["OA_CostCentreGroupID"].ToString());
@@ -132,7 +132,7 @@ namespace IxsaLor
                         break;
                     case "CostUnit":
                         if (MyCostUnit == null) { MyCostUnit = new CostUnit(); }
-                        if (!MyCostUnit.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " (UPPER([Code]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚' OR UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚') " + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyCostUnit.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " (UPPER([Code]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚' OR UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚') " + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Code"].ToString() + " - " + ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Code"].ToString(), ListForBrows.Rows[i]["OA_CostUnitID"].ToString());
@@ -140,7 +140,7 @@ namespace IxsaLor
                         break;
                     case "Country":
                         if (MyCountry == null) { MyCountry = new Country(); }
-                        if (!MyCountry.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyCountry.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["OA_CountryID"].ToString());
@@ -148,13 +148,13 @@ namespace IxsaLor
                         break;
                     case "Currency":
                         if (MyCurrency == null) { MyCurrency = new Currency(); }
-                        if (!MyCurrency.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Currency]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyCurrency.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Currency]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Currency"].ToString() + " - " + ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Currency"].ToString(), ListForBrows.Rows[i]["OA_CurrenciesID"].ToString());
                         }
                         if (ListForBrows.Rows.Count >= ActiveDatabase.ComboButtonListItemsCount) { break; }
-                        if (!MyCurrency.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Currency]")) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyCurrency.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Currency]")) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             if (MyDORVOTRO_Tools.FindInDataTable(e.ComboList, "IDValue", ListForBrows.Rows[i]["OA_CurrenciesID"].ToString(), 0, false) == -1)
@@ -165,13 +165,13 @@ namespace IxsaLor
                         break;
                     case "DebitorCreditor":
                         if (MyDebitorCreditor == null) { MyDebitorCreditor = new DebitorCreditor(); }
-                        if (!MyDebitorCreditor.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Code]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Code]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyDebitorCreditor.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Code]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Code]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Code"].ToString() + " - " + ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Code"].ToString(), ListForBrows.Rows[i]["OA_DebitorCreditorID"].ToString());
                         }
                         if (ListForBrows.Rows.Count >= ActiveDatabase.ComboButtonListItemsCount) { break; }
-                        if (!MyDebitorCreditor.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Code]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyDebitorCreditor.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Code]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             if (MyDORVOTRO_Tools.FindInDataTable(e.ComboList, "IDValue", ListForBrows.Rows[i]["OA_DebitorCreditorID"].ToString(), 0, false) == -1)
@@ -182,7 +182,7 @@ namespace IxsaLor
                         break;
                     case "Departments":
                         if (MyDepartments == null) { MyDepartments = new Departments(); }
-                        if (!MyDepartments.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyDepartments.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             if (MyDORVOTRO_Tools.FindInDataTable(e.ComboList, "IDValue", ListForBrows.Rows[i]["OA_DepartmentsID"].ToString(), 0, false) == -1)
@@ -193,13 +193,13 @@ namespace IxsaLor
                         break;
                     case "Employee":
                         if (MyEmployee == null) { MyEmployee = new Employee(); }
-                        if (!MyEmployee.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Identity number]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Identity number]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyEmployee.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Identity number]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Identity number]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Identity number"].ToString() + " - " + ListForBrows.Rows[i]["Legal name"].ToString() + " - " + ListForBrows.Rows[i]["Department"].ToString(), ListForBrows.Rows[i]["Identity number"].ToString(), ListForBrows.Rows[i]["OA_EmployeeID"].ToString());
                         }
                         if (ListForBrows.Rows.Count >= ActiveDatabase.ComboButtonListItemsCount) { break; }
-                        if (!MyEmployee.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Legal name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Identity number]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyEmployee.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Legal name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Identity number]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Identity number"].ToString() + " - " + ListForBrows.Rows[i]["Legal name"].ToString() + " - " + ListForBrows.Rows[i]["Department"].ToString(), ListForBrows.Rows[i]["Identity number"].ToString(), ListForBrows.Rows[i]["OA_EmployeeID"].ToString());
@@ -207,7 +207,7 @@ namespace IxsaLor
                         break;
                     case "EmployeeDepartment":
                         if (MyEmployeeDepartment == null) { MyEmployeeDepartment = new EmployeeDepartment(); }
-                        if (!MyEmployeeDepartment.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyEmployeeDepartment.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["OA_EmployeeDepartmentID"].ToString());
@@ -215,7 +215,7 @@ namespace IxsaLor
                         break;
                     case "Gender":
                         if (MyGender == null) { MyGender = new Gender(); }
-                        if (!MyGender.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyGender.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["OA_GenderID"].ToString());
@@ -224,13 +224,13 @@ namespace IxsaLor
                     case "Item":
                     case "ItemsBalances":
                         if (MyItem == null) { MyItem = new Item(); }
-                        if (!MyItem.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Code]) LIKE N'" + ((ActiveDatabase.ComboButtonListEnableItemCodeContecstSearch == true) ? "%" : "") + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Code]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyItem.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Code]) LIKE N'" + ((ActiveDatabase.ComboButtonListEnableItemCodeContecstSearch == true) ? "%" : "") + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Code]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Code"].ToString() + " - " + ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Code"].ToString(), ListForBrows.Rows[i]["OA_ItemsID"].ToString());
                         }
                         if (ListForBrows.Rows.Count >= ActiveDatabase.ComboButtonListItemsCount) { break; }
-                        if (!MyItem.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Code]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyItem.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Code]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             if (MyDORVOTRO_Tools.FindInDataTable(e.ComboList, "IDValue", ListForBrows.Rows[i]["OA_ItemsID"].ToString(), 0, false) == -1)
@@ -241,7 +241,7 @@ namespace IxsaLor
                         break;
                     case "ItemGroup":
                         if (MyItemGroup == null) { MyItemGroup = new ItemGroup(); }
-                        if (!MyItemGroup.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " (UPPER([CPV code]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚' OR UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚') " + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyItemGroup.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " (UPPER([CPV code]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚' OR UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚') " + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["CPV code"].ToString() + " - " + ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["CPV code"].ToString(), ListForBrows.Rows[i]["OA_ItemGroupID"].ToString());
@@ -249,7 +249,7 @@ namespace IxsaLor
                         break;
                     case "ManufacturingExecutionOrder":
                         if (MyManufacturingExecutionOrder == null) { MyManufacturingExecutionOrder = new ManufacturingExecutionOrder(); }
-                        if (!MyManufacturingExecutionOrder.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Document number]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyManufacturingExecutionOrder.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Document number]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Document number"].ToString() + " [" + ((DateTime)ListForBrows.Rows[i]["Date"]).ToString(DateFormat) + "] [" + ListForBrows.Rows[i]["Work in process account"].ToString() + "]", ListForBrows.Rows[i]["Document number"].ToString(), ListForBrows.Rows[i]["OA_ManufacturingExecutionOrderID"].ToString());
@@ -257,7 +257,7 @@ namespace IxsaLor
                         break;
                     case "Manufacturers":
                         if (MyManufacturers == null) { MyManufacturers = new Manufacturers(); }
-                        if (!MyManufacturers.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "")) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyManufacturers.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "")) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["OA_ManufacturersID"].ToString());
@@ -265,7 +265,7 @@ namespace IxsaLor
                         break;
                     case "DebitorCreditorGroup":
                         if (MyDebitorCreditorGroup == null) { MyDebitorCreditorGroup = new DebitorCreditorGroup(); }
-                        if (!MyDebitorCreditorGroup.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "", 0)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyDebitorCreditorGroup.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "", 0)) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["OA_DebitorCreditorGroupID"].ToString());
@@ -273,13 +273,13 @@ namespace IxsaLor
                         break;
                     case "Organization":
                         if (MyOrganization == null) { MyOrganization = new Organization(); }
-                        if (!MyOrganization.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Identification code]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Identification code]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyOrganization.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Identification code]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Identification code]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Identification code"].ToString() + " - " + ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Identification code"].ToString(), ListForBrows.Rows[i]["OA_DebitorCreditorID"].ToString());
                         }
                         if (ListForBrows.Rows.Count >= ActiveDatabase.ComboButtonListItemsCount) { break; }
-                        if (!MyOrganization.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Identification code]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyOrganization.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Identification code]", false)) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             if (MyDORVOTRO_Tools.FindInDataTable(e.ComboList, "IDValue", ListForBrows.Rows[i]["OA_DebitorCreditorID"].ToString(), 0, false) == -1)
@@ -290,13 +290,13 @@ namespace IxsaLor
                         break;
                     case "Person":
                         if (MyPerson == null) { MyPerson = new Person(); }
-                        if (!MyPerson.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Identity number]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Identity number]", false, 0, false)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyPerson.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Identity number]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Identity number]", false, 0, false)) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Identity number"].ToString() + " - " + ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["Identity number"].ToString(), ListForBrows.Rows[i]["OA_DebitorCreditorID"].ToString());
                         }
                         if (ListForBrows.Rows.Count >= ActiveDatabase.ComboButtonListItemsCount) { break; }
-                        if (!MyPerson.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Identity number]", false, 0, false)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyPerson.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "[Identity number]", false, 0, false)) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             if (MyDORVOTRO_Tools.FindInDataTable(e.ComboList, "IDValue", ListForBrows.Rows[i]["OA_DebitorCreditorID"].ToString(), 0, false) == -1)
@@ -307,7 +307,7 @@ namespace IxsaLor
                         break;
                     case "StockUnits":
                         if (MyStockUnits == null) { MyStockUnits = new StockUnits(); }
-                        if (!MyStockUnits.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Unit]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyStockUnits.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Unit]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()))) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Unit"].ToString(), ListForBrows.Rows[i]["Unit"].ToString(), ListForBrows.Rows[i]["OA_StockUnitsID"].ToString());
@@ -315,7 +315,7 @@ namespace IxsaLor
                         break;
                     case "TransactionTypes":
                         if (MyTransactionTypes == null) { MyTransactionTypes = new TransactionTypes(); }
-                        if (!MyTransactionTypes.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "", 0)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyTransactionTypes.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "", 0)) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["GUID"].ToString() + " - " + ListForBrows.Rows[i]["Name"].ToString(), ListForBrows.Rows[i]["GUID"].ToString(), ListForBrows.Rows[i]["OA_TransactionTypesID"].ToString());
@@ -323,7 +323,7 @@ namespace IxsaLor
                         break;
                     case "Users":
                         if (MyUsers == null) { MyUsers = new Users(); }
-                        if (!MyUsers.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([UserName]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "", 0)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyUsers.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([UserName]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "", 0)) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["UserName"].ToString() + " - " + ListForBrows.Rows[i]["Department"].ToString(), ListForBrows.Rows[i]["UserName"].ToString(), ListForBrows.Rows[i]["OA_UsersID"].ToString());
@@ -331,7 +331,7 @@ namespace IxsaLor
                         break;
                     case "Vehicles":
                         if (MyVehicles == null) { MyVehicles = new Vehicles(); }
-                        if (!MyVehicles.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Number]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "", 0)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
+                        if (!MyVehicles.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Number]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" + GlueFilter(SelDataRow[0]["FilterForWizardObject"].ToString()), "", 0)) { MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
                         for (int i = 0; i <= ListForBrows.Rows.Count - 1; i++)
                         {
                             e.ComboList.Rows.Add(ListForBrows.Rows[i]["Number"].ToString() + " - " + ListForBrows.Rows[i]["Mark"].ToString(), ListForBrows.Rows[i]["Number"].ToString(), ListForBrows.Rows[i]["OA_VehiclesID"].ToString());
