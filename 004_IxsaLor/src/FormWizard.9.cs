@@ -10,7 +10,6 @@ using GalmeBex;
 using JaldaDor;
 using MelroRo;
 using VELVETRO;
-using VELVETRO.DPCC;
 
 namespace IxsaLor
 {
