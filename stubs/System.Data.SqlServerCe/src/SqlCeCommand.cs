@@ -1,7 +1,6 @@
 // Stand-in for SQL Server Compact commands and parameters: the SQL is translated to SQLite and run through Microsoft.Data.Sqlite.
 using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Data.Common;
 using System.Globalization;
 using Microsoft.Data.Sqlite;
@@ -43,14 +42,14 @@ namespace System.Data.SqlServerCe
             if (connection == null || connection.Inner == null || connection.State != ConnectionState.Open)
                 throw new InvalidOperationException(method + " requires an open and available Connection. The connection's current state is Closed.");
             var c = connection.Inner.CreateCommand();
-            c.CommandText = CommandType == CommandType.TableDirect ? "SELECT * FROM [" + commandText + "]" : SqlCeTranslator.Translate(commandText, connection.CaseSensitive);
-            c.Transaction = connection.CurrentTransaction == null ? null : connection.CurrentTransaction.Inner;
+            c.CommandText = SqlCeTranslator.Translate(commandText, connection.CaseSensitive);
+            c.Transaction = connection.SqliteTransaction;
             foreach (SqlCeParameter p in parameters)
             {
                 string name = p.ParameterName.Length > 0 && "@$:".IndexOf(p.ParameterName[0]) >= 0 ? p.ParameterName : "@" + p.ParameterName;
                 c.Parameters.Add(new SqliteParameter(name, ToSqlite(p)));
             }
-            try { SqlCeTranslator.RefreshSchema(c); }
+            try { SqlCeTranslator.RefreshSchema(c, connection); }
             catch (SqliteException e) { c.Dispose(); throw SqlCeException.From(e, connection); }
             return c;
         }
@@ -112,8 +111,6 @@ namespace System.Data.SqlServerCe
         public SqlCeParameter() { }
         public SqlCeParameter(string parameterName, object value) { ParameterName = parameterName; Value = value; }
         public SqlCeParameter(string parameterName, SqlDbType dbType) { ParameterName = parameterName; SqlDbType = dbType; }
-        public SqlCeParameter(string parameterName, SqlDbType dbType, int size) : this(parameterName, dbType) { Size = size; }
-        public SqlCeParameter(string parameterName, SqlDbType dbType, int size, string sourceColumn) : this(parameterName, dbType, size) { SourceColumn = sourceColumn; }
 
         public override string ParameterName { get { return name; } set { name = value ?? ""; } }
         public override object Value { get; set; }
@@ -182,8 +179,6 @@ namespace System.Data.SqlServerCe
         public SqlCeParameter Add(SqlCeParameter value) { items.Add(value); return value; }
         public SqlCeParameter Add(string parameterName, object value) { return Add(new SqlCeParameter(parameterName, value)); }
         public SqlCeParameter Add(string parameterName, SqlDbType type) { return Add(new SqlCeParameter(parameterName, type)); }
-        public SqlCeParameter Add(string parameterName, SqlDbType type, int size) { return Add(new SqlCeParameter(parameterName, type, size)); }
-        public SqlCeParameter Add(string parameterName, SqlDbType type, int size, string sourceColumn) { return Add(new SqlCeParameter(parameterName, type, size, sourceColumn)); }
         public SqlCeParameter AddWithValue(string parameterName, object value) { return Add(new SqlCeParameter(parameterName, value ?? DBNull.Value)); }
 
         public new SqlCeParameter this[int index] { get { return items[index]; } set { items[index] = value; } }

@@ -28,7 +28,9 @@ namespace System.Data.SqlServerCe
             R(@"\bLEN\s*\(", "LENGTH("),
             R(@"\b(LEFT|RIGHT)\s*\(", "CE_$1("),
             R(@"\b(DATEADD|DATEDIFF|DATEPART|DATENAME)\s*\(\s*\[?(\w+)\]?\s*,", "$1('$2',"),
-            R(@"\bCONVERT\s*\(\s*\[?(\w+)\]?\s*(\([^)]*\))?\s*,", "CE_CONVERT('$1',"),
+            R(@"\bCONVERT\s*\(\s*\[?(\w+)\]?\s*(\([^)]*\))?\s*,", "CE_CONVERT('$1$2',"),
+            R(@"\bOFFSET\s+(\d+|@\w+)\s+ROWS?\s+FETCH\s+(?:NEXT|FIRST)\s+(\d+|@\w+)\s+ROWS?\s+ONLY\b", "LIMIT $2 OFFSET $1"),
+            R(@"\bOFFSET\s+(\d+|@\w+)\s+ROWS?\b", "LIMIT -1 OFFSET $1"),
             R(@"\(\s*max\s*\)", ""),
             R(@"\b(NON)?CLUSTERED\b", ""),
             R(@"\bON\s+\[PRIMARY\]", ""),
@@ -49,6 +51,7 @@ namespace System.Data.SqlServerCe
         static readonly Regex DateLiteral = new Regex(@"^'(?:(\d{4}-\d\d-\d\d[ T]\d\d:\d\d(?::\d\d(?:\.\d+)?)?)|\d{1,2}/\d{1,2}/\d{4}(?: \d{1,2}:\d\d(?::\d\d)?)?)'$");
         static readonly string[] IsoDate = { "yyyy-MM-dd HH:mm", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-dd HH:mm:ss.FFFFFFF", "yyyy-MM-ddTHH:mm:ss.FFFFFFF" };
         static readonly string[] UsDate = { "M/d/yyyy", "M/d/yyyy H:mm", "M/d/yyyy H:mm:ss" };
+        static readonly Regex HexLiteral = new Regex(@"\b0x([0-9A-Fa-f]*)\b");
         static readonly Regex BoolLiteral = new Regex("(=|<>|!=)\\s*\u0001(\\d+)\u0002");
         static readonly Regex Top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*\(?\s*(\d+)\s*\)?(\s*PERCENT\b)?", I);
         static readonly Regex CreateTable = new Regex(@"^\s*CREATE\s+TABLE\s+(?:\[[^\]]+\]|""[^""]+""|\w+)\s*\(", I);
@@ -93,6 +96,8 @@ namespace System.Data.SqlServerCe
             {
                 string st = part;
                 foreach (var r in Rewrites) st = r.Key.Replace(st, r.Value);
+                // binary 0x0102... -> X'0102'
+                st = HexLiteral.Replace(st, m => "X'" + (m.Groups[1].Length % 2 == 1 ? "0" : "") + m.Groups[1].Value + "'");
                 st = TranslateTop(st);
                 st = NestJoins(st);
                 st = Concatenation(st);
@@ -196,7 +201,7 @@ namespace System.Data.SqlServerCe
         }
 
         static readonly Regex InsertValues = new Regex(@"^(\s*INSERT\s+INTO\s+(?:\[[^\]]+\]|\w+))\s*\(([^)]*)\)\s*VALUES\s*\((.*)\)\s*$", I | RegexOptions.Singleline);
-        static readonly Regex TextCall = new Regex(@"(\b(CE_LEFT|CE_RIGHT|SUBSTRING|SUBSTR|UPPER|LOWER|LTRIM|RTRIM|REPLACE)|\bCAST\s*\(.*\bAS\s+(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b[^()]*|\bCE_CONVERT\s*\(\s*'(N?VARCHAR|N?CHAR|NTEXT)'.*)$", I | RegexOptions.Singleline);
+        static readonly Regex TextCall = new Regex(@"^(?:(CE_LEFT|CE_RIGHT|SUBSTRING|SUBSTR|UPPER|LOWER|LTRIM|RTRIM|REPLACE)\s*\(|CAST\s*\(.*\bAS\s+\[?(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b[^()]*(\([^()]*\))?\s*\)$|CE_CONVERT\s*\(\s*'(N?VARCHAR|N?CHAR|NTEXT)\b)", I | RegexOptions.Singleline);
 
         // INSERT ... (a, b) VALUES (DEFAULT, x): SQLite has no DEFAULT value keyword, so such columns are left out
         static string TranslateInsertDefaults(string s)
@@ -234,7 +239,6 @@ namespace System.Data.SqlServerCe
             if (k < 0) return false;
             int w = k - 1;
             while (w >= 0 && char.IsWhiteSpace(s[w])) w--;
-            int e = w;
             while (w >= 0 && (char.IsLetterOrDigit(s[w]) || s[w] == '_')) w--;
             return TextCall.IsMatch(s.Substring(w + 1, j - w));
         }
@@ -477,15 +481,19 @@ INSERT INTO temp.INFORMATION_SCHEMA_REFERENTIAL_CONSTRAINTS (CONSTRAINT_NAME, CO
  SELECT DISTINCT 'FK_' || m.name || '_' || f.id, m.name, 'PK_' || f.""table"", f.""table"", 'SIMPLE', f.on_update, f.on_delete FROM main.sqlite_master m JOIN pragma_foreign_key_list(m.name) f WHERE m.type = 'table';
 ";
 
-        // before a command reads INFORMATION_SCHEMA, its tables are filled from the current catalog
-        public static void RefreshSchema(SqliteCommand command)
+        // before a command reads INFORMATION_SCHEMA, its tables are filled from the catalog, when that changed since
+        public static void RefreshSchema(SqliteCommand command, SqlCeConnection connection)
         {
             if (command.CommandText.IndexOf("INFORMATION_SCHEMA_", StringComparison.OrdinalIgnoreCase) < 0) return;
             using (var cmd = command.Connection.CreateCommand())
             {
                 cmd.Transaction = command.Transaction;
+                cmd.CommandText = "PRAGMA schema_version";
+                long version = (long)cmd.ExecuteScalar();
+                if (version == connection.SchemaVersion) return;
                 cmd.CommandText = Refresh;
                 cmd.ExecuteNonQuery();
+                connection.SchemaVersion = version;
             }
         }
 
@@ -539,6 +547,24 @@ INSERT INTO temp.INFORMATION_SCHEMA_REFERENTIAL_CONSTRAINTS (CONSTRAINT_NAME, CO
             }
         }
 
+        // text of a value; a date by style 101/103/104/108/112, else as stored (yyyy-MM-dd HH:mm:ss, as style 120)
+        static string ToText(object v, object style)
+        {
+            if (style != null && v is string && Regex.IsMatch((string)v, @"^\d{4}-\d\d-\d\d"))
+            {
+                DateTime d = (DateTime)SqlCeDataReader.Convert(v, typeof(DateTime));
+                switch (Convert.ToInt32(style, CultureInfo.InvariantCulture))
+                {
+                    case 103: return d.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
+                    case 104: return d.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
+                    case 101: return d.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+                    case 112: return d.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
+                    case 108: return d.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
+                }
+            }
+            return v is double ? ((double)v).ToString(CultureInfo.InvariantCulture) : Convert.ToString(v, CultureInfo.InvariantCulture);
+        }
+
         // CONVERT(type, value[, style]): to the storage form of the target type; dates to text by style 103/104/112/120 or ISO
         static object ConvertTo(string type, object v, object style)
         {
@@ -546,19 +572,10 @@ INSERT INTO temp.INFORMATION_SCHEMA_REFERENTIAL_CONSTRAINTS (CONSTRAINT_NAME, CO
             Type t = SqlCeDataReader.MapDeclaredType(type) ?? typeof(string);
             if (t == typeof(string))
             {
-                if (style != null && v is string && Regex.IsMatch((string)v, @"^\d{4}-\d\d-\d\d"))
-                {
-                    DateTime d = (DateTime)SqlCeDataReader.Convert(v, typeof(DateTime));
-                    switch (Convert.ToInt32(style, CultureInfo.InvariantCulture))
-                    {
-                        case 103: return d.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
-                        case 104: return d.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
-                        case 101: return d.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
-                        case 112: return d.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
-                        case 108: return d.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
-                    }
-                }
-                return v is double ? ((double)v).ToString(CultureInfo.InvariantCulture) : Convert.ToString(v, CultureInfo.InvariantCulture);
+                // nvarchar(n) keeps the first n characters
+                Match size = Regex.Match(type, @"\(\s*(\d+)");
+                string text = ToText(v, style);
+                return size.Success && text.Length > int.Parse(size.Groups[1].Value) ? text.Substring(0, int.Parse(size.Groups[1].Value)) : text;
             }
             if (t == typeof(DateTime))
             {
