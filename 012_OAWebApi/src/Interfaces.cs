@@ -4,7 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Resources;
 
-namespace OAWebApi
+namespace OAWebAPI
 {
     /// <summary>
     /// Builds the shared translation dictionaries once per process, from the main program and its

@@ -1,6 +1,6 @@
 using QRCoder;
 
-namespace OAWebApi
+namespace OAWebAPI
 {
     public static class QrCodeHelper
     {

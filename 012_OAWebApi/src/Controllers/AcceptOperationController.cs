@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using Microsoft.AspNetCore.Authorization;
 
 namespace OAWebAPI.Controllers
@@ -26,14 +26,14 @@ namespace OAWebAPI.Controllers
             string AppName = "", UserName = "", Tag = "";
             int Result = 0, i;
             DateTime dt = DateTime.MinValue;
-            List<OAWebApi.Models.Error> errorList = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> errorList = new List<OAWebAPI.Models.Error>();
 
             database = new OA_BusinessObject.DataBase();
             OA_BusinessObject.AcceptOperation oaAcceptOperation = new OA_BusinessObject.AcceptOperation();
-            OAWebApi.Controllers.Tools oawTools = new OAWebApi.Controllers.Tools();
+            OAWebAPI.Controllers.Tools oawTools = new OAWebAPI.Controllers.Tools();
             bool bo;
 
-            OAWebApi.Controllers.LogOn oawLogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.LogOn oawLogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -421,7 +421,7 @@ namespace OAWebAPI.Controllers
                     bo = oaAcceptOperation.Update();
                     if (bo == true)
                     {
-                        var itemToReturn = new OAWebApi.Models.ReturnID();
+                        var itemToReturn = new OAWebAPI.Models.ReturnID();
                         itemToReturn.ID = oaAcceptOperation.ID;
                         itemToReturn.IDFieldName = oaAcceptOperation.IDFieldName;
 
@@ -438,7 +438,7 @@ namespace OAWebAPI.Controllers
                 // Any exception, including a failed cast or a null item list, is recorded as an
                 // error on the connection and reported through the same BadRequest path as other
                 // failures.
-                oawTools.AddError(database, -1, ex.Message, "", "", "AcceptOperationsController", "PostAcceptOperation", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Error);
+                oawTools.AddError(database, -1, ex.Message, "", "", "AcceptOperationsController", "PostAcceptOperation", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             // Shared exit for every failure that did not return early: the collected errors are
@@ -460,14 +460,14 @@ namespace OAWebAPI.Controllers
             string UserName = "";
             string Tag = "";
             DateTime dt1 = DateTime.MinValue;
-            List<OAWebApi.Models.Error> errorList = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> errorList = new List<OAWebAPI.Models.Error>();
 
             database = new OA_BusinessObject.DataBase();
             OA_BusinessObject.AcceptOperation oaAcceptOperation = new OA_BusinessObject.AcceptOperation();
-            OAWebApi.Controllers.Tools oawTools = new OAWebApi.Controllers.Tools();
+            OAWebAPI.Controllers.Tools oawTools = new OAWebAPI.Controllers.Tools();
             bool bo;
 
-            OAWebApi.Controllers.LogOn oawLogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.LogOn oawLogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -684,7 +684,7 @@ namespace OAWebAPI.Controllers
                             // is added as a new row; any other value must match an existing row by
                             // that column or the whole request is rejected before anything is
                             // saved.
-                            int id = OAWebApi.Controllers.Tools.GetIntValue(acceptOperation.AcceptOperationItems[i].OA_ManagerialEntriesID.ToString());
+                            int id = OAWebAPI.Controllers.Tools.GetIntValue(acceptOperation.AcceptOperationItems[i].OA_ManagerialEntriesID.ToString());
                             if (id == 0)
                             {
                                 System.Data.DataRow datarow = dtt.NewRow();
@@ -697,13 +697,13 @@ namespace OAWebAPI.Controllers
                                 // appended earlier in this same loop, so two items with the same
                                 // nonzero id both land on one row and the later one wins field by
                                 // field.
-                                index = OAWebApi.Controllers.Tools.FindInDataTable(dtt, "OA_ManagerialEntriesID", id.ToString(), 0, false);
+                                index = OAWebAPI.Controllers.Tools.FindInDataTable(dtt, "OA_ManagerialEntriesID", id.ToString(), 0, false);
                                 if (index == -1)
                                 {
                                     // A missing row aborts the call with this error and returns
                                     // early, so earlier items in the request that were already
                                     // applied to the table are never saved.
-                                    oawTools.AddError(database, -1, "OA_ManagerialEntriesID=" + id.ToString() + " not found in Items list!  AcceptOperation (OA_TransactionsID=" + acceptOperation.OA_TransactionsID.ToString() + ").", "", "", "AcceptOperationController", "Putitem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Error);
+                                    oawTools.AddError(database, -1, "OA_ManagerialEntriesID=" + id.ToString() + " not found in Items list!  AcceptOperation (OA_TransactionsID=" + acceptOperation.OA_TransactionsID.ToString() + ").", "", "", "AcceptOperationController", "Putitem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
                                     errorList = oawTools.CombineErrors(database, Tag);
                                     oaAcceptOperation.Dispose();
                                     database.CloseDatabase();
@@ -713,7 +713,7 @@ namespace OAWebAPI.Controllers
                                 // DeleteRow only takes effect for rows found by id; a new row with
                                 // DeleteRow set is still added, because this branch is never
                                 // reached when the id is zero.
-                                if (OAWebApi.Controllers.Tools.GetBooleanValue(acceptOperation.AcceptOperationItems[i].DeleteRow.ToString()) == true)
+                                if (OAWebAPI.Controllers.Tools.GetBooleanValue(acceptOperation.AcceptOperationItems[i].DeleteRow.ToString()) == true)
                                 {
                                     // Delete marks an existing row as deleted and a row added in
                                     // this request is removed at once; either way the remaining
@@ -853,7 +853,7 @@ namespace OAWebAPI.Controllers
                             // Expense-sharing rows follow the same rule as items: a zero or
                             // missing OA_InvoiceExpensesItemsID appends a row, a nonzero one must
                             // already exist in the table or the call fails.
-                            int id = OAWebApi.Controllers.Tools.GetIntValue(acceptOperation.AcceptOperationInvoiceExpensesSharingItems[i].OA_InvoiceExpensesItemsID.ToString());
+                            int id = OAWebAPI.Controllers.Tools.GetIntValue(acceptOperation.AcceptOperationInvoiceExpensesSharingItems[i].OA_InvoiceExpensesItemsID.ToString());
                             if (id == 0)
                             {
                                 System.Data.DataRow datarow = dts.NewRow();
@@ -862,10 +862,10 @@ namespace OAWebAPI.Controllers
                             }
                             else
                             {
-                                index = OAWebApi.Controllers.Tools.FindInDataTable(dts, "OA_InvoiceExpensesItemsID", id.ToString(), 0, false);
+                                index = OAWebAPI.Controllers.Tools.FindInDataTable(dts, "OA_InvoiceExpensesItemsID", id.ToString(), 0, false);
                                 if (index == -1)
                                 {
-                                    oawTools.AddError(database, -1, "OA_InvoiceExpensesItemsID=" + id.ToString() + " not found in Invoice expenses sharing list!  AcceptOperation (OA_TransactionsID=" + acceptOperation.OA_TransactionsID.ToString() + ").", "", "", "AcceptOperationController", "PutInvoiceExpenses", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Error);
+                                    oawTools.AddError(database, -1, "OA_InvoiceExpensesItemsID=" + id.ToString() + " not found in Invoice expenses sharing list!  AcceptOperation (OA_TransactionsID=" + acceptOperation.OA_TransactionsID.ToString() + ").", "", "", "AcceptOperationController", "PutInvoiceExpenses", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
                                     errorList = oawTools.CombineErrors(database, Tag);
                                     oaAcceptOperation.Dispose();
                                     database.CloseDatabase();
@@ -874,7 +874,7 @@ namespace OAWebAPI.Controllers
                                 }
                                 // Only rows that already exist can be deleted this way; the flag
                                 // is ignored for new rows.
-                                if (OAWebApi.Controllers.Tools.GetBooleanValue(acceptOperation.AcceptOperationInvoiceExpensesSharingItems[i].DeleteRow.ToString()) == true)
+                                if (OAWebAPI.Controllers.Tools.GetBooleanValue(acceptOperation.AcceptOperationInvoiceExpensesSharingItems[i].DeleteRow.ToString()) == true)
                                 {
                                     dts.Rows[index].Delete();
                                     continue;
@@ -934,7 +934,7 @@ namespace OAWebAPI.Controllers
                     bo = oaAcceptOperation.Update();
                     if (bo == true)
                     {
-                        var itemToReturn = new OAWebApi.Models.ReturnID();
+                        var itemToReturn = new OAWebAPI.Models.ReturnID();
                         itemToReturn.ID = oaAcceptOperation.ID;
                         itemToReturn.IDFieldName = oaAcceptOperation.IDFieldName;
                         oaAcceptOperation.Dispose();
@@ -947,7 +947,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                oawTools.AddError(database, -1, ex.Message, "", "", "AcceptOperationsController", "PutAcceptOperation", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Error);
+                oawTools.AddError(database, -1, ex.Message, "", "", "AcceptOperationsController", "PutAcceptOperation", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             errorList = oawTools.CombineErrors(database, Tag);
@@ -966,13 +966,13 @@ namespace OAWebAPI.Controllers
             string UserName = "";
             string Tag = "";
             DateTime dt1 = DateTime.MinValue;
-            List<OAWebApi.Models.Error> errorList = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> errorList = new List<OAWebAPI.Models.Error>();
 
             database = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools oawTools = new OAWebApi.Controllers.Tools();
+            OAWebAPI.Controllers.Tools oawTools = new OAWebAPI.Controllers.Tools();
             bool bo;
 
-            OAWebApi.Controllers.LogOn oawLogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.LogOn oawLogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -986,7 +986,7 @@ namespace OAWebAPI.Controllers
                     bo = oaAcceptOperation.Delete(acceptOperation.OA_TransactionsID, database, false);
                     if (bo == true)
                     {
-                        var itemToReturn = new OAWebApi.Models.ReturnID();
+                        var itemToReturn = new OAWebAPI.Models.ReturnID();
                         // On success the response carries the id and id field name as the business
                         // object reports them after Delete.
                         itemToReturn.ID = oaAcceptOperation.ID;
@@ -1002,7 +1002,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                oawTools.AddError(database, -1, ex.Message, "", "", "AcceptOperationsController", "DeleteAcceptOperation", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Error);
+                oawTools.AddError(database, -1, ex.Message, "", "", "AcceptOperationsController", "DeleteAcceptOperation", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             // This exit does not dispose the document object, because that object is created only

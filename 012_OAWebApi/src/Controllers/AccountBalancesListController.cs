@@ -1,9 +1,9 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
 using System.Data;
-using OAWebApi.Models;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 namespace OAWebAPI.Controllers
 {
@@ -44,7 +44,7 @@ namespace OAWebAPI.Controllers
                 {
                     if (accountBalancesListFilter.Date == null)
                     {
-                        tls.AddError(DB, -1, "Date value not specified !", "", "", "AccountBalancesListController", "PostAccountBalancesListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.WARNING);
+                        tls.AddError(DB, -1, "Date value not specified !", "", "", "AccountBalancesListController", "PostAccountBalancesListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Warning);
                         ErrList = tls.CombineErrors(DB, Language);
                         DB.CloseDatabase();
                         DB.Dispose();
@@ -55,7 +55,7 @@ namespace OAWebAPI.Controllers
 
                     if (accountBalancesListFilter.Account == null)
                     {
-                        tls.AddError(DB, -1, "Account not specified !", "", "", "AccountBalancesListController", "PostAccountBalancesListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.WARNING);
+                        tls.AddError(DB, -1, "Account not specified !", "", "", "AccountBalancesListController", "PostAccountBalancesListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Warning);
                         ErrList = tls.CombineErrors(DB, Language);
                         DB.CloseDatabase();
                         DB.Dispose();
@@ -94,7 +94,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "AccountBalancesListController", "PostAccountBalancesListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.WARNING);
+                tls.AddError(DB, -1, ex.Message, "", "", "AccountBalancesListController", "PostAccountBalancesListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Warning);
             }
 
             ErrList = tls.CombineErrors(DB, Language);

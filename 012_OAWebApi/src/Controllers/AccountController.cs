@@ -1,9 +1,9 @@
 using Microsoft.AspNetCore.Mvc;
 using Newtonsoft.Json;
 using OA_BusinessObject;
-using OAWebApi.Models;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 namespace OAWebAPI.Controllers
 {
@@ -102,7 +102,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "AccountsController", "PostAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.WARNING);
+                tls.AddError(DB, -1, ex.Message, "", "", "AccountsController", "PostAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Warning);
             }
 
             ErrList = tls.CombineErrors(DB, Language);
@@ -187,7 +187,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "AccountsController", "PutAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.WARNING);
+                tls.AddError(DB, -1, ex.Message, "", "", "AccountsController", "PutAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Warning);
             }
 
             ErrList = tls.CombineErrors(DB, Language);
@@ -232,7 +232,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "AccountsController", "DeleteAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.WARNING);
+                tls.AddError(DB, -1, ex.Message, "", "", "AccountsController", "DeleteAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Warning);
             }
 
             ErrList = tls.CombineErrors(DB, Language);

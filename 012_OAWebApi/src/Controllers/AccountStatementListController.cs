@@ -1,9 +1,9 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
 using System.Data;
-using OAWebApi.Models;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 namespace OAWebAPI.Controllers
 {
@@ -44,7 +44,7 @@ namespace OAWebAPI.Controllers
                 {
                     if (accountStatementsListFilter.DiapazonStartDate == null)
                     {
-                        tls.AddError(DB, -1, "DiapazonStartDate value not specified !", "", "", "AccountStatementsListController", "PostAccountStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.WARNING);
+                        tls.AddError(DB, -1, "DiapazonStartDate value not specified !", "", "", "AccountStatementsListController", "PostAccountStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Warning);
                         ErrList = tls.CombineErrors(DB, Language);
                         DB.CloseDatabase();
                         DB.Dispose();
@@ -55,7 +55,7 @@ namespace OAWebAPI.Controllers
 
                     if (accountStatementsListFilter.DiapazonEndDate == null)
                     {
-                        tls.AddError(DB, -1, "DiapazonEndDate value not specified !", "", "", "AccountStatementsListController", "PostAccountStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.WARNING);
+                        tls.AddError(DB, -1, "DiapazonEndDate value not specified !", "", "", "AccountStatementsListController", "PostAccountStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Warning);
                         ErrList = tls.CombineErrors(DB, Language);
                         DB.CloseDatabase();
                         DB.Dispose();
@@ -66,7 +66,7 @@ namespace OAWebAPI.Controllers
 
                     if (accountStatementsListFilter.Account == null)
                     {
-                        tls.AddError(DB, -1, "Account value not specified !", "", "", "AccountStatementsListController", "PostAccountStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.WARNING);
+                        tls.AddError(DB, -1, "Account value not specified !", "", "", "AccountStatementsListController", "PostAccountStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Warning);
                         ErrList = tls.CombineErrors(DB, Language);
                         DB.CloseDatabase();
                         DB.Dispose();
@@ -114,7 +114,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "AccountStatementsListController", "PostAccountStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.WARNING);
+                tls.AddError(DB, -1, ex.Message, "", "", "AccountStatementsListController", "PostAccountStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Warning);
             }
 
             ErrList = tls.CombineErrors(DB, Language);

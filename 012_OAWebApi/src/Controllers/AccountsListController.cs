@@ -1,9 +1,9 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
 using System.Data;
-using OAWebApi.Models;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 namespace OAWebAPI.Controllers
 {
@@ -60,7 +60,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "AccountsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.WARNING);
+                tls.AddError(DB, -1, ex.Message, "", "", "AccountsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Warning);
             }
 
             ErrList = tls.CombineErrors(DB, Language);

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OA_BusinessObject;
 using System;
 using System.Collections.Generic;
@@ -71,7 +71,7 @@ namespace OAWebAPI.Controllers
                     if (!balancesListFilter.Date.HasValue)
                     {
                         tools.AddError(dtb, -1, "Date value not specified !", "", "", "BalancesListController",
-                                    "PostBalancesListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                                    "PostBalancesListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                         Errors = tools.CombineErrors(dtb, returnData);
 
                         dtb.CloseDatabase();
@@ -127,7 +127,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(dtb, -1, ex.Message, "", "", "BalancesListController",
-                    "PostBalancesListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                    "PostBalancesListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = tools.CombineErrors(dtb, returnData);
 

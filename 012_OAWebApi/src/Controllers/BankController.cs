@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OA_BusinessObject;
 using System;
 using System.Collections.Generic;
@@ -86,7 +86,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(dtb, -1, ex.Message, "", "", "BanksController",
-                    "PostBank", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                    "PostBank", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = tools.CombineErrors(dtb, returnData);
 
@@ -161,7 +161,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(dtb, -1, ex.Message, "", "", "BanksController",
-                    "PutBank", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                    "PutBank", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = tools.CombineErrors(dtb, returnData);
 
@@ -223,7 +223,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(dtb, -1, ex.Message, "", "", "BanksController",
-                    "DeleteBank", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                    "DeleteBank", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = tools.CombineErrors(dtb, returnData);
 

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OA_BusinessObject;
 using System;
 using System.Collections.Generic;
@@ -224,7 +224,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(dtb, -1, ex.Message, "", "", "BankTransfersController",
-                    "PostBankTransfer", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                    "PostBankTransfer", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = tools.CombineErrors(dtb, returnData);
 
@@ -434,7 +434,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(dtb, -1, ex.Message, "", "", "BankTransfersController",
-                    "PutBankTransfer", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                    "PutBankTransfer", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = tools.CombineErrors(dtb, returnData);
 
@@ -495,7 +495,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(dtb, -1, ex.Message, "", "", "BankTransfersController",
-                    "DeleteBankTransfer", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                    "DeleteBankTransfer", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = tools.CombineErrors(dtb, returnData);
 

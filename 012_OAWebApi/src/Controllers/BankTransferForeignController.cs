@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
 using GalmeBex;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -104,7 +104,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex2)
             {
-                T1.AddError(s, -1, ex2.Message, "", "", "BankTransferForeignsController", "PostBankTransferForeign", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                T1.AddError(s, -1, ex2.Message, "", "", "BankTransferForeignsController", "PostBankTransferForeign", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             le = T1.CombineErrors(s, m);
             s.CloseDatabase();
@@ -207,7 +207,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex2)
             {
-                T1.AddError(s, -1, ex2.Message, "", "", "BankTransferForeignsController", "PutBankTransferForeign", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                T1.AddError(s, -1, ex2.Message, "", "", "BankTransferForeignsController", "PutBankTransferForeign", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             le = T1.CombineErrors(s, m);
             s.CloseDatabase();
@@ -241,7 +241,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex2)
             {
-                T1.AddError(s, -1, ex2.Message, "", "", "BankTransferForeignsController", "DeleteBankTransferForeign", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                T1.AddError(s, -1, ex2.Message, "", "", "BankTransferForeignsController", "DeleteBankTransferForeign", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             le = T1.CombineErrors(s, m);
             s.CloseDatabase();

@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
 using GalmeBex;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System.Data;
 
@@ -50,7 +50,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex2)
             {
-                T1.AddError(s, -1, ex2.Message, "", "", "BankTransferForeignsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                T1.AddError(s, -1, ex2.Message, "", "", "BankTransferForeignsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             le = T1.CombineErrors(s, m);
             s.CloseDatabase();

@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -31,7 +31,7 @@ namespace OAWebAPI.Controllers
             string CallingFrom = "";
             int ReturnedUserID = 0;
             DateTime DataSetDate = DateTime.MinValue;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools Tools = new();
@@ -75,7 +75,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                Tools.AddError(DB, -1, ex.Message, "", "", "BankTransfersTransitCodesController", "PostBankTransfersTransitCode", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                Tools.AddError(DB, -1, ex.Message, "", "", "BankTransfersTransitCodesController", "PostBankTransfersTransitCode", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = Tools.CombineErrors(DB, CallingFrom);
@@ -95,7 +95,7 @@ namespace OAWebAPI.Controllers
             string OAuthor = "";
             string CallingFrom = "";
             DateTime DataSetDate = DateTime.MinValue;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools Tools = new();
@@ -148,7 +148,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                Tools.AddError(DB, -1, ex.Message, "", "", "BankTransfersTransitCodesController", "PutBankTransfersTransitCode", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                Tools.AddError(DB, -1, ex.Message, "", "", "BankTransfersTransitCodesController", "PutBankTransfersTransitCode", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = Tools.CombineErrors(DB, CallingFrom);
@@ -165,7 +165,7 @@ namespace OAWebAPI.Controllers
             string OAuthor = "";
             string CallingFrom = "";
             DateTime DataSetDate = DateTime.MinValue;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools Tools = new();
@@ -200,7 +200,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                Tools.AddError(DB, -1, ex.Message, "", "", "BankTransfersTransitCodesController", "DeleteBankTransfersTransitCode", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                Tools.AddError(DB, -1, ex.Message, "", "", "BankTransfersTransitCodesController", "DeleteBankTransfersTransitCode", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = Tools.CombineErrors(DB, CallingFrom);

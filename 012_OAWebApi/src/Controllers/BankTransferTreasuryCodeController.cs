@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -31,7 +31,7 @@ namespace OAWebAPI.Controllers
             string CallingFrom = "";
             int ReturnedUserID = 0;
             DateTime DataSetDate = DateTime.MinValue;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools Tools = new();
@@ -80,7 +80,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                Tools.AddError(DB, -1, ex.Message, "", "", "BankTransferTreasuryCodesController", "PostBankTransferTreasuryCode", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                Tools.AddError(DB, -1, ex.Message, "", "", "BankTransferTreasuryCodesController", "PostBankTransferTreasuryCode", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = Tools.CombineErrors(DB, CallingFrom);
@@ -100,7 +100,7 @@ namespace OAWebAPI.Controllers
             string OAuthor = "";
             string CallingFrom = "";
             DateTime DataSetDate = DateTime.MinValue;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools Tools = new();
@@ -158,7 +158,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                Tools.AddError(DB, -1, ex.Message, "", "", "BankTransferTreasuryCodesController", "PutBankTransferTreasuryCode", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                Tools.AddError(DB, -1, ex.Message, "", "", "BankTransferTreasuryCodesController", "PutBankTransferTreasuryCode", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = Tools.CombineErrors(DB, CallingFrom);
@@ -175,7 +175,7 @@ namespace OAWebAPI.Controllers
             string OAuthor = "";
             string CallingFrom = "";
             DateTime DataSetDate = DateTime.MinValue;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools Tools = new();
@@ -210,7 +210,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                Tools.AddError(DB, -1, ex.Message, "", "", "BankTransferTreasuryCodesController", "DeleteBankTransferTreasuryCode", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                Tools.AddError(DB, -1, ex.Message, "", "", "BankTransferTreasuryCodesController", "DeleteBankTransferTreasuryCode", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = Tools.CombineErrors(DB, CallingFrom);

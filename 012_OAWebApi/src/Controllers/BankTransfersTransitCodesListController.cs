@@ -6,8 +6,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Primitives;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 
@@ -37,7 +37,7 @@ namespace OAWebAPI.Controllers
             string CallingFrom = "";
             string ReturnedUserParamValue = "";
             DateTime DataSetDate = DateTime.MinValue;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
 
@@ -76,7 +76,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                Tools.AddError(DB, -1, ex.Message, "", "", "BankTransfersTransitCodesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                Tools.AddError(DB, -1, ex.Message, "", "", "BankTransfersTransitCodesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = Tools.CombineErrors(DB, CallingFrom);
             DB.CloseDatabase();

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OA_BusinessObject;
 using System;
 using System.Collections.Generic;
@@ -84,7 +84,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(dtb, -1, ex.Message, "", "", "BanksListController",
-                    "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                    "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = tools.CombineErrors(dtb, returnData);
 

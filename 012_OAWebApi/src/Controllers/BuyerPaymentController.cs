@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System.Data;
 
@@ -140,7 +140,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                To.AddError(con, -1, ex.Message, "", "", "BuyerPaymentsController", "PutBuyerPayment", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exeption);
+                To.AddError(con, -1, ex.Message, "", "", "BuyerPaymentsController", "PutBuyerPayment", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Reached on a failed token check, a failed save or an exception; all errors recorded

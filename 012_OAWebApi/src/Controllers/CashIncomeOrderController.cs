@@ -5,7 +5,7 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 
 using OA_BusinessObject;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -35,12 +35,12 @@ namespace OAWebAPI.Controllers
             string token = "";
             int status = 0;
             DateTime expiration = DateTime.MinValue;
-            List<OAWebApi.Models.Error> OAErrors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> OAErrors = new List<OAWebAPI.Models.Error>();
 
             s = new DataBase();
 
-            OAWebApi.Controllers.Tools t = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn l = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools t = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn l = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -210,7 +210,7 @@ namespace OAWebAPI.Controllers
             {
                 t.AddError(s, -1, e.Message, "", "", "CashIncomeOrdersController", "PostCashIncomeOrder",
                     "JaldaDorWebService", "JaldaDor",
-                    ErrorTypeENUM.ERROR_CODE);
+                    ErrorTypeENUM.ErrorType_Error);
             }
 
             OAErrors = t.CombineErrors(s, token);
@@ -234,12 +234,12 @@ namespace OAWebAPI.Controllers
             string scode = "";
             string token = "";
             DateTime expiration = DateTime.MinValue;
-            List<OAWebApi.Models.Error> OAErrors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> OAErrors = new List<OAWebAPI.Models.Error>();
 
             s = new DataBase();
 
-            OAWebApi.Controllers.Tools t = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn l = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools t = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn l = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -421,7 +421,7 @@ namespace OAWebAPI.Controllers
             {
                 t.AddError(s, -1, e.Message, "", "", "CashIncomeOrdersController", "PutCashIncomeOrder",
                     "JaldaDorWebService", "JaldaDor",
-                    ErrorTypeENUM.ERROR_CODE);
+                    ErrorTypeENUM.ErrorType_Error);
             }
 
             OAErrors = t.CombineErrors(s, token);
@@ -445,12 +445,12 @@ namespace OAWebAPI.Controllers
             string scode = "";
             string token = "";
             DateTime expiration = DateTime.MinValue;
-            List<OAWebApi.Models.Error> OAErrors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> OAErrors = new List<OAWebAPI.Models.Error>();
 
             s = new DataBase();
 
-            OAWebApi.Controllers.Tools t = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn l = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools t = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn l = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -485,7 +485,7 @@ namespace OAWebAPI.Controllers
             {
                 t.AddError(s, -1, e.Message, "", "", "CashIncomeOrdersController", "DeleteCashIncomeOrder",
                     "JaldaDorWebService", "JaldaDor",
-                    ErrorTypeENUM.ERROR_CODE);
+                    ErrorTypeENUM.ErrorType_Error);
             }
 
             OAErrors = t.CombineErrors(s, token);

@@ -6,7 +6,7 @@ using Microsoft.AspNetCore.Mvc;
 
 using OA_BusinessObject;
 using GalmeBex;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -36,12 +36,12 @@ namespace OAWebAPI.Controllers
             string token = "";
             string res = "";
             DateTime expiration = DateTime.MinValue;
-            List<OAWebApi.Models.Error> OAErrors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> OAErrors = new List<OAWebAPI.Models.Error>();
 
             s = new DataBase();
 
-            OAWebApi.Controllers.Tools t = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn l = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools t = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn l = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -82,7 +82,7 @@ namespace OAWebAPI.Controllers
             {
                 t.AddError(s, -1, e.Message, "", "", "CashIncomeOrdersListController", "PostListProps",
                     "JaldaDorWebService", "JaldaDor",
-                    ErrorTypeENUM.ERROR_CODE);
+                    ErrorTypeENUM.ErrorType_Error);
             }
 
             OAErrors = t.CombineErrors(s, token);

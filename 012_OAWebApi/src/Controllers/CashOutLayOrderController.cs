@@ -4,8 +4,8 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi;
-using OAWebApi.Controllers;
+using OAWebAPI;
+using OAWebAPI.Controllers;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -172,7 +172,7 @@ namespace OAWebAPI.Controllers
             }
             catch (System.Exception exp)
             {
-                clTools.AddError(DB, -1, exp.Message, "", "", "CashOutLayOrdersController", "PostCashOutLayOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                clTools.AddError(DB, -1, exp.Message, "", "", "CashOutLayOrdersController", "PostCashOutLayOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = clTools.CombineErrors(DB, userNickName);
 
@@ -343,7 +343,7 @@ namespace OAWebAPI.Controllers
             }
             catch (System.Exception exp)
             {
-                clTools.AddError(DB, -1, exp.Message, "", "", "CashOutLayOrdersController", "PutCashOutLayOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                clTools.AddError(DB, -1, exp.Message, "", "", "CashOutLayOrdersController", "PutCashOutLayOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = clTools.CombineErrors(DB, userNickName);
 
@@ -394,7 +394,7 @@ namespace OAWebAPI.Controllers
             }
             catch (System.Exception exp)
             {
-                clTools.AddError(DB, -1, exp.Message, "", "", "CashOutLayOrdersController", "DeleteCashOutLayOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                clTools.AddError(DB, -1, exp.Message, "", "", "CashOutLayOrdersController", "DeleteCashOutLayOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = clTools.CombineErrors(DB, userNickName);
 

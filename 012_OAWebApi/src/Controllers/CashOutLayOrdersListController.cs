@@ -5,8 +5,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi;
-using OAWebApi.Controllers;
+using OAWebAPI;
+using OAWebAPI.Controllers;
 using OAWebAPI.Models;
 using System.Data;
 
@@ -74,7 +74,7 @@ namespace OAWebAPI.Controllers
             }
             catch (System.Exception exp)
             {
-                clTools.AddError(DB, -1, exp.Message, "", "", "CashOutLayOrdersListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                clTools.AddError(DB, -1, exp.Message, "", "", "CashOutLayOrdersListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = clTools.CombineErrors(DB, userNickName);
 

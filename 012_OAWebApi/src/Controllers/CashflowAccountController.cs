@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -68,7 +68,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                To.AddError(con, -1, ex.Message, "", "", "CashflowAccountsController", "PostCashflowAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exeption);
+                To.AddError(con, -1, ex.Message, "", "", "CashflowAccountsController", "PostCashflowAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Shared failure path for a rejected token, a failed Update or an exception; the
@@ -141,7 +141,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                To.AddError(con, -1, ex.Message, "", "", "CashflowAccountsController", "PutCashflowAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exeption);
+                To.AddError(con, -1, ex.Message, "", "", "CashflowAccountsController", "PutCashflowAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             l = To.CombineErrors(con, LogOnOA_APIKeysID);
@@ -209,7 +209,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                To.AddError(con, -1, ex.Message, "", "", "CashflowAccountsController", "DeleteCashflowAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exeption);
+                To.AddError(con, -1, ex.Message, "", "", "CashflowAccountsController", "DeleteCashflowAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             l = To.CombineErrors(con, LogOnOA_APIKeysID);

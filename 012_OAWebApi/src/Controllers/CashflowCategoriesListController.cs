@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -71,7 +71,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                To.AddError(con, -1, ex.Message, "", "", "CashflowCategoriesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exeption);
+                To.AddError(con, -1, ex.Message, "", "", "CashflowCategoriesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Reached on a rejected token, query errors or an exception; all recorded errors go

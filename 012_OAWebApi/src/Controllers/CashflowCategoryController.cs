@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -73,7 +73,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                To.AddError(con, -1, ex.Message, "", "", "CashflowCategoriesController", "PostCashflowCategory", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exeption);
+                To.AddError(con, -1, ex.Message, "", "", "CashflowCategoriesController", "PostCashflowCategory", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Shared failure path for a rejected token, a failed Update or an exception; the
@@ -147,7 +147,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                To.AddError(con, -1, ex.Message, "", "", "CashflowCategoriesController", "PutCashflowCategory", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exeption);
+                To.AddError(con, -1, ex.Message, "", "", "CashflowCategoriesController", "PutCashflowCategory", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             l = To.CombineErrors(con, LogOnOA_APIKeysID);
@@ -201,7 +201,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                To.AddError(con, -1, ex.Message, "", "", "CashflowCategoriesController", "DeleteCashflowCategory", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exeption);
+                To.AddError(con, -1, ex.Message, "", "", "CashflowCategoriesController", "DeleteCashflowCategory", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             l = To.CombineErrors(con, LogOnOA_APIKeysID);

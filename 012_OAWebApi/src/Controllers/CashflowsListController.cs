@@ -4,7 +4,7 @@ using System.Data;
 using Microsoft.AspNetCore.Mvc;
 
 using OA_BusinessObject;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -35,12 +35,12 @@ namespace OAWebAPI.Controllers
             string message = "";
             string token = "";
             DateTime expiration = DateTime.MinValue;
-            List<OAWebApi.Models.Error> OAErrors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> OAErrors = new List<OAWebAPI.Models.Error>();
 
             s = new DataBase();
             x = new DPCC();
-            OAWebApi.Controllers.Tools t = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn l = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools t = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn l = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -50,7 +50,7 @@ namespace OAWebAPI.Controllers
                     {
                         t.AddError(s, -1, "DiapazonStartDate value not specified !", "", "", "CashflowsListController", "PostCashflowsListFilter",
                             "JaldaDorWebService", "JaldaDor",
-                            ErrorTypeENUM.ERROR_CODE);
+                            ErrorTypeENUM.ErrorType_Error);
 
                         OAErrors = t.CombineErrors(s, token);
 
@@ -65,7 +65,7 @@ namespace OAWebAPI.Controllers
                     {
                         t.AddError(s, -1, "DiapazonEndDate value not specified !", "", "", "CashflowsListController", "PostCashflowsListFilter",
                             "JaldaDorWebService", "JaldaDor",
-                            ErrorTypeENUM.ERROR_CODE);
+                            ErrorTypeENUM.ErrorType_Error);
 
                         OAErrors = t.CombineErrors(s, token);
 
@@ -134,7 +134,7 @@ namespace OAWebAPI.Controllers
             {
                 t.AddError(s, -1, e.Message, "", "", "CashflowsListController", "PostCashflowsListFilter",
                             "JaldaDorWebService", "JaldaDor",
-                            ErrorTypeENUM.ERROR_CODE);
+                            ErrorTypeENUM.ErrorType_Error);
             }
 
             OAErrors = t.CombineErrors(s, token);

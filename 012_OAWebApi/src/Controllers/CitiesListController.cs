@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi;
-using OAWebApi.Controllers;
+using OAWebAPI;
+using OAWebAPI.Controllers;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -72,7 +72,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception exp)
             {
-                clTools.AddError(DB, -1, exp.Message, "", "", "CitiesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                clTools.AddError(DB, -1, exp.Message, "", "", "CitiesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = clTools.CombineErrors(DB, userNickName);
 

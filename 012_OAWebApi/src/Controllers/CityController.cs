@@ -6,8 +6,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 namespace OAWebAPI.Controllers
 {
@@ -95,7 +95,7 @@ namespace OAWebAPI.Controllers
             {
                 // Exceptions are recorded as errors on DB instead of being rethrown, so the client
                 // still gets a BadRequest carrying the collected list.
-                tls.AddError(DB, -1, ex.Message, "", "", "CitiesController", "PostCity", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tls.AddError(DB, -1, ex.Message, "", "", "CitiesController", "PostCity", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Reached on a failed log-on, a failed save or an exception; all three merge into one
@@ -177,7 +177,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "CitiesController", "Putcity", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tls.AddError(DB, -1, ex.Message, "", "", "CitiesController", "Putcity", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             ERR = tls.CombineErrors(DB, UserMessage);
@@ -237,7 +237,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "CitiesController", "DeleteCity", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tls.AddError(DB, -1, ex.Message, "", "", "CitiesController", "DeleteCity", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             ERR = tls.CombineErrors(DB, UserMessage);

@@ -6,8 +6,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 namespace OAWebAPI.Controllers
 {
@@ -82,7 +82,7 @@ namespace OAWebAPI.Controllers
             {
                 // The controller name logged here is CommentsController, which differs from the
                 // class name; searches of the error log must use this string.
-                tls.AddError(DB, -1, ex.Message, "", "", "CommentsController", "PostComment", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tls.AddError(DB, -1, ex.Message, "", "", "CommentsController", "PostComment", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             ERR = tls.CombineErrors(DB, UserMessage);
@@ -158,7 +158,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "CommentsController", "PutComment", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tls.AddError(DB, -1, ex.Message, "", "", "CommentsController", "PutComment", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             ERR = tls.CombineErrors(DB, UserMessage);
@@ -215,7 +215,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "CommentsController", "DeleteComment", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tls.AddError(DB, -1, ex.Message, "", "", "CommentsController", "DeleteComment", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             ERR = tls.CombineErrors(DB, UserMessage);

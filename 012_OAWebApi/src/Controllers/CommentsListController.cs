@@ -6,8 +6,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OAWebAPI.Models;
 using System.Net.Http;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using OA_BusinessObject;
 
 namespace OAWebAPI.Controllers
@@ -84,7 +84,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "CommentsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tls.AddError(DB, -1, ex.Message, "", "", "CommentsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             ERR = tls.CombineErrors(DB, UserMessage);

@@ -6,8 +6,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 namespace OAWebAPI.Controllers
 {
@@ -150,7 +150,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "CostCentresController", "PostCostCentre", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tls.AddError(DB, -1, ex.Message, "", "", "CostCentresController", "PostCostCentre", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             ERR = tls.CombineErrors(DB, UserMessage);
@@ -276,7 +276,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "CostCentresController", "PutCostCentre", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tls.AddError(DB, -1, ex.Message, "", "", "CostCentresController", "PutCostCentre", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             ERR = tls.CombineErrors(DB, UserMessage);
@@ -331,7 +331,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "CostCentresController", "DeleteCostCentre", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tls.AddError(DB, -1, ex.Message, "", "", "CostCentresController", "DeleteCostCentre", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             ERR = tls.CombineErrors(DB, UserMessage);

@@ -6,8 +6,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 namespace OAWebAPI.Controllers
 {
@@ -87,7 +87,7 @@ namespace OAWebAPI.Controllers
             {
                 // The logged controller name is CostCentreGroupsController, matching the file
                 // rather than the class.
-                tls.AddError(DB, -1, ex.Message, "", "", "CostCentreGroupsController", "PostCostCentreGroup", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tls.AddError(DB, -1, ex.Message, "", "", "CostCentreGroupsController", "PostCostCentreGroup", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             ERR = tls.CombineErrors(DB, UserMessage);
@@ -167,7 +167,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "CostCentreGroupsController", "PutCostCentreGroup", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tls.AddError(DB, -1, ex.Message, "", "", "CostCentreGroupsController", "PutCostCentreGroup", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             ERR = tls.CombineErrors(DB, UserMessage);
@@ -222,7 +222,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "CostCentreGroupsController", "DeleteCostCentreGroup", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tls.AddError(DB, -1, ex.Message, "", "", "CostCentreGroupsController", "DeleteCostCentreGroup", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // The shared failure tail always closes and disposes DB before returning, for log-on,

@@ -36,10 +36,10 @@ namespace OAWebAPI.Controllers
             OA_BusinessObject.DataBase db;
             string Token;
             Token = "";
-            List<OAWebApi.Models.Error> ErrorSummary = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> ErrorSummary = new List<OAWebAPI.Models.Error>();
             db = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools Utility = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools Utility = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LogOn = new OAWebAPI.Controllers.LogOn();
             try
             {
                 if (LogOn.Connect(LP.Token, ref db, ref Token))
@@ -72,7 +72,7 @@ namespace OAWebAPI.Controllers
             {
                 Utility.AddError(db, -1, ex.Message, "", "", "CostCentreGroupsListController", "PostListProps",
                                       "JaldaDorWebService", "JaldaDor",
-                                      OA_BusinessObject.ErrorTypeENUM.ERROR);
+                                      OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             ErrorSummary = Utility.CombineErrors(db, Token);

@@ -1,5 +1,5 @@
 using Microsoft.AspNetCore.Mvc;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -32,15 +32,15 @@ namespace OAWebAPI.Controllers
         /// <returns>Returns the ID of the new record</returns>
         [HttpPost]
         public async Task<ActionResult>
-            PostCostCentreLocation(OAWebApi.Models.CostCentreLocationAdd CostCentreLocation)
+            PostCostCentreLocation(OAWebAPI.Models.CostCentreLocationAdd CostCentreLocation)
         {
             OA_BusinessObject.DataBase db;
             string Token;
             Token = "";
-            List<OAWebApi.Models.Error> ErrorSummary = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> ErrorSummary = new List<OAWebAPI.Models.Error>();
             db = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools Utility = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools Utility = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LogOn = new OAWebAPI.Controllers.LogOn();
             try
             {
                 if (LogOn.Connect(CostCentreLocation.Token, ref db, ref Token))
@@ -72,7 +72,7 @@ namespace OAWebAPI.Controllers
 
                     if (RetVal)
                     {
-                        OAWebApi.Models.ReturnID ReturnValue = new OAWebApi.Models.ReturnID();
+                        OAWebAPI.Models.ReturnID ReturnValue = new OAWebAPI.Models.ReturnID();
                         ReturnValue.ID = CCL.ID;
                         ReturnValue.IDFieldName = CCL.IDFieldName;
                         CCL.Dispose();
@@ -87,7 +87,7 @@ namespace OAWebAPI.Controllers
             {
                 Utility.AddError(db, -1, ex.Message, "", "", "CostCentreLocationsController", "PostCostCentreLocation",
                                       "JaldaDorWebService", "JaldaDor",
-                                      OA_BusinessObject.ErrorTypeENUM.ERROR);
+                                      OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             ErrorSummary = Utility.CombineErrors(db, Token);
@@ -101,15 +101,15 @@ namespace OAWebAPI.Controllers
         /// </summary>
         /// <param name="CostCentreLocation">Receive Json DataUPDATE Description and Example</param>
         [HttpPut]
-        public async Task<IActionResult> PutCostCentreLocation(OAWebApi.Models.CostCentreLocationUpdate CostCentreLocation)
+        public async Task<IActionResult> PutCostCentreLocation(OAWebAPI.Models.CostCentreLocationUpdate CostCentreLocation)
         {
             OA_BusinessObject.DataBase db;
             string Token;
             Token = "";
-            List<OAWebApi.Models.Error> ErrorSummary = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> ErrorSummary = new List<OAWebAPI.Models.Error>();
             db = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools Utility = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools Utility = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LogOn = new OAWebAPI.Controllers.LogOn();
             try
             {
                 if (LogOn.Connect(CostCentreLocation.Token, ref db, ref Token))
@@ -150,7 +150,7 @@ namespace OAWebAPI.Controllers
 
                     if (RetVal)
                     {
-                        OAWebApi.Models.ReturnID ReturnValue = new OAWebApi.Models.ReturnID();
+                        OAWebAPI.Models.ReturnID ReturnValue = new OAWebAPI.Models.ReturnID();
                         ReturnValue.ID = CCL.ID;
                         ReturnValue.IDFieldName = CCL.IDFieldName;
                         CCL.Dispose();
@@ -165,7 +165,7 @@ namespace OAWebAPI.Controllers
             {
                 Utility.AddError(db, -1, ex.Message, "", "", "CostCentreLocationsController", "PutCostCentreLocation",
                                       "JaldaDorWebService", "JaldaDor",
-                                      OA_BusinessObject.ErrorTypeENUM.ERROR);
+                                      OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             ErrorSummary = Utility.CombineErrors(db, Token);
@@ -179,15 +179,15 @@ namespace OAWebAPI.Controllers
         /// </summary>
         /// <param name="CostCentreLocation">Receive Json Descriptions and Example</param>
         [HttpDelete]
-        public async Task<IActionResult> DeleteCostCentreLocation(OAWebApi.Models.CostCentreLocationDelete CostCentreLocation)
+        public async Task<IActionResult> DeleteCostCentreLocation(OAWebAPI.Models.CostCentreLocationDelete CostCentreLocation)
         {
             OA_BusinessObject.DataBase db;
             string Token;
             Token = "";
-            List<OAWebApi.Models.Error> ErrorSummary = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> ErrorSummary = new List<OAWebAPI.Models.Error>();
             db = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools Utility = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools Utility = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LogOn = new OAWebAPI.Controllers.LogOn();
             try
             {
                 if (LogOn.Connect(CostCentreLocation.Token, ref db, ref Token))
@@ -197,7 +197,7 @@ namespace OAWebAPI.Controllers
                     bool RetVal = CCL.Delete(CostCentreLocation.OA_CostCentreLocationsID, db, false);
                     if (RetVal)
                     {
-                        OAWebApi.Models.ReturnID ReturnValue = new OAWebApi.Models.ReturnID();
+                        OAWebAPI.Models.ReturnID ReturnValue = new OAWebAPI.Models.ReturnID();
                         ReturnValue.ID = CCL.ID;
                         ReturnValue.IDFieldName = CCL.IDFieldName;
                         CCL.Dispose();
@@ -212,7 +212,7 @@ namespace OAWebAPI.Controllers
             {
                 Utility.AddError(db, -1, ex.Message, "", "", "CostCentreLocationsController", "DeleteCostCentreLocation",
                                       "JaldaDorWebService", "JaldaDor",
-                                      OA_BusinessObject.ErrorTypeENUM.ERROR);
+                                      OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             ErrorSummary = Utility.CombineErrors(db, Token);

@@ -1,5 +1,5 @@
 using Microsoft.AspNetCore.Mvc;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -36,10 +36,10 @@ namespace OAWebAPI.Controllers
             OA_BusinessObject.DataBase dataBase;
             string Token;
             Token = "";
-            List<OAWebApi.Models.Error> ErrorSummary = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> ErrorSummary = new List<OAWebAPI.Models.Error>();
             dataBase = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools Utility = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools Utility = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LogOn = new OAWebAPI.Controllers.LogOn();
             try
             {
                 if (LogOn.Connect(costDriver.Token, ref dataBase, ref Token))
@@ -61,7 +61,7 @@ namespace OAWebAPI.Controllers
 
                     if (result)
                     {
-                        OAWebApi.Models.ReturnID ReturnValue = new OAWebApi.Models.ReturnID();
+                        OAWebAPI.Models.ReturnID ReturnValue = new OAWebAPI.Models.ReturnID();
                         ReturnValue.ID = CD.ID;
                         ReturnValue.IDFieldName = CD.IDFieldName;
                         CD.Dispose();
@@ -76,7 +76,7 @@ namespace OAWebAPI.Controllers
             {
                 Utility.AddError(dataBase, -1, ex.Message, "", "", "CostDriversController", "PostCostDriver",
                                       "JaldaDorWebService", "JaldaDor",
-                                      OA_BusinessObject.ErrorTypeENUM.ERROR);
+                                      OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             ErrorSummary = Utility.CombineErrors(dataBase, Token);
@@ -95,10 +95,10 @@ namespace OAWebAPI.Controllers
             OA_BusinessObject.DataBase dataBase;
             string Token;
             Token = "";
-            List<OAWebApi.Models.Error> ErrorSummary = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> ErrorSummary = new List<OAWebAPI.Models.Error>();
             dataBase = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools Utility = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools Utility = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LogOn = new OAWebAPI.Controllers.LogOn();
             try
             {
                 if (LogOn.Connect(costDriver.Token, ref dataBase, ref Token))
@@ -129,7 +129,7 @@ namespace OAWebAPI.Controllers
 
                     if (result)
                     {
-                        OAWebApi.Models.ReturnID ReturnValue = new OAWebApi.Models.ReturnID();
+                        OAWebAPI.Models.ReturnID ReturnValue = new OAWebAPI.Models.ReturnID();
                         ReturnValue.ID = PO.ID;
                         ReturnValue.IDFieldName = PO.IDFieldName;
                         PO.Dispose();
@@ -144,7 +144,7 @@ namespace OAWebAPI.Controllers
             {
                 Utility.AddError(dataBase, -1, ex.Message, "", "", "CostDriversController", "PutCostDriver",
                                       "JaldaDorWebService", "JaldaDor",
-                                      OA_BusinessObject.ErrorTypeENUM.ERROR);
+                                      OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             ErrorSummary = Utility.CombineErrors(dataBase, Token);
@@ -163,10 +163,10 @@ namespace OAWebAPI.Controllers
             OA_BusinessObject.DataBase dataBase;
             string Token;
             Token = "";
-            List<OAWebApi.Models.Error> ErrorSummary = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> ErrorSummary = new List<OAWebAPI.Models.Error>();
             dataBase = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools Utility = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools Utility = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LogOn = new OAWebAPI.Controllers.LogOn();
             try
             {
                 if (LogOn.Connect(costDriver.Token, ref dataBase, ref Token))
@@ -176,7 +176,7 @@ namespace OAWebAPI.Controllers
                     bool Res = PO.Delete(costDriver.OA_CostDriverID, dataBase, false);
                     if (Res)
                     {
-                        OAWebApi.Models.ReturnID ReturnValue = new OAWebApi.Models.ReturnID();
+                        OAWebAPI.Models.ReturnID ReturnValue = new OAWebAPI.Models.ReturnID();
                         ReturnValue.ID = PO.ID;
                         ReturnValue.IDFieldName = PO.IDFieldName;
                         PO.Dispose();
@@ -191,7 +191,7 @@ namespace OAWebAPI.Controllers
             {
                 Utility.AddError(dataBase, -1, ex.Message, "", "", "CostDriversController", "DeleteCostDriver",
                                       "JaldaDorWebService", "JaldaDor",
-                                      OA_BusinessObject.ErrorTypeENUM.ERROR);
+                                      OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             ErrorSummary = Utility.CombineErrors(dataBase, Token);

@@ -36,10 +36,10 @@ namespace OAWebAPI.Controllers
             OA_BusinessObject.DataBase dataBase;
             string Token;
             Token = "";
-            List<OAWebApi.Models.Error> ErrorSummary = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> ErrorSummary = new List<OAWebAPI.Models.Error>();
             dataBase = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools Utility = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools Utility = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LogOn = new OAWebAPI.Controllers.LogOn();
             try
             {
                 if (LogOn.Connect(LP.Token, ref dataBase, ref Token))
@@ -72,7 +72,7 @@ namespace OAWebAPI.Controllers
             {
                 Utility.AddError(dataBase, -1, ex.Message, "", "", "CostDriverListController", "PostListProps",
                                       "JaldaDorWebService", "JaldaDor",
-                                      OA_BusinessObject.ErrorTypeENUM.ERROR);
+                                      OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             ErrorSummary = Utility.CombineErrors(dataBase, Token);

@@ -1,7 +1,7 @@
 namespace OAWebAPI.Controllers
 {
-    using OAWebApi.Controllers;
-    using OAWebApi.Models;
+    using OAWebAPI.Controllers;
+    using OAWebAPI.Models;
     using OAWebAPI.Models;
     using OA_BusinessObject;
     using System;
@@ -108,7 +108,7 @@ namespace OAWebAPI.Controllers
                 // The exception message is stored as an error on db, so the caller gets it in the
                 // BadRequest list rather than as a server error.
                 tools.AddError(db, -1, ex.Message, "", "", "CostUnitsController", "PostCostUnit", "JaldaDorWebService",
-                    "JaldaDor", ErrorTypeENUM.DORVOTROError);
+                    "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Reached on login failure, Update failure or an exception. CombineErrors needs db
@@ -204,7 +204,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(db, -1, ex.Message, "", "", "CostUnitsController", "PutCostUnit", "JaldaDorWebService",
-                    "JaldaDor", ErrorTypeENUM.DORVOTROError);
+                    "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             returnErrorsList = tools.CombineErrors(db, aut_token);
@@ -266,7 +266,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(db, -1, ex.Message, "", "", "CostUnitsController", "DeleteCostUnit", "JaldaDorWebService",
-                    "JaldaDor", ErrorTypeENUM.DORVOTROError);
+                    "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             returnErrorsList = tools.CombineErrors(db, aut_token);

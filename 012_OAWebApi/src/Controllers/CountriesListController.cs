@@ -1,7 +1,7 @@
 namespace OAWebAPI.Controllers
 {
-    using OAWebApi.Controllers;
-    using OAWebApi.Models;
+    using OAWebAPI.Controllers;
+    using OAWebAPI.Models;
     using OAWebAPI.Models;
     using OA_BusinessObject;
     using System;
@@ -87,7 +87,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(db, -1, ex.Message, "", "", "CountriesListController", "PostListProps", "JaldaDorWebService",
-                    "JaldaDor", ErrorTypeENUM.DORVOTROError);
+                    "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             returnErrorsList = tools.CombineErrors(db, aut_token);

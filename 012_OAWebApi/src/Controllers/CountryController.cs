@@ -1,7 +1,7 @@
 namespace OAWebAPI.Controllers
 {
-    using OAWebApi.Controllers;
-    using OAWebApi.Models;
+    using OAWebAPI.Controllers;
+    using OAWebAPI.Models;
     using OAWebAPI.Models;
     using OA_BusinessObject;
     using System;
@@ -97,7 +97,7 @@ namespace OAWebAPI.Controllers
                 // The source name recorded here is "CountriesController". Log searches should use
                 // that, not the class name.
                 tools.AddError(db, -1, ex.Message, "", "", "CountriesController", "PostCountry", "JaldaDorWebService",
-                    "JaldaDor", ErrorTypeENUM.DORVOTROError);
+                    "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             returnErrorsList = tools.CombineErrors(db, aut_token);
@@ -188,7 +188,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(db, -1, ex.Message, "", "", "CountriesController", "PutCountry", "JaldaDorWebService",
-                    "JaldaDor", ErrorTypeENUM.DORVOTROError);
+                    "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             returnErrorsList = tools.CombineErrors(db, aut_token);
@@ -250,7 +250,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(db, -1, ex.Message, "", "", "CountriesController", "DeleteCountry", "JaldaDorWebService",
-                    "JaldaDor", ErrorTypeENUM.DORVOTROError);
+                    "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             returnErrorsList = tools.CombineErrors(db, aut_token);

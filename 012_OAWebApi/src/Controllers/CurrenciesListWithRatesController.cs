@@ -1,7 +1,7 @@
 namespace OAWebAPI.Controllers
 {
-    using OAWebApi.Controllers;
-    using OAWebApi.Models;
+    using OAWebAPI.Controllers;
+    using OAWebAPI.Models;
     using OAWebAPI.Models;
     using OA_BusinessObject;
     using System;
@@ -108,7 +108,7 @@ namespace OAWebAPI.Controllers
                 // The error is recorded under "CurrencyRateListController" and "PostListProps",
                 // not this class and method name.
                 tools.AddError(db, -1, ex.Message, "", "", "CurrencyRateListController", "PostListProps", "JaldaDorWebService",
-                    "JaldaDor", ErrorTypeENUM.DORVOTROError);
+                    "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             returnErrorsList = tools.CombineErrors(db, aut_token);

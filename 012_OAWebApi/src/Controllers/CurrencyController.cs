@@ -1,7 +1,7 @@
 namespace OAWebAPI.Controllers
 {
-    using OAWebApi.Controllers;
-    using OAWebApi.Models;
+    using OAWebAPI.Controllers;
+    using OAWebAPI.Models;
     using OAWebAPI.Models;
     using OA_BusinessObject;
     using System;
@@ -105,7 +105,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(db, -1, ex.Message, "", "", "CurrenciesController", "PostCurrency", "JaldaDorWebService",
-                    "JaldaDor", ErrorTypeENUM.DORVOTROError);
+                    "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             returnErrorsList = tools.CombineErrors(db, aut_token);
@@ -209,7 +209,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(db, -1, ex.Message, "", "", "CurrenciesController", "PutCurrency", "JaldaDorWebService",
-                    "JaldaDor", ErrorTypeENUM.DORVOTROError);
+                    "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             returnErrorsList = tools.CombineErrors(db, aut_token);
@@ -272,7 +272,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 tools.AddError(db, -1, ex.Message, "", "", "CurrenciesController", "DeleteCurrency", "JaldaDorWebService",
-                    "JaldaDor", ErrorTypeENUM.DORVOTROError);
+                    "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             returnErrorsList = tools.CombineErrors(db, aut_token);

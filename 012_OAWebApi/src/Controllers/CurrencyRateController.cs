@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -101,7 +101,7 @@ namespace OAWebAPI.Controllers
             {
                 // Exceptions are turned into recorded errors rather than rethrown, so every
                 // failure becomes a 400 carrying the error list, not a 500.
-                tools.AddError(oa_db, -1, ex.Message, "", "", "CurrencyRatesController", "PostCurrencyRate", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tools.AddError(oa_db, -1, ex.Message, "", "", "CurrencyRatesController", "PostCurrencyRate", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Reached after a failed logon, a failed Update or an exception. userId stays empty
@@ -193,7 +193,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tools.AddError(oa_db, -1, ex.Message, "", "", "CurrencyRatesController", "PutCurrencyRate", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tools.AddError(oa_db, -1, ex.Message, "", "", "CurrencyRatesController", "PutCurrencyRate", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             lstErrors = tools.CombineErrors(oa_db, userId);
@@ -250,7 +250,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tools.AddError(oa_db, -1, ex.Message, "", "", "CurrencyRatesController", "DeleteCurrencyRate", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tools.AddError(oa_db, -1, ex.Message, "", "", "CurrencyRatesController", "DeleteCurrencyRate", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             lstErrors = tools.CombineErrors(oa_db, userId);

@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -102,7 +102,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 // This records the method name as PostListProps, not the name of this action.
-                tools.AddError(oa_db, -1, ex.Message, "", "", "CurrencyRateListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tools.AddError(oa_db, -1, ex.Message, "", "", "CurrencyRateListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             lstErrors = tools.CombineErrors(oa_db, v1);

@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -52,7 +52,7 @@ namespace OAWebAPI.Controllers
                     // any query runs, with an explicit error that then comes back in the list.
                     if (debitorCreditorBalancesListFilter.Date == null)
                     {
-                        tools.AddError(oa_db, -1, "Date value not specified !", "", "", "DebitorCreditorBalancesListController", "PostDebitorCreditorBalancesListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                        tools.AddError(oa_db, -1, "Date value not specified !", "", "", "DebitorCreditorBalancesListController", "PostDebitorCreditorBalancesListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                         lstErrors = tools.CombineErrors(oa_db, userId);
 
                         // This early return runs its own cleanup because it leaves before the
@@ -116,7 +116,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tools.AddError(oa_db, -1, ex.Message, "", "", "DebitorCreditorBalancesListController", "PostDebitorCreditorBalancesListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tools.AddError(oa_db, -1, ex.Message, "", "", "DebitorCreditorBalancesListController", "PostDebitorCreditorBalancesListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // The error path disposes the connection but not oDpccControl, unlike the two earlier

@@ -6,8 +6,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -319,7 +319,7 @@ namespace OAWebAPI.Controllers
                 // Any exception, including one from the child-list loops, is recorded as an error
                 // against dataBase instead of escaping. The client therefore always gets 400 with
                 // a list, never an unhandled 500.
-                AddError.AddError(dataBase, -1, Ex.Message, "", "", "DebitorCreditorsController", "PostDebitorCreditor", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.CervenaStorno);
+                AddError.AddError(dataBase, -1, Ex.Message, "", "", "DebitorCreditorsController", "PostDebitorCreditor", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // This shared tail runs for a rejected token, a failed Update and a caught exception
@@ -522,7 +522,7 @@ namespace OAWebAPI.Controllers
                                     // An unknown child ID stops the whole request. bo.Update() is
                                     // never reached, so earlier header and child changes in this
                                     // call are not saved.
-                                    AddError.AddError(dataBase, -1, "OA_DebitorCreditorAddressesID=" + ID.ToString() + " not found in addresses list!  Debitor/Creditor (OA_DebitorCreditorID=" + debitorCreditor.OA_DebitorCreditorID.ToString() + ").", "", "", "DebitorCreditorController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.CervenaStorno);
+                                    AddError.AddError(dataBase, -1, "OA_DebitorCreditorAddressesID=" + ID.ToString() + " not found in addresses list!  Debitor/Creditor (OA_DebitorCreditorID=" + debitorCreditor.OA_DebitorCreditorID.ToString() + ").", "", "", "DebitorCreditorController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     errors = AddError.CombineErrors(dataBase, serialNumberCPU);
                                     dataBase.Dispose();
                                     dataBase.CloseDatabase();
@@ -602,7 +602,7 @@ namespace OAWebAPI.Controllers
                                 ItemRow = Tools.FindInDataTable(BankAccountsDatatable, "OA_DebitorCreditorBankAccountsID", ID.ToString(), 0, false);
                                 if (ItemRow == -1)
                                 {
-                                    AddError.AddError(dataBase, -1, "OA_DebitorCreditorBankAccountsID=" + ID.ToString() + " not found in Bank accounts list! Debitor/Creditor (OA_DebitorCreditorID=" + debitorCreditor.OA_DebitorCreditorID.ToString() + ").", "", "", "debitorCreditorController", "PutdebitorCreditor", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.CervenaStorno);
+                                    AddError.AddError(dataBase, -1, "OA_DebitorCreditorBankAccountsID=" + ID.ToString() + " not found in Bank accounts list! Debitor/Creditor (OA_DebitorCreditorID=" + debitorCreditor.OA_DebitorCreditorID.ToString() + ").", "", "", "debitorCreditorController", "PutdebitorCreditor", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     errors = AddError.CombineErrors(dataBase, serialNumberCPU);
                                     dataBase.Dispose();
                                     dataBase.CloseDatabase();
@@ -669,7 +669,7 @@ namespace OAWebAPI.Controllers
                                 ItemRow = Tools.FindInDataTable(LegalIdentifiersDatatable, "OA_LegalIdentifiersID", ID.ToString(), 0, false);
                                 if (ItemRow == -1)
                                 {
-                                    AddError.AddError(dataBase, -1, "OA_LegalIdentifiersID=" + ID.ToString() + " not found in legal identifier list! Debitor/Creditor (OA_DebitorCreditorID=" + debitorCreditor.OA_DebitorCreditorID.ToString() + ").", "", "", "debitorCreditorController", "PutdebitorCreditor", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.CervenaStorno);
+                                    AddError.AddError(dataBase, -1, "OA_LegalIdentifiersID=" + ID.ToString() + " not found in legal identifier list! Debitor/Creditor (OA_DebitorCreditorID=" + debitorCreditor.OA_DebitorCreditorID.ToString() + ").", "", "", "debitorCreditorController", "PutdebitorCreditor", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     errors = AddError.CombineErrors(dataBase, serialNumberCPU);
                                     dataBase.Dispose();
                                     dataBase.CloseDatabase();
@@ -728,7 +728,7 @@ namespace OAWebAPI.Controllers
                                 ItemRow = Tools.FindInDataTable(PhonesDatatable, "OA_DebitorCreditorPhonesID", ID.ToString(), 0, false);
                                 if (ItemRow == -1)
                                 {
-                                    AddError.AddError(dataBase, -1, "OA_DebitorCreditorPhonesID=" + ID.ToString() + " not found in phone list! Debitor/Creditor (OA_DebitorCreditorID=" + debitorCreditor.OA_DebitorCreditorID.ToString() + ").", "", "", "debitorCreditorController", "PutdebitorCreditor", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.CervenaStorno);
+                                    AddError.AddError(dataBase, -1, "OA_DebitorCreditorPhonesID=" + ID.ToString() + " not found in phone list! Debitor/Creditor (OA_DebitorCreditorID=" + debitorCreditor.OA_DebitorCreditorID.ToString() + ").", "", "", "debitorCreditorController", "PutdebitorCreditor", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     errors = AddError.CombineErrors(dataBase, serialNumberCPU);
                                     dataBase.Dispose();
                                     dataBase.CloseDatabase();
@@ -781,7 +781,7 @@ namespace OAWebAPI.Controllers
             {
                 // Exceptions, for example from a missing child list or a bad column name, become a
                 // 400 error list instead of propagating.
-                AddError.AddError(dataBase, -1, Ex.Message, "", "", "DebitorCreditorsController", "PutDebitorCreditor", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.CervenaStorno);
+                AddError.AddError(dataBase, -1, Ex.Message, "", "", "DebitorCreditorsController", "PutDebitorCreditor", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
 
@@ -845,7 +845,7 @@ namespace OAWebAPI.Controllers
             {
                 // Exceptions are recorded against dataBase so the client receives them in the
                 // error list.
-                AddError.AddError(dataBase, -1, Ex.Message, "", "", "DebitorCreditorsController", "DeleteDebitorCreditor", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.CervenaStorno);
+                AddError.AddError(dataBase, -1, Ex.Message, "", "", "DebitorCreditorsController", "DeleteDebitorCreditor", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             errors = AddError.CombineErrors(dataBase, serialNumberCPU);

@@ -1,9 +1,9 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using System.Data;
-using LogOn = OAWebApi.Controllers.LogOn;
-using Tools = OAWebApi.Controllers.Tools;
+using LogOn = OAWebAPI.Controllers.LogOn;
+using Tools = OAWebAPI.Controllers.Tools;
 
 namespace OAWebAPI.Controllers
 {
@@ -32,12 +32,12 @@ namespace OAWebAPI.Controllers
             String sessionID = "";
             String errorStr = "";
             System.DateTime logTime = DateTime.MinValue;
-            List<OAWebApi.Models.Error> errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> errors = new List<OAWebAPI.Models.Error>();
 
             DB = new OA_BusinessObject.DataBase();
 
-            OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LG = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LG = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -84,7 +84,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception exc)
             {
-                T.AddError(DB, -1, exc.Message, "", "", "DebitorCreditorGroupsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Code);
+                T.AddError(DB, -1, exc.Message, "", "", "DebitorCreditorGroupsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // The shared exit for a failed logon, query errors or an exception; it always answers

@@ -1,9 +1,9 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using System.Data;
-using LogOn = OAWebApi.Controllers.LogOn;
-using Tools = OAWebApi.Controllers.Tools;
+using LogOn = OAWebAPI.Controllers.LogOn;
+using Tools = OAWebAPI.Controllers.Tools;
 
 namespace OAWebAPI.Controllers
 {
@@ -32,13 +32,13 @@ namespace OAWebAPI.Controllers
             String sessionID = "";
             String errorStr = "";
             System.DateTime logTime = DateTime.MinValue;
-            List<OAWebApi.Models.Error> errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> errors = new List<OAWebAPI.Models.Error>();
 
             DB = new OA_BusinessObject.DataBase();
             dPCC = new OA_BusinessObject.DPCC();
 
-            OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LG = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LG = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -51,7 +51,7 @@ namespace OAWebAPI.Controllers
                     // CombineErrors returns it in the same form as the other errors.
                     if (!debitorCreditorTurnoversListFilter.DiapazonStartDate.HasValue)
                     {
-                        T.AddError(DB, -1, "DiapazonStartDate value not specified !", "", "", "DebitorCreditorTurnoversListController", "PostDebitorCreditorTurnoversListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Code);
+                        T.AddError(DB, -1, "DiapazonStartDate value not specified !", "", "", "DebitorCreditorTurnoversListController", "PostDebitorCreditorTurnoversListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                         errors = T.CombineErrors(DB, sessionID);
                         DB.CloseDatabase();
                         DB.Dispose();
@@ -66,7 +66,7 @@ namespace OAWebAPI.Controllers
                     // first, so only one of the two messages is returned per request.
                     if (!debitorCreditorTurnoversListFilter.DiapazonEndDate.HasValue)
                     {
-                        T.AddError(DB, -1, "DiapazonEndDate value not specified !", "", "", "DebitorCreditorTurnoversListController", "PostDebitorCreditorTurnoversListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Code);
+                        T.AddError(DB, -1, "DiapazonEndDate value not specified !", "", "", "DebitorCreditorTurnoversListController", "PostDebitorCreditorTurnoversListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                         errors = T.CombineErrors(DB, sessionID);
                         DB.CloseDatabase();
                         DB.Dispose();
@@ -146,7 +146,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception exc)
             {
-                T.AddError(DB, -1, exc.Message, "", "", "DebitorCreditorTurnoversListController", "PostDebitorCreditorTurnoversListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Code);
+                T.AddError(DB, -1, exc.Message, "", "", "DebitorCreditorTurnoversListController", "PostDebitorCreditorTurnoversListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // This is the shared exit for logon failure, query errors and exceptions.

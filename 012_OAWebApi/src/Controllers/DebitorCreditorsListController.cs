@@ -1,9 +1,9 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using System.Data;
-using LogOn = OAWebApi.Controllers.LogOn;
-using Tools = OAWebApi.Controllers.Tools;
+using LogOn = OAWebAPI.Controllers.LogOn;
+using Tools = OAWebAPI.Controllers.Tools;
 
 namespace OAWebAPI.Controllers
 {
@@ -31,12 +31,12 @@ namespace OAWebAPI.Controllers
             String sessionID = "";
             String errorStr = "";
             System.DateTime logTime = DateTime.MinValue;
-            List<OAWebApi.Models.Error> errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> errors = new List<OAWebAPI.Models.Error>();
 
             DB = new OA_BusinessObject.DataBase();
 
-            OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LG = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LG = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -80,7 +80,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception exc)
             {
-                T.AddError(DB, -1, exc.Message, "", "", "DebitorCreditorsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Code);
+                T.AddError(DB, -1, exc.Message, "", "", "DebitorCreditorsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Reached on logon failure, query errors or an exception, and always ends in

@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Models;
-using LogOn = OAWebApi.Controllers.LogOn;
-using Tools = OAWebApi.Controllers.Tools;
+using OAWebAPI.Models;
+using LogOn = OAWebAPI.Controllers.LogOn;
+using Tools = OAWebAPI.Controllers.Tools;
 
 namespace OAWebAPI.Controllers
 {
@@ -30,11 +30,11 @@ namespace OAWebAPI.Controllers
             String sessionID = "";
             int logRowsCount = 0;
             System.DateTime logTime = DateTime.MinValue;
-            List<OAWebApi.Models.Error> errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> errors = new List<OAWebAPI.Models.Error>();
             DB = new OA_BusinessObject.DataBase();
 
-            OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LG = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LG = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -59,7 +59,7 @@ namespace OAWebAPI.Controllers
                     // returned by the shared error path.
                     if (lD.Update())
                     {
-                        OAWebApi.Models.ReturnID lRet = new OAWebApi.Models.ReturnID();
+                        OAWebAPI.Models.ReturnID lRet = new OAWebAPI.Models.ReturnID();
                         // The ID is read after Update, so a newly created record reports the key
                         // it was given.
                         lRet.ID = lD.ID;
@@ -82,7 +82,7 @@ namespace OAWebAPI.Controllers
             {
                 // Errors from all three actions go into the same combined list; these strings only
                 // label where the error came from.
-                T.AddError(DB, -1, exc.Message, "", "", "DebitorCreditorGroupsController", "PostDebitorCreditorGroup", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Code);
+                T.AddError(DB, -1, exc.Message, "", "", "DebitorCreditorGroupsController", "PostDebitorCreditorGroup", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             errors = T.CombineErrors(DB, sessionID);
@@ -99,11 +99,11 @@ namespace OAWebAPI.Controllers
             String DB_ID = "";
             String sessionID = "";
             System.DateTime logTime = DateTime.MinValue;
-            List<OAWebApi.Models.Error> errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> errors = new List<OAWebAPI.Models.Error>();
             DB = new OA_BusinessObject.DataBase();
 
-            OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LG = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LG = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -138,7 +138,7 @@ namespace OAWebAPI.Controllers
                     // The response carries the same ID that was loaded, for confirmation.
                     if (lD.Update())
                     {
-                        OAWebApi.Models.ReturnID lRet = new OAWebApi.Models.ReturnID();
+                        OAWebAPI.Models.ReturnID lRet = new OAWebAPI.Models.ReturnID();
                         lRet.ID = lD.ID;
                         lRet.IDFieldName = lD.IDFieldName;
 
@@ -161,7 +161,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception exc)
             {
-                T.AddError(DB, -1, exc.Message, "", "", "DebitorCreditorGroupsController", "PutDebitorCreditorGroup", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Code);
+                T.AddError(DB, -1, exc.Message, "", "", "DebitorCreditorGroupsController", "PutDebitorCreditorGroup", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             errors = T.CombineErrors(DB, sessionID);
@@ -178,11 +178,11 @@ namespace OAWebAPI.Controllers
             String DB_ID = "";
             String sessionID = "";
             System.DateTime logTime = DateTime.MinValue;
-            List<OAWebApi.Models.Error> errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> errors = new List<OAWebAPI.Models.Error>();
             DB = new OA_BusinessObject.DataBase();
 
-            OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LG = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LG = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -195,7 +195,7 @@ namespace OAWebAPI.Controllers
 
                     if (lOK)
                     {
-                        OAWebApi.Models.ReturnID lRet = new OAWebApi.Models.ReturnID();
+                        OAWebAPI.Models.ReturnID lRet = new OAWebAPI.Models.ReturnID();
                         // These ID fields are read from lD after Delete; what they hold then
                         // depends on DebitorCreditorGroup.
                         lRet.ID = lD.ID;
@@ -220,7 +220,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception exc)
             {
-                T.AddError(DB, -1, exc.Message, "", "", "DebitorCreditorGroupsController", "DeleteDebitorCreditorGroup", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Code);
+                T.AddError(DB, -1, exc.Message, "", "", "DebitorCreditorGroupsController", "DeleteDebitorCreditorGroup", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             errors = T.CombineErrors(DB, sessionID);

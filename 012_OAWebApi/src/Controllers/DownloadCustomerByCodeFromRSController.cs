@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using System.Data.SqlClient;
 using OA_BusinessObject;
 
-namespace OAWebApi.Controllers
+namespace OAWebAPI.Controllers
 {
     /// <summary>
     /// Takes the revenue-service username, password and a tax number, and returns the
@@ -56,7 +56,7 @@ namespace OAWebApi.Controllers
                     // stops here before the organization request is sent.
                     if (RSErrror != "")
                     {
-                        TL.AddError(DataB, -1, "Revenue service error: " + RSErrror, "", "", "DownloadCustomerByCodeFromRSController", "PostCustomer", "JaldaDorWebService", "JaldaDor", (ErrorTypeENUM)ErrorTypeENUM.exception);
+                        TL.AddError(DataB, -1, "Revenue service error: " + RSErrror, "", "", "DownloadCustomerByCodeFromRSController", "PostCustomer", "JaldaDorWebService", "JaldaDor", (ErrorTypeENUM)ErrorTypeENUM.ErrorType_Error);
                         Errors = TL.CombineErrors(DataB, SalesManCode);
                         // Every exit that returns errors closes and disposes the database after
                         // the errors are combined, since CombineErrors reads from it.
@@ -67,7 +67,7 @@ namespace OAWebApi.Controllers
                     GetOrganizationDataDocumentService(customercode.Code);
                     if (RSErrror != "")
                     {
-                        TL.AddError(DataB, -1, "Revenue service error: " + RSErrror, "", "", "DownloadCustomerByCodeFromRSController", "PostCustomer", "JaldaDorWebService", "JaldaDor", (ErrorTypeENUM)ErrorTypeENUM.exception);
+                        TL.AddError(DataB, -1, "Revenue service error: " + RSErrror, "", "", "DownloadCustomerByCodeFromRSController", "PostCustomer", "JaldaDorWebService", "JaldaDor", (ErrorTypeENUM)ErrorTypeENUM.ErrorType_Error);
                         Errors = TL.CombineErrors(DataB, SalesManCode);
                         DataB.CloseDatabase();
                         DataB.Dispose();
@@ -98,7 +98,7 @@ namespace OAWebApi.Controllers
             {
                 // The exception message is stored as an error and then returned through the same
                 // combine-and-close path as the other failures.
-                TL.AddError(DataB, -1, ex.Message, "", "", "DownloadCustomerByCodeFromRSController", "PostCustomer", "JaldaDorWebService", "JaldaDor", (ErrorTypeENUM)ErrorTypeENUM.exception);
+                TL.AddError(DataB, -1, ex.Message, "", "", "DownloadCustomerByCodeFromRSController", "PostCustomer", "JaldaDorWebService", "JaldaDor", (ErrorTypeENUM)ErrorTypeENUM.ErrorType_Error);
             }
             Errors = TL.CombineErrors(DataB, SalesManCode);
             DataB.CloseDatabase();

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -104,7 +104,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tools.AddError(dataBase, -1, ex.Message, "", "", this.GetType().Name, "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tools.AddError(dataBase, -1, ex.Message, "", "", this.GetType().Name, "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             errors = tools.CombineErrors(dataBase, userName);

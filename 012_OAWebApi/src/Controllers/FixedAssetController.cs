@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -323,7 +323,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
 
-                tools.AddError(dataBase, -1, ex.Message, "", "", "FixedAssetsController", "PostFixedAsset", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tools.AddError(dataBase, -1, ex.Message, "", "", "FixedAssetsController", "PostFixedAsset", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 
             }
 
@@ -645,7 +645,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
 
-                tools.AddError(dataBase, -1, ex.Message, "", "", "FixedAssetsController", "PutFixedAsset", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tools.AddError(dataBase, -1, ex.Message, "", "", "FixedAssetsController", "PutFixedAsset", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 
             }
 
@@ -705,7 +705,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
 
-                tools.AddError(dataBase, -1, ex.Message, "", "", "FixedAssetsController", "DeleteFixedAsset", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tools.AddError(dataBase, -1, ex.Message, "", "", "FixedAssetsController", "DeleteFixedAsset", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 
             }
 

@@ -8,8 +8,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.ApiExplorer;
 using OA_BusinessObject;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using OAWebAPI.Models;
 
 
@@ -85,7 +85,7 @@ namespace OAWebAPI.Controllers
                         {
                                 // Exceptions are stored on db with code -1, so they reach the
                                 // client through the same CombineErrors path as other errors.
-                                Tool.AddError(db, -1, ex.Message, "", "", "FixedAssetsFormulasListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                Tool.AddError(db, -1, ex.Message, "", "", "FixedAssetsFormulasListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                         }
                         // Every path that did not return Ok ends here, including a failed sign-in
                         // and a query that logged errors.

@@ -8,8 +8,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.ApiExplorer;
 using OA_BusinessObject;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using OAWebAPI.Models;
 
 
@@ -84,7 +84,7 @@ namespace OAWebAPI.Controllers
                         {
                                 // The exception message is added to db with code -1, so the catch
                                 // shares the normal error reply.
-                                Tool.AddError(db, -1, ex.Message, "", "", "FixedAssetsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                Tool.AddError(db, -1, ex.Message, "", "", "FixedAssetsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                         }
                         // This is reached for a rejected token, logged query errors and exceptions
                         // alike. All of them give BadRequest.

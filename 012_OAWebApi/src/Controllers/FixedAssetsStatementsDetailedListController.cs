@@ -8,8 +8,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.ApiExplorer;
 using OA_BusinessObject;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using OAWebAPI.Models;
 
 
@@ -60,7 +60,7 @@ namespace OAWebAPI.Controllers
                                         // one, in this order: start date, end date, ItemID.
                                         if (!fixedAssetsStatementsListFilter.DiapazonStartDate.HasValue)
                                         {
-                                                Tool.AddError(db, -1, "DiapazonStartDate value not specified !", "", "", "FixedAssetsStatementsDetailedListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                                Tool.AddError(db, -1, "DiapazonStartDate value not specified !", "", "", "FixedAssetsStatementsDetailedListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                                 // CombineErrors also takes jsonString, so any text
                                                 // from Connect goes out together with the validation
                                                 // error.
@@ -74,7 +74,7 @@ namespace OAWebAPI.Controllers
 
                                         if (!fixedAssetsStatementsListFilter.DiapazonEndDate.HasValue)
                                         {
-                                                Tool.AddError(db, -1, "DiapazonEndDate value not specified !", "", "", "FixedAssetsStatementsDetailedListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                                Tool.AddError(db, -1, "DiapazonEndDate value not specified !", "", "", "FixedAssetsStatementsDetailedListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                                 ers = Tool.CombineErrors(db, jsonString);
                                                 db.CloseDatabase();
                                                 db.Dispose();
@@ -85,7 +85,7 @@ namespace OAWebAPI.Controllers
 
                                         if (!fixedAssetsStatementsListFilter.ItemID.HasValue)
                                         {
-                                                Tool.AddError(db, -1, "ItemID value not specified !", "", "", "FixedAssetsStatementsDetailedListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                                Tool.AddError(db, -1, "ItemID value not specified !", "", "", "FixedAssetsStatementsDetailedListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                                 ers = Tool.CombineErrors(db, jsonString);
                                                 db.CloseDatabase();
                                                 db.Dispose();
@@ -105,7 +105,7 @@ namespace OAWebAPI.Controllers
                                                 // single error.
                                                 if (ItemID <= 0)
                                                 {
-                                                        Tool.AddError(db, -1, "ItemID value must be greater than 0 !", "", "", "FixedAssetsStatementsDetailedListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                                        Tool.AddError(db, -1, "ItemID value must be greater than 0 !", "", "", "FixedAssetsStatementsDetailedListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                                         ers = Tool.CombineErrors(db, jsonString);
                                                         db.CloseDatabase();
                                                         db.Dispose();
@@ -181,7 +181,7 @@ namespace OAWebAPI.Controllers
                         {
                                 // The exception text is stored as error -1 and returned through
                                 // the shared BadRequest path below.
-                                Tool.AddError(db, -1, ex.Message, "", "", "FixedAssetsStatementsDetailedListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                Tool.AddError(db, -1, ex.Message, "", "", "FixedAssetsStatementsDetailedListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                         }
                         // Reached after a failed sign-in, query errors or an exception. The reply
                         // is always a 400 with the combined list.

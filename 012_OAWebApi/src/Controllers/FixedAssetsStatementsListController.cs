@@ -8,8 +8,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.ApiExplorer;
 using OA_BusinessObject;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using OAWebAPI.Models;
 
 
@@ -60,7 +60,7 @@ namespace OAWebAPI.Controllers
                                         // per request.
                                         if (!fixedAssetsStatementsListFilter.DiapazonStartDate.HasValue)
                                         {
-                                                Tool.AddError(db, -1, "DiapazonStartDate value not specified !", "", "", "FixedAssetsStatementsListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                                Tool.AddError(db, -1, "DiapazonStartDate value not specified !", "", "", "FixedAssetsStatementsListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                                 // Merging with jsonString keeps any sign-in text
                                                 // alongside the validation message.
                                                 ers = Tool.CombineErrors(db, jsonString);
@@ -73,7 +73,7 @@ namespace OAWebAPI.Controllers
 
                                         if (!fixedAssetsStatementsListFilter.DiapazonEndDate.HasValue)
                                         {
-                                                Tool.AddError(db, -1, "DiapazonEndDate value not specified !", "", "", "FixedAssetsStatementsListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                                Tool.AddError(db, -1, "DiapazonEndDate value not specified !", "", "", "FixedAssetsStatementsListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                                 ers = Tool.CombineErrors(db, jsonString);
                                                 db.CloseDatabase();
                                                 db.Dispose();
@@ -84,7 +84,7 @@ namespace OAWebAPI.Controllers
 
                                         if (!fixedAssetsStatementsListFilter.ItemID.HasValue)
                                         {
-                                                Tool.AddError(db, -1, "ItemID value not specified !", "", "", "FixedAssetsStatementsListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                                Tool.AddError(db, -1, "ItemID value not specified !", "", "", "FixedAssetsStatementsListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                                 ers = Tool.CombineErrors(db, jsonString);
                                                 db.CloseDatabase();
                                                 db.Dispose();
@@ -102,7 +102,7 @@ namespace OAWebAPI.Controllers
                                                 // = -5 returns a 400 and the database is never read.
                                                 if (ItemID <= 0)
                                                 {
-                                                        Tool.AddError(db, -1, "ItemID value must be greater than 0 !", "", "", "FixedAssetsStatementsListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                                        Tool.AddError(db, -1, "ItemID value must be greater than 0 !", "", "", "FixedAssetsStatementsListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                                         ers = Tool.CombineErrors(db, jsonString);
                                                         db.CloseDatabase();
                                                         db.Dispose();
@@ -177,7 +177,7 @@ namespace OAWebAPI.Controllers
                         {
                                 // The exception message becomes error -1 on db and leaves through
                                 // the combined error reply.
-                                Tool.AddError(db, -1, ex.Message, "", "", "FixedAssetsStatementsListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                Tool.AddError(db, -1, ex.Message, "", "", "FixedAssetsStatementsListController", "PostFixedAssetsStatementsListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                         }
                         // This is the common exit for a rejected token, query errors and
                         // exceptions, and it always ends in BadRequest.

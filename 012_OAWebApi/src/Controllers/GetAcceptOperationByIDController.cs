@@ -8,8 +8,8 @@ using OAWebAPI.Models;
 using OA_BusinessObject;
 using System.Data.SqlClient;
 using System.Data;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
 {

@@ -6,10 +6,10 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 
 using OA_BusinessObject;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using OAWebAPI;
 
-namespace OAWebApi.Controllers
+namespace OAWebAPI.Controllers
 {
     /// <summary>
     /// Accepts an unsaved goods acceptance document and returns line totals with VAT and excise
@@ -180,7 +180,7 @@ namespace OAWebApi.Controllers
             {
                 // The exception text is stored on DB so it is returned together with any errors
                 // already recorded there.
-                T.AddError(DB, -1, exception.Message, "", "", "GetAcceptOperationItemsInfoController", "PostGetAcceptOperationItemsInfo", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Internal);
+                T.AddError(DB, -1, exception.Message, "", "", "GetAcceptOperationItemsInfoController", "PostGetAcceptOperationItemsInfo", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = T.CombineErrors(DB, ErrorStr);

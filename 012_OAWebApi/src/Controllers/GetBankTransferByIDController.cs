@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System.Data;
 using System.Text.Json;
 
@@ -220,7 +220,7 @@ namespace OAWebAPI.Controllers
             {
                 // The exception message is recorded on DB with code -1 first, so that
                 // CombineErrors includes it in the returned list.
-                Tools.AddError(DB, -1, e.Message, "", "", this.GetType().Name, "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                Tools.AddError(DB, -1, e.Message, "", "", this.GetType().Name, "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                 Errors = Tools.CombineErrors(DB, ConnectionString);
                 DB.CloseDatabase();
                 DB.Dispose();

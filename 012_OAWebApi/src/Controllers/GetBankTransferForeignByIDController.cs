@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Mvc;
 using Newtonsoft.Json.Linq;
 using OA_BusinessObject;
 using GalmeBex;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using OAWebAPI.Models;
 using System.Data;
 using System.Data.Common;
@@ -37,7 +37,7 @@ namespace OAWebAPI.Controllers
             DataBase myDataBase;
             string ErrorString, MethodName, UserLag = "";
             DateTime StartTime;
-            List<OAWebApi.Models.Error> ErrorList;
+            List<OAWebAPI.Models.Error> ErrorList;
             myDataBase = new DataBase();
 
             Tools tools = new Tools();
@@ -250,7 +250,7 @@ namespace OAWebAPI.Controllers
                 // The exception is recorded on the database's error list first so that
                 // CombineErrors below returns it together with any errors already gathered on the
                 // same connection.
-                tools.AddError(myDataBase, -1, e.Message, "", "", "GetBankTransferForeignByIDController", "PostTransaction", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Error);
+                tools.AddError(myDataBase, -1, e.Message, "", "", "GetBankTransferForeignByIDController", "PostTransaction", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
                 // The caller receives only the message text; the stack trace is not placed in the
                 // error list.
                 ErrorList = tools.CombineErrors(myDataBase, UserLag);

@@ -5,8 +5,8 @@ using Newtonsoft.Json;
 using OA_BusinessObject;
 using GalmeBex;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -105,7 +105,7 @@ namespace OAWebAPI.Controllers
 
             // Starts empty. It is replaced by CombineErrors on every failure path and is never
             // returned on success.
-            List<OAWebApi.Models.Error> StructErrors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> StructErrors = new List<OAWebAPI.Models.Error>();
             // Created before the try so the catch block can still record the error into it and
             // close it.
             d = new DataBase();
@@ -283,7 +283,7 @@ namespace OAWebAPI.Controllers
                 // The exception message is stored in d so that CombineErrors returns it together
                 // with any errors recorded earlier in the request. Every exception becomes a 400,
                 // not a 500.
-                tools.AddError(d, -1, ex.Message, "", "", "GetCashIncomeOrderByIDController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Loging);
+                tools.AddError(d, -1, ex.Message, "", "", "GetCashIncomeOrderByIDController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 
                 // The database is closed after combining, since the errors are read from it.
                 StructErrors = tools.CombineErrors(d, p);

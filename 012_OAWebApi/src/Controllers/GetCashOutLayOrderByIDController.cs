@@ -5,8 +5,8 @@ using Newtonsoft.Json;
 using OA_BusinessObject;
 using GalmeBex;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -106,7 +106,7 @@ namespace OAWebAPI.Controllers
 
             // Starts empty. It is replaced by CombineErrors on every failure path and is never
             // returned on success.
-            List<OAWebApi.Models.Error> StructErrors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> StructErrors = new List<OAWebAPI.Models.Error>();
             // Created before the try so the catch block can still record the error and close it.
             d = new DataBase();
             Tools tools = new Tools();
@@ -282,7 +282,7 @@ namespace OAWebAPI.Controllers
             {
                 // The exception message is added to d so that it is returned with any earlier
                 // errors. Every exception leaves as a 400.
-                tools.AddError(d, -1, ex.Message, "", "", "GetCashOutLayOrderByIDController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Loging);
+                tools.AddError(d, -1, ex.Message, "", "", "GetCashOutLayOrderByIDController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 
                 // Errors are combined before the database is closed, because they are read from
                 // it.

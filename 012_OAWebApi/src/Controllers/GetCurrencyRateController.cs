@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using OAWebAPI.Models;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using Newtonsoft.Json;
 
 namespace OAWebAPI.Controllers
@@ -33,7 +33,7 @@ namespace OAWebAPI.Controllers
             string token = "";
             string operation = "GetCurrencyRateController";
             DateTime OperationDateTime = DateTime.MinValue;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools T = new Tools();
@@ -72,7 +72,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                _ = T.AddError(DB, -1, ex.Message, "", "", operation, nameof(PostListProps).ToString(), "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Critical);
+                _ = T.AddError(DB, -1, ex.Message, "", "", operation, nameof(PostListProps).ToString(), "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // This point is reached when the token fails, the id is missing, errors were recorded
             // or an exception was caught. DB is closed and disposed on every path.

@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -31,7 +31,7 @@ namespace OAWebAPI.Controllers
             string token = "";
             string operation = "GetDataTableEmployeeYearAccruedsListController";
             DateTime OperationDateTime = DateTime.MinValue;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools T = new Tools();
@@ -68,7 +68,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                _ = T.AddError(DB, -1, ex.Message, "", "", operation, "PostGetDataTableEmployeeYearAccrueds", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Critical);
+                _ = T.AddError(DB, -1, ex.Message, "", "", operation, "PostGetDataTableEmployeeYearAccrueds", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // This point is reached when the token fails, errors were recorded or an exception was
             // caught. DB is closed on every path.

@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -32,7 +32,7 @@ namespace OAWebAPI.Controllers
             string token = "";
             string operation = "GetDataTableReportResultController";
             DateTime OperationDateTime = DateTime.MinValue;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools T = new Tools();
@@ -66,7 +66,7 @@ namespace OAWebAPI.Controllers
                 // incomplete request never opens a connection.
                 if (ReportNumber == "" | OA_MacrosID == 0 | Year == 0 | Month == 0)
                 {
-                    _ = T.AddError(DB, -1, "[OA_MacrosID],[Year],[Month] and [ReportNumber] are required!", "", "", "EmployeesController", "PostEmployee", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Critical);
+                    _ = T.AddError(DB, -1, "[OA_MacrosID],[Year],[Month] and [ReportNumber] are required!", "", "", "EmployeesController", "PostEmployee", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                 }
 
                 else
@@ -100,7 +100,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                _ = T.AddError(DB, -1, ex.Message, "", "", operation, "PostGetDataTableReportResult", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Critical);
+                _ = T.AddError(DB, -1, ex.Message, "", "", operation, "PostGetDataTableReportResult", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // This point is reached after failed validation, a failed token, recorded errors or a
             // caught exception.

@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System.Data;
 using Newtonsoft.Json;
@@ -33,7 +33,7 @@ namespace OAWebAPI.Controllers
             string token = "";
             string operation = "GetDataTableSalaryAccountsController";
             DateTime OperationDateTime = DateTime.MinValue;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools T = new Tools();
@@ -69,7 +69,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                _ = T.AddError(DB, -1, ex.Message, "", "", operation, "PostGetDataTableSalaryAccounts", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Critical);
+                _ = T.AddError(DB, -1, ex.Message, "", "", operation, "PostGetDataTableSalaryAccounts", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // This point is reached when the token fails, errors were recorded or an exception was
             // caught. DB is closed and disposed on every path.

@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers;
 
@@ -30,11 +30,11 @@ public class GetDataTableSalaryResultArchivesController : ControllerBase
         string _databaseName = "";
         DateTime _lastUpdateDateCache = DateTime.MinValue;
 
-        List<OAWebApi.Models.Error>? errors = null;
+        List<OAWebAPI.Models.Error>? errors = null;
 
         _database = new OA_BusinessObject.DataBase();
-        var tools = new OAWebApi.Controllers.Tools();
-        var logOn = new OAWebApi.Controllers.LogOn();
+        var tools = new OAWebAPI.Controllers.Tools();
+        var logOn = new OAWebAPI.Controllers.LogOn();
         try
         {
             // A false result leaves the reason in the database error list, so control falls
@@ -76,7 +76,7 @@ public class GetDataTableSalaryResultArchivesController : ControllerBase
         }
         catch (System.Exception ex)
         {
-            tools.AddError(_database, -1, ex.Message, "", "", "GetDataTableSalaryResultArchiveController", "PostGetDataTableSalaryResultArchive", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.InternalError);
+            tools.AddError(_database, -1, ex.Message, "", "", "GetDataTableSalaryResultArchiveController", "PostGetDataTableSalaryResultArchive", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
         }
 
         // Errors are combined before the database is closed and disposed, because they are read

@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers;
 
@@ -28,12 +28,12 @@ public class GetDebitorCreditorAccountByParentController : ControllerBase
         DateTime _lastUpdateDateCache = DateTime.MinValue;
 
         int _returnValue;
-        OAWebApi.Models.ReturnID? returnID = null;
-        List<OAWebApi.Models.Error>? errors = null;
+        OAWebAPI.Models.ReturnID? returnID = null;
+        List<OAWebAPI.Models.Error>? errors = null;
 
         _database = new OA_BusinessObject.DataBase();
-        var tools = new OAWebApi.Controllers.Tools();
-        var logOn = new OAWebApi.Controllers.LogOn();
+        var tools = new OAWebAPI.Controllers.Tools();
+        var logOn = new OAWebAPI.Controllers.LogOn();
         _returnValue = 0;
         try
         {
@@ -48,7 +48,7 @@ public class GetDebitorCreditorAccountByParentController : ControllerBase
                 // with the Account object left undisposed.
                 if (_database.ErrorsCount() == 0)
                 {
-                    returnID = new OAWebApi.Models.ReturnID();
+                    returnID = new OAWebAPI.Models.ReturnID();
                     returnID.ID = account.ID;
                     returnID.IDFieldName = account.IDFieldName;
                     account.Dispose();
@@ -61,7 +61,7 @@ public class GetDebitorCreditorAccountByParentController : ControllerBase
         }
         catch (System.Exception ex)
         {
-            tools.AddError(_database, -1, ex.Message, "", "", "GetDebitorCreditorAccountByParentController", "PostGetDebitorCreditorAccountByParent", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.InternalError);
+            tools.AddError(_database, -1, ex.Message, "", "", "GetDebitorCreditorAccountByParentController", "PostGetDebitorCreditorAccountByParent", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
         }
 
         // Reached on failed logon, recorded errors or a caught exception; the error list must be

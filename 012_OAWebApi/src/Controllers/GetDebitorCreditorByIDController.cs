@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 using OAWebAPI.Models;
 
@@ -31,11 +31,11 @@ public class GetDebitorCreditorByIDController : ControllerBase
         string _serverName = "";
         DateTime _lastUpdateDateCache = DateTime.MinValue;
         int i;
-        List<OAWebApi.Models.Error>? errors = null;
+        List<OAWebAPI.Models.Error>? errors = null;
 
         _database = new OA_BusinessObject.DataBase();
-        var tools = new OAWebApi.Controllers.Tools();
-        var logOn = new OAWebApi.Controllers.LogOn();
+        var tools = new OAWebAPI.Controllers.Tools();
+        var logOn = new OAWebAPI.Controllers.LogOn();
 
         try
         {
@@ -105,15 +105,15 @@ public class GetDebitorCreditorByIDController : ControllerBase
                         // columns pass through NullValue, so a null text becomes "" and a null ID
                         // becomes 0.
                         debitorCreditorAddressByID.OA_DebitorCreditorAddressesID = (int)dataTableDebitorCreditorAddresses.Rows[i]["OA_DebitorCreditorAddressesID"];
-                        debitorCreditorAddressByID.Address = OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorAddresses.Rows[i]["Address"], "");
-                        debitorCreditorAddressByID.Comment = OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorAddresses.Rows[i]["Comment"], "");
-                        debitorCreditorAddressByID.City = OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorAddresses.Rows[i]["City"], "");
-                        debitorCreditorAddressByID.Zip = OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorAddresses.Rows[i]["Zip"], "");
+                        debitorCreditorAddressByID.Address = OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorAddresses.Rows[i]["Address"], "");
+                        debitorCreditorAddressByID.Comment = OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorAddresses.Rows[i]["Comment"], "");
+                        debitorCreditorAddressByID.City = OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorAddresses.Rows[i]["City"], "");
+                        debitorCreditorAddressByID.Zip = OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorAddresses.Rows[i]["Zip"], "");
                         // NullValue falls back to the string "0" so Convert.ToInt32 always gets a
                         // parsable value for null IDs.
-                        debitorCreditorAddressByID.OA_CityID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorAddresses.Rows[i]["OA_CityID"], "0"));
-                        debitorCreditorAddressByID.OA_CountryID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorAddresses.Rows[i]["OA_CountryID"], "0"));
-                        debitorCreditorAddressByID.Country = OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorAddresses.Rows[i]["Country"], "");
+                        debitorCreditorAddressByID.OA_CityID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorAddresses.Rows[i]["OA_CityID"], "0"));
+                        debitorCreditorAddressByID.OA_CountryID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorAddresses.Rows[i]["OA_CountryID"], "0"));
+                        debitorCreditorAddressByID.Country = OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorAddresses.Rows[i]["Country"], "");
                         debitorCreditorItem.DebitorCreditorAddresses.Add(debitorCreditorAddressByID);
                     }
                 }
@@ -125,13 +125,13 @@ public class GetDebitorCreditorByIDController : ControllerBase
                     {
                         debitorCreditorBankAccountByID = new DebitorCreditorBankAccountByID();
                         debitorCreditorBankAccountByID.OA_DebitorCreditorBankAccountsID = (int)dataTableDebitorCreditorBankAccounts.Rows[i]["OA_DebitorCreditorBankAccountsID"];
-                        debitorCreditorBankAccountByID.OA_BanksID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorBankAccounts.Rows[i]["OA_BanksID"], "0"));
-                        debitorCreditorBankAccountByID.Account = OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorBankAccounts.Rows[i]["Account"], "");
+                        debitorCreditorBankAccountByID.OA_BanksID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorBankAccounts.Rows[i]["OA_BanksID"], "0"));
+                        debitorCreditorBankAccountByID.Account = OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorBankAccounts.Rows[i]["Account"], "");
                         // These column names contain spaces and must match the DataTable returned
                         // by the business object exactly.
-                        debitorCreditorBankAccountByID.BankCode = OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorBankAccounts.Rows[i]["Bank code"], "");
-                        debitorCreditorBankAccountByID.BankName = OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorBankAccounts.Rows[i]["Bank name"], "");
-                        debitorCreditorBankAccountByID.Comment = OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorBankAccounts.Rows[i]["Comment"], "");
+                        debitorCreditorBankAccountByID.BankCode = OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorBankAccounts.Rows[i]["Bank code"], "");
+                        debitorCreditorBankAccountByID.BankName = OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorBankAccounts.Rows[i]["Bank name"], "");
+                        debitorCreditorBankAccountByID.Comment = OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorBankAccounts.Rows[i]["Comment"], "");
                         debitorCreditorItem.DebitorCreditorBankAccounts.Add(debitorCreditorBankAccountByID);
                     }
                 }
@@ -143,18 +143,18 @@ public class GetDebitorCreditorByIDController : ControllerBase
                     {
                         debitorCreditorLegalIdentifierByID = new DebitorCreditorLegalIdentifierByID();
                         debitorCreditorLegalIdentifierByID.OA_LegalIdentifiersID = (int)dataTableDebitorCreditorLegalIdentifiers.Rows[i]["OA_LegalIdentifiersID"];
-                        debitorCreditorLegalIdentifierByID.Number = OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorLegalIdentifiers.Rows[i]["Number"], "");
+                        debitorCreditorLegalIdentifierByID.Number = OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorLegalIdentifiers.Rows[i]["Number"], "");
 
                         // The date is set only when the cell holds a date, so a null or invalid
                         // value leaves Date at its default instead of throwing in
                         // Convert.ToDateTime.
-                        if (OAWebApi.Controllers.Tools.IsDate(dataTableDebitorCreditorLegalIdentifiers.Rows[i]["Date"]) == true)
+                        if (OAWebAPI.Controllers.Tools.IsDate(dataTableDebitorCreditorLegalIdentifiers.Rows[i]["Date"]) == true)
                         {
                             debitorCreditorLegalIdentifierByID.Date = Convert.ToDateTime(dataTableDebitorCreditorLegalIdentifiers.Rows[i]["Date"]);
                         }
 
-                        debitorCreditorLegalIdentifierByID.IssuedBy = OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorLegalIdentifiers.Rows[i]["Issued by"], "");
-                        debitorCreditorLegalIdentifierByID.Comment = OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorLegalIdentifiers.Rows[i]["Comment"], "");
+                        debitorCreditorLegalIdentifierByID.IssuedBy = OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorLegalIdentifiers.Rows[i]["Issued by"], "");
+                        debitorCreditorLegalIdentifierByID.Comment = OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorLegalIdentifiers.Rows[i]["Comment"], "");
                         debitorCreditorItem.DebitorCreditorLegalIdentifiers.Add(debitorCreditorLegalIdentifierByID);
                     }
                 }
@@ -166,8 +166,8 @@ public class GetDebitorCreditorByIDController : ControllerBase
                     {
                         debitorCreditorPhoneByID = new DebitorCreditorPhoneByID();
                         debitorCreditorPhoneByID.OA_DebitorCreditorPhonesID = (int)dataTableDebitorCreditorPhones.Rows[i]["OA_DebitorCreditorPhonesID"];
-                        debitorCreditorPhoneByID.Phone = OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorPhones.Rows[i]["Phone"], "");
-                        debitorCreditorPhoneByID.Comment = OAWebApi.Controllers.Tools.NullValue(dataTableDebitorCreditorPhones.Rows[i]["Comment"], "");
+                        debitorCreditorPhoneByID.Phone = OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorPhones.Rows[i]["Phone"], "");
+                        debitorCreditorPhoneByID.Comment = OAWebAPI.Controllers.Tools.NullValue(dataTableDebitorCreditorPhones.Rows[i]["Comment"], "");
                         debitorCreditorItem.DebitorCreditorPhones.Add(debitorCreditorPhoneByID);
                     }
                 }
@@ -191,7 +191,7 @@ public class GetDebitorCreditorByIDController : ControllerBase
         {
             // Unlike the other paths, an exception here is turned into a response inside the catch
             // block, so nothing runs after the try.
-            tools.AddError(_database, -1, ex.Message, "", "", "GetDebitorCreditorByIDController", "PostDebitorCreditor", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.InternalError);
+            tools.AddError(_database, -1, ex.Message, "", "", "GetDebitorCreditorByIDController", "PostDebitorCreditor", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             errors = tools.CombineErrors(_database, _firstTokenUsed);
             _database.CloseDatabase();
             _database.Dispose();

@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 using OAWebAPI.Models;
 
@@ -31,11 +31,11 @@ public class GetEmployeeDepartmentByIDController : ControllerBase
         string _serverName = "";
         DateTime _lastUpdateDateCache = DateTime.MinValue;
         int i;
-        List<OAWebApi.Models.Error>? errors = null;
+        List<OAWebAPI.Models.Error>? errors = null;
 
         _database = new OA_BusinessObject.DataBase();
-        var tools = new OAWebApi.Controllers.Tools();
-        var logOn = new OAWebApi.Controllers.LogOn();
+        var tools = new OAWebAPI.Controllers.Tools();
+        var logOn = new OAWebAPI.Controllers.LogOn();
 
         try
         {
@@ -79,7 +79,7 @@ public class GetEmployeeDepartmentByIDController : ControllerBase
                         // The ID column is cast directly and must not be DBNull; a null Name
                         // becomes "".
                         employeePositionsUpdateByID.OA_EmployeePositionTitleID = (int)dataTableEmployeePositionTitle.Rows[i]["OA_EmployeePositionTitleID"];
-                        employeePositionsUpdateByID.Name = OAWebApi.Controllers.Tools.NullValue(dataTableEmployeePositionTitle.Rows[i]["Name"], "");
+                        employeePositionsUpdateByID.Name = OAWebAPI.Controllers.Tools.NullValue(dataTableEmployeePositionTitle.Rows[i]["Name"], "");
                         employeeDepartmentByID.EmployeePosition.Add(employeePositionsUpdateByID);
                     }
                 }
@@ -101,7 +101,7 @@ public class GetEmployeeDepartmentByIDController : ControllerBase
         {
             // Any exception, including a failed cast of a position ID, is reported as an internal
             // error with the database errors combined.
-            tools.AddError(_database, -1, ex.Message, "", "", "GetEmployeeDepartmentByIDController", "PostItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.InternalError);
+            tools.AddError(_database, -1, ex.Message, "", "", "GetEmployeeDepartmentByIDController", "PostItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             errors = tools.CombineErrors(_database, _firstTokenUsed);
             _database.CloseDatabase();
             _database.Dispose();

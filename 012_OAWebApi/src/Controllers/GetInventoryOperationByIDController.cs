@@ -5,9 +5,9 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 
 using OA_BusinessObject;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
-namespace OAWebApi.Controllers
+namespace OAWebAPI.Controllers
 {
     /// <summary>
     /// Returns one stocktaking document, its header and all its lines, looked up by the transaction
@@ -260,7 +260,7 @@ namespace OAWebApi.Controllers
             {
                 // Runs for any exception during lookup or mapping; the document object is not
                 // disposed on this path.
-                T.AddError(DB, -1, exception.Message, "", "", "GetInventoryOperationByIDController", "PostInventoryOperation", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Internal);
+                T.AddError(DB, -1, exception.Message, "", "", "GetInventoryOperationByIDController", "PostInventoryOperation", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                 Errors = T.CombineErrors(DB, UserName);
                 DB.CloseDatabase();
                 DB.Dispose();

@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers;
 
@@ -30,12 +30,12 @@ public class GetInventoryOperationItemController : ControllerBase
         string _databaseName = "";
         DateTime _lastUpdateDateCache = DateTime.MinValue;
 
-        List<OAWebApi.Models.Error>? errors = null;
+        List<OAWebAPI.Models.Error>? errors = null;
 
         _database = new OA_BusinessObject.DataBase();
         var inventoryOperation = new OA_BusinessObject.InventoryOperation();
-        var tools = new OAWebApi.Controllers.Tools();
-        var logOn = new OAWebApi.Controllers.LogOn();
+        var tools = new OAWebAPI.Controllers.Tools();
+        var logOn = new OAWebAPI.Controllers.LogOn();
         try
         {
             if (logOn.Connect(GetInventoryOperationItem.Token, ref _database, ref _firstTokenUsed) == true)
@@ -153,7 +153,7 @@ public class GetInventoryOperationItemController : ControllerBase
         }
         catch (System.Exception ex)
         {
-            tools.AddError(_database, -1, ex.Message, "", "", "GetInventoryOperationItemsController", "PostGetInventoryOperationItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.InternalError);
+            tools.AddError(_database, -1, ex.Message, "", "", "GetInventoryOperationItemsController", "PostGetInventoryOperationItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
         }
 
         errors = tools.CombineErrors(_database, _firstTokenUsed);

@@ -6,10 +6,10 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 
 using OA_BusinessObject;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using OAWebAPI;
 
-namespace OAWebApi.Controllers
+namespace OAWebAPI.Controllers
 {
     /// <summary>
     /// Computes stocktaking line totals with VAT and excise for an unsaved document, so counted
@@ -190,7 +190,7 @@ namespace OAWebApi.Controllers
             }
             catch (Exception exception)
             {
-                T.AddError(DB, -1, exception.Message, "", "", "GetInventoryOperationItemsInfoController", "PostGetInventoryOperationItemsInfo", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Internal);
+                T.AddError(DB, -1, exception.Message, "", "", "GetInventoryOperationItemsInfoController", "PostGetInventoryOperationItemsInfo", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = T.CombineErrors(DB, ErrorStr);

@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers;
 
@@ -28,12 +28,12 @@ public class GetItemAccountByParentController : ControllerBase
         DateTime _lastUpdateDateCache = DateTime.MinValue;
 
         int _returnValue;
-        OAWebApi.Models.ReturnID? returnID = null;
-        List<OAWebApi.Models.Error>? errors = null;
+        OAWebAPI.Models.ReturnID? returnID = null;
+        List<OAWebAPI.Models.Error>? errors = null;
 
         _database = new OA_BusinessObject.DataBase();
-        var tools = new OAWebApi.Controllers.Tools();
-        var logOn = new OAWebApi.Controllers.LogOn();
+        var tools = new OAWebAPI.Controllers.Tools();
+        var logOn = new OAWebAPI.Controllers.LogOn();
         _returnValue = 0;
         try
         {
@@ -46,7 +46,7 @@ public class GetItemAccountByParentController : ControllerBase
                 _returnValue = account.GetItemAccountByParent(getItemAccountByParent.ParentAccount, getItemAccountByParent.OA_ItemsID, _database, getItemAccountByParent.AddNewAccountIfNotExists, getItemAccountByParent.RaiseError);
                 if (_database.ErrorsCount() == 0)
                 {
-                    returnID = new OAWebApi.Models.ReturnID();
+                    returnID = new OAWebAPI.Models.ReturnID();
                     returnID.ID = account.ID;
                     returnID.IDFieldName = account.IDFieldName;
                     account.Dispose();
@@ -59,7 +59,7 @@ public class GetItemAccountByParentController : ControllerBase
         }
         catch (System.Exception ex)
         {
-            tools.AddError(_database, -1, ex.Message, "", "", "GetItemAccountByParentController", "PostGetItemAccountByParent", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.InternalError);
+            tools.AddError(_database, -1, ex.Message, "", "", "GetItemAccountByParentController", "PostGetItemAccountByParent", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
         }
 
         // Reached on failed logon, recorded errors or a caught exception; errors are read before

@@ -3,8 +3,8 @@ using Newtonsoft.Json;
 using OA_BusinessObject;
 using OAWebAPI;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -233,7 +233,7 @@ namespace OAWebAPI.Controllers
 				// Any exception is logged as Critical through the open database, then collected
 				// with the session errors and returned as 400.
 				tl.AddError(Database, -1, ex.Message, "", "", "GetItemByIDController", "PostItem",
-					"JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Critical);
+					"JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 				Errors = tl.CombineErrors(Database, LogOns_GUID);
 				Database.CloseDatabase();
 				Database.Dispose();

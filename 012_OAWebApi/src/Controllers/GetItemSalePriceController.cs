@@ -3,9 +3,9 @@ using Newtonsoft.Json;
 using OA_BusinessObject;
 using OAWebAPI;
 using OAWebAPI.Models;
-using OAWebApi;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
 
@@ -98,7 +98,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
 				tl.AddError(Database, -1, ex.Message, "", "", "GetItemSalePriceBySalePriceTypeIDController", "PostItem",
-					"JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Critical);
+					"JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 			}
             // Reached when login fails, when GetByID returns false, or after an exception; all
             // three end as 400 with the combined errors.

@@ -3,9 +3,9 @@ using Newtonsoft.Json;
 using OA_BusinessObject;
 using OAWebAPI;
 using OAWebAPI.Models;
-using OAWebApi;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
 
@@ -69,7 +69,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
 				tl.AddError(Database, -1, ex.Message, "", "", "GetItemStockRegisterRateBySalePriceTypeIDController", "PostItem",
-					"JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Critical);
+					"JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 			}
             // Failed login and exceptions both fall through to here and return 400 with errors
             // gathered under CompanyGUID.

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
 using OAWebAPI;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -122,7 +122,7 @@ namespace OAWebAPI.Controllers
 				// Exceptions are logged as Critical, combined with session errors and returned as
 				// 400 after the connection is closed.
 				tl.AddError(Database, -1, ex.Message, "", "", "GetManufacturingDesignByIDController", "PostManufacturingDesign",
-					"JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Critical);
+					"JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 				Errors = tl.CombineErrors(Database, LogOns_GUID);
 				Database.CloseDatabase();
 				Database.Dispose();

@@ -3,7 +3,7 @@ using System.Data;
 using Microsoft.AspNetCore.Mvc;
 
 using OA_BusinessObject;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -42,7 +42,7 @@ namespace OAWebAPI.Controllers
 
 
             DataBase? DB;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             // DB is created before the try so the catch block can still log into it and close it
             // when Connect or Get throws.
@@ -166,7 +166,7 @@ namespace OAWebAPI.Controllers
                 // together with any errors raised earlier in the request.
                 tools.AddError(DB, -1, e.Message, "", "", "GetManufacturingExecutionByIDController", "PostManufacturingExecution",
                     "JaldaDorWebService", "JaldaDor",
-                    OA_BusinessObject.ErrorTypeENUM.UNKNOWN_ERROR);
+                    OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
 
                 Errors = tools.CombineErrors(DB, ErrFunctionName);
 

@@ -3,7 +3,7 @@ using System.Data;
 using Microsoft.AspNetCore.Mvc;
 
 using OA_BusinessObject;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -41,7 +41,7 @@ namespace OAWebAPI.Controllers
 
 
             DataBase? DB;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             // Built before the try so the catch block has a DB to log into and close even when
             // Connect throws.
@@ -187,7 +187,7 @@ namespace OAWebAPI.Controllers
                 // with any errors already recorded.
                 tools.AddError(DB, -1, e.Message, "", "", "GetManufacturingPlanningByIDController", "PostManufacturingPlanning",
                     "JaldaDorWebService", "JaldaDor",
-                    OA_BusinessObject.ErrorTypeENUM.UNKNOWN_ERROR);
+                    OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
 
                 Errors = tools.CombineErrors(DB, ErrFunctionName);
 

@@ -6,10 +6,10 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 
 using OA_BusinessObject;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using OAWebAPI;
 
-namespace OAWebApi.Controllers
+namespace OAWebAPI.Controllers
 {
     /// <summary>
     /// Computes line totals for a stock transfer between two cost centres; unlike the other
@@ -161,7 +161,7 @@ namespace OAWebApi.Controllers
             {
                 // The controller name given to the error entry differs from the class name, so
                 // searches on the logged name must use that spelling.
-                T.AddError(DB, -1, exception.Message, "", "", "GetOrderOfTransferOperationItemsInfoController", "PostGetOrderOfTransferOperationItemsInfo", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Internal);
+                T.AddError(DB, -1, exception.Message, "", "", "GetOrderOfTransferOperationItemsInfoController", "PostGetOrderOfTransferOperationItemsInfo", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = T.CombineErrors(DB, ErrorStr);

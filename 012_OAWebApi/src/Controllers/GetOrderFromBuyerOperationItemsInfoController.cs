@@ -8,7 +8,7 @@ using System.Data;
 using System.Threading.Tasks;
 
 
-namespace OAWebApi.Controllers
+namespace OAWebAPI.Controllers
 {
     /// <summary>
     /// Route resolves to api/GetOrderFromBuyerOperationItemsInfo; renaming the class changes the
@@ -170,7 +170,7 @@ namespace OAWebApi.Controllers
                 // Exceptions are turned into a recorded error rather than rethrown, so the caller
                 // always gets a 400 with a list instead of a 500.
                 Tool.AddError(SystemDB, -1, XCp.Message, "", "", "GetOrderFromBuyerOperationItemsInfoController", "PostGetOrderFromBuyerOperationItemsInfo", "JaldaDorWebService", "JaldaDor",
-                                ErrorTypeENUM.Error);
+                                ErrorTypeENUM.ErrorType_Error);
             }//try catch
 
             // Errors are collected before the database is closed, since they are read from

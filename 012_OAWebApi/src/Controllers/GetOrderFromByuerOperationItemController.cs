@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using System.Data;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using System.Data.SqlServerCe;
 using System.Reflection.Metadata;
 using Microsoft.Extensions.Logging;
@@ -130,7 +130,7 @@ namespace OAWebAPI.Controllers
             {
                 myTools.AddError(myDataBase, -1, ex1.Message, "", "",
                 "GetOrderFromByuerOperationItemsController", "PostGetOrderFromByuerOperationItem",
-                "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.DataBaseException);
+                "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
             // Single exit for every failure: a failed logon, errors on the database, or an
             // exception caught above; each one returns a 400 with the combined errors.

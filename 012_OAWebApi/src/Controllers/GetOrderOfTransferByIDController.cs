@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using System.Data;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using System.Data.SqlServerCe;
 using System.Reflection.Metadata;
 using Microsoft.Extensions.Logging;
@@ -145,7 +145,7 @@ namespace OAWebAPI.Controllers
                 // the database so it is returned in the error list.
                 myTools.AddError(myDataBase, -1, ex1.Message, "", "",
               "GetOrderOfTransferByIDController", "PostOrderOfTransfer",
-              "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.DataBaseException);
+              "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
                 myErrors = myTools.CombineErrors(myDataBase, sConnection);
                 myDataBase.CloseDatabase();
                 myDataBase.Dispose();

@@ -62,16 +62,16 @@ namespace OAWebAPI.Controllers
             string ret = "";
             int i = 0;
 
-            List<OAWebApi.Models.Error> eL = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> eL = new List<OAWebAPI.Models.Error>();
 
             db = new OA_BusinessObject.DataBase();
 
             OA_BusinessObject.OrdersOfTransfers oOT = new OA_BusinessObject.OrdersOfTransfers();
 
-            OAWebApi.Controllers.Tools tools = new OAWebApi.Controllers.Tools();
+            OAWebAPI.Controllers.Tools tools = new OAWebAPI.Controllers.Tools();
             DataRow dr;
 
-            OAWebApi.Controllers.LogOn controller = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.LogOn controller = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -130,7 +130,7 @@ namespace OAWebAPI.Controllers
                     // line.
                     if (db.ErrorsCount() == 0)
                     {
-                        Controllers.ListResult ts = new ListResult();
+                        OAWebAPI.ListResult ts = new ListResult();
                         // The single-row table is serialized to a string and returned as-is, not
                         // as a typed model.
                         ret = ts.GetListResult(1, oItem);
@@ -157,7 +157,7 @@ namespace OAWebAPI.Controllers
             {
                 // Any exception is recorded on db so that CombineErrors below returns it together
                 // with any connection or business errors.
-                tools.AddError(db, -1, eX.Message, "", "", "GetOrderOfTransferOperationItemsController", "PostGetOrderOfTransferOperationItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.SQL_ERROR);
+                tools.AddError(db, -1, eX.Message, "", "", "GetOrderOfTransferOperationItemsController", "PostGetOrderOfTransferOperationItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             // Shared exit for a failed connection, collected errors and exceptions: error carries

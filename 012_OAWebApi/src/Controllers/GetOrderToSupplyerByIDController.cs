@@ -105,12 +105,12 @@ namespace OAWebAPI.Controllers
             OA_BusinessObject.DataBase db = null;
             string error = "";
             int i = 0;
-            List<OAWebApi.Models.Error> eL = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> eL = new List<OAWebAPI.Models.Error>();
 
             db = new OA_BusinessObject.DataBase();
 
-            OAWebApi.Controllers.Tools tools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn controller = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools tools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn controller = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -183,38 +183,38 @@ namespace OAWebAPI.Controllers
                             omI.OA_TransactionsID = (int)dtItems.Rows[i]["OA_TransactionsID"];
                             // NullValue replaces a database null with the given text before
                             // conversion, e.g. a null Quantity becomes "0" and then 0.0.
-                            omI.OA_ItemsID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["OA_ItemsID"], "0"));
-                            omI.OA_StockUnitsID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["OA_StockUnitsID"], "0"));
-                            omI.Unit = OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Unit"], "");
-                            omI.Amount = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Amount"], "0"));
-                            omI.Item = OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Item"], "");
-                            omI.Price = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Price"], "0"));
-                            omI.Excise = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Excise"], "0"));
-                            omI.ExciseRate = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["ExciseRate"], "0"));
-                            omI.Quantity = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Quantity"], "0"));
-                            omI.VAT = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["VAT"], "0"));
-                            omI.VATRate = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["VATRate"], "0"));
-                            omI.Code = OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Code"], "");
-                            omI.SupplierItemCode = OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Supplier item code"], "");
-                            omI.SupplierItemName = OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Supplier item name"], "");
-                            omI.SupplierItemUnit = OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Supplier item unit"], "");
-                            omI.SequenceNumber = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["SequenceNumber"], "0"));
+                            omI.OA_ItemsID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["OA_ItemsID"], "0"));
+                            omI.OA_StockUnitsID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["OA_StockUnitsID"], "0"));
+                            omI.Unit = OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Unit"], "");
+                            omI.Amount = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Amount"], "0"));
+                            omI.Item = OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Item"], "");
+                            omI.Price = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Price"], "0"));
+                            omI.Excise = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Excise"], "0"));
+                            omI.ExciseRate = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["ExciseRate"], "0"));
+                            omI.Quantity = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Quantity"], "0"));
+                            omI.VAT = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["VAT"], "0"));
+                            omI.VATRate = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["VATRate"], "0"));
+                            omI.Code = OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Code"], "");
+                            omI.SupplierItemCode = OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Supplier item code"], "");
+                            omI.SupplierItemName = OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Supplier item name"], "");
+                            omI.SupplierItemUnit = OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Supplier item unit"], "");
+                            omI.SequenceNumber = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["SequenceNumber"], "0"));
                             // Several source columns use spaced names such as "Item type", so
                             // renaming a column in the items table breaks this mapping at run
                             // time.
-                            omI.ItemType = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Item type"], "0"));
-                            omI.ItemVATType = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Item VAT type"], "0"));
-                            omI.SupplierItemVATType = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Supplier item VAT type"], "0"));
-                            omI.OA_AccountsID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["OA_AccountsID"], "0"));
-                            omI.RegisterParentAccount = OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Register parent account"], "");
-                            omI.QuantityInRegisterUnit = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Quantity in register unit"], "0"));
+                            omI.ItemType = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Item type"], "0"));
+                            omI.ItemVATType = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Item VAT type"], "0"));
+                            omI.SupplierItemVATType = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Supplier item VAT type"], "0"));
+                            omI.OA_AccountsID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["OA_AccountsID"], "0"));
+                            omI.RegisterParentAccount = OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Register parent account"], "");
+                            omI.QuantityInRegisterUnit = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Quantity in register unit"], "0"));
                             // A null flag becomes "false" and is then parsed to false.
-                            omI.HasADoubleRegistrationUnit = Convert.ToBoolean(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Has a double registration unit"], "false"));
-                            omI.OA_StockUnitsIDRegisterUnit = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["OA_StockUnitsIDRegisterUnit"], "0"));
-                            omI.RegisterUnit = OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Register unit"], "");
-                            omI.OA_CostCentreID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["OA_CostCentreID"], "0"));
-                            omI.CostCentre = OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Cost centre"], "");
-                            omI.Comment = OAWebApi.Controllers.Tools.NullValue(dtItems.Rows[i]["Comment"], "");
+                            omI.HasADoubleRegistrationUnit = Convert.ToBoolean(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Has a double registration unit"], "false"));
+                            omI.OA_StockUnitsIDRegisterUnit = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["OA_StockUnitsIDRegisterUnit"], "0"));
+                            omI.RegisterUnit = OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Register unit"], "");
+                            omI.OA_CostCentreID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["OA_CostCentreID"], "0"));
+                            omI.CostCentre = OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Cost centre"], "");
+                            omI.Comment = OAWebAPI.Controllers.Tools.NullValue(dtItems.Rows[i]["Comment"], "");
                             // Items are appended in table order, so the response keeps the order
                             // the business object returns.
                             om.OrderToSupplyerItems.Add(omI);
@@ -244,7 +244,7 @@ namespace OAWebAPI.Controllers
             {
                 // Exceptions, including failed casts on a row, are recorded on db and returned as
                 // a bad request together with any earlier errors.
-                tools.AddError(db, -1, eX.Message, "", "", "GetOrderToSupplyerByIDController", "PostOrderToSupplyer", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.SQL_ERROR);
+                tools.AddError(db, -1, eX.Message, "", "", "GetOrderToSupplyerByIDController", "PostOrderToSupplyer", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
 
                 eL = tools.CombineErrors(db, error);
 

@@ -62,16 +62,16 @@ namespace OAWebAPI.Controllers
             string ret = "";
             int i = 0;
 
-            List<OAWebApi.Models.Error> eL = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> eL = new List<OAWebAPI.Models.Error>();
 
             db = new OA_BusinessObject.DataBase();
 
             OA_BusinessObject.OrdersToSupplyers oOT = new OA_BusinessObject.OrdersToSupplyers();
 
-            OAWebApi.Controllers.Tools tools = new OAWebApi.Controllers.Tools();
+            OAWebAPI.Controllers.Tools tools = new OAWebAPI.Controllers.Tools();
             DataRow dr;
 
-            OAWebApi.Controllers.LogOn controller = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.LogOn controller = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -137,7 +137,7 @@ namespace OAWebAPI.Controllers
                     // into a bad request.
                     if (db.ErrorsCount() == 0)
                     {
-                        Controllers.ListResult ts = new ListResult();
+                        OAWebAPI.ListResult ts = new ListResult();
                         // The single-row table is returned as a serialized string.
                         ret = ts.GetListResult(1, oItem);
 
@@ -161,7 +161,7 @@ namespace OAWebAPI.Controllers
             {
                 // Exceptions are recorded on db so CombineErrors below returns them together with
                 // the other collected errors.
-                tools.AddError(db, -1, eX.Message, "", "", "GetOrderToSupplyerOperationItemsController", "PostGetOrderToSupplyerOperationItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.SQL_ERROR);
+                tools.AddError(db, -1, eX.Message, "", "", "GetOrderToSupplyerOperationItemsController", "PostGetOrderToSupplyerOperationItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             // Shared exit for a failed connection, collected errors and exceptions.

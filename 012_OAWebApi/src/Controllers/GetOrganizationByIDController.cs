@@ -93,12 +93,12 @@ namespace OAWebAPI.Controllers
             OA_BusinessObject.DataBase db = null;
             string error = "";
             int i = 0;
-            List<OAWebApi.Models.Error> eL = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> eL = new List<OAWebAPI.Models.Error>();
 
             db = new OA_BusinessObject.DataBase();
 
-            OAWebApi.Controllers.Tools tools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn controller = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools tools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn controller = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -156,14 +156,14 @@ namespace OAWebAPI.Controllers
                             // The row id is cast directly and must be non-null; other columns fall
                             // back to an empty string or 0.
                             oma.OA_DebitorCreditorAddressesID = (int)dtAdd.Rows[i]["OA_DebitorCreditorAddressesID"];
-                            oma.Address = OAWebApi.Controllers.Tools.NullValue(dtAdd.Rows[i]["Address"], "");
-                            oma.Comment = OAWebApi.Controllers.Tools.NullValue(dtAdd.Rows[i]["Comment"], "");
-                            oma.City = OAWebApi.Controllers.Tools.NullValue(dtAdd.Rows[i]["City"], "");
-                            oma.Zip = OAWebApi.Controllers.Tools.NullValue(dtAdd.Rows[i]["Zip"], "");
+                            oma.Address = OAWebAPI.Controllers.Tools.NullValue(dtAdd.Rows[i]["Address"], "");
+                            oma.Comment = OAWebAPI.Controllers.Tools.NullValue(dtAdd.Rows[i]["Comment"], "");
+                            oma.City = OAWebAPI.Controllers.Tools.NullValue(dtAdd.Rows[i]["City"], "");
+                            oma.Zip = OAWebAPI.Controllers.Tools.NullValue(dtAdd.Rows[i]["Zip"], "");
                             // A null city or country id becomes "0" and then 0.
-                            oma.OA_CityID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dtAdd.Rows[i]["OA_CityID"], "0"));
-                            oma.OA_CountryID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dtAdd.Rows[i]["OA_CountryID"], "0"));
-                            oma.Country = OAWebApi.Controllers.Tools.NullValue(dtAdd.Rows[i]["Country"], "");
+                            oma.OA_CityID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dtAdd.Rows[i]["OA_CityID"], "0"));
+                            oma.OA_CountryID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dtAdd.Rows[i]["OA_CountryID"], "0"));
+                            oma.Country = OAWebAPI.Controllers.Tools.NullValue(dtAdd.Rows[i]["Country"], "");
                             om.OrganizationAddresses.Add(oma);
                         }
                     }
@@ -176,13 +176,13 @@ namespace OAWebAPI.Controllers
                         {
                             Models.OrganizationBankAccount omb = new Models.OrganizationBankAccount();
                             omb.OA_DebitorCreditorBankAccountsID = (int)dtBnk.Rows[i]["OA_DebitorCreditorBankAccountsID"];
-                            omb.OA_BanksID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dtBnk.Rows[i]["OA_BanksID"], "0"));
-                            omb.Account = OAWebApi.Controllers.Tools.NullValue(dtBnk.Rows[i]["Account"], "");
+                            omb.OA_BanksID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dtBnk.Rows[i]["OA_BanksID"], "0"));
+                            omb.Account = OAWebAPI.Controllers.Tools.NullValue(dtBnk.Rows[i]["Account"], "");
                             // Bank code and name come from columns with spaced names, so they must
                             // match the table exactly.
-                            omb.BankCode = OAWebApi.Controllers.Tools.NullValue(dtBnk.Rows[i]["Bank code"], "");
-                            omb.BankName = OAWebApi.Controllers.Tools.NullValue(dtBnk.Rows[i]["Bank name"], "");
-                            omb.Comment = OAWebApi.Controllers.Tools.NullValue(dtBnk.Rows[i]["Comment"], "");
+                            omb.BankCode = OAWebAPI.Controllers.Tools.NullValue(dtBnk.Rows[i]["Bank code"], "");
+                            omb.BankName = OAWebAPI.Controllers.Tools.NullValue(dtBnk.Rows[i]["Bank name"], "");
+                            omb.Comment = OAWebAPI.Controllers.Tools.NullValue(dtBnk.Rows[i]["Comment"], "");
                             om.OrganizationBankAccounts.Add(omb);
                         }
                     }
@@ -196,8 +196,8 @@ namespace OAWebAPI.Controllers
                             // Phone row ids are cast directly; phone and comment fall back to an
                             // empty string when null.
                             omp.OA_DebitorCreditorPhonesID = (int)dtPho.Rows[i]["OA_DebitorCreditorPhonesID"];
-                            omp.Phone = OAWebApi.Controllers.Tools.NullValue(dtPho.Rows[i]["Phone"], "");
-                            omp.Comment = OAWebApi.Controllers.Tools.NullValue(dtPho.Rows[i]["Comment"], "");
+                            omp.Phone = OAWebAPI.Controllers.Tools.NullValue(dtPho.Rows[i]["Phone"], "");
+                            omp.Comment = OAWebAPI.Controllers.Tools.NullValue(dtPho.Rows[i]["Comment"], "");
                             om.OrganizationPhones.Add(omp);
                         }
                     }
@@ -225,7 +225,7 @@ namespace OAWebAPI.Controllers
             {
                 // Exceptions, including a failed cast on a child row, are recorded on db and
                 // returned with any other collected errors.
-                tools.AddError(db, -1, eX.Message, "", "", "GetOrganizationByIDController", "PostOrganization", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.SQL_ERROR);
+                tools.AddError(db, -1, eX.Message, "", "", "GetOrganizationByIDController", "PostOrganization", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
 
                 eL = tools.CombineErrors(db, error);
 

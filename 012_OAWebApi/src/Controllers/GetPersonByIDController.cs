@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using System.Data;
 
 namespace OAWebAPI.Controllers
@@ -31,11 +31,11 @@ namespace OAWebAPI.Controllers
             string AccessError = "";
             string ConnectionError = ""; ;
             DateTime dateTimeValue = DateTime.MinValue;
-            List<OAWebApi.Models.Error> errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> errors = new List<OAWebAPI.Models.Error>();
 
             s = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools t = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn lo = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools t = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn lo = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -100,16 +100,16 @@ namespace OAWebAPI.Controllers
                             // given, for example "0" for numbers and "" for text.
                             personAddress.OA_DebitorCreditorAddressesID = (int)t_PersonAddresses.Rows[i]["OA_DebitorCreditorAddressesID"];
                             personAddress.OA_DebitorCreditorID = (int)t_PersonAddresses.Rows[i]["OA_DebitorCreditorID"];
-                            personAddress.Address = OAWebApi.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["Address"],"");
-                            personAddress.Comment = OAWebApi.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["Comment"], "");
+                            personAddress.Address = OAWebAPI.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["Address"],"");
+                            personAddress.Comment = OAWebAPI.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["Comment"], "");
                             // NullValue returns the string "0" when the column is null, and
                             // Convert.ToInt32 then gives 0. A stored 7 comes back as 7.
-                            personAddress.SequenceNumber = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["SequenceNumber"], "0"));
-                            personAddress.City = OAWebApi.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["City"], "");
-                            personAddress.Zip = OAWebApi.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["Zip"], "");
-                            personAddress.OA_CityID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["OA_CityID"], "0"));
-                            personAddress.OA_CountryID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["OA_CountryID"], "0"));
-                            personAddress.Country = OAWebApi.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["Country"], "");
+                            personAddress.SequenceNumber = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["SequenceNumber"], "0"));
+                            personAddress.City = OAWebAPI.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["City"], "");
+                            personAddress.Zip = OAWebAPI.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["Zip"], "");
+                            personAddress.OA_CityID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["OA_CityID"], "0"));
+                            personAddress.OA_CountryID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["OA_CountryID"], "0"));
+                            personAddress.Country = OAWebAPI.Controllers.Tools.NullValue(t_PersonAddresses.Rows[i]["Country"], "");
 
                             personListItem.PersonAddresses.Add(personAddress);
                         }
@@ -125,15 +125,15 @@ namespace OAWebAPI.Controllers
 
                             personBankAccount.OA_DebitorCreditorBankAccountsID = (int)t_PersonBankAccounts.Rows[i]["OA_DebitorCreditorBankAccountsID"];
                             personBankAccount.OA_DebitorCreditorID = (int)t_PersonBankAccounts.Rows[i]["OA_DebitorCreditorID"];
-                            personBankAccount.OA_BanksID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_PersonBankAccounts.Rows[i]["OA_BanksID"], "0"));
-                            personBankAccount.Account = OAWebApi.Controllers.Tools.NullValue(t_PersonBankAccounts.Rows[i]["Account"], "");
+                            personBankAccount.OA_BanksID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_PersonBankAccounts.Rows[i]["OA_BanksID"], "0"));
+                            personBankAccount.Account = OAWebAPI.Controllers.Tools.NullValue(t_PersonBankAccounts.Rows[i]["Account"], "");
                             // The column names "Bank code" and "Bank name" contain spaces and must
                             // match the DataTable exactly. Otherwise the indexer throws.
-                            personBankAccount.BankCode = OAWebApi.Controllers.Tools.NullValue(t_PersonBankAccounts.Rows[i]["Bank code"], "");
-                            personBankAccount.BankName = OAWebApi.Controllers.Tools.NullValue(t_PersonBankAccounts.Rows[i]["Bank name"], "");
-                            personBankAccount.Code = OAWebApi.Controllers.Tools.NullValue(t_PersonBankAccounts.Rows[i]["Code"], "");
-                            personBankAccount.Comment = OAWebApi.Controllers.Tools.NullValue(t_PersonBankAccounts.Rows[i]["Comment"], "");
-                            personBankAccount.SequenceNumber = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_PersonBankAccounts.Rows[i]["SequenceNumber"], "0"));
+                            personBankAccount.BankCode = OAWebAPI.Controllers.Tools.NullValue(t_PersonBankAccounts.Rows[i]["Bank code"], "");
+                            personBankAccount.BankName = OAWebAPI.Controllers.Tools.NullValue(t_PersonBankAccounts.Rows[i]["Bank name"], "");
+                            personBankAccount.Code = OAWebAPI.Controllers.Tools.NullValue(t_PersonBankAccounts.Rows[i]["Code"], "");
+                            personBankAccount.Comment = OAWebAPI.Controllers.Tools.NullValue(t_PersonBankAccounts.Rows[i]["Comment"], "");
+                            personBankAccount.SequenceNumber = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_PersonBankAccounts.Rows[i]["SequenceNumber"], "0"));
 
                             personListItem.PersonBankAccounts.Add(personBankAccount);
 
@@ -150,18 +150,18 @@ namespace OAWebAPI.Controllers
 
                             personLegalIdentifier.OA_LegalIdentifiersID = (int)t_PersonLegalIdentifiers.Rows[i]["OA_LegalIdentifiersID"];
                             personLegalIdentifier.OA_DebitorCreditorID = (int)t_PersonLegalIdentifiers.Rows[i]["OA_DebitorCreditorID"];
-                            personLegalIdentifier.Number = OAWebApi.Controllers.Tools.NullValue(t_PersonLegalIdentifiers.Rows[i]["Number"], "");
+                            personLegalIdentifier.Number = OAWebAPI.Controllers.Tools.NullValue(t_PersonLegalIdentifiers.Rows[i]["Number"], "");
                             // Date is set only when the column holds a valid date. When it does
                             // not, the model keeps its default value and no conversion exception
                             // is raised.
-                            if (OAWebApi.Controllers.Tools.IsDate(t_PersonLegalIdentifiers.Rows[i]["Date"]) == true)
+                            if (OAWebAPI.Controllers.Tools.IsDate(t_PersonLegalIdentifiers.Rows[i]["Date"]) == true)
                             {
                                 personLegalIdentifier.Date = Convert.ToDateTime(t_PersonLegalIdentifiers.Rows[i]["Date"]);
 
                             }
-                            personLegalIdentifier.IssuedBy = OAWebApi.Controllers.Tools.NullValue(t_PersonLegalIdentifiers.Rows[i]["Issued by"], "");
-                            personLegalIdentifier.Comment = OAWebApi.Controllers.Tools.NullValue(t_PersonLegalIdentifiers.Rows[i]["Comment"], "");
-                            personLegalIdentifier.SequenceNumber = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_PersonLegalIdentifiers.Rows[i]["SequenceNumber"], "0"));
+                            personLegalIdentifier.IssuedBy = OAWebAPI.Controllers.Tools.NullValue(t_PersonLegalIdentifiers.Rows[i]["Issued by"], "");
+                            personLegalIdentifier.Comment = OAWebAPI.Controllers.Tools.NullValue(t_PersonLegalIdentifiers.Rows[i]["Comment"], "");
+                            personLegalIdentifier.SequenceNumber = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_PersonLegalIdentifiers.Rows[i]["SequenceNumber"], "0"));
 
                             personListItem.PersonLegalIdentifiers.Add(personLegalIdentifier);
                         }
@@ -177,9 +177,9 @@ namespace OAWebAPI.Controllers
 
                             personPhone.OA_DebitorCreditorPhonesID = (int)t_PersonPhones.Rows[i]["OA_DebitorCreditorPhonesID"];
                             personPhone.OA_DebitorCreditorID = (int)t_PersonPhones.Rows[i]["OA_DebitorCreditorID"];
-                            personPhone.Phone = OAWebApi.Controllers.Tools.NullValue(t_PersonPhones.Rows[i]["Phone"], "");
-                            personPhone.Comment = OAWebApi.Controllers.Tools.NullValue(t_PersonPhones.Rows[i]["Comment"], "");
-                            personPhone.SequenceNumber = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_PersonPhones.Rows[i]["SequenceNumber"], "0"));
+                            personPhone.Phone = OAWebAPI.Controllers.Tools.NullValue(t_PersonPhones.Rows[i]["Phone"], "");
+                            personPhone.Comment = OAWebAPI.Controllers.Tools.NullValue(t_PersonPhones.Rows[i]["Comment"], "");
+                            personPhone.SequenceNumber = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_PersonPhones.Rows[i]["SequenceNumber"], "0"));
    
                             personListItem.PersonPhones.Add(personPhone);
                         }
@@ -206,7 +206,7 @@ namespace OAWebAPI.Controllers
                 // The exception is recorded on s so that CombineErrors returns it along with any
                 // errors collected earlier. The method name logged here is "PostPerson", not the
                 // action's actual name.
-                t.AddError(s, -1, ex.Message, "", "", "GetPersonByIDController", "PostPerson", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ManualyAddedGeneralError);
+                t.AddError(s, -1, ex.Message, "", "", "GetPersonByIDController", "PostPerson", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
 
                 errors = t.CombineErrors(s, ConnectionError);
                 s.CloseDatabase();

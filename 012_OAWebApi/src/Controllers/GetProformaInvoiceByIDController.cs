@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using System.Data;
 
 namespace OAWebAPI.Controllers
@@ -30,11 +30,11 @@ namespace OAWebAPI.Controllers
             string AccessError = "";
             string ConnectionError = ""; ;
             DateTime dateTimeValue = DateTime.MinValue;
-            List<OAWebApi.Models.Error> errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> errors = new List<OAWebAPI.Models.Error>();
 
             s = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools t = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn lo = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools t = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn lo = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -110,38 +110,38 @@ namespace OAWebAPI.Controllers
 
                             item.OA_ManagerialEntriesID = (int)t_ItemLabels.Rows[i]["OA_ManagerialEntriesID"];
                             item.OA_TransactionsID = (int)t_ItemLabels.Rows[i]["OA_TransactionsID"];
-                            item.OA_ItemsID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["OA_ItemsID"], "0"));
-                            item.OA_StockUnitsID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["OA_StockUnitsID"], "0"));
-                            item.Unit = OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Unit"], "");
-                            item.Amount = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Amount"], "0"));
-                            item.Item = OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Item"], "");
-                            item.Price = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Price"], "0"));
-                            item.Excise = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Excise"], "0"));
-                            item.ExciseRate = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["ExciseRate"], "0"));
-                            item.Quantity = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Quantity"], "0"));
-                            item.VAT = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["VAT"], "0"));
-                            item.VATRate = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["VATRate"], "0"));
-                            item.Code = OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Code"], "");
+                            item.OA_ItemsID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["OA_ItemsID"], "0"));
+                            item.OA_StockUnitsID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["OA_StockUnitsID"], "0"));
+                            item.Unit = OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Unit"], "");
+                            item.Amount = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Amount"], "0"));
+                            item.Item = OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Item"], "");
+                            item.Price = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Price"], "0"));
+                            item.Excise = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Excise"], "0"));
+                            item.ExciseRate = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["ExciseRate"], "0"));
+                            item.Quantity = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Quantity"], "0"));
+                            item.VAT = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["VAT"], "0"));
+                            item.VATRate = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["VATRate"], "0"));
+                            item.Code = OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Code"], "");
                             // Column names with spaces, such as "Item type", must match exactly
                             // what GetDataTableItems produces.
-                            item.ItemType = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Item type"], "0"));
-                            item.ItemVATType = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Item VAT type"], "0"));
-                            item.ItemSalePrice = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Item sale price"], "0"));
-                            item.ItemSalePriceOA_CurrenciesID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["ItemSalePriceOA_CurrenciesID"], "0"));
-                            item.ItemSalePriceCurrency = OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Item sale price currency"], "");
-                            item.ItemSalePriceOA_StockUnitsID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["ItemSalePriceOA_StockUnitsID"], "0"));
-                            item.ItemSalePriceUnit = OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Item sale price unit"], "");
-                            item.ItemSalePriceInSaleCurrencyAndUnit = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Item sale price in sale currency and unit"], "0"));
-                            item.QuantityInRegisterUnit = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Quantity in register unit"], "0"));
+                            item.ItemType = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Item type"], "0"));
+                            item.ItemVATType = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Item VAT type"], "0"));
+                            item.ItemSalePrice = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Item sale price"], "0"));
+                            item.ItemSalePriceOA_CurrenciesID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["ItemSalePriceOA_CurrenciesID"], "0"));
+                            item.ItemSalePriceCurrency = OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Item sale price currency"], "");
+                            item.ItemSalePriceOA_StockUnitsID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["ItemSalePriceOA_StockUnitsID"], "0"));
+                            item.ItemSalePriceUnit = OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Item sale price unit"], "");
+                            item.ItemSalePriceInSaleCurrencyAndUnit = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Item sale price in sale currency and unit"], "0"));
+                            item.QuantityInRegisterUnit = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Quantity in register unit"], "0"));
                             // A null value becomes "false", which Convert.ToBoolean reads as
                             // false.
-                            item.HasADoubleRegistrationUnit = Convert.ToBoolean(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Has a double registration unit"], "false"));
-                            item.OA_StockUnitsIDRegisterUnit = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["OA_StockUnitsIDRegisterUnit"], "0"));
-                            item.RegisterUnit = OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Register unit"], "");
-                            item.OA_CostCentreID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["OA_CostCentreID"], "0"));
-                            item.CostCentre = OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Cost centre"], "");
-                            item.SequenceNumber = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["SequenceNumber"], "0"));
-                            item.Comment = OAWebApi.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Comment"], "");
+                            item.HasADoubleRegistrationUnit = Convert.ToBoolean(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Has a double registration unit"], "false"));
+                            item.OA_StockUnitsIDRegisterUnit = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["OA_StockUnitsIDRegisterUnit"], "0"));
+                            item.RegisterUnit = OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Register unit"], "");
+                            item.OA_CostCentreID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["OA_CostCentreID"], "0"));
+                            item.CostCentre = OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Cost centre"], "");
+                            item.SequenceNumber = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["SequenceNumber"], "0"));
+                            item.Comment = OAWebAPI.Controllers.Tools.NullValue(t_ItemLabels.Rows[i]["Comment"], "");
 
                             pi.ProformaInvoiceItems.Add(item);
                         }
@@ -165,7 +165,7 @@ namespace OAWebAPI.Controllers
             {
                 // The error is recorded on s first so that CombineErrors includes it in the
                 // response.
-                t.AddError(s, -1, ex.Message, "", "", "GetProformaInvoiceByIDController", "PostProformaInvoice", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ManualyAddedGeneralError);
+                t.AddError(s, -1, ex.Message, "", "", "GetProformaInvoiceByIDController", "PostProformaInvoice", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
 
                 errors = t.CombineErrors(s, ConnectionError);
                 s.CloseDatabase();

@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using System.Data;
 
 namespace OAWebAPI.Controllers
@@ -33,15 +33,15 @@ namespace OAWebAPI.Controllers
             string JSONresult = "";
             int errorsCount = 0;
             DateTime dateTimeValue = DateTime.MinValue;
-            List<OAWebApi.Models.Error> errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> errors = new List<OAWebAPI.Models.Error>();
 
             s = new OA_BusinessObject.DataBase();
 
 
             OA_BusinessObject.ProformaInvoices newProformaInvoice = new OA_BusinessObject.ProformaInvoices();
 
-            OAWebApi.Controllers.Tools t = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn lo = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools t = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn lo = new OAWebAPI.Controllers.LogOn();
             try
             {
                 if (lo.Connect(GetProformaInvoiceItem.Token, ref s, ref ConnectionError))
@@ -181,7 +181,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                t.AddError(s, -1, ex.Message, "", "", "GetProformaInvoiceItemsController", "PostGetProformaInvoiceItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ManualyAddedGeneralError);
+                t.AddError(s, -1, ex.Message, "", "", "GetProformaInvoiceItemsController", "PostGetProformaInvoiceItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             // The common exit for logon failure, field errors and exceptions. All of them return

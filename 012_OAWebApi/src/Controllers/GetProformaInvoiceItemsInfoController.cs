@@ -8,7 +8,7 @@ using System.Data;
 using System.Threading.Tasks;
 
 
-namespace OAWebApi.Controllers
+namespace OAWebAPI.Controllers
 {
     /// <summary>
     /// Route resolves to api/GetProformaInvoiceItemsInfo; renaming the class changes the public
@@ -170,7 +170,7 @@ namespace OAWebApi.Controllers
                 // Exceptions become a recorded error, so the caller gets a 400 with a list instead
                 // of a 500.
                 Tool.AddError(SystemDB, -1, XCp.Message, "", "", "GetProformaInvoiceItemsInfoController", "PostGetProformaInvoiceItemsInfo", "JaldaDorWebService", "JaldaDor",
-                                ErrorTypeENUM.Error);
+                                ErrorTypeENUM.ErrorType_Error);
             }//try catch
 
             // Errors are read from SystemDB, so this must come before CloseDatabase.

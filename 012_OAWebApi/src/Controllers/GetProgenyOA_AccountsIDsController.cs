@@ -1,5 +1,5 @@
 using Microsoft.AspNetCore.Mvc;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 
 namespace OAWebAPI.Controllers
 {
@@ -20,20 +20,20 @@ namespace OAWebAPI.Controllers
         }
 
         [HttpPost]
-        public async Task<ActionResult<OAWebApi.Models.ReturnIDs>> PostGetProgenyOA_AccountsIDs(OAWebAPI.Models.GetProgenyOA_AccountsIDs getProgenyOA_AccountsIDs)
+        public async Task<ActionResult<OAWebAPI.Models.ReturnIDs>> PostGetProgenyOA_AccountsIDs(OAWebAPI.Models.GetProgenyOA_AccountsIDs getProgenyOA_AccountsIDs)
         {
             OA_BusinessObject.DataBase s;
 
             string x = "";
             DateTime dateTimeValue = DateTime.MinValue;
-            List<OAWebApi.Models.Error> errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> errors = new List<OAWebAPI.Models.Error>();
 
             s = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools t = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn lo = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools t = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn lo = new OAWebAPI.Controllers.LogOn();
 
             string strIDs = "";
-            OAWebApi.Models.ReturnIDs returnIDs = new OAWebApi.Models.ReturnIDs();
+            OAWebAPI.Models.ReturnIDs returnIDs = new OAWebAPI.Models.ReturnIDs();
 
             try
             {
@@ -62,7 +62,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                t.AddError(s, -1, ex.Message, "", "", "GetProgenyOA_AccountsIDsController", "PostGetProgenyOA_AccountsIDs", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ManualyAddedGeneralError);
+                t.AddError(s, -1, ex.Message, "", "", "GetProgenyOA_AccountsIDsController", "PostGetProgenyOA_AccountsIDs", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
 
             }
 

@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Mvc;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using OA_BusinessObject;
 
 namespace OAWebAPI.Controllers
@@ -53,11 +53,11 @@ namespace OAWebAPI.Controllers
 			string sErrMsg = "";
 			int i;
 			DateTime v_documentDate = DateTime.MinValue;
-			List<OAWebApi.Models.Error> customErrorList = new List<OAWebApi.Models.Error>();
+			List<OAWebAPI.Models.Error> customErrorList = new List<OAWebAPI.Models.Error>();
 
 			database = new DataBase();
-			OAWebApi.Controllers.Tools additiony_Tools = new OAWebApi.Controllers.Tools();
-			OAWebApi.Controllers.LogOn logOn = new OAWebApi.Controllers.LogOn();
+			OAWebAPI.Controllers.Tools additiony_Tools = new OAWebAPI.Controllers.Tools();
+			OAWebAPI.Controllers.LogOn logOn = new OAWebAPI.Controllers.LogOn();
 			try
 			{	if (logOn.Connect(returnFromCustomer.Token, ref database, ref sErrMsg))
 				{	ReturnFromCustomerListItem returnFromCustomerListItem;
@@ -147,42 +147,42 @@ namespace OAWebAPI.Controllers
 							// Every other column goes through NullValue with a default, so a null
 							// integer or double becomes 0 and a null string becomes an empty
 							// string. For example, a DBNull Quantity is returned as 0.
-							returnFromCustomerItem.OA_ItemsID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["OA_ItemsID"], "0"));
-							returnFromCustomerItem.OA_StockUnitsID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["OA_StockUnitsID"], "0"));
-							returnFromCustomerItem.Unit = OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Unit"], "");
-							returnFromCustomerItem.Amount = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Amount"], "0"));
-							returnFromCustomerItem.Item = OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Item"], "");
-							returnFromCustomerItem.Price = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Price"], "0"));
-							returnFromCustomerItem.Excise = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Excise"], "0"));
-							returnFromCustomerItem.ExciseRate = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["ExciseRate"], "0"));
-							returnFromCustomerItem.Quantity = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Quantity"], "0"));
-							returnFromCustomerItem.VAT = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["VAT"], "0"));
-							returnFromCustomerItem.VATRate = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["VATRate"], "0"));
-							returnFromCustomerItem.Code = OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Code"], "");
-							returnFromCustomerItem.OA_EntriesID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["OA_EntriesID"], "0"));
-							returnFromCustomerItem.SequenceNumber = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["SequenceNumber"], "0"));
+							returnFromCustomerItem.OA_ItemsID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["OA_ItemsID"], "0"));
+							returnFromCustomerItem.OA_StockUnitsID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["OA_StockUnitsID"], "0"));
+							returnFromCustomerItem.Unit = OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Unit"], "");
+							returnFromCustomerItem.Amount = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Amount"], "0"));
+							returnFromCustomerItem.Item = OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Item"], "");
+							returnFromCustomerItem.Price = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Price"], "0"));
+							returnFromCustomerItem.Excise = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Excise"], "0"));
+							returnFromCustomerItem.ExciseRate = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["ExciseRate"], "0"));
+							returnFromCustomerItem.Quantity = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Quantity"], "0"));
+							returnFromCustomerItem.VAT = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["VAT"], "0"));
+							returnFromCustomerItem.VATRate = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["VATRate"], "0"));
+							returnFromCustomerItem.Code = OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Code"], "");
+							returnFromCustomerItem.OA_EntriesID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["OA_EntriesID"], "0"));
+							returnFromCustomerItem.SequenceNumber = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["SequenceNumber"], "0"));
 							// Several column names contain spaces, such as "Item type" and "Unit
 							// prime cost". They must match the table exactly, or the indexer
 							// throws and the request fails as a 400.
-							returnFromCustomerItem.ItemType = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Item type"], "0"));
-							returnFromCustomerItem.UnitPrimeCost = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Unit prime cost"], "0"));
-							returnFromCustomerItem.PrimeCost = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Prime cost"], "0"));
-							returnFromCustomerItem.OA_AccountsID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["OA_AccountsID"], "0"));
-							returnFromCustomerItem.RegisterParentAccount = OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Register parent account"], "");
-							returnFromCustomerItem.RSItemCode = OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["RS item code"], "");
-							returnFromCustomerItem.RSItemName = OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["RS item name"], "");
-							returnFromCustomerItem.RSItemUnit = OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["RS item unit"], "");
-							returnFromCustomerItem.ItemVATType = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Item VAT type"], "0"));
-							returnFromCustomerItem.RSItemVATType = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["RS item VAT type"], "0"));
-							returnFromCustomerItem.QuantityInRegisterUnit = Convert.ToDouble(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Quantity in register unit"], "0"));
+							returnFromCustomerItem.ItemType = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Item type"], "0"));
+							returnFromCustomerItem.UnitPrimeCost = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Unit prime cost"], "0"));
+							returnFromCustomerItem.PrimeCost = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Prime cost"], "0"));
+							returnFromCustomerItem.OA_AccountsID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["OA_AccountsID"], "0"));
+							returnFromCustomerItem.RegisterParentAccount = OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Register parent account"], "");
+							returnFromCustomerItem.RSItemCode = OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["RS item code"], "");
+							returnFromCustomerItem.RSItemName = OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["RS item name"], "");
+							returnFromCustomerItem.RSItemUnit = OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["RS item unit"], "");
+							returnFromCustomerItem.ItemVATType = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Item VAT type"], "0"));
+							returnFromCustomerItem.RSItemVATType = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["RS item VAT type"], "0"));
+							returnFromCustomerItem.QuantityInRegisterUnit = Convert.ToDouble(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Quantity in register unit"], "0"));
 							// The default here is the string "false", so a null flag converts to
 							// false.
-							returnFromCustomerItem.HasADoubleRegistrationUnit = Convert.ToBoolean(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Has a double registration unit"], "false"));
-							returnFromCustomerItem.OA_StockUnitsIDRegisterUnit = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["OA_StockUnitsIDRegisterUnit"], "0"));
-							returnFromCustomerItem.RegisterUnit = OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Register unit"], "");
-							returnFromCustomerItem.OA_CostCentreID = Convert.ToInt32(OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["OA_CostCentreID"], "0"));
-							returnFromCustomerItem.CostCentre = OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Cost centre"], "");
-							returnFromCustomerItem.Comment = OAWebApi.Controllers.Tools.NullValue(dataTable.Rows[i]["Comment"], "");
+							returnFromCustomerItem.HasADoubleRegistrationUnit = Convert.ToBoolean(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Has a double registration unit"], "false"));
+							returnFromCustomerItem.OA_StockUnitsIDRegisterUnit = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["OA_StockUnitsIDRegisterUnit"], "0"));
+							returnFromCustomerItem.RegisterUnit = OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Register unit"], "");
+							returnFromCustomerItem.OA_CostCentreID = Convert.ToInt32(OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["OA_CostCentreID"], "0"));
+							returnFromCustomerItem.CostCentre = OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Cost centre"], "");
+							returnFromCustomerItem.Comment = OAWebAPI.Controllers.Tools.NullValue(dataTable.Rows[i]["Comment"], "");
 
 							returnFromCustomerListItem.ReturnFromCustomerItems.Add(returnFromCustomerItem);
 						}
@@ -203,7 +203,7 @@ namespace OAWebAPI.Controllers
 				return BadRequest(customErrorList);
 			}
 			catch (Exception ex)
-			{	additiony_Tools.AddError(database, -1, ex.Message, "", "", "GetReturnFromCustomerByIDController", "PostReturnFromCustomer", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+			{	additiony_Tools.AddError(database, -1, ex.Message, "", "", "GetReturnFromCustomerByIDController", "PostReturnFromCustomer", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 				customErrorList = additiony_Tools.CombineErrors(database, sErrMsg);
 
 				database.CloseDatabase();

@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Mvc;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using System.Runtime.CompilerServices;
 using OA_BusinessObject;
 
@@ -32,14 +32,14 @@ namespace OAWebAPI.Controllers
 			string sErrMsg = "";
 			int index;
 			DateTime v_documentDate = DateTime.MinValue;
-			List<OAWebApi.Models.Error> customErrorList = new List<OAWebApi.Models.Error>();
+			List<OAWebAPI.Models.Error> customErrorList = new List<OAWebAPI.Models.Error>();
 
 			database = new DataBase();
 			// This object is created before the try block so the shared cleanup at the end can
 			// dispose it on every failure path.
 			OA_BusinessObject.ReturnFromCustomer managerial = new OA_BusinessObject.ReturnFromCustomer();
-			OAWebApi.Controllers.Tools additiony_Tools = new OAWebApi.Controllers.Tools();
-			OAWebApi.Controllers.LogOn logOn = new OAWebApi.Controllers.LogOn();
+			OAWebAPI.Controllers.Tools additiony_Tools = new OAWebAPI.Controllers.Tools();
+			OAWebAPI.Controllers.LogOn logOn = new OAWebAPI.Controllers.LogOn();
 			try
 			{	if (logOn.Connect(GetReturnFromCustomerOperationItem.Token, ref database, ref sErrMsg))
 				{	managerial.AddNew(database);
@@ -93,7 +93,7 @@ namespace OAWebAPI.Controllers
 					// Any recorded error causes the method to skip the success path and return
 					// 400.
 					if (database.ErrorsCount() == 0)
-					{	OAWebApi.Controllers.ListResult listResult = new OAWebApi.Controllers.ListResult();
+					{	OAWebAPI.ListResult listResult = new OAWebAPI.ListResult();
 						// The first argument is 1, which matches the single row in the table.
 						string jbGetReturnFromCustomerOperationItem = listResult.GetListResult(1, dataTable);
                         listResult.Dispose();
@@ -113,7 +113,7 @@ namespace OAWebAPI.Controllers
 				}
 			}
 			catch (Exception ex)
-			{	additiony_Tools.AddError(database, -1, ex.Message, "", "", "GetReturnFromCustomerOperationItemsController", "PostGetReturnFromCustomerOperationItem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+			{	additiony_Tools.AddError(database, -1, ex.Message, "", "", "GetReturnFromCustomerOperationItemsController", "PostGetReturnFromCustomerOperationItem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 			}
 
 			// Reached when the token is rejected, when errors are recorded, or when an exception

@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using System.Text.Json.Serialization;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OA_BusinessObject;
 using System.Data;
 using System.Diagnostics.Metrics;
@@ -31,11 +31,11 @@ namespace OAWebAPI.Controllers
             string sResult = "", StringResult = "", UserName = "";
             int i;
             DateTime TempDate = DateTime.MinValue;
-            List<OAWebApi.Models.Error> error = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> error = new List<OAWebAPI.Models.Error>();
 
             Data = new DataBase();
-            OAWebApi.Controllers.Tools tools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn _logOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools tools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn _logOn = new OAWebAPI.Controllers.LogOn();
             try
             {
 

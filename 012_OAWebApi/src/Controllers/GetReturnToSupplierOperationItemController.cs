@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using System.Text.Json.Serialization;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OA_BusinessObject;
 using System.Data;
 using System.Diagnostics.Metrics;
@@ -31,13 +31,13 @@ namespace OAWebAPI.Controllers
             string sResult = "", StringResult = "", UserName = "";
             int i, OA_ManagerialEntriesID;
             DateTime TempDate = DateTime.MinValue;
-            List<OAWebApi.Models.Error> error = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> error = new List<OAWebAPI.Models.Error>();
 
             Data = new DataBase();
             OA_BusinessObject.ReturnToSupplier returnToSupplier = new ReturnToSupplier();
-            OAWebApi.Controllers.Tools tools = new OAWebApi.Controllers.Tools();
+            OAWebAPI.Controllers.Tools tools = new OAWebAPI.Controllers.Tools();
             System.Data.DataRow newRow;
-            OAWebApi.Controllers.LogOn _logOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.LogOn _logOn = new OAWebAPI.Controllers.LogOn();
             try
             {
                 if (_logOn.Connect(GetReturnToSupplierOperationItem.Token, ref Data, ref UserName))
@@ -84,7 +84,7 @@ namespace OAWebAPI.Controllers
                     // success path. Control then falls through to the shared error return below.
                     if (Data.ErrorsCount()==0)
                     {
-                        OAWebApi.Controllers.ListResult listResult = new ListResult();
+                        OAWebAPI.ListResult listResult = new ListResult();
                         // The first argument, 1, is passed to GetListResult exactly as given.
                         sResult = listResult.GetListResult(1,  items);
                         listResult.Dispose();

@@ -4,8 +4,8 @@ using Microsoft.AspNetCore.Routing.Constraints;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -213,7 +213,7 @@ namespace OAWebAPI.Controllers
             {
                 // The exception text is added to the errors on oaBase so that it is returned in
                 // the same list format as business errors.
-                tool.AddError(oaBase, -1, ex.Message, "", "", this.GetType().Name, "PostSupplyOperation", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Programmer);
+                tool.AddError(oaBase, -1, ex.Message, "", "", this.GetType().Name, "PostSupplyOperation", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                 errors = tool.CombineErrors(oaBase, sUser);
                 oaBase.CloseDatabase();
                 oaBase.Dispose();

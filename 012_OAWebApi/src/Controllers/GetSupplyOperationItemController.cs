@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -126,7 +126,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tool.AddError(oaBase, -1, ex.Message, "", "", "GetSupplyOperationItemsController", "PostGetSupplyOperationItem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Programmer);
+                tool.AddError(oaBase, -1, ex.Message, "", "", "GetSupplyOperationItemsController", "PostGetSupplyOperationItem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // This point is reached when the login fails or an exception is caught; in both cases
             // the accumulated errors are returned as a bad request.

@@ -1,6 +1,6 @@
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.OpenApi.Any;
@@ -211,7 +211,7 @@ namespace OAWebAPI.Controllers
             {
                 // The exception message is stored as an error with code -1 so that CombineErrors
                 // returns it with the others. If Connect itself threw, sessionID is still empty.
-                tools.AddError(db, -1, Ex.Message, "", "", "GetTransactionByIDController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                tools.AddError(db, -1, Ex.Message, "", "", "GetTransactionByIDController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 
                 Errors = tools.CombineErrors(db, sessionID);
                 db.CloseDatabase();

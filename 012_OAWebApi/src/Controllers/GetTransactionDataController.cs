@@ -1,9 +1,8 @@
 using System.Data;
 using Microsoft.AspNetCore.Mvc;
-using OAWebApi.Models;
 using OAWebAPI.Models;
-using OAWebAPI.Models.Abstract;
-namespace OAWebApi.Controllers;
+using OAWebAPI.Models;
+namespace OAWebAPI.Controllers;
 
 [Route("api/[controller]")]
 [ApiController]
@@ -789,7 +788,7 @@ public class GetTransactionDataController : Controller
             // Any exception is stored as an error with code -1 and the exception message. Then the
             // errors for UserGUID are combined and returned as a 400. UserGUID is still empty if
             // the failure happened before Connect set it.
-            MyTools.AddError(MyBase, -1, ex.Message, "", "", "GetTransactionDataController", "PostTransactionDataResult", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Error);
+            MyTools.AddError(MyBase, -1, ex.Message, "", "", "GetTransactionDataController", "PostTransactionDataResult", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             ErrorList = MyTools.CombineErrors(MyBase, UserGUID);
             // The database is closed and disposed only after the errors are read from it, because
             // CombineErrors takes MyBase.

@@ -1,6 +1,6 @@
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 
 using Microsoft.AspNetCore.Mvc;
 using System.Data;
@@ -110,7 +110,7 @@ namespace OAWebAPI.Controllers
             {
                 // This stores the exception text under code -1 so that it comes back among the
                 // combined errors.
-                tools.AddError(db, -1, Ex.Message, "", "", "GetTransactionLinkByIDController", "PostTransactionLink", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                tools.AddError(db, -1, Ex.Message, "", "", "GetTransactionLinkByIDController", "PostTransactionLink", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 
                 Errors = tools.CombineErrors(db, sessionID);
                 db.CloseDatabase();

@@ -1,6 +1,6 @@
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 
 using Microsoft.AspNetCore.Mvc;
 using System.Data;
@@ -182,7 +182,7 @@ namespace OAWebAPI.Controllers
             {
                 // The exception text is added as a code -1 error so that it is returned together
                 // with any errors already in the session.
-                tools.AddError(db, -1, Ex.Message, "", "", "GetTransferOperationByIDController", "PostTransferOperation", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                tools.AddError(db, -1, Ex.Message, "", "", "GetTransferOperationByIDController", "PostTransferOperation", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 
                 Errors = tools.CombineErrors(db, sessionID);
                 db.CloseDatabase();

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -139,7 +139,7 @@ namespace OAWebAPI.Controllers
             {
                 // The exception is stored as an error on DB instead of being rethrown, so it
                 // reaches the client through CombineErrors below.
-                classTools.AddError(DB, -1, ex.Message, "", "", "GetTransferOperationItemsController", "PostGetTransferOperationItem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                classTools.AddError(DB, -1, ex.Message, "", "", "GetTransferOperationItemsController", "PostGetTransferOperationItem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // This is reached after a failed login, after errors recorded on DB, or after an
             // exception; in each case the errors gathered on DB are returned as a list.

@@ -1,7 +1,7 @@
 using System;
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using Microsoft.Extensions.Primitives;
 using System.Data;
 using Microsoft.AspNetCore.Http.HttpResults;
@@ -9,10 +9,9 @@ using System.ServiceModel.Channels;
 using OAWebAPI;
 using System.Text.Json;
 using System.Text.Encodings.Web;
-using OAWebApi.Properties;
 using System.Resources;
 
-namespace OAWebApi.Controllers
+namespace OAWebAPI.Controllers
 {
     /// <summary>
     /// Endpoint that previews the item lines of a stock transfer. It builds a transfer in memory,
@@ -110,7 +109,7 @@ namespace OAWebApi.Controllers
                     TheTransferOperation.Dispose();
                 }
             }
-            catch (Exception Ex) { TheTools.AddError(TheData, -1, Ex.Message, "", "", "GetTransferOperationItemsInfoController", "PostGetTransferOperationItemsInfo", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error); }
+            catch (Exception Ex) { TheTools.AddError(TheData, -1, Ex.Message, "", "", "GetTransferOperationItemsInfoController", "PostGetTransferOperationItemsInfo", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error); }
             // Reached on a failed logon, recorded errors or an exception. The catch above adds the
             // exception message to TheData, so it appears in this list.
             ErrorList = TheTools.CombineErrors(TheData, Token);

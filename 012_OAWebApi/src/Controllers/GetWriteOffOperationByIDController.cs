@@ -3,8 +3,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -133,7 +133,7 @@ namespace OAWebAPI.Controllers
             {
                 // Unlike the other controllers, this one builds and returns the error list inside
                 // the catch, because every path in the try block returns.
-                classTools.AddError(DB, -1, ex.Message, "", "", "GetWriteOffOperationByIDController", "PostWriteOffOperation", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                classTools.AddError(DB, -1, ex.Message, "", "", "GetWriteOffOperationByIDController", "PostWriteOffOperation", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                 listResult = (List<Error>)classTools.CombineErrors(DB, UserName);
                 DB.CloseDatabase();
                 DB.Dispose();

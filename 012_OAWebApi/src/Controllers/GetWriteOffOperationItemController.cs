@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -110,7 +110,7 @@ namespace OAWebAPI.Controllers
             {
                 // The exception is recorded on DB and then reported by CombineErrors after the
                 // catch block.
-                classTools.AddError(DB, -1, ex.Message, "", "", "GetWriteOffOperationItemsController", "PostGetWriteOffOperationItem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                classTools.AddError(DB, -1, ex.Message, "", "", "GetWriteOffOperationItemsController", "PostGetWriteOffOperationItem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // Shared failure exit for a rejected token, recorded DB errors and exceptions; the
             // success path returns before this point.

@@ -1,7 +1,7 @@
 using System;
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using Microsoft.Extensions.Primitives;
 using System.Data;
 using Microsoft.AspNetCore.Http.HttpResults;
@@ -9,10 +9,9 @@ using System.ServiceModel.Channels;
 using OAWebAPI;
 using System.Text.Json;
 using System.Text.Encodings.Web;
-using OAWebApi.Properties;
 using System.Resources;
 
-namespace OAWebApi.Controllers
+namespace OAWebAPI.Controllers
 {
     /// <summary>
     /// Endpoint that previews the item lines of a write-off. It builds a write-off in memory and
@@ -100,7 +99,7 @@ namespace OAWebApi.Controllers
                     TheWriteOffOperation.Dispose();
                 }
             }
-            catch (Exception Ex) { TheTools.AddError(TheData, -1, Ex.Message, "", "", "GetWriteOffOperationItemsInfoController", "PostGetWriteOffOperationItemsInfo", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error); }
+            catch (Exception Ex) { TheTools.AddError(TheData, -1, Ex.Message, "", "", "GetWriteOffOperationItemsInfoController", "PostGetWriteOffOperationItemsInfo", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error); }
             // Collects errors from a failed logon, from recorded errors, or from the exception
             // caught above.
             ErrorList = TheTools.CombineErrors(TheData, Token);

@@ -1,12 +1,12 @@
 using System;
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using Microsoft.Extensions.Primitives;
 using System.Data;
 using Microsoft.AspNetCore.Http.HttpResults;
 
-namespace OAWebApi.Controllers
+namespace OAWebAPI.Controllers
 {
     /// <summary>
     /// Create, update and delete endpoints for inventory count documents. Each one opens its own
@@ -127,7 +127,7 @@ namespace OAWebApi.Controllers
                     TheInventoryOperation.Dispose();
                 }
             }
-            catch (Exception Ex) { TheTools.AddError(TheData, -1, Ex.Message, "", "", "InventoryOperationsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error); }
+            catch (Exception Ex) { TheTools.AddError(TheData, -1, Ex.Message, "", "", "InventoryOperationsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error); }
             ErrorList = TheTools.CombineErrors(TheData, Token);
             TheData.CloseDatabase();
             TheData.Dispose();
@@ -212,7 +212,7 @@ namespace OAWebApi.Controllers
                                 {
                                     // One unknown line ID rejects the whole update. The message
                                     // names the line and document IDs so the caller can locate it.
-                                    TheTools.AddError(TheData, -1, "OA_ManagerialEntriesID=" + OA_ManagerialEntriesID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + InventoryOperation.OA_TransactionsID.ToString() + ").", "", "", "InventoryOperationController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                    TheTools.AddError(TheData, -1, "OA_ManagerialEntriesID=" + OA_ManagerialEntriesID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + InventoryOperation.OA_TransactionsID.ToString() + ").", "", "", "InventoryOperationController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     ErrorList = TheTools.CombineErrors(TheData, transactionProcessJson);
                                     TheData.Dispose();
                                     TheData.CloseDatabase();
@@ -282,7 +282,7 @@ namespace OAWebApi.Controllers
                     TheInventoryOperation.Dispose();
                 }
             }
-            catch (Exception Ex) { TheTools.AddError(TheData, -1, Ex.Message, "", "", "InventoryOperationsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error); }
+            catch (Exception Ex) { TheTools.AddError(TheData, -1, Ex.Message, "", "", "InventoryOperationsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error); }
             ErrorList = TheTools.CombineErrors(TheData, transactionProcessJson);
             TheData.CloseDatabase();
             TheData.Dispose();
@@ -329,7 +329,7 @@ namespace OAWebApi.Controllers
                     TheInventoryOperation.Dispose();
                 }
             }
-            catch (Exception Ex) { TheTools.AddError(TheData, -1, Ex.Message, "", "", "InventoryOperationsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error); }
+            catch (Exception Ex) { TheTools.AddError(TheData, -1, Ex.Message, "", "", "InventoryOperationsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error); }
             // The token stored by Connect is passed along with the errors, so the caller receives
             // both in the error list.
             ErrorList = TheTools.CombineErrors(TheData, transactionProcessJson);

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -70,7 +70,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                classTools.AddError(DB, -1, ex.Message, "", "", "InventoryOperationsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                classTools.AddError(DB, -1, ex.Message, "", "", "InventoryOperationsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // Shared failure exit for a rejected token, recorded DB errors and exceptions.
             listResult = (List<Error>)classTools.CombineErrors(DB, UserName);

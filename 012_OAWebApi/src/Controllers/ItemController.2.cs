@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
 using GalmeBex;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
 {
@@ -32,10 +32,10 @@ namespace OAWebAPI.Controllers
       DateTime RelevantDate = DateTime.MinValue;
 
       DataBase D = new DataBase();
-      List<OAWebApi.Models.Error> L = new List<OAWebApi.Models.Error>();
+      List<OAWebAPI.Models.Error> L = new List<OAWebAPI.Models.Error>();
 
-      OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-      OAWebApi.Controllers.LogOn LO = new OAWebApi.Controllers.LogOn();
+      OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+      OAWebAPI.Controllers.LogOn LO = new OAWebAPI.Controllers.LogOn();
 
       try
       {
@@ -50,7 +50,7 @@ namespace OAWebAPI.Controllers
           if (!IG.GetByCode(item.Code, D))
           {
             if (item.OA_ItemGroupID == null)
-              T.AddError(D, -1, "OA_ItemGroupID value not specified !", "", "", "ItemController", "PostItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+              T.AddError(D, -1, "OA_ItemGroupID value not specified !", "", "", "ItemController", "PostItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
           }
           else
           {
@@ -60,13 +60,13 @@ namespace OAWebAPI.Controllers
             if (item.OA_ItemGroupID == null)
               ItemGroupID = IG.ID;
             else if (item.OA_ItemGroupID != IG.ID)
-              T.AddError(D, -1, "OA_ItemGroupID code does not match specified OA_ItemGroupID !", "", "", "ItemController", "PostItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+              T.AddError(D, -1, "OA_ItemGroupID code does not match specified OA_ItemGroupID !", "", "", "ItemController", "PostItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
           }
         }
         else
         {
           if (item.OA_ItemGroupID == null)
-            T.AddError(D, -1, "OA_ItemGroupID value not specified !", "", "", "ItemController", "PostItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+            T.AddError(D, -1, "OA_ItemGroupID value not specified !", "", "", "ItemController", "PostItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
         }
         // An explicit OA_ItemGroupID always wins over the code lookup. This only matters when both
         // are equal or when the code lookup found nothing.
@@ -74,11 +74,11 @@ namespace OAWebAPI.Controllers
           ItemGroupID = item.OA_ItemGroupID.Value;
 
         if (item.Name == null)
-          T.AddError(D, -1, "Name value not specified !", "", "", "ItemController", "PostItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+          T.AddError(D, -1, "Name value not specified !", "", "", "ItemController", "PostItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
 
         // The errors are checked after all fields are validated, so one response reports every
         // missing value, not just the first.
-        List<OAWebApi.Models.Error> LIG = T.CombineErrors(D, ConnectionStringErrors);
+        List<OAWebAPI.Models.Error> LIG = T.CombineErrors(D, ConnectionStringErrors);
         if (LIG.Count > 0)
           return BadRequest(LIG);
 
@@ -93,7 +93,7 @@ namespace OAWebAPI.Controllers
         bool OK = I.Update();
         if (OK)
         {
-          OAWebApi.Models.ReturnID ri = new OAWebApi.Models.ReturnID();
+          OAWebAPI.Models.ReturnID ri = new OAWebAPI.Models.ReturnID();
           ri.ID = I.ID;
           ri.IDFieldName = I.IDFieldName;
 
@@ -111,7 +111,7 @@ namespace OAWebAPI.Controllers
       }
       catch (Exception ex)
       {
-        T.AddError(D, -1, ex.Message, "", "", "ItemController", "PostItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+        T.AddError(D, -1, ex.Message, "", "", "ItemController", "PostItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
       }
 
       // This is reached when Update fails or an exception is caught. Errors recorded on D by the
@@ -134,10 +134,10 @@ namespace OAWebAPI.Controllers
       DateTime RelevantDate = DateTime.MinValue;
 
       DataBase D = new DataBase();
-      List<OAWebApi.Models.Error> L = new List<OAWebApi.Models.Error>();
+      List<OAWebAPI.Models.Error> L = new List<OAWebAPI.Models.Error>();
 
-      OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-      OAWebApi.Controllers.LogOn LO = new OAWebApi.Controllers.LogOn();
+      OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+      OAWebAPI.Controllers.LogOn LO = new OAWebAPI.Controllers.LogOn();
 
       try
       {
@@ -172,7 +172,7 @@ namespace OAWebAPI.Controllers
 
           if (OK)
           {
-            OAWebApi.Models.ReturnID ri = new OAWebApi.Models.ReturnID();
+            OAWebAPI.Models.ReturnID ri = new OAWebAPI.Models.ReturnID();
             ri.ID = I.ID;
             ri.IDFieldName = I.IDFieldName;
 
@@ -191,7 +191,7 @@ namespace OAWebAPI.Controllers
       }
       catch (Exception ex)
       {
-        T.AddError(D, -1, ex.Message, "", "", "ItemController", "PutItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+        T.AddError(D, -1, ex.Message, "", "", "ItemController", "PutItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
       }
 
       L = T.CombineErrors(D, ConnectionStringErrors);
@@ -211,10 +211,10 @@ namespace OAWebAPI.Controllers
       DateTime RelevantDate = DateTime.MinValue;
 
       DataBase D = new DataBase();
-      List<OAWebApi.Models.Error> L = new List<OAWebApi.Models.Error>();
+      List<OAWebAPI.Models.Error> L = new List<OAWebAPI.Models.Error>();
 
-      OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-      OAWebApi.Controllers.LogOn LO = new OAWebApi.Controllers.LogOn();
+      OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+      OAWebAPI.Controllers.LogOn LO = new OAWebAPI.Controllers.LogOn();
 
       try
       {
@@ -226,7 +226,7 @@ namespace OAWebAPI.Controllers
           bool OK = I.Delete(item.OA_ItemID, D, false);
           if (OK)
           {
-            OAWebApi.Models.ReturnID ri = new OAWebApi.Models.ReturnID();
+            OAWebAPI.Models.ReturnID ri = new OAWebAPI.Models.ReturnID();
             ri.ID = I.ID;
             ri.IDFieldName = I.IDFieldName;
             I.Dispose();
@@ -244,7 +244,7 @@ namespace OAWebAPI.Controllers
       }
       catch (Exception ex)
       {
-        T.AddError(D, -1, ex.Message, "", "", "ItemController", "DeleteItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+        T.AddError(D, -1, ex.Message, "", "", "ItemController", "DeleteItem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
       }
 
       L = T.CombineErrors(D, ConnectionStringErrors);

@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Mvc;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OA_BusinessObject;
 using OAWebAPI.Models;
 using System.Data;
@@ -376,7 +376,7 @@ namespace OAWebAPI.Controllers
             {
                 // Every exception is logged through the database object with only its message. It
                 // is then reported together with the other collected errors.
-                t.AddError(db, -1, ex.Message, "", "", "ItemsController", "Postitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                t.AddError(db, -1, ex.Message, "", "", "ItemsController", "Postitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Every non-success path ends here. This includes a failed logon, a failed Update and
@@ -645,7 +645,7 @@ namespace OAWebAPI.Controllers
                                 {
                                     // The message names both the unknown row id and the item, so
                                     // the caller can tell which entry failed.
-                                    t.AddError(db, -1, "OA_ItemStockUnitsID=" + globalIDValue.ToString() + " not found in related stock unit list! Item (OA_ItemsID=" + item.OA_ItemsID.ToString() + ").", "", "", "ItemsController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                    t.AddError(db, -1, "OA_ItemStockUnitsID=" + globalIDValue.ToString() + " not found in related stock unit list! Item (OA_ItemsID=" + item.OA_ItemsID.ToString() + ").", "", "", "ItemsController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     Errors = t.CombineErrors(db, keyValue);
                                     c.Dispose();
                                     db.CloseDatabase();
@@ -716,7 +716,7 @@ namespace OAWebAPI.Controllers
                                 i = Tools.FindInDataTable(ItemLocations, "OA_ItemLocationsID", globalIDValue.ToString(), 0, false);
                                 if (i == -1)
                                 {
-                                    t.AddError(db, -1, "OA_ItemLocationsID=" + globalIDValue.ToString() + " not found in related Locations list! Item (OA_ItemsID=" + item.OA_ItemsID.ToString() + ").", "", "", "ItemsController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                    t.AddError(db, -1, "OA_ItemLocationsID=" + globalIDValue.ToString() + " not found in related Locations list! Item (OA_ItemsID=" + item.OA_ItemsID.ToString() + ").", "", "", "ItemsController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     Errors = t.CombineErrors(db, keyValue);
                                     c.Dispose();
                                     db.CloseDatabase();
@@ -788,7 +788,7 @@ namespace OAWebAPI.Controllers
                                 i = Tools.FindInDataTable(ResponsiblePersons, "OA_ItemResponsiblePersonID", globalIDValue.ToString(), 0, false);
                                 if (i == -1)
                                 {
-                                    t.AddError(db, -1, "OA_ItemResponsiblePersonID=" + globalIDValue.ToString() + " not found in related Responsible Persons list! Item (OA_ItemsID=" + item.OA_ItemsID.ToString() + ").", "", "", "ItemsController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                    t.AddError(db, -1, "OA_ItemResponsiblePersonID=" + globalIDValue.ToString() + " not found in related Responsible Persons list! Item (OA_ItemsID=" + item.OA_ItemsID.ToString() + ").", "", "", "ItemsController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     Errors = t.CombineErrors(db, keyValue);
                                     c.Dispose();
                                     db.CloseDatabase();
@@ -858,7 +858,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                t.AddError(db, -1, ex.Message, "", "", "ItemsController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                t.AddError(db, -1, ex.Message, "", "", "ItemsController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = t.CombineErrors(db, keyValue);
@@ -919,7 +919,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 // Exceptions are logged and reported like the other errors.
-                t.AddError(db, -1, ex.Message, "", "", "ItemsController", "Deleteitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                t.AddError(db, -1, ex.Message, "", "", "ItemsController", "Deleteitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Reached when the logon or the delete fails, or after an exception.

@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
 using GalmeBex;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
 {
@@ -30,10 +30,10 @@ namespace OAWebAPI.Controllers
       DateTime RelevantDate = DateTime.MinValue;
 
       DataBase D = new DataBase();
-      List<OAWebApi.Models.Error> L = new List<OAWebApi.Models.Error>();
+      List<OAWebAPI.Models.Error> L = new List<OAWebAPI.Models.Error>();
 
-      OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-      OAWebApi.Controllers.LogOn LO = new OAWebApi.Controllers.LogOn();
+      OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+      OAWebAPI.Controllers.LogOn LO = new OAWebAPI.Controllers.LogOn();
 
       try
       {
@@ -49,7 +49,7 @@ namespace OAWebAPI.Controllers
           bool OK = IG.Update();
           if (OK)
           {
-            OAWebApi.Models.ReturnID ri = new OAWebApi.Models.ReturnID();
+            OAWebAPI.Models.ReturnID ri = new OAWebAPI.Models.ReturnID();
             ri.ID = IG.ID;
             ri.IDFieldName = IG.IDFieldName;
             IG.Dispose();
@@ -67,7 +67,7 @@ namespace OAWebAPI.Controllers
       }
       catch (Exception ex)
       {
-        T.AddError(D, -1, ex.Message, "", "", "ItemGroupsController", "PostItemGroup", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+        T.AddError(D, -1, ex.Message, "", "", "ItemGroupsController", "PostItemGroup", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
       }
 
       L = T.CombineErrors(D, ConnectionStringErrors);
@@ -88,10 +88,10 @@ namespace OAWebAPI.Controllers
       DateTime RelevantDate = DateTime.MinValue;
 
       DataBase D = new DataBase();
-      List<OAWebApi.Models.Error> L = new List<OAWebApi.Models.Error>();
+      List<OAWebAPI.Models.Error> L = new List<OAWebAPI.Models.Error>();
 
-      OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-      OAWebApi.Controllers.LogOn LO = new OAWebApi.Controllers.LogOn();
+      OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+      OAWebAPI.Controllers.LogOn LO = new OAWebAPI.Controllers.LogOn();
 
       try
       {
@@ -119,7 +119,7 @@ namespace OAWebAPI.Controllers
 
           if (OK)
           {
-            OAWebApi.Models.ReturnID ri = new OAWebApi.Models.ReturnID();
+            OAWebAPI.Models.ReturnID ri = new OAWebAPI.Models.ReturnID();
             ri.ID = IG.ID;
             ri.IDFieldName = IG.IDFieldName;
 
@@ -138,7 +138,7 @@ namespace OAWebAPI.Controllers
       }
       catch (Exception ex)
       {
-        T.AddError(D, -1, ex.Message, "", "", "ItemGroupsController", "PutItemGroup", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+        T.AddError(D, -1, ex.Message, "", "", "ItemGroupsController", "PutItemGroup", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
       }
 
       L = T.CombineErrors(D, ConnectionStringErrors);
@@ -158,10 +158,10 @@ namespace OAWebAPI.Controllers
       DateTime RelevantDate = DateTime.MinValue;
 
       DataBase D = new DataBase();
-      List<OAWebApi.Models.Error> L = new List<OAWebApi.Models.Error>();
+      List<OAWebAPI.Models.Error> L = new List<OAWebAPI.Models.Error>();
 
-      OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-      OAWebApi.Controllers.LogOn LO = new OAWebApi.Controllers.LogOn();
+      OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+      OAWebAPI.Controllers.LogOn LO = new OAWebAPI.Controllers.LogOn();
 
       try
       {
@@ -171,7 +171,7 @@ namespace OAWebAPI.Controllers
           bool OK = IG.Delete(itemGroup.OA_ItemGroupID, D, false);
           if (OK)
           {
-            OAWebApi.Models.ReturnID ri = new OAWebApi.Models.ReturnID();
+            OAWebAPI.Models.ReturnID ri = new OAWebAPI.Models.ReturnID();
             ri.ID = IG.ID;
             ri.IDFieldName = IG.IDFieldName;
             IG.Dispose();
@@ -189,7 +189,7 @@ namespace OAWebAPI.Controllers
       }
       catch (Exception ex)
       {
-        T.AddError(D, -1, ex.Message, "", "", "ItemGroupsController", "DeleteItemGroup", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+        T.AddError(D, -1, ex.Message, "", "", "ItemGroupsController", "DeleteItemGroup", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
       }
 
       L = T.CombineErrors(D, ConnectionStringErrors);

@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
 using GalmeBex;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System.Data;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -36,10 +36,10 @@ namespace OAWebAPI.Controllers
       DateTime RelevantDate = DateTime.MinValue;
 
       DataBase D = new DataBase();
-      List<OAWebApi.Models.Error> L = new List<OAWebApi.Models.Error>();
+      List<OAWebAPI.Models.Error> L = new List<OAWebAPI.Models.Error>();
 
-      Tools T = new OAWebApi.Controllers.Tools();
-      LogOn LO = new OAWebApi.Controllers.LogOn();
+      Tools T = new OAWebAPI.Controllers.Tools();
+      LogOn LO = new OAWebAPI.Controllers.LogOn();
 
       try
       {
@@ -53,7 +53,7 @@ namespace OAWebAPI.Controllers
           // failures are recorded on D.
           if (D.ErrorsCount() == 0)
           {
-            OAWebAPI.Controllers.ListResult Res = new OAWebAPI.Controllers.ListResult();
+            OAWebAPI.ListResult Res = new OAWebAPI.ListResult();
             // The paging metadata echoes the requested TopRecordsCount and PageNumber next to the
             // computed RowCount and PageCount.
             JSONResult = Res.GetListResult(I.RowCount, I.PageCount, LP.TopRecordsCount, LP.PageNumber, DT);
@@ -77,7 +77,7 @@ namespace OAWebAPI.Controllers
       }
       catch (Exception ex)
       {
-        T.AddError(D, -1, ex.Message, "", "", "ItemGroupsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+        T.AddError(D, -1, ex.Message, "", "", "ItemGroupsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
       }
 
       L = T.CombineErrors(D, ConnectionStringErrors);

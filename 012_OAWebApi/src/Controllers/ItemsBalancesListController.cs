@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
 using GalmeBex;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System.Data;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -38,10 +38,10 @@ namespace OAWebAPI.Controllers
 
       DataBase D = new DataBase();
       DPCC DPCC = new DPCC();
-      List<OAWebApi.Models.Error> L = new List<OAWebApi.Models.Error>();
+      List<OAWebAPI.Models.Error> L = new List<OAWebAPI.Models.Error>();
 
-      Tools T = new OAWebApi.Controllers.Tools();
-      LogOn LO = new OAWebApi.Controllers.LogOn();
+      Tools T = new OAWebAPI.Controllers.Tools();
+      LogOn LO = new OAWebAPI.Controllers.LogOn();
 
       try
       {
@@ -50,7 +50,7 @@ namespace OAWebAPI.Controllers
           // This check runs after Connect, so an invalid token is reported before a missing date.
           if (itemsBalancesListFilter.Date == null)
           {
-            T.AddError(D, -1, "Date value not specified !", "", "", "ItemsBalancesListController", "PostItemsBalancesListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+            T.AddError(D, -1, "Date value not specified !", "", "", "ItemsBalancesListController", "PostItemsBalancesListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             L = T.CombineErrors(D, ConnectionStringErrors);
 
             D.CloseDatabase();
@@ -96,7 +96,7 @@ namespace OAWebAPI.Controllers
           // The result is accepted only when no errors were recorded on D during the query.
           if (D.ErrorsCount() == 0)
           {
-            OAWebAPI.Controllers.ListResult Res = new OAWebAPI.Controllers.ListResult();
+            OAWebAPI.ListResult Res = new OAWebAPI.ListResult();
             JSONResult = Res.GetListResult(I.RowCount, I.PageCount, itemsBalancesListFilter.TopRecordsCount, itemsBalancesListFilter.PageNumber, DT);
             Res.Dispose();
             Res = null;
@@ -120,7 +120,7 @@ namespace OAWebAPI.Controllers
       }
       catch (Exception ex)
       {
-        T.AddError(D, -1, ex.Message, "", "", "ItemsBalancesListController", "PostItemsBalancesListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+        T.AddError(D, -1, ex.Message, "", "", "ItemsBalancesListController", "PostItemsBalancesListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
       }
 
       L = T.CombineErrors(D, ConnectionStringErrors);

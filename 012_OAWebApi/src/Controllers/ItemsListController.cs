@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
 using GalmeBex;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System.Data;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -33,10 +33,10 @@ namespace OAWebAPI.Controllers
       DateTime RelevantDate = DateTime.MinValue;
 
       DataBase D = new DataBase();
-      List<OAWebApi.Models.Error> L = new List<OAWebApi.Models.Error>();
+      List<OAWebAPI.Models.Error> L = new List<OAWebAPI.Models.Error>();
 
-      Tools T = new OAWebApi.Controllers.Tools();
-      LogOn LO = new OAWebApi.Controllers.LogOn();
+      Tools T = new OAWebAPI.Controllers.Tools();
+      LogOn LO = new OAWebAPI.Controllers.LogOn();
 
       try
       {
@@ -49,7 +49,7 @@ namespace OAWebAPI.Controllers
           DataTable DT = I.GetDataTable(D, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber, OA_SalePriceTypesID);
           if (D.ErrorsCount() == 0)
           {
-            OAWebAPI.Controllers.ListResult Res = new OAWebAPI.Controllers.ListResult();
+            OAWebAPI.ListResult Res = new OAWebAPI.ListResult();
             JSONResult = Res.GetListResult(I.RowCount, I.PageCount, LP.TopRecordsCount, LP.PageNumber, DT);
             Res.Dispose();
             Res = null;
@@ -71,7 +71,7 @@ namespace OAWebAPI.Controllers
       }
       catch (Exception ex)
       {
-        T.AddError(D, -1, ex.Message, "", "", "ItemsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+        T.AddError(D, -1, ex.Message, "", "", "ItemsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
       }
 
       L = T.CombineErrors(D, ConnectionStringErrors);

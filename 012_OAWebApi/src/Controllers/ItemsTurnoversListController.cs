@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
 using GalmeBex;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System.Data;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -38,10 +38,10 @@ namespace OAWebAPI.Controllers
 
       DataBase D = new DataBase();
       DPCC DPCC = new DPCC();
-      List<OAWebApi.Models.Error> L = new List<OAWebApi.Models.Error>();
+      List<OAWebAPI.Models.Error> L = new List<OAWebAPI.Models.Error>();
 
-      Tools T = new OAWebApi.Controllers.Tools();
-      LogOn LO = new OAWebApi.Controllers.LogOn();
+      Tools T = new OAWebAPI.Controllers.Tools();
+      LogOn LO = new OAWebAPI.Controllers.LogOn();
 
       try
       {
@@ -49,7 +49,7 @@ namespace OAWebAPI.Controllers
         {
           if (itemsTurnoversListFilter.DiapazonStartDate == null)
           {
-            T.AddError(D, -1, "DiapazonStartDate value not specified !", "", "", "ItemsTurnoversListController", "PostItemsTurnoversListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+            T.AddError(D, -1, "DiapazonStartDate value not specified !", "", "", "ItemsTurnoversListController", "PostItemsTurnoversListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             L = T.CombineErrors(D, ConnectionStringErrors);
 
             D.CloseDatabase();
@@ -63,7 +63,7 @@ namespace OAWebAPI.Controllers
 
           if (itemsTurnoversListFilter.DiapazonEndDate == null)
           {
-            T.AddError(D, -1, "DiapazonEndDate value not specified !", "", "", "ItemsTurnoversListController", "PostItemsTurnoversListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+            T.AddError(D, -1, "DiapazonEndDate value not specified !", "", "", "ItemsTurnoversListController", "PostItemsTurnoversListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             L = T.CombineErrors(D, ConnectionStringErrors);
 
             D.CloseDatabase();
@@ -109,7 +109,7 @@ namespace OAWebAPI.Controllers
           // path below.
           if (D.ErrorsCount() == 0)
           {
-            OAWebAPI.Controllers.ListResult Res = new OAWebAPI.Controllers.ListResult();
+            OAWebAPI.ListResult Res = new OAWebAPI.ListResult();
             JSONResult = Res.GetListResult(I.RowCount, I.PageCount, itemsTurnoversListFilter.TopRecordsCount, itemsTurnoversListFilter.PageNumber, DT);
             Res.Dispose();
             Res = null;
@@ -133,7 +133,7 @@ namespace OAWebAPI.Controllers
       }
       catch (Exception ex)
       {
-        T.AddError(D, -1, ex.Message, "", "", "ItemsTurnoversListController", "PostItemsTurnoversListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+        T.AddError(D, -1, ex.Message, "", "", "ItemsTurnoversListController", "PostItemsTurnoversListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
       }
 
       L = T.CombineErrors(D, ConnectionStringErrors);

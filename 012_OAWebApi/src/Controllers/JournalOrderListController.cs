@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System.Data;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -36,10 +36,10 @@ namespace OAWebAPI.Controllers
 
       DataBase D = new DataBase();
       DPCC DPCC = new DPCC();
-      List<OAWebApi.Models.Error> L = new List<OAWebApi.Models.Error>();
+      List<OAWebAPI.Models.Error> L = new List<OAWebAPI.Models.Error>();
 
-      Tools T = new OAWebApi.Controllers.Tools();
-      LogOn LO = new OAWebApi.Controllers.LogOn();
+      Tools T = new OAWebAPI.Controllers.Tools();
+      LogOn LO = new OAWebAPI.Controllers.LogOn();
 
       try
       {
@@ -47,7 +47,7 @@ namespace OAWebAPI.Controllers
         {
           if (journalOrderListFilter.DiapazonStartDate == null)
           {
-            T.AddError(D, -1, "DiapazonStartDate value not specified !", "", "", "JournalOrderController", "PostJournalOrderListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+            T.AddError(D, -1, "DiapazonStartDate value not specified !", "", "", "JournalOrderController", "PostJournalOrderListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             L = T.CombineErrors(D, ConnectionStringErrors);
 
             D.CloseDatabase();
@@ -61,7 +61,7 @@ namespace OAWebAPI.Controllers
 
           if (journalOrderListFilter.DiapazonEndDate == null)
           {
-            T.AddError(D, -1, "DiapazonEndDate value not specified !", "", "", "JournalOrderController", "PostJournalOrderListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+            T.AddError(D, -1, "DiapazonEndDate value not specified !", "", "", "JournalOrderController", "PostJournalOrderListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             L = T.CombineErrors(D, ConnectionStringErrors);
 
             D.CloseDatabase();
@@ -77,7 +77,7 @@ namespace OAWebAPI.Controllers
           // rejected.
           if (journalOrderListFilter.Account.Trim() == "")
           {
-            T.AddError(D, -1, "Account value not specified !", "", "", "JournalOrderController", "PostJournalOrderListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+            T.AddError(D, -1, "Account value not specified !", "", "", "JournalOrderController", "PostJournalOrderListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             L = T.CombineErrors(D, ConnectionStringErrors);
 
             D.CloseDatabase();
@@ -111,7 +111,7 @@ namespace OAWebAPI.Controllers
           // The result is returned only if the report query recorded no errors on D.
           if (D.ErrorsCount() == 0)
           {
-            OAWebAPI.Controllers.ListResult Res = new OAWebAPI.Controllers.ListResult();
+            OAWebAPI.ListResult Res = new OAWebAPI.ListResult();
             JSONResult = Res.GetListResult(I.RowCount, I.PageCount, journalOrderListFilter.TopRecordsCount, journalOrderListFilter.PageNumber, DT);
             Res.Dispose();
             Res = null;
@@ -135,7 +135,7 @@ namespace OAWebAPI.Controllers
       }
       catch (Exception ex)
       {
-        T.AddError(D, -1, ex.Message, "", "", "JournalOrderController", "PostJournalOrderListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Server);
+        T.AddError(D, -1, ex.Message, "", "", "JournalOrderController", "PostJournalOrderListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
       }
 
       L = T.CombineErrors(D, ConnectionStringErrors);

@@ -4,15 +4,14 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using Microsoft.Extensions.Hosting;
 using Microsoft.AspNetCore.Cors;
 using OAWebAPI;
 using OA_BusinessObject;
 using System.Text.Json;
-using MyExtents;
 
-namespace OAWebApi.Controllers
+namespace OAWebAPI.Controllers
 {
     [Route("api/[controller]")]
     [ApiController]
@@ -63,7 +62,7 @@ namespace OAWebApi.Controllers
             if (Login.LocalDatabasePath != null) LocalDatabasePath = Login.LocalDatabasePath;
             if (Login.Language != null) LanguageLocal = Login.Language;
 
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             try
             {
@@ -81,11 +80,11 @@ namespace OAWebApi.Controllers
                 {
                     if (MyDB.LicenseProgramming != 1)
                     {
-                        MyDB.ErrorAdd(51232, "Program is not licensed for \"Dorvotro lite\" working mode !", "", "", ErrorTypeENUM.Information, "LogInController", "LogInController", "PostLogIn", "JaldaDor", 0);
+                        MyDB.ErrorAdd(51232, "Program is not licensed for \"Dorvotro lite\" working mode !", "", "", ErrorTypeENUM.ErrorType_Information, "LogInController", "LogInController", "PostLogIn", "JaldaDor", 0);
                         Connected = false;
                     }
 
-                    OAWebApi.Models.TokenData td = new OAWebApi.Models.TokenData();
+                    OAWebAPI.Models.TokenData td = new OAWebAPI.Models.TokenData();
                     td.User = Login.User;
                     td.Password = Login.Password;
                     td.Language = LanguageLocal;
@@ -106,7 +105,7 @@ namespace OAWebApi.Controllers
                     Version MinimalNeededVersionOfDatabase = new Version("7.0.0.9863");
                     if (MainVersionOfDatabase.CompareTo(MinimalNeededVersionOfDatabase) < 0)
                     {
-                        MyDB.ErrorAdd(-1, "Wrong Dorvotro Accounting version [" + MainVersionOfDatabase.ToString() + "]. Must be [7.0.0.9863] or higher.", "Ask IT administrator to setup new version of Dorvotro Accounting on web server.", "", ErrorTypeENUM.Information, "LogInController", "LogInController", "PostLogIn", "", 0);
+                        MyDB.ErrorAdd(-1, "Wrong Dorvotro Accounting version [" + MainVersionOfDatabase.ToString() + "]. Must be [7.0.0.9863] or higher.", "Ask IT administrator to setup new version of Dorvotro Accounting on web server.", "", ErrorTypeENUM.ErrorType_Information, "LogInController", "LogInController", "PostLogIn", "", 0);
                         Connected = false;
                     }
                 }

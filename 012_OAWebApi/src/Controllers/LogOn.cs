@@ -3,15 +3,14 @@ using System.Net.Http.Headers;
 using System.Net.Http;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Configuration;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using OAWebAPI;
 using System.Security.Claims;
 using System.Net.Http.Json;
 using OA_BusinessObject;
 using System.Text.Json;
-using MyExtents;
 
-namespace OAWebApi.Controllers
+namespace OAWebAPI.Controllers
 {
     public class LogOn
     {
@@ -21,20 +20,20 @@ namespace OAWebApi.Controllers
             bool SuccessOperation = false;
             if (string.IsNullOrEmpty(Token))
             {
-                MyDB.ErrorAdd(-1, "Token not specified !", "", "", ErrorTypeENUM.Information, "", "LogOn", "LogOn", "", 0);
+                MyDB.ErrorAdd(-1, "Token not specified !", "", "", ErrorTypeENUM.ErrorType_Information, "", "LogOn", "LogOn", "", 0);
                 return false;
             }
             if (Token.Trim() == "")
             {
-                MyDB.ErrorAdd(-1, "Token not specified !", "", "", ErrorTypeENUM.Information, "", "LogOn", "LogOn", "", 0);
+                MyDB.ErrorAdd(-1, "Token not specified !", "", "", ErrorTypeENUM.ErrorType_Information, "", "LogOn", "LogOn", "", 0);
                 return false;
             }
 
-            OAWebApi.Models.TokenData tokenData;
+            OAWebAPI.Models.TokenData tokenData;
             try
             {
                 string JsonTokenData = OAWebAPI.StringCipher.DecryptString(Token);
-                tokenData = JsonSerializer.Deserialize<OAWebApi.Models.TokenData>(JsonTokenData);
+                tokenData = JsonSerializer.Deserialize<OAWebAPI.Models.TokenData>(JsonTokenData);
 
                 Language = tokenData.Language;
 
@@ -49,7 +48,7 @@ namespace OAWebApi.Controllers
                     TimeSpan TS = DateTime.Now - tokenData.SessionStartDateTime;
                     if (TS.TotalMinutes > GlobalData.TokenTimOutLimitInMinutes)
                     {
-                        MyDB.ErrorAdd(-1, "Token timeout !", "", "", ErrorTypeENUM.Information, "", "LogOn", "LogOn", "", 0);
+                        MyDB.ErrorAdd(-1, "Token timeout !", "", "", ErrorTypeENUM.ErrorType_Information, "", "LogOn", "LogOn", "", 0);
                         return false;
                     }
                 }
@@ -75,7 +74,7 @@ namespace OAWebApi.Controllers
 
                 if (MyDB.LicenseProgramming != 1)
                 {
-                    MyDB.ErrorAdd(51232, "Program is not licensed for \"Dorvotro lite\" working mode !", "", "", ErrorTypeENUM.Information, "", "LogOn", "LogOn", "", 0);
+                    MyDB.ErrorAdd(51232, "Program is not licensed for \"Dorvotro lite\" working mode !", "", "", ErrorTypeENUM.ErrorType_Information, "", "LogOn", "LogOn", "", 0);
                     return false;
                 }
 
@@ -86,13 +85,13 @@ namespace OAWebApi.Controllers
 
                 if (MyDB.ErrorsCount() > 0)
                 {
-                    MyDB.ErrorAdd(-1, "Log in to database failed ! Token may contain obsolete information ! Call \"Login\" procedure again and get new token !", "", "", ErrorTypeENUM.Information, "", "LogOn", "LogOn", "", 0);
+                    MyDB.ErrorAdd(-1, "Log in to database failed ! Token may contain obsolete information ! Call \"Login\" procedure again and get new token !", "", "", ErrorTypeENUM.ErrorType_Information, "", "LogOn", "LogOn", "", 0);
                     Success = false;
                 }
             }
             catch (Exception ex)
             {
-                MyDB.ErrorAdd(-1, "Token analyse error: " + ex.Message, "", "", ErrorTypeENUM.Information, "", "LogOn", "LogOn", "", 0);
+                MyDB.ErrorAdd(-1, "Token analyse error: " + ex.Message, "", "", ErrorTypeENUM.ErrorType_Information, "", "LogOn", "LogOn", "", 0);
                 return false;
             }
 

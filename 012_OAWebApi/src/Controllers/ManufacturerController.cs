@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using OAWebAPI.Models;
 using System;
 using System.ComponentModel.DataAnnotations;
@@ -30,7 +30,7 @@ namespace OAWebAPI.Controllers
             string User_GUID = string.Empty;
             int nRowsAffacted = 0;
             DateTime dtNull = DateTime.MinValue;
-            System.Collections.Generic.List<OAWebApi.Models.Error> Errors = new System.Collections.Generic.List<OAWebApi.Models.Error>();
+            System.Collections.Generic.List<OAWebAPI.Models.Error> Errors = new System.Collections.Generic.List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools T = new Tools();
@@ -50,7 +50,7 @@ namespace OAWebAPI.Controllers
                     bRes = M.Update();
                     if (bRes)
                     {
-                        OAWebApi.Models.ReturnID Output = new OAWebApi.Models.ReturnID(); ;
+                        OAWebAPI.Models.ReturnID Output = new OAWebAPI.Models.ReturnID(); ;
                         Output.ID = M.ID;
                         Output.IDFieldName = M.IDFieldName;
                         M.Dispose();
@@ -82,7 +82,7 @@ namespace OAWebAPI.Controllers
             string ErrorScreen = string.Empty;
             string User_GUID = string.Empty;
             DateTime dtNull = DateTime.MinValue;
-            System.Collections.Generic.List<OAWebApi.Models.Error> Errors = new System.Collections.Generic.List<OAWebApi.Models.Error>();
+            System.Collections.Generic.List<OAWebAPI.Models.Error> Errors = new System.Collections.Generic.List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
 
@@ -110,7 +110,7 @@ namespace OAWebAPI.Controllers
                     bRes = M.Update();
                     if (bRes)
                     {
-                        OAWebApi.Models.ReturnID Output = new OAWebApi.Models.ReturnID(); ;
+                        OAWebAPI.Models.ReturnID Output = new OAWebAPI.Models.ReturnID(); ;
                         Output.ID = M.ID;
                         Output.IDFieldName = M.IDFieldName;
                         M.Dispose();
@@ -140,7 +140,7 @@ namespace OAWebAPI.Controllers
             string ErrorScreen = string.Empty;
             string User_GUID = string.Empty;
             DateTime dtNull = DateTime.MinValue;
-            System.Collections.Generic.List<OAWebApi.Models.Error> Errors = new System.Collections.Generic.List<OAWebApi.Models.Error>();
+            System.Collections.Generic.List<OAWebAPI.Models.Error> Errors = new System.Collections.Generic.List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools T = new Tools();
@@ -155,7 +155,7 @@ namespace OAWebAPI.Controllers
                     bRes = M.Delete((int)manufacturer.OA_ManufacturersID, DB, false);
                     if (bRes)
                     {
-                        OAWebApi.Models.ReturnID Output = new OAWebApi.Models.ReturnID(); ;
+                        OAWebAPI.Models.ReturnID Output = new OAWebAPI.Models.ReturnID(); ;
                         Output.ID = M.ID;
                         Output.IDFieldName = M.IDFieldName;
                         M.Dispose();

@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using OAWebAPI.Models;
 using System;
 using System.ComponentModel.DataAnnotations;
@@ -34,7 +34,7 @@ namespace OAWebAPI.Controllers
             int nRow;
             DateTime dtNull = DateTime.MinValue;
 
-            System.Collections.Generic.List<OAWebApi.Models.Error> Errors = new System.Collections.Generic.List<OAWebApi.Models.Error>();
+            System.Collections.Generic.List<OAWebAPI.Models.Error> Errors = new System.Collections.Generic.List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools T = new Tools();
@@ -78,7 +78,7 @@ namespace OAWebAPI.Controllers
                     // If Update Ok - return OK
                     if (bRes)
                     {
-                        OAWebApi.Models.ReturnID Output = new OAWebApi.Models.ReturnID(); ;
+                        OAWebAPI.Models.ReturnID Output = new OAWebAPI.Models.ReturnID(); ;
                         Output.ID = ManufacturingDesraw.ID;
                         Output.IDFieldName = ManufacturingDesraw.IDFieldName;
                         ManufacturingDesraw.Dispose();
@@ -111,7 +111,7 @@ namespace OAWebAPI.Controllers
             string ErrorScreen = string.Empty;
             string User_GUID = string.Empty;
             DateTime dtNull = DateTime.MinValue;
-            System.Collections.Generic.List<OAWebApi.Models.Error> Errors = new System.Collections.Generic.List<OAWebApi.Models.Error>();
+            System.Collections.Generic.List<OAWebAPI.Models.Error> Errors = new System.Collections.Generic.List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools T = new Tools();
@@ -162,7 +162,7 @@ namespace OAWebAPI.Controllers
                     // If Update Ok - return OK
                     if (bRes)
                     {
-                        OAWebApi.Models.ReturnID Output = new OAWebApi.Models.ReturnID(); ;
+                        OAWebAPI.Models.ReturnID Output = new OAWebAPI.Models.ReturnID(); ;
                         Output.ID = ManufacturingDesraw.ID;
                         Output.IDFieldName = ManufacturingDesraw.IDFieldName;
                         ManufacturingDesraw.Dispose();
@@ -192,7 +192,7 @@ namespace OAWebAPI.Controllers
             string ErrorScreen = string.Empty;
             string User_GUID = string.Empty;
             DateTime dtNull = DateTime.MinValue;
-            System.Collections.Generic.List<OAWebApi.Models.Error> Errors = new System.Collections.Generic.List<OAWebApi.Models.Error>();
+            System.Collections.Generic.List<OAWebAPI.Models.Error> Errors = new System.Collections.Generic.List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools T = new Tools();
@@ -208,7 +208,7 @@ namespace OAWebAPI.Controllers
                     bRes = ManufacturingDesraw.Delete((int)manufacturingDesign.OA_ManufacturingDesignID, DB, false);
                     if (bRes)
                     {
-                        OAWebApi.Models.ReturnID Output = new OAWebApi.Models.ReturnID(); ;
+                        OAWebAPI.Models.ReturnID Output = new OAWebAPI.Models.ReturnID(); ;
                         Output.ID = ManufacturingDesraw.ID;
                         Output.IDFieldName = ManufacturingDesraw.IDFieldName;
                         ManufacturingDesraw.Dispose();

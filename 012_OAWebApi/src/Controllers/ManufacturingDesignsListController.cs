@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
@@ -30,7 +30,7 @@ namespace OAWebAPI.Controllers
             string User_GUID = string.Empty;
             string Output = "";
             DateTime dtNull = DateTime.MinValue;
-            System.Collections.Generic.List<OAWebApi.Models.Error> Errors = new System.Collections.Generic.List<OAWebApi.Models.Error>();
+            System.Collections.Generic.List<OAWebAPI.Models.Error> Errors = new System.Collections.Generic.List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
             Tools T = new Tools();

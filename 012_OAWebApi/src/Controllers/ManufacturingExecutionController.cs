@@ -5,9 +5,9 @@ using Microsoft.VisualBasic;
 using System.Threading.Tasks;
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using Microsoft.AspNetCore.Http.HttpResults;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using System.Data;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
 using Newtonsoft.Json;
@@ -32,12 +32,12 @@ namespace OAWebAPI.Controllers
             string Username = "", Password = "", sToken = "", Message = "", sAction = "";
             DateTime dTokenExpirationDate, dManufacturingDate = DateTime.MinValue;
             ManufacturingExecution manufacturingExecutionBO;
-            OAWebApi.Models.ReturnID returnID = new OAWebApi.Models.ReturnID();
-            List<OAWebApi.Models.Error> lErrors = new List<OAWebApi.Models.Error>();
+            OAWebAPI.Models.ReturnID returnID = new OAWebAPI.Models.ReturnID();
+            List<OAWebAPI.Models.Error> lErrors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
-            OAWebApi.Controllers.Tools tTools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn tLogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools tTools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn tLogOn = new OAWebAPI.Controllers.LogOn();
             bool bResult;
             DataRow drRow;
             int iOrderId = 0, iCostCentreId = 0, iDesignId = 0, iPlanningId = 0;
@@ -223,7 +223,7 @@ namespace OAWebAPI.Controllers
 
                     if (bResult)
                     {
-                        returnID = new OAWebApi.Models.ReturnID(); returnID.ID = manufacturingExecutionBO.ID; returnID.IDFieldName = manufacturingExecutionBO.IDFieldName;
+                        returnID = new OAWebAPI.Models.ReturnID(); returnID.ID = manufacturingExecutionBO.ID; returnID.IDFieldName = manufacturingExecutionBO.IDFieldName;
                         manufacturingExecutionBO.Dispose();
                         DB.CloseDatabase();
                         DB.Dispose();
@@ -235,7 +235,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception Ex)
             {
-                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lErrors = tTools.CombineErrors(DB, Message);
             DB.CloseDatabase();
@@ -250,11 +250,11 @@ namespace OAWebAPI.Controllers
             string Username = "", Password = "", sToken = "", Message = "", sAction = "";
             DateTime dTokenExpirationDate, dManufacturingDate = DateTime.MinValue;
             ManufacturingExecution manufacturingExecutionBO;
-            OAWebApi.Models.ReturnID returnID = new OAWebApi.Models.ReturnID();
-            List<OAWebApi.Models.Error> lErrors = new List<OAWebApi.Models.Error>();
+            OAWebAPI.Models.ReturnID returnID = new OAWebAPI.Models.ReturnID();
+            List<OAWebAPI.Models.Error> lErrors = new List<OAWebAPI.Models.Error>();
             DB = new DataBase();
-            OAWebApi.Controllers.Tools tTools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn tLogOn = new OAWebApi.Controllers.LogOn(); bool bResult; DataRow drRow; int iOrderId = 0, i = 0;
+            OAWebAPI.Controllers.Tools tTools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn tLogOn = new OAWebAPI.Controllers.LogOn(); bool bResult; DataRow drRow; int iOrderId = 0, i = 0;
 
             try
             {
@@ -442,7 +442,7 @@ namespace OAWebAPI.Controllers
 
                     if (bResult)
                     {
-                        returnID = new OAWebApi.Models.ReturnID(); returnID.ID = manufacturingExecutionBO.ID; returnID.IDFieldName = manufacturingExecutionBO.IDFieldName;
+                        returnID = new OAWebAPI.Models.ReturnID(); returnID.ID = manufacturingExecutionBO.ID; returnID.IDFieldName = manufacturingExecutionBO.IDFieldName;
                         manufacturingExecutionBO.Dispose();
                         DB.CloseDatabase();
                         DB.Dispose();
@@ -454,7 +454,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception Ex)
             {
-                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lErrors = tTools.CombineErrors(DB, Message);
             DB.CloseDatabase();
@@ -469,12 +469,12 @@ namespace OAWebAPI.Controllers
             string Username = "", Password = "", sToken = "", Message = "", sAction = "";
             DateTime dTokenExpirationDate, dManufacturingDate = DateTime.MinValue;
             ManufacturingExecution manufacturingExecutionBO;
-            OAWebApi.Models.ReturnID returnID = new OAWebApi.Models.ReturnID();
-            List<OAWebApi.Models.Error> lErrors = new List<OAWebApi.Models.Error>();
+            OAWebAPI.Models.ReturnID returnID = new OAWebAPI.Models.ReturnID();
+            List<OAWebAPI.Models.Error> lErrors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
-            OAWebApi.Controllers.Tools tTools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn tLogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools tTools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn tLogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -485,7 +485,7 @@ namespace OAWebAPI.Controllers
                     bResult = manufacturingExecutionBO.Delete(manufacturingExecution.OA_TransactionsID, DB, false);
                     if (bResult)
                     {
-                        returnID = new OAWebApi.Models.ReturnID(); returnID.ID = manufacturingExecutionBO.ID; returnID.IDFieldName = manufacturingExecutionBO.IDFieldName;
+                        returnID = new OAWebAPI.Models.ReturnID(); returnID.ID = manufacturingExecutionBO.ID; returnID.IDFieldName = manufacturingExecutionBO.IDFieldName;
                         manufacturingExecutionBO.Dispose();
                         DB.CloseDatabase();
                         DB.Dispose();
@@ -498,7 +498,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception Ex)
             {
-                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lErrors = tTools.CombineErrors(DB, Message);
             DB.CloseDatabase();

@@ -5,9 +5,9 @@ using Microsoft.VisualBasic;
 using System.Threading.Tasks;
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using Microsoft.AspNetCore.Http.HttpResults;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
 using Newtonsoft.Json;
 using System.Linq.Expressions;
@@ -33,12 +33,12 @@ namespace OAWebAPI.Controllers
             int? iAccountID;
             DateTime dTokenExpirationDate, dManufacturingDate = DateTime.MinValue;
             OA_BusinessObject.ManufacturingExecutionOrder manufacturingExecutionOrderBO;
-            OAWebApi.Models.ReturnID returnID = new OAWebApi.Models.ReturnID();
-            List<OAWebApi.Models.Error> lErrors = new List<OAWebApi.Models.Error>();
+            OAWebAPI.Models.ReturnID returnID = new OAWebAPI.Models.ReturnID();
+            List<OAWebAPI.Models.Error> lErrors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
-            OAWebApi.Controllers.Tools tTools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn tLogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools tTools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn tLogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -73,7 +73,7 @@ namespace OAWebAPI.Controllers
                     bResult = manufacturingExecutionOrderBO.Update(false);
                     if (bResult)
                     {
-                        returnID = new OAWebApi.Models.ReturnID(); returnID.ID = manufacturingExecutionOrderBO.ID;
+                        returnID = new OAWebAPI.Models.ReturnID(); returnID.ID = manufacturingExecutionOrderBO.ID;
                         returnID.IDFieldName = manufacturingExecutionOrderBO.IDFieldName;
                         manufacturingExecutionOrderBO.Dispose();
                         DB.CloseDatabase();
@@ -86,7 +86,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception Ex)
             {
-                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionOrdersController", "PostManufacturingExecutionOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionOrdersController", "PostManufacturingExecutionOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lErrors = tTools.CombineErrors(DB, Message);
             DB.CloseDatabase();
@@ -101,12 +101,12 @@ namespace OAWebAPI.Controllers
             string Username = "", Password = "", sToken = "", Message = "", sAction = "";
             DateTime dTokenExpirationDate, dManufacturingDate = DateTime.MinValue;
             OA_BusinessObject.ManufacturingExecutionOrder manufacturingExecutionOrderBO;
-            OAWebApi.Models.ReturnID returnID = new OAWebApi.Models.ReturnID();
-            List<OAWebApi.Models.Error> lErrors = new List<OAWebApi.Models.Error>();
+            OAWebAPI.Models.ReturnID returnID = new OAWebAPI.Models.ReturnID();
+            List<OAWebAPI.Models.Error> lErrors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
-            OAWebApi.Controllers.Tools tTools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn tLogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools tTools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn tLogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -150,7 +150,7 @@ namespace OAWebAPI.Controllers
                     bResult = manufacturingExecutionOrderBO.Update(false);
                     if (bResult)
                     {
-                        returnID = new OAWebApi.Models.ReturnID(); returnID.ID = manufacturingExecutionOrderBO.ID;
+                        returnID = new OAWebAPI.Models.ReturnID(); returnID.ID = manufacturingExecutionOrderBO.ID;
                         returnID.IDFieldName = manufacturingExecutionOrderBO.IDFieldName;
                         manufacturingExecutionOrderBO.Dispose();
                         DB.CloseDatabase();
@@ -163,7 +163,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception Ex)
             {
-                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionOrdersController", "PutManufacturingExecutionOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionOrdersController", "PutManufacturingExecutionOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lErrors = tTools.CombineErrors(DB, Message);
             DB.CloseDatabase();
@@ -178,12 +178,12 @@ namespace OAWebAPI.Controllers
             string Username = "", Password = "", sToken = "", Message = "", sAction = "";
             DateTime dTokenExpirationDate, dManufacturingDate = DateTime.MinValue;
             OA_BusinessObject.ManufacturingExecutionOrder manufacturingExecutionOrderBO;
-            OAWebApi.Models.ReturnID returnID = new OAWebApi.Models.ReturnID();
-            List<OAWebApi.Models.Error> lErrors = new List<OAWebApi.Models.Error>();
+            OAWebAPI.Models.ReturnID returnID = new OAWebAPI.Models.ReturnID();
+            List<OAWebAPI.Models.Error> lErrors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
-            OAWebApi.Controllers.Tools tTools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn tLogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools tTools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn tLogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -194,7 +194,7 @@ namespace OAWebAPI.Controllers
                     bResult = manufacturingExecutionOrderBO.Delete(manufacturingExecutionOrder.OA_ManufacturingExecutionOrdersID, DB, false);
                     if (bResult)
                     {
-                        returnID = new OAWebApi.Models.ReturnID(); returnID.ID = manufacturingExecutionOrderBO.ID;
+                        returnID = new OAWebAPI.Models.ReturnID(); returnID.ID = manufacturingExecutionOrderBO.ID;
                         returnID.IDFieldName = manufacturingExecutionOrderBO.IDFieldName;
                         manufacturingExecutionOrderBO.Dispose();
                         DB.CloseDatabase();
@@ -208,7 +208,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception Ex)
             {
-                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionOrdersController", "DeleteManufacturingExecutionOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionOrdersController", "DeleteManufacturingExecutionOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lErrors = tTools.CombineErrors(DB, Message);
             DB.CloseDatabase();

@@ -5,9 +5,9 @@ using Microsoft.VisualBasic;
 using System.Threading.Tasks;
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using Microsoft.AspNetCore.Http.HttpResults;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using System.Data;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
 using Newtonsoft.Json;
@@ -33,12 +33,12 @@ namespace OAWebAPI.Controllers
             string Username = "", Password = "", sToken = "", Message = "", sAction = "";
             string sJSON = "";
             DateTime dTokenExpirationDate, dManufacturingDate = DateTime.MinValue;
-            OAWebApi.Models.ReturnID returnID = new OAWebApi.Models.ReturnID();
-            List<OAWebApi.Models.Error> lErrors = new List<OAWebApi.Models.Error>();
+            OAWebAPI.Models.ReturnID returnID = new OAWebAPI.Models.ReturnID();
+            List<OAWebAPI.Models.Error> lErrors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
-            OAWebApi.Controllers.Tools tTools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn tLogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools tTools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn tLogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -63,7 +63,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception Ex)
             {
-                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionOrdersListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionOrdersListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lErrors = tTools.CombineErrors(DB, Message);
             DB.CloseDatabase();

@@ -31,12 +31,12 @@ namespace OAWebAPI.Controllers
             string ErrorString = "";
             string SP = "";
             DateTime Now = DateTime.MinValue;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             oDataBase = new DataBase();
 
-            OAWebApi.Controllers.Tools t = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools t = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -74,7 +74,7 @@ namespace OAWebAPI.Controllers
 
             catch (Exception ex)
             {
-                t.AddError(oDataBase, -1, ex.Message, "", "", "ManufacturingExecutionsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Others);
+                t.AddError(oDataBase, -1, ex.Message, "", "", "ManufacturingExecutionsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 
             }
 

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Threading.Tasks;
 
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -34,11 +34,11 @@ namespace OAWebAPI.Controllers
             string ErrorString = "";
             int SQLReturn;
             DateTime Now = DateTime.MinValue;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             oDataBase = new DataBase();
-            OAWebApi.Controllers.Tools t = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools t = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -134,7 +134,7 @@ namespace OAWebAPI.Controllers
             {
                 // The exception message is recorded on oDataBase so that CombineErrors includes it
                 // in the 400 response.
-                t.AddError(oDataBase, -1, ex.Message, "", "", "ManufacturingPlanningsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Others);
+                t.AddError(oDataBase, -1, ex.Message, "", "", "ManufacturingPlanningsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Shared failure exit for logon failure, update failure and exceptions; the connection
@@ -156,11 +156,11 @@ namespace OAWebAPI.Controllers
             string ErrorString = "";
 
             DateTime Now = DateTime.MinValue;
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             oDataBase = new DataBase();
-            OAWebApi.Controllers.Tools t = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools t = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -254,7 +254,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 // The message is recorded on oDataBase so that CombineErrors returns it.
-                t.AddError(oDataBase, -1, ex.Message, "", "", "ManufacturingPlanningsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Others);
+                t.AddError(oDataBase, -1, ex.Message, "", "", "ManufacturingPlanningsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = t.CombineErrors(oDataBase, ErrorString);
@@ -276,8 +276,8 @@ namespace OAWebAPI.Controllers
             DateTime Now = DateTime.MinValue;
 
             oDataBase = new DataBase();
-            OAWebApi.Controllers.Tools t = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn LogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools t = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn LogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -304,11 +304,11 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                t.AddError(oDataBase, -1, ex.Message, "", "", "ManufacturingPlanningsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Others);
+                t.AddError(oDataBase, -1, ex.Message, "", "", "ManufacturingPlanningsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Shared failure exit for a failed logon, a failed delete or an exception.
-            List<OAWebApi.Models.Error> Errors = t.CombineErrors(oDataBase, ErrorString);
+            List<OAWebAPI.Models.Error> Errors = t.CombineErrors(oDataBase, ErrorString);
 
             oDataBase.CloseDatabase();
             oDataBase.Dispose();

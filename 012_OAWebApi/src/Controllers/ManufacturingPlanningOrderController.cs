@@ -43,14 +43,14 @@ namespace OAWebAPI.Controllers
 
             DateTime dtmLastAccessDate = DateTime.MinValue;
 
-            List<OAWebApi.Models.Error> lstErrors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> lstErrors = new List<OAWebAPI.Models.Error>();
 
             // The database object is created before logon so the catch block and CombineErrors
             // always have an instance to record errors on and to close, even when Connect fails.
             dataBase = new OA_BusinessObject.DataBase();
 
-            var oTools = new OAWebApi.Controllers.Tools();
-            var oLogOn = new OAWebApi.Controllers.LogOn();
+            var oTools = new OAWebAPI.Controllers.Tools();
+            var oLogOn = new OAWebAPI.Controllers.LogOn();
             try
             {
                 // When Connect returns false nothing is added here; the token message it fills in
@@ -92,7 +92,7 @@ namespace OAWebAPI.Controllers
                     {
                         // ID and IDFieldName are read before Dispose, since the object is no
                         // longer used after that.
-                        OAWebApi.Models.ReturnID oReturnId = new OAWebApi.Models.ReturnID();
+                        OAWebAPI.Models.ReturnID oReturnId = new OAWebAPI.Models.ReturnID();
                         oReturnId.ID = oManufacturingPlanningOrder.ID;
                         oReturnId.IDFieldName = oManufacturingPlanningOrder.IDFieldName;
                         oManufacturingPlanningOrder.Dispose();
@@ -112,7 +112,7 @@ namespace OAWebAPI.Controllers
             {
                 // Exception text is stored as a custom error on the same database object, so it is
                 // returned together with any validation errors already logged.
-                oTools.AddError(dataBase, -1, ex.Message, "", "", "ManufacturingPlanningOrdersController", "PostManufacturingPlanningOrder", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Custom);
+                oTools.AddError(dataBase, -1, ex.Message, "", "", "ManufacturingPlanningOrdersController", "PostManufacturingPlanningOrder", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             // Reached after a token failure, a failed Update or an exception; all three paths
@@ -136,12 +136,12 @@ namespace OAWebAPI.Controllers
 
             DateTime dtmLastAccessDate = DateTime.MinValue;
 
-            List<OAWebApi.Models.Error> lstErrors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> lstErrors = new List<OAWebAPI.Models.Error>();
 
             dataBase = new OA_BusinessObject.DataBase();
 
-            var oTools = new OAWebApi.Controllers.Tools();
-            var oLogOn = new OAWebApi.Controllers.LogOn();
+            var oTools = new OAWebAPI.Controllers.Tools();
+            var oLogOn = new OAWebAPI.Controllers.LogOn();
             try
             {
                 if (oLogOn.Connect(manufacturingPlanningOrder.Token, ref dataBase, ref strErrorTokenMessage))
@@ -183,7 +183,7 @@ namespace OAWebAPI.Controllers
                     Boolean succeeded = oManufacturingPlanningOrder.Update(false, false);
                     if (succeeded)
                     {
-                        OAWebApi.Models.ReturnID oReturnId = new OAWebApi.Models.ReturnID();
+                        OAWebAPI.Models.ReturnID oReturnId = new OAWebAPI.Models.ReturnID();
                         oReturnId.ID = oManufacturingPlanningOrder.ID;
                         oReturnId.IDFieldName = oManufacturingPlanningOrder.IDFieldName;
                         oManufacturingPlanningOrder.Dispose();
@@ -203,7 +203,7 @@ namespace OAWebAPI.Controllers
             {
                 // The error source names this method so the returned list shows which action
                 // failed.
-                oTools.AddError(dataBase, -1, ex.Message, "", "", "ManufacturingPlanningOrdersController", "PutManufacturingPlanningOrder", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Custom);
+                oTools.AddError(dataBase, -1, ex.Message, "", "", "ManufacturingPlanningOrdersController", "PutManufacturingPlanningOrder", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             lstErrors = oTools.CombineErrors(dataBase, strErrorTokenMessage);
@@ -228,12 +228,12 @@ namespace OAWebAPI.Controllers
 
             DateTime dtmLastAccessDate = DateTime.MinValue;
 
-            List<OAWebApi.Models.Error> lstErrors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> lstErrors = new List<OAWebAPI.Models.Error>();
 
             dataBase = new OA_BusinessObject.DataBase();
 
-            var oTools = new OAWebApi.Controllers.Tools();
-            var oLogOn = new OAWebApi.Controllers.LogOn();
+            var oTools = new OAWebAPI.Controllers.Tools();
+            var oLogOn = new OAWebAPI.Controllers.LogOn();
             try
             {
                 if (oLogOn.Connect(manufacturingPlanningOrder.Token, ref dataBase, ref strErrorTokenMessage))
@@ -245,7 +245,7 @@ namespace OAWebAPI.Controllers
                     Boolean succeeded = oManufacturingPlanningOrder.Delete(manufacturingPlanningOrder.OA_ManufacturingPlanningOrdersID, dataBase, false);
                     if (succeeded)
                     {
-                        OAWebApi.Models.ReturnID oReturnId = new OAWebApi.Models.ReturnID();
+                        OAWebAPI.Models.ReturnID oReturnId = new OAWebAPI.Models.ReturnID();
                         oReturnId.ID = oManufacturingPlanningOrder.ID;
                         oReturnId.IDFieldName = oManufacturingPlanningOrder.IDFieldName;
                         oManufacturingPlanningOrder.Dispose();
@@ -262,7 +262,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                oTools.AddError(dataBase, -1, ex.Message, "", "", "ManufacturingPlanningOrdersController", "DeleteManufacturingPlanningOrder", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Custom);
+                oTools.AddError(dataBase, -1, ex.Message, "", "", "ManufacturingPlanningOrdersController", "DeleteManufacturingPlanningOrder", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             lstErrors = oTools.CombineErrors(dataBase, strErrorTokenMessage);

@@ -40,12 +40,12 @@ namespace OAWebAPI.Controllers
 
             DateTime dtmLastAccessDate = DateTime.MinValue;
 
-            List<OAWebApi.Models.Error> lstErrors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> lstErrors = new List<OAWebAPI.Models.Error>();
 
             dataBase = new OA_BusinessObject.DataBase();
 
-            var oTools = new OAWebApi.Controllers.Tools();
-            var oLogOn = new OAWebApi.Controllers.LogOn();
+            var oTools = new OAWebAPI.Controllers.Tools();
+            var oLogOn = new OAWebAPI.Controllers.LogOn();
             try
             {
                if (oLogOn.Connect(LP.Token, ref dataBase, ref strErrorTokenMessage))
@@ -84,7 +84,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                oTools.AddError(dataBase, -1, ex.Message, "", "", "ManufacturingPlanningsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Custom);
+                oTools.AddError(dataBase, -1, ex.Message, "", "", "ManufacturingPlanningsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             lstErrors = oTools.CombineErrors(dataBase, strErrorTokenMessage);

@@ -42,13 +42,13 @@ namespace OAWebAPI.Controllers
 
             DateTime dtmLastAccessDate = DateTime.MinValue;
 
-            List<OAWebApi.Models.Error> lstErrors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> lstErrors = new List<OAWebAPI.Models.Error>();
 
             dataBase = new OA_BusinessObject.DataBase();
             oDPCC = new OA_BusinessObject.DPCC();
 
-            var oTools = new OAWebApi.Controllers.Tools();
-            var oLogOn = new OAWebApi.Controllers.LogOn();
+            var oTools = new OAWebAPI.Controllers.Tools();
+            var oLogOn = new OAWebAPI.Controllers.LogOn();
             try
             {
                 if (oLogOn.Connect(memorialListFilter.Token, ref dataBase, ref strErrorTokenMessage))
@@ -58,7 +58,7 @@ namespace OAWebAPI.Controllers
                     // returned.
                     if (memorialListFilter.DiapazonStartDate == null)
                     {
-                        oTools.AddError(dataBase, -1, "DiapazonStartDate value not specified !", "", "", "MemorialController", "PostMemorialListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Custom);
+                        oTools.AddError(dataBase, -1, "DiapazonStartDate value not specified !", "", "", "MemorialController", "PostMemorialListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
 
                         lstErrors = oTools.CombineErrors(dataBase, strErrorTokenMessage);
                         dataBase.CloseDatabase();
@@ -70,7 +70,7 @@ namespace OAWebAPI.Controllers
 
                     if (memorialListFilter.DiapazonEndDate == null)
                     {
-                        oTools.AddError(dataBase, -1, "DiapazonEndDate value not specified !", "", "", "MemorialController", "PostMemorialListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Custom);
+                        oTools.AddError(dataBase, -1, "DiapazonEndDate value not specified !", "", "", "MemorialController", "PostMemorialListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
 
                         lstErrors = oTools.CombineErrors(dataBase, strErrorTokenMessage);
                         dataBase.CloseDatabase();
@@ -131,7 +131,7 @@ namespace OAWebAPI.Controllers
             {
                 // Errors here are labelled MemorialController rather than by this class name, so
                 // returned error lists name that source.
-                oTools.AddError(dataBase, -1, ex.Message, "", "", "MemorialController", "PostMemorialListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Custom);
+                oTools.AddError(dataBase, -1, ex.Message, "", "", "MemorialController", "PostMemorialListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             lstErrors = oTools.CombineErrors(dataBase, strErrorTokenMessage);

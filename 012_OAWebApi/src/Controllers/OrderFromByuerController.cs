@@ -1,11 +1,11 @@
 using OA_BusinessObject;
 using GalmeBex;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using Microsoft.AspNetCore.Cors;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -319,7 +319,7 @@ namespace OAWebAPI.Controllers
             {
                 // The exception message is recorded through the database object, so it appears in
                 // the error list returned to the client.
-                tools.AddError(dataBase, -1, ex.Message, "", "", "OrderFromBuyersController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.SystemErrorCAWS);
+                tools.AddError(dataBase, -1, ex.Message, "", "", "OrderFromBuyersController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // This is the shared exit for a failed logon, a failed save or an exception. It
@@ -516,7 +516,7 @@ namespace OAWebAPI.Controllers
                                 // error names both the entry ID and the order ID.
                                 if (rowIndex == -1)
                                 {
-                                    tools.AddError(dataBase, -1, "OA_ManagerialEntriesID=" + OA_ManagerialEntriesID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + orderFromByuer.OA_TransactionsID.ToString() + ").", "", "", "orderFromByuerController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.SystemErrorCAWS);
+                                    tools.AddError(dataBase, -1, "OA_ManagerialEntriesID=" + OA_ManagerialEntriesID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + orderFromByuer.OA_TransactionsID.ToString() + ").", "", "", "orderFromByuerController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     errors = tools.CombineErrors(dataBase, functionReturnValue);
                                     dataBase.Dispose();
                                     dataBase.CloseDatabase();
@@ -663,7 +663,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 // The exception message joins the error list returned to the client.
-                tools.AddError(dataBase, -1, ex.Message, "", "", "OrderFromBuyersController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.SystemErrorCAWS);
+                tools.AddError(dataBase, -1, ex.Message, "", "", "OrderFromBuyersController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // This is the shared exit for a failed logon, a failed save or an exception.
@@ -715,7 +715,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
                 // The exception message joins the error list returned to the client.
-                tools.AddError(dataBase, -1, ex.Message, "", "", "OrderFromBuyersController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.SystemErrorCAWS);
+                tools.AddError(dataBase, -1, ex.Message, "", "", "OrderFromBuyersController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // This is the shared exit for a failed logon, a failed delete or an exception.

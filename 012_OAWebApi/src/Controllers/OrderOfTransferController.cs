@@ -4,8 +4,8 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 namespace OAWebAPI.Controllers
 {
@@ -138,7 +138,7 @@ namespace OAWebAPI.Controllers
             {
                 // Any exception is recorded as an unknown-type error so that CombineErrors can
                 // include it in the 400 response.
-                t.AddError(DB, -1, ex.Message, "", "", "OrderOfTransfersController", "PostTransaction", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ExecptionUnknown);
+                t.AddError(DB, -1, ex.Message, "", "", "OrderOfTransfersController", "PostTransaction", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             // Shared failure exit: reached on a failed Connect, a failed Update, or an exception,
@@ -231,7 +231,7 @@ namespace OAWebAPI.Controllers
                                 iRow = Tools.FindInDataTable(dt, "OA_ManagerialEntriesID", OA_ManagerialEntriesID.ToString(), 0, false);
                                 if (iRow == -1)
                                 {
-                                    t.AddError(DB, -1, "OA_ManagerialEntriesID=" + OA_ManagerialEntriesID.ToString() + $" not found in Items list!  Order From Byuer (OA_TransactionsID={orderOfTransfer.OA_TransactionsID.ToString()}).", "", "", "orderOfTransferController", "Putitem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ExecptionUnknown);
+                                    t.AddError(DB, -1, "OA_ManagerialEntriesID=" + OA_ManagerialEntriesID.ToString() + $" not found in Items list!  Order From Byuer (OA_TransactionsID={orderOfTransfer.OA_TransactionsID.ToString()}).", "", "", "orderOfTransferController", "Putitem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
                                     errors = t.CombineErrors(DB, OSUserName);
                                     DB.Dispose();
                                     DB.CloseDatabase();
@@ -287,7 +287,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                t.AddError(DB, -1, ex.Message, "", "", "OrderOfTransfersController", "PutTransaction", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ExecptionUnknown);
+                t.AddError(DB, -1, ex.Message, "", "", "OrderOfTransfersController", "PutTransaction", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             errors = t.CombineErrors(DB, OSUserName);
@@ -345,7 +345,7 @@ namespace OAWebAPI.Controllers
             {
                 // The exception is tagged with this method's context so that CombineErrors can
                 // report it in the 400 body.
-                t.AddError(DB, -1, ex.Message, "", "", "OrderOfTransfersController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ExecptionUnknown);
+                t.AddError(DB, -1, ex.Message, "", "", "OrderOfTransfersController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             errors = t.CombineErrors(DB, OSUserName);

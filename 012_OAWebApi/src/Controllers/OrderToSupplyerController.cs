@@ -6,8 +6,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using GalmeBex;
 using OA_BusinessObject;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 namespace OAWebAPI.Controllers
 	{ 
 	[Route("api/[controller]")]
@@ -112,7 +112,7 @@ namespace OAWebAPI.Controllers
 				}
 			catch (Exception Cex)
 				{
-				T.AddError(DB, -1, Cex.Message, "", "", "OrderToSupplyersController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+				T.AddError(DB, -1, Cex.Message, "", "", "OrderToSupplyersController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 				}
 			Errors=T.CombineErrors(DB, LogOn);
 			DB.CloseDatabase();
@@ -188,7 +188,7 @@ namespace OAWebAPI.Controllers
 								ItemIndex=Tools.FindInDataTable(DT, "OA_ManagerialEntriesID", j.ToString(), 0, false);
 								if (ItemIndex==-1)
 									{
-									T.AddError(DB, -1, "OA_ManagerialEntriesID="+j.ToString()+" not found in Items list!  Order From Byuer (OA_TransactionsID="+orderToSupplyer.OA_TransactionsID.ToString()+").", "", "", "orderToSupplyerController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+									T.AddError(DB, -1, "OA_ManagerialEntriesID="+j.ToString()+" not found in Items list!  Order From Byuer (OA_TransactionsID="+orderToSupplyer.OA_TransactionsID.ToString()+").", "", "", "orderToSupplyerController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 									Errors=T.CombineErrors(DB, LogOn);
 									DB.Dispose();
 									DB.CloseDatabase();
@@ -244,7 +244,7 @@ namespace OAWebAPI.Controllers
 				}
 			catch (Exception Cex)
 				{
-				T.AddError(DB, -1, Cex.Message, "", "", "OrderToSupplyersController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+				T.AddError(DB, -1, Cex.Message, "", "", "OrderToSupplyersController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 				}
 			Errors=T.CombineErrors(DB, LogOn);
 			DB.CloseDatabase();
@@ -288,7 +288,7 @@ namespace OAWebAPI.Controllers
 				}
 			catch (Exception Cex)
 				{
-				T.AddError(DB, -1, Cex.Message, "", "", "OrderToSupplyersController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+				T.AddError(DB, -1, Cex.Message, "", "", "OrderToSupplyersController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 				}
 			Errors=T.CombineErrors(DB, LogOn);
 			DB.CloseDatabase();

@@ -6,8 +6,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using GalmeBex;
 using OA_BusinessObject;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 namespace OAWebAPI.Controllers
 	{ 
 	[Route("api/[controller]")]
@@ -59,7 +59,7 @@ namespace OAWebAPI.Controllers
 				}
 			catch (Exception Cex)
 				{
-				T.AddError(DB, -1, Cex.Message, "", "", "OrderToSupplyersListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+				T.AddError(DB, -1, Cex.Message, "", "", "OrderToSupplyersListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 				}
 			Errors=T.CombineErrors(DB, LogOn);
 			DB.CloseDatabase();

@@ -5,8 +5,8 @@ using System.Text.Json.Serialization;
 using System.Runtime.Intrinsics.X86;
 
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using OA_BusinessObject;
 
 namespace OAWebAPI.Controllers
@@ -154,7 +154,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                t.AddError(DB, -1, ex.Message, "", "", "OrderFromBuyersListController", "PostListProps", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ExecptionUnknown);
+                t.AddError(DB, -1, ex.Message, "", "", "OrderFromBuyersListController", "PostListProps", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             // Every failure path converges here: the recorded errors are combined, the connection

@@ -3,9 +3,9 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using OA_BusinessObject;
-using OAWebApi;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -275,7 +275,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tools.AddError(DB, -1, ex.Message, "", "", "OrganizationsController", "PostOrganization", "JaldaDorWebService","JaldaDor", ErrorTypeENUM.Critical);
+                tools.AddError(DB, -1, ex.Message, "", "", "OrganizationsController", "PostOrganization", "JaldaDorWebService","JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = tools.CombineErrors(DB, Token);
@@ -447,7 +447,7 @@ namespace OAWebAPI.Controllers
                                 row = Tools.FindInDataTable(Addresses, "OA_DebitorCreditorAddressesID", OA_DebitorCreditorAddressesID.ToString(), 0,false);
                                 if (row == -1)
                                 {
-                                    tools.AddError(DB, -1, "OA_DebitorCreditorAddressesID=" + OA_DebitorCreditorAddressesID.ToString() + " not found in addresses list!  Debitor/Creditor (OA_DebitorCreditorID=" + organization.OA_DebitorCreditorID.ToString() + ").", "", "", "organizationController", "Putorganization", "JaldaDorWebService","JaldaDor", ErrorTypeENUM.Critical);
+                                    tools.AddError(DB, -1, "OA_DebitorCreditorAddressesID=" + OA_DebitorCreditorAddressesID.ToString() + " not found in addresses list!  Debitor/Creditor (OA_DebitorCreditorID=" + organization.OA_DebitorCreditorID.ToString() + ").", "", "", "organizationController", "Putorganization", "JaldaDorWebService","JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     Errors = tools.CombineErrors(DB, Token);
                                     DB.Dispose();
                                     DB.CloseDatabase();
@@ -514,7 +514,7 @@ namespace OAWebAPI.Controllers
                                 row = Tools.FindInDataTable(BankAccounts, "OA_DebitorCreditorBankAccountsID", OA_DebitorCreditorBankAccountsID.ToString(), 0, false);
                                 if (row == -1)
                                 {
-                                    tools.AddError(DB, -1, "OA_DebitorCreditorBankAccountsID=" + OA_DebitorCreditorBankAccountsID.ToString() + " not found in bank accounts list! Debitor/Creditor (OA_DebitorCreditorID=" + organization.OA_DebitorCreditorID.ToString() + ").", "", "", "organizationController", "Putorganization", "JaldaDorWebService","JaldaDor", ErrorTypeENUM.Critical);
+                                    tools.AddError(DB, -1, "OA_DebitorCreditorBankAccountsID=" + OA_DebitorCreditorBankAccountsID.ToString() + " not found in bank accounts list! Debitor/Creditor (OA_DebitorCreditorID=" + organization.OA_DebitorCreditorID.ToString() + ").", "", "", "organizationController", "Putorganization", "JaldaDorWebService","JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     Errors = tools.CombineErrors(DB, Token);
                                     DB.Dispose();
                                     DB.CloseDatabase();
@@ -568,7 +568,7 @@ namespace OAWebAPI.Controllers
                                 row = Tools.FindInDataTable(Phones, "OA_DebitorCreditorPhonesID", OA_DebitorCreditorPhonesID.ToString(), 0, false);
                                 if (row == -1)
                                 {
-                                    tools.AddError(DB, -1, "OA_DebitorCreditorPhonesID=" + OA_DebitorCreditorPhonesID.ToString() + " not found in phone list! Debitor/Creditor (OA_DebitorCreditorID=" + organization.OA_DebitorCreditorID.ToString() + ").", "", "", "organizationController", "Putorganization", "JaldaDorWebService","JaldaDor", ErrorTypeENUM.Critical);
+                                    tools.AddError(DB, -1, "OA_DebitorCreditorPhonesID=" + OA_DebitorCreditorPhonesID.ToString() + " not found in phone list! Debitor/Creditor (OA_DebitorCreditorID=" + organization.OA_DebitorCreditorID.ToString() + ").", "", "", "organizationController", "Putorganization", "JaldaDorWebService","JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     Errors = tools.CombineErrors(DB, Token);
                                     DB.Dispose();
                                     DB.CloseDatabase();
@@ -631,7 +631,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tools.AddError(DB, -1, ex.Message, "", "", "OrganizationsController", "PutOrganization", "JaldaDorWebService","JaldaDor", ErrorTypeENUM.Critical);
+                tools.AddError(DB, -1, ex.Message, "", "", "OrganizationsController", "PutOrganization", "JaldaDorWebService","JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = tools.CombineErrors(DB, Token);
@@ -697,7 +697,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tools.AddError(DB, -1, ex.Message, "", "", "OrganizationsController", "DeleteOrganization", "JaldaDorWebService","JaldaDor", ErrorTypeENUM.Critical);
+                tools.AddError(DB, -1, ex.Message, "", "", "OrganizationsController", "DeleteOrganization", "JaldaDorWebService","JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = tools.CombineErrors(DB, Token);

@@ -3,9 +3,9 @@ using Microsoft.AspNetCore.Http.Features;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -84,7 +84,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tools.AddError(DB, -1, ex.Message, "", "", "OrganizationsListController", "PostListProps", "JaldaDorWebService","JaldaDor", ErrorTypeENUM.Critical);
+                tools.AddError(DB, -1, ex.Message, "", "", "OrganizationsListController", "PostListProps", "JaldaDorWebService","JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = tools.CombineErrors(DB, Token);

@@ -3,8 +3,8 @@ using OAWebAPI.Models;
 using System.Xml.Serialization;
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using System.Net.Http.Headers;
 using Microsoft.AspNetCore.Http.HttpResults;
 
@@ -155,7 +155,7 @@ namespace OAWebAPI.Controllers
             {
                 // Errors are recorded on the connection itself, so CombineErrors can return them
                 // together with any errors the business layer already logged for this request.
-                tools.AddError(Database,-1,ex1.Message,"","","OwnerController", "GetOwner", "JaldaDorWebService", "JaldaDor",OA_BusinessObject.ErrorTypeENUM.System);
+                tools.AddError(Database,-1,ex1.Message,"","","OwnerController", "GetOwner", "JaldaDorWebService", "JaldaDor",OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
                 errors = tools.CombineErrors(Database, UserName);
                 Database.CloseDatabase();
                 Database.Dispose();
@@ -268,7 +268,7 @@ namespace OAWebAPI.Controllers
                                     // An unknown ID aborts the whole PUT before owner1.Update()
                                     // runs, so no earlier changes to the header or to any list are
                                     // saved, even for items that came before it in the request.
-                                    tools.AddError(Database, -1, "OA_OwnerAddressesID=" + ID.ToString() + " not found in Addresses list!", "", "", "OwnerController", "PutOwner", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.System);
+                                    tools.AddError(Database, -1, "OA_OwnerAddressesID=" + ID.ToString() + " not found in Addresses list!", "", "", "OwnerController", "PutOwner", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
                                     errors = tools.CombineErrors(Database, UserName);
                                     Database.Dispose();
                                     Database.CloseDatabase();
@@ -333,7 +333,7 @@ namespace OAWebAPI.Controllers
                                 }
                                 else
                                 {
-                                    tools.AddError(Database, -1, "OA_OwnerBankAccountsID=" + ID.ToString() + " not found in bank accounts list!", "", "", "OwnerController", "PutOwner", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.System);
+                                    tools.AddError(Database, -1, "OA_OwnerBankAccountsID=" + ID.ToString() + " not found in bank accounts list!", "", "", "OwnerController", "PutOwner", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
                                     errors = tools.CombineErrors(Database, UserName);
                                     Database.Dispose();
                                     Database.CloseDatabase();
@@ -397,7 +397,7 @@ namespace OAWebAPI.Controllers
                                 }
                                 else
                                 {
-                                    tools.AddError(Database, -1, "OA_OwnerPhonesID=" + ID.ToString() + " not found in phones list!", "", "", "OwnerController", "PutOwner", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.System);
+                                    tools.AddError(Database, -1, "OA_OwnerPhonesID=" + ID.ToString() + " not found in phones list!", "", "", "OwnerController", "PutOwner", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
                                     errors = tools.CombineErrors(Database, UserName);
                                     Database.Dispose();
                                     Database.CloseDatabase();
@@ -451,7 +451,7 @@ namespace OAWebAPI.Controllers
                 // Any exception, including a failed connection or a bad cast, is logged as a
                 // system error on the connection. The shared path below then closes the connection
                 // and returns 400, never 500.
-                tools.AddError(Database, -1, ex1.Message, "", "", "OwnersController", "PutOwner", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.System);
+                tools.AddError(Database, -1, ex1.Message, "", "", "OwnersController", "PutOwner", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
             // This path is reached after a failed logon, a false Update() or a caught exception.
             // It is the only place those cases close and dispose the connection.

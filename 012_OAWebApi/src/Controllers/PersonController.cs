@@ -3,9 +3,9 @@ using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
 using OAWebAPI.Models;
 using System.Net.Http;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using System.Data;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
 {
@@ -148,7 +148,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(s, -1, ex.Message, "", "", "PersonsController", "PostPerson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.Error);
+                T.AddError(s, -1, ex.Message, "", "", "PersonsController", "PostPerson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.ErrorType_Error);
             }
             errors = T.CombineErrors(s, sLoginName);
             s.CloseDatabase();
@@ -226,7 +226,7 @@ namespace OAWebAPI.Controllers
                                 index = Tools.FindInDataTable(dtAddresses, "OA_DebitorCreditorAddressesID", ID.ToString(), 0, false);
                                 if (index == -1)
                                 {
-                                    T.AddError(s, -1, "OA_DebitorCreditorAddressesID=" + ID.ToString() + " not found in addresses list!  Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.Error);
+                                    T.AddError(s, -1, "OA_DebitorCreditorAddressesID=" + ID.ToString() + " not found in addresses list!  Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.ErrorType_Error);
                                     errors = T.CombineErrors(s, sLoginName);
                                     s.Dispose();
                                     s.CloseDatabase();
@@ -271,7 +271,7 @@ namespace OAWebAPI.Controllers
                                 index = Tools.FindInDataTable(dtBankAccounts, "OA_DebitorCreditorBankAccountsID", ID.ToString(), 0, false);
                                 if (index == -1)
                                 {
-                                    T.AddError(s, -1, "OA_DebitorCreditorBankAccountsID=" + ID.ToString() + " not found in bank accounts list! Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                    T.AddError(s, -1, "OA_DebitorCreditorBankAccountsID=" + ID.ToString() + " not found in bank accounts list! Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     errors = T.CombineErrors(s, sLoginName);
                                     s.Dispose();
                                     s.CloseDatabase();
@@ -314,7 +314,7 @@ namespace OAWebAPI.Controllers
                                 index = Tools.FindInDataTable(dtLegalIdentifiers, "OA_LegalIdentifiersID", ID.ToString(), 0, false);
                                 if (index == -1)
                                 {
-                                    T.AddError(s, -1, "OA_LegalIdentifiersID=" + ID.ToString() + " not found in legal identifier list! Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                    T.AddError(s, -1, "OA_LegalIdentifiersID=" + ID.ToString() + " not found in legal identifier list! Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     errors = T.CombineErrors(s, sLoginName);
                                     s.Dispose();
                                     s.CloseDatabase();
@@ -358,7 +358,7 @@ namespace OAWebAPI.Controllers
                                 index = Tools.FindInDataTable(dtPhones, "OA_DebitorCreditorPhonesID", ID.ToString(), 0, false);
                                 if (index == -1)
                                 {
-                                    T.AddError(s, -1, "OA_DebitorCreditorPhonesID=" + ID.ToString() + " not found in phone list! Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                    T.AddError(s, -1, "OA_DebitorCreditorPhonesID=" + ID.ToString() + " not found in phone list! Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     errors = T.CombineErrors(s, sLoginName);
                                     s.Dispose();
                                     s.CloseDatabase();
@@ -397,7 +397,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(s, -1, ex.Message, "", "", "PersonsController", "PutPerson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.Error);
+                T.AddError(s, -1, ex.Message, "", "", "PersonsController", "PutPerson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.ErrorType_Error);
             }
             errors = T.CombineErrors(s, sLoginName);
             s.CloseDatabase();
@@ -439,7 +439,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(s, -1, ex.Message, "", "", "PersonsController", "DeletePerson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.Error);
+                T.AddError(s, -1, ex.Message, "", "", "PersonsController", "DeletePerson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.ErrorType_Error);
             }
             errors = T.CombineErrors(s, sLoginName);
             s.CloseDatabase();

@@ -3,9 +3,9 @@ using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
 using OAWebAPI.Models;
 using System.Net.Http;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using System.Data;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
 {
@@ -54,7 +54,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(s, -1, ex.Message, "", "", "ProfitAndLossCategoriesListController", "PostListProps", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.Error);
+                T.AddError(s, -1, ex.Message, "", "", "ProfitAndLossCategoriesListController", "PostListProps", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.ErrorType_Error);
             }
             errors = T.CombineErrors(s, sLoginName);
             s.CloseDatabase();

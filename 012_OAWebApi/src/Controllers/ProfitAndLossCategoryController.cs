@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -41,12 +41,12 @@ namespace OAWebAPI.Controllers
             int iProfitAndLossCategoriesID = 0;
             DateTime dLogEntryDateTime = DateTime.MinValue;
 
-            var oErrors = new List<OAWebApi.Models.Error>(); 
+            var oErrors = new List<OAWebAPI.Models.Error>(); 
 
             cDatabase = new DataBase();
 
-            OAWebApi.Controllers.Tools cTools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn cLogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools cTools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn cLogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -80,7 +80,7 @@ namespace OAWebAPI.Controllers
 
                     if(bPutOk)
                     {
-                        var oReturnID = new OAWebApi.Models.ReturnID();
+                        var oReturnID = new OAWebAPI.Models.ReturnID();
                         oReturnID.ID = oProfitAndLossCategory.ID;
                         oReturnID.IDFieldName = oProfitAndLossCategory.IDFieldName;
 
@@ -105,7 +105,7 @@ namespace OAWebAPI.Controllers
                 // A thrown exception is turned into a Fatal_Error entry on the same database. This
                 // way it comes back in the same error list as the business errors rather than as a
                 // 500.
-                cTools.AddError(cDatabase, -1, ex.Message, "", "", "ProfitAndLossCategoriesController", "PostProfitAndLossCategory", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Fatal_Error);
+                cTools.AddError(cDatabase, -1, ex.Message, "", "", "ProfitAndLossCategoriesController", "PostProfitAndLossCategory", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             oErrors = cTools.CombineErrors(cDatabase, sLogKey);
@@ -130,12 +130,12 @@ namespace OAWebAPI.Controllers
 
             DateTime dLogEntryDateTime = DateTime.MinValue;
 
-            var oErrors = new List<OAWebApi.Models.Error>();
+            var oErrors = new List<OAWebAPI.Models.Error>();
 
             cDatabase = new DataBase();
 
-            OAWebApi.Controllers.Tools cTools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn cLogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools cTools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn cLogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -172,7 +172,7 @@ namespace OAWebAPI.Controllers
 
                     if (bPutOk)
                     {
-                        var oReturnID = new OAWebApi.Models.ReturnID();
+                        var oReturnID = new OAWebAPI.Models.ReturnID();
                         oReturnID.ID = oProfitAndLossCategory.ID;
                         oReturnID.IDFieldName = oProfitAndLossCategory.IDFieldName;
 
@@ -193,7 +193,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                cTools.AddError(cDatabase, -1, ex.Message, "", "", "ProfitAndLossCategoriesController", "PutprofitAndLossCategory", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Fatal_Error);
+                cTools.AddError(cDatabase, -1, ex.Message, "", "", "ProfitAndLossCategoriesController", "PutprofitAndLossCategory", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             oErrors = cTools.CombineErrors(cDatabase, sLogKey);
@@ -218,12 +218,12 @@ namespace OAWebAPI.Controllers
 
             DateTime dLogEntryDateTime = DateTime.MinValue;
 
-            var oErrors = new List<OAWebApi.Models.Error>();
+            var oErrors = new List<OAWebAPI.Models.Error>();
 
             cDatabase = new DataBase();
 
-            OAWebApi.Controllers.Tools cTools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn cLogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools cTools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn cLogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -238,7 +238,7 @@ namespace OAWebAPI.Controllers
 
                     if (bGetByID)
                     {
-                        var oReturnID = new OAWebApi.Models.ReturnID();
+                        var oReturnID = new OAWebAPI.Models.ReturnID();
                         oReturnID.ID = oProfitAndLossCategory.ID;
                         oReturnID.IDFieldName = oProfitAndLossCategory.IDFieldName;
 
@@ -255,7 +255,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                cTools.AddError(cDatabase, -1, ex.Message, "", "", "ProfitAndLossCategoriesController", "DeleteProfitAndLossCategory", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Fatal_Error);
+                cTools.AddError(cDatabase, -1, ex.Message, "", "", "ProfitAndLossCategoriesController", "DeleteProfitAndLossCategory", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             oErrors = cTools.CombineErrors(cDatabase, sLogKey);

@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -42,13 +42,13 @@ namespace OAWebAPI.Controllers
 
             DateTime dLogEntryDateTime = DateTime.MinValue;
             
-            System.Collections.Generic.List<OAWebApi.Models.Error> oErrors = new System.Collections.Generic.List<OAWebApi.Models.Error>();
+            System.Collections.Generic.List<OAWebAPI.Models.Error> oErrors = new System.Collections.Generic.List<OAWebAPI.Models.Error>();
 
             cDataBase = new DataBase();
             cDPCC = new DPCC();
 
-            OAWebApi.Controllers.Tools cTools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn cLogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools cTools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn cLogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -58,7 +58,7 @@ namespace OAWebAPI.Controllers
                     // DateTime below and a null would throw there.
                     if (profitAndLossListFilter.DiapazonStartDate==null)
                     {
-                        cTools.AddError(cDataBase, -1, "DiapazonStartDate value not specified !", "", "", "ProfitAndLossController", "PostProfitAndLossListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Fatal_Error);
+                        cTools.AddError(cDataBase, -1, "DiapazonStartDate value not specified !", "", "", "ProfitAndLossController", "PostProfitAndLossListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
 
                         oErrors = cTools.CombineErrors(cDataBase, sLogKey);
 
@@ -73,7 +73,7 @@ namespace OAWebAPI.Controllers
 
                     if (profitAndLossListFilter.DiapazonEndDate==null)
                     {
-                        cTools.AddError(cDataBase, -1, "DiapazonEndDate value not specified !", "", "", "ProfitAndLossController", "PostProfitAndLossListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Fatal_Error);
+                        cTools.AddError(cDataBase, -1, "DiapazonEndDate value not specified !", "", "", "ProfitAndLossController", "PostProfitAndLossListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
 
                         oErrors = cTools.CombineErrors(cDataBase, sLogKey);
 
@@ -145,7 +145,7 @@ namespace OAWebAPI.Controllers
             {
                 // Exceptions are recorded as Fatal_Error and returned in the same 400 error list
                 // as validation failures.
-                cTools.AddError(cDataBase, -1, ex.Message, "", "", "ProfitAndLossController", "PostProfitAndLossListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Fatal_Error);
+                cTools.AddError(cDataBase, -1, ex.Message, "", "", "ProfitAndLossController", "PostProfitAndLossListFilter", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
             
             oErrors = cTools.CombineErrors(cDataBase, sLogKey);

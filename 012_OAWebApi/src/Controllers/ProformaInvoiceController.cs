@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.AspNetCore.Mvc;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using Newtonsoft.Json;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using System.Data;
 using OA_BusinessObject;
 using System.Text.Json;
@@ -134,7 +134,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception exc)
             {
-                t.AddError(DB, -1, exc.Message, "", "", "ProformaInvoicesController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.System);
+                t.AddError(DB, -1, exc.Message, "", "", "ProformaInvoicesController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
 
@@ -238,7 +238,7 @@ namespace OAWebAPI.Controllers
                                 Row = Tools.FindInDataTable(Items, "OA_ManagerialEntriesID", ID.ToString(), 0, false);
                                 if (Row == -1)
                                 {
-                                    t.AddError(DB, -1, "OA_ManagerialEntriesID=" + ID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + proformaInvoice.OA_TransactionsID.ToString() + ").", "", "", "proformaInvoiceController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.System);
+                                    t.AddError(DB, -1, "OA_ManagerialEntriesID=" + ID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + proformaInvoice.OA_TransactionsID.ToString() + ").", "", "", "proformaInvoiceController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     Errors = t.CombineErrors(DB, ErrorText);
 
                                     DB.Dispose();
@@ -299,7 +299,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception exc)
             {
-                t.AddError(DB, -1, exc.Message, "", "", "ProformaInvoicesController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.System);
+                t.AddError(DB, -1, exc.Message, "", "", "ProformaInvoicesController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
 
@@ -358,7 +358,7 @@ namespace OAWebAPI.Controllers
 
             catch (Exception exc)
             {
-                t.AddError(DB, -1, exc.Message, "", "", "ProformaInvoicesController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.System);
+                t.AddError(DB, -1, exc.Message, "", "", "ProformaInvoicesController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = t.CombineErrors(DB, ErrorText);

@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
 using System;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using System.Collections.Generic;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using Newtonsoft.Json;
 using System.Data;
 using System.Reflection;
@@ -73,7 +73,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception exc)
             {
-                t.AddError(DB, -1, exc.Message, "", "", "ProformaInvoicesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.System);
+                t.AddError(DB, -1, exc.Message, "", "", "ProformaInvoicesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
 

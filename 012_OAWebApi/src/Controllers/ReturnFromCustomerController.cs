@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using Microsoft.Extensions.Configuration;
-using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -10,8 +9,8 @@ using System.Threading.Tasks;
 using OAWebAPI.Models;
 using OA_BusinessObject;
 using Microsoft.AspNetCore.Http;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using System.Data.SqlServerCe;
 using Microsoft.AspNetCore.Routing;
 
@@ -205,7 +204,7 @@ namespace OAWebAPI.Controllers
             {
                 // Any exception is recorded as an error on the database session rather than
                 // returned directly. The shared code below then returns it with the other errors.
-                tools.AddError(Database, -1, e.Message, "", "", "ReturnFromCustomersController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                tools.AddError(Database, -1, e.Message, "", "", "ReturnFromCustomersController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // Shared exit for a failed connection, a failed Update and exceptions. It always
             // answers BadRequest with the errors collected so far.
@@ -336,7 +335,7 @@ namespace OAWebAPI.Controllers
                                     // An unknown line ID stops the whole update. Changes already
                                     // made in memory are not saved, because Update is never
                                     // reached.
-                                    tools.AddError(Database, -1, "OA_ManagerialEntriesID=" + ManID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + returnFromCustomer.OA_TransactionsID.ToString() + ").", "", "", "returnFromCustomerController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                    tools.AddError(Database, -1, "OA_ManagerialEntriesID=" + ManID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + returnFromCustomer.OA_TransactionsID.ToString() + ").", "", "", "returnFromCustomerController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     errors = tools.CombineErrors(Database, Source);
                                     Database.Dispose();
                                     Database.CloseDatabase();
@@ -432,7 +431,7 @@ namespace OAWebAPI.Controllers
             {
                  // Exceptions, including a null item list, are recorded on the database session
                  // and returned through the shared error path below.
-                 tools.AddError(Database, -1, e.Message, "", "", "ReturnFromCustomersController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                 tools.AddError(Database, -1, e.Message, "", "", "ReturnFromCustomersController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // Shared exit for a failed connection, a failed Update and exceptions. It always
             // answers BadRequest with the collected errors.
@@ -494,7 +493,7 @@ namespace OAWebAPI.Controllers
             {
                 // Recorded on the database session so the shared exit below returns it with any
                 // other errors.
-                tools.AddError(Database, -1, e.Message, "", "", "ReturnFromCustomersController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                tools.AddError(Database, -1, e.Message, "", "", "ReturnFromCustomersController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // Shared exit for a failed connection, a failed Delete and exceptions. It always
             // answers BadRequest with the collected errors.

@@ -7,8 +7,8 @@ using DateTime = System.DateTime;
 using System;
 using System.Data;
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 
 namespace OAWebAPI.Controllers
@@ -87,7 +87,7 @@ namespace OAWebAPI.Controllers
             {
                 // The exception is logged into FDB's error list rather than rethrown, so it
                 // reaches the client through CombineErrors.
-                T.AddError(FDB, -1, exp.Message, "", "", "ReturnFromCustomersListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Critical);
+                T.AddError(FDB, -1, exp.Message, "", "", "ReturnFromCustomersListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Runs for a failed logon, query errors and exceptions alike, so every failure returns

@@ -4,13 +4,12 @@ using Microsoft.OpenApi.Expressions;
 using OA_BusinessObject;
 
 using OAWebAPI.Models;
-using OAWebAPI.Models.Request;
 
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 using System.Data;
 
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 
 namespace OAWebAPI.Controllers
 {
@@ -401,7 +400,7 @@ namespace OAWebAPI.Controllers
             {
                 // An exception is recorded as a session error rather than rethrown, so the client
                 // still receives a 400 with an error list and never a 500.
-                tools.AddError(s, -1, e1.Message, "", "", "ReturnToSuppliersController", "PostTransaction", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Error);
+                tools.AddError(s, -1, e1.Message, "", "", "ReturnToSuppliersController", "PostTransaction", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
             // This is reached after a failed login, a failed save or an exception. The errors must
             // be combined before the session is closed, because they are read from that session.
@@ -648,7 +647,7 @@ namespace OAWebAPI.Controllers
                                     // A single unknown row ID rejects the whole request. Changes
                                     // already applied to earlier items are never saved, because
                                     // Update is not reached.
-                                    tools.AddError(s, -1, "OA_ManagerialEntriesID=" + inDocumentRowID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + returnToSupplier.OA_TransactionsID.ToString() + ").", "", "", "returnToSupplierController", "Putitem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Error);
+                                    tools.AddError(s, -1, "OA_ManagerialEntriesID=" + inDocumentRowID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + returnToSupplier.OA_TransactionsID.ToString() + ").", "", "", "returnToSupplierController", "Putitem", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
                                     errors = tools.CombineErrors(s, strConnectionID);
                                     s.Dispose();
                                     s.CloseDatabase();
@@ -816,7 +815,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception e1)
             {
-                tools.AddError(s, -1, e1.Message, "", "", "ReturnToSuppliersController", "PutTransaction", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Error);
+                tools.AddError(s, -1, e1.Message, "", "", "ReturnToSuppliersController", "PutTransaction", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             // This is reached after a failed login, a failed save or an exception. The errors are
@@ -874,7 +873,7 @@ namespace OAWebAPI.Controllers
             {
                 // An exception is turned into a session error, so the client receives the same 400
                 // error-list shape that every other failure returns.
-                tools.AddError(s, -1, e1.Message, "", "", "ReturnToSuppliersController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Error);
+                tools.AddError(s, -1, e1.Message, "", "", "ReturnToSuppliersController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             // Every failed path of the delete ends here. The errors are combined before the

@@ -1,8 +1,8 @@
 using OA_BusinessObject;
 using OAWebAPI.Controllers;
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 using Microsoft.AspNetCore.Mvc;
 
@@ -74,7 +74,7 @@ namespace OAWebAPI.Controllers
             {
 
 
-                T.AddError(DBa, -1, ex.Message, DB, USER, "ReturnToSuppliersListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Common);
+                T.AddError(DBa, -1, ex.Message, DB, USER, "ReturnToSuppliersListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
 

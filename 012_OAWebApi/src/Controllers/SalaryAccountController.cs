@@ -1,8 +1,8 @@
 using OA_BusinessObject;
 using OAWebAPI.Controllers;
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 using Microsoft.AspNetCore.Mvc;
 
@@ -92,7 +92,7 @@ namespace OAWebAPI.Controllers
             {
 
 
-                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccountsController", "PostSalaryAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Common);
+                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccountsController", "PostSalaryAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
 
@@ -171,7 +171,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccountsController", "PutSalaryAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Common);
+                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccountsController", "PutSalaryAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             cETT = T.CombineErrors(DBa, dbUSER);
@@ -225,7 +225,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccountsController", "DeleteSalaryAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Common);
+                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccountsController", "DeleteSalaryAccount", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // Reached on a failed token, a failed delete or an exception; in every case the errors
             // gathered on DBa are returned.

@@ -1,10 +1,10 @@
 using OA_BusinessObject;
 using OAWebAPI.Controllers;
 using OAWebAPI.Models;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 using Microsoft.AspNetCore.Mvc;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 
 namespace OAWebAPI.Controllers
 {
@@ -76,7 +76,7 @@ namespace OAWebAPI.Controllers
             {
 
 
-                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccountsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Common);
+                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccountsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
 

@@ -1,8 +1,8 @@
 using OA_BusinessObject;
 using OAWebAPI.Controllers;
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 using Microsoft.AspNetCore.Mvc;
 
@@ -85,7 +85,7 @@ namespace OAWebAPI.Controllers
             {
 
 
-                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccruedFieldsController", "PostSalaryAccruedField", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Common);
+                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccruedFieldsController", "PostSalaryAccruedField", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
 
@@ -163,7 +163,7 @@ namespace OAWebAPI.Controllers
             {
 
 
-                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccruedFieldsController", "PutSalaryAccruedField", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Common);
+                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccruedFieldsController", "PutSalaryAccruedField", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
 
@@ -232,7 +232,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccruedFieldsController", "DeleteSalaryAccruedField", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Common);
+                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccruedFieldsController", "DeleteSalaryAccruedField", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // Reached on a failed token, a failed delete or an exception; the combined errors are
             // returned.

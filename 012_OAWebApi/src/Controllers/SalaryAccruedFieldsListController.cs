@@ -1,8 +1,8 @@
 using OA_BusinessObject;
 using OAWebAPI.Controllers;
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 using Microsoft.AspNetCore.Mvc;
 
@@ -73,7 +73,7 @@ namespace OAWebAPI.Controllers
             catch (Exception ex)
             {
 
-                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccruedFieldsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Common);
+                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryAccruedFieldsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
 

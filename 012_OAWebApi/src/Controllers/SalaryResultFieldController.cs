@@ -1,8 +1,8 @@
 using OA_BusinessObject;
 using OAWebAPI.Controllers;
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 using Microsoft.AspNetCore.Mvc;
 
@@ -87,7 +87,7 @@ namespace OAWebAPI.Controllers
             {
 
 
-                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryResultFieldsController", "PostSalaryResultField", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Common);
+                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryResultFieldsController", "PostSalaryResultField", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
 
@@ -166,7 +166,7 @@ namespace OAWebAPI.Controllers
             {
 
 
-                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryResultFieldsController", "PutSalaryResultField", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Common);
+                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryResultFieldsController", "PutSalaryResultField", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
 
@@ -226,7 +226,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryResultFieldsController", "DeleteSalaryResultField", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Common);
+                T.AddError(DBa, -1, ex.Message, DB, USER, "SalaryResultFieldsController", "DeleteSalaryResultField", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // Reached on a failed token, a failed delete or an exception; the combined errors are
             // sent back after the session is closed.

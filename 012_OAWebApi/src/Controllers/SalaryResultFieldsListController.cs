@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using OA_BusinessObject;
 using System.Data;
 
@@ -78,7 +78,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                TL.AddError(DB, -1, ex.Message, "", "", "SalaryResultFieldsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                TL.AddError(DB, -1, ex.Message, "", "", "SalaryResultFieldsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Merges errors recorded on DB with the logon message into one list for the response.

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using OA_BusinessObject;
 using System.Collections.Generic;
 
@@ -86,7 +86,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                TL.AddError(DB, -1, ex.Message, "", "", "SalePriceTypesController", "PostSalePriceType", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                TL.AddError(DB, -1, ex.Message, "", "", "SalePriceTypesController", "PostSalePriceType", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lErrors = TL.CombineErrors(DB, sLogOn);
             DB.CloseDatabase();
@@ -162,7 +162,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                TL.AddError(DB, -1, ex.Message, "", "", "SalePriceTypesController", "PutSalePriceType", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                TL.AddError(DB, -1, ex.Message, "", "", "SalePriceTypesController", "PutSalePriceType", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             lErrors = TL.CombineErrors(DB, sLogOn);
@@ -213,7 +213,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                TL.AddError(DB, -1, ex.Message, "", "", "SalePriceTypesController", "DeleteSalePriceType", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                TL.AddError(DB, -1, ex.Message, "", "", "SalePriceTypesController", "DeleteSalePriceType", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Shared failure path for a failed logon, a failed delete or a caught exception.

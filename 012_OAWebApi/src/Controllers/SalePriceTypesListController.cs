@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using OA_BusinessObject;
 using System.Data;
 
@@ -76,7 +76,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                TL.AddError(DB, -1, ex.Message, "", "", "SalePriceTypesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                TL.AddError(DB, -1, ex.Message, "", "", "SalePriceTypesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Merges the DB errors with any logon message in sLogOn.

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using OA_BusinessObject;
 using System.Data;
 using System.Collections.Generic;
@@ -47,7 +47,7 @@ namespace OAWebAPI.Controllers
                     // Date is required; without it the request is rejected before any query runs.
                     if (!salePricesListFilter.Date.HasValue)
                     {
-                        TL.AddError(DB, -1, "Date value not specified !", "", "", "SalePricesListController", "PostSalePricesw2ListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                        TL.AddError(DB, -1, "Date value not specified !", "", "", "SalePricesListController", "PostSalePricesw2ListFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                         // This early return repeats the shared cleanup itself, because the code
                         // after the try block is never reached from here.
                         lErrors = TL.CombineErrors(DB, sLogOn);
@@ -114,7 +114,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                TL.AddError(DB, -1, ex.Message, "", "", "SalePricesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                TL.AddError(DB, -1, ex.Message, "", "", "SalePricesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Shared failure path for a failed logon, recorded errors or a caught exception.

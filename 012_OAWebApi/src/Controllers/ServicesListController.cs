@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using OA_BusinessObject;
 using System.Data;
 
@@ -73,7 +73,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                TL.AddError(DB, -1, ex.Message, "", "", "ServicesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                TL.AddError(DB, -1, ex.Message, "", "", "ServicesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Combines the DB errors with any logon message for the BadRequest body.

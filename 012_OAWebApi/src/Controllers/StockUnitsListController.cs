@@ -3,8 +3,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Logging;
 
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System;
@@ -33,7 +33,7 @@ namespace OAWebAPI.Controllers
             string CurrUsr ="";
             string LResult = "";
             DateTime LDT = DateTime.MinValue;
-            List<OAWebApi.Models.Error> ErrList = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> ErrList = new List<OAWebAPI.Models.Error>();
 
             FConn = new OA_BusinessObject.DataBase();
             Tools OATool = new Tools();
@@ -64,7 +64,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                OATool.AddError(FConn, -1, ex.Message, "", "", "StockUnitListController", "PostListProps", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Error);
+                OATool.AddError(FConn, -1, ex.Message, "", "", "StockUnitListController", "PostListProps", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
             ErrList = OATool.CombineErrors(FConn, CurrUsr);
             FConn.CloseDatabase();

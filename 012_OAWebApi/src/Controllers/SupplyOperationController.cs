@@ -1,6 +1,6 @@
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
@@ -379,7 +379,7 @@ namespace OAWebAPI.Controllers
             {
                 // Only the exception message is recorded, in the same error set as the
                 // business-object errors, so the caller receives it in the same error list.
-                tools.AddError(dataBase, -1, exception.Message, "", "", "SupplyOperationsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tools.AddError(dataBase, -1, exception.Message, "", "", "SupplyOperationsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // This is the shared exit for a failed logon, a failed Update and any exception.
@@ -633,7 +633,7 @@ namespace OAWebAPI.Controllers
                                     // One unknown OA_ManagerialEntriesID aborts the whole request.
                                     // Update is never reached, so no earlier item change in the
                                     // same request is saved.
-                                    tools.AddError(dataBase, -1, "OA_ManagerialEntriesID=" + OA_ManagerialEntriesID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + supplyOperation.OA_TransactionsID.ToString() + ").", "", "", "supplyOperationController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                                    tools.AddError(dataBase, -1, "OA_ManagerialEntriesID=" + OA_ManagerialEntriesID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + supplyOperation.OA_TransactionsID.ToString() + ").", "", "", "supplyOperationController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     Errors = tools.CombineErrors(dataBase, TokenID);
 
                                     dataBase.Dispose();
@@ -799,7 +799,7 @@ namespace OAWebAPI.Controllers
             {
                 // Only the exception message is recorded, in the same error set as the
                 // business-object errors, so the caller receives it in the same error list.
-                tools.AddError(dataBase, -1, exception.Message, "", "", "SupplyOperationsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tools.AddError(dataBase, -1, exception.Message, "", "", "SupplyOperationsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // error generated and added to data set, which is then saved into database
@@ -866,7 +866,7 @@ namespace OAWebAPI.Controllers
             {
                 // Only the exception message is recorded, in the same error set as the
                 // business-object errors, so the caller receives it in the same error list.
-                tools.AddError(dataBase, -1, exception.Message, "", "", "SupplyOperationsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tools.AddError(dataBase, -1, exception.Message, "", "", "SupplyOperationsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // error generated and added to data set, which is then saved into database

@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System.Text.Json;
 
@@ -34,7 +34,7 @@ namespace OAWebAPI.Controllers
             DataBase db;
             string resultjson = "";
             string UserGUID = "";
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
             db = new DataBase();
             Tools errtools = new Tools();
             LogOn lo = new LogOn();
@@ -69,7 +69,7 @@ namespace OAWebAPI.Controllers
             {
                 // The exception is stored in db as a critical error so CombineErrors below returns
                 // it with any others.
-                errtools.AddError(db, -1, ex.Message, "", "", "SupplyOperationsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Critical);
+                errtools.AddError(db, -1, ex.Message, "", "", "SupplyOperationsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Reached when the token fails, the data call records errors, or an exception is

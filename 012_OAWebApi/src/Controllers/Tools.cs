@@ -3,30 +3,26 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.AspNetCore.Http;
 using OA_BusinessObject;
-using DORVOTRO_DataBaseControl;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using System.Resources;
 using System.Runtime.Serialization;
-using DorvotroInformationSystem;
 using Microsoft.AspNetCore.Mvc;
 using System.Threading;
 using System.Globalization;
-using PrileViaReportMangerServices;
 using OAWebAPI;
 using System.Data;
 using static System.IO.DriveInfo;
 using System.Web;
-using MyExtents;
 using Microsoft.OpenApi.Models;
 
-namespace OAWebApi.Controllers
+namespace OAWebAPI.Controllers
 {
     public class Tools
     {
         public int Error;
         Interfaces MyInterfaces = new Interfaces();
 
-        public List<OAWebApi.Models.Error> CombineErrors(OA_BusinessObject.DataBase ActiveDataBase, string Language = "ka-GE")
+        public List<OAWebAPI.Models.Error> CombineErrors(OA_BusinessObject.DataBase ActiveDataBase, string Language = "ka-GE")
         {
             //load pre predeterminated interfaces
             MyInterfaces.Init();
@@ -45,12 +41,12 @@ namespace OAWebApi.Controllers
                 System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("");
             }
 
-            List<OAWebApi.Models.Error> result = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> result = new List<OAWebAPI.Models.Error>();
             for (int i = 0; i < ActiveDataBase.ErrorsCount(); i++)
             {
                 Error = ActiveDataBase.ErrorNumber(i);
                 result.Add(
-                new OAWebApi.Models.Error()
+                new OAWebAPI.Models.Error()
                 {
                     ErrorNumber = ActiveDataBase.ErrorNumber(i),
                     Description = TranslateComplexString(ActiveDataBase.ErrorDescription(i), ActiveDataBase.ResourceDLL_ForTranslation(i)),
@@ -91,7 +87,7 @@ namespace OAWebApi.Controllers
             return SourceString;
         }
 
-        public void AddError(OA_BusinessObject.DataBase ActiveDataBase, int pErrorNumber, string pDescription, string pComment, string pCommand, string pClass = "", string pEntryPoint = "", string pSource = "JaldaDorWebService", string pResourceDLL_ForTranslation = "JaldaDor", OA_BusinessObject.ErrorTypeENUM pErrorType = ErrorTypeENUM.Information)
+        public void AddError(OA_BusinessObject.DataBase ActiveDataBase, int pErrorNumber, string pDescription, string pComment, string pCommand, string pClass = "", string pEntryPoint = "", string pSource = "JaldaDorWebService", string pResourceDLL_ForTranslation = "JaldaDor", OA_BusinessObject.ErrorTypeENUM pErrorType = ErrorTypeENUM.ErrorType_Information)
         {
             ActiveDataBase.ErrorAdd(pErrorNumber, pDescription, pComment, pCommand, pErrorType, pSource, pClass, pEntryPoint, pResourceDLL_ForTranslation, 0);
             return;

@@ -4,8 +4,8 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -61,7 +61,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                _wt.AddError(_db, -1, ex.Message, "", "", "TransactionSetVATController", "PostTransactionSetVAT", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                _wt.AddError(_db, -1, ex.Message, "", "", "TransactionSetVATController", "PostTransactionSetVAT", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             _errorList = _wt.CombineErrors(_db, _userisp);

@@ -4,8 +4,8 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -93,7 +93,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                _wt.AddError(_db, -1, ex.Message, "", "", "TransactionTypesController", "PostTransactionType", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                _wt.AddError(_db, -1, ex.Message, "", "", "TransactionTypesController", "PostTransactionType", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             _errorList = _wt.CombineErrors(_db, _userisp);
@@ -144,7 +144,7 @@ namespace OAWebAPI.Controllers
                     }
                     else
                     {
-                        _wt.AddError(_db, -1, "Either OA_TransactionTypesID or GUID should be specified in request !", "", "", "TransactionTypesController", "PuttransactionType", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                        _wt.AddError(_db, -1, "Either OA_TransactionTypesID or GUID should be specified in request !", "", "", "TransactionTypesController", "PuttransactionType", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                         _fetched = false;
                     }
 
@@ -201,7 +201,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                _wt.AddError(_db, -1, ex.Message, "", "", "TransactionTypesController", "PutTransactionType", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                _wt.AddError(_db, -1, ex.Message, "", "", "TransactionTypesController", "PutTransactionType", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             _errorList = new List<Error>();

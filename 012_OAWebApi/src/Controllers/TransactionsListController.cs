@@ -6,8 +6,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Data;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -86,7 +86,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                _wt.AddError(_db, -1, ex.Message, "", "", "TransactionsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                _wt.AddError(_db, -1, ex.Message, "", "", "TransactionsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             _errorList = _wt.CombineErrors(_db, _userisp);

@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -249,7 +249,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception e)
             {
-                T.AddError(DB, -1, e.Message, "", "", "TransferOperationsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                T.AddError(DB, -1, e.Message, "", "", "TransferOperationsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = T.CombineErrors(DB, Token);
             DB.CloseDatabase();
@@ -386,7 +386,7 @@ namespace OAWebAPI.Controllers
                                 Row = Tools.FindInDataTable(items, "OA_ManagerialEntriesID", MEID.ToString(), 0, false);
                                 if (Row == -1)
                                 {
-                                    T.AddError(DB, -1, "OA_ManagerialEntriesID=" + MEID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + transferOperation.OA_TransactionsID.ToString() + ").", "", "", "transferOperationController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                    T.AddError(DB, -1, "OA_ManagerialEntriesID=" + MEID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + transferOperation.OA_TransactionsID.ToString() + ").", "", "", "transferOperationController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     Errors = T.CombineErrors(DB, Token);
                                     DB.Dispose();
                                     DB.CloseDatabase();
@@ -517,7 +517,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception e)
             {
-                T.AddError(DB, -1, e.Message, "", "", "TransferOperationsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                T.AddError(DB, -1, e.Message, "", "", "TransferOperationsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = T.CombineErrors(DB, Token);
             DB.CloseDatabase();
@@ -560,7 +560,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception e)
             {
-                T.AddError(DB, -1, e.Message, "", "", "TransferOperationsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                T.AddError(DB, -1, e.Message, "", "", "TransferOperationsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = T.CombineErrors(DB, Token);
             DB.CloseDatabase();

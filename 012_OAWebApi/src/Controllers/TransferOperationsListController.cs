@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System.Data;
 
@@ -62,7 +62,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception e)
             {
-                T.AddError(DB, -1, e.Message, "", "", "TransferOperationsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                T.AddError(DB, -1, e.Message, "", "", "TransferOperationsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = T.CombineErrors(DB, Token);
             DB.CloseDatabase();

@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
 {
@@ -28,11 +28,11 @@ namespace OAWebAPI.Controllers
             string OAMessage = ""; string Computer = ""; string UserName = ""; int UserID = 0;
             DateTime AttemptStartingTimeStamp = DateTime.MinValue;
 
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DB = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn L = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn L = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -94,7 +94,7 @@ namespace OAWebAPI.Controllers
             {
                 // Exceptions are added to the error list kept on DB, so the single BadRequest
                 // below covers sign-in failure, a failed save and exceptions alike.
-                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceAccountsRelationsController", "PostTrialBalanceAccountsRelations", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Failure);
+                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceAccountsRelationsController", "PostTrialBalanceAccountsRelations", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             // CombineErrors is called before CloseDatabase because the errors are gathered on DB;
@@ -115,12 +115,12 @@ namespace OAWebAPI.Controllers
             string OAMessage = ""; string Computer = ""; string UserName = "";
             DateTime AttemptStartingTimeStamp = DateTime.MinValue;
 
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
 
             DB = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn L = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn L = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -183,7 +183,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceAccountsRelationsController", "PutTrialBalanceAccountsRelations", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Failure);
+                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceAccountsRelationsController", "PutTrialBalanceAccountsRelations", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = T.CombineErrors(DB, UserName);
@@ -202,12 +202,12 @@ namespace OAWebAPI.Controllers
             string OAMessage = ""; string Computer = ""; string UserName = "";
             DateTime AttemptStartingTimeStamp = DateTime.MinValue;
 
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
 
             DB = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn L = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn L = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -242,7 +242,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceAccountsRelationsController", "DeleteTrialBalanceAccountsRelations", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Failure);
+                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceAccountsRelationsController", "DeleteTrialBalanceAccountsRelations", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = T.CombineErrors(DB, UserName);

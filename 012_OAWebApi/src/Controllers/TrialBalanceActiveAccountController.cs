@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
 {
@@ -28,11 +28,11 @@ namespace OAWebAPI.Controllers
             string OAMessage = ""; string Computer = ""; string UserName = ""; int UserID = 0;
             DateTime AttemptStartingTimeStamp = DateTime.MinValue;
 
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DB = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn L = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn L = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -97,7 +97,7 @@ namespace OAWebAPI.Controllers
             {
                 // The exception message becomes one entry in the same error list the other
                 // failures use.
-                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceActiveAccountsController", "PostTrialBalanceActiveAccounts", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Failure);
+                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceActiveAccountsController", "PostTrialBalanceActiveAccounts", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             // Errors must be gathered before the database is closed, as they are held on DB.
@@ -117,12 +117,12 @@ namespace OAWebAPI.Controllers
             string OAMessage = ""; string Computer = ""; string UserName = "";
             DateTime AttemptStartingTimeStamp = DateTime.MinValue;
 
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
 
             DB = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn L = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn L = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -190,7 +190,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceActiveAccountsController", "PutTrialBalanceActiveAccounts", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Failure);
+                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceActiveAccountsController", "PutTrialBalanceActiveAccounts", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = T.CombineErrors(DB, UserName);
@@ -209,12 +209,12 @@ namespace OAWebAPI.Controllers
             string OAMessage = ""; string Computer = ""; string UserName = "";
             DateTime AttemptStartingTimeStamp = DateTime.MinValue;
 
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
 
             DB = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn L = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn L = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -247,7 +247,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceActiveAccountsController", "DeleteTrialBalanceActiveAccounts", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Failure);
+                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceActiveAccountsController", "DeleteTrialBalanceActiveAccounts", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = T.CombineErrors(DB, UserName);

@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using System.Data;
 
 namespace OAWebAPI.Controllers
@@ -29,11 +29,11 @@ namespace OAWebAPI.Controllers
             string OAMessage = ""; string Computer = ""; string UserName = ""; string Json = "";
             DateTime AttemptStartingTimeStamp = DateTime.MinValue;
 
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DB = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn L = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn L = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -77,7 +77,7 @@ namespace OAWebAPI.Controllers
             {
                 // The exception message joins the error list kept on DB and is returned with the
                 // BadRequest below.
-                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceActiveAccountsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Failure);
+                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceActiveAccountsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             Errors = T.CombineErrors(DB, UserName);

@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using System.Data;
 
 namespace OAWebAPI.Controllers
@@ -29,11 +29,11 @@ namespace OAWebAPI.Controllers
             string OAMessage = ""; string Computer = ""; string UserName = ""; string Json = "";
             DateTime AttemptStartingTimeStamp = DateTime.MinValue;
 
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DB = new OA_BusinessObject.DataBase();
-            OAWebApi.Controllers.Tools T = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn L = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools T = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn L = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -76,7 +76,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceCategoriesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.Failure);
+                T.AddError(DB, -1, ex.Message, "", "", "TrialBalanceCategoriesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error);
             }
 
             // Errors are gathered before the database is closed because they are kept on DB.

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using GalmeBex;
@@ -52,7 +52,7 @@ namespace OAWebAPI.Controllers
                 {
                     if (trialBalanceListFilter.Date == null)
                     {
-                        t.AddError(db, -1, "Date value not specified !", "", "", "TrialBalanceController", "PostTrialBalanceFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.SystemError);
+                        t.AddError(db, -1, "Date value not specified !", "", "", "TrialBalanceController", "PostTrialBalanceFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                         ErrorsList = t.CombineErrors(db, anotherParameters);
                         db.CloseDatabase();
                         db.Dispose();
@@ -110,7 +110,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                t.AddError(db, -1, ex.Message, "", "", "TrialBalanceController", "PostTrialBalanceFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.SystemError);
+                t.AddError(db, -1, ex.Message, "", "", "TrialBalanceController", "PostTrialBalanceFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             ErrorsList = t.CombineErrors(db, anotherParameters);
             db.CloseDatabase();

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using GalmeBex;
@@ -88,7 +88,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                t.AddError(db, -1, ex.Message, "", "", "TrialBalancePassiveAccountsController", "PostTrialBalancePassiveAccounts", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.SystemError);
+                t.AddError(db, -1, ex.Message, "", "", "TrialBalancePassiveAccountsController", "PostTrialBalancePassiveAccounts", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             ErrorsList = t.CombineErrors(db, userUID);
             db.CloseDatabase();
@@ -164,7 +164,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                t.AddError(db, -1, ex.Message, "", "", "TrialBalancePassiveAccountsController", "PutTrialBalancePassiveAccounts", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.SystemError);
+                t.AddError(db, -1, ex.Message, "", "", "TrialBalancePassiveAccountsController", "PutTrialBalancePassiveAccounts", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             ErrorsList = t.CombineErrors(db, userUID);
             db.CloseDatabase();
@@ -216,7 +216,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                t.AddError(db, -1, ex.Message, "", "", "TrialBalancePassiveAccountsController", "DeleteTrialBalancePassiveAccounts", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.SystemError);
+                t.AddError(db, -1, ex.Message, "", "", "TrialBalancePassiveAccountsController", "DeleteTrialBalancePassiveAccounts", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             ErrorsList = t.CombineErrors(db, userUID);
             db.CloseDatabase();

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using GalmeBex;
@@ -76,7 +76,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                t.AddError(db, -1, ex.Message, "", "", "TrialBalancePassiveAccountsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.SystemError);
+                t.AddError(db, -1, ex.Message, "", "", "TrialBalancePassiveAccountsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             ErrorsList = t.CombineErrors(db, userUID);
             db.CloseDatabase();

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using GalmeBex;
@@ -53,7 +53,7 @@ namespace OAWebAPI.Controllers
                 {
                     if (turnoverListFilter.DiapazonStartDate == null)
                     {
-                        t.AddError(db, -1, "DiapazonStartDate value not specified !", "", "", "TurnoverController", "PostTurnoverFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.SystemError);
+                        t.AddError(db, -1, "DiapazonStartDate value not specified !", "", "", "TurnoverController", "PostTurnoverFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                         ErrorsList = t.CombineErrors(db, anotherParameters);
                         db.CloseDatabase();
                         db.Dispose();
@@ -63,7 +63,7 @@ namespace OAWebAPI.Controllers
                     }
                     if (turnoverListFilter.DiapazonEndDate == null)
                     {
-                        t.AddError(db, -1, "DiapazonEndDate value not specified !", "", "", "TurnoverController", "PostTurnoverFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.SystemError);
+                        t.AddError(db, -1, "DiapazonEndDate value not specified !", "", "", "TurnoverController", "PostTurnoverFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                         ErrorsList = t.CombineErrors(db, anotherParameters);
                         db.CloseDatabase();
                         db.Dispose();
@@ -121,7 +121,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                t.AddError(db, -1, ex.Message, "", "", "TurnoverController", "PostTurnoverFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.SystemError);
+                t.AddError(db, -1, ex.Message, "", "", "TurnoverController", "PostTurnoverFilter", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             ErrorsList = t.CombineErrors(db, anotherParameters);
             db.CloseDatabase();

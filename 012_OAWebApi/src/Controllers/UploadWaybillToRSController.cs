@@ -1,15 +1,14 @@
 using System;
 using OA_BusinessObject;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using OAWebAPI;
 using Microsoft.AspNetCore.Http;
 using System.Collections.Generic;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using System.Threading.Tasks;
-using MyExtents;
 
-namespace OAWebApi.Controllers
+namespace OAWebAPI.Controllers
 {
     [Route("api/[controller]")]
     [ApiController]
@@ -31,7 +30,7 @@ namespace OAWebApi.Controllers
         public async Task<ActionResult<UploadWaybillResult>> PostWaybill(WAYBILL Input)
         {
             string Language = "";
-            List<OAWebApi.Models.Error> Errors = new List<OAWebApi.Models.Error>();
+            List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             DataBase MyDB = new DataBase();
             Tools MyTools = new Tools();

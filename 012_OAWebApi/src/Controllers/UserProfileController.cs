@@ -4,7 +4,7 @@ using OA_BusinessObject;
 using GalmeBex;
 using OAWebAPI.Models;
 using System.Data;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using System.Security.Cryptography;
 using System.ServiceModel;
 using System.Text.Json;
@@ -33,8 +33,8 @@ namespace OAWebAPI.Controllers
             DateTime validuntil = DateTime.MinValue;
             List<Error> lerrors = new List<Error>();
             robject = new DataBase();
-            OAWebApi.Controllers.Tools mytools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn mylogon = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools mytools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn mylogon = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -94,7 +94,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception e)
             {
-                mytools.AddError(robject, -1, e.Message, "", "", "OwnerController", "GetOwner", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Technical);
+                mytools.AddError(robject, -1, e.Message, "", "", "OwnerController", "GetOwner", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                 lerrors = mytools.CombineErrors(robject, uid);
                 robject.CloseDatabase();
                 robject.Dispose();

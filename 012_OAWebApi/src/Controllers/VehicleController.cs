@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using GalmeBex;
 using System.Text.Json;
 using System.ServiceModel;
@@ -33,8 +33,8 @@ namespace OAWebAPI.Controllers
             DateTime validuntil = DateTime.MinValue;
             List<Error> lerrors = new List<Error>();
             robject = new DataBase();
-            OAWebApi.Controllers.Tools mytools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn mylogon = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools mytools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn mylogon = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -81,7 +81,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception e)
             {
-                mytools.AddError(robject, -1, e.Message, "", "", "VehiclesController", "PostVehicle", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Technical);
+                mytools.AddError(robject, -1, e.Message, "", "", "VehiclesController", "PostVehicle", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lerrors = mytools.CombineErrors(robject, uid);
             robject.CloseDatabase();
@@ -100,8 +100,8 @@ namespace OAWebAPI.Controllers
             DateTime validuntil = DateTime.MinValue;
             List<Error> lerrors = new List<Error>();
             robject = new DataBase();
-            OAWebApi.Controllers.Tools mytools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn mylogon = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools mytools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn mylogon = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -155,7 +155,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception e)
             {
-                mytools.AddError(robject, -1, e.Message, "", "", "VehiclesController", "PutVehicle", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Technical);
+                mytools.AddError(robject, -1, e.Message, "", "", "VehiclesController", "PutVehicle", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lerrors = mytools.CombineErrors(robject, uid);
             robject.CloseDatabase();
@@ -174,8 +174,8 @@ namespace OAWebAPI.Controllers
             DateTime validuntil = DateTime.MinValue;
             List<Error> lerrors = new List<Error>();
             robject = new DataBase();
-            OAWebApi.Controllers.Tools mytools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn mylogon = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools mytools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn mylogon = new OAWebAPI.Controllers.LogOn();
 
             try
             {
@@ -204,7 +204,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception e)
             {
-                mytools.AddError(robject, -1, e.Message, "", "", "VehiclesController", "DeleteVehicle", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Technical);
+                mytools.AddError(robject, -1, e.Message, "", "", "VehiclesController", "DeleteVehicle", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lerrors = mytools.CombineErrors(robject, uid);
             robject.CloseDatabase();

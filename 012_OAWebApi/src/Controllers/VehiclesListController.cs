@@ -6,7 +6,7 @@ using GalmeBex;
 using System.Text.Json;
 using System.ServiceModel;
 using System.Data;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
 {
@@ -34,8 +34,8 @@ namespace OAWebAPI.Controllers
             DateTime validuntil = DateTime.MinValue;
             List<Error> lerrors = new List<Error>();
             robject = new DataBase();
-            OAWebApi.Controllers.Tools mytools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn mylogon = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools mytools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn mylogon = new OAWebAPI.Controllers.LogOn();
             try
             {
                 if (mylogon.Connect(LP.Token, ref robject, ref uid))
@@ -66,7 +66,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception e)
             {
-                mytools.AddError(robject, -1, e.Message, "", "", "VehiclesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Technical);
+                mytools.AddError(robject, -1, e.Message, "", "", "VehiclesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lerrors = mytools.CombineErrors(robject, uid);
             robject.CloseDatabase();

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Http.HttpResults;
 using Microsoft.AspNetCore.Mvc;
 using RevenueServiceReference;
 using System.Data;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
@@ -257,7 +257,7 @@ namespace OAWebAPI.Controllers
             {
                 // Exceptions are recorded on wDataBase as runtime errors, so CombineErrors below
                 // returns them like any other failure.
-                wTools.AddError(wDataBase, -1, ex.Message, "", "", "WriteOffOperationsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.RuntimeException);
+                wTools.AddError(wDataBase, -1, ex.Message, "", "", "WriteOffOperationsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Shared exit for a failed Connect, a failed Update and any exception.
@@ -399,7 +399,7 @@ namespace OAWebAPI.Controllers
                                 {
                                     // The first unknown row ID stops the whole request, and
                                     // nothing is saved.
-                                    wTools.AddError(wDataBase, -1, "OA_ManagerialEntriesID=" + wManagerialEntriesIDLocal.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + writeOffOperation.OA_TransactionsID.ToString() + ").", "", "", "writeOffOperationController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.RuntimeException);
+                                    wTools.AddError(wDataBase, -1, "OA_ManagerialEntriesID=" + wManagerialEntriesIDLocal.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + writeOffOperation.OA_TransactionsID.ToString() + ").", "", "", "writeOffOperationController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     wErrors = wTools.CombineErrors(wDataBase, wFullName);
 
                                     wDataBase.Dispose();
@@ -538,7 +538,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                wTools.AddError(wDataBase, -1, ex.Message, "", "", "WriteOffOperationsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.RuntimeException);
+                wTools.AddError(wDataBase, -1, ex.Message, "", "", "WriteOffOperationsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             wErrors = wTools.CombineErrors(wDataBase, wFullName);
@@ -601,7 +601,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                wTools.AddError(wDataBase, -1, ex.Message, "", "", "WriteOffOperationsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.RuntimeException);
+                wTools.AddError(wDataBase, -1, ex.Message, "", "", "WriteOffOperationsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             wErrors = wTools.CombineErrors(wDataBase, wFullName);

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Http.HttpResults;
 using Microsoft.AspNetCore.Mvc;
 using RevenueServiceReference;
 using System.Data;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
@@ -85,7 +85,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                wTools.AddError(wDataBase, -1, ex.Message, "", "", "WriteOffOperationsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.RuntimeException);
+                wTools.AddError(wDataBase, -1, ex.Message, "", "", "WriteOffOperationsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // Shared failure exit for a rejected token, query errors or an exception.
             wErrors = wTools.CombineErrors(wDataBase, wFullName);

@@ -2,7 +2,7 @@ using System;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Configuration;
 
-namespace OAWebApi.Helpers
+namespace OAWebAPI.Helpers
 {
     public class HttpContextUrlHelper
     {

@@ -1,4 +1,4 @@
-namespace OAWebApi.Models
+namespace OAWebAPI.Models
 {
     /// <summary>
     /// Request body for adding a cost-centre location; the cost centre can be given by name or by

@@ -1,4 +1,4 @@
-namespace OAWebApi.Models
+namespace OAWebAPI.Models
 {
     /// <summary>
     /// Request body for changing an existing cost-centre location, identified by

@@ -1,4 +1,4 @@
-namespace OAWebApi.Models
+namespace OAWebAPI.Models
 {
     /// <summary>
     /// One item row of an inventory lookup, carrying the counted stock balance and its unit.

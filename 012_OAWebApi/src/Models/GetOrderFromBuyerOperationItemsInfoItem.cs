@@ -1,4 +1,4 @@
-namespace OAWebApi.Models
+namespace OAWebAPI.Models
 {
     /// <summary>
     /// One item row of an order from a buyer; every field is nullable.

@@ -1,4 +1,4 @@
-namespace OAWebApi.Models
+namespace OAWebAPI.Models
 {
     /// <summary>
     /// Request for item data of a return to a supplier; holds only currency, cost centre and items.

@@ -1,4 +1,4 @@
-namespace OAWebApi.Models
+namespace OAWebAPI.Models
 {
     /// <summary>
     /// Request for item data of a supply operation; the buyer can be given by code or by BuyerID.

@@ -1,4 +1,4 @@
-namespace OAWebApi.Models
+namespace OAWebAPI.Models
 {
     /// <summary>
     /// One item row of a supply operation; the item can be given by ItemCode or OA_ItemsID.

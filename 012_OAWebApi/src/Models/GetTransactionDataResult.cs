@@ -1,6 +1,6 @@
 using OAWebAPI.Models;
 
-namespace OAWebApi.Models
+namespace OAWebAPI.Models
 {
     /// <summary>
     /// Transaction data returned to the caller; Warning starts empty and the entry list starts

@@ -1,4 +1,4 @@
-namespace OAWebApi.Models
+namespace OAWebAPI.Models
 {
     /// <summary>
     /// Request body for deleting an inventory operation by OA_TransactionsID; the token is not

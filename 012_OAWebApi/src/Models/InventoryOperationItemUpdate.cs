@@ -1,4 +1,4 @@
-namespace OAWebApi.Models
+namespace OAWebAPI.Models
 {
     /// <summary>
     /// One counted row for an inventory update; OA_ManagerialEntriesID picks the existing row.

@@ -1,4 +1,3 @@
-using OAWebAPI.BusinessObject;
 using System.Data.SqlClient;
 using System.Data.SqlServerCe;
 

@@ -1,4 +1,3 @@
-using OAWebAPI.BusinessObject;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

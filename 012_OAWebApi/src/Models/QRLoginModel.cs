@@ -1,7 +1,7 @@
 using System;
-using OAWebApi.Swagger;
+using OAWebAPI.Swagger;
 
-namespace OAWebApi.Models
+namespace OAWebAPI.Models
 {
     /// <summary>
     /// Login data carried by a QR code; properties marked SwaggerIgnore are left out of the

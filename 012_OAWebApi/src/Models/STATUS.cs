@@ -8,11 +8,11 @@ namespace OAWebAPI.Models
     public class STATUS
     {
         public int ErrorCode { get; set; }
-        public List<OAWebApi.Models.Error> Errors { get; set; }
+        public List<OAWebAPI.Models.Error> Errors { get; set; }
 
         public STATUS()
         {
-            Errors = new List<OAWebApi.Models.Error>();
+            Errors = new List<OAWebAPI.Models.Error>();
         }
 
         /// <summary>

@@ -86,8 +86,8 @@ namespace OAWebAPI.Models
             // with "" and any check on the token has to treat empty as missing.
             Token = "";
             ItemUnits = new List<ItemUnitsAdd>();
-            ItemLocations = new List<OAWebApi.Models.ItemLocationsAdd>();
-            ItemResponsiblePersons = new List<OAWebApi.Models.ItemResponsiblePersonsAdd>();
+            ItemLocations = new List<OAWebAPI.Models.ItemLocationsAdd>();
+            ItemResponsiblePersons = new List<OAWebAPI.Models.ItemResponsiblePersonsAdd>();
         }
 
         /// <summary>
@@ -136,8 +136,8 @@ namespace OAWebAPI.Models
         public bool? WrittenOff { get; set; }
 
         public List<ItemUnitsAdd> ItemUnits { get; set; }
-        public List<OAWebApi.Models.ItemLocationsAdd> ItemLocations { get; set; }
-        public List<OAWebApi.Models.ItemResponsiblePersonsAdd> ItemResponsiblePersons { get; set; }
+        public List<OAWebAPI.Models.ItemLocationsAdd> ItemLocations { get; set; }
+        public List<OAWebAPI.Models.ItemResponsiblePersonsAdd> ItemResponsiblePersons { get; set; }
     }
 
     public class ItemUpdate
@@ -150,8 +150,8 @@ namespace OAWebAPI.Models
         {
             Token = "";
             ItemUnits = new List<ItemUnitsUpdate>();
-            ItemLocations = new List<OAWebApi.Models.ItemLocationsUpdate>();
-            ItemResponsiblePersons = new List<OAWebApi.Models.ItemResponsiblePersonsUpdate>();
+            ItemLocations = new List<OAWebAPI.Models.ItemLocationsUpdate>();
+            ItemResponsiblePersons = new List<OAWebAPI.Models.ItemResponsiblePersonsUpdate>();
         }
 
         /// <summary>
@@ -215,8 +215,8 @@ namespace OAWebAPI.Models
         /// removed units.
         /// </summary>
         public List<ItemUnitsUpdate> ItemUnits { get; set; }
-        public List<OAWebApi.Models.ItemLocationsUpdate> ItemLocations { get; set; }
-        public List<OAWebApi.Models.ItemResponsiblePersonsUpdate> ItemResponsiblePersons { get; set; }
+        public List<OAWebAPI.Models.ItemLocationsUpdate> ItemLocations { get; set; }
+        public List<OAWebAPI.Models.ItemResponsiblePersonsUpdate> ItemResponsiblePersons { get; set; }
     }
 
     public class ItemDelete
@@ -239,8 +239,8 @@ namespace OAWebAPI.Models
         public ItemByID()
         {
             ItemUnits = new List<ItemUnitsByID>();
-            ItemLocations = new List<OAWebApi.Models.ItemLocationsByID>();
-            ItemResponsiblePersons = new List<OAWebApi.Models.ItemResponsiblePersonsByID>();
+            ItemLocations = new List<OAWebAPI.Models.ItemLocationsByID>();
+            ItemResponsiblePersons = new List<OAWebAPI.Models.ItemResponsiblePersonsByID>();
         }
 
         ~ItemByID()
@@ -286,8 +286,8 @@ namespace OAWebAPI.Models
         public int? VATType { get; set; }
         public bool? WrittenOff { get; set; }
         public List<ItemUnitsByID> ItemUnits { get; set; }
-        public List<OAWebApi.Models.ItemLocationsByID> ItemLocations { get; set; }
-        public List<OAWebApi.Models.ItemResponsiblePersonsByID> ItemResponsiblePersons { get; set; }
+        public List<OAWebAPI.Models.ItemLocationsByID> ItemLocations { get; set; }
+        public List<OAWebAPI.Models.ItemResponsiblePersonsByID> ItemResponsiblePersons { get; set; }
     }
 
     public class ItemGroupAdd

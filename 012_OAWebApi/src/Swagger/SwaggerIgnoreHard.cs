@@ -4,7 +4,7 @@ using System.Reflection;
 using Microsoft.OpenApi.Models;
 using Swashbuckle.AspNetCore.SwaggerGen;
 
-namespace OAWebApi.Swagger
+namespace OAWebAPI.Swagger
 {
     [AttributeUsage(AttributeTargets.Property)]
     public sealed class SwaggerIgnoreAttribute : Attribute

@@ -1,7 +1,7 @@
 using Microsoft.OpenApi.Models;
 using Swashbuckle.AspNetCore.SwaggerGen;
 
-namespace OAWebApi.Swagger
+namespace OAWebAPI.Swagger
 {
     /// <summary>
     /// Marks query parameters whose name contains "password" in any case, such as
