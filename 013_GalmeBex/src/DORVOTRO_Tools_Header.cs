@@ -150,9 +150,8 @@ namespace GalmeBex
                     WorkingDataTable[0].Rows[0][DataStruct[0].ID_FieldName] = MainID_Value;
                 }
 
-                // This log call gets oTrans, while the other log calls get oTran. When this method
-                // opened the transaction itself, oTrans is null here.
-                LogInsert(MakeLog, OA_UsersID, ActionSource, DataStruct[0].TableName, MainID_Value, null, null, DBConnection, oTrans, CommandTimeout);
+                // The log row is written in the save's transaction, like the other log calls.
+                LogInsert(MakeLog, OA_UsersID, ActionSource, DataStruct[0].TableName, MainID_Value, null, null, DBConnection, oTran, CommandTimeout);
 
             }
 
@@ -172,8 +171,12 @@ namespace GalmeBex
                         {
                             if (!DataStruct[x].TableIsNotForUpdate)
                             {
-                                if (!CheckViewPermission(MainID_Value, x, DBConnection, oTrans, CommandTimeout, DataStruct, WorkingDataTable))
+                                if (!CheckViewPermission(MainID_Value, x, DBConnection, oTran, CommandTimeout, DataStruct, WorkingDataTable))
+                                {
+                                    if (oTrans == null)
+                                        oTran.Rollback();
                                     return false;
+                                }
                             }
                         }
 
@@ -212,8 +215,7 @@ namespace GalmeBex
                                     {
                                         using (SqlCommand sqlComm = new SqlCommand(STRSQL, DBConnection))
                                         {
-                                            if (oTrans != null)
-                                                sqlComm.Transaction = oTrans;
+                                            sqlComm.Transaction = oTran;
                                             sqlComm.ExecuteNonQuery();
                                         }
                                     }
@@ -238,6 +240,8 @@ namespace GalmeBex
                                     }
                                     catch (System.Exception oError)
                                     {
+                                        if (oTrans == null)
+                                            oTran.Rollback();
                                         ErrorNumber = 51109;
                                         ErrorDescription = oError.Message;
                                         return false;
@@ -282,7 +286,7 @@ namespace GalmeBex
 
                     // Subscribers get the rows as read from the database and can cancel. A cancel
                     // rolls back only a transaction this method opened.
-                    if (j != null)
+                    if (BeforeUpdateDataBase != null)
                     {
                         BeforeUpdateDataBaseArgs e = new BeforeUpdateDataBaseArgs(false, UpdateAction, tempDataTable);
                         OnBeforeUpdateDataBase(e);
@@ -365,7 +369,7 @@ namespace GalmeBex
                         }
                     }
 
-                    if (j != null)
+                    if (BeforeUpdateDataBase != null)
                     {
                         BeforeUpdateDataBaseArgs e = new BeforeUpdateDataBaseArgs(false, UpdateAction, tempDataTable);
                         OnBeforeUpdateDataBase(e);
@@ -420,10 +424,13 @@ namespace GalmeBex
                             Adapter[x].Update(tempDataTable[x]);
 
                             // This check runs after each table is written, so a save that would
-                            // leave the record hidden from the user is stopped. It returns without
-                            // rolling back the transaction.
-                            if (!CheckViewPermission(MainID_Value, x, DBConnection, oTrans, CommandTimeout, DataStruct, WorkingDataTable))
+                            // leave the record hidden from the user is stopped and undone.
+                            if (!CheckViewPermission(MainID_Value, x, DBConnection, oTran, CommandTimeout, DataStruct, WorkingDataTable))
+                            {
+                                if (oTrans == null)
+                                    oTran.Rollback();
                                 return false;
+                            }
                         }
                     }
                 }
@@ -451,8 +458,8 @@ namespace GalmeBex
             }
             catch (System.Exception oError)
             {
-                // This catch does not roll back. A transaction this method opened is still pending
-                // when it returns false.
+                if (oTrans == null)
+                    oTran.Rollback();
                 ErrorNumber = 51109;
                 ErrorDescription = oError.Message;
                 return false;
@@ -469,7 +476,7 @@ namespace GalmeBex
         /// meant for translation. A lookup that fails while this runs returns the raw message along
         /// with the lookup error.
         /// </summary>
-        private string AnalizwError(int NativeError, string ErrorString, string Tablename, DataTable SourcrDatatable, System.Data.SqlClient.SqlConnection DBConnection, System.Data.SqlClient.SqlTransaction tr, int CommandTimeout)
+        private string AnalizwError(int NativeError, string ErrorString, string Tablename = "", DataTable SourcrDatatable = null, System.Data.SqlClient.SqlConnection DBConnection = null, System.Data.SqlClient.SqlTransaction tr = null, int CommandTimeout = 0)
         {
             string ErrorDescription = "";
             switch (NativeError)
