@@ -22,7 +22,7 @@ namespace OAWebAPI
                 Assembly a;
                 // First pass only counts the add-on libraries in the application folder, so the
                 // array can be sized before filling it.
-                string[] Files = Directory.GetFiles(s + @"\", "*.dll");
+                string[] Files = Directory.GetFiles(s, "*.dll");
                 string m;
                 // Starts at 1 because slot 0 is kept for the main program's dictionary.
                 int i = 1;
@@ -35,7 +35,7 @@ namespace OAWebAPI
                         // eight-character prefix never matches and no add-on is counted.
                         if (m.Length > 5 && (m.Substring(0, 5).ToUpper() == "DORVOTRO_"))
                         {
-                            a = Assembly.LoadFrom(s + @"\" + m + ".dll");
+                            a = Assembly.LoadFrom(s + m + ".dll");
                             i++;
                         }
                     }
@@ -49,10 +49,16 @@ namespace OAWebAPI
                 // dictionary.
                 GlobalData.GlobalRM = new ResourceManager[i];
 
-                // Loading the main program is outside any try, so a missing or unloadable file
-                // throws out of Init and leaves GlobalRM set to an array whose slot 0 is null.
-                a = Assembly.LoadFrom(s + @"\JaldaDor.exe");
-                GlobalData.GlobalRM[0] = new ResourceManager("JaldaDor.Dictionary", a);
+                // A missing or unloadable main program leaves slot 0 null, and the texts stay
+                // untranslated.
+                try
+                {
+                    a = Assembly.LoadFrom(s + "JaldaDor.exe");
+                    GlobalData.GlobalRM[0] = new ResourceManager("JaldaDor.Dictionary", a);
+                }
+                catch
+                {
+                }
 
                 i = 1;
                 for (int j = 0; j < Files.Length; j++)
@@ -62,8 +68,7 @@ namespace OAWebAPI
                         m = Path.GetFileNameWithoutExtension(Files[j]);
                         if (m.Length > 5 && (m.Substring(0, 5).ToUpper() == "DORVOTRO_"))
                         {
-                            // This path has no separator between folder and file name, unlike the
-                            // first pass; it relies on BaseDirectory ending with one.
+                            // The paths rely on BaseDirectory ending with a separator.
                             a = Assembly.LoadFrom(s + m + ".dll");
                             // The resource base name is the file name plus ".Dictionary", so each
                             // add-on's dictionary must sit under its own file name.

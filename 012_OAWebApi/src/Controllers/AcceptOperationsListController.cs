@@ -40,7 +40,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LO.Connect(LP.Token, ref DB, ref Language) == true)
                 {
-                    AcceptOperation AO = new AcceptOperation();
+                    OA_BusinessObject.AcceptOperation AO = new OA_BusinessObject.AcceptOperation();
                     DataTable dt = AO.GetDataTable(DB, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);
                     if (DB.ErrorsCount() == 0)
                     {

@@ -45,7 +45,7 @@ namespace OAWebAPI.Controllers
                         parentAccountNumber = account.ParentAccountNumber;
 
                     Account a = new Account();
-                    a.AddNew(parentAccountNumber, DB, AccountCategoryENUM.ACCOUNT_CATEGORY_OTHER);
+                    a.AddNew(parentAccountNumber, DB, AccountCategoryENUM.Financial, "");
 
                     if (account.ParentAccountNumber != null)
                         a.ParentAccountNumber = account.ParentAccountNumber;

@@ -48,7 +48,7 @@ namespace OAWebAPI.Controllers
                 {
                     bool result;
 
-                    CashIncomeOrder cashIncome = new CashIncomeOrder();
+                    OA_BusinessObject.CashIncomeOrder cashIncome = new OA_BusinessObject.CashIncomeOrder();
 
                     cashIncome.AddNew(s);
 
@@ -247,7 +247,7 @@ namespace OAWebAPI.Controllers
                 {
                     bool result;
 
-                    CashIncomeOrder cashIncome = new CashIncomeOrder();
+                    OA_BusinessObject.CashIncomeOrder cashIncome = new OA_BusinessObject.CashIncomeOrder();
 
                     result = cashIncome.Get(cashIncomeOrder.OA_TransactionsID, s, false);
 
@@ -458,7 +458,7 @@ namespace OAWebAPI.Controllers
                 {
                     bool result;
 
-                    CashIncomeOrder cashIncome = new CashIncomeOrder();
+                    OA_BusinessObject.CashIncomeOrder cashIncome = new OA_BusinessObject.CashIncomeOrder();
 
                     result = cashIncome.Delete(cashIncomeOrder.OA_TransactionsID, s, false);
 

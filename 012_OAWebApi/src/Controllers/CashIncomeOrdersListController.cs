@@ -47,7 +47,7 @@ namespace OAWebAPI.Controllers
             {
                 if (l.Connect(LP.Token, ref s, ref token))
                 {
-                    CashIncomeOrder CM = new CashIncomeOrder();
+                    OA_BusinessObject.CashIncomeOrder CM = new OA_BusinessObject.CashIncomeOrder();
 
                     DataTable dt = CM.GetDataTable(s, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);
 

@@ -43,7 +43,7 @@ namespace OAWebAPI.Controllers
                 if (clLog.Connect(cashOutLayOrder.Token, ref DB, ref userNickName))
                 {
                     bool lbt;
-                    CashOutLayOrder cashOutLayOrderData = new CashOutLayOrder();
+                    OA_BusinessObject.CashOutLayOrder cashOutLayOrderData = new OA_BusinessObject.CashOutLayOrder();
                     cashOutLayOrderData.AddNew(DB);
 
                     if (cashOutLayOrder.Amount != null)
@@ -203,7 +203,7 @@ namespace OAWebAPI.Controllers
                 if (clLog.Connect(cashOutLayOrder.Token, ref DB, ref userNickName))
                 {
                     bool lbt;
-                    CashOutLayOrder cashOutLayOrderData = new CashOutLayOrder();
+                    OA_BusinessObject.CashOutLayOrder cashOutLayOrderData = new OA_BusinessObject.CashOutLayOrder();
                     lbt = cashOutLayOrderData.Get(cashOutLayOrder.OA_TransactionsID, DB, false);
 
                     if (lbt == false)
@@ -373,7 +373,7 @@ namespace OAWebAPI.Controllers
             {
                 if (clLog.Connect(cashOutLayOrder.Token, ref DB, ref userNickName))
                 {
-                    CashOutLayOrder cashOutLayOrderData = new CashOutLayOrder();
+                    OA_BusinessObject.CashOutLayOrder cashOutLayOrderData = new OA_BusinessObject.CashOutLayOrder();
                     bool rb = cashOutLayOrderData.Delete(cashOutLayOrder.OA_TransactionsID, DB, false);
 
                     if (rb == true)

@@ -45,7 +45,7 @@ namespace OAWebAPI.Controllers
             {
                 if (clLog.Connect(LP.Token, ref DB, ref userNickName))
                 {
-                    CashOutLayOrder cashOutLayOrder = new CashOutLayOrder();
+                    OA_BusinessObject.CashOutLayOrder cashOutLayOrder = new OA_BusinessObject.CashOutLayOrder();
 
                     DataTable dt;
                     dt = cashOutLayOrder.GetDataTable(DB, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);

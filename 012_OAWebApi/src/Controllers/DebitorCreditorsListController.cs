@@ -44,7 +44,7 @@ namespace OAWebAPI.Controllers
                 // end of the method.
                 if (LG.Connect(LP.Token, ref DB, ref sessionID))
                 {
-                    DebitorCreditor lD = new DebitorCreditor();
+                    OA_BusinessObject.DebitorCreditor lD = new OA_BusinessObject.DebitorCreditor();
                     DataTable DT = lD.GetDataTable(DB, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);
 
                     // GetDataTable reports failure through DB's error list, so the result is only

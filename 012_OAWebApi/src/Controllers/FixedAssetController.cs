@@ -273,7 +273,7 @@ namespace OAWebAPI.Controllers
                     }
                     if (FixedAsset.Transmetted.HasValue)
                     {
-                        item.Transmetted = (bool)FixedAsset.Transmetted;
+                        item.Transmetted = (DateTime)FixedAsset.Transmetted;
                     }
                     else
                     {
@@ -583,7 +583,7 @@ namespace OAWebAPI.Controllers
                         }
                         if (FixedAsset.Transmetted.HasValue)
                         {
-                            item.Transmetted = (bool)FixedAsset.Transmetted;
+                            item.Transmetted = (DateTime)FixedAsset.Transmetted;
                         }
                         else
                         {

@@ -36,7 +36,7 @@ namespace OAWebAPI.Controllers
         /// 400 with the combined error list.
         /// </summary>
         [HttpPost]
-        public async Task<ActionResult<AcceptOperationListItem>> PostAcceptOperationListItem(Transaction acceptOperation)
+        public async Task<ActionResult<AcceptOperationListItem>> PostAcceptOperationListItem(OAWebAPI.Models.Transaction acceptOperation)
         {
             // Server, DB, Error, sWSName, Sln and dtSln are declared but never read in this
             // method.
@@ -63,7 +63,7 @@ namespace OAWebAPI.Controllers
                 // every error path, including a failed logon.
                 if (logOn.Connect(acceptOperation.Token, ref db, ref Token))
                 {
-                    var AcceptOperation = new AcceptOperation();
+                    var AcceptOperation = new OA_BusinessObject.AcceptOperation();
 
                     // The third argument is passed as false here; the ID comes straight from the
                     // request body.

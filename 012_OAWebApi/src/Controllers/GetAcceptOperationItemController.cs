@@ -46,7 +46,7 @@ namespace OAWebAPI.Controllers
             DateTime dtSln = DateTime.MinValue;
             List<Error> errors = new List<Error>();
             db = new DataBase();
-            AcceptOperation AcceptOperations = new AcceptOperation();
+            OA_BusinessObject.AcceptOperation AcceptOperations = new OA_BusinessObject.AcceptOperation();
             Tools tools = new Tools();
             DataRow drNewRow;
             LogOn logOn = new LogOn();

@@ -41,7 +41,7 @@ namespace OAWebAPI.Controllers
             List<Error> Errors = new List<Error>();
 
             DB = new DataBase();
-            AcceptOperation AcceptOperation = new AcceptOperation();
+            OA_BusinessObject.AcceptOperation AcceptOperation = new OA_BusinessObject.AcceptOperation();
             T = new Tools();
             DataRow NewDataRow;
             LogOn LogOn = new LogOn();

@@ -72,7 +72,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                _ = T.AddError(DB, -1, ex.Message, "", "", operation, nameof(PostListProps).ToString(), "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
+                T.AddError(DB, -1, ex.Message, "", "", operation, nameof(PostListProps).ToString(), "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // This point is reached when the token fails, the id is missing, errors were recorded
             // or an exception was caught. DB is closed and disposed on every path.

@@ -71,7 +71,7 @@ namespace OAWebAPI.Controllers
                 // opens a connection.
                 if (OA_EmployeeID == 0 | OA_MacrosID == 0 | Year == 0 | Month == 0)
                 {
-                    _ = T.AddError(DB, -1, "[OA_EmployeeID],[OA_MacrosID],[Year] and [Month] are required!", "", "", "EmployeesController", "PostEmployee", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
+                    T.AddError(DB, -1, "[OA_EmployeeID],[OA_MacrosID],[Year] and [Month] are required!", "", "", "EmployeesController", "PostEmployee", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                 }
 
                 else
@@ -116,7 +116,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                _ = T.AddError(DB, -1, ex.Message, "", "", operation, "PostGetDataTableEmployeeMonthAccrueds", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
+                T.AddError(DB, -1, ex.Message, "", "", operation, "PostGetDataTableEmployeeMonthAccrueds", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // This point is reached after failed validation, a failed token, recorded errors or a
             // caught exception. It always ends in a 400 response with the combined errors.

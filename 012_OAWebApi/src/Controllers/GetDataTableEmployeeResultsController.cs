@@ -71,7 +71,7 @@ namespace OAWebAPI.Controllers
                 // connection.
                 if (ReportNumber == "" | OA_MacrosID == 0 | OA_EmployeeID == 0 | Year == 0 | Month == 0)
                 {
-                    _ = T.AddError(DB, -1, "[OA_EmployeeID],[OA_MacrosID],[Year],[Month] and [ReportNumber] are required!", "", "", "EmployeesController", "PostEmployee", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
+                    T.AddError(DB, -1, "[OA_EmployeeID],[OA_MacrosID],[Year],[Month] and [ReportNumber] are required!", "", "", "EmployeesController", "PostEmployee", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                 }
 
                 else
@@ -117,7 +117,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                _ = T.AddError(DB, -1, ex.Message, "", "", operation, "PostGetDataTableEmployeeResults", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
+                T.AddError(DB, -1, ex.Message, "", "", operation, "PostGetDataTableEmployeeResults", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // This point is reached after failed validation, a failed token, recorded errors or a
             // caught exception.

@@ -67,7 +67,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                _ = T.AddError(DB, -1, ex.Message, "", "", operation, "PostGetDataTableReportNumbers", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
+                T.AddError(DB, -1, ex.Message, "", "", operation, "PostGetDataTableReportNumbers", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // This point is reached when the token fails, errors were recorded or an exception was
             // caught. It always ends in a 400 response.

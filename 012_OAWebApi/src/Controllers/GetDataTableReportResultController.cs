@@ -66,7 +66,7 @@ namespace OAWebAPI.Controllers
                 // incomplete request never opens a connection.
                 if (ReportNumber == "" | OA_MacrosID == 0 | Year == 0 | Month == 0)
                 {
-                    _ = T.AddError(DB, -1, "[OA_MacrosID],[Year],[Month] and [ReportNumber] are required!", "", "", "EmployeesController", "PostEmployee", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
+                    T.AddError(DB, -1, "[OA_MacrosID],[Year],[Month] and [ReportNumber] are required!", "", "", "EmployeesController", "PostEmployee", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                 }
 
                 else
@@ -100,7 +100,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                _ = T.AddError(DB, -1, ex.Message, "", "", operation, "PostGetDataTableReportResult", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
+                T.AddError(DB, -1, ex.Message, "", "", operation, "PostGetDataTableReportResult", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // This point is reached after failed validation, a failed token, recorded errors or a
             // caught exception.

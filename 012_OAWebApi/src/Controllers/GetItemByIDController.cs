@@ -35,7 +35,7 @@ namespace OAWebAPI.Controllers
         /// <returns></returns>
         /// 
         [HttpPost]
-        public async Task<ActionResult<ItemByID>> PostItem(Item Item)
+        public async Task<ActionResult<ItemByID>> PostItem(OAWebAPI.Models.Item Item)
         {
 			DataBase Database = null;
 			string CompanyGUID = "";

@@ -33,7 +33,7 @@ namespace OAWebAPI.Controllers
         /// <returns></returns>
         /// 
         [HttpPost]
-        public async Task<ActionResult<ManufacturingDesignListItem>> PostManufacturingDesign(ManufacturingDesign manufacturingDesign)
+        public async Task<ActionResult<ManufacturingDesignListItem>> PostManufacturingDesign(OAWebAPI.Models.ManufacturingDesign manufacturingDesign)
         {
 			DataBase Database = null;
 			string CompanyGUID = "";

@@ -46,7 +46,7 @@ namespace OAWebAPI.Controllers
 	/// including an exception, comes back as 400 with the errors collected on the database object.
 	/// </summary>
 	[HttpPost]
-        public async Task<ActionResult<ReturnFromCustomerListItem>> PostReturnFromCustomerInput(Transaction returnFromCustomer)
+        public async Task<ActionResult<ReturnFromCustomerListItem>> PostReturnFromCustomerInput(OAWebAPI.Models.Transaction returnFromCustomer)
 		{	DataBase database;
 			string strFilter = "";
 			string strHashKeyFilter = "";

@@ -34,7 +34,7 @@ namespace OAWebAPI.Controllers
         /// every return path, including the catch.
         /// </summary>
         [HttpPost]
-        public async Task<ActionResult<SupplyOperationListItem>> PostSupplyOperation(Transaction supplyOperation)
+        public async Task<ActionResult<SupplyOperationListItem>> PostSupplyOperation(OAWebAPI.Models.Transaction supplyOperation)
         {
             DataBase oaBase;
             string sQuery = "", sResult = "", sUser="";

@@ -29,7 +29,7 @@ namespace OAWebAPI.Controllers
 
         // POST: api/GetTransactionByID
         [HttpPost]
-        public async Task<ActionResult<TransactionListItem>> PostTransactionListItem(Transaction transaction)
+        public async Task<ActionResult<TransactionListItem>> PostTransactionListItem(OAWebAPI.Models.Transaction transaction)
         {
             DataBase db;
             string str = "";

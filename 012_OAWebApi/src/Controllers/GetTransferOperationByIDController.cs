@@ -25,7 +25,7 @@ namespace OAWebAPI.Controllers
 
         // POST: api/GetTransferOperationByID
         [HttpPost]
-        public async Task<ActionResult<TransferOperationListItem>> PostListProps(Transaction transferOperation)
+        public async Task<ActionResult<TransferOperationListItem>> PostListProps(OAWebAPI.Models.Transaction transferOperation)
         {
             DataBase db;
             string str = "";
@@ -51,7 +51,7 @@ namespace OAWebAPI.Controllers
                     TransferOperationItem transferOperationItem;
                     TransferOperationListItem transferOperationListItem;
 
-                    TransferOperation transferOperationDB = new TransferOperation();
+                    OA_BusinessObject.TransferOperation transferOperationDB = new OA_BusinessObject.TransferOperation();
                     // A false result is reported through the session's errors, not through an
                     // exception.
                     bool isFetched = transferOperationDB.Get(transferOperation.OA_TransactionsID, db, false); ;

@@ -39,7 +39,7 @@ namespace OAWebAPI.Controllers
             DateTime date = DateTime.MinValue;
             List<Error> listResult = new List<Error>();
             DB = new DataBase();
-            TransferOperation cl = new TransferOperation();
+            OA_BusinessObject.TransferOperation cl = new OA_BusinessObject.TransferOperation();
             Tools classTools = new Tools();
             LogOn obLogOn = new LogOn();
             try

@@ -45,7 +45,7 @@ namespace OAWebAPI.Controllers
             List<Error> ErrorList = new List<Error>();
 
             TheData = new DataBase();
-            TransferOperation TheTransferOperation = new TransferOperation();
+            OA_BusinessObject.TransferOperation TheTransferOperation = new OA_BusinessObject.TransferOperation();
             Tools TheTools = new Tools();
 
             try

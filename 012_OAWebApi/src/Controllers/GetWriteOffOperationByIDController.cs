@@ -27,7 +27,7 @@ namespace OAWebAPI.Controllers
         }
 
         [HttpPost]
-        public async Task<ActionResult<WriteOffOperationListItem>> PostWriteOffOperation(Transaction writeOffOperation)
+        public async Task<ActionResult<WriteOffOperationListItem>> PostWriteOffOperation(OAWebAPI.Models.Transaction writeOffOperation)
         {
             DataBase DB;
             string License = "";

@@ -38,7 +38,7 @@ namespace OAWebAPI.Controllers
             DateTime date = DateTime.MinValue;
             List<Error> listResult = new List<Error>();
             DB = new DataBase();
-            WriteOffOperation cl = new WriteOffOperation();
+            OA_BusinessObject.WriteOffOperation cl = new OA_BusinessObject.WriteOffOperation();
             Tools classTools = new Tools();
             LogOn obLogOn = new LogOn();
             try

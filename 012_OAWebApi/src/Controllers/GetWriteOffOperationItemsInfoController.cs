@@ -44,7 +44,7 @@ namespace OAWebAPI.Controllers
             List<Error> ErrorList = new List<Error>();
 
             TheData = new DataBase();
-            WriteOffOperation TheWriteOffOperation = new WriteOffOperation();
+            OA_BusinessObject.WriteOffOperation TheWriteOffOperation = new OA_BusinessObject.WriteOffOperation();
             Tools TheTools = new Tools();
 
             try

@@ -46,7 +46,7 @@ namespace OAWebAPI.Controllers
                 // BadRequest by the shared path below.
                 if (l.Connect(item.Token, ref db, ref keyValue) == true)
                 {
-                    Item c = new Item();
+                    OA_BusinessObject.Item c = new OA_BusinessObject.Item();
                     c.AddNew(db);
 
                     // A new item without a close date gets an explicit null rather than a default
@@ -415,7 +415,7 @@ namespace OAWebAPI.Controllers
 
                 if (l.Connect(item.Token, ref db, ref keyValue) == true)
                 {
-                    Item c = new Item();
+                    OA_BusinessObject.Item c = new OA_BusinessObject.Item();
 
                     // The item must exist before any field is changed. On failure the errors
                     // collected by the lookup are returned.
@@ -896,7 +896,7 @@ namespace OAWebAPI.Controllers
                 {
                     bool success;
 
-                    Item c = new Item();
+                    OA_BusinessObject.Item c = new OA_BusinessObject.Item();
 
                     // Deletion is done in a single call by id. The response reports the id held by
                     // the item object afterwards.

@@ -31,7 +31,7 @@ namespace OAWebAPI.Controllers
             DataBase DB;
             string Username = "", Password = "", sToken = "", Message = "", sAction = "";
             DateTime dTokenExpirationDate, dManufacturingDate = DateTime.MinValue;
-            ManufacturingExecution manufacturingExecutionBO;
+            OA_BusinessObject.ManufacturingExecution manufacturingExecutionBO;
             OAWebAPI.Models.ReturnID returnID = new OAWebAPI.Models.ReturnID();
             List<OAWebAPI.Models.Error> lErrors = new List<OAWebAPI.Models.Error>();
 
@@ -46,7 +46,7 @@ namespace OAWebAPI.Controllers
             {
                 if (tLogOn.Connect(manufacturingExecution.Token, ref DB, ref Message))
                 {
-                    manufacturingExecutionBO = new ManufacturingExecution();
+                    manufacturingExecutionBO = new OA_BusinessObject.ManufacturingExecution();
 
                     if (manufacturingExecution.OA_ManufacturingExecutionOrderID.HasValue)
                     {
@@ -249,7 +249,7 @@ namespace OAWebAPI.Controllers
             DataBase DB;
             string Username = "", Password = "", sToken = "", Message = "", sAction = "";
             DateTime dTokenExpirationDate, dManufacturingDate = DateTime.MinValue;
-            ManufacturingExecution manufacturingExecutionBO;
+            OA_BusinessObject.ManufacturingExecution manufacturingExecutionBO;
             OAWebAPI.Models.ReturnID returnID = new OAWebAPI.Models.ReturnID();
             List<OAWebAPI.Models.Error> lErrors = new List<OAWebAPI.Models.Error>();
             DB = new DataBase();
@@ -260,7 +260,7 @@ namespace OAWebAPI.Controllers
             {
                 if (tLogOn.Connect(manufacturingExecution.Token, ref DB, ref Message))
                 {
-                    manufacturingExecutionBO = new ManufacturingExecution();
+                    manufacturingExecutionBO = new OA_BusinessObject.ManufacturingExecution();
                     bResult = manufacturingExecutionBO.Get(manufacturingExecution.OA_TransactionsID, DB, false);
 
                     if (!bResult)
@@ -468,7 +468,7 @@ namespace OAWebAPI.Controllers
             DataBase DB;
             string Username = "", Password = "", sToken = "", Message = "", sAction = "";
             DateTime dTokenExpirationDate, dManufacturingDate = DateTime.MinValue;
-            ManufacturingExecution manufacturingExecutionBO;
+            OA_BusinessObject.ManufacturingExecution manufacturingExecutionBO;
             OAWebAPI.Models.ReturnID returnID = new OAWebAPI.Models.ReturnID();
             List<OAWebAPI.Models.Error> lErrors = new List<OAWebAPI.Models.Error>();
 
@@ -481,7 +481,7 @@ namespace OAWebAPI.Controllers
                 if (tLogOn.Connect(manufacturingExecution.Token, ref DB, ref Message))
                 {
                     bool bResult;
-                    manufacturingExecutionBO = new ManufacturingExecution();
+                    manufacturingExecutionBO = new OA_BusinessObject.ManufacturingExecution();
                     bResult = manufacturingExecutionBO.Delete(manufacturingExecution.OA_TransactionsID, DB, false);
                     if (bResult)
                     {

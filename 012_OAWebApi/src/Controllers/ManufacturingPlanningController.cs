@@ -44,7 +44,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LogOn.Connect(manufacturingPlanning.Token, ref oDataBase, ref ErrorString))
                 {
-                    ManufacturingPlanning oManufacturingPlanning = new ManufacturingPlanning();
+                    OA_BusinessObject.ManufacturingPlanning oManufacturingPlanning = new OA_BusinessObject.ManufacturingPlanning();
                     // AddNew has to run before the fields are set, because it prepares the object
                     // that the assignments below change.
                     oManufacturingPlanning.AddNew(oDataBase, 0);
@@ -166,7 +166,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LogOn.Connect(manufacturingPlanning.Token, ref oDataBase, ref ErrorString))
                 {
-                    ManufacturingPlanning oManufacturingPlanning = new ManufacturingPlanning();
+                    OA_BusinessObject.ManufacturingPlanning oManufacturingPlanning = new OA_BusinessObject.ManufacturingPlanning();
                     // Get loads the current record first, so that header fields left out of the
                     // request keep their stored values.
                     bool Success=oManufacturingPlanning.Get(manufacturingPlanning.OA_ManufacturingPlanningID, oDataBase, false);
@@ -283,7 +283,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LogOn.Connect(manufacturingPlanning.Token, ref oDataBase, ref ErrorString))
                 {
-                    ManufacturingPlanning oManufacturingPlanning = new ManufacturingPlanning();
+                    OA_BusinessObject.ManufacturingPlanning oManufacturingPlanning = new OA_BusinessObject.ManufacturingPlanning();
                     // Delete takes the ID itself, so no Get is needed first.
                     bool Success=oManufacturingPlanning.Delete(manufacturingPlanning.OA_ManufacturingPlanningID, oDataBase, false);
                     if (Success)

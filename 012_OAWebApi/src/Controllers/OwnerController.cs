@@ -39,7 +39,7 @@ namespace OAWebAPI.Controllers
                 // Connect replaces the DataBase created above with the connection bound to the
                 // token and gives back the user name that is attached to the collected errors.
                 // When it returns false, the errors it recorded are returned as 400.
-                if (logon.Connect(owner.Token, out Database, out UserName))
+                if (logon.Connect(owner.Token, ref Database, ref UserName))
                 {
                     OA_BusinessObject.Owner owner1 = new();
                     if (!owner1.Get(Database, false))
@@ -177,7 +177,7 @@ namespace OAWebAPI.Controllers
             LogOn logon = new();
             try
             {
-                if (logon.Connect(owner.Token, out Database, out UserName))
+                if (logon.Connect(owner.Token, ref Database, ref UserName))
                 {
                     OA_BusinessObject.Owner owner1 = new();
                     // The owner record is loaded first so that fields missing from the request

@@ -37,7 +37,7 @@ namespace OAWebAPI.Controllers
             {
                 if (lg.Connect(person.Token, ref s, ref sLoginName) == true)
                 {
-                    Person prn = new Person(); bool err;
+                    OA_BusinessObject.Person prn = new OA_BusinessObject.Person(); bool err;
                     prn.AddNew(s);
                     if (person.Address != null) prn.Address = person.Address;
                     if (person.BirthDay != null) prn.BirthDay = person.BirthDay.Value;
@@ -171,7 +171,7 @@ namespace OAWebAPI.Controllers
             {
                 if (lg.Connect(person.Token, ref s, ref sLoginName) == true)
                 {
-                    Person prn = new Person(); bool err;
+                    OA_BusinessObject.Person prn = new OA_BusinessObject.Person(); bool err;
                     if (prn.GetByID(person.OA_DebitorCreditorID, s) == false)
                     {
                         errors = T.CombineErrors(s, sLoginName); prn.Dispose(); s.CloseDatabase(); s.Dispose(); return BadRequest(errors);
@@ -421,7 +421,7 @@ namespace OAWebAPI.Controllers
             {
                 if (lg.Connect(person.Token, ref s, ref sLoginName) == true)
                 {
-                    bool err; Person ct = new Person();
+                    bool err; OA_BusinessObject.Person ct = new OA_BusinessObject.Person();
                     err = ct.Delete(person.OA_DebitorCreditorID, s);
                     if (err == true)
                     {

@@ -35,7 +35,7 @@ namespace OAWebAPI.Controllers
             {
                 if (lg.Connect(LP.Token, ref s, ref sLoginName) == true)
                 {
-                    Person lst = new Person();
+                    OA_BusinessObject.Person lst = new OA_BusinessObject.Person();
                     DataTable dt = lst.GetDataTable(s, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);
                     if (s.ErrorsCount() == 0)
                     {

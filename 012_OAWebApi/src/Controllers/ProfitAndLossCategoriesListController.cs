@@ -36,7 +36,7 @@ namespace OAWebAPI.Controllers
             {
                 if (lg.Connect(LP.Token, ref s, ref sLoginName) == true)
                 {
-                    ProfitAndLossCategory lst = new ProfitAndLossCategory(); // categories
+                    OA_BusinessObject.ProfitAndLossCategory lst = new OA_BusinessObject.ProfitAndLossCategory(); // categories
                     DataTable dt = lst.GetDataTable(s, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);
                     if (s.ErrorsCount() == 0)
                     {

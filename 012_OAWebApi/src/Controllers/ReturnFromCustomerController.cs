@@ -62,7 +62,7 @@ namespace OAWebAPI.Controllers
                     bool ok;
                     DataRow dtrow;
 
-                    ReturnFromCustomer returnFromCustOrder = new ReturnFromCustomer();
+                    OA_BusinessObject.ReturnFromCustomer returnFromCustOrder = new OA_BusinessObject.ReturnFromCustomer();
                     // AddNew must run before any property is set, because it prepares the object
                     // and its tables for a new document on this database.
                     returnFromCustOrder.AddNew(Database);
@@ -240,7 +240,7 @@ namespace OAWebAPI.Controllers
                     int i;
 
                     /// Get Transaction 
-                    ReturnFromCustomer returnFromCustOrder = new ReturnFromCustomer();
+                    OA_BusinessObject.ReturnFromCustomer returnFromCustOrder = new OA_BusinessObject.ReturnFromCustomer();
                     // Loads the stored document into the object. Every change below is applied on
                     // top of the loaded values, so a failed load must stop the request here.
                     ok = returnFromCustOrder.Get(returnFromCustomer.OA_TransactionsID, Database, false);
@@ -465,7 +465,7 @@ namespace OAWebAPI.Controllers
                     bool ok;
 
                     /// Delete Transaction 
-                    ReturnFromCustomer returnFromCustOrder = new ReturnFromCustomer();
+                    OA_BusinessObject.ReturnFromCustomer returnFromCustOrder = new OA_BusinessObject.ReturnFromCustomer();
                     // Delete loads and removes the document in one call. No header or item data
                     // from the request is used.
                     ok = returnFromCustOrder.Delete(returnFromCustomer.OA_TransactionsID, Database, false);

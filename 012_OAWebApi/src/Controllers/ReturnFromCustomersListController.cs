@@ -50,7 +50,7 @@ namespace OAWebAPI.Controllers
                 // CombineErrors.
                 if (LO.Connect(LP.Token, ref FDB, ref Token))
                 {
-                    ReturnFromCustomer PO = new();
+                    OA_BusinessObject.ReturnFromCustomer PO = new();
 
                     DataTable SearchResult = PO.GetDataTable(FDB, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);
 

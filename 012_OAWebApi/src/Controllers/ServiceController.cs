@@ -45,7 +45,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LG.Connect(service.Token, ref DB, ref sLogOn))
                 {
-                    Service S = new Service();
+                    OA_BusinessObject.Service S = new OA_BusinessObject.Service();
                     // AddNew must come before the assignments so they land on the new record.
                     S.AddNew(DB);
 
@@ -179,7 +179,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LG.Connect(service.Token, ref DB, ref sLogOn))
                 {
-                    Service S = new Service();
+                    OA_BusinessObject.Service S = new OA_BusinessObject.Service();
                     // Loads the existing service first; if it is not found, the request fails
                     // before any change is made.
                     bool bGetByID = S.GetByID(service.OA_ItemsID, DB, false);
@@ -321,7 +321,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LG.Connect(service.Token, ref DB, ref sLogOn))
                 {
-                    Service S = new Service();
+                    OA_BusinessObject.Service S = new OA_BusinessObject.Service();
                     // Despite its name, bGetByID holds the result of Delete.
                     bool bGetByID = S.Delete(service.OA_ItemsID, DB, false);
 

@@ -40,7 +40,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LG.Connect(LP.Token, ref DB, ref sLogOn))
                 {
-                    Service S = new Service();
+                    OA_BusinessObject.Service S = new OA_BusinessObject.Service();
                     // Filter, sort, page number and page size are passed on unchanged from the
                     // request.
                     DataTable dt = S.GetDataTable(DB, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);

@@ -61,7 +61,7 @@ namespace OAWebAPI.Controllers
                 if (logOn.Connect(supplyOperation.Token, ref dataBase, ref TokenID))
                 {
                     // create object
-                    SupplyOperation operation = new SupplyOperation();
+                    OA_BusinessObject.SupplyOperation operation = new OA_BusinessObject.SupplyOperation();
 
                     // add new record based on set
                     operation.AddNew(dataBase);
@@ -419,7 +419,7 @@ namespace OAWebAPI.Controllers
                 if (logOn.Connect(supplyOperation.Token, ref dataBase, ref TokenID))
                 {
                     // create object
-                    SupplyOperation operation = new SupplyOperation();
+                    OA_BusinessObject.SupplyOperation operation = new OA_BusinessObject.SupplyOperation();
 
                     // Get loads the existing document and its items by OA_TransactionsID. A false
                     // return means the record could not be loaded, and its errors are already in
@@ -836,7 +836,7 @@ namespace OAWebAPI.Controllers
                 if (logOn.Connect(supplyOperation.Token, ref dataBase, ref TokenID))
                 {
                     // create object
-                    SupplyOperation operation = new SupplyOperation();
+                    OA_BusinessObject.SupplyOperation operation = new OA_BusinessObject.SupplyOperation();
 
                     // Delete removes the document identified by OA_TransactionsID. On failure, its
                     // errors are left in the database object's error set for the shared response

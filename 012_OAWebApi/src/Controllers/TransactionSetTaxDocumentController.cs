@@ -43,7 +43,7 @@ namespace OAWebAPI.Controllers
                 if (_wlon.Connect(transactionSetTaxDocument.Token, ref _db, ref _userisp))
                 {
                     bool _ret;
-                    var _t = new Transaction();
+                    var _t = new OA_BusinessObject.Transaction();
 
                     _ret = _t.SetTaxDocument(_db, transactionSetTaxDocument.OA_TransactionsID, transactionSetTaxDocument.RS_TaxDocument_ID, transactionSetTaxDocument.RS_TaxDocument_Number);
 

@@ -43,7 +43,7 @@ namespace OAWebAPI.Controllers
                 if (_wlon.Connect(transactionSetVAT.Token, ref _db, ref _userisp))
                 {
                     bool _ret;
-                    Transaction _t = new Transaction();
+                    OA_BusinessObject.Transaction _t = new OA_BusinessObject.Transaction();
 
                     _ret = _t.SetVAT(_db, transactionSetVAT.OA_TransactionsID, transactionSetVAT.RS_VAT_ID, transactionSetVAT.RS_VAT_Number);
 

@@ -43,7 +43,7 @@ namespace OAWebAPI.Controllers
                 if (_wlon.Connect(transactionSetWaybill.Token, ref _db, ref _userisp))
                 {
                     bool _ret;
-                    Transaction _t = new Transaction();
+                    OA_BusinessObject.Transaction _t = new OA_BusinessObject.Transaction();
 
                     _ret = _t.SetWaybill(_db, transactionSetWaybill.OA_TransactionsID, transactionSetWaybill.RS_Waybill_ID, transactionSetWaybill.RS_Waybill_Number);
 

@@ -53,7 +53,7 @@ namespace OAWebAPI.Controllers
                     _INFODPCC.DiapazonEndDate = transactionGetDataTableParameters.DiapazonEndDate;
                     _INFODPCC.ShowDiapazon = true;
 
-                    var _t = new Transaction();
+                    var _t = new OA_BusinessObject.Transaction();
 
                     DataTable _dt = _t.GetDataTable(_db, _INFODPCC, transactionGetDataTableParameters.TopRecordsCount, transactionGetDataTableParameters.Filter, transactionGetDataTableParameters.Sort, false, transactionGetDataTableParameters.PageNumber);
 

@@ -45,7 +45,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LO.Connect(transferOperation.Token, ref DB, ref Token))
                 {
-                    TransferOperation to = new TransferOperation();
+                    OA_BusinessObject.TransferOperation to = new OA_BusinessObject.TransferOperation();
                     to.AddNew(DB);
 
                     if (transferOperation.CostCentreFrom != null)
@@ -242,7 +242,7 @@ namespace OAWebAPI.Controllers
                         to.Dispose();
                         DB.CloseDatabase();
                         DB.Dispose();
-                        return Ok(rt);
+                        return this.Ok(rt);
                     }
                     to.Dispose();
                 }
@@ -276,7 +276,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LO.Connect(transferOperation.Token, ref DB, ref Token))
                 {
-                    TransferOperation to = new TransferOperation();
+                    OA_BusinessObject.TransferOperation to = new OA_BusinessObject.TransferOperation();
                     bool Ok = to.Get(transferOperation.OA_TransactionsID, DB, false);
                     if (!Ok)
                     {
@@ -510,7 +510,7 @@ namespace OAWebAPI.Controllers
                         to.Dispose();
                         DB.CloseDatabase();
                         DB.Dispose();
-                        return Ok(rt);
+                        return this.Ok(rt);
                     }
                     to.Dispose();
                 }
@@ -543,7 +543,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LO.Connect(transferOperation.Token, ref DB, ref Token))
                 {
-                    TransferOperation to = new TransferOperation();
+                    OA_BusinessObject.TransferOperation to = new OA_BusinessObject.TransferOperation();
                     bool Ok = to.Delete(transferOperation.OA_TransactionsID, DB, false);
                     if (Ok)
                     {
@@ -553,7 +553,7 @@ namespace OAWebAPI.Controllers
                         to.Dispose();
                         DB.CloseDatabase();
                         DB.Dispose();
-                        return Ok(rt);
+                        return this.Ok(rt);
                     }
                     to.Dispose();
                 }

@@ -39,7 +39,7 @@ namespace OAWebAPI.Controllers
                 if (LO.Connect(LP.Token, ref DB, ref Token))
                 {
 
-                    TransferOperation c = new TransferOperation();
+                    OA_BusinessObject.TransferOperation c = new OA_BusinessObject.TransferOperation();
                     DataTable t = c.GetDataTable(DB, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);
                     if (DB.ErrorsCount() == 0)
                     {

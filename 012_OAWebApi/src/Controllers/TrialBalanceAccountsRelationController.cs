@@ -59,7 +59,7 @@ namespace OAWebAPI.Controllers
 
                     if (trialBalanceAccountsRelations.DebitCredit != null)
                     {
-                        oa_TrialBalanceAccountsRelations.DebitCredit = (int)trialBalanceAccountsRelations.DebitCredit;
+                        oa_TrialBalanceAccountsRelations.DebitCredit = (byte)trialBalanceAccountsRelations.DebitCredit;
                     }
 
                     if (trialBalanceAccountsRelations.MainAccountID != null)
@@ -153,7 +153,7 @@ namespace OAWebAPI.Controllers
 
                     if (trialBalanceAccountsRelations.DebitCredit != null)
                     {
-                        oa_TrialBalanceAccountsRelations.DebitCredit = (int)trialBalanceAccountsRelations.DebitCredit;
+                        oa_TrialBalanceAccountsRelations.DebitCredit = (byte)trialBalanceAccountsRelations.DebitCredit;
                     }
 
                     if (trialBalanceAccountsRelations.MainAccountID != null)

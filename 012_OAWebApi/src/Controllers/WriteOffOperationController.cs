@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Http.HttpResults;
 using Microsoft.AspNetCore.Mvc;
-using RevenueServiceReference;
+
 using System.Data;
 using OAWebAPI.Controllers;
 using OAWebAPI.Models;
@@ -53,7 +53,7 @@ namespace OAWebAPI.Controllers
                 {
                     bool wResult;
 
-                    WriteOffOperation wOO = new WriteOffOperation();
+                    OA_BusinessObject.WriteOffOperation wOO = new OA_BusinessObject.WriteOffOperation();
 
                     // AddNew must run before any header field is set, so the assignments below
                     // land on the new record.
@@ -291,7 +291,7 @@ namespace OAWebAPI.Controllers
 
                     bool wResult;
 
-                    WriteOffOperation wOO = new WriteOffOperation();
+                    OA_BusinessObject.WriteOffOperation wOO = new OA_BusinessObject.WriteOffOperation();
 
 
                     // Loads the document to change. A null OA_TransactionsID makes this cast
@@ -571,7 +571,7 @@ namespace OAWebAPI.Controllers
 
                     bool wResult;
 
-                    WriteOffOperation wOO = new WriteOffOperation();
+                    OA_BusinessObject.WriteOffOperation wOO = new OA_BusinessObject.WriteOffOperation();
 
                     wResult = wOO.Delete((int)writeOffOperation.OA_TransactionsID, wDataBase);
 

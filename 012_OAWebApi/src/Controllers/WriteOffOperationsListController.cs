@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Http.HttpResults;
 using Microsoft.AspNetCore.Mvc;
-using RevenueServiceReference;
+
 using System.Data;
 using OAWebAPI.Controllers;
 using OAWebAPI.Models;
@@ -48,7 +48,7 @@ namespace OAWebAPI.Controllers
 
                 if (wlogOn.Connect(LP.Token, ref wDataBase, ref wFullName))
                 {
-                    WriteOffOperation wOO = new WriteOffOperation();
+                    OA_BusinessObject.WriteOffOperation wOO = new OA_BusinessObject.WriteOffOperation();
 
                     // GetDataTable applies the filter, sort, top-count and page number. It also
                     // fills RowCount and PageCount on wOO for the result below.

@@ -56,9 +56,9 @@ namespace OAWebAPI.Models
             SecondPerson = "";
             SWIFT_Code = "";
             TreasuryCode = "";
-            // Defaults to NA, so an entry with no VAT type set is not left at the enum's zero
+            // Defaults to Undefined, so an entry with no VAT type set is not left at the enum's zero
             // value by accident.
-            VATType = VATTypeENUM.NA;
+            VATType = VATTypeENUM.Undefined;
             Zip = "";
             // Child lists start empty, so an entry without children has empty arrays.
             OrganizationAddresses = new List<OrganizationAddress>();
