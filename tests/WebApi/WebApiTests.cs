@@ -1,0 +1,117 @@
+#if NET
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Json;
+using System.Text.Json;
+using GalmeBex;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The Web API as ASP.NET runs it (in memory), over a copy of the new-database template.
+    /// The database opens under the name the request gives followed by the owner-app text of the
+    /// log-in (OWNER_APP_ID_2) or of the later requests (OWNER_APP_ID_1): both name the copy.
+    /// HASP_Tools state is process wide: the tests of this class run one after another.
+    /// </summary>
+    public class WebApiTests : IClassFixture<WebApplicationFactory<Program>>, IDisposable
+    {
+        private readonly HttpClient Client;
+        private readonly string DatabaseFile = Path.Combine(Path.GetTempPath(), "WebApiTests_" + Guid.NewGuid().ToString("N") + ".sdf");
+
+        public WebApiTests(WebApplicationFactory<Program> Factory)
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf")))
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            File.Copy(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf"), DatabaseFile + "OWNER_APP_ID_1");
+            File.CreateSymbolicLink(DatabaseFile + "OWNER_APP_ID_2", DatabaseFile + "OWNER_APP_ID_1");
+            Client = Factory.CreateClient();
+            HASP_Tools.HASP_LogOut();
+        }
+
+        public void Dispose()
+        {
+            HASP_Tools.HASP_LogOut();
+            File.Delete(DatabaseFile + "OWNER_APP_ID_2");
+            File.Delete(DatabaseFile + "OWNER_APP_ID_1");
+        }
+
+        // The state a successful key login with the programming licence leaves.
+        private static void SetKeyLoggedIn()
+        {
+            typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
+            typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
+        }
+
+        private HttpResponseMessage LogIn()
+        {
+            return Client.PostAsJsonAsync("api/LogIn", new { User = "sa", Password = "", DatabaseIsLocal = true, LocalDatabasePath = DatabaseFile }).Result;
+        }
+
+        private string Token()
+        {
+            SetKeyLoggedIn();
+            HttpResponseMessage Response = LogIn();
+            string Body = Response.Content.ReadAsStringAsync().Result;
+            Assert.True(Response.StatusCode == HttpStatusCode.OK, Body);
+            Assert.True(!Body.Contains("Error"), Body); return JsonDocument.Parse(Body).RootElement.GetProperty("token").GetString();
+        }
+
+        private JsonElement Send(HttpMethod Method, string Url, object Value, HttpStatusCode Expected = HttpStatusCode.OK)
+        {
+            HttpResponseMessage Response = Client.SendAsync(new HttpRequestMessage(Method, Url) { Content = JsonContent.Create(Value) }).Result;
+            string Body = Response.Content.ReadAsStringAsync().Result;
+            Assert.True(Response.StatusCode == Expected, Body);
+            return JsonDocument.Parse(Body).RootElement;
+        }
+
+        [Fact]
+        public void LogInWithoutTheKeyAnswersTheLicenceError()
+        {
+            HttpResponseMessage Response = LogIn();
+            Assert.Equal(HttpStatusCode.BadRequest, Response.StatusCode);
+            JsonElement Errors = JsonDocument.Parse(Response.Content.ReadAsStringAsync().Result).RootElement;
+            Assert.Contains(Errors.EnumerateArray(), e => e.GetProperty("errorNumber").GetInt32() is 51232 or 51108);
+        }
+
+        [Fact]
+        public void CurrencyAddUpdateDelete()
+        {
+            string Token = this.Token();
+            int ID = Send(HttpMethod.Post, "api/Currency", new { Token, Currency_ = "USD", Name = "US dollar" }).GetProperty("id").GetInt32();
+            Send(HttpMethod.Put, "api/Currency", new { Token, OA_CurrenciesID = ID, Name = "Dollar" });
+            JsonElement Result = Send(HttpMethod.Post, "api/CurrenciesList", new { Token, Filter = "[OA_CurrenciesID]=" + ID }).GetProperty("Result");
+            Assert.Equal("Dollar", Result[0].GetProperty("Name").GetString());
+            Send(HttpMethod.Delete, "api/Currency", new { Token, OA_CurrenciesID = ID });
+            Result = Send(HttpMethod.Post, "api/CurrenciesList", new { Token, Filter = "[OA_CurrenciesID]=" + ID }).GetProperty("Result");
+            Assert.Equal(0, Result.GetArrayLength());
+        }
+
+        [Fact]
+        public void CurrenciesListFiltersAndPages()
+        {
+            string Token = this.Token();
+            foreach (string Currency in new[] { "USD", "EUR", "RUB" })
+                Send(HttpMethod.Post, "api/Currency", new { Token, Currency_ = Currency, Name = Currency });
+            JsonElement List = Send(HttpMethod.Post, "api/CurrenciesList", new { Token, Filter = "[Currency]<>N'GEL'", Sort = "[Currency]", TopRecordsCount = 2, PageNumber = 2 });
+            JsonElement Info = List.GetProperty("Info")[0];
+            Assert.Equal(3, Info.GetProperty("RowCount").GetInt32());
+            Assert.Equal(2, Info.GetProperty("PageCount").GetInt32());
+            Assert.Equal("USD", List.GetProperty("Result").EnumerateArray().Single().GetProperty("Currency").GetString());
+        }
+
+        [Fact]
+        public void BadTokenAnswers400WithTheErrors()
+        {
+            SetKeyLoggedIn();
+            JsonElement Errors = Send(HttpMethod.Post, "api/CurrenciesList", new { Token = "bad" }, HttpStatusCode.BadRequest);
+            Assert.StartsWith("Token analyse error", Errors[0].GetProperty("description").GetString());
+        }
+    }
+}
+#endif
