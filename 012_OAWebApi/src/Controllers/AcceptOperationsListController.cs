@@ -1,9 +1,9 @@
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
 using System.Data;
-using OAWebApi.Models;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 
 namespace OAWebAPI.Controllers
 {
@@ -40,7 +40,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LO.Connect(LP.Token, ref DB, ref Language) == true)
                 {
-                    AcceptOperation AO = new AcceptOperation();
+                    OA_BusinessObject.AcceptOperation AO = new OA_BusinessObject.AcceptOperation();
                     DataTable dt = AO.GetDataTable(DB, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);
                     if (DB.ErrorsCount() == 0)
                     {
@@ -63,7 +63,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                tls.AddError(DB, -1, ex.Message, "", "", "AcceptOperationsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.WARNING);
+                tls.AddError(DB, -1, ex.Message, "", "", "AcceptOperationsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Warning);
             }
 
             ErrList = tls.CombineErrors(DB, Language);

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using OA_BusinessObject;
 using System.Data;
 
@@ -40,7 +40,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LG.Connect(LP.Token, ref DB, ref sLogOn))
                 {
-                    Service S = new Service();
+                    OA_BusinessObject.Service S = new OA_BusinessObject.Service();
                     // Filter, sort, page number and page size are passed on unchanged from the
                     // request.
                     DataTable dt = S.GetDataTable(DB, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);
@@ -73,7 +73,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                TL.AddError(DB, -1, ex.Message, "", "", "ServicesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                TL.AddError(DB, -1, ex.Message, "", "", "ServicesListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Combines the DB errors with any logon message for the BadRequest body.

@@ -1,8 +1,8 @@
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using System;
 using System.Collections.Generic;
@@ -45,7 +45,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LO.Connect(transferOperation.Token, ref DB, ref Token))
                 {
-                    TransferOperation to = new TransferOperation();
+                    OA_BusinessObject.TransferOperation to = new OA_BusinessObject.TransferOperation();
                     to.AddNew(DB);
 
                     if (transferOperation.CostCentreFrom != null)
@@ -242,14 +242,14 @@ namespace OAWebAPI.Controllers
                         to.Dispose();
                         DB.CloseDatabase();
                         DB.Dispose();
-                        return Ok(rt);
+                        return this.Ok(rt);
                     }
                     to.Dispose();
                 }
             }
             catch (Exception e)
             {
-                T.AddError(DB, -1, e.Message, "", "", "TransferOperationsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                T.AddError(DB, -1, e.Message, "", "", "TransferOperationsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = T.CombineErrors(DB, Token);
             DB.CloseDatabase();
@@ -276,7 +276,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LO.Connect(transferOperation.Token, ref DB, ref Token))
                 {
-                    TransferOperation to = new TransferOperation();
+                    OA_BusinessObject.TransferOperation to = new OA_BusinessObject.TransferOperation();
                     bool Ok = to.Get(transferOperation.OA_TransactionsID, DB, false);
                     if (!Ok)
                     {
@@ -386,7 +386,7 @@ namespace OAWebAPI.Controllers
                                 Row = Tools.FindInDataTable(items, "OA_ManagerialEntriesID", MEID.ToString(), 0, false);
                                 if (Row == -1)
                                 {
-                                    T.AddError(DB, -1, "OA_ManagerialEntriesID=" + MEID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + transferOperation.OA_TransactionsID.ToString() + ").", "", "", "transferOperationController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                    T.AddError(DB, -1, "OA_ManagerialEntriesID=" + MEID.ToString() + " not found in Items list!  Order From Byuer (OA_TransactionsID=" + transferOperation.OA_TransactionsID.ToString() + ").", "", "", "transferOperationController", "Putitem", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     Errors = T.CombineErrors(DB, Token);
                                     DB.Dispose();
                                     DB.CloseDatabase();
@@ -510,14 +510,14 @@ namespace OAWebAPI.Controllers
                         to.Dispose();
                         DB.CloseDatabase();
                         DB.Dispose();
-                        return Ok(rt);
+                        return this.Ok(rt);
                     }
                     to.Dispose();
                 }
             }
             catch (Exception e)
             {
-                T.AddError(DB, -1, e.Message, "", "", "TransferOperationsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                T.AddError(DB, -1, e.Message, "", "", "TransferOperationsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = T.CombineErrors(DB, Token);
             DB.CloseDatabase();
@@ -543,7 +543,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LO.Connect(transferOperation.Token, ref DB, ref Token))
                 {
-                    TransferOperation to = new TransferOperation();
+                    OA_BusinessObject.TransferOperation to = new OA_BusinessObject.TransferOperation();
                     bool Ok = to.Delete(transferOperation.OA_TransactionsID, DB, false);
                     if (Ok)
                     {
@@ -553,14 +553,14 @@ namespace OAWebAPI.Controllers
                         to.Dispose();
                         DB.CloseDatabase();
                         DB.Dispose();
-                        return Ok(rt);
+                        return this.Ok(rt);
                     }
                     to.Dispose();
                 }
             }
             catch (Exception e)
             {
-                T.AddError(DB, -1, e.Message, "", "", "TransferOperationsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                T.AddError(DB, -1, e.Message, "", "", "TransferOperationsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = T.CombineErrors(DB, Token);
             DB.CloseDatabase();
