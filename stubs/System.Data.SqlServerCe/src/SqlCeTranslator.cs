@@ -22,21 +22,13 @@ namespace System.Data.SqlServerCe
             R(@"\bSET\s+IDENTITY_INSERT\s+\S+\s+(ON|OFF)\b", "SELECT 0 WHERE 0"),
             R(@"@@IDENTITY\b|\bSCOPE_IDENTITY\s*\(\s*\)", "last_insert_rowid()"),
             R(@"\bINFORMATION_SCHEMA\s*\.\s*\[?(\w+)\]?", "INFORMATION_SCHEMA_$1"),
-            R(@"(\[dbo\]|\bdbo)\s*\.\s*", ""),
-            R(@"\bWITH\s*\(\s*NOLOCK\s*\)", ""),
             R(@"\bISNULL\s*\(", "IFNULL("),
-            R(@"\bLEN\s*\(", "LENGTH("),
-            R(@"\b(LEFT|RIGHT)\s*\(", "CE_$1("),
-            R(@"\b(DATEADD|DATEDIFF|DATEPART|DATENAME)\s*\(\s*\[?(\w+)\]?\s*,", "$1('$2',"),
+            R(@"\b(DATEADD|DATEDIFF|DATEPART)\s*\(\s*\[?(\w+)\]?\s*,", "$1('$2',"),
             R(@"\bCONVERT\s*\(\s*\[?(\w+)\]?\s*(\([^)]*\))?\s*,", "CE_CONVERT('$1$2',"),
             R(@"\bOFFSET\s+(\d+|@\w+)\s+ROWS?\s+FETCH\s+(?:NEXT|FIRST)\s+(\d+|@\w+)\s+ROWS?\s+ONLY\b", "LIMIT $2 OFFSET $1"),
             R(@"\bOFFSET\s+(\d+|@\w+)\s+ROWS?\b", "LIMIT -1 OFFSET $1"),
             R(@"\(\s*max\s*\)", ""),
-            R(@"\b(NON)?CLUSTERED\b", ""),
-            R(@"\bON\s+\[PRIMARY\]", ""),
             R(@"^(\s*)DELETE\s+(?!FROM\b)", "$1DELETE FROM "),
-            R(@"^(\s*)INSERT\s+(?!INTO\b)", "$1INSERT INTO "),
-            R(@"^(\s*)TRUNCATE\s+TABLE\b", "$1DELETE FROM"),
             R(@"^\s*DROP\s+INDEX\s+(?:\[?\w+\]?)\.(\[?\w+\]?)", "DROP INDEX $1"),
             R(@"^\s*ALTER\s+TABLE\s+\[?(\w+)\]?\s+ALTER\s+COLUMN\s+\S+\s+IDENTITY\s*\(\s*(\d+)\s*,\s*\d+\s*\).*", "UPDATE sqlite_sequence SET seq = $2 - 1 WHERE name = '$1'"),
             // changes SQLite cannot make to an existing column or constraint are left out (SQLite columns take any value)
@@ -201,7 +193,7 @@ namespace System.Data.SqlServerCe
         }
 
         static readonly Regex InsertValues = new Regex(@"^(\s*INSERT\s+INTO\s+(?:\[[^\]]+\]|\w+))\s*\(([^)]*)\)\s*VALUES\s*\((.*)\)\s*$", I | RegexOptions.Singleline);
-        static readonly Regex TextCall = new Regex(@"^(?:(CE_LEFT|CE_RIGHT|SUBSTRING|SUBSTR|UPPER|LOWER|LTRIM|RTRIM|REPLACE)\s*\(|CAST\s*\(.*\bAS\s+\[?(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b[^()]*(\([^()]*\))?\s*\)$|CE_CONVERT\s*\(\s*'(N?VARCHAR|N?CHAR|NTEXT)\b)", I | RegexOptions.Singleline);
+        static readonly Regex TextCall = new Regex(@"^(?:(SUBSTRING|UPPER|LOWER|LTRIM|RTRIM|REPLACE)\s*\(|CAST\s*\(.*\bAS\s+\[?(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b[^()]*(\([^()]*\))?\s*\)$|CE_CONVERT\s*\(\s*'(N?VARCHAR|N?CHAR|NTEXT)\b)", I | RegexOptions.Singleline);
 
         // INSERT ... (a, b) VALUES (DEFAULT, x): SQLite has no DEFAULT value keyword, so such columns are left out
         static string TranslateInsertDefaults(string s)
@@ -391,8 +383,6 @@ namespace System.Data.SqlServerCe
                 }
             }
             c.CreateFunction("GETDATE", () => FormatDate(DateTime.Now), false);
-            c.CreateFunction("GETUTCDATE", () => FormatDate(DateTime.UtcNow), false);
-            c.CreateFunction("NEWID", () => FormatGuid(Guid.NewGuid()), false);
             // LIKE as T-SQL has it: case-insensitive, with [abc] / [^abc] character sets
             c.CreateFunction("like", (string pattern, object value) => LikeRegex(pattern, null) is Regex r && value != null ? (bool?)r.IsMatch(Convert.ToString(value, CultureInfo.InvariantCulture)) : null, true);
             c.CreateFunction("like", (string pattern, object value, string escape) => LikeRegex(pattern, escape) is Regex r && value != null ? (bool?)r.IsMatch(Convert.ToString(value, CultureInfo.InvariantCulture)) : null, true);
@@ -401,12 +391,6 @@ namespace System.Data.SqlServerCe
             c.CreateFunction("DATEADD", (string part, long n, object d) => ToDate(d) is DateTime x ? FormatDate(DateAdd(part, n, x)) : null, true);
             c.CreateFunction("DATEDIFF", (string part, object a, object b) => ToDate(a) is DateTime x && ToDate(b) is DateTime y ? (long?)DateDiff(part, x, y) : null, true);
             c.CreateFunction("DATEPART", (string part, object d) => ToDate(d) is DateTime x ? (long?)DatePart(part, x) : null, true);
-            c.CreateFunction("YEAR", (object d) => ToDate(d) is DateTime x ? (long?)x.Year : null, true);
-            c.CreateFunction("MONTH", (object d) => ToDate(d) is DateTime x ? (long?)x.Month : null, true);
-            c.CreateFunction("DAY", (object d) => ToDate(d) is DateTime x ? (long?)x.Day : null, true);
-            c.CreateFunction("CE_LEFT", (string s, long n) => s == null ? null : s.Substring(0, (int)Math.Min(Math.Max(n, 0), s.Length)), true);
-            c.CreateFunction("CE_RIGHT", (string s, long n) => s == null ? null : s.Substring(s.Length - (int)Math.Min(Math.Max(n, 0), s.Length)), true);
-            c.CreateFunction("CHARINDEX", (string find, string s) => s == null || find == null ? (long?)null : s.IndexOf(find, StringComparison.OrdinalIgnoreCase) + 1, true);
             c.CreateFunction("CE_CONVERT", (object[] a) => ConvertTo((string)a[0], a[1], a.Length > 2 ? a[2] : null), true);
             c.CreateFunction("CE_TYPENAME", (string t) => t == null ? null : Regex.Replace(t, @"\s*\(.*$", "").ToLowerInvariant(), true);
             c.CreateFunction("CE_TYPESIZE", (string t, long part) => TypeSize(t, part), true);
