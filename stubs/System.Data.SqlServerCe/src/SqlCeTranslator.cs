@@ -24,7 +24,7 @@ namespace System.Data.SqlServerCe
             R(@"\bINFORMATION_SCHEMA\s*\.\s*\[?(\w+)\]?", "INFORMATION_SCHEMA_$1"),
             R(@"\bISNULL\s*\(", "IFNULL("),
             R(@"\b(DATEADD|DATEDIFF|DATEPART)\s*\(\s*\[?(\w+)\]?\s*,", "$1('$2',"),
-            R(@"\bCONVERT\s*\(\s*\[?(\w+)\]?\s*(\([^)]*\))?\s*,", "CE_CONVERT('$1$2',"),
+            R(@"\bCONVERT\s*\(\s*\[?(\w+)\]?\s*(\([^)]*\))?\s*,", "CE_CONVERT('$1',"),
             R(@"\bOFFSET\s+(\d+|@\w+)\s+ROWS?\s+FETCH\s+(?:NEXT|FIRST)\s+(\d+|@\w+)\s+ROWS?\s+ONLY\b", "LIMIT $2 OFFSET $1"),
             R(@"\bOFFSET\s+(\d+|@\w+)\s+ROWS?\b", "LIMIT -1 OFFSET $1"),
             R(@"\(\s*max\s*\)", ""),
@@ -40,9 +40,8 @@ namespace System.Data.SqlServerCe
             return new KeyValuePair<Regex, string>(new Regex(pattern, I | RegexOptions.Multiline), replacement);
         }
 
-        static readonly Regex DateLiteral = new Regex(@"^'(?:(\d{4}-\d\d-\d\d[ T]\d\d:\d\d(?::\d\d(?:\.\d+)?)?)|\d{1,2}/\d{1,2}/\d{4}(?: \d{1,2}:\d\d(?::\d\d)?)?)'$");
+        static readonly Regex DateLiteral = new Regex(@"^'\d{4}-\d\d-\d\d[ T]\d\d:\d\d(:\d\d(\.\d+)?)?'$");
         static readonly string[] IsoDate = { "yyyy-MM-dd HH:mm", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-dd HH:mm:ss.FFFFFFF", "yyyy-MM-ddTHH:mm:ss.FFFFFFF" };
-        static readonly string[] UsDate = { "M/d/yyyy", "M/d/yyyy H:mm", "M/d/yyyy H:mm:ss" };
         static readonly Regex HexLiteral = new Regex(@"\b0x([0-9A-Fa-f]*)\b");
         static readonly Regex BoolLiteral = new Regex("(=|<>|!=)\\s*\u0001(\\d+)\u0002");
         static readonly Regex Top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*\(?\s*(\d+)\s*\)?(\s*PERCENT\b)?", I);
@@ -65,14 +64,10 @@ namespace System.Data.SqlServerCe
             string s = Literal.Replace(sql, m =>
             {
                 string lit = m.Groups[1].Success ? m.Value.Substring(1) : m.Value;
-                // date literals in the form the dates are stored: yyyy-MM-dd[ HH:mm:ss]
-                Match d = DateLiteral.Match(lit);
-                if (d.Success)
-                {
-                    DateTime v;
-                    string text = lit.Substring(1, lit.Length - 2);
-                    if (DateTime.TryParseExact(text, d.Groups[1].Success ? IsoDate : UsDate, CultureInfo.InvariantCulture, DateTimeStyles.None, out v)) lit = "'" + FormatDate(v) + "'";
-                }
+                // date-time literals in the form the dates are stored: yyyy-MM-dd[ HH:mm:ss]
+                DateTime v;
+                if (DateLiteral.IsMatch(lit) && DateTime.TryParseExact(lit.Substring(1, lit.Length - 2), IsoDate, CultureInfo.InvariantCulture, DateTimeStyles.None, out v))
+                    lit = "'" + FormatDate(v) + "'";
                 if (lit.Length == 38 && GuidText.IsMatch(lit.Substring(1, 36))) lit = lit.ToUpperInvariant();
                 literals.Add(lit);
                 return "\u0001" + (literals.Count - 1) + "\u0002";
@@ -383,15 +378,14 @@ namespace System.Data.SqlServerCe
                 }
             }
             c.CreateFunction("GETDATE", () => FormatDate(DateTime.Now), false);
-            // LIKE as T-SQL has it: case-insensitive, with [abc] / [^abc] character sets
+            // LIKE as T-SQL has it: case-insensitive in every script, with [abc] / [^abc] character sets; UPPER likewise
             c.CreateFunction("like", (string pattern, object value) => LikeRegex(pattern, null) is Regex r && value != null ? (bool?)r.IsMatch(Convert.ToString(value, CultureInfo.InvariantCulture)) : null, true);
             c.CreateFunction("like", (string pattern, object value, string escape) => LikeRegex(pattern, escape) is Regex r && value != null ? (bool?)r.IsMatch(Convert.ToString(value, CultureInfo.InvariantCulture)) : null, true);
             c.CreateFunction("upper", (string v) => v == null ? null : v.ToUpperInvariant(), true);
-            c.CreateFunction("lower", (string v) => v == null ? null : v.ToLowerInvariant(), true);
             c.CreateFunction("DATEADD", (string part, long n, object d) => ToDate(d) is DateTime x ? FormatDate(DateAdd(part, n, x)) : null, true);
             c.CreateFunction("DATEDIFF", (string part, object a, object b) => ToDate(a) is DateTime x && ToDate(b) is DateTime y ? (long?)DateDiff(part, x, y) : null, true);
             c.CreateFunction("DATEPART", (string part, object d) => ToDate(d) is DateTime x ? (long?)DatePart(part, x) : null, true);
-            c.CreateFunction("CE_CONVERT", (object[] a) => ConvertTo((string)a[0], a[1], a.Length > 2 ? a[2] : null), true);
+            c.CreateFunction("CE_CONVERT", (object[] a) => ConvertTo((string)a[0], a[1]), true);
             c.CreateFunction("CE_TYPENAME", (string t) => t == null ? null : Regex.Replace(t, @"\s*\(.*$", "").ToLowerInvariant(), true);
             c.CreateFunction("CE_TYPESIZE", (string t, long part) => TypeSize(t, part), true);
             using (var cmd = c.CreateCommand())
@@ -543,47 +537,12 @@ INSERT INTO temp.INFORMATION_SCHEMA_REFERENTIAL_CONSTRAINTS (CONSTRAINT_NAME, CO
             }
         }
 
-        // text of a value; a date by style 101/103/104/108/112, else as stored (yyyy-MM-dd HH:mm:ss, as style 120)
-        static string ToText(object v, object style)
-        {
-            if (style != null && v is string && Regex.IsMatch((string)v, @"^\d{4}-\d\d-\d\d"))
-            {
-                DateTime d = (DateTime)SqlCeDataReader.Convert(v, typeof(DateTime));
-                switch (Convert.ToInt32(style, CultureInfo.InvariantCulture))
-                {
-                    case 103: return d.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
-                    case 104: return d.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
-                    case 101: return d.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
-                    case 112: return d.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
-                    case 108: return d.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
-                }
-            }
-            return v is double ? ((double)v).ToString(CultureInfo.InvariantCulture) : Convert.ToString(v, CultureInfo.InvariantCulture);
-        }
-
-        // CONVERT(type, value[, style]): to the storage form of the target type; dates to text by style 103/104/112/120 or ISO
-        static object ConvertTo(string type, object v, object style)
+        // CONVERT(type, value[, style]): the value in the storage form of the type
+        static object ConvertTo(string type, object v)
         {
             if (v == null || v is DBNull) return null;
-            Type t = SqlCeDataReader.MapDeclaredType(type) ?? typeof(string);
-            if (t == typeof(string))
-            {
-                // nvarchar(n) keeps the first n characters
-                Match size = Regex.Match(type, @"\(\s*(\d+)");
-                string text = ToText(v, style);
-                return size.Success && text.Length > int.Parse(size.Groups[1].Value) ? text.Substring(0, int.Parse(size.Groups[1].Value)) : text;
-            }
-            if (t == typeof(DateTime))
-            {
-                if (v is string && style != null)
-                {
-                    string f = Convert.ToInt32(style, CultureInfo.InvariantCulture) == 103 ? "dd/MM/yyyy" : Convert.ToInt32(style, CultureInfo.InvariantCulture) == 104 ? "dd.MM.yyyy" : null;
-                    DateTime d;
-                    if (f != null && DateTime.TryParseExact(((string)v).Trim(), new[] { f, f + " HH:mm:ss", f + " HH:mm" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return FormatDate(d);
-                }
-                return FormatDate((DateTime)SqlCeDataReader.Convert(v, typeof(DateTime)));
-            }
-            object r = SqlCeDataReader.Convert(v, t);
+            object r = SqlCeDataReader.Convert(v, SqlCeDataReader.MapDeclaredType(type) ?? typeof(string));
+            if (r is DateTime) return FormatDate((DateTime)r);
             if (r is bool) return (bool)r ? 1L : 0L;
             if (r is decimal || r is float) return Convert.ToDouble(r, CultureInfo.InvariantCulture);
             if (r is int || r is short || r is byte) return Convert.ToInt64(r, CultureInfo.InvariantCulture);
