@@ -189,9 +189,8 @@ namespace System.Data.SqlServerCe
         }
     }
 
-    public sealed class SqlCeEngine : IDisposable
+    public sealed class SqlCeEngine
     {
-        public SqlCeEngine() { }
         public SqlCeEngine(string connectionString) { LocalConnectionString = connectionString; }
         public string LocalConnectionString { get; set; }
 
@@ -213,6 +212,5 @@ namespace System.Data.SqlServerCe
 
         // A SQLite file has no older format to upgrade from.
         public void Upgrade() { }
-        public void Dispose() { }
     }
 }
