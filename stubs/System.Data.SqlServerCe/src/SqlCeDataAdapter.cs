@@ -12,7 +12,6 @@ namespace System.Data.SqlServerCe
         public SqlCeDataAdapter() { }
         public SqlCeDataAdapter(SqlCeCommand selectCommand) { SelectCommand = selectCommand; }
         public SqlCeDataAdapter(string selectCommandText, SqlCeConnection selectConnection) { SelectCommand = new SqlCeCommand(selectCommandText, selectConnection); }
-        public SqlCeDataAdapter(string selectCommandText, string selectConnectionString) { SelectCommand = new SqlCeCommand(selectCommandText, new SqlCeConnection(selectConnectionString)); }
 
         public new SqlCeCommand SelectCommand { get { return (SqlCeCommand)base.SelectCommand; } set { base.SelectCommand = value; } }
 
