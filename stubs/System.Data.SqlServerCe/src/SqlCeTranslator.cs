@@ -1,5 +1,5 @@
 // Part of the SQL Server Compact stand-in: turns the T-SQL / SQL CE dialect the callers send into SQLite, and gives each
-// SQLite connection the functions and INFORMATION_SCHEMA views that dialect needs.
+// SQLite connection the functions and INFORMATION_SCHEMA tables that dialect needs.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -27,7 +27,6 @@ namespace System.Data.SqlServerCe
             R(@"\bCONVERT\s*\(\s*\[?(\w+)\]?\s*(\([^)]*\))?\s*,", "CE_CONVERT('$1',"),
             R(@"\bOFFSET\s+(\d+|@\w+)\s+ROWS?\s+FETCH\s+(?:NEXT|FIRST)\s+(\d+|@\w+)\s+ROWS?\s+ONLY\b", "LIMIT $2 OFFSET $1"),
             R(@"\bOFFSET\s+(\d+|@\w+)\s+ROWS?\b", "LIMIT -1 OFFSET $1"),
-            R(@"\(\s*max\s*\)", ""),
             R(@"^(\s*)DELETE\s+(?!FROM\b)", "$1DELETE FROM "),
             R(@"^\s*DROP\s+INDEX\s+(?:\[?\w+\]?)\.(\[?\w+\]?)", "DROP INDEX $1"),
             R(@"^\s*ALTER\s+TABLE\s+\[?(\w+)\]?\s+ALTER\s+COLUMN\s+\S+\s+IDENTITY\s*\(\s*(\d+)\s*,\s*\d+\s*\).*", "UPDATE sqlite_sequence SET seq = $2 - 1 WHERE name = '$1'"),
