@@ -292,7 +292,7 @@ namespace VELVETRO
                         // its table. For example, "Orders/MDI" is looked up as TableName='Orders'.
                         // Single quotes are doubled to keep the name inside the SQL string
                         // literal. Only rows whose IsDefaultStyle is set and non-zero match.
-                        GriStyleXML = MyGalmeBex.GetValue("Style", "OA_Styles", "TableName='" + pStyleName.Trim().Replace("/MDI", "").Replace("'", "''") + "' AND IsDefaultStyle IS NOT NULL AND IsDefaultStyle <> 0", pDBCeConnection, pDBConnection, this.ActiveDatabase.CommandTimeout);
+                        GriStyleXML = MyGalmeBex.GetValue("Style", "OA_Styles", "TableName='" + pStyleName.Trim().Replace("/MDI", "").Replace("'", "''") + "' AND IsDefaultStyle IS NOT NULL AND IsDefaultStyle <> 0", pDBCeConnection, pDBConnection, this.ActiveDatabase.CommandTimeout, null);
                     }
                 }
 

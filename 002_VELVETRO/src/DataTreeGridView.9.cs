@@ -126,7 +126,7 @@ namespace VELVETRO
                                 , "StyleType=2 AND " +
                                     "TableName =N'" + _StyleName_Default.Replace("'", "''") + "' AND " +
                                     "Description=N'" + strSelDescription.Replace("'", "''") + "'"
-                                , ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                                , ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null);
                             
                             //Load saved where statement
                             f.XML_To_Grid();
@@ -156,7 +156,7 @@ namespace VELVETRO
                                 , "StyleType=3 AND " +
                                     "TableName =N'" + _StyleName_Default.Replace("'", "''") + "' AND " +
                                     "Description=N'" + strSelDescription.Replace("'", "''") + "'"
-                                , ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                                , ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null);
                         }
                     }
                     SortAction(false);
@@ -183,7 +183,7 @@ namespace VELVETRO
                                     , "StyleType=1 AND " +
                                         "TableName =N'" + _StyleName_Default.Replace("'", "''") + "' AND " +
                                         "Description=N'" + strSelDescription_T.Replace("'", "''") + "'"
-                                    , ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,ActiveDatabase.CommandTimeout);
+                                    , ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,ActiveDatabase.CommandTimeout, null);
                         }
                     }
                     if (GriStyleXML != "")
@@ -278,7 +278,7 @@ namespace VELVETRO
                                         , "StyleType=6 AND " +
                                             "TableName=N'" + _StyleName_Default.Replace("'", "''") + "' AND " +
                                             "Description=N'" + strSelDescription_T.Replace("'", "''") + "'"
-                                        , ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                                        , ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null);
 
             System.Data.DataTable GroupFieldsDataTable = new System.Data.DataTable();
             //Create field

@@ -128,7 +128,7 @@ namespace VELVETRO
                                                      "[GUID] = '" + EscapeSql(GUID) + "'",
                                                      ActiveDatabase.DBCeConnection,
                                                      ActiveDatabase.DBConnection,
-                                                     ActiveDatabase.CommandTimeout);
+                                                     ActiveDatabase.CommandTimeout, null);
             // An empty result means no menu row has this GUID. The method returns before any grid
             // is bound.
             if (MenuTextParentID == "")
@@ -576,7 +576,7 @@ namespace VELVETRO
             string MacroCode = MyORIS_Tools.GetValue("MacroCode", "OA_Macros", "[Name]='" + EscapeSql(MacroName) + "'",
                                                       ActiveDatabase.DBCeConnection,
                                                       ActiveDatabase.DBConnection,
-                                                      ActiveDatabase.CommandTimeout);
+                                                      ActiveDatabase.CommandTimeout, null);
             // An empty MacroCode means the name has no stored code. The macro record must still
             // exist, otherwise an error is shown and nothing opens.
             if (MacroCode == "")
@@ -851,11 +851,11 @@ namespace VELVETRO
             if (ParentFormName == "") ParentFormName = MyORIS_Tools.GetValue("[FormName]", "[OA_TaskMenu]", "[GUID] = '" + EscapeSql(GUID) + "'",
                                                              ActiveDatabase.DBCeConnection,
                                                              ActiveDatabase.DBConnection,
-                                                             ActiveDatabase.CommandTimeout);
+                                                             ActiveDatabase.CommandTimeout, null);
             if (ParentFormName == "") ParentFormName = MyORIS_Tools.GetValue("[ViewName]", "[OA_TaskMenu]", "[GUID] = '" + EscapeSql(GUID) + "'",
                                                              ActiveDatabase.DBCeConnection,
                                                              ActiveDatabase.DBConnection,
-                                                             ActiveDatabase.CommandTimeout);
+                                                             ActiveDatabase.CommandTimeout, null);
             string strMacroName = ParentFormName.Trim() + "_ToolBoxButton" + e.RowIndex.ToString();
             //Remove possible conflict with 'FormOptions_ToolBoxButton'
             int I;
@@ -989,7 +989,7 @@ namespace VELVETRO
                                                           "[Name]=N'" + EscapeSql(e.NewValue) + "'",
                                                           ActiveDatabase.DBCeConnection,
                                                           ActiveDatabase.DBConnection,
-                                                          ActiveDatabase.ConnectionTimeout);
+                                                          ActiveDatabase.ConnectionTimeout, null);
                     if (MyORIS_Tools.GetIntValue(strTemp) != 0)
                     {
                         dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_MacrosID"] = strTemp;
@@ -1273,11 +1273,11 @@ namespace VELVETRO
             if (ParentFormName == "") ParentFormName = MyORIS_Tools.GetValue("[FormName]", "[OA_TaskMenu]", "[GUID] = '" + EscapeSql(GUID) + "'",
                                                              ActiveDatabase.DBCeConnection,
                                                              ActiveDatabase.DBConnection,
-                                                             ActiveDatabase.CommandTimeout);
+                                                             ActiveDatabase.CommandTimeout, null);
             if (ParentFormName == "") ParentFormName = MyORIS_Tools.GetValue("[ViewName]", "[OA_TaskMenu]", "[GUID] = '" + EscapeSql(GUID) + "'",
                                                              ActiveDatabase.DBCeConnection,
                                                              ActiveDatabase.DBConnection,
-                                                             ActiveDatabase.CommandTimeout);
+                                                             ActiveDatabase.CommandTimeout, null);
             // The same naming scheme as the tool bar, with the suffix "_PrintButton" and macro
             // type 2.
             string strMacroName = ParentFormName.Trim() + "_PrintButton" + e.RowIndex.ToString();
@@ -1337,7 +1337,7 @@ namespace VELVETRO
                                                           "[Name]=N'" + EscapeSql(e.NewValue) + "'",
                                                           ActiveDatabase.DBCeConnection,
                                                           ActiveDatabase.DBConnection,
-                                                          ActiveDatabase.ConnectionTimeout);
+                                                          ActiveDatabase.ConnectionTimeout, null);
                     if (MyORIS_Tools.GetIntValue(strTemp) != 0)
                     {
                         dataTreeGridView2.SourceDataTable.Rows[e.RowIndex]["OA_MacrosID"] = strTemp;
@@ -1534,11 +1534,11 @@ namespace VELVETRO
             if (ParentFormName == "") ParentFormName = MyORIS_Tools.GetValue("[FormName]", "[OA_TaskMenu]", "[GUID] = '" + EscapeSql(GUID) + "'",
                                                              ActiveDatabase.DBCeConnection,
                                                              ActiveDatabase.DBConnection,
-                                                             ActiveDatabase.CommandTimeout);
+                                                             ActiveDatabase.CommandTimeout, null);
             if (ParentFormName == "") ParentFormName = MyORIS_Tools.GetValue("[ViewName]", "[OA_TaskMenu]", "[GUID] = '" + EscapeSql(GUID) + "'",
                                                              ActiveDatabase.DBCeConnection,
                                                              ActiveDatabase.DBConnection,
-                                                             ActiveDatabase.CommandTimeout);
+                                                             ActiveDatabase.CommandTimeout, null);
             string strMacroName = ParentFormName.Trim() + "_DrillDownButton" + e.RowIndex.ToString();
             //Remove possible conflict with 'FormOptions_ToolBoxButton'
             int I;
@@ -1592,7 +1592,7 @@ namespace VELVETRO
                                                           "[Name]=N'" + EscapeSql(e.NewValue) + "'",
                                                           ActiveDatabase.DBCeConnection,
                                                           ActiveDatabase.DBConnection,
-                                                          ActiveDatabase.ConnectionTimeout);
+                                                          ActiveDatabase.ConnectionTimeout, null);
                     if (MyORIS_Tools.GetIntValue(strTemp) != 0)
                     {
                         dataTreeGridView3.SourceDataTable.Rows[e.RowIndex]["OA_MacrosID"] = strTemp;
@@ -1811,11 +1811,11 @@ namespace VELVETRO
             if (ParentFormName == "") ParentFormName = MyORIS_Tools.GetValue("[FormName]", "[OA_TaskMenu]", "[GUID] = '" + EscapeSql(GUID) + "'",
                                                              ActiveDatabase.DBCeConnection,
                                                              ActiveDatabase.DBConnection,
-                                                             ActiveDatabase.CommandTimeout);
+                                                             ActiveDatabase.CommandTimeout, null);
             if (ParentFormName == "") ParentFormName = MyORIS_Tools.GetValue("[ViewName]", "[OA_TaskMenu]", "[GUID] = '" + EscapeSql(GUID) + "'",
                                                              ActiveDatabase.DBCeConnection,
                                                              ActiveDatabase.DBConnection,
-                                                             ActiveDatabase.CommandTimeout);
+                                                             ActiveDatabase.CommandTimeout, null);
             string strMacroName = ParentFormName.Trim() + "_ImportButton" + e.RowIndex.ToString();
             //Remove possible conflict with 'FormOptions_ToolBoxButton'
             int I;
@@ -1891,7 +1891,7 @@ namespace VELVETRO
                                                           "[Name]=N'" + EscapeSql(e.NewValue) + "'",
                                                           ActiveDatabase.DBCeConnection,
                                                           ActiveDatabase.DBConnection,
-                                                          ActiveDatabase.ConnectionTimeout);
+                                                          ActiveDatabase.ConnectionTimeout, null);
                     if (MyORIS_Tools.GetIntValue(strTemp) != 0)
                     {
                         dataTreeGridView4.SourceDataTable.Rows[e.RowIndex]["OA_MacrosID"] = strTemp;

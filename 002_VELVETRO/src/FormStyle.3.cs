@@ -474,8 +474,8 @@ namespace VELVETRO
                     // any column.
                     if (FieldExistsInLimitationList(_dataGridView.Columns[Selecteditems[i]].Name, lFieldsManaged)) 
                     {
-                        DialogResult result = MessageBox.Show(MyVELVETRO_Tools.TranslateString("<T>Column</T> [" + _dataGridView.Columns[Selecteditems[i]].HeaderText + "]\n <T>For Show/Hide this field use corresponding check box in [Date/Period, Currency, Cost centre/unit] object.</T>", MyORIS_Interface, "VELVETRO"), 
-                            MyVELVETRO_Tools.TranslateString("Ignore set value", MyORIS_Interface, "VELVETRO"), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
+                        DialogResult result = MessageBox.Show(MyVELVETRO_Tools.TranslateString("<T>Column</T> [" + _dataGridView.Columns[Selecteditems[i]].HeaderText + "]\n <T>For Show/Hide this field use corresponding check box in [Date/Period, Currency, Cost centre/unit] object.</T>", MyDORVOTRO_Interface, "VELVETRO"), 
+                            MyVELVETRO_Tools.TranslateString("Ignore set value", MyDORVOTRO_Interface, "VELVETRO"), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
 
                         SelectionChangedIsInProgreass = true;
                         checkBox1.Checked = !checkBox1.Checked;
@@ -673,7 +673,7 @@ namespace VELVETRO
             // matching row auto-size mode.
             if (checkBox8.Checked && comboBox5.Text.ToString() == "None")
             {
-                DialogResult res = MessageBox.Show(MyVELVETRO_Tools.TranslateString("<T>To show effect of this setting you have to set [auto size] = [DisplayedCellsExceptHeaders] in section [Row].</T>\n\n<T>Set appropriate auto size?</T>", typeof(DataTreeGridView).Assembly, "VELVETRO", MyORIS_Interface), MyVELVETRO_Tools.TranslateString("Attention!",typeof(DataTreeGridView).Assembly, "VELVETRO", MyORIS_Interface), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                DialogResult res = MessageBox.Show(MyVELVETRO_Tools.TranslateString("<T>To show effect of this setting you have to set [auto size] = [DisplayedCellsExceptHeaders] in section [Row].</T>\n\n<T>Set appropriate auto size?</T>", typeof(DataTreeGridView).Assembly, "VELVETRO", MyDORVOTRO_Interface), MyVELVETRO_Tools.TranslateString("Attention!",typeof(DataTreeGridView).Assembly, "VELVETRO", MyDORVOTRO_Interface), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                                            
                  if(res == DialogResult.Yes)
                       comboBox5.Text = "DisplayedCellsExceptHeaders";
@@ -710,8 +710,8 @@ namespace VELVETRO
                 int lIndex = MyORIS_Tools.FindInDataTable(_FieldTable, "IsAutoIncrement", "True", 0, false);
                 if (lIndex == -1)
                 {
-                    MessageBox.Show(MyVELVETRO_Tools.TranslateString("<T>Can not find [Auto increment] field in view fields description.</T>\n", MyORIS_Interface, "VELVETRO") +
-                        MyVELVETRO_Tools.TranslateString("Table name:", MyORIS_Interface, "VELVETRO") + TableName + MyVELVETRO_Tools.TranslateString("\n <T>[Show tree] value will be False.</T>", MyORIS_Interface, "VELVETRO"), MyVELVETRO_Tools.TranslateString("Ignore set value", MyORIS_Interface, "VELVETRO"), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
+                    MessageBox.Show(MyVELVETRO_Tools.TranslateString("<T>Can not find [Auto increment] field in view fields description.</T>\n", MyDORVOTRO_Interface, "VELVETRO") +
+                        MyVELVETRO_Tools.TranslateString("Table name:", MyDORVOTRO_Interface, "VELVETRO") + TableName + MyVELVETRO_Tools.TranslateString("\n <T>[Show tree] value will be False.</T>", MyDORVOTRO_Interface, "VELVETRO"), MyVELVETRO_Tools.TranslateString("Ignore set value", MyDORVOTRO_Interface, "VELVETRO"), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                     // FormAlreadyActivated is cleared around the reset so that unchecking does not
                     // run this handler again or show the reopen notice.
                     FormAlreadyActivated = false;
@@ -730,9 +730,9 @@ namespace VELVETRO
                 }
                 if (!lHasParentIDField || !lHasLevelField)
                 {
-                    MessageBox.Show((!lHasParentIDField ? MyVELVETRO_Tools.TranslateString("<T>Can not find [ParentID] field in view fields description.</T>\n", MyORIS_Interface, "VELVETRO") : "") +
-                                    (!lHasLevelField ? MyVELVETRO_Tools.TranslateString("<T>Can not find [Level] field in view fields description.</T>\n", MyORIS_Interface, "VELVETRO") : "") +
-                        MyVELVETRO_Tools.TranslateString("Table name:", MyORIS_Interface, "VELVETRO") + TableName + MyVELVETRO_Tools.TranslateString(" \n <T>[Show tree] value will be False.</T>", MyORIS_Interface, "VELVETRO"), MyVELVETRO_Tools.TranslateString("Ignore set value", MyORIS_Interface, "VELVETRO"), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
+                    MessageBox.Show((!lHasParentIDField ? MyVELVETRO_Tools.TranslateString("<T>Can not find [ParentID] field in view fields description.</T>\n", MyDORVOTRO_Interface, "VELVETRO") : "") +
+                                    (!lHasLevelField ? MyVELVETRO_Tools.TranslateString("<T>Can not find [Level] field in view fields description.</T>\n", MyDORVOTRO_Interface, "VELVETRO") : "") +
+                        MyVELVETRO_Tools.TranslateString("Table name:", MyDORVOTRO_Interface, "VELVETRO") + TableName + MyVELVETRO_Tools.TranslateString(" \n <T>[Show tree] value will be False.</T>", MyDORVOTRO_Interface, "VELVETRO"), MyVELVETRO_Tools.TranslateString("Ignore set value", MyDORVOTRO_Interface, "VELVETRO"), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                     FormAlreadyActivated = false;
                     checkBox7.Checked = false;
                     FormAlreadyActivated = true;
@@ -742,7 +742,7 @@ namespace VELVETRO
             }
 
             // The change only takes effect after the grid is reopened, so nothing is rebuilt here.
-            MessageBox.Show(MyVELVETRO_Tools.TranslateString("Changing of this property value will have an effect after reopening the grid.", MyORIS_Interface, "VELVETRO"), MyVELVETRO_Tools.TranslateString("Attention!", MyORIS_Interface, "VELVETRO"), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
+            MessageBox.Show(MyVELVETRO_Tools.TranslateString("Changing of this property value will have an effect after reopening the grid.", MyDORVOTRO_Interface, "VELVETRO"), MyVELVETRO_Tools.TranslateString("Attention!", MyDORVOTRO_Interface, "VELVETRO"), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
 
             // The tree column is stored by name, not index. It is cleared first, so turning the
             // option off leaves it as "".

@@ -26,13 +26,13 @@ namespace VELVETRO
             FormLoadSaveStyle MyFormLoadSaveStyle;
             if (IsDBCe == true)
             {
-                MyFormLoadSaveStyle = new FormLoadSaveStyle(true, StyleTypeENUM.GridStyle, StyleName, GridStyle, DBCeConnection, MyORIS_Interface);
+                MyFormLoadSaveStyle = new FormLoadSaveStyle(true, StyleTypeENUM.GridStyle, StyleName, GridStyle, DBCeConnection, MyDORVOTRO_Interface);
             }
             else
             {
                 if (IsDB == true)
                 {
-                    MyFormLoadSaveStyle = new FormLoadSaveStyle(true, StyleTypeENUM.GridStyle, StyleName, GridStyle, DBConnection, MyORIS_Interface);
+                    MyFormLoadSaveStyle = new FormLoadSaveStyle(true, StyleTypeENUM.GridStyle, StyleName, GridStyle, DBConnection, MyDORVOTRO_Interface);
                 }
                 else
                 {
@@ -100,7 +100,7 @@ namespace VELVETRO
         {
             GriStyleXML = Clipboard.GetText(TextDataFormat.UnicodeText);
 
-            MyVELVETRO_Tools.SetSetting("CurrentExportImport", TableName + "/StyleFile", openFileDialog1.FileName, MyORIS_Interface);
+            MyVELVETRO_Tools.SetSetting("CurrentExportImport", TableName + "/StyleFile", openFileDialog1.FileName, MyDORVOTRO_Interface);
 
             // The grid is reset to an empty style first so settings missing from the clipboard XML
             // do not carry over from the current style.
@@ -119,8 +119,8 @@ namespace VELVETRO
         {
             if (treeGridView1 != null)
             {
-                string StyleWidth = MyVELVETRO_Tools.GetSetting("Form options", this.Name + "Width1", "", MyORIS_Interface, false);
-                string StyleForImageColWidth = MyVELVETRO_Tools.GetSetting("Form options", this.Name + "Width2", "", MyORIS_Interface, false);
+                string StyleWidth = MyVELVETRO_Tools.GetSetting("Form options", this.Name + "Width1", "", MyDORVOTRO_Interface, false);
+                string StyleForImageColWidth = MyVELVETRO_Tools.GetSetting("Form options", this.Name + "Width2", "", MyDORVOTRO_Interface, false);
                 // Widths are stored per form name; column 9 uses the "Width1" key and column 3
                 // uses "Width2", and an empty setting keeps the designer width.
                 if (StyleWidth != "") treeGridView1.Columns[9].Width = MyORIS_Tools.GetIntValue(StyleWidth);
