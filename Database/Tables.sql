@@ -81,7 +81,7 @@ CREATE TABLE [OA_Agreements] (
     [DocumentNumber] int NULL,
     [TermOfValidityFrom] datetime NULL,
     [TermOfValidityTo] datetime NULL,
-    [TermOfValidityDays] nvarchar(255) COLLATE NOCASE NULL,
+    [TermOfValidityDays] int NULL,
     [Basis] ntext COLLATE NOCASE NULL,
     [PurposeDate] datetime NULL,
     [NameOfPurchaseObject] nvarchar(255) COLLATE NOCASE NULL,
@@ -109,7 +109,7 @@ CREATE TABLE [OA_BankTransfersTreasuryCodes] (
     [OA_BankTransfersTreasuryCodesID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Name] nvarchar(255) COLLATE NOCASE NULL,
     [Code] nvarchar(50) COLLATE NOCASE NULL,
-    [BackTaxation] nvarchar(255) COLLATE NOCASE NULL
+    [BackTaxation] bit NULL
 );
 CREATE TABLE [OA_Banks] (
     [OA_BanksID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -158,7 +158,7 @@ CREATE TABLE [OA_CalendarsWeekWorkingDays] (
 );
 CREATE TABLE [OA_CashFlowAccounts] (
     [OA_CashFlowAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [NotMoneyAccount] nvarchar(255) COLLATE NOCASE NULL,
+    [NotMoneyAccount] bit NULL,
     [OA_AccountsID] int NULL
 );
 CREATE TABLE [OA_CashflowCategories] (
@@ -471,7 +471,11 @@ CREATE TABLE [OA_Entries] (
     [Stock] numeric(38, 8) NULL,
     [StockRegisterRate] numeric(38, 8) NULL,
     [OA_DebitorCreditorID] int NULL,
-    [OA_CashflowCategoriesID] int NULL
+    [OA_CashflowCategoriesID] int NULL,
+    [StockAvailable] numeric(38, 8) NULL,
+    [IsRateFixed] bit NULL,
+    [Rate] numeric(38, 8) NULL,
+    [Rate2] numeric(38, 8) NULL
 );
 CREATE TABLE [OA_EntriesAudit] (
     [OA_EntriesAuditID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -486,7 +490,8 @@ CREATE TABLE [OA_FIFOLIFO] (
     [Equivalent] numeric(38, 8) NULL,
     [Equivalent2] numeric(38, 8) NULL,
     [InvoiceOA_EntriesID] int NULL,
-    [OA_EntriesID] int NULL
+    [OA_EntriesID] int NULL,
+    [Stock] numeric(38, 8) NULL
 );
 CREATE TABLE [OA_FixedAssetsFormula] (
     [OA_FixedAssetsFormulaID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -631,7 +636,7 @@ CREATE TABLE [OA_Items] (
     [TotalWearOA_AccountsID] int NULL,
     [OA_EmployeeDepartmentID] int NULL,
     [ManufacturerNumber] nvarchar(255) COLLATE NOCASE NULL,
-    [WrittenOff] nvarchar(255) COLLATE NOCASE NULL,
+    [WrittenOff] bit NULL,
     [TotalWearByPurchaseDocument] nvarchar(255) COLLATE NOCASE NULL,
     [Transmetted] bit NULL,
     [OA_CostCentreID] int NULL,
@@ -650,8 +655,8 @@ CREATE TABLE [OA_Items] (
 CREATE TABLE [OA_LegalIdentifiers] (
     [OA_LegalIdentifiersID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Date] datetime NULL,
-    [IssuedBy] bit NULL,
-    [Number] int NULL,
+    [IssuedBy] nvarchar(255) COLLATE NOCASE NULL,
+    [Number] nvarchar(50) COLLATE NOCASE NULL,
     [OA_DebitorCreditorID] int NULL
 );
 CREATE TABLE [OA_Log] (
@@ -682,7 +687,8 @@ CREATE TABLE [OA_Macros] (
     [SequenceNumber] int NULL,
     [IsDefault] bit NULL,
     [RunAtSystemStartup] bit NULL,
-    [Hide] bit NULL
+    [Hide] bit NULL,
+    [rate] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_ManagerialEntries] (
     [OA_ManagerialEntriesID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -735,7 +741,7 @@ CREATE TABLE [OA_ManagerialEntries] (
     [Amount] numeric(38, 8) NULL,
     [VAT] numeric(38, 8) NULL,
     [Excise] numeric(38, 8) NULL,
-    [RedistributableInvoiceExpense] nvarchar(255) COLLATE NOCASE NULL,
+    [RedistributableInvoiceExpense] numeric(38, 8) NULL,
     [OA_TransactionTypesID] int NULL,
     [DocumentComment] ntext COLLATE NOCASE NULL,
     [NumericDocumentNumber] int NULL,
@@ -1003,7 +1009,7 @@ CREATE TABLE [OA_SalaryAccounts] (
 );
 CREATE TABLE [OA_SalaryAccruedFields] (
     [OA_SalaryAccruedFieldsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [RepeatableField] nvarchar(255) COLLATE NOCASE NULL,
+    [RepeatableField] bit NULL,
     [Name] nvarchar(255) COLLATE NOCASE NULL,
     [Declaration] ntext COLLATE NOCASE NULL
 );
@@ -1074,7 +1080,11 @@ CREATE TABLE [OA_SalaryAccrueds] (
     [Z] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_SalaryDepartmentAccounts] (
-    [OA_SalaryDepartmentAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT
+    [OA_SalaryDepartmentAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [OA_EmployeeDepartmentID] int NULL,
+    [CreateSubAccounts] bit NULL,
+    [OA_AccountsID] int NULL,
+    [OA_SalaryAccountsID] int NULL
 );
 CREATE TABLE [OA_SalaryMonthList] (
     [OA_SalaryMonthListID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1088,11 +1098,12 @@ CREATE TABLE [OA_SalaryParameters] (
     [MissEmployerPensionFundAccruingEntries] bit NULL,
     [Year] int NULL,
     [Month] int NULL,
-    [MonthWorkingDays] nvarchar(255) COLLATE NOCASE NULL,
+    [MonthWorkingDays] int NULL,
     [ReportNumber] nvarchar(255) COLLATE NOCASE NULL,
     [MonthWorkingDaysColumnInAccruedTable] nvarchar(255) COLLATE NOCASE NULL,
     [WorkedDaysColumnInAccruedTable] nvarchar(255) COLLATE NOCASE NULL,
-    [OA_EmployeeID] int NULL
+    [OA_EmployeeID] int NULL,
+    [OA_MacrosID] int NULL
 );
 CREATE TABLE [OA_SalaryResultFields] (
     [OA_SalaryResultFieldsID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1385,7 +1396,7 @@ CREATE TABLE [OA_Transactions] (
     [RS_VAT_Number] nvarchar(255) COLLATE NOCASE NULL,
     [SellerID] int NULL,
     [SupplierID] int NULL,
-    [RedistributableInvoiceExpense] nvarchar(255) COLLATE NOCASE NULL,
+    [RedistributableInvoiceExpense] numeric(38, 8) NULL,
     [OA_ParentAccountForSellerID] int NULL,
     [OA_IncomeTaxAccountID] int NULL,
     [OA_IncomeTaxExpenseAccountID] int NULL,
@@ -1401,7 +1412,7 @@ CREATE TABLE [OA_Transactions] (
     [SupplierBankAccount] nvarchar(255) COLLATE NOCASE NULL,
     [ReceiverName] nvarchar(255) COLLATE NOCASE NULL,
     [Name] nvarchar(255) COLLATE NOCASE NULL,
-    [Number] int NULL,
+    [Number] nvarchar(50) COLLATE NOCASE NULL,
     [OA_DebitorCreditorID] int NULL,
     [Code] nvarchar(50) COLLATE NOCASE NULL,
     [PayerAddress] nvarchar(255) COLLATE NOCASE NULL,
@@ -1467,7 +1478,7 @@ CREATE TABLE [OA_Users] (
 );
 CREATE TABLE [OA_Vehicles] (
     [OA_VehiclesID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Number] int NULL,
+    [Number] nvarchar(50) COLLATE NOCASE NULL,
     [Mark] nvarchar(255) COLLATE NOCASE NULL,
     [Trailer] nvarchar(255) COLLATE NOCASE NULL,
     [Comment] ntext COLLATE NOCASE NULL

@@ -1,9 +1,9 @@
 using Microsoft.AspNetCore.Http.HttpResults;
 using Microsoft.AspNetCore.Mvc;
-using RevenueServiceReference;
+
 using System.Data;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
@@ -48,7 +48,7 @@ namespace OAWebAPI.Controllers
 
                 if (wlogOn.Connect(LP.Token, ref wDataBase, ref wFullName))
                 {
-                    WriteOffOperation wOO = new WriteOffOperation();
+                    OA_BusinessObject.WriteOffOperation wOO = new OA_BusinessObject.WriteOffOperation();
 
                     // GetDataTable applies the filter, sort, top-count and page number. It also
                     // fills RowCount and PageCount on wOO for the result below.
@@ -85,7 +85,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                wTools.AddError(wDataBase, -1, ex.Message, "", "", "WriteOffOperationsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.RuntimeException);
+                wTools.AddError(wDataBase, -1, ex.Message, "", "", "WriteOffOperationsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             // Shared failure exit for a rejected token, query errors or an exception.
             wErrors = wTools.CombineErrors(wDataBase, wFullName);

@@ -29,6 +29,8 @@ namespace System.Data.SqlServerCe
             R(@"\b(LEFT|RIGHT)\s*\(", "CE_$1("),
             R(@"\b(DATEADD|DATEDIFF|DATEPART|DATENAME)\s*\(\s*\[?(\w+)\]?\s*,", "$1('$2',"),
             R(@"\bCONVERT\s*\(\s*\[?(\w+)\]?\s*(\([^)]*\))?\s*,", "CE_CONVERT('$1$2',"),
+            R(@"\bOFFSET\s+(\d+|@\w+)\s+ROWS?\s+FETCH\s+(?:NEXT|FIRST)\s+(\d+|@\w+)\s+ROWS?\s+ONLY\b", "LIMIT $2 OFFSET $1"),
+            R(@"\bOFFSET\s+(\d+|@\w+)\s+ROWS?\b", "LIMIT -1 OFFSET $1"),
             R(@"\(\s*max\s*\)", ""),
             R(@"\b(NON)?CLUSTERED\b", ""),
             R(@"\bON\s+\[PRIMARY\]", ""),
@@ -49,6 +51,7 @@ namespace System.Data.SqlServerCe
         static readonly Regex DateLiteral = new Regex(@"^'(?:(\d{4}-\d\d-\d\d[ T]\d\d:\d\d(?::\d\d(?:\.\d+)?)?)|\d{1,2}/\d{1,2}/\d{4}(?: \d{1,2}:\d\d(?::\d\d)?)?)'$");
         static readonly string[] IsoDate = { "yyyy-MM-dd HH:mm", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-dd HH:mm:ss.FFFFFFF", "yyyy-MM-ddTHH:mm:ss.FFFFFFF" };
         static readonly string[] UsDate = { "M/d/yyyy", "M/d/yyyy H:mm", "M/d/yyyy H:mm:ss" };
+        static readonly Regex HexLiteral = new Regex(@"\b0x([0-9A-Fa-f]*)\b");
         static readonly Regex BoolLiteral = new Regex("(=|<>|!=)\\s*\u0001(\\d+)\u0002");
         static readonly Regex Top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*\(?\s*(\d+)\s*\)?(\s*PERCENT\b)?", I);
         static readonly Regex CreateTable = new Regex(@"^\s*CREATE\s+TABLE\s+(?:\[[^\]]+\]|""[^""]+""|\w+)\s*\(", I);
@@ -93,6 +96,8 @@ namespace System.Data.SqlServerCe
             {
                 string st = part;
                 foreach (var r in Rewrites) st = r.Key.Replace(st, r.Value);
+                // binary 0x0102... -> X'0102'
+                st = HexLiteral.Replace(st, m => "X'" + (m.Groups[1].Length % 2 == 1 ? "0" : "") + m.Groups[1].Value + "'");
                 st = TranslateTop(st);
                 st = NestJoins(st);
                 st = Concatenation(st);
@@ -196,7 +201,7 @@ namespace System.Data.SqlServerCe
         }
 
         static readonly Regex InsertValues = new Regex(@"^(\s*INSERT\s+INTO\s+(?:\[[^\]]+\]|\w+))\s*\(([^)]*)\)\s*VALUES\s*\((.*)\)\s*$", I | RegexOptions.Singleline);
-        static readonly Regex TextCall = new Regex(@"(\b(CE_LEFT|CE_RIGHT|SUBSTRING|SUBSTR|UPPER|LOWER|LTRIM|RTRIM|REPLACE)|\bCAST\s*\(.*\bAS\s+(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b[^()]*|\bCE_CONVERT\s*\(\s*'(N?VARCHAR|N?CHAR|NTEXT)\b.*)$", I | RegexOptions.Singleline);
+        static readonly Regex TextCall = new Regex(@"^(?:(CE_LEFT|CE_RIGHT|SUBSTRING|SUBSTR|UPPER|LOWER|LTRIM|RTRIM|REPLACE)\s*\(|CAST\s*\(.*\bAS\s+\[?(N?VARCHAR|N?CHAR|NTEXT|TEXT)\b[^()]*(\([^()]*\))?\s*\)$|CE_CONVERT\s*\(\s*'(N?VARCHAR|N?CHAR|NTEXT)\b)", I | RegexOptions.Singleline);
 
         // INSERT ... (a, b) VALUES (DEFAULT, x): SQLite has no DEFAULT value keyword, so such columns are left out
         static string TranslateInsertDefaults(string s)
@@ -234,7 +239,6 @@ namespace System.Data.SqlServerCe
             if (k < 0) return false;
             int w = k - 1;
             while (w >= 0 && char.IsWhiteSpace(s[w])) w--;
-            int e = w;
             while (w >= 0 && (char.IsLetterOrDigit(s[w]) || s[w] == '_')) w--;
             return TextCall.IsMatch(s.Substring(w + 1, j - w));
         }
@@ -374,6 +378,18 @@ namespace System.Data.SqlServerCe
         // functions of the T-SQL dialect and the INFORMATION_SCHEMA views, per connection
         public static void Prepare(SqliteConnection c)
         {
+            // NOCASE ignores case in every script, as SQL CE's collation does (SQLite's own folds A-Z only); indexes made
+            // with SQLite's NOCASE (sqlite3 tool) are rebuilt once in this order, marked by the application_id
+            c.CreateCollation("NOCASE", (a, b) => string.Compare(a, b, StringComparison.OrdinalIgnoreCase));
+            using (var cmd = c.CreateCommand())
+            {
+                cmd.CommandText = "PRAGMA application_id";
+                if ((long)cmd.ExecuteScalar() != 0x43453031)
+                {
+                    cmd.CommandText = "REINDEX NOCASE; PRAGMA application_id = " + 0x43453031;
+                    try { cmd.ExecuteNonQuery(); } catch (SqliteException) { }
+                }
+            }
             c.CreateFunction("GETDATE", () => FormatDate(DateTime.Now), false);
             c.CreateFunction("GETUTCDATE", () => FormatDate(DateTime.UtcNow), false);
             c.CreateFunction("NEWID", () => FormatGuid(Guid.NewGuid()), false);
@@ -477,15 +493,19 @@ INSERT INTO temp.INFORMATION_SCHEMA_REFERENTIAL_CONSTRAINTS (CONSTRAINT_NAME, CO
  SELECT DISTINCT 'FK_' || m.name || '_' || f.id, m.name, 'PK_' || f.""table"", f.""table"", 'SIMPLE', f.on_update, f.on_delete FROM main.sqlite_master m JOIN pragma_foreign_key_list(m.name) f WHERE m.type = 'table';
 ";
 
-        // before a command reads INFORMATION_SCHEMA, its tables are filled from the current catalog
-        public static void RefreshSchema(SqliteCommand command)
+        // before a command reads INFORMATION_SCHEMA, its tables are filled from the catalog, when that changed since
+        public static void RefreshSchema(SqliteCommand command, SqlCeConnection connection)
         {
             if (command.CommandText.IndexOf("INFORMATION_SCHEMA_", StringComparison.OrdinalIgnoreCase) < 0) return;
             using (var cmd = command.Connection.CreateCommand())
             {
                 cmd.Transaction = command.Transaction;
+                cmd.CommandText = "PRAGMA schema_version";
+                long version = (long)cmd.ExecuteScalar();
+                if (version == connection.SchemaVersion) return;
                 cmd.CommandText = Refresh;
                 cmd.ExecuteNonQuery();
+                connection.SchemaVersion = version;
             }
         }
 
