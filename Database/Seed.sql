@@ -13,8 +13,7 @@ INSERT INTO [OA_Parameters] ([OA_ParametersID],[OwnerCode],[OwnerName],[MakeActi
 -- Salary.cs reads the months of a year from OA_SalaryMonthList
 INSERT INTO [OA_SalaryMonthList] ([MonthNumber]) VALUES (1),(2),(3),(4),(5),(6),(7),(8),(9),(10),(11),(12);
 -- transaction types the business objects look up by GUID
-
-INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('DBE6D069-453E-4DB5-A010-D528DD66227D','Accept Operation',0);
+INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('DBE6D069-453E-4DB5-A010-D528DD66227D','Accept Operation',1);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('A57E77E8-23E0-4DE5-8D91-1170A749BA04','Agreement Items',0);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('7DA7B7AE-A534-4ED0-BAEF-DB12E81832F3','Asset Accrue of Depreciation',0);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('334ED4A1-0422-4620-BD7D-0C3B19E0F0BA','Asset Bundle',0);
@@ -23,33 +22,33 @@ INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('98D4A2F0-7573-4ED5-88B2-24A06B60A67F','Asset Inv expences',0);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('06D02B1A-B84B-4F01-8A0F-6F31A0126A40','Asset Revaluation',0);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('B2F19768-BE9A-469C-85F2-4C44ABDBA983','Asset Write Off',0);
-INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('229D16CA-96C9-4AB2-8BE9-C61FA8B724E6','Bank Transfer Foreign',0);
-INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('1C4345B5-D0C3-448C-BF64-CA76E5E124EE','Bank Transfers',0);
+INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('229D16CA-96C9-4AB2-8BE9-C61FA8B724E6','Bank Transfer Foreign',1);
+INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('1C4345B5-D0C3-448C-BF64-CA76E5E124EE','Bank Transfers',1);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('3818C024-91E7-4DA3-93AC-9C36C990E532','Budget Entries',0);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('58840F4F-1719-423E-927E-2B4983ADE94C','Budget Transaction',0);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('0051A2C5-D721-438D-A419-44CDC44589EA','Buyer payment',0);
-INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('E37A63A5-4A78-4A8A-870F-1D59AC9DC0AD','Cash Income Order',0);
-INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('FB8EB091-B40A-459E-986B-336C4EEC0E48','Cash Out Lay Order',0);
+INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('E37A63A5-4A78-4A8A-870F-1D59AC9DC0AD','Cash Income Order',1);
+INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('FB8EB091-B40A-459E-986B-336C4EEC0E48','Cash Out Lay Order',1);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('C1C67BCA-7022-497D-82EF-903A0EAF71BA','Cash operation',0);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('F0F6457C-D595-4BDA-80DF-0AC8A643AABA','Exchange Currency',0);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('26B570AC-7B62-4986-96B4-3F862192D6E8','Import Bank Statement',0);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('0E534767-98E6-452E-A872-406F2114FE0A','Inventory Operation',0);
-INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('B5D522B1-79EE-432C-BAB3-FA42A677128E','Manufacturing Execution',0);
+INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('B5D522B1-79EE-432C-BAB3-FA42A677128E','Manufacturing Execution',1);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('7C1CFD45-8B15-4D7B-9752-4B11CE5CA7B3','Orders From Byuers',0);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('C996BECD-7441-4D07-988D-4A1C2190383D','Orders Of Transfers',0);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('BCF7EFDB-4A3A-44AC-8387-738F9C3A86F9','Orders To Supplyers',0);
-INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('34B0FE1C-94A0-4F47-8266-29FF87F10EE6','Proforma Invoices',0);
+INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('34B0FE1C-94A0-4F47-8266-29FF87F10EE6','Proforma Invoices',1);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('001A7FFF-755E-4408-84ED-6B4B94ED0AE2','Purchase Plan Entries',0);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('9C3BF92C-ED15-4041-BA3A-0750D6DBC8A2','Recover PLAccout',0);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('743FEE03-258E-4486-A3F0-5713FADA9827','Recover Profir Loss',0);
-INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('D535E216-9A2E-4049-AF77-70B03859F948','Return From Customer',0);
-INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('BC1B5A6E-07AE-4933-A34C-9ED7F923C5B8','Return To Supplier',0);
+INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('D535E216-9A2E-4049-AF77-70B03859F948','Return From Customer',1);
+INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('BC1B5A6E-07AE-4933-A34C-9ED7F923C5B8','Return To Supplier',1);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('1D7542F2-2946-414B-AA78-A0DB9F1FEE00','Revaluate',0);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('D1F00DBD-D8CC-4A43-9446-EC47ABB1D938','Salary Payment With Cash',0);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('CDAFFDC2-3DA6-4BB8-BE23-BE5A45DB6DE2','Salary Transactions',0);
-INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('51FB3A8D-1B84-4668-B7F9-1F69D269E9B6','Supply Operation',0);
-INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('FD27857F-2AA4-45E6-9C51-C6DF6284D0B9','Transfer Operation',0);
-INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('D8EBEA85-FF7A-4459-8293-6F280D17A818','Write Off Operation',0);
+INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('51FB3A8D-1B84-4668-B7F9-1F69D269E9B6','Supply Operation',1);
+INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('FD27857F-2AA4-45E6-9C51-C6DF6284D0B9','Transfer Operation',1);
+INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('D8EBEA85-FF7A-4459-8293-6F280D17A818','Write Off Operation',1);
 -- task menu: one folder per library, one row per screen that keeps a TaskMenuGUID (DLL, FormName, GUID)
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (1,0,0,0,0,'Accounting',NULL,NULL,NULL,NULL);
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (2,1,1,1,0,'Accept Operations','JaldaDor','FormAcceptOperations',NULL,'4506723e-5b93-4272-8a0a-b9366134e29f');
