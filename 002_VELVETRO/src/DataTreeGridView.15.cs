@@ -14,7 +14,6 @@ using System.Xml.XPath;
 using System.Xml.Linq;
 using System.Drawing.Printing;
 using DevExpress.XtraPrinting;
-using Microsoft.Reporting.WinForms;
 
 namespace VELVETRO
 {
@@ -46,14 +45,14 @@ namespace VELVETRO
             string Season = "";
             string Description = "";
 
-            if (bi != null)
+            if (DrillDownButtonClick != null)
             {
                 getCurrentPosition();
                 DrillDownButtonClickArgs DrillDownButtonClickArg = new DrillDownButtonClickArgs(CurrTreeRow, CurrColumn,GetColumnNameForEventParameter(),Name, Season, Description, DPCC);
                 OnDrillDownButtonClick(DrillDownButtonClickArg);
                 DPCC = DrillDownButtonClickArg.DPCC;
             }
-            else if (bj != null)
+            else if (MisceleniousButtonClick != null)
             {
                 getCurrentPosition();
                 MisceleniousButtonClickArgs MisceleniousButtonClickArg = new MisceleniousButtonClickArgs(CurrTreeRow, CurrColumn, GetColumnNameForEventParameter(), Name, Season, Description, DPCC);
@@ -63,7 +62,7 @@ namespace VELVETRO
 
 
 
-            FormOptions MyFormOptions = new FormOptions(TaskMenuGUID,ActiveDatabase, MyORIS_Interface, DPCC,this);
+            FormOptions MyFormOptions = new FormOptions(TaskMenuGUID,ActiveDatabase, MyDORVOTRO_Interface, DPCC,this);
             // Because Show does not wait, the OK result arrives through this event rather than as
             // a return value.
             MyFormOptions.GetOptionsUpdate += new GetOptionsUpdateEventHandler(GetUpdateID);
@@ -108,7 +107,7 @@ namespace VELVETRO
         {
             CloseAllVELVETRO();
 
-            if (bi != null)
+            if (DrillDownButtonClick != null)
             {
                 string Name = "";
                 string Season = "";
@@ -268,7 +267,7 @@ namespace VELVETRO
             if (this.oucNumericTextBox1.Visible)
             {
                 string MyText = Clipboard.GetText(TextDataFormat.UnicodeText);
-                if (MyGalmeBex.IsNumeric(MyText))
+                if (MyGalmeBex.IsStringNumber(MyText))
                 {
                     this.oucNumericTextBox1.numericTextBox1.SelectedText = MyText;
                 }
@@ -340,7 +339,7 @@ namespace VELVETRO
                     {
                         Clipboard.SetText(s);
                         int n = 1000;
-                        toolTip1.Show("  " + MyVELVETRO_Tools.TranslateString("Saved to clipboard", typeof(DataTreeGridView).Assembly, "VELVETRO", MyORIS_Interface), this, e.X, e.Y, n);
+                        toolTip1.Show("  " + MyVELVETRO_Tools.TranslateString("Saved to clipboard", typeof(DataTreeGridView).Assembly, "VELVETRO", MyDORVOTRO_Interface), this, e.X, e.Y, n);
                     }
                     break;
                 }
@@ -351,7 +350,7 @@ namespace VELVETRO
 
         private void attachToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (ai != null)
+            if (BeforeShowAttach != null)
             {
                 BeforeShowAttachArgs BeforeShowAttachArg = new BeforeShowAttachArgs();
 

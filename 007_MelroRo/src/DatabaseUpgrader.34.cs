@@ -14,13 +14,13 @@ namespace MelroRo
             // Every step starts with Progress(-1) before its status text is shown, and it returns
             // false at the first failed action. The actions that already ran are not undone by
             // this method.
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6214");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6214");
 
-            if (!Upgrade_Style("FormWriteOffOperations", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormReturnToSupplierOperations", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormReturnFromCustomers", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormParameters", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormWriteOffOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormReturnToSupplierOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormReturnFromCustomers", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormParameters", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
             // The same view field is passed twice, first with an empty source and then with a
             // source column and ID. The first call clears any existing definition, and the second
@@ -67,52 +67,52 @@ namespace MelroRo
         //6.0.0.6176
         private Boolean UpgradeTo_6_0_0_6176()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6176");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6176");
 
             // The same form gets two styles, one brief and one full. Both are applied, and a
             // failure in either stops the step.
-            if (!Upgrade_Style("FormEntries", "StyleDorvotroBreaf", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormEntries", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormEntries", "StyleDorvotroBreaf", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormEntries", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
             
-            if (!Upgrade_Style("FormFormMacrActiveDatabase.oTransactions", "DorvotroStyle", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormBankTransfers", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormBankTransferForeign", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormCashIncomeOrders", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormCashOutlayOrders", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormProformaInvoices", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormAcceptOperations", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormSupplyOperations", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormReturnToSupplierOperations", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormReturnFromCustomers", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormFormMacrActiveDatabase.oTransactions", "DorvotroStyle", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormBankTransfers", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormBankTransferForeign", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormCashIncomeOrders", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormCashOutlayOrders", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormProformaInvoices", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormAcceptOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSupplyOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormReturnToSupplierOperations", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormReturnFromCustomers", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("FormBalances", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormTurnover", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormAccountBalances", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormAccountStatement", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormJournalOrder", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormCashFlow", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormMemorial", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormItemsBalances", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormTrialBalance", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormProfitAndLoss", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormBalances", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormTurnover", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormAccountBalances", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormAccountStatement", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormAccountStatementDetailed", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormJournalOrder", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormCashFlow", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormMemorial", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormItemsBalances", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormTrialBalance", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormProfitAndLoss", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
             
-            if (!Upgrade_Style("FormTransactions", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormFixedAssets", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormFixedAssetsStatement", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormFixedAssetsStatementDetailed", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormTransactions", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormFixedAssets", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormFixedAssetsStatement", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormFixedAssetsStatementDetailed", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormSalaryResults", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormEmployeeAccrueds/DataTableEmployeeAccrueds", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryResults", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("FormManufacturingDesigns", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormManufacturingDesigns/DataTableManufacturingDesignsBOM", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormManufacturingDesigns", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormManufacturingDesigns/DataTableManufacturingDesignsBOM", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
-            if (!Upgrade_Style("FormManufacturingExecutions", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormManufacturingExecutions/DataTableManufacturingExecutionsBOM", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormManufacturingExecutions", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormManufacturingExecutions/DataTableManufacturingExecutionsBOM", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
             
             if (!ErrorAnalizer(ActiveDatabase)) return false;
 
@@ -122,8 +122,8 @@ namespace MelroRo
         //6.0.0.6038
         private Boolean UpgradeTo_6_0_0_6038()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6038");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6038");
 
             // Adds a nullable bit column with the arguments shown. Since the step that adds it
             // also runs it through the helper, the helper should be able to skip an existing
@@ -134,7 +134,7 @@ namespace MelroRo
             if (!Upgrade_Macro("SalaryAccruedReport", "", "", false)) return false;
             if (!Upgrade_Macro("RecalculateWriteOffAmontByStockValues", "", "", false)) return false;
 
-            if (!Upgrade_Style("FormSalaryAccruedFields", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormSalaryAccruedFields", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
             if (!ErrorAnalizer(ActiveDatabase)) return false;
 
@@ -144,17 +144,17 @@ namespace MelroRo
         //6.0.0.6037
         private Boolean UpgradeTo_6_0_0_6037()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6037");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.6037");
 
             if (!Upgrade_Macro("SalaryAccruedReport", "", "", false)) return false;
             if (!Upgrade_Macro("SalaryAccruedEntries", "", "", false)) return false;
             if (!Upgrade_Macro("SalaryPaymentEntries", "", "", false)) return false;
             
 
-            if (!Upgrade_Style("FormSalaryResults", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
-            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleDorvotro", StyleTypeENUM.Dorvotro)) return false;
+            if (!Upgrade_Style("FormSalaryResults", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryResultsArchive", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormSalaryAccruedsArchive", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
 
             if (!ErrorAnalizer(ActiveDatabase)) return false;
 
@@ -166,8 +166,8 @@ namespace MelroRo
         //6.0.0.5936
         private Boolean UpgradeTo_6_0_0_5936()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5936");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5936");
 
             // Both the raw ID field and the display field are cleared before being added again.
             // That way neither one is added twice, whichever of them already existed.
@@ -210,8 +210,8 @@ namespace MelroRo
         //6.0.0.5775
         private Boolean UpgradeTo_6_0_0_5775()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5775");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5775");
 
             if (!Upgrade_Macro("FormSalaryResults_EmployeeSalaryAccrueds", "", "", false)) return false;
             if (!Upgrade_Macro("FormSalaryResults_EmployeeSalaryPayments", "", "", false)) return false;
@@ -231,8 +231,8 @@ namespace MelroRo
         //6.0.0.5632
         private Boolean UpgradeTo_6_0_0_5632()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5632");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5632");
 
             // The computed "Account name" is dropped first and added again last, after the two ID
             // fields it sits beside.
@@ -253,8 +253,8 @@ namespace MelroRo
         //6.0.0.5631
         private Boolean UpgradeTo_6_0_0_5631()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5631");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5631");
 
 
             if (!Upgrade_Macro("FormEmployeeAccrueds_PersonSalaryPayment", "", "", false)) return false;
@@ -285,8 +285,8 @@ namespace MelroRo
         //6.0.0.5478
         private Boolean UpgradeTo_6_0_0_5478()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5478");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5478");
             if (!Upgrade_Macro("FormAccounts_DrillDownButtonAccountStatement", "", "", false)) return false;
             if (!Upgrade_Macro("FormAccounts_DrillDownButtonAccountStatementDetailed", "", "", false)) return false;
             if (!Upgrade_Task("927ba2eb-2220-4016-a3fe-5b09a5f3dd6e", "", "fca7e6f8-e42a-4238-af77-bf5d003fd876", false)) return false;
@@ -298,8 +298,8 @@ namespace MelroRo
         //6.0.0.5335
         private Boolean UpgradeTo_6_0_0_5335()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5335");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5335");
             // This edits the stored view definition rows in OA_ViewFields directly, matched by
             // view name and field Description, and not through the view-field helper. If the
             // Description text in a database differs, no row matches and the update changes
@@ -316,8 +316,8 @@ namespace MelroRo
         //6.0.0.5313
         private Boolean UpgradeTo_6_0_0_5313()
         {
-            MyDORVOTRO_Interface.Progress(-1);
-            MyDORVOTRO_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5313");
+            MyORIS_Interface.Progress(-1);
+            MyORIS_Interface.SetStatusBarLabel("Upgrade to 6.0.0.5313");
 
             // These four calls only remove fields, and nothing is added back in this step.
             if (!Upgrade_AddRemoveViewFields("ViewOA_BankTransfers", "", "PayerID", "", "", false, false, false, false, "", "", "", "", false, "", 0, false, false, false, "-1")) return false;

@@ -23,7 +23,7 @@ namespace MelroRo
             // tasks, styles and macros, which treat it as nothing to do.
             if (initOA_TransactionTypes.Rows.Count == 0)
             {
-                ActiveDatabase.ErrorAdd(-1, "Upgrade error!", "Can't find record in init database [" + InitDatabase.DatabaseName + "]", "SELECT * FROM [" + "OA_TransactionTypes" + "] WHERE " + "GUID" + " = N'" + RecordGUID + "'", OA_BusinessObject.ErrorTypeENUM.Error, "MelroRo", "DatabaseUpgrader", "Upgrade_Task", "MelroRo", 0);
+                ActiveDatabase.ErrorAdd(-1, "Upgrade error!", "Can't find record in init database [" + InitDatabase.DatabaseName + "]", "SELECT * FROM [" + "OA_TransactionTypes" + "] WHERE " + "GUID" + " = N'" + RecordGUID + "'", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, "MelroRo", "DatabaseUpgrader", "Upgrade_Task", "MelroRo", 0);
                 return false;
             }
 
@@ -304,7 +304,7 @@ namespace MelroRo
                 { // Если ошибка
                     // Only the first provider error is recorded, together with the failing command
                     // text.
-                    ActiveDatabase.ErrorAdd(-1, "Upgrade error!", ex.Errors[0].Message, myCommandString, OA_BusinessObject.ErrorTypeENUM.Error, "MelroRo", "DatabaseUpgrader", "Upgrade_Task", "MelroRo", 0);
+                    ActiveDatabase.ErrorAdd(-1, "Upgrade error!", ex.Errors[0].Message, myCommandString, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, "MelroRo", "DatabaseUpgrader", "Upgrade_Task", "MelroRo", 0);
                     return false;
                 }
             }
@@ -321,7 +321,7 @@ namespace MelroRo
                 }
                 catch (SqlException ex)
                 { // Если ошибка
-                    ActiveDatabase.ErrorAdd(-1, "Upgrade error!", ex.Errors[0].Message, myCommandString, OA_BusinessObject.ErrorTypeENUM.Error, "MelroRo", "DatabaseUpgrader", "Upgrade_Task", "MelroRo", 0);
+                    ActiveDatabase.ErrorAdd(-1, "Upgrade error!", ex.Errors[0].Message, myCommandString, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, "MelroRo", "DatabaseUpgrader", "Upgrade_Task", "MelroRo", 0);
                     return false;
                 } // End Try
             } // End If
@@ -333,7 +333,7 @@ namespace MelroRo
         /// A style is identified by TableName and Description. The reference row is also filtered
         /// by StyleType, so a style of another type counts as absent and returns true.
         /// </summary>
-        private bool Upgrade_Style(string StyleName, string Description, VELVETRO.StyleTypeENUM StyleType = VELVETRO.StyleTypeENUM.Column)
+        private bool Upgrade_Style(string StyleName, string Description, VELVETRO.StyleTypeENUM StyleType = VELVETRO.StyleTypeENUM.GridStyle)
         {
             MyORIS_Interface.SetStatusBarLabel("Style: " + StyleName);
             DataTable initOA_Styles = new DataTable();
@@ -350,7 +350,7 @@ namespace MelroRo
             {
                 myCommandString = "UPDATE [" + "OA_Styles" + "] SET [" + "StyleType" + "] = " + initOA_Styles.Rows[0]["StyleType"] +
                     ",[" + "TableName" + "] = N'" + EscapeSqlText(initOA_Styles.Rows[0]["TableName"]) +
-                    "',[" + "Style" + "] = N'" + (StyleType == VELVETRO.StyleTypeENUM.Table ? initOA_Styles.Rows[0]["Style"].ToString().Replace("'", "''") : initOA_Styles.Rows[0]["Style"]) +
+                    "',[" + "Style" + "] = N'" + (StyleType == VELVETRO.StyleTypeENUM.GridStyle ? initOA_Styles.Rows[0]["Style"].ToString().Replace("'", "''") : initOA_Styles.Rows[0]["Style"]) +
                     "',[IsDefaultStyle] = '" + initOA_Styles.Rows[0]["IsDefaultStyle"] +
                     "',[" + "Description" + "] = N'" + EscapeSqlText(initOA_Styles.Rows[0]["Description"]) +
                     "' WHERE [OA_StylesID] = " + OA_StylesID;
@@ -360,7 +360,7 @@ namespace MelroRo
                 myCommandString = "INSERT INTO [" + "OA_Styles" + "] ([" + "StyleType" + "],[" + "TableName" + "],[" + "Style" + "],[" + "IsDefaultStyle" + "],[" + "Description" + "]) VALUES (" +
                     initOA_Styles.Rows[0]["StyleType"] +
                     ",N'" + EscapeSqlText(initOA_Styles.Rows[0]["TableName"]) +
-                    "',N'" + (StyleType == VELVETRO.StyleTypeENUM.Table ? initOA_Styles.Rows[0]["Style"].ToString().Replace("'", "''") : initOA_Styles.Rows[0]["Style"]) +
+                    "',N'" + (StyleType == VELVETRO.StyleTypeENUM.GridStyle ? initOA_Styles.Rows[0]["Style"].ToString().Replace("'", "''") : initOA_Styles.Rows[0]["Style"]) +
                     "','" + initOA_Styles.Rows[0]["IsDefaultStyle"] +
                     "',N'" + EscapeSqlText(initOA_Styles.Rows[0]["Description"]) + "')";
             } // End If

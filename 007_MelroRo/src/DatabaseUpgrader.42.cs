@@ -8,13 +8,12 @@ using System.Net.Mail;
 using System.ServiceProcess;
 using System.Windows.Forms;
 using VELVETRO;
-using VELVETRO.GridView;
 
 using GalmeBex;
 using OA_InterfaceTools;
 using OA_InterfaceOptions;
 using OA_BusinessObject;
-using TreeGridViewLib.TreeGridView;
+using TreeGridViewLib;
 
 namespace MelroRo
 {
@@ -103,7 +102,7 @@ namespace MelroRo
             Upgrade_AddRemoveIndexes("OA_Departments", "IndxOA_Departments1", "Name", true, true);
             Upgrade_AddRemoveViewFields("ViewOA_Departments", "", "Parent department", "ParentID", "5d655b48-bca6-4fbb-aa1c-d3b58f8d6f98", false, false, false, false,
                     "Name", "OA_Departments", "", "", false, "", 0, false, true, true, "-1");
-            Upgrade_Style("FormDepartments", "StyleOris", StyleTypeENUM.Minor);
+            Upgrade_Style("FormDepartments", "StyleOris", StyleTypeENUM.GridStyle);
             ActiveDatabase.ErrorClear();
         }
         /// <summary>
@@ -281,7 +280,7 @@ namespace MelroRo
                 ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
                 ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
             ActiveDatabase.ErrorClear();
-            ActiveDatabase.ErrorAdd(51339, "", "<T>User name</T> [" + UserName + "]", "", ErrorTypeENUM.Info, "MelroRo", "DatabaseUpgrader", "Upgrade", "MelroRo", 0);   
+            ActiveDatabase.ErrorAdd(51339, "", "<T>User name</T> [" + UserName + "]", "", ErrorTypeENUM.ErrorType_Information, "MelroRo", "DatabaseUpgrader", "Upgrade", "MelroRo", 0);   
             return true;
         }
         /// <summary>

@@ -4,8 +4,8 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi;
-using OAWebApi.Controllers;
+using OAWebAPI;
+using OAWebAPI.Controllers;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -43,7 +43,7 @@ namespace OAWebAPI.Controllers
                 if (clLog.Connect(cashOutLayOrder.Token, ref DB, ref userNickName))
                 {
                     bool lbt;
-                    CashOutLayOrder cashOutLayOrderData = new CashOutLayOrder();
+                    OA_BusinessObject.CashOutLayOrder cashOutLayOrderData = new OA_BusinessObject.CashOutLayOrder();
                     cashOutLayOrderData.AddNew(DB);
 
                     if (cashOutLayOrder.Amount != null)
@@ -172,7 +172,7 @@ namespace OAWebAPI.Controllers
             }
             catch (System.Exception exp)
             {
-                clTools.AddError(DB, -1, exp.Message, "", "", "CashOutLayOrdersController", "PostCashOutLayOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                clTools.AddError(DB, -1, exp.Message, "", "", "CashOutLayOrdersController", "PostCashOutLayOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = clTools.CombineErrors(DB, userNickName);
 
@@ -203,7 +203,7 @@ namespace OAWebAPI.Controllers
                 if (clLog.Connect(cashOutLayOrder.Token, ref DB, ref userNickName))
                 {
                     bool lbt;
-                    CashOutLayOrder cashOutLayOrderData = new CashOutLayOrder();
+                    OA_BusinessObject.CashOutLayOrder cashOutLayOrderData = new OA_BusinessObject.CashOutLayOrder();
                     lbt = cashOutLayOrderData.Get(cashOutLayOrder.OA_TransactionsID, DB, false);
 
                     if (lbt == false)
@@ -343,7 +343,7 @@ namespace OAWebAPI.Controllers
             }
             catch (System.Exception exp)
             {
-                clTools.AddError(DB, -1, exp.Message, "", "", "CashOutLayOrdersController", "PutCashOutLayOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                clTools.AddError(DB, -1, exp.Message, "", "", "CashOutLayOrdersController", "PutCashOutLayOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = clTools.CombineErrors(DB, userNickName);
 
@@ -373,7 +373,7 @@ namespace OAWebAPI.Controllers
             {
                 if (clLog.Connect(cashOutLayOrder.Token, ref DB, ref userNickName))
                 {
-                    CashOutLayOrder cashOutLayOrderData = new CashOutLayOrder();
+                    OA_BusinessObject.CashOutLayOrder cashOutLayOrderData = new OA_BusinessObject.CashOutLayOrder();
                     bool rb = cashOutLayOrderData.Delete(cashOutLayOrder.OA_TransactionsID, DB, false);
 
                     if (rb == true)
@@ -394,7 +394,7 @@ namespace OAWebAPI.Controllers
             }
             catch (System.Exception exp)
             {
-                clTools.AddError(DB, -1, exp.Message, "", "", "CashOutLayOrdersController", "DeleteCashOutLayOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                clTools.AddError(DB, -1, exp.Message, "", "", "CashOutLayOrdersController", "DeleteCashOutLayOrder", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             Errors = clTools.CombineErrors(DB, userNickName);
 

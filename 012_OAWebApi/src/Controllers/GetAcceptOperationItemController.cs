@@ -8,8 +8,8 @@ using OAWebAPI.Models;
 using OA_BusinessObject;
 using System.Data.SqlClient;
 using System.Data;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
 {
@@ -46,7 +46,7 @@ namespace OAWebAPI.Controllers
             DateTime dtSln = DateTime.MinValue;
             List<Error> errors = new List<Error>();
             db = new DataBase();
-            AcceptOperation AcceptOperations = new AcceptOperation();
+            OA_BusinessObject.AcceptOperation AcceptOperations = new OA_BusinessObject.AcceptOperation();
             Tools tools = new Tools();
             DataRow drNewRow;
             LogOn logOn = new LogOn();

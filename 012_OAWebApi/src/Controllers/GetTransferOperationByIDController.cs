@@ -1,6 +1,6 @@
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 
 using Microsoft.AspNetCore.Mvc;
 using System.Data;
@@ -25,7 +25,7 @@ namespace OAWebAPI.Controllers
 
         // POST: api/GetTransferOperationByID
         [HttpPost]
-        public async Task<ActionResult<TransferOperationListItem>> PostListProps(Transaction transferOperation)
+        public async Task<ActionResult<TransferOperationListItem>> PostListProps(OAWebAPI.Models.Transaction transferOperation)
         {
             DataBase db;
             string str = "";
@@ -51,7 +51,7 @@ namespace OAWebAPI.Controllers
                     TransferOperationItem transferOperationItem;
                     TransferOperationListItem transferOperationListItem;
 
-                    TransferOperation transferOperationDB = new TransferOperation();
+                    OA_BusinessObject.TransferOperation transferOperationDB = new OA_BusinessObject.TransferOperation();
                     // A false result is reported through the session's errors, not through an
                     // exception.
                     bool isFetched = transferOperationDB.Get(transferOperation.OA_TransactionsID, db, false); ;
@@ -182,7 +182,7 @@ namespace OAWebAPI.Controllers
             {
                 // The exception text is added as a code -1 error so that it is returned together
                 // with any errors already in the session.
-                tools.AddError(db, -1, Ex.Message, "", "", "GetTransferOperationByIDController", "PostTransferOperation", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                tools.AddError(db, -1, Ex.Message, "", "", "GetTransferOperationByIDController", "PostTransferOperation", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
 
                 Errors = tools.CombineErrors(db, sessionID);
                 db.CloseDatabase();

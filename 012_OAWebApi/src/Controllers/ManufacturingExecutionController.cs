@@ -5,9 +5,9 @@ using Microsoft.VisualBasic;
 using System.Threading.Tasks;
 using OA_BusinessObject;
 using OAWebAPI.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using Microsoft.AspNetCore.Http.HttpResults;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 using System.Data;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
 using Newtonsoft.Json;
@@ -31,13 +31,13 @@ namespace OAWebAPI.Controllers
             DataBase DB;
             string Username = "", Password = "", sToken = "", Message = "", sAction = "";
             DateTime dTokenExpirationDate, dManufacturingDate = DateTime.MinValue;
-            ManufacturingExecution manufacturingExecutionBO;
-            OAWebApi.Models.ReturnID returnID = new OAWebApi.Models.ReturnID();
-            List<OAWebApi.Models.Error> lErrors = new List<OAWebApi.Models.Error>();
+            OA_BusinessObject.ManufacturingExecution manufacturingExecutionBO;
+            OAWebAPI.Models.ReturnID returnID = new OAWebAPI.Models.ReturnID();
+            List<OAWebAPI.Models.Error> lErrors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
-            OAWebApi.Controllers.Tools tTools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn tLogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools tTools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn tLogOn = new OAWebAPI.Controllers.LogOn();
             bool bResult;
             DataRow drRow;
             int iOrderId = 0, iCostCentreId = 0, iDesignId = 0, iPlanningId = 0;
@@ -46,7 +46,7 @@ namespace OAWebAPI.Controllers
             {
                 if (tLogOn.Connect(manufacturingExecution.Token, ref DB, ref Message))
                 {
-                    manufacturingExecutionBO = new ManufacturingExecution();
+                    manufacturingExecutionBO = new OA_BusinessObject.ManufacturingExecution();
 
                     if (manufacturingExecution.OA_ManufacturingExecutionOrderID.HasValue)
                     {
@@ -223,7 +223,7 @@ namespace OAWebAPI.Controllers
 
                     if (bResult)
                     {
-                        returnID = new OAWebApi.Models.ReturnID(); returnID.ID = manufacturingExecutionBO.ID; returnID.IDFieldName = manufacturingExecutionBO.IDFieldName;
+                        returnID = new OAWebAPI.Models.ReturnID(); returnID.ID = manufacturingExecutionBO.ID; returnID.IDFieldName = manufacturingExecutionBO.IDFieldName;
                         manufacturingExecutionBO.Dispose();
                         DB.CloseDatabase();
                         DB.Dispose();
@@ -235,7 +235,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception Ex)
             {
-                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lErrors = tTools.CombineErrors(DB, Message);
             DB.CloseDatabase();
@@ -249,18 +249,18 @@ namespace OAWebAPI.Controllers
             DataBase DB;
             string Username = "", Password = "", sToken = "", Message = "", sAction = "";
             DateTime dTokenExpirationDate, dManufacturingDate = DateTime.MinValue;
-            ManufacturingExecution manufacturingExecutionBO;
-            OAWebApi.Models.ReturnID returnID = new OAWebApi.Models.ReturnID();
-            List<OAWebApi.Models.Error> lErrors = new List<OAWebApi.Models.Error>();
+            OA_BusinessObject.ManufacturingExecution manufacturingExecutionBO;
+            OAWebAPI.Models.ReturnID returnID = new OAWebAPI.Models.ReturnID();
+            List<OAWebAPI.Models.Error> lErrors = new List<OAWebAPI.Models.Error>();
             DB = new DataBase();
-            OAWebApi.Controllers.Tools tTools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn tLogOn = new OAWebApi.Controllers.LogOn(); bool bResult; DataRow drRow; int iOrderId = 0, i = 0;
+            OAWebAPI.Controllers.Tools tTools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn tLogOn = new OAWebAPI.Controllers.LogOn(); bool bResult; DataRow drRow; int iOrderId = 0, i = 0;
 
             try
             {
                 if (tLogOn.Connect(manufacturingExecution.Token, ref DB, ref Message))
                 {
-                    manufacturingExecutionBO = new ManufacturingExecution();
+                    manufacturingExecutionBO = new OA_BusinessObject.ManufacturingExecution();
                     bResult = manufacturingExecutionBO.Get(manufacturingExecution.OA_TransactionsID, DB, false);
 
                     if (!bResult)
@@ -442,7 +442,7 @@ namespace OAWebAPI.Controllers
 
                     if (bResult)
                     {
-                        returnID = new OAWebApi.Models.ReturnID(); returnID.ID = manufacturingExecutionBO.ID; returnID.IDFieldName = manufacturingExecutionBO.IDFieldName;
+                        returnID = new OAWebAPI.Models.ReturnID(); returnID.ID = manufacturingExecutionBO.ID; returnID.IDFieldName = manufacturingExecutionBO.IDFieldName;
                         manufacturingExecutionBO.Dispose();
                         DB.CloseDatabase();
                         DB.Dispose();
@@ -454,7 +454,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception Ex)
             {
-                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lErrors = tTools.CombineErrors(DB, Message);
             DB.CloseDatabase();
@@ -468,24 +468,24 @@ namespace OAWebAPI.Controllers
             DataBase DB;
             string Username = "", Password = "", sToken = "", Message = "", sAction = "";
             DateTime dTokenExpirationDate, dManufacturingDate = DateTime.MinValue;
-            ManufacturingExecution manufacturingExecutionBO;
-            OAWebApi.Models.ReturnID returnID = new OAWebApi.Models.ReturnID();
-            List<OAWebApi.Models.Error> lErrors = new List<OAWebApi.Models.Error>();
+            OA_BusinessObject.ManufacturingExecution manufacturingExecutionBO;
+            OAWebAPI.Models.ReturnID returnID = new OAWebAPI.Models.ReturnID();
+            List<OAWebAPI.Models.Error> lErrors = new List<OAWebAPI.Models.Error>();
 
             DB = new DataBase();
-            OAWebApi.Controllers.Tools tTools = new OAWebApi.Controllers.Tools();
-            OAWebApi.Controllers.LogOn tLogOn = new OAWebApi.Controllers.LogOn();
+            OAWebAPI.Controllers.Tools tTools = new OAWebAPI.Controllers.Tools();
+            OAWebAPI.Controllers.LogOn tLogOn = new OAWebAPI.Controllers.LogOn();
 
             try
             {
                 if (tLogOn.Connect(manufacturingExecution.Token, ref DB, ref Message))
                 {
                     bool bResult;
-                    manufacturingExecutionBO = new ManufacturingExecution();
+                    manufacturingExecutionBO = new OA_BusinessObject.ManufacturingExecution();
                     bResult = manufacturingExecutionBO.Delete(manufacturingExecution.OA_TransactionsID, DB, false);
                     if (bResult)
                     {
-                        returnID = new OAWebApi.Models.ReturnID(); returnID.ID = manufacturingExecutionBO.ID; returnID.IDFieldName = manufacturingExecutionBO.IDFieldName;
+                        returnID = new OAWebAPI.Models.ReturnID(); returnID.ID = manufacturingExecutionBO.ID; returnID.IDFieldName = manufacturingExecutionBO.IDFieldName;
                         manufacturingExecutionBO.Dispose();
                         DB.CloseDatabase();
                         DB.Dispose();
@@ -498,7 +498,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception Ex)
             {
-                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionsController", "DeleteTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lErrors = tTools.CombineErrors(DB, Message);
             DB.CloseDatabase();

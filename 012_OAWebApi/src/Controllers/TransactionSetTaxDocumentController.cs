@@ -4,8 +4,8 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -43,7 +43,7 @@ namespace OAWebAPI.Controllers
                 if (_wlon.Connect(transactionSetTaxDocument.Token, ref _db, ref _userisp))
                 {
                     bool _ret;
-                    var _t = new Transaction();
+                    var _t = new OA_BusinessObject.Transaction();
 
                     _ret = _t.SetTaxDocument(_db, transactionSetTaxDocument.OA_TransactionsID, transactionSetTaxDocument.RS_TaxDocument_ID, transactionSetTaxDocument.RS_TaxDocument_Number);
 
@@ -61,7 +61,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                _wt.AddError(_db, -1, ex.Message, "", "", "TransactionSetTaxDocumentController", "PostTransactionSetTaxDocument", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                _wt.AddError(_db, -1, ex.Message, "", "", "TransactionSetTaxDocumentController", "PostTransactionSetTaxDocument", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             _errorList = _wt.CombineErrors(_db, _userisp);
