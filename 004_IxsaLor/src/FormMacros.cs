@@ -9,9 +9,7 @@ using System.Data.SqlServerCe;
 
 
 using GalmeBex;
-using OA_TranslateOptions;
 using OA_InterfaceOptions;
-using OA_BPM;
 using OA_BusinessObject;
 
 namespace IxsaLor
@@ -154,9 +152,9 @@ namespace IxsaLor
 
             private void Init()
             {
-                // In FORMSHOW_DSPLC mode the form has no OK or Close button and the grid fills it.
+                // In MDI child mode the form has no OK or Close button and the grid fills it.
                 // The toolbars keep the hidden state set in the designer.
-                if (OAFormShowMode == OAFormShowModeENUM.FORMSHOW_DSPLC)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     this.buttonOK.Visible = false;
                     this.buttonClose.Visible = false;
@@ -209,16 +207,16 @@ namespace IxsaLor
                 this.dataTreeGridView1.EnableTreeMoveRight = true;
                 this.dataTreeGridView1.EnableTreeMoveUp = true;
 
-                // Only in FORMSHOW_DSPLC mode are the filter and sort restored from settings. They
+                // Only in MDI child mode are the filter and sort restored from settings. They
                 // are keyed by form name and database, e.g. "FormMacros/" followed by DBName. This
                 // replaces any filter or sort given to the constructor, and FormMacros_FormClosing
                 // writes them back under the same keys.
-                if (OAFormShowMode == OAFormShowModeENUM.FORMSHOW_DSPLC)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     this.MinimumSize = new System.Drawing.Size(0, 0);
                     //Get FilterXML
                     FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                    if (OAFormShowMode == OAFormShowModeENUM.FORMSHOW_DSPLC)
+                    if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     {
                         Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                     }
@@ -331,9 +329,9 @@ namespace IxsaLor
             /// <param name="e"></param>
             private void FormMacros_FormClosing(object sender, FormClosingEventArgs e)
             {
-                // Filter and sort are saved only in FORMSHOW_DSPLC mode, the only mode in which
+                // Filter and sort are saved only in MDI child mode, the only mode in which
                 // Init reads them back.
-                if (OAFormShowMode == OAFormShowModeENUM.FORMSHOW_DSPLC)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     //Save FilterXML
                     MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
@@ -357,12 +355,12 @@ namespace IxsaLor
             /// <param name="e"></param>
             private void dataTreeGridView1_AfterConstructFilter(object sender, VELVETRO.AfterConstructFilterArgs e)
             {
-                // In FORMSHOW_DSPLC mode the WHERE condition is rebuilt from the new filter XML.
+                // In MDI child mode the WHERE condition is rebuilt from the new filter XML.
                 // In other modes only FilterXML changes, and the reload keeps the constructor's
                 // Filter. The reloaded table goes back to the grid through e.pDatatable.
                 Cursor.Current = Cursors.WaitCursor;
                 this.FilterXML = e.FilterXML;
-                if (OAFormShowMode == OAFormShowModeENUM.FORMSHOW_DSPLC)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -439,7 +437,7 @@ namespace IxsaLor
             private void dataTreeGridView1_AfterConstructSort(object sender, VELVETRO.AfterConstructSortArgs e)
             {
                 // The sort is only stored here. Init reads it at load, and FormMacros_FormClosing
-                // saves it in FORMSHOW_DSPLC mode.
+                // saves it in MDI child mode.
                 this.SORT_String = e.SortResult;
             } // AfterConstructSort
 
@@ -625,7 +623,7 @@ namespace IxsaLor
                 // Cancelling stops the grid's own insert. CallFormUpdate opens the edit dialog and
                 // adds the grid row itself once the dialog saves.
                 e.Cancel = true;
-                CallFormUpdate((int)UpdateActionENUM.ACTION_INSERT, e.AddChild);
+                CallFormUpdate((int)ActionTypeENUM.ActionType_Insert, e.AddChild);
             } // dataTreeGridView1_BeforeInsert
 
             /// <summary>
@@ -755,7 +753,7 @@ namespace IxsaLor
             {
                 // The grid's built-in edit is cancelled here as well; the dialog does the save.
                 e.Cancel = true;
-                CallFormUpdate((int)UpdateActionENUM.ACTION_UPDATE, false);
+                CallFormUpdate((int)ActionTypeENUM.ActionType_Update, false);
             } // Event BeforeUpdate in control Data Tree Grid View
 
             /// <summary>
@@ -766,7 +764,7 @@ namespace IxsaLor
             private void CallFormUpdate(int pUpdateAction, bool AddChild)
             {
                 //Read only
-                if (pUpdateAction == (int)UpdateActionENUM.ACTION_READ_ONLY)
+                if (pUpdateAction == (int)ActionTypeENUM.ActionType_View)
                 {
                     return;
                 }
@@ -778,7 +776,7 @@ namespace IxsaLor
                 int ParentID = 0;
 
                 // Parameters for update
-                if (pUpdateAction > (int)UpdateActionENUM.ACTION_INSERT)
+                if (pUpdateAction > (int)ActionTypeENUM.ActionType_Insert)
                 {
                     ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyMacros.IDFieldName].ToString());
                 }
@@ -792,7 +790,7 @@ namespace IxsaLor
                 }
 
                 // Parameters for AddChild
-                if (pUpdateAction == (int)UpdateActionENUM.ACTION_INSERT)
+                if (pUpdateAction == (int)ActionTypeENUM.ActionType_Insert)
                 {
                     // Add child replaces that with the current row's own ID, making the new record
                     // its child.
@@ -819,7 +817,7 @@ namespace IxsaLor
                     // The ID is taken from the dialog so that a newly inserted record's ID is
                     // known below.
                     ID = formMacrosUpdate.ID; // for new record
-                    if (pUpdateAction == (int)UpdateActionENUM.ACTION_INSERT)
+                    if (pUpdateAction == (int)ActionTypeENUM.ActionType_Insert)
                     {
                         // The new grid row starts with only the ID and ParentID.
                         // ListSynchronizeOneRecord below fills the other columns from the
@@ -837,7 +835,7 @@ namespace IxsaLor
                     dataTreeGridView1.Focus();
                 
                     //Reorder SequenceNumber
-                    if (pUpdateAction == (int)UpdateActionENUM.ACTION_INSERT)
+                    if (pUpdateAction == (int)ActionTypeENUM.ActionType_Insert)
                     {
                         // Reordering runs only when the new row is found at grid index 2 or later.
                         // At index 0 or 1, or when it is not found (-1), sequence numbers are left
@@ -1031,7 +1029,7 @@ namespace IxsaLor
                             else
                             {
                                 ActiveDatabase.ErrorAdd(51001, "", "<T>Parent</T> [" + row["Parent Macros"].ToString().Trim() + "] <T>Record is not in table.</T> [" + ImportObject.TableName + "]"
-                                                                , "", ErrorTypeENUM.ERROR_USER, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor",0);
+                                                                , "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor",0);
                                 return false;
                             }
                         }
@@ -1045,7 +1043,7 @@ namespace IxsaLor
                 // An empty table fails with error 51002 before any column is checked.
                 if (MyORIS_Tools.IsDataTableEmpty(ImportedResultsDataTable))
                 {
-                    ActiveDatabase.ErrorAdd(51002, "", "Check import file.", "", ErrorTypeENUM.ERROR_USER, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor",0);
+                    ActiveDatabase.ErrorAdd(51002, "", "Check import file.", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor",0);
                     return false;
                 }
                 
@@ -1058,7 +1056,7 @@ namespace IxsaLor
                 {
                     if (!MyORIS_Tools.CheckColumnExistanceInDataTable(ImportedResultsDataTable, ArrayOfColNames[i])) 
                     {
-                        ActiveDatabase.ErrorAdd(51003, "", "<T>Column</T> :" + ArrayOfColNames[i] + "\n<T>Following columns have to be in import file:</T> " + ColumnNamesForImport, "", ErrorTypeENUM.ERROR_USER, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor",0);
+                        ActiveDatabase.ErrorAdd(51003, "", "<T>Column</T> :" + ArrayOfColNames[i] + "\n<T>Following columns have to be in import file:</T> " + ColumnNamesForImport, "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor",0);
                         return false;
                     }
                 }
@@ -1077,7 +1075,7 @@ namespace IxsaLor
                 if (row[ImportObject.IDFieldName].ToString() == "")
                 {
                    ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]"
-                                               , "", ErrorTypeENUM.ERROR_USER, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor",0);
+                                               , "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor",0);
                     return false;
                    
                 }
@@ -1107,9 +1105,9 @@ namespace IxsaLor
             /// <param name="e"></param>
             private void FormMacros_KeyDown(object sender, KeyEventArgs e)
             {
-                // In FORMSHOW_DSPLC mode Escape and Enter are left alone, since there are no OK or
+                // In MDI child mode Escape and Enter are left alone, since there are no OK or
                 // Close buttons. KeyPreview is on, so these keys reach the form before the grid.
-                if (OAFormShowMode == OAFormShowModeENUM.FORMSHOW_DSPLC)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     return;
                 }

@@ -1,7 +1,6 @@
 // Stand-in for SQL Server Compact commands and parameters: the SQL is translated to SQLite and run through Microsoft.Data.Sqlite.
 using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Data.Common;
 using System.Globalization;
 using Microsoft.Data.Sqlite;
@@ -50,7 +49,7 @@ namespace System.Data.SqlServerCe
                 string name = p.ParameterName.Length > 0 && "@$:".IndexOf(p.ParameterName[0]) >= 0 ? p.ParameterName : "@" + p.ParameterName;
                 c.Parameters.Add(new SqliteParameter(name, ToSqlite(p)));
             }
-            try { SqlCeTranslator.RefreshSchema(c); }
+            try { SqlCeTranslator.RefreshSchema(c, connection); }
             catch (SqliteException e) { c.Dispose(); throw SqlCeException.From(e, connection); }
             return c;
         }

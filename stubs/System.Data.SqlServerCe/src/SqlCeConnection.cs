@@ -12,6 +12,7 @@ namespace System.Data.SqlServerCe
         internal SqliteConnection Inner;
         internal SqlCeTransaction CurrentTransaction;
         internal bool CaseSensitive;
+        internal long SchemaVersion = -1;
         string connectionString = "";
 
         public SqlCeConnection() { }
@@ -62,6 +63,7 @@ namespace System.Data.SqlServerCe
             try
             {
                 Inner.Open();
+                SchemaVersion = -1;
                 SqlCeTranslator.Prepare(Inner);
                 using (var cmd = Inner.CreateCommand())
                 {
@@ -172,6 +174,7 @@ namespace System.Data.SqlServerCe
             finally
             {
                 completed = true;
+                if (!commit) connection.SchemaVersion = -1; // the INFORMATION_SCHEMA tables are rolled back too
                 if (Inner != null) { Inner.Dispose(); Inner = null; }
                 // ending a transaction ends those begun inside it
                 for (SqlCeTransaction t = connection.CurrentTransaction; t != null && t != Parent; t = t.Parent) t.completed = true;
@@ -186,9 +189,8 @@ namespace System.Data.SqlServerCe
         }
     }
 
-    public sealed class SqlCeEngine : IDisposable
+    public sealed class SqlCeEngine
     {
-        public SqlCeEngine() { }
         public SqlCeEngine(string connectionString) { LocalConnectionString = connectionString; }
         public string LocalConnectionString { get; set; }
 
@@ -203,13 +205,12 @@ namespace System.Data.SqlServerCe
                 // user_version 1 keeps "Case Sensitive=True" of the new database
                 object v;
                 bool caseSensitive = SqlCeConnection.Parse(LocalConnectionString).TryGetValue("Case Sensitive", out v) && string.Equals(Convert.ToString(v), "true", StringComparison.OrdinalIgnoreCase);
-                try { c.Open(); using (var cmd = c.CreateCommand()) { cmd.CommandText = "PRAGMA user_version = " + (caseSensitive ? 1 : 0); cmd.ExecuteNonQuery(); } }
+                try { c.Open(); using (var cmd = c.CreateCommand()) { cmd.CommandText = "PRAGMA application_id = " + 0x43453031 + "; PRAGMA user_version = " + (caseSensitive ? 1 : 0); cmd.ExecuteNonQuery(); } }
                 catch (SqliteException e) { throw SqlCeException.From(e); }
             }
         }
 
         // A SQLite file has no older format to upgrade from.
         public void Upgrade() { }
-        public void Dispose() { }
     }
 }

@@ -12,7 +12,6 @@ namespace System.Data.SqlServerCe
         public SqlCeDataAdapter() { }
         public SqlCeDataAdapter(SqlCeCommand selectCommand) { SelectCommand = selectCommand; }
         public SqlCeDataAdapter(string selectCommandText, SqlCeConnection selectConnection) { SelectCommand = new SqlCeCommand(selectCommandText, selectConnection); }
-        public SqlCeDataAdapter(string selectCommandText, string selectConnectionString) { SelectCommand = new SqlCeCommand(selectCommandText, new SqlCeConnection(selectConnectionString)); }
 
         public new SqlCeCommand SelectCommand { get { return (SqlCeCommand)base.SelectCommand; } set { base.SelectCommand = value; } }
 
@@ -98,13 +97,7 @@ namespace System.Data.SqlServerCe
     {
         readonly SqlCeErrorCollection errors;
 
-        public SqlCeException(string message, int nativeError, string[] errorParameters) : base(message)
-        {
-            errors = new SqlCeErrorCollection(new SqlCeError(message, nativeError, errorParameters));
-            HResult = -2147467259;
-        }
-
-        SqlCeException(string message, int nativeError, string[] errorParameters, Exception inner) : base(message, inner)
+        internal SqlCeException(string message, int nativeError, string[] errorParameters, Exception inner = null) : base(message, inner)
         {
             errors = new SqlCeErrorCollection(new SqlCeError(message, nativeError, errorParameters));
             HResult = -2147467259;
