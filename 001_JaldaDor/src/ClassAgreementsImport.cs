@@ -15,7 +15,7 @@ namespace JaldaDor
         /// Set on each ImportData call; the helper methods read these fields instead of their
         /// parameters, so they must not run before ImportData.
         /// </summary>
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private OA_BusinessObject.DataBase ActiveDatabase;
         /// <summary>
         /// Entry 0 names the header table columns and entry 1 the item table columns, matched to
@@ -42,7 +42,7 @@ namespace JaldaDor
             MyImportData = null;
         }
         //-------------------------------------------------------------------------------------------------------------
-        public bool ImportData(OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pMyORIS_Interface, VELVETRO.ExportTypeENUM ImportType, string ImportFilePathAndName, bool InsertImportedRecords, string DLL_Name, string AskQuestionFromForm = "")
+        public bool ImportData(OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pMyORIS_Interface, VELVETRO.ExportTypeENUM ImportType, string ImportFilePathAndName, bool InsertImportedRecords, string DLL_Name, string AskQuestionFromForm = "")
         {
             ActiveDatabase = pActiveDatabase;
             MyORIS_Interface = pMyORIS_Interface;

@@ -11,7 +11,7 @@ namespace JaldaDor
     //=====================================================================================================================   
     public class ClassBudgetTransactionstImport
     {
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private OA_BusinessObject.DataBase ActiveDatabase;
         /// <summary>
         /// Entry 0 lists the header table columns and entry 1 the entry lines. Tables are matched
@@ -38,7 +38,7 @@ namespace JaldaDor
             MyImportData = null;
         }
         //-------------------------------------------------------------------------------------------------------------
-        public bool ImportData(OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pMyORIS_Interface, VELVETRO.ExportTypeENUM ImportType, string ImportFilePathAndName, bool InsertImportedRecords, string DLL_Name, string AskQuestionFromForm = "")
+        public bool ImportData(OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pMyORIS_Interface, VELVETRO.ExportTypeENUM ImportType, string ImportFilePathAndName, bool InsertImportedRecords, string DLL_Name, string AskQuestionFromForm = "")
         {
             ActiveDatabase = pActiveDatabase;
             MyORIS_Interface = pMyORIS_Interface;

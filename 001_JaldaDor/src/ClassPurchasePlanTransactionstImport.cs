@@ -26,7 +26,7 @@ namespace JaldaDor
         private ORIS_Tools MyORIS_Tools = new ORIS_Tools();
         private PurchasePlanTransaction ImportObject = new PurchasePlanTransaction();
         private ImportData MyImportData = new ImportData();
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         private DataBase ActiveDatabase;
         private string DefaultCopyPasteButton = "0";
 
@@ -56,7 +56,7 @@ namespace JaldaDor
         /// Loads the dataset from the clipboard or a file, imports it and shows an error message on
         /// failure. Returns true only when loading and the row import both succeeded.
         /// </summary>
-        public Boolean ImportData(DataBase pActiveDatabase, ORIS_Interface pMyORIS_Interface, VELVETRO.ExportTypeENUM ImportType, string ImportFilePathAndName, bool InsertImportedRecords, string DLL_Name, string AskQuestionFromForm = "")
+        public Boolean ImportData(DataBase pActiveDatabase, DORVOTRO_Interface pMyORIS_Interface, VELVETRO.ExportTypeENUM ImportType, string ImportFilePathAndName, bool InsertImportedRecords, string DLL_Name, string AskQuestionFromForm = "")
     {
         ActiveDatabase = pActiveDatabase;
         MyORIS_Interface = pMyORIS_Interface;

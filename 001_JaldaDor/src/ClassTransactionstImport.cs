@@ -8,7 +8,7 @@ namespace JaldaDor
     public class ClassTransactionstImport
     {
 
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private OA_BusinessObject.DataBase ActiveDatabase;
         private VELVETRO.VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO.VELVETRO_Tools();
         private GalmeBex.ORIS_Tools MyORIS_Tools = new GalmeBex.ORIS_Tools();
@@ -76,7 +76,7 @@ namespace JaldaDor
         /// <param name="DLL_Name">Name of the DLL.</param>
         /// <returns>System.Boolean.</returns>
         public bool ImportData(OA_BusinessObject.DataBase pActiveDatabase,
-            OA_InterfaceOptions.ORIS_Interface pMyORIS_Interface,
+            OA_InterfaceOptions.DORVOTRO_Interface pMyORIS_Interface,
             VELVETRO.ExportTypeENUM ImportType, string ImportFilePathAndName, bool InsertImportedRecords,
             string DLL_Name, string AskQuestionFromForm = "")
         {
@@ -143,7 +143,7 @@ namespace JaldaDor
         /// No the default button next time. Returns "0" for Yes, "1" for No and "2" for Cancel;
         /// Cancel does not change the stored setting.
         /// </summary>
-        public string AskPasteQuestion(OA_BusinessObject.DataBase ActiveDatabase, OA_InterfaceOptions.ORIS_Interface MyORIS_Interface, string AskQuestionFromForm)
+        public string AskPasteQuestion(OA_BusinessObject.DataBase ActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface, string AskQuestionFromForm)
         {
             var SettingsKey = "Copy transactions to the current date/" + AskQuestionFromForm + "/" + ActiveDatabase.DatabaseName + "/" + ActiveDatabase.OA_UsersID;
             var SettingsValue = MyVELVETRO_Tools.GetSetting("CurrentSettings", SettingsKey, "0", MyORIS_Interface, true);

@@ -151,9 +151,9 @@ namespace JaldaDor
         private bool isDBCompactEdition;
 
         /// <summary>
-        /// ORIS_Interface
+        /// DORVOTRO_Interface
         /// </summary>
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
         /// <summary>
         /// SQL connection
@@ -214,8 +214,8 @@ namespace JaldaDor
         /// </summary>
         /// <param name="pOAFormShowMode">OAFormShowModeENUM</param>
         /// <param name="pActiveDatabase">DataBase</param>
-        /// <param name="pORIS_Interface">ORIS_Interface</param>
-        public FormAccountStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        /// <param name="pORIS_Interface">DORVOTRO_Interface</param>
+        public FormAccountStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             // Only the connection matching the database edition is kept.
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
@@ -254,9 +254,9 @@ namespace JaldaDor
         /// </summary>
         /// <param name="pOAFormShowMode">OAFormShowModeENUM</param>
         /// <param name="pActiveDatabase">DataBase</param>
-        /// <param name="pORIS_Interface">ORIS_Interface</param>
+        /// <param name="pORIS_Interface">DORVOTRO_Interface</param>
         /// <param name="pDPCC">DPCC</param>
-        public FormAccountStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+        public FormAccountStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
             DPCCstruct pDPCC, string pAccount, bool pReadStartBalanceRecords = false,
             int pExcludeOA_TransactionsID = 0, bool pIncludeBalanceDateTransactions = false,
             bool pShowChooseButton = true)

@@ -33,7 +33,7 @@ namespace JaldaDor
         SqlConnection DBConnection = new SqlConnection();
         SqlCeConnection DBCeConnection = new SqlCeConnection();
 
-        OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         FormItems MyFormItems;
         bool ForAlreadyActivated = false;
         bool ErrorInAddNewAccount = false;
@@ -44,7 +44,7 @@ namespace JaldaDor
 
         bool FormAlreadyActivated = false;
 
-        public FormAccountsUpdate(int pUpdateAction, int pID, int pParentID, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, OA_BusinessObject.Account pAccount = null)
+        public FormAccountsUpdate(int pUpdateAction, int pID, int pParentID, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, OA_BusinessObject.Account pAccount = null)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             ActiveDatabase = pActiveDatabase;

@@ -39,7 +39,7 @@ namespace JaldaDor
         private ResourceManager LocRM = null;
         private bool isDBCompactEdition = false;
 
-        ORIS_Interface MyORIS_Interface = null;
+        DORVOTRO_Interface MyORIS_Interface = null;
         private VELVETRO.VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO_Tools();
         private GalmeBex.ORIS_Tools MyORIS_Tools = new ORIS_Tools();
         private JaldaDorTools myClassJaldaDorTools = new JaldaDorTools();
@@ -81,7 +81,7 @@ namespace JaldaDor
             if (GetAllStartBalancesAccountsID != null) GetAllStartBalancesAccountsID(this, e);
         }
 
-        public FormAllStartBalances(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormAllStartBalances(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 
@@ -118,7 +118,7 @@ namespace JaldaDor
         /// ShowChooseButton is left false by the other constructor, so in normal mode Init hides OK
         /// and Close there.
         /// </summary>
-        public FormAllStartBalances(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface,
+        public FormAllStartBalances(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface,
             GalmeBex.DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;

@@ -54,7 +54,7 @@ namespace JaldaDor
         ResourceManager LocRM ;
 
         private bool isDBCompactEdition;
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
 
         //***DATABASE VARIABLES***
         private System.Data.SqlClient.SqlConnection DBConnection;
@@ -85,7 +85,7 @@ namespace JaldaDor
         /// sync mode the Choose and Close buttons are hidden, and the sort comes from the saved
         /// selection setting.
         /// </summary>
-        public FormBankTransferForeign(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormBankTransferForeign(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 
@@ -122,7 +122,7 @@ namespace JaldaDor
         /// <summary>
         /// pSelectedIDs is a comma-separated ID list used on Load to preselect rows.
         /// </summary>
-        public FormBankTransferForeign(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
+        public FormBankTransferForeign(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             //***Constructor for SELECTION mode***
 

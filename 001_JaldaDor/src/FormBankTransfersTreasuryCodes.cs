@@ -67,7 +67,7 @@ namespace JaldaDor
 
     private bool isDBCompactEdition;
 
-	  private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+	  private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
     private OA_BusinessObject.BankTransferTreasuryCodes MyBankTransfersTreasuryCodes = new OA_BusinessObject.BankTransferTreasuryCodes();
     private System.Data.SqlClient.SqlConnection DBConnection;
@@ -87,7 +87,7 @@ namespace JaldaDor
     /// This constructor takes no selection, filter or sort, and ShowChooseButton keeps its default
     /// of false. Outside embedded mode, Choose and Close are therefore hidden.
     /// </summary>
-    public FormBankTransfersTreasuryCodes(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+    public FormBankTransfersTreasuryCodes(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
     {
       isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
       OAFormShowMode = pOAFormShowMode;
@@ -114,7 +114,7 @@ namespace JaldaDor
         ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
       }
     }
-    public FormBankTransfersTreasuryCodes(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+    public FormBankTransfersTreasuryCodes(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
         string pSelectedIDs="", //(ID numbers comma separated)
         string pFilter_String = "", //We get filter from caller
         string pSORT_String = "", //We get sort order from caller

@@ -14,7 +14,7 @@ namespace JaldaDor
         private System.Resources.ResourceManager LocRM;
         private string ColumnNamesForImport = "OA_BinaryDocumentsID,Comment,Is default image,Type,OA_DebitorCreditorID,OA_ItemsID,OA_ItemGroupID,OA_TransactionsID,OA_AgreementsID,OA_DocumentsID";
         private bool isDBCompactEdition;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
         private System.Data.SqlClient.SqlConnection DBConnection;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
@@ -44,7 +44,7 @@ namespace JaldaDor
 
         private bool Readonly = true;
 
-        public FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -74,7 +74,7 @@ namespace JaldaDor
             }
         }
 
-        public FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+        public FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
             int pOA_TransactionsID, int pOA_ItemsID, int pOA_DebitorCreditorID, bool pReadonly = false, int pOA_AgreementsID = 0, int pOA_DocumentsID = 0, int pOA_BinaryDocumentsID = 0, int pOA_ItemGroupID = 0)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;

@@ -20,7 +20,7 @@ namespace JaldaDor
     {
         #region ПОЛЯ И КОНСТРУКТОРЫ ФОРМЫ
 
-        private readonly ORIS_Interface MyORIS_Interface = new ORIS_Interface();
+        private readonly DORVOTRO_Interface MyORIS_Interface = new DORVOTRO_Interface();
         private readonly VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO_Tools();
         private readonly ORIS_Tools MyORIS_Tools = new ORIS_Tools();
         private readonly Agreement MyAgreement = new Agreement();
@@ -51,7 +51,7 @@ namespace JaldaDor
         public string CostUnit = "";
         public string CostUnitCode = "";
 
-        public FormBudgetLink(DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, 
+        public FormBudgetLink(DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, 
             int pOA_ManagerialEntriesIDCommitment = 0, string pCommitmentNumber = "",
             int pOA_BudgetID = 0, string pBudgetName = "",
             int pOA_CostCentreID = 0, string pCostCentre = "",

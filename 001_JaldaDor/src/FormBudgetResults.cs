@@ -56,7 +56,7 @@ private ResourceManager LocRM;
         private DPCCstruct MyDPCCstruct;
         private Font BoldFont;
 
-        public FormBudgetResults(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormBudgetResults(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -82,7 +82,7 @@ private ResourceManager LocRM;
             }
         }
 
-public FormBudgetResults(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface,
+public FormBudgetResults(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface,
  DPCCstruct pDPCC, string pExcludeOA_TransactionsID = "", 
  string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true,
  string pExcludeOA_AgreementsID = "")
@@ -573,7 +573,7 @@ private void SetLastIndex(string FieldName, ref int LatIndex)
         
 private OAFormShowModeENUM OAFormShowMode;
 
-private ORIS_Interface MyORIS_Interface;
+private DORVOTRO_Interface MyORIS_Interface;
 
 private bool isDBCompactEdition = false;
         private SqlConnection DBConnection;

@@ -56,7 +56,7 @@ namespace JaldaDor
         private bool ShowChooseButton = false;
         private bool isDBCompactEdition = false;
         public string SelectedIDs = "";
-        private ORIS_Interface MyORIS_Interface = null;
+        private DORVOTRO_Interface MyORIS_Interface = null;
         private OAFormShowModeENUM OAFormShowMode = OAFormShowModeENUM.MDIChildForm;
         public int SelectedID = 0;
         public DPCCstruct MyDPCCstruct = new DPCCstruct();
@@ -119,7 +119,7 @@ namespace JaldaDor
         private ToolStripButton toolStripButtonAttach;
         private ToolStripMenuItem AttachtoolStripMenuItem;
 
-        public FormBudgetTransactions(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormBudgetTransactions(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -149,7 +149,7 @@ namespace JaldaDor
         /// Selection-mode constructor. The caller supplies period, preselected IDs, filter XML and
         /// sort, and reads SelectedIDs or the GetBudgetTransactionID event afterwards.
         /// </summary>
-        public FormBudgetTransactions(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
+        public FormBudgetTransactions(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;

@@ -51,7 +51,7 @@ namespace JaldaDor
         private bool isDBCompactEdition;
         private ORIS_Tools MyORIS_Tools = new ORIS_Tools();
         private Calendars MyCalendars = new Calendars();
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         private System.Data.SqlClient.SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
         private DataTable DataTable = new DataTable();
@@ -65,7 +65,7 @@ namespace JaldaDor
         public int SelectedID;
         private bool OKClicked;
 
-        public FormCalendars(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormCalendars(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode= pOAFormShowMode;
@@ -90,7 +90,7 @@ namespace JaldaDor
         /// choose-button flag. The shorter one leaves ShowChooseButton false, so a window opened
         /// through it has no Choose or Close button.
         /// </summary>
-        public FormCalendars(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
+        public FormCalendars(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode= pOAFormShowMode;

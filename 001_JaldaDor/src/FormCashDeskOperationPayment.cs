@@ -35,7 +35,7 @@ namespace JaldaDor
         public Boolean FinishFlag;  // ჩამოკეტეს ფორმა საბოლოოდ
         public Boolean CancelFlag;  // ჩამოკეტეს ფორმა დათხოვნილ უარი თქვეს ოპერაციაზე
 
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
         private DataBase ActiveDatabase;
         private string PreviousValue;
@@ -72,7 +72,7 @@ namespace JaldaDor
         private bool ShowNumericKeyBoard;
         private ToolTip toolTip1;
         private bool IgnoreCheckedChange = false;
-        public FormCashDeskOperationPayment(DataTable pTableTerminals, double TotalSum, OA_InterfaceOptions.ORIS_Interface pOrisInterface, DataBase pActiveDatabase, SupplyOperation pSupplyOperation, RetailSaleParameters pParameters, DataTable pSupplyOperationTable, DataTable pTableProductForRetailSale, DataTable pPosTerminalDatasetTable, bool pShowNumericKeyBoard = false)
+        public FormCashDeskOperationPayment(DataTable pTableTerminals, double TotalSum, OA_InterfaceOptions.DORVOTRO_Interface pOrisInterface, DataBase pActiveDatabase, SupplyOperation pSupplyOperation, RetailSaleParameters pParameters, DataTable pSupplyOperationTable, DataTable pTableProductForRetailSale, DataTable pPosTerminalDatasetTable, bool pShowNumericKeyBoard = false)
         {
             InitializeComponent();
             MyORIS_Interface = pOrisInterface;

@@ -77,7 +77,7 @@ namespace JaldaDor
         private DataBase ActiveDatabase;
         private System.Resources.ResourceManager LocRM;
         private bool isDBCompactEdition;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
         private bool ShowChooseButton;
@@ -100,7 +100,7 @@ namespace JaldaDor
         /// mode the saved report type is therefore not read, and Choose and Close are hidden.
         /// MyDPCCstruct has no start date, so Init fills in the default period.
         /// </summary>
-        public FormCashFlow(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormCashFlow(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -133,7 +133,7 @@ namespace JaldaDor
         /// pSelectedIDs marks rows on load. GetCashFlowID reports it back unchanged if Choose is
         /// never pressed.
         /// </summary>
-        public FormCashFlow(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, int pReportType = -1, bool pReadStartBalanceRecords = false, bool pShowTreeStructure = true, bool pShowChooseButton = true, string pSelectedIDs = "")
+        public FormCashFlow(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, int pReportType = -1, bool pReadStartBalanceRecords = false, bool pShowTreeStructure = true, bool pShowChooseButton = true, string pSelectedIDs = "")
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;

@@ -37,7 +37,7 @@ namespace JaldaDor
             private ResourceManager LocRM;
             private OA_InterfaceOptions.OAFormShowModeENUM OAFormShowMode;
             private Boolean isDBCompactEdition;
-            private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+            private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
             private SqlConnection DBConnection;
             private SqlCeConnection DBCeConnection;
             private Boolean ShowChooseButton = false;
@@ -62,7 +62,7 @@ namespace JaldaDor
             public FormCashFlowAccounts(
                 OAFormShowModeENUM pOAFormShowMode,
                 DataBase pActiveDatabase,                
-                ORIS_Interface pORIS_Interface)
+                DORVOTRO_Interface pORIS_Interface)
             {
                 isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
                 OAFormShowMode = pOAFormShowMode;
@@ -89,7 +89,7 @@ namespace JaldaDor
             public FormCashFlowAccounts(
                 OAFormShowModeENUM pOAFormShowMode,
                 DataBase pActiveDatabase,                
-                ORIS_Interface pORIS_Interface,
+                DORVOTRO_Interface pORIS_Interface,
                 string pSelectedIDs = "",
                 string pFilter_String = "",
                 string pSORT_String = "",

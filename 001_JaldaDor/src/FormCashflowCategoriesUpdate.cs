@@ -64,12 +64,12 @@ namespace JaldaDor
         private bool isDBCompactEdition;
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         private DataTable ListForBrows = new DataTable();
         private bool FormAlreadyActivated;
 
 
-        public FormCashflowCategoriesUpdate(int pUpdateAction, int pID, int pParentID, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormCashflowCategoriesUpdate(int pUpdateAction, int pID, int pParentID, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
             {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             ActiveDatabase = pActiveDatabase;

@@ -47,7 +47,7 @@ namespace JaldaDor
         private string DBName;
         private DataBase ActiveDatabase;
         private bool isDBCompactEdition = false;
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
         private bool ShowTreeStructure = true;
@@ -72,7 +72,7 @@ namespace JaldaDor
         public FormChessReport(
             OAFormShowModeENUM pOAFormShowMode,
             DataBase pActiveDatabase,
-            ORIS_Interface pORIS_Interface
+            DORVOTRO_Interface pORIS_Interface
         )
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
@@ -115,7 +115,7 @@ namespace JaldaDor
         public FormChessReport(
             OAFormShowModeENUM pOAFormShowMode,
             DataBase pActiveDatabase,
-            ORIS_Interface pORIS_Interface,
+            DORVOTRO_Interface pORIS_Interface,
             DPCCstruct pDPCC,
             string pSelectedIDs = "",
             string pFilter_String = "",

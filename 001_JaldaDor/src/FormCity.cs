@@ -28,7 +28,7 @@ namespace JaldaDor
         OA_BusinessObject.DataBase ActiveDatabase;
         ResourceManager LocRM;
         bool isDBCompactEdition;
-        ORIS_Interface MyORIS_Interface;
+        DORVOTRO_Interface MyORIS_Interface;
 
         SqlConnection DBConnection;
         SqlCeConnection DBCeConnection;
@@ -62,7 +62,7 @@ namespace JaldaDor
 
         #region CONSTRUCTORS
 
-        public FormCity(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormCity(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -97,7 +97,7 @@ namespace JaldaDor
         /// and Close. The first constructor leaves ShowChooseButton false, so outside ChoosingForm
         /// it hides these buttons.
         /// </summary>
-        public FormCity(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface
+        public FormCity(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface
             , string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;

@@ -42,7 +42,7 @@ namespace JaldaDor
         private DataBase ActiveDatabase;
         private ResourceManager LocRM;
         private bool isDBCompactEdition;     // Boolean value to detetect is database SQL Server or Local database
-        ORIS_Interface MyORIS_Interface;             // ORIS_Interface(source of interface events etc.)
+        DORVOTRO_Interface MyORIS_Interface;             // DORVOTRO_Interface(source of interface events etc.)
         /// <summary>
         /// FilterXML holds the grid's filter as XML, and Filter holds the WHERE text made from it
         /// by GetWHERE_From_FilterXML. The two are always updated together.
@@ -79,7 +79,7 @@ namespace JaldaDor
         /// Selection mode. A call with exactly these three arguments binds here, because C# prefers
         /// the overload that needs no optional parameters.
         /// </summary>
-        public FormComments(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormComments(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             //If it is Local or Enterprise Database
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
@@ -117,7 +117,7 @@ namespace JaldaDor
         public FormComments(
                           OAFormShowModeENUM pOAFormShowMode,
                           DataBase pActiveDatabase,
-                          ORIS_Interface pORIS_Interface,
+                          DORVOTRO_Interface pORIS_Interface,
                           string pSelectedIDs = "",
                           string pFilter_String = "",
                           string pSORT_String = "",

@@ -35,7 +35,7 @@ namespace JaldaDor
         private bool isDBCompactEdition;
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         private bool BOCostCentreIsExternal = false;
         private bool FormAlreadyActivated;
 
@@ -58,7 +58,7 @@ namespace JaldaDor
         public FormCostCentreUpdate(int pUpdateAction,
                                     int pID, int pParentID,
                                     DataBase pActiveDatabase,
-                                    ORIS_Interface pORIS_Interface,
+                                    DORVOTRO_Interface pORIS_Interface,
                                     CostCentre pCostCentre = null)
         {
             // Only the connection matching the database edition is kept; the other field stays

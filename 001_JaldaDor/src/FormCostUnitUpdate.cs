@@ -71,7 +71,7 @@ namespace JaldaDor
         private SqlConnection DBConnection;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
 
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
 
         private bool BOCostUnitIsExternal;
 
@@ -79,7 +79,7 @@ namespace JaldaDor
                                   Int32 pID,
                                   Int32 pParentID,
                                   DataBase pActiveDatabase,
-                                  ORIS_Interface pORIS_Interface,
+                                  DORVOTRO_Interface pORIS_Interface,
                                   CostUnit pCostUnit = null)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;

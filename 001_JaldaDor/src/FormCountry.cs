@@ -34,7 +34,7 @@ namespace JaldaDor
 
 		private bool isDBCompactEdition;
 
-		private ORIS_Interface MyORIS_Interface;
+		private DORVOTRO_Interface MyORIS_Interface;
 
 		private SqlConnection DBConnection;
 
@@ -82,7 +82,7 @@ namespace JaldaDor
 			}
 		}
 
-		public FormCountry(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+		public FormCountry(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
 		{
 			this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 			this.OAFormShowMode = pOAFormShowMode;
@@ -110,7 +110,7 @@ namespace JaldaDor
 			}
 		}
 
-		public FormCountry(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
+		public FormCountry(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
 		{
 			this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 			this.OAFormShowMode = pOAFormShowMode;

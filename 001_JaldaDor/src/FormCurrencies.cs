@@ -45,7 +45,7 @@ namespace JaldaDor
         /// caller's value is passed back unchanged.
         /// </summary>
         public string SelectedIDs = "";
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         private string DBName;
         private string TaskMenuGUID = "67adfbe6-f807-4c75-92b9-d7e72957bec2";
         private SqlConnection DBConnection;
@@ -82,7 +82,7 @@ namespace JaldaDor
         public FormCurrencies(OAFormShowModeENUM pOAFormShowMode,
 
                               DataBase pActiveDatabase, 
-                              ORIS_Interface pORIS_Interface)
+                              DORVOTRO_Interface pORIS_Interface)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 
@@ -122,7 +122,7 @@ namespace JaldaDor
         public FormCurrencies(OAFormShowModeENUM pOAFormShowMode,
 
                               DataBase pActiveDatabase,
-                              ORIS_Interface pORIS_Interface,
+                              DORVOTRO_Interface pORIS_Interface,
                               GalmeBex.DPCCstruct pDPCC,
                               string pSelectedIDs = "",
                               string pFilter_String = "",

@@ -27,11 +27,11 @@ namespace JaldaDor
         private bool isDBCompactEdition; //31.05.2016
         private SqlConnection DBConnection = null;//31.05.2016
         private SqlCeConnection DBCeConnection = null;//31.05.2016
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;//17.02.2016
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;//17.02.2016
         private bool BOCurrencyIsExternal;//07.10.2017
 
 
-        public FormCurrenciesUpdate(int pUpdateAction, int pID, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, DateTime pDateForCurrerncyRate, OA_BusinessObject.Currency pCurrency = null)
+        public FormCurrenciesUpdate(int pUpdateAction, int pID, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, DateTime pDateForCurrerncyRate, OA_BusinessObject.Currency pCurrency = null)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;//06.06.2016
             ActiveDatabase = pActiveDatabase;

@@ -37,7 +37,7 @@ using System.Windows.Forms.DataVisualization.Charting;
         private DataBase ActiveDatabase;
         private ResourceManager LocRM;
         private bool isDBCompactEdition;
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
         //Import
@@ -80,7 +80,7 @@ using System.Windows.Forms.DataVisualization.Charting;
         private bool VShowRate2 = false;
 
 
-        public FormCurrencyRates(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormCurrencyRates(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -111,7 +111,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 
         //Overload
         public FormCurrencyRates(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase,
-            ORIS_Interface pORIS_Interface, DPCCstruct pDPCC, 
+            DORVOTRO_Interface pORIS_Interface, DPCCstruct pDPCC, 
             string pSelectedIDs = "",
             string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {

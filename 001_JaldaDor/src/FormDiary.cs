@@ -31,7 +31,7 @@ namespace JaldaDor
         private bool isDBCompactEdition;
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private OA_BusinessObject.Diary MyDiary = new OA_BusinessObject.Diary();
         private ResourceManager LocRM;
         private DataTable DiaryTable = new DataTable();
@@ -943,7 +943,7 @@ namespace JaldaDor
         public FormDiary(
             OAFormShowModeENUM pOAFormShowMode,
             DataBase pActiveDatabase,
-            OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+            OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
             DateTime? pDateForFilter = null)
         {
             // Only the connection matching the database edition is kept. The other one stays null.

@@ -17,7 +17,7 @@ namespace JaldaDor
         private string TaskMenuGUID = "F4172FD6-05F9-4464-B44C-A027315692D0";
         private string DBName;//Active DatabaseName
         private DataBase ActiveDatabase = null;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
         private DifferentChartOfAccountsType MyDifferentChartOfAccountsType= new DifferentChartOfAccountsType();
         private VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO_Tools();
@@ -50,7 +50,7 @@ namespace JaldaDor
                 GetDifferentChartOfAccountsTypeID(this, e);
         }
 
-        public FormDifferentChartOfAccountsType(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormDifferentChartOfAccountsType(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             // Only one of DBConnection and DBCeConnection is set. The other stays null.
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
@@ -87,7 +87,7 @@ namespace JaldaDor
         /// prefers the overload that needs no default values. That one leaves ShowChooseButton
         /// false, while this one defaults it to true.
         /// </summary>
-        public FormDifferentChartOfAccountsType(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+        public FormDifferentChartOfAccountsType(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
             string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;

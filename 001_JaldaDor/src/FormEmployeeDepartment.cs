@@ -15,7 +15,7 @@ namespace JaldaDor
         private OA_BusinessObject.DataBase ActiveDatabase;
         private System.Resources.ResourceManager LocRM;
         private bool isDBCompactEdition;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private System.Data.SqlClient.SqlConnection DBConnection;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
         private bool ShowChooseButton;
@@ -58,7 +58,7 @@ namespace JaldaDor
         /// </summary>
         public string SelectedIDs = "";
 
-        public FormEmployeeDepartment(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormEmployeeDepartment(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             // This overload leaves ShowChooseButton false. In dialog mode that hides Choose and
             // Close, and Enter does not choose.
@@ -91,7 +91,7 @@ namespace JaldaDor
         /// <summary>
         /// pFilter_String is filter XML, not a WHERE clause; Init converts it.
         /// </summary>
-        public FormEmployeeDepartment(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
+        public FormEmployeeDepartment(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;

@@ -28,7 +28,7 @@ namespace JaldaDor
         private System.Data.SqlClient.SqlConnection DBConnection = null;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection = null;
 
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface = null;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface = null;
 
         private DataTable ListForBrows = new DataTable();
 
@@ -36,7 +36,7 @@ namespace JaldaDor
 
         public FormEmployeeDepartmentUpdate(int pUpdateAction, int pID, int pParentID,
             OA_BusinessObject.DataBase pActiveDatabase,
-            OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+            OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
             int pChildID = -1,
             OA_BusinessObject.EmployeeDepartment pEmployeeDepartment = null)
         {

@@ -44,7 +44,7 @@ namespace JaldaDor
         ResourceManager LocRM;
         System.Data.DataTable DataTable = new System.Data.DataTable();
         bool isDBCompactEdition;
-        ORIS_Interface MyORIS_Interface;
+        DORVOTRO_Interface MyORIS_Interface;
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
         private bool ShowChooseButton;
@@ -69,7 +69,7 @@ namespace JaldaDor
         public FormEmployeePositionTitle(
             OAFormShowModeENUM pOAFormShowMode,
             DataBase pActiveDatabase,
-            ORIS_Interface pORIS_Interface
+            DORVOTRO_Interface pORIS_Interface
         )
         {
             // All fields are set before InitializeComponent and Init because Init reads the mode,
@@ -106,7 +106,7 @@ namespace JaldaDor
         public FormEmployeePositionTitle(
             OAFormShowModeENUM pOAFormShowMode,
             DataBase pActiveDatabase,
-            ORIS_Interface pORIS_Interface,
+            DORVOTRO_Interface pORIS_Interface,
             string pSelectedIDs = "",
             string pFilter_String = "",
             string pSORT_String = "",

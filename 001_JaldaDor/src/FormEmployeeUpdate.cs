@@ -49,7 +49,7 @@ namespace JaldaDor
         private bool isDBCompactEdition = false;
         private System.Data.SqlClient.SqlConnection DBConnection;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
-        OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private string DateFormat;
         private string NominalFormat;
 
@@ -79,7 +79,7 @@ namespace JaldaDor
         /// database edition is kept.
         /// </summary>
         public FormEmployeeUpdate(int pUpdateAction, int pID, OA_BusinessObject.DataBase pActiveDatabase,
-            OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+            OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             ActiveDatabase = pActiveDatabase;

@@ -81,7 +81,7 @@ namespace JaldaDor
 
         private bool isDBCompactEdition;
 
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
         private System.Data.SqlClient.SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
@@ -116,7 +116,7 @@ namespace JaldaDor
         /// <param name="pORIS_Interface">
         /// Internetface options.
         /// </param>
-        public FormEntries(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormEntries(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -159,7 +159,7 @@ namespace JaldaDor
         /// <param name="pFilter_String">Filter string.</param>
         /// <param name="pSORT_String">Sort string.</param>
         /// <param name="pSelectedColumnName">Selected column name (to focus to it)</param>
-        public FormEntries(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, String pSelectedIDs = "", String pFilter_String = "", String pSORT_String = "", bool pReadStartBalanceRecords = false, String pSelectedColumnName = "", bool pShowChooseButton = true)
+        public FormEntries(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, String pSelectedIDs = "", String pFilter_String = "", String pSORT_String = "", bool pReadStartBalanceRecords = false, String pSelectedColumnName = "", bool pShowChooseButton = true)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;

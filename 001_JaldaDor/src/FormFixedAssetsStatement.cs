@@ -63,7 +63,7 @@ namespace JaldaDor
 
         private ResourceManager LocRM;
         private bool isDBCompactEdition = false;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private OA_InterfaceOptions.OAFormShowModeENUM OAFormShowMode;
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
@@ -87,13 +87,13 @@ namespace JaldaDor
 
 #region What is Part of this
 
-        #region FormFixedAssetsStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode,OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        #region FormFixedAssetsStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode,OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
 
         /// <summary>
         /// This overload passes no asset, so FixedAssetsItemIDForStatement stays 0 and
         /// ShowChooseButton stays false.
         /// </summary>
-        public FormFixedAssetsStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormFixedAssetsStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;
@@ -121,12 +121,12 @@ namespace JaldaDor
 
         #endregion
 
-        #region FormFixedAssetsStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode,OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface,GalmeBex.DPCCstruct pDPCC,int pItemID,bool pReadStartBalanceRecords = false,bool pShowChooseButton = true)
+        #region FormFixedAssetsStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode,OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,GalmeBex.DPCCstruct pDPCC,int pItemID,bool pReadStartBalanceRecords = false,bool pShowChooseButton = true)
 
         /// <summary>
         /// In mode L, Init replaces pDPCC with the saved filter setting.
         /// </summary>
-        public FormFixedAssetsStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, int pItemID, bool pReadStartBalanceRecords = false, bool pShowChooseButton = true)
+        public FormFixedAssetsStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, int pItemID, bool pReadStartBalanceRecords = false, bool pShowChooseButton = true)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;

@@ -66,7 +66,7 @@ namespace JaldaDor
         private int FixedAssetsID;
         private ResourceManager LocRM;
         private bool isDBCompactEdition;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private System.Data.SqlClient.SqlConnection DBConnection;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
 
@@ -79,7 +79,7 @@ namespace JaldaDor
 
 
 		#region FORM CONSTRUCT
-        public FormFixedAssetsStatementDetailed(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormFixedAssetsStatementDetailed(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
 			// The connections are taken before Init, because Init reads data through them.
 			this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
@@ -97,7 +97,7 @@ namespace JaldaDor
 			try{this.Init();}catch(Exception Exp){this.ActiveDatabase.ErrorAdd(-1, "Error!", Exp.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);}
 		}
 		//Из других классов
-        public FormFixedAssetsStatementDetailed(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, int pItemID, bool pReadStartBalanceRecords = false, bool pShowChooseButton = true)
+        public FormFixedAssetsStatementDetailed(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, int pItemID, bool pReadStartBalanceRecords = false, bool pShowChooseButton = true)
         {
 			this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 			this.OAFormShowMode = pOAFormShowMode;

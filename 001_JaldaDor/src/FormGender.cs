@@ -46,7 +46,7 @@ namespace JaldaDor
         private DataBase ActiveDatabase;
 
         private bool isDBCompactEdition;
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
 
         // Set up connection
         private SqlConnection DBConnection;
@@ -77,7 +77,7 @@ namespace JaldaDor
         /// <summary>
         /// CONSTRUCTOR
         /// </summary>
-        public FormGender(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormGender(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 
@@ -115,7 +115,7 @@ namespace JaldaDor
         /// <summary>
         /// CONSTRUCTOR
         /// </summary>
-        public FormGender(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
+        public FormGender(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;

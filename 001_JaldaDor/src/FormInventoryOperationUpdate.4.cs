@@ -17,7 +17,7 @@ namespace JaldaDor
         private DataBase ActiveDatabase = new DataBase();
         private System.Data.SqlClient.SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
 
         private System.Windows.Forms.Label LabelPayableExciseAccount;
         private VELVETRO.OUCComboButton oucComboButtonPayableExciseAccount;

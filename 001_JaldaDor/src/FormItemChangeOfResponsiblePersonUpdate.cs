@@ -42,7 +42,7 @@ namespace JaldaDor
         public int ID = 0;
         public int UpdateAction;
 
-        ORIS_Interface MyORIS_Interface;
+        DORVOTRO_Interface MyORIS_Interface;
 
         /// <summary>
         /// pUpdateAction selects the mode in Init: 0 creates a new record and 1 loads record pID
@@ -53,7 +53,7 @@ namespace JaldaDor
                                            int pID,
                                            DataBase pActiveDatabase,
 
-                                           ORIS_Interface pORIS_Interface)
+                                           DORVOTRO_Interface pORIS_Interface)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 

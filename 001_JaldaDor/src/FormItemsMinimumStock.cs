@@ -61,7 +61,7 @@ namespace JaldaDor
         private DataTable DataTable = new System.Data.DataTable();
         private DataTable FieldDescription = new System.Data.DataTable();
         private bool isDBCompactEdition = false;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private System.Data.SqlClient.SqlConnection DBConnection;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
         private bool ShowChooseButton = true;
@@ -77,7 +77,7 @@ namespace JaldaDor
         private System.Drawing.Color StockColor = System.Drawing.Color.FromArgb(224, 224, 224);
         private System.Drawing.Color MinimumStockColor = System.Drawing.Color.FromArgb(255, 255, 200);
 
-        public FormItemsMinimumStock(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormItemsMinimumStock(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -112,7 +112,7 @@ namespace JaldaDor
             }
         }
 
-        public FormItemsMinimumStock(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true, bool pShowResultsInSaleUnit = false, bool pShowItemsWithLessThanMinimumStock = false)
+        public FormItemsMinimumStock(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true, bool pShowResultsInSaleUnit = false, bool pShowItemsWithLessThanMinimumStock = false)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;

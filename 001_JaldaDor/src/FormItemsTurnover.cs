@@ -78,7 +78,7 @@ namespace JaldaDor
         private bool isDBCompactEdition;
         OA_BusinessObject.DebitorCreditor MyDebitorCreditor = new OA_BusinessObject.DebitorCreditor();
         string[] ItemTypes = new string[3];
-        OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private SqlConnection DBConnection;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
         /// <summary>
@@ -107,7 +107,7 @@ namespace JaldaDor
             (
             OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode,
             OA_BusinessObject.DataBase pActiveDatabase,
-            OA_InterfaceOptions.ORIS_Interface pORIS_Interface
+            OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface
                  )
         {
             // These fields are set before Init, because Init reads the mode, the database and
@@ -163,7 +163,7 @@ namespace JaldaDor
             (
              OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode,
              OA_BusinessObject.DataBase pActiveDatabase,
-             OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+             OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
              GalmeBex.DPCCstruct pDPCC,
              string pSelectedIDs = "",
              string pFilter_String = "",

@@ -39,7 +39,7 @@ namespace JaldaDor
         /// <summary>
         /// ORIS Interface parameters
         /// </summary>
-        ORIS_Interface MyORIS_Interface;
+        DORVOTRO_Interface MyORIS_Interface;
 
         /// <summary>
         /// Data Base Connection
@@ -187,7 +187,7 @@ namespace JaldaDor
         /// <param name="pOAFormShowMode"></param>
         /// <param name="pActiveDatabase"></param>
         /// <param name="pORIS_Interface"></param>
-        public FormItemsTurnoverByPeriods(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormItemsTurnoverByPeriods(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             // Only the connection that matches the database edition is kept; the other stays null.
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
@@ -228,7 +228,7 @@ namespace JaldaDor
         /// <param name="pActiveDatabase"></param>
         /// <param name="pORIS_Interface"></param>
         /// <param name="pDPCC"></param>
-        public FormItemsTurnoverByPeriods(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true, int pOA_DebitorCreditorID = 0 )
+        public FormItemsTurnoverByPeriods(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true, int pOA_DebitorCreditorID = 0 )
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;

@@ -62,7 +62,7 @@ namespace JaldaDor
         SqlConnection DBConnection;
         SqlCeConnection DBCeConnection;
 
-        ORIS_Interface MyORIS_Interface;
+        DORVOTRO_Interface MyORIS_Interface;
 
         string DateFormat;
 
@@ -102,7 +102,7 @@ namespace JaldaDor
         bool FormAlreadyActivated = false;
 
         public FormItemsUpdate(ActionTypeENUM pUpdateAction, int pID, DataBase pActiveDatabase
-            , ORIS_Interface pORIS_Interface, Item pItem = null)
+            , DORVOTRO_Interface pORIS_Interface, Item pItem = null)
         {
             // Only the connection matching the database edition is copied; the other field stays
             // null.

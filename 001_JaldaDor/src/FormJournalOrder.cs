@@ -65,7 +65,7 @@ namespace JaldaDor
 
         System.Resources.ResourceManager LocRM;
         bool isDBCompactEdition;
-        OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         bool OKClicked = false;
         SqlConnection DBConnection;
         SqlCeConnection DBCeConnection;
@@ -86,7 +86,7 @@ namespace JaldaDor
         /// </summary>
         /// <param name="pOAFormShowMode">OAFormShowModeENUM</param>
         /// <param name="pActiveDatabase">DataBase</param>
-        public FormJournalOrder(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormJournalOrder(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             // A compact-edition database uses the CE connection; any other uses the SQL Server
             // connection.
@@ -119,7 +119,7 @@ namespace JaldaDor
             
         }
 
-        public FormJournalOrder(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, DPCCstruct pDPCC, string pAccount, bool pReadStartBalanceRecords = false, bool pShowChooseButton = true)
+        public FormJournalOrder(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, DPCCstruct pDPCC, string pAccount, bool pReadStartBalanceRecords = false, bool pShowChooseButton = true)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;

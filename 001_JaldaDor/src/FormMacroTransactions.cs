@@ -50,7 +50,7 @@ namespace JaldaDor
         ResourceManager LocRM;
 
         bool isDBCompactEdition = false;
-        OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         
         /// <summary>
         /// Only one of the two is set, chosen by isDBCompactEdition.
@@ -81,7 +81,7 @@ namespace JaldaDor
         /// </summary>
         public string SelectedIDs = "";
 
-        public FormMacroTransactions(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormMacroTransactions(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;
@@ -118,7 +118,7 @@ namespace JaldaDor
         /// pFilter_String is filter XML, not a WHERE clause. pSelectedIDs preselects macros in the
         /// list.
         /// </summary>
-        public FormMacroTransactions(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "")
+        public FormMacroTransactions(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "")
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;

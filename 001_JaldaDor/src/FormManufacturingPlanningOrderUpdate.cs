@@ -69,7 +69,7 @@ namespace JaldaDor
         SqlCeConnection DBCeConnection;
 
 
-        ORIS_Interface MyORIS_Interface;
+        DORVOTRO_Interface MyORIS_Interface;
         #endregion Variables
 
         #region InitializeFunctions
@@ -78,7 +78,7 @@ namespace JaldaDor
         /// matches the database edition is taken.
         /// </summary>
         public FormManufacturingPlanningOrderUpdate(int pUpdateAction, int pID,
-            DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+            DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             ActiveDatabase = pActiveDatabase;

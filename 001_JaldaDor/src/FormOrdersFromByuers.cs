@@ -35,7 +35,7 @@ namespace JaldaDor
         private OA_BusinessObject.DataBase ActiveDatabase;
         private System.Resources.ResourceManager LocRM;
         private bool isDBCompactEdition = false;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private System.Data.SqlClient.SqlConnection DBConnection;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
         private bool ShowChooseButton = false;
@@ -96,7 +96,7 @@ namespace JaldaDor
         /// <param name="pORIS_Interface">ORIS saskarnes parametri</param>
         public FormOrdersFromByuers(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode,
                                     OA_BusinessObject.DataBase pActiveDatabase,                                     
-                                    OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+                                    OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -143,7 +143,7 @@ namespace JaldaDor
         /// <param name="pShowChooseButton">Vai parādīt formu, kura atļauj no saraksta izvēlēties nepieciešamos ierakstus</param>
         public FormOrdersFromByuers(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode,
                                     OA_BusinessObject.DataBase pActiveDatabase,                                     
-                                    OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+                                    OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
                                     string pSelectedIDs = "",
                                     string pFilter_String = "",
                                     string pSORT_String = "",

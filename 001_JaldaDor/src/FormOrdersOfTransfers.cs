@@ -60,7 +60,7 @@ namespace JaldaDor
         private System.Resources.ResourceManager LocRM;
         private bool isDBCompactEdition;
 
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         System.Data.DataTable DataTable = new DataTable();
         private System.Data.SqlClient.SqlConnection DBConnection;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
@@ -82,7 +82,7 @@ namespace JaldaDor
         /// ShowChooseButton keeps its default of false here. Outside embedded mode, Choose and
         /// Close are therefore hidden, and Return never chooses.
         /// </summary>
-        public FormOrdersOfTransfers(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormOrdersOfTransfers(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -112,7 +112,7 @@ namespace JaldaDor
         /// A call with only the first three arguments binds to the constructor above, because C#
         /// prefers the overload that needs no default arguments.
         /// </summary>
-        public FormOrdersOfTransfers(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, ORIS_Interface pORIS_Interface,
+        public FormOrdersOfTransfers(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface,
          string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;

@@ -48,7 +48,7 @@ namespace JaldaDor
         private System.Resources.ResourceManager LocRM;
         private bool isDBCompactEdition;
 
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private System.Data.SqlClient.SqlConnection DBConnection;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
         private bool ShowChooseButton;
@@ -66,7 +66,7 @@ namespace JaldaDor
         #region "Initialization"
         public FormOrdersToSupplyers(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode,
                                   DataBase pActiveDatabase,
-                                  OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+                                  OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -100,7 +100,7 @@ namespace JaldaDor
 
         public FormOrdersToSupplyers(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode,
                                  DataBase pActiveDatabase,
-                                 OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+                                 OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
                                   string pSelectedIDs = "",
                                   string pFilter_String = "",
                                   string pSORT_String = "",

@@ -37,7 +37,7 @@ namespace JaldaDor
         public DataTable DataTable = new DataTable();
         private DataTable FieldDescription = new DataTable();
 
-        private ORIS_Interface MyORIS_Interface;    
+        private DORVOTRO_Interface MyORIS_Interface;    
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
 
@@ -65,7 +65,7 @@ namespace JaldaDor
         //
         // Normal
         //
-        public FormOrganizationStructure(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormOrganizationStructure(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             // Set Local Vars From Param
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
@@ -113,7 +113,7 @@ namespace JaldaDor
         (
             OAFormShowModeENUM pOAFormShowMode,
             DataBase pActiveDatabase,
-            ORIS_Interface pORIS_Interface,
+            DORVOTRO_Interface pORIS_Interface,
             DPCCstruct pDPCC,
             string pSelectedIDs = "",
             string pFilter_String = "",

@@ -78,9 +78,9 @@ namespace JaldaDor
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
 
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
-        public FormOwner(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormOwner(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             ActiveDatabase = pActiveDatabase;
@@ -124,7 +124,7 @@ namespace JaldaDor
         /// overload that needs no default values. This one is reached only when at least one
         /// optional argument is given. A child ID of -1 means no row is preselected in that grid.
         /// </summary>
-        public FormOwner(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, int ActiveTabPageIndex = 0, int pChildID_Bank = -1, int pChildID_Address = -1, int pChildID_Phone = -1)
+        public FormOwner(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, int ActiveTabPageIndex = 0, int pChildID_Bank = -1, int pChildID_Address = -1, int pChildID_Phone = -1)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             ActiveDatabase = pActiveDatabase;

@@ -40,7 +40,7 @@ namespace JaldaDor
         private DataBase ActiveDatabase;
         private ResourceManager LocRM;
         private bool isDBCompactEdition;
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         /// <summary>
         /// Only one of the two connections is set, depending on isDBCompactEdition; the other stays
         /// null.
@@ -107,7 +107,7 @@ namespace JaldaDor
         /// only the three required arguments binds here rather than to the overload with optional
         /// parameters.
         /// </summary>
-        public FormPerson(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormPerson(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 
@@ -144,7 +144,7 @@ namespace JaldaDor
         /// In dialog mode pFilter_String is filter XML, not a WHERE clause; Init converts it. An
         /// empty pSORT_String lets Init fall back to the saved selection sort.
         /// </summary>
-        public FormPerson(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
+        public FormPerson(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 

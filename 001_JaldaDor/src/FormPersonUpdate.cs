@@ -76,7 +76,7 @@ namespace JaldaDor
         private Country MyCountry = new Country();
         private Comments MyComments = new Comments();
         private SalePriceTypes MySalePriceTypes = new SalePriceTypes();
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private Account MyAccount = new Account();
         /// <summary>
         /// This table is shared by all list handlers, and each call refills it.
@@ -96,7 +96,7 @@ namespace JaldaDor
         /// selects none. A non-null pPerson is used as given, and its own UpdateAction overrides
         /// pUpdateAction.
         /// </summary>
-        public FormPersonUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+        public FormPersonUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
             int ActiveTabIndex = 0, int pChildID_Bank = -1, int pChildID_Phone = -1, int pChildID_LegalIdentifiers = -1, int pChildID_Address = -1,
             Person pPerson = null, int pChildID_EmploymentHistory = -1)
         {

@@ -32,7 +32,7 @@ namespace JaldaDor
         private ORIS_Tools MyORIS_Tools = new ORIS_Tools();
         private ProfitAndLossCategory MyProfitAndLossCategory = new ProfitAndLossCategory();
         private bool isDBCompactEdition;
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
         private string TaskMenuGUID = "2b2d57ef-5069-422e-9f1d-0a473a85c80d";
@@ -149,7 +149,7 @@ namespace JaldaDor
         /// from Init are logged as critical rather than thrown, and Load shows them when the error
         /// count is above zero.
         /// </summary>
-        public FormProfitAndLossCategory(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormProfitAndLossCategory(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;
@@ -190,7 +190,7 @@ namespace JaldaDor
         /// pFilter_String is filter XML, which Init turns into a WHERE clause. A non-empty
         /// pSORT_String is used instead of the stored sort.
         /// </summary>
-        public FormProfitAndLossCategory(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
+        public FormProfitAndLossCategory(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;

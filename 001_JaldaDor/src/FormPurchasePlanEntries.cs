@@ -66,12 +66,12 @@ namespace JaldaDor
         private System.Resources.ResourceManager LocRM;
         private int ExportTansactionOrEntries;
         private bool isDBCompactEdition;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private System.Data.SqlClient.SqlConnection DBConnection;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
         //-------------^-v.2.36-^
 
-        public FormPurchasePlanEntries(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormPurchasePlanEntries(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;
@@ -99,7 +99,7 @@ namespace JaldaDor
             }
         }
 
-        public FormPurchasePlanEntries(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", string pSelectedColumnName = "", bool pShowChooseButton = true)
+        public FormPurchasePlanEntries(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", string pSelectedColumnName = "", bool pShowChooseButton = true)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;
@@ -475,7 +475,7 @@ namespace JaldaDor
             //----------------v.2.24
             if (this.dataTreeGridView1.SourceDataTable.Rows.Count > 0) {
                 //--------------------------------------------v.2.26
-                MyVELVETRO_Tools.ShowMessageBox(this.MyORIS_Interface, //OA_InterfaceOptions.ORIS_Interface MyORIS_Interface, 
+                MyVELVETRO_Tools.ShowMessageBox(this.MyORIS_Interface, //OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface, 
                    "Attantion!",  //string RecordMark, 
                    "After updating the screen those records that do not correspond to the diazon and filtering conditions may disappear from the screen (and not from the database)!",  //string DefaultMesage, 
                    "VELVETRO",  //string AssemblyName

@@ -20,7 +20,7 @@ namespace JaldaDor
         private OA_BusinessObject.DataBase ActiveDatabase;
         private System.Resources.ResourceManager LocRM;
         private bool isDBCompactEdition;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private System.Data.SqlClient.SqlConnection DBConnection;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
         private bool ShowChooseButton;
@@ -67,7 +67,7 @@ namespace JaldaDor
         /// Конструктор формы результатов плана закупок
         /// </summary>
         public FormPurchasePlanResults(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase,
-            OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+            OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -99,7 +99,7 @@ namespace JaldaDor
         /// Конструктор для выбора результатов плана закупок
         /// </summary>
         public FormPurchasePlanResults(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase,
-            OA_InterfaceOptions.ORIS_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC,
+            OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC,
             int pExcludeOA_TransactionsID = 0, int pExcludeOA_AgreementsID = 0, string pSelectedIDs = "", string pFilter_String = "",
             string pSORT_String = "", bool pShowChooseButton = true)
         {

@@ -59,7 +59,7 @@ namespace JaldaDor
         private bool ShowChooseButton = false;
 
         bool isDBCompactEdition = false;
-        OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
         private OAFormShowModeENUM OAFormShowMode;
 
@@ -74,7 +74,7 @@ namespace JaldaDor
             (
                                                 OAFormShowModeENUM pOAFormShowMode,
                                                 DataBase pActiveDatabase,
-            OA_InterfaceOptions.ORIS_Interface pORIS_Interface
+            OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface
             )
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
@@ -108,7 +108,7 @@ namespace JaldaDor
             (
                                                 OAFormShowModeENUM pOAFormShowMode,
                                                 DataBase pActiveDatabase,
-                                                OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+                                                OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
                                                 GalmeBex.DPCCstruct pDPCC,
 
                                                 string pSelectedIDs = "",

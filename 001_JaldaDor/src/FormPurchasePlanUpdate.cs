@@ -72,11 +72,11 @@ namespace JaldaDor
         private bool isDBCompactEdition;
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private bool FormAlreadyActivated;
         #endregion
         #region Constructors and destructor
-        public FormPurchasePlanUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormPurchasePlanUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             ActiveDatabase = pActiveDatabase;

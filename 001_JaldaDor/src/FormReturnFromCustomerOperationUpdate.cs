@@ -32,7 +32,7 @@ namespace JaldaDor
         bool isDBCompactEdition = false;
         System.Data.SqlClient.SqlConnection DBConnection = null;
         System.Data.SqlServerCe.SqlCeConnection DBCeConnection = null;
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         ReturnFromCustomer MyReturnFromCustomer = new ReturnFromCustomer();
         Comments MyComments = new Comments();
         DebitorCreditor MyDebitorCreditor = new DebitorCreditor();
@@ -164,7 +164,7 @@ namespace JaldaDor
 
         #region Инициализация формы и БО
 
-        public FormReturnFromCustomerOperationUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, ReturnFromCustomer pReturnFromCustomer = null, int pOA_ManagerialEntriesIDForSetCursor = 0, int pOA_EntriesIDForSetCursor = 0)
+        public FormReturnFromCustomerOperationUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, ReturnFromCustomer pReturnFromCustomer = null, int pOA_ManagerialEntriesIDForSetCursor = 0, int pOA_EntriesIDForSetCursor = 0)
         {
             // The compact-edition flag decides which connection field gets set. Exactly one of
             // DBCeConnection and DBConnection is non-null.

@@ -77,7 +77,7 @@ namespace JaldaDor
 
         private SqlCeConnection DBCeConnection;
 
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
         private System.Data.DataTable ListForBrows = new System.Data.DataTable();
 
@@ -233,7 +233,7 @@ namespace JaldaDor
         /// <summary>
         /// Constructor
         /// </summary>
-        public FormReturnToSupplierOperationUpdate(int pUpdateAction, int pID, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, OA_BusinessObject.ReturnToSupplier pReturnToSupplier = null, int pOA_ManagerialEntriesIDForSetCursor = 0, int pOA_EntriesIDForSetCursor = 0)
+        public FormReturnToSupplierOperationUpdate(int pUpdateAction, int pID, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, OA_BusinessObject.ReturnToSupplier pReturnToSupplier = null, int pOA_ManagerialEntriesIDForSetCursor = 0, int pOA_EntriesIDForSetCursor = 0)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.ActiveDatabase = pActiveDatabase;

@@ -56,8 +56,8 @@ namespace JaldaDor
         ResourceManager LocRM;
         private bool isDBCompactEdition;
 
-        // ORIS_Interface
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        // DORVOTRO_Interface
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
         private DataTable DataTable = new DataTable();
 
@@ -111,7 +111,7 @@ namespace JaldaDor
         /// <summary>
         /// Constructor used for separated form with its own menu
         /// </summary>
-        public FormReturnToSupplierOperations(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormReturnToSupplierOperations(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             // determine the DBMS
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
@@ -149,7 +149,7 @@ namespace JaldaDor
         /// pFilter_String is filter XML, which Init turns into a WHERE clause. An empty
         /// pSORT_String falls back to the saved sort.
         /// </summary>
-        public FormReturnToSupplierOperations(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface
+        public FormReturnToSupplierOperations(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface
                                             , string pSelectedIDs = "", String pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
 

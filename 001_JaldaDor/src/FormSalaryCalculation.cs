@@ -37,7 +37,7 @@ namespace JaldaDor
 		private bool isDBCompactEdition;
 		private SqlConnection DBConnection;
 		private SqlCeConnection DBCeConnection;
-		private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+		private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 		private bool FormAlreadyActivated = false;
 
 		private System.ComponentModel.IContainer components = null;
@@ -66,7 +66,7 @@ namespace JaldaDor
 		private System.Windows.Forms.Label labelReportInArchive;
 		private System.Windows.Forms.ToolStripSplitButton toolStripButtonSort;
 		
-		public FormSalaryCalculation(DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+		public FormSalaryCalculation(DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
 		{
 			isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 			ActiveDatabase = pActiveDatabase;

@@ -51,7 +51,7 @@ namespace JaldaDor
         /// <summary>
         /// Interface
         /// </summary>
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         /// <summary>
         /// Show choose button
         /// </summary>
@@ -117,7 +117,7 @@ namespace JaldaDor
         /// <summary>
         /// Constructor, when call to form as, Form1.Show()
         /// </summary>
-        public FormSalaryReportList(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormSalaryReportList(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 
@@ -145,7 +145,7 @@ namespace JaldaDor
         /// Use:
         /// using (FormSalaryReportList MyForm = new FormSalaryReportList(ref...) { if ( MyForm.ShowDialog() == DialogResult.OK {...}}
         /// </summary>
-        public FormSalaryReportList(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, ref Salary pSalary, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
+        public FormSalaryReportList(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, ref Salary pSalary, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 
@@ -194,7 +194,7 @@ namespace JaldaDor
         /// Use:
         /// using (FormSalaryReportList MyForm = new FormSalaryReportList(ref...) { if ( MyForm.ShowDialog() == DialogResult.OK {...}}
         /// </summary>
-        public FormSalaryReportList(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
+        public FormSalaryReportList(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 

@@ -34,14 +34,14 @@ namespace JaldaDor
         private SqlConnection DBConnection = null;
         private SqlCeConnection DBCeConnection = null;
             //Interface
-        OA_InterfaceOptions.ORIS_Interface MyORIS_Interface = null;
+        OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface = null;
             //Local
         SalaryResultFields MySalaryResultFields = new OA_BusinessObject.SalaryResultFields();
         #endregion
 
         #region Load and init
 
-        public FormSalaryResultFieldsUpdate(int pUpdateAction, int pID, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormSalaryResultFieldsUpdate(int pUpdateAction, int pID, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             //Databese
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;

@@ -71,8 +71,8 @@ namespace JaldaDor
         /// </summary>
         /// <param name="pOAFormShowMode">OAFormShowModeENUM - in wich mode open this form</param>
         /// <param name="pActiveDatabase">DataBase</param>
-        /// <param name="pORIS_Interface">ORIS_Interface</param>
-        public FormSalaryResults(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        /// <param name="pORIS_Interface">DORVOTRO_Interface</param>
+        public FormSalaryResults(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;
@@ -98,13 +98,13 @@ namespace JaldaDor
         /// </summary>
         /// <param name="pOAFormShowMode">OAFormShowModeENUM - in wich mode open this form</param>
         /// <param name="pActiveDatabase">DataBase</param>
-        /// <param name="pORIS_Interface">ORIS_Interface</param>
+        /// <param name="pORIS_Interface">DORVOTRO_Interface</param>
         /// <param name="pDPCC">DPCCstruct</param>
         /// <param name="pSelectedIDs">In multi select mode this parameter must contain ID as DocimenID = 1 or DocumentID = 1. and (DocimenID = 2 or DocumentID = 2)</param>
         /// <param name="pFilter_String">WITHOUT "WHERE"</param>
         /// <param name="pSORT_String">WITHOUT "ORDER BY"</param>
         /// <param name="pShowChooseButton">Прятать кнопку выбора, для закрытия формы</param>
-        public FormSalaryResults(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true) //Открытие формы в режиме SELECT
+        public FormSalaryResults(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true) //Открытие формы в режиме SELECT
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;
@@ -393,7 +393,7 @@ namespace JaldaDor
         /// </summary>
         public void TranslateMDIForm()
         {
-            //ORIS_Interface - установка перевода через ORIS_Interface
+            //DORVOTRO_Interface - установка перевода через DORVOTRO_Interface
             LocRM = MyVELVETRO_Tools.TranslateForm(System.Reflection.Assembly.GetExecutingAssembly().FullName, this, MyORIS_Interface, toolTip1, false);
         }
 
@@ -402,7 +402,7 @@ namespace JaldaDor
 
         #region Defaults
         #region Constants
-        private ORIS_Interface MyORIS_Interface; //для отображения текущего языка 
+        private DORVOTRO_Interface MyORIS_Interface; //для отображения текущего языка 
         private OAFormShowModeENUM OAFormShowMode;
         #endregion
 

@@ -60,7 +60,7 @@ namespace JaldaDor
 
         string[] ItemTypes = new string[3];
 
-        public FormSalePrices(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormSalePrices(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 
@@ -94,7 +94,7 @@ namespace JaldaDor
             }
         }
 
-        public FormSalePrices(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
+        public FormSalePrices(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 
@@ -592,7 +592,7 @@ namespace JaldaDor
         bool isDBCompactEdition;
         OAFormShowModeENUM OAFormShowMode;
         DataBase ActiveDatabase;
-        ORIS_Interface MyORIS_Interface;
+        DORVOTRO_Interface MyORIS_Interface;
         SqlConnection DBConnection;
 
         SqlCeConnection DBCeConnection;

@@ -102,7 +102,7 @@ namespace JaldaDor
         /// <summary>
         /// Klasa sa poljima potrebnim za interface.
         /// </summary>
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
         /// <summary>
         /// Da li je MyService dosu iz druge forme sa njenim formiranjem i popunjavanjem.
@@ -133,7 +133,7 @@ namespace JaldaDor
         /// <param name="pActiveDatabase">Prosledjen ActiveDatabase iz osnovne instance - aplikacije</param>
         /// <param name="pORIS_Interface">Klasa sa poljima za interface</param>
         /// <param name="pService">Service iz druge forme.</param>
-        public FormServiceUpdate(ActionTypeENUM pUpdateAction, int pID, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, OA_BusinessObject.Service pService = null)
+        public FormServiceUpdate(ActionTypeENUM pUpdateAction, int pID, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, OA_BusinessObject.Service pService = null)
         {
             #region Popunjavanje klasnih promenljivih
                                    

@@ -22,7 +22,7 @@ namespace JaldaDor
         VELVETRO.VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO.VELVETRO_Tools();
         GalmeBex.ORIS_Tools MyORIS_Tools = new GalmeBex.ORIS_Tools();
         DataBase ActiveDatabase;
-        OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         DataTable FieldDescriptionFieldDescriptionFIFO_LIFO = new System.Data.DataTable();
         DataTable FieldDescriptionFieldDescriptionExpenses = new System.Data.DataTable();
         DataTable DatatableInvoices;
@@ -46,7 +46,7 @@ namespace JaldaDor
 
         #region Конструкторы
 
-        public FormShowReturnTable(DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, DataTable pDatatableInvoices, int pOA_AccountsID,
+        public FormShowReturnTable(DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, DataTable pDatatableInvoices, int pOA_AccountsID,
             int pOA_CostCentreID, double pRequestedQuntity, bool pCalculateSucceed)
         {
             ActiveDatabase = pActiveDatabase;

@@ -46,7 +46,7 @@ namespace JaldaDor
 
         bool isDBCompactEdition;
 
-        ORIS_Interface MyORIS_Interface;
+        DORVOTRO_Interface MyORIS_Interface;
         System.Data.SqlClient.SqlConnection DBConnection;
         System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
 
@@ -79,7 +79,7 @@ namespace JaldaDor
         public string SelectedIDs = "";
 
         //Constructor for use as modal form
-        public FormSourceOfFinancing(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormSourceOfFinancing(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             //Set Connection if Compact edition
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
@@ -116,7 +116,7 @@ namespace JaldaDor
 
         }
 
-        public FormSourceOfFinancing(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
+        public FormSourceOfFinancing(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             //Set Connection if Compact edition
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;

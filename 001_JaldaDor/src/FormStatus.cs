@@ -53,7 +53,7 @@ namespace JaldaDor
         private bool isDBCompactEdition = false;
 
         //Interface object       
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
 
         //Database connection
         private SqlConnection DBConnection;
@@ -74,7 +74,7 @@ namespace JaldaDor
         /// Executable form
         /// </summary>
         /// <param name="pActiveDatabase">Active Database</param>
-        public FormStatus(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormStatus(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;
@@ -117,7 +117,7 @@ namespace JaldaDor
         ///  Сhoice form. Child form
         /// </summary>
         // Constructor [will be used when form is opened as a child]
-        public FormStatus(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, String pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
+        public FormStatus(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, String pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;

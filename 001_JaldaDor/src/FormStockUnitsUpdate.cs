@@ -61,7 +61,7 @@ namespace JaldaDor
         private bool isDBCompactEdition;
         private SqlConnection DBConnection;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         private System.ComponentModel.IContainer components;
 
         private Label label3;
@@ -72,7 +72,7 @@ namespace JaldaDor
         private VELVETRO.OUCComboButton oucComboButtonComment;
         private ToolTip toolTip1;
 
-        public FormStockUnitsUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormStockUnitsUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
 
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;

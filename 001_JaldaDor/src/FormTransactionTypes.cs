@@ -43,12 +43,12 @@ namespace JaldaDor
         System.Resources.ResourceManager LocRM = null;
 
         private bool isDBCompactEdition = false;
-        private ORIS_Interface MyORIS_Interface = null;
+        private DORVOTRO_Interface MyORIS_Interface = null;
         System.Data.SqlClient.SqlConnection DBConnection = null;
         System.Data.SqlServerCe.SqlCeConnection DBCeConnection = null;
         System.Data.DataTable DataTable = new System.Data.DataTable();
 
-        public FormTransactionTypes(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormTransactionTypes(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 
@@ -85,7 +85,7 @@ namespace JaldaDor
         public string SelectedIDs = "";
         bool ShowChooseButton = false;
         private bool OKClicked = false;
-        public FormTransactionTypes(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface,
+        public FormTransactionTypes(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface,
                                 string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;

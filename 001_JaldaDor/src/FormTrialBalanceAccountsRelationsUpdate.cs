@@ -47,7 +47,7 @@ namespace JaldaDor
 
     public partial class FormTrialBalanceAccountsRelationsUpdate : Form
     {
-        public FormTrialBalanceAccountsRelationsUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormTrialBalanceAccountsRelationsUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             // Only the connection matching the database edition is kept. The other one stays null.
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
@@ -120,7 +120,7 @@ namespace JaldaDor
         private bool isDBCompactEdition;
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
         /// <summary>
         /// Init

@@ -42,7 +42,7 @@ namespace JaldaDor
         
         private bool isDBCompactEdition = false;
 
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
 
         private System.Data.SqlClient.SqlConnection DBConnection = null;    
         private SqlCeConnection DBCeConnection = null;                      
@@ -64,7 +64,7 @@ namespace JaldaDor
 
 
         // Constructor for Form opened with Modal dialog - user have to pick up a value
-        public FormTrialBalanceCategories(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormTrialBalanceCategories(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             // This constructor leaves SelectedIDs, Filter and SORT_String empty and
             // ShowChooseButton false. As a result the choose and close buttons are hidden outside
@@ -101,7 +101,7 @@ namespace JaldaDor
         }
 
         // Constructor for Form opened with Modal dialog - user have to pick up a value
-        public FormTrialBalanceCategories(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, 
+        public FormTrialBalanceCategories(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, 
             string pSelectedIDs = "",
             string pFilter_String = "",
             string pSORT_String = "",

@@ -46,9 +46,9 @@ namespace JaldaDor
         private Boolean isDBCompactEdition;
         private SqlConnection  DBConnection;
         private SqlCeConnection DBCeConnection;
-        private ORIS_Interface MyORIS_Interface;  
+        private DORVOTRO_Interface MyORIS_Interface;  
        //--------------------------------------------------------------------------
-       public FormTrialBalancePassiveAccountsUpdate(int pUpdateAction ,int pID, DataBase pActiveDatabase,  ORIS_Interface pORIS_Interface, int pSequenceNumber)
+       public FormTrialBalancePassiveAccountsUpdate(int pUpdateAction ,int pID, DataBase pActiveDatabase,  DORVOTRO_Interface pORIS_Interface, int pSequenceNumber)
           {
           // Only the connection matching the database edition is taken; the other stays null.
           isDBCompactEdition = pActiveDatabase.isDBCompactEdition;

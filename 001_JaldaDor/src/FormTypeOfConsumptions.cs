@@ -12,7 +12,7 @@ namespace JaldaDor
     /// </summary>
     public class FormTypeOfConsumptions : Form
     {
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         private IContainer components;
         private VELVETRO.DataTreeGridView dataTreeGridView1;
         private System.Windows.Forms.Button buttonClose;
@@ -45,7 +45,7 @@ namespace JaldaDor
         //--------------------------------------------------------------------------------------------------------------
         // Конструктор
         //--------------------------------------------------------------------------------------------------------------
-        public FormTypeOfConsumptions(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormTypeOfConsumptions(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             // Field initializers run before the constructor body, so MyVELVETRO_Tools already
             // exists here. The message names the menu path where consumption types are maintained,

@@ -51,7 +51,7 @@ namespace JaldaDor
 
         private bool isDBCompactEdition;
 
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
 
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
@@ -81,7 +81,7 @@ namespace JaldaDor
         /// </summary>
         public FormVehicles(OAFormShowModeENUM pOAFormShowMode,
             OA_BusinessObject.DataBase pActiveDatabase,
-            OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+            OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -118,7 +118,7 @@ namespace JaldaDor
         /// </summary>
         public FormVehicles(OAFormShowModeENUM pOAFormShowMode,
             OA_BusinessObject.DataBase pActiveDatabase,
-            OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+            OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
             string pSelectedIDs = "",
             string pFilter_String = "",
             string pSORT_String = "",

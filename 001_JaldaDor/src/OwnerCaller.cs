@@ -7,7 +7,7 @@ namespace JaldaDor
         /// <summary>
         /// Конструктор вызывающего  класса
         /// </summary>
-        public OwnerCaller(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public OwnerCaller(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             FormOwner fo = new FormOwner(pOAFormShowMode, pActiveDatabase, pORIS_Interface);
             // Show is modeless, so the constructor returns at once and keeps no reference to the
