@@ -962,7 +962,7 @@ namespace JaldaDor
             // False.
             if (MyDORVOTRO_Tools.FindInDataTable(MyClassAgreementsImport.DataTableForImport.Tables[0], "OA_ImportSucceeded", "False", 0, false) != -1)
             {
-                FormFormImportResult MyFormFormImportResult = new FormFormImportResult(MyClassAgreementsImport.DataTableForImport, MyDORVOTRO_Interface, dataTreeGridView1, MyAgreement.IDFieldName, true, null, "");
+                FormFormImportResult MyFormFormImportResult = new FormFormImportResult(MyClassAgreementsImport.DataTableForImport, MyDORVOTRO_Interface, dataTreeGridView1, MyAgreement.IDFieldName, true, (string[])null, "");
                 MyFormFormImportResult.Owner = MyVELVETRO_Tools.GetParentForm(this);
                 MyFormFormImportResult.Show();
             }

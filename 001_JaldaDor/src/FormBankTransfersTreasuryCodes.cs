@@ -442,7 +442,7 @@ namespace JaldaDor
     /// </summary>
     private void CallFormUpdate(int pUpdateAction, bool AddChild)
     {
-      if (pUpdateAction == (int)VELVETRO.DataTreeGridView.EnumUpdateAction.Delete)
+      if (pUpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Delete)
         return;
 
      	int col = dataTreeGridView1.GetGridViewColIndex();
@@ -460,7 +460,7 @@ namespace JaldaDor
 				id = frm.ID;
 	      // A new record gets an empty row holding only its ID. ListSynchronizeOneRecord then
 	      // fills the rest of the row from the view.
-	      if (pUpdateAction == (int)VELVETRO.DataTreeGridView.EnumUpdateAction.Add)
+	      if (pUpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
 	      {
 	        System.Data.DataRow ds = dataTreeGridView1.SourceDataTable.NewRow();
 	        ds[MyBankTransfersTreasuryCodes.IDFieldName] = frm.ID;

@@ -75,7 +75,7 @@ namespace JaldaDor
         }
 
         public FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
-            int pOA_TransactionsID, int pOA_ItemsID, int pOA_DebitorCreditorID, bool pReadonly = false, int pOA_AgreementsID = 0, int pOA_DocumentsID = 0, int pOA_BinaryDocumentsID = 0, int pOA_ItemGroupID = 0)
+            int pOA_TransactionsID, int pOA_ItemsID = 0, int pOA_DebitorCreditorID = 0, bool pReadonly = false, int pOA_AgreementsID = 0, int pOA_DocumentsID = 0, int pOA_BinaryDocumentsID = 0, int pOA_ItemGroupID = 0)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;

@@ -227,7 +227,7 @@ namespace JaldaDor
             DataTable = null;
             if (ActiveDatabase.EnableLaunchGCC == "1") { GC.Collect(); }
 
-            MyBudget.ListRefresh(ref DataTable, Filter);
+            MyBudget.ListRefresh(ref DataTable, Filter, SORT_String);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
         }
 

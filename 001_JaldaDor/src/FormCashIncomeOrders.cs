@@ -220,15 +220,15 @@ namespace JaldaDor
 
             // A failed load is reported, but binding still goes ahead with whatever the table
             // holds.
-            if (!MyCashDeskInOrders.ListFillData(ActiveDatabase, ref DataTable, 0, Filter: Filter, SORT: SORT_String))
+            if (!MyCashDeskInOrders.ListFillData(ActiveDatabase, ref DataTable, 0, Filter, SORT_String))
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
 
             dataTreeGridView1.ColumnNamesForImport = ColumnNamesForImport;
             dataTreeGridView1.DLL_NameForTranslate = (GetType()).Namespace;
             dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase,
-                US_OUC_DataTable: null, ViewName: MyCashDeskInOrders.ViewName, FormName: this.Name, MyDORVOTRO_Interface: MyDORVOTRO_Interface,
-                FilterXML: FilterXML, SORT_String: SORT_String,
-                toolStripTools: toolStripTools, toolStripMiscellaneous: toolStripMiscellaneous, menuStripTools: toolsToolStripMenuItem, TaskMenuGUID: TaskMenuGUID);
+                null, MyCashDeskInOrders.ViewName, this.Name, MyDORVOTRO_Interface,
+                FilterXML, SORT_String,
+                toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
 
             TranslateMDIForm();
             if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
@@ -255,7 +255,7 @@ namespace JaldaDor
 
             if (ActiveDatabase.EnableLaunchGCC == "1")
                 GC.Collect();
-            MyCashDeskInOrders.ListRefresh(ref DataTable, Filter: Filter, SORT: SORT_String);
+            MyCashDeskInOrders.ListRefresh(ref DataTable, Filter, SORT_String);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
         }
 
@@ -597,7 +597,7 @@ namespace JaldaDor
             int RowCount = ImportedDataTable.Rows.Count;
             if (RowCount == 0) return true;
 
-            MyDORVOTRO_Interface.ProgressStart(ImportedDataTable.Rows.Count, pProgressCaption: "Import: " + this.Text);
+            MyDORVOTRO_Interface.ProgressStart(ImportedDataTable.Rows.Count, "Import: " + this.Text);
 
             bool RetVal = true;
             int i = 0;
@@ -726,7 +726,7 @@ namespace JaldaDor
             DataBase pActiveDatabase = ActiveDatabase;
             CashIncomeOrder ForSyncronization = new CashIncomeOrder();
             DataTable TMPDataTable = new DataTable();
-            ForSyncronization.ListFillData(pActiveDatabase, ref TMPDataTable, 0, Filter: ForSyncronization.IDFieldName + " IN (" + e.ReturnValue + ")", SORT: "", ListForDDL: 0);
+            ForSyncronization.ListFillData(pActiveDatabase, ref TMPDataTable, 0, ForSyncronization.IDFieldName + " IN (" + e.ReturnValue + ")", "", 0);
             if (MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, pActiveDatabase, Assembly.GetExecutingAssembly().FullName)) return;
             string[] ReturnValues = e.ReturnValue.Split(',');
             if (ReturnValues.Length == 0) return;
@@ -802,7 +802,7 @@ namespace JaldaDor
             Filter = MyObject.IDFieldName + " IN (" + MyDORVOTRO_Tools.GetIDsFromDatatable(SelectedDataTable, MyObject.IDFieldName) + ")";
             DataTable dt = new DataTable();
 
-            if (!MyObject.ListFillData(ActiveDatabase, ref dt, 0, Filter: Filter, SORT: this.SORT_String))
+            if (!MyObject.ListFillData(ActiveDatabase, ref dt, 0, Filter, this.SORT_String))
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
                 return;
@@ -846,7 +846,7 @@ namespace JaldaDor
             int RowCount = PastedDataTable.Rows.Count;
             if (RowCount == 0) return;
 
-            MyDORVOTRO_Interface.ProgressStart(PastedDataTable.Rows.Count, pProgressCaption: "Import: " + this.Text);
+            MyDORVOTRO_Interface.ProgressStart(PastedDataTable.Rows.Count, "Import: " + this.Text);
 
             int i = 0;
             CashIncomeOrder ImportObject = new CashIncomeOrder ();

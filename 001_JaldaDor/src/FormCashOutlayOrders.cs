@@ -219,12 +219,12 @@ namespace JaldaDor
             }
 
             // A failed load is reported, but the grid is still bound so the window opens.
-            if (!MyCashDeskOutOrders.ListFillData(ActiveDatabase, ref DataTable, TransactionDocumentTypeIsCashOutlayOrder: 0, Filter: this.Filter, SortOrderBy: this.SORT_String, SelectTableLogStatus: 0))
+            if (!MyCashDeskOutOrders.ListFillData(ActiveDatabase, ref DataTable, 0, this.Filter, this.SORT_String, 0))
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
 
             this.dataTreeGridView1.ColumnNamesForImport = this.ColumnNamesForImport;
             this.dataTreeGridView1.DLL_NameForTranslate = this.GetType().Namespace;
-            this.dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase,  pView: MyCashDeskOutOrders.ViewName, pFormName: this.Name, pDORVOTRO_Interface: MyDORVOTRO_Interface, pFilterXML: this.FilterXML, pSORT_String: this.SORT_String, pToolStripTools: this.toolStripTools, pToolStripMiscellaneous: this.toolStripMiscellaneous, pToolStripMenuItemTools: this.toolsToolStripMenuItem, pTaskMenuGUID: this.TaskMenuGUID);
+            this.dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, null, MyCashDeskOutOrders.ViewName, this.Name, MyDORVOTRO_Interface, this.FilterXML, this.SORT_String, this.toolStripTools, this.toolStripMiscellaneous, this.toolsToolStripMenuItem, this.TaskMenuGUID);
             TranslateMDIForm();
 
             if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
@@ -247,7 +247,7 @@ namespace JaldaDor
                 // Forced collection runs only when the database setting EnableLaunchGCC is "1".
                 GC.Collect();
             }
-            MyCashDeskOutOrders.ListRefresh(ref DataTable, Filter: this.Filter, SortOrderBy: this.SORT_String);
+            MyCashDeskOutOrders.ListRefresh(ref DataTable, this.Filter, this.SORT_String);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
         }
         #endregion
@@ -640,7 +640,7 @@ namespace JaldaDor
 
             // The grid is re-read only for the IDs of the imported rows, so other rows keep their
             // state.
-            DataTable ImportedSourceDataTable = ImportObject.GetDataTable(ActiveDatabase, TransactionDocumentTypeIsCashOutlayOrder: 0, TMP_Filter: ImportObject.IDFieldName + " IN(" + MyVELVETRO_Tools.ConcatenateIDs(ImportedResultsDataTable, ImportObject.IDFieldName, "OA_ImportSucceeded", "0") + ")");
+            DataTable ImportedSourceDataTable = ImportObject.GetDataTable(ActiveDatabase, 0, ImportObject.IDFieldName + " IN(" + MyVELVETRO_Tools.ConcatenateIDs(ImportedResultsDataTable, ImportObject.IDFieldName, "OA_ImportSucceeded", "0") + ")");
             if (MyVELVETRO_Tools.SynchronizeGridWithImportedDatatable(ImportedSourceDataTable, ref this.dataTreeGridView1, ImportObject.IDFieldName))
             {
                 FormFormImportResult os = new FormFormImportResult(ImportedResultsDataTable, MyDORVOTRO_Interface, this.dataTreeGridView1, MyCashDeskOutOrders.IDFieldName, e.InsertImportedRecords, this.ColumnNamesForImport, "");
@@ -1078,7 +1078,7 @@ namespace JaldaDor
                 return;
             }
             ob_ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyCashDeskOutOrders.IDFieldName].ToString());
-            FormBinaryDocuments FSB = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ACCODID: ob_ID);
+            FormBinaryDocuments FSB = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ob_ID);
             FSB.ShowDialog();
             // The dialog is modal, so the row is re-read only after it closes and shows any change
             // made to the attachments.

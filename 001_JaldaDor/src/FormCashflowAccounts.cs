@@ -253,7 +253,7 @@ namespace JaldaDor
                 DataTable = null;
                 // A full collection runs only when the database setting EnableLaunchGCC is "1".
                 if (ActiveDatabase.EnableLaunchGCC == "1") { GC.Collect(); };
-                MyCashFlowAccounts.ListRefresh(ref DataTable, Filter);
+                MyCashFlowAccounts.ListRefresh(ref DataTable, Filter, SORT_String);
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
             }
             public void TranslateMDIForm()

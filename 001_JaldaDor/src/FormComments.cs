@@ -771,9 +771,9 @@ namespace JaldaDor
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, -1, "Import error!", MyImportData.ErrorDescription, MyORIS_Tools.ErrorCommand, 0,
                                 /*ModuleName */"ImportData",
-                                TraceClassName: "",
-                                TraceProcedureName: "Import",
-                                TraceModuleName: "VELVETRO");
+                                Class: "",
+                                EntryPoint: "Import",
+                                DLL_Name: "VELVETRO");
 
                 return;
             }

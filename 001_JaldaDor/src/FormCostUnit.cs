@@ -274,7 +274,7 @@ namespace JaldaDor
             //--------------
             //Reload data
             //--------------
-            this.MyCostUnit.ListRefresh(ref this.DataTable, this.Filter);
+            this.MyCostUnit.ListRefresh(ref this.DataTable, this.Filter, this.SORT_String);
             this.MyVELVETRO_Tools.ShowErrorMessage(this.MyDORVOTRO_Interface, this.ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
         }
         public void TranslateMDIForm()

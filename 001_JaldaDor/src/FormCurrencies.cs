@@ -512,7 +512,7 @@ namespace JaldaDor
         /// </summary>
         private void CallFormUpdate(int pUpdateAction, bool AddChild)
         {
-            if (pUpdateAction == (int)UpdateActionENUM.View)
+            if (pUpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_View)
             {
                 return;
             }
@@ -522,7 +522,7 @@ namespace JaldaDor
             int _ID = 0;
             // Only actions above AddNew edit an existing record, so only they read the current
             // row's ID.
-            if (pUpdateAction > (int)UpdateActionENUM.AddNew)
+            if (pUpdateAction > (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 _ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyCurrency.IDFieldName].ToString());
             }

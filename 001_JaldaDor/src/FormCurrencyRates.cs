@@ -160,7 +160,7 @@ using System.Windows.Forms.DataVisualization.Charting;
         {
             if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
-                Cursor.Current = Cursors.WaitCursor;
+                System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
                 MinimumSize = new System.Drawing.Size(0, 0);
                 buttonOK.Visible = false;
                 buttonClose.Visible = false;
@@ -301,7 +301,7 @@ using System.Windows.Forms.DataVisualization.Charting;
             if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 
-                Cursor.Current = Cursors.Default;
+                System.Windows.Forms.Cursor.Current = Cursors.Default;
             }
             else
             {
@@ -480,14 +480,14 @@ using System.Windows.Forms.DataVisualization.Charting;
 
         private void dataTreeGridView1_AfterConstructFilter(object sender, AfterConstructFilterArgs e)
         {
-            Cursor.Current = Cursors.WaitCursor;
+            System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
             FilterXML = e.FilterXML;
             Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
             RefreshGrid();
             // The grid rebinds to the table handed back here, so it must be the freshly loaded
             // one.
             e.pDatatable = DataTable;
-            Cursor.Current = Cursors.Default;
+            System.Windows.Forms.Cursor.Current = Cursors.Default;
         }
 
         private void dataTreeGridView1_BeforeInsert(object sender, BeforeInsertArgs e)
@@ -499,10 +499,10 @@ using System.Windows.Forms.DataVisualization.Charting;
 
         private void dataTreeGridView1_BeforeRefreshGrid(object sender, BeforeRefreshGridArgs e)
         {
-            Cursor.Current = Cursors.WaitCursor;
+            System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
             RefreshGrid();
             e.pDatatable = DataTable;
-            Cursor.Current = Cursors.Default;
+            System.Windows.Forms.Cursor.Current = Cursors.Default;
         }
 
         private void dataTreeGridView1_BeforeStartDelete(object sender, BeforeStartDeleteArgs e)
@@ -748,7 +748,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 
         private void dataTreeGridView1_ImporFormOKClick(object sender, ImporFormOKClickArgs e)
         {
-            Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+            System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             DataTable ImportedResultsDataTable = new DataTable();
             ImportData MyImportData = new ImportData();
             CurrencyRates ImportObject = new CurrencyRates();
@@ -759,7 +759,7 @@ using System.Windows.Forms.DataVisualization.Charting;
             ImportDataTableONK = MyImportData.ImportDataTable(MyORIS_Interface, ref ImportedResultsDataTable, dataTreeGridView1.ImportType, dataTreeGridView1.ImportFilePathAndName,"", true);
             if (ImportDataTableONK)
                 jastaItkaka = ListImportData(ActiveDatabase, ImportedResultsDataTable, e.InsertImportedRecords, ImportObject);
-            Cursor.Current = Cursors.Default;
+            System.Windows.Forms.Cursor.Current = Cursors.Default;
 
             // A file that cannot be read stops here. Row-level failures still go on to grid
             // synchronization and the results window.
@@ -775,7 +775,7 @@ using System.Windows.Forms.DataVisualization.Charting;
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
             }
 
-            Cursor.Current = Cursors.WaitCursor;
+            System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
             //Synchronize DataGridView
             {

@@ -287,7 +287,7 @@ namespace JaldaDor
             }
 
             //Fills dataset with data from main table
-            MyDebitorCreditorGroup.ListRefresh(ref DataTable, Filter);
+            MyDebitorCreditorGroup.ListRefresh(ref DataTable, Filter, SORT_String);
 
             //Show error if something is wrong  with database
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);

@@ -321,7 +321,7 @@ namespace JaldaDor
                 int ColumnIndex = dataTreeGridView1.treeGridView1.CurrentCell.ColumnIndex;
                 for (int i = 0; i < IDs.Length; i++)
                 {
-                    int RowIndex = dataTreeGridView1.FindInTreeGridView(MyDebitorCreditorTurnover.IDFieldName, IDs[i]);
+                    int RowIndex = dataTreeGridView1.FindInTreeGridView(MyDebitorCreditorTurnover.IDFieldName, IDs[i], 0, false);
                     if (RowIndex >= 0)
                     {
                         dataTreeGridView1.treeGridView1.Rows[RowIndex].Cells[ColumnIndex].Selected = true;

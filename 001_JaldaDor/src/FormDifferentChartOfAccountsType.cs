@@ -266,7 +266,7 @@ namespace JaldaDor
             }
             // ListRefresh replaces the DataTable field. Callers must read the field only after
             // this returns before handing it to the grid.
-            MyDifferentChartOfAccountsType.ListRefresh(ref DataTable, Filter); 
+            MyDifferentChartOfAccountsType.ListRefresh(ref DataTable, Filter, SORT_String); 
             //-------------------
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
         }

@@ -1424,7 +1424,7 @@ namespace JaldaDor
             if (MyDORVOTRO_Tools.FindInDataTable(MyTransactionsImport.DataTableForImport.Tables[0], "OA_ImportSucceeded", "False") != -1)
             {
                 VELVETRO.FormFormImportResult CustomeryResultForm = new VELVETRO.FormFormImportResult(MyTransactionsImport.DataTableForImport, MyDORVOTRO_Interface
-                                   , dataTreeGridView1, MyTransaction.IDFieldName, true, null);
+                                   , dataTreeGridView1, MyTransaction.IDFieldName, true, (string[])null);
                 CustomeryResultForm.Owner = MyVELVETRO_Tools.GetParentForm(this);
                 CustomeryResultForm.Show();
             }

@@ -371,7 +371,7 @@ namespace JaldaDor
         private void dataTreeGridView1_BeforeInsert(object sender, BeforeInsertArgs e)
         {
             e.Cancel = true;
-            CallFormUpdate((int)UpdateActionENUM.InsertNew, e.AddChild);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Insert, e.AddChild);
         }
 
         private void dataTreeGridView1_BeforeStartDelete(object sender, BeforeStartDeleteArgs e)
@@ -394,7 +394,7 @@ namespace JaldaDor
         private void dataTreeGridView1_BeforeUpdate(object sender, BeforeUpdateArgs e)
         {
             e.Cancel = true;
-            CallFormUpdate((int)UpdateActionENUM.Update, false);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, false);
         }
 
         private void addRecordToolStripMenuItem_Click(object sender, EventArgs e)

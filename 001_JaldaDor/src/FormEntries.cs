@@ -398,7 +398,7 @@ namespace JaldaDor
         {
             // Entry operations cannot be restored from this grid's log. Restoring goes through the
             // transaction log opened in dataTreeGridView1_BeforeShowLog.
-            int[] LogIDs = e.LogIDs;
+            string LogIDs = e.LogIDs;
             // In OA_Entries form no possibility to restore any operation.
             // We are using OA_Transaction log for this purspose.
         }

@@ -305,7 +305,7 @@ namespace JaldaDor
                     // Add with a positive ID means "duplicate that record"; ID 0 creates an empty
                     // record through AddNew. If either step fails, Init stops before any field is
                     // filled.
-                    case (int)EditActionEnum.Add:
+                    case (int)GalmeBex.ActionTypeENUM.ActionType_Insert:
                         if (ID > 0)
                         {
                             if (MyFixedAssets.Duplicate(ActiveDatabase, ID) == false)
@@ -321,7 +321,7 @@ namespace JaldaDor
                             }
                         }
                         break;
-                    case (int)EditActionEnum.Update:
+                    case (int)GalmeBex.ActionTypeENUM.ActionType_Update:
                         // Update loads the existing record. On failure, Init returns early and the
                         // form keeps its designer defaults.
                         if (MyFixedAssets.Get(ID, ActiveDatabase, true) == false)
@@ -340,12 +340,12 @@ namespace JaldaDor
                 UpdateAction = MyFixedAssets.UpdateAction.GetHashCode();
             }
 
-            if (UpdateAction == (int)EditActionEnum.Add) { this.Text = "New fixed assets"; }
+            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert) { this.Text = "New fixed assets"; }
 
             // Blank defaults are used only for a brand-new record: Add with ID 0 and no external
             // object. A duplicate (Add with ID > 0), an Update and any external object all take
             // the else branch, which copies every field from MyFixedAssets.
-            if (UpdateAction == (int)EditActionEnum.Add && ID == 0 && BOFixedAssetsIsExternal == false)
+            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert && ID == 0 && BOFixedAssetsIsExternal == false)
             {
                 // On a new record the related IDs start at 0, meaning "none chosen"; only the cost
                 // centre and cost unit get remembered defaults.

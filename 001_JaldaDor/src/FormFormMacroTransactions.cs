@@ -290,7 +290,7 @@ namespace JaldaDor
             MyDPCCstruct.ShowCostCentreTab = false;
             MyDPCCstruct.ShowCostUnitTab = false;
 
-            oucdpcc1.InitOUCDPCC(ActiveDatabase, MyDORVOTRO_Interface, MyDPCCstruct);
+            oucdpcc1.InitOUCDPCC(ActiveDatabase, MyDORVOTRO_Interface, ref MyDPCCstruct);
         }
 
         /// <summary>

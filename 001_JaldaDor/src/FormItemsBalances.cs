@@ -417,7 +417,7 @@ namespace JaldaDor
                 int SelectedColumnIndex = dataTreeGridView1.treeGridView1.CurrentCell.ColumnIndex;
                 for (int ti = 0; ti < TmpSelectedIDs.Length; ti++)
                 {
-                    int SelectedRowIndex = dataTreeGridView1.FindInTreeGridView(MyItemsBalances.IDFieldName, TmpSelectedIDs[ti], 0);
+                    int SelectedRowIndex = dataTreeGridView1.FindInTreeGridView(MyItemsBalances.IDFieldName, TmpSelectedIDs[ti], 0, false);
                     if (SelectedRowIndex >= 0)
                     {
                         dataTreeGridView1.treeGridView1.Rows[SelectedRowIndex].Cells[SelectedColumnIndex].Selected = true;

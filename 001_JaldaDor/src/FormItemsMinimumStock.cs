@@ -342,7 +342,7 @@ namespace JaldaDor
                 for (int i = 0; i < IDStrings.Length; i++)
                 {
                     // Ids that are not found in the grid are skipped without a message.
-                    int RowIndex = this.dataTreeGridView1.FindInTreeGridView(MyItemsMinimumStock.IDFieldName, IDStrings[i], 0);
+                    int RowIndex = this.dataTreeGridView1.FindInTreeGridView(MyItemsMinimumStock.IDFieldName, IDStrings[i], 0, false);
                     if (RowIndex >= 0)
                     {
                         dataTreeGridView1.treeGridView1.Rows[RowIndex].Cells[PasteColumnIndex].Selected = true;

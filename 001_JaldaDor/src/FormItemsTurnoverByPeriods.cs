@@ -469,7 +469,7 @@ namespace JaldaDor
 
                 for (int i = 0; i < IDsArray.Length; i++)
                 {
-                    int RowIndex = dataTreeGridView1.FindInTreeGridView(MyItemsTurnoverByPeriods.IDFieldName, IDsArray[i], 0);
+                    int RowIndex = dataTreeGridView1.FindInTreeGridView(MyItemsTurnoverByPeriods.IDFieldName, IDsArray[i], 0, false);
                     if (RowIndex >= 0)
                     {
                         dataTreeGridView1.treeGridView1.Rows[RowIndex].Cells[CelIndex].Selected = true;

@@ -1073,7 +1073,7 @@ namespace JaldaDor
             // The namespace for translation is set before SetDataSourse builds the columns.
             dataTreeGridViewItemStockUnits.DLL_NameForTranslate = this.GetType().Namespace;
             dataTreeGridViewItemStockUnits.SetDataSourse(MyItem.ItemUnitsView, ActiveDatabase, ItemStockDT,
-                                        "ViewOA_ItemStockUnits", this.Name + "/StockUnits", MyORIS_Interface);
+                                        "ViewOA_ItemStockUnits", this.Name + "/StockUnits", MyORIS_Interface, "", "");
 
             dataTreeGridViewItemStockUnits.treeGridView1.CurrentCell = null;
         }

@@ -465,7 +465,7 @@ namespace JaldaDor
         {
             // Cancels the grid's own insert; records are added through FormManufacturersUpdate.
             e.Cancel = true;
-            CallFormUpdate((int)VELVETRO_Tools.EditingModeType.AddNew, e.AddChild);
+            CallFormUpdate((int)ActionTypeENUM.ActionType_Insert, e.AddChild);
         }
 
         private void dataTreeGridView1_BeforeRefreshGrid(object sender, BeforeRefreshGridArgs e)
@@ -507,7 +507,7 @@ namespace JaldaDor
         private void dataTreeGridView1_BeforeUpdate(object sender, BeforeUpdateArgs e)
         {
             e.Cancel = true;
-            CallFormUpdate((int)VELVETRO_Tools.EditingModeType.Update, false);
+            CallFormUpdate((int)ActionTypeENUM.ActionType_Update, false);
         }
 
         //=================    OK CLICKED    =================
@@ -554,7 +554,7 @@ namespace JaldaDor
         private void CallFormUpdate(int pUpdateAction, bool AddChild)
         {
 
-            if (pUpdateAction == (int)VELVETRO_Tools.EditingModeType.View)
+            if (pUpdateAction == (int)ActionTypeENUM.ActionType_View)
             {
                 return;
             }
@@ -563,9 +563,9 @@ namespace JaldaDor
             int row_ind = dataTreeGridView1.GetGridViewRowIndex();
             int local_Id = 0;
 
-            // Relies on the numeric order of EditingModeType. Modes above AddNew work on an
+            // Relies on the numeric order of ActionTypeENUM. Modes above AddNew work on an
             // existing record, so its ID is read from the current row; AddNew passes 0.
-            if (pUpdateAction > (int)VELVETRO_Tools.EditingModeType.AddNew)
+            if (pUpdateAction > (int)ActionTypeENUM.ActionType_Insert)
             {
                 local_Id = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyManufacturers.IDFieldName].ToString());
             }
@@ -585,7 +585,7 @@ namespace JaldaDor
             {
                 // For AddNew, fu.ID is the new record's ID.
                 local_Id = fu.ID;
-                if (pUpdateAction == (int)VELVETRO_Tools.EditingModeType.AddNew)
+                if (pUpdateAction == (int)ActionTypeENUM.ActionType_Insert)
                 {
                     // A row holding only the ID is added so ListSynchronizeOneRecord has a row to
                     // fill from the view.

@@ -227,7 +227,7 @@ namespace JaldaDor
             int rowIndex = 0;
             // The search uses the requested ID as text, so it looks for "-1" when none was
             // requested.
-            rowIndex = MyVELVETRO_Tools.FindInDataGridView(dataTreeGridViewBankAccounts.treeGridView1, "OA_OwnerBankAccountsID", ChildID_Bank.ToString(), TreeGridView.FocusedPlaceENUM.First, false, false);
+            rowIndex = MyVELVETRO_Tools.FindInDataGridView(dataTreeGridViewBankAccounts.treeGridView1, "OA_OwnerBankAccountsID", ChildID_Bank.ToString(), -1, false, false);
             dataTreeGridViewBankAccounts.SetCursor(dataTreeGridViewBankAccounts.CurrentColumnIndex, rowIndex);
 
             // With no requested row, the current cell is cleared so no bank account counts as
@@ -251,7 +251,7 @@ namespace JaldaDor
             dataTreeGridViewPhones.SetDataSourse(MyOwner.OwnerPhonesView, ActiveDatabase, null, "ViewOA_OwnerPhones", this.Name + "/Phones", MyORIS_Interface, "", "");
 
             int rowIndex = 0;
-            rowIndex = MyVELVETRO_Tools.FindInDataGridView(dataTreeGridViewPhones.treeGridView1, "OA_OwnerPhonesID", ChildID_Phone.ToString(), TreeGridView.FocusedPlaceENUM.First, false, false);
+            rowIndex = MyVELVETRO_Tools.FindInDataGridView(dataTreeGridViewPhones.treeGridView1, "OA_OwnerPhonesID", ChildID_Phone.ToString(), -1, false, false);
             dataTreeGridViewPhones.SetCursor(dataTreeGridViewPhones.CurrentColumnIndex, rowIndex);
 
             // With no requested row, no phone counts as selected.
@@ -275,7 +275,7 @@ namespace JaldaDor
             dataTreeGridViewAddresses.SetDataSourse(MyOwner.OwnerAddressesView, ActiveDatabase, null, "ViewOA_OwnerAddresses", this.Name + "/Addresses", MyORIS_Interface, "", "");
 
             int rowIndex = 0;
-            rowIndex = MyVELVETRO_Tools.FindInDataGridView(dataTreeGridViewAddresses.treeGridView1, "OA_OwnerAddressesID", ChildID_Address.ToString(), TreeGridView.FocusedPlaceENUM.First, false, false);
+            rowIndex = MyVELVETRO_Tools.FindInDataGridView(dataTreeGridViewAddresses.treeGridView1, "OA_OwnerAddressesID", ChildID_Address.ToString(), -1, false, false);
             // If a requested address is not in the grid, the selection is cleared and focus goes
             // to the header address box, so a save reports the header address. If none was
             // requested and nothing matched, the grid is left as it was filled.

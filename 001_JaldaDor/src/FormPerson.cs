@@ -376,12 +376,12 @@ namespace JaldaDor
             int ID = 0;
             DataRow TMPDataRow;
 
-            if (pUpdateAction == (int)OAUpdateActionENUM.ViewData)
+            if (pUpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_View)
                 return;
 
             // Relies on the numeric order of OAUpdateActionENUM: actions numbered after AddNew
             // work on an existing record, so its ID is read from the current row.
-            if (pUpdateAction > (int)OAUpdateActionENUM.AddNew)
+            if (pUpdateAction > (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
                 ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyPerson.IDFieldName].ToString());
 
             MyFormPersonUpdate = new FormPersonUpdate(pUpdateAction, ID, ActiveDatabase, MyORIS_Interface, 0, -1, -1, -1, -1, null, -1);
@@ -389,7 +389,7 @@ namespace JaldaDor
             if (MyFormPersonUpdate.ShowDialog() == DialogResult.OK)
             {
                 ID = MyFormPersonUpdate.ID;
-                if (pUpdateAction == (int)OAUpdateActionENUM.AddNew)
+                if (pUpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
                 {
                     // The new row starts with only the ID set. The other columns are left to
                     // ListSynchronizeOneRecord, called next with the same ID.
@@ -461,7 +461,7 @@ namespace JaldaDor
             // The grid's own insert is cancelled; new persons are created through
             // FormPersonUpdate.
             e.Cancel = true;
-            CallFormUpdate((int)OAUpdateActionENUM.AddNew, e.AddChild);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Insert, e.AddChild);
         }
 
         /// <summary>
@@ -487,7 +487,7 @@ namespace JaldaDor
         {
             // Editing in the grid is cancelled in favour of the FormPersonUpdate dialog.
             e.Cancel = true;
-            CallFormUpdate((int)OAUpdateActionENUM.Update, false);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, false);
         }
 
         //----------------------------------------------

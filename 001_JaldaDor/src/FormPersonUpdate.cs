@@ -679,7 +679,7 @@ namespace JaldaDor
             dataTreeGridViewBankAccounts.DLL_NameForTranslate = this.GetType().Namespace;
             #endregion настройка ручек
 
-            dataTreeGridViewBankAccounts.SetDataSourse(MyPerson.PersonBankAccountsView, ActiveDatabase, null, "ViewOA_DebitorCreditorBankAccounts", this.Name + "/BankAccounts", MyORIS_Interface);
+            dataTreeGridViewBankAccounts.SetDataSourse(MyPerson.PersonBankAccountsView, ActiveDatabase, null, "ViewOA_DebitorCreditorBankAccounts", this.Name + "/BankAccounts", MyORIS_Interface, "", "");
             
             int RowIndexForSelect = 0;
             // The preselection matches on the bank ID column, not on the account row ID.
@@ -707,7 +707,7 @@ namespace JaldaDor
             dataTreeGridViewAddresses.DLL_NameForTranslate = this.GetType().Namespace;
             #endregion настройка ручек
 
-            dataTreeGridViewAddresses.SetDataSourse(MyPerson.PersonAddressesView, ActiveDatabase, null, "ViewOA_DebitorCreditorAddresses", this.Name + "/Addresses", MyORIS_Interface);
+            dataTreeGridViewAddresses.SetDataSourse(MyPerson.PersonAddressesView, ActiveDatabase, null, "ViewOA_DebitorCreditorAddresses", this.Name + "/Addresses", MyORIS_Interface, "", "");
             // A row is positioned only when the form opened on the Addresses tab.
             if (lActiveTabIndex == 1)
             {
@@ -743,7 +743,7 @@ namespace JaldaDor
             dataTreeGridViewPhones.DLL_NameForTranslate = this.GetType().Namespace;
             #endregion настройка ручек
 
-            dataTreeGridViewPhones.SetDataSourse(MyPerson.PersonPhonesView, ActiveDatabase, null, "ViewOA_DebitorCreditorPhones", this.Name + "/Phones", MyORIS_Interface);
+            dataTreeGridViewPhones.SetDataSourse(MyPerson.PersonPhonesView, ActiveDatabase, null, "ViewOA_DebitorCreditorPhones", this.Name + "/Phones", MyORIS_Interface, "", "");
             
             int RowIndexForSelect = 0;
             
@@ -772,7 +772,7 @@ namespace JaldaDor
             dataTreeGridViewLegalIdentifiers.DLL_NameForTranslate = this.GetType().Namespace;
             #endregion настройка ручек
 
-            dataTreeGridViewLegalIdentifiers.SetDataSourse(MyPerson.PersonLegalIdentifiersView, ActiveDatabase, null, "ViewOA_LegalIdentifiers", this.Name + "/LegalIdentifiers", MyORIS_Interface);
+            dataTreeGridViewLegalIdentifiers.SetDataSourse(MyPerson.PersonLegalIdentifiersView, ActiveDatabase, null, "ViewOA_LegalIdentifiers", this.Name + "/LegalIdentifiers", MyORIS_Interface, "", "");
             
             int RowIndexForSelect = 0;
             RowIndexForSelect = MyVELVETRO_Tools.FindInDataGridView(dataTreeGridViewLegalIdentifiers.treeGridView1, "OA_LegalIdentifiersID", ChildID_LegalIdentifiers.ToString(), -1, false);
@@ -793,7 +793,7 @@ namespace JaldaDor
             dataTreeGridViewEmploymentHistory.DLL_NameForTranslate = this.GetType().Namespace;
             #endregion настройка ручек
 
-            dataTreeGridViewEmploymentHistory.SetDataSourse(MyPerson.PersonEmploymentHistoryView, ActiveDatabase, null, "ViewOA_EmploymentHistory", this.Name + "/EmploymentHistory", MyORIS_Interface);
+            dataTreeGridViewEmploymentHistory.SetDataSourse(MyPerson.PersonEmploymentHistoryView, ActiveDatabase, null, "ViewOA_EmploymentHistory", this.Name + "/EmploymentHistory", MyORIS_Interface, "", "");
 
             int RowIndexForSelect = 0;
             RowIndexForSelect = MyVELVETRO_Tools.FindInDataGridView(dataTreeGridViewEmploymentHistory.treeGridView1, "OA_EmploymentHistoryID", ChildID_EmploymentHistory.ToString(), -1, false);

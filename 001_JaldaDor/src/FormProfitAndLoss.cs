@@ -210,7 +210,7 @@ namespace JaldaDor
 
             if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
-                Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
 
                 buttonOK.Visible = false;
@@ -381,7 +381,7 @@ namespace JaldaDor
 
             if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
-                Cursor.Current = System.Windows.Forms.Cursors.Default;
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
             else
             {
@@ -1024,7 +1024,7 @@ namespace JaldaDor
             // skip the reload.
             if (RefreshFirstIn)
             {
-                Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 if (ActiveDatabase.EnableLaunchGCC == "1")
                 {
                     GC.Collect();
@@ -1037,7 +1037,7 @@ namespace JaldaDor
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
 
                 RefreshFirstIn = false;
-                Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             }
             // Each case leaves out only the grid whose own refresh started this pass. Case 1 skips
             // grid 1, case 2 skips grid 2, and so on; that grid's chart is still redrawn.

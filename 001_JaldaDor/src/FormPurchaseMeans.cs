@@ -282,7 +282,7 @@ namespace JaldaDor
         GC.Collect();
       }
 
-      MyPurchaseMeans.ListRefresh(ref DataTable, Filter);
+      MyPurchaseMeans.ListRefresh(ref DataTable, Filter, SORT_String);
 
       MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, this.ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
     }

@@ -1057,10 +1057,10 @@ namespace JaldaDor
                         break;
                     //-------------^-v.2.31-^
                     default:
-                        if (_PurchasePlanTransactionType == (int)OA_BusinessObject.PurchasePlanTransactionTypeENUM.BudgetModification)
+                        if (_PurchasePlanTransactionType == (int)OA_BusinessObject.BudgetTransactionTypeENUM.BudgetTransactionType_Modification)
                             e.CellStyle.BackColor = MyVELVETRO_Tools.BackColorBudgetModification;
                         else
-                            if (_PurchasePlanTransactionType == (int)OA_BusinessObject.PurchasePlanTransactionTypeENUM.Commitment)
+                            if (_PurchasePlanTransactionType == (int)OA_BusinessObject.BudgetTransactionTypeENUM.BudgetTransactionType_Commitment)
                             {
                                 e.CellStyle.BackColor = MyVELVETRO_Tools.BackColorCommitment;
                                 //--------------------v.2.34
@@ -1253,7 +1253,7 @@ namespace JaldaDor
             //Show import result window
             if (MyORIS_Tools.FindInDataTable(TMP_ClassPurchasePlanTransactionstImport.DataTableForImport.Tables[0], "OA_ImportSucceeded", "False", 0, false) != -1)
             {
-                FormFormImportResult TMP_FormFormImportResult = new FormFormImportResult(TMP_ClassPurchasePlanTransactionstImport.DataTableForImport, this.MyORIS_Interface, dataTreeGridView1, MyPurchasePlanTransaction.IDFieldName, true, null);
+                FormFormImportResult TMP_FormFormImportResult = new FormFormImportResult(TMP_ClassPurchasePlanTransactionstImport.DataTableForImport, this.MyORIS_Interface, dataTreeGridView1, MyPurchasePlanTransaction.IDFieldName, true, (string[])null);
 
                 TMP_FormFormImportResult.Owner = MyVELVETRO_Tools.GetParentForm(this);
                 TMP_FormFormImportResult.Show();

@@ -225,17 +225,17 @@ namespace JaldaDor
             // A type not listed here keeps the designer caption and an empty type label.
             switch (PurchasePlanTransactionType)
             {
-                case (int)TransactionTypeENUM.Budget:
+                case (int)BudgetTransactionTypeENUM.BudgetTransactionType_Approved:
                     label2.Text = "Transaction date";
                     labelPurchasePlanransactionType.Text = "Approved";
                     labelPurchasePlanransactionType.BackColor = Color.White;
                     break;
-                case (int)TransactionTypeENUM.BudgetModification:
+                case (int)BudgetTransactionTypeENUM.BudgetTransactionType_Modification:
                     label2.Text = "Modification date";
                     labelPurchasePlanransactionType.Text = "Modification";
                     labelPurchasePlanransactionType.BackColor = MyVELVETRO_Tools.BackColorBudgetModification;
                     break;
-                case (int)TransactionTypeENUM.BudgetProposal:
+                case (int)BudgetTransactionTypeENUM.BudgetTransactionType_Commitment:
                     label2.Text = "Commitment date";
                     labelPurchasePlanransactionType.Text = "Commitment";
                     labelPurchasePlanransactionType.BackColor = MyVELVETRO_Tools.BackColorCommitment;
@@ -445,17 +445,17 @@ namespace JaldaDor
             // The layout key includes the type, so each transaction type keeps its own grid
             // layout. Example: "FormPurchasePlanTransactionUpdate/PurchasePlanTransactionEntries/"
             // followed by the type number.
-            dataTreeGridViewEntries.SetDataSourse(MyPurchasePlanTransaction.EntriesView, ActiveDatabase, null, "ViewOA_PurchasePlanTransactionEntries", Name + "/PurchasePlanTransactionEntries/" + PurchasePlanTransactionType, MyDORVOTRO_Interface);
+            dataTreeGridViewEntries.SetDataSourse(MyPurchasePlanTransaction.EntriesView, ActiveDatabase, null, "ViewOA_PurchasePlanTransactionEntries", Name + "/PurchasePlanTransactionEntries/" + PurchasePlanTransactionType, MyDORVOTRO_Interface, "", "");
             switch (PurchasePlanTransactionType)
             {
-                case (int)TransactionTypeENUM.Budget:
-                case (int)TransactionTypeENUM.BudgetModification:
+                case (int)BudgetTransactionTypeENUM.BudgetTransactionType_Approved:
+                case (int)BudgetTransactionTypeENUM.BudgetTransactionType_Modification:
                     // CPV code columns are shown only for commitments. The column names must match
                     // those of ViewOA_PurchasePlanTransactionEntries.
                     dataTreeGridViewEntries.treeGridView1.Columns["CPV code"].Visible = false;
                     dataTreeGridViewEntries.treeGridView1.Columns["CPV"].Visible = false;
                     break;
-                case (int)TransactionTypeENUM.BudgetProposal:
+                case (int)BudgetTransactionTypeENUM.BudgetTransactionType_Commitment:
                     dataTreeGridViewEntries.treeGridView1.Columns["CPV code"].Visible = true;
                     dataTreeGridViewEntries.treeGridView1.Columns["CPV"].Visible = true;
                     break;
@@ -924,7 +924,7 @@ namespace JaldaDor
                 case "CPV":
                     // For approved and modification transactions the CPV code columns are
                     // read-only: the cancel stays set even when the check below breaks out early.
-                    if (PurchasePlanTransactionType < (int)TransactionTypeENUM.BudgetProposal)
+                    if (PurchasePlanTransactionType < (int)BudgetTransactionTypeENUM.BudgetTransactionType_Commitment)
                     {
                         e.Cancel = true;
                     }

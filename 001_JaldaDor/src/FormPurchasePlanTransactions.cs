@@ -779,12 +779,12 @@ namespace JaldaDor
         {
             bool ImportOK =
                 MyClassPurchasePlanTransactionstImport.ImportData(
-                                    activeDataBase: ActiveDatabase,
-                                    pORIS_Interface: MyORIS_Interface,
-                                    importType: e.ImportType,
-                                    importFilePathAndName: e.ImportFilePathAndName,
-                                    insertImportedRecords: e.InsertImportedRecords,
-                                    assemblyFullName: System.Reflection.Assembly.GetExecutingAssembly().FullName, pLoadSettingsFrom: "");
+                                    ActiveDatabase,
+                                    MyORIS_Interface,
+                                    e.ImportType,
+                                    e.ImportFilePathAndName,
+                                    e.InsertImportedRecords,
+                                    System.Reflection.Assembly.GetExecutingAssembly().FullName, "");
 
             if (!ImportOK)
             {
@@ -1118,12 +1118,12 @@ namespace JaldaDor
 
             bool ImportOK =
                             MyClassPurchasePlanTransactionstImport.ImportData(
-                                    activeDataBase: ActiveDatabase,
-                                    pORIS_Interface: MyORIS_Interface,
-                                    importType: VELVETRO.ExportTypeENUM.ExportTypeToClipboard,
-                                    importFilePathAndName: "",
-                                    insertImportedRecords: true,
-                                    assemblyFullName: System.Reflection.Assembly.GetExecutingAssembly().FullName, pLoadSettingsFrom: "FormPurchasePlanTransactions");
+                                    ActiveDatabase,
+                                    MyORIS_Interface,
+                                    VELVETRO.ExportTypeENUM.ExportTypeToClipboard,
+                                    "",
+                                    true,
+                                    System.Reflection.Assembly.GetExecutingAssembly().FullName, "FormPurchasePlanTransactions");
 
             if (!ImportOK)
             {

@@ -69,16 +69,16 @@ namespace JaldaDor
             MyReturnToSupplier.ReceiverAddress = oucComboButtonReceiverAddress.textBox1.Text;
             MyReturnToSupplier.DocumentComment = oucComboButtonComment.textBox1.Text;
             MyReturnToSupplier.IsRateFixed = checkBoxIsRateFixed.Checked;
-            MyReturnToSupplier.Rate = MyDORVOTRO_Tools.GetDoubleValue(oucNumericTextBoxRate.numericTextBox1.Text, 8);
+            MyReturnToSupplier.Rate = MyORIS_Tools.GetDoubleValue(oucNumericTextBoxRate.numericTextBox1.Text, 8);
             MyReturnToSupplier.DueDate = oucDueDate1.DueDate;
             // When the due date box is unchecked, the due date is stored as NULL even though a
             // DueDate value was copied on the line above.
             MyReturnToSupplier.IsDueDateNULL = !oucDueDate1.checkBox1.Checked;
-            MyReturnToSupplier.RS_Waybill_ID = MyDORVOTRO_Tools.GetIntValue(numericUpDownWaybillID.Text);
+            MyReturnToSupplier.RS_Waybill_ID = MyORIS_Tools.GetIntValue(numericUpDownWaybillID.Text);
             MyReturnToSupplier.RS_Waybill_Number = textBoxWaybillNumber.Text;
-            MyReturnToSupplier.RS_VAT_ID = MyDORVOTRO_Tools.GetIntValue(numericUpDownVATInvoiceID.Text);
+            MyReturnToSupplier.RS_VAT_ID = MyORIS_Tools.GetIntValue(numericUpDownVATInvoiceID.Text);
             MyReturnToSupplier.RS_VAT_Number = textBoxVATInvoiceNumber.Text;
-            MyReturnToSupplier.RS_TaxDocument_ID = MyDORVOTRO_Tools.GetIntValue(numericUpDownTaxDocumentID.Text);
+            MyReturnToSupplier.RS_TaxDocument_ID = MyORIS_Tools.GetIntValue(numericUpDownTaxDocumentID.Text);
             MyReturnToSupplier.RS_TaxDocument_Number = textBoxTaxDocumentNumber.Text;
 
             if (oucComboButtonSellerCode.Tag == "")
@@ -97,7 +97,7 @@ namespace JaldaDor
                 SetErrorPointreForColoringQuantity();
                 dataTreeGridViewItems.Refresh();
 
-                MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, LocRM.BaseName, false);
+                MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, LocRM.BaseName, false);
 
                 Cursor.Current = Cursors.Default;
                 return;
@@ -113,28 +113,28 @@ namespace JaldaDor
             // from the object, while the accounts are taken from the text boxes as typed.
             MyVELVETRO_Tools.SetSetting("ReturnToSupplier", "OA_CostCentreID/" + ActiveDatabase.DatabaseName
                                                                                                                     , MyReturnToSupplier.OA_CostCentreID.ToString()
-                                                                                                                    , MyDORVOTRO_Interface);
+                                                                                                                    , MyORIS_Interface);
             MyVELVETRO_Tools.SetSetting("ReturnToSupplier", "PurchasedItemReturnAccount/" + ActiveDatabase.DatabaseName
                                                                                                                     , oucComboButtonPurchasedItemReturnAccount.textBox1.Text
-                                                                                                                    , MyDORVOTRO_Interface);
+                                                                                                                    , MyORIS_Interface);
             MyVELVETRO_Tools.SetSetting("ReturnToSupplier", "ExpenseForWriteOffAccount/" + ActiveDatabase.DatabaseName
                                                                                                                     , oucComboButtonExpenseAccountForitemWriteOff.textBox1.Text
-                                                                                                                    , MyDORVOTRO_Interface);
+                                                                                                                    , MyORIS_Interface);
             MyVELVETRO_Tools.SetSetting("ReturnToSupplier", "ExpenseAccountForFixedAssetWriteOff/" + ActiveDatabase.DatabaseName
                                                                                                                     , oucComboButtonExpenseAccountForFixedAssetWriteOff.textBox1.Text
-                                                                                                                    , MyDORVOTRO_Interface);
+                                                                                                                    , MyORIS_Interface);
             MyVELVETRO_Tools.SetSetting("ReturnToSupplier", "PayedVATAccount/" + ActiveDatabase.DatabaseName
                                                                                                                     , oucComboButtonPayedVATAccount.textBox1.Text
-                                                                                                                    , MyDORVOTRO_Interface);
+                                                                                                                    , MyORIS_Interface);
             MyVELVETRO_Tools.SetSetting("ReturnToSupplier", "PayedExciseAccount/" + ActiveDatabase.DatabaseName
                                                                                                                     , oucComboButtonPayedExciseAccount.textBox1.Text
-                                                                                                                    , MyDORVOTRO_Interface);
+                                                                                                                    , MyORIS_Interface);
             MyVELVETRO_Tools.SetSetting("ReturnToSupplier", "Receiver/" + ActiveDatabase.DatabaseName
                                                                                                                     , MyReturnToSupplier.Receiver
-                                                                                                                    , MyDORVOTRO_Interface);
+                                                                                                                    , MyORIS_Interface);
             MyVELVETRO_Tools.SetSetting("ReturnToSupplier", "ReceiverAddress/" + ActiveDatabase.DatabaseName
                                                                                                                     , MyReturnToSupplier.ReceiverAddress
-                                                                                                                    , MyDORVOTRO_Interface);
+                                                                                                                    , MyORIS_Interface);
             DialogResult = DialogResult.OK;
 
             Cursor.Current = Cursors.Default;
@@ -169,9 +169,9 @@ namespace JaldaDor
 
             foreach (DataRow row in ActiveDatabase.ErrorDataTable.Rows)
             {
-                if (MyDORVOTRO_Tools.GetIntValue(row["ErrorPointer"].ToString()) == 0) continue;
+                if (MyORIS_Tools.GetIntValue(row["ErrorPointer"].ToString()) == 0) continue;
 
-                int entryIndex = MyDORVOTRO_Tools.FindInDataTable(MyReturnToSupplier.BOTransaction.EntriesListView, "OA_AccountsID",
+                int entryIndex = MyORIS_Tools.FindInDataTable(MyReturnToSupplier.BOTransaction.EntriesListView, "OA_AccountsID",
                                                         row["ErrorPointer"].ToString(), 0, false);
                 if (entryIndex == -1) continue;
 
@@ -214,17 +214,17 @@ namespace JaldaDor
         /// </summary>
         private void FormReturnToSupplierOperationUpdate_Load(object sender, EventArgs e)
         {
-            MyVELVETRO_Tools.SetFormOptionsFromUI(this, this.Name, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetFormOptionsFromUI(this, this.Name, MyORIS_Interface);
 
             if (ActiveDatabase.ErrorsCount() > 0)
             {
-                MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase,
+                MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase,
                           System.Reflection.Assembly.GetExecutingAssembly().FullName,
                           true);
             }
 
             LocRM = MyVELVETRO_Tools.TranslateForm(System.Reflection.Assembly.GetExecutingAssembly().FullName
-                                                                                                        , this, MyDORVOTRO_Interface, toolTip1, false);
+                                                                                                        , this, MyORIS_Interface, toolTip1, false);
 
             FillStatus();
 
@@ -252,7 +252,7 @@ namespace JaldaDor
             {
                 buttonOK.Enabled = false;
                 WarningTextDocumentalConfirm = MyVELVETRO_Tools.TranslateString("Documental confirm checked! Deny update."
-                                                      , MyDORVOTRO_Interface, "JaldaDor");
+                                                      , MyORIS_Interface, "JaldaDor");
                 ShowReflectionWarning(false);
             }
 
@@ -298,7 +298,7 @@ namespace JaldaDor
             foreach (DataRow row in data.Rows)
             {
                 table.Rows.Add(row["Name"].ToString()
-                                                  , MyDORVOTRO_Tools.GetIntValue(row["OA_StatusID"].ToString()));
+                                                  , MyORIS_Tools.GetIntValue(row["OA_StatusID"].ToString()));
             }
 
             comboBoxStatus.DataSource = table;
@@ -322,7 +322,7 @@ namespace JaldaDor
 
             if (OA_ManagerialEntriesIDForSetCursor != 0)
             {
-                posByManagerialEntriesID = MyDORVOTRO_Tools.FindInDataTable(dataTreeGridViewItems.SourceDataTable,
+                posByManagerialEntriesID = MyORIS_Tools.FindInDataTable(dataTreeGridViewItems.SourceDataTable,
                                                     "OA_ManagerialEntriesID",
                                                     OA_ManagerialEntriesIDForSetCursor.ToString(), 0, false);
                 if (posByManagerialEntriesID != -1)
@@ -333,7 +333,7 @@ namespace JaldaDor
 
             if (OA_EntriesIDForSetCursor != 0)
             {
-                posByEntriesID = MyDORVOTRO_Tools.FindInDataTable(dataTreeGridViewItems.SourceDataTable,
+                posByEntriesID = MyORIS_Tools.FindInDataTable(dataTreeGridViewItems.SourceDataTable,
                                                     "OA_EntriesID",
                                                     OA_EntriesIDForSetCursor.ToString(), 0, false);
                 if (posByEntriesID != -1)
@@ -351,7 +351,7 @@ namespace JaldaDor
         {
             if (_dirtyTracker.IsDirty)
             {
-                if (!MyVELVETRO_Tools.MessageAreYouSure(MyDORVOTRO_Interface, this.Text, false))
+                if (!MyVELVETRO_Tools.MessageAreYouSure(MyORIS_Interface, this.Text, false))
                 {
                     e.Cancel = true;
                     return;
@@ -360,7 +360,7 @@ namespace JaldaDor
 
             dataTreeGridViewItems.SaveGridStyle();
 
-            MyVELVETRO_Tools.SaveFormOptionsInToUI(this, this.Name, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SaveFormOptionsInToUI(this, this.Name, MyORIS_Interface);
 
             FormAlreadyActivated = false;
             _dirtyTracker.IsDirty = false;
@@ -412,13 +412,13 @@ namespace JaldaDor
             if (e.FillComboListValueNeeded)
             {
                 e.ComboList.Clear();
-                e.ComboList.Rows.Add(MyDORVOTRO_Tools.GetValue("OwnerName", "OA_Parameters", "[OA_ParametersID]=1"
+                e.ComboList.Rows.Add(MyORIS_Tools.GetValue("OwnerName", "OA_Parameters", "[OA_ParametersID]=1"
                                                                                                                                                             , ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
                 return;
             }
             if (e.ButtonClicked)
             {
-                FormOwner formOwner = new FormOwner(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface);
+                FormOwner formOwner = new FormOwner(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface);
                 if (formOwner.ShowDialog() == DialogResult.OK)
                 {
                     // The previous VAT type is kept so that a change can be detected after the new
@@ -438,7 +438,7 @@ namespace JaldaDor
                     MyReturnToSupplier.ReceiverAddress = "";
 
                     string ownerCityName = "";
-                    ownerCityName = MyDORVOTRO_Tools.GetValue("Name", "OA_City", "OA_CityID=" + formOwner.CityID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
+                    ownerCityName = MyORIS_Tools.GetValue("Name", "OA_City", "OA_CityID=" + formOwner.CityID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
 
                     oucComboButtonReceiverAddress.textBox1.Text = ownerCityName + (string.IsNullOrWhiteSpace(ownerCityName) ? "" : ", ") + formOwner.OwnerSelectedAddress;
 
@@ -447,7 +447,7 @@ namespace JaldaDor
                     if (vatType != formOwner.OwnerVATType && MyReturnToSupplier.ItemsView.Rows.Count > 0)
                     {
                         bool needToBeRecalculatedPrice = true;
-                        if (MyVELVETRO_Tools.ShowMessageBox(MyDORVOTRO_Interface, "Attention!"
+                        if (MyVELVETRO_Tools.ShowMessageBox(MyORIS_Interface, "Attention!"
                                                                                   , "Supplier VAT type has been changed. Change the price to the items in the operation?"
                                                                                   , "JaldaDor", "VATType/" + ActiveDatabase.DatabaseName
                                                                                   , MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
@@ -473,17 +473,17 @@ namespace JaldaDor
 
                 MyReturnToSupplier.ReceiverAddressesID = 0;
                 DataTable tableOwnerInfo = new DataTable();
-                MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [OwnerAddress],[OA_CityID] FROM [OA_Parameters]", tableOwnerInfo
+                MyORIS_Tools.FillDataTableFromDatabase("SELECT [OwnerAddress],[OA_CityID] FROM [OA_Parameters]", tableOwnerInfo
                                                                                         , ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
                 string ownerCityName = "";
                 
-                ownerCityName = MyDORVOTRO_Tools.GetValue("Name", "OA_City", "OA_CityID=" + tableOwnerInfo.Rows[0]["OA_CityID"].ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
+                ownerCityName = MyORIS_Tools.GetValue("Name", "OA_City", "OA_CityID=" + tableOwnerInfo.Rows[0]["OA_CityID"].ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
 
                 oucComboButtonReceiverAddress.textBox1.Text = ownerCityName + (string.IsNullOrWhiteSpace(ownerCityName) ? "" : ", ") + tableOwnerInfo.Rows[0]["OwnerAddress"].ToString();
 
                 // Unlike the button path, this asks even when there are no items. Yes calls
                 // RecalculateVATRateAndPrice without an argument.
-                if (vatType != (int)O.VATType && MyVELVETRO_Tools.ShowMessageBox(MyDORVOTRO_Interface, "Attention!"
+                if (vatType != (int)O.VATType && MyVELVETRO_Tools.ShowMessageBox(MyORIS_Interface, "Attention!"
                                                                                          , "Supplier VAT type has been changed. Change the price to the items in the operation?"
                                                                                          , "JaldaDor", "VATType/" + ActiveDatabase.DatabaseName
                                                                                          , MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
@@ -505,11 +505,11 @@ namespace JaldaDor
                 e.ComboList.Clear();
 
                 if (!MyDebitorCreditor.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount,
-                                                    "UPPER([ViewOA_DebitorCreditors].[Code]) Like N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(oucComboButtonSupplierCode.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'"
-                                                  + " OR UPPER([ViewOA_DebitorCreditors].[Name]) Like N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(oucComboButtonSupplierCode.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'"
+                                                    "UPPER([ViewOA_DebitorCreditors].[Code]) Like N'" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonSupplierCode.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'"
+                                                  + " OR UPPER([ViewOA_DebitorCreditors].[Name]) Like N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonSupplierCode.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'"
                                                     , "[Code]", false, 0))
                 {
-                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase,
+                    MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase,
                                 System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
                     return;
                 }
@@ -526,7 +526,7 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 FormDebitorCreditors f = new FormDebitorCreditors(OAFormShowModeENUM.ShowDialog, 
-                    ActiveDatabase, MyDORVOTRO_Interface, MyReturnToSupplier.SupplierID.ToString(), "", "", true);
+                    ActiveDatabase, MyORIS_Interface, MyReturnToSupplier.SupplierID.ToString(), "", "", true);
                 if (f.ShowDialog() == DialogResult.OK)
                 {
                     // Only the first selected ID is used, even if several are returned.
@@ -551,7 +551,7 @@ namespace JaldaDor
             {
                 // If the Tag is empty or the lookup fails, the supplier is cleared: ID 0 and empty
                 // code, name and address.
-                if (oucComboButtonSupplierCode.Tag != "" && MyDebitorCreditor.Get(MyDORVOTRO_Tools.GetIntValue(oucComboButtonSupplierCode.Tag), ActiveDatabase, true))
+                if (oucComboButtonSupplierCode.Tag != "" && MyDebitorCreditor.Get(MyORIS_Tools.GetIntValue(oucComboButtonSupplierCode.Tag), ActiveDatabase, true))
                 {
                     ShowSupplierInfo();
                 }
@@ -609,8 +609,8 @@ namespace JaldaDor
 
             oucComboButtonParentAccountofSupplier.textBox1.Text = MyReturnToSupplier.ParentAccountOfSupplier;
 
-            LabelParentAccountOfSupplier.Text = MyDORVOTRO_Tools.GetStringValue
-                                    (MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
+            LabelParentAccountOfSupplier.Text = MyORIS_Tools.GetStringValue
+                                    (MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
                                     + MyReturnToSupplier.OA_ParentAccountOfSupplierID.ToString()
                                     , ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
         }
@@ -626,7 +626,7 @@ namespace JaldaDor
 
             dataTreeGridViewItems.SetDataSourse(MyReturnToSupplier.ItemsView, ActiveDatabase
                                                                , null, "ViewOA_ReturnToSupplierOperationItems", this.Name + "/ReturnToSupplierItems"
-                                                               , MyDORVOTRO_Interface, "","", null, null, null, "");
+                                                               , MyORIS_Interface, "","", null, null, null, "");
         }
 
         private void toolStripButtonAddNewItem_Click(object sender, EventArgs e)
@@ -659,7 +659,7 @@ namespace JaldaDor
 
                     if (!MyItem.FillDataForComboList(ActiveDatabase, e.ComboList, e.ComboTextboxValue, false))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase,
+                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase,
                                 System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
                         return;
                     }
@@ -668,7 +668,7 @@ namespace JaldaDor
                 case "Code":
                     if (!MyItem.FillDataForComboList(ActiveDatabase, e.ComboList, e.ComboTextboxValue, true))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase,
+                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase,
                                 System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
                         return;
                     }
@@ -678,7 +678,7 @@ namespace JaldaDor
                     e.ComboList.Clear();
 
                     // A row without an item yields an empty unit list.
-                    if (MyDORVOTRO_Tools.GetIntValue(MyReturnToSupplier.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString()) == 0) break;
+                    if (MyORIS_Tools.GetIntValue(MyReturnToSupplier.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString()) == 0) break;
 
                     itemID = MyReturnToSupplier.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString();
 
@@ -686,13 +686,13 @@ namespace JaldaDor
                     // filtered by the typed prefix.
                     prmsWhere = "(OA_StockUnitsID IN (SELECT OA_StockUnitsID FROM OA_Items WHERE OA_ItemsID=" + itemID
                                 + " UNION SELECT RelatedOA_StockUnitsID FROM OA_ItemStockUnits WHERE OA_ItemsID=" + itemID + "))"
-                                + " AND ([Unit] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue) + "%' ESCAPE '╚')";
+                                + " AND ([Unit] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue) + "%' ESCAPE '╚')";
 
                     StockUnits su = new StockUnits();
                     if (!su.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount,
                         prmsWhere, "", 0))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase,
+                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase,
                             System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
                         return;
                     }
@@ -711,14 +711,14 @@ namespace JaldaDor
 
                     if (!MyAccount.ListFillData(ActiveDatabase, ref ListForBrows,
                         ActiveDatabase.ComboButtonListItemsCount,
-                        "(UPPER([Account]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper())
+                        "(UPPER([Account]) LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper())
                         + "%' ESCAPE '╚' OR UPPER([Name]) LIKE N'%"
-                        + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper())
+                        + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper())
                         + "%' ESCAPE '╚')"
                         + " AND [OA_ItemsID] Is null AND [OA_DebitorCreditorID] Is null"
                         , "[Account]", 0))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase,
+                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase,
                             System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
                         return;
                     }
@@ -737,11 +737,11 @@ namespace JaldaDor
                     e.ComboList.Clear();
 
                     if (!MyCostCentre.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount,
-                       " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'"
-                       + " OR UPPER([Comment]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'",
+                       " UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'"
+                       + " OR UPPER([Comment]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'",
                        "", 0))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase,
+                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase,
                                     System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
                         return;
                     }
@@ -760,11 +760,11 @@ namespace JaldaDor
                     e.ComboList.Clear();
 
                     if (!MyCostUnit.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount,
-                      " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'"
-                      + " OR UPPER([Comment]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'",
+                      " UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'"
+                      + " OR UPPER([Comment]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'",
                       "", 0))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase,
+                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase,
                                         System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
                         return;
                     }

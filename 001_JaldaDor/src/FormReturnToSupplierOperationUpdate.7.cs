@@ -32,7 +32,7 @@ namespace JaldaDor
             {
                 for (int i = 0; i < numArray.Length; i++)
                 {
-                    int intValue = this.MyDORVOTRO_Tools.GetIntValue(this.dataTreeGridViewItems.SourceDataTable.Rows[numArray[i]]["OA_ItemsID"].ToString());
+                    int intValue = this.MyORIS_Tools.GetIntValue(this.dataTreeGridViewItems.SourceDataTable.Rows[numArray[i]]["OA_ItemsID"].ToString());
                     if (intValue == 0)
                     {
                         string text = this.dataTreeGridViewItems.SourceDataTable.Rows[numArray[i]]["Supplier item code"].ToString().Trim();
@@ -48,7 +48,7 @@ namespace JaldaDor
                                     // when every AddNew or Update fails.
                                     flag = true;
                                     this.ActiveDatabase.ErrorClear();
-                                    int num4 = this.MyDORVOTRO_Tools.GetIntValue(this.MyReturnToSupplier.ItemsView.Rows[numArray[i]]["Item type"].ToString());
+                                    int num4 = this.MyORIS_Tools.GetIntValue(this.MyReturnToSupplier.ItemsView.Rows[numArray[i]]["Item type"].ToString());
                                     // Item type 0 makes an item, 1 a fixed asset and 2 a service.
                                     // Any other value leaves the row as it was.
                                     switch (num4)
@@ -74,7 +74,7 @@ namespace JaldaDor
                                                 this.MyStockUnit.Update();
                                             }
                                             this.MyItem.OA_StockUnitsID = this.MyStockUnit.ID;
-                                            this.MyItem.OA_AccountsID = this.MyDORVOTRO_Tools.GetIntValue(this.MyReturnToSupplier.ItemsView.Rows[numArray[i]]["OA_AccountsID"].ToString());
+                                            this.MyItem.OA_AccountsID = this.MyORIS_Tools.GetIntValue(this.MyReturnToSupplier.ItemsView.Rows[numArray[i]]["OA_AccountsID"].ToString());
                                             if (!this.MyItem.Update())
                                             {
                                                 break;
@@ -104,7 +104,7 @@ namespace JaldaDor
                                             // For a fixed asset, the row's account goes into
                                             // BalanceCostParentAccountOA_AccountsID rather than
                                             // OA_AccountsID.
-                                            this.MyFixedAsset.BalanceCostParentAccountOA_AccountsID = this.MyDORVOTRO_Tools.GetIntValue(this.MyReturnToSupplier.ItemsView.Rows[numArray[i]]["OA_AccountsID"].ToString());
+                                            this.MyFixedAsset.BalanceCostParentAccountOA_AccountsID = this.MyORIS_Tools.GetIntValue(this.MyReturnToSupplier.ItemsView.Rows[numArray[i]]["OA_AccountsID"].ToString());
                                             if (!this.MyFixedAsset.Update())
                                             {
                                                 break;
@@ -129,7 +129,7 @@ namespace JaldaDor
                                                     this.MyStockUnit.Update();
                                                 }
                                                 this.MyService.OA_StockUnitsID = this.MyStockUnit.ID;
-                                                this.MyService.OA_AccountsID = this.MyDORVOTRO_Tools.GetIntValue(this.MyReturnToSupplier.ItemsView.Rows[numArray[i]]["OA_AccountsID"].ToString());
+                                                this.MyService.OA_AccountsID = this.MyORIS_Tools.GetIntValue(this.MyReturnToSupplier.ItemsView.Rows[numArray[i]]["OA_AccountsID"].ToString());
                                                 if (this.MyService.Update())
                                                 {
                                                     this.MyReturnToSupplier.ItemsView.Rows[numArray[i]]["OA_ItemsID"] = this.MyService.ID;
@@ -166,7 +166,7 @@ namespace JaldaDor
                 this.oucComboButtonReceiverAddress.textBox1.Text = (string.IsNullOrWhiteSpace(centre.CityName) ? "" : (centre.CityName + ", ")) + centre.Address;
                 this.tabControl1.SelectedIndex = 1;
                 this.oucComboButtonCostCentre.Focus();
-                this.MyVELVETRO_Tools.ShowMessageBox(this.MyDORVOTRO_Interface, "Attention!", this.MyVELVETRO_Tools.TranslateString("<T>Receiver address</T> <T>was changed!</T>", this.LocRM, "", ""), "JaldaDor", base.Name + "-CostCentreAddress", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                this.MyVELVETRO_Tools.ShowMessageBox(this.MyORIS_Interface, "Attention!", this.MyVELVETRO_Tools.TranslateString("<T>Receiver address</T> <T>was changed!</T>", this.LocRM, "", ""), "JaldaDor", base.Name + "-CostCentreAddress", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
             }
         }
 
@@ -181,7 +181,7 @@ namespace JaldaDor
             if (this.MyReturnToSupplier.SellerID != 0)
             {
                 DataTable dataTable = new DataTable();
-                this.MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT Account FROM OA_Accounts WHERE OA_DebitorCreditorID = " + this.MyReturnToSupplier.SellerID, dataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
+                this.MyORIS_Tools.FillDataTableFromDatabase("SELECT Account FROM OA_Accounts WHERE OA_DebitorCreditorID = " + this.MyReturnToSupplier.SellerID, dataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
                 if (dataTable.Rows.Count != 0)
                 {
                     string text = "";
@@ -191,7 +191,7 @@ namespace JaldaDor
                     }
                     DPCCstruct dpccstruct = new DPCCstruct();
                     dpccstruct.Date = this.dateTimePickerTransactionDate.Value;
-                    FormAccountBalances balances = new FormAccountBalances(OAFormShowModeENUM.Show, this.ActiveDatabase, this.MyDORVOTRO_Interface, dpccstruct, -1, text, this.MyReturnToSupplier.ID, false, true, false, "");
+                    FormAccountBalances balances = new FormAccountBalances(OAFormShowModeENUM.Show, this.ActiveDatabase, this.MyORIS_Interface, dpccstruct, -1, text, this.MyReturnToSupplier.ID, false, true, false, "");
                     balances.GetAccountBalancesID += new GetAccountBalancesIDEventHandler(this.GetAccAccountFromBalances);
                     balances.Owner = this;
                     balances.Show();
@@ -210,17 +210,17 @@ namespace JaldaDor
                 string[] strArray = e.IDValue.Split(new char[] { ',' });
                 if (strArray.Length != 0)
                 {
-                    string value = this.MyDORVOTRO_Tools.GetValue("[ParentID]", "[OA_Accounts]", "[OA_AccountsID]=" + this.MyDORVOTRO_Tools.GetIntValue(strArray[0]), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
-                    if (this.MyReturnToSupplier.OA_ParentAccountOfSupplierID != this.MyDORVOTRO_Tools.GetIntValue(value))
+                    string value = this.MyORIS_Tools.GetValue("[ParentID]", "[OA_Accounts]", "[OA_AccountsID]=" + this.MyORIS_Tools.GetIntValue(strArray[0]), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
+                    if (this.MyReturnToSupplier.OA_ParentAccountOfSupplierID != this.MyORIS_Tools.GetIntValue(value))
                     {
                         // Switches to the tab holding the supplier account fields before changing
                         // them, so the user sees the marked field.
                         this.tabControl1.SelectedIndex = 3;
                         this.tabControl1.Refresh();
-                        this.MyReturnToSupplier.OA_ParentAccountOfSupplierID = this.MyDORVOTRO_Tools.GetIntValue(value);
+                        this.MyReturnToSupplier.OA_ParentAccountOfSupplierID = this.MyORIS_Tools.GetIntValue(value);
                         this.oucComboButtonParentAccountofSupplier.textBox1.Text = this.MyReturnToSupplier.ParentAccountOfSupplier;
                         this.oucComboButtonParentAccountofSupplier.AlarmIsReaqired(true);
-                        this.LabelParentAccountOfSupplier.Text = this.MyDORVOTRO_Tools.GetStringValue(this.MyDORVOTRO_Tools.GetValue("[Name]", "[OA_Accounts]", "[OA_AccountsID]=" + this.MyReturnToSupplier.OA_ParentAccountOfSupplierID, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null));
+                        this.LabelParentAccountOfSupplier.Text = this.MyORIS_Tools.GetStringValue(this.MyORIS_Tools.GetValue("[Name]", "[OA_Accounts]", "[OA_AccountsID]=" + this.MyReturnToSupplier.OA_ParentAccountOfSupplierID, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null));
                         this.ShowReflectionWarning(true);
                     }
                 }
@@ -242,10 +242,10 @@ namespace JaldaDor
             if (this.dataTreeGridViewItems.CurrentRowIndex != -1)
             {
                 DataTable dataTable = new DataTable();
-                this.MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [Account] FROM [OA_Accounts] WHERE [OA_ItemsID] = " + this.MyDORVOTRO_Tools.GetIntValue(this.dataTreeGridViewItems.SourceDataTable.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["OA_ItemsID"].ToString()), dataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
+                this.MyORIS_Tools.FillDataTableFromDatabase("SELECT [Account] FROM [OA_Accounts] WHERE [OA_ItemsID] = " + this.MyORIS_Tools.GetIntValue(this.dataTreeGridViewItems.SourceDataTable.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["OA_ItemsID"].ToString()), dataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
                 if (dataTable.Rows.Count == 0)
                 {
-                    this.MyVELVETRO_Tools.ShowMessageBox(this.MyDORVOTRO_Interface, "Attention!", "<T>Item</T> [" + this.dataTreeGridViewItems.SourceDataTable.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["Code"].ToString() + "] " + this.dataTreeGridViewItems.SourceDataTable.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["Item"].ToString() + "\n<T>No account could be found in the chart of accounts for selected item!</T>", "JaldaDor", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                    this.MyVELVETRO_Tools.ShowMessageBox(this.MyORIS_Interface, "Attention!", "<T>Item</T> [" + this.dataTreeGridViewItems.SourceDataTable.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["Code"].ToString() + "] " + this.dataTreeGridViewItems.SourceDataTable.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["Item"].ToString() + "\n<T>No account could be found in the chart of accounts for selected item!</T>", "JaldaDor", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                 }
                 else
                 {
@@ -259,7 +259,7 @@ namespace JaldaDor
                     // account balances.
                     dpccstruct.ShowStockValues = true;
                     dpccstruct.Date = this.dateTimePickerTransactionDate.Value;
-                    FormAccountBalances balances = new FormAccountBalances(OAFormShowModeENUM.Show, this.ActiveDatabase, this.MyDORVOTRO_Interface, dpccstruct, -1, text, this.MyReturnToSupplier.ID, false, true, false, "");
+                    FormAccountBalances balances = new FormAccountBalances(OAFormShowModeENUM.Show, this.ActiveDatabase, this.MyORIS_Interface, dpccstruct, -1, text, this.MyReturnToSupplier.ID, false, true, false, "");
                     balances.GetAccountBalancesID += new GetAccountBalancesIDEventHandler(this.GetItemAccountFromBalances);
                     balances.Owner = this;
                     balances.Show();
@@ -281,7 +281,7 @@ namespace JaldaDor
                 {
                     // The row is left alone, and not marked dirty, when it already holds that
                     // parent account or the account cannot be loaded.
-                    if (this.MyAccount.Get(this.MyDORVOTRO_Tools.GetIntValue(strArray[0]), this.ActiveDatabase, true) && (this.MyAccount.AccountParentID != this.MyDORVOTRO_Tools.GetIntValue(this.MyReturnToSupplier.ItemsView.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["OA_AccountsID"].ToString())))
+                    if (this.MyAccount.Get(this.MyORIS_Tools.GetIntValue(strArray[0]), this.ActiveDatabase, true) && (this.MyAccount.AccountParentID != this.MyORIS_Tools.GetIntValue(this.MyReturnToSupplier.ItemsView.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["OA_AccountsID"].ToString())))
                     {
                         this.MyReturnToSupplier.ItemsView.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["OA_AccountsID"] = this.MyAccount.AccountParentID;
                         this.MyReturnToSupplier.ItemsView.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["Register parent account"] = this.MyAccount.ParentAccountNumber;
@@ -304,7 +304,7 @@ namespace JaldaDor
             {
                 // The filter offers only accounts tied neither to an item nor to a
                 // debitor/creditor. The account of the first selected row is preselected.
-                FormAccounts accounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyReturnToSupplier.ItemsView.Rows[selectedRowIndexes[0]]["OA_AccountsID"].ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
+                FormAccounts accounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyORIS_Interface, this.MyReturnToSupplier.ItemsView.Rows[selectedRowIndexes[0]]["OA_AccountsID"].ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
                 if (accounts.ShowDialog() != DialogResult.OK)
                 {
                     return;
@@ -313,14 +313,14 @@ namespace JaldaDor
                 string[] strArray2 = accounts.SelectedIDs.Split(new char[] { ',' });
                 if (strArray2.Length >= 0)
                 {
-                    num2 = this.MyDORVOTRO_Tools.GetIntValue(strArray2[0]);
-                    str = this.MyDORVOTRO_Tools.GetValue("Account", "OA_Accounts", "OA_AccountsID=" + this.MyDORVOTRO_Tools.GetIntValue(strArray2[0]), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
+                    num2 = this.MyORIS_Tools.GetIntValue(strArray2[0]);
+                    str = this.MyORIS_Tools.GetValue("Account", "OA_Accounts", "OA_AccountsID=" + this.MyORIS_Tools.GetIntValue(strArray2[0]), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
                 }
                 for (num = 0; num < selectedRowIndexes.Length; num++)
                 {
                     // Rows already on the chosen account are not rewritten and do not set the
                     // dirty flag.
-                    if (this.MyDORVOTRO_Tools.GetIntValue(this.MyReturnToSupplier.ItemsView.Rows[selectedRowIndexes[num]]["OA_AccountsID"].ToString()) != num2)
+                    if (this.MyORIS_Tools.GetIntValue(this.MyReturnToSupplier.ItemsView.Rows[selectedRowIndexes[num]]["OA_AccountsID"].ToString()) != num2)
                     {
                         this.MyReturnToSupplier.ItemsView.Rows[selectedRowIndexes[num]]["OA_AccountsID"] = num2;
                         this.MyReturnToSupplier.ItemsView.Rows[selectedRowIndexes[num]]["Register parent account"] = str;
@@ -350,7 +350,7 @@ namespace JaldaDor
                 DataGridViewRow row = this.dataTreeGridViewItems.treeGridView1.Rows[this.dataTreeGridViewItems.CurrentRowIndex];
                 if ((row.Cells["Supplier item unit"].Value.ToString() != "") && (row.Cells["Unit"].Value.ToString() != row.Cells["Supplier item unit"].Value.ToString()))
                 {
-                    this.WarningTextGridSelectionChanged = this.MyVELVETRO_Tools.TranslateString("<T>[Unit] is diffetent of [Supplier item unit]!</T> [" + row.Cells["Unit"].Value.ToString() + "] <> [" + row.Cells["Supplier item unit"].Value.ToString() + "]", this.MyDORVOTRO_Interface, "JaldaDor");
+                    this.WarningTextGridSelectionChanged = this.MyVELVETRO_Tools.TranslateString("<T>[Unit] is diffetent of [Supplier item unit]!</T> [" + row.Cells["Unit"].Value.ToString() + "] <> [" + row.Cells["Supplier item unit"].Value.ToString() + "]", this.MyORIS_Interface, "JaldaDor");
                 }
                 this.ShowReflectionWarning(false);
             }
@@ -374,7 +374,7 @@ namespace JaldaDor
             dpccstruct.Date = this.dateTimePickerTransactionDate.Value;
             dpccstruct.CostCentreIDs = this.MyReturnToSupplier.OA_CostCentreID.ToString();
             dpccstruct.ShowZeroResults = false;
-            FormItemsBalances balances = new FormItemsBalances(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, dpccstruct, "", "", "[Item type]", true, false, false);
+            FormItemsBalances balances = new FormItemsBalances(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyORIS_Interface, dpccstruct, "", "", "[Item type]", true, false, false);
             balances.GetItemsBalancesItemsID += new GetItemsBalancesItemsIDEventHandler(this.GettingItemsBalancesItemsID);
             balances.ShowDialog();
         }
@@ -388,27 +388,27 @@ namespace JaldaDor
             if (e.OKClicked)
             {
                 string[] strArray = e.IDValues.Split(new char[] { ',' });
-                this.MyDORVOTRO_Interface.ProgressStart(strArray.Length, this.toolStripButton2.ToolTipText);
+                this.MyORIS_Interface.ProgressStart(strArray.Length, this.toolStripButton2.ToolTipText);
                 for (int i = 0; i < strArray.Length; i++)
                 {
-                    this.MyDORVOTRO_Interface.Progress(-1);
-                    int num2 = this.MyDORVOTRO_Tools.FindInDataTable(e.ItemsBalances, "OA_ItemsID", strArray[i], 0, false);
+                    this.MyORIS_Interface.Progress(-1);
+                    int num2 = this.MyORIS_Tools.FindInDataTable(e.ItemsBalances, "OA_ItemsID", strArray[i], 0, false);
                     if (num2 != -1)
                     {
                         DataRow row = this.MyReturnToSupplier.ItemsView.NewRow();
                         // The row is added to the table before its columns are filled, so the
                         // values are set on a row that already belongs to ItemsView.
                         this.MyReturnToSupplier.ItemsView.Rows.Add(row);
-                        row["OA_ItemsID"] = this.MyDORVOTRO_Tools.GetIntValue(e.ItemsBalances.Rows[num2]["OA_ItemsID"].ToString());
-                        row["OA_StockUnitsID"] = this.MyDORVOTRO_Tools.GetDoubleValue(e.ItemsBalances.Rows[num2]["OA_StockUnitsID"].ToString(), 8);
-                        row["Quantity"] = this.MyDORVOTRO_Tools.GetDoubleValue(e.ItemsBalances.Rows[num2]["Stock"].ToString(), 8);
+                        row["OA_ItemsID"] = this.MyORIS_Tools.GetIntValue(e.ItemsBalances.Rows[num2]["OA_ItemsID"].ToString());
+                        row["OA_StockUnitsID"] = this.MyORIS_Tools.GetDoubleValue(e.ItemsBalances.Rows[num2]["OA_StockUnitsID"].ToString(), 8);
+                        row["Quantity"] = this.MyORIS_Tools.GetDoubleValue(e.ItemsBalances.Rows[num2]["Stock"].ToString(), 8);
                     }
                 }
                 this.dataTreeGridViewItems.Refresh();
                 // Marked dirty and warned even when none of the IDs matched and no row was added.
                 this._dirtyTracker.IsDirty = true;
                 this.ShowReflectionWarning(true);
-                this.MyDORVOTRO_Interface.ProgressFinish();
+                this.MyORIS_Interface.ProgressFinish();
             }
         }
 
@@ -421,7 +421,7 @@ namespace JaldaDor
             this.MyReturnToSupplier.BOTransaction.TransactionLinks.TransactionDocumentNumber = this.textBoxTransactionDocumentNumber.Text;
             this.MyReturnToSupplier.BOTransaction.TransactionLinks.TransactionDate = this.dateTimePickerTransactionDate.Value;
             this.MyReturnToSupplier.BOTransaction.TransactionLinks.TransactionComment = this.oucComboButtonComment.textBox1.Text;
-            FormTransactionLinks links = new FormTransactionLinks(this.MyReturnToSupplier.BOTransaction.TransactionLinks, this.ActiveDatabase, this.MyDORVOTRO_Interface);
+            FormTransactionLinks links = new FormTransactionLinks(this.MyReturnToSupplier.BOTransaction.TransactionLinks, this.ActiveDatabase, this.MyORIS_Interface);
             links.GetTransactionLinks += new GetTransactionLinksEventHandler(this.TransactionLinksEventHandler);
             links.Show();
         }
@@ -458,10 +458,10 @@ namespace JaldaDor
         /// </summary>
         private void comboBoxStatus_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.FormAlreadyActivated && (this.MyReturnToSupplier.OA_StatusID != this.MyDORVOTRO_Tools.GetIntValue(this.comboBoxStatus.SelectedValue.ToString())))
+            if (this.FormAlreadyActivated && (this.MyReturnToSupplier.OA_StatusID != this.MyORIS_Tools.GetIntValue(this.comboBoxStatus.SelectedValue.ToString())))
             {
-                this.MyReturnToSupplier.OA_StatusID = this.MyDORVOTRO_Tools.GetIntValue(this.comboBoxStatus.SelectedValue.ToString());
-                this.MyVELVETRO_Tools.ShowErrorMessage(this.MyDORVOTRO_Interface, this.ActiveDatabase, "", true);
+                this.MyReturnToSupplier.OA_StatusID = this.MyORIS_Tools.GetIntValue(this.comboBoxStatus.SelectedValue.ToString());
+                this.MyVELVETRO_Tools.ShowErrorMessage(this.MyORIS_Interface, this.ActiveDatabase, "", true);
             }
         }
 
@@ -475,7 +475,7 @@ namespace JaldaDor
             this.RowBeforeUpdate = null;
             this.RowAfterUpdate = null;
             this.MyVELVETRO_Tools.Dispose();
-            this.MyDORVOTRO_Tools.Dispose();
+            this.MyORIS_Tools.Dispose();
             if (!this.BOReturnToSupplierIsExternal)
             {
                 this.MyReturnToSupplier.Dispose();
@@ -519,37 +519,37 @@ namespace JaldaDor
             if (this.ActiveDatabase.LicenseManagerialAccounting != 1)
             {
                 this.ActiveDatabase.ErrorAdd(51214, "", this.toolStripButtonSetStock.ToolTipText, "", ErrorTypeENUM.ErrorType_Information, base.Name, base.Name, "toolStripButtonSetStock_Click", "JaldaDor", 0);
-                this.MyVELVETRO_Tools.ShowErrorMessage(this.MyDORVOTRO_Interface, this.ActiveDatabase, "", true);
+                this.MyVELVETRO_Tools.ShowErrorMessage(this.MyORIS_Interface, this.ActiveDatabase, "", true);
             }
             else
             {
                 int[] selectedRowIndexes = this.dataTreeGridViewItems.GetSelectedRowIndexes();
-                this.MyDORVOTRO_Interface.ProgressStart(selectedRowIndexes.Length, this.toolStripButtonSetStock.ToolTipText);
+                this.MyORIS_Interface.ProgressStart(selectedRowIndexes.Length, this.toolStripButtonSetStock.ToolTipText);
                 for (int i = 0; i < selectedRowIndexes.Length; i++)
                 {
-                    this.MyDORVOTRO_Interface.Progress(-1);
+                    this.MyORIS_Interface.Progress(-1);
                     // Writes each selected row's OA_CostcentreID back onto itself. The value does
                     // not change; the point is that the assignment raises the column-change events
                     // of ItemsView for that row.
                     this.MyReturnToSupplier.ItemsView.Rows[selectedRowIndexes[i]]["OA_CostcentreID"] = this.MyReturnToSupplier.ItemsView.Rows[selectedRowIndexes[i]]["OA_CostcentreID"];
                 }
                 this.dataTreeGridViewItems.treeGridView1.Refresh();
-                this.MyDORVOTRO_Interface.ProgressFinish();
+                this.MyORIS_Interface.ProgressFinish();
             }
         }
 
         private void ResetStock()
         {
-            this.MyDORVOTRO_Interface.ProgressStart(this.MyReturnToSupplier.ItemsView.Rows.Count, this.toolStripButtonSetStock.ToolTipText);
+            this.MyORIS_Interface.ProgressStart(this.MyReturnToSupplier.ItemsView.Rows.Count, this.toolStripButtonSetStock.ToolTipText);
             for (int i = 0; i < this.MyReturnToSupplier.ItemsView.Rows.Count; i++)
             {
-                this.MyDORVOTRO_Interface.Progress(-1);
+                this.MyORIS_Interface.Progress(-1);
                 // Same write-back as the toolbar button, but for every row of ItemsView rather
                 // than only the selected ones.
                 this.MyReturnToSupplier.ItemsView.Rows[i]["OA_CostcentreID"] = this.MyReturnToSupplier.ItemsView.Rows[i]["OA_CostcentreID"];
             }
             this.dataTreeGridViewItems.treeGridView1.Refresh();
-            this.MyDORVOTRO_Interface.ProgressFinish();
+            this.MyORIS_Interface.ProgressFinish();
         }
 
         protected override void Dispose(bool disposing)

@@ -368,7 +368,7 @@ namespace JaldaDor
             // The grid's own insert is cancelled, and the record is created in the separate dialog
             // instead.
             e.Cancel = true;
-            CallFormUpdate((int)UpdateActionENUM.INSERT, e.AddChild);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Insert, e.AddChild);
         }
 
 
@@ -396,7 +396,7 @@ namespace JaldaDor
             // As with insert, editing happens in the dialog and not in the grid.
             e.Cancel = true;
 
-            CallFormUpdate((int)UpdateActionENUM.UPDATE, false);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, false);
         }
 
         private void buttonOK_Click(object sender, EventArgs e)
@@ -467,7 +467,7 @@ namespace JaldaDor
                 // After an insert this is the new record's ID, and the lookups below rely on it.
                 CurentID = pForm.ID;
 
-                if (pUpdateAction == (int)UpdateActionENUM.INSERT)
+                if (pUpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
                 {
                     // The new row holds only the ID. The synchronization below fills in the
                     // remaining columns from the view.
@@ -479,9 +479,8 @@ namespace JaldaDor
                 }
 
                 // Synchronize CurrentRow in datatable fields for flag EDIT and NEW
-                if (!MySalaryResultFields.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView1.SourceDataTable,
-                    MySalaryResultFields.ViewName, MySalaryResultFields.IDFieldName, CurentID))
-                { }
+                MySalaryResultFields.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView1.SourceDataTable,
+                    MySalaryResultFields.ViewName, MySalaryResultFields.IDFieldName, CurentID);
 
                 // The row is found again by ID because its position may have changed, and the
                 // previous column is kept.

@@ -297,7 +297,7 @@ namespace JaldaDor
 
             dataTreeGridView2.DLL_NameForTranslate = this.GetType().Namespace;
 
-            dataTreeGridView2.SetDataSourse(SalePriceFormulasDT, ActiveDatabase, FieldDescriptionTable, this.Name + "/Firmulas", this.Name + "/Firmulas", MyDORVOTRO_Interface);
+            dataTreeGridView2.SetDataSourse(SalePriceFormulasDT, ActiveDatabase, FieldDescriptionTable, this.Name + "/Firmulas", this.Name + "/Firmulas", MyDORVOTRO_Interface, "", "");
 
             // The column indexes are looked up once the grid is bound. FormulaIndex places the
             // current cell on the Formula column after a variable drop.

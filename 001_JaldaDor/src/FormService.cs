@@ -244,7 +244,7 @@ namespace JaldaDor {
         void RefreshGrid() {
             DataTable = null; //GC.Collect() will not clean resources badly witout this row
             if (ActiveDatabase.EnableLaunchGCC == "1") GC.Collect();
-            MyService.ListRefresh(ref DataTable, Filter);
+            MyService.ListRefresh(ref DataTable, Filter, SORT_String);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
 
         }

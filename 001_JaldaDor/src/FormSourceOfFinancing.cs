@@ -305,7 +305,7 @@ namespace JaldaDor
 
             // The reload always uses the current Filter, and callers must hand DataTable back to
             // the grid.
-            MySourceOfFinancing.ListRefresh(ref DataTable, Filter);
+            MySourceOfFinancing.ListRefresh(ref DataTable, Filter, SORT_String);
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
         }
         public void TranslateMDIForm()

@@ -408,7 +408,7 @@ namespace JaldaDor
 
             // A failed load only reports its errors, and the grid is still bound to whatever
             // DataTable holds.
-            if (!MyStartBalances.ListFillDataByChartOfAccounts(ActiveDatabase, ref DataTable, MyDPCCstruct, (int)StartBalancesOperationType.Get, Filter, SORT_String))
+            if (!MyStartBalances.ListFillDataByChartOfAccounts(ActiveDatabase, ref DataTable, MyDPCCstruct, 0, Filter, SORT_String))
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
             }
@@ -1574,7 +1574,7 @@ namespace JaldaDor
 
             OA_BusinessObject.StartBalances ForSyncronization = new OA_BusinessObject.StartBalances();
             DataTable TMPDataTable = new DataTable();
-            ForSyncronization.ListFillData(ActiveDatabase, ref TMPDataTable, oucdpcc1.MyDPCCstruct, (int)StartBalancesOperationType.Get, ForSyncronization.IDFieldName + " IN (" + e.ReturnValue + ")");
+            ForSyncronization.ListFillData(ActiveDatabase, ref TMPDataTable, oucdpcc1.MyDPCCstruct, 0, ForSyncronization.IDFieldName + " IN (" + e.ReturnValue + ")");
             if (MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true)) return;
             
             //Need to split ReturnValue because some times multiple records are returned

@@ -264,7 +264,7 @@ namespace JaldaDor
             }
 
             // A failed load reports the error, but the binding below still runs.
-            if (!MyStatus.ListFillData(ActiveDatabase, ref DataTable, (int)SQLFilterStyleENUM.Condition, Filter, "", (int)ListFillDataModeENUM.SortByDefault))
+            if (!MyStatus.ListFillData(ActiveDatabase, ref DataTable, 0, Filter, "", 0))
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
             }
@@ -382,7 +382,7 @@ namespace JaldaDor
             e.Cancel = true;
 
             // Call FormAdd
-            CallFormUpdate((int)updateActionENUM.Insert, e.AddChild);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Insert, e.AddChild);
         }
 
         /// <summary>
@@ -433,7 +433,7 @@ namespace JaldaDor
             e.Cancel = true;
 
             // Call FormAdd
-            CallFormUpdate((int)updateActionENUM.Mod, false);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, false);
         }
 
         /// <summary>
@@ -492,8 +492,8 @@ namespace JaldaDor
         /// </summary>
         private void CallFormUpdate(Int32 pUpdateAction, bool AddChild)
         {
-            // Copy returns at once and no dialog is opened.
-            if (pUpdateAction == (int)updateActionENUM.Copy)
+            // View returns at once and no dialog is opened.
+            if (pUpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_View)
             {
                 return;
             }
@@ -504,7 +504,7 @@ namespace JaldaDor
             int UpdateElementID = 0;
 
             // For Modification and Copy
-            if (pUpdateAction > (int)updateActionENUM.Insert)
+            if (pUpdateAction > (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 UpdateElementID = Int32.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyStatus.IDFieldName].ToString());
             }
@@ -518,7 +518,7 @@ namespace JaldaDor
                 UpdateElementID = NewFormStatusUpdate.ID;
 
                 // Add new row the grid
-                if (pUpdateAction == (int)updateActionENUM.Insert)
+                if (pUpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
                 {
                     // A row holding only the new ID is added first. ListSynchronizeOneRecord then
                     // fills its other columns from the view by that ID, so the row must exist
@@ -994,7 +994,7 @@ namespace JaldaDor
 
             // The returned IDs reach the IN clause only after GetSafeIDList has dropped the
             // non-numeric entries.
-            ForSyncronization.ListFillData(ActiveDatabase, ref TMPDataTable, (int)SQLFilterStyleENUM.Condition, ForSyncronization.IDFieldName + " IN (" + GetSafeIDList(e.ReturnValue) + ")", "", (int)ListFillDataModeENUM.SortByDefault);
+            ForSyncronization.ListFillData(ActiveDatabase, ref TMPDataTable, 0, ForSyncronization.IDFieldName + " IN (" + GetSafeIDList(e.ReturnValue) + ")", "", 0);
             if (MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true)) return;
 
             string[] ReturnValues = e.ReturnValue.Split(',');
@@ -1081,7 +1081,7 @@ namespace JaldaDor
             Filter = CopyingObject.IDFieldName + " IN (" + MyORIS_Tools.GetIDsFromDatatable(DataTableForSelectedRows, CopyingObject.IDFieldName, true) + ")";
 
             DataTable TMPDataTable = new DataTable();
-            if (!CopyingObject.ListFillData(ActiveDatabase, ref TMPDataTable, (int)SQLFilterStyleENUM.Condition, Filter, SORT_String, (int)ListFillDataModeENUM.SortByDefault))
+            if (!CopyingObject.ListFillData(ActiveDatabase, ref TMPDataTable, 0, Filter, SORT_String, 0))
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                 return;

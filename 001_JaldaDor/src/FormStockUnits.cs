@@ -327,7 +327,7 @@ namespace JaldaDor
             if (ActiveDatabase.EnableLaunchGCC == "1")
                 GC.Collect();
 
-            MyStockUnits.ListRefresh(ref DataTable, Filter);
+            MyStockUnits.ListRefresh(ref DataTable, Filter, SORT_String);
 
             if (MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName))
             { }

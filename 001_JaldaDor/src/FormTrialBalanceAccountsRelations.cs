@@ -313,7 +313,7 @@ namespace JaldaDor
             // The grid's own insert is cancelled; adding goes through the update dialog in
             // CallFormUpdate. BeforeUpdate does the same for edits.
             e.Cancel = true;
-            CallFormUpdate((int)UpdateActionEnum.Add, e.AddChild);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Insert, e.AddChild);
         }
         /// <summary>
         /// Opens the update dialog and, on OK, pulls the saved record back into the grid's source
@@ -321,8 +321,8 @@ namespace JaldaDor
         /// </summary>
         private void CallFormUpdate(int pUpdateAction, bool AddChild)
         {
-            // Locked opens nothing.
-            if (pUpdateAction == (int)UpdateActionEnum.Locked)
+            // View opens nothing.
+            if (pUpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_View)
                 return;
 
             int ColIndex = dataTreeGridView1.GetGridViewColIndex();
@@ -330,7 +330,7 @@ namespace JaldaDor
             int ID = 0;
 
             // AddChild doesn't exists at this moment!
-            if (pUpdateAction > (int)UpdateActionEnum.Add)
+            if (pUpdateAction > (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
                 ID = Int32.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyTrialBalanceAccountsRelations.IDFieldName].ToString());
 
             FormTrialBalanceAccountsRelationsUpdate frm = new FormTrialBalanceAccountsRelationsUpdate(pUpdateAction, ID,
@@ -339,7 +339,7 @@ namespace JaldaDor
             {
                 ID = frm.ID;
                 // If record was added
-                if (pUpdateAction == (int)UpdateActionEnum.Add)
+                if (pUpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
                 {
                     // A new row holding only the ID is added first so that
                     // ListSynchronizeOneRecord has a row to fill.
@@ -387,7 +387,7 @@ namespace JaldaDor
         private void dataTreeGridView1_BeforeUpdate(object sender, VELVETRO.BeforeUpdateArgs e)
         {
             e.Cancel = true;
-            CallFormUpdate((int)UpdateActionEnum.Update, false);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, false);
         }
         private void buttonOK_Click(object sender, EventArgs e)
         {

@@ -323,7 +323,7 @@ namespace JaldaDor
             // The grid's own insert is cancelled. The edit form is opened instead, and the grid
             // row is added only when that form reports back in GetUpdateID.
             e.Cancel = true;
-            CallFormUpdate((int)UpdateActionENUM.AddNewObject, e.AddChild, e.Duplicate);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Insert, e.AddChild, e.Duplicate);
         }
         private void dataTreeGridView1_BeforeRefreshGrid(object sender, BeforeRefreshGridArgs e)
         {
@@ -346,7 +346,7 @@ namespace JaldaDor
         {
             // The grid's in-place edit is cancelled in favour of the edit form.
             e.Cancel = true;
-            CallFormUpdate((int)UpdateActionENUM.UpdateObject, false, false);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, false, false);
         }
         /// <summary>
         /// Builds a comma-separated ID list in the order GetSelectedRowIndexes returns the rows,
@@ -387,7 +387,7 @@ namespace JaldaDor
         }
         void CallFormUpdate(int pUpdateAction, bool AddChild, bool Duplicate)
         {
-            if (pUpdateAction == (int)UpdateActionENUM.DeleteObject)
+            if (pUpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Delete)
             {
                 return;
             }
@@ -396,7 +396,7 @@ namespace JaldaDor
             int RecordID = 0;
             // Actions after AddNewObject in UpdateActionENUM, and duplicates, work on an existing
             // record. Without a current row nothing opens.
-            if (pUpdateAction > (int)UpdateActionENUM.AddNewObject || Duplicate)
+            if (pUpdateAction > (int)GalmeBex.ActionTypeENUM.ActionType_Insert || Duplicate)
             {
                 if (dataTreeGridView1.CurrentRowIndex == -1)
                 {
@@ -421,7 +421,7 @@ namespace JaldaDor
             {
                 int SelectedColNumb = dataTreeGridView1.GetGridViewColIndex();
 
-                if (e.UpdateAction == (int)UpdateActionENUM.AddNewObject)
+                if (e.UpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
                 {
                     DataRow MyNewRow = dataTreeGridView1.SourceDataTable.NewRow();
                     MyNewRow[MyWriteOffOperation.IDFieldName] = MyDORVOTRO_Tools.GetIntValue(e.IDValue);

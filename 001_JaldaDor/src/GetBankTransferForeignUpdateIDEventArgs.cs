@@ -6,6 +6,7 @@ using OA_BusinessObject;
 
 namespace JaldaDor
 {
+    public delegate void GetBankTransferForeignUpdateIDEventHandler(object sender, GetBankTransferForeignUpdateIDEventArgs e);
     /// <summary>
     /// Immutable payload raised when the ID dialog closes; all three values are fixed at
     /// construction and exposed read-only.

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetBankTransfersUpdateIDEventHandler(object sender, GetBankTransfersUpdateIDEventArgs e);
     /// <summary>
     /// Carries a dialog's result to event handlers; every value is set once in the constructor and
     /// exposed read-only, so a handler cannot alter what other handlers see.

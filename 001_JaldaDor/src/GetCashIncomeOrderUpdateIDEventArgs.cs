@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetCashIncomeOrderUpdateIDEventHandler(object sender, GetCashIncomeOrderUpdateIDEventArgs e);
     /// <summary>
     /// Immutable event payload; values are fixed at construction, so handlers receive exactly what
     /// the raising code passed.

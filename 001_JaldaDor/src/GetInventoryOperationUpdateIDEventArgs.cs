@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetInventoryOperationUpdateIDEventHandler(object sender, GetInventoryOperationUpdateIDEventArgs e);
     /// <summary>
     /// Immutable event payload: all three values are fixed in the constructor and exposed
     /// read-only, so handlers cannot alter what the dialog reported.

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetOrdersFromByuerUpdateIDEventHandler(object sender, GetOrdersFromByuerUpdateIDEventArgs e);
     /// <summary>
     /// Event data a dialog raises with the chosen update action, selected ID and whether OK was
     /// clicked; all values are fixed at construction and read-only afterwards.

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 namespace JaldaDor
 {
+    public delegate void GetOrdersToSupplyersUpdateIDEventHandler(object sender, GetOrdersToSupplyersUpdateIDEventArgs e);
     /// <summary>
     /// Immutable event payload: all three values are fixed at construction and exposed read-only,
     /// so a handler cannot alter what later handlers see.

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetProformaInvoicesUpdateIDEventHandler(object sender, GetProformaInvoicesUpdateIDEventArgs e);
     /// <summary>
     /// Event data for a pro forma invoice step. All three values are fixed at construction and
     /// exposed read-only, so every listener sees the same result.

@@ -3,6 +3,7 @@ using System;
 namespace JaldaDor
 {
     //==============================================================================
+    public delegate void GetSupplyOperationUpdateIDEventHandler(object sender, GetSupplyOperationUpdateIDEventArgs e);
     public class GetSupplyOperationUpdateIDEventArgs : EventArgs
     {
         //==============================================================================

@@ -2,6 +2,7 @@ using System;
 
 namespace JaldaDor
 {
+    public delegate void GetTransactionUpdateIDEventHandler(object sender, GetTransactionUpdateIDEventArgs e);
     /// <summary>
     /// Carries a transaction-update choice from the picker to its listener; all three values are
     /// fixed at construction and exposed read-only.

@@ -1,5 +1,6 @@
 namespace JaldaDor
 {
+   public delegate void GetTransferOperationUpdateIDEventHandler(object sender, GetTransferOperationUpdateIDEventArgs e);
    public class GetTransferOperationUpdateIDEventArgs : System.EventArgs
    {
       private string _ID;

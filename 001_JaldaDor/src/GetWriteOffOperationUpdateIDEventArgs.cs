@@ -1,6 +1,7 @@
 using System;
 namespace JaldaDor
 {
+    public delegate void GetWriteOffOperationUpdateIDEventHandler(object sender, GetWriteOffOperationUpdateIDEventArgs e);
     /// <summary>
     /// Immutable event payload: all three values are fixed by the constructor and exposed
     /// read-only, so handlers cannot alter what the dialog reported.

@@ -617,7 +617,7 @@ namespace JaldaDor
                 case "1C4345B5-D0C3-448C-BF64-CA76E5E124EE": // Bank transfer
                     
                     FormBankTransfersUpdate MyFormBankTransfersUpdate =
-                        new FormBankTransfersUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormBankTransfersUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null);
                     
                     MyFormBankTransfersUpdate.ShowDialog();
@@ -626,7 +626,7 @@ namespace JaldaDor
 
                 case "229D16CA-96C9-4AB2-8BE9-C61FA8B724E6": // Bank transfer (foreign)
                     FormBankTransferForeignUpdate MyFormBankTransferForeignUpdate =
-                        new FormBankTransferForeignUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormBankTransferForeignUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null);
                     
                     MyFormBankTransferForeignUpdate.ShowDialog();
@@ -635,7 +635,7 @@ namespace JaldaDor
 
                 case "FB8EB091-B40A-459E-986B-336C4EEC0E48": // Cash outlay order
                     FormCashOutlayOrderUpdate MyFormCashOutlayOrderUpdate =
-                        new FormCashOutlayOrderUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormCashOutlayOrderUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null);
                     
                     MyFormCashOutlayOrderUpdate.ShowDialog();
@@ -644,7 +644,7 @@ namespace JaldaDor
 
                 case "E37A63A5-4A78-4A8A-870F-1D59AC9DC0AD": // Cash income order
                     FormCashIncomeOrderUpdate MyFormCashIncomeOrderUpdate =
-                        new FormCashIncomeOrderUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormCashIncomeOrderUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null);
                     
                     MyFormCashIncomeOrderUpdate.ShowDialog();
@@ -653,7 +653,7 @@ namespace JaldaDor
 
                 case "34B0FE1C-94A0-4F47-8266-29FF87F10EE6": // Proforma invoice
                     FormProformaInvoicesUpdate MyFormFormProformaInvoicesUpdate =
-                        new FormProformaInvoicesUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormProformaInvoicesUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null,0);
                     
                     MyFormFormProformaInvoicesUpdate.ShowDialog();
@@ -661,7 +661,7 @@ namespace JaldaDor
 
                 case "51FB3A8D-1B84-4668-B7F9-1F69D269E9B6": // Supply operation
                     FormSupplyOperationUpdate MyFormSupplyOperationUpdate =
-                        new FormSupplyOperationUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormSupplyOperationUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null, 0,0);
                     
                     MyFormSupplyOperationUpdate.ShowDialog();
@@ -670,7 +670,7 @@ namespace JaldaDor
 
                 case "0E534767-98E6-452E-A872-406F2114FE0A": // Inventory operation
                     FormInventoryOperationUpdate MyFormInventoryOperationUpdate =
-                        new FormInventoryOperationUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormInventoryOperationUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null, 0,0);
                     
                     MyFormInventoryOperationUpdate.ShowDialog();
@@ -679,7 +679,7 @@ namespace JaldaDor
 
                 case "FD27857F-2AA4-45E6-9C51-C6DF6284D0B9": // Transfer operation
                     FormTransferOperationUpdate MyFormTransferOperationUpdate =
-                        new FormTransferOperationUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormTransferOperationUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface,null, 0,0);
                     
                     MyFormTransferOperationUpdate.ShowDialog();
@@ -688,7 +688,7 @@ namespace JaldaDor
 
                 case "DBE6D069-453E-4DB5-A010-D528DD66227D": // Accept operation
                     FormAcceptOperationUpdate MyFormAcceptOperationUpdate =
-                        new FormAcceptOperationUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormAcceptOperationUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null, 0,0);
                     
                     MyFormAcceptOperationUpdate.ShowDialog();
@@ -706,7 +706,7 @@ namespace JaldaDor
 
                 case "D8EBEA85-FF7A-4459-8293-6F280D17A818": // Write off operation
                     FormWriteOffOperationUpdate MyFormWriteOffOperationUpdate =
-                        new FormWriteOffOperationUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormWriteOffOperationUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null, 0,0);
                     
                     MyFormWriteOffOperationUpdate.ShowDialog();
@@ -715,7 +715,7 @@ namespace JaldaDor
 
                 case "BC1B5A6E-07AE-4933-A34C-9ED7F923C5B8": // Return to supplier operation
                     FormReturnToSupplierOperationUpdate MyFormReturnToSupplierOperationUpdate =
-                        new FormReturnToSupplierOperationUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormReturnToSupplierOperationUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null, 0, 0);
                     
                     MyFormReturnToSupplierOperationUpdate.ShowDialog();
@@ -724,7 +724,7 @@ namespace JaldaDor
 
                 case "D535E216-9A2E-4049-AF77-70B03859F948": // Return from customer operation
                     FormReturnFromCustomerOperationUpdate MyFormReturnFromCustomerOperationUpdate =
-                        new FormReturnFromCustomerOperationUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormReturnFromCustomerOperationUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null, 0, 0);
                     
                     MyFormReturnFromCustomerOperationUpdate.ShowDialog();
@@ -733,7 +733,7 @@ namespace JaldaDor
 
                 case "BCF7EFDB-4A3A-44AC-8387-738F9C3A86F9": // Orders to supplyers
                     FormOrdersToSupplyersUpdate MyFormOrdersToSupplyersUpdate =
-                        new FormOrdersToSupplyersUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormOrdersToSupplyersUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null, 0);
                     
                     MyFormOrdersToSupplyersUpdate.ShowDialog();
@@ -742,7 +742,7 @@ namespace JaldaDor
 
                 case "7C1CFD45-8B15-4D7B-9752-4B11CE5CA7B3": // Orders from byuers
                     FormOrdersFromByuerUpdate MyFormOrdersFromByuerUpdate =
-                        new FormOrdersFromByuerUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormOrdersFromByuerUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null, 0);
                     
                     MyFormOrdersFromByuerUpdate.ShowDialog();
@@ -751,7 +751,7 @@ namespace JaldaDor
 
                 case "C996BECD-7441-4D07-988D-4A1C2190383D": // Orders of transfers
                     FormOrdersOfTransfersUpdate MyFormOrdersOfTransfersUpdateLocal =
-                        new FormOrdersOfTransfersUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormOrdersOfTransfersUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null, 0);
 
                     MyFormOrdersOfTransfersUpdateLocal.ShowDialog();
@@ -760,7 +760,7 @@ namespace JaldaDor
 
                 case "58840F4F-1719-423E-927E-2B4983ADE94C": // Budget transaction
                     FormBudgetTransactionUpdate MyFormBudgetTransactionUpdate =
-                        new FormBudgetTransactionUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormBudgetTransactionUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null, 0, 0);
 
                     MyFormBudgetTransactionUpdate.ShowDialog();
@@ -768,7 +768,7 @@ namespace JaldaDor
                     break;
                 case "001A7FFF-755E-4408-84ED-6B4B94ED0AE2": // Purchase plan transaction
                     FormPurchasePlanTransactionUpdate MyFormPurchasePlanTransactionUpdate =
-                        new FormPurchasePlanTransactionUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormPurchasePlanTransactionUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null, 0, 0);
 
                     MyFormPurchasePlanTransactionUpdate.ShowDialog();
@@ -776,7 +776,7 @@ namespace JaldaDor
                     break;
                 case "A57E77E8-23E0-4DE5-8D91-1170A749BA04": // Agreement
                     FormAgreementsUpdate MyFormAgreementsUpdate =
-                        new FormAgreementsUpdate(Convert.ToInt32(OAUpdateFormStateEnum.UPDATE), OA_TransactionsID,
+                        new FormAgreementsUpdate(Convert.ToInt32(ActionTypeENUM.ActionType_Update), OA_TransactionsID,
                         pActiveDatabase, pMyDORVOTRO_Interface, null, 0, false,"");
 
                     MyFormAgreementsUpdate.ShowDialog();
@@ -1443,7 +1443,7 @@ namespace JaldaDor
                             // temporary rows by ID in its constructor, and after the rollback that
                             // ID no longer exists.
                             this.MyAcceptOperation = new FormAcceptOperationUpdate(
-                                Convert.ToInt32(OAUpdateFormStateEnum.ADD),
+                                Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                                 ID,
                                 ActiveDatabase,
                                 pMyDORVOTRO_Interface, null, 0,0);
@@ -1459,7 +1459,7 @@ namespace JaldaDor
 
                         case "229D16CA-96C9-4AB2-8BE9-C61FA8B724E6":
                             this.MyBankTransferForeign = new FormBankTransferForeignUpdate(
-                                Convert.ToInt32(OAUpdateFormStateEnum.ADD),
+                                Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                                 ID,
                                 ActiveDatabase,
                                 pMyDORVOTRO_Interface, null);
@@ -1473,7 +1473,7 @@ namespace JaldaDor
 
                         case "1C4345B5-D0C3-448C-BF64-CA76E5E124EE":
                             this.MyBankTransfers = new FormBankTransfersUpdate(
-                                Convert.ToInt32(OAUpdateFormStateEnum.ADD),
+                                Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                                 ID,
                                 ActiveDatabase,
                                 pMyDORVOTRO_Interface, null);
@@ -1487,7 +1487,7 @@ namespace JaldaDor
 
                         case "E37A63A5-4A78-4A8A-870F-1D59AC9DC0AD":
                             this.MyCashIncomeOrders = new FormCashIncomeOrderUpdate(
-                                Convert.ToInt32(OAUpdateFormStateEnum.ADD),
+                                Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                                 ID,
                                 ActiveDatabase,
                                 pMyDORVOTRO_Interface, null);
@@ -1501,7 +1501,7 @@ namespace JaldaDor
 
                         case "FB8EB091-B40A-459E-986B-336C4EEC0E48":
                             this.MyCashOutLayOrders = new FormCashOutlayOrderUpdate(
-                                Convert.ToInt32(OAUpdateFormStateEnum.ADD),
+                                Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                                 ID,
                                 ActiveDatabase,
                                 pMyDORVOTRO_Interface, null);
@@ -1515,7 +1515,7 @@ namespace JaldaDor
 
                         case "7C1CFD45-8B15-4D7B-9752-4B11CE5CA7B3":
                             this.MyOrdersFromByuers = new FormOrdersFromByuerUpdate(
-                                Convert.ToInt32(OAUpdateFormStateEnum.ADD),
+                                Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                                 ID,
                                 ActiveDatabase,
                                 pMyDORVOTRO_Interface, null, 0);
@@ -1529,7 +1529,7 @@ namespace JaldaDor
 
                         case "C996BECD-7441-4D07-988D-4A1C2190383D":
                             this.MyFormOrdersOfTransfersUpdate = new FormOrdersOfTransfersUpdate(
-                                Convert.ToInt32(OAUpdateFormStateEnum.ADD),
+                                Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                                 ID,
                                 ActiveDatabase,
                                 pMyDORVOTRO_Interface, null, 0);
@@ -1543,7 +1543,7 @@ namespace JaldaDor
 
                         case "BCF7EFDB-4A3A-44AC-8387-738F9C3A86F9":
                             this.MyFormOrdersToSupplyersUpdate = new FormOrdersToSupplyersUpdate(
-                                Convert.ToInt32(OAUpdateFormStateEnum.ADD),
+                                Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                                 ID,
                                 ActiveDatabase,
                                 pMyDORVOTRO_Interface, null, 0);
@@ -1558,7 +1558,7 @@ namespace JaldaDor
 
                         case "34B0FE1C-94A0-4F47-8266-29FF87F10EE6":
                             this.MyProformaInvoicesUpdate = new FormProformaInvoicesUpdate(
-                                Convert.ToInt32(OAUpdateFormStateEnum.ADD),
+                                Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                                 ID,
                                 ActiveDatabase,
                                 pMyDORVOTRO_Interface, null, 0);
@@ -1572,7 +1572,7 @@ namespace JaldaDor
 
                         case "D535E216-9A2E-4049-AF77-70B03859F948":
                             this.MyReturnFromCustomer = new FormReturnFromCustomerOperationUpdate(
-                                Convert.ToInt32(OAUpdateFormStateEnum.ADD),
+                                Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                                 ID,
                                 ActiveDatabase,
                                 pMyDORVOTRO_Interface, null, 0,0);
@@ -1586,7 +1586,7 @@ namespace JaldaDor
 
                         case "BC1B5A6E-07AE-4933-A34C-9ED7F923C5B8":
                             this.MyReturnToSupplier = new FormReturnToSupplierOperationUpdate(
-                                Convert.ToInt32(OAUpdateFormStateEnum.ADD),
+                                Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                                 ID,
                                 ActiveDatabase,
                                 pMyDORVOTRO_Interface, null, 0,0);
@@ -1600,7 +1600,7 @@ namespace JaldaDor
 
                         case "51FB3A8D-1B84-4668-B7F9-1F69D269E9B6":
                             this.MySupplyOperation = new FormSupplyOperationUpdate(
-                                Convert.ToInt32(OAUpdateFormStateEnum.ADD),
+                                Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                                 ID,
                                 ActiveDatabase,
                                 pMyDORVOTRO_Interface, null, 0,0);
@@ -1614,7 +1614,7 @@ namespace JaldaDor
 
                         case "0E534767-98E6-452E-A872-406F2114FE0A":
                             this.MyInventoryOperationUpdate = new FormInventoryOperationUpdate(
-                                Convert.ToInt32(OAUpdateFormStateEnum.ADD),
+                                Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                                 ID,
                                 ActiveDatabase,
                                 pMyDORVOTRO_Interface, null, 0,0);
@@ -1628,7 +1628,7 @@ namespace JaldaDor
 
                         case "FD27857F-2AA4-45E6-9C51-C6DF6284D0B9":
                             this.MyTransferOperation = new FormTransferOperationUpdate(
-                                Convert.ToInt32(OAUpdateFormStateEnum.ADD),
+                                Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                                 ID,
                                 ActiveDatabase,
                                 pMyDORVOTRO_Interface, null, 0,0);
@@ -1642,7 +1642,7 @@ namespace JaldaDor
 
                         case "D8EBEA85-FF7A-4459-8293-6F280D17A818":
                             this.MyWriteOffOperation = new FormWriteOffOperationUpdate(
-                                Convert.ToInt32(OAUpdateFormStateEnum.ADD),
+                                Convert.ToInt32(ActionTypeENUM.ActionType_Insert),
                                 ID,
                                 ActiveDatabase,
                                 pMyDORVOTRO_Interface, null, 0, 0);
@@ -1890,7 +1890,7 @@ namespace JaldaDor
                 else
                 {
                     // This is constructed while the rows still exist, and rolled back afterwards.
-                    this.MyFormTransactionsUpdate = new FormTransactionsUpdate((int)OAUpdateFormStateEnum.ADD,
+                    this.MyFormTransactionsUpdate = new FormTransactionsUpdate((int)ActionTypeENUM.ActionType_Insert,
                         ID,
                         ActiveDatabase, pMyDORVOTRO_Interface,0,"", null, false);
                     
@@ -1928,7 +1928,7 @@ namespace JaldaDor
             }
 
             FormAgreementsUpdate MyFormAgreementsUpdate =
-                new FormAgreementsUpdate((int)OAUpdateFormStateEnum.ADD,
+                new FormAgreementsUpdate((int)ActionTypeENUM.ActionType_Insert,
                 0,
                 ActiveDatabase, pMyDORVOTRO_Interface, MyAgreement, 0, false,"");
 
@@ -2058,7 +2058,7 @@ namespace JaldaDor
             {
                 // Constructed before the rollback so it can load the temporary employee row. The
                 // dialog result is checked only after the rollback.
-                this.MyFormEmployeeUpdate = new FormEmployeeUpdate((int)OAUpdateFormStateEnum.ADD,
+                this.MyFormEmployeeUpdate = new FormEmployeeUpdate((int)ActionTypeENUM.ActionType_Insert,
                     ID,
                     ActiveDatabase, pMyDORVOTRO_Interface);
 
@@ -2230,7 +2230,7 @@ namespace JaldaDor
                         break;
 
                     case 1:
-                        this.MyFormFixedAssetsUpdate = new FormFixedAssetsUpdate((int)OAUpdateFormStateEnum.ADD,
+                        this.MyFormFixedAssetsUpdate = new FormFixedAssetsUpdate((int)ActionTypeENUM.ActionType_Insert,
                             ID,
                             ActiveDatabase, pMyDORVOTRO_Interface, null);
 
@@ -2458,7 +2458,7 @@ namespace JaldaDor
                 if (!IsPersone)
                 {
                     // Built before the rollback so it can load the temporary rows.
-                    this.MyFormOrganizationsUpdate = new FormOrganizationsUpdate((int)OAUpdateFormStateEnum.ADD,
+                    this.MyFormOrganizationsUpdate = new FormOrganizationsUpdate((int)ActionTypeENUM.ActionType_Insert,
                         ID,
                         ActiveDatabase, pMyDORVOTRO_Interface, 0, -1, -1, -1, null);
 
@@ -2482,7 +2482,7 @@ namespace JaldaDor
                 }
                 else if (IsPersone == true)
                 {
-                    this.MyFormPersonUpdate = new FormPersonUpdate((int)OAUpdateFormStateEnum.ADD,
+                    this.MyFormPersonUpdate = new FormPersonUpdate((int)ActionTypeENUM.ActionType_Insert,
                         ID,
                         ActiveDatabase, pMyDORVOTRO_Interface, 0, -1, -1, -1, -1, null, -1);
 
