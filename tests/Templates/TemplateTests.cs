@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SqlServerCe;
 using System.IO;
 using GalmeBex;
 using OA_BusinessObject;
@@ -15,10 +14,8 @@ namespace Tests
     {
         static readonly string[] Types = { "Entrepreneurial", "Public", "Microfinance" };
         static readonly string[] Languages = { "Ge", "En", "Ru" };
-        // GetParameters reads [OA_Parameters].[OA_CostCentreID] through a parenthesised join, which SQLite names
-        // "OA_CostCentreID:1" (stand-in: name such columns as SQL Server does); ReadTaskMenuAndPermissions leaves entry 6
-        // empty on a local database (GalmeBex ReadDataFromDatabase: skip it)
-        const string Pending = "pending: result column names of nested joins (SqlServerCe stand-in), empty read entries (GalmeBex)";
+        // ReadTaskMenuAndPermissions leaves read entry 6 empty on a local database; GalmeBex's ReadDataFromDatabase reads it as "SELECT * FROM []"
+        const string Pending = "pending: ReadDataFromDatabase to pass over an entry with neither SQL nor table (GalmeBex)";
         readonly string Folder = Path.Combine(Path.GetTempPath(), "TemplateTests_" + Guid.NewGuid().ToString("N"));
 
         public TemplateTests()
@@ -57,64 +54,33 @@ namespace Tests
             return text;
         }
 
-        [Fact(Skip = Pending)]
+        [Fact]
         public void EachTemplateOpensAsSaAndReadsItsParameters()
         {
             for (int t = 0; t < Types.Length; t++)
                 for (int l = 0; l < Languages.Length; l++)
                 {
                     var db = new DataBase();
-                    Assert.True(db.DatabaseConnection(Copy(Types[t], Languages[l]), "sa", "", true, true, 4091, 0, true), Errors(db));
+                    Assert.True(db.DatabaseConnection(Copy(Types[t], Languages[l]), "sa", "", false, true, 4091, 0, true), Errors(db));
                     Assert.Equal(1, db.OA_UsersID);
                     Assert.Equal(t.ToString(), db.DatabaseType);
                     Assert.Equal(l.ToString(), db.DatabaseLanguage);
                     Assert.Equal(db.SystemVersion, db.DataBaseVersion);
                     Assert.Equal("GEL", db.RegisterCurrency);
                     Assert.NotEqual("", db.RegisterCostCentre);
-                    Assert.True(db.TaskMenu.Rows.Count != 0, Errors(db));
                     db.CloseDatabase();
                 }
         }
 
-        // Until the two pending tests run: each template read through the stand-in as GalmeBex reads it
-        // (GetParameters' own fallback query, the view declarations as GetDataTable reads them).
-        [Fact]
-        public void EachTemplateKeepsItsTypeLanguageAndVersion()
+        [Fact(Skip = Pending)]
+        public void TheTaskMenuOpensTheScreens()
         {
-            var tools = new ORIS_Tools();
-            for (int t = 0; t < Types.Length; t++)
-                for (int l = 0; l < Languages.Length; l++)
-                    using (var connection = new SqlCeConnection("Data Source = " + Copy(Types[t], Languages[l])))
-                    {
-                        connection.Open();
-                        var parameters = new DataTable();
-                        Assert.True(tools.FillDataTableFromDatabase("SELECT * FROM [OA_Parameters]", parameters, connection, 0, null), tools.ErrorDescription);
-                        DataRow p = parameters.Rows[0];
-                        Assert.Equal(t.ToString(), p["DatabaseType"].ToString());
-                        Assert.Equal(l.ToString(), p["DatabaseLanguage"].ToString());
-                        Assert.Equal(new DataBase().SystemVersion, p["Major"] + "." + p["Minor"] + "." + p["Revision"] + "." + p["BuildNumber"]);
-                    }
-        }
-
-        [Fact]
-        public void EveryViewDeclarationReads()
-        {
-            var tools = new ORIS_Tools();
-            using (var connection = new SqlCeConnection("Data Source = " + Copy("Entrepreneurial", "Ge")))
-            {
-                connection.Open();
-                var views = new DataTable();
-                tools.FillDataTableFromDatabase("SELECT [OA_ViewsID],[ViewName],[ViewDeclaration] FROM [OA_Views]", views, connection, 0, null);
-                Assert.NotEqual(0, views.Rows.Count);
-                foreach (DataRow view in views.Rows)
-                {
-                    var rows = new DataTable();
-                    Assert.True(tools.FillDataTableFromDatabase("SELECT  * FROM (" + view["ViewDeclaration"] + " ) AS " + view["ViewName"] + " ", rows, connection, 0, null), view["ViewName"] + ": " + tools.ErrorDescription);
-                    var fields = new DataTable();
-                    tools.FillDataTableFromDatabase("SELECT [ID] FROM [OA_ViewFields] WHERE [OA_ViewsID]=" + view["OA_ViewsID"], fields, connection, 0, null);
-                    Assert.Equal(fields.Rows.Count, rows.Columns.Count);
-                }
-            }
+            var db = new DataBase();
+            Assert.True(db.DatabaseConnection(Copy("Entrepreneurial", "En"), "sa", "", true), Errors(db));
+            DataRow[] accounts = db.TaskMenu.Select("[FormName] = 'FormAccounts'");
+            Assert.True(accounts.Length == 1, Errors(db));
+            Assert.Equal("JaldaDor", accounts[0]["DLL"].ToString());
+            Assert.Equal("fca7e6f8-e42a-4238-af77-bf5d003fd876", accounts[0]["GUID"].ToString());
         }
 
         [Fact]
@@ -125,7 +91,7 @@ namespace Tests
             Assert.Contains("51017", Errors(db));
         }
 
-        [Fact(Skip = Pending)]
+        [Fact]
         public void EveryViewReadsAsTheBrowseScreensReadIt()
         {
             var db = new DataBase();
