@@ -54,19 +54,34 @@ CREATE TABLE [OA_AccountsMatchingInBankStatement] (
 CREATE TABLE [OA_AgreementItems] (
     [OA_AgreementItemsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [BudgetTransactionDate] datetime NULL,
-    [ReflectInBudgetResource] bit NULL,
-    [Amount] numeric(38, 8) NULL,
-    [OA_CostUnitIDApprovedBudget] int NULL,
     [OA_AgreementsID] int NULL,
+    [OA_PurchasePlanID] int NULL,
     [OA_CostCentreID] int NULL,
-    [OA_BudgetID] int NULL,
-    [OA_ItemsID] int NULL,
+    [OA_ItemGroupID] int NULL,
+    [OA_ItemGroupIDCommitment] int NULL,
     [OA_StockUnitsID] int NULL,
+    [OA_BudgetID] int NULL,
+    [OA_CostUnitIDApprovedBudget] int NULL,
+    [OA_ItemsID] int NULL,
     [Quantity] numeric(38, 8) NULL,
-    [SequenceNumber] int NULL
+    [Price] numeric(38, 8) NULL,
+    [Amount] numeric(38, 8) NULL,
+    [Comment] nvarchar(255) COLLATE NOCASE NULL,
+    [SequenceNumber] int NULL,
+    [DeliveryDate] datetime NULL,
+    [ReflectInBudgetResource] bit NULL
 );
 CREATE TABLE [OA_Agreements] (
     [OA_AgreementsID] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [TermOfValidityFrom] datetime NULL,
+    [TermOfValidityTo] datetime NULL,
+    [TermOfValidityDays] int NULL,
+    [Basis] nvarchar(255) COLLATE NOCASE NULL,
+    [PurposeDate] nvarchar(255) COLLATE NOCASE NULL,
+    [NameOfPurchaseObject] nvarchar(255) COLLATE NOCASE NULL,
+    [AdditionalInformation] nvarchar(255) COLLATE NOCASE NULL,
+    [PurchaseType] nvarchar(255) COLLATE NOCASE NULL,
+    [FieldDouble] numeric(38, 8) NULL,
     [Date] datetime NULL,
     [Number] nvarchar(50) COLLATE NOCASE NULL,
     [Comment] nvarchar(255) COLLATE NOCASE NULL,
@@ -78,22 +93,15 @@ CREATE TABLE [OA_Agreements] (
     [OA_UsersID] int NULL,
     [OA_DepartmentsID] int NULL,
     [OA_StatusID] int NULL,
-    [DocumentNumber] int NULL,
-    [TermOfValidityFrom] datetime NULL,
-    [TermOfValidityTo] datetime NULL,
-    [TermOfValidityDays] int NULL,
-    [Basis] ntext COLLATE NOCASE NULL,
-    [PurposeDate] datetime NULL,
-    [NameOfPurchaseObject] nvarchar(255) COLLATE NOCASE NULL,
-    [AdditionalInformation] ntext COLLATE NOCASE NULL,
-    [PurchaseType] int NULL
+    [DocumentNumber] int NULL
 );
 CREATE TABLE [OA_AgreementsLog] (
     [OA_AgreementsLogID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Date] datetime NULL,
+    [Comment] nvarchar(255) COLLATE NOCASE NULL,
     [OA_UsersID] int NULL,
-    [RecordID] int NULL,
-    [XML] ntext COLLATE NOCASE NULL
+    [Date] datetime NULL,
+    [XML] ntext COLLATE NOCASE NULL,
+    [RecordID] int NULL
 );
 CREATE TABLE [OA_BankTransfersTaxDepartCodes] (
     [OA_BankTransfersTaxDepartCodesID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -118,6 +126,7 @@ CREATE TABLE [OA_Banks] (
 );
 CREATE TABLE [OA_BinaryDocuments] (
     [OA_BinaryDocumentsID] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [OA_AgreementsID] int NULL,
     [OA_ItemGroupID] int NULL,
     [IsDefaultImage] bit NULL,
     [OA_DocumentsID] int NULL,
@@ -126,7 +135,6 @@ CREATE TABLE [OA_BinaryDocuments] (
     [OA_DebitorCreditorID] int NULL,
     [OA_ItemsID] int NULL,
     [OA_TransactionsID] int NULL,
-    [OA_AgreementsID] int NULL,
     [Image] image NULL,
     [Attach document] image NULL
 );
@@ -270,6 +278,8 @@ CREATE TABLE [OA_DebitorCreditor] (
     [OA_DebitorCreditorID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [IncomeTaxRate] numeric(38, 8) NULL,
     [VATType] int NULL,
+    [IncomeTax] bit NULL,
+    [AccumulatedPension] bit NULL,
     [OA_GenderID] int NULL,
     [OA_AccountsID] int NULL,
     [OA_DebitorCreditorGroupID] int NULL,
@@ -284,8 +294,6 @@ CREATE TABLE [OA_DebitorCreditor] (
     [Address] nvarchar(255) COLLATE NOCASE NULL,
     [Zip] nvarchar(255) COLLATE NOCASE NULL,
     [Comment] ntext COLLATE NOCASE NULL,
-    [IncomeTax] bit NULL,
-    [AccumulatedPension] bit NULL,
     [IsPerson] bit NULL,
     [SWIFT_Code] nvarchar(255) COLLATE NOCASE NULL,
     [FirstPerson] nvarchar(255) COLLATE NOCASE NULL,
@@ -892,14 +900,14 @@ CREATE TABLE [OA_MenuDesable] (
 );
 CREATE TABLE [OA_OperPeriods] (
     [OA_OperPeriodsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [CanChangeOperationPeriod] nvarchar(255) COLLATE NOCASE NULL,
-    [ProgPeriodSQLStart] nvarchar(255) COLLATE NOCASE NULL,
-    [ProgPeriodSQLEnd] nvarchar(255) COLLATE NOCASE NULL,
-    [OA_UsersID] int NULL,
-    [OA_DepartmentsID] int NULL,
     [Type] int NULL,
     [DateFrom] datetime NULL,
     [DateTo] datetime NULL,
+    [OA_DepartmentsID] int NULL,
+    [OA_UsersID] int NULL,
+    [CanChangeOperationPeriod] nvarchar(255) COLLATE NOCASE NULL,
+    [ProgPeriodSQLStart] nvarchar(255) COLLATE NOCASE NULL,
+    [ProgPeriodSQLEnd] nvarchar(255) COLLATE NOCASE NULL,
     [Comment] ntext COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_OwnerAddresses] (
@@ -973,20 +981,20 @@ CREATE TABLE [OA_ProfitAndLossCategories] (
 );
 CREATE TABLE [OA_PurchaseMeans] (
     [OA_PurchaseMeansID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(255) COLLATE NOCASE NULL
+    [Name] nvarchar(100) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_PurchasePlan] (
     [OA_PurchasePlanID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(100) COLLATE NOCASE NULL,
-    [Close] bit NULL,
-    [Comment] nvarchar(255) COLLATE NOCASE NULL,
     [OA_PurchaseMeansID] int NULL,
     [OA_PurchaseTypesID] int NULL,
-    [Year] int NULL
+    [Year] int NULL,
+    [Name] nvarchar(100) COLLATE NOCASE NULL,
+    [Close] bit NULL,
+    [Comment] nvarchar(255) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_PurchaseTypes] (
     [OA_PurchaseTypesID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Name] nvarchar(255) COLLATE NOCASE NULL
+    [Name] nvarchar(100) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_Rates] (
     [OA_RatesID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1296,6 +1304,10 @@ CREATE TABLE [OA_Transactions] (
     [DebitorCreditorVATType] int NULL,
     [SupplierCode] nvarchar(50) COLLATE NOCASE NULL,
     [Comment] nvarchar(300) COLLATE NOCASE NULL,
+    [OA_IncomeTaxAccountID] int NULL,
+    [OA_IncomeTaxExpenseAccountID] int NULL,
+    [OA_AccumulatedPensionAccountID] int NULL,
+    [OA_AccumulatedPensionExpenseAccountID] int NULL,
     [DocumentComment] nvarchar(300) COLLATE NOCASE NULL,
     [TransactionDate] datetime NULL,
     [ExpenseSharingType] int NULL,
@@ -1398,10 +1410,6 @@ CREATE TABLE [OA_Transactions] (
     [SupplierID] int NULL,
     [RedistributableInvoiceExpense] numeric(38, 8) NULL,
     [OA_ParentAccountForSellerID] int NULL,
-    [OA_IncomeTaxAccountID] int NULL,
-    [OA_IncomeTaxExpenseAccountID] int NULL,
-    [OA_AccumulatedPensionAccountID] int NULL,
-    [OA_AccumulatedPensionExpenseAccountID] int NULL,
     [OA_ItemsID] int NULL,
     [OA_StockUnitsID] int NULL,
     [OA_ManufacturingExecutionOrderID] int NULL,
