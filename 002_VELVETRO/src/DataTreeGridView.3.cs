@@ -51,6 +51,16 @@ namespace VELVETRO
 
         public string ToolStripButtonFormOptionsName = "toolStripButtonFormOptions";
 
+        // the delegates behind the events below
+        private DataGridViewRowPrePaintEventHandler bo;
+        private EventHandler bp;
+        private MouseEventHandler bq;
+        private MouseEventHandler br;
+        private BeforeExpandCollapseEventHandler bs;
+        private AfterExpandCollapseEventHandler bt;
+        private BeforeRestoreLogEventHandler bu;
+        private RecordMarkKeyDownEventHandler bv;
+
         public event DataGridViewRowPrePaintEventHandler RowPrePaint
         {
             add { bo += value; }
@@ -324,10 +334,10 @@ namespace VELVETRO
         /// This overload has no connection. It sets no connection or save flags, and it adds no
         /// tool buttons.
         /// </summary>
-        public void SetDataSourse(DataTable pDataTable, DataTable pFieldsDescriptionTable, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public void SetDataSourse(DataTable pDataTable, DataTable pFieldsDescriptionTable, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             FieldsDescription = true;
-            MyORIS_Interface = pORIS_Interface;
+            MyDORVOTRO_Interface = pORIS_Interface;
 
             SourceDataTable = pDataTable;
 
@@ -345,7 +355,7 @@ namespace VELVETRO
             DetermineParentIsMDI();
         }
 
-        public void SetDataSourse(DataTable pDataTable, SqlConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlDataAdapter pDataAdapterForGridDateSaveing, DataTable pFieldsDescriptionTable, string ViewOrTableName, string StyleName, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
+        public void SetDataSourse(DataTable pDataTable, SqlConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlDataAdapter pDataAdapterForGridDateSaveing, DataTable pFieldsDescriptionTable, string ViewOrTableName, string StyleName, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
         {
             SQL_Update = true;
             FieldsDescription = true;
@@ -374,7 +384,7 @@ namespace VELVETRO
 
             _StyleName = CorrectStryleName(ViewOrTableName, StyleName);
 
-            MyORIS_Interface = pORIS_Interface;
+            MyDORVOTRO_Interface = pORIS_Interface;
 
             _FilterXML = pFilterXML;
             // The WHERE text is derived once from the filter XML, and both are kept. They must be
@@ -400,7 +410,7 @@ namespace VELVETRO
             AdditionalButtons();
         }
 
-        public void SetDataSourse(DataTable pDataTable, SqlCeConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlCeDataAdapter pDataAdapterForGridDateSaveing, DataTable pFieldsDescriptionTable, string ViewOrTableName, string StyleName, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
+        public void SetDataSourse(DataTable pDataTable, SqlCeConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlCeDataAdapter pDataAdapterForGridDateSaveing, DataTable pFieldsDescriptionTable, string ViewOrTableName, string StyleName, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
         {
             SQLCE_Update = true;
             FieldsDescription = true;
@@ -424,7 +434,7 @@ namespace VELVETRO
 
             _StyleName = CorrectStryleName(ViewOrTableName, StyleName);
 
-            MyORIS_Interface = pORIS_Interface;
+            MyDORVOTRO_Interface = pORIS_Interface;
 
             _FilterXML = pFilterXML;
             _SQL_WHERESring = MyVELVETRO_Tools.GetWHERE_From_FilterXML(_FilterXML);
@@ -446,7 +456,7 @@ namespace VELVETRO
             AdditionalButtons();
         }
 
-        public void SetDataSourse(DataTable pDataTable, DataBase pActiveDataBase, DataTable pFieldsDescriptionTable, string ViewOrTableName, string StyleName, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
+        public void SetDataSourse(DataTable pDataTable, DataBase pActiveDataBase, DataTable pFieldsDescriptionTable, string ViewOrTableName, string StyleName, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
         {
             FieldsDescription = true;
             SaveProperties = true;
@@ -480,7 +490,7 @@ namespace VELVETRO
 
             _StyleName = CorrectStryleName(ViewOrTableName, StyleName);
 
-            MyORIS_Interface = pORIS_Interface;
+            MyDORVOTRO_Interface = pORIS_Interface;
 
             _FilterXML = pFilterXML;
             _SQL_WHERESring = MyVELVETRO_Tools.GetWHERE_From_FilterXML(_FilterXML);
@@ -588,7 +598,7 @@ namespace VELVETRO
         /// No field description table is given here, so FieldsDescription is not set and
         /// GetFieldDescriptions is not called.
         /// </summary>
-        public void SetDataSourse(DataTable pDataTable, SqlConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlDataAdapter pDataAdapterForGridDateSaveing, string ViewOrTableName, string StyleName, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
+        public void SetDataSourse(DataTable pDataTable, SqlConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlDataAdapter pDataAdapterForGridDateSaveing, string ViewOrTableName, string StyleName, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
         {
             SQL_Update = true;
             SaveProperties = true;
@@ -607,7 +617,7 @@ namespace VELVETRO
 
             _StyleName = CorrectStryleName(ViewOrTableName, StyleName);
 
-            MyORIS_Interface = pORIS_Interface;
+            MyDORVOTRO_Interface = pORIS_Interface;
 
             _FilterXML = pFilterXML;
             _SQL_WHERESring = MyVELVETRO_Tools.GetWHERE_From_FilterXML(_FilterXML);
@@ -629,7 +639,7 @@ namespace VELVETRO
             AdditionalButtons();
         }
 
-        public void SetDataSourse(DataTable pDataTable, SqlCeConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlCeDataAdapter pDataAdapterForGridDateSaveing, string ViewOrTableName, string StyleName, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
+        public void SetDataSourse(DataTable pDataTable, SqlCeConnection pConnectionForGridDateAndPublicStyleSaveing, ref SqlCeDataAdapter pDataAdapterForGridDateSaveing, string ViewOrTableName, string StyleName, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
         {
             SQLCE_Update = true;
             SaveProperties = true;
@@ -648,7 +658,7 @@ namespace VELVETRO
 
             _StyleName = CorrectStryleName(ViewOrTableName, StyleName);
 
-            MyORIS_Interface = pORIS_Interface;
+            MyDORVOTRO_Interface = pORIS_Interface;
 
             _FilterXML = pFilterXML;
             _SQL_WHERESring = MyVELVETRO_Tools.GetWHERE_From_FilterXML(_FilterXML);
@@ -676,7 +686,7 @@ namespace VELVETRO
         /// With no adapter, SQL_Update is left as it was. The connection is stored for saving
         /// styles and properties.
         /// </summary>
-        public void SetDataSourse(DataTable pDataTable, SqlConnection pConnectionForGridDateAndPublicStyleSaveing, string ViewOrTableName, string StyleName, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
+        public void SetDataSourse(DataTable pDataTable, SqlConnection pConnectionForGridDateAndPublicStyleSaveing, string ViewOrTableName, string StyleName, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, string pFilterXML, string pSortResult, ToolStrip ptoolStripTools = null, ToolStrip ptoolStripMiscellaneous = null, ToolStripMenuItem ptoolStripMenu = null, string pTaskMenuGUID = "")
         {
             SaveProperties = true;
 
@@ -691,7 +701,7 @@ namespace VELVETRO
 
             _StyleName = CorrectStryleName(ViewOrTableName, StyleName);
 
-            MyORIS_Interface = pORIS_Interface;
+            MyDORVOTRO_Interface = pORIS_Interface;
 
             _FilterXML = pFilterXML;
             _SQL_WHERESring = MyVELVETRO_Tools.GetWHERE_From_FilterXML(_FilterXML);

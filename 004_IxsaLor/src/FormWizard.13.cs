@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using InterfaceTools;
-using BusinessObject;
 using VELVETRO;
 using System.Threading;
 using System.Globalization;
@@ -73,7 +71,7 @@ namespace IxsaLor
             if (ReturnCode != "Finish")
             {
                 ProgressEventArgs e2 = new ProgressEventArgs(ReturnCode);
-                this.at(this, e2);
+                this.OnUpdateStatus(this, e2);
             }
         }
 

@@ -3,9 +3,9 @@ using Microsoft.Extensions.Logging;
 using OA_BusinessObject;
 using OAWebAPI.Models;
 using System.Net.Http;
-using OAWebApi.Controllers;
+using OAWebAPI.Controllers;
 using System.Data;
-using OAWebApi.Models;
+using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
 {
@@ -37,7 +37,7 @@ namespace OAWebAPI.Controllers
             {
                 if (lg.Connect(person.Token, ref s, ref sLoginName) == true)
                 {
-                    Person prn = new Person(); bool err;
+                    OA_BusinessObject.Person prn = new OA_BusinessObject.Person(); bool err;
                     prn.AddNew(s);
                     if (person.Address != null) prn.Address = person.Address;
                     if (person.BirthDay != null) prn.BirthDay = person.BirthDay.Value;
@@ -148,7 +148,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(s, -1, ex.Message, "", "", "PersonsController", "PostPerson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.Error);
+                T.AddError(s, -1, ex.Message, "", "", "PersonsController", "PostPerson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.ErrorType_Error);
             }
             errors = T.CombineErrors(s, sLoginName);
             s.CloseDatabase();
@@ -171,7 +171,7 @@ namespace OAWebAPI.Controllers
             {
                 if (lg.Connect(person.Token, ref s, ref sLoginName) == true)
                 {
-                    Person prn = new Person(); bool err;
+                    OA_BusinessObject.Person prn = new OA_BusinessObject.Person(); bool err;
                     if (prn.GetByID(person.OA_DebitorCreditorID, s) == false)
                     {
                         errors = T.CombineErrors(s, sLoginName); prn.Dispose(); s.CloseDatabase(); s.Dispose(); return BadRequest(errors);
@@ -226,7 +226,7 @@ namespace OAWebAPI.Controllers
                                 index = Tools.FindInDataTable(dtAddresses, "OA_DebitorCreditorAddressesID", ID.ToString(), 0, false);
                                 if (index == -1)
                                 {
-                                    T.AddError(s, -1, "OA_DebitorCreditorAddressesID=" + ID.ToString() + " not found in addresses list!  Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.Error);
+                                    T.AddError(s, -1, "OA_DebitorCreditorAddressesID=" + ID.ToString() + " not found in addresses list!  Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.ErrorType_Error);
                                     errors = T.CombineErrors(s, sLoginName);
                                     s.Dispose();
                                     s.CloseDatabase();
@@ -271,7 +271,7 @@ namespace OAWebAPI.Controllers
                                 index = Tools.FindInDataTable(dtBankAccounts, "OA_DebitorCreditorBankAccountsID", ID.ToString(), 0, false);
                                 if (index == -1)
                                 {
-                                    T.AddError(s, -1, "OA_DebitorCreditorBankAccountsID=" + ID.ToString() + " not found in bank accounts list! Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                    T.AddError(s, -1, "OA_DebitorCreditorBankAccountsID=" + ID.ToString() + " not found in bank accounts list! Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     errors = T.CombineErrors(s, sLoginName);
                                     s.Dispose();
                                     s.CloseDatabase();
@@ -314,7 +314,7 @@ namespace OAWebAPI.Controllers
                                 index = Tools.FindInDataTable(dtLegalIdentifiers, "OA_LegalIdentifiersID", ID.ToString(), 0, false);
                                 if (index == -1)
                                 {
-                                    T.AddError(s, -1, "OA_LegalIdentifiersID=" + ID.ToString() + " not found in legal identifier list! Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                    T.AddError(s, -1, "OA_LegalIdentifiersID=" + ID.ToString() + " not found in legal identifier list! Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     errors = T.CombineErrors(s, sLoginName);
                                     s.Dispose();
                                     s.CloseDatabase();
@@ -358,7 +358,7 @@ namespace OAWebAPI.Controllers
                                 index = Tools.FindInDataTable(dtPhones, "OA_DebitorCreditorPhonesID", ID.ToString(), 0, false);
                                 if (index == -1)
                                 {
-                                    T.AddError(s, -1, "OA_DebitorCreditorPhonesID=" + ID.ToString() + " not found in phone list! Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                                    T.AddError(s, -1, "OA_DebitorCreditorPhonesID=" + ID.ToString() + " not found in phone list! Debitor/Creditor (OA_DebitorCreditorID=" + person.OA_DebitorCreditorID.ToString() + ").", "", "", "personController", "Putperson", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
                                     errors = T.CombineErrors(s, sLoginName);
                                     s.Dispose();
                                     s.CloseDatabase();
@@ -397,7 +397,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(s, -1, ex.Message, "", "", "PersonsController", "PutPerson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.Error);
+                T.AddError(s, -1, ex.Message, "", "", "PersonsController", "PutPerson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.ErrorType_Error);
             }
             errors = T.CombineErrors(s, sLoginName);
             s.CloseDatabase();
@@ -421,7 +421,7 @@ namespace OAWebAPI.Controllers
             {
                 if (lg.Connect(person.Token, ref s, ref sLoginName) == true)
                 {
-                    bool err; Person ct = new Person();
+                    bool err; OA_BusinessObject.Person ct = new OA_BusinessObject.Person();
                     err = ct.Delete(person.OA_DebitorCreditorID, s);
                     if (err == true)
                     {
@@ -439,7 +439,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                T.AddError(s, -1, ex.Message, "", "", "PersonsController", "DeletePerson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.Error);
+                T.AddError(s, -1, ex.Message, "", "", "PersonsController", "DeletePerson", "JaldaDorWebService", "JaldaDor",ErrorTypeENUM.ErrorType_Error);
             }
             errors = T.CombineErrors(s, sLoginName);
             s.CloseDatabase();

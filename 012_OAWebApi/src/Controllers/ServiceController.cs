@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 
 using OAWebAPI.Models;
-using OAWebApi.Models;
-using OAWebApi.Controllers;
+using OAWebAPI.Models;
+using OAWebAPI.Controllers;
 using OA_BusinessObject;
 using System.Collections.Generic;
 
@@ -45,7 +45,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LG.Connect(service.Token, ref DB, ref sLogOn))
                 {
-                    Service S = new Service();
+                    OA_BusinessObject.Service S = new OA_BusinessObject.Service();
                     // AddNew must come before the assignments so they land on the new record.
                     S.AddNew(DB);
 
@@ -153,7 +153,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                TL.AddError(DB, -1, ex.Message, "", "", "ServicesController", "Postservice", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                TL.AddError(DB, -1, ex.Message, "", "", "ServicesController", "Postservice", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
             lErrors = TL.CombineErrors(DB, sLogOn);
             DB.CloseDatabase();
@@ -179,7 +179,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LG.Connect(service.Token, ref DB, ref sLogOn))
                 {
-                    Service S = new Service();
+                    OA_BusinessObject.Service S = new OA_BusinessObject.Service();
                     // Loads the existing service first; if it is not found, the request fails
                     // before any change is made.
                     bool bGetByID = S.GetByID(service.OA_ItemsID, DB, false);
@@ -294,7 +294,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                TL.AddError(DB, -1, ex.Message, "", "", "ServicesController", "Putservice", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                TL.AddError(DB, -1, ex.Message, "", "", "ServicesController", "Putservice", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             lErrors = TL.CombineErrors(DB, sLogOn);
@@ -321,7 +321,7 @@ namespace OAWebAPI.Controllers
             {
                 if (LG.Connect(service.Token, ref DB, ref sLogOn))
                 {
-                    Service S = new Service();
+                    OA_BusinessObject.Service S = new OA_BusinessObject.Service();
                     // Despite its name, bGetByID holds the result of Delete.
                     bool bGetByID = S.Delete(service.OA_ItemsID, DB, false);
 
@@ -343,7 +343,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                TL.AddError(DB, -1, ex.Message, "", "", "ServicesController", "Deleteservice", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Error);
+                TL.AddError(DB, -1, ex.Message, "", "", "ServicesController", "Deleteservice", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             // Shared failure path for a failed logon, a failed delete or a caught exception.

@@ -6,8 +6,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Data;
 using OA_BusinessObject;
-using OAWebApi.Controllers;
-using OAWebApi.Models;
+using OAWebAPI.Controllers;
+using OAWebAPI.Models;
 using OAWebAPI.Models;
 
 namespace OAWebAPI.Controllers
@@ -53,7 +53,7 @@ namespace OAWebAPI.Controllers
                     _INFODPCC.DiapazonEndDate = transactionGetDataTableParameters.DiapazonEndDate;
                     _INFODPCC.ShowDiapazon = true;
 
-                    var _t = new Transaction();
+                    var _t = new OA_BusinessObject.Transaction();
 
                     DataTable _dt = _t.GetDataTable(_db, _INFODPCC, transactionGetDataTableParameters.TopRecordsCount, transactionGetDataTableParameters.Filter, transactionGetDataTableParameters.Sort, false, transactionGetDataTableParameters.PageNumber);
 
@@ -86,7 +86,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception ex)
             {
-                _wt.AddError(_db, -1, ex.Message, "", "", "TransactionsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.Exception);
+                _wt.AddError(_db, -1, ex.Message, "", "", "TransactionsListController", "PostListProps", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
 
             _errorList = _wt.CombineErrors(_db, _userisp);
