@@ -146,7 +146,9 @@ namespace GalmeBex
         }
 
         /// <summary>
-        /// Reads every DataStruct entry into a new table of WorkingDataTable. UpdateAction -1
+        /// Reads every DataStruct entry into a new table of WorkingDataTable (an entry with neither
+        /// table nor SELECT gives an empty table); UpdateAction 0 (insert) adds the new row to the
+        /// first table. UpdateAction -1
         /// reads a list: with SELECT_TOP_RecordsCount and SELECT_PageNumber above 0 it reads that
         /// page only and sets RowCount and PageCount of DataStruct[0]. The adapters are kept by ref
         /// for the caller's later refreshes.
@@ -169,6 +171,11 @@ namespace GalmeBex
             {
                 for (int i = 0; i < DataStruct.Length; i++)
                 {
+                    if (GetStringValue(DataStruct[i].TableName).Trim() == "" && GetStringValue(DataStruct[i].SQL_SELECT_String).Trim() == "")
+                    {
+                        WorkingDataTable[i] = new DataTable();
+                        continue;
+                    }
                     bool Paging = i == 0 && UpdateAction == -1 && DataStruct[i].SELECT_TOP_RecordsCount > 0 && DataStruct[i].SELECT_PageNumber > 0;
                     Command = ConstructReadString(DataStruct[i], IsCe ? DBCeConnection : null, oCeTrans, Paging);
                     if (Paging)
@@ -200,6 +207,8 @@ namespace GalmeBex
                             DBSqlDataAdapter.SelectCommand.Transaction = oTrans;
                         DBSqlDataAdapter.Fill(WorkingDataTable[i]);
                     }
+                    if (UpdateAction == 0 && i == 0)
+                        WorkingDataTable[i].Rows.Add(WorkingDataTable[i].NewRow());
                     if (!Paging && i == 0)
                     {
                         DataStruct[i].RowCount = WorkingDataTable[i].Rows.Count;
