@@ -15,7 +15,6 @@ namespace Tests
         static readonly string[] Types = { "Entrepreneurial", "Public", "Microfinance" };
         static readonly string[] Languages = { "Ge", "En", "Ru" };
         // ReadTaskMenuAndPermissions leaves read entry 6 empty on a local database; GalmeBex's ReadDataFromDatabase reads it as "SELECT * FROM []"
-        const string Pending = "pending: ReadDataFromDatabase to pass over an entry with neither SQL nor table (GalmeBex)";
         readonly string Folder = Path.Combine(Path.GetTempPath(), "TemplateTests_" + Guid.NewGuid().ToString("N"));
 
         public TemplateTests()
@@ -72,7 +71,7 @@ namespace Tests
                 }
         }
 
-        [Fact(Skip = Pending)]
+        [Fact]
         public void TheTaskMenuOpensTheScreens()
         {
             var db = new DataBase();
