@@ -12,7 +12,7 @@ namespace MelroRo
 {
     public partial class DatabaseUpgrader
     {
-        public Boolean Upgrade(DataBase pActiveDatabase, ORIS_Interface pMyORIS_Interface)
+        public Boolean Upgrade(DataBase pActiveDatabase, DORVOTRO_Interface pMyORIS_Interface)
         {
             // Both references are kept in fields so the step methods and helpers can reach the
             // database and the interface without parameters.

@@ -26,7 +26,7 @@ namespace MelroRo
         DataBase ActiveDatabase;
         
         //ORIS Interface
-        ORIS_Interface MyORIS_Interface;
+        DORVOTRO_Interface MyORIS_Interface;
 
         //Fill DataTable Rule
         //used in ORIS_Tools

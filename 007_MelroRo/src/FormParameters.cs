@@ -230,7 +230,8 @@ namespace MelroRo
             LocRM = MyVELVETRO_Tools.TranslateForm(
                 Assembly.GetExecutingAssembly().FullName,
                 this,
-                MyORIS_Interface
+                MyORIS_Interface,
+                toolTip1
                 );
         }
         /*--------------------------------------------------------------------------------------*/

@@ -250,7 +250,7 @@ namespace MelroRo
         //Take strings in the active language
         public void TranslateMDIForm()
         {
-            LocRM = MyVELVETRO_Tools.TranslateForm(Assembly.GetExecutingAssembly().FullName, this, MyORIS_Interface);
+            LocRM = MyVELVETRO_Tools.TranslateForm(Assembly.GetExecutingAssembly().FullName, this, MyORIS_Interface, null);
         }
 
         private void FormTableBrows_Load(object sender, EventArgs e)

@@ -66,7 +66,7 @@ namespace MelroRo
 
         private DataTable NewOA_TaskMenu = new DataTable();
 
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
 
         private MelroRo_Tools MyMelroRo_Tools = new MelroRo_Tools();
 
@@ -217,7 +217,7 @@ namespace MelroRo
             string pDatabaseUserPassword, 
             int pConnectionTimeout, 
             int pExecutionTimeout, 
-            ORIS_Interface pORIS_Interface = null, 
+            DORVOTRO_Interface pORIS_Interface = null, 
             bool IgnorErrorIfDB_Exists = false, 
             string RegisterCurrency = "", 
             string RegisterCurrency2 = "", 

@@ -696,7 +696,7 @@ namespace GalmeBex
     }
 
 
-    public string GetValue(string FieldName, string TableName, string WHEREstring, SqlCeConnection DBCeConnection, SqlConnection DBConnection, int CommandTimeout, SqlCeTransaction oCeTrans, SqlTransaction oTrans = null)
+    public string GetValue(string FieldName, string TableName, string WHEREstring, SqlCeConnection DBCeConnection, SqlConnection DBConnection, int CommandTimeout, SqlCeTransaction oCeTrans = null, SqlTransaction oTrans = null)
     {
       if (DBCeConnection != null && DBCeConnection.State == ConnectionState.Open)
       {
