@@ -28,6 +28,7 @@ namespace OA_BusinessObject
         public int Type;
         public string Comment;
         public bool Hide;
+        public bool RunAtSystemStartup;
         public int ParentID;
         private int PreviousParentID;
         private bool IsDefault;
@@ -144,6 +145,7 @@ namespace OA_BusinessObject
                 Type = MyORIS_Tools.GetIntValue(Row["MacroType"].ToString());
                 Comment = Row["Comment"].ToString().Trim();
                 Hide = MyORIS_Tools.GetBooleanValue(Row["Hide"].ToString());
+                RunAtSystemStartup = MyORIS_Tools.GetBooleanValue(Row["RunAtSystemStartup"].ToString());
                 ParentID = MyORIS_Tools.GetIntValue(Row["ParentID"].ToString());
                 PreviousParentID = ParentID;
                 IsDefault = MyORIS_Tools.GetBooleanValue(Row["IsDefault"].ToString());
@@ -155,10 +157,23 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDataBase;
             _ID = 0;
-            Name = ""; Type = 0; Comment = ""; Hide = false; IsDefault = false;
+            Name = ""; Type = 0; Comment = ""; Hide = false; RunAtSystemStartup = false; IsDefault = false;
             ParentID = pParentID;
             PreviousParentID = pParentID;
             return GetProperties(ActionTypeENUM.ActionType_Insert, "WHERE " + IDFieldName + " = 0");
+        }
+
+        // The macro list's import names the parent by its name; an empty name makes a root macro.
+        public bool AddNew(string pParentName, DataBase pActiveDataBase)
+        {
+            int pParentID = 0;
+            if ((pParentName ?? "").Trim() != "")
+            {
+                Macros Parent = new Macros();
+                if (!Parent.Get(pParentName.Trim(), pActiveDataBase)) return false;
+                pParentID = Parent.ID;
+            }
+            return AddNew(pParentID, pActiveDataBase);
         }
 
         // A default macro may be changed only with programming enabled, when the caller asks for that check.
@@ -174,6 +189,7 @@ namespace OA_BusinessObject
             Row["MacroType"] = Type;
             Row["Comment"] = Comment ?? "";
             Row["Hide"] = Hide;
+            Row["RunAtSystemStartup"] = RunAtSystemStartup;
             Row["ParentID"] = ParentID;
             if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, DataTable_))
             {
