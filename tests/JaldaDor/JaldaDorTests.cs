@@ -24,18 +24,16 @@ namespace Tests
         public JaldaDorTests()
         {
             Directory.SetCurrentDirectory(Application.StartupPath);
-            string target = Path.Combine(Application.StartupPath, Template);
-            if (!File.Exists(target))
-            {
-                string dir = AppDomain.CurrentDomain.BaseDirectory;
-                while (!File.Exists(Path.Combine(dir, "install", Template)))
-                    dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-                File.Copy(Path.Combine(dir, "install", Template), target, true);
-            }
+            // the template of this build, in the program's folder
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "install", Template)))
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            File.Copy(Path.Combine(dir, "install", Template), Path.Combine(Application.StartupPath, Template), true);
             Assert.True(new MelroRo_Tools().CopyInitDBToDataFolder(DatabaseName, Interface, (int)OrganizationTypeENUM.Entrepreneurial, (int)LanguageENUM.English));
             // the state a successful key login leaves
             typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
             typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
+            typeof(HASP_Tools).GetProperty("LicenseType").SetValue(null, LicenseTypeENUM.LicenseTypeENUM_MultyCurrency);
             db = new DataBase();
             Assert.True(db.DatabaseConnection(DatabaseName, "sa", "", true));
         }
