@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Http.HttpResults;
 using Microsoft.AspNetCore.Mvc;
-
+using RevenueServiceReference;
 using System.Data;
 using OAWebAPI.Controllers;
 using OAWebAPI.Models;
