@@ -45,7 +45,7 @@ namespace OAWebAPI.Controllers
                 {
                     OAWebAPI.Models.ReturnToSupplierListItem retValue;
                     OAWebAPI.Models.ReturnToSupplierItem returnToSupplierItem;
-                    ReturnToSupplier creditNote = new ReturnToSupplier();
+                    OA_BusinessObject.ReturnToSupplier creditNote = new OA_BusinessObject.ReturnToSupplier();
                     // A false result means the lookup recorded its errors on Data, so they are
                     // combined here and the document and connection are released before returning.
                     if (creditNote.Get(returnToSupplier.OA_TransactionsID,Data) == false)

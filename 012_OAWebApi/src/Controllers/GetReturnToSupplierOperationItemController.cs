@@ -34,7 +34,7 @@ namespace OAWebAPI.Controllers
             List<OAWebAPI.Models.Error> error = new List<OAWebAPI.Models.Error>();
 
             Data = new DataBase();
-            OA_BusinessObject.ReturnToSupplier returnToSupplier = new ReturnToSupplier();
+            OA_BusinessObject.ReturnToSupplier returnToSupplier = new OA_BusinessObject.ReturnToSupplier();
             OAWebAPI.Controllers.Tools tools = new OAWebAPI.Controllers.Tools();
             System.Data.DataRow newRow;
             OAWebAPI.Controllers.LogOn _logOn = new OAWebAPI.Controllers.LogOn();

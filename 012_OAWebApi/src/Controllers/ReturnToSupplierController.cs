@@ -62,7 +62,7 @@ namespace OAWebAPI.Controllers
                 // shared error return at the end.
                 if (logOn.Connect(returnToSupplier.Token, ref s, ref strConnectionID))
                 {
-                    ReturnToSupplier transaction = new ReturnToSupplier();
+                    OA_BusinessObject.ReturnToSupplier transaction = new OA_BusinessObject.ReturnToSupplier();
                     // AddNew must run before any property is set, because it binds the document to
                     // the session that was just opened.
                     transaction.AddNew(s);
@@ -432,7 +432,7 @@ namespace OAWebAPI.Controllers
             {
                 if (logOn.Connect(returnToSupplier.Token, ref s, ref strConnectionID))
                 {
-                    ReturnToSupplier transaction = new ReturnToSupplier();
+                    OA_BusinessObject.ReturnToSupplier transaction = new OA_BusinessObject.ReturnToSupplier();
                     // The document must load before anything is changed. If OA_TransactionsID does
                     // not resolve, the request is rejected with the load errors and nothing is
                     // saved.
@@ -847,7 +847,7 @@ namespace OAWebAPI.Controllers
             {
                 if (logOn.Connect(returnToSupplier.Token, ref s, ref strConnectionID))
                 {
-                    ReturnToSupplier transaction = new ReturnToSupplier();
+                    OA_BusinessObject.ReturnToSupplier transaction = new OA_BusinessObject.ReturnToSupplier();
                     // The document is deleted by ID without being loaded first. Whether the ID
                     // exists is left to Delete, and a false result leads to the shared error
                     // return.

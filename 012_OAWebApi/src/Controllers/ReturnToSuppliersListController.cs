@@ -51,7 +51,7 @@ namespace OAWebAPI.Controllers
                 // is read and the errors it recorded on DBa are returned below.
                 if (Log.Connect(LP.Token, ref DBa, ref dbUSER))
                 {
-                    ReturnToSupplier e = new ReturnToSupplier();
+                    OA_BusinessObject.ReturnToSupplier e = new OA_BusinessObject.ReturnToSupplier();
                     System.Data.DataTable DT = e.GetDataTable(DBa, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);
                     // GetDataTable reports failure through the errors collected on DBa rather than
                     // by throwing, so the page is sent only when that count is zero.
