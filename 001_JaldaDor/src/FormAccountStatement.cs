@@ -151,9 +151,9 @@ namespace JaldaDor
         private bool isDBCompactEdition;
 
         /// <summary>
-        /// ORIS_Interface
+        /// DORVOTRO_Interface
         /// </summary>
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
         /// <summary>
         /// SQL connection
@@ -214,8 +214,8 @@ namespace JaldaDor
         /// </summary>
         /// <param name="pOAFormShowMode">OAFormShowModeENUM</param>
         /// <param name="pActiveDatabase">DataBase</param>
-        /// <param name="pORIS_Interface">ORIS_Interface</param>
-        public FormAccountStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        /// <param name="pORIS_Interface">DORVOTRO_Interface</param>
+        public FormAccountStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             // Only the connection matching the database edition is kept.
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
@@ -245,7 +245,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Exception, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -254,9 +254,9 @@ namespace JaldaDor
         /// </summary>
         /// <param name="pOAFormShowMode">OAFormShowModeENUM</param>
         /// <param name="pActiveDatabase">DataBase</param>
-        /// <param name="pORIS_Interface">ORIS_Interface</param>
+        /// <param name="pORIS_Interface">DORVOTRO_Interface</param>
         /// <param name="pDPCC">DPCC</param>
-        public FormAccountStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+        public FormAccountStatement(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
             DPCCstruct pDPCC, string pAccount, bool pReadStartBalanceRecords = false,
             int pExcludeOA_TransactionsID = 0, bool pIncludeBalanceDateTransactions = false,
             bool pShowChooseButton = true)
@@ -289,7 +289,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Exception, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
 			
 
@@ -332,7 +332,7 @@ namespace JaldaDor
 
             // In Full mode the period, currency and cost settings come from the saved user
             // setting. The Choose and Close buttons are hidden and the grid takes their space.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Full)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -425,7 +425,7 @@ namespace JaldaDor
 
 
 
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.OneCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent balance,Credit equivalent balance,Debit equivalent,Credit equivalent,Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2";
                 // With a one-currency licence only the register currency can be shown, so any
@@ -437,7 +437,7 @@ namespace JaldaDor
                     MyDPCCstruct.ShowEquivalent = false;
                 }
             }
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SeveralCurrencies)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2";
                 // With several currencies "-1" is turned into "0". FieldsNotVisible above already
@@ -479,7 +479,7 @@ namespace JaldaDor
             MyVELVETRO_Tools.ChangeEquivalentColumns(this.dataTreeGridView1.treeGridView1, MyORIS_Interface,
                 ActiveDatabase.RegisterCurrencies, MyDPCCstruct);
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Full)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             else
                 System.Windows.Forms.Application.UseWaitCursor = false;
@@ -591,7 +591,7 @@ namespace JaldaDor
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
             // Only Full mode saves the choice, under the key Init reads.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Full)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + this.DBName,
                     this.oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
 
@@ -632,7 +632,7 @@ namespace JaldaDor
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             // FilterXML is kept for SetDataSourse. The WHERE text is built only in Full mode.
             FilterXML = e.FilterXML;
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Full)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
             }
@@ -894,7 +894,7 @@ namespace JaldaDor
         private void FormFormAccountStatement_KeyDown(object sender, KeyEventArgs e)
         {
             // In Full mode Escape and Enter are left to the controls.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Full) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
                 Close();
@@ -1520,7 +1520,7 @@ namespace JaldaDor
                 // The accounts form is prefiltered to numbers starting with the typed text; an
                 // empty box opens it unfiltered. The XML holds the same condition both as SQL and
                 // as a Start with criterion.
-                FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowInGridAndUpdateOpportunity,
+                FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                   ActiveDatabase, this.MyORIS_Interface, MyAccount.ID.ToString(),
                   (Filter == "" ? "" : "<?xml version=\"1.0\"?><MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] Like N'" + MyORIS_Tools.CorrectForTSQLLike(Filter) + "%' ESCAPE '╚'\" SQL_WHEREManual=\"False\"><Fields><Field FieldName=\"Account\"><CriteriaPart Criteria=\"Start with\" FieldValue=\"" + Filter + "\" FieldTag=\"\" OrAnd=\"\" /></Field></Fields></MainInfo>"),
                   "", true, true);
@@ -1757,7 +1757,7 @@ namespace JaldaDor
             {
                 // Errors are logged to ActiveDatabase, so a failure leaves visibility partly
                 // applied.
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Exception, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -1876,7 +1876,7 @@ namespace JaldaDor
 
             ClassTransactionstImport MyTransactionstImportClass = new ClassTransactionstImport();
             // ImportData is not given PastedDataSet; here PastedDataSet is only checked for rows.
-            if (!MyTransactionstImportClass.ImportData(ActiveDatabase, MyORIS_Interface, VELVETRO.ExportTypeENUM.Paste,
+            if (!MyTransactionstImportClass.ImportData(ActiveDatabase, MyORIS_Interface, VELVETRO.ExportTypeENUM.ExportTypeToClipboard,
                 "", true, System.Reflection.Assembly.GetExecutingAssembly().FullName, this.Name))
             {
                 MyTransactionstImportClass.DataTableForImport = null;

@@ -86,7 +86,7 @@ namespace JaldaDor
             {
                 // Init failures are logged rather than thrown, so the form still opens, possibly
                 // with an empty grid.
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ProgramError, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -125,7 +125,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ProgramError, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -136,7 +136,7 @@ namespace JaldaDor
         {
             // Embedded as a top-level control, the form has no Choose or Close buttons and the
             // grid fills it.
-            if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
@@ -196,13 +196,13 @@ namespace JaldaDor
             this.dataTreeGridView1.EnablePaste = true;
             this.dataTreeGridView1.ForceRefrerGridAfterSort = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 // Settings are keyed by form name and database name, for example
                 // "FormCashOutlayOrders/Main", so each database keeps its own filter and sort.
                 this.FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + this.DBName, "", this.MyDORVOTRO_Interface);
-                if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelControl)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     this.Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML);
                 }
@@ -219,15 +219,15 @@ namespace JaldaDor
             }
 
             // A failed load is reported, but the grid is still bound so the window opens.
-            if (!MyCashDeskOutOrders.ListFillData(ActiveDatabase, ref DataTable, TransactionDocumentTypeIsCashOutlayOrder: 0, Filter: this.Filter, SortOrderBy: this.SORT_String, SelectTableLogStatus: 0))
+            if (!MyCashDeskOutOrders.ListFillData(ActiveDatabase, ref DataTable, 0, this.Filter, this.SORT_String, 0))
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
 
             this.dataTreeGridView1.ColumnNamesForImport = this.ColumnNamesForImport;
             this.dataTreeGridView1.DLL_NameForTranslate = this.GetType().Namespace;
-            this.dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase,  pView: MyCashDeskOutOrders.ViewName, pFormName: this.Name, pDORVOTRO_Interface: MyDORVOTRO_Interface, pFilterXML: this.FilterXML, pSORT_String: this.SORT_String, pToolStripTools: this.toolStripTools, pToolStripMiscellaneous: this.toolStripMiscellaneous, pToolStripMenuItemTools: this.toolsToolStripMenuItem, pTaskMenuGUID: this.TaskMenuGUID);
+            this.dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, null, MyCashDeskOutOrders.ViewName, this.Name, MyDORVOTRO_Interface, this.FilterXML, this.SORT_String, this.toolStripTools, this.toolStripMiscellaneous, this.toolsToolStripMenuItem, this.TaskMenuGUID);
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
@@ -247,7 +247,7 @@ namespace JaldaDor
                 // Forced collection runs only when the database setting EnableLaunchGCC is "1".
                 GC.Collect();
             }
-            MyCashDeskOutOrders.ListRefresh(ref DataTable, Filter: this.Filter, SortOrderBy: this.SORT_String);
+            MyCashDeskOutOrders.ListRefresh(ref DataTable, this.Filter, this.SORT_String);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
         }
         #endregion
@@ -350,7 +350,7 @@ namespace JaldaDor
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
                     this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName,
-                        "", ErrorTypeENUM.ProgramError, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                        "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }
             }
@@ -640,7 +640,7 @@ namespace JaldaDor
 
             // The grid is re-read only for the IDs of the imported rows, so other rows keep their
             // state.
-            DataTable ImportedSourceDataTable = ImportObject.GetDataTable(ActiveDatabase, TransactionDocumentTypeIsCashOutlayOrder: 0, TMP_Filter: ImportObject.IDFieldName + " IN(" + MyVELVETRO_Tools.ConcatenateIDs(ImportedResultsDataTable, ImportObject.IDFieldName, "OA_ImportSucceeded", "0") + ")");
+            DataTable ImportedSourceDataTable = ImportObject.GetDataTable(ActiveDatabase, 0, ImportObject.IDFieldName + " IN(" + MyVELVETRO_Tools.ConcatenateIDs(ImportedResultsDataTable, ImportObject.IDFieldName, "OA_ImportSucceeded", "0") + ")");
             if (MyVELVETRO_Tools.SynchronizeGridWithImportedDatatable(ImportedSourceDataTable, ref this.dataTreeGridView1, ImportObject.IDFieldName))
             {
                 FormFormImportResult os = new FormFormImportResult(ImportedResultsDataTable, MyDORVOTRO_Interface, this.dataTreeGridView1, MyCashDeskOutOrders.IDFieldName, e.InsertImportedRecords, this.ColumnNamesForImport, "");
@@ -664,7 +664,7 @@ namespace JaldaDor
         {
             // A top-level list does not react to Escape or Enter. KeyPreview lets these keys reach
             // the form before its controls.
-            if (this.OAFormShowMode == OAFormShowModeENUM.AsTopLevelControl)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -753,7 +753,7 @@ namespace JaldaDor
         {
             // The top-level list keeps its filter and sort between sessions. A selection window
             // saves only the sort, because its filter comes from the caller.
-            if (OAFormShowMode == OAFormShowModeENUM.AsTopLevelControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, this.MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, this.MyDORVOTRO_Interface);
@@ -900,7 +900,7 @@ namespace JaldaDor
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]",
-                    "", ErrorTypeENUM.ProgramError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                    "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
 
@@ -922,7 +922,7 @@ namespace JaldaDor
                     ImportObject.DocumentDate = DocDate;
                 else
                     ActiveDatabase.ErrorAdd(0, "", "Date<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]",
-                     "", ErrorTypeENUM.ProgramError, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
+                     "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
             }
 
             if (MyVELVETRO_Tools.IsColumnExists(PastedDataTable, "Document number"))
@@ -1078,7 +1078,7 @@ namespace JaldaDor
                 return;
             }
             ob_ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyCashDeskOutOrders.IDFieldName].ToString());
-            FormBinaryDocuments FSB = new FormBinaryDocuments(OAFormShowModeENUM.AsDialog, ActiveDatabase, MyDORVOTRO_Interface, ACCODID: ob_ID);
+            FormBinaryDocuments FSB = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ob_ID);
             FSB.ShowDialog();
             // The dialog is modal, so the row is re-read only after it closes and shows any change
             // made to the attachments.

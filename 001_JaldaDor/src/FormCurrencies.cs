@@ -45,7 +45,7 @@ namespace JaldaDor
         /// caller's value is passed back unchanged.
         /// </summary>
         public string SelectedIDs = "";
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         private string DBName;
         private string TaskMenuGUID = "67adfbe6-f807-4c75-92b9-d7e72957bec2";
         private SqlConnection DBConnection;
@@ -82,7 +82,7 @@ namespace JaldaDor
         public FormCurrencies(OAFormShowModeENUM pOAFormShowMode,
 
                               DataBase pActiveDatabase, 
-                              ORIS_Interface pORIS_Interface)
+                              DORVOTRO_Interface pORIS_Interface)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 
@@ -109,7 +109,7 @@ namespace JaldaDor
             {
                 // Init failures are logged in the database error list instead of thrown, so the
                 // form is still created.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Exeption, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
             FormAlreadyActivated = true;
         }//on constructor
@@ -122,7 +122,7 @@ namespace JaldaDor
         public FormCurrencies(OAFormShowModeENUM pOAFormShowMode,
 
                               DataBase pActiveDatabase,
-                              ORIS_Interface pORIS_Interface,
+                              DORVOTRO_Interface pORIS_Interface,
                               GalmeBex.DPCCstruct pDPCC,
                               string pSelectedIDs = "",
                               string pFilter_String = "",
@@ -164,7 +164,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Exeption, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
             FormAlreadyActivated = true;
 
@@ -174,7 +174,7 @@ namespace JaldaDor
         {
             // In AppModal mode there is no Choose/Close row, so the grid grows by one button
             // height into the freed space.
-            if (this.OAFormShowMode == OAFormShowModeENUM.AppModal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -269,11 +269,11 @@ namespace JaldaDor
             // In AppModal mode the filter and sort come from settings saved per form and database.
             // In selection mode, Filter still holds the caller's XML and is converted here. The
             // setting keys must stay identical to those written in FormCurrencies_FormClosing.
-            if (this.OAFormShowMode == OAFormShowModeENUM.AppModal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new System.Drawing.Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (this.OAFormShowMode == OAFormShowModeENUM.AppModal)
+                if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -298,8 +298,8 @@ namespace JaldaDor
             // license type shows them.
             switch (ActiveDatabase.LicenseType)
             {
-                case LicenseCurrencyTypeENUM.OnlyUseCurrency: dataTreeGridView1.FieldsNotVisible = "Rate2,NumberOfUnits2"; break;
-                case LicenseCurrencyTypeENUM.UseCurrency: dataTreeGridView1.FieldsNotVisible = "Rate2,NumberOfUnits2"; break;
+                case LicenseTypeENUM.LicenseTypeENUM_SingleCurrency: dataTreeGridView1.FieldsNotVisible = "Rate2,NumberOfUnits2"; break;
+                case LicenseTypeENUM.LicenseTypeENUM_MultyCurrency: dataTreeGridView1.FieldsNotVisible = "Rate2,NumberOfUnits2"; break;
             }
 
             dataTreeGridView1.DLL_NameForTranslate =  this.GetType().Namespace;
@@ -311,7 +311,7 @@ namespace JaldaDor
                 SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
 
             TranslateMDIForm();
-            if (this.OAFormShowMode == OAFormShowModeENUM.AppModal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -380,7 +380,7 @@ namespace JaldaDor
         /// </summary>
         private void FormCurrencies_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.AppModal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -512,7 +512,7 @@ namespace JaldaDor
         /// </summary>
         private void CallFormUpdate(int pUpdateAction, bool AddChild)
         {
-            if (pUpdateAction == (int)UpdateActionENUM.View)
+            if (pUpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_View)
             {
                 return;
             }
@@ -522,7 +522,7 @@ namespace JaldaDor
             int _ID = 0;
             // Only actions above AddNew edit an existing record, so only they read the current
             // row's ID.
-            if (pUpdateAction > (int)UpdateActionENUM.AddNew)
+            if (pUpdateAction > (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 _ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyCurrency.IDFieldName].ToString());
             }
@@ -815,12 +815,12 @@ namespace JaldaDor
         {
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.Exeption, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Currency"))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Currency</T>]", "", ErrorTypeENUM.Exeption, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Currency</T>]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
             return true;
@@ -832,7 +832,7 @@ namespace JaldaDor
             // number, e.g. [3] for the third row.
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Exeption, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
 
@@ -881,7 +881,7 @@ namespace JaldaDor
         {
             // KeyPreview is on, so the form sees keys before its controls. AppModal forms ignore
             // Esc and Enter here.
-            if (this.OAFormShowMode == OAFormShowModeENUM.AppModal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             { return; }
             if (e.KeyCode == Keys.Escape)
             {
@@ -903,7 +903,7 @@ namespace JaldaDor
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
             // Saved only in AppModal mode, which matches Init reading this setting only there.
-            if (this.OAFormShowMode == OAFormShowModeENUM.AppModal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
             }

@@ -134,7 +134,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ProgramError, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -188,7 +188,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ProgramError, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -208,9 +208,9 @@ namespace JaldaDor
                 tabControl1.TabPages.Remove(tabPage5);
             }
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
-                Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
 
                 buttonOK.Visible = false;
@@ -292,10 +292,10 @@ namespace JaldaDor
                 MyDPCCstruct.DiapazonEndDate = new DateTime(MyDPCCstruct.DiapazonStartDate.Year + 1, 1, 1);
             }
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", Name + "/" + DBName, "", MyDORVOTRO_Interface);
-                if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -315,8 +315,8 @@ namespace JaldaDor
                 }
             }
 
-            //LicenseCurrencyTypeENUM.baseCurrency
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.baseCurrency)
+            //LicenseTypeENUM.LicenseTypeENUM_SingleCurrency
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 // A baseCurrency licence pins the struct to the register currency and turns the
                 // equivalent display off.
@@ -328,7 +328,7 @@ namespace JaldaDor
                 }
             }
 
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.allCurrencies)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 // Under allCurrencies, "-1" is replaced by "0". That also changes the background
                 // colour the grids pick.
@@ -379,9 +379,9 @@ namespace JaldaDor
             CollapseAboveAccountRows();
 
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
-                Cursor.Current = System.Windows.Forms.Cursors.Default;
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
             else
             {
@@ -1024,7 +1024,7 @@ namespace JaldaDor
             // skip the reload.
             if (RefreshFirstIn)
             {
-                Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 if (ActiveDatabase.EnableLaunchGCC == "1")
                 {
                     GC.Collect();
@@ -1037,7 +1037,7 @@ namespace JaldaDor
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
 
                 RefreshFirstIn = false;
-                Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+                System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             }
             // Each case leaves out only the grid whose own refresh started this pass. Case 1 skips
             // grid 1, case 2 skips grid 2, and so on; that grid's chart is still redrawn.
@@ -1238,7 +1238,7 @@ namespace JaldaDor
         {
             FilterXML = e.FilterXML;
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
             }
@@ -1699,7 +1699,7 @@ namespace JaldaDor
         {
             // KeyPreview is on, so the form sees keys before its controls. In embedded mode the
             // keys are left to the host.
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1803,7 +1803,7 @@ namespace JaldaDor
         private void FormProfitAndLoss_FormClosed(object sender, FormClosedEventArgs e)
         {
             // These keys mirror the ones Init reads, so changing one side breaks the restore.
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -1859,7 +1859,7 @@ namespace JaldaDor
 
         private void oucdpcc1_OUCCDPCCChanged(object sender, VELVETRO.OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbeddedReadWrite)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // In embedded mode the struct is saved under the key Init reads, so the next open
                 // restores it.
@@ -2020,7 +2020,7 @@ namespace JaldaDor
 
         private void button1_Click(object sender, EventArgs e)
         {
-            FormEntries FormEntriesChild = new FormEntries(OAFormShowModeENUM.ModalMode, ActiveDatabase, MyDORVOTRO_Interface, MyDPCCstruct,
+            FormEntries FormEntriesChild = new FormEntries(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyDPCCstruct,
                                                   "", MyProfitAndLoss.EntriesFilterXML, "", false, "", true);
             DialogResult FormEntriesChildResult = FormEntriesChild.ShowDialog();
             // The entries filter is saved whatever the dialog result is. The turnover grid is

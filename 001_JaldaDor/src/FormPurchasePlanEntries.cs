@@ -66,12 +66,12 @@ namespace JaldaDor
         private System.Resources.ResourceManager LocRM;
         private int ExportTansactionOrEntries;
         private bool isDBCompactEdition;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private System.Data.SqlClient.SqlConnection DBConnection;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
         //-------------^-v.2.36-^
 
-        public FormPurchasePlanEntries(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormPurchasePlanEntries(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;
@@ -95,11 +95,11 @@ namespace JaldaDor
             {
                 // Init errors are logged, not thrown, so the form still opens, possibly with an
                 // empty grid.
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.CError, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
-        public FormPurchasePlanEntries(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", string pSelectedColumnName = "", bool pShowChooseButton = true)
+        public FormPurchasePlanEntries(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", string pSelectedColumnName = "", bool pShowChooseButton = true)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;
@@ -133,14 +133,14 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.CError, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
         private void Init()
         {
             //for form show mode
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Standard)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
@@ -241,11 +241,11 @@ namespace JaldaDor
             this.dataTreeGridView1.ForceRefrerGridAfterSort = true;
 
             //for form show mode
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Standard)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + this.DBName, "", this.MyORIS_Interface);
-                if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Standard)
+                if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + this.DBName, "", this.MyORIS_Interface);
             }
@@ -264,9 +264,9 @@ namespace JaldaDor
 
             // Single-currency licences hide every equivalent and rate column, while multi-to-one
             // licences hide only the second set.
-            if (this.ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SingleCurrency)
+            if (this.ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
                 this.dataTreeGridView1.FieldsNotVisible = "Debit equivalent,Credit equivalent,Rate,Debit equivalent2,Credit equivalent2,Rate2,Is rate fixed";
-            if (this.ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.MoreToOneCurrency)
+            if (this.ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
                 this.dataTreeGridView1.FieldsNotVisible = "Debit equivalent2,Credit equivalent2,Rate2";
             
             //Make restore log handler
@@ -289,7 +289,7 @@ namespace JaldaDor
             this.TranslateMDIForm();
 
             //for form show mode
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Standard)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             else
                 System.Windows.Forms.Application.UseWaitCursor = false;
@@ -384,7 +384,7 @@ namespace JaldaDor
         /// </summary>
         private void FormPurchasePlanEntries_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Standard)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + this.DBName, FilterXML, this.MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + this.DBName, SORT_String, this.MyORIS_Interface);
@@ -475,7 +475,7 @@ namespace JaldaDor
             //----------------v.2.24
             if (this.dataTreeGridView1.SourceDataTable.Rows.Count > 0) {
                 //--------------------------------------------v.2.26
-                MyVELVETRO_Tools.ShowMessageBox(this.MyORIS_Interface, //OA_InterfaceOptions.ORIS_Interface MyORIS_Interface, 
+                MyVELVETRO_Tools.ShowMessageBox(this.MyORIS_Interface, //OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface, 
                    "Attantion!",  //string RecordMark, 
                    "After updating the screen those records that do not correspond to the diazon and filtering conditions may disappear from the screen (and not from the database)!",  //string DefaultMesage, 
                    "VELVETRO",  //string AssemblyName
@@ -966,7 +966,7 @@ namespace JaldaDor
         private void FormPurchasePlanEntries_KeyDown(object sender, KeyEventArgs e)
         {
             //-----------------v.2.27
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Standard) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
             //-------------^-v.2.27-^
 
             if (e.KeyCode == System.Windows.Forms.Keys.Escape)
@@ -983,7 +983,7 @@ namespace JaldaDor
         {
             //-----------------v.2.29
             //-----------------v.2.36
-            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Standard)
+            if (this.OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + this.DBName, this.oucdpcc1.GetXML_FromDPCCstruct(), this.MyORIS_Interface);
             //-------------^-v.2.36-^
             this.dataTreeGridView1.RefreshGrid();
@@ -1057,10 +1057,10 @@ namespace JaldaDor
                         break;
                     //-------------^-v.2.31-^
                     default:
-                        if (_PurchasePlanTransactionType == (int)OA_BusinessObject.PurchasePlanTransactionTypeENUM.BudgetModification)
+                        if (_PurchasePlanTransactionType == (int)OA_BusinessObject.BudgetTransactionTypeENUM.BudgetTransactionType_Modification)
                             e.CellStyle.BackColor = MyVELVETRO_Tools.BackColorBudgetModification;
                         else
-                            if (_PurchasePlanTransactionType == (int)OA_BusinessObject.PurchasePlanTransactionTypeENUM.Commitment)
+                            if (_PurchasePlanTransactionType == (int)OA_BusinessObject.BudgetTransactionTypeENUM.BudgetTransactionType_Commitment)
                             {
                                 e.CellStyle.BackColor = MyVELVETRO_Tools.BackColorCommitment;
                                 //--------------------v.2.34
@@ -1244,7 +1244,7 @@ namespace JaldaDor
 
             // Paste is a clipboard import; on failure the import table is dropped and the grid is
             // left as it was.
-            if (!TMP_ClassPurchasePlanTransactionstImport.ImportData(this.ActiveDatabase, this.MyORIS_Interface, VELVETRO.ExportTypeENUM.Clipboard, "", true, System.Reflection.Assembly.GetExecutingAssembly().FullName, "FormPurchasePlanEntries"))
+            if (!TMP_ClassPurchasePlanTransactionstImport.ImportData(this.ActiveDatabase, this.MyORIS_Interface, VELVETRO.ExportTypeENUM.ExportTypeToClipboard, "", true, System.Reflection.Assembly.GetExecutingAssembly().FullName, "FormPurchasePlanEntries"))
             {
                 TMP_ClassPurchasePlanTransactionstImport.DataTableForImport = null;
                 return;
@@ -1253,7 +1253,7 @@ namespace JaldaDor
             //Show import result window
             if (MyORIS_Tools.FindInDataTable(TMP_ClassPurchasePlanTransactionstImport.DataTableForImport.Tables[0], "OA_ImportSucceeded", "False", 0, false) != -1)
             {
-                FormFormImportResult TMP_FormFormImportResult = new FormFormImportResult(TMP_ClassPurchasePlanTransactionstImport.DataTableForImport, this.MyORIS_Interface, dataTreeGridView1, MyPurchasePlanTransaction.IDFieldName, true, null);
+                FormFormImportResult TMP_FormFormImportResult = new FormFormImportResult(TMP_ClassPurchasePlanTransactionstImport.DataTableForImport, this.MyORIS_Interface, dataTreeGridView1, MyPurchasePlanTransaction.IDFieldName, true, (string[])null);
 
                 TMP_FormFormImportResult.Owner = MyVELVETRO_Tools.GetParentForm(this);
                 TMP_FormFormImportResult.Show();
@@ -1381,7 +1381,7 @@ namespace JaldaDor
             if (this.dataTreeGridView1.CurrentRowIndex == -1) return;
             _RecordID = int.Parse(this.dataTreeGridView1.SourceDataTable.Rows[this.dataTreeGridView1.CurrentRowIndex]["OA_TransactionsID"].ToString());
             
-            FormBinaryDocuments TMPFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.Selection, this.ActiveDatabase, this.MyORIS_Interface, _RecordID, 0, 0);
+            FormBinaryDocuments TMPFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyORIS_Interface, _RecordID, 0, 0);
             TMPFormBinaryDocuments.ShowDialog();
 
             // The attachment dialog is modal, so the transaction's entries reload after it closes

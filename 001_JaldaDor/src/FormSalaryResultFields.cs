@@ -112,7 +112,7 @@ namespace JaldaDor
             {
                 // Errors during setup are added to the database error list instead of being
                 // thrown, and the form still opens. Load shows them.
-                ActiveDatabase.ErrorAdd(-1, "Error!", exc.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", exc.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -156,7 +156,7 @@ namespace JaldaDor
             }
             catch (Exception exc)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", exc.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", exc.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -166,7 +166,7 @@ namespace JaldaDor
         /// </summary>
         void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.GRID_VIEW)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 this.MinimumSize = new System.Drawing.Size(0, 0);
@@ -229,13 +229,13 @@ namespace JaldaDor
             dataTreeGridView1.EnableFormOptions = true;
             dataTreeGridView1.EnableDrillDown = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.GRID_VIEW)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 // Settings are keyed by form name and database name, so each database keeps its
                 // own filter and sort.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.GRID_VIEW)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -274,7 +274,7 @@ namespace JaldaDor
 
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.GRID_VIEW)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
@@ -329,7 +329,7 @@ namespace JaldaDor
         /// </summary>
         private void FormSalaryResultFields_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.GRID_VIEW)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -368,7 +368,7 @@ namespace JaldaDor
             // The grid's own insert is cancelled, and the record is created in the separate dialog
             // instead.
             e.Cancel = true;
-            CallFormUpdate((int)UpdateActionENUM.INSERT, e.AddChild);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Insert, e.AddChild);
         }
 
 
@@ -396,7 +396,7 @@ namespace JaldaDor
             // As with insert, editing happens in the dialog and not in the grid.
             e.Cancel = true;
 
-            CallFormUpdate((int)UpdateActionENUM.UPDATE, false);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, false);
         }
 
         private void buttonOK_Click(object sender, EventArgs e)
@@ -467,7 +467,7 @@ namespace JaldaDor
                 // After an insert this is the new record's ID, and the lookups below rely on it.
                 CurentID = pForm.ID;
 
-                if (pUpdateAction == (int)UpdateActionENUM.INSERT)
+                if (pUpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
                 {
                     // The new row holds only the ID. The synchronization below fills in the
                     // remaining columns from the view.
@@ -479,9 +479,8 @@ namespace JaldaDor
                 }
 
                 // Synchronize CurrentRow in datatable fields for flag EDIT and NEW
-                if (!MySalaryResultFields.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView1.SourceDataTable,
-                    MySalaryResultFields.ViewName, MySalaryResultFields.IDFieldName, CurentID))
-                { }
+                MySalaryResultFields.ListSynchronizeOneRecord(ActiveDatabase, dataTreeGridView1.SourceDataTable,
+                    MySalaryResultFields.ViewName, MySalaryResultFields.IDFieldName, CurentID);
 
                 // The row is found again by ID because its position may have changed, and the
                 // previous column is kept.
@@ -752,7 +751,7 @@ namespace JaldaDor
         /// </summary>
         private void FormSalaryResultFields_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.GRID_VIEW)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }

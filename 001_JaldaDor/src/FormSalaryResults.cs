@@ -71,8 +71,8 @@ namespace JaldaDor
         /// </summary>
         /// <param name="pOAFormShowMode">OAFormShowModeENUM - in wich mode open this form</param>
         /// <param name="pActiveDatabase">DataBase</param>
-        /// <param name="pORIS_Interface">ORIS_Interface</param>
-        public FormSalaryResults(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        /// <param name="pORIS_Interface">DORVOTRO_Interface</param>
+        public FormSalaryResults(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;
@@ -91,20 +91,20 @@ namespace JaldaDor
                 Init();
             }
             catch (Exception ex)
-            { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name); }//Critical
+            { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); }//Critical
         }
         /// <summary>
         /// ClassConstructor
         /// </summary>
         /// <param name="pOAFormShowMode">OAFormShowModeENUM - in wich mode open this form</param>
         /// <param name="pActiveDatabase">DataBase</param>
-        /// <param name="pORIS_Interface">ORIS_Interface</param>
+        /// <param name="pORIS_Interface">DORVOTRO_Interface</param>
         /// <param name="pDPCC">DPCCstruct</param>
         /// <param name="pSelectedIDs">In multi select mode this parameter must contain ID as DocimenID = 1 or DocumentID = 1. and (DocimenID = 2 or DocumentID = 2)</param>
         /// <param name="pFilter_String">WITHOUT "WHERE"</param>
         /// <param name="pSORT_String">WITHOUT "ORDER BY"</param>
         /// <param name="pShowChooseButton">Прятать кнопку выбора, для закрытия формы</param>
-        public FormSalaryResults(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true) //Открытие формы в режиме SELECT
+        public FormSalaryResults(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, DPCCstruct pDPCC, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true) //Открытие формы в режиме SELECT
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;
@@ -131,7 +131,7 @@ namespace JaldaDor
                 Init();
             }
             catch (Exception ex)
-            { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Critical, this.Name, this.Name); }//Critical
+            { ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name); }//Critical
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace JaldaDor
         /// </summary>
         private void Init()
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.Normal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
 
                 // Normal mode uses only the current cursor. It is restored at the end of Init.
@@ -236,14 +236,14 @@ namespace JaldaDor
             this.dataTreeGridView1.ForceRefrerGridAfterSort = true;
             this.dataTreeGridView1.exportCheckBoxAddRelationHyperlinks = true;
 
-            if (this.OAFormShowMode == OAFormShowModeENUM.Normal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
 
                 // These keys use this.Name, which InitializeComponent sets to "FormSalaryResults",
                 // so Init has to run after it.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.Normal)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
 
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);
@@ -302,7 +302,7 @@ namespace JaldaDor
             this.dataTreeGridView1.SetDataSourse(MySalary.SalaryReportResult, ActiveDatabase, PreDataTable, "ViewOA_SalaryResults", this.Name, MyORIS_Interface, FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
             TranslateMDIForm();
 
-            if (this.OAFormShowMode == OAFormShowModeENUM.Normal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
             }
@@ -393,7 +393,7 @@ namespace JaldaDor
         /// </summary>
         public void TranslateMDIForm()
         {
-            //ORIS_Interface - установка перевода через ORIS_Interface
+            //DORVOTRO_Interface - установка перевода через DORVOTRO_Interface
             LocRM = MyVELVETRO_Tools.TranslateForm(System.Reflection.Assembly.GetExecutingAssembly().FullName, this, MyORIS_Interface, toolTip1, false);
         }
 
@@ -402,7 +402,7 @@ namespace JaldaDor
 
         #region Defaults
         #region Constants
-        private ORIS_Interface MyORIS_Interface; //для отображения текущего языка 
+        private DORVOTRO_Interface MyORIS_Interface; //для отображения текущего языка 
         private OAFormShowModeENUM OAFormShowMode;
         #endregion
 
@@ -445,7 +445,7 @@ namespace JaldaDor
         {
             // MySalary is passed by reference. On OK, its Selected fields are read back into the
             // text boxes and the grid is reloaded.
-            FormSalaryReportList MyFormSalaryReportList = new FormSalaryReportList(OAFormShowModeENUM.Select, ActiveDatabase, MyORIS_Interface, ref MySalary);
+            FormSalaryReportList MyFormSalaryReportList = new FormSalaryReportList(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ref MySalary);
             MyFormSalaryReportList.ShowDialog();
 
             if (MyFormSalaryReportList.DialogResult == System.Windows.Forms.DialogResult.OK)
@@ -653,7 +653,7 @@ namespace JaldaDor
 
         private void FormSalaryResults_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.Normal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // The filter is saved only in normal mode. In selection mode it comes from the
                 // caller each time.
@@ -694,7 +694,7 @@ namespace JaldaDor
         {
             // Keys are handled only in selection mode. KeyPreview is set, so the form sees them
             // before the focused control.
-            if (this.OAFormShowMode == OAFormShowModeENUM.Normal)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))

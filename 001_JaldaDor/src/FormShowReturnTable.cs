@@ -22,7 +22,7 @@ namespace JaldaDor
         VELVETRO.VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO.VELVETRO_Tools();
         GalmeBex.ORIS_Tools MyORIS_Tools = new GalmeBex.ORIS_Tools();
         DataBase ActiveDatabase;
-        OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         DataTable FieldDescriptionFieldDescriptionFIFO_LIFO = new System.Data.DataTable();
         DataTable FieldDescriptionFieldDescriptionExpenses = new System.Data.DataTable();
         DataTable DatatableInvoices;
@@ -46,7 +46,7 @@ namespace JaldaDor
 
         #region Конструкторы
 
-        public FormShowReturnTable(DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, DataTable pDatatableInvoices, int pOA_AccountsID,
+        public FormShowReturnTable(DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, DataTable pDatatableInvoices, int pOA_AccountsID,
             int pOA_CostCentreID, double pRequestedQuntity, bool pCalculateSucceed)
         {
             ActiveDatabase = pActiveDatabase;
@@ -79,7 +79,7 @@ namespace JaldaDor
                 // Failures in Init are not rethrown: they are added to ActiveDatabase's error
                 // list, and the Load handler shows that list, so the window still opens with
                 // whatever fields were filled before the failure.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
 
@@ -137,27 +137,27 @@ namespace JaldaDor
             MyVELVETRO_Tools.CreateFieldDescriptionTable(ref FieldDescriptionFieldDescriptionFIFO_LIFO);
             // Each array must follow the column order of the table built by
             // CreateFieldDescriptionTable just above.
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "TransactionDate", "TransactionDate", "Transaction date", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Document number", "DocumentNumber", "Document number", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff amount", "WriteOffAmount", "WriteOff amount", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff unit price", "WriteOffUnitPrice", "WriteOff unit price", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "TransactionDate", "TransactionDate", "Transaction date", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Document number", "DocumentNumber", "Document number", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff amount", "WriteOffAmount", "WriteOff amount", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff unit price", "WriteOffUnitPrice", "WriteOff unit price", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
 
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual Amount", "ActualAmount", "Actual amount", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual unit price", "ActualUnitPrice", "Actual unit price", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual Amount", "ActualAmount", "Actual amount", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual unit price", "ActualUnitPrice", "Actual unit price", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
 
             // The second value is the column name in DatatableInvoices and may differ from the
             // caption: "WriteOff quantity" reads InvoiceQuantity, and "Remaining quantity" reads
             // Stock.
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff quantity", "InvoiceQuantity", "WriteOff quantity", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Remaining quantity", "Stock", "Remaining quantity", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Transaction quantity", "TransactionQuantity", "Transaction quantity", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Calculated Cost", "CalculatedCost", "Calculated Cost", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff amount2", "WriteOffAmount2", "WriteOff amount2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff unit price2", "WriteOffUnitPrice2", "WriteOff unit price2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff quantity", "InvoiceQuantity", "WriteOff quantity", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Remaining quantity", "Stock", "Remaining quantity", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Transaction quantity", "TransactionQuantity", "Transaction quantity", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Calculated Cost", "CalculatedCost", "Calculated Cost", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff amount2", "WriteOffAmount2", "WriteOff amount2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "WriteOff unit price2", "WriteOffUnitPrice2", "WriteOff unit price2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
 
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual amount2", "ActualAmount2", "Actual amount2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual unit price2", "ActualUnitPrice2", "Actual unit price2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
-            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Calculated Cost2", "CalculatedCost2", "Calculated Cost2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicerEditor });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual amount2", "ActualAmount2", "Actual amount2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Actual unit price2", "ActualUnitPrice2", "Actual unit price2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
+            FieldDescriptionFieldDescriptionFIFO_LIFO.Rows.Add(new object[] { "Calculated Cost2", "CalculatedCost2", "Calculated Cost2", "", "", "", false, false, false, false, false, ColumnEditTypeENUM.DateTimePicker });
             dataTreeGridViewInvoises.DLL_NameForTranslate = this.GetType().Namespace;
             // The key combines the form's Name with a fixed suffix, so renaming the form changes
             // the key this grid is registered under.
@@ -238,7 +238,7 @@ namespace JaldaDor
             // whatever its date and only the OA_EntriesID filter narrows the list.
             MyToolsOA.GetFullPeriod(ref MyOA_DPCC.DiapazonStartDate, ref MyOA_DPCC.DiapazonEndDate, ActiveDatabase);
              
-            FormEntries FormEntriesTemp = new FormEntries(OAFormShowModeENUM.ViewFiltered, ActiveDatabase, MyORIS_Interface,MyOA_DPCC , "", "[OA_EntriesID]=" + OA_EntriesID,"", true, "", true);
+            FormEntries FormEntriesTemp = new FormEntries(OAFormShowModeENUM.Show, ActiveDatabase, MyORIS_Interface,MyOA_DPCC , "", "[OA_EntriesID]=" + OA_EntriesID,"", true, "", true);
             // Shown modelessly, so this window stays usable while the entries window is open.
             FormEntriesTemp.Show(); 
         }
