@@ -549,7 +549,7 @@ namespace VELVETRO
                         {
                             treeGridView1.Columns.Add(new CheckBoxAndImageColumn
                             {
-                                FlatStyle = FlatStyle.Popup
+                                FlatStyle = FlatStyle.Flat
                             });
                             dataGridViewStat.Columns.Add(new DataGridViewTextBoxColumn());
                         }
@@ -558,7 +558,7 @@ namespace VELVETRO
                             treeGridView1.Columns.Add(new DataGridViewCheckBoxColumn
                             {
                                 CellTemplate = new DataGridViewCheckBoxCell(),
-                                FlatStyle = FlatStyle.Popup
+                                FlatStyle = FlatStyle.Flat
                             });
                             dataGridViewStat.Columns.Add(new DataGridViewTextBoxColumn());
                         }

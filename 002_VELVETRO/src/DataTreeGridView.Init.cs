@@ -178,6 +178,7 @@ namespace VELVETRO
             ToolStripMenuItem item = new ToolStripMenuItem();
             item.Name = name;
             item.Text = text;
+            item.Tag = text;
             if (click != null) item.Click += click;
             return item;
         }

@@ -633,7 +633,7 @@ namespace VELVETRO
             DataGridViewCheckBoxColumn chkBoxColSel = new DataGridViewCheckBoxColumn();
             DataGridViewTextBoxColumn txtBoxColFieldName = new DataGridViewTextBoxColumn();
 
-            chkBoxColSel.FlatStyle = FlatStyle.Popup;
+            chkBoxColSel.FlatStyle = FlatStyle.Flat;
             chkBoxColSel.Width = 50;
             dataGridView1.Columns.Insert(0, chkBoxColSel);
             dataGridView1.Columns[0].Name = "ColmFilter";
@@ -687,7 +687,7 @@ namespace VELVETRO
             DataGridViewCheckBoxColumn chkBoxColSel = new DataGridViewCheckBoxColumn();
             DataGridViewTextBoxColumn txtBoxColFieldName = new DataGridViewTextBoxColumn();
 
-            chkBoxColSel.FlatStyle = FlatStyle.Popup;
+            chkBoxColSel.FlatStyle = FlatStyle.Flat;
             chkBoxColSel.Width = 40;
             dataGridView1.Columns.Insert(0, chkBoxColSel);
             dataGridView1.Columns[0].Name = "ColmFilter";

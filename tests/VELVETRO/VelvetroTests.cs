@@ -1,0 +1,177 @@
+using System;
+using System.Data;
+using System.Data.SqlServerCe;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Windows.Forms;
+using GalmeBex;
+using OA_BusinessObject;
+using OA_InterfaceOptions;
+using VELVETRO;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// VELVETRO's generic screens on a copy of a database template, opened as the program opens a
+    /// local database behind the licence check, with the interface object the main program builds.
+    /// </summary>
+    [Collection("HASP_Tools")]
+    public class VelvetroTests : IDisposable
+    {
+        private readonly string DatabaseFile = Path.Combine(Path.GetTempPath(), "VelvetroTests_" + Guid.NewGuid().ToString("N") + ".sdf");
+        private readonly string InterfaceFile = Path.Combine(Path.GetTempPath(), "VelvetroInterface_" + Guid.NewGuid().ToString("N") + ".sdf");
+        private readonly DataBase ActiveDatabase = new DataBase();
+        private readonly ORIS_Interface MyORIS_Interface = new ORIS_Interface();
+
+        public VelvetroTests()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf")))
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            File.Copy(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf"), DatabaseFile);
+            // The state a successful key login leaves.
+            typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
+            typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", "", true));
+            // The main program shows what the connection left in the error list before it opens screens.
+            ActiveDatabase.ErrorClear();
+            foreach (string[] country in new[] { new[] { "GE", "268", "Georgia" }, new[] { "DE", "276", "Germany" }, new[] { "FR", "250", "France" } })
+            {
+                SqlCeCommand cmd = new SqlCeCommand("INSERT INTO [OA_Country] ([CountryCode],[NumericCode],[Name]) VALUES (@Code,@Numeric,@Name)", ActiveDatabase.DBCeConnection);
+                cmd.Parameters.AddWithValue("@Code", country[0]);
+                cmd.Parameters.AddWithValue("@Numeric", country[1]);
+                cmd.Parameters.AddWithValue("@Name", country[2]);
+                cmd.ExecuteNonQuery();
+            }
+
+            // The interface object as the main program fills it: the interface database with the
+            // settings table its ClassInterfaceDB creates, and the dictionaries.
+            new SqlCeEngine("Data Source = " + InterfaceFile).CreateDatabase();
+            MyORIS_Interface.InterfaceDBConnection = new SqlCeConnection("Data Source = " + InterfaceFile);
+            MyORIS_Interface.InterfaceDBConnection.Open();
+            new SqlCeCommand("CREATE TABLE [SystemOptions]([SystemOptionsID] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,[ParentID] [int],[Level] [int],[SectionName] [nvarchar](1000) NULL" +
+                ",[KeyName] [nvarchar](1000) NULL,[ValueString] [ntext] NULL,[ValueBinary] [image] NULL)", MyORIS_Interface.InterfaceDBConnection).ExecuteNonQuery();
+            MyORIS_Interface.LanguageAbreviation = "en-US";
+            MyORIS_Interface.GlobalRM = new[] { new ResourceManager("JaldaDor.Dictionary", typeof(DataTreeGridView).Assembly),
+                new ResourceManager("VELVETRO.Dictionary", typeof(DataTreeGridView).Assembly), new ResourceManager("MelroRo.Dictionary", typeof(DataTreeGridView).Assembly) };
+        }
+
+        public void Dispose()
+        {
+            MyORIS_Interface.InterfaceDBConnection.Close();
+            ActiveDatabase.CloseDatabase();
+            ActiveDatabase.Dispose();
+            HASP_Tools.HASP_LogOut();
+            try { File.Delete(DatabaseFile); File.Delete(InterfaceFile); } catch { }
+        }
+
+        /// <summary>The screen as the main program opens a view from the task menu.</summary>
+        private Form OpenView(string ViewName)
+        {
+            return (Form)Activator.CreateInstance(typeof(FormViewBrows), new object[] { OAFormShowModeENUM.MDIChildForm, ActiveDatabase, MyORIS_Interface, ViewName, "JaldaDor", ViewName, "", "", "" });
+        }
+
+        private static DataTreeGridView Grid(Form form)
+        {
+            return (DataTreeGridView)typeof(FormViewBrows).GetField("dataTreeGridView1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        [Fact]
+        public void FormViewBrows_ShowsTheViewsRows()
+        {
+            using (Form form = OpenView("ViewOA_Country"))
+            {
+                DataTreeGridView grid = Grid(form);
+                Assert.Equal(3, grid.SourceDataTable.Rows.Count);
+                Assert.Equal(3, grid.treeGridView1.Rows.Count);
+                Assert.Contains("Germany", grid.SourceDataTable.Select("", "[Name]").Select(r => r["Name"].ToString()));
+            }
+        }
+
+        /// <summary>
+        /// Answers the dialog the grid opens (run while its modal loop runs): finds it among the open
+        /// forms and hands it to Answer.
+        /// </summary>
+        private static void WhenShown<T>(Action<T> Answer) where T : Form
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (open is T)
+                    {
+                        timer.Stop();
+                        Answer((T)open);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        private static object Field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        private static void Call(object owner, string name, params object[] args)
+        {
+            owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
+        }
+
+        [Fact]
+        public void FormFilter_NarrowsTheViewsRows()
+        {
+            using (Form form = OpenView("ViewOA_Country"))
+            {
+                DataTreeGridView grid = Grid(form);
+                WhenShown<FormFilter>(filter =>
+                {
+                    DataGridView conditions = filter.dataGridView1;
+                    DataGridViewRow row = conditions.Rows.Cast<DataGridViewRow>().First(r => r.Cells[1].Tag.ToString() == "Name");
+                    row.Cells[0].Value = true;
+                    row.Cells[2].Tag = "Equal";
+                    row.Cells[3].Value = "Germany";
+                    Call(filter, "CreateFilterSQL");
+                    Call(filter, "buttonFilter_Click", null, EventArgs.Empty);
+                });
+                grid.ShowFormFilter();
+                Assert.Equal(new[] { "Germany" }, grid.SourceDataTable.Rows.Cast<DataRow>().Select(r => r["Name"].ToString()));
+            }
+        }
+
+        [Fact]
+        public void FormExport_WritesTheGridsValues()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "VelvetroExport_" + Guid.NewGuid().ToString("N") + ".csv");
+            using (Form form = OpenView("ViewOA_Country"))
+            {
+                DataTreeGridView grid = Grid(form);
+                grid.exportCheckBoxShowExportFileValue = false;
+                grid.exportCheckBoxExportSelectedRecordsValue = false;
+                WhenShown<FormExport>(export =>
+                {
+                    ((RadioButton[])Field(export, "radioButtons"))[2].Checked = true;
+                    ((TextBox)Field(export, "textBoxFile")).Text = file;
+                    Call(export, "buttonOK_Click", null, EventArgs.Empty);
+                });
+                grid.ShowFormExport();
+            }
+            try
+            {
+                string[] lines = File.ReadAllLines(file);
+                Assert.Equal(4, lines.Length);
+                foreach (string name in new[] { "Georgia", "Germany", "France" })
+                    Assert.Contains(lines, l => l.Contains(name));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+    }
+}
