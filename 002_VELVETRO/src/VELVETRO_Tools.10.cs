@@ -128,5 +128,38 @@ namespace VELVETRO
                 items[i] = TranslateString(items[i], pDORVOTRO_Interface, DLL_Name);
             return String.Join(",", items);
         }
+    
+        /// <summary>
+        /// The column names of an imported table back in the names of ColumnNamesForImport (comma
+        /// separated), where the file has them translated.
+        /// </summary>
+        public void BackTranslateDatatableColumns(string ColumnNamesForImport, DORVOTRO_Interface pDORVOTRO_Interface, string DLL_Name, DataTable pDataTable)
+        {
+            if (pDataTable == null || String.IsNullOrEmpty(ColumnNamesForImport) || String.IsNullOrEmpty(DLL_Name)) return;
+            foreach (string name in ColumnNamesForImport.Split(','))
+            {
+                string translated = TranslateString(name, pDORVOTRO_Interface, DLL_Name);
+                if (translated != name && pDataTable.Columns.Contains(translated) && !pDataTable.Columns.Contains(name))
+                    pDataTable.Columns[translated].ColumnName = name;
+            }
+        }
+
+        /// <summary>
+        /// Selects the grid's rows of the records whose IDs (comma separated) are given.
+        /// </summary>
+        public void SelectMultipleCellsByID(string IDs, DataTreeGridView dataTreeGridView, string IDFieldName)
+        {
+            if (String.IsNullOrEmpty(IDs) || dataTreeGridView.SourceDataTable == null) return;
+            dataTreeGridView.treeGridView1.ClearSelection();
+            foreach (string id in IDs.Split(','))
+            {
+                int value;
+                if (!Int32.TryParse(id.Trim(), out value)) continue;
+                int row = dataTreeGridView.ExistsTreeColumn ? dataTreeGridView.treeGridView1.GetTreeIndexByNodeID(value)
+                    : MyORIS_Tools.FindInDataTable(dataTreeGridView.SourceDataTable, IDFieldName, value.ToString(), 0, false);
+                if (row >= 0 && row < dataTreeGridView.treeGridView1.Rows.Count)
+                    dataTreeGridView.treeGridView1.Rows[row].Selected = true;
+            }
+        }
     }
 }

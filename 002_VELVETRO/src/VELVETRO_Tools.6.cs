@@ -496,7 +496,7 @@ namespace VELVETRO
         /// Returns null when there is no interface, no GlobalRM, or no resource set registered for
         /// the DLL name. Controls are still tagged in that last case.
         /// </summary>
-        public System.Resources.ResourceManager TranslateForm(String DLL_Name, Form FRM, DORVOTRO_Interface pORIS_Interface, ToolTip CntrlToolTip, bool WizardFormAutoScaleMode = false)
+        public System.Resources.ResourceManager TranslateForm(String DLL_Name, Form FRM, DORVOTRO_Interface pORIS_Interface, ToolTip CntrlToolTip = null, bool WizardFormAutoScaleMode = false)
         {
             if (pORIS_Interface == null)
             {
