@@ -38,6 +38,7 @@ namespace OAWebAPI.Models
         public string CAR_NUMBER { get; set; } = "";
         public int S_USER_ID { get; set; }
         public DateTime? BEGIN_DATE { get; set; }
+        public bool ShouldSerializeBEGIN_DATE() { return BEGIN_DATE.HasValue; }
         public int TRAN_COST_PAYER { get; set; }
         public int TRANS_ID { get; set; }
         public string TRANS_TXT { get; set; } = "";
