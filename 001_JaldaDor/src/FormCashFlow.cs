@@ -77,7 +77,7 @@ namespace JaldaDor
         private DataBase ActiveDatabase;
         private System.Resources.ResourceManager LocRM;
         private bool isDBCompactEdition;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
         private bool ShowChooseButton;
@@ -100,7 +100,7 @@ namespace JaldaDor
         /// mode the saved report type is therefore not read, and Choose and Close are hidden.
         /// MyDPCCstruct has no start date, so Init fills in the default period.
         /// </summary>
-        public FormCashFlow(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormCashFlow(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -125,7 +125,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.MessageBoxError, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
                 return;
             }
         }
@@ -133,7 +133,7 @@ namespace JaldaDor
         /// pSelectedIDs marks rows on load. GetCashFlowID reports it back unchanged if Choose is
         /// never pressed.
         /// </summary>
-        public FormCashFlow(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, int pReportType = -1, bool pReadStartBalanceRecords = false, bool pShowTreeStructure = true, bool pShowChooseButton = true, string pSelectedIDs = "")
+        public FormCashFlow(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC, int pReportType = -1, bool pReadStartBalanceRecords = false, bool pShowTreeStructure = true, bool pShowChooseButton = true, string pSelectedIDs = "")
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -171,7 +171,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.MessageBoxError, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
                 return;
             }
         }
@@ -183,7 +183,7 @@ namespace JaldaDor
         private void Init()
         {
             BoldFont = new Font(dataTreeGridView1.Font, FontStyle.Bold);
-            if (OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // The key "ReprtType" must stay spelled exactly as in FormCashFlow_FormClosing,
                 // where it is written. The default "0" gives the expanded report.
@@ -305,7 +305,7 @@ namespace JaldaDor
 
 
 
-            if (OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Selection mode restores filter and sort under this.Name + "/" + DBName, the same
                 // keys FormCashFlow_FormClosing writes back.
@@ -329,7 +329,7 @@ namespace JaldaDor
 
             // A single-currency licence always forces the register currency and switches off
             // ShowEquivalent.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.SingleCurrency)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 if (MyDPCCstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString())
                 {
@@ -340,7 +340,7 @@ namespace JaldaDor
             }
 
             // Under a multi-currency licence "-1" is not kept; it becomes "0".
-            if ((ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.MultiCurrency) && (MyDPCCstruct.CurrenciesIDs == "-1"))
+            if ((ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency) && (MyDPCCstruct.CurrenciesIDs == "-1"))
             {
                 MyDPCCstruct.CurrenciesIDs = "0";
             }
@@ -358,7 +358,7 @@ namespace JaldaDor
 
             MyVELVETRO_Tools.CreateFieldDescriptionTable(ref FieldDescriptionRelation);
 
-            FieldDescriptionRelation.Rows.Add(new object[] { "ID", "ID", "ID", "", "", "", false, true, false, false, ColumnEditTypeENUM.NoEdit});
+            FieldDescriptionRelation.Rows.Add(new object[] { "ID", "ID", "ID", "", "", "", false, true, false, false, ColumnEditTypeENUM.Disable});
 
 
             // Comments are translated inside DataTable before SetDataSourse hands it to the grid,
@@ -373,7 +373,7 @@ namespace JaldaDor
             TranslateMDIForm();
             ReorganizeColumns();
 
-            if(OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if(OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -678,7 +678,7 @@ namespace JaldaDor
             FilterXML = e.FilterXML;
 
             // Filter is rebuilt only in selection mode; RefreshGrid does not read Filter.
-            if (OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
             }
@@ -851,7 +851,7 @@ namespace JaldaDor
         /// </summary>
         private void FormCashFlow_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -1071,7 +1071,7 @@ namespace JaldaDor
         /// </summary>
         private void FormCashFlow_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -1110,7 +1110,7 @@ namespace JaldaDor
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
 
         {
-            if (OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyORIS_Interface);
             }
@@ -1131,7 +1131,7 @@ namespace JaldaDor
         /// </summary>
         private void FormCashFlow_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.SelectionFormNonModal)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);

@@ -27,11 +27,11 @@ namespace JaldaDor
         private bool isDBCompactEdition; //31.05.2016
         private SqlConnection DBConnection = null;//31.05.2016
         private SqlCeConnection DBCeConnection = null;//31.05.2016
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;//17.02.2016
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;//17.02.2016
         private bool BOCurrencyIsExternal;//07.10.2017
 
 
-        public FormCurrenciesUpdate(int pUpdateAction, int pID, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, DateTime pDateForCurrerncyRate, OA_BusinessObject.Currency pCurrency = null)
+        public FormCurrenciesUpdate(int pUpdateAction, int pID, OA_BusinessObject.DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, DateTime pDateForCurrerncyRate, OA_BusinessObject.Currency pCurrency = null)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;//06.06.2016
             ActiveDatabase = pActiveDatabase;
@@ -79,7 +79,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }            
         } //Конструктор                     
 
@@ -94,7 +94,7 @@ namespace JaldaDor
                 {
                     // For a new currency the date passed in is replaced by the start date from
                     // GetStartDate.
-                    case ((int)GalmeBex.ActionTypeENUM.ADD):
+                    case ((int)GalmeBex.ActionTypeENUM.ActionType_Insert):
                         OA_BusinessObject.Tools MyBOTools = new OA_BusinessObject.Tools();//20.10.2017
                         DateForCurrerncyRate = MyBOTools.GetStartDate(ActiveDatabase);//20.10.2017
 
@@ -103,7 +103,7 @@ namespace JaldaDor
                             return false;
                         }
                         break;
-                    case ((int)GalmeBex.ActionTypeENUM.UPDATE):
+                    case ((int)GalmeBex.ActionTypeENUM.ActionType_Update):
                         if (!MyCurrency.GetByID(ID, DateForCurrerncyRate, ActiveDatabase, true))
                         {
                             return false;
@@ -116,7 +116,7 @@ namespace JaldaDor
                 UpdateAction = ((int)MyCurrency.UpdateAction);               
             }
 
-            if (UpdateAction == ((int)GalmeBex.ActionTypeENUM.ADD))
+            if (UpdateAction == ((int)GalmeBex.ActionTypeENUM.ActionType_Insert))
             {
                 this.Text = "New currency";
             }
@@ -202,7 +202,7 @@ namespace JaldaDor
             // Without the MULTI license the second rate row and the recalculation checkbox are
             // hidden. If the first row is hidden too, no rate row remains, so its column headers
             // go as well.
-            if (MyORIS_Tools.LicenseType != GalmeBex.LicenseCurrencyTypeENUM.MULTI)
+            if (MyORIS_Tools.LicenseType != GalmeBex.LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
             {
                 oucNumericTextBoxQuantity2.Visible = false;
                 labelCurrency2.Visible = false;
@@ -243,8 +243,8 @@ namespace JaldaDor
 
             // A new currency is always saved, but an existing one only when something was edited.
             // An external currency is marked dirty on Load, so it is always saved.
-            if (MyCurrency.UpdateAction != GalmeBex.ActionTypeENUM.UPDATE
-                || (MyCurrency.UpdateAction == GalmeBex.ActionTypeENUM.UPDATE && _dirtyTracker.IsDirty))
+            if (MyCurrency.UpdateAction != GalmeBex.ActionTypeENUM.ActionType_Update
+                || (MyCurrency.UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
             {
                 //29.05.2016
                 if (!MyCurrency.Update(true))

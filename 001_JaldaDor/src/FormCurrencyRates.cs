@@ -37,7 +37,7 @@ using System.Windows.Forms.DataVisualization.Charting;
         private DataBase ActiveDatabase;
         private ResourceManager LocRM;
         private bool isDBCompactEdition;
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
         //Import
@@ -80,7 +80,7 @@ using System.Windows.Forms.DataVisualization.Charting;
         private bool VShowRate2 = false;
 
 
-        public FormCurrencyRates(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormCurrencyRates(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -104,14 +104,14 @@ using System.Windows.Forms.DataVisualization.Charting;
             }
             catch (Exception o)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", o.ToString(), "", ErrorTypeENUM.Error
+                ActiveDatabase.ErrorAdd(-1, "Error!", o.ToString(), "", ErrorTypeENUM.ErrorType_Error
                     , Name, Name);
             } 
         }
 
         //Overload
         public FormCurrencyRates(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase,
-            ORIS_Interface pORIS_Interface, DPCCstruct pDPCC, 
+            DORVOTRO_Interface pORIS_Interface, DPCCstruct pDPCC, 
             string pSelectedIDs = "",
             string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
@@ -151,16 +151,16 @@ using System.Windows.Forms.DataVisualization.Charting;
             }
             catch (Exception o)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", o.ToString(), "", ErrorTypeENUM.Error
+                ActiveDatabase.ErrorAdd(-1, "Error!", o.ToString(), "", ErrorTypeENUM.ErrorType_Error
                     , Name, Name);
             } 
         }
 
         private void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
-                Cursor.Current = Cursors.WaitCursor;
+                System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
                 MinimumSize = new System.Drawing.Size(0, 0);
                 buttonOK.Visible = false;
                 buttonClose.Visible = false;
@@ -252,11 +252,11 @@ using System.Windows.Forms.DataVisualization.Charting;
             dataTreeGridView1.EnableFormOptions = true;
             dataTreeGridView1.EnableDrillDown = true;
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MinimumSize = new System.Drawing.Size(0, 0);
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", Name + "/" + DBName, "", MyORIS_Interface,true);
-                if (OAFormShowMode == OAFormShowModeENUM.EmbededUserControl)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -285,10 +285,10 @@ using System.Windows.Forms.DataVisualization.Charting;
             // visible.
             switch (ActiveDatabase.LicenseType)
             {
-                case LicenseCurrencyTypeENUM.MultiCurrency:
+                case LicenseTypeENUM.LicenseTypeENUM_MultyCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Rate2,Number of units2";
                     break;
-                case LicenseCurrencyTypeENUM.OneCurrency:
+                case LicenseTypeENUM.LicenseTypeENUM_SingleCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Rate2,Number of units2";
                     break;
             }
@@ -298,10 +298,10 @@ using System.Windows.Forms.DataVisualization.Charting;
             FillChart();
             TranslateMDIForm(); 
 
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 
-                Cursor.Current = Cursors.Default;
+                System.Windows.Forms.Cursor.Current = Cursors.Default;
             }
             else
             {
@@ -318,8 +318,8 @@ using System.Windows.Forms.DataVisualization.Charting;
             VShowChart = MyORIS_Tools.GetBooleanValue(MyVELVETRO_Tools.GetSetting("CurrentSettings", "FormCurrencyRate/ShowChart/DB_" + ActiveDatabase.DatabaseName, "True", MyORIS_Interface, true));
             VShowRate2 = MyORIS_Tools.GetBooleanValue(MyVELVETRO_Tools.GetSetting("CurrentSettings", "FormCurrencyRate/ShowRate2InChart/DB_" + ActiveDatabase.DatabaseName, "False", MyORIS_Interface, true));
 
-            // Rate2 is charted only under the CashRegister license, whatever the setting says.
-            if (ActiveDatabase.LicenseType != LicenseCurrencyTypeENUM.CashRegister)
+            // Rate2 is charted only under the dual register currency license, whatever the setting says.
+            if (ActiveDatabase.LicenseType != LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
                 VShowRate2 = false;
 
             if (VShowChart)
@@ -457,7 +457,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 
         private void FormCurrencyRates_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // These keys must match the ones Init reads, or saved filter, sort and period are
                 // lost on reopen.
@@ -480,14 +480,14 @@ using System.Windows.Forms.DataVisualization.Charting;
 
         private void dataTreeGridView1_AfterConstructFilter(object sender, AfterConstructFilterArgs e)
         {
-            Cursor.Current = Cursors.WaitCursor;
+            System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
             FilterXML = e.FilterXML;
             Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
             RefreshGrid();
             // The grid rebinds to the table handed back here, so it must be the freshly loaded
             // one.
             e.pDatatable = DataTable;
-            Cursor.Current = Cursors.Default;
+            System.Windows.Forms.Cursor.Current = Cursors.Default;
         }
 
         private void dataTreeGridView1_BeforeInsert(object sender, BeforeInsertArgs e)
@@ -499,10 +499,10 @@ using System.Windows.Forms.DataVisualization.Charting;
 
         private void dataTreeGridView1_BeforeRefreshGrid(object sender, BeforeRefreshGridArgs e)
         {
-            Cursor.Current = Cursors.WaitCursor;
+            System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
             RefreshGrid();
             e.pDatatable = DataTable;
-            Cursor.Current = Cursors.Default;
+            System.Windows.Forms.Cursor.Current = Cursors.Default;
         }
 
         private void dataTreeGridView1_BeforeStartDelete(object sender, BeforeStartDeleteArgs e)
@@ -748,7 +748,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 
         private void dataTreeGridView1_ImporFormOKClick(object sender, ImporFormOKClickArgs e)
         {
-            Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+            System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             DataTable ImportedResultsDataTable = new DataTable();
             ImportData MyImportData = new ImportData();
             CurrencyRates ImportObject = new CurrencyRates();
@@ -759,7 +759,7 @@ using System.Windows.Forms.DataVisualization.Charting;
             ImportDataTableONK = MyImportData.ImportDataTable(MyORIS_Interface, ref ImportedResultsDataTable, dataTreeGridView1.ImportType, dataTreeGridView1.ImportFilePathAndName,"", true);
             if (ImportDataTableONK)
                 jastaItkaka = ListImportData(ActiveDatabase, ImportedResultsDataTable, e.InsertImportedRecords, ImportObject);
-            Cursor.Current = Cursors.Default;
+            System.Windows.Forms.Cursor.Current = Cursors.Default;
 
             // A file that cannot be read stops here. Row-level failures still go on to grid
             // synchronization and the results window.
@@ -775,7 +775,7 @@ using System.Windows.Forms.DataVisualization.Charting;
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
             }
 
-            Cursor.Current = Cursors.WaitCursor;
+            System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
             //Synchronize DataGridView
             {
@@ -906,7 +906,7 @@ using System.Windows.Forms.DataVisualization.Charting;
                 // Only the ID column is required; a file without it is rejected with error 51003.
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.Error
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ErrorType_Error
                 , Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }
@@ -920,7 +920,7 @@ using System.Windows.Forms.DataVisualization.Charting;
             // DetectCodeAndParent has already called AddNew.
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1) + "]", "", ErrorTypeENUM.Error
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1) + "]", "", ErrorTypeENUM.ErrorType_Error
                 , Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false;
             }
@@ -933,7 +933,7 @@ using System.Windows.Forms.DataVisualization.Charting;
             {
                 // A bad date is logged but does not stop the rest of the row; the ErrorsCount
                 // check below then fails the row.
-                ActiveDatabase.ErrorAdd(0, "", "Date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1) + "]", "", ErrorTypeENUM.Error
+                ActiveDatabase.ErrorAdd(0, "", "Date" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1) + "]", "", ErrorTypeENUM.ErrorType_Error
                , Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
             }
 
@@ -962,7 +962,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 
         private void FormCurrencyRates_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -987,7 +987,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.EmbededUserControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // The embedded view saves the period at once, so it survives even without a normal
                 // close.

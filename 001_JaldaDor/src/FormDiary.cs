@@ -31,7 +31,7 @@ namespace JaldaDor
         private bool isDBCompactEdition;
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private OA_BusinessObject.Diary MyDiary = new OA_BusinessObject.Diary();
         private ResourceManager LocRM;
         private DataTable DiaryTable = new DataTable();
@@ -792,7 +792,7 @@ namespace JaldaDor
                     "[" + ImportObject.IDFieldName + "] " + "<T>Field value required!</T>" + " " + "<T>Row number</T>" + " " +
                     "[" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]",
                     "",
-                    ErrorTypeENUM.Critical,
+                    ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                     this.GetType().Name,
                     "CheckImportDataSetColumns",
@@ -838,7 +838,7 @@ namespace JaldaDor
         {
             // Escape does not close the form in POS mode. KeyPreview lets the form see the key
             // before its controls do.
-            if (OAFormShowMode == OAFormShowModeENUM.FormForPOS)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 return;
             if (e.KeyCode == Keys.Escape
                 && MyVELVETRO_Tools.DetectFocusOnFormControll(this) == true)
@@ -943,7 +943,7 @@ namespace JaldaDor
         public FormDiary(
             OAFormShowModeENUM pOAFormShowMode,
             DataBase pActiveDatabase,
-            OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+            OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
             DateTime? pDateForFilter = null)
         {
             // Only the connection matching the database edition is kept. The other one stays null.
@@ -987,7 +987,7 @@ namespace JaldaDor
                     "Error!",
                     ex.ToString(),
                     "",
-                    ErrorTypeENUM.Critical,
+                    ErrorTypeENUM.ErrorType_Error,
                     this.Name,
                     this.Name,
                     "",

@@ -78,9 +78,9 @@ namespace JaldaDor
         private SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
 
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
-        public FormOwner(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormOwner(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             ActiveDatabase = pActiveDatabase;
@@ -114,7 +114,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
 
         }
@@ -124,7 +124,7 @@ namespace JaldaDor
         /// overload that needs no default values. This one is reached only when at least one
         /// optional argument is given. A child ID of -1 means no row is preselected in that grid.
         /// </summary>
-        public FormOwner(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, int ActiveTabPageIndex = 0, int pChildID_Bank = -1, int pChildID_Address = -1, int pChildID_Phone = -1)
+        public FormOwner(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, int ActiveTabPageIndex = 0, int pChildID_Bank = -1, int pChildID_Address = -1, int pChildID_Phone = -1)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             ActiveDatabase = pActiveDatabase;
@@ -165,7 +165,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name);
             }
         }
    
@@ -227,7 +227,7 @@ namespace JaldaDor
             int rowIndex = 0;
             // The search uses the requested ID as text, so it looks for "-1" when none was
             // requested.
-            rowIndex = MyVELVETRO_Tools.FindInDataGridView(dataTreeGridViewBankAccounts.treeGridView1, "OA_OwnerBankAccountsID", ChildID_Bank.ToString(), TreeGridView.FocusedPlaceENUM.First, false, false);
+            rowIndex = MyVELVETRO_Tools.FindInDataGridView(dataTreeGridViewBankAccounts.treeGridView1, "OA_OwnerBankAccountsID", ChildID_Bank.ToString(), -1, false, false);
             dataTreeGridViewBankAccounts.SetCursor(dataTreeGridViewBankAccounts.CurrentColumnIndex, rowIndex);
 
             // With no requested row, the current cell is cleared so no bank account counts as
@@ -251,7 +251,7 @@ namespace JaldaDor
             dataTreeGridViewPhones.SetDataSourse(MyOwner.OwnerPhonesView, ActiveDatabase, null, "ViewOA_OwnerPhones", this.Name + "/Phones", MyORIS_Interface, "", "");
 
             int rowIndex = 0;
-            rowIndex = MyVELVETRO_Tools.FindInDataGridView(dataTreeGridViewPhones.treeGridView1, "OA_OwnerPhonesID", ChildID_Phone.ToString(), TreeGridView.FocusedPlaceENUM.First, false, false);
+            rowIndex = MyVELVETRO_Tools.FindInDataGridView(dataTreeGridViewPhones.treeGridView1, "OA_OwnerPhonesID", ChildID_Phone.ToString(), -1, false, false);
             dataTreeGridViewPhones.SetCursor(dataTreeGridViewPhones.CurrentColumnIndex, rowIndex);
 
             // With no requested row, no phone counts as selected.
@@ -275,7 +275,7 @@ namespace JaldaDor
             dataTreeGridViewAddresses.SetDataSourse(MyOwner.OwnerAddressesView, ActiveDatabase, null, "ViewOA_OwnerAddresses", this.Name + "/Addresses", MyORIS_Interface, "", "");
 
             int rowIndex = 0;
-            rowIndex = MyVELVETRO_Tools.FindInDataGridView(dataTreeGridViewAddresses.treeGridView1, "OA_OwnerAddressesID", ChildID_Address.ToString(), TreeGridView.FocusedPlaceENUM.First, false, false);
+            rowIndex = MyVELVETRO_Tools.FindInDataGridView(dataTreeGridViewAddresses.treeGridView1, "OA_OwnerAddressesID", ChildID_Address.ToString(), -1, false, false);
             // If a requested address is not in the grid, the selection is cleared and focus goes
             // to the header address box, so a save reports the header address. If none was
             // requested and nothing matched, the grid is left as it was filled.
@@ -322,7 +322,7 @@ namespace JaldaDor
             // A record that is not in update mode is always written. A record in update mode is
             // written only when the dirty tracker reports a change. The tracker is created at the
             // end of Load, so this handler needs Load to have finished first.
-            if (MyOwner.UpdateAction != ActionTypeENUM.Update || (MyOwner.UpdateAction == ActionTypeENUM.Update && _dirtyTracker.IsDirty))
+            if (MyOwner.UpdateAction != ActionTypeENUM.ActionType_Update || (MyOwner.UpdateAction == ActionTypeENUM.ActionType_Update && _dirtyTracker.IsDirty))
             {
                 if (MyOwner.Update() == false)
                 {
@@ -645,7 +645,7 @@ namespace JaldaDor
                         // The row's current bank ID is passed so the lookup opens on it. The cell
                         // receives the bank code, not the ID.
                         ID = MyORIS_Tools.GetIntValue(MyOwner.OwnerBankAccountsView.Rows[e.RowIndex]["OA_BanksID"].ToString());
-                        FormBanks FBa = new FormBanks(OAFormShowModeENUM.SimpleOwned, ActiveDatabase, MyORIS_Interface, ID.ToString());
+                        FormBanks FBa = new FormBanks(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ID.ToString());
                         if (FBa.ShowDialog() == DialogResult.OK)
                         {
                             // Only the first of the comma-separated selected IDs is used.
@@ -662,7 +662,7 @@ namespace JaldaDor
                     {
                         // The cell receives the account number of the first selected account.
                         ID = MyORIS_Tools.GetIntValue(MyOwner.OwnerBankAccountsView.Rows[e.RowIndex]["OA_AccountsID"].ToString());
-                        FormAccounts FAc = new FormAccounts(OAFormShowModeENUM.SimpleOwned, ActiveDatabase, MyORIS_Interface, ID.ToString(), "", "", true, true);
+                        FormAccounts FAc = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ID.ToString(), "", "", true, true);
 
                         if (FAc.ShowDialog() == DialogResult.OK)
                         {
@@ -681,7 +681,7 @@ namespace JaldaDor
                         GalmeBex.DPCCstruct SDate = new GalmeBex.DPCCstruct();
                         // The currency form is opened with today's date in the DPCCstruct.
                         SDate.Date = DateTime.Now;
-                        FormCurrencies FCu = new FormCurrencies(OAFormShowModeENUM.SimpleOwned, ActiveDatabase, MyORIS_Interface, SDate, ID.ToString());
+                        FormCurrencies FCu = new FormCurrencies(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, SDate, ID.ToString());
                    
 
                         if (FCu.ShowDialog() == DialogResult.OK)
@@ -813,7 +813,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormCity FCi = new FormCity(OAFormShowModeENUM.ForSelect, ActiveDatabase, MyORIS_Interface, CityID.ToString());
+                FormCity FCi = new FormCity(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, CityID.ToString());
                 if (FCi.ShowDialog() == DialogResult.OK)
                 {
                     string[] SelectedValues = FCi.SelectedIDs.Split(',');
@@ -844,7 +844,7 @@ namespace JaldaDor
 
                 if (OA_CityID == 0)
                 {
-                    ActiveDatabase.ErrorAdd(51147, "", "[" + oucComboButtonCity.textBox1.Text + "] <T>Record is not in table.</T>", "", ErrorTypeENUM.Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboButtonCity_OUCComboButtonChanged", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(51147, "", "[" + oucComboButtonCity.textBox1.Text + "] <T>Record is not in table.</T>", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "oucComboButtonCity_OUCComboButtonChanged", "JaldaDor");
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                     oucComboButtonCity.textBox1.Text = ""; 
                 }
@@ -867,7 +867,7 @@ namespace JaldaDor
                         // The row's current city ID opens the lookup, and the cell receives the
                         // city name.
                         ID = MyORIS_Tools.GetIntValue(MyOwner.OwnerAddressesView.Rows[e.RowIndex]["OA_CityID"].ToString());
-                        FormCity FC = new FormCity(OAFormShowModeENUM.ForSelect, ActiveDatabase, MyORIS_Interface, ID.ToString());
+                        FormCity FC = new FormCity(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ID.ToString());
                         if (FC.ShowDialog() == DialogResult.OK)
                         {
                             string[] SelectedValues = FC.SelectedIDs.Split(',');
@@ -881,7 +881,7 @@ namespace JaldaDor
                 case "Country":
                     {
                         ID = MyORIS_Tools.GetIntValue(MyOwner.OwnerAddressesView.Rows[e.RowIndex]["OA_CountryID"].ToString());
-                        FormCountry FCo = new FormCountry(OAFormShowModeENUM.ForSelect, ActiveDatabase, MyORIS_Interface, ID.ToString());
+                        FormCountry FCo = new FormCountry(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ID.ToString());
                        
                         if (FCo.ShowDialog() == DialogResult.OK)
                         {
@@ -955,7 +955,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormCountry FCo = new FormCountry(OAFormShowModeENUM.ForSelect, ActiveDatabase, MyORIS_Interface, CountryID.ToString());
+                FormCountry FCo = new FormCountry(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, CountryID.ToString());
                 if (FCo.ShowDialog() == DialogResult.OK)
                 {
                     string[] SelectedValues = FCo.SelectedIDs.Split(',');

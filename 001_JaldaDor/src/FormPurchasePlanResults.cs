@@ -20,7 +20,7 @@ namespace JaldaDor
         private OA_BusinessObject.DataBase ActiveDatabase;
         private System.Resources.ResourceManager LocRM;
         private bool isDBCompactEdition;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private System.Data.SqlClient.SqlConnection DBConnection;
         private System.Data.SqlServerCe.SqlCeConnection DBCeConnection;
         private bool ShowChooseButton;
@@ -67,7 +67,7 @@ namespace JaldaDor
         /// Конструктор формы результатов плана закупок
         /// </summary>
         public FormPurchasePlanResults(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase,
-            OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+            OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             OAFormShowMode = pOAFormShowMode;
@@ -91,7 +91,7 @@ namespace JaldaDor
             {
                 // Init failures are logged instead of thrown, so the form is still created. Load
                 // shows the logged errors.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.InitializeComponentError, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -99,7 +99,7 @@ namespace JaldaDor
         /// Конструктор для выбора результатов плана закупок
         /// </summary>
         public FormPurchasePlanResults(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase,
-            OA_InterfaceOptions.ORIS_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC,
+            OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, GalmeBex.DPCCstruct pDPCC,
             int pExcludeOA_TransactionsID = 0, int pExcludeOA_AgreementsID = 0, string pSelectedIDs = "", string pFilter_String = "",
             string pSORT_String = "", bool pShowChooseButton = true)
         {
@@ -132,7 +132,7 @@ namespace JaldaDor
             }
             catch (System.Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.InitializeComponentError, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
         #endregion
@@ -140,7 +140,7 @@ namespace JaldaDor
         private void Init()
         {
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Child)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -224,12 +224,12 @@ namespace JaldaDor
             dataTreeGridView1.EnableCollapsAll = true;
 
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Child)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 // чтение установок из БД
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Child)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
 
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyORIS_Interface, true);
@@ -302,7 +302,7 @@ namespace JaldaDor
 
 
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Child)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -447,7 +447,7 @@ namespace JaldaDor
                 // when split and "XApproved" when not. These names must match the columns produced
                 // by the fill.
                 String rrs = " ";
-                if (oucdpcc1.MyDPCCstruct.DiapazonSplitPeriod == SplitPeiodTypeENUM.None)
+                if (oucdpcc1.MyDPCCstruct.DiapazonSplitPeriod == SplitPeiodTypeENUM.none)
                     rrs = "";
 
                 foreach (DataRow ResultColumnsrow in MyPurchasePlanResults.ResultColumns.Rows)
@@ -518,7 +518,7 @@ namespace JaldaDor
                 Int32 LatIndex = MyPurchasePlanResults.BaseTableColumnsCount;
 
                 String rrs = " ";
-                if (oucdpcc1.MyDPCCstruct.DiapazonSplitPeriod == SplitPeiodTypeENUM.None)
+                if (oucdpcc1.MyDPCCstruct.DiapazonSplitPeriod == SplitPeiodTypeENUM.none)
                     rrs = "";
                 foreach (DataRow ResultColumnsrow in MyPurchasePlanResults.ResultColumns.Rows)
                 {
@@ -617,7 +617,7 @@ namespace JaldaDor
 
         private void FormPurchasePlanResults_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Child)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 // These keys must match the ones Init reads. Otherwise the saved filter and sort
                 // are not restored on the next open.
@@ -770,7 +770,7 @@ namespace JaldaDor
 
         private void Turnover_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Child) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
                 Close();
@@ -945,7 +945,7 @@ namespace JaldaDor
         private void FormPurchasePlanResults_KeyDown(object sender, KeyEventArgs e)
         {
             // A child form leaves Escape and Return to its host.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Child) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
                 Close();
@@ -988,7 +988,7 @@ namespace JaldaDor
                 return;
             // int.Parse throws if the row's ID is not an integer.
             ChildPurchasePlanResults_ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[SelectedRowIndex][MyPurchasePlanResults.IDFieldName].ToString());
-            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.MDIChild, ActiveDatabase, MyORIS_Interface, 0, 0, ChildPurchasePlanResults_ID, true, 0, 0, 0, 0);
+            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, 0, 0, ChildPurchasePlanResults_ID, true, 0, 0, 0, 0);
             // The documents form opens modally, so this form waits until it closes.
             MyFormBinaryDocuments.ShowDialog();
         }

@@ -32,7 +32,7 @@ namespace JaldaDor
         bool isDBCompactEdition = false;
         System.Data.SqlClient.SqlConnection DBConnection = null;
         System.Data.SqlServerCe.SqlCeConnection DBCeConnection = null;
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
         ReturnFromCustomer MyReturnFromCustomer = new ReturnFromCustomer();
         Comments MyComments = new Comments();
         DebitorCreditor MyDebitorCreditor = new DebitorCreditor();
@@ -164,7 +164,7 @@ namespace JaldaDor
 
         #region Инициализация формы и БО
 
-        public FormReturnFromCustomerOperationUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, ReturnFromCustomer pReturnFromCustomer = null, int pOA_ManagerialEntriesIDForSetCursor = 0, int pOA_EntriesIDForSetCursor = 0)
+        public FormReturnFromCustomerOperationUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, ReturnFromCustomer pReturnFromCustomer = null, int pOA_ManagerialEntriesIDForSetCursor = 0, int pOA_EntriesIDForSetCursor = 0)
         {
             // The compact-edition flag decides which connection field gets set. Exactly one of
             // DBCeConnection and DBConnection is non-null.
@@ -214,7 +214,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.System,
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error,
                                 this.Name, this.Name, "", "", 0);
             }
         }
@@ -239,7 +239,7 @@ namespace JaldaDor
         {
             Cursor.Current = Cursors.WaitCursor;
 
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.Single)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 oucComboButtonCurrency.Enabled = false;
             }
@@ -283,7 +283,7 @@ namespace JaldaDor
             {
                 switch (UpdateAction)
                 {
-                    case (int)ActionTypeENUM.Insert:
+                    case (int)ActionTypeENUM.ActionType_Insert:
                         // ID 0 on insert creates an empty document. A non-zero ID creates a new
                         // document as a copy of that existing one.
                         if (ID == 0)
@@ -301,7 +301,7 @@ namespace JaldaDor
                             }
                         }
                         break;
-                    case (int)ActionTypeENUM.Update:
+                    case (int)ActionTypeENUM.ActionType_Update:
                         if (MyReturnFromCustomer.Get(ID, ActiveDatabase, true) == false)
                         {
                             return false;
@@ -311,7 +311,7 @@ namespace JaldaDor
             }
             else UpdateAction = (int)MyReturnFromCustomer.UpdateAction;
 
-            if (UpdateAction == (int)ActionTypeENUM.Insert)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert)
             {
                 this.Text = "New return from customer operation";
             }
@@ -322,7 +322,7 @@ namespace JaldaDor
             textBoxTransactionDocumentNumber.Text = MyReturnFromCustomer.TransactionDocumentNumber;
 
             //-----------------------------
-            if (UpdateAction == (int)ActionTypeENUM.Insert && ID == 0 && !BOReturnFromCustomerIsExternal)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert && ID == 0 && !BOReturnFromCustomerIsExternal)
             {
                 string tempSetting = "";
 
@@ -523,13 +523,13 @@ namespace JaldaDor
                     // warning and the question.
                     tString = "";
                     break;
-                case PrimeCostChangingReasonENUM.ChangeDocumentDate:
+                case PrimeCostChangingReasonENUM.DocumentDate:
                     tString = "Document date has been changed!";
                     break;
-                case PrimeCostChangingReasonENUM.ChangeCurrency:
+                case PrimeCostChangingReasonENUM.Currency:
                     tString = "Currrency has been changed!";
                     break;
-                case PrimeCostChangingReasonENUM.ChangeCostCentre:
+                case PrimeCostChangingReasonENUM.CostCentre:
                     tString = "Cost centre has been changed!";
                     break;
             }
@@ -560,7 +560,7 @@ namespace JaldaDor
         {
             // Only a new document can raise the question. Updates always return true, which lets
             // the caller carry on saving.
-            if (MyReturnFromCustomer.UpdateAction != ActionTypeENUM.Insert)
+            if (MyReturnFromCustomer.UpdateAction != ActionTypeENUM.ActionType_Insert)
             {
                 return true;
             }

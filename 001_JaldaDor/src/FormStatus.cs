@@ -53,7 +53,7 @@ namespace JaldaDor
         private bool isDBCompactEdition = false;
 
         //Interface object       
-        private ORIS_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyORIS_Interface;
 
         //Database connection
         private SqlConnection DBConnection;
@@ -66,7 +66,7 @@ namespace JaldaDor
         private bool ShowChooseButton = true;
 
         // Form WindowState
-        OAFormShowModeENUM OAFormShowMode = OAFormShowModeENUM.Modal;
+        OAFormShowModeENUM OAFormShowMode = OAFormShowModeENUM.ShowDialog;
         #endregion
         public int SelectedID;
         private bool OKClicked = false;
@@ -74,7 +74,7 @@ namespace JaldaDor
         /// Executable form
         /// </summary>
         /// <param name="pActiveDatabase">Active Database</param>
-        public FormStatus(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, ORIS_Interface pORIS_Interface)
+        public FormStatus(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;
@@ -109,7 +109,7 @@ namespace JaldaDor
             {
                 // Init failures do not stop construction. They are logged on ActiveDatabase and
                 // shown in FormStatus_Load when ErrorsCount() is above zero.
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -117,7 +117,7 @@ namespace JaldaDor
         ///  Сhoice form. Child form
         /// </summary>
         // Constructor [will be used when form is opened as a child]
-        public FormStatus(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, String pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
+        public FormStatus(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, String pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             this.isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
             this.OAFormShowMode = pOAFormShowMode;
@@ -159,7 +159,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -171,7 +171,7 @@ namespace JaldaDor
             // Control mode hosts the form inside another window. The Choose and Close buttons are
             // hidden, the toolbars stay hidden as set in the designer, and the grid fills the
             // form.
-            if (OAFormShowMode == OAFormShowModeENUM.Control)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -236,12 +236,12 @@ namespace JaldaDor
             this.dataTreeGridView1.EnablePaste = true;
 
 
-            if (OAFormShowMode == OAFormShowModeENUM.Control)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 // Control mode restores the last filter and sort saved for this form and database.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.Control)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -264,7 +264,7 @@ namespace JaldaDor
             }
 
             // A failed load reports the error, but the binding below still runs.
-            if (!MyStatus.ListFillData(ActiveDatabase, ref DataTable, (int)SQLFilterStyleENUM.Condition, Filter, "", (int)ListFillDataModeENUM.SortByDefault))
+            if (!MyStatus.ListFillData(ActiveDatabase, ref DataTable, 0, Filter, "", 0))
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
             }
@@ -275,7 +275,7 @@ namespace JaldaDor
             dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, null, MyStatus.ViewName, this.Name, MyORIS_Interface, FilterXML, SORT_String, toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
             TranslateMDIForm();
 
-            if (OAFormShowMode == OAFormShowModeENUM.Control)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -343,7 +343,7 @@ namespace JaldaDor
             // These keys must match the ones read in Init. Control mode keeps the filter and the
             // sort per database. Other modes keep only the sort, under a separate key, and take
             // their filter from the caller.
-            if (OAFormShowMode == OAFormShowModeENUM.Control)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, this.FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, this.SORT_String, MyORIS_Interface);
@@ -382,7 +382,7 @@ namespace JaldaDor
             e.Cancel = true;
 
             // Call FormAdd
-            CallFormUpdate((int)updateActionENUM.Insert, e.AddChild);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Insert, e.AddChild);
         }
 
         /// <summary>
@@ -433,7 +433,7 @@ namespace JaldaDor
             e.Cancel = true;
 
             // Call FormAdd
-            CallFormUpdate((int)updateActionENUM.Mod, false);
+            CallFormUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, false);
         }
 
         /// <summary>
@@ -492,8 +492,8 @@ namespace JaldaDor
         /// </summary>
         private void CallFormUpdate(Int32 pUpdateAction, bool AddChild)
         {
-            // Copy returns at once and no dialog is opened.
-            if (pUpdateAction == (int)updateActionENUM.Copy)
+            // View returns at once and no dialog is opened.
+            if (pUpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_View)
             {
                 return;
             }
@@ -504,7 +504,7 @@ namespace JaldaDor
             int UpdateElementID = 0;
 
             // For Modification and Copy
-            if (pUpdateAction > (int)updateActionENUM.Insert)
+            if (pUpdateAction > (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
             {
                 UpdateElementID = Int32.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyStatus.IDFieldName].ToString());
             }
@@ -518,7 +518,7 @@ namespace JaldaDor
                 UpdateElementID = NewFormStatusUpdate.ID;
 
                 // Add new row the grid
-                if (pUpdateAction == (int)updateActionENUM.Insert)
+                if (pUpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
                 {
                     // A row holding only the new ID is added first. ListSynchronizeOneRecord then
                     // fills its other columns from the view by that ID, so the row must exist
@@ -888,13 +888,13 @@ namespace JaldaDor
             // Both the ID column and Name are required, even when importing as new records.
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
 
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Name"))
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                 return false;
             }
 
@@ -907,7 +907,7 @@ namespace JaldaDor
         private void FormStatus_KeyDown(object sender, KeyEventArgs e)
         {
             // Control mode
-            if (OAFormShowMode == OAFormShowModeENUM.Control)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Control mode handles no keys here. KeyPreview, set in the designer, lets the
                 // form see keys before its controls.
@@ -994,7 +994,7 @@ namespace JaldaDor
 
             // The returned IDs reach the IN clause only after GetSafeIDList has dropped the
             // non-numeric entries.
-            ForSyncronization.ListFillData(ActiveDatabase, ref TMPDataTable, (int)SQLFilterStyleENUM.Condition, ForSyncronization.IDFieldName + " IN (" + GetSafeIDList(e.ReturnValue) + ")", "", (int)ListFillDataModeENUM.SortByDefault);
+            ForSyncronization.ListFillData(ActiveDatabase, ref TMPDataTable, 0, ForSyncronization.IDFieldName + " IN (" + GetSafeIDList(e.ReturnValue) + ")", "", 0);
             if (MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true)) return;
 
             string[] ReturnValues = e.ReturnValue.Split(',');
@@ -1081,7 +1081,7 @@ namespace JaldaDor
             Filter = CopyingObject.IDFieldName + " IN (" + MyORIS_Tools.GetIDsFromDatatable(DataTableForSelectedRows, CopyingObject.IDFieldName, true) + ")";
 
             DataTable TMPDataTable = new DataTable();
-            if (!CopyingObject.ListFillData(ActiveDatabase, ref TMPDataTable, (int)SQLFilterStyleENUM.Condition, Filter, SORT_String, (int)ListFillDataModeENUM.SortByDefault))
+            if (!CopyingObject.ListFillData(ActiveDatabase, ref TMPDataTable, 0, Filter, SORT_String, 0))
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                 return;
@@ -1166,7 +1166,7 @@ namespace JaldaDor
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
                 // The row number is 1-based, so the third row of the table is reported as [3].
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
 

@@ -190,7 +190,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -227,7 +227,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -251,7 +251,7 @@ namespace JaldaDor
         {
             // Only selection mode saves the DPCC choice, keyed by form name and database. Both
             // modes reload the grid and re-apply column visibility.
-            if (this.OAFormShowMode == OAFormShowModeENUM.AccountingSelection)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + this.DBName, this.oucdpcc1.GetXML_FromDPCCstruct(), this.MyDORVOTRO_Interface);
             }
@@ -430,7 +430,7 @@ namespace JaldaDor
         /// </summary>
         private void form_DLLMDIForm_KeyDown(object sender, KeyEventArgs e)
         {
-            if (this.OAFormShowMode != OAFormShowModeENUM.AccountingSelection)
+            if (this.OAFormShowMode != OAFormShowModeENUM.MDIChildForm)
             {
                 if (((e.KeyCode == Keys.Escape) && this.MyVELVETRO_Tools.DetectFocusOnFormControll(this)))
                 {
@@ -731,7 +731,7 @@ namespace JaldaDor
                 int ItemID = this.MyDORVOTRO_Tools.GetIntValue(this.dataTreeGridView1.SourceDataTable.Rows[this.dataTreeGridView1.CurrentRowIndex]["OA_ItemsID"].ToString());
                 if ((DCID != 0) || (ItemID != 0))
                 {
-                    FormBinaryDocuments formBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.AccountingMDIChild, this.ActiveDatabase, this.MyDORVOTRO_Interface, 0, ItemID, DCID, true, 0, 0, 0, 0);
+                    FormBinaryDocuments formBinaryDocuments = new FormBinaryDocuments(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, 0, ItemID, DCID, true, 0, 0, 0, 0);
                     formBinaryDocuments.ShowDialog();
                 }
             }
@@ -1287,7 +1287,7 @@ namespace JaldaDor
         /// </summary>
         private void FormTurnover_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.AccountingSelection)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + this.DBName, this.FilterXML, this.MyDORVOTRO_Interface);
                 this.MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + this.DBName, this.SORT_String, this.MyDORVOTRO_Interface);
@@ -1321,7 +1321,7 @@ namespace JaldaDor
         /// </summary>
         private void Init()
         {
-            if (this.OAFormShowMode == OAFormShowModeENUM.AccountingSelection)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -1401,7 +1401,7 @@ namespace JaldaDor
             this.dataTreeGridView1.FieldsManagedFromDPCC = "Start stock balance,Turnover stock debit,Turnover stock credit,Stock balance,Unit,Start debit balance,Start credit balance," + "Turnover debit,Turnover credit," + "Debit balance,Credit balance," + "Start debit equivalent,Start credit equivalent,Turnover debit equivalent,Turnover credit equivalent,Debit equivalent,Credit equivalent," + "Start debit equivalent2,Start credit equivalent2,Turnover debit equivalent2,Turnover credit equivalent2,Debit equivalent2,Credit equivalent2";
             // A one-currency licence hides every equivalent column and forces the register
             // currency.
-            if (this.ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.OneCurrency)
+            if (this.ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 this.dataTreeGridView1.FieldsNotVisible = "Start debit equivalent,Start credit equivalent,Turnover debit equivalent,Turnover credit equivalent,Debit equivalent,Credit equivalent," + "Start debit equivalent2,Start credit equivalent2,Turnover debit equivalent2,Turnover credit equivalent2,Debit equivalent2,Credit equivalent2";
                 if (this.MyDPCCstruct.CurrenciesIDs != this.ActiveDatabase.RegisterCurrenciesID.ToString())
@@ -1413,7 +1413,7 @@ namespace JaldaDor
             }
             // A two-currency licence hides the second equivalent group and replaces "-1", which
             // HideColumns would use to show only the first equivalents, with "0".
-            if (this.ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.TwoCurrencies)
+            if (this.ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 this.dataTreeGridView1.FieldsNotVisible = "Start debit equivalent2,Start credit equivalent2,Turnover debit equivalent2,Turnover credit equivalent2,Debit equivalent2,Credit equivalent2";
                 if (this.MyDPCCstruct.CurrenciesIDs == "-1")
@@ -1421,13 +1421,13 @@ namespace JaldaDor
                     this.MyDPCCstruct.CurrenciesIDs = "0";
                 }
             }
-            if (this.OAFormShowMode == OAFormShowModeENUM.AccountingSelection)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 // In selection mode, the stored filter and sort replace whatever the constructor
                 // received.
                 this.FilterXML = this.MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + this.DBName, "", this.MyDORVOTRO_Interface, true);
-                if (this.OAFormShowMode == OAFormShowModeENUM.AccountingSelection)
+                if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     this.Filter = this.MyVELVETRO_Tools.GetWHERE_From_FilterXML(this.FilterXML);
                 }
@@ -1466,19 +1466,19 @@ namespace JaldaDor
             // These arrays are indexed by the numeric codes stored in the row in CellFormatting,
             // so each index must keep matching its enum member.
             this.AccountTypes[0] = this.MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Active.ToString(), this.LocRM, "", "");
-            this.AccountTypes[1] = this.MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Pasive.ToString(), this.LocRM, "", "");
-            this.AccountCategory[0] = this.MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Synthetic.ToString(), this.LocRM, "", "");
-            this.AccountCategory[1] = this.MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Analytic.ToString(), this.LocRM, "", "");
-            this.AccountCategory[2] = this.MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Subject.ToString(), this.LocRM, "", "");
-            this.AccountWriteOffMethod[0] = this.MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.NoMethod.ToString(), this.LocRM, "", "");
+            this.AccountTypes[1] = this.MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Passive.ToString(), this.LocRM, "", "");
+            this.AccountCategory[0] = this.MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Financial.ToString(), this.LocRM, "", "");
+            this.AccountCategory[1] = this.MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Item.ToString(), this.LocRM, "", "");
+            this.AccountCategory[2] = this.MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.DebitorCreditor.ToString(), this.LocRM, "", "");
+            this.AccountWriteOffMethod[0] = this.MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.None.ToString(), this.LocRM, "", "");
             this.AccountWriteOffMethod[1] = this.MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.FIFO.ToString(), this.LocRM, "", "");
             this.AccountWriteOffMethod[2] = this.MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.LIFO.ToString(), this.LocRM, "", "");
-            this.AccountWriteOffMethod[3] = this.MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.MiddlePrice.ToString(), this.LocRM, "", "");
+            this.AccountWriteOffMethod[3] = this.MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.Avarage.ToString(), this.LocRM, "", "");
             this.ItemType[0] = this.MyVELVETRO_Tools.TranslateString(ItemTypeENUM.Commodity.ToString(), this.LocRM, "", "");
-            this.ItemType[1] = this.MyVELVETRO_Tools.TranslateString(ItemTypeENUM.FixedAssets.ToString(), this.LocRM, "", "");
+            this.ItemType[1] = this.MyVELVETRO_Tools.TranslateString(ItemTypeENUM.FixedAsset.ToString(), this.LocRM, "", "");
             this.ItemType[2] = this.MyVELVETRO_Tools.TranslateString(ItemTypeENUM.Service.ToString(), this.LocRM, "", "");
             this.HideColumns();
-            if (this.OAFormShowMode == OAFormShowModeENUM.AccountingSelection)
+            if (this.OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -1627,7 +1627,7 @@ namespace JaldaDor
             }
             catch (Exception Ex)
             {
-                this.ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                this.ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
