@@ -254,7 +254,7 @@ namespace IxsaLor
                     // column is selected. IDs that are not found (-1) are skipped.
                     for (int i = 0; i < IDsArray.Length; i++)
                     {
-                        int RowIndex = this.dataTreeGridView1.FindInTreeGridView(MyMacros.IDFieldName, IDsArray[i]);
+                        int RowIndex = this.dataTreeGridView1.FindInTreeGridView(MyMacros.IDFieldName, IDsArray[i], -1, false);
                         if (RowIndex >= 0)
                         {
                             this.dataTreeGridView1.treeGridView1.Rows[RowIndex].Cells[CurrentCellColumnIndex].Selected = true;

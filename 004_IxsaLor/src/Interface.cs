@@ -35,7 +35,7 @@ namespace IxsaLor
        
         public Tables MyTables;
         public OA_BusinessObject.DataBase ActiveDatabase;
-        public DORVOTRO_Interface MyDORVOTRO_Interface;
+        public ORIS_Interface MyDORVOTRO_Interface;
 
         #endregion
 

@@ -22,7 +22,7 @@ namespace IxsaLor
         public DataSet DS;
         public DataSets WizardDataSets;
         public DataBase ActiveDatabase;
-        public OA_InterfaceOptions.DORVOTRO_Interface DORVOTRO_Interface;
+        public OA_InterfaceOptions.ORIS_Interface DORVOTRO_Interface;
         public DPCC BO_DPCC;
         private bool CloseWizardAfterPressFinish = true;
         private string CurrentWizardPage;
