@@ -15,7 +15,7 @@ namespace IxsaLor
     public class FormMacro : Form
     {
         DataBase ActiveDatabase;
-        ORIS_Interface MyORIS_Interface;
+        DORVOTRO_Interface MyORIS_Interface;
         string MacroName;
 
         Macro MyMacro = new Macro();
@@ -25,7 +25,7 @@ namespace IxsaLor
         ToolStrip toolStrip1;
         ToolStripButton toolStripButtonSave;
 
-        public FormMacro(DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, string pMacroName, ref DataTable pFormDataTable,
+        public FormMacro(DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, string pMacroName, ref DataTable pFormDataTable,
             ref DataTable pSelectedRowsDataTable, DPCC pFormDPCC, ref DataTable pSelectedCellsDataTable)
         {
             ActiveDatabase = pActiveDatabase;

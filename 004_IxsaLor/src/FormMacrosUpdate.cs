@@ -20,7 +20,7 @@ namespace IxsaLor
 
         int UpdateAction;
         DataBase ActiveDatabase;
-        ORIS_Interface MyORIS_Interface;
+        DORVOTRO_Interface MyORIS_Interface;
         Macros MyMacros = new Macros();
         VELVETRO.VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO.VELVETRO_Tools();
 
@@ -32,7 +32,7 @@ namespace IxsaLor
         Button buttonOK;
         Button buttonClose;
 
-        public FormMacrosUpdate(int pUpdateAction, int pID, int pParentID, DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, string pMacroTypeFilter)
+        public FormMacrosUpdate(int pUpdateAction, int pID, int pParentID, DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, string pMacroTypeFilter)
         {
             UpdateAction = pUpdateAction;
             ID = pID;

@@ -16,7 +16,7 @@ namespace MelroRo
         public int SelectedID;
 
         OA_BusinessObject.DataBase ActiveDatabase;
-        ORIS_Interface MyORIS_Interface;
+        DORVOTRO_Interface MyORIS_Interface;
         OAFormShowModeENUM OAFormShowMode;
         string Filter = "";
         string SORT_String = "";
@@ -30,7 +30,7 @@ namespace MelroRo
         Button buttonOK;
         Button buttonClose;
 
-        public FormDepartments(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, ORIS_Interface pORIS_Interface,
+        public FormDepartments(OAFormShowModeENUM pOAFormShowMode, OA_BusinessObject.DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface,
             string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             OAFormShowMode = pOAFormShowMode;

@@ -24,7 +24,7 @@ namespace MelroRo
         int UsersID;
         bool ChangeAnalyticPeriod;
         OA_BusinessObject.DataBase ActiveDatabase;
-        ORIS_Interface MyORIS_Interface;
+        DORVOTRO_Interface MyORIS_Interface;
         VELVETRO.VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO.VELVETRO_Tools();
         GalmeBex.ORIS_Tools MyORIS_Tools = new GalmeBex.ORIS_Tools();
 
@@ -40,7 +40,7 @@ namespace MelroRo
         Button buttonOK;
         Button buttonClose;
 
-        public FormOperPeriodUpdate(int pFormMode, int pOperPeriodID, int pDepartmentID, int pUsersID, OA_BusinessObject.DataBase pActiveDatabase, ORIS_Interface pORIS_Interface, bool pChangeAnalyticPeriod = false)
+        public FormOperPeriodUpdate(int pFormMode, int pOperPeriodID, int pDepartmentID, int pUsersID, OA_BusinessObject.DataBase pActiveDatabase, DORVOTRO_Interface pORIS_Interface, bool pChangeAnalyticPeriod = false)
         {
             FormMode = pFormMode;
             OperPeriodID = pOperPeriodID;
