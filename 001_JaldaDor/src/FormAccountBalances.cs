@@ -107,7 +107,7 @@ namespace JaldaDor
             }
             catch (Exception ex) 
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -166,7 +166,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
 
             // This runs after Init, so the box text Init set from pAccount is replaced by the
@@ -212,7 +212,7 @@ namespace JaldaDor
             string GlobalPeriod;
 
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Browsing)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 // The key is spelled "ReprtType" to match FormClosed. The default "1" opens the
                 // form compressed.
@@ -328,7 +328,7 @@ namespace JaldaDor
 
             // With a single-currency licence, the struct is forced to the register currency and
             // the equivalent columns are hidden.
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.SingleCurrency)
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent balance,Credit equivalent balance,Debit equivalent,Credit equivalent,Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2";
                 if (MyDPCCstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString())
@@ -339,7 +339,7 @@ namespace JaldaDor
                 }
             }
 
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.TwoCurrencies)
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent2 balance,Credit equivalent2 balance,Debit equivalent2,Credit equivalent2";
                 // The two-currency licence does not accept "-1" as the currency selection here, so
@@ -355,12 +355,12 @@ namespace JaldaDor
 
             oucdpcc1.SetStructToRichText();
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Browsing)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
 
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Browsing)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
 
@@ -428,10 +428,10 @@ namespace JaldaDor
             // licence keeps that earlier list.
             switch (ActiveDatabase.LicenseType)
             {
-                case GalmeBex.LicenseCurrencyTypeENUM.SingleCurrency:
+                case GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Currency,OA_CurrenciesID,Debit equivalent,Credit equivalent,Debit equivalent2,Credit equivalent2,Cost unit,OA_CostUnitID,Unit cost by equivalent,Unit cost by equivalent2";
                     break;
-                case GalmeBex.LicenseCurrencyTypeENUM.TwoCurrencies:
+                case GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency:
                     dataTreeGridView1.FieldsNotVisible = "Rate,Debit equivalent2,Credit equivalent2,Rate2,Cost unit,OA_CostUnitID,Debit equivalent2,Credit equivalent2,Unit cost by equivalent2";
                     break;
             }
@@ -459,7 +459,7 @@ namespace JaldaDor
             
             TranslateMDIForm();
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Browsing)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 Cursor.Current = Cursors.Default;
             else
                 System.Windows.Forms.Application.UseWaitCursor = false;
@@ -627,7 +627,7 @@ namespace JaldaDor
                 // columns it may just have shown.
                 switch (ActiveDatabase.LicenseType)
                 {
-                    case GalmeBex.LicenseCurrencyTypeENUM.SingleCurrency:
+                    case GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency:
                         RealHideColumns("Unit cost by equivalent", false);
                         RealHideColumns("Unit cost by equivalent2", false);
                         RealHideColumns("Equivalent", false);
@@ -637,13 +637,13 @@ namespace JaldaDor
                         RealHideColumns("Debit equivalent2", false);
                         RealHideColumns("Credit equivalent2", false);
                         break;
-                    case GalmeBex.LicenseCurrencyTypeENUM.TwoCurrencies:
+                    case GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency:
                         RealHideColumns("Unit cost by equivalent", MyDPCCstruct.ShowStockValues);
                         RealHideColumns("Equivalent2", false);
                         RealHideColumns("Debit equivalent2", false);
                         RealHideColumns("Credit equivalent2", false);
                         break;
-                    case GalmeBex.LicenseCurrencyTypeENUM.MulticurrencyOnline:
+                    case GalmeBex.LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency:
                         RealHideColumns("Unit cost by equivalent", MyDPCCstruct.ShowStockValues);
                         RealHideColumns("Unit cost by equivalent2", MyDPCCstruct.ShowStockValues);
                         break;
@@ -668,7 +668,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -713,7 +713,7 @@ namespace JaldaDor
         {
             // In browsing mode, every period or option change is saved at once, so the next
             // browsing session reopens with it.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Browsing)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + this.DBName, this.oucdpcc1.GetXML_FromDPCCstruct(), MyDORVOTRO_Interface);
 
             // RefreshGrid raises BeforeRefreshGrid, which reloads the data. Column visibility is
@@ -841,7 +841,7 @@ namespace JaldaDor
         private void FormAccountBalances_KeyDown(object sender, KeyEventArgs e)
         {
             // In browsing mode, Escape and Enter are left to the controls.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Browsing) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                 Close();
@@ -932,7 +932,7 @@ namespace JaldaDor
         private void FormAccountBalances_FormClosed(object sender, FormClosedEventArgs e)
         {
             
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Browsing)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
             // Filter, sort and the sale-unit choice are stored per form name and database. This
             // happens only in browsing mode.
@@ -986,7 +986,7 @@ namespace JaldaDor
                 ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
             if (ResearchAccountsID != "")
             {
-                FormAccountsUpdate MyFormAccountsUpdate = new FormAccountsUpdate((int)OA_InterfaceOptions.OAFormShowModeENUM.Update, int.Parse(ResearchAccountsID),
+                FormAccountsUpdate MyFormAccountsUpdate = new FormAccountsUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, int.Parse(ResearchAccountsID),
             0, ActiveDatabase, this.MyDORVOTRO_Interface, null);
 
                 MyFormAccountsUpdate.Owner = this;
@@ -1045,7 +1045,7 @@ namespace JaldaDor
 
                 if (v == "") XML = "";
 
-                FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.Selection, ActiveDatabase, this.MyDORVOTRO_Interface,
+                FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, this.MyDORVOTRO_Interface,
                     MyAccount.ID.ToString(), XML, "", true, true);
 
                 if (MyFormAccounts.ShowDialog() == DialogResult.OK)

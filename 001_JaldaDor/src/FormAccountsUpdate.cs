@@ -85,7 +85,7 @@ namespace JaldaDor
 
             catch (Exception Ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.Exclamation, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", Ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
             
         }
@@ -97,14 +97,14 @@ namespace JaldaDor
             {
                 switch (UpdateAction)
                 {
-                    case (int)ActionTypeENUM.AddNew:
+                    case (int)ActionTypeENUM.ActionType_Insert:
                         PreviousParentAccount = "";
                         if(!MyAccount.AddNew(ParentID, ActiveDatabase))
                         {
                             ErrorInAddNewAccount = true;
                         }
                             break;
-                    case (int)ActionTypeENUM.Update:
+                    case (int)ActionTypeENUM.ActionType_Update:
                             if (!MyAccount.Get(ID, ActiveDatabase))
                             {
                                 return false;
@@ -119,24 +119,24 @@ namespace JaldaDor
                UpdateAction = MyAccount.UpdateAction.GetHashCode();
             }
 
-            if (UpdateAction == (int)ActionTypeENUM.AddNew) { this.Text = "New account"; }
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert) { this.Text = "New account"; }
 
             LocRM = MyVELVETRO_Tools.TranslateForm(Assembly.GetExecutingAssembly().FullName, this, MyORIS_Interface, toolTip1);
             
             comboBoxType.Items.Clear();
-            comboBoxType.Items.Add(MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Debit.ToString(), LocRM));
-            comboBoxType.Items.Add(MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Credit.ToString(), LocRM));
+            comboBoxType.Items.Add(MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Active.ToString(), LocRM));
+            comboBoxType.Items.Add(MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Passive.ToString(), LocRM));
 
             comboBoxCategory.Items.Clear();
-            comboBoxCategory.Items.Add(MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.NonItem.ToString(), LocRM));
+            comboBoxCategory.Items.Add(MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Financial.ToString(), LocRM));
             comboBoxCategory.Items.Add(MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Item.ToString(), LocRM));
             comboBoxCategory.Items.Add(MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.DebitorCreditor.ToString(), LocRM));
 
             comboBoxWriteOffMethod.Items.Clear();
             comboBoxWriteOffMethod.Items.Add(MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.None.ToString(), LocRM));
-            comboBoxWriteOffMethod.Items.Add(MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.ByBalance.ToString(), LocRM));
-            comboBoxWriteOffMethod.Items.Add(MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.ByRevaluation.ToString(), LocRM));
-            comboBoxWriteOffMethod.Items.Add(MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.AdvancedCostControl.ToString(), LocRM));
+            comboBoxWriteOffMethod.Items.Add(MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.FIFO.ToString(), LocRM));
+            comboBoxWriteOffMethod.Items.Add(MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.LIFO.ToString(), LocRM));
+            comboBoxWriteOffMethod.Items.Add(MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.Avarage.ToString(), LocRM));
 
             {
                 oucComboButton1.textBox1.Text = MyAccount.ParentAccountNumber;
@@ -148,7 +148,7 @@ namespace JaldaDor
                 checkBoxNonbalance.Checked = MyAccount.AccountNonbalance;
                 comboBoxType.SelectedIndex = MyAccount.AccountTypeInt;
                 comboBoxCategory.SelectedIndex = MyAccount.AccountCategoryInt;
-                if (MyAccount.AccountCategoryInt != (int)AccountCategoryENUM.NonItem)
+                if (MyAccount.AccountCategoryInt != (int)AccountCategoryENUM.Financial)
                 {
                     textBoxName.ReadOnly = true;
                 }
@@ -190,7 +190,7 @@ namespace JaldaDor
             int ColorInt = MyORIS_Tools.GetIntValue(textBoxAccountBackColor.Text);
             MyAccount.AccountBackColor = ColorInt;
 
-            if (MyAccount.UpdateAction != ActionTypeENUM.Update || ((MyAccount.UpdateAction == ActionTypeENUM.Update) && _dirtyTracker.IsDirty))
+            if (MyAccount.UpdateAction != ActionTypeENUM.ActionType_Update || ((MyAccount.UpdateAction == ActionTypeENUM.ActionType_Update) && _dirtyTracker.IsDirty))
             {
                 if (!MyAccount.Update())
                 {
@@ -221,7 +221,7 @@ namespace JaldaDor
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
             }
 
-            if (UpdateAction == (int)ActionTypeENUM.AddNew)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert)
             {
                 if(MyAccount.AccountHasAtLeastOneProgenyItem(MyAccount.AccountParentID, ActiveDatabase))
                 {
@@ -263,7 +263,7 @@ namespace JaldaDor
             if (!ForAlreadyActivated){return;}
             switch (comboBoxCategory.SelectedIndex)
             {
-                case (int)AccountCategoryENUM.NonItem:
+                case (int)AccountCategoryENUM.Financial:
                     OA_ItemID = 0;
                     OA_DebitorCreditorID = 0;
                     textBoxName.ReadOnly = false;
@@ -273,7 +273,7 @@ namespace JaldaDor
                     OpenItemForm();
                     break;
                 case (int)AccountCategoryENUM.DebitorCreditor:
-                    FormDebitorCreditors MyFormDebitorCreditors = new FormDebitorCreditors(OA_InterfaceOptions.OAFormShowModeENUM.Shaw, ActiveDatabase, MyORIS_Interface, OA_DebitorCreditorID.ToString(), "", "", true);
+                    FormDebitorCreditors MyFormDebitorCreditors = new FormDebitorCreditors(OA_InterfaceOptions.OAFormShowModeENUM.Show, ActiveDatabase, MyORIS_Interface, OA_DebitorCreditorID.ToString(), "", "", true);
                     // Handle the event 
                     MyFormDebitorCreditors.GetDebitorCreditorsID += new GetDebitorCreditorsIDEventHandler(this.MyGetDebitorCreditorsID);
                     MyFormDebitorCreditors.Owner = this;
@@ -287,7 +287,7 @@ namespace JaldaDor
         private void OpenItemForm()
         {
             MyFormItems = new FormItems(
-                    OA_InterfaceOptions.OAFormShowModeENUM.Shaw
+                    OA_InterfaceOptions.OAFormShowModeENUM.Show
                     , ActiveDatabase
                     , MyORIS_Interface
                     , OA_ItemID.ToString()
@@ -310,7 +310,7 @@ namespace JaldaDor
 
                 string IDValues = e.IDValue;
                 string[] IDValuesArray = IDValues.Split(',');
-                if (IDValuesArray.Length == 1 || UpdateAction == (int)ActionTypeENUM.Update)
+                if (IDValuesArray.Length == 1 || UpdateAction == (int)ActionTypeENUM.ActionType_Update)
                 {
                     OA_ItemID = Int32.Parse(IDValuesArray[0]);
                     textBoxName.Text = MyAccount.GetItemName(ActiveDatabase, OA_ItemID);
@@ -365,7 +365,7 @@ namespace JaldaDor
 
                 string IDValues = e.IDValue;
                 string[] IDValuesArray = IDValues.Split(',');
-                if (IDValuesArray.Length == 1 || UpdateAction == (int)ActionTypeENUM.Update)
+                if (IDValuesArray.Length == 1 || UpdateAction == (int)ActionTypeENUM.ActionType_Update)
                 {
                     OA_DebitorCreditorID = MyORIS_Tools.GetIntValue(IDValuesArray[0]);
                     textBoxName.Text = MyAccount.GetOrganizationName(ActiveDatabase, OA_DebitorCreditorID);
@@ -424,7 +424,7 @@ namespace JaldaDor
             }
             else
             {
-                MyAccount.AccountCategoryInt = (int)AccountCategoryENUM.NonItem;
+                MyAccount.AccountCategoryInt = (int)AccountCategoryENUM.Financial;
                 comboBoxCategory.SelectedIndex = MyAccount.AccountCategoryInt;
             }
         }
@@ -454,7 +454,7 @@ namespace JaldaDor
                 {
                     whereString = "[OA_ItemsID] IS NULL";
                 }
-                FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.Shaw, ActiveDatabase, MyORIS_Interface, MyAccount.AccountParentID.ToString(), whereString, "", true, true);
+                FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.AccountParentID.ToString(), whereString, "", true, true);
                 
                 if (MyFormAccounts.ShowDialog() == DialogResult.OK)
                 {
@@ -560,7 +560,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormComments MyFormComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.Shaw, ActiveDatabase, MyORIS_Interface, "", "", "", true);
+                FormComments MyFormComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "", "", "", true);
                 if (MyFormComments.ShowDialog() == DialogResult.OK)
                 {
                     string[] IDArrayString = MyFormComments.SelectedIDs.Split(',');

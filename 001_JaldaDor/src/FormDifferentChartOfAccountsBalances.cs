@@ -128,7 +128,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -184,7 +184,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -200,7 +200,7 @@ namespace JaldaDor
             // In MDI mode the OK and Close buttons are hidden and the grid grows by one button
             // height to fill their place. The type name and the date, currency and cost centre
             // selection come from settings saved per form and database.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
@@ -300,7 +300,7 @@ namespace JaldaDor
             
             // Both license checks run before INIT_MyDPCCstruct, because the struct is handed to
             // the control by reference there. Changes made afterwards would not be shown.
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.SINGLE)
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent,Credit equivalent,Debit equivalent2,Credit equivalent2,Unit cost by equivalent,Unit cost by equivalent2";
 
@@ -314,7 +314,7 @@ namespace JaldaDor
                 }
             }
 
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.DOUBLE)
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 dataTreeGridView1.FieldsNotVisible = "Debit equivalent2,Credit equivalent2,Unit cost by equivalent2";
 
@@ -327,10 +327,10 @@ namespace JaldaDor
             INIT_MyDPCCstruct();
             oucdpcc1.SetStructToRichText();
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIForm)
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
             }
@@ -381,34 +381,34 @@ namespace JaldaDor
             #region Array AccountTypes
             // Each array is indexed by enum value, so every enum value must be smaller than the
             // array length.
-            AccountTypes[(int)OA_BusinessObject.AccountTypeENUM.ActiveAccount] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountTypeENUM.ActiveAccount.ToString(), LocRM, "", "");
-            AccountTypes[(int)OA_BusinessObject.AccountTypeENUM.PassiveAccount] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountTypeENUM.PassiveAccount.ToString(), LocRM, "", "");
+            AccountTypes[(int)OA_BusinessObject.AccountTypeENUM.Active] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountTypeENUM.Active.ToString(), LocRM, "", "");
+            AccountTypes[(int)OA_BusinessObject.AccountTypeENUM.Passive] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountTypeENUM.Passive.ToString(), LocRM, "", "");
             #endregion
              
             #region Array AccountCategory    
-            AccountCategory[(int)OA_BusinessObject.AccountCategoryENUM.OfficialAccount] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.OfficialAccount.ToString(), LocRM, "", "");
-            AccountCategory[(int)OA_BusinessObject.AccountCategoryENUM.UnficialAccount] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.UnficialAccount.ToString(), LocRM, "", "");
-            AccountCategory[(int)OA_BusinessObject.AccountCategoryENUM.ControlAccount] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.ControlAccount.ToString(), LocRM, "", "");
+            AccountCategory[(int)OA_BusinessObject.AccountCategoryENUM.Financial] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.Financial.ToString(), LocRM, "", "");
+            AccountCategory[(int)OA_BusinessObject.AccountCategoryENUM.Item] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.Item.ToString(), LocRM, "", "");
+            AccountCategory[(int)OA_BusinessObject.AccountCategoryENUM.DebitorCreditor] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.DebitorCreditor.ToString(), LocRM, "", "");
             #endregion
 
             #region Array AccountWriteOffMethod
             AccountWriteOffMethod[(int)OA_BusinessObject.AccountWriteOffMethodENUM.FIFO] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.FIFO.ToString(), LocRM, "", "");
-            AccountWriteOffMethod[(int)OA_BusinessObject.AccountWriteOffMethodENUM.FILO] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.FILO.ToString(), LocRM, "", "");
-            AccountWriteOffMethod[(int)OA_BusinessObject.AccountWriteOffMethodENUM.Average] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.Average.ToString(), LocRM, "", "");
+            AccountWriteOffMethod[(int)OA_BusinessObject.AccountWriteOffMethodENUM.LIFO] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.LIFO.ToString(), LocRM, "", "");
+            AccountWriteOffMethod[(int)OA_BusinessObject.AccountWriteOffMethodENUM.Avarage] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.Avarage.ToString(), LocRM, "", "");
             AccountWriteOffMethod[(int)OA_BusinessObject.AccountWriteOffMethodENUM.LIFO] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.LIFO.ToString(), LocRM, "", "");
             #endregion
 
             #region Array ItemType
-            ItemType[(int)OA_BusinessObject.ItemTypeENUM.Product] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Product.ToString(), LocRM, "", "");
+            ItemType[(int)OA_BusinessObject.ItemTypeENUM.Commodity] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Commodity.ToString(), LocRM, "", "");
             ItemType[(int)OA_BusinessObject.ItemTypeENUM.Service] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Service.ToString(), LocRM, "", "");
-            ItemType[(int)OA_BusinessObject.ItemTypeENUM.Package] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Package.ToString(), LocRM, "", "");
+            ItemType[(int)OA_BusinessObject.ItemTypeENUM.FixedAsset] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.FixedAsset.ToString(), LocRM, "", "");
             #endregion
 
             // Column visibility depends on the currency selection and runs again after every
             // reload or style change, because those can rebuild the columns.
             HideColumns();
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
             }
@@ -529,7 +529,7 @@ namespace JaldaDor
             }
             catch (Exception e)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", e.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -581,7 +581,7 @@ namespace JaldaDor
         /// </summary>
         private void DifferentChartOfAccountsBalances_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -714,7 +714,7 @@ namespace JaldaDor
         /// </summary>
         private void DifferentChartOfAccountsBalances_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIForm) return;
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
@@ -920,7 +920,7 @@ namespace JaldaDor
         /// </summary>
         private void oucdpcc1_OUCCDPCCChanged(object sender, OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIForm)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("DatePeriodCurrencyCostCentreCostUnit", this.Name + "/" + DBName, oucdpcc1.GetXML_FromDPCCstruct(), MyDORVOTRO_Interface);
             }
@@ -1041,7 +1041,7 @@ namespace JaldaDor
                 OA_ItemsID = MyDORVOTRO_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]["OA_ItemsID"].ToString());
                 if (OA_DebitorCreditorID != 0 || OA_ItemsID != 0)
                 {
-                    FormBinaryDocuments MyForm = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.DialogForm,
+                    FormBinaryDocuments MyForm = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                                                     ActiveDatabase,
                                                                                     MyDORVOTRO_Interface,
                                                                                     0,
@@ -1130,7 +1130,7 @@ namespace JaldaDor
             if (e.ButtonClicked)
             {
                 // The current type ID is passed as the preselected entry of the chooser.
-                FormDifferentChartOfAccountsType MyForm = new FormDifferentChartOfAccountsType(OA_InterfaceOptions.OAFormShowModeENUM.ChoiseMode,
+                FormDifferentChartOfAccountsType MyForm = new FormDifferentChartOfAccountsType(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                           ActiveDatabase,
                                           MyDORVOTRO_Interface,
                                           OA_DifferentChartOfAccountsTypeID.ToString());
