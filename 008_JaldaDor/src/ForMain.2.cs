@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using OA_BusinessObject;
-using OA_BusinessObject.Properties;
 using OA_InterfaceOptions;
 using GalmeBex;
 using JaldaDor;
@@ -10,6 +9,7 @@ using MelroRo;
 using IxsaLor;
 using System.IO;
 using System.Windows.Forms;
+using BralaDex;
 using System.Drawing;
 using VELVETRO;
 using System.Resources;
@@ -26,7 +26,7 @@ namespace JaldaDor
         private void BuildLangiageMenu()
         {
             String DefCulture;
-            DefCulture = MyVELVETRO_Tools.GetSetting("Main form", "Current language", "ka-GE", MyDORVOTRO_Interface, true);              
+            DefCulture = MyVELVETRO_Tools.GetSetting("Main form", "Current language", "ka-GE", MyORIS_Interface, true);              
             // An empty stored language means English, the built-in default.
             if (DefCulture == "")
             {                     
@@ -66,8 +66,8 @@ namespace JaldaDor
 
         public void GetInterfaceSettings()
         {
-            Y_PozForTaskPanel = Int32.Parse(MyVELVETRO_Tools.GetSetting("Main form", "Y Pozition for task panel", "150", MyDORVOTRO_Interface, true));
-            TaskPanelIsClosed =  Boolean.Parse(MyVELVETRO_Tools.GetSetting("Main form", "Task panel is closed", "false", MyDORVOTRO_Interface, true));
+            Y_PozForTaskPanel = Int32.Parse(MyVELVETRO_Tools.GetSetting("Main form", "Y Pozition for task panel", "150", MyORIS_Interface, true));
+            TaskPanelIsClosed =  Boolean.Parse(MyVELVETRO_Tools.GetSetting("Main form", "Task panel is closed", "false", MyORIS_Interface, true));
             // The task panel is never placed above y = 12.
             if (Y_PozForTaskPanel < 12)
             {
@@ -77,15 +77,15 @@ namespace JaldaDor
         
         public void SaveInterfaceSettings()
         {
-            MyVELVETRO_Tools.SetSetting("Main form", "Y Pozition for task panel", Y_PozForTaskPanel.ToString(), MyDORVOTRO_Interface);
-            MyVELVETRO_Tools.SetSetting("Main form", "Task panel is closed", TaskPanelIsClosed.ToString(), MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetSetting("Main form", "Y Pozition for task panel", Y_PozForTaskPanel.ToString(), MyORIS_Interface);
+            MyVELVETRO_Tools.SetSetting("Main form", "Task panel is closed", TaskPanelIsClosed.ToString(), MyORIS_Interface);
         }
         private void englishToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Cursor.Current = Cursors.WaitCursor;
             // An empty abbreviation selects the untranslated English interface.
-            MyVELVETRO_Tools.SetSetting("Main form", "Current language", "", MyDORVOTRO_Interface);
-            MyDORVOTRO_Interface.LanguageAbreviation = "";
+            MyVELVETRO_Tools.SetSetting("Main form", "Current language", "", MyORIS_Interface);
+            MyORIS_Interface.LanguageAbreviation = "";
             CheckUncheckLanguageItem(englishToolStripMenuItem);
             InitMiscellaneousDocumentsMenu();
             // The steps run in order. Documents are rebuilt, then the main window is translated,
@@ -104,8 +104,8 @@ namespace JaldaDor
         {
             Cursor.Current = Cursors.WaitCursor;
             ToolStripMenuItem MyItem = (ToolStripMenuItem)sender;
-            MyVELVETRO_Tools.SetSetting("Main form", "Current language", MyItem.Tag.ToString(), MyDORVOTRO_Interface);
-            MyDORVOTRO_Interface.LanguageAbreviation = MyItem.Tag.ToString();
+            MyVELVETRO_Tools.SetSetting("Main form", "Current language", MyItem.Tag.ToString(), MyORIS_Interface);
+            MyORIS_Interface.LanguageAbreviation = MyItem.Tag.ToString();
             CheckUncheckLanguageItem((ToolStripMenuItem)(sender));
             InitMiscellaneousDocumentsMenu();
             TranslateInterface(true);
@@ -118,9 +118,9 @@ namespace JaldaDor
 
         private void TranslateTaskNames()
         {
-            String DefFontName = MyVELVETRO_Tools.GetSetting("Interface font", "Font name", "Sylfaen", MyDORVOTRO_Interface, true);
-            float DefFontSize = float.Parse(MyVELVETRO_Tools.GetSetting("Interface font", "Font size", "10", MyDORVOTRO_Interface, true));
-            String DefFontStyle = MyVELVETRO_Tools.GetSetting("Interface font", "Font style", "Regular", MyDORVOTRO_Interface, true);
+            String DefFontName = MyVELVETRO_Tools.GetSetting("Interface font", "Font name", "Sylfaen", MyORIS_Interface, true);
+            float DefFontSize = float.Parse(MyVELVETRO_Tools.GetSetting("Interface font", "Font size", "10", MyORIS_Interface, true));
+            String DefFontStyle = MyVELVETRO_Tools.GetSetting("Interface font", "Font style", "Regular", MyORIS_Interface, true);
 
             // A stored size of 0 would make the Font constructor throw, so it falls back to 10.
             if (DefFontSize == 0)
@@ -137,13 +137,13 @@ namespace JaldaDor
             toolStripButton2.Font = new Font(toolStripButton1.Font.Name, 7, FontStyle.Regular);
             
             dataTreeGridViewTasks.Font = FM;
-            dataTreeGridViewTasks.LanguageAbreviation = MyVELVETRO_Tools.GetSetting("Main form", "Current language", "", MyDORVOTRO_Interface, true);
+            dataTreeGridViewTasks.LanguageAbreviation = MyVELVETRO_Tools.GetSetting("Main form", "Current language", "", MyORIS_Interface, true);
 
-            if (MyDORVOTRO_Interface.GlobalRM == null)
+            if (MyORIS_Interface.GlobalRM == null)
             {
                 return;
             }
-            dataTreeGridViewTasks.LocRM = MyDORVOTRO_Interface.GlobalRM[0];
+            dataTreeGridViewTasks.LocRM = MyORIS_Interface.GlobalRM[0];
 
             int DllIndex=0;
             for (int i = 0; i < ActiveDatabase.TaskMenu.Rows.Count; i++)
@@ -159,13 +159,13 @@ namespace JaldaDor
                 }
                 else
                 {
-                    DllIndex = MyDORVOTRO_Interface.GetGlobalRM_IndexByName(ActiveDatabase.TaskMenu.Rows[i]["DLL"].ToString());
+                    DllIndex = MyORIS_Interface.GetGlobalRM_IndexByName(ActiveDatabase.TaskMenu.Rows[i]["DLL"].ToString());
                     String TempCapton = "";
                     try
                     {
                         // A missing resource or a bad index is ignored. Null or empty results keep
                         // the untranslated caption.
-                        TempCapton = MyDORVOTRO_Interface.GlobalRM[DllIndex].GetString(MenuCaption);
+                        TempCapton = MyORIS_Interface.GlobalRM[DllIndex].GetString(MenuCaption);
                     }
                     catch { }
                     if (TempCapton!=null)
@@ -262,7 +262,7 @@ namespace JaldaDor
                 }
                 
                 
-                ind = MyDORVOTRO_Interface.GetGlobalRM_IndexByName(mRow["DLL"].ToString().Trim());
+                ind = MyORIS_Interface.GetGlobalRM_IndexByName(mRow["DLL"].ToString().Trim());
                 // The Tag has the form "resourceIndex,OA_TaskMenuID,". ChildClick reads index 1 of
                 // the split, so that position must hold the ID.
                 MyNew.Tag = ind + "," + mRow["OA_TaskMenuID"].ToString().Trim() + ",";                
@@ -314,7 +314,7 @@ namespace JaldaDor
                     }
                 }
             }
-            MyFormDataBases = new FormDataBases(MyDORVOTRO_Interface, OAFormShowModeENUM.MDIChildForm, -1, "",ActiveDatabase.EvaluationCopy, -1,-1);
+            MyFormDataBases = new FormDataBases(MyORIS_Interface, OAFormShowModeENUM.MDIChildForm, -1, "",ActiveDatabase.EvaluationCopy, -1,-1);
             MyFormDataBases.MdiParent = this;
             MyFormDataBases.Show();
             MyFormDataBases.Closed += delegate
@@ -341,7 +341,7 @@ namespace JaldaDor
                 }
             }
             
-            MyFormSystemOptions = new FormSystemOptions(MyDORVOTRO_Interface);
+            MyFormSystemOptions = new FormSystemOptions(MyORIS_Interface);
             MyFormSystemOptions.MdiParent = this;
             MyFormSystemOptions.Show();
             MyFormSystemOptions.Closed += delegate { MyFormSystemOptions = null; };
@@ -349,10 +349,10 @@ namespace JaldaDor
 
         private void userToolsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            MyFormUserTools = new FormUserTools(this,MyDORVOTRO_Interface, ActiveDatabase,CustomToolStrip,CustomButtoms, toolStripPanel1, toolStripPanel2, toolStripPanel3, toolStripPanel4);
+            MyFormUserTools = new FormUserTools(this,MyORIS_Interface, ActiveDatabase,CustomToolStrip,CustomButtoms, toolStripPanel1, toolStripPanel2, toolStripPanel3, toolStripPanel4);
             MyFormUserTools.ShowDialog();
             SetButtonCatcher();
-            MyVELVETRO_Tools.SaveMainFormMenuAndToolStrip(this, (IsNetworkDatabase ? "Netwirk/" : "Local/") + DBName + "/" + User, MyDORVOTRO_Interface, MultipleMDIChild);
+            MyVELVETRO_Tools.SaveMainFormMenuAndToolStrip(this, (IsNetworkDatabase ? "Netwirk/" : "Local/") + DBName + "/" + User, MyORIS_Interface, MultipleMDIChild);
         }
 
         protected override void OnMdiChildActivate(EventArgs e)
@@ -415,7 +415,7 @@ namespace JaldaDor
 
         private void ForMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-            MyVELVETRO_Tools.SaveMainFormMenuAndToolStrip(this, (IsNetworkDatabase ? "Netwirk/" : "Local/") + DBName + "/" + User, MyDORVOTRO_Interface, MultipleMDIChild);
+            MyVELVETRO_Tools.SaveMainFormMenuAndToolStrip(this, (IsNetworkDatabase ? "Netwirk/" : "Local/") + DBName + "/" + User, MyORIS_Interface, MultipleMDIChild);
 
             // An ID of 0 means no user is logged in, so there is nothing to log out or release.
             if (ActiveDatabase.OA_UsersID != 0)
@@ -431,7 +431,7 @@ namespace JaldaDor
         {
             if (ActiveDatabase.DatabaseName != "")
             {
-                MyVELVETRO_Tools.SaveMainFormMenuAndToolStrip(this, (IsNetworkDatabase ? "Netwirk/" : "Local/") + DBName + "/" + User, MyDORVOTRO_Interface, MultipleMDIChild);
+                MyVELVETRO_Tools.SaveMainFormMenuAndToolStrip(this, (IsNetworkDatabase ? "Netwirk/" : "Local/") + DBName + "/" + User, MyORIS_Interface, MultipleMDIChild);
             }
             if (OpenDatabase())
             {            
@@ -451,12 +451,12 @@ namespace JaldaDor
             Cursor.Current = Cursors.WaitCursor;
             // The stored language is loaded before connecting, so the translated texts come from
             // the chosen culture.
-            MyDORVOTRO_Interface.LanguageAbreviation = MyVELVETRO_Tools.GetSetting("Main form", "Current language", "ka-GE", MyDORVOTRO_Interface, true);
+            MyORIS_Interface.LanguageAbreviation = MyVELVETRO_Tools.GetSetting("Main form", "Current language", "ka-GE", MyORIS_Interface, true);
 
             ConnectToDB(MakeReconect, pShowHASPDetectionForm);
             CheckUncheckLanguageItem(ChoosedLangiageItemTextFromOpenDB);
                             
-            MyVELVETRO_Tools.SetMainFormMenuAndToolStrip(this, (IsNetworkDatabase ? "Netwirk/" : "Local/") + DBName + "/" + User, MyDORVOTRO_Interface, ref MultipleMDIChild,CustomToolStrip,CustomButtoms,ActiveDatabase.TaskMenu, toolStripPanel1, toolStripPanel2, toolStripPanel3, toolStripPanel4);
+            MyVELVETRO_Tools.SetMainFormMenuAndToolStrip(this, (IsNetworkDatabase ? "Netwirk/" : "Local/") + DBName + "/" + User, MyORIS_Interface, ref MultipleMDIChild,CustomToolStrip,CustomButtoms,ActiveDatabase.TaskMenu, toolStripPanel1, toolStripPanel2, toolStripPanel3, toolStripPanel4);
             TranslateInterface(true);
             TranslateToolstripTools();
             TranslateMenu();
@@ -499,7 +499,7 @@ namespace JaldaDor
                     for (int i = 0; i < MyTables[0].Rows.Count; i++)
                     {
                         MyStartupClassRunMacro[i] = new ClassRunMacro();
-                        MyStartupClassRunMacro[i].RunMacroByName(ActiveDatabase, MyDORVOTRO_Interface, MyTables[0].Rows[i]["Name"].ToString(), false);
+                        MyStartupClassRunMacro[i].RunMacroByName(ActiveDatabase, MyORIS_Interface, MyTables[0].Rows[i]["Name"].ToString(), false);
                     }
                 }
 
@@ -507,7 +507,7 @@ namespace JaldaDor
                 {
                     if (MyGalmeBex.GetIntValue(MyTables[1].Rows[0][0].ToString()) != 0)
                     {
-                        new FormDiary(OAFormShowModeENUM.FormInvoke, ActiveDatabase, MyDORVOTRO_Interface, Today) { Owner = this }.Show();
+                        new FormDiary(OAFormShowModeENUM.Show, ActiveDatabase, MyORIS_Interface, Today) { Owner = this }.Show();
                     }
                 }
                 if (MyTables[2].Rows.Count != 0)
@@ -517,7 +517,7 @@ namespace JaldaDor
                     {
                         // A user flagged to change the password cannot go on without doing it. If
                         // the dialog is cancelled the main window closes.
-                        if (new FormUsersUpdate(1, ActiveDatabase.OA_UsersID, 0, ActiveDatabase, MyDORVOTRO_Interface, true) { Owner = this }.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                        if (new FormUsersUpdate(1, ActiveDatabase.OA_UsersID, 0, ActiveDatabase, MyORIS_Interface, true) { Owner = this }.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                         {
                             this.Close();
                         }
@@ -541,7 +541,7 @@ namespace JaldaDor
 
             ConnectionString = "";
 
-            FormOpenDatabase MyForm = new FormOpenDatabase(MyDORVOTRO_Interface, ref ActiveDatabase, ShowExitMenu);
+            FormOpenDatabase MyForm = new FormOpenDatabase(MyORIS_Interface, ref ActiveDatabase, ShowExitMenu);
             MyForm.RaiseOpenDatabase += new RaiseOpenDatabaseEventHandler(this.BeforeOpenDatabase);
             DialogResult DlgRez = MyForm.ShowDialog();
 
@@ -659,7 +659,7 @@ namespace JaldaDor
 
         private void ForMain_Load(object sender, EventArgs e)
         {
-            MyVELVETRO_Tools.SetMainFormMenuAndToolStrip(this, (IsNetworkDatabase ? "Netwirk/" : "Local/") + DBName + "/" + User, MyDORVOTRO_Interface, ref MultipleMDIChild, CustomToolStrip, CustomButtoms, ActiveDatabase.TaskMenu, toolStripPanel1, toolStripPanel2, toolStripPanel3, toolStripPanel4);
+            MyVELVETRO_Tools.SetMainFormMenuAndToolStrip(this, (IsNetworkDatabase ? "Netwirk/" : "Local/") + DBName + "/" + User, MyORIS_Interface, ref MultipleMDIChild, CustomToolStrip, CustomButtoms, ActiveDatabase.TaskMenu, toolStripPanel1, toolStripPanel2, toolStripPanel3, toolStripPanel4);
             SetButtonCatcher();
             MultiMDIToolStripMenuItem.Checked = MultipleMDIChild;
             TaskSetPanelStartPosition();
@@ -704,12 +704,12 @@ namespace JaldaDor
             // can restore it.
             if (WasMaximized)
             {
-                MyVELVETRO_Tools.SetSetting("Main form", "MDI Window State", FormWindowState.Maximized.ToString(),MyDORVOTRO_Interface);
+                MyVELVETRO_Tools.SetSetting("Main form", "MDI Window State", FormWindowState.Maximized.ToString(),MyORIS_Interface);
                 
             }
             else
             {
-                MyVELVETRO_Tools.SetSetting("Main form", "MDI Window State", FormWindowState.Normal.ToString(), MyDORVOTRO_Interface);
+                MyVELVETRO_Tools.SetSetting("Main form", "MDI Window State", FormWindowState.Normal.ToString(), MyORIS_Interface);
             }
 
             foreach (Form child in MdiChildren)
@@ -724,7 +724,7 @@ namespace JaldaDor
         {
            
             MultipleMDIChild = MultiMDIToolStripMenuItem.Checked;
-            MyVELVETRO_Tools.SetSetting("Main form", "MDI Window multiple open", MultipleMDIChild.ToString(), MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetSetting("Main form", "MDI Window multiple open", MultipleMDIChild.ToString(), MyORIS_Interface);
         }
 
         private void acivateForm(System.Windows.Forms.Form childs)
@@ -786,7 +786,7 @@ namespace JaldaDor
 
                 try
                 {
-                    MyForm = Activator.CreateInstance(type, new object[] { OA_StylesID, DLL_Name, ViewBrowsHeaderText, ActiveDatabase, MyDORVOTRO_Interface }) as Form;
+                    MyForm = Activator.CreateInstance(type, new object[] { OA_StylesID, DLL_Name, ViewBrowsHeaderText, ActiveDatabase, MyORIS_Interface }) as Form;
                     if (MyForm != null)
                     {
                         MyForm.MdiParent = this;
@@ -800,7 +800,7 @@ namespace JaldaDor
                         // This fallback swaps the position of ActiveDatabase and the header text.
                         // It does not set MdiParent, so the form opens as a separate top-level
                         // window.
-                        MyForm = Activator.CreateInstance(type, new object[] { OA_StylesID, DLL_Name, ActiveDatabase, ViewBrowsHeaderText, MyDORVOTRO_Interface }) as Form;
+                        MyForm = Activator.CreateInstance(type, new object[] { OA_StylesID, DLL_Name, ActiveDatabase, ViewBrowsHeaderText, MyORIS_Interface }) as Form;
 
                         if (MyForm != null)
                         {
@@ -809,7 +809,7 @@ namespace JaldaDor
                     }
                     catch (Exception myExc)
                     {
-                        MessageBox.Show(MyVELVETRO_Tools.TranslateString("<T>Cant't call MDI form. Check parameters.</T>\n" + myExc.Message, MyDORVOTRO_Interface, "JaldaDor"), MyVELVETRO_Tools.TranslateString("Attention!", MyDORVOTRO_Interface, "JaldaDor"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        MessageBox.Show(MyVELVETRO_Tools.TranslateString("<T>Cant't call MDI form. Check parameters.</T>\n" + myExc.Message, MyORIS_Interface, "JaldaDor"), MyVELVETRO_Tools.TranslateString("Attention!", MyORIS_Interface, "JaldaDor"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                 }
                 return;
@@ -828,7 +828,7 @@ namespace JaldaDor
 
                 try
                 {
-                    MyForm = Activator.CreateInstance(type, new object[] { OAFormShowModeENUM.MDIChildForm, ActiveDatabase, MyDORVOTRO_Interface }) as Form;
+                    MyForm = Activator.CreateInstance(type, new object[] { OAFormShowModeENUM.MDIChildForm, ActiveDatabase, MyORIS_Interface }) as Form;
                     if (MyForm != null)
                     {
                         MyForm.MdiParent = this;
@@ -842,7 +842,7 @@ namespace JaldaDor
                         // This fallback constructor takes only the database and the interface, and
                         // it does not set MdiParent, so the form opens as a top-level window and
                         // not as a child.
-                        MyForm = Activator.CreateInstance(type, new object[] { ActiveDatabase, MyDORVOTRO_Interface }) as Form;
+                        MyForm = Activator.CreateInstance(type, new object[] { ActiveDatabase, MyORIS_Interface }) as Form;
 
                         if (MyForm != null)
                         {
@@ -851,7 +851,7 @@ namespace JaldaDor
                     }
                     catch (Exception myExc)
                     {
-                        MessageBox.Show(MyVELVETRO_Tools.TranslateString("<T>Cant't call MDI form. Check parameters.</T>\n" + myExc.Message, MyDORVOTRO_Interface, "JaldaDor"), MyVELVETRO_Tools.TranslateString("Attention!", MyDORVOTRO_Interface, "JaldaDor"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        MessageBox.Show(MyVELVETRO_Tools.TranslateString("<T>Cant't call MDI form. Check parameters.</T>\n" + myExc.Message, MyORIS_Interface, "JaldaDor"), MyVELVETRO_Tools.TranslateString("Attention!", MyORIS_Interface, "JaldaDor"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                 }
             }
@@ -871,7 +871,7 @@ namespace JaldaDor
 
                     try
                     {
-                        MyForm = Activator.CreateInstance(type, new object[] { OAFormShowModeENUM.MDIChildForm, ActiveDatabase, MyDORVOTRO_Interface, View_Name, DLL_Name, ViewBrowsHeaderText, GUID, "", "" }) as Form;
+                        MyForm = Activator.CreateInstance(type, new object[] { OAFormShowModeENUM.MDIChildForm, ActiveDatabase, MyORIS_Interface, View_Name, DLL_Name, ViewBrowsHeaderText, GUID, "", "" }) as Form;
 
                         if (MyForm != null)
                         {
@@ -886,7 +886,7 @@ namespace JaldaDor
                             // This fallback is reached only when the nine-argument constructor
                             // fails. It passes only the database and the interface, so the view
                             // name and header text are lost.
-                            MyForm = Activator.CreateInstance(type, new object[] { ActiveDatabase, MyDORVOTRO_Interface }) as Form;
+                            MyForm = Activator.CreateInstance(type, new object[] { ActiveDatabase, MyORIS_Interface }) as Form;
 
                             if (MyForm != null)
                             {
@@ -895,7 +895,7 @@ namespace JaldaDor
                         }
                         catch (Exception myExc)
                         {
-                            MessageBox.Show(MyVELVETRO_Tools.TranslateString("<T>Cant't call MDI form. Check parameters.</T>\n" + myExc.Message, MyDORVOTRO_Interface, "JaldaDor"), MyVELVETRO_Tools.TranslateString("Attention!", MyDORVOTRO_Interface, "JaldaDor"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                            MessageBox.Show(MyVELVETRO_Tools.TranslateString("<T>Cant't call MDI form. Check parameters.</T>\n" + myExc.Message, MyORIS_Interface, "JaldaDor"), MyVELVETRO_Tools.TranslateString("Attention!", MyORIS_Interface, "JaldaDor"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                         }
                     }
                 }

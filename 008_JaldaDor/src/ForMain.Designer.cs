@@ -3,6 +3,7 @@ namespace JaldaDor
     using System;
     using System.Diagnostics;
     using System.Windows.Forms;
+    using BralaDex;
     using System.IO;
     using OA_InterfaceOptions;
 
@@ -167,7 +168,7 @@ namespace JaldaDor
         private void RestoretoolStripMenuItem_Click(object sender, EventArgs e)
         {
             bool NeedReopen = false;
-            FormRestore MyfForm = new FormRestore(ActiveDatabase, MyORIS_Interface);
+            FormRestore MyfForm = new FormRestore(MyORIS_Interface);
             MyfForm.ShowDialog();
             if (MyfForm.CENeedReopen)
             {
@@ -316,8 +317,9 @@ namespace JaldaDor
         //================
         private void networkConvertFromOrisManagerToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            FormCopyOfManager myfForm = new FormCopyOfManager(MyORIS_Interface, ActiveDatabase.EvaluationCopy);
-            myfForm.ShowDialog();
+            // FormCopyOfManager, a screen of another version, is not in this build (see README); the item stays hidden.
+            // FormCopyOfManager myfForm = new FormCopyOfManager(MyORIS_Interface, ActiveDatabase.EvaluationCopy);
+            // myfForm.ShowDialog();
         }
         //=========================
         

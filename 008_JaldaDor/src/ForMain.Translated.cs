@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using BralaDex;
 using System.Resources;
 using System.Globalization;
 using VELVETRO;
@@ -24,9 +25,9 @@ namespace JaldaDor
         /// <param name="LanguageAbreviation"></param>
         private void InitInterface(string LanguageAbreviation)
         {
-            MyDORVOTRO_Interface.ProgressBar = this.toolStripProgressBar1;
-            MyDORVOTRO_Interface.StatusBarLabel = this.toolStripStatusLabelProgressText;
-            MyDORVOTRO_Interface.MainFormStatusBar = this.statusStrip1;
+            MyORIS_Interface.ProgressBar = this.toolStripProgressBar1;
+            MyORIS_Interface.StatusBarLabel = this.toolStripStatusLabelProgressText;
+            MyORIS_Interface.MainFormStatusBar = this.statusStrip1;
 
             string startupPath = Application.StartupPath;
             // A trailing backslash is appended to the startup folder before searching it for
@@ -52,17 +53,17 @@ namespace JaldaDor
                 catch { }
             }
 
-            MyDORVOTRO_Interface.LanguageAbreviation = LanguageAbreviation;
+            MyORIS_Interface.LanguageAbreviation = LanguageAbreviation;
             // The resource manager array is built only once. Later calls, such as a change of
             // language, update only LanguageAbreviation and reuse the managers already created.
-            if (MyDORVOTRO_Interface.GlobalRM == null)
+            if (MyORIS_Interface.GlobalRM == null)
             {
                 // The array is sized from the count found in the first pass. Slot 0 always holds
                 // this program's own "JaldaDor.Dictionary", which is why the counter starts at 1.
                 // Library dictionaries then fill slots from 1 upward in the order GetFiles
                 // returned them, and only libraries that loaded without an exception get a slot.
-                MyDORVOTRO_Interface.GlobalRM = new System.Resources.ResourceManager[CountDLLToLoad];
-                MyDORVOTRO_Interface.GlobalRM[0] = new System.Resources.ResourceManager("JaldaDor.Dictionary", typeof(ForMain).Assembly);
+                MyORIS_Interface.GlobalRM = new System.Resources.ResourceManager[CountDLLToLoad];
+                MyORIS_Interface.GlobalRM[0] = new System.Resources.ResourceManager("JaldaDor.Dictionary", typeof(ForMain).Assembly);
                 CountDLLToLoad = 1;
                 for (int i = 0; i < _FArr.Length; i++)
                 {
@@ -75,7 +76,7 @@ namespace JaldaDor
                             // Each library is expected to embed its dictionary under the base name
                             // "<library name>.Dictionary". Translators elsewhere find the right
                             // manager by comparing against that base name.
-                            MyDORVOTRO_Interface.GlobalRM[CountDLLToLoad] = new System.Resources.ResourceManager(DLLName + ".Dictionary", loadedAssembly);
+                            MyORIS_Interface.GlobalRM[CountDLLToLoad] = new System.Resources.ResourceManager(DLLName + ".Dictionary", loadedAssembly);
                             CountDLLToLoad++;
                         }
                     }
@@ -93,17 +94,17 @@ namespace JaldaDor
         /// <param name="AllMenuItems"></param>
         private void TranslateInterface(bool AllMenuItems)
         {
-            if (MyDORVOTRO_Interface.LanguageAbreviation == null) return;
+            if (MyORIS_Interface.LanguageAbreviation == null) return;
             // The UI culture is switched before the GlobalRM check, so resource lookups made later
             // on this thread use the chosen language even when no managers exist yet.
-            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(MyDORVOTRO_Interface.LanguageAbreviation);
-            if (MyDORVOTRO_Interface.GlobalRM == null) return;
+            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(MyORIS_Interface.LanguageAbreviation);
+            if (MyORIS_Interface.GlobalRM == null) return;
 
             //Localisation of main window
             var LocalisationMainWindow = this.Tag.ToString();
             try
             {
-                MyDORVOTRO_Interface.GlobalRM[0].GetString(this.Tag.ToString());
+                MyORIS_Interface.GlobalRM[0].GetString(this.Tag.ToString());
             }
             catch { }
 
@@ -115,9 +116,9 @@ namespace JaldaDor
                 if (this.YearsDiff(this.ActiveDatabase.HASPDate, dt) >= 1)
                 {
                     string Format1 = "";
-                    if (MyDORVOTRO_Interface != null)
+                    if (MyORIS_Interface != null)
                     {
-                        Format1 = MyVELVETRO_Tools.GetSetting("CurrentSettings", "DateFormat", "dd.MM.yyyy", MyDORVOTRO_Interface);
+                        Format1 = MyVELVETRO_Tools.GetSetting("CurrentSettings", "DateFormat", "dd.MM.yyyy", MyORIS_Interface);
                     }
                     LocalisationMainWindow += " [" + this.ActiveDatabase.HASPDate.ToString(Format1) + "]";
                 }
@@ -220,9 +221,9 @@ namespace JaldaDor
                         // The dictionary is chosen by matching the task's DLL column plus
                         // ".Dictionary" against each manager's base name. If none matches, the
                         // button text is left unchanged.
-                        for (int ii = 0; ii < MyDORVOTRO_Interface.GlobalRM.Length; ii++)
+                        for (int ii = 0; ii < MyORIS_Interface.GlobalRM.Length; ii++)
                         {
-                            if (MyDORVOTRO_Interface.GlobalRM[ii].BaseName == ActiveDatabase.TaskMenu.Rows[index]["DLL"].ToString() + ".Dictionary")
+                            if (MyORIS_Interface.GlobalRM[ii].BaseName == ActiveDatabase.TaskMenu.Rows[index]["DLL"].ToString() + ".Dictionary")
                             {
                                 // The untranslated MenuText is written first, so the button shows
                                 // it whenever the lookup fails or returns nothing.
@@ -230,7 +231,7 @@ namespace JaldaDor
                                 string TranslatedText = toolStripBut.Items[i].Text;
                                 try
                                 {
-                                    TranslatedText = MyDORVOTRO_Interface.GlobalRM[ii].GetString(TranslatedText);
+                                    TranslatedText = MyORIS_Interface.GlobalRM[ii].GetString(TranslatedText);
                                 }
                                 catch { }
                                 // A null or empty translation keeps the MenuText already written.
@@ -273,11 +274,11 @@ namespace JaldaDor
                         // stored in the tag.
                         if (toolStripBut.Items[i].MergeAction != MergeAction.Replace)
                         {
-                            CaptionTranslated = MyDORVOTRO_Interface.GlobalRM[iDLL].GetString(masText[2].ToString());
+                            CaptionTranslated = MyORIS_Interface.GlobalRM[iDLL].GetString(masText[2].ToString());
                         }
                         else
                         {
-                            CaptionTranslated = MyDORVOTRO_Interface.GlobalRM[0].GetString(masText[2].ToString());
+                            CaptionTranslated = MyORIS_Interface.GlobalRM[0].GetString(masText[2].ToString());
                         }
                     }
                     catch { }
@@ -356,7 +357,7 @@ namespace JaldaDor
                     strText = cntrl.Text;
                     try
                     {
-                        strText = MyDORVOTRO_Interface.GlobalRM[0].GetString(cntrl.Text);
+                        strText = MyORIS_Interface.GlobalRM[0].GetString(cntrl.Text);
                     }
                     catch { }
                 }
@@ -392,11 +393,11 @@ namespace JaldaDor
                             // use the dictionary index from the tag.
                             if (cntrl.MergeAction != MergeAction.Replace)
                             {
-                                strText = MyDORVOTRO_Interface.GlobalRM[iDLL].GetString(masText[2].ToString());
+                                strText = MyORIS_Interface.GlobalRM[iDLL].GetString(masText[2].ToString());
                             }
                             else
                             {
-                                strText = MyDORVOTRO_Interface.GlobalRM[0].GetString(masText[2].ToString());
+                                strText = MyORIS_Interface.GlobalRM[0].GetString(masText[2].ToString());
                             }
                             // A missing key returns null, so the caption from the tag is used
                             // instead.
@@ -483,7 +484,7 @@ namespace JaldaDor
                 // The grid is bound to a copy, so changes it makes to its data do not reach
                 // ActiveDatabase.TaskMenu. BeforeRefreshGrid takes a new copy on each refresh.
                 this.TaskMenuForPanel = ActiveDatabase.TaskMenu.Copy();
-                dataTreeGridViewTasks.SetDataSourse(this.TaskMenuForPanel, TaskDTDescription, MyDORVOTRO_Interface);
+                dataTreeGridViewTasks.SetDataSourse(this.TaskMenuForPanel, TaskDTDescription, MyORIS_Interface);
             }
             else
             {
@@ -773,14 +774,14 @@ namespace JaldaDor
                 // An empty result means no denial row was found, so the macro runs.
                 if (sMacroDenyID == "")
                 {
-                    MyClassRunMacro.RunMacroByName(ActiveDatabase, MyDORVOTRO_Interface, MacroNameXML, false);
+                    MyClassRunMacro.RunMacroByName(ActiveDatabase, MyORIS_Interface, MacroNameXML, false);
                 }
                 else
                 {
                     // A denied macro is logged as error 51051 and shown to the user instead of
                     // being run.
-                    this.ActiveDatabase.ErrorAdd(51051, "", "<T>Macro</T> [" + MacroNameXML + "]", "", OA_BusinessObject.ErrorTypeENUM.UnUsualMistake, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
-                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase);
+                    this.ActiveDatabase.ErrorAdd(51051, "", "<T>Macro</T> [" + MacroNameXML + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
+                    MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase);
                 }
             }
         }
@@ -834,7 +835,7 @@ namespace JaldaDor
             bool RefreshOpenedForms = false;
             if (ShowOPerperiod)
             {
-                FormOperPeriodUpdate frmOperPeriodUpdate = new FormOperPeriodUpdate(0, 0, 0, this.ActiveDatabase.OA_UsersID, this.ActiveDatabase, MyDORVOTRO_Interface);
+                FormOperPeriodUpdate frmOperPeriodUpdate = new FormOperPeriodUpdate(0, 0, 0, this.ActiveDatabase.OA_UsersID, this.ActiveDatabase, MyORIS_Interface);
                 if (frmOperPeriodUpdate.ShowDialog() == DialogResult.OK)
                 {
                     // Open forms are refreshed only when the dialog was accepted and the option to
@@ -846,9 +847,9 @@ namespace JaldaDor
                 }
             }
             string Format1 = "";
-            if (MyDORVOTRO_Interface != null)
+            if (MyORIS_Interface != null)
             {
-                Format1 = MyVELVETRO_Tools.GetSetting("CurrentSettings", "DateFormat", "dd.MM.yyyy", MyDORVOTRO_Interface);
+                Format1 = MyVELVETRO_Tools.GetSetting("CurrentSettings", "DateFormat", "dd.MM.yyyy", MyORIS_Interface);
             }
             // Reads the current operation period, which the checks below and
             // TranslateOperPeriodButton use.
@@ -867,7 +868,7 @@ namespace JaldaDor
 
             // The global period is stored per database name, so each database remembers its own
             // range.
-            string DiapazonSetting = MyVELVETRO_Tools.GetSetting("CurrentSettings", "GlobalPeriod/" + this.DBName, "", MyDORVOTRO_Interface);
+            string DiapazonSetting = MyVELVETRO_Tools.GetSetting("CurrentSettings", "GlobalPeriod/" + this.DBName, "", MyORIS_Interface);
             this.TMP_DPCC.Structure = TMP_DPCC.SetXML_ToDPCCstruct(DiapazonSetting);
 
             // Runs after the period is read, so an unlimited period gets the translated
@@ -920,11 +921,11 @@ namespace JaldaDor
         {
             // A negative index means no dictionary named for JaldaDor is loaded, and the captions
             // are left untranslated.
-            int i = MyDORVOTRO_Interface.GetGlobalRM_IndexByName("JaldaDor");
+            int i = MyORIS_Interface.GetGlobalRM_IndexByName("JaldaDor");
             if (i >= 0)
             {
-                toolStripButton1.ToolTipText = MyVELVETRO_Tools.TranslateBySecondDimmentionValue(toolStripButton1.Tag.ToString(), MyDORVOTRO_Interface.GlobalRM[i]);
-                toolStripButton2.ToolTipText = MyVELVETRO_Tools.TranslateBySecondDimmentionValue(toolStripButton2.Tag.ToString(), MyDORVOTRO_Interface.GlobalRM[i]);
+                toolStripButton1.ToolTipText = MyVELVETRO_Tools.TranslateBySecondDimmentionValue(toolStripButton1.Tag.ToString(), MyORIS_Interface.GlobalRM[i]);
+                toolStripButton2.ToolTipText = MyVELVETRO_Tools.TranslateBySecondDimmentionValue(toolStripButton2.Tag.ToString(), MyORIS_Interface.GlobalRM[i]);
                 // Without a database version the buttons show their translated tooltips as
                 // captions, matching the disabled state.
                 if (this.ActiveDatabase.DataBaseVersion == "")
@@ -935,7 +936,7 @@ namespace JaldaDor
                 }
                 if ((MyCheckOperationPeriod.OperationPeriodType == "") || (MyCheckOperationPeriod.OperationPeriodType == "U"))
                 {
-                    toolStripButton1.Text = MyVELVETRO_Tools.TranslateBySecondDimmentionValue("Unlimited", MyDORVOTRO_Interface.GlobalRM[i]);
+                    toolStripButton1.Text = MyVELVETRO_Tools.TranslateBySecondDimmentionValue("Unlimited", MyORIS_Interface.GlobalRM[i]);
                 }
             }
         }
@@ -978,7 +979,7 @@ namespace JaldaDor
         private void aboutJaldaDorToolStripMenuItem_Click(object sender, EventArgs e)
         {
             HASPIPAddress = MyVELVETRO_Tools.GetRegistry("HASP_IP_Address", "");
-            FormAbout frmAbout = new FormAbout(MyDORVOTRO_Interface, this.ActiveDatabase, HASPIPAddress, this.ActiveDatabase.EvaluationCopy);
+            FormAbout frmAbout = new FormAbout(MyORIS_Interface, this.ActiveDatabase, HASPIPAddress, this.ActiveDatabase.EvaluationCopy);
 
             frmAbout.Show();
         }
@@ -1034,8 +1035,8 @@ namespace JaldaDor
             {
                 //Пользователь хочет скрыть меню. Удостоверимся, что он понимает, как его вернуть.
                 if (MessageBox.Show(
-                        MyVELVETRO_Tools.TranslateString("<T>To make visible maneu bar after it hidden, right click on 'JaldaDor' application title.</T>\r\n\r\n<T>Would you like to hide menu bar?</T>", MyDORVOTRO_Interface, "JaldaDor"),
-                        MyVELVETRO_Tools.TranslateString("Hide manue bar.", MyDORVOTRO_Interface, "JaldaDor"),
+                        MyVELVETRO_Tools.TranslateString("<T>To make visible maneu bar after it hidden, right click on 'JaldaDor' application title.</T>\r\n\r\n<T>Would you like to hide menu bar?</T>", MyORIS_Interface, "JaldaDor"),
+                        MyVELVETRO_Tools.TranslateString("Hide manue bar.", MyORIS_Interface, "JaldaDor"),
                         MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.No)
                 {
                     //Передумал скрывать меню. Восстанавливаю чекбокс в положение "чек!".
@@ -1062,26 +1063,26 @@ namespace JaldaDor
             panelTaskPanel.Visible = taskPanelToolStripMenuItem.Checked;
 
             //Сохраняем состояние в настройках
-            MyVELVETRO_Tools.SetSetting("Main form", "View menu bar", menuStrip1.Visible.ToString(), this.MyDORVOTRO_Interface);
-            MyVELVETRO_Tools.SetSetting("Main form", "View action bar", toolStripAction.Visible.ToString(), this.MyDORVOTRO_Interface);
-            MyVELVETRO_Tools.SetSetting("Main form", "View status bar", statusStrip1.Visible.ToString(), this.MyDORVOTRO_Interface);
-            MyVELVETRO_Tools.SetSetting("Main form", "View toolbar", toolStripTools.Visible.ToString(), this.MyDORVOTRO_Interface);
-            MyVELVETRO_Tools.SetSetting("Main form", "View operation period bar", toolStripOperPeriod.Visible.ToString(), this.MyDORVOTRO_Interface);
-            MyVELVETRO_Tools.SetSetting("Main form", "View additional bar", toolStripMiscellaneous.Visible.ToString(), this.MyDORVOTRO_Interface);
-            MyVELVETRO_Tools.SetSetting("Main form", "View task panel", panelTaskPanel.Visible.ToString(), this.MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetSetting("Main form", "View menu bar", menuStrip1.Visible.ToString(), this.MyORIS_Interface);
+            MyVELVETRO_Tools.SetSetting("Main form", "View action bar", toolStripAction.Visible.ToString(), this.MyORIS_Interface);
+            MyVELVETRO_Tools.SetSetting("Main form", "View status bar", statusStrip1.Visible.ToString(), this.MyORIS_Interface);
+            MyVELVETRO_Tools.SetSetting("Main form", "View toolbar", toolStripTools.Visible.ToString(), this.MyORIS_Interface);
+            MyVELVETRO_Tools.SetSetting("Main form", "View operation period bar", toolStripOperPeriod.Visible.ToString(), this.MyORIS_Interface);
+            MyVELVETRO_Tools.SetSetting("Main form", "View additional bar", toolStripMiscellaneous.Visible.ToString(), this.MyORIS_Interface);
+            MyVELVETRO_Tools.SetSetting("Main form", "View task panel", panelTaskPanel.Visible.ToString(), this.MyORIS_Interface);
 
             menuStrip1.Focus();
         }
         private void GetBarsView()
         {
             // A missing setting defaults to "True", so a new install shows every bar.
-            menuStrip1.Visible = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Main form", "View menu bar", "True", MyDORVOTRO_Interface));
-            toolStripAction.Visible = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Main form", "View action bar", "True", MyDORVOTRO_Interface));
-            statusStrip1.Visible = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Main form", "View status bar", "True", MyDORVOTRO_Interface));
-            toolStripTools.Visible = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Main form", "View toolbar", "True", MyDORVOTRO_Interface));
-            toolStripOperPeriod.Visible = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Main form", "View operation period bar", "True", MyDORVOTRO_Interface));
-            toolStripMiscellaneous.Visible = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Main form", "View additional bar", "True", MyDORVOTRO_Interface));
-            panelTaskPanel.Visible = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Main form", "View task panel", "True", MyDORVOTRO_Interface));
+            menuStrip1.Visible = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Main form", "View menu bar", "True", MyORIS_Interface));
+            toolStripAction.Visible = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Main form", "View action bar", "True", MyORIS_Interface));
+            statusStrip1.Visible = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Main form", "View status bar", "True", MyORIS_Interface));
+            toolStripTools.Visible = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Main form", "View toolbar", "True", MyORIS_Interface));
+            toolStripOperPeriod.Visible = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Main form", "View operation period bar", "True", MyORIS_Interface));
+            toolStripMiscellaneous.Visible = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Main form", "View additional bar", "True", MyORIS_Interface));
+            panelTaskPanel.Visible = MyGalmeBex.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Main form", "View task panel", "True", MyORIS_Interface));
 
             // The menu checks are synced to the loaded state, so the next ShowBars does not save
             // stale values.
@@ -1124,14 +1125,14 @@ namespace JaldaDor
             {
             //Пользователь восстанавливает видимость меню.
             if (MessageBox.Show(
-                    MyVELVETRO_Tools.TranslateString("Would you like to show menu bar?", MyDORVOTRO_Interface, "JaldaDor"),
-                    MyVELVETRO_Tools.TranslateString("Manue bar is hidden.", MyDORVOTRO_Interface, "JaldaDor"),
+                    MyVELVETRO_Tools.TranslateString("Would you like to show menu bar?", MyORIS_Interface, "JaldaDor"),
+                    MyVELVETRO_Tools.TranslateString("Manue bar is hidden.", MyORIS_Interface, "JaldaDor"),
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                 {
                     this.menuBarToolStripMenuItem.Checked = true;
                     menuStrip1.Visible = menuBarToolStripMenuItem.Checked;
                     //Сохраняем состояние в настройках
-                    MyVELVETRO_Tools.SetSetting("Main form", "View menu bar", menuStrip1.Visible.ToString(), this.MyDORVOTRO_Interface);
+                    MyVELVETRO_Tools.SetSetting("Main form", "View menu bar", menuStrip1.Visible.ToString(), this.MyORIS_Interface);
                     // Returning skips base.WndProc, so the system menu does not also appear once
                     // the menu bar is restored.
                     return;
@@ -1145,7 +1146,7 @@ namespace JaldaDor
 
         private void localToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            FormCreateDataBase frmCreateDataBase = new FormCreateDataBase(MyDORVOTRO_Interface, ActiveDatabase.EvaluationCopy);
+            FormCreateDataBase frmCreateDataBase = new FormCreateDataBase(MyORIS_Interface, ActiveDatabase.EvaluationCopy);
 
             // The creation handler is attached before the dialog opens, so it runs while the
             // database is being created.
@@ -1155,10 +1156,10 @@ namespace JaldaDor
             {
                 // The new local database is saved as current before reconnecting, so it is also
                 // chosen at the next start.
-                MyVELVETRO_Tools.SetSetting("CurrentDB", "DatabaseName", frmCreateDataBase.DatabaseName,  MyDORVOTRO_Interface);
-                MyVELVETRO_Tools.SetSetting("CurrentDB", "IsNetworkDatabase", "False",  MyDORVOTRO_Interface);
+                MyVELVETRO_Tools.SetSetting("CurrentDB", "DatabaseName", frmCreateDataBase.DatabaseName,  MyORIS_Interface);
+                MyVELVETRO_Tools.SetSetting("CurrentDB", "IsNetworkDatabase", "False",  MyORIS_Interface);
                 // Resets the network row setting because the new database is local.
-                MyVELVETRO_Tools.SetSetting("CurrentDB", "CurrentRowInNetworkDB", "0", MyDORVOTRO_Interface);
+                MyVELVETRO_Tools.SetSetting("CurrentDB", "CurrentRowInNetworkDB", "0", MyORIS_Interface);
                 this.IsNetworkDatabase = false;
                 this.DBName = frmCreateDataBase.DatabaseName;
                 // New local databases are opened as user "sa".

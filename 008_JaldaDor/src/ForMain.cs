@@ -4,22 +4,13 @@ using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using BralaDex;
 using VELVETRO;
 using System.Data.SqlServerCe;
 using System.Diagnostics;
 using System.IO;
 
 
-using JaldaDor.AccountCard;
-using JaldaDor.Import;
-using JaldaDor.PartnerCard;
-using JaldaDor.ApplicationStructure;
-using JaldaDor.Approval;
-using JaldaDor.Doc;
-using JaldaDor.Turnover;
-using JaldaDor.TurnoverSheet;
-using JaldaDor.Balance;
-using JaldaDor.OPP;
 
 
 namespace JaldaDor

@@ -31,12 +31,13 @@ namespace BralaDex
         int ConnectionTimeout = 30;
         int CurrentRowInNetworkDB = 0;
         int CommandTimeout = 0;
+        string ConnectionString = "";
 
         string ChoosedLangiageItemTextFromOpenDB = "";
 
         ClassInterfaceDB InterfaceDB;
         VELVETRO.VELVETRO_Tools MyVELVETRO_Tools;
-        DORVOTRO_Interface MyDORVOTRO_Interface;
+        ORIS_Interface MyDORVOTRO_Interface;
         GalmeBex.DORVOTRO_Tools MyGalmeBex;
         Tools MyBoTools;
         DataBase ActiveDatabase;
@@ -110,7 +111,7 @@ namespace BralaDex
             MyVELVETRO_Tools.InitializeTools(0, toolStripOperPeriod);
             MyVELVETRO_Tools.InitializeTools(0, toolStripMiscellaneous);
 
-            MyDORVOTRO_Interface = new DORVOTRO_Interface();
+            MyDORVOTRO_Interface = new ORIS_Interface();
             MyDORVOTRO_Interface.GetInterfaceOptions += new GetInterfaceOptionsEventHandler(InterfaceOptionsCatcher);
             MyDORVOTRO_Interface.InterfaceDBConnection = InterfaceDB.CheckInterfaceDB();
             // Returning here skips the rest of startup, including closing the splash form and
@@ -146,7 +147,7 @@ namespace BralaDex
 
             MyVELVETRO_Tools.SetRegistry("Debug", "5");
 
-            MyClassInterfaceDB.GetCurrentDatabasePropertiesFromUI(ref IsNetworkDatabase, ref CurrentRowInNetworkDB, ref DBName, ref User, ref SQLServer, ref UseWindowsAuthentication, ref DatabaseUserName, ref DatabaseUserPassword, ref ConnectionTimeout, ref CommandTimeout, MyDORVOTRO_Interface);
+            MyClassInterfaceDB.GetCurrentDatabasePropertiesFromUI(ref IsNetworkDatabase, ref CurrentRowInNetworkDB, ref DBName, ref User, ref SQLServer, ref UseWindowsAuthentication, ref DatabaseUserName, ref DatabaseUserPassword, ref ConnectionTimeout, ref CommandTimeout, MyDORVOTRO_Interface, ref ConnectionString);
             Application.UseWaitCursor = false;
             MyFormStart.Close();
 
@@ -672,7 +673,7 @@ namespace BralaDex
                 }
             }
 
-            MyFormDataBases = new FormDataBases(MyDORVOTRO_Interface, OAFormShowModeENUM.MDIForm, -1, "", ActiveDatabase.EvaluationCopy);
+            MyFormDataBases = new FormDataBases(MyDORVOTRO_Interface, OAFormShowModeENUM.MDIChildForm, -1, "", ActiveDatabase.EvaluationCopy);
             MyFormDataBases.MdiParent = this;
             MyFormDataBases.Show();
             // The field is cleared when the form closes so it does not keep a closed form.
@@ -878,7 +879,7 @@ namespace BralaDex
                 {
                     if (MyGalmeBex.GetIntValue(dttmp[1].Rows[0][0].ToString()) != 0)
                     {
-                        JaldaDor.FormDiary MyFormDiary = new JaldaDor.FormDiary(OAFormShowModeENUM.NotModal, ActiveDatabase, MyDORVOTRO_Interface, today);
+                        JaldaDor.FormDiary MyFormDiary = new JaldaDor.FormDiary(OAFormShowModeENUM.Show, ActiveDatabase, MyDORVOTRO_Interface, today);
                         MyFormDiary.Owner = this;
                         MyFormDiary.Show();
                     }
@@ -1082,7 +1083,7 @@ namespace BralaDex
                 // exception, including a missing type or one thrown by Show, falls back to a
                 // non-MDI form built from (database, interface). If that also fails, the message
                 // includes the exception text.
-                MyForm = Activator.CreateInstance(MyType, new object[] { OAFormShowModeENUM.MDIForm, ActiveDatabase, MyDORVOTRO_Interface }) as Form;
+                MyForm = Activator.CreateInstance(MyType, new object[] { OAFormShowModeENUM.MDIChildForm, ActiveDatabase, MyDORVOTRO_Interface }) as Form;
                 if (MyForm != null)
                 {
                     MyForm.MdiParent = this;
@@ -1678,7 +1679,7 @@ namespace BralaDex
                 }
                 else
                 {
-                    ActiveDatabase.ErrorAdd(51051, "", "<T>Macro</T> [" + Macro + "]", "", ErrorTypeENUM.Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51051, "", "<T>Macro</T> [" + Macro + "]", "", ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor", 0);
                     MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
                 }
             }

@@ -11,7 +11,6 @@ namespace BralaDex
     using VELVETRO;
     using OA_BusinessObject;
     using OA_InterfaceOptions;
-    using ZIP2;
     partial class FormLessons
     {
         /// <summary>

@@ -99,7 +99,7 @@ namespace BralaDex
                 "<Column Name=\"LessonURL\" Visible=\"False\" Frozen=\"False\" DisplayIndex=\"5\" Width=\"232\"></Column>" +
                 "</ColumnStyle>" +
                 "</Style>";
-            dataTreeGridView1.exportType = VELVETRO.ExportTypeENUM.XML;
+            dataTreeGridView1.exportType = VELVETRO.ExportTypeENUM.ExportTypeToXML;
             dataTreeGridView1.exportCheckBoxExportSelectedRecordsIsVisible = false;
             dataTreeGridView1.exportCheckBoxExportSelectedRecordsValue = false;
             dataTreeGridView1.exportCheckBoxShowExportFileIsVisible = false;
@@ -136,11 +136,11 @@ namespace BralaDex
             bool IsRead = false;
             if (MyORIS_Interface.LanguageAbreviation == "ka-GE")
             {
-                IsRead = MyImportData.ImportDataSet(MyORIS_Interface, ref DS, VELVETRO.ExportTypeENUM.XML, "JaldaDorLessons.XML");
+                IsRead = MyImportData.ImportDataSet(MyORIS_Interface, ref DS, VELVETRO.ExportTypeENUM.ExportTypeToXML, "JaldaDorLessons.XML");
             }
             else
             {
-                IsRead = MyImportData.ImportDataSet(MyORIS_Interface, ref DS, VELVETRO.ExportTypeENUM.XML, "JaldaDorLessonsEn.XML");
+                IsRead = MyImportData.ImportDataSet(MyORIS_Interface, ref DS, VELVETRO.ExportTypeENUM.ExportTypeToXML, "JaldaDorLessonsEn.XML");
             }
             if (IsRead == true)
             {

@@ -166,7 +166,7 @@ namespace BralaDex
             "</Style>";
 
             // Export
-            dataTreeGridView1.exportType = ExportTypeENUM.EXPORT_ONLY_XML_DATA;
+            dataTreeGridView1.exportType = ExportTypeENUM.ExportTypeToXML;
             // The export dialog hides the selected-records and show-file options and keeps both
             // off.
             dataTreeGridView1.exportCheckBoxExportSelectedRecordsIsVisible = false;
@@ -209,7 +209,7 @@ namespace BralaDex
         private bool ReadXMLFile()
         {
             DataSet MyDataSet = new DataSet();
-            bool Retun_Bool = MyImportData.ImportDataSet(MyDORVOTRO_Interface, ref MyDataSet, ExportTypeENUM.EXPORT_ONLY_XML_DATA, "JaldaDorNews.XML");
+            bool Retun_Bool = MyImportData.ImportDataSet(MyDORVOTRO_Interface, ref MyDataSet, ExportTypeENUM.ExportTypeToXML, "JaldaDorNews.XML");
             if (Retun_Bool)
             {
                 if (MyDataSet.Tables[0].Rows.Count != 0)

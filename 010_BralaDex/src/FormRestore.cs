@@ -21,6 +21,10 @@ namespace BralaDex
         VELVETRO.VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO.VELVETRO_Tools();
         private ZipFile zip;
         private string SQLServer = "";
+        /// <summary>
+        /// A local database was restored: the main program reopens its database.
+        /// </summary>
+        public bool CENeedReopen = false;
 
         public FormRestore(ORIS_Interface pORIS_Interface)
         {
@@ -132,6 +136,7 @@ namespace BralaDex
                 if (ZipDatabaseType == ".sdf")  // Local non SQL Database
                 {
                     MakeRestoreLocal();
+                    CENeedReopen = true;
                 }
                 else
                 {

@@ -88,7 +88,7 @@ namespace BralaDex
             // run before AllButtonsDT is filled because it replaces that table with a clone.
             InitializeComponent();
                         
-            MyVELVETRO_Tools.InitializeMenuAndTools(0, this);
+            MyVELVETRO_Tools.InitializeMenuAndTools(0, this, null);
             
             ToolStripInit();
             ButtonsInit();
@@ -501,7 +501,7 @@ namespace BralaDex
             {
                 if (ShowMessage)
                 {
-                    ActiveDatabase.ErrorAdd(-1, "Item already exists in buttons list.", "", "", ErrorTypeENUM.WARNING, Name, "CopyTask", "CopyTask");
+                    ActiveDatabase.ErrorAdd(-1, "Item already exists in buttons list.", "", "", ErrorTypeENUM.ErrorType_Warning, Name, "CopyTask", "CopyTask");
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                 }
 
@@ -515,7 +515,7 @@ namespace BralaDex
             {
                 if (ShowMessage)
                 {
-                    ActiveDatabase.ErrorAdd(51069, "", "Choose one or more leaf items.", "" , ErrorTypeENUM.WARNING, Name, "CopyTask", "CopyTask");
+                    ActiveDatabase.ErrorAdd(51069, "", "Choose one or more leaf items.", "" , ErrorTypeENUM.ErrorType_Warning, Name, "CopyTask", "CopyTask");
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                 }
                 

@@ -1,0 +1,35 @@
+namespace BralaDex
+{
+    using System;
+    using System.Windows.Forms;
+    using OA_InterfaceOptions;
+
+    /// <summary>
+    /// The program's version, the open database and user, and where the licence key is looked for.
+    /// </summary>
+    public class FormAbout : Form
+    {
+        private ORIS_Interface MyORIS_Interface;
+        private VELVETRO.VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO.VELVETRO_Tools();
+        private Label labelAbout;
+
+        public FormAbout(ORIS_Interface pORIS_Interface, OA_BusinessObject.DataBase ActiveDatabase, string HASPIPAddress, bool EvaluationCopy)
+        {
+            MyORIS_Interface = pORIS_Interface;
+            this.labelAbout = new Label() { Name = "labelAbout", Dock = DockStyle.Fill, Padding = new Padding(12) };
+            this.Controls.Add(this.labelAbout);
+            this.ClientSize = new System.Drawing.Size(360, 160);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "FormAbout";
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Text = "About";
+            MyVELVETRO_Tools.TranslateForm(System.Reflection.Assembly.GetExecutingAssembly().FullName, this, MyORIS_Interface, null);
+            labelAbout.Text = MyVELVETRO_Tools.TranslateString("<T>Version</T>: " + ActiveDatabase.SystemVersion + (EvaluationCopy ? " (<T>Evaluation copy</T>)" : "")
+                + "\n<T>Database</T>: " + ActiveDatabase.DatabaseName + "\n<T>User</T>: " + ActiveDatabase.OA_UserName
+                + "\n<T>Key</T>: " + (HASPIPAddress == "" ? "<T>this computer</T>" : HASPIPAddress)
+                + (ActiveDatabase.HASPDate == DateTime.MinValue ? "" : "\n<T>Key date</T>: " + ActiveDatabase.HASPDate.ToShortDateString()), MyORIS_Interface, "BralaDex");
+        }
+    }
+}
