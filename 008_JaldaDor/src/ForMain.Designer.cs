@@ -349,9 +349,11 @@ namespace JaldaDor
         {
             try
             {
+                // The class by its ProgID (CLSID C01B9BA0-BEA7-41BA-B604-D0A36F469133): where COM is missing (Mono) that
+                // throws into the catch below, while an object made by CLSID there ends the process.
                 WUApiLib.ISystemInformation oSystemInfo =
                     (WUApiLib.SystemInformation)Activator.CreateInstance(
-                    Type.GetTypeFromCLSID(new Guid("C01B9BA0-BEA7-41BA-B604-D0A36F469133")));
+                    Type.GetTypeFromProgID("Microsoft.Update.SystemInfo", true));
 
                 if (oSystemInfo.RebootRequired)
                 {

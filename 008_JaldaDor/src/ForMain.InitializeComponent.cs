@@ -1333,24 +1333,28 @@ namespace JaldaDor
             // 
             // toolStripButtonMoveUp
             // 
+            this.toolStripButtonMoveUp.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.toolStripButtonMoveUp.Enabled = false;
             this.toolStripButtonMoveUp.Name = "toolStripButtonMoveUp";
             this.toolStripButtonMoveUp.Text = "Move up";
             // 
             // toolStripButtonMoveDown
             // 
+            this.toolStripButtonMoveDown.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.toolStripButtonMoveDown.Enabled = false;
             this.toolStripButtonMoveDown.Name = "toolStripButtonMoveDown";
             this.toolStripButtonMoveDown.Text = "Move down";
             // 
             // toolStripButtonAttach
             // 
+            this.toolStripButtonAttach.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.toolStripButtonAttach.Enabled = false;
             this.toolStripButtonAttach.Name = "toolStripButtonAttach";
             this.toolStripButtonAttach.Text = "Attachments";
             // 
             // toolStripButtonGroup
             // 
+            this.toolStripButtonGroup.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.toolStripButtonGroup.Enabled = false;
             this.toolStripButtonGroup.Name = "toolStripButtonGroup";
             this.toolStripButtonGroup.Text = "Group";

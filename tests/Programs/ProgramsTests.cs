@@ -19,6 +19,7 @@ namespace Tests
     {
         readonly string DatabaseName = "ProgramsTests_" + Guid.NewGuid().ToString("N");
         readonly string DataFile;
+        readonly string InstallFolder;
         readonly ORIS_Interface Interface = new ORIS_Interface();
 
         public ProgramsTests()
@@ -28,11 +29,12 @@ namespace Tests
             Interface.InterfaceDBConnection = (SqlCeConnection)ClassInterfaceDB.GetMethod("CheckInterfaceDB").Invoke(Activator.CreateInstance(ClassInterfaceDB, true), null);
             // as the main forms set it before any database is opened
             Interface.LanguageAbreviation = new VELVETRO.VELVETRO_Tools().GetSetting("Main form", "Current language", "ka-GE", Interface, true);
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialGe.sdf")))
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            InstallFolder = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(InstallFolder, "install", "InitDatabaseEntrepreneurialGe.sdf")))
+                InstallFolder = Path.GetDirectoryName(InstallFolder.TrimEnd(Path.DirectorySeparatorChar));
+            InstallFolder = Path.Combine(InstallFolder, "install");
             DataFile = Path.Combine(Application.StartupPath, "Data", DatabaseName + ".sdf");
-            File.Copy(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialGe.sdf"), DataFile);
+            File.Copy(Path.Combine(InstallFolder, "InitDatabaseEntrepreneurialGe.sdf"), DataFile);
         }
 
         public void Dispose()
@@ -73,6 +75,48 @@ namespace Tests
         // the error message of a refused login (FormErrorMessage) builds its grid through DataTreeGridView.TranslatePopupMenu,
         // which reads a Tag that VELVETRO's context menu items do not have yet
         const string Pending = "pending: VELVETRO DataTreeGridView context menu item Tags (FormErrorMessage)";
+
+        // Starts a program's main window as its Main does (without the message loop): the dialogs it opens on the way
+        // (the login, the key messages, questions) are cancelled from a timer. Its interface database is made anew.
+        Form Start(Type MainWindow)
+        {
+            string File_ = Path.Combine(Application.StartupPath, "JaldaDorInterface_" + Environment.UserName + ".sdf");
+            Interface.InterfaceDBConnection.Close();
+            File.Delete(File_);
+            Timer CancelDialogs = new Timer() { Interval = 1000 };
+            CancelDialogs.Tick += delegate
+            {
+                foreach (Form Open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    Open.Close();
+            };
+            CancelDialogs.Start();
+            Form Main = (Form)Activator.CreateInstance(MainWindow);
+            CancelDialogs.Stop();
+            Assert.True(File.Exists(File_));
+            using (SqlCeConnection Connection = new SqlCeConnection("Data Source = " + File_))
+            {
+                Connection.Open();
+                Assert.Equal(0, Convert.ToInt32(new SqlCeCommand("SELECT COUNT(*) FROM [NetworkDatabases]", Connection).ExecuteScalar()));
+            }
+            return Main;
+        }
+
+        [Fact(Skip = PendingStart)]
+        public void TheAdministrationProgramStartsAndMakesItsInterfaceDatabase()
+        {
+            using (Form Main = Start(Type.GetType("BralaDex.ForMain, BralaDex", true)))
+                Assert.True(Main.IsMdiContainer);
+        }
+
+        [Fact(Skip = PendingStart)]
+        public void TheMainProgramStartsAndMakesItsInterfaceDatabase()
+        {
+            // JaldaDor.exe is loaded from the install folder: beside JaldaDor.dll a reference to it would take its place
+            using (Form Main = Start(System.Reflection.Assembly.LoadFrom(Path.Combine(InstallFolder, "JaldaDor.exe")).GetType("JaldaDor.ForMain", true)))
+                Assert.True(Main.IsMdiContainer);
+        }
+
+        const string PendingStart = "pending: ForMain compiles once IxsaLor.ClassRunMacro and JaldaDor.FormDiary do";
 
         [Fact(Skip = Pending)]
         public void OpenDatabaseRefusesAWrongPassword()
