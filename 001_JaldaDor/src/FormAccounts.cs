@@ -193,7 +193,7 @@ namespace JaldaDor
                 // Init failures are logged, not thrown, so the form still opens. FormAccounts_Load
                 // shows them, because ErrorsCount() is then above zero.
                 ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", 
-                    ErrorTypeENUM.ERROR, Name, Name, "", "", 0);
+                    ErrorTypeENUM.ErrorType_Error, Name, Name, "", "", 0);
             }
 
         }
@@ -250,7 +250,7 @@ namespace JaldaDor
             catch (Exception err)
             {
                 ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", 
-                    ErrorTypeENUM.ERROR, Name, Name, "", "", 0);
+                    ErrorTypeENUM.ErrorType_Error, Name, Name, "", "", 0);
             }
             
         }
@@ -262,7 +262,7 @@ namespace JaldaDor
         {
             // The MDI child hides the buttons and fills its area with the grid. The picker keeps a
             // minimum size and lays out the tool strips by hand.
-            if (OAFormShowMode == OAFormShowModeENUM.MDICHILD)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 this.MinimumSize = new Size(0, 0);
@@ -332,7 +332,7 @@ namespace JaldaDor
             // and sort, for example "FormAccounts/MyDb". Selection mode uses Name + "/Selection" +
             // DBName, with no slash before the database name, and stores only the sort.
             // FormAccounts_FormClosing must build the same keys.
-            if (OAFormShowMode == OAFormShowModeENUM.MDICHILD)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new Size(0, 0);
                 //retrive query setting
@@ -377,20 +377,20 @@ namespace JaldaDor
 
             // LocRM must already be set by TranslateMDIForm above, because every TranslateString
             // call here uses it.
-            AccountTypes[0] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.DT.ToString(), LocRM);
-            AccountTypes[1] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.KR.ToString(), LocRM);
+            AccountTypes[0] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Active.ToString(), LocRM);
+            AccountTypes[1] = MyVELVETRO_Tools.TranslateString(AccountTypeENUM.Passive.ToString(), LocRM);
 
-            AccountCategory[0] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.CHART_OF_ACCOUNTS.ToString(), LocRM);
-            AccountCategory[1] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.COMMODITY.ToString(), LocRM);
-            AccountCategory[2] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.DEBITOR_CREDITOR.ToString(), LocRM);
+            AccountCategory[0] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Financial.ToString(), LocRM);
+            AccountCategory[1] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.Item.ToString(), LocRM);
+            AccountCategory[2] = MyVELVETRO_Tools.TranslateString(AccountCategoryENUM.DebitorCreditor.ToString(), LocRM);
 
-            AccountWriteOffMethod[0] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.DEFAULT.ToString(), LocRM);
+            AccountWriteOffMethod[0] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.None.ToString(), LocRM);
             AccountWriteOffMethod[1] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.FIFO.ToString(), LocRM);
             AccountWriteOffMethod[2] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.LIFO.ToString(), LocRM);
-            AccountWriteOffMethod[3] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.AVERAGE.ToString(), LocRM);
+            AccountWriteOffMethod[3] = MyVELVETRO_Tools.TranslateString(AccountWriteOffMethodENUM.Avarage.ToString(), LocRM);
             // The wait cursor is reset the same way it was set at the top: Cursor.Current for the
             // MDI child, and Application.UseWaitCursor for the picker.
-            if (OAFormShowMode== OAFormShowModeENUM.MDICHILD)
+            if (OAFormShowMode== OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -476,7 +476,7 @@ namespace JaldaDor
         private void FormAccounts_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
             // These keys must match the ones read in Init, or the saved filter and sort are lost.
-            if (OAFormShowMode == OAFormShowModeENUM.MDICHILD)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + this.DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + this.DBName, SORT_String, MyDORVOTRO_Interface);
@@ -1015,7 +1015,7 @@ namespace JaldaDor
                 int Category = MyDORVOTRO_Tools.GetIntValue(row["Category"].ToString()); 
                 switch (Category)
                 {
-                    case (int)AccountCategoryENUM.CHART_OF_ACCOUNTS:
+                    case (int)AccountCategoryENUM.Financial:
                         if (MyDORVOTRO_Tools.GetIntValue(row["OA_ItemsID"].ToString()) != 0)
                         {
                             // A chart-of-accounts row that carries an item ID becomes a commodity
@@ -1023,8 +1023,8 @@ namespace JaldaDor
                             // debitor/creditor account. The item ID is checked first and wins when
                             // both are set. The category is rewritten in the row so that later
                             // steps see the new category.
-                            row["Category"] = (int)AccountCategoryENUM.COMMODITY;
-                            if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.COMMODITY,
+                            row["Category"] = (int)AccountCategoryENUM.Item;
+                            if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.Item,
                                 MyDORVOTRO_Tools.GetIntValue(row["OA_ItemsID"].ToString())))
                             {
                                 return false;
@@ -1034,8 +1034,8 @@ namespace JaldaDor
                         {
                             if (MyDORVOTRO_Tools.GetIntValue(row["OA_DebitorCreditorID"].ToString()) != 0)
                             {
-                                row["Category"] = (int)AccountCategoryENUM.DEBITOR_CREDITOR;
-                                if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.DEBITOR_CREDITOR,
+                                row["Category"] = (int)AccountCategoryENUM.DebitorCreditor;
+                                if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.DebitorCreditor,
                                     MyDORVOTRO_Tools.GetIntValue(row["OA_DebitorCreditorID"].ToString())))
                                 {
                                     return false;
@@ -1043,7 +1043,7 @@ namespace JaldaDor
                             }
                             else
                             {
-                                if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.CHART_OF_ACCOUNTS,
+                                if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.Financial,
                                     MyDORVOTRO_Tools.GetIntValue(row["OA_ItemsID"].ToString())))
                                 {
                                     return false;
@@ -1053,16 +1053,16 @@ namespace JaldaDor
 
                         break;
 
-                    case (int)AccountCategoryENUM.COMMODITY:
-                        if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.COMMODITY,
+                    case (int)AccountCategoryENUM.Item:
+                        if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.Item,
                             MyDORVOTRO_Tools.GetIntValue(row["OA_ItemsID"].ToString())))
                         {
                             return false;
                         }
                         break;
 
-                    case (int)AccountCategoryENUM.DEBITOR_CREDITOR:
-                        if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.DEBITOR_CREDITOR,
+                    case (int)AccountCategoryENUM.DebitorCreditor:
+                        if (!ImportObject.AddNew(row["Parent account"].ToString().Trim(), ActiveDatabase, AccountCategoryENUM.DebitorCreditor,
                                 MyDORVOTRO_Tools.GetIntValue(row["OA_DebitorCreditorID"].ToString())))
                         {
                             return false;
@@ -1086,7 +1086,7 @@ namespace JaldaDor
                     ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName +
                         "] <T>Field value required!</T> <T>Row number</T> [" +
                         (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                        ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                        ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                         System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                         "CheckImportDataSetColumns", "JaldaDor");
                     return false;
@@ -1124,7 +1124,7 @@ namespace JaldaDor
                     ActiveDatabase.ErrorAdd(51001, "",
                                 "<T>Parent</T> :" + row["Parent account"].ToString().Trim() + " <T>Account is not in table.</T>" +
                                 ImportObject.TableName,
-                                "", ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                                "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                         System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                         "GetProperties", "JaldaDor");
                     return false;
@@ -1141,7 +1141,7 @@ namespace JaldaDor
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", "",
-                    ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                    ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                     System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                     "CheckImportDataTableColumns", "JaldaDor");
                 return false;
@@ -1149,7 +1149,7 @@ namespace JaldaDor
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Category"))
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Category</T>]", "",
-                    ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                    ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                     System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                     "CheckImportDataTableColumns", "JaldaDor");
                 return false;
@@ -1157,7 +1157,7 @@ namespace JaldaDor
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Account"))
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Account</T>]", "",
-                    ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                    ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                     System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                     "CheckImportDataTableColumns", "JaldaDor");
                 return false;
@@ -1165,7 +1165,7 @@ namespace JaldaDor
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Parent account"))
             {
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Parent account</T>]", "",
-                    ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                    ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                     System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                     "CheckImportDataTableColumns", "JaldaDor");
                 return false;
@@ -1185,7 +1185,7 @@ namespace JaldaDor
                 ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName +
                     "] <T>Field value required!</T> <T>Row number</T> [" +
                     (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "",
-                    ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                    ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                         System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                         "CheckImportDataSetColumns", "JaldaDor");
                 return false;
@@ -1209,7 +1209,7 @@ namespace JaldaDor
             try
             {
                 //  Категория
-                if (MyDORVOTRO_Tools.GetIntValue(row["Category"].ToString()) == (int)AccountCategoryENUM.CHART_OF_ACCOUNTS)
+                if (MyDORVOTRO_Tools.GetIntValue(row["Category"].ToString()) == (int)AccountCategoryENUM.Financial)
                 {
                     ImportObject.AccountName = row["Name"].ToString().Trim();
                 }
@@ -1255,7 +1255,7 @@ namespace JaldaDor
                     ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>Type</T> [" + row["Type"].ToString() +
                         "].\n<T>Available</T> <T>Value</T> [0,1].\n<T>Account</T>" +
                         ImportObject.AccountNumber, "",
-                        ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                        ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                         System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties");
                     RetValue = false;
                 }
@@ -1274,7 +1274,7 @@ namespace JaldaDor
                     ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>Category</T> [" + row["Category"].ToString() +
                         "].\n<T>Available</T> <T>Value</T> [0,1,2,3].\n<T>Account</T>" +
                         ImportObject.AccountNumber, "",
-                        ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                        ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                         System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties");
                     RetValue = false;
                 }
@@ -1293,7 +1293,7 @@ namespace JaldaDor
                     ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>Write-off method</T> [" + row["WriteOff method"].ToString() +
                         "].\n<T>Available</T> <T>Value</T> [0,1,2,3].\n<T>Account</T>" +
                         ImportObject.AccountNumber, "",
-                        ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(
+                        ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(
                         System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties");
                     RetValue = false;
                 }
@@ -1320,7 +1320,7 @@ namespace JaldaDor
            
             // In insert mode the number is set here only for chart-of-accounts rows. Update mode
             // always takes it from the file.
-            if (ImportObject.AccountCategory == AccountCategoryENUM.CHART_OF_ACCOUNTS ||
+            if (ImportObject.AccountCategory == AccountCategoryENUM.Financial ||
                 !InsertImportedRecords)
             {
                 try
@@ -1354,7 +1354,7 @@ namespace JaldaDor
         {
             // Keys are handled only in picker mode. KeyPreview lets the form see them before the
             // focused control does.
-            if (OAFormShowMode == OAFormShowModeENUM.MDICHILD) return;
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm) return;
            
                 
                 if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))

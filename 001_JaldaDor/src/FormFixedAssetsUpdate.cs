@@ -254,7 +254,7 @@ namespace JaldaDor
             }
             catch(Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Unknown, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
@@ -268,7 +268,7 @@ namespace JaldaDor
 
             // With a UAH licence the currency picker is disabled, though it is still filled from
             // the record below.
-            if (ActiveDatabase.LicenseType == LicenseCurrencyTypeENUM.UAH)
+            if (ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 oucComboButtonCurrency.Enabled = false;
             }

@@ -37,7 +37,7 @@ namespace JaldaDor
 		private bool isDBCompactEdition;
 		private SqlConnection DBConnection;
 		private SqlCeConnection DBCeConnection;
-		private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+		private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 		private bool FormAlreadyActivated = false;
 
 		private System.ComponentModel.IContainer components = null;
@@ -66,7 +66,7 @@ namespace JaldaDor
 		private System.Windows.Forms.Label labelReportInArchive;
 		private System.Windows.Forms.ToolStripSplitButton toolStripButtonSort;
 		
-		public FormSalaryCalculation(DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+		public FormSalaryCalculation(DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
 		{
 			isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
 			ActiveDatabase = pActiveDatabase;
@@ -98,7 +98,7 @@ namespace JaldaDor
 			}
 			catch (Exception ex)
 			{
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.Fatal, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
 			}
 		}
 
@@ -450,7 +450,7 @@ namespace JaldaDor
 		{
 			if(MacrosDT.Rows.Count == 0)
 			{
-				ActiveDatabase.ErrorAdd(51051, "", "Salary calculation macro", "", ErrorTypeENUM.Fatal, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
+				ActiveDatabase.ErrorAdd(51051, "", "Salary calculation macro", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "GetProperties", "JaldaDor");
 				MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase,"", true);
 				return false;
 			}
