@@ -55,6 +55,7 @@ namespace JaldaDor
 
             MySalary.Year = (int)numericUpDownYear.Value;
             MySalary.Month = comboBoxMonth.SelectedIndex + 1;
+            MySalary.MonthWorkDays = MySalary.GetMotnWorkDays(ActiveDatabase, MySalary.Year, MySalary.Month);
 
             if (!MySalary.SetSalaryPeriod(checkBoxFillWorkedDays.Checked))
             {
