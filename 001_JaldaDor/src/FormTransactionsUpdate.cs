@@ -9,8 +9,6 @@ using GalmeBex;
 
 namespace JaldaDor
 {
-    public delegate void GetTransactionUpdateIDEventHandler(object sender, GetTransactionUpdateIDEventArgs e);
-
     /// <summary>
     /// The accounting transaction editor: the transaction's header and its entries. Opened from the
     /// lists with an action and an ID (saved here through Transaction.Update), or by a document with
