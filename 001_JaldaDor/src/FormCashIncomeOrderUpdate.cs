@@ -84,6 +84,12 @@ namespace JaldaDor
             {
                 DataTable Rows = new DataTable();
                 MyList.ListFillData(ActiveDatabase, ref Rows, 0, "[Leaf]=1", "[Account]");
+                FillList(comboBoxCashAccountInOtherCurrencyID, Rows, "Account", "OA_AccountsID");
+            }
+            using (OA_BusinessObject.Account MyList = new OA_BusinessObject.Account())
+            {
+                DataTable Rows = new DataTable();
+                MyList.ListFillData(ActiveDatabase, ref Rows, 0, "[Leaf]=1", "[Account]");
                 FillList(comboBoxOA_AccountsID, Rows, "Account", "OA_AccountsID");
             }
             using (OA_BusinessObject.CashflowCategories MyList = new OA_BusinessObject.CashflowCategories())
@@ -146,6 +152,7 @@ namespace JaldaDor
             comboBoxOA_CurrenciesID.SelectedValue = MyCashIncomeOrder.OA_CurrenciesID;
             textBoxAmount.Text = MyCashIncomeOrder.Amount.ToString("N2");
             comboBoxCashAccountInRegisterCurrencyID.SelectedValue = MyCashIncomeOrder.CashAccountInRegisterCurrencyID;
+            comboBoxCashAccountInOtherCurrencyID.SelectedValue = MyCashIncomeOrder.CashAccountInOtherCurrencyID;
             comboBoxOA_AccountsID.SelectedValue = MyCashIncomeOrder.OA_AccountsID;
             comboBoxOA_CashflowCategoriesID.SelectedValue = MyCashIncomeOrder.OA_CashflowCategoriesID;
             comboBoxOA_CostCentreID.SelectedValue = MyCashIncomeOrder.OA_CostCentreID;
@@ -176,6 +183,7 @@ namespace JaldaDor
             MyCashIncomeOrder.OA_CurrenciesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CurrenciesID.SelectedValue);
             MyCashIncomeOrder.Amount = MyDORVOTRO_Tools.GetDoubleValue(textBoxAmount.Text, 8);
             MyCashIncomeOrder.CashAccountInRegisterCurrencyID = MyDORVOTRO_Tools.GetIntValue(comboBoxCashAccountInRegisterCurrencyID.SelectedValue);
+            MyCashIncomeOrder.CashAccountInOtherCurrencyID = MyDORVOTRO_Tools.GetIntValue(comboBoxCashAccountInOtherCurrencyID.SelectedValue);
             MyCashIncomeOrder.OA_AccountsID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_AccountsID.SelectedValue);
             MyCashIncomeOrder.OA_CashflowCategoriesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CashflowCategoriesID.SelectedValue);
             MyCashIncomeOrder.OA_CostCentreID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CostCentreID.SelectedValue);

@@ -15,6 +15,8 @@ namespace JaldaDor
         private System.Windows.Forms.Label labelAmount;
         private System.Windows.Forms.ComboBox comboBoxCashAccountInRegisterCurrencyID;
         private System.Windows.Forms.Label labelCashAccountInRegisterCurrencyID;
+        private System.Windows.Forms.ComboBox comboBoxCashAccountInOtherCurrencyID;
+        private System.Windows.Forms.Label labelCashAccountInOtherCurrencyID;
         private System.Windows.Forms.ComboBox comboBoxOA_AccountsID;
         private System.Windows.Forms.Label labelOA_AccountsID;
         private System.Windows.Forms.ComboBox comboBoxOA_CashflowCategoriesID;
@@ -58,6 +60,8 @@ namespace JaldaDor
             this.labelAmount = new System.Windows.Forms.Label();
             this.comboBoxCashAccountInRegisterCurrencyID = new System.Windows.Forms.ComboBox();
             this.labelCashAccountInRegisterCurrencyID = new System.Windows.Forms.Label();
+            this.comboBoxCashAccountInOtherCurrencyID = new System.Windows.Forms.ComboBox();
+            this.labelCashAccountInOtherCurrencyID = new System.Windows.Forms.Label();
             this.comboBoxOA_AccountsID = new System.Windows.Forms.ComboBox();
             this.labelOA_AccountsID = new System.Windows.Forms.Label();
             this.comboBoxOA_CashflowCategoriesID = new System.Windows.Forms.ComboBox();
@@ -177,9 +181,26 @@ namespace JaldaDor
             this.comboBoxCashAccountInRegisterCurrencyID.TabIndex = 5;
             this.comboBoxCashAccountInRegisterCurrencyID.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             // 
+            // labelCashAccountInOtherCurrencyID
+            // 
+            this.labelCashAccountInOtherCurrencyID.Location = new System.Drawing.Point(10, 177);
+            this.labelCashAccountInOtherCurrencyID.Name = "labelCashAccountInOtherCurrencyID";
+            this.labelCashAccountInOtherCurrencyID.Size = new System.Drawing.Size(150, 20);
+            this.labelCashAccountInOtherCurrencyID.Text = "Cash account in other currency";
+            this.labelCashAccountInOtherCurrencyID.TextAlign = System.Drawing.ContentAlignment.TopRight;
+            // 
+            // comboBoxCashAccountInOtherCurrencyID
+            // 
+            this.comboBoxCashAccountInOtherCurrencyID.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.comboBoxCashAccountInOtherCurrencyID.Location = new System.Drawing.Point(168, 174);
+            this.comboBoxCashAccountInOtherCurrencyID.Name = "comboBoxCashAccountInOtherCurrencyID";
+            this.comboBoxCashAccountInOtherCurrencyID.Size = new System.Drawing.Size(500, 21);
+            this.comboBoxCashAccountInOtherCurrencyID.TabIndex = 6;
+            this.comboBoxCashAccountInOtherCurrencyID.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            // 
             // labelOA_AccountsID
             // 
-            this.labelOA_AccountsID.Location = new System.Drawing.Point(10, 177);
+            this.labelOA_AccountsID.Location = new System.Drawing.Point(10, 204);
             this.labelOA_AccountsID.Name = "labelOA_AccountsID";
             this.labelOA_AccountsID.Size = new System.Drawing.Size(150, 20);
             this.labelOA_AccountsID.Text = "Corresponding account";
@@ -188,15 +209,15 @@ namespace JaldaDor
             // comboBoxOA_AccountsID
             // 
             this.comboBoxOA_AccountsID.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-            this.comboBoxOA_AccountsID.Location = new System.Drawing.Point(168, 174);
+            this.comboBoxOA_AccountsID.Location = new System.Drawing.Point(168, 201);
             this.comboBoxOA_AccountsID.Name = "comboBoxOA_AccountsID";
             this.comboBoxOA_AccountsID.Size = new System.Drawing.Size(500, 21);
-            this.comboBoxOA_AccountsID.TabIndex = 6;
+            this.comboBoxOA_AccountsID.TabIndex = 7;
             this.comboBoxOA_AccountsID.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             // 
             // labelOA_CashflowCategoriesID
             // 
-            this.labelOA_CashflowCategoriesID.Location = new System.Drawing.Point(10, 204);
+            this.labelOA_CashflowCategoriesID.Location = new System.Drawing.Point(10, 231);
             this.labelOA_CashflowCategoriesID.Name = "labelOA_CashflowCategoriesID";
             this.labelOA_CashflowCategoriesID.Size = new System.Drawing.Size(150, 20);
             this.labelOA_CashflowCategoriesID.Text = "Cash flow";
@@ -205,15 +226,15 @@ namespace JaldaDor
             // comboBoxOA_CashflowCategoriesID
             // 
             this.comboBoxOA_CashflowCategoriesID.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-            this.comboBoxOA_CashflowCategoriesID.Location = new System.Drawing.Point(168, 201);
+            this.comboBoxOA_CashflowCategoriesID.Location = new System.Drawing.Point(168, 228);
             this.comboBoxOA_CashflowCategoriesID.Name = "comboBoxOA_CashflowCategoriesID";
             this.comboBoxOA_CashflowCategoriesID.Size = new System.Drawing.Size(500, 21);
-            this.comboBoxOA_CashflowCategoriesID.TabIndex = 7;
+            this.comboBoxOA_CashflowCategoriesID.TabIndex = 8;
             this.comboBoxOA_CashflowCategoriesID.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             // 
             // labelOA_CostCentreID
             // 
-            this.labelOA_CostCentreID.Location = new System.Drawing.Point(10, 231);
+            this.labelOA_CostCentreID.Location = new System.Drawing.Point(10, 258);
             this.labelOA_CostCentreID.Name = "labelOA_CostCentreID";
             this.labelOA_CostCentreID.Size = new System.Drawing.Size(150, 20);
             this.labelOA_CostCentreID.Text = "Cost centre";
@@ -222,15 +243,15 @@ namespace JaldaDor
             // comboBoxOA_CostCentreID
             // 
             this.comboBoxOA_CostCentreID.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-            this.comboBoxOA_CostCentreID.Location = new System.Drawing.Point(168, 228);
+            this.comboBoxOA_CostCentreID.Location = new System.Drawing.Point(168, 255);
             this.comboBoxOA_CostCentreID.Name = "comboBoxOA_CostCentreID";
             this.comboBoxOA_CostCentreID.Size = new System.Drawing.Size(500, 21);
-            this.comboBoxOA_CostCentreID.TabIndex = 8;
+            this.comboBoxOA_CostCentreID.TabIndex = 9;
             this.comboBoxOA_CostCentreID.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             // 
             // labelOA_StatusID
             // 
-            this.labelOA_StatusID.Location = new System.Drawing.Point(10, 258);
+            this.labelOA_StatusID.Location = new System.Drawing.Point(10, 285);
             this.labelOA_StatusID.Name = "labelOA_StatusID";
             this.labelOA_StatusID.Size = new System.Drawing.Size(150, 20);
             this.labelOA_StatusID.Text = "Status";
@@ -239,15 +260,15 @@ namespace JaldaDor
             // comboBoxOA_StatusID
             // 
             this.comboBoxOA_StatusID.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-            this.comboBoxOA_StatusID.Location = new System.Drawing.Point(168, 255);
+            this.comboBoxOA_StatusID.Location = new System.Drawing.Point(168, 282);
             this.comboBoxOA_StatusID.Name = "comboBoxOA_StatusID";
             this.comboBoxOA_StatusID.Size = new System.Drawing.Size(500, 21);
-            this.comboBoxOA_StatusID.TabIndex = 9;
+            this.comboBoxOA_StatusID.TabIndex = 10;
             this.comboBoxOA_StatusID.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             // 
             // labelBase
             // 
-            this.labelBase.Location = new System.Drawing.Point(10, 285);
+            this.labelBase.Location = new System.Drawing.Point(10, 312);
             this.labelBase.Name = "labelBase";
             this.labelBase.Size = new System.Drawing.Size(150, 20);
             this.labelBase.Text = "Base";
@@ -256,15 +277,15 @@ namespace JaldaDor
             // textBoxBase
             // 
             this.textBoxBase.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-            this.textBoxBase.Location = new System.Drawing.Point(168, 282);
+            this.textBoxBase.Location = new System.Drawing.Point(168, 309);
             this.textBoxBase.Name = "textBoxBase";
             this.textBoxBase.Size = new System.Drawing.Size(500, 40);
-            this.textBoxBase.TabIndex = 10;
+            this.textBoxBase.TabIndex = 11;
             this.textBoxBase.Multiline = true;
             // 
             // labelDocument
             // 
-            this.labelDocument.Location = new System.Drawing.Point(10, 331);
+            this.labelDocument.Location = new System.Drawing.Point(10, 358);
             this.labelDocument.Name = "labelDocument";
             this.labelDocument.Size = new System.Drawing.Size(150, 20);
             this.labelDocument.Text = "Document";
@@ -273,14 +294,14 @@ namespace JaldaDor
             // textBoxDocument
             // 
             this.textBoxDocument.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-            this.textBoxDocument.Location = new System.Drawing.Point(168, 328);
+            this.textBoxDocument.Location = new System.Drawing.Point(168, 355);
             this.textBoxDocument.Name = "textBoxDocument";
             this.textBoxDocument.Size = new System.Drawing.Size(500, 21);
-            this.textBoxDocument.TabIndex = 11;
+            this.textBoxDocument.TabIndex = 12;
             // 
             // labelAppendix
             // 
-            this.labelAppendix.Location = new System.Drawing.Point(10, 358);
+            this.labelAppendix.Location = new System.Drawing.Point(10, 385);
             this.labelAppendix.Name = "labelAppendix";
             this.labelAppendix.Size = new System.Drawing.Size(150, 20);
             this.labelAppendix.Text = "Appendix";
@@ -289,18 +310,18 @@ namespace JaldaDor
             // textBoxAppendix
             // 
             this.textBoxAppendix.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-            this.textBoxAppendix.Location = new System.Drawing.Point(168, 355);
+            this.textBoxAppendix.Location = new System.Drawing.Point(168, 382);
             this.textBoxAppendix.Name = "textBoxAppendix";
             this.textBoxAppendix.Size = new System.Drawing.Size(500, 21);
-            this.textBoxAppendix.TabIndex = 12;
+            this.textBoxAppendix.TabIndex = 13;
             // 
             // buttonOK
             // 
             this.buttonOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.buttonOK.Location = new System.Drawing.Point(407, 382);
+            this.buttonOK.Location = new System.Drawing.Point(407, 409);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.Size = new System.Drawing.Size(83, 27);
-            this.buttonOK.TabIndex = 13;
+            this.buttonOK.TabIndex = 14;
             this.buttonOK.Text = "Save";
             this.buttonOK.UseVisualStyleBackColor = true;
             this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
@@ -308,10 +329,10 @@ namespace JaldaDor
             // buttonEntries
             // 
             this.buttonEntries.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.buttonEntries.Location = new System.Drawing.Point(496, 382);
+            this.buttonEntries.Location = new System.Drawing.Point(496, 409);
             this.buttonEntries.Name = "buttonEntries";
             this.buttonEntries.Size = new System.Drawing.Size(83, 27);
-            this.buttonEntries.TabIndex = 14;
+            this.buttonEntries.TabIndex = 15;
             this.buttonEntries.Text = "Entries";
             this.buttonEntries.UseVisualStyleBackColor = true;
             this.buttonEntries.Click += new System.EventHandler(this.buttonEntries_Click);
@@ -319,10 +340,10 @@ namespace JaldaDor
             // buttonClose
             // 
             this.buttonClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.buttonClose.Location = new System.Drawing.Point(585, 382);
+            this.buttonClose.Location = new System.Drawing.Point(585, 409);
             this.buttonClose.Name = "buttonClose";
             this.buttonClose.Size = new System.Drawing.Size(83, 27);
-            this.buttonClose.TabIndex = 15;
+            this.buttonClose.TabIndex = 16;
             this.buttonClose.Text = "Cancel";
             this.buttonClose.UseVisualStyleBackColor = true;
             this.buttonClose.Click += new System.EventHandler(this.buttonClose_Click);
@@ -331,7 +352,7 @@ namespace JaldaDor
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(680, 421);
+            this.ClientSize = new System.Drawing.Size(680, 448);
             this.Controls.Add(this.dateTimePickerDocumentDate);
             this.Controls.Add(this.labelDocumentDate);
             this.Controls.Add(this.textBoxTransactionDocumentNumber);
@@ -344,6 +365,8 @@ namespace JaldaDor
             this.Controls.Add(this.labelAmount);
             this.Controls.Add(this.comboBoxCashAccountInRegisterCurrencyID);
             this.Controls.Add(this.labelCashAccountInRegisterCurrencyID);
+            this.Controls.Add(this.comboBoxCashAccountInOtherCurrencyID);
+            this.Controls.Add(this.labelCashAccountInOtherCurrencyID);
             this.Controls.Add(this.comboBoxOA_AccountsID);
             this.Controls.Add(this.labelOA_AccountsID);
             this.Controls.Add(this.comboBoxOA_CashflowCategoriesID);

@@ -84,6 +84,12 @@ namespace JaldaDor
             {
                 DataTable Rows = new DataTable();
                 MyList.ListFillData(ActiveDatabase, ref Rows, 0, "[Leaf]=1", "[Account]");
+                FillList(comboBoxCashAccountInOtherCurrencyID, Rows, "Account", "OA_AccountsID");
+            }
+            using (OA_BusinessObject.Account MyList = new OA_BusinessObject.Account())
+            {
+                DataTable Rows = new DataTable();
+                MyList.ListFillData(ActiveDatabase, ref Rows, 0, "[Leaf]=1", "[Account]");
                 FillList(comboBoxOA_AccountsID, Rows, "Account", "OA_AccountsID");
             }
             using (OA_BusinessObject.CashflowCategories MyList = new OA_BusinessObject.CashflowCategories())
@@ -146,6 +152,7 @@ namespace JaldaDor
             comboBoxOA_CurrenciesID.SelectedValue = MyCashOutLayOrder.OA_CurrenciesID;
             textBoxAmount.Text = MyCashOutLayOrder.Amount.ToString("N2");
             comboBoxCashAccountInRegisterCurrencyID.SelectedValue = MyCashOutLayOrder.CashAccountInRegisterCurrencyID;
+            comboBoxCashAccountInOtherCurrencyID.SelectedValue = MyCashOutLayOrder.CashAccountInOtherCurrencyID;
             comboBoxOA_AccountsID.SelectedValue = MyCashOutLayOrder.OA_AccountsID;
             comboBoxOA_CashflowCategoriesID.SelectedValue = MyCashOutLayOrder.OA_CashflowCategoriesID;
             comboBoxOA_CostCentreID.SelectedValue = MyCashOutLayOrder.OA_CostCentreID;
@@ -177,6 +184,7 @@ namespace JaldaDor
             MyCashOutLayOrder.OA_CurrenciesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CurrenciesID.SelectedValue);
             MyCashOutLayOrder.Amount = MyDORVOTRO_Tools.GetDoubleValue(textBoxAmount.Text, 8);
             MyCashOutLayOrder.CashAccountInRegisterCurrencyID = MyDORVOTRO_Tools.GetIntValue(comboBoxCashAccountInRegisterCurrencyID.SelectedValue);
+            MyCashOutLayOrder.CashAccountInOtherCurrencyID = MyDORVOTRO_Tools.GetIntValue(comboBoxCashAccountInOtherCurrencyID.SelectedValue);
             MyCashOutLayOrder.OA_AccountsID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_AccountsID.SelectedValue);
             MyCashOutLayOrder.OA_CashflowCategoriesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CashflowCategoriesID.SelectedValue);
             MyCashOutLayOrder.OA_CostCentreID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CostCentreID.SelectedValue);
