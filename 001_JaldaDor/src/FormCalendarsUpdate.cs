@@ -168,7 +168,8 @@ namespace JaldaDor
 
         private void checkedListBoxWorkingDays_ItemCheck(object sender, ItemCheckEventArgs e)
         {
-            _dirtyTracker.IsDirty = true;
+            // Init checks the stored days before Load creates the tracker.
+            if (_dirtyTracker != null) { _dirtyTracker.IsDirty = true; }
         }
 
         private void FormCalendarsUpdate_FormClosed(object sender, FormClosedEventArgs e)
