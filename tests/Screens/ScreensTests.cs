@@ -70,41 +70,48 @@ namespace Tests
             MyTimer.Start();
         }
 
-        // As FormGender.CallFormUpdate opens its editor and then shows the saved row (the list itself
-        // cannot be built while VELVETRO's DataTreeGridView lacks its resources).
-        [Fact]
-        public void GenderEditor_SavesTheRecord_ThatTheListThenShows()
+        private static void Call(object Owner, string Name, params object[] Args)
         {
-            Gender MyGender = new Gender();
-            DataTable List = new DataTable();
-            Assert.True(MyGender.ListFillData(ActiveDatabase, ref List), Errors());
+            Owner.GetType().GetMethod(Name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Owner, Args);
+        }
 
-            FormGenderUpdate Editor = new FormGenderUpdate(0, 0, ActiveDatabase, null);
+        // The list's add action opens the editor, which saves through Gender; the list then shows the row.
+        [Fact]
+        public void GenderList_AddsThroughItsEditor_AndShowsTheNewRecord()
+        {
+            FormGender List = new FormGender(OAFormShowModeENUM.MDIChildForm, ActiveDatabase, null);
             WhenShown<FormGenderUpdate>(f =>
             {
                 Member<TextBox>(f, "textBoxName").Text = "Neutral";
                 Member<TextBox>(f, "textBoxCode").Text = "7";
                 Member<Button>(f, "buttonOK").PerformClick();
             });
-            Assert.Equal(DialogResult.OK, Editor.ShowDialog());
 
-            DataRow NewRow = List.NewRow();
-            NewRow[MyGender.IDFieldName] = Editor.ID;
-            List.Rows.Add(NewRow);
-            MyGender.ListSynchronizeOneRecord(ActiveDatabase, List, MyGender.ViewName, MyGender.IDFieldName, Editor.ID);
-            Assert.Equal("Neutral", List.Rows[List.Rows.Count - 1]["Name"].ToString());
-            Assert.True(MyGender.Get(Editor.ID, ActiveDatabase), Errors());
-            Assert.Equal(7, MyGender.Code);
+            Call(List, "CallFormUpdate", 0, false);
+
+            DataTable Shown = Member<VELVETRO.DataTreeGridView>(List, "dataTreeGridView1").SourceDataTable;
+            DataRow Row = Shown.Rows.Cast<DataRow>().Single(r => r["Name"].ToString() == "Neutral");
+            Gender Saved = new Gender();
+            Assert.True(Saved.Get(Convert.ToInt32(Row["OA_GenderID"]), ActiveDatabase), Errors());
+            Assert.Equal(7, Saved.Code);
+            List.Dispose();
         }
 
-        // The documents save without entries on No and stop the save on Cancel, which the lists' paste does not offer.
+        // OK lets the trial balance go on past negative balances; Cancel stops it.
         [Fact]
-        public void ManagerialEntryQuestion_AnswerNo_ReachesTheCaller()
+        public void TrialBalance_NegativeBalancesAnswer_ReachesTheCalculation()
         {
-            FormManagerialEntryQuestion Question = new FormManagerialEntryQuestion("FormSupplyOperationUpdate", ActiveDatabase, null, false);
-            Assert.False(Member<Button>(Question, "buttonClose").Visible);
-            WhenShown<FormManagerialEntryQuestion>(f => Member<Button>(f, "buttonNo").PerformClick());
-            Assert.Equal(DialogResult.No, Question.ShowDialog());
+            FormTrialBalance Screen = new FormTrialBalance(OAFormShowModeENUM.MDIChildForm, ActiveDatabase, null);
+            TrialBalance Calculation = new TrialBalance();
+
+            WhenShown<FormTrialBalanceNegativeBalances>(f => Member<Button>(f, "buttonClose").PerformClick());
+            Call(Screen, "CheckNegativeBalanceReaction", Calculation, EventArgs.Empty);
+            Assert.True(Calculation.CancelFurtherCalculations);
+
+            WhenShown<FormTrialBalanceNegativeBalances>(f => Member<Button>(f, "buttonOK").PerformClick());
+            Call(Screen, "CheckNegativeBalanceReaction", Calculation, EventArgs.Empty);
+            Assert.False(Calculation.CancelFurtherCalculations);
+            Screen.Dispose();
         }
     }
 }
