@@ -34,9 +34,6 @@ namespace JaldaDor
         private OA_InterfaceOptions.DORVOTRO_Interface MyDORVOTRO_Interface;
         // A document passed in belongs to the caller: it is neither loaded nor disposed here.
         private bool BOIsExternal;
-        private int OA_AgreementItemsIDForSetCursor;
-        private bool Duplicate;
-        private string ColumnNameForSetCursor;
 
         public FormAgreementsUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pDORVOTRO_Interface, OA_BusinessObject.Agreement pAgreement = null, int pOA_AgreementItemsIDForSetCursor = 0, bool pDuplicate = false, string pColumnNameForSetCursor = "")
         {
@@ -44,9 +41,6 @@ namespace JaldaDor
             UpdateAction = pUpdateAction;
             ID = pID;
             MyDORVOTRO_Interface = pDORVOTRO_Interface;
-            OA_AgreementItemsIDForSetCursor = pOA_AgreementItemsIDForSetCursor;
-            Duplicate = pDuplicate;
-            ColumnNameForSetCursor = pColumnNameForSetCursor;
             if (pAgreement != null)
             {
                 BOIsExternal = true;

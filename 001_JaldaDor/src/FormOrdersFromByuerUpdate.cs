@@ -32,7 +32,6 @@ namespace JaldaDor
         private OA_InterfaceOptions.DORVOTRO_Interface MyDORVOTRO_Interface;
         // A document passed in belongs to the caller: it is neither loaded nor disposed here.
         private bool BOIsExternal;
-        private int OA_ManagerialEntriesIDForSetCursor;
 
         public FormOrdersFromByuerUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pDORVOTRO_Interface, OA_BusinessObject.OrdersFromByuers pOrdersFromByuers = null, int pOA_ManagerialEntriesIDForSetCursor = 0)
         {
@@ -40,7 +39,6 @@ namespace JaldaDor
             UpdateAction = pUpdateAction;
             ID = pID;
             MyDORVOTRO_Interface = pDORVOTRO_Interface;
-            OA_ManagerialEntriesIDForSetCursor = pOA_ManagerialEntriesIDForSetCursor;
             if (pOrdersFromByuers != null)
             {
                 BOIsExternal = true;

@@ -32,8 +32,6 @@ namespace JaldaDor
         private OA_InterfaceOptions.DORVOTRO_Interface MyDORVOTRO_Interface;
         // A document passed in belongs to the caller: it is neither loaded nor disposed here.
         private bool BOIsExternal;
-        private int OA_ManagerialEntriesIDForSetCursor;
-        private int OA_EntriesIDForSetCursor;
 
         public FormTransferOperationUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pDORVOTRO_Interface, OA_BusinessObject.TransferOperation pTransferOperation = null, int pOA_ManagerialEntriesIDForSetCursor = 0, int pOA_EntriesIDForSetCursor = 0)
         {
@@ -41,8 +39,6 @@ namespace JaldaDor
             UpdateAction = pUpdateAction;
             ID = pID;
             MyDORVOTRO_Interface = pDORVOTRO_Interface;
-            OA_ManagerialEntriesIDForSetCursor = pOA_ManagerialEntriesIDForSetCursor;
-            OA_EntriesIDForSetCursor = pOA_EntriesIDForSetCursor;
             if (pTransferOperation != null)
             {
                 BOIsExternal = true;
