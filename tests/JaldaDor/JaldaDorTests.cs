@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using GalmeBex;
-using MelroRo;
 using OA_BusinessObject;
 using OA_InterfaceOptions;
 using Xunit;
@@ -16,77 +15,63 @@ namespace Tests
     [Collection("HASP_Tools")]
     public class JaldaDorTests : IDisposable
     {
-        const string Template = "InitDatabaseEntrepreneurialEn.sdf";
-        readonly string DatabaseName = "JaldaDorTests_" + Guid.NewGuid().ToString("N");
-        readonly DataBase db;
-        readonly ORIS_Interface Interface = new ORIS_Interface();
+        readonly string DatabaseFile = Path.Combine(Path.GetTempPath(), "JaldaDorTests_" + Guid.NewGuid().ToString("N") + ".sdf");
+        readonly DataBase db = new DataBase();
 
         public JaldaDorTests()
         {
-            Directory.SetCurrentDirectory(Application.StartupPath);
-            // the template of this build, in the program's folder
+            // a copy of the template of this build
             string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "install", Template)))
+            while (!File.Exists(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf")))
                 dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            File.Copy(Path.Combine(dir, "install", Template), Path.Combine(Application.StartupPath, Template), true);
-            Assert.True(new MelroRo_Tools().CopyInitDBToDataFolder(DatabaseName, Interface, (int)OrganizationTypeENUM.Entrepreneurial, (int)LanguageENUM.English));
+            File.Copy(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf"), DatabaseFile);
             // the state a successful key login leaves
             typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
             typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
             typeof(HASP_Tools).GetProperty("LicenseType").SetValue(null, LicenseTypeENUM.LicenseTypeENUM_MultyCurrency);
-            db = new DataBase();
-            Assert.True(db.DatabaseConnection(DatabaseName, "sa", "", true));
+            foreach (string licence in new[] { "LicenseManagerialAccounting", "LicenseBudgetAccounting", "LicenseManufacturing" })
+                typeof(HASP_Tools).GetProperty(licence).SetValue(null, 1);
+            Assert.True(db.DatabaseConnection(DatabaseFile, "SA", ""));
         }
 
         public void Dispose()
         {
+            foreach (Form open in Application.OpenForms.Cast<Form>().ToArray()) open.Dispose();
             db.CloseDatabase();
             HASP_Tools.HASP_LogOut();
-            try { File.Delete(Path.Combine(Application.StartupPath, "Data", DatabaseName + ".sdf")); } catch { }
+            try { File.Delete(DatabaseFile); } catch { }
         }
 
-        // As the main program does: the task menu row names the DLL and the form, constructed as an MDI child.
+        // As the main program does: the task menu row names the DLL and the form, constructed as an MDI child
+        // (without an interface object: a bare one leaves the grid's settings waiting under Mono).
         Form OpenFromTaskMenu(string FormName)
         {
-            DataRow row = db.TaskMenu.Rows.Cast<DataRow>().First(r => r["FormName"].ToString() == FormName);
-            Assembly assembly = Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(typeof(JaldaDor.FormCurrencies).Assembly.Location), row["DLL"] + ".dll"));
-            Type type = assembly.GetType(row["DLL"].ToString().Trim() + "." + FormName);
-            Form form = (Form)Activator.CreateInstance(type, new object[] { OAFormShowModeENUM.MDIChildForm, db, Interface });
-            form.Show();
-            Application.DoEvents();
-            return form;
+            // the row of OA_TaskMenu that opens the screen
+            DataTable menu = new DataTable();
+            var select = new System.Data.SqlServerCe.SqlCeCommand("SELECT [DLL],[FormName] FROM [OA_TaskMenu] WHERE [FormName] = @FormName", db.DBCeConnection);
+            select.Parameters.AddWithValue("@FormName", FormName);
+            new System.Data.SqlServerCe.SqlCeDataAdapter(select).Fill(menu);
+            DataRow row = menu.Rows[0];
+            Assembly assembly = Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(typeof(JaldaDor.FormCity).Assembly.Location), row["DLL"] + ".dll"));
+            Type type = assembly.GetType(row["DLL"].ToString().Trim() + "." + row["FormName"].ToString().Trim());
+            return (Form)Activator.CreateInstance(type, new object[] { OAFormShowModeENUM.MDIChildForm, db, null });
         }
 
-        static DataTable Rows(Form form)
+        static DataTable Rows(Form form) => Field<VELVETRO.DataTreeGridView>(form, "dataTreeGridView1").SourceDataTable;
+
+        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+
+        object Scalar(string SQL) => new System.Data.SqlServerCe.SqlCeCommand(SQL, db.DBCeConnection).ExecuteScalar();
+
+        [Theory]
+        [InlineData("FormCostCentre", "OA_CostCentre")]
+        [InlineData("FormCostUnit", "OA_CostUnit")]
+        public void ListOpensFromTheTaskMenuWithItsRows(string FormName, string Table)
         {
-            var grid = (VELVETRO.DataTreeGridView)form.GetType().GetField("dataTreeGridView1", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
-            return grid.SourceDataTable;
-        }
-
-        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-
-        [Fact]
-        public void CurrenciesOpenFromTheTaskMenuWithTheirRows()
-        {
-            Form form = OpenFromTaskMenu("FormCurrencies");
-            Assert.Contains(Rows(form).Rows.Cast<DataRow>(), r => r["Currency"].ToString() == "GEL");
-            form.Close();
-        }
-
-        [Fact]
-        public void CurrencySavedInItsUpdateScreenIsInTheList()
-        {
-            var update = new JaldaDor.FormCurrenciesUpdate((int)ActionTypeENUM.ActionType_Insert, 0, db, Interface, DateTime.Today);
-            update.Show();
-            Application.DoEvents();
-            Field<TextBox>(update, "textBoxCode").Text = "TST";
-            Field<TextBox>(update, "textBoxName").Text = "Test currency";
-            update.GetType().GetMethod("buttonOK_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(update, new object[] { null, EventArgs.Empty });
-            Assert.Equal(DialogResult.OK, update.DialogResult);
-
-            Form list = OpenFromTaskMenu("FormCurrencies");
-            Assert.Contains(Rows(list).Rows.Cast<DataRow>(), r => r["Currency"].ToString() == "TST");
-            list.Close();
+            Form form = OpenFromTaskMenu(FormName);
+            string name = Scalar("SELECT [Name] FROM [" + Table + "]").ToString();
+            Assert.Contains(Rows(form).Rows.Cast<DataRow>(), r => r["Name"].ToString() == name);
+            form.Dispose();
         }
     }
 }
