@@ -499,7 +499,8 @@ CREATE TABLE [OA_FIFOLIFO] (
     [Equivalent2] numeric(38, 8) NULL,
     [InvoiceOA_EntriesID] int NULL,
     [OA_EntriesID] int NULL,
-    [Stock] numeric(38, 8) NULL
+    [Stock] numeric(38, 8) NULL,
+    [OA_TransactionsID] int NULL
 );
 CREATE TABLE [OA_FixedAssetsFormula] (
     [OA_FixedAssetsFormulaID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1005,7 +1006,8 @@ CREATE TABLE [OA_Rates] (
     [Rate] numeric(38, 8) NULL,
     [Rate2] numeric(38, 8) NULL,
     [SaleRate] numeric(38, 8) NULL,
-    [BuyRate] numeric(38, 8) NULL
+    [BuyRate] numeric(38, 8) NULL,
+    [Comment] ntext COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_SalaryAccounts] (
     [OA_SalaryAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
