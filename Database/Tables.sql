@@ -449,7 +449,7 @@ CREATE TABLE [OA_Entries] (
     [Comment] nvarchar(500) COLLATE NOCASE NULL,
     [OA_SalaryResultsID] int NULL,
     [RelatedOA_TransactionsID] int NULL,
-    [BudgetTransactionDate] int NULL,
+    [BudgetTransactionDate] datetime NULL,
     [OA_ManagerialEntriesIDCommitment] int NULL,
     [OA_CostUnitIDApprovedBudget] int NULL,
     [OA_BudgetID] int NULL,
@@ -483,7 +483,13 @@ CREATE TABLE [OA_Entries] (
     [StockAvailable] numeric(38, 8) NULL,
     [IsRateFixed] bit NULL,
     [Rate] numeric(38, 8) NULL,
-    [Rate2] numeric(38, 8) NULL
+    [Rate2] numeric(38, 8) NULL,
+    [MainEntry] bit NULL,
+    [Memorial] int NULL,
+    [AmountCalculationType] int NULL,
+    [ActionInCaseDisbalance] int NULL,
+    [RelatedSequenceNumber] int NULL,
+    [FieldBoolean] bit NULL
 );
 CREATE TABLE [OA_EntriesAudit] (
     [OA_EntriesAuditID] INTEGER PRIMARY KEY AUTOINCREMENT,
