@@ -8045,4 +8045,41 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (146,171,0,0,170,'Documental confirm','DocumentalConfirm','','0d143dab-66bf-430d-a673-d0dd6c0f40b7',0,'','',0,0),
 (146,172,0,0,171,'Has entries','HasEntries','','1a08eec9-c131-4c27-9414-2a877da6de13',0,'','',0,0),
 (146,173,0,0,172,'User','OA_UsersID','','aece7365-f253-438e-8f2e-c86e30b8f376',0,'UserName','OA_Users',0,0);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (147,'OA_Accounts','ViewBalances','ViewBalances','SELECT [OA_Accounts].[OA_AccountsID] AS [OA_AccountsID],[OA_Accounts].[Account] AS [Account],[OA_Accounts].[Name] AS [Name],[OA_Accounts].[ParentID] AS [ParentID],[OA_Accounts].[Level] AS [Level],[OA_Accounts].[Leaf] AS [Leaf],[OA_Accounts].[Close] AS [Close],[OA_Accounts].[Type] AS [Type],[OA_Accounts].[Category] AS [Category],[OA_Accounts].[Nonbalance] AS [Nonbalance],[OA_Accounts].[WriteOffMethod] AS [WriteOffMethod],[OA_Accounts].[OA_ItemsID] AS [OA_ItemsID],[OA_Accounts].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Accounts].[Comment] AS [Comment],[OA_Accounts].[BackColor] AS [Account back color],[OA_Items1].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_StockUnits1].[Unit] AS [Unit],CAST(NULL AS nvarchar(4000)) AS [ParentIDs],CAST(NULL AS bit) AS [HasResult],CAST(NULL AS bit) AS [IsRoot],CAST(NULL AS float) AS [Debit balance],CAST(NULL AS float) AS [Credit balance],CAST(NULL AS float) AS [Stock balance],CAST(NULL AS float) AS [Debit equivalent],CAST(NULL AS float) AS [Credit equivalent],CAST(NULL AS float) AS [Debit equivalent2],CAST(NULL AS float) AS [Credit equivalent2],CAST(NULL AS float) AS [Unit cost],CAST(NULL AS float) AS [Unit cost by equivalent],CAST(NULL AS float) AS [Unit cost by equivalent2]
+FROM [OA_StockUnits] AS [OA_StockUnits1] RIGHT JOIN 
+           ([OA_Items] AS [OA_Items1] RIGHT JOIN [OA_Accounts]
+      ON [OA_Items1].[OA_ItemsID]=[OA_Accounts].[OA_ItemsID]) 
+          ON [OA_StockUnits1].[OA_StockUnitsID]=[OA_Items1].[OA_StockUnitsID]',0,'JaldaDor',0,1);
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
+(147,1,0,0,0,'OA_AccountsID','OA_AccountsID','','',1,'','',NULL,0),
+(147,2,0,0,1,'Account','Account','','',0,'','',NULL,0),
+(147,3,0,0,2,'Name','Name','','',0,'','',NULL,0),
+(147,4,0,0,3,'ParentID','ParentID','','',0,'','',NULL,0),
+(147,5,0,0,4,'Level','Level','','',0,'','',NULL,0),
+(147,6,0,0,5,'Leaf','Leaf','','',0,'','',NULL,0),
+(147,7,0,0,6,'Close','Close','','',0,'','',NULL,0),
+(147,8,0,0,7,'Type','Type','','',0,'','',NULL,0),
+(147,9,0,0,8,'Category','Category','','',0,'','',NULL,0),
+(147,10,0,0,9,'Nonbalance','Nonbalance','','',0,'','',NULL,0),
+(147,11,0,0,10,'WriteOffMethod','WriteOffMethod','','',0,'','',NULL,0),
+(147,12,0,0,11,'OA_ItemsID','OA_ItemsID','','',0,'','',NULL,0),
+(147,13,0,0,12,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0),
+(147,14,0,0,13,'Comment','Comment','','',0,'','',NULL,0),
+(147,15,0,0,14,'Account back color','BackColor','','C805223B-BA2D-49BA-B202-63BF832285A4',0,'','',0,1),
+(147,16,0,0,15,'OA_StockUnitsID','OA_ItemsID','','',0,'OA_StockUnitsID','OA_Items',0,1),
+(147,17,16,1,16,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0),
+(147,18,0,0,17,'ParentIDs','CAST(NULL AS nvarchar(4000))','','',0,'','',NULL,0),
+(147,19,0,0,18,'HasResult','CAST(NULL AS bit)','','',0,'','',NULL,0),
+(147,20,0,0,19,'IsRoot','CAST(NULL AS bit)','','',0,'','',NULL,0),
+(147,21,0,0,20,'Debit balance','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,22,0,0,21,'Credit balance','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,23,0,0,22,'Stock balance','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,24,0,0,23,'Debit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,25,0,0,24,'Credit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,26,0,0,25,'Debit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,27,0,0,26,'Credit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,28,0,0,27,'Unit cost','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,29,0,0,28,'Unit cost by equivalent','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,30,0,0,29,'Unit cost by equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0);
+UPDATE [OA_ViewFields] SET [IsCustom]=1 WHERE [OA_ViewsID]=147 AND [ID]>17;
 UPDATE [OA_ViewFields] SET [IsAttachedDocument]=0,[IsCustom]=IFNULL([IsCustom],0),[IsPicture]=0,[ShowCheckBox]=0,[FieldWithImage]=0,[RelatedView]='',[RelationCriteria]='';
