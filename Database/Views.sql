@@ -1,7 +1,8 @@
 -- Views of a local database are kept as declarations: OA_Views.ViewDeclaration is the SELECT that GetDataTable and
 -- ConstructSQLForView callers read, OA_ViewFields the fields the browse screens show. Each view holds its table's key and
 -- columns and the relation fields the upgrader gives it; operation views keep their transaction type GUID in the WHERE.
--- The OA_ViewFields flags not listed in the INSERTs (IsAttachedDocument, IsCustom, IsPicture, ShowCheckBox, FieldWithImage) are 0: see the UPDATE at the end.
+-- The OA_ViewFields flags not listed in the INSERTs (IsAttachedDocument, IsCustom, IsPicture, ShowCheckBox, FieldWithImage) are 0: see the UPDATE at the end;
+-- IsCustom fields (computed columns) hold their expression in Field, as ConstructSQLForView reads them.
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (1,'OA_ManagerialEntries','ViewOA_AcceptOperationItems','ViewOA_AcceptOperationItems','SELECT [OA_ManagerialEntriesID],[OA_CostDriverID],[OA_CostUnitID],[OA_CurrenciesID],[Comment],[OA_AccountsIDExpenseAccount],[FreeSupply],[StockBalance],[OA_StockUnitsIDStockBalance],[Excess],[Shortage],[OA_DebitorCreditorID],[ActualStockBalance],[BalanceStockInActualUnit],[ItemVATType],[SupplierItemVATType],[RSItemVATType],[OA_AccountsID],[ItemType],[FieldInt],[OA_AccountsIDTo],[IsAScrap],[ItemSalePrice],[ItemSalePriceOA_CurrenciesID],[ItemSalePriceOA_StockUnitsID],[ItemSalePriceInSaleCurrencyAndUnit],[OA_TransactionsIDPurchasePlan],[OA_CostUnitIDCommitment],[OA_ItemGroupID],[OA_ItemGroupIDCommitment],[OA_BudgetID],[OA_PurchasePlanID],[OA_AgreementsID],[Equivalent],[FieldDouble],[OA_TransactionsIDApprovedBudget],[QuantityInRegisterUnit],[UnitPrimeCost],[PrimeCost],[ToOA_CostCentreID],[DocumentDate],[DueDate],[SupplierAddress],[Receiver],[ReceiverAddress],[Rate],[IsRateFixed],[Amount],[VAT],[Excise],[RedistributableInvoiceExpense],[OA_TransactionTypesID],[DocumentComment],[NumericDocumentNumber],[DocumentNumber],[SellerID],[SupplierID],[OA_CostCentreID],[OA_StatusID],[OA_ParentAccountForSellerID],[OA_PayedVATAccountID],[SupplierAddressID],[OA_IncomeAccountForFreeSupplyID],[OA_PayedExciseAccountID],[OA_IncomeTaxAccountID],[OA_IncomeTaxExpenseAccountID],[OA_AccumulatedPensionAccountID],[OA_AccumulatedPensionExpenseAccountID],[ReceiverAddressID],[RS_Waybill_ID],[RS_Waybill_Number],[RS_VAT_ID],[RS_VAT_Number],[RS_TaxDocument_ID],[RS_TaxDocument_Number],[OwnerVATType],[DebitorCreditorVATType],[OA_ItemsID],[OA_TransactionsID],[Supplier],[OA_ParentAccountForBuyerID],[OA_IncomeAccountForEqualizeID],[OA_IncomeAccountForZeroVATID],[OA_IncomeAccountForUntaxedID],[OA_ReturnedGoodLossAccountID],[BuyerID],[ReceiverID],[IsStartBalance],[TransactionDate],[OrderDate],[OrderNumber],[OA_ParentForBuyerAccountsID],[OA_IncomesAccountForSupplyID],[OA_NonOperatingProfitAccountID],[OA_ProfitTaxPayableAccountID],[OA_CorrespondentExpenseAccountID],[ProfitTaxRate],[OA_ExpenseForWriteOffAccountsID],[OA_ExpenseAccountForFixedAssetWriteOffID],[OA_PayableVATAccountsID],[OA_PayableExciseAccountsID],[OA_SalePriceTypesID],[OA_StockUnitsID],[Price],[Item],[Unit],[ExciseRate],[Quantity],[VATRate],[ItemCode],[OA_EntriesID],[Name],[Description],[SequenceNumber],[OA_ManagerialEntries].[FreeSupply] AS [Free accept],[OA_ManagerialEntries].[ItemVATType] AS [Item VAT type],[OA_ManagerialEntries].[SupplierItemVATType] AS [Supplier item VAT type]
 FROM [OA_ManagerialEntries]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -4387,7 +4388,7 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (100,'OA_Parameters','ViewOA_ParametersBrief','ViewOA_ParametersBrief','SELECT [OA_Parameters].[OA_ParametersID] AS [OA_ParametersID],[OA_Parameters].[ComboButtonListItemsCount] AS [ComboButtonListItemsCount],[OA_Parameters].[WOBConvertorStatus] AS [WOBConvertorStatus],[OA_Parameters].[ComboButtonListEnableItemCodeContecstSearch] AS [ComboButtonListEnableItemCodeContecstSearch],[OA_Parameters].[VATType] AS [VATType],[OA_Parameters].[BuildNumber] AS [BuildNumber],[OA_Parameters].[OA_CityID] AS [OA_CityID],[OA_Parameters].[OwnerZip] AS [OwnerZip],[OA_Parameters].[MakeActionLog] AS [MakeActionLog],[OA_Parameters].[SetTransactionCreateAndLastUpdateDateTime] AS [SetTransactionCreateAndLastUpdateDateTime],[OA_Parameters].[DatabaseType] AS [DatabaseType],[OA_Parameters].[DatabaseLanguage] AS [DatabaseLanguage],[OA_Parameters].[OA_CountryID] AS [OA_CountryID],[OA_Parameters].[OwnerCode] AS [OwnerCode],[OA_Parameters].[OwnerName] AS [OwnerName],[OA_Parameters].[OwnerAddress] AS [OwnerAddress],[OA_Parameters].[OwnerFirstPerson] AS [OwnerFirstPerson],[OA_Parameters].[OwnerSecondPerson] AS [OwnerSecondPerson],[OA_Parameters].[RegisterCurrenciesID] AS [RegisterCurrenciesID],[OA_Parameters].[RegisterCurrenciesID2] AS [RegisterCurrenciesID2],[OA_Parameters].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Parameters].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Parameters].[Major] AS [Major],[OA_Parameters].[Minor] AS [Minor],[OA_Parameters].[Revision] AS [Revision],[OA_Parameters].[CostCentreID] AS [CostCentreID],[OA_Parameters].[OA_UsersIDUpgrader] AS [OA_UsersIDUpgrader],[OA_Parameters].[Name] AS [Name],[OA_Parameters].[CostUnit] AS [CostUnit],[OA_Parameters].[CostUnitCode] AS [CostUnitCode],[OA_Parameters].[ComboButtonListItemsCount] AS [Combobutton list items count],[OA_Parameters].[BuildNumber] AS [Build number],
         [OA_CostUnit1].[Code] AS [Cost unit code],
         [OA_CostCentre1].[Name] AS [Cost centre name],
-        [OA_Currencies1].[Currency] AS [Register currency],[OA_Parameters].[OwnerName] AS [Owner name],[OA_Parameters].[OwnerAddress] AS [Owner Address],[OA_CostCentre1].[Name] AS [Cost centre]
+        [OA_Currencies1].[Currency] AS [Register currency],[OA_Parameters].[OwnerName] AS [Owner name],[OA_Parameters].[OwnerAddress] AS [Owner Address],[OA_CostCentre1].[Name] AS [Cost centre],[OA_CostUnit1].[Name] AS [Cost unit name],[OA_CostCentre1].[OA_CostCentreGroupID] AS [OA_CostCentreGroupID]
 FROM [OA_Currencies] AS [OA_Currencies1] RIGHT JOIN 
                ([OA_CostCentre] AS [OA_CostCentre1] RIGHT JOIN 
            ([OA_CostUnit] AS [OA_CostUnit1] RIGHT JOIN [OA_Parameters]
@@ -4432,7 +4433,9 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (100,35,0,0,34,'Register currency','RegisterCurrenciesID','','',0,'Currency','OA_Currencies',NULL,0),
 (100,36,0,0,35,'Owner name','OwnerName','','',0,'','',NULL,0),
 (100,37,0,0,36,'Owner Address','OwnerAddress','','',0,'','',NULL,0),
-(100,38,0,0,37,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0);
+(100,38,0,0,37,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0),
+(100,39,0,0,38,'Cost unit name','OA_CostUnitID','','',0,'Name','OA_CostUnit',0,0),
+(100,40,0,0,39,'OA_CostCentreGroupID','OA_CostCentreID','','',0,'OA_CostCentreGroupID','OA_CostCentre',0,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (101,'OA_TrialBalanceAccounts','ViewOA_PassiveTrialBalanceAccounts','ViewOA_PassiveTrialBalanceAccounts','SELECT [OA_TrialBalanceAccounts].[OA_TrialBalanceAccountsID] AS [OA_TrialBalanceAccountsID],[OA_TrialBalanceAccounts].[SequenceNumber] AS [SequenceNumber],[OA_TrialBalanceAccounts].[Comment1] AS [Comment1],[OA_TrialBalanceAccounts].[OA_AccountsID] AS [OA_AccountsID],[OA_TrialBalanceAccounts].[Comment2] AS [Comment2],[OA_TrialBalanceAccounts].[Type] AS [Type],
         [OA_Accounts1].[Account] AS [Account]
 FROM [OA_Accounts] AS [OA_Accounts1] RIGHT JOIN [OA_TrialBalanceAccounts]
@@ -6770,15 +6773,24 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (133,19,0,0,18,'Is default','IsDefault','','e3c6ef67-37c2-497e-a6c3-a863415166bf',0,'','',0,0),
 (133,20,0,0,19,'Parent GUID','ParentID','','a444babd-1da3-46eb-8912-cea8d3657aab',0,'GUID','OA_TaskMenu',0,1),
 (133,21,0,0,20,'View update Macro','ViewUpdateOA_MacrosID','','f5141e1e-e7a9-4e29-9480-78a3b6b0cc2f',0,'Name','OA_Macros',0,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (134,'OA_Entries','ViewOA_TransactionEntries','ViewOA_TransactionEntries','SELECT [OA_Entries].[OA_EntriesID] AS [OA_EntriesID],[OA_Entries].[Comment] AS [Comment],[OA_Entries].[OA_SalaryResultsID] AS [OA_SalaryResultsID],[OA_Entries].[RelatedOA_TransactionsID] AS [RelatedOA_TransactionsID],[OA_Entries].[BudgetTransactionDate] AS [BudgetTransactionDate],[OA_Entries].[OA_ManagerialEntriesIDCommitment] AS [OA_ManagerialEntriesIDCommitment],[OA_Entries].[OA_CostUnitIDApprovedBudget] AS [OA_CostUnitIDApprovedBudget],[OA_Entries].[OA_BudgetID] AS [OA_BudgetID],[OA_Entries].[OA_AgreementsID] AS [OA_AgreementsID],[OA_Entries].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Entries].[OA_AccountsID] AS [OA_AccountsID],[OA_Entries].[OA_TransactionsID] AS [OA_TransactionsID],[OA_Entries].[SequenceNumber] AS [SequenceNumber],[OA_Entries].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Entries].[MainEntryID] AS [MainEntryID],[OA_Entries].[InternalTurnOver] AS [InternalTurnOver],[OA_Entries].[TransferWithinCostCentreGroup] AS [TransferWithinCostCentreGroup],[OA_Entries].[RelatedOA_EntriesID] AS [RelatedOA_EntriesID],[OA_Entries].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Entries].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Entries].[IsReverseEntry] AS [IsReverseEntry],[OA_Entries].[TransactionDate] AS [TransactionDate],[OA_Entries].[Delay] AS [Delay],[OA_Entries].[DocumentalConfirm] AS [DocumentalConfirm],[OA_Entries].[DocumentNumber] AS [DocumentNumber],[OA_Entries].[Amount] AS [Amount],[OA_Entries].[OA_TransactionTypesID] AS [OA_TransactionTypesID],[OA_Entries].[Equivalent] AS [Equivalent],[OA_Entries].[Equivalent2] AS [Equivalent2],[OA_Entries].[WOB_RelatedDocNumber] AS [WOB_RelatedDocNumber],[OA_Entries].[Quantity] AS [Quantity],[OA_Entries].[Stock] AS [Stock],[OA_Entries].[StockRegisterRate] AS [StockRegisterRate],[OA_Entries].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Entries].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[OA_Entries].[StockAvailable] AS [StockAvailable],[OA_Entries].[IsRateFixed] AS [IsRateFixed],[OA_Entries].[Rate] AS [Rate],[OA_Entries].[Rate2] AS [Rate2],[OA_Entries].[RelatedOA_TransactionsID] AS [Related OA_TransactionsID],
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (134,'OA_Entries','ViewOA_TransactionEntries','ViewOA_TransactionEntries','SELECT [OA_Entries].[OA_EntriesID] AS [OA_EntriesID],[OA_Entries].[Comment] AS [Comment],[OA_Entries].[OA_SalaryResultsID] AS [OA_SalaryResultsID],[OA_Entries].[RelatedOA_TransactionsID] AS [RelatedOA_TransactionsID],[OA_Entries].[BudgetTransactionDate] AS [BudgetTransactionDate],[OA_Entries].[OA_ManagerialEntriesIDCommitment] AS [OA_ManagerialEntriesIDCommitment],[OA_Entries].[OA_CostUnitIDApprovedBudget] AS [OA_CostUnitIDApprovedBudget],[OA_Entries].[OA_BudgetID] AS [OA_BudgetID],[OA_Entries].[OA_AgreementsID] AS [OA_AgreementsID],[OA_Entries].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Entries].[OA_AccountsID] AS [OA_AccountsID],[OA_Entries].[OA_TransactionsID] AS [OA_TransactionsID],[OA_Entries].[SequenceNumber] AS [SequenceNumber],[OA_Entries].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Entries].[MainEntryID] AS [MainEntryID],[OA_Entries].[InternalTurnOver] AS [InternalTurnOver],[OA_Entries].[TransferWithinCostCentreGroup] AS [TransferWithinCostCentreGroup],[OA_Entries].[RelatedOA_EntriesID] AS [RelatedOA_EntriesID],[OA_Entries].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Entries].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Entries].[IsReverseEntry] AS [IsReverseEntry],[OA_Entries].[TransactionDate] AS [TransactionDate],[OA_Entries].[Delay] AS [Delay],[OA_Entries].[DocumentalConfirm] AS [DocumentalConfirm],[OA_Entries].[DocumentNumber] AS [DocumentNumber],[OA_Entries].[Amount] AS [Amount],[OA_Entries].[OA_TransactionTypesID] AS [OA_TransactionTypesID],[OA_Entries].[Equivalent] AS [Equivalent],[OA_Entries].[Equivalent2] AS [Equivalent2],[OA_Entries].[WOB_RelatedDocNumber] AS [WOB_RelatedDocNumber],[OA_Entries].[Quantity] AS [Quantity],[OA_Entries].[Stock] AS [Stock],[OA_Entries].[StockRegisterRate] AS [StockRegisterRate],[OA_Entries].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Entries].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[OA_Entries].[StockAvailable] AS [StockAvailable],[OA_Entries].[IsRateFixed] AS [IsRateFixed],[OA_Entries].[Rate] AS [Rate],[OA_Entries].[Rate2] AS [Rate2],[OA_Entries].[MainEntry] AS [MainEntry],[OA_Entries].[Memorial] AS [Memorial],[OA_Entries].[AmountCalculationType] AS [AmountCalculationType],[OA_Entries].[ActionInCaseDisbalance] AS [ActionInCaseDisbalance],[OA_Entries].[RelatedSequenceNumber] AS [RelatedSequenceNumber],[OA_Entries].[FieldBoolean] AS [FieldBoolean],[OA_Entries].[RelatedOA_TransactionsID] AS [Related OA_TransactionsID],
         [OA_Transactions1].[DocumentNumber] AS [Related document number],
         [OA_ManagerialEntries1].[OA_TransactionsID] AS [OA_TransactionsIDCommitment],
         [OA_Transactions2].[OA_BudgetID] AS [OA_BudgetIDCommitment],
         [OA_Budget1].[Name] AS [Budget],[OA_ManagerialEntries1].[OA_TransactionsIDApprovedBudget] AS [OA_TransactionsIDApprovedBudget],
         [OA_Transactions3].[TransactionDate] AS [Approved budget transaction date],[OA_Transactions3].[OA_CostCentreID] AS [OA_CostCentreIDApprovedBudget],
         [OA_CostCentre1].[Name] AS [Approved budget cost centre],[OA_ManagerialEntries1].[OA_CostUnitIDCommitment] AS [OA_CostUnitIDCommitment],
-        [OA_CostUnit1].[Code] AS [Commitment cost unit code],[OA_CostUnit1].[Name] AS [Commitment cost unit]
-FROM [OA_CostUnit] AS [OA_CostUnit1] RIGHT JOIN 
+        [OA_CostUnit1].[Code] AS [Commitment cost unit code],[OA_CostUnit1].[Name] AS [Commitment cost unit],
+        [OA_Entries].[SequenceNumber] AS [Sequence number],[OA_Entries].[IsRateFixed] AS [Is rate fixed],[OA_Entries].[IsReverseEntry] AS [Is reverse entry],[OA_Entries].[StockRegisterRate] AS [Stock register rate],[OA_Entries].[MainEntry] AS [Main entry],[OA_Entries].[AmountCalculationType] AS [Amount calculation type],[OA_Entries].[ActionInCaseDisbalance] AS [Action in case disbalance],[OA_Entries].[RelatedOA_EntriesID] AS [Related OA_EntriesID],[OA_Entries].[RelatedSequenceNumber] AS [Related sequence number],[OA_Entries].[BudgetTransactionDate] AS [Budget transaction date],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Amount]<0 THEN [OA_Entries].[Amount] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Amount]>0 THEN [OA_Entries].[Amount] ELSE 0 END) END AS float) AS [Debit amount],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Amount]>0 THEN -[OA_Entries].[Amount] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Amount]<0 THEN -[OA_Entries].[Amount] ELSE 0 END) END AS float) AS [Credit amount],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent]<0 THEN [OA_Entries].[Equivalent] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent]>0 THEN [OA_Entries].[Equivalent] ELSE 0 END) END AS float) AS [Debit equivalent],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent]>0 THEN -[OA_Entries].[Equivalent] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent]<0 THEN -[OA_Entries].[Equivalent] ELSE 0 END) END AS float) AS [Credit equivalent],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent2]<0 THEN [OA_Entries].[Equivalent2] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent2]>0 THEN [OA_Entries].[Equivalent2] ELSE 0 END) END AS float) AS [Debit equivalent2],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent2]>0 THEN -[OA_Entries].[Equivalent2] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent2]<0 THEN -[OA_Entries].[Equivalent2] ELSE 0 END) END AS float) AS [Credit equivalent2],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Quantity]<0 THEN [OA_Entries].[Quantity] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Quantity]>0 THEN [OA_Entries].[Quantity] ELSE 0 END) END AS float) AS [Debit quantity],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Quantity]>0 THEN -[OA_Entries].[Quantity] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Quantity]<0 THEN -[OA_Entries].[Quantity] ELSE 0 END) END AS float) AS [Credit quantity],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Stock]<0 THEN [OA_Entries].[Stock] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Stock]>0 THEN [OA_Entries].[Stock] ELSE 0 END) END AS float) AS [Debit stock],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Stock]>0 THEN -[OA_Entries].[Stock] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Stock]<0 THEN -[OA_Entries].[Stock] ELSE 0 END) END AS float) AS [Credit stock],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[StockAvailable]<0 THEN [OA_Entries].[StockAvailable] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[StockAvailable]>0 THEN [OA_Entries].[StockAvailable] ELSE 0 END) END AS float) AS [Debit stock available],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[StockAvailable]>0 THEN -[OA_Entries].[StockAvailable] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[StockAvailable]<0 THEN -[OA_Entries].[StockAvailable] ELSE 0 END) END AS float) AS [Credit stock available],[OA_Accounts1].[Account] AS [Account],[OA_Accounts1].[Name] AS [Account name],[OA_Accounts1].[Type] AS [Account type],[OA_Accounts1].[Category] AS [Account category],[OA_Accounts1].[Nonbalance] AS [Account nonbalance],[OA_Accounts1].[WriteOffMethod] AS [Account writeOff method],[OA_Accounts1].[OA_ItemsID] AS [OA_ItemsID],[OA_Items1].[HasDoubleRegisterUnit] AS [Has a double registration unit],[OA_Items1].[OA_StockUnitsID] AS [OA_StockUnitsIDRegisterUnit],[OA_StockUnits2].[Unit] AS [Register unit],[OA_Currencies1].[Currency] AS [Currency],[OA_StockUnits1].[Unit] AS [Unit],[OA_CostCentre2].[Name] AS [Cost centre],[OA_CostCentre2].[OA_CostCentreGroupID] AS [OA_CostCentreGroupID],[OA_CostUnit2].[Code] AS [Cost unit code],[OA_CostUnit2].[Name] AS [Cost unit],[OA_CashflowCategories1].[Abridgment] AS [Cash flow]
+FROM [OA_CashflowCategories] AS [OA_CashflowCategories1] RIGHT JOIN 
+    ([OA_CostUnit] AS [OA_CostUnit2] RIGHT JOIN 
+    ([OA_CostCentre] AS [OA_CostCentre2] RIGHT JOIN 
+    ([OA_StockUnits] AS [OA_StockUnits1] RIGHT JOIN 
+    ([OA_Currencies] AS [OA_Currencies1] RIGHT JOIN 
+    ([OA_StockUnits] AS [OA_StockUnits2] RIGHT JOIN 
+    ([OA_Items] AS [OA_Items1] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts1] RIGHT JOIN 
+    ([OA_CostUnit] AS [OA_CostUnit1] RIGHT JOIN 
                                ([OA_CostCentre] AS [OA_CostCentre1] RIGHT JOIN 
                            ([OA_Transactions] AS [OA_Transactions3] RIGHT JOIN 
                        ([OA_Budget] AS [OA_Budget1] RIGHT JOIN 
@@ -6791,7 +6803,15 @@ FROM [OA_CostUnit] AS [OA_CostUnit1] RIGHT JOIN
                   ON [OA_Budget1].[OA_BudgetID]=[OA_Transactions2].[OA_BudgetID]) 
                       ON [OA_Transactions3].[OA_TransactionsID]=[OA_ManagerialEntries1].[OA_TransactionsIDApprovedBudget]) 
                           ON [OA_CostCentre1].[OA_CostCentreID]=[OA_Transactions3].[OA_CostCentreID]) 
-                              ON [OA_CostUnit1].[OA_CostUnitID]=[OA_ManagerialEntries1].[OA_CostUnitIDCommitment]',0,'JaldaDor',0,1);
+                              ON [OA_CostUnit1].[OA_CostUnitID]=[OA_ManagerialEntries1].[OA_CostUnitIDCommitment]) 
+    ON [OA_Accounts1].[OA_AccountsID]=[OA_Entries].[OA_AccountsID]) 
+    ON [OA_Items1].[OA_ItemsID]=[OA_Accounts1].[OA_ItemsID]) 
+    ON [OA_StockUnits2].[OA_StockUnitsID]=[OA_Items1].[OA_StockUnitsID]) 
+    ON [OA_Currencies1].[OA_CurrenciesID]=[OA_Entries].[OA_CurrenciesID]) 
+    ON [OA_StockUnits1].[OA_StockUnitsID]=[OA_Entries].[OA_StockUnitsID]) 
+    ON [OA_CostCentre2].[OA_CostCentreID]=[OA_Entries].[OA_CostCentreID]) 
+    ON [OA_CostUnit2].[OA_CostUnitID]=[OA_Entries].[OA_CostUnitID]) 
+    ON [OA_CashflowCategories1].[OA_CashflowCategoriesID]=[OA_Entries].[OA_CashflowCategoriesID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (134,1,0,0,0,'OA_EntriesID','OA_EntriesID','','',1,'','',NULL,0),
 (134,2,0,0,1,'Comment','Comment','','',0,'','',NULL,0),
@@ -6832,18 +6852,64 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (134,37,0,0,36,'IsRateFixed','IsRateFixed','','',0,'','',NULL,0),
 (134,38,0,0,37,'Rate','Rate','','',0,'','',NULL,0),
 (134,39,0,0,38,'Rate2','Rate2','','',0,'','',NULL,0),
-(134,40,0,0,39,'Related OA_TransactionsID','RelatedOA_TransactionsID','','b82f7d33-2066-4b1d-9122-38fc6ac9eacf',0,'','',0,1),
-(134,41,0,0,40,'Related document number','RelatedOA_TransactionsID','','2a95ac32-aae0-4f40-b3f8-92d9ba4937ca',0,'DocumentNumber','OA_Transactions',0,1),
-(134,42,0,0,41,'OA_TransactionsIDCommitment','OA_ManagerialEntriesIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_TransactionsID','OA_ManagerialEntries',1,1),
-(134,43,42,1,42,'OA_BudgetIDCommitment','OA_TransactionsID','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_BudgetID','OA_Transactions',1,1),
-(134,44,43,2,43,'Budget','OA_BudgetID','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Name','OA_Budget',0,0),
-(134,45,0,0,44,'OA_TransactionsIDApprovedBudget','OA_ManagerialEntriesIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_TransactionsIDApprovedBudget','OA_ManagerialEntries',1,1),
-(134,46,45,1,45,'Approved budget transaction date','OA_TransactionsIDApprovedBudget','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'TransactionDate','OA_Transactions',1,0),
-(134,47,45,1,46,'OA_CostCentreIDApprovedBudget','OA_TransactionsIDApprovedBudget','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_CostCentreID','OA_Transactions',1,1),
-(134,48,47,2,47,'Approved budget cost centre','OA_CostCentreID','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Name','OA_CostCentre',1,0),
-(134,49,0,0,48,'OA_CostUnitIDCommitment','OA_ManagerialEntriesIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_CostUnitIDCommitment','OA_ManagerialEntries',1,1),
-(134,50,49,1,49,'Commitment cost unit code','OA_CostUnitIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Code','OA_CostUnit',22,0),
-(134,51,49,1,50,'Commitment cost unit','OA_CostUnitIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Name','OA_CostUnit',22,0);
+(134,40,0,0,39,'MainEntry','MainEntry','','',0,'','',NULL,0),
+(134,41,0,0,40,'Memorial','Memorial','','',0,'','',NULL,0),
+(134,42,0,0,41,'AmountCalculationType','AmountCalculationType','','',0,'','',NULL,0),
+(134,43,0,0,42,'ActionInCaseDisbalance','ActionInCaseDisbalance','','',0,'','',NULL,0),
+(134,44,0,0,43,'RelatedSequenceNumber','RelatedSequenceNumber','','',0,'','',NULL,0),
+(134,45,0,0,44,'FieldBoolean','FieldBoolean','','',0,'','',NULL,0),
+(134,46,0,0,45,'Related OA_TransactionsID','RelatedOA_TransactionsID','','b82f7d33-2066-4b1d-9122-38fc6ac9eacf',0,'','',0,1),
+(134,47,0,0,46,'Related document number','RelatedOA_TransactionsID','','2a95ac32-aae0-4f40-b3f8-92d9ba4937ca',0,'DocumentNumber','OA_Transactions',0,1),
+(134,48,0,0,47,'OA_TransactionsIDCommitment','OA_ManagerialEntriesIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_TransactionsID','OA_ManagerialEntries',1,1),
+(134,49,48,1,48,'OA_BudgetIDCommitment','OA_TransactionsID','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_BudgetID','OA_Transactions',1,1),
+(134,50,49,2,49,'Budget','OA_BudgetID','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Name','OA_Budget',0,0),
+(134,51,0,0,50,'OA_TransactionsIDApprovedBudget','OA_ManagerialEntriesIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_TransactionsIDApprovedBudget','OA_ManagerialEntries',1,1),
+(134,52,51,1,51,'Approved budget transaction date','OA_TransactionsIDApprovedBudget','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'TransactionDate','OA_Transactions',1,0),
+(134,53,51,1,52,'OA_CostCentreIDApprovedBudget','OA_TransactionsIDApprovedBudget','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_CostCentreID','OA_Transactions',1,1),
+(134,54,53,2,53,'Approved budget cost centre','OA_CostCentreID','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Name','OA_CostCentre',1,0),
+(134,55,0,0,54,'OA_CostUnitIDCommitment','OA_ManagerialEntriesIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_CostUnitIDCommitment','OA_ManagerialEntries',1,1),
+(134,56,55,1,55,'Commitment cost unit code','OA_CostUnitIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Code','OA_CostUnit',22,0),
+(134,57,55,1,56,'Commitment cost unit','OA_CostUnitIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Name','OA_CostUnit',22,0),
+(134,58,0,0,57,'Sequence number','SequenceNumber','','',0,'','',NULL,0),
+(134,59,0,0,58,'Is rate fixed','IsRateFixed','','',0,'','',NULL,0),
+(134,60,0,0,59,'Is reverse entry','IsReverseEntry','','',0,'','',NULL,0),
+(134,61,0,0,60,'Stock register rate','StockRegisterRate','','',0,'','',NULL,0),
+(134,62,0,0,61,'Main entry','MainEntry','','',0,'','',NULL,0),
+(134,63,0,0,62,'Amount calculation type','AmountCalculationType','','',0,'','',NULL,0),
+(134,64,0,0,63,'Action in case disbalance','ActionInCaseDisbalance','','',0,'','',NULL,0),
+(134,65,0,0,64,'Related OA_EntriesID','RelatedOA_EntriesID','','',0,'','',NULL,0),
+(134,66,0,0,65,'Related sequence number','RelatedSequenceNumber','','',0,'','',NULL,0),
+(134,67,0,0,66,'Budget transaction date','BudgetTransactionDate','','',0,'','',NULL,0),
+(134,68,0,0,67,'Debit amount','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Amount]<0 THEN [OA_Entries].[Amount] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Amount]>0 THEN [OA_Entries].[Amount] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,69,0,0,68,'Credit amount','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Amount]>0 THEN -[OA_Entries].[Amount] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Amount]<0 THEN -[OA_Entries].[Amount] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,70,0,0,69,'Debit equivalent','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent]<0 THEN [OA_Entries].[Equivalent] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent]>0 THEN [OA_Entries].[Equivalent] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,71,0,0,70,'Credit equivalent','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent]>0 THEN -[OA_Entries].[Equivalent] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent]<0 THEN -[OA_Entries].[Equivalent] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,72,0,0,71,'Debit equivalent2','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent2]<0 THEN [OA_Entries].[Equivalent2] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent2]>0 THEN [OA_Entries].[Equivalent2] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,73,0,0,72,'Credit equivalent2','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent2]>0 THEN -[OA_Entries].[Equivalent2] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent2]<0 THEN -[OA_Entries].[Equivalent2] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,74,0,0,73,'Debit quantity','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Quantity]<0 THEN [OA_Entries].[Quantity] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Quantity]>0 THEN [OA_Entries].[Quantity] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,75,0,0,74,'Credit quantity','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Quantity]>0 THEN -[OA_Entries].[Quantity] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Quantity]<0 THEN -[OA_Entries].[Quantity] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,76,0,0,75,'Debit stock','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Stock]<0 THEN [OA_Entries].[Stock] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Stock]>0 THEN [OA_Entries].[Stock] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,77,0,0,76,'Credit stock','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Stock]>0 THEN -[OA_Entries].[Stock] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Stock]<0 THEN -[OA_Entries].[Stock] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,78,0,0,77,'Debit stock available','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[StockAvailable]<0 THEN [OA_Entries].[StockAvailable] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[StockAvailable]>0 THEN [OA_Entries].[StockAvailable] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,79,0,0,78,'Credit stock available','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[StockAvailable]>0 THEN -[OA_Entries].[StockAvailable] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[StockAvailable]<0 THEN -[OA_Entries].[StockAvailable] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,80,0,0,79,'Account','OA_AccountsID','','',0,'Account','OA_Accounts',0,0),
+(134,81,0,0,80,'Account name','OA_AccountsID','','',0,'Name','OA_Accounts',0,0),
+(134,82,0,0,81,'Account type','OA_AccountsID','','',0,'Type','OA_Accounts',0,0),
+(134,83,0,0,82,'Account category','OA_AccountsID','','',0,'Category','OA_Accounts',0,0),
+(134,84,0,0,83,'Account nonbalance','OA_AccountsID','','',0,'Nonbalance','OA_Accounts',0,0),
+(134,85,0,0,84,'Account writeOff method','OA_AccountsID','','',0,'WriteOffMethod','OA_Accounts',0,0),
+(134,86,0,0,85,'OA_ItemsID','OA_AccountsID','','',0,'OA_ItemsID','OA_Accounts',0,0),
+(134,87,86,1,86,'Has a double registration unit','OA_ItemsID','','',0,'HasDoubleRegisterUnit','OA_Items',0,0),
+(134,88,86,1,87,'OA_StockUnitsIDRegisterUnit','OA_ItemsID','','',0,'OA_StockUnitsID','OA_Items',0,0),
+(134,89,88,1,88,'Register unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0),
+(134,90,0,0,89,'Currency','OA_CurrenciesID','','',0,'Currency','OA_Currencies',0,0),
+(134,91,0,0,90,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0),
+(134,92,0,0,91,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',0,0),
+(134,93,0,0,92,'OA_CostCentreGroupID','OA_CostCentreID','','',0,'OA_CostCentreGroupID','OA_CostCentre',0,0),
+(134,94,0,0,93,'Cost unit code','OA_CostUnitID','','',0,'Code','OA_CostUnit',0,0),
+(134,95,0,0,94,'Cost unit','OA_CostUnitID','','',0,'Name','OA_CostUnit',0,0),
+(134,96,0,0,95,'Cash flow','OA_CashflowCategoriesID','','',0,'Abridgment','OA_CashflowCategories',0,0);
+UPDATE [OA_ViewFields] SET [IsCustom]=1 WHERE [OA_ViewsID]=134 AND [ID] IN (68,69,70,71,72,73,74,75,76,77,78,79);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (135,'OA_TransactionTypes','ViewOA_TransactionTypes','ViewOA_TransactionTypes','SELECT [OA_TransactionTypesID],[ContainsManagerialInformation],[GUID],[Name],[Comment],[Image],[OA_TransactionsID],[OA_ExpenseAccountForFreeSupplyID],[OA_TransactionTypes].[ContainsManagerialInformation] AS [Contains manager information]
 FROM [OA_TransactionTypes]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -7979,4 +8045,41 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (146,171,0,0,170,'Documental confirm','DocumentalConfirm','','0d143dab-66bf-430d-a673-d0dd6c0f40b7',0,'','',0,0),
 (146,172,0,0,171,'Has entries','HasEntries','','1a08eec9-c131-4c27-9414-2a877da6de13',0,'','',0,0),
 (146,173,0,0,172,'User','OA_UsersID','','aece7365-f253-438e-8f2e-c86e30b8f376',0,'UserName','OA_Users',0,0);
-UPDATE [OA_ViewFields] SET [IsAttachedDocument]=0,[IsCustom]=0,[IsPicture]=0,[ShowCheckBox]=0,[FieldWithImage]=0,[RelatedView]='',[RelationCriteria]='';
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (147,'OA_Accounts','ViewBalances','ViewBalances','SELECT [OA_Accounts].[OA_AccountsID] AS [OA_AccountsID],[OA_Accounts].[Account] AS [Account],[OA_Accounts].[Name] AS [Name],[OA_Accounts].[ParentID] AS [ParentID],[OA_Accounts].[Level] AS [Level],[OA_Accounts].[Leaf] AS [Leaf],[OA_Accounts].[Close] AS [Close],[OA_Accounts].[Type] AS [Type],[OA_Accounts].[Category] AS [Category],[OA_Accounts].[Nonbalance] AS [Nonbalance],[OA_Accounts].[WriteOffMethod] AS [WriteOffMethod],[OA_Accounts].[OA_ItemsID] AS [OA_ItemsID],[OA_Accounts].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Accounts].[Comment] AS [Comment],[OA_Accounts].[BackColor] AS [Account back color],[OA_Items1].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_StockUnits1].[Unit] AS [Unit],CAST(NULL AS nvarchar(4000)) AS [ParentIDs],CAST(NULL AS bit) AS [HasResult],CAST(NULL AS bit) AS [IsRoot],CAST(NULL AS float) AS [Debit balance],CAST(NULL AS float) AS [Credit balance],CAST(NULL AS float) AS [Stock balance],CAST(NULL AS float) AS [Debit equivalent],CAST(NULL AS float) AS [Credit equivalent],CAST(NULL AS float) AS [Debit equivalent2],CAST(NULL AS float) AS [Credit equivalent2],CAST(NULL AS float) AS [Unit cost],CAST(NULL AS float) AS [Unit cost by equivalent],CAST(NULL AS float) AS [Unit cost by equivalent2]
+FROM [OA_StockUnits] AS [OA_StockUnits1] RIGHT JOIN 
+           ([OA_Items] AS [OA_Items1] RIGHT JOIN [OA_Accounts]
+      ON [OA_Items1].[OA_ItemsID]=[OA_Accounts].[OA_ItemsID]) 
+          ON [OA_StockUnits1].[OA_StockUnitsID]=[OA_Items1].[OA_StockUnitsID]',0,'JaldaDor',0,1);
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
+(147,1,0,0,0,'OA_AccountsID','OA_AccountsID','','',1,'','',NULL,0),
+(147,2,0,0,1,'Account','Account','','',0,'','',NULL,0),
+(147,3,0,0,2,'Name','Name','','',0,'','',NULL,0),
+(147,4,0,0,3,'ParentID','ParentID','','',0,'','',NULL,0),
+(147,5,0,0,4,'Level','Level','','',0,'','',NULL,0),
+(147,6,0,0,5,'Leaf','Leaf','','',0,'','',NULL,0),
+(147,7,0,0,6,'Close','Close','','',0,'','',NULL,0),
+(147,8,0,0,7,'Type','Type','','',0,'','',NULL,0),
+(147,9,0,0,8,'Category','Category','','',0,'','',NULL,0),
+(147,10,0,0,9,'Nonbalance','Nonbalance','','',0,'','',NULL,0),
+(147,11,0,0,10,'WriteOffMethod','WriteOffMethod','','',0,'','',NULL,0),
+(147,12,0,0,11,'OA_ItemsID','OA_ItemsID','','',0,'','',NULL,0),
+(147,13,0,0,12,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0),
+(147,14,0,0,13,'Comment','Comment','','',0,'','',NULL,0),
+(147,15,0,0,14,'Account back color','BackColor','','C805223B-BA2D-49BA-B202-63BF832285A4',0,'','',0,1),
+(147,16,0,0,15,'OA_StockUnitsID','OA_ItemsID','','',0,'OA_StockUnitsID','OA_Items',0,1),
+(147,17,16,1,16,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0),
+(147,18,0,0,17,'ParentIDs','CAST(NULL AS nvarchar(4000))','','',0,'','',NULL,0),
+(147,19,0,0,18,'HasResult','CAST(NULL AS bit)','','',0,'','',NULL,0),
+(147,20,0,0,19,'IsRoot','CAST(NULL AS bit)','','',0,'','',NULL,0),
+(147,21,0,0,20,'Debit balance','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,22,0,0,21,'Credit balance','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,23,0,0,22,'Stock balance','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,24,0,0,23,'Debit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,25,0,0,24,'Credit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,26,0,0,25,'Debit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,27,0,0,26,'Credit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,28,0,0,27,'Unit cost','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,29,0,0,28,'Unit cost by equivalent','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,30,0,0,29,'Unit cost by equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0);
+UPDATE [OA_ViewFields] SET [IsCustom]=1 WHERE [OA_ViewsID]=147 AND [ID]>17;
+UPDATE [OA_ViewFields] SET [IsAttachedDocument]=0,[IsCustom]=IFNULL([IsCustom],0),[IsPicture]=0,[ShowCheckBox]=0,[FieldWithImage]=0,[RelatedView]='',[RelationCriteria]='';
