@@ -219,8 +219,7 @@ INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) V
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (38,37,'Allow negative budget resources','False');
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (39,'AcceptOperation',0);
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (40,39,'Always reflect information in accounting entries after performing a managerial operation','False');
-INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (41,'SupplyOperation',0);
-INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (42,41,'Always reflect information in accounting entries after performing a managerial operation','False');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (42,8,'Always reflect information in accounting entries after performing a managerial operation','False');
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (43,'BankTransfers',0);
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (44,43,'Always reflect information in accounting entries after performing a managerial operation','False');
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (45,'BankTransfersForeigh',0);
@@ -231,7 +230,20 @@ INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) V
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (50,49,'Always reflect information in accounting entries after performing a managerial operation','False');
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (51,'WriteOffOperation',0);
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (52,51,'Always reflect information in accounting entries after performing a managerial operation','False');
-INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (53,'ReturnToSupplier',0);
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (53,'Return to supplier operations',0);
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (54,53,'Always reflect information in accounting entries after performing a managerial operation','False');
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (55,'ReturnFromCustomer',0);
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (56,55,'Always reflect information in accounting entries after performing a managerial operation','False');
+-- the accounts the supply and return-to-supplier documents take from their sections (SupplyOperation.Save, ReturnToSupplier.Save); the user sets them
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (57,8,'Parent account for buyer','');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (58,8,'Incomes account for supply','');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (59,8,'Expense account for item write off','');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (60,8,'Payable VAT account','');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (61,8,'Payable excise account','');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (62,8,'Expense account for fixed asset write off','');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (63,53,'Parent account of supplier','');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (64,53,'Purchased item return account','');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (65,53,'Expense account for item write off','');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (66,53,'Expense account for fixed asset write off','');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (67,53,'Payed VAT account','');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (68,53,'Payed excise account','');

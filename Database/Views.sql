@@ -5757,8 +5757,10 @@ INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewD
         [OA_Accounts3].[Account] AS [Expense account for item write off],
         [OA_Accounts4].[Account] AS [Expense account for fixed asset write off],
         [OA_Accounts5].[Account] AS [Payed VAT account],
-        [OA_Accounts6].[Account] AS [Payed excise account],[OA_Transactions].[IsRateFixed] AS [Is rate fixed],[OA_Transactions].[DocumentalConfirm] AS [Documental confirm],[OA_Transactions].[HasEntries] AS [Has entries],[OA_Transactions].[ReturnToSupplierOperationsReceiverAddressesID] AS [ReceiverAddressesID],[OA_Transactions].[DueDate] AS [Due date],[OA_DebitorCreditor2].[Name] AS [Supplier]
-FROM [OA_Accounts] AS [OA_Accounts6] RIGHT JOIN 
+        [OA_Accounts6].[Account] AS [Payed excise account],[OA_Transactions].[IsRateFixed] AS [Is rate fixed],[OA_Transactions].[DocumentalConfirm] AS [Documental confirm],[OA_Transactions].[HasEntries] AS [Has entries],[OA_Transactions].[ReturnToSupplierOperationsReceiverAddressesID] AS [ReceiverAddressesID],[OA_Transactions].[DueDate] AS [Due date],[OA_DebitorCreditor2].[Name] AS [Supplier],[OA_DebitorCreditor1].[Name] AS [Seller name],[OA_DebitorCreditor2].[Name] AS [Supplier name],[OA_Status1].[Name] AS [Status],[OA_Currencies1].[Currency] AS [Currency]
+FROM [OA_Currencies] AS [OA_Currencies1] RIGHT JOIN 
+    ([OA_Status] AS [OA_Status1] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts6] RIGHT JOIN 
                                        ([OA_Accounts] AS [OA_Accounts5] RIGHT JOIN 
                                    ([OA_Accounts] AS [OA_Accounts4] RIGHT JOIN 
                                ([OA_Accounts] AS [OA_Accounts3] RIGHT JOIN 
@@ -5775,7 +5777,9 @@ FROM [OA_Accounts] AS [OA_Accounts6] RIGHT JOIN
                           ON [OA_Accounts3].[OA_AccountsID]=[OA_Transactions].[OA_ExpenseForWriteOffAccountsID]) 
                               ON [OA_Accounts4].[OA_AccountsID]=[OA_Transactions].[OA_ExpenseAccountForFixedAssetWriteOffID]) 
                                   ON [OA_Accounts5].[OA_AccountsID]=[OA_Transactions].[OA_PayedVATAccountID]) 
-                                      ON [OA_Accounts6].[OA_AccountsID]=[OA_Transactions].[OA_PayedExciseAccountsID]
+                                      ON [OA_Accounts6].[OA_AccountsID]=[OA_Transactions].[OA_PayedExciseAccountsID]) 
+    ON [OA_Status1].[OA_StatusID]=[OA_Transactions].[OA_StatusID]) 
+    ON [OA_Currencies1].[OA_CurrenciesID]=[OA_Transactions].[OA_CurrenciesID]
  WHERE [OA_Transactions].[OA_TransactionTypesID] IN (SELECT [OA_TransactionTypesID] FROM [OA_TransactionTypes] WHERE [GUID]=N''BC1B5A6E-07AE-4933-A34C-9ED7F923C5B8'')',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (116,1,0,0,0,'OA_TransactionsID','OA_TransactionsID','','',1,'','',NULL,0),
@@ -5963,7 +5967,11 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (116,184,0,0,183,'Has entries','HasEntries','','9ae6e364-7395-4fc7-b695-c317833d076d',0,'','',0,0),
 (116,185,0,0,184,'ReceiverAddressesID','ReturnToSupplierOperationsReceiverAddressesID','','81ec3a35-9893-4a97-b176-81c4a4475552',0,'','',0,0),
 (116,186,0,0,185,'Due date','DueDate','','da79ec6a-e216-4e09-a863-1e1a42f93f24',0,'','',0,0),
-(116,187,0,0,185,'Supplier','SupplierID','','6906ba77-7235-4855-866e-ad553ef1d14f',0,'Name','OA_DebitorCreditor',0,0);
+(116,187,0,0,185,'Supplier','SupplierID','','6906ba77-7235-4855-866e-ad553ef1d14f',0,'Name','OA_DebitorCreditor',0,0),
+(116,188,0,0,186,'Seller name','SellerID','','',0,'Name','OA_DebitorCreditor',0,0),
+(116,189,0,0,187,'Supplier name','SupplierID','','',0,'Name','OA_DebitorCreditor',0,0),
+(116,190,0,0,188,'Status','OA_StatusID','','',0,'Name','OA_Status',0,0),
+(116,191,0,0,189,'Currency','OA_CurrenciesID','','',0,'Currency','OA_Currencies',0,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (117,'OA_SalaryAccounts','ViewOA_SalaryAccounts','ViewOA_SalaryAccounts','SELECT [OA_SalaryAccountsID],[IsDefault],[Name],[Description],[OA_AccountsID],[CreateSubAccounts],[OA_SalaryAccounts].[IsDefault] AS [Is default]
 FROM [OA_SalaryAccounts]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -6559,15 +6567,37 @@ INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewD
         [OA_DebitorCreditor1].[OA_DebitorCreditorGroupID] AS [OA_DebitorCreditorGroupID],
         [OA_Accounts1].[Account] AS [Expense account for fixed asset write off],[OA_Transactions].[RS_TaxDocument_Number] AS [RS Tax document number],[OA_Transactions].[OwnerVATType] AS [Owner VAT type],[OA_Transactions].[DebitorCreditorVATType] AS [DebitorCreditor VAT type],[OA_Transactions].[IsRateFixed] AS [Is rate fixed],
         [OA_Accounts2].[Account] AS [Expense account for free supply],[OA_Transactions].[DueDate] AS [Due date],
-        [OA_SalePriceTypes1].[Description] AS [Price type]
-FROM [OA_SalePriceTypes] AS [OA_SalePriceTypes1] RIGHT JOIN 
+        [OA_SalePriceTypes1].[Description] AS [Price type],[OA_Transactions].[DocumentalConfirm] AS [Documental confirm],[OA_DebitorCreditor1].[Code] AS [Buyer code],[OA_DebitorCreditor1].[Name] AS [Buyer name],[OA_DebitorCreditor2].[Code] AS [Receiver code],[OA_DebitorCreditor2].[Name] AS [Receiver name],[OA_CostCentre1].[Name] AS [Cost centre],[OA_Status1].[Name] AS [Status],[OA_Currencies1].[Currency] AS [Currency],[OA_Accounts3].[Account] AS [Parent account for a buyer],[OA_Accounts4].[Account] AS [Incomes account for supply],[OA_Accounts5].[Account] AS [Incomes account for zero VAT supply],[OA_Accounts6].[Account] AS [Incomes account for untaxed supply],[OA_Accounts7].[Account] AS [Expense account for item write off],[OA_Accounts8].[Account] AS [Payable VAT account],[OA_Accounts9].[Account] AS [Payable excise account]
+FROM [OA_Accounts] AS [OA_Accounts9] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts8] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts7] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts6] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts5] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts4] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts3] RIGHT JOIN 
+    ([OA_Currencies] AS [OA_Currencies1] RIGHT JOIN 
+    ([OA_Status] AS [OA_Status1] RIGHT JOIN 
+    ([OA_CostCentre] AS [OA_CostCentre1] RIGHT JOIN 
+    ([OA_DebitorCreditor] AS [OA_DebitorCreditor2] RIGHT JOIN 
+    ([OA_SalePriceTypes] AS [OA_SalePriceTypes1] RIGHT JOIN 
                    ([OA_Accounts] AS [OA_Accounts2] RIGHT JOIN 
                ([OA_Accounts] AS [OA_Accounts1] RIGHT JOIN 
            ([OA_DebitorCreditor] AS [OA_DebitorCreditor1] RIGHT JOIN [OA_Transactions]
       ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[OA_Transactions].[BuyerID]) 
           ON [OA_Accounts1].[OA_AccountsID]=[OA_Transactions].[OA_ExpenseAccountForFixedAssetWriteOffID]) 
               ON [OA_Accounts2].[OA_AccountsID]=[OA_Transactions].[OA_ExpenseAccountForFreeSupplyID]) 
-                  ON [OA_SalePriceTypes1].[OA_SalePriceTypesID]=[OA_Transactions].[OA_SalePriceTypesID]
+                  ON [OA_SalePriceTypes1].[OA_SalePriceTypesID]=[OA_Transactions].[OA_SalePriceTypesID]) 
+    ON [OA_DebitorCreditor2].[OA_DebitorCreditorID]=[OA_Transactions].[ReceiverID]) 
+    ON [OA_CostCentre1].[OA_CostCentreID]=[OA_Transactions].[OA_CostCentreID]) 
+    ON [OA_Status1].[OA_StatusID]=[OA_Transactions].[OA_StatusID]) 
+    ON [OA_Currencies1].[OA_CurrenciesID]=[OA_Transactions].[OA_CurrenciesID]) 
+    ON [OA_Accounts3].[OA_AccountsID]=[OA_Transactions].[OA_ParentForBuyerAccountsID]) 
+    ON [OA_Accounts4].[OA_AccountsID]=[OA_Transactions].[OA_IncomesAccountForSupplyID]) 
+    ON [OA_Accounts5].[OA_AccountsID]=[OA_Transactions].[OA_IncomeAccountForZeroVATID]) 
+    ON [OA_Accounts6].[OA_AccountsID]=[OA_Transactions].[OA_IncomeAccountForUntaxedID]) 
+    ON [OA_Accounts7].[OA_AccountsID]=[OA_Transactions].[OA_ExpenseForWriteOffAccountsID]) 
+    ON [OA_Accounts8].[OA_AccountsID]=[OA_Transactions].[OA_PayableVATAccountsID]) 
+    ON [OA_Accounts9].[OA_AccountsID]=[OA_Transactions].[OA_PayableExciseAccountsID]
  WHERE [OA_Transactions].[OA_TransactionTypesID] IN (SELECT [OA_TransactionTypesID] FROM [OA_TransactionTypes] WHERE [GUID]=N''51FB3A8D-1B84-4668-B7F9-1F69D269E9B6'')',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (132,1,0,0,0,'OA_TransactionsID','OA_TransactionsID','','',1,'','',NULL,0),
@@ -6740,7 +6770,22 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (132,170,0,0,168,'Is rate fixed','IsRateFixed','','6f4e902b-cd9d-4d66-a85e-1f7174ba3610',0,'','',0,0),
 (132,171,0,0,168,'Expense account for free supply','OA_ExpenseAccountForFreeSupplyID','','72e8aba8-af13-4860-8226-418134c3004f',0,'Account','OA_Accounts',0,0),
 (132,172,0,0,169,'Due date','DueDate','','c49d772c-0a80-45a0-912d-700044b7c37b',0,'','',0,0),
-(132,173,0,0,170,'Price type','OA_SalePriceTypesID','','e272d26c-d7f0-46c0-871b-0a26f97809a2',0,'Description','OA_SalePriceTypes',0,0);
+(132,173,0,0,170,'Price type','OA_SalePriceTypesID','','e272d26c-d7f0-46c0-871b-0a26f97809a2',0,'Description','OA_SalePriceTypes',0,0),
+(132,174,0,0,171,'Documental confirm','DocumentalConfirm','','',0,'','',0,0),
+(132,175,0,0,172,'Buyer code','BuyerID','','',0,'Code','OA_DebitorCreditor',0,0),
+(132,176,0,0,173,'Buyer name','BuyerID','','',0,'Name','OA_DebitorCreditor',0,0),
+(132,177,0,0,174,'Receiver code','ReceiverID','','',0,'Code','OA_DebitorCreditor',0,0),
+(132,178,0,0,175,'Receiver name','ReceiverID','','',0,'Name','OA_DebitorCreditor',0,0),
+(132,179,0,0,176,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',0,0),
+(132,180,0,0,177,'Status','OA_StatusID','','',0,'Name','OA_Status',0,0),
+(132,181,0,0,178,'Currency','OA_CurrenciesID','','',0,'Currency','OA_Currencies',0,0),
+(132,182,0,0,179,'Parent account for a buyer','OA_ParentForBuyerAccountsID','','',0,'Account','OA_Accounts',0,0),
+(132,183,0,0,180,'Incomes account for supply','OA_IncomesAccountForSupplyID','','',0,'Account','OA_Accounts',0,0),
+(132,184,0,0,181,'Incomes account for zero VAT supply','OA_IncomeAccountForZeroVATID','','',0,'Account','OA_Accounts',0,0),
+(132,185,0,0,182,'Incomes account for untaxed supply','OA_IncomeAccountForUntaxedID','','',0,'Account','OA_Accounts',0,0),
+(132,186,0,0,183,'Expense account for item write off','OA_ExpenseForWriteOffAccountsID','','',0,'Account','OA_Accounts',0,0),
+(132,187,0,0,184,'Payable VAT account','OA_PayableVATAccountsID','','',0,'Account','OA_Accounts',0,0),
+(132,188,0,0,185,'Payable excise account','OA_PayableExciseAccountsID','','',0,'Account','OA_Accounts',0,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (133,'OA_TaskMenu','ViewOA_TaskMenu','ViewOA_TaskMenu','SELECT [OA_TaskMenu].[OA_TaskMenuID] AS [OA_TaskMenuID],[OA_TaskMenu].[OA_StylesID] AS [OA_StylesID],[OA_TaskMenu].[ViewName] AS [ViewName],[OA_TaskMenu].[IsDefault] AS [IsDefault],[OA_TaskMenu].[Leaf] AS [Leaf],[OA_TaskMenu].[ViewUpdateOA_MacrosID] AS [ViewUpdateOA_MacrosID],[OA_TaskMenu].[ParentID] AS [ParentID],[OA_TaskMenu].[MenuText] AS [MenuText],[OA_TaskMenu].[DLL] AS [DLL],[OA_TaskMenu].[FormName] AS [FormName],[OA_TaskMenu].[OA_MacrosID] AS [OA_MacrosID],[OA_TaskMenu].[GUID] AS [GUID],[OA_TaskMenu].[SequenceNumber] AS [SequenceNumber],[OA_TaskMenu].[Image] AS [Image],[OA_TaskMenu].[Level] AS [Level],[OA_TaskMenu].[ViewName] AS [View name],
         [OA_Styles1].[TableName] AS [Grouping table],[OA_Styles1].[Description] AS [Grouping description],[OA_TaskMenu].[IsDefault] AS [Is default],
         [OA_TaskMenu1].[GUID] AS [Parent GUID],
