@@ -1277,7 +1277,6 @@ CREATE TABLE [OA_TransactionTypes] (
     [Name] nvarchar(255) COLLATE NOCASE NULL,
     [Comment] ntext COLLATE NOCASE NULL,
     [Image] image NULL,
-    [OA_TransactionsID] int NULL,
     [OA_ExpenseAccountForFreeSupplyID] int NULL
 );
 CREATE TABLE [OA_TransactionUpdateDisable] (
