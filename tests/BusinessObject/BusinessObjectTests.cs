@@ -110,5 +110,23 @@ namespace Tests
             Assert.Equal(150.0, Convert.ToDouble(Result.Select("[Account]='1610'")[0]["Debit equivalent"]), 2);
             Assert.Equal(150.0, Convert.ToDouble(Result.Select("[Account]='3110'")[0]["Credit equivalent"]), 2);
         }
+
+        [Fact]
+        public void SupplyOperation_SavedDocument_ReadsBackThroughItsView()
+        {
+            SupplyOperation MySupply = new SupplyOperation();
+            Assert.True(MySupply.AddNew(ActiveDatabase), Errors());
+            Assert.True(MySupply.Update(), Errors());
+            Assert.True(new SupplyOperation().Get(MySupply.ID, ActiveDatabase, false), Errors());
+        }
+
+        [Fact]
+        public void ReturnToSupplier_SavedDocument_ReadsBackThroughItsView()
+        {
+            ReturnToSupplier MyReturn = new ReturnToSupplier();
+            Assert.True(MyReturn.AddNew(ActiveDatabase), Errors());
+            Assert.True(MyReturn.Update(), Errors());
+            Assert.True(new ReturnToSupplier().Get(MyReturn.ID, ActiveDatabase, false), Errors());
+        }
     }
 }
