@@ -449,7 +449,7 @@ CREATE TABLE [OA_Entries] (
     [Comment] nvarchar(500) COLLATE NOCASE NULL,
     [OA_SalaryResultsID] int NULL,
     [RelatedOA_TransactionsID] int NULL,
-    [BudgetTransactionDate] int NULL,
+    [BudgetTransactionDate] datetime NULL,
     [OA_ManagerialEntriesIDCommitment] int NULL,
     [OA_CostUnitIDApprovedBudget] int NULL,
     [OA_BudgetID] int NULL,
@@ -460,8 +460,8 @@ CREATE TABLE [OA_Entries] (
     [SequenceNumber] int NULL,
     [OA_CostCentreID] int NULL,
     [MainEntryID] int NULL,
-    [InternalTurnOver] nvarchar(255) COLLATE NOCASE NULL,
-    [TransferWithinCostCentreGroup] nvarchar(255) COLLATE NOCASE NULL,
+    [InternalTurnOver] bit NULL,
+    [TransferWithinCostCentreGroup] bit NULL,
     [RelatedOA_EntriesID] int NULL,
     [OA_CurrenciesID] int NULL,
     [OA_CostUnitID] int NULL,
@@ -483,7 +483,13 @@ CREATE TABLE [OA_Entries] (
     [StockAvailable] numeric(38, 8) NULL,
     [IsRateFixed] bit NULL,
     [Rate] numeric(38, 8) NULL,
-    [Rate2] numeric(38, 8) NULL
+    [Rate2] numeric(38, 8) NULL,
+    [MainEntry] bit NULL,
+    [Memorial] int NULL,
+    [AmountCalculationType] int NULL,
+    [ActionInCaseDisbalance] int NULL,
+    [RelatedSequenceNumber] int NULL,
+    [FieldBoolean] bit NULL
 );
 CREATE TABLE [OA_EntriesAudit] (
     [OA_EntriesAuditID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -499,7 +505,8 @@ CREATE TABLE [OA_FIFOLIFO] (
     [Equivalent2] numeric(38, 8) NULL,
     [InvoiceOA_EntriesID] int NULL,
     [OA_EntriesID] int NULL,
-    [Stock] numeric(38, 8) NULL
+    [Stock] numeric(38, 8) NULL,
+    [OA_TransactionsID] int NULL
 );
 CREATE TABLE [OA_FixedAssetsFormula] (
     [OA_FixedAssetsFormulaID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1005,7 +1012,8 @@ CREATE TABLE [OA_Rates] (
     [Rate] numeric(38, 8) NULL,
     [Rate2] numeric(38, 8) NULL,
     [SaleRate] numeric(38, 8) NULL,
-    [BuyRate] numeric(38, 8) NULL
+    [BuyRate] numeric(38, 8) NULL,
+    [Comment] ntext COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_SalaryAccounts] (
     [OA_SalaryAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1269,7 +1277,6 @@ CREATE TABLE [OA_TransactionTypes] (
     [Name] nvarchar(255) COLLATE NOCASE NULL,
     [Comment] ntext COLLATE NOCASE NULL,
     [Image] image NULL,
-    [OA_TransactionsID] int NULL,
     [OA_ExpenseAccountForFreeSupplyID] int NULL
 );
 CREATE TABLE [OA_TransactionUpdateDisable] (
@@ -1549,4 +1556,14 @@ CREATE TABLE [OA_Views] (
     [Filter] ntext COLLATE NOCASE NULL,
     [AllowManualChange] bit NULL,
     [ParentID] int NULL
+);
+-- the settings GalmeBex's GetSetting/SetSetting keep in the database, in the layout ClassInterfaceDB gives the interface database's SystemOptions
+CREATE TABLE [SystemOptions] (
+    [SystemOptionsID] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [ParentID] int NULL,
+    [Level] int NULL,
+    [SectionName] nvarchar(1000) COLLATE NOCASE NULL,
+    [KeyName] nvarchar(1000) COLLATE NOCASE NULL,
+    [ValueString] ntext COLLATE NOCASE NULL,
+    [ValueBinary] image NULL
 );

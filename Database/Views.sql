@@ -1,7 +1,8 @@
 -- Views of a local database are kept as declarations: OA_Views.ViewDeclaration is the SELECT that GetDataTable and
 -- ConstructSQLForView callers read, OA_ViewFields the fields the browse screens show. Each view holds its table's key and
 -- columns and the relation fields the upgrader gives it; operation views keep their transaction type GUID in the WHERE.
--- The OA_ViewFields flags not listed in the INSERTs (IsAttachedDocument, IsCustom, IsPicture, ShowCheckBox, FieldWithImage) are 0: see the UPDATE at the end.
+-- The OA_ViewFields flags not listed in the INSERTs (IsAttachedDocument, IsCustom, IsPicture, ShowCheckBox, FieldWithImage) are 0: see the UPDATE at the end;
+-- IsCustom fields (computed columns) hold their expression in Field, as ConstructSQLForView reads them.
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (1,'OA_ManagerialEntries','ViewOA_AcceptOperationItems','ViewOA_AcceptOperationItems','SELECT [OA_ManagerialEntriesID],[OA_CostDriverID],[OA_CostUnitID],[OA_CurrenciesID],[Comment],[OA_AccountsIDExpenseAccount],[FreeSupply],[StockBalance],[OA_StockUnitsIDStockBalance],[Excess],[Shortage],[OA_DebitorCreditorID],[ActualStockBalance],[BalanceStockInActualUnit],[ItemVATType],[SupplierItemVATType],[RSItemVATType],[OA_AccountsID],[ItemType],[FieldInt],[OA_AccountsIDTo],[IsAScrap],[ItemSalePrice],[ItemSalePriceOA_CurrenciesID],[ItemSalePriceOA_StockUnitsID],[ItemSalePriceInSaleCurrencyAndUnit],[OA_TransactionsIDPurchasePlan],[OA_CostUnitIDCommitment],[OA_ItemGroupID],[OA_ItemGroupIDCommitment],[OA_BudgetID],[OA_PurchasePlanID],[OA_AgreementsID],[Equivalent],[FieldDouble],[OA_TransactionsIDApprovedBudget],[QuantityInRegisterUnit],[UnitPrimeCost],[PrimeCost],[ToOA_CostCentreID],[DocumentDate],[DueDate],[SupplierAddress],[Receiver],[ReceiverAddress],[Rate],[IsRateFixed],[Amount],[VAT],[Excise],[RedistributableInvoiceExpense],[OA_TransactionTypesID],[DocumentComment],[NumericDocumentNumber],[DocumentNumber],[SellerID],[SupplierID],[OA_CostCentreID],[OA_StatusID],[OA_ParentAccountForSellerID],[OA_PayedVATAccountID],[SupplierAddressID],[OA_IncomeAccountForFreeSupplyID],[OA_PayedExciseAccountID],[OA_IncomeTaxAccountID],[OA_IncomeTaxExpenseAccountID],[OA_AccumulatedPensionAccountID],[OA_AccumulatedPensionExpenseAccountID],[ReceiverAddressID],[RS_Waybill_ID],[RS_Waybill_Number],[RS_VAT_ID],[RS_VAT_Number],[RS_TaxDocument_ID],[RS_TaxDocument_Number],[OwnerVATType],[DebitorCreditorVATType],[OA_ItemsID],[OA_TransactionsID],[Supplier],[OA_ParentAccountForBuyerID],[OA_IncomeAccountForEqualizeID],[OA_IncomeAccountForZeroVATID],[OA_IncomeAccountForUntaxedID],[OA_ReturnedGoodLossAccountID],[BuyerID],[ReceiverID],[IsStartBalance],[TransactionDate],[OrderDate],[OrderNumber],[OA_ParentForBuyerAccountsID],[OA_IncomesAccountForSupplyID],[OA_NonOperatingProfitAccountID],[OA_ProfitTaxPayableAccountID],[OA_CorrespondentExpenseAccountID],[ProfitTaxRate],[OA_ExpenseForWriteOffAccountsID],[OA_ExpenseAccountForFixedAssetWriteOffID],[OA_PayableVATAccountsID],[OA_PayableExciseAccountsID],[OA_SalePriceTypesID],[OA_StockUnitsID],[Price],[Item],[Unit],[ExciseRate],[Quantity],[VATRate],[ItemCode],[OA_EntriesID],[Name],[Description],[SequenceNumber],[OA_ManagerialEntries].[FreeSupply] AS [Free accept],[OA_ManagerialEntries].[ItemVATType] AS [Item VAT type],[OA_ManagerialEntries].[SupplierItemVATType] AS [Supplier item VAT type]
 FROM [OA_ManagerialEntries]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -715,8 +716,12 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (6,123,0,0,122,'Currency','OA_CurrenciesID','','7f1099fc-af27-4ed0-a2a6-11345236f76a',0,'Currency','OA_Currencies',0,0),
 (6,124,0,0,123,'Cost unit','OA_CostUnitID','','7f1099fc-af27-4ed0-a2a6-11345236f76a',0,'Name','OA_CostUnit',0,1),
 (6,125,0,0,124,'RS Tax document number','OA_TransactionsID','','a5ee6b52-e21f-4cee-a63f-32a8dab8f643',0,'RS_TaxDocument_Number','OA_Transactions',0,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (7,'OA_Accounts','ViewOA_Accounts','ViewOA_Accounts','SELECT [OA_AccountsID],[BackColor],[Account],[Close],[Leaf],[ParentID],[Category],[OA_ItemsID],[OA_DebitorCreditorID],[Name],[Type],[Nonbalance],[WriteOffMethod],[EnableMinusStockBalance],[Level],[Comment],[OA_EntriesID],[OA_TransactionsID],[Amount],[Equivalent],[Equivalent2],[OA_StockUnitsID],[Stock],[StockAvailable],[Quantity],[StockRegisterRate],[IsRateFixed],[MainEntry],[Rate],[Rate2],[ActionInCaseDisbalance],[InternalTurnOver],[TransferWithinCostCentreGroup],[IsReverseEntry],[OA_CurrenciesID],[OA_CostCentreID],[OA_CostUnitID],[OA_Accounts].[BackColor] AS [Account back color]
-FROM [OA_Accounts]',0,'JaldaDor',0,1);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (7,'OA_Accounts','ViewOA_Accounts','ViewOA_Accounts','SELECT [OA_Accounts].[OA_AccountsID] AS [OA_AccountsID],[OA_Accounts].[BackColor] AS [BackColor],[OA_Accounts].[Account] AS [Account],[OA_Accounts].[Close] AS [Close],[OA_Accounts].[Leaf] AS [Leaf],[OA_Accounts].[ParentID] AS [ParentID],[OA_Accounts].[Category] AS [Category],[OA_Accounts].[OA_ItemsID] AS [OA_ItemsID],[OA_Accounts].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Accounts].[Name] AS [Name],[OA_Accounts].[Type] AS [Type],[OA_Accounts].[Nonbalance] AS [Nonbalance],[OA_Accounts].[WriteOffMethod] AS [WriteOffMethod],[OA_Accounts].[EnableMinusStockBalance] AS [EnableMinusStockBalance],[OA_Accounts].[Level] AS [Level],[OA_Accounts].[Comment] AS [Comment],[OA_Accounts].[OA_EntriesID] AS [OA_EntriesID],[OA_Accounts].[OA_TransactionsID] AS [OA_TransactionsID],[OA_Accounts].[Amount] AS [Amount],[OA_Accounts].[Equivalent] AS [Equivalent],[OA_Accounts].[Equivalent2] AS [Equivalent2],[OA_Accounts].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Accounts].[Stock] AS [Stock],[OA_Accounts].[StockAvailable] AS [StockAvailable],[OA_Accounts].[Quantity] AS [Quantity],[OA_Accounts].[StockRegisterRate] AS [StockRegisterRate],[OA_Accounts].[IsRateFixed] AS [IsRateFixed],[OA_Accounts].[MainEntry] AS [MainEntry],[OA_Accounts].[Rate] AS [Rate],[OA_Accounts].[Rate2] AS [Rate2],[OA_Accounts].[ActionInCaseDisbalance] AS [ActionInCaseDisbalance],[OA_Accounts].[InternalTurnOver] AS [InternalTurnOver],[OA_Accounts].[TransferWithinCostCentreGroup] AS [TransferWithinCostCentreGroup],[OA_Accounts].[IsReverseEntry] AS [IsReverseEntry],[OA_Accounts].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Accounts].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Accounts].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Accounts].[BackColor] AS [Account back color],[OA_Accounts].[WriteOffMethod] AS [WriteOff Method],[OA_Items1].[ItemType] AS [Item type],[OA_DebitorCreditor1].[IsPerson] AS [Is person]
+FROM [OA_DebitorCreditor] AS [OA_DebitorCreditor1] RIGHT JOIN 
+    ([OA_Items] AS [OA_Items1] RIGHT JOIN 
+    [OA_Accounts] 
+    ON [OA_Items1].[OA_ItemsID]=[OA_Accounts].[OA_ItemsID]) 
+    ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[OA_Accounts].[OA_DebitorCreditorID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (7,1,0,0,0,'OA_AccountsID','OA_AccountsID','','',1,'','',NULL,0),
 (7,2,0,0,1,'BackColor','BackColor','','',0,'','',NULL,0),
@@ -755,7 +760,10 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (7,35,0,0,34,'OA_CurrenciesID','OA_CurrenciesID','','',0,'','',NULL,0),
 (7,36,0,0,35,'OA_CostCentreID','OA_CostCentreID','','',0,'','',NULL,0),
 (7,37,0,0,36,'OA_CostUnitID','OA_CostUnitID','','',0,'','',NULL,0),
-(7,38,0,0,37,'Account back color','BackColor','','C805223B-BA2D-49BA-B202-63BF832285A4',0,'','',0,1);
+(7,38,0,0,37,'Account back color','BackColor','','C805223B-BA2D-49BA-B202-63BF832285A4',0,'','',0,1),
+(7,39,0,0,38,'WriteOff Method','WriteOffMethod','','',0,'','',0,0),
+(7,40,0,0,39,'Item type','OA_ItemsID','','',0,'ItemType','OA_Items',0,0),
+(7,41,0,0,40,'Is person','OA_DebitorCreditorID','','',0,'IsPerson','OA_DebitorCreditor',0,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (8,'OA_TrialBalanceAccounts','ViewOA_ActiveTrialBalanceAccounts','ViewOA_ActiveTrialBalanceAccounts','SELECT [OA_TrialBalanceAccounts].[OA_TrialBalanceAccountsID] AS [OA_TrialBalanceAccountsID],[OA_TrialBalanceAccounts].[SequenceNumber] AS [SequenceNumber],[OA_TrialBalanceAccounts].[Comment1] AS [Comment1],[OA_TrialBalanceAccounts].[OA_AccountsID] AS [OA_AccountsID],[OA_TrialBalanceAccounts].[Comment2] AS [Comment2],[OA_TrialBalanceAccounts].[Type] AS [Type],
         [OA_Accounts1].[Account] AS [Account]
 FROM [OA_Accounts] AS [OA_Accounts1] RIGHT JOIN [OA_TrialBalanceAccounts]
@@ -4387,7 +4395,7 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (100,'OA_Parameters','ViewOA_ParametersBrief','ViewOA_ParametersBrief','SELECT [OA_Parameters].[OA_ParametersID] AS [OA_ParametersID],[OA_Parameters].[ComboButtonListItemsCount] AS [ComboButtonListItemsCount],[OA_Parameters].[WOBConvertorStatus] AS [WOBConvertorStatus],[OA_Parameters].[ComboButtonListEnableItemCodeContecstSearch] AS [ComboButtonListEnableItemCodeContecstSearch],[OA_Parameters].[VATType] AS [VATType],[OA_Parameters].[BuildNumber] AS [BuildNumber],[OA_Parameters].[OA_CityID] AS [OA_CityID],[OA_Parameters].[OwnerZip] AS [OwnerZip],[OA_Parameters].[MakeActionLog] AS [MakeActionLog],[OA_Parameters].[SetTransactionCreateAndLastUpdateDateTime] AS [SetTransactionCreateAndLastUpdateDateTime],[OA_Parameters].[DatabaseType] AS [DatabaseType],[OA_Parameters].[DatabaseLanguage] AS [DatabaseLanguage],[OA_Parameters].[OA_CountryID] AS [OA_CountryID],[OA_Parameters].[OwnerCode] AS [OwnerCode],[OA_Parameters].[OwnerName] AS [OwnerName],[OA_Parameters].[OwnerAddress] AS [OwnerAddress],[OA_Parameters].[OwnerFirstPerson] AS [OwnerFirstPerson],[OA_Parameters].[OwnerSecondPerson] AS [OwnerSecondPerson],[OA_Parameters].[RegisterCurrenciesID] AS [RegisterCurrenciesID],[OA_Parameters].[RegisterCurrenciesID2] AS [RegisterCurrenciesID2],[OA_Parameters].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Parameters].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Parameters].[Major] AS [Major],[OA_Parameters].[Minor] AS [Minor],[OA_Parameters].[Revision] AS [Revision],[OA_Parameters].[CostCentreID] AS [CostCentreID],[OA_Parameters].[OA_UsersIDUpgrader] AS [OA_UsersIDUpgrader],[OA_Parameters].[Name] AS [Name],[OA_Parameters].[CostUnit] AS [CostUnit],[OA_Parameters].[CostUnitCode] AS [CostUnitCode],[OA_Parameters].[ComboButtonListItemsCount] AS [Combobutton list items count],[OA_Parameters].[BuildNumber] AS [Build number],
         [OA_CostUnit1].[Code] AS [Cost unit code],
         [OA_CostCentre1].[Name] AS [Cost centre name],
-        [OA_Currencies1].[Currency] AS [Register currency],[OA_Parameters].[OwnerName] AS [Owner name],[OA_Parameters].[OwnerAddress] AS [Owner Address],[OA_CostCentre1].[Name] AS [Cost centre]
+        [OA_Currencies1].[Currency] AS [Register currency],[OA_Parameters].[OwnerName] AS [Owner name],[OA_Parameters].[OwnerAddress] AS [Owner Address],[OA_CostCentre1].[Name] AS [Cost centre],[OA_CostUnit1].[Name] AS [Cost unit name],[OA_CostCentre1].[OA_CostCentreGroupID] AS [OA_CostCentreGroupID]
 FROM [OA_Currencies] AS [OA_Currencies1] RIGHT JOIN 
                ([OA_CostCentre] AS [OA_CostCentre1] RIGHT JOIN 
            ([OA_CostUnit] AS [OA_CostUnit1] RIGHT JOIN [OA_Parameters]
@@ -4432,7 +4440,9 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (100,35,0,0,34,'Register currency','RegisterCurrenciesID','','',0,'Currency','OA_Currencies',NULL,0),
 (100,36,0,0,35,'Owner name','OwnerName','','',0,'','',NULL,0),
 (100,37,0,0,36,'Owner Address','OwnerAddress','','',0,'','',NULL,0),
-(100,38,0,0,37,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0);
+(100,38,0,0,37,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0),
+(100,39,0,0,38,'Cost unit name','OA_CostUnitID','','',0,'Name','OA_CostUnit',0,0),
+(100,40,0,0,39,'OA_CostCentreGroupID','OA_CostCentreID','','',0,'OA_CostCentreGroupID','OA_CostCentre',0,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (101,'OA_TrialBalanceAccounts','ViewOA_PassiveTrialBalanceAccounts','ViewOA_PassiveTrialBalanceAccounts','SELECT [OA_TrialBalanceAccounts].[OA_TrialBalanceAccountsID] AS [OA_TrialBalanceAccountsID],[OA_TrialBalanceAccounts].[SequenceNumber] AS [SequenceNumber],[OA_TrialBalanceAccounts].[Comment1] AS [Comment1],[OA_TrialBalanceAccounts].[OA_AccountsID] AS [OA_AccountsID],[OA_TrialBalanceAccounts].[Comment2] AS [Comment2],[OA_TrialBalanceAccounts].[Type] AS [Type],
         [OA_Accounts1].[Account] AS [Account]
 FROM [OA_Accounts] AS [OA_Accounts1] RIGHT JOIN [OA_TrialBalanceAccounts]
@@ -5754,8 +5764,10 @@ INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewD
         [OA_Accounts3].[Account] AS [Expense account for item write off],
         [OA_Accounts4].[Account] AS [Expense account for fixed asset write off],
         [OA_Accounts5].[Account] AS [Payed VAT account],
-        [OA_Accounts6].[Account] AS [Payed excise account],[OA_Transactions].[IsRateFixed] AS [Is rate fixed],[OA_Transactions].[DocumentalConfirm] AS [Documental confirm],[OA_Transactions].[HasEntries] AS [Has entries],[OA_Transactions].[ReturnToSupplierOperationsReceiverAddressesID] AS [ReceiverAddressesID],[OA_Transactions].[DueDate] AS [Due date],[OA_DebitorCreditor2].[Name] AS [Supplier]
-FROM [OA_Accounts] AS [OA_Accounts6] RIGHT JOIN 
+        [OA_Accounts6].[Account] AS [Payed excise account],[OA_Transactions].[IsRateFixed] AS [Is rate fixed],[OA_Transactions].[DocumentalConfirm] AS [Documental confirm],[OA_Transactions].[HasEntries] AS [Has entries],[OA_Transactions].[ReturnToSupplierOperationsReceiverAddressesID] AS [ReceiverAddressesID],[OA_Transactions].[DueDate] AS [Due date],[OA_DebitorCreditor2].[Name] AS [Supplier],[OA_DebitorCreditor1].[Name] AS [Seller name],[OA_DebitorCreditor2].[Name] AS [Supplier name],[OA_Status1].[Name] AS [Status],[OA_Currencies1].[Currency] AS [Currency]
+FROM [OA_Currencies] AS [OA_Currencies1] RIGHT JOIN 
+    ([OA_Status] AS [OA_Status1] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts6] RIGHT JOIN 
                                        ([OA_Accounts] AS [OA_Accounts5] RIGHT JOIN 
                                    ([OA_Accounts] AS [OA_Accounts4] RIGHT JOIN 
                                ([OA_Accounts] AS [OA_Accounts3] RIGHT JOIN 
@@ -5772,7 +5784,9 @@ FROM [OA_Accounts] AS [OA_Accounts6] RIGHT JOIN
                           ON [OA_Accounts3].[OA_AccountsID]=[OA_Transactions].[OA_ExpenseForWriteOffAccountsID]) 
                               ON [OA_Accounts4].[OA_AccountsID]=[OA_Transactions].[OA_ExpenseAccountForFixedAssetWriteOffID]) 
                                   ON [OA_Accounts5].[OA_AccountsID]=[OA_Transactions].[OA_PayedVATAccountID]) 
-                                      ON [OA_Accounts6].[OA_AccountsID]=[OA_Transactions].[OA_PayedExciseAccountsID]
+                                      ON [OA_Accounts6].[OA_AccountsID]=[OA_Transactions].[OA_PayedExciseAccountsID]) 
+    ON [OA_Status1].[OA_StatusID]=[OA_Transactions].[OA_StatusID]) 
+    ON [OA_Currencies1].[OA_CurrenciesID]=[OA_Transactions].[OA_CurrenciesID]
  WHERE [OA_Transactions].[OA_TransactionTypesID] IN (SELECT [OA_TransactionTypesID] FROM [OA_TransactionTypes] WHERE [GUID]=N''BC1B5A6E-07AE-4933-A34C-9ED7F923C5B8'')',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (116,1,0,0,0,'OA_TransactionsID','OA_TransactionsID','','',1,'','',NULL,0),
@@ -5960,7 +5974,11 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (116,184,0,0,183,'Has entries','HasEntries','','9ae6e364-7395-4fc7-b695-c317833d076d',0,'','',0,0),
 (116,185,0,0,184,'ReceiverAddressesID','ReturnToSupplierOperationsReceiverAddressesID','','81ec3a35-9893-4a97-b176-81c4a4475552',0,'','',0,0),
 (116,186,0,0,185,'Due date','DueDate','','da79ec6a-e216-4e09-a863-1e1a42f93f24',0,'','',0,0),
-(116,187,0,0,185,'Supplier','SupplierID','','6906ba77-7235-4855-866e-ad553ef1d14f',0,'Name','OA_DebitorCreditor',0,0);
+(116,187,0,0,185,'Supplier','SupplierID','','6906ba77-7235-4855-866e-ad553ef1d14f',0,'Name','OA_DebitorCreditor',0,0),
+(116,188,0,0,186,'Seller name','SellerID','','',0,'Name','OA_DebitorCreditor',0,0),
+(116,189,0,0,187,'Supplier name','SupplierID','','',0,'Name','OA_DebitorCreditor',0,0),
+(116,190,0,0,188,'Status','OA_StatusID','','',0,'Name','OA_Status',0,0),
+(116,191,0,0,189,'Currency','OA_CurrenciesID','','',0,'Currency','OA_Currencies',0,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (117,'OA_SalaryAccounts','ViewOA_SalaryAccounts','ViewOA_SalaryAccounts','SELECT [OA_SalaryAccountsID],[IsDefault],[Name],[Description],[OA_AccountsID],[CreateSubAccounts],[OA_SalaryAccounts].[IsDefault] AS [Is default]
 FROM [OA_SalaryAccounts]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -6165,8 +6183,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (125,6,0,0,5,'Description','OA_SalePriceTypesID','','',0,'Description','OA_SalePriceTypes',NULL,0),
 (125,7,0,0,6,'Currency','OA_CurrenciesID','','',0,'Currency','OA_Currencies',NULL,0),
 (125,8,0,0,7,'Sale price','SalePrice','','',0,'','',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (126,'OA_Items','ViewOA_Service','ViewOA_Service','SELECT [OA_ItemsID],[OA_CostUnitID],[OA_AccountsIDExpenseAccount],[VATType],[OA_ManufacturersID],[OA_CurrenciesID],[OA_StockUnitsID_SaleUnit],[CodeContainsWeight],[DateOfExpiration],[FieldCurrency],[FieldInt],[CodeContainsQuantity],[DepreciationAccrueMethod2],[BalanceCost2],[LiquidationValue2],[ServiceLife2],[ProductionQuantityServiceLife2],[ProductionQuantityChargingPeriod2],[RemainedMonthsQuantityServiceLife2],[YearDepreciationCoefficient2],[ChargingMonthsQuantity2],[DepreciationCost2],[DepreciationAccrueAmount2],[BalanceCostRevaluationAmount2],[TotalWear2],[TotalWearRevaluationAmount2],[OA_CostCentreID2],[ExciseRate],[OA_StockUnitsID_ExciseUnit],[HasDoubleRegisterUnit],[PriceIncreasePercentage],[Code],[Name],[CloseDate],[ItemType],[Comment],[OA_StockUnitsID],[OA_AccountsID],[SalePrice],[OA_ItemGroupID],[OA_DebitorCreditorID],[TechnicalDatas],[DepreciationAccrueMethod],[InventoryNumber],[ProductionDate],[IncomeDate],[DateFunctioningBegan],[BalanceCost],[Quantity],[LiquidationValue],[ServiceLife],[ProductionQuantityServiceLife],[ProductionQuantityChargingPeriod],[RemainedMonthsQuantityServiceLife],[YearDepreciationCoefficient],[ChargingMonthsQuantity],[DepreciationCost],[DepreciationAccrueAmount],[TotalWearRevaluationAmount],[TotalWear],[BalanceCostRevaluationAmount],[VAT],[ClosedByDesintegration],[ClosedByIntegration],[TotalWearOA_AccountsID],[OA_EmployeeDepartmentID],[ManufacturerNumber],[WrittenOff],[TotalWearByPurchaseDocument],[Transmetted],[OA_CostCentreID],[NotValuable],[TechnicalDatasTMP],[FieldBoolean],[ID],[Currency],[OA_SalePricesID],[OA_SalePriceTypesID],[Sale price],[InventaryNumber],[IsProductForRetailSale],[Account],[OA_Items].[VATType] AS [VAT type]
-FROM [OA_Items]',0,'JaldaDor',0,1);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (126,'OA_Items','ViewOA_Service','ViewOA_Service','SELECT [OA_Items].[OA_ItemsID] AS [OA_ItemsID],[OA_Items].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Items].[OA_AccountsIDExpenseAccount] AS [OA_AccountsIDExpenseAccount],[OA_Items].[VATType] AS [VATType],[OA_Items].[OA_ManufacturersID] AS [OA_ManufacturersID],[OA_Items].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Items].[OA_StockUnitsID_SaleUnit] AS [OA_StockUnitsID_SaleUnit],[OA_Items].[CodeContainsWeight] AS [CodeContainsWeight],[OA_Items].[DateOfExpiration] AS [DateOfExpiration],[OA_Items].[FieldCurrency] AS [FieldCurrency],[OA_Items].[FieldInt] AS [FieldInt],[OA_Items].[CodeContainsQuantity] AS [CodeContainsQuantity],[OA_Items].[DepreciationAccrueMethod2] AS [DepreciationAccrueMethod2],[OA_Items].[BalanceCost2] AS [BalanceCost2],[OA_Items].[LiquidationValue2] AS [LiquidationValue2],[OA_Items].[ServiceLife2] AS [ServiceLife2],[OA_Items].[ProductionQuantityServiceLife2] AS [ProductionQuantityServiceLife2],[OA_Items].[ProductionQuantityChargingPeriod2] AS [ProductionQuantityChargingPeriod2],[OA_Items].[RemainedMonthsQuantityServiceLife2] AS [RemainedMonthsQuantityServiceLife2],[OA_Items].[YearDepreciationCoefficient2] AS [YearDepreciationCoefficient2],[OA_Items].[ChargingMonthsQuantity2] AS [ChargingMonthsQuantity2],[OA_Items].[DepreciationCost2] AS [DepreciationCost2],[OA_Items].[DepreciationAccrueAmount2] AS [DepreciationAccrueAmount2],[OA_Items].[BalanceCostRevaluationAmount2] AS [BalanceCostRevaluationAmount2],[OA_Items].[TotalWear2] AS [TotalWear2],[OA_Items].[TotalWearRevaluationAmount2] AS [TotalWearRevaluationAmount2],[OA_Items].[OA_CostCentreID2] AS [OA_CostCentreID2],[OA_Items].[ExciseRate] AS [ExciseRate],[OA_Items].[OA_StockUnitsID_ExciseUnit] AS [OA_StockUnitsID_ExciseUnit],[OA_Items].[HasDoubleRegisterUnit] AS [HasDoubleRegisterUnit],[OA_Items].[PriceIncreasePercentage] AS [PriceIncreasePercentage],[OA_Items].[Code] AS [Code],[OA_Items].[Name] AS [Name],[OA_Items].[CloseDate] AS [CloseDate],[OA_Items].[ItemType] AS [ItemType],[OA_Items].[Comment] AS [Comment],[OA_Items].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Items].[OA_AccountsID] AS [OA_AccountsID],[OA_Items].[SalePrice] AS [SalePrice],[OA_Items].[OA_ItemGroupID] AS [OA_ItemGroupID],[OA_Items].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Items].[TechnicalDatas] AS [TechnicalDatas],[OA_Items].[DepreciationAccrueMethod] AS [DepreciationAccrueMethod],[OA_Items].[InventoryNumber] AS [InventoryNumber],[OA_Items].[ProductionDate] AS [ProductionDate],[OA_Items].[IncomeDate] AS [IncomeDate],[OA_Items].[DateFunctioningBegan] AS [DateFunctioningBegan],[OA_Items].[BalanceCost] AS [BalanceCost],[OA_Items].[Quantity] AS [Quantity],[OA_Items].[LiquidationValue] AS [LiquidationValue],[OA_Items].[ServiceLife] AS [ServiceLife],[OA_Items].[ProductionQuantityServiceLife] AS [ProductionQuantityServiceLife],[OA_Items].[ProductionQuantityChargingPeriod] AS [ProductionQuantityChargingPeriod],[OA_Items].[RemainedMonthsQuantityServiceLife] AS [RemainedMonthsQuantityServiceLife],[OA_Items].[YearDepreciationCoefficient] AS [YearDepreciationCoefficient],[OA_Items].[ChargingMonthsQuantity] AS [ChargingMonthsQuantity],[OA_Items].[DepreciationCost] AS [DepreciationCost],[OA_Items].[DepreciationAccrueAmount] AS [DepreciationAccrueAmount],[OA_Items].[TotalWearRevaluationAmount] AS [TotalWearRevaluationAmount],[OA_Items].[TotalWear] AS [TotalWear],[OA_Items].[BalanceCostRevaluationAmount] AS [BalanceCostRevaluationAmount],[OA_Items].[VAT] AS [VAT],[OA_Items].[ClosedByDesintegration] AS [ClosedByDesintegration],[OA_Items].[ClosedByIntegration] AS [ClosedByIntegration],[OA_Items].[TotalWearOA_AccountsID] AS [TotalWearOA_AccountsID],[OA_Items].[OA_EmployeeDepartmentID] AS [OA_EmployeeDepartmentID],[OA_Items].[ManufacturerNumber] AS [ManufacturerNumber],[OA_Items].[WrittenOff] AS [WrittenOff],[OA_Items].[TotalWearByPurchaseDocument] AS [TotalWearByPurchaseDocument],[OA_Items].[Transmetted] AS [Transmetted],[OA_Items].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Items].[NotValuable] AS [NotValuable],[OA_Items].[TechnicalDatasTMP] AS [TechnicalDatasTMP],[OA_Items].[FieldBoolean] AS [FieldBoolean],[OA_Items].[ID] AS [ID],[OA_Items].[Currency] AS [Currency],[OA_Items].[OA_SalePricesID] AS [OA_SalePricesID],[OA_Items].[OA_SalePriceTypesID] AS [OA_SalePriceTypesID],[OA_Items].[Sale price] AS [Sale price],[OA_Items].[InventaryNumber] AS [InventaryNumber],[OA_Items].[IsProductForRetailSale] AS [IsProductForRetailSale],[OA_Items].[Account] AS [Account],[OA_Items].[VATType] AS [VAT type],[OA_Items].[ItemType] AS [Item type],[OA_Accounts1].[Account] AS [Expense account for service purchase],[OA_ItemGroup1].[Name] AS [Group],[OA_ItemGroup1].[Code] AS [Item group code],[OA_StockUnits1].[Unit] AS [Unit],[OA_CostUnit1].[Name] AS [Cost unit],[OA_CostUnit1].[Code] AS [Cost unit code]
+FROM [OA_CostUnit] AS [OA_CostUnit1] RIGHT JOIN 
+    ([OA_StockUnits] AS [OA_StockUnits1] RIGHT JOIN 
+    ([OA_ItemGroup] AS [OA_ItemGroup1] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts1] RIGHT JOIN 
+    [OA_Items] 
+    ON [OA_Accounts1].[OA_AccountsID]=[OA_Items].[OA_AccountsIDExpenseAccount]) 
+    ON [OA_ItemGroup1].[OA_ItemGroupID]=[OA_Items].[OA_ItemGroupID]) 
+    ON [OA_StockUnits1].[OA_StockUnitsID]=[OA_Items].[OA_StockUnitsID]) 
+    ON [OA_CostUnit1].[OA_CostUnitID]=[OA_Items].[OA_CostUnitID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (126,1,0,0,0,'OA_ItemsID','OA_ItemsID','','',1,'','',NULL,0),
 (126,2,0,0,1,'OA_CostUnitID','OA_CostUnitID','','',0,'','',NULL,0),
@@ -6250,7 +6276,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (126,80,0,0,79,'InventaryNumber','InventaryNumber','','',0,'','',NULL,0),
 (126,81,0,0,80,'IsProductForRetailSale','IsProductForRetailSale','','',0,'','',NULL,0),
 (126,82,0,0,81,'Account','Account','','',0,'','',NULL,0),
-(126,83,0,0,82,'VAT type','VATType','','14689682-321c-45b8-9fa8-f1b53ec78e51',0,'','',0,1);
+(126,83,0,0,82,'VAT type','VATType','','14689682-321c-45b8-9fa8-f1b53ec78e51',0,'','',0,1),
+(126,84,0,0,83,'Item type','ItemType','','',0,'','',0,0),
+(126,85,0,0,84,'Expense account for service purchase','OA_AccountsIDExpenseAccount','','',0,'Account','OA_Accounts',0,0),
+(126,86,0,0,85,'Group','OA_ItemGroupID','','',0,'Name','OA_ItemGroup',0,0),
+(126,87,0,0,86,'Item group code','OA_ItemGroupID','','',0,'Code','OA_ItemGroup',0,0),
+(126,88,0,0,87,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0),
+(126,89,0,0,88,'Cost unit','OA_CostUnitID','','',0,'Name','OA_CostUnit',0,0),
+(126,90,0,0,89,'Cost unit code','OA_CostUnitID','','',0,'Code','OA_CostUnit',0,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (127,'OA_SourceOfFinancing','ViewOA_SourceOfFinancing','ViewOA_SourceOfFinancing','SELECT [OA_SourceOfFinancingID],[Name]
 FROM [OA_SourceOfFinancing]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -6556,15 +6589,37 @@ INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewD
         [OA_DebitorCreditor1].[OA_DebitorCreditorGroupID] AS [OA_DebitorCreditorGroupID],
         [OA_Accounts1].[Account] AS [Expense account for fixed asset write off],[OA_Transactions].[RS_TaxDocument_Number] AS [RS Tax document number],[OA_Transactions].[OwnerVATType] AS [Owner VAT type],[OA_Transactions].[DebitorCreditorVATType] AS [DebitorCreditor VAT type],[OA_Transactions].[IsRateFixed] AS [Is rate fixed],
         [OA_Accounts2].[Account] AS [Expense account for free supply],[OA_Transactions].[DueDate] AS [Due date],
-        [OA_SalePriceTypes1].[Description] AS [Price type]
-FROM [OA_SalePriceTypes] AS [OA_SalePriceTypes1] RIGHT JOIN 
+        [OA_SalePriceTypes1].[Description] AS [Price type],[OA_Transactions].[DocumentalConfirm] AS [Documental confirm],[OA_DebitorCreditor1].[Code] AS [Buyer code],[OA_DebitorCreditor1].[Name] AS [Buyer name],[OA_DebitorCreditor2].[Code] AS [Receiver code],[OA_DebitorCreditor2].[Name] AS [Receiver name],[OA_CostCentre1].[Name] AS [Cost centre],[OA_Status1].[Name] AS [Status],[OA_Currencies1].[Currency] AS [Currency],[OA_Accounts3].[Account] AS [Parent account for a buyer],[OA_Accounts4].[Account] AS [Incomes account for supply],[OA_Accounts5].[Account] AS [Incomes account for zero VAT supply],[OA_Accounts6].[Account] AS [Incomes account for untaxed supply],[OA_Accounts7].[Account] AS [Expense account for item write off],[OA_Accounts8].[Account] AS [Payable VAT account],[OA_Accounts9].[Account] AS [Payable excise account]
+FROM [OA_Accounts] AS [OA_Accounts9] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts8] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts7] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts6] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts5] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts4] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts3] RIGHT JOIN 
+    ([OA_Currencies] AS [OA_Currencies1] RIGHT JOIN 
+    ([OA_Status] AS [OA_Status1] RIGHT JOIN 
+    ([OA_CostCentre] AS [OA_CostCentre1] RIGHT JOIN 
+    ([OA_DebitorCreditor] AS [OA_DebitorCreditor2] RIGHT JOIN 
+    ([OA_SalePriceTypes] AS [OA_SalePriceTypes1] RIGHT JOIN 
                    ([OA_Accounts] AS [OA_Accounts2] RIGHT JOIN 
                ([OA_Accounts] AS [OA_Accounts1] RIGHT JOIN 
            ([OA_DebitorCreditor] AS [OA_DebitorCreditor1] RIGHT JOIN [OA_Transactions]
       ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[OA_Transactions].[BuyerID]) 
           ON [OA_Accounts1].[OA_AccountsID]=[OA_Transactions].[OA_ExpenseAccountForFixedAssetWriteOffID]) 
               ON [OA_Accounts2].[OA_AccountsID]=[OA_Transactions].[OA_ExpenseAccountForFreeSupplyID]) 
-                  ON [OA_SalePriceTypes1].[OA_SalePriceTypesID]=[OA_Transactions].[OA_SalePriceTypesID]
+                  ON [OA_SalePriceTypes1].[OA_SalePriceTypesID]=[OA_Transactions].[OA_SalePriceTypesID]) 
+    ON [OA_DebitorCreditor2].[OA_DebitorCreditorID]=[OA_Transactions].[ReceiverID]) 
+    ON [OA_CostCentre1].[OA_CostCentreID]=[OA_Transactions].[OA_CostCentreID]) 
+    ON [OA_Status1].[OA_StatusID]=[OA_Transactions].[OA_StatusID]) 
+    ON [OA_Currencies1].[OA_CurrenciesID]=[OA_Transactions].[OA_CurrenciesID]) 
+    ON [OA_Accounts3].[OA_AccountsID]=[OA_Transactions].[OA_ParentForBuyerAccountsID]) 
+    ON [OA_Accounts4].[OA_AccountsID]=[OA_Transactions].[OA_IncomesAccountForSupplyID]) 
+    ON [OA_Accounts5].[OA_AccountsID]=[OA_Transactions].[OA_IncomeAccountForZeroVATID]) 
+    ON [OA_Accounts6].[OA_AccountsID]=[OA_Transactions].[OA_IncomeAccountForUntaxedID]) 
+    ON [OA_Accounts7].[OA_AccountsID]=[OA_Transactions].[OA_ExpenseForWriteOffAccountsID]) 
+    ON [OA_Accounts8].[OA_AccountsID]=[OA_Transactions].[OA_PayableVATAccountsID]) 
+    ON [OA_Accounts9].[OA_AccountsID]=[OA_Transactions].[OA_PayableExciseAccountsID]
  WHERE [OA_Transactions].[OA_TransactionTypesID] IN (SELECT [OA_TransactionTypesID] FROM [OA_TransactionTypes] WHERE [GUID]=N''51FB3A8D-1B84-4668-B7F9-1F69D269E9B6'')',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (132,1,0,0,0,'OA_TransactionsID','OA_TransactionsID','','',1,'','',NULL,0),
@@ -6737,7 +6792,22 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (132,170,0,0,168,'Is rate fixed','IsRateFixed','','6f4e902b-cd9d-4d66-a85e-1f7174ba3610',0,'','',0,0),
 (132,171,0,0,168,'Expense account for free supply','OA_ExpenseAccountForFreeSupplyID','','72e8aba8-af13-4860-8226-418134c3004f',0,'Account','OA_Accounts',0,0),
 (132,172,0,0,169,'Due date','DueDate','','c49d772c-0a80-45a0-912d-700044b7c37b',0,'','',0,0),
-(132,173,0,0,170,'Price type','OA_SalePriceTypesID','','e272d26c-d7f0-46c0-871b-0a26f97809a2',0,'Description','OA_SalePriceTypes',0,0);
+(132,173,0,0,170,'Price type','OA_SalePriceTypesID','','e272d26c-d7f0-46c0-871b-0a26f97809a2',0,'Description','OA_SalePriceTypes',0,0),
+(132,174,0,0,171,'Documental confirm','DocumentalConfirm','','',0,'','',0,0),
+(132,175,0,0,172,'Buyer code','BuyerID','','',0,'Code','OA_DebitorCreditor',0,0),
+(132,176,0,0,173,'Buyer name','BuyerID','','',0,'Name','OA_DebitorCreditor',0,0),
+(132,177,0,0,174,'Receiver code','ReceiverID','','',0,'Code','OA_DebitorCreditor',0,0),
+(132,178,0,0,175,'Receiver name','ReceiverID','','',0,'Name','OA_DebitorCreditor',0,0),
+(132,179,0,0,176,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',0,0),
+(132,180,0,0,177,'Status','OA_StatusID','','',0,'Name','OA_Status',0,0),
+(132,181,0,0,178,'Currency','OA_CurrenciesID','','',0,'Currency','OA_Currencies',0,0),
+(132,182,0,0,179,'Parent account for a buyer','OA_ParentForBuyerAccountsID','','',0,'Account','OA_Accounts',0,0),
+(132,183,0,0,180,'Incomes account for supply','OA_IncomesAccountForSupplyID','','',0,'Account','OA_Accounts',0,0),
+(132,184,0,0,181,'Incomes account for zero VAT supply','OA_IncomeAccountForZeroVATID','','',0,'Account','OA_Accounts',0,0),
+(132,185,0,0,182,'Incomes account for untaxed supply','OA_IncomeAccountForUntaxedID','','',0,'Account','OA_Accounts',0,0),
+(132,186,0,0,183,'Expense account for item write off','OA_ExpenseForWriteOffAccountsID','','',0,'Account','OA_Accounts',0,0),
+(132,187,0,0,184,'Payable VAT account','OA_PayableVATAccountsID','','',0,'Account','OA_Accounts',0,0),
+(132,188,0,0,185,'Payable excise account','OA_PayableExciseAccountsID','','',0,'Account','OA_Accounts',0,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (133,'OA_TaskMenu','ViewOA_TaskMenu','ViewOA_TaskMenu','SELECT [OA_TaskMenu].[OA_TaskMenuID] AS [OA_TaskMenuID],[OA_TaskMenu].[OA_StylesID] AS [OA_StylesID],[OA_TaskMenu].[ViewName] AS [ViewName],[OA_TaskMenu].[IsDefault] AS [IsDefault],[OA_TaskMenu].[Leaf] AS [Leaf],[OA_TaskMenu].[ViewUpdateOA_MacrosID] AS [ViewUpdateOA_MacrosID],[OA_TaskMenu].[ParentID] AS [ParentID],[OA_TaskMenu].[MenuText] AS [MenuText],[OA_TaskMenu].[DLL] AS [DLL],[OA_TaskMenu].[FormName] AS [FormName],[OA_TaskMenu].[OA_MacrosID] AS [OA_MacrosID],[OA_TaskMenu].[GUID] AS [GUID],[OA_TaskMenu].[SequenceNumber] AS [SequenceNumber],[OA_TaskMenu].[Image] AS [Image],[OA_TaskMenu].[Level] AS [Level],[OA_TaskMenu].[ViewName] AS [View name],
         [OA_Styles1].[TableName] AS [Grouping table],[OA_Styles1].[Description] AS [Grouping description],[OA_TaskMenu].[IsDefault] AS [Is default],
         [OA_TaskMenu1].[GUID] AS [Parent GUID],
@@ -6770,15 +6840,25 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (133,19,0,0,18,'Is default','IsDefault','','e3c6ef67-37c2-497e-a6c3-a863415166bf',0,'','',0,0),
 (133,20,0,0,19,'Parent GUID','ParentID','','a444babd-1da3-46eb-8912-cea8d3657aab',0,'GUID','OA_TaskMenu',0,1),
 (133,21,0,0,20,'View update Macro','ViewUpdateOA_MacrosID','','f5141e1e-e7a9-4e29-9480-78a3b6b0cc2f',0,'Name','OA_Macros',0,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (134,'OA_Entries','ViewOA_TransactionEntries','ViewOA_TransactionEntries','SELECT [OA_Entries].[OA_EntriesID] AS [OA_EntriesID],[OA_Entries].[Comment] AS [Comment],[OA_Entries].[OA_SalaryResultsID] AS [OA_SalaryResultsID],[OA_Entries].[RelatedOA_TransactionsID] AS [RelatedOA_TransactionsID],[OA_Entries].[BudgetTransactionDate] AS [BudgetTransactionDate],[OA_Entries].[OA_ManagerialEntriesIDCommitment] AS [OA_ManagerialEntriesIDCommitment],[OA_Entries].[OA_CostUnitIDApprovedBudget] AS [OA_CostUnitIDApprovedBudget],[OA_Entries].[OA_BudgetID] AS [OA_BudgetID],[OA_Entries].[OA_AgreementsID] AS [OA_AgreementsID],[OA_Entries].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Entries].[OA_AccountsID] AS [OA_AccountsID],[OA_Entries].[OA_TransactionsID] AS [OA_TransactionsID],[OA_Entries].[SequenceNumber] AS [SequenceNumber],[OA_Entries].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Entries].[MainEntryID] AS [MainEntryID],[OA_Entries].[InternalTurnOver] AS [InternalTurnOver],[OA_Entries].[TransferWithinCostCentreGroup] AS [TransferWithinCostCentreGroup],[OA_Entries].[RelatedOA_EntriesID] AS [RelatedOA_EntriesID],[OA_Entries].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Entries].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Entries].[IsReverseEntry] AS [IsReverseEntry],[OA_Entries].[TransactionDate] AS [TransactionDate],[OA_Entries].[Delay] AS [Delay],[OA_Entries].[DocumentalConfirm] AS [DocumentalConfirm],[OA_Entries].[DocumentNumber] AS [DocumentNumber],[OA_Entries].[Amount] AS [Amount],[OA_Entries].[OA_TransactionTypesID] AS [OA_TransactionTypesID],[OA_Entries].[Equivalent] AS [Equivalent],[OA_Entries].[Equivalent2] AS [Equivalent2],[OA_Entries].[WOB_RelatedDocNumber] AS [WOB_RelatedDocNumber],[OA_Entries].[Quantity] AS [Quantity],[OA_Entries].[Stock] AS [Stock],[OA_Entries].[StockRegisterRate] AS [StockRegisterRate],[OA_Entries].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Entries].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[OA_Entries].[StockAvailable] AS [StockAvailable],[OA_Entries].[IsRateFixed] AS [IsRateFixed],[OA_Entries].[Rate] AS [Rate],[OA_Entries].[Rate2] AS [Rate2],[OA_Entries].[RelatedOA_TransactionsID] AS [Related OA_TransactionsID],
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (134,'OA_Entries','ViewOA_TransactionEntries','ViewOA_TransactionEntries','SELECT [OA_Entries].[OA_EntriesID] AS [OA_EntriesID],[OA_Entries].[Comment] AS [Comment],[OA_Entries].[OA_SalaryResultsID] AS [OA_SalaryResultsID],[OA_Entries].[RelatedOA_TransactionsID] AS [RelatedOA_TransactionsID],[OA_Entries].[BudgetTransactionDate] AS [BudgetTransactionDate],[OA_Entries].[OA_ManagerialEntriesIDCommitment] AS [OA_ManagerialEntriesIDCommitment],[OA_Entries].[OA_CostUnitIDApprovedBudget] AS [OA_CostUnitIDApprovedBudget],[OA_Entries].[OA_BudgetID] AS [OA_BudgetID],[OA_Entries].[OA_AgreementsID] AS [OA_AgreementsID],[OA_Entries].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Entries].[OA_AccountsID] AS [OA_AccountsID],[OA_Entries].[OA_TransactionsID] AS [OA_TransactionsID],[OA_Entries].[SequenceNumber] AS [SequenceNumber],[OA_Entries].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Entries].[MainEntryID] AS [MainEntryID],[OA_Entries].[InternalTurnOver] AS [InternalTurnOver],[OA_Entries].[TransferWithinCostCentreGroup] AS [TransferWithinCostCentreGroup],[OA_Entries].[RelatedOA_EntriesID] AS [RelatedOA_EntriesID],[OA_Entries].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Entries].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Entries].[IsReverseEntry] AS [IsReverseEntry],[OA_Entries].[TransactionDate] AS [TransactionDate],[OA_Entries].[Delay] AS [Delay],[OA_Entries].[DocumentalConfirm] AS [DocumentalConfirm],[OA_Entries].[DocumentNumber] AS [DocumentNumber],[OA_Entries].[Amount] AS [Amount],[OA_Entries].[OA_TransactionTypesID] AS [OA_TransactionTypesID],[OA_Entries].[Equivalent] AS [Equivalent],[OA_Entries].[Equivalent2] AS [Equivalent2],[OA_Entries].[WOB_RelatedDocNumber] AS [WOB_RelatedDocNumber],[OA_Entries].[Quantity] AS [Quantity],[OA_Entries].[Stock] AS [Stock],[OA_Entries].[StockRegisterRate] AS [StockRegisterRate],[OA_Entries].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Entries].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[OA_Entries].[StockAvailable] AS [StockAvailable],[OA_Entries].[IsRateFixed] AS [IsRateFixed],[OA_Entries].[Rate] AS [Rate],[OA_Entries].[Rate2] AS [Rate2],[OA_Entries].[MainEntry] AS [MainEntry],[OA_Entries].[Memorial] AS [Memorial],[OA_Entries].[AmountCalculationType] AS [AmountCalculationType],[OA_Entries].[ActionInCaseDisbalance] AS [ActionInCaseDisbalance],[OA_Entries].[RelatedSequenceNumber] AS [RelatedSequenceNumber],[OA_Entries].[FieldBoolean] AS [FieldBoolean],[OA_Entries].[RelatedOA_TransactionsID] AS [Related OA_TransactionsID],
         [OA_Transactions1].[DocumentNumber] AS [Related document number],
         [OA_ManagerialEntries1].[OA_TransactionsID] AS [OA_TransactionsIDCommitment],
         [OA_Transactions2].[OA_BudgetID] AS [OA_BudgetIDCommitment],
         [OA_Budget1].[Name] AS [Budget],[OA_ManagerialEntries1].[OA_TransactionsIDApprovedBudget] AS [OA_TransactionsIDApprovedBudget],
         [OA_Transactions3].[TransactionDate] AS [Approved budget transaction date],[OA_Transactions3].[OA_CostCentreID] AS [OA_CostCentreIDApprovedBudget],
         [OA_CostCentre1].[Name] AS [Approved budget cost centre],[OA_ManagerialEntries1].[OA_CostUnitIDCommitment] AS [OA_CostUnitIDCommitment],
-        [OA_CostUnit1].[Code] AS [Commitment cost unit code],[OA_CostUnit1].[Name] AS [Commitment cost unit]
-FROM [OA_CostUnit] AS [OA_CostUnit1] RIGHT JOIN 
+        [OA_CostUnit1].[Code] AS [Commitment cost unit code],[OA_CostUnit1].[Name] AS [Commitment cost unit],
+        [OA_Entries].[SequenceNumber] AS [Sequence number],[OA_Entries].[IsRateFixed] AS [Is rate fixed],[OA_Entries].[IsReverseEntry] AS [Is reverse entry],[OA_Entries].[StockRegisterRate] AS [Stock register rate],[OA_Entries].[MainEntry] AS [Main entry],[OA_Entries].[AmountCalculationType] AS [Amount calculation type],[OA_Entries].[ActionInCaseDisbalance] AS [Action in case disbalance],[OA_Entries].[RelatedOA_EntriesID] AS [Related OA_EntriesID],[OA_Entries].[RelatedSequenceNumber] AS [Related sequence number],[OA_Entries].[BudgetTransactionDate] AS [Budget transaction date],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Amount]<0 THEN [OA_Entries].[Amount] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Amount]>0 THEN [OA_Entries].[Amount] ELSE 0 END) END AS float) AS [Debit amount],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Amount]>0 THEN -[OA_Entries].[Amount] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Amount]<0 THEN -[OA_Entries].[Amount] ELSE 0 END) END AS float) AS [Credit amount],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent]<0 THEN [OA_Entries].[Equivalent] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent]>0 THEN [OA_Entries].[Equivalent] ELSE 0 END) END AS float) AS [Debit equivalent],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent]>0 THEN -[OA_Entries].[Equivalent] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent]<0 THEN -[OA_Entries].[Equivalent] ELSE 0 END) END AS float) AS [Credit equivalent],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent2]<0 THEN [OA_Entries].[Equivalent2] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent2]>0 THEN [OA_Entries].[Equivalent2] ELSE 0 END) END AS float) AS [Debit equivalent2],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent2]>0 THEN -[OA_Entries].[Equivalent2] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent2]<0 THEN -[OA_Entries].[Equivalent2] ELSE 0 END) END AS float) AS [Credit equivalent2],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Quantity]<0 THEN [OA_Entries].[Quantity] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Quantity]>0 THEN [OA_Entries].[Quantity] ELSE 0 END) END AS float) AS [Debit quantity],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Quantity]>0 THEN -[OA_Entries].[Quantity] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Quantity]<0 THEN -[OA_Entries].[Quantity] ELSE 0 END) END AS float) AS [Credit quantity],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Stock]<0 THEN [OA_Entries].[Stock] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Stock]>0 THEN [OA_Entries].[Stock] ELSE 0 END) END AS float) AS [Debit stock],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Stock]>0 THEN -[OA_Entries].[Stock] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Stock]<0 THEN -[OA_Entries].[Stock] ELSE 0 END) END AS float) AS [Credit stock],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[StockAvailable]<0 THEN [OA_Entries].[StockAvailable] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[StockAvailable]>0 THEN [OA_Entries].[StockAvailable] ELSE 0 END) END AS float) AS [Debit stock available],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[StockAvailable]>0 THEN -[OA_Entries].[StockAvailable] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[StockAvailable]<0 THEN -[OA_Entries].[StockAvailable] ELSE 0 END) END AS float) AS [Credit stock available],[OA_Accounts1].[Account] AS [Account],[OA_Accounts1].[Name] AS [Account name],[OA_Accounts1].[Type] AS [Account type],[OA_Accounts1].[Category] AS [Account category],[OA_Accounts1].[Nonbalance] AS [Account nonbalance],[OA_Accounts1].[WriteOffMethod] AS [Account writeOff method],[OA_Accounts1].[OA_ItemsID] AS [OA_ItemsID],[OA_Items1].[HasDoubleRegisterUnit] AS [Has a double registration unit],[OA_Items1].[OA_StockUnitsID] AS [OA_StockUnitsIDRegisterUnit],[OA_StockUnits2].[Unit] AS [Register unit],[OA_Currencies1].[Currency] AS [Currency],[OA_StockUnits1].[Unit] AS [Unit],[OA_CostCentre2].[Name] AS [Cost centre],[OA_CostCentre2].[OA_CostCentreGroupID] AS [OA_CostCentreGroupID],[OA_CostUnit2].[Code] AS [Cost unit code],[OA_CostUnit2].[Name] AS [Cost unit],[OA_CashflowCategories1].[Abridgment] AS [Cash flow],[OA_Accounts1].[Close] AS [Account close],[OA_Accounts1].[Leaf] AS [Account leaf],[OA_Accounts1].[BackColor] AS [Account back color],[OA_Items1].[ItemType] AS [Item type],[OA_DebitorCreditor1].[IsPerson] AS [Is person],[OA_Entries].[InternalTurnOver] AS [Internal turnover],[OA_Entries].[TransferWithinCostCentreGroup] AS [Transfer within cost centre group]
+FROM [OA_DebitorCreditor] AS [OA_DebitorCreditor1] RIGHT JOIN 
+    ([OA_CashflowCategories] AS [OA_CashflowCategories1] RIGHT JOIN 
+    ([OA_CostUnit] AS [OA_CostUnit2] RIGHT JOIN 
+    ([OA_CostCentre] AS [OA_CostCentre2] RIGHT JOIN 
+    ([OA_StockUnits] AS [OA_StockUnits1] RIGHT JOIN 
+    ([OA_Currencies] AS [OA_Currencies1] RIGHT JOIN 
+    ([OA_StockUnits] AS [OA_StockUnits2] RIGHT JOIN 
+    ([OA_Items] AS [OA_Items1] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts1] RIGHT JOIN 
+    ([OA_CostUnit] AS [OA_CostUnit1] RIGHT JOIN 
                                ([OA_CostCentre] AS [OA_CostCentre1] RIGHT JOIN 
                            ([OA_Transactions] AS [OA_Transactions3] RIGHT JOIN 
                        ([OA_Budget] AS [OA_Budget1] RIGHT JOIN 
@@ -6791,7 +6871,16 @@ FROM [OA_CostUnit] AS [OA_CostUnit1] RIGHT JOIN
                   ON [OA_Budget1].[OA_BudgetID]=[OA_Transactions2].[OA_BudgetID]) 
                       ON [OA_Transactions3].[OA_TransactionsID]=[OA_ManagerialEntries1].[OA_TransactionsIDApprovedBudget]) 
                           ON [OA_CostCentre1].[OA_CostCentreID]=[OA_Transactions3].[OA_CostCentreID]) 
-                              ON [OA_CostUnit1].[OA_CostUnitID]=[OA_ManagerialEntries1].[OA_CostUnitIDCommitment]',0,'JaldaDor',0,1);
+                              ON [OA_CostUnit1].[OA_CostUnitID]=[OA_ManagerialEntries1].[OA_CostUnitIDCommitment]) 
+    ON [OA_Accounts1].[OA_AccountsID]=[OA_Entries].[OA_AccountsID]) 
+    ON [OA_Items1].[OA_ItemsID]=[OA_Accounts1].[OA_ItemsID]) 
+    ON [OA_StockUnits2].[OA_StockUnitsID]=[OA_Items1].[OA_StockUnitsID]) 
+    ON [OA_Currencies1].[OA_CurrenciesID]=[OA_Entries].[OA_CurrenciesID]) 
+    ON [OA_StockUnits1].[OA_StockUnitsID]=[OA_Entries].[OA_StockUnitsID]) 
+    ON [OA_CostCentre2].[OA_CostCentreID]=[OA_Entries].[OA_CostCentreID]) 
+    ON [OA_CostUnit2].[OA_CostUnitID]=[OA_Entries].[OA_CostUnitID]) 
+    ON [OA_CashflowCategories1].[OA_CashflowCategoriesID]=[OA_Entries].[OA_CashflowCategoriesID]) 
+    ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[OA_Entries].[OA_DebitorCreditorID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (134,1,0,0,0,'OA_EntriesID','OA_EntriesID','','',1,'','',NULL,0),
 (134,2,0,0,1,'Comment','Comment','','',0,'','',NULL,0),
@@ -6832,19 +6921,72 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (134,37,0,0,36,'IsRateFixed','IsRateFixed','','',0,'','',NULL,0),
 (134,38,0,0,37,'Rate','Rate','','',0,'','',NULL,0),
 (134,39,0,0,38,'Rate2','Rate2','','',0,'','',NULL,0),
-(134,40,0,0,39,'Related OA_TransactionsID','RelatedOA_TransactionsID','','b82f7d33-2066-4b1d-9122-38fc6ac9eacf',0,'','',0,1),
-(134,41,0,0,40,'Related document number','RelatedOA_TransactionsID','','2a95ac32-aae0-4f40-b3f8-92d9ba4937ca',0,'DocumentNumber','OA_Transactions',0,1),
-(134,42,0,0,41,'OA_TransactionsIDCommitment','OA_ManagerialEntriesIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_TransactionsID','OA_ManagerialEntries',1,1),
-(134,43,42,1,42,'OA_BudgetIDCommitment','OA_TransactionsID','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_BudgetID','OA_Transactions',1,1),
-(134,44,43,2,43,'Budget','OA_BudgetID','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Name','OA_Budget',0,0),
-(134,45,0,0,44,'OA_TransactionsIDApprovedBudget','OA_ManagerialEntriesIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_TransactionsIDApprovedBudget','OA_ManagerialEntries',1,1),
-(134,46,45,1,45,'Approved budget transaction date','OA_TransactionsIDApprovedBudget','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'TransactionDate','OA_Transactions',1,0),
-(134,47,45,1,46,'OA_CostCentreIDApprovedBudget','OA_TransactionsIDApprovedBudget','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_CostCentreID','OA_Transactions',1,1),
-(134,48,47,2,47,'Approved budget cost centre','OA_CostCentreID','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Name','OA_CostCentre',1,0),
-(134,49,0,0,48,'OA_CostUnitIDCommitment','OA_ManagerialEntriesIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_CostUnitIDCommitment','OA_ManagerialEntries',1,1),
-(134,50,49,1,49,'Commitment cost unit code','OA_CostUnitIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Code','OA_CostUnit',22,0),
-(134,51,49,1,50,'Commitment cost unit','OA_CostUnitIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Name','OA_CostUnit',22,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (135,'OA_TransactionTypes','ViewOA_TransactionTypes','ViewOA_TransactionTypes','SELECT [OA_TransactionTypesID],[ContainsManagerialInformation],[GUID],[Name],[Comment],[Image],[OA_TransactionsID],[OA_ExpenseAccountForFreeSupplyID],[OA_TransactionTypes].[ContainsManagerialInformation] AS [Contains manager information]
+(134,40,0,0,39,'MainEntry','MainEntry','','',0,'','',NULL,0),
+(134,41,0,0,40,'Memorial','Memorial','','',0,'','',NULL,0),
+(134,42,0,0,41,'AmountCalculationType','AmountCalculationType','','',0,'','',NULL,0),
+(134,43,0,0,42,'ActionInCaseDisbalance','ActionInCaseDisbalance','','',0,'','',NULL,0),
+(134,44,0,0,43,'RelatedSequenceNumber','RelatedSequenceNumber','','',0,'','',NULL,0),
+(134,45,0,0,44,'FieldBoolean','FieldBoolean','','',0,'','',NULL,0),
+(134,46,0,0,45,'Related OA_TransactionsID','RelatedOA_TransactionsID','','b82f7d33-2066-4b1d-9122-38fc6ac9eacf',0,'','',0,1),
+(134,47,0,0,46,'Related document number','RelatedOA_TransactionsID','','2a95ac32-aae0-4f40-b3f8-92d9ba4937ca',0,'DocumentNumber','OA_Transactions',0,1),
+(134,48,0,0,47,'OA_TransactionsIDCommitment','OA_ManagerialEntriesIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_TransactionsID','OA_ManagerialEntries',1,1),
+(134,49,48,1,48,'OA_BudgetIDCommitment','OA_TransactionsID','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_BudgetID','OA_Transactions',1,1),
+(134,50,49,2,49,'Budget','OA_BudgetID','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Name','OA_Budget',0,0),
+(134,51,0,0,50,'OA_TransactionsIDApprovedBudget','OA_ManagerialEntriesIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_TransactionsIDApprovedBudget','OA_ManagerialEntries',1,1),
+(134,52,51,1,51,'Approved budget transaction date','OA_TransactionsIDApprovedBudget','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'TransactionDate','OA_Transactions',1,0),
+(134,53,51,1,52,'OA_CostCentreIDApprovedBudget','OA_TransactionsIDApprovedBudget','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_CostCentreID','OA_Transactions',1,1),
+(134,54,53,2,53,'Approved budget cost centre','OA_CostCentreID','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Name','OA_CostCentre',1,0),
+(134,55,0,0,54,'OA_CostUnitIDCommitment','OA_ManagerialEntriesIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'OA_CostUnitIDCommitment','OA_ManagerialEntries',1,1),
+(134,56,55,1,55,'Commitment cost unit code','OA_CostUnitIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Code','OA_CostUnit',22,0),
+(134,57,55,1,56,'Commitment cost unit','OA_CostUnitIDCommitment','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Name','OA_CostUnit',22,0),
+(134,58,0,0,57,'Sequence number','SequenceNumber','','',0,'','',NULL,0),
+(134,59,0,0,58,'Is rate fixed','IsRateFixed','','',0,'','',NULL,0),
+(134,60,0,0,59,'Is reverse entry','IsReverseEntry','','',0,'','',NULL,0),
+(134,61,0,0,60,'Stock register rate','StockRegisterRate','','',0,'','',NULL,0),
+(134,62,0,0,61,'Main entry','MainEntry','','',0,'','',NULL,0),
+(134,63,0,0,62,'Amount calculation type','AmountCalculationType','','',0,'','',NULL,0),
+(134,64,0,0,63,'Action in case disbalance','ActionInCaseDisbalance','','',0,'','',NULL,0),
+(134,65,0,0,64,'Related OA_EntriesID','RelatedOA_EntriesID','','',0,'','',NULL,0),
+(134,66,0,0,65,'Related sequence number','RelatedSequenceNumber','','',0,'','',NULL,0),
+(134,67,0,0,66,'Budget transaction date','BudgetTransactionDate','','',0,'','',NULL,0),
+(134,68,0,0,67,'Debit amount','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Amount]<0 THEN [OA_Entries].[Amount] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Amount]>0 THEN [OA_Entries].[Amount] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,69,0,0,68,'Credit amount','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Amount]>0 THEN -[OA_Entries].[Amount] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Amount]<0 THEN -[OA_Entries].[Amount] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,70,0,0,69,'Debit equivalent','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent]<0 THEN [OA_Entries].[Equivalent] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent]>0 THEN [OA_Entries].[Equivalent] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,71,0,0,70,'Credit equivalent','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent]>0 THEN -[OA_Entries].[Equivalent] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent]<0 THEN -[OA_Entries].[Equivalent] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,72,0,0,71,'Debit equivalent2','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent2]<0 THEN [OA_Entries].[Equivalent2] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent2]>0 THEN [OA_Entries].[Equivalent2] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,73,0,0,72,'Credit equivalent2','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent2]>0 THEN -[OA_Entries].[Equivalent2] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent2]<0 THEN -[OA_Entries].[Equivalent2] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,74,0,0,73,'Debit quantity','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Quantity]<0 THEN [OA_Entries].[Quantity] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Quantity]>0 THEN [OA_Entries].[Quantity] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,75,0,0,74,'Credit quantity','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Quantity]>0 THEN -[OA_Entries].[Quantity] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Quantity]<0 THEN -[OA_Entries].[Quantity] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,76,0,0,75,'Debit stock','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Stock]<0 THEN [OA_Entries].[Stock] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Stock]>0 THEN [OA_Entries].[Stock] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,77,0,0,76,'Credit stock','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Stock]>0 THEN -[OA_Entries].[Stock] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Stock]<0 THEN -[OA_Entries].[Stock] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,78,0,0,77,'Debit stock available','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[StockAvailable]<0 THEN [OA_Entries].[StockAvailable] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[StockAvailable]>0 THEN [OA_Entries].[StockAvailable] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,79,0,0,78,'Credit stock available','CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[StockAvailable]>0 THEN -[OA_Entries].[StockAvailable] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[StockAvailable]<0 THEN -[OA_Entries].[StockAvailable] ELSE 0 END) END AS float)','','',0,'','',NULL,0),
+(134,80,0,0,79,'Account','OA_AccountsID','','',0,'Account','OA_Accounts',0,0),
+(134,81,0,0,80,'Account name','OA_AccountsID','','',0,'Name','OA_Accounts',0,0),
+(134,82,0,0,81,'Account type','OA_AccountsID','','',0,'Type','OA_Accounts',0,0),
+(134,83,0,0,82,'Account category','OA_AccountsID','','',0,'Category','OA_Accounts',0,0),
+(134,84,0,0,83,'Account nonbalance','OA_AccountsID','','',0,'Nonbalance','OA_Accounts',0,0),
+(134,85,0,0,84,'Account writeOff method','OA_AccountsID','','',0,'WriteOffMethod','OA_Accounts',0,0),
+(134,86,0,0,85,'OA_ItemsID','OA_AccountsID','','',0,'OA_ItemsID','OA_Accounts',0,0),
+(134,87,86,1,86,'Has a double registration unit','OA_ItemsID','','',0,'HasDoubleRegisterUnit','OA_Items',0,0),
+(134,88,86,1,87,'OA_StockUnitsIDRegisterUnit','OA_ItemsID','','',0,'OA_StockUnitsID','OA_Items',0,0),
+(134,89,88,1,88,'Register unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0),
+(134,90,0,0,89,'Currency','OA_CurrenciesID','','',0,'Currency','OA_Currencies',0,0),
+(134,91,0,0,90,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0),
+(134,92,0,0,91,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',0,0),
+(134,93,0,0,92,'OA_CostCentreGroupID','OA_CostCentreID','','',0,'OA_CostCentreGroupID','OA_CostCentre',0,0),
+(134,94,0,0,93,'Cost unit code','OA_CostUnitID','','',0,'Code','OA_CostUnit',0,0),
+(134,95,0,0,94,'Cost unit','OA_CostUnitID','','',0,'Name','OA_CostUnit',0,0),
+(134,96,0,0,95,'Cash flow','OA_CashflowCategoriesID','','',0,'Abridgment','OA_CashflowCategories',0,0),
+(134,97,0,0,96,'Account close','OA_AccountsID','','',0,'Close','OA_Accounts',0,0),
+(134,98,0,0,97,'Account leaf','OA_AccountsID','','',0,'Leaf','OA_Accounts',0,0),
+(134,99,0,0,98,'Account back color','OA_AccountsID','','',0,'BackColor','OA_Accounts',0,0),
+(134,100,86,1,99,'Item type','OA_ItemsID','','',0,'ItemType','OA_Items',0,0),
+(134,101,0,0,100,'Is person','OA_DebitorCreditorID','','',0,'IsPerson','OA_DebitorCreditor',0,0),
+(134,102,0,0,101,'Internal turnover','InternalTurnOver','','',0,'','',0,0),
+(134,103,0,0,102,'Transfer within cost centre group','TransferWithinCostCentreGroup','','',0,'','',0,0);
+UPDATE [OA_ViewFields] SET [IsCustom]=1 WHERE [OA_ViewsID]=134 AND [ID] IN (68,69,70,71,72,73,74,75,76,77,78,79);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (135,'OA_TransactionTypes','ViewOA_TransactionTypes','ViewOA_TransactionTypes','SELECT [OA_TransactionTypesID],[ContainsManagerialInformation],[GUID],[Name],[Comment],[Image],[OA_ExpenseAccountForFreeSupplyID],[OA_TransactionTypes].[ContainsManagerialInformation] AS [Contains manager information]
 FROM [OA_TransactionTypes]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (135,1,0,0,0,'OA_TransactionTypesID','OA_TransactionTypesID','','',1,'','',NULL,0),
@@ -6853,9 +6995,8 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (135,4,0,0,3,'Name','Name','','',0,'','',NULL,0),
 (135,5,0,0,4,'Comment','Comment','','',0,'','',NULL,0),
 (135,6,0,0,5,'Image','Image','','',0,'','',NULL,0),
-(135,7,0,0,6,'OA_TransactionsID','OA_TransactionsID','','',0,'','',NULL,0),
-(135,8,0,0,7,'OA_ExpenseAccountForFreeSupplyID','OA_ExpenseAccountForFreeSupplyID','','',0,'','',NULL,0),
-(135,9,0,0,8,'Contains manager information','ContainsManagerialInformation','','8578daa7-0e43-4ebb-96f3-378bde011ac0',0,'','',0,0);
+(135,7,0,0,6,'OA_ExpenseAccountForFreeSupplyID','OA_ExpenseAccountForFreeSupplyID','','',0,'','',NULL,0),
+(135,8,0,0,7,'Contains manager information','ContainsManagerialInformation','','8578daa7-0e43-4ebb-96f3-378bde011ac0',0,'','',0,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (136,'OA_Transactions','ViewOA_Transactions','ViewOA_Transactions','SELECT [OA_TransactionsID],[OA_StatusID],[SupplierAddressID],[ReceiverAddressID],[OA_IncomeAccountForZeroVATID],[OA_IncomeAccountForUntaxedID],[OA_IncomeAccountForFreeSupplyID],[RS_TaxDocument_ID],[RS_TaxDocument_Number],[OA_ManufacturingPlanningOrderID],[OA_EntriesIDProduct],[OA_NonOperatingProfitAccountID],[OA_ProfitTaxPayableAccountID],[ProfitTaxRate],[OA_CorrespondentExpenseAccountID],[OrderNumber],[DeliveryDate],[RegistrationCountryCode],[CountryCode],[City],[ReportingValue],[OwnerVATType],[DebitorCreditorVATType],[SupplierCode],[Comment],[OA_IncomeTaxAccountID],[OA_IncomeTaxExpenseAccountID],[OA_AccumulatedPensionAccountID],[OA_AccumulatedPensionExpenseAccountID],[DocumentComment],[TransactionDate],[ExpenseSharingType],[Memorial],[CashierID],[OA_AccountsID],[OA_ExpenseAccountForFreeSupplyID],[OA_ParentAccountOfSupplierID],[OA_PurchasedItemReturnAccountID],[OA_PayedExciseAccountsID],[ReturnToSupplierOperationsSupplierAddressID],[OA_ParentAReturnToSupplierOperationsReceiverAddressesIDccountOfSupplierID],[ReturnToSupplierOperationsReceiverAddressesID],[DueDate],[OA_ManagerialEntriesIDCommitment],[OA_CostUnitIDApprovedBudget],[OA_CostUnitID],[OA_SalePriceTypesID],[OA_PurchasePlanID],[OA_AgreementsID],[OA_OwnerBankAccountsIDReceiver],[OA_BudgetID],[BudgetTransactionType],[OA_ParentAccountForBuyerID],[OA_IncomeAccountForEqualizeID],[OA_ReturnedGoodLossAccountID],[OA_PayedVATAccountID],[OA_PayedExciseAccountID],[ReturnFromCustomerOperationsSupplierAddressID],[ReturnFromCustomerOperationsReceiverAddressID],[OA_EmployeeID],[AddvanceAccountNumber],[AddvanceAmount],[RecievedAmount],[OrderDate],[DateFrom],[DateTo],[Destination],[OA_TransactionTypesID],[DocumentDate],[IsStartBalance],[NumericDocumentNumber],[DocumentNumber],[OA_CostCentreID],[ToOA_CostCentreID],[Amount],[CreateDate],[LastUpdateDate],[OA_DepartmentsID],[OA_UsersID],[Supplier],[OA_ParentForBuyerAccountsID],[OA_IncomesAccountForSupplyID],[Rate],[OA_ExpenseForWriteOffAccountsID],[IsRateFixed],[OA_PayableVATAccountsID],[OA_PayableExciseAccountsID],[OA_ExpenseAccountForFixedAssetWriteOffID],[OA_CurrenciesID],[VAT],[Excise],[DocumentalConfirm],[Delay],[HasEntries],[PayerID],[Payer],[PayerCode],[PayerBankID],[PayerBankCode],[PayerBankName],[PayerBankAccount],[TaxPayerCode],[TaxPayerName],[ReceiverID],[Receiver],[ReceiverCode],[ReceiverBankID],[ReceiverBankCode],[ReceiverBankName],[ReceiverBankAccount],[TreasuryCode],[AdditionalInfo],[BankAccountsID],[ReceiverParentAccountsID],[OA_CashflowCategoriesID],[PurposeCode],[TransactionReceiverCashAccountInRegisterCurrencyID],[TransactionReceiverCashAccountInOtherCurrencyID],[Document],[DateAndPlace],[RS_VAT_ID],[RS_Waybill_ID],[BuyerID],[ReceiverAddress],[SupplierAddress],[RS_Waybill_Number],[RS_VAT_Number],[SellerID],[SupplierID],[RedistributableInvoiceExpense],[OA_ParentAccountForSellerID],[OA_ItemsID],[OA_StockUnitsID],[OA_ManufacturingExecutionOrderID],[Quantity],[SupplierBankID],[SupplierBankCode],[SupplierBankName],[SupplierBankAccount],[ReceiverName],[Name],[Number],[OA_DebitorCreditorID],[Code],[PayerAddress],[Currency],[ReceiverBankSWIFT],[IntermediateBankName],[IntermediateBankSWIFT],[IntermediateBankServiceType],[DebitAmountAccount],[DebitTransfersAccount],[CompanyManager],[ChiefAccountant],[ReceiverAccount],[IntermediateBankAddress],[AnalyticalAccountingCode],[GUID],[Equivalent],[Equivalent2],[Stock],[StockAvailable],[Rate2],[OM_Table_ID_Field_TransactionsID],[OA_Transactions].[RS_TaxDocument_Number] AS [RS Tax document number],[OA_Transactions].[TransactionDate] AS [Transaction date]
 FROM [OA_Transactions]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -7979,4 +8120,41 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (146,171,0,0,170,'Documental confirm','DocumentalConfirm','','0d143dab-66bf-430d-a673-d0dd6c0f40b7',0,'','',0,0),
 (146,172,0,0,171,'Has entries','HasEntries','','1a08eec9-c131-4c27-9414-2a877da6de13',0,'','',0,0),
 (146,173,0,0,172,'User','OA_UsersID','','aece7365-f253-438e-8f2e-c86e30b8f376',0,'UserName','OA_Users',0,0);
-UPDATE [OA_ViewFields] SET [IsAttachedDocument]=0,[IsCustom]=0,[IsPicture]=0,[ShowCheckBox]=0,[FieldWithImage]=0,[RelatedView]='',[RelationCriteria]='';
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (147,'OA_Accounts','ViewBalances','ViewBalances','SELECT [OA_Accounts].[OA_AccountsID] AS [OA_AccountsID],[OA_Accounts].[Account] AS [Account],[OA_Accounts].[Name] AS [Name],[OA_Accounts].[ParentID] AS [ParentID],[OA_Accounts].[Level] AS [Level],[OA_Accounts].[Leaf] AS [Leaf],[OA_Accounts].[Close] AS [Close],[OA_Accounts].[Type] AS [Type],[OA_Accounts].[Category] AS [Category],[OA_Accounts].[Nonbalance] AS [Nonbalance],[OA_Accounts].[WriteOffMethod] AS [WriteOffMethod],[OA_Accounts].[OA_ItemsID] AS [OA_ItemsID],[OA_Accounts].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Accounts].[Comment] AS [Comment],[OA_Accounts].[BackColor] AS [Account back color],[OA_Items1].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_StockUnits1].[Unit] AS [Unit],CAST(NULL AS nvarchar(4000)) AS [ParentIDs],CAST(NULL AS bit) AS [HasResult],CAST(NULL AS bit) AS [IsRoot],CAST(NULL AS float) AS [Debit balance],CAST(NULL AS float) AS [Credit balance],CAST(NULL AS float) AS [Stock balance],CAST(NULL AS float) AS [Debit equivalent],CAST(NULL AS float) AS [Credit equivalent],CAST(NULL AS float) AS [Debit equivalent2],CAST(NULL AS float) AS [Credit equivalent2],CAST(NULL AS float) AS [Unit cost],CAST(NULL AS float) AS [Unit cost by equivalent],CAST(NULL AS float) AS [Unit cost by equivalent2]
+FROM [OA_StockUnits] AS [OA_StockUnits1] RIGHT JOIN 
+           ([OA_Items] AS [OA_Items1] RIGHT JOIN [OA_Accounts]
+      ON [OA_Items1].[OA_ItemsID]=[OA_Accounts].[OA_ItemsID]) 
+          ON [OA_StockUnits1].[OA_StockUnitsID]=[OA_Items1].[OA_StockUnitsID]',0,'JaldaDor',0,1);
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
+(147,1,0,0,0,'OA_AccountsID','OA_AccountsID','','',1,'','',NULL,0),
+(147,2,0,0,1,'Account','Account','','',0,'','',NULL,0),
+(147,3,0,0,2,'Name','Name','','',0,'','',NULL,0),
+(147,4,0,0,3,'ParentID','ParentID','','',0,'','',NULL,0),
+(147,5,0,0,4,'Level','Level','','',0,'','',NULL,0),
+(147,6,0,0,5,'Leaf','Leaf','','',0,'','',NULL,0),
+(147,7,0,0,6,'Close','Close','','',0,'','',NULL,0),
+(147,8,0,0,7,'Type','Type','','',0,'','',NULL,0),
+(147,9,0,0,8,'Category','Category','','',0,'','',NULL,0),
+(147,10,0,0,9,'Nonbalance','Nonbalance','','',0,'','',NULL,0),
+(147,11,0,0,10,'WriteOffMethod','WriteOffMethod','','',0,'','',NULL,0),
+(147,12,0,0,11,'OA_ItemsID','OA_ItemsID','','',0,'','',NULL,0),
+(147,13,0,0,12,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0),
+(147,14,0,0,13,'Comment','Comment','','',0,'','',NULL,0),
+(147,15,0,0,14,'Account back color','BackColor','','C805223B-BA2D-49BA-B202-63BF832285A4',0,'','',0,1),
+(147,16,0,0,15,'OA_StockUnitsID','OA_ItemsID','','',0,'OA_StockUnitsID','OA_Items',0,1),
+(147,17,16,1,16,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0),
+(147,18,0,0,17,'ParentIDs','CAST(NULL AS nvarchar(4000))','','',0,'','',NULL,0),
+(147,19,0,0,18,'HasResult','CAST(NULL AS bit)','','',0,'','',NULL,0),
+(147,20,0,0,19,'IsRoot','CAST(NULL AS bit)','','',0,'','',NULL,0),
+(147,21,0,0,20,'Debit balance','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,22,0,0,21,'Credit balance','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,23,0,0,22,'Stock balance','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,24,0,0,23,'Debit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,25,0,0,24,'Credit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,26,0,0,25,'Debit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,27,0,0,26,'Credit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,28,0,0,27,'Unit cost','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,29,0,0,28,'Unit cost by equivalent','CAST(NULL AS float)','','',0,'','',NULL,0),
+(147,30,0,0,29,'Unit cost by equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0);
+UPDATE [OA_ViewFields] SET [IsCustom]=1 WHERE [OA_ViewsID]=147 AND [ID]>17;
+UPDATE [OA_ViewFields] SET [IsAttachedDocument]=0,[IsCustom]=IFNULL([IsCustom],0),[IsPicture]=0,[ShowCheckBox]=0,[FieldWithImage]=0,[RelatedView]='',[RelationCriteria]='';
