@@ -1557,13 +1557,3 @@ CREATE TABLE [OA_Views] (
     [AllowManualChange] bit NULL,
     [ParentID] int NULL
 );
--- the settings GalmeBex's GetSetting/SetSetting keep in the database, in the layout ClassInterfaceDB gives the interface database's SystemOptions
-CREATE TABLE [SystemOptions] (
-    [SystemOptionsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [ParentID] int NULL,
-    [Level] int NULL,
-    [SectionName] nvarchar(1000) COLLATE NOCASE NULL,
-    [KeyName] nvarchar(1000) COLLATE NOCASE NULL,
-    [ValueString] ntext COLLATE NOCASE NULL,
-    [ValueBinary] image NULL
-);

@@ -147,7 +147,7 @@ namespace GalmeBex
         }
 
         /// <summary>
-        /// A setting kept in the database's SystemOptions table (a section row, its key rows
+        /// A setting kept in the database's OA_SystemOptions table (a section row, its key rows
         /// below it), per user when OA_UsersID is above 0. DefaultValue when it is missing,
         /// written when CreateSettingIfNotExists.
         /// </summary>
@@ -158,7 +158,7 @@ namespace GalmeBex
             if (SectionID != "")
             {
                 DataTable Value = new DataTable();
-                if (FillSetting("SELECT [ValueString] FROM [SystemOptions] WHERE [ParentID]=" + SectionID + " AND [KeyName]=@KeyName", Key, Value, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans) && Value.Rows.Count > 0)
+                if (FillSetting("SELECT [ValueString] FROM [OA_SystemOptions] WHERE [ParentID]=" + SectionID + " AND [KeyName]=@KeyName", Key, Value, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans) && Value.Rows.Count > 0)
                     return Value.Rows[0][0].ToString();
             }
             if (CreateSettingIfNotExists)
@@ -172,18 +172,18 @@ namespace GalmeBex
             string SectionID = GetSettingSectionID(SectionName, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans);
             if (SectionID == "")
             {
-                if (!ExecuteSetting("INSERT INTO [SystemOptions] ([SectionName],[ParentID],[Level]) VALUES (@Name,0,0)", SectionName == "" ? "CurrentSettings" : SectionName, null, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans))
+                if (!ExecuteSetting("INSERT INTO [OA_SystemOptions] ([SectionName],[ParentID],[Level]) VALUES (@Name,0,0)", SectionName == "" ? "CurrentSettings" : SectionName, null, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans))
                     return false;
                 SectionID = GetSettingSectionID(SectionName, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans);
                 if (SectionID == "")
                     return false;
             }
             DataTable KeyRow = new DataTable();
-            if (!FillSetting("SELECT [SystemOptionsID] FROM [SystemOptions] WHERE [ParentID]=" + SectionID + " AND [KeyName]=@KeyName", Key, KeyRow, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans))
+            if (!FillSetting("SELECT [OA_SystemOptionsID] FROM [OA_SystemOptions] WHERE [ParentID]=" + SectionID + " AND [KeyName]=@KeyName", Key, KeyRow, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans))
                 return false;
             if (KeyRow.Rows.Count > 0)
-                return ExecuteSetting("UPDATE [SystemOptions] SET [ValueString]=@Value WHERE [SystemOptionsID]=" + GetIntValue(KeyRow.Rows[0][0]), null, Value, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans);
-            return ExecuteSetting("INSERT INTO [SystemOptions] ([KeyName],[ParentID],[Level],[ValueString]) VALUES (@Name," + SectionID + ",1,@Value)", Key, Value, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans);
+                return ExecuteSetting("UPDATE [OA_SystemOptions] SET [ValueString]=@Value WHERE [OA_SystemOptionsID]=" + GetIntValue(KeyRow.Rows[0][0]), null, Value, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans);
+            return ExecuteSetting("INSERT INTO [OA_SystemOptions] ([KeyName],[ParentID],[Level],[ValueString]) VALUES (@Name," + SectionID + ",1,@Value)", Key, Value, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans);
         }
 
         private string SettingKeyName(string KeyName, int OA_UsersID)
@@ -194,7 +194,7 @@ namespace GalmeBex
         private string GetSettingSectionID(string SectionName, SqlCeConnection DBCeConnection, SqlConnection DBConnection, int CommandTimeout, SqlCeTransaction oCeTrans, SqlTransaction oTrans)
         {
             DataTable Section = new DataTable();
-            if (!FillSetting("SELECT [SystemOptionsID] FROM [SystemOptions] WHERE [ParentID]=0 AND [SectionName]=@KeyName", SectionName == "" ? "CurrentSettings" : SectionName, Section, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans) || Section.Rows.Count == 0)
+            if (!FillSetting("SELECT [OA_SystemOptionsID] FROM [OA_SystemOptions] WHERE [ParentID]=0 AND [SectionName]=@KeyName", SectionName == "" ? "CurrentSettings" : SectionName, Section, DBCeConnection, DBConnection, CommandTimeout, oCeTrans, oTrans) || Section.Rows.Count == 0)
                 return "";
             return GetIntValue(Section.Rows[0][0]).ToString();
         }
