@@ -166,7 +166,8 @@ namespace Tests
         private static void ConstructWaybillScreens()
         {
             new PRILEVIA.FormDownloadOwnWaybills(new OA_BusinessObject.DataBase(), new OA_InterfaceOptions.ORIS_Interface()).Dispose();
-            new PRILEVIA.FormDownloadWaybill(new OA_BusinessObject.DataBase(), new OA_InterfaceOptions.ORIS_Interface()).Dispose();
+            using (System.Windows.Forms.Form Form = new PRILEVIA.FormDownloadWaybill(new OA_BusinessObject.DataBase(), new OA_InterfaceOptions.ORIS_Interface()))
+                Assert.Equal(new System.Drawing.Point(6, 29), Form.Controls.Find("CheckWBType", true)[0].Location);
         }
     }
 }
