@@ -460,8 +460,8 @@ CREATE TABLE [OA_Entries] (
     [SequenceNumber] int NULL,
     [OA_CostCentreID] int NULL,
     [MainEntryID] int NULL,
-    [InternalTurnOver] nvarchar(255) COLLATE NOCASE NULL,
-    [TransferWithinCostCentreGroup] nvarchar(255) COLLATE NOCASE NULL,
+    [InternalTurnOver] bit NULL,
+    [TransferWithinCostCentreGroup] bit NULL,
     [RelatedOA_EntriesID] int NULL,
     [OA_CurrenciesID] int NULL,
     [OA_CostUnitID] int NULL,
@@ -1277,7 +1277,6 @@ CREATE TABLE [OA_TransactionTypes] (
     [Name] nvarchar(255) COLLATE NOCASE NULL,
     [Comment] ntext COLLATE NOCASE NULL,
     [Image] image NULL,
-    [OA_TransactionsID] int NULL,
     [OA_ExpenseAccountForFreeSupplyID] int NULL
 );
 CREATE TABLE [OA_TransactionUpdateDisable] (
