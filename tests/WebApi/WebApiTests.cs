@@ -41,9 +41,12 @@ namespace Tests
             File.Delete(DatabaseFile + "OWNER_APP_ID_1");
         }
 
-        // The state a successful key login with the programming licence leaves.
+        // The state a successful key login with the programming licence leaves, set after the
+        // finalizers of earlier DataBase objects (which may log the key out) have run.
         private static void SetKeyLoggedIn()
         {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
             typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
         }
