@@ -31,9 +31,9 @@ namespace JaldaDor
                     // anchored at the start unless contained search is on. The name match may be
                     // found anywhere. For example, typing "ab" with contained search off finds
                     // codes starting with "AB" and names containing "AB".
-                    if (!MyItem.ListFillData(ActiveDatabase, ref this.ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "UPPER([Code]) LIKE N'" + (ActiveDatabase.ComboButtonListEnableItemCodeContecstSearch ? "%" : "") + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + @"%' ESCAPE '╚' OR UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + @"%' ESCAPE '╚'", "[Name]", false))
+                    if (!MyItem.ListFillData(ActiveDatabase, ref this.ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "UPPER([Code]) LIKE N'" + (ActiveDatabase.ComboButtonListEnableItemCodeContecstSearch ? "%" : "") + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + @"%' ESCAPE '╚' OR UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + @"%' ESCAPE '╚'", "[Name]", false))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, MethodInfo.GetCurrentMethod().ReflectedType.Assembly.GetName().Name);
+                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, MethodInfo.GetCurrentMethod().ReflectedType.Assembly.GetName().Name);
                         return;
                     }
                     for (int Count = 0; Count < this.ListForBrows.Rows.Count; Count++)
@@ -46,9 +46,9 @@ namespace JaldaDor
                 case "Code":
                     e.ComboList.Clear();
                     e.ForceToChooseFromComboList = true;
-                    if (!MyItem.ListFillData(ActiveDatabase, ref this.ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "UPPER([Code]) LIKE N'" + (ActiveDatabase.ComboButtonListEnableItemCodeContecstSearch ? "%" : "") + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + @"%' ESCAPE '╚' OR UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + @"%' ESCAPE '╚'", "[Name]", false))
+                    if (!MyItem.ListFillData(ActiveDatabase, ref this.ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "UPPER([Code]) LIKE N'" + (ActiveDatabase.ComboButtonListEnableItemCodeContecstSearch ? "%" : "") + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + @"%' ESCAPE '╚' OR UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + @"%' ESCAPE '╚'", "[Name]", false))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, MethodInfo.GetCurrentMethod().ReflectedType.Assembly.GetName().Name);
+                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, MethodInfo.GetCurrentMethod().ReflectedType.Assembly.GetName().Name);
                         return;
                     }
                     for (int Count = 0; Count < this.ListForBrows.Rows.Count; Count++)
@@ -59,17 +59,17 @@ namespace JaldaDor
                 case "Unit":
                     e.ComboList.Clear();
                     // Units depend on the row's product. With no product the list stays empty.
-                    if (MyDORVOTRO_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_ItemsID"].ToString()) == 0)
+                    if (MyORIS_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_ItemsID"].ToString()) == 0)
                         return;
                     ItemID = dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_ItemsID"].ToString();
                     // The allowed units are the product's base unit plus the units listed for it
                     // in OA_ItemStockUnits. The typed text then narrows these by prefix.
                     WhereUnit = "(OA_StockUnitsID IN (SELECT OA_StockUnitsID FROM OA_Items WHERE OA_ItemsID=" + ItemID + " UNION SELECT RelatedOA_StockUnitsID FROM OA_ItemStockUnits WHERE OA_ItemsID=" + ItemID + "))";
-                    WhereUnit += @" AND (UPPER([Unit]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper().ToUpper()) + @"%' ESCAPE '╚')";
+                    WhereUnit += @" AND (UPPER([Unit]) LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper().ToUpper()) + @"%' ESCAPE '╚')";
                     StockUnits MyStockUnits = new StockUnits();
                     if (!MyStockUnits.ListFillData(ActiveDatabase, ref this.ListForBrows, ActiveDatabase.ComboButtonListItemsCount, WhereUnit, "", 0))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, MethodInfo.GetCurrentMethod().ReflectedType.Assembly.GetName().Name);
+                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, MethodInfo.GetCurrentMethod().ReflectedType.Assembly.GetName().Name);
                         return;
                     }
                     for (int Count = 0; Count < this.ListForBrows.Rows.Count; Count++)
@@ -82,7 +82,7 @@ namespace JaldaDor
                     // Comments have no ID in the list, so picking one only sets the text.
                     if (!MyComments.ListFillData(ActiveDatabase, ref this.ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "UPPER([Comment]) LIKE N'%" + e.ComboTextboxValue.ToUpper().Replace("'", "''") + "%'", "[Comment]", 0))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, MethodInfo.GetCurrentMethod().ReflectedType.Assembly.GetName().Name);
+                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, MethodInfo.GetCurrentMethod().ReflectedType.Assembly.GetName().Name);
                         return;
                     }
                     for (int Count = 0; Count < this.ListForBrows.Rows.Count; Count++)
@@ -94,7 +94,7 @@ namespace JaldaDor
                     e.ComboList.Clear();
                     if (!this.MyCostCentre.ListFillData(ActiveDatabase, ref this.ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "UPPER([Name]) LIKE N'%" + e.ComboTextboxValue.ToUpper().Replace("'", "''") + "%'", "[Name]", 0))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, MethodInfo.GetCurrentMethod().ReflectedType.Assembly.GetName().Name);
+                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, MethodInfo.GetCurrentMethod().ReflectedType.Assembly.GetName().Name);
                         return;
                     }
                     for (int Count = 0; Count < this.ListForBrows.Rows.Count; Count++)
@@ -114,7 +114,7 @@ namespace JaldaDor
                     e.ComboList.Clear();
                     if (!this.MyOrder.ListFillData(ActiveDatabase, ref this.ListForBrows, ActiveDatabase.ComboButtonListItemsCount, WhereStr, "[Document number]", 0))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, MethodInfo.GetCurrentMethod().ReflectedType.Assembly.GetName().Name);
+                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, MethodInfo.GetCurrentMethod().ReflectedType.Assembly.GetName().Name);
                         return;
                     }
                     for (int Count = 0; Count < this.ListForBrows.Rows.Count; Count++)
@@ -129,9 +129,9 @@ namespace JaldaDor
                     e.ForceToChooseFromComboList = true;
                     // Planning orders match on document number, anchored the same way as item
                     // codes, or on comment text found anywhere.
-                    if (!this.MyPlanningOrder.ListFillData(ActiveDatabase, ref this.ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "UPPER([Document number]) LIKE N'" + (ActiveDatabase.ComboButtonListEnableItemCodeContecstSearch ? "%" : "") + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + @"%' ESCAPE '╚' OR UPPER([Comment]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + @"%' ESCAPE '╚'", "[Document number]", 0))
+                    if (!this.MyPlanningOrder.ListFillData(ActiveDatabase, ref this.ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "UPPER([Document number]) LIKE N'" + (ActiveDatabase.ComboButtonListEnableItemCodeContecstSearch ? "%" : "") + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + @"%' ESCAPE '╚' OR UPPER([Comment]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + @"%' ESCAPE '╚'", "[Document number]", 0))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, MethodInfo.GetCurrentMethod().ReflectedType.Assembly.GetName().Name);
+                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, MethodInfo.GetCurrentMethod().ReflectedType.Assembly.GetName().Name);
                         return;
                     }
                     for (int Count = 0; Count < this.ListForBrows.Rows.Count; Count++)
@@ -162,7 +162,7 @@ namespace JaldaDor
                         ID = e.TagValue;
                     else
                         ID = dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_ItemsID"].ToString();
-                    FormItems MyFormItems = new FormItems(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ID, "", "", true);
+                    FormItems MyFormItems = new FormItems(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ID, "", "", true);
                     MyFormItems.Owner = this;
                     if (MyFormItems.ShowDialog() != DialogResult.OK)
                         break;
@@ -172,7 +172,7 @@ namespace JaldaDor
                     // This per-database setting decides whether added records keep the current
                     // execution order or get -1 in its place. What AddNew does with -1 depends on
                     // AddNew.
-                    bool isAutomatictallyCreated = MyDORVOTRO_Tools.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Manufacturing", @"AutoCreateExecutionOrder/DB_" + ActiveDatabase.DatabaseName, "False", MyDORVOTRO_Interface));
+                    bool isAutomatictallyCreated = MyORIS_Tools.GetBooleanValue(MyVELVETRO_Tools.GetSetting("Manufacturing", @"AutoCreateExecutionOrder/DB_" + ActiveDatabase.DatabaseName, "False", MyORIS_Interface));
                     // The current cell is saved before rows are added and reloaded, and restored
                     // at the end. This puts the cursor back where the user was.
                     int TempCurrentColumIndex = dataTreeGridView1.CurrentColumnIndex;
@@ -193,15 +193,15 @@ namespace JaldaDor
                         {
                             if (TempCounter == 0)
                             {
-                                MyExecution.GetByID(MyDORVOTRO_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyExecution.IDFieldName].ToString()), ActiveDatabase);
-                                MyExecution.OA_ItemsID = MyDORVOTRO_Tools.GetIntValue(tempIDS[TempCounter]);
+                                MyExecution.GetByID(MyORIS_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyExecution.IDFieldName].ToString()), ActiveDatabase);
+                                MyExecution.OA_ItemsID = MyORIS_Tools.GetIntValue(tempIDS[TempCounter]);
                                 MyExecution.Update();
                                 dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_ItemsID"] = tempIDS[TempCounter];
                                 ExecutionID = MyExecution.OA_ManufacturingExecutionOrderID;
                                 CostCentreID = MyExecution.OA_CostCentreID;
                                 UpdatedRecordIDs = MyExecution.ID.ToString();
                                 e.TagValue = MyFormItems.SelectedID.ToString();
-                                e.CellTextBox.Text = MyDORVOTRO_Tools.GetValue("Name", "OA_Items", "OA_ItemsID=" + MyFormItems.SelectedID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
+                                e.CellTextBox.Text = MyORIS_Tools.GetValue("Name", "OA_Items", "OA_ItemsID=" + MyFormItems.SelectedID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                             }
                             else
                             {
@@ -213,7 +213,7 @@ namespace JaldaDor
                                 // IndexCounter stays 0 for every added record, so they all pass
                                 // the same index to AddNew.
                                 this.MyExecution.AddNew(ActiveDatabase, ExecutionID, CostCentreID, IndexCounter);
-                                MyExecution.OA_ItemsID = MyDORVOTRO_Tools.GetIntValue(tempIDS[TempCounter]);
+                                MyExecution.OA_ItemsID = MyORIS_Tools.GetIntValue(tempIDS[TempCounter]);
                                 MyExecution.Update();
                                 DataRow NewRow = dataTreeGridView1.SourceDataTable.NewRow();
                                 NewRow["OA_ItemsID"] = tempIDS[TempCounter];
@@ -226,19 +226,19 @@ namespace JaldaDor
                         }
                         // This is called once after all records are written, not after each
                         // Update.
-                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "");
+                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "");
                         // On the compact edition the view body is read from OA_Views and wrapped
                         // as a derived table under the view's name. On the server edition the view
                         // is queried by name. Either way, only the rows whose IDs are listed in
                         // UpdatedRecordIDs are refreshed.
                         if (ActiveDatabase.isDBCompactEdition)
                         {
-                            string tstr1 = MyDORVOTRO_Tools.GetValue("[ViewDeclaration]", "[OA_Views]", " [ViewName] =N'" + MyExecution.ViewName + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.CommandTimeout);
-                            MyDORVOTRO_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM (" + tstr1 + ") AS " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout);
+                            string tstr1 = MyORIS_Tools.GetValue("[ViewDeclaration]", "[OA_Views]", " [ViewName] =N'" + MyExecution.ViewName + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.CommandTimeout);
+                            MyORIS_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM (" + tstr1 + ") AS " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout);
                         }
                         else
                         {
-                            MyDORVOTRO_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout);
+                            MyORIS_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout);
                         }
                         dataTreeGridView1.treeGridView1.Refresh();
                         dataTreeGridView1.SetCurrentCell(TempCurrentColumIndex, TempCurrentRowIndex);
@@ -257,11 +257,11 @@ namespace JaldaDor
                 case "Unit":
                     // The unit dialog is limited to the same set of units as the drop-down, and it
                     // opens nothing without a product.
-                    if (MyDORVOTRO_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_ItemsID"].ToString()) == 0)
+                    if (MyORIS_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_ItemsID"].ToString()) == 0)
                         return;
                     ItemID = dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_ItemsID"].ToString();
                     WhereUnit = "(OA_StockUnitsID IN (SELECT OA_StockUnitsID FROM OA_Items WHERE OA_ItemsID=" + ItemID + " UNION SELECT RelatedOA_StockUnitsID FROM OA_ItemStockUnits WHERE OA_ItemsID=" + ItemID + "))";
-                    FormStockUnits MyFormStockUnits = new FormStockUnits(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(), WhereUnit, "", true);
+                    FormStockUnits MyFormStockUnits = new FormStockUnits(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(), WhereUnit, "", true);
                     MyFormStockUnits.Owner = this;
                     if (MyFormStockUnits.ShowDialog() != DialogResult.OK)
                         break;
@@ -273,20 +273,20 @@ namespace JaldaDor
                     // Several comments can be picked. Each one's text is appended to the cell,
                     // separated by a space. Nothing is saved here and Finish is not set, so the
                     // grid's own edit handles the combined text.
-                    FormComments MyFormComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, "", "", "", true);
+                    FormComments MyFormComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "", "", "", true);
                     MyFormComments.Owner = this;
                     if (MyFormComments.ShowDialog() == DialogResult.OK)
                     {
                         string[] tempCommentIDS = MyFormComments.SelectedIDs.Split(',');
                         for (int TempCounter = 0; TempCounter < tempCommentIDS.Length; TempCounter++)
                         {
-                            e.CellTextBox.Text = e.CellTextBox.Text + ((e.CellTextBox.Text == "") ? "" : " ") + MyDORVOTRO_Tools.GetValue("Comment", "OA_Comments", "OA_CommentsID=" + tempCommentIDS[TempCounter], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
+                            e.CellTextBox.Text = e.CellTextBox.Text + ((e.CellTextBox.Text == "") ? "" : " ") + MyORIS_Tools.GetValue("Comment", "OA_Comments", "OA_CommentsID=" + tempCommentIDS[TempCounter], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
                         }
                     }
                     break;
                 case "Cost centre name":
                     string SelectedCostCentreID = dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_CostCentreID"].ToString();
-                    FormCostCentre MyFormCostCentre = new FormCostCentre(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, SelectedCostCentreID, "", "", true, true);
+                    FormCostCentre MyFormCostCentre = new FormCostCentre(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, SelectedCostCentreID, "", "", true, true);
                     MyFormCostCentre.Owner = this;
                     if (MyFormCostCentre.ShowDialog() != DialogResult.OK)
                         break;
@@ -297,7 +297,7 @@ namespace JaldaDor
                 case "Execution order document number":
                     string ExecutionOrderID = dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_ManufacturingExecutionOrderID"].ToString();
                     // This dialog is given no Owner, unlike the others.
-                    FormManufacturingExecutionOrder MyFormExecutionOrder = new FormManufacturingExecutionOrder(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ExecutionOrderID, "", "", true);
+                    FormManufacturingExecutionOrder MyFormExecutionOrder = new FormManufacturingExecutionOrder(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ExecutionOrderID, "", "", true);
                     if (MyFormExecutionOrder.ShowDialog() != DialogResult.OK)
                         break;
                     SetIDs(MyFormExecutionOrder.SelectedID, 0, false, true, false, false, false, false, false, DateTime.Now, false, "");
@@ -312,7 +312,7 @@ namespace JaldaDor
                         PlanningID = e.TagValue;
                     else
                         PlanningID = dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_ManufacturingPlanningOrderID"].ToString();
-                    FormManufacturingPlanningOrder MyFormPlanningOrder = new FormManufacturingPlanningOrder(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, PlanningID, "", "", true);
+                    FormManufacturingPlanningOrder MyFormPlanningOrder = new FormManufacturingPlanningOrder(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, PlanningID, "", "", true);
                     MyFormPlanningOrder.Owner = this;
                     if (MyFormPlanningOrder.ShowDialog() == DialogResult.OK)
                     {
@@ -356,7 +356,7 @@ namespace JaldaDor
             for (int Count = 0; Count < TempSelectedRows.Length; Count++)
             {
                 string RelationId = dataTreeGridView1.SourceDataTable.Rows[TempSelectedRows[Count]][MyExecution.IDFieldName].ToString();
-                this.MyExecution.GetByID(MyDORVOTRO_Tools.GetIntValue(RelationId), ActiveDatabase);
+                this.MyExecution.GetByID(MyORIS_Tools.GetIntValue(RelationId), ActiveDatabase);
                 if (IsItem)
                 {
                     MyExecution.OA_ItemsID = SelectdID;
@@ -392,18 +392,18 @@ namespace JaldaDor
                 MyExecution.Update();
                 UpdatedRecordIDs = UpdatedRecordIDs + ((UpdatedRecordIDs == "") ? "" : ",") + dataTreeGridView1.SourceDataTable.Rows[TempSelectedRows[Count]][MyExecution.IDFieldName].ToString();
             }
-            this.MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "");
+            this.MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "");
             // FormAlreadyActivated stays false only while the rows are resynchronized. It is set
             // back to true before the grid is redrawn.
             FormAlreadyActivated = false;
             if (ActiveDatabase.isDBCompactEdition)
             {
-                string tstr1 = MyDORVOTRO_Tools.GetValue("[ViewDeclaration]", "[OA_Views]", " [ViewName] =N'" + MyExecution.ViewName + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.CommandTimeout);
-                MyDORVOTRO_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM (" + tstr1 + ") AS " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout);
+                string tstr1 = MyORIS_Tools.GetValue("[ViewDeclaration]", "[OA_Views]", " [ViewName] =N'" + MyExecution.ViewName + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.CommandTimeout);
+                MyORIS_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM (" + tstr1 + ") AS " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout);
             }
             else
             {
-                MyDORVOTRO_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout);
+                MyORIS_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout);
             }
             FormAlreadyActivated = true;
             dataTreeGridView1.treeGridView1.Refresh();
@@ -420,7 +420,7 @@ namespace JaldaDor
         {
             if (this.MyExecution.ExecutionAlreadyDone())
             {
-                MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "");
+                MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "");
                 e.Cancel = true;
             }
             // This second line is added to every message below. It points the user to changing the
@@ -433,15 +433,15 @@ namespace JaldaDor
                 // with a warning.
                 case "Execution order comment":
                     e.Cancel = true;
-                    MessageBox.Show(MyVELVETRO_Tools.TranslateString(@"<T>Change [Execution order comment] in execution orders list.</T>"+"\n\n"+tStr, MyDORVOTRO_Interface, "JaldaDor"), MyVELVETRO_Tools.TranslateString("Action restriction!", MyDORVOTRO_Interface, "JaldaDor"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(MyVELVETRO_Tools.TranslateString(@"<T>Change [Execution order comment] in execution orders list.</T>"+"\n\n"+tStr, MyORIS_Interface, "JaldaDor"), MyVELVETRO_Tools.TranslateString("Action restriction!", MyORIS_Interface, "JaldaDor"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     break;
                 case "Work in process account":
                     e.Cancel = true;
-                    MessageBox.Show(MyVELVETRO_Tools.TranslateString(@"<T>Change [work in process account] in execution orders list.</T>" + "\n\n" + tStr, MyDORVOTRO_Interface, "JaldaDor"), MyVELVETRO_Tools.TranslateString("Action restriction!", MyDORVOTRO_Interface, "JaldaDor"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(MyVELVETRO_Tools.TranslateString(@"<T>Change [work in process account] in execution orders list.</T>" + "\n\n" + tStr, MyORIS_Interface, "JaldaDor"), MyVELVETRO_Tools.TranslateString("Action restriction!", MyORIS_Interface, "JaldaDor"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     break;
                 case "Execution order date":
                     e.Cancel = true;
-                    MessageBox.Show(MyVELVETRO_Tools.TranslateString(@"<T>Change [execution order date] in execution orders list.</T>" + "\n\n" + tStr, MyDORVOTRO_Interface, "JaldaDor"), MyVELVETRO_Tools.TranslateString("Action restriction!", MyDORVOTRO_Interface, "JaldaDor"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(MyVELVETRO_Tools.TranslateString(@"<T>Change [execution order date] in execution orders list.</T>" + "\n\n" + tStr, MyORIS_Interface, "JaldaDor"), MyVELVETRO_Tools.TranslateString("Action restriction!", MyORIS_Interface, "JaldaDor"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     break;
                 default: break;
             }

@@ -226,7 +226,7 @@ namespace JaldaDor
         {
             // Cursor positioning is skipped when the form was opened for an insert started from
             // another form.
-            if (UpdateAction == (int)OA_InterfaceOptions.OAProcessingArgsENUM.InsertProcessingFromOtherForm)
+            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert)
                 return;
 
             if (OA_ManagerialEntriesIDForSetCursor != 0)
@@ -490,7 +490,7 @@ namespace JaldaDor
 
             dataTreeGridViewItems.SetDataSourse(MyReturnFromCustomer.ItemsView,
                                                     ActiveDatabase, null, "ViewOA_ReturnFromCustomerOperationItems",
-                                                    this.Name + "/ReturnFromCustomer", MyDORVOTRO_Interface);
+                                                    this.Name + "/ReturnFromCustomer", MyDORVOTRO_Interface, "", "");
         }
 
         private void toolStripButtonAddNewItem_Click(object sender, EventArgs e)

@@ -35,8 +35,8 @@ namespace JaldaDor
                 // text. Only accounts not linked to an item or a debtor/creditor are included.
                 // CorrectForTSQLLike prepares the text for LIKE, and the escape character given
                 // here is what the query uses for escaping.
-                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
-                MyAccount.ID.ToString(), @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(SearchText)
+                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
+                MyAccount.ID.ToString(), @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(SearchText)
                         + @"%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">"
                 + @"  <Fields>"
                 + @"    <Field FieldName=""Account"">"
@@ -60,7 +60,7 @@ namespace JaldaDor
 
                     oucComboButtonIncomeAccountForUntaxed.textBox1.Text = MyReturnFromCustomer.IncomeAccountForUntaxed;
                     // The label shows the account name, looked up by the stored ID.
-                    LabelIncomeAccountForUntaxed.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
+                    LabelIncomeAccountForUntaxed.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
                         + MyReturnFromCustomer.OA_IncomeAccountForUntaxedID.ToString(),
                         ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
                 }
@@ -70,10 +70,10 @@ namespace JaldaDor
                 // On Enter or Tab the ID comes from the control's Tag, which holds the ID of the
                 // list entry chosen. GetIntValue turns an empty or non-numeric Tag into a number
                 // before it is stored.
-                MyReturnFromCustomer.OA_IncomeAccountForUntaxedID = MyORIS_Tools.GetIntValue(oucComboButtonIncomeAccountForUntaxed.Tag);
+                MyReturnFromCustomer.OA_IncomeAccountForUntaxedID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonIncomeAccountForUntaxed.Tag);
 
                 oucComboButtonIncomeAccountForUntaxed.textBox1.Text = MyReturnFromCustomer.IncomeAccountForUntaxed;
-                LabelIncomeAccountForUntaxed.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
+                LabelIncomeAccountForUntaxed.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
                     + MyReturnFromCustomer.OA_IncomeAccountForUntaxedID.ToString(),
                     ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
             }
@@ -99,8 +99,8 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 string SearchText = e.ComboBoxValue.Trim();
-                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
-                MyAccount.ID.ToString(), @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(SearchText)
+                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
+                MyAccount.ID.ToString(), @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(SearchText)
                         + @"%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">"
                 + @"  <Fields>"
                 + @"    <Field FieldName=""Account"">"
@@ -120,17 +120,17 @@ namespace JaldaDor
                     MyReturnFromCustomer.OA_ReturnedGoodLossAccountID = MyForm.SelectedID;
 
                     oucComboButtonReturnedGoodLossAccount.textBox1.Text = MyReturnFromCustomer.ReturnedGoodLossAccount;
-                    LabelReturnedGoodLossAccount.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
+                    LabelReturnedGoodLossAccount.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
                         + MyReturnFromCustomer.OA_ReturnedGoodLossAccountID.ToString(),
                         ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
                 }
             }
             else if ((e.PressedKey == Keys.Return) || (e.PressedKey == Keys.Tab))
             {
-                MyReturnFromCustomer.OA_ReturnedGoodLossAccountID = MyORIS_Tools.GetIntValue(oucComboButtonReturnedGoodLossAccount.Tag);
+                MyReturnFromCustomer.OA_ReturnedGoodLossAccountID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonReturnedGoodLossAccount.Tag);
 
                 oucComboButtonReturnedGoodLossAccount.textBox1.Text = MyReturnFromCustomer.ReturnedGoodLossAccount;
-                LabelReturnedGoodLossAccount.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
+                LabelReturnedGoodLossAccount.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
                     + MyReturnFromCustomer.OA_ReturnedGoodLossAccountID.ToString(),
                     ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
             }
@@ -153,8 +153,8 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 string SearchText = e.ComboBoxValue.Trim();
-                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
-                MyAccount.ID.ToString(), @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(SearchText)
+                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
+                MyAccount.ID.ToString(), @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(SearchText)
                         + @"%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">"
                 + @"  <Fields>"
                 + @"    <Field FieldName=""Account"">"
@@ -174,17 +174,17 @@ namespace JaldaDor
                     MyReturnFromCustomer.OA_PayedVATAccountID = MyForm.SelectedID;
 
                     oucComboButtonPayedVATAccount.textBox1.Text = MyReturnFromCustomer.PayedVATAccount;
-                    LabelPayedVATAccount.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
+                    LabelPayedVATAccount.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
                         + MyReturnFromCustomer.OA_PayedVATAccountID.ToString(),
                         ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
                 }
             }
             else if ((e.PressedKey == Keys.Return) || (e.PressedKey == Keys.Tab))
             {
-                MyReturnFromCustomer.OA_PayedVATAccountID = MyORIS_Tools.GetIntValue(oucComboButtonPayedVATAccount.Tag);
+                MyReturnFromCustomer.OA_PayedVATAccountID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonPayedVATAccount.Tag);
 
                 oucComboButtonPayedVATAccount.textBox1.Text = MyReturnFromCustomer.PayedVATAccount;
-                LabelPayedVATAccount.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
+                LabelPayedVATAccount.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
                     + MyReturnFromCustomer.OA_PayedVATAccountID.ToString(),
                     ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
             }
@@ -207,8 +207,8 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 string SearchText = e.ComboBoxValue.Trim();
-                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
-                MyAccount.ID.ToString(), @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(SearchText)
+                FormAccounts MyForm = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
+                MyAccount.ID.ToString(), @"<MainInfo SQL_WHERESring=""[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(SearchText)
                         + @"%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "" SQL_WHEREManual=""False"">"
                 + @"  <Fields>"
                 + @"    <Field FieldName=""Account"">"
@@ -228,17 +228,17 @@ namespace JaldaDor
                     MyReturnFromCustomer.OA_PayedExciseAccountID = MyForm.SelectedID;
 
                     oucComboButtonPayedExciseAccount.textBox1.Text = MyReturnFromCustomer.PayedExciseAccount;
-                    LabelPayedExciseAccount.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
+                    LabelPayedExciseAccount.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
                         + MyReturnFromCustomer.OA_PayedExciseAccountID.ToString(),
                         ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
                 }
             }
             else if ((e.PressedKey == Keys.Return) || (e.PressedKey == Keys.Tab))
             {
-                MyReturnFromCustomer.OA_PayedExciseAccountID = MyORIS_Tools.GetIntValue(oucComboButtonPayedExciseAccount.Tag);
+                MyReturnFromCustomer.OA_PayedExciseAccountID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonPayedExciseAccount.Tag);
 
                 oucComboButtonPayedExciseAccount.textBox1.Text = MyReturnFromCustomer.PayedExciseAccount;
-                LabelPayedExciseAccount.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
+                LabelPayedExciseAccount.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]="
                     + MyReturnFromCustomer.OA_PayedExciseAccountID.ToString(),
                     ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
             }
@@ -271,16 +271,16 @@ namespace JaldaDor
             {
                 // Only rows linked to an item (OA_ItemsID not 0) count. VAT or excise on a
                 // free-text row never makes the VAT or excise account required.
-                if (MyORIS_Tools.GetIntValue(MyReturnFromCustomer.ItemsView.Rows[i]["OA_ItemsID"].ToString()) != 0)
+                if (MyDORVOTRO_Tools.GetIntValue(MyReturnFromCustomer.ItemsView.Rows[i]["OA_ItemsID"].ToString()) != 0)
                 {
                     // The amount is read with 8 decimals. It must be strictly above zero, so a row
                     // with 0 or a negative VAT does not require the VAT account.
-                    if (MyORIS_Tools.GetDoubleValue(MyReturnFromCustomer.ItemsView.Rows[i]["VAT"].ToString(), 8) > 0)
+                    if (MyDORVOTRO_Tools.GetDoubleValue(MyReturnFromCustomer.ItemsView.Rows[i]["VAT"].ToString(), 8) > 0)
                     {
                         VATIsNeeded = true;
                     }
 
-                    if (MyORIS_Tools.GetDoubleValue(MyReturnFromCustomer.ItemsView.Rows[i]["Excise"].ToString(), 8) > 0)
+                    if (MyDORVOTRO_Tools.GetDoubleValue(MyReturnFromCustomer.ItemsView.Rows[i]["Excise"].ToString(), 8) > 0)
                     {
                         ExciseIsNeeded = true;
                     }
@@ -412,7 +412,7 @@ namespace JaldaDor
                     FormTransactionsUpdate MyFormTransaction;
                     MyFormTransaction = new FormTransactionsUpdate(
                         MyReturnFromCustomer.BOTransaction,
-                        ActiveDatabase, MyORIS_Interface, 0, "");
+                        ActiveDatabase, MyDORVOTRO_Interface, 0, "");
                     // Owner is set so the entries window stays in front of this form. It is shown
                     // modeless, so this method goes on without waiting for it.
                     MyFormTransaction.Owner = this;
@@ -453,13 +453,13 @@ namespace JaldaDor
 
             MyReturnFromCustomer.DocumentComment = oucComboButtonComment.textBox1.Text;
             // The rate is parsed with 8 decimals, the same precision used for the item amounts.
-            MyReturnFromCustomer.Rate = MyORIS_Tools.GetDoubleValue(oucNumericTextBoxRate.numericTextBox1.Text, 8);
+            MyReturnFromCustomer.Rate = MyDORVOTRO_Tools.GetDoubleValue(oucNumericTextBoxRate.numericTextBox1.Text, 8);
 
             // If creation fails, the error is shown and any entries already built are cleared.
             // This keeps a half-built transaction from remaining on the document.
             if (!MyReturnFromCustomer.CreateTransactionEntries())
             {
-                MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
+                MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
                 ClearTransactionEntries();
                 return false;
             }
@@ -526,7 +526,7 @@ namespace JaldaDor
             FormTransactionsUpdate MyFormTransaction;
             MyFormTransaction = new FormTransactionsUpdate(
                 MyReturnFromCustomer.BOTransaction,
-                ActiveDatabase, MyORIS_Interface, 0, "");
+                ActiveDatabase, MyDORVOTRO_Interface, 0, "");
             // The editor is modal. The button states, the warning and the dirty flag are refreshed
             // only after it closes.
             MyFormTransaction.ShowDialog();
@@ -546,8 +546,8 @@ namespace JaldaDor
         {
             if (MessageBox.Show(
                     MyVELVETRO_Tools.TranslateString("<T>Transaction Entries will be erased!</T>\n\n" +
-                    "<T>Are you sure?</T>", typeof(VELVETRO.DataTreeGridView).Assembly, "VELVETRO", MyORIS_Interface),
-                    MyVELVETRO_Tools.TranslateString("Attention!", typeof(VELVETRO.DataTreeGridView).Assembly, "VELVETRO", MyORIS_Interface),
+                    "<T>Are you sure?</T>", typeof(VELVETRO.DataTreeGridView).Assembly, "VELVETRO", MyDORVOTRO_Interface),
+                    MyVELVETRO_Tools.TranslateString("Attention!", typeof(VELVETRO.DataTreeGridView).Assembly, "VELVETRO", MyDORVOTRO_Interface),
                     MessageBoxButtons.YesNo,
                     MessageBoxIcon.Warning) == DialogResult.Yes)
             {
@@ -572,7 +572,7 @@ namespace JaldaDor
         {
             if (!MyReturnFromCustomer.ClearTransactionEntries())
             {
-                MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
+                MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
                 return false;
             }
             else return true;
@@ -605,7 +605,7 @@ namespace JaldaDor
 
                     // The unit can be changed only on rows linked to an item. On a free-text row
                     // (OA_ItemsID 0) the edit is cancelled.
-                    if (MyORIS_Tools.GetIntValue(MyReturnFromCustomer.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString()) == 0)
+                    if (MyDORVOTRO_Tools.GetIntValue(MyReturnFromCustomer.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString()) == 0)
                     {
                         e.Cancel = true;
                         return;
@@ -661,7 +661,7 @@ namespace JaldaDor
 
             else if (e.ButtonClicked)
             {
-                FormOwner MyForm = new FormOwner(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
+                FormOwner MyForm = new FormOwner(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
                 1, -1, MyReturnFromCustomer.SupplierAddressesID, -1);
 
                 if (MyForm.ShowDialog() == DialogResult.OK)
@@ -672,7 +672,7 @@ namespace JaldaDor
                     MyReturnFromCustomer.SupplierAddressesID = MyForm.OA_OwnerAddressesID;
 
                     string CityName = "";
-                    CityName = MyORIS_Tools.GetValue("Name", "OA_City", "OA_CityID=" + MyForm.CityID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
+                    CityName = MyDORVOTRO_Tools.GetValue("Name", "OA_City", "OA_CityID=" + MyForm.CityID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
                     oucComboButtonSupplierAddress.textBox1.Text = CityName + (string.IsNullOrWhiteSpace(CityName) ? "" : ", ") + MyForm.OwnerSelectedAddress;
                 }
             }
@@ -680,7 +680,7 @@ namespace JaldaDor
             {
                 // On Enter or Tab the address ID is taken from the Tag set by the list choice. The
                 // main owner address gives 0.
-                MyReturnFromCustomer.SupplierAddressesID = MyORIS_Tools.GetIntValue(oucComboButtonSupplierAddress.Tag);
+                MyReturnFromCustomer.SupplierAddressesID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonSupplierAddress.Tag);
             }
             else if (e.PressedKey == Keys.Escape)
             {

@@ -69,25 +69,25 @@ namespace JaldaDor
 					}
 					// IsPerson decides whether the person editor or the organization editor opens.
 					// Both receive the current address ID so it can be preselected.
-					bool booleanValue = this.MyORIS_Tools.GetBooleanValue(this.MyORIS_Tools.GetValue("IsPerson", "OA_DebitorCreditor", "OA_DebitorCreditorID=" + this.MyReturnFromCustomer.ReceiverID.ToString(), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null));
+					bool booleanValue = this.MyDORVOTRO_Tools.GetBooleanValue(this.MyDORVOTRO_Tools.GetValue("IsPerson", "OA_DebitorCreditor", "OA_DebitorCreditorID=" + this.MyReturnFromCustomer.ReceiverID.ToString(), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null));
 					if (!booleanValue)
 					{
-						FormOrganizationsUpdate formOrganizationsUpdate = new FormOrganizationsUpdate(1, this.MyReturnFromCustomer.ReceiverID, this.ActiveDatabase, this.MyORIS_Interface, 1, -1, this.MyReturnFromCustomer.ReceiverAddressID, -1, null);
+						FormOrganizationsUpdate formOrganizationsUpdate = new FormOrganizationsUpdate(1, this.MyReturnFromCustomer.ReceiverID, this.ActiveDatabase, this.MyDORVOTRO_Interface, 1, -1, this.MyReturnFromCustomer.ReceiverAddressID, -1, null);
 						if (formOrganizationsUpdate.ShowDialog() == DialogResult.OK)
 						{
 							this.MyReturnFromCustomer.ReceiverAddressID = formOrganizationsUpdate.OA_DebitorCreditorAddressesID;
-							string value = this.MyORIS_Tools.GetValue("Name", "OA_City", "OA_CityID=" + formOrganizationsUpdate.CityID.ToString(), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
+							string value = this.MyDORVOTRO_Tools.GetValue("Name", "OA_City", "OA_CityID=" + formOrganizationsUpdate.CityID.ToString(), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
 							this.oucComboButtonReceiverAddress.textBox1.Text = value + (string.IsNullOrWhiteSpace(value) ? "" : ", ") + this.MyReturnFromCustomer.ReceiverAddress;
 							return;
 						}
 					}
 					else
 					{
-						FormPersonUpdate formPersonUpdate = new FormPersonUpdate(1, this.MyReturnFromCustomer.ReceiverID, this.ActiveDatabase, this.MyORIS_Interface, 1, -1, -1, -1, this.MyReturnFromCustomer.ReceiverAddressID, null, -1);
+						FormPersonUpdate formPersonUpdate = new FormPersonUpdate(1, this.MyReturnFromCustomer.ReceiverID, this.ActiveDatabase, this.MyDORVOTRO_Interface, 1, -1, -1, -1, this.MyReturnFromCustomer.ReceiverAddressID, null, -1);
 						if (formPersonUpdate.ShowDialog() == DialogResult.OK)
 						{
 							this.MyReturnFromCustomer.ReceiverAddressID = formPersonUpdate.OA_DebitorCreditorAddressesID;
-							string value = this.MyORIS_Tools.GetValue("Name", "OA_City", "OA_CityID=" + formPersonUpdate.CityID.ToString(), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
+							string value = this.MyDORVOTRO_Tools.GetValue("Name", "OA_City", "OA_CityID=" + formPersonUpdate.CityID.ToString(), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
 							this.oucComboButtonReceiverAddress.textBox1.Text = value + (string.IsNullOrWhiteSpace(value) ? "" : ", ") + this.MyReturnFromCustomer.ReceiverAddress;
 							return;
 						}
@@ -99,7 +99,7 @@ namespace JaldaDor
 					{
 						// Return or Tab commits the ID the combo stored in Tag. Escape writes the
 						// model's ID back into Tag, so the stored choice is kept.
-						this.MyReturnFromCustomer.ReceiverAddressID = this.MyORIS_Tools.GetIntValue(this.oucComboButtonReceiverAddress.Tag);
+						this.MyReturnFromCustomer.ReceiverAddressID = this.MyDORVOTRO_Tools.GetIntValue(this.oucComboButtonReceiverAddress.Tag);
 						return;
 					}
 					if (e.PressedKey == Keys.Escape)
@@ -121,7 +121,7 @@ namespace JaldaDor
 			// changes. Nothing here clears it, so once set it stays for the life of the form.
 			if (SetReflectChangesInEntries && this.MyReturnFromCustomer.BOTransaction.EntriesListView.Rows.Count != 0 && !this.MyReturnFromCustomer.ReflectInformationInEntries)
 			{
-				this.WarningTextReflectChangesInEntries = this.MyVELVETRO_Tools.TranslateString("Reflect changes in entries or create a new.", this.MyORIS_Interface, "JaldaDor");
+				this.WarningTextReflectChangesInEntries = this.MyVELVETRO_Tools.TranslateString("Reflect changes in entries or create a new.", this.MyDORVOTRO_Interface, "JaldaDor");
 			}
 			// All three warning parts are always joined with spaces. Empty parts leave only blanks
 			// in the label.
@@ -180,7 +180,7 @@ namespace JaldaDor
 						// An empty RS VAT type stays blank rather than being read as 0.
 						if (dataRow["RS item VAT type"].ToString() != "")
 						{
-							num = this.MyORIS_Tools.GetIntValue(dataRow["RS item VAT type"].ToString());
+							num = this.MyDORVOTRO_Tools.GetIntValue(dataRow["RS item VAT type"].ToString());
 							if (num >= 0 && num <= 2)
 							{
 								e.Value = this.VATTypesItem[num];
@@ -188,7 +188,7 @@ namespace JaldaDor
 						}
 						break;
 					case "Item VAT type":
-						num = this.MyORIS_Tools.GetIntValue(dataRow["Item VAT type"].ToString());
+						num = this.MyDORVOTRO_Tools.GetIntValue(dataRow["Item VAT type"].ToString());
 						if (num >= 0 && num <= 2)
 						{
 							e.Value = this.VATTypesItem[num];
@@ -211,9 +211,9 @@ namespace JaldaDor
 		private void fillAccountCombo(DataTable ComboList, string TypedText)
 		{
 			ComboList.Clear();
-			if (!this.MyAccount.ListFillData(this.ActiveDatabase, ref this.ListForBrows, this.ActiveDatabase.ComboButtonListItemsCount, " [OA_ItemsID] Is null AND [OA_DebitorCreditorID] Is null AND UPPER([Account]) LIKE N'" + this.MyORIS_Tools.CorrectForTSQLLike(TypedText.ToUpper()) + "%' ESCAPE '╚' ", "[Account]", 0))
+			if (!this.MyAccount.ListFillData(this.ActiveDatabase, ref this.ListForBrows, this.ActiveDatabase.ComboButtonListItemsCount, " [OA_ItemsID] Is null AND [OA_DebitorCreditorID] Is null AND UPPER([Account]) LIKE N'" + this.MyDORVOTRO_Tools.CorrectForTSQLLike(TypedText.ToUpper()) + "%' ESCAPE '╚' ", "[Account]", 0))
 			{
-				this.MyVELVETRO_Tools.ShowErrorMessage(this.MyORIS_Interface, this.ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+				this.MyVELVETRO_Tools.ShowErrorMessage(this.MyDORVOTRO_Interface, this.ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
 				return;
 			}
 			for (int i = 0; i < this.ListForBrows.Rows.Count; i++)
@@ -227,9 +227,9 @@ namespace JaldaDor
 			}
 			if (this.ListForBrows.Rows.Count < this.ActiveDatabase.ComboButtonListItemsCount)
 			{
-				if (!this.MyAccount.ListFillData(this.ActiveDatabase, ref this.ListForBrows, this.ActiveDatabase.ComboButtonListItemsCount - this.ListForBrows.Rows.Count, " [OA_ItemsID] Is null AND [OA_DebitorCreditorID] Is null AND UPPER([Name]) LIKE N'%" + this.MyORIS_Tools.CorrectForTSQLLike(TypedText.ToUpper()) + "%' ESCAPE '╚'", "[Account]", 0))
+				if (!this.MyAccount.ListFillData(this.ActiveDatabase, ref this.ListForBrows, this.ActiveDatabase.ComboButtonListItemsCount - this.ListForBrows.Rows.Count, " [OA_ItemsID] Is null AND [OA_DebitorCreditorID] Is null AND UPPER([Name]) LIKE N'%" + this.MyDORVOTRO_Tools.CorrectForTSQLLike(TypedText.ToUpper()) + "%' ESCAPE '╚'", "[Account]", 0))
 				{
-					this.MyVELVETRO_Tools.ShowErrorMessage(this.MyORIS_Interface, this.ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+					this.MyVELVETRO_Tools.ShowErrorMessage(this.MyDORVOTRO_Interface, this.ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
 					return;
 				}
 				for (int i = 0; i < this.ListForBrows.Rows.Count; i++)
@@ -269,7 +269,7 @@ namespace JaldaDor
 				this.oucComboButtonSupplierAddress.textBox1.Text = (string.IsNullOrWhiteSpace(costCentre.CityName) ? "" : (costCentre.CityName + ", ")) + costCentre.Address;
 				this.tabControl1.SelectedIndex = 1;
 				this.oucComboButtonCostCentre.Focus();
-				this.MyVELVETRO_Tools.ShowMessageBox(this.MyORIS_Interface, "Attention!", this.MyVELVETRO_Tools.TranslateString("<T>Supplier address</T> <T>was changed!</T>", this.LocRM, "", ""), "JaldaDor", base.Name + "-CostCentreAddress", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+				this.MyVELVETRO_Tools.ShowMessageBox(this.MyDORVOTRO_Interface, "Attention!", this.MyVELVETRO_Tools.TranslateString("<T>Supplier address</T> <T>was changed!</T>", this.LocRM, "", ""), "JaldaDor", base.Name + "-CostCentreAddress", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
 			}
 		}
 
@@ -285,7 +285,7 @@ namespace JaldaDor
 				return;
 			}
 			DataTable dataTable = new DataTable();
-			this.MyORIS_Tools.FillDataTableFromDatabase("SELECT Account FROM OA_Accounts WHERE OA_DebitorCreditorID = " + this.MyReturnFromCustomer.BuyerID, dataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
+			this.MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT Account FROM OA_Accounts WHERE OA_DebitorCreditorID = " + this.MyReturnFromCustomer.BuyerID, dataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
 			if (dataTable.Rows.Count == 0)
 			{
 				return;
@@ -298,7 +298,7 @@ namespace JaldaDor
 			}
 			GalmeBex.DPCCstruct managementDateIntervalCCLastUsedValues = default(GalmeBex.DPCCstruct);
 			managementDateIntervalCCLastUsedValues.Date = this.dateTimePickerTransactionDate.Value;
-			FormAccountBalances formAccountBalances = new FormAccountBalances(OAFormShowModeENUM.Show, this.ActiveDatabase, this.MyORIS_Interface, managementDateIntervalCCLastUsedValues, -1, text, this.MyReturnFromCustomer.ID, false, true, false, "");
+			FormAccountBalances formAccountBalances = new FormAccountBalances(OAFormShowModeENUM.Show, this.ActiveDatabase, this.MyDORVOTRO_Interface, managementDateIntervalCCLastUsedValues, -1, text, this.MyReturnFromCustomer.ID, false, true, false, "");
 			formAccountBalances.GetAccountBalancesID += this.GetAccAccountFromBalances;
 			formAccountBalances.Owner = this;
 			formAccountBalances.Show();
@@ -320,17 +320,17 @@ namespace JaldaDor
 			}
 			// Only the first selected ID is used, and the buyer parent account becomes that
 			// account's parent.
-			string value = this.MyORIS_Tools.GetValue("[ParentID]", "[OA_Accounts]", "[OA_AccountsID]=" + this.MyORIS_Tools.GetIntValue(array[0]).ToString(), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
+			string value = this.MyDORVOTRO_Tools.GetValue("[ParentID]", "[OA_Accounts]", "[OA_AccountsID]=" + this.MyDORVOTRO_Tools.GetIntValue(array[0]).ToString(), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
 			// On a change, the form switches to tab 3 and highlights the field so the user sees
 			// the update.
-			if (this.MyReturnFromCustomer.OA_ParentAccountForBuyerID != this.MyORIS_Tools.GetIntValue(value))
+			if (this.MyReturnFromCustomer.OA_ParentAccountForBuyerID != this.MyDORVOTRO_Tools.GetIntValue(value))
 			{
 				this.tabControl1.SelectedIndex = 3;
 				this.tabControl1.Refresh();
-				this.MyReturnFromCustomer.OA_ParentAccountForBuyerID = this.MyORIS_Tools.GetIntValue(value);
+				this.MyReturnFromCustomer.OA_ParentAccountForBuyerID = this.MyDORVOTRO_Tools.GetIntValue(value);
 				this.oucComboButtonParentAccountForBuyer.textBox1.Text = this.MyReturnFromCustomer.ParentAccountForBuyer;
 				this.oucComboButtonParentAccountForBuyer.AlarmIsReaqired(true);
-				this.LabelParentAccountForBuyer.Text = this.MyORIS_Tools.GetStringValue(this.MyORIS_Tools.GetValue("[Name]", "[OA_Accounts]", "[OA_AccountsID]=" + this.MyReturnFromCustomer.OA_ParentAccountForBuyerID.ToString(), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null));
+				this.LabelParentAccountForBuyer.Text = this.MyDORVOTRO_Tools.GetStringValue(this.MyDORVOTRO_Tools.GetValue("[Name]", "[OA_Accounts]", "[OA_AccountsID]=" + this.MyReturnFromCustomer.OA_ParentAccountForBuyerID.ToString(), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null));
 				this.ShowReflectionWarning(true);
 			}
 		}
@@ -351,12 +351,12 @@ namespace JaldaDor
 				return;
 			}
 			DataTable dataTable = new DataTable();
-			this.MyORIS_Tools.FillDataTableFromDatabase("SELECT [Account] FROM [OA_Accounts] WHERE [OA_ItemsID] = " + this.MyORIS_Tools.GetIntValue(this.dataTreeGridViewItems.SourceDataTable.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["OA_ItemsID"].ToString()).ToString(), dataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
+			this.MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [Account] FROM [OA_Accounts] WHERE [OA_ItemsID] = " + this.MyDORVOTRO_Tools.GetIntValue(this.dataTreeGridViewItems.SourceDataTable.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["OA_ItemsID"].ToString()).ToString(), dataTable, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
 			// An item with no account of its own in the chart gets a message instead of an empty
 			// balances list.
 			if (dataTable.Rows.Count == 0)
 			{
-				this.MyVELVETRO_Tools.ShowMessageBox(this.MyORIS_Interface, "Attention!", string.Concat(new string[]
+				this.MyVELVETRO_Tools.ShowMessageBox(this.MyDORVOTRO_Interface, "Attention!", string.Concat(new string[]
 				{
 					"<T>Item</T> [",
 					this.dataTreeGridViewItems.SourceDataTable.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["Code"].ToString(),
@@ -376,7 +376,7 @@ namespace JaldaDor
 			// Stock values are shown here, unlike the buyer balances opened by button2_Click.
 			managementDateIntervalCCLastUsedValues.ShowStockValues = true;
 			managementDateIntervalCCLastUsedValues.Date = this.dateTimePickerTransactionDate.Value;
-			FormAccountBalances formAccountBalances = new FormAccountBalances(OAFormShowModeENUM.Show, this.ActiveDatabase, this.MyORIS_Interface, managementDateIntervalCCLastUsedValues, -1, text, this.MyReturnFromCustomer.ID, false, true, false, "");
+			FormAccountBalances formAccountBalances = new FormAccountBalances(OAFormShowModeENUM.Show, this.ActiveDatabase, this.MyDORVOTRO_Interface, managementDateIntervalCCLastUsedValues, -1, text, this.MyReturnFromCustomer.ID, false, true, false, "");
 			formAccountBalances.GetAccountBalancesID += this.GetItemAccountFromBalances;
 			formAccountBalances.Owner = this;
 			formAccountBalances.Show();
@@ -399,7 +399,7 @@ namespace JaldaDor
 			// The balances form is modeless, so the row updated is whichever grid row is current
 			// when the selection arrives, not the row that was current when the form opened. The
 			// item row receives the parent of the chosen account, not the account itself.
-			if (this.MyAccount.Get(this.MyORIS_Tools.GetIntValue(array[0]), this.ActiveDatabase, true) && this.MyAccount.AccountParentID != this.MyORIS_Tools.GetIntValue(this.MyReturnFromCustomer.ItemsView.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["OA_AccountsID"].ToString()))
+			if (this.MyAccount.Get(this.MyDORVOTRO_Tools.GetIntValue(array[0]), this.ActiveDatabase, true) && this.MyAccount.AccountParentID != this.MyDORVOTRO_Tools.GetIntValue(this.MyReturnFromCustomer.ItemsView.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["OA_AccountsID"].ToString()))
 			{
 				this.MyReturnFromCustomer.ItemsView.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["OA_AccountsID"] = this.MyAccount.AccountParentID;
 				this.MyReturnFromCustomer.ItemsView.Rows[this.dataTreeGridViewItems.CurrentRowIndex]["Register parent account"] = this.MyAccount.ParentAccountNumber;
@@ -424,7 +424,7 @@ namespace JaldaDor
 			{
 				return;
 			}
-			FormAccounts formAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyORIS_Interface, this.MyReturnFromCustomer.ItemsView.Rows[selectedRowIndexes[0]]["OA_AccountsID"].ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
+			FormAccounts formAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, this.MyReturnFromCustomer.ItemsView.Rows[selectedRowIndexes[0]]["OA_AccountsID"].ToString(), "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>", "", true, true);
 			if (formAccounts.ShowDialog() != DialogResult.OK)
 			{
 				return;
@@ -437,12 +437,12 @@ namespace JaldaDor
 			{
 				return;
 			}
-			intValue = this.MyORIS_Tools.GetIntValue(array[0]);
-			text = this.MyORIS_Tools.GetValue("Account", "OA_Accounts", "OA_AccountsID=" + intValue.ToString(), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
+			intValue = this.MyDORVOTRO_Tools.GetIntValue(array[0]);
+			text = this.MyDORVOTRO_Tools.GetValue("Account", "OA_Accounts", "OA_AccountsID=" + intValue.ToString(), this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, null, null);
 			for (int i = 0; i < selectedRowIndexes.Length; i++)
 			{
 				// Only rows whose account actually changes are written and mark the form dirty.
-				if (this.MyORIS_Tools.GetIntValue(this.MyReturnFromCustomer.ItemsView.Rows[selectedRowIndexes[i]]["OA_AccountsID"].ToString()) != intValue)
+				if (this.MyDORVOTRO_Tools.GetIntValue(this.MyReturnFromCustomer.ItemsView.Rows[selectedRowIndexes[i]]["OA_AccountsID"].ToString()) != intValue)
 				{
 					this.MyReturnFromCustomer.ItemsView.Rows[selectedRowIndexes[i]]["OA_AccountsID"] = intValue;
 					this.MyReturnFromCustomer.ItemsView.Rows[selectedRowIndexes[i]]["Register parent account"] = text;
@@ -473,7 +473,7 @@ namespace JaldaDor
 			DataGridViewRow dataGridViewRow = this.dataTreeGridViewItems.treeGridView1.Rows[this.dataTreeGridViewItems.CurrentRowIndex];
 			if (dataGridViewRow.Cells["RS item unit"].Value.ToString() != "" && dataGridViewRow.Cells["Unit"].Value.ToString() != dataGridViewRow.Cells["RS item unit"].Value.ToString())
 			{
-				this.WarningTextGridSelectionChanged = this.MyVELVETRO_Tools.TranslateString("<T>[Unit] is diffetent of [RS item unit]!</T> [" + dataGridViewRow.Cells["Unit"].Value.ToString() + "] <> [" + dataGridViewRow.Cells["RS item unit"].Value.ToString() + "]", this.MyORIS_Interface, "JaldaDor");
+				this.WarningTextGridSelectionChanged = this.MyVELVETRO_Tools.TranslateString("<T>[Unit] is diffetent of [RS item unit]!</T> [" + dataGridViewRow.Cells["Unit"].Value.ToString() + "] <> [" + dataGridViewRow.Cells["RS item unit"].Value.ToString() + "]", this.MyDORVOTRO_Interface, "JaldaDor");
 			}
 			this.ShowReflectionWarning(false);
 		}
@@ -497,7 +497,7 @@ namespace JaldaDor
 			this.MyReturnFromCustomer.BOTransaction.TransactionLinks.TransactionDocumentNumber = this.textBoxDocumentNumber.Value.ToString();
 			this.MyReturnFromCustomer.BOTransaction.TransactionLinks.TransactionDate = this.dateTimePickerTransactionDate.Value;
 			this.MyReturnFromCustomer.BOTransaction.TransactionLinks.TransactionComment = this.oucComboButtonComment.textBox1.Text;
-			FormTransactionLinks formTransactionLinks = new FormTransactionLinks(this.MyReturnFromCustomer.BOTransaction.TransactionLinks, this.ActiveDatabase, this.MyORIS_Interface);
+			FormTransactionLinks formTransactionLinks = new FormTransactionLinks(this.MyReturnFromCustomer.BOTransaction.TransactionLinks, this.ActiveDatabase, this.MyDORVOTRO_Interface);
 			formTransactionLinks.GetTransactionLinks += this.TransactionLinksEventHandler;
 			formTransactionLinks.Show();
 		}
@@ -532,10 +532,10 @@ namespace JaldaDor
 				return;
 			}
 			// The status is written only when it actually changes.
-			if (this.MyReturnFromCustomer.OA_StatusID != this.MyORIS_Tools.GetIntValue(this.comboBoxStatus.SelectedValue.ToString()))
+			if (this.MyReturnFromCustomer.OA_StatusID != this.MyDORVOTRO_Tools.GetIntValue(this.comboBoxStatus.SelectedValue.ToString()))
 			{
-				this.MyReturnFromCustomer.OA_StatusID = this.MyORIS_Tools.GetIntValue(this.comboBoxStatus.SelectedValue.ToString());
-				this.MyVELVETRO_Tools.ShowErrorMessage(this.MyORIS_Interface, this.ActiveDatabase, "", true);
+				this.MyReturnFromCustomer.OA_StatusID = this.MyDORVOTRO_Tools.GetIntValue(this.comboBoxStatus.SelectedValue.ToString());
+				this.MyVELVETRO_Tools.ShowErrorMessage(this.MyDORVOTRO_Interface, this.ActiveDatabase, "", true);
 			}
 		}
 
@@ -543,7 +543,7 @@ namespace JaldaDor
 		{
 			this.ListForBrows = null;
 			this.MyVELVETRO_Tools.Dispose();
-			this.MyORIS_Tools.Dispose();
+			this.MyDORVOTRO_Tools.Dispose();
 			// A return object passed in from outside stays owned by the caller and is not disposed
 			// here.
 			if (!this.BOReturnFromCustomerIsExternal)

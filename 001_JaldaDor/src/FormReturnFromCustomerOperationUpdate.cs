@@ -20,7 +20,7 @@ namespace JaldaDor
         }
 
         VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO_Tools();
-        GalmeBex.ORIS_Tools MyORIS_Tools = new GalmeBex.ORIS_Tools();
+        DORVOTRO_Tools MyDORVOTRO_Tools = new DORVOTRO_Tools();
         public int ID = 0;
         public int UpdateAction = 0;
 
@@ -32,7 +32,7 @@ namespace JaldaDor
         bool isDBCompactEdition = false;
         System.Data.SqlClient.SqlConnection DBConnection = null;
         System.Data.SqlServerCe.SqlCeConnection DBCeConnection = null;
-        private DORVOTRO_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyDORVOTRO_Interface;
         ReturnFromCustomer MyReturnFromCustomer = new ReturnFromCustomer();
         Comments MyComments = new Comments();
         DebitorCreditor MyDebitorCreditor = new DebitorCreditor();
@@ -180,7 +180,7 @@ namespace JaldaDor
             {
                 DBConnection = pActiveDatabase.DBConnection;
             }
-            MyORIS_Interface = pORIS_Interface;
+            MyDORVOTRO_Interface = pORIS_Interface;
             OA_ManagerialEntriesIDForSetCursor = pOA_ManagerialEntriesIDForSetCursor;
             OA_EntriesIDForSetCursor = pOA_EntriesIDForSetCursor;
 
@@ -267,15 +267,15 @@ namespace JaldaDor
 
             // The final true argument differs from the per-form default lookups below, which pass
             // false.
-            TransactionDateFormat = MyVELVETRO_Tools.GetSetting("CurrentSettings", "DateTimeFormat", "dd.MM.yyyy HH:mm:ss", MyORIS_Interface, true);
-            DateFormat = MyVELVETRO_Tools.GetSetting("CurrentSettings", "DateFormat", "dd.MM.yyyy", MyORIS_Interface, true);
+            TransactionDateFormat = MyVELVETRO_Tools.GetSetting("CurrentSettings", "DateTimeFormat", "dd.MM.yyyy HH:mm:ss", MyDORVOTRO_Interface, true);
+            DateFormat = MyVELVETRO_Tools.GetSetting("CurrentSettings", "DateFormat", "dd.MM.yyyy", MyDORVOTRO_Interface, true);
 
 
             dateTimePickerTransactionDate.Format = DateTimePickerFormat.Custom;
             dateTimePickerTransactionDate.CustomFormat = TransactionDateFormat;
             // Format "#0.00;-#0.00;#" shows 12.5 as 12.50 and -3 as -3.00. Zero shows as an empty
             // string because the third section is "#".
-            NominalFormat = MyVELVETRO_Tools.GetSetting("CurrentSettings", "NominalFormat", "#0.00;-#0.00;#", MyORIS_Interface, true);
+            NominalFormat = MyVELVETRO_Tools.GetSetting("CurrentSettings", "NominalFormat", "#0.00;-#0.00;#", MyDORVOTRO_Interface, true);
 
             // A business object passed in by the caller is used as it is, not loaded again. Its
             // own UpdateAction then replaces the one passed to the constructor.
@@ -326,44 +326,44 @@ namespace JaldaDor
             {
                 string tempSetting = "";
 
-                tempSetting = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "IncomeAccountForEqualize" + "/" + ActiveDatabase.DatabaseName, "", MyORIS_Interface, false);
+                tempSetting = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "IncomeAccountForEqualize" + "/" + ActiveDatabase.DatabaseName, "", MyDORVOTRO_Interface, false);
                 // An empty stored setting means no default has been saved, so the value the
                 // business object already holds is kept.
                 if (tempSetting != "" && tempSetting != MyReturnFromCustomer.IncomeAccountForEqualize)
                 {
                     MyReturnFromCustomer.IncomeAccountForEqualize = tempSetting;
                 }
-                tempSetting = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "IncomeAccountForZeroVAT" + "/" + ActiveDatabase.DatabaseName, "", MyORIS_Interface, false);
+                tempSetting = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "IncomeAccountForZeroVAT" + "/" + ActiveDatabase.DatabaseName, "", MyDORVOTRO_Interface, false);
                 if (tempSetting != "" && tempSetting != MyReturnFromCustomer.IncomeAccountForZeroVAT)
                 {
                     MyReturnFromCustomer.IncomeAccountForZeroVAT = tempSetting;
                 }
-                tempSetting = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "IncomeAccountForUntaxed" + "/" + ActiveDatabase.DatabaseName, "", MyORIS_Interface, false);
+                tempSetting = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "IncomeAccountForUntaxed" + "/" + ActiveDatabase.DatabaseName, "", MyDORVOTRO_Interface, false);
                 if (tempSetting != "" && tempSetting != MyReturnFromCustomer.IncomeAccountForUntaxed)
                 {
                     MyReturnFromCustomer.IncomeAccountForUntaxed = tempSetting;
                 }
-                tempSetting = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "ReturnedGoodLossAccount" + "/" + ActiveDatabase.DatabaseName, "", MyORIS_Interface, false);
+                tempSetting = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "ReturnedGoodLossAccount" + "/" + ActiveDatabase.DatabaseName, "", MyDORVOTRO_Interface, false);
                 if (tempSetting != "" && tempSetting != MyReturnFromCustomer.ReturnedGoodLossAccount)
                 {
                     MyReturnFromCustomer.ReturnedGoodLossAccount = tempSetting;
                 }
-                tempSetting = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "PayedVATAccount" + "/" + ActiveDatabase.DatabaseName, "", MyORIS_Interface, false);
+                tempSetting = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "PayedVATAccount" + "/" + ActiveDatabase.DatabaseName, "", MyDORVOTRO_Interface, false);
                 if (tempSetting != "" && tempSetting != MyReturnFromCustomer.PayedVATAccount)
                 {
                     MyReturnFromCustomer.PayedVATAccount = tempSetting;
                 }
-                tempSetting = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "PayedExciseAccount" + "/" + ActiveDatabase.DatabaseName, "", MyORIS_Interface, false);
+                tempSetting = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "PayedExciseAccount" + "/" + ActiveDatabase.DatabaseName, "", MyDORVOTRO_Interface, false);
                 if (tempSetting != "" && tempSetting != MyReturnFromCustomer.PayedExciseAccount)
                 {
                     MyReturnFromCustomer.PayedExciseAccount = tempSetting;
                 }
-                oucComboButtonSupplier.textBox1.Text = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "Supplier" + "/" + ActiveDatabase.DatabaseName, MyReturnFromCustomer.Supplier, MyORIS_Interface, false);
-                oucComboButtonSupplierAddress.textBox1.Text = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "SupplierAddress" + "/" + ActiveDatabase.DatabaseName, MyReturnFromCustomer.SupplierAddress, MyORIS_Interface, false);
+                oucComboButtonSupplier.textBox1.Text = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "Supplier" + "/" + ActiveDatabase.DatabaseName, MyReturnFromCustomer.Supplier, MyDORVOTRO_Interface, false);
+                oucComboButtonSupplierAddress.textBox1.Text = MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "SupplierAddress" + "/" + ActiveDatabase.DatabaseName, MyReturnFromCustomer.SupplierAddress, MyDORVOTRO_Interface, false);
 
                 // The current cost centre ID is passed as the fallback, so a missing setting
                 // leaves the ID unchanged.
-                int tInt = MyORIS_Tools.GetIntValue(MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "OA_CostCentreID" + "/" + ActiveDatabase.DatabaseName, MyReturnFromCustomer.OA_CostCentreID.ToString(), MyORIS_Interface, false));
+                int tInt = MyDORVOTRO_Tools.GetIntValue(MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "OA_CostCentreID" + "/" + ActiveDatabase.DatabaseName, MyReturnFromCustomer.OA_CostCentreID.ToString(), MyDORVOTRO_Interface, false));
                 if (tInt != MyReturnFromCustomer.OA_CostCentreID)
                 {
                     MyReturnFromCustomer.OA_CostCentreID = tInt;
@@ -372,7 +372,7 @@ namespace JaldaDor
                 // that is already set always wins.
                 if (MyReturnFromCustomer.OA_CurrenciesID == 0)
                 {
-                    tInt = MyORIS_Tools.GetIntValue(MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "OA_CurrenciesID" + "/" + ActiveDatabase.DatabaseName, MyReturnFromCustomer.OA_CurrenciesID.ToString(), MyORIS_Interface, false));
+                    tInt = MyDORVOTRO_Tools.GetIntValue(MyVELVETRO_Tools.GetSetting("ReturnFromCustomer", "OA_CurrenciesID" + "/" + ActiveDatabase.DatabaseName, MyReturnFromCustomer.OA_CurrenciesID.ToString(), MyDORVOTRO_Interface, false));
                     if (tInt != MyReturnFromCustomer.OA_CurrenciesID)
                     {
                         MyReturnFromCustomer.OA_CurrenciesID = tInt;
@@ -425,13 +425,13 @@ namespace JaldaDor
                 "", 0);
             // Each label is filled by finding that account's row in the combined result by account
             // code.
-            LabelParentAccountForBuyer.Text = MyORIS_Tools.GetValueFromDataTable(tdt1, "Name", "Account", MyReturnFromCustomer.ParentAccountForBuyer, 0);
-            LabelIncomeAccountForEqualize.Text = MyORIS_Tools.GetValueFromDataTable(tdt1, "Name", "Account", MyReturnFromCustomer.IncomeAccountForEqualize, 0);
-            LabelIncomeAccountForZeroVAT.Text = MyORIS_Tools.GetValueFromDataTable(tdt1, "Name", "Account", MyReturnFromCustomer.IncomeAccountForZeroVAT, 0);
-            LabelIncomeAccountForUntaxed.Text = MyORIS_Tools.GetValueFromDataTable(tdt1, "Name", "Account", MyReturnFromCustomer.IncomeAccountForUntaxed, 0);
-            LabelReturnedGoodLossAccount.Text = MyORIS_Tools.GetValueFromDataTable(tdt1, "Name", "Account", MyReturnFromCustomer.ReturnedGoodLossAccount, 0);
-            LabelPayedVATAccount.Text = MyORIS_Tools.GetValueFromDataTable(tdt1, "Name", "Account", MyReturnFromCustomer.PayedVATAccount, 0);
-            LabelPayedExciseAccount.Text = MyORIS_Tools.GetValueFromDataTable(tdt1, "Name", "Account", MyReturnFromCustomer.PayedExciseAccount, 0);
+            LabelParentAccountForBuyer.Text = MyDORVOTRO_Tools.GetValueFromDataTable(tdt1, "Name", "Account", MyReturnFromCustomer.ParentAccountForBuyer, 0);
+            LabelIncomeAccountForEqualize.Text = MyDORVOTRO_Tools.GetValueFromDataTable(tdt1, "Name", "Account", MyReturnFromCustomer.IncomeAccountForEqualize, 0);
+            LabelIncomeAccountForZeroVAT.Text = MyDORVOTRO_Tools.GetValueFromDataTable(tdt1, "Name", "Account", MyReturnFromCustomer.IncomeAccountForZeroVAT, 0);
+            LabelIncomeAccountForUntaxed.Text = MyDORVOTRO_Tools.GetValueFromDataTable(tdt1, "Name", "Account", MyReturnFromCustomer.IncomeAccountForUntaxed, 0);
+            LabelReturnedGoodLossAccount.Text = MyDORVOTRO_Tools.GetValueFromDataTable(tdt1, "Name", "Account", MyReturnFromCustomer.ReturnedGoodLossAccount, 0);
+            LabelPayedVATAccount.Text = MyDORVOTRO_Tools.GetValueFromDataTable(tdt1, "Name", "Account", MyReturnFromCustomer.PayedVATAccount, 0);
+            LabelPayedExciseAccount.Text = MyDORVOTRO_Tools.GetValueFromDataTable(tdt1, "Name", "Account", MyReturnFromCustomer.PayedExciseAccount, 0);
             tdt1 = null;
 
             oucComboButtonReceiverCode.textBox1.Text = MyReturnFromCustomer.ReceiverCode;
@@ -536,7 +536,7 @@ namespace JaldaDor
             // The <T> tags wrap each text fragment passed to ShowMessageBox. The title and key
             // strings passed alongside are also used by that method, so they are left exactly as
             // they are.
-            if (MyVELVETRO_Tools.ShowMessageBox(MyORIS_Interface,
+            if (MyVELVETRO_Tools.ShowMessageBox(MyDORVOTRO_Interface,
                 "Attention!",
                 "<T>" + tString + "</T>" + "\n" + "<T>All item prime cost will be changed.</T>" + "\n\n" + "<T>change prime costs?</T>",
                 "JaldaDor",
@@ -573,10 +573,10 @@ namespace JaldaDor
 
             // When the "do not show" flag is unset or stored as False, the dialog is shown.
             // Otherwise the remembered choice is read instead.
-            bool tSetting = MyORIS_Tools.GetBooleanValue(MyVELVETRO_Tools.GetSetting("DoNotShowThisMessage", this.Name + "-CreateEntries", "False", MyORIS_Interface, true));
+            bool tSetting = MyDORVOTRO_Tools.GetBooleanValue(MyVELVETRO_Tools.GetSetting("DoNotShowThisMessage", this.Name + "-CreateEntries", "False", MyDORVOTRO_Interface, true));
             if (tSetting == false)
             {
-                FormManagerialEntryQuestion JQForm = new FormManagerialEntryQuestion(this.Name, ActiveDatabase, MyORIS_Interface, true);
+                FormManagerialEntryQuestion JQForm = new FormManagerialEntryQuestion(this.Name, ActiveDatabase, MyDORVOTRO_Interface, true);
                 DialogResult tDialogResult = JQForm.ShowDialog();
                 // OK means create the entries now. If that creation fails, false is returned so
                 // the caller does not treat the save as finished.
@@ -602,10 +602,10 @@ namespace JaldaDor
                 // These two keys hold the option remembered from the dialog. Only tSetting1 is
                 // acted on here; when it is false, execution falls through to true without
                 // creating entries.
-                bool tSetting1 = MyORIS_Tools.GetBooleanValue
-                    (MyVELVETRO_Tools.GetSetting("DoNotShowThisMessage", this.Name + "-CreateEntries. Always create accounting entries.", "False", MyORIS_Interface, true));
-                bool tSetting2 = MyORIS_Tools.GetBooleanValue
-                    (MyVELVETRO_Tools.GetSetting("DoNotShowThisMessage", this.Name + "-CreateEntries. You create the entries yourself when you need it.", "True", MyORIS_Interface, true));
+                bool tSetting1 = MyDORVOTRO_Tools.GetBooleanValue
+                    (MyVELVETRO_Tools.GetSetting("DoNotShowThisMessage", this.Name + "-CreateEntries. Always create accounting entries.", "False", MyDORVOTRO_Interface, true));
+                bool tSetting2 = MyDORVOTRO_Tools.GetBooleanValue
+                    (MyVELVETRO_Tools.GetSetting("DoNotShowThisMessage", this.Name + "-CreateEntries. You create the entries yourself when you need it.", "True", MyDORVOTRO_Interface, true));
 
                 if (tSetting1 == true)
                 {

@@ -36,7 +36,7 @@ namespace JaldaDor
                         DPCC.CostCentreIDs = MySupplyOperation.OA_CostCentreID.ToString();
                         if (!MyItemsBalances.ListFillData(ActiveDatabase, ref ListForBrows, DPCC, ActiveDatabase.ComboButtonListItemsCount, "[Close date] IS NULL AND (UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚')", "[Name],[Manufacturer],[Date of expiration]", false, false, false, 0, 0))
                         {
-                            MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                            MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                             return;
                         }
                         string s;
@@ -71,14 +71,14 @@ namespace JaldaDor
                             case "Item":
                                 if (!MyItem.FillDataForComboList(ActiveDatabase, e.ComboList, e.ComboTextboxValue, false))
                                 {
-                                    MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                                     return;
                                 }
                                 break;
                             case "Code":
                                 if (!MyItem.FillDataForComboList(ActiveDatabase, e.ComboList, e.ComboTextboxValue, true))
                                 {
-                                    MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                                     return;
                                 }
                                 break;
@@ -106,7 +106,7 @@ namespace JaldaDor
                     StockUnits StockUnitsInstance = new StockUnits();
                     if (!StockUnitsInstance.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, Where, "", 0))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                         return;
                     }
                     for (i = 0; i < ListForBrows.Rows.Count; i++)
@@ -125,7 +125,7 @@ namespace JaldaDor
                     if (!MyAccount.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount,
                         "(UPPER([Account]) LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚' OR " + "UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + @"%' ESCAPE '╚') AND [OA_ItemsID] Is null AND [OA_DebitorCreditorID] Is null", @"[Account]", 0))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                         return;
                     }
                     for (i = 0; i < ListForBrows.Rows.Count; i++)
@@ -145,7 +145,7 @@ namespace JaldaDor
                         " UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚' OR "
                         + "UPPER([Comment]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'", "", 0))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                         return;
                     }
                     for (i = 0; i < ListForBrows.Rows.Count; i++)
@@ -162,7 +162,7 @@ namespace JaldaDor
                         " UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚' OR "
                         + "UPPER([Comment]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'", "", 0))
                     {
-                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                         return;
                     }
                     for (i = 0; i < ListForBrows.Rows.Count; i++)
@@ -380,7 +380,7 @@ namespace JaldaDor
                     MyVELVETRO_Tools.SetSetting("CurrentSettings",
                         "VATRate",
                         MySupplyOperation.ItemsView.Rows[e.RowIndex]["VATRate"].ToString(),
-                        MyORIS_Interface); break;
+                        MyDORVOTRO_Interface); break;
             }
 
             // Runs after the row has been updated, so the double unit flag read inside belongs to
@@ -393,7 +393,7 @@ namespace JaldaDor
             if ((RowsCountBeforeUpdate != MySupplyOperation.ItemsView.Rows.Count) ||
                 (MyORIS_Tools.IsTableRowsEqual(RowBeforeUpdate.Rows[0], RowAfterUpdate, 0) == false))
                 ShowReflectionWarning(true);
-            MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "JaldaDor", true);
+            MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "JaldaDor", true);
         }
 
         /// <summary>
@@ -440,7 +440,7 @@ namespace JaldaDor
                 return MyORIS_Tools.GetDoubleValue(MyVELVETRO_Tools.GetSetting("CurrentSettings",
                                                                     "VATRate",
                                                                     "0",
-                                                                    MyORIS_Interface, true)
+                                                                    MyDORVOTRO_Interface, true)
                                                                     , 8);
             return MyORIS_Tools.GetDoubleValue(MySupplyOperation.ItemsView.Rows[MySupplyOperation.ItemsView.Rows.Count - 2]["VATRate"].ToString(), 8);
         }
@@ -454,7 +454,7 @@ namespace JaldaDor
                 if (!MyComments.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount,
                     "UPPER([Comment]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonComment.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'", "[Comment]", 0))
                 {
-                    MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                     return;
                 }
                 for (int i = 0; i < ListForBrows.Rows.Count; i++)
@@ -471,7 +471,7 @@ namespace JaldaDor
             {
                 FormComments MyFormComments
                     = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase
-                        , MyORIS_Interface, "", "", "", true);
+                        , MyDORVOTRO_Interface, "", "", "", true);
                 if (MyFormComments.ShowDialog() == DialogResult.OK)
                 {
                     // The dialog returns the selected comment IDs separated by commas. Each

@@ -159,7 +159,7 @@ namespace JaldaDor
                     #region StockUnitsID column
                     // A stock unit only makes sense for a chosen item, so a row without an item
                     // (ID 0) opens no lookup.
-                    if (MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString()) == 0) break;
+                    if (MyORIS_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString()) == 0) break;
 
                     SearchItemID = MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString();
                     // Allowed units are the item's own base unit plus every related unit listed
@@ -176,7 +176,7 @@ namespace JaldaDor
                         // Only the edited cell gets the unit here. Unlike the other columns, the
                         // unit is not copied to the other selected rows.
                         e.TagValue = formUnits.SelectedID.ToString();
-                        e.CellTextBox.Text = MyDORVOTRO_Tools.GetValue("Unit", "OA_StockUnits",
+                        e.CellTextBox.Text = MyORIS_Tools.GetValue("Unit", "OA_StockUnits",
                             "OA_StockUnitsID=" + formUnits.SelectedID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout,
                             (SqlCeTransaction)null, (SqlTransaction)null);
                         ShowReflectionWarning(true);
@@ -186,7 +186,7 @@ namespace JaldaDor
                     #endregion
                 case "Register parent account":
                     #region Register parent account column
-                    int accountID = MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_AccountsID"].ToString());
+                    int accountID = MyORIS_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_AccountsID"].ToString());
                     // Only accounts bound to neither an item nor a debtor/creditor are offered as
                     // the parent account.
                     FormAccounts formAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog,
@@ -217,7 +217,7 @@ namespace JaldaDor
                             // The grid is refreshed before the cell text is set, so the cell shows
                             // the account name looked up for the new ID.
                             dataTreeGridViewItems.Refresh();
-                            e.CellTextBox.Text = MyDORVOTRO_Tools.GetValue("Account", "OA_Accounts", "OA_AccountsID=" + ids[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
+                            e.CellTextBox.Text = MyORIS_Tools.GetValue("Account", "OA_Accounts", "OA_AccountsID=" + ids[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
                                 (SqlCeTransaction)null, (SqlTransaction)null);
                             dataTreeGridViewItems.treeGridView1.Refresh();
                             e.Finish = true;
@@ -227,7 +227,7 @@ namespace JaldaDor
                     #endregion
                 case "Item write-off expense account":
                     #region Expense account column
-                    int expenseAccountID = MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_AccountsIDExpenseAccount"].ToString());
+                    int expenseAccountID = MyORIS_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_AccountsIDExpenseAccount"].ToString());
                     // The expense account list uses the same filter as the parent account: no item
                     // or debtor/creditor accounts.
                     FormAccounts formExpenseAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog,
@@ -254,7 +254,7 @@ namespace JaldaDor
                             for (int i = 0; i < SelectedRowIndexes.Length; i++)
                                 MySupplyOperation.ItemsView.Rows[SelectedRowIndexes[i]]["OA_AccountsIDExpenseAccount"] = ids[0];
                             dataTreeGridViewItems.Refresh();
-                            e.CellTextBox.Text = MyDORVOTRO_Tools.GetValue("Account", "OA_Accounts", "OA_AccountsID=" + ids[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
+                            e.CellTextBox.Text = MyORIS_Tools.GetValue("Account", "OA_Accounts", "OA_AccountsID=" + ids[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
                                 (SqlCeTransaction)null, (SqlTransaction)null);
                             dataTreeGridViewItems.treeGridView1.Refresh();
                             e.Finish = true;
@@ -268,7 +268,7 @@ namespace JaldaDor
                     #region Cost centre column
                     // A missing or non-numeric cost centre on the row becomes 0, which the list
                     // receives as its starting selection.
-                    int CostCentreID = MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_CostCentreID"].ToString());
+                    int CostCentreID = MyORIS_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_CostCentreID"].ToString());
                     FormCostCentre formCostCentres = new FormCostCentre(OAFormShowModeENUM.ShowDialog,
                         ActiveDatabase, MyDORVOTRO_Interface, CostCentreID.ToString(), "", "", true, true);
                     if (formCostCentres.ShowDialog() == DialogResult.OK)
@@ -280,7 +280,7 @@ namespace JaldaDor
                             for (int i = 0; i < SelectedRowIndexes.Length; i++)
                                 MySupplyOperation.ItemsView.Rows[SelectedRowIndexes[i]]["OA_CostCentreID"] = ids[0];
                             dataTreeGridViewItems.Refresh();
-                            e.CellTextBox.Text = MyDORVOTRO_Tools.GetValue("Name", "OA_CostCentre",
+                            e.CellTextBox.Text = MyORIS_Tools.GetValue("Name", "OA_CostCentre",
                                 "OA_CostCentreID=" + ids[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
                                 (SqlCeTransaction)null, (SqlTransaction)null);
                             dataTreeGridViewItems.treeGridView1.Refresh();
@@ -293,7 +293,7 @@ namespace JaldaDor
                     #endregion
                 case "Cost unit":
                     #region Cost unit column
-                    int CostUnitID = MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_CostUnitID"].ToString());
+                    int CostUnitID = MyORIS_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_CostUnitID"].ToString());
                     FormCostUnit formCostUnits = new FormCostUnit(OAFormShowModeENUM.ShowDialog,
                         ActiveDatabase, MyDORVOTRO_Interface, CostUnitID.ToString(), "", "", true);
                     if (formCostUnits.ShowDialog() == DialogResult.OK)
@@ -305,7 +305,7 @@ namespace JaldaDor
                             for (int i = 0; i < SelectedRowIndexes.Length; i++)
                                 MySupplyOperation.ItemsView.Rows[SelectedRowIndexes[i]]["OA_CostUnitID"] = ids[0];
                             dataTreeGridViewItems.Refresh();
-                            e.CellTextBox.Text = MyDORVOTRO_Tools.GetValue("Name", "OA_CostUnit",
+                            e.CellTextBox.Text = MyORIS_Tools.GetValue("Name", "OA_CostUnit",
                                 "OA_CostUnitID=" + ids[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
                                 (SqlCeTransaction)null, (SqlTransaction)null);
                             dataTreeGridViewItems.treeGridView1.Refresh();
@@ -331,7 +331,7 @@ namespace JaldaDor
                             int[] SelectedRowIndexes = dataTreeGridViewItems.GetSelectedRowIndexes();
                             // The text is read once and written to every selected row, so all of
                             // them get the same comment.
-                            string Comment = MyDORVOTRO_Tools.GetValue("Comment", "OA_Comments",
+                            string Comment = MyORIS_Tools.GetValue("Comment", "OA_Comments",
                                 "OA_CommentsID=" + ids[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
                                 (SqlCeTransaction)null, (SqlTransaction)null);
 
@@ -364,8 +364,8 @@ namespace JaldaDor
                 // CorrectForTSQLLike prepares the text for the ESCAPE character named in the same
                 // clause.
                 if (!MyDebitorCreditor.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount,
-                    "UPPER([ViewOA_DebitorCreditors].[Code]) Like N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(oucComboButtonBuyerCode.textBox1.Text.ToUpper()) + "%' ESCAPE '╚' " +
-                    "OR UPPER([ViewOA_DebitorCreditors].[Name]) Like N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(oucComboButtonBuyerCode.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'", "[Code]", false, 0))
+                    "UPPER([ViewOA_DebitorCreditors].[Code]) Like N'" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonBuyerCode.textBox1.Text.ToUpper()) + "%' ESCAPE '╚' " +
+                    "OR UPPER([ViewOA_DebitorCreditors].[Name]) Like N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonBuyerCode.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'", "[Code]", false, 0))
                 {
                     // When the query fails, the error is shown and the dropdown stays empty.
                     MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
@@ -394,7 +394,7 @@ namespace JaldaDor
                         // afterwards.
                         int OldDebitorCreditorVATType = MySupplyOperation.DebitorCreditorVATType;
                         int OldBuyerID = MySupplyOperation.BuyerID;
-                        MySupplyOperation.BuyerID = MyDORVOTRO_Tools.GetIntValue(ids[0]);
+                        MySupplyOperation.BuyerID = MyORIS_Tools.GetIntValue(ids[0]);
                         // VATTypes is indexed by the VAT type plus one.
                         textBoxBuyerVatType.Text = VATTypes[MySupplyOperation.DebitorCreditorVATType + 1];
                         ShowBuyerInfo();
@@ -431,7 +431,7 @@ namespace JaldaDor
                         // the buyer to 0.
                         if (oucComboButtonBuyerCode.Tag != "")
                         {
-                            MySupplyOperation.BuyerID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonBuyerCode.Tag);
+                            MySupplyOperation.BuyerID = MyORIS_Tools.GetIntValue(oucComboButtonBuyerCode.Tag);
                             textBoxBuyerVatType.Text = VATTypes[MySupplyOperation.DebitorCreditorVATType + 1];
                         }
                         else MySupplyOperation.BuyerID = 0;
@@ -479,7 +479,7 @@ namespace JaldaDor
             oucComboButtonParentAccountForBuyer.textBox1.Text = MySupplyOperation.ParentForBuyerAccount;
             // The parent account name is read from the accounts view by ID. An ID with no match
             // leaves the label showing whatever GetStringValue returns for no value.
-            LabelParentAccountForBuyer.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MySupplyOperation.OA_ParentForBuyerAccountsID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
+            LabelParentAccountForBuyer.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MySupplyOperation.OA_ParentForBuyerAccountsID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
                 (SqlCeTransaction)null, (SqlTransaction)null));
         }
 
@@ -498,7 +498,7 @@ namespace JaldaDor
                 e.ComboList.Clear();
 
                 if (!MyCostCentre.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'%"
-                    + MyDORVOTRO_Tools.CorrectForTSQLLike(oucComboButtonCostCentre.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'", "[Name]", 0))
+                    + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonCostCentre.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'", "[Name]", 0))
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
                     return;
@@ -584,7 +584,7 @@ namespace JaldaDor
                 string accountPart = e.ComboBoxValue.Trim();
                 // Only accounts bound to neither an item nor a debtor/creditor are offered.
                 FormAccounts form = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
-                    "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(accountPart) + "%' ESCAPE '╚'"
+                    "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(accountPart) + "%' ESCAPE '╚'"
                                         + " AND [ViewOA_Accounts].[OA_ItemsID] Is null "
                                         + "AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null "
                         + "\" SQL_WHEREManual=\"False\">"
@@ -605,7 +605,7 @@ namespace JaldaDor
                 {
                     MySupplyOperation.OA_ParentForBuyerAccountsID = form.SelectedID;
                     oucComboButtonParentAccountForBuyer.textBox1.Text = MySupplyOperation.ParentForBuyerAccount;
-                    LabelParentAccountForBuyer.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MySupplyOperation.OA_ParentForBuyerAccountsID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
+                    LabelParentAccountForBuyer.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MySupplyOperation.OA_ParentForBuyerAccountsID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
                         (SqlCeTransaction)null, (SqlTransaction)null));
                 }
             }
@@ -616,9 +616,9 @@ namespace JaldaDor
                     case Keys.Tab:
                         // The Tag holds the account ID picked in the dropdown. An empty or
                         // non-numeric Tag gives 0, which clears the parent account.
-                        MySupplyOperation.OA_ParentForBuyerAccountsID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonParentAccountForBuyer.Tag);
+                        MySupplyOperation.OA_ParentForBuyerAccountsID = MyORIS_Tools.GetIntValue(oucComboButtonParentAccountForBuyer.Tag);
                         oucComboButtonParentAccountForBuyer.textBox1.Text = MySupplyOperation.ParentForBuyerAccount;
-                        LabelParentAccountForBuyer.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MySupplyOperation.OA_ParentForBuyerAccountsID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
+                        LabelParentAccountForBuyer.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MySupplyOperation.OA_ParentForBuyerAccountsID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
                             (SqlCeTransaction)null, (SqlTransaction)null));
                         break;
                     case Keys.Escape:

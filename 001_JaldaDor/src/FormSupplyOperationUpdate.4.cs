@@ -51,7 +51,7 @@ namespace JaldaDor
                 FormAccounts fp = new FormAccounts(
                     OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
-                    this.MyORIS_Interface,
+                    this.MyDORVOTRO_Interface,
                     this.MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tstr) + "%' ESCAPE '╚' " +
                     "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +
@@ -169,7 +169,7 @@ namespace JaldaDor
                 FormAccounts fp = new FormAccounts(
                     OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
-                    this.MyORIS_Interface,
+                    this.MyDORVOTRO_Interface,
                     this.MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tstr) + "%' ESCAPE '╚' " +
                     "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +
@@ -272,7 +272,7 @@ namespace JaldaDor
                 FormAccounts fp = new FormAccounts(
                     OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
-                    this.MyORIS_Interface,
+                    this.MyDORVOTRO_Interface,
                     this.MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tstr) + "%' ESCAPE '╚' " +
                     "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +
@@ -376,7 +376,7 @@ namespace JaldaDor
                 FormAccounts fp = new FormAccounts(
                     OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
-                    this.MyORIS_Interface,
+                    this.MyDORVOTRO_Interface,
                     this.MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tstr) + "%' ESCAPE '╚' " +
                     "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +
@@ -479,7 +479,7 @@ namespace JaldaDor
                 FormAccounts fp = new FormAccounts(
                     OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
-                    this.MyORIS_Interface,
+                    this.MyDORVOTRO_Interface,
                     this.MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tstr) + "%' ESCAPE '╚' " +
                     "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +
@@ -581,7 +581,7 @@ namespace JaldaDor
                 FormAccounts fp = new FormAccounts(
                     OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
-                    this.MyORIS_Interface,
+                    this.MyDORVOTRO_Interface,
                     this.MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tstr) + "%' ESCAPE '╚' " +
                     "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +
@@ -683,7 +683,7 @@ namespace JaldaDor
                 FormAccounts fp = new FormAccounts(
                     OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
-                    this.MyORIS_Interface,
+                    this.MyDORVOTRO_Interface,
                     this.MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tstr) + "%' ESCAPE '╚' " +
                     "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +

@@ -32,23 +32,23 @@ namespace JaldaDor
             // item write-off account, and type 1 needs the fixed asset write-off account.
             for (int i = 0; i < MySupplyOperation.ItemsView.Rows.Count; i++)
             {
-                if (MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[i]["OA_ItemsID"].ToString()) != 0)
+                if (MyORIS_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[i]["OA_ItemsID"].ToString()) != 0)
                 {
-                    if (MyDORVOTRO_Tools.GetDoubleValue(MySupplyOperation.ItemsView.Rows[i]["VAT"].ToString(), 8) > 0)
+                    if (MyORIS_Tools.GetDoubleValue(MySupplyOperation.ItemsView.Rows[i]["VAT"].ToString(), 8) > 0)
                     {
                         IsVAT = true;
                     }
-                    if (MyDORVOTRO_Tools.GetDoubleValue(MySupplyOperation.ItemsView.Rows[i]["Excise"].ToString(), 8) > 0)
+                    if (MyORIS_Tools.GetDoubleValue(MySupplyOperation.ItemsView.Rows[i]["Excise"].ToString(), 8) > 0)
                     {
                         IsExcise = true;
                     }
 
-                    if (MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[i]["Item type"].ToString()) == 0)
+                    if (MyORIS_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[i]["Item type"].ToString()) == 0)
                     {
                         //item
                         IsItem = true;
                     }
-                    if (MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[i]["Item type"].ToString()) == 1)
+                    if (MyORIS_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[i]["Item type"].ToString()) == 1)
                     {
                         //fixed asset
                         IsFixedAsset = true;
@@ -169,7 +169,7 @@ namespace JaldaDor
         {
             foreach (System.Data.DataRow DR in MySupplyOperation.ItemsView.Rows)
             {
-                MyItem.GetByID(MyDORVOTRO_Tools.GetIntValue(DR["OA_ItemsID"].ToString()), ActiveDatabase, true, 0);
+                MyItem.GetByID(MyORIS_Tools.GetIntValue(DR["OA_ItemsID"].ToString()), ActiveDatabase, true, 0);
 
                 if (MyItem.ItemType == OA_BusinessObject.ItemTypeENUM.FixedAsset)
                 {
@@ -372,14 +372,14 @@ namespace JaldaDor
                 // card's unit and quantity, so edits to either column are cancelled after an
                 // explanation.
                 case "Unit":
-                    if (MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString()) == 0)
+                    if (MyORIS_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString()) == 0)
                     {
                         e.Cancel = true;
                         return;
                     }
                     else
                     {
-                        if (MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["Item type"].ToString()) == 1)//  FixedAsset
+                        if (MyORIS_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["Item type"].ToString()) == 1)//  FixedAsset
                         {
                             MyVELVETRO_Tools.ShowMessageBox(MyDORVOTRO_Interface, MyVELVETRO_Tools.TranslateString("Attention!", LocRM), MyVELVETRO_Tools.TranslateString("Fixed asset supply operation will be performed by existing total quantity balance on the fixed asset card !", LocRM), "JaldaDor", "", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                             e.Cancel = true;
@@ -388,7 +388,7 @@ namespace JaldaDor
                     }
                     break;
                 case "Quantity":
-                    if (MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["Item type"].ToString()) == 1)//  FixedAsset
+                    if (MyORIS_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[e.RowIndex]["Item type"].ToString()) == 1)//  FixedAsset
                     {
                         MyVELVETRO_Tools.ShowMessageBox(MyDORVOTRO_Interface, MyVELVETRO_Tools.TranslateString("Attention!", LocRM), MyVELVETRO_Tools.TranslateString("Fixed asset supply operation will be performed by existing total quantity balance on the fixed asset card !", LocRM), "JaldaDor", "", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                         e.Cancel = true;
@@ -445,7 +445,7 @@ namespace JaldaDor
                     MySupplyOperation.SupplierAddressesID = NewOwnerForm.OA_OwnerAddressesID;
 
                     string CityName = "";
-                    CityName = MyDORVOTRO_Tools.GetValue("Name", "OA_City", "OA_CityID=" + NewOwnerForm.CityID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                    CityName = MyORIS_Tools.GetValue("Name", "OA_City", "OA_CityID=" + NewOwnerForm.CityID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
                     oucComboButtonSupplierAddress.textBox1.Text = CityName + (string.IsNullOrWhiteSpace(CityName) ? "" : ", ") + NewOwnerForm.OwnerSelectedAddress;
                 }
             }
@@ -453,7 +453,7 @@ namespace JaldaDor
             {
                 // Return or Tab commits the ID held in the combo's Tag. Escape puts the stored ID
                 // back into the Tag, dropping the uncommitted choice.
-                MySupplyOperation.SupplierAddressesID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonSupplierAddress.Tag);
+                MySupplyOperation.SupplierAddressesID = MyORIS_Tools.GetIntValue(oucComboButtonSupplierAddress.Tag);
             }
             else if (e.PressedKey == Keys.Escape)
             {
@@ -505,7 +505,7 @@ namespace JaldaDor
                     return;
                 }
 
-                bool IsPerson = MyDORVOTRO_Tools.GetBooleanValue(MyDORVOTRO_Tools.GetValue("IsPerson", "OA_DebitorCreditor", "OA_DebitorCreditorID=" + MySupplyOperation.ReceiverID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
+                bool IsPerson = MyORIS_Tools.GetBooleanValue(MyORIS_Tools.GetValue("IsPerson", "OA_DebitorCreditor", "OA_DebitorCreditorID=" + MySupplyOperation.ReceiverID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
 
                 // Organizations and persons pick addresses in different forms. The IsPerson flag,
                 // read from the database, chooses which form opens.
@@ -518,7 +518,7 @@ namespace JaldaDor
                         MySupplyOperation.ReceiverAddressesID = FO.OA_DebitorCreditorAddressesID;
 
                         string CityName = "";
-                        CityName = MyDORVOTRO_Tools.GetValue("Name", "OA_City", "OA_CityID=" + FO.CityID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                        CityName = MyORIS_Tools.GetValue("Name", "OA_City", "OA_CityID=" + FO.CityID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
                         oucComboButtonReceiverAddress.textBox1.Text = CityName + (string.IsNullOrWhiteSpace(CityName) ? "" : ", ") + MySupplyOperation.ReceiverAddress;
                     }
                 }
@@ -530,14 +530,14 @@ namespace JaldaDor
                         MySupplyOperation.ReceiverAddressesID = FP.OA_DebitorCreditorAddressesID;
 
                         string CityName = "";
-                        CityName = MyDORVOTRO_Tools.GetValue("Name", "OA_City", "OA_CityID=" + FP.CityID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                        CityName = MyORIS_Tools.GetValue("Name", "OA_City", "OA_CityID=" + FP.CityID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
                         oucComboButtonReceiverAddress.textBox1.Text = CityName + (string.IsNullOrWhiteSpace(CityName) ? "" : ", ") + MySupplyOperation.ReceiverAddress;
                     }
                 }
             }
             else if (e.PressedKey == Keys.Return || e.PressedKey == Keys.Tab)
             {
-                MySupplyOperation.ReceiverAddressesID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonReceiverAddress.Tag);
+                MySupplyOperation.ReceiverAddressesID = MyORIS_Tools.GetIntValue(oucComboButtonReceiverAddress.Tag);
             }
             else if (e.PressedKey == Keys.Escape)
             {
@@ -659,7 +659,7 @@ namespace JaldaDor
                         {
                             if (Dr["RS item VAT type"].ToString() != "")
                             {
-                                TypeInt = MyDORVOTRO_Tools.GetIntValue(Dr["RS item VAT type"].ToString());
+                                TypeInt = MyORIS_Tools.GetIntValue(Dr["RS item VAT type"].ToString());
                                 if (TypeInt >= 0 && TypeInt <= 3)
                                 {
                                     e.Value = VATTypesItem[TypeInt];
@@ -669,7 +669,7 @@ namespace JaldaDor
                         break;
                     case "Item VAT type":
                         {
-                            TypeInt = MyDORVOTRO_Tools.GetIntValue(Dr["Item VAT type"].ToString());
+                            TypeInt = MyORIS_Tools.GetIntValue(Dr["Item VAT type"].ToString());
                             if (TypeInt >= 0 && TypeInt <= 3)
                             {
                                 e.Value = VATTypesItem[TypeInt];
@@ -691,7 +691,7 @@ namespace JaldaDor
         private void fillAccountCombo(DataTable ComboList, string TypedText)
         {
             ComboList.Clear();
-            if (!MyAccount.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " [OA_ItemsID] Is null AND [OA_DebitorCreditorID] Is null AND UPPER([Account]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(TypedText.ToUpper()) + "%' ESCAPE '╚' ", "[Account]", 0))
+            if (!MyAccount.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " [OA_ItemsID] Is null AND [OA_DebitorCreditorID] Is null AND UPPER([Account]) LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(TypedText.ToUpper()) + "%' ESCAPE '╚' ", "[Account]", 0))
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                 return;
@@ -704,7 +704,7 @@ namespace JaldaDor
             // The name search runs only when the code search did not fill the list.
             if (ListForBrows.Rows.Count < ActiveDatabase.ComboButtonListItemsCount)
             {
-                if (!MyAccount.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " [OA_ItemsID] Is null AND [OA_DebitorCreditorID] Is null AND UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(TypedText.ToUpper()) + "%' ESCAPE '╚'", "[Account]", 0))
+                if (!MyAccount.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount - ListForBrows.Rows.Count, " [OA_ItemsID] Is null AND [OA_DebitorCreditorID] Is null AND UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(TypedText.ToUpper()) + "%' ESCAPE '╚'", "[Account]", 0))
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                     return;

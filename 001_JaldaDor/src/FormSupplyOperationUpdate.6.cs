@@ -47,7 +47,7 @@ namespace JaldaDor
                 // that the accounts form displays, so the two have to stay in step.
                 FormAccounts f = new FormAccounts
                     (OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
-                    "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(AccountNumber) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
+                    "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(AccountNumber) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
                         "      <CriteriaPart Criteria=\"Start with\" FieldValue=\"" + AccountNumber + "\" FieldTag=\"\" OrAnd=\"\" />" +
@@ -68,7 +68,7 @@ namespace JaldaDor
                     oucComboButtonExpenseAccountForFixedAssetWriteOff.textBox1.Text = MySupplyOperation.ExpenseAccountForFixedAssetWriteOff;
                     // The label shows the account name, which is looked up again from the stored
                     // ID rather than taken from the dialog.
-                    LabelExpenseAccountForiFixedAssetWriteOff.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MySupplyOperation.OA_ExpenseAccountForFixedAssetWriteOffID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
+                    LabelExpenseAccountForiFixedAssetWriteOff.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MySupplyOperation.OA_ExpenseAccountForFixedAssetWriteOffID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
                 }
             }
             else
@@ -77,9 +77,9 @@ namespace JaldaDor
                 {
                     // On Return or Tab, the Tag holds the ID of the entry picked from the combo
                     // list; ForceToChooseFromComboList restricts input to that list.
-                    MySupplyOperation.OA_ExpenseAccountForFixedAssetWriteOffID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonExpenseAccountForFixedAssetWriteOff.Tag);
+                    MySupplyOperation.OA_ExpenseAccountForFixedAssetWriteOffID = MyORIS_Tools.GetIntValue(oucComboButtonExpenseAccountForFixedAssetWriteOff.Tag);
                     oucComboButtonExpenseAccountForFixedAssetWriteOff.textBox1.Text = MySupplyOperation.ExpenseAccountForFixedAssetWriteOff;
-                    LabelExpenseAccountForiFixedAssetWriteOff.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MySupplyOperation.OA_ExpenseAccountForFixedAssetWriteOffID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
+                    LabelExpenseAccountForiFixedAssetWriteOff.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MySupplyOperation.OA_ExpenseAccountForFixedAssetWriteOffID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
                 }
                 else
                     if (e.PressedKey == Keys.Escape)
@@ -180,7 +180,7 @@ namespace JaldaDor
                 DataTable dt = new DataTable();
                 // These are the accounts already opened for this buyer. A buyer with no accounts
                 // gives no balance form.
-                MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT Account FROM OA_Accounts WHERE OA_DebitorCreditorID = " + MySupplyOperation.BuyerID.ToString(),
+                MyORIS_Tools.FillDataTableFromDatabase("SELECT Account FROM OA_Accounts WHERE OA_DebitorCreditorID = " + MySupplyOperation.BuyerID.ToString(),
                     dt, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
 
                 if (dt.Rows.Count == 0)
@@ -220,19 +220,19 @@ namespace JaldaDor
 
             // Only the first returned account counts. Its parent becomes the parent account for
             // buyers.
-            string parent = MyDORVOTRO_Tools.GetValue("[ParentID]", "[OA_Accounts]", "[OA_AccountsID]=" + AccAr[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
+            string parent = MyORIS_Tools.GetValue("[ParentID]", "[OA_Accounts]", "[OA_AccountsID]=" + AccAr[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
 
             // Nothing changes if the parent is already set. Otherwise the buyer tab is shown and
             // repainted before the fields update, so the user sees the alarm that is raised.
-            if (MySupplyOperation.OA_ParentForBuyerAccountsID != MyDORVOTRO_Tools.GetIntValue(parent))
+            if (MySupplyOperation.OA_ParentForBuyerAccountsID != MyORIS_Tools.GetIntValue(parent))
             {
                 tabControl1.SelectedIndex = 3;
                 tabControl1.Refresh();
-                MySupplyOperation.OA_ParentForBuyerAccountsID = MyDORVOTRO_Tools.GetIntValue(parent);
+                MySupplyOperation.OA_ParentForBuyerAccountsID = MyORIS_Tools.GetIntValue(parent);
                 oucComboButtonParentAccountForBuyer.textBox1.Text = MySupplyOperation.ParentForBuyerAccount;
                 oucComboButtonParentAccountForBuyer.AlarmIsReaqired(true);
 
-                LabelParentAccountForBuyer.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[OA_Accounts]",
+                LabelParentAccountForBuyer.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[OA_Accounts]",
                     "[OA_AccountsID]=" + MySupplyOperation.OA_ParentForBuyerAccountsID.ToString(), ActiveDatabase.DBCeConnection,
                     ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
 
@@ -283,7 +283,7 @@ namespace JaldaDor
                 MyDORVOTRO_Interface.Progress(-1);
                 // IDs with no matching row in the returned balances are skipped silently. The
                 // progress bar still advances once per ID.
-                int j = MyDORVOTRO_Tools.FindInDataTable(e.ItemsBalances, "OA_ItemsID", ItemsIDs[i], 0, false);
+                int j = MyORIS_Tools.FindInDataTable(e.ItemsBalances, "OA_ItemsID", ItemsIDs[i], 0, false);
 
                 if (j != -1)
                 {
@@ -295,12 +295,12 @@ namespace JaldaDor
                     // to true before the unit and quantity are written, so those later writes run
                     // with it on.
                     MySupplyOperation.FillStockOfGoods = false;
-                    NewDataRow["OA_ItemsID"] = MyDORVOTRO_Tools.GetIntValue(e.ItemsBalances.Rows[j]["OA_ItemsID"].ToString());
+                    NewDataRow["OA_ItemsID"] = MyORIS_Tools.GetIntValue(e.ItemsBalances.Rows[j]["OA_ItemsID"].ToString());
                     MySupplyOperation.FillStockOfGoods = true;
                     // The stock unit and quantity come from the balance row found for the item.
                     // The quantity is the whole Stock on hand, parsed with 8 decimals.
-                    NewDataRow["OA_StockUnitsID"] = MyDORVOTRO_Tools.GetDoubleValue(e.ItemsBalances.Rows[j]["OA_StockUnitsID"].ToString(), 8);
-                    NewDataRow["Quantity"] = MyDORVOTRO_Tools.GetDoubleValue(e.ItemsBalances.Rows[j]["Stock"].ToString(), 8);
+                    NewDataRow["OA_StockUnitsID"] = MyORIS_Tools.GetDoubleValue(e.ItemsBalances.Rows[j]["OA_StockUnitsID"].ToString(), 8);
+                    NewDataRow["Quantity"] = MyORIS_Tools.GetDoubleValue(e.ItemsBalances.Rows[j]["Stock"].ToString(), 8);
                 }
             }
 
@@ -320,7 +320,7 @@ namespace JaldaDor
             DataTable dt = new DataTable();
             // The item's own accounts in the chart of accounts limit the balance query. An item
             // without any account only gets a message.
-            MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [Account] FROM [OA_Accounts] WHERE [OA_ItemsID] = " + dataTreeGridViewItems.SourceDataTable.Rows[dataTreeGridViewItems.CurrentRowIndex]["OA_ItemsID"].ToString(),
+            MyORIS_Tools.FillDataTableFromDatabase("SELECT [Account] FROM [OA_Accounts] WHERE [OA_ItemsID] = " + dataTreeGridViewItems.SourceDataTable.Rows[dataTreeGridViewItems.CurrentRowIndex]["OA_ItemsID"].ToString(),
                 dt, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
             string StockUnit = dataTreeGridViewItems.SourceDataTable.Rows[dataTreeGridViewItems.CurrentRowIndex]["Unit"].ToString();
 
@@ -359,12 +359,12 @@ namespace JaldaDor
                 return;
 
             // The item row takes the parent of the chosen account, not the account itself.
-            if (MyAccount.Get(MyDORVOTRO_Tools.GetIntValue(AccAr[0]), ActiveDatabase, true))
+            if (MyAccount.Get(MyORIS_Tools.GetIntValue(AccAr[0]), ActiveDatabase, true))
             {
                 // The row is written, and the form marked dirty, only when the parent really
                 // changes. The current row is read again at callback time, so it is the row
                 // selected when the balance form answers.
-                if (MyAccount.AccountParentID != MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[dataTreeGridViewItems.CurrentRowIndex]["OA_AccountsID"].ToString()))
+                if (MyAccount.AccountParentID != MyORIS_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[dataTreeGridViewItems.CurrentRowIndex]["OA_AccountsID"].ToString()))
                 {
                     MySupplyOperation.ItemsView.Rows[dataTreeGridViewItems.CurrentRowIndex]["OA_AccountsID"] = MyAccount.AccountParentID;
                     MySupplyOperation.ItemsView.Rows[dataTreeGridViewItems.CurrentRowIndex]["Register parent account"] = MyAccount.ParentAccountNumber;
@@ -415,8 +415,8 @@ namespace JaldaDor
                 {
                     // Only the first chosen account is used. Its number goes into the display
                     // column alongside its ID.
-                    AccParrentID = MyDORVOTRO_Tools.GetIntValue(RelatedAccounts[0]);
-                    parentAccountName = MyDORVOTRO_Tools.GetValue("Account", "OA_Accounts", "OA_AccountsID="+ RelatedAccounts[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
+                    AccParrentID = MyORIS_Tools.GetIntValue(RelatedAccounts[0]);
+                    parentAccountName = MyORIS_Tools.GetValue("Account", "OA_Accounts", "OA_AccountsID="+ RelatedAccounts[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
                 }
                 else
                     return;
@@ -429,7 +429,7 @@ namespace JaldaDor
             {
                 // Rows that already carry the account are left alone, so the form is marked dirty
                 // only when something changed.
-                if (MyDORVOTRO_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[SelectIndex[RowSelectedIndex]]["OA_AccountsID"].ToString()) != AccParrentID)
+                if (MyORIS_Tools.GetIntValue(MySupplyOperation.ItemsView.Rows[SelectIndex[RowSelectedIndex]]["OA_AccountsID"].ToString()) != AccParrentID)
                 {
                     MySupplyOperation.ItemsView.Rows[SelectIndex[RowSelectedIndex]]["OA_AccountsID"] = AccParrentID;
                     MySupplyOperation.ItemsView.Rows[SelectIndex[RowSelectedIndex]]["Register parent account"] = parentAccountName;
@@ -456,14 +456,14 @@ namespace JaldaDor
             if (SelRowIndex < 0)
                 return;
 
-            int ItemID = MyDORVOTRO_Tools.GetIntValue(dataTreeGridViewItems.SourceDataTable.Rows[SelRowIndex]["OA_ItemsID"].ToString());
+            int ItemID = MyORIS_Tools.GetIntValue(dataTreeGridViewItems.SourceDataTable.Rows[SelRowIndex]["OA_ItemsID"].ToString());
 
             // Rows without an item (ID 0) have no card to open.
             if (ItemID == 0)
                 return;
 
             // ItemType picks the card to open. Types other than 0, 1 and 2 open nothing.
-            int itype = MyDORVOTRO_Tools.GetIntValue(MyDORVOTRO_Tools.GetValue("ItemType", "OA_Items", "OA_ItemsID=" + ItemID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
+            int itype = MyORIS_Tools.GetIntValue(MyORIS_Tools.GetValue("ItemType", "OA_Items", "OA_ItemsID=" + ItemID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
 
             switch (itype)
             {
@@ -499,7 +499,7 @@ namespace JaldaDor
         {
             // After the card is saved, the account number is read back, since editing the card may
             // have changed it.
-            string account = MyDORVOTRO_Tools.GetValue(
+            string account = MyORIS_Tools.GetValue(
                 "SELECT [Account] FROM [OA_Items] RIGHT JOIN [OA_Accounts] ON [OA_Items].[OA_AccountsID]=[OA_Accounts].[OA_AccountsID] WHERE [OA_Items].[OA_ItemsID]=" + ItemID.ToString(),
                 ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, null, null);
 
@@ -529,8 +529,8 @@ namespace JaldaDor
                 // upper case. '╚' is the escape character that CorrectForTSQLLike output relies
                 // on.
                 if (!MyCurrency.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount,
-                        "UPPER([Currency]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(oucComboButtonCurrency.textBox1.Text.ToUpper()) + "%' ESCAPE '╚' " +
-                            "OR UPPER([Name]) Like N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(oucComboButtonCurrency.textBox1.Text.ToUpper()) +
+                        "UPPER([Currency]) LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonCurrency.textBox1.Text.ToUpper()) + "%' ESCAPE '╚' " +
+                            "OR UPPER([Name]) Like N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonCurrency.textBox1.Text.ToUpper()) +
                             "%' ESCAPE '╚'", "[Currency]", 0))
                 {
                     // If the list cannot be loaded, the error is shown and the combo list stays
@@ -608,7 +608,7 @@ namespace JaldaDor
                     // The Tag holds the currency ID of the list entry the user picked; the third
                     // column added to the combo list above supplies it.
                     MySupplyOperation.DocumentDate = dateTimePickerTransactionDate.Value;
-                    MySupplyOperation.OA_CurrenciesID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonCurrency.Tag);
+                    MySupplyOperation.OA_CurrenciesID = MyORIS_Tools.GetIntValue(oucComboButtonCurrency.Tag);
                     oucNumericTextBoxRate.numericTextBox1.Text = MySupplyOperation.Rate.ToString();
 
                     // if we selected RegisterCurrency
@@ -696,7 +696,7 @@ namespace JaldaDor
                 return;
 
             // A zero or unparsable rate is never stored, so Rate keeps its last non-zero value.
-            if (MyDORVOTRO_Tools.GetDoubleValue(e.NumericTextBoxValue, 8) == 0)
+            if (MyORIS_Tools.GetDoubleValue(e.NumericTextBoxValue, 8) == 0)
                 return;
 
             // Only changes that come with a pressed key are taken. Text set from code, as in the
@@ -706,9 +706,9 @@ namespace JaldaDor
 
             // The operation is updated and the warning shown only when the parsed rate differs
             // from the stored one.
-            if (MySupplyOperation.Rate != MyDORVOTRO_Tools.GetDoubleValue(e.NumericTextBoxValue, 8))
+            if (MySupplyOperation.Rate != MyORIS_Tools.GetDoubleValue(e.NumericTextBoxValue, 8))
             {
-                MySupplyOperation.Rate = MyDORVOTRO_Tools.GetDoubleValue(e.NumericTextBoxValue, 8);
+                MySupplyOperation.Rate = MyORIS_Tools.GetDoubleValue(e.NumericTextBoxValue, 8);
 
                 ShowReflectionWarning(true);
             }
@@ -793,9 +793,9 @@ namespace JaldaDor
 
             // Loading the list before activation is ignored. Items are repainted only when the
             // price type actually changes.
-            if (MySupplyOperation.OA_SalePriceTypesID != MyDORVOTRO_Tools.GetIntValue(comboBoxSalePriceType.SelectedValue.ToString()))
+            if (MySupplyOperation.OA_SalePriceTypesID != MyORIS_Tools.GetIntValue(comboBoxSalePriceType.SelectedValue.ToString()))
             {
-                MySupplyOperation.OA_SalePriceTypesID = MyDORVOTRO_Tools.GetIntValue(comboBoxSalePriceType.SelectedValue.ToString());
+                MySupplyOperation.OA_SalePriceTypesID = MyORIS_Tools.GetIntValue(comboBoxSalePriceType.SelectedValue.ToString());
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
                 dataTreeGridViewItems.treeGridView1.Refresh();
             }

@@ -100,7 +100,7 @@ namespace JaldaDor
           // On failure the form stays open, the marked rows are repainted and the dirty flag is
           // left as is, so closing still asks for confirmation.
           dataTreeGridViewItems.Refresh();
-          MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, LocRM.BaseName);
+          MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, LocRM.BaseName);
 
           Cursor.Current = Cursors.Default;
           return;
@@ -114,20 +114,20 @@ namespace JaldaDor
 
       // Each key ends with the database name, so every database keeps its own defaults. For
       // example, with database "Main" the supplier is stored under "Supplier/Main".
-      MyVELVETRO_Tools.SetSetting("SupplyOperation", "OA_CostCentreID/" + ActiveDatabase.DatabaseName, MySupplyOperation.OA_CostCentreID.ToString(), MyORIS_Interface);
-      MyVELVETRO_Tools.SetSetting("SupplyOperation", "Supplier/" + ActiveDatabase.DatabaseName, MySupplyOperation.Supplier, MyORIS_Interface);
-      MyVELVETRO_Tools.SetSetting("SupplyOperation", "SupplierAddress/" + ActiveDatabase.DatabaseName, MySupplyOperation.SupplierAddress, MyORIS_Interface);
-      MyVELVETRO_Tools.SetSetting("SupplyOperation", "IncomesAccountForSupply/" + ActiveDatabase.DatabaseName, oucComboButtonIncomesAccountForSupply.textBox1.Text, MyORIS_Interface);
-      MyVELVETRO_Tools.SetSetting("SupplyOperation", "IncomesAccountForZeroVAT/" + ActiveDatabase.DatabaseName, oucComboButtonIncomesAccountForZeroVAT.textBox1.Text, MyORIS_Interface);
-      MyVELVETRO_Tools.SetSetting("SupplyOperation", "IncomesAccountForUntaxed/" + ActiveDatabase.DatabaseName, oucComboButtonIncomesAccountForUntaxed.textBox1.Text, MyORIS_Interface);
-      MyVELVETRO_Tools.SetSetting("SupplyOperation", "ExpenseAccountForFreeSupply/" + ActiveDatabase.DatabaseName, oucComboButtonExpenseAccountForFreeSupply.textBox1.Text, MyORIS_Interface);
+      MyVELVETRO_Tools.SetSetting("SupplyOperation", "OA_CostCentreID/" + ActiveDatabase.DatabaseName, MySupplyOperation.OA_CostCentreID.ToString(), MyDORVOTRO_Interface);
+      MyVELVETRO_Tools.SetSetting("SupplyOperation", "Supplier/" + ActiveDatabase.DatabaseName, MySupplyOperation.Supplier, MyDORVOTRO_Interface);
+      MyVELVETRO_Tools.SetSetting("SupplyOperation", "SupplierAddress/" + ActiveDatabase.DatabaseName, MySupplyOperation.SupplierAddress, MyDORVOTRO_Interface);
+      MyVELVETRO_Tools.SetSetting("SupplyOperation", "IncomesAccountForSupply/" + ActiveDatabase.DatabaseName, oucComboButtonIncomesAccountForSupply.textBox1.Text, MyDORVOTRO_Interface);
+      MyVELVETRO_Tools.SetSetting("SupplyOperation", "IncomesAccountForZeroVAT/" + ActiveDatabase.DatabaseName, oucComboButtonIncomesAccountForZeroVAT.textBox1.Text, MyDORVOTRO_Interface);
+      MyVELVETRO_Tools.SetSetting("SupplyOperation", "IncomesAccountForUntaxed/" + ActiveDatabase.DatabaseName, oucComboButtonIncomesAccountForUntaxed.textBox1.Text, MyDORVOTRO_Interface);
+      MyVELVETRO_Tools.SetSetting("SupplyOperation", "ExpenseAccountForFreeSupply/" + ActiveDatabase.DatabaseName, oucComboButtonExpenseAccountForFreeSupply.textBox1.Text, MyDORVOTRO_Interface);
       // The key name differs from the control name; renaming the key starts a new, empty setting.
-      MyVELVETRO_Tools.SetSetting("SupplyOperation", "ExpenseForWriteOffAccount/" + ActiveDatabase.DatabaseName, oucComboButtonExpenseAccountForitemWriteOff.textBox1.Text, MyORIS_Interface);
+      MyVELVETRO_Tools.SetSetting("SupplyOperation", "ExpenseForWriteOffAccount/" + ActiveDatabase.DatabaseName, oucComboButtonExpenseAccountForitemWriteOff.textBox1.Text, MyDORVOTRO_Interface);
 
-      MyVELVETRO_Tools.SetSetting("SupplyOperation", "PayableVATAccount/" + ActiveDatabase.DatabaseName, oucComboButtonPayableVATAccount.textBox1.Text, MyORIS_Interface);
-      MyVELVETRO_Tools.SetSetting("SupplyOperation", "PayableExciseAccount/" + ActiveDatabase.DatabaseName, oucComboButtonPayableExciseAccount.textBox1.Text, MyORIS_Interface);
+      MyVELVETRO_Tools.SetSetting("SupplyOperation", "PayableVATAccount/" + ActiveDatabase.DatabaseName, oucComboButtonPayableVATAccount.textBox1.Text, MyDORVOTRO_Interface);
+      MyVELVETRO_Tools.SetSetting("SupplyOperation", "PayableExciseAccount/" + ActiveDatabase.DatabaseName, oucComboButtonPayableExciseAccount.textBox1.Text, MyDORVOTRO_Interface);
 
-      MyVELVETRO_Tools.SetSetting("SupplyOperation", "ExpenseAccountForFixedAssetWriteOff/" + ActiveDatabase.DatabaseName, oucComboButtonExpenseAccountForFixedAssetWriteOff.textBox1.Text, MyORIS_Interface);
+      MyVELVETRO_Tools.SetSetting("SupplyOperation", "ExpenseAccountForFixedAssetWriteOff/" + ActiveDatabase.DatabaseName, oucComboButtonExpenseAccountForFixedAssetWriteOff.textBox1.Text, MyDORVOTRO_Interface);
 
       DialogResult = DialogResult.OK;
       Cursor.Current = Cursors.Default;
@@ -208,16 +208,16 @@ namespace JaldaDor
     private void FormSupplyOperationUpdate_Load(object sender, EventArgs e)
     {
       // для встановлення значень контролів форми
-      MyVELVETRO_Tools.SetFormOptionsFromUI(this, this.Name, MyORIS_Interface);
+      MyVELVETRO_Tools.SetFormOptionsFromUI(this, this.Name, MyDORVOTRO_Interface);
 
       //показуємо помилки бази
       if (ActiveDatabase.ErrorsCount() > 0)
       {
-        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
       }
 
       //для встановлення значень текстових констант  форми
-      LocRM = MyVELVETRO_Tools.TranslateForm(System.Reflection.Assembly.GetExecutingAssembly().FullName, this, MyORIS_Interface, toolTip1, false); //переводимо форму
+      LocRM = MyVELVETRO_Tools.TranslateForm(System.Reflection.Assembly.GetExecutingAssembly().FullName, this, MyDORVOTRO_Interface, toolTip1, false); //переводимо форму
 
       // The loops translate fixed counts (4, 3, 3); each array must have at least that many items.
       for (int i = 0; i < 4; i++)
@@ -242,7 +242,7 @@ namespace JaldaDor
       {
         // When documental confirmation is set, the OK button is disabled and the warning is shown.
         buttonOK.Enabled = false;
-        WarningTextDocumentalConfirm = MyVELVETRO_Tools.TranslateString("Documental confirm checked! Deny update.", MyORIS_Interface, "JaldaDor");
+        WarningTextDocumentalConfirm = MyVELVETRO_Tools.TranslateString("Documental confirm checked! Deny update.", MyDORVOTRO_Interface, "JaldaDor");
         ShowReflectionWarning(false);
       }
 
@@ -383,7 +383,7 @@ namespace JaldaDor
     {
       // The prompt appears only when dirty. Cancelling keeps the form open and skips saving the
       // grid style and options.
-      if (_dirtyTracker.IsDirty && !MyVELVETRO_Tools.MessageAreYouSure(MyORIS_Interface, this.Text))
+      if (_dirtyTracker.IsDirty && !MyVELVETRO_Tools.MessageAreYouSure(MyDORVOTRO_Interface, this.Text))
       {
         e.Cancel = true;
         return;
@@ -392,7 +392,7 @@ namespace JaldaDor
       dataTreeGridViewItems.SaveGridStyle();
 
       //для встановлення значень контролів форми
-      MyVELVETRO_Tools.SaveFormOptionsInToUI(this, this.Name, MyORIS_Interface);
+      MyVELVETRO_Tools.SaveFormOptionsInToUI(this, this.Name, MyDORVOTRO_Interface);
       FormAlreadyActivated = false;
       _dirtyTracker.IsDirty = false;
     }
@@ -447,7 +447,7 @@ namespace JaldaDor
       else
         if (e.ButtonClicked)
         {
-          FormOwner ShowOwnerForm = new FormOwner(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface);
+          FormOwner ShowOwnerForm = new FormOwner(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface);
           if (ShowOwnerForm.ShowDialog() == DialogResult.OK)
           {
             int VATType = MySupplyOperation.OwnerVATType;
@@ -472,7 +472,7 @@ namespace JaldaDor
             if (VATType != ShowOwnerForm.OwnerVATType)
             {
               DialogResult MyDialogResult =
-                MyVELVETRO_Tools.ShowMessageBox(MyORIS_Interface, "Attention!", "Receiver VAT type has been changed. Change the price to the items in the operation?",
+                MyVELVETRO_Tools.ShowMessageBox(MyDORVOTRO_Interface, "Attention!", "Receiver VAT type has been changed. Change the price to the items in the operation?",
                 "JaldaDor", "VATType/" + ActiveDatabase.DatabaseName, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
 
               // Ignore is treated like Yes here; in the keyboard path below only Yes recalculates.
@@ -514,7 +514,7 @@ namespace JaldaDor
 
             if (VATType != (int)OwnerObject.VATType)
             {
-              if (MyVELVETRO_Tools.ShowMessageBox(MyORIS_Interface, "Attention!", "Receiver VAT type has been changed. Change the price to the items in the operation?",
+              if (MyVELVETRO_Tools.ShowMessageBox(MyDORVOTRO_Interface, "Attention!", "Receiver VAT type has been changed. Change the price to the items in the operation?",
                   "JaldaDor", "VATType/" + ActiveDatabase.DatabaseName, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
               {
                 MySupplyOperation.RecalculateVATRate();
@@ -539,7 +539,7 @@ namespace JaldaDor
             "UPPER([ViewOA_DebitorCreditors].[Code]) Like N'" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonReceiverCode.textBox1.Text.ToUpper()) + "%' ESCAPE '╚' OR " +
             "UPPER([ViewOA_DebitorCreditors].[Name]) Like N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonReceiverCode.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'", "[Code]"))
         {
-          MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+          MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
           return;
         }
 
@@ -554,7 +554,7 @@ namespace JaldaDor
       else
         if (e.ButtonClicked)
         {
-          FormDebitorCreditors ShowForm = new FormDebitorCreditors(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
+          FormDebitorCreditors ShowForm = new FormDebitorCreditors(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
             MySupplyOperation.ReceiverID.ToString(), "", "", true);
           if (ShowForm.ShowDialog() == DialogResult.OK)
           {
@@ -644,7 +644,7 @@ namespace JaldaDor
       dataTreeGridViewItems.DLL_NameForTranslate = GetType().Namespace;
       // The grid style is saved under the form name plus "/SupplyOperation".
       dataTreeGridViewItems.SetDataSourse(MySupplyOperation.ItemsView, ActiveDatabase,
-        null, "ViewOA_SupplyOperationItems", this.Name + "/SupplyOperation", MyORIS_Interface);
+        null, "ViewOA_SupplyOperationItems", this.Name + "/SupplyOperation", MyDORVOTRO_Interface, "", "");
     }
 
     //додавання товару (послуги) з номенклатурного довідника

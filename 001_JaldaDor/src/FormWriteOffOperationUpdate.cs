@@ -33,7 +33,7 @@ namespace JaldaDor
         // A document passed in belongs to the caller: it is neither loaded nor disposed here.
         private bool BOIsExternal;
 
-        public FormWriteOffOperationUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pDORVOTRO_Interface, OA_BusinessObject.WriteOffOperation pWriteOffOperation = null, int pOA_ManagerialEntriesIDForSetCursor = 0)
+        public FormWriteOffOperationUpdate(int pUpdateAction, int pID, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pDORVOTRO_Interface, OA_BusinessObject.WriteOffOperation pWriteOffOperation = null, int pOA_ManagerialEntriesIDForSetCursor = 0, int pOA_EntriesIDForSetCursor = 0)
         {
             ActiveDatabase = pActiveDatabase;
             UpdateAction = pUpdateAction;
