@@ -205,7 +205,7 @@ namespace JaldaDor
 
                 // The BOM table has no grid to follow, so its column order and hidden columns come
                 // from the saved style.
-                MyVELVETRO_Tools.ReorderAndRemoveTableColumns(ExportObject.ListDataSet.Tables[1], ExportObject.IDFieldName + ",OA_ManufacturingExecutionsBOMID,OA_ItemsID", (TreeGridView)null, columns, notvisible);
+                MyVELVETRO_Tools.ReorderAndRemoveTableColumns(ExportObject.ListDataSet.Tables[1], ExportObject.IDFieldName + ",OA_ManufacturingExecutionsBOMID,OA_ItemsID", (TreeGridViewLib.TreeGridView)null, columns, notvisible);
             }
 
             if (expData.ExportDataSet(MyORIS_Interface, ExportObject.ListDataSet, e.ExportType, e.ExportFilePathAndName, ColumnNamesForImport,

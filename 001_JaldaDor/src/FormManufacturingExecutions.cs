@@ -234,11 +234,11 @@ namespace JaldaDor
                         if (ActiveDatabase.isDBCompactEdition)
                         {
                             string tstr1 = MyORIS_Tools.GetValue("[ViewDeclaration]", "[OA_Views]", " [ViewName] =N'" + MyExecution.ViewName + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.CommandTimeout);
-                            MyORIS_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM (" + tstr1 + ") AS " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout);
+                            MyORIS_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM (" + tstr1 + ") AS " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, null, null);
                         }
                         else
                         {
-                            MyORIS_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout);
+                            MyORIS_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, null, null);
                         }
                         dataTreeGridView1.treeGridView1.Refresh();
                         dataTreeGridView1.SetCurrentCell(TempCurrentColumIndex, TempCurrentRowIndex);
@@ -399,11 +399,11 @@ namespace JaldaDor
             if (ActiveDatabase.isDBCompactEdition)
             {
                 string tstr1 = MyORIS_Tools.GetValue("[ViewDeclaration]", "[OA_Views]", " [ViewName] =N'" + MyExecution.ViewName + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.CommandTimeout);
-                MyORIS_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM (" + tstr1 + ") AS " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout);
+                MyORIS_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM (" + tstr1 + ") AS " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, null, null);
             }
             else
             {
-                MyORIS_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout);
+                MyORIS_Tools.SynchronizeDataTableRecords(dataTreeGridView1.SourceDataTable, @"SELECT * FROM " + MyExecution.ViewName, MyExecution.IDFieldName, UpdatedRecordIDs, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, null, null);
             }
             FormAlreadyActivated = true;
             dataTreeGridView1.treeGridView1.Refresh();
