@@ -796,7 +796,6 @@ namespace JaldaDor
             this.oucComboButtonPurchasedItemReturnAccount.TabIndex = 102;
             this.oucComboButtonPurchasedItemReturnAccount.Tag = "";
             this.oucComboButtonPurchasedItemReturnAccount.OUCComboButtonChanged += new global::VELVETRO.OUCComboButtonEventHandler(this.oucComboButtonPurchasedItemReturnAccount_OUCComboButtonChanged);
-            this.oucComboButtonPurchasedItemReturnAccount.Load += new global::System.EventHandler(this.oucComboButtonPurchasedItemReturnAccount_Load);
             // 
             // LabelPayedVATAccount
             // 

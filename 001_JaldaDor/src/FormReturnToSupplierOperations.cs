@@ -1672,11 +1672,11 @@ namespace JaldaDor
                     if (FistrQuesTionInPaste)
                     {
                         
-                        bool DoNotShowThisMessage = MyORIS_Tools.GetBooleanValue(MyVELVETRO_Tools.GetSetting("DoNotShowThisMessage", "FormReturnToSupplierOperationsUpdate-CreateEntries", "False", MyORIS_Interface,true));
+                        bool DoNotShowThisMessage = MyORIS_Tools.GetBooleanValue(MyVELVETRO_Tools.GetSetting("DoNotShowThisMessage", "FormReturnToSupplierOperationUpdate-CreateEntries", "False", MyORIS_Interface,true));
                         if (!DoNotShowThisMessage)
                         {
                             
-                            FormManagerialEntryQuestion formManagerialEntryQuestion = new FormManagerialEntryQuestion("FormReturnToSupplierOperations", ActiveDatabase, MyORIS_Interface, false);
+                            FormManagerialEntryQuestion formManagerialEntryQuestion = new FormManagerialEntryQuestion("FormReturnToSupplierOperationUpdate", ActiveDatabase, MyORIS_Interface, false);
                             DialogResult dialogResult = formManagerialEntryQuestion.ShowDialog();
                             if (dialogResult == DialogResult.OK)
                             {
@@ -1685,7 +1685,7 @@ namespace JaldaDor
                         }
                         else
                         {
-                            CreateEntriesInCasePaste = MyORIS_Tools.GetBooleanValue(MyVELVETRO_Tools.GetSetting("DoNotShowThisMessage", "FormReturnToSupplierOperationsUpdate-CreateEntries. Always create accounting entries.", "False", MyORIS_Interface, true));
+                            CreateEntriesInCasePaste = MyORIS_Tools.GetBooleanValue(MyVELVETRO_Tools.GetSetting("DoNotShowThisMessage", "FormReturnToSupplierOperationUpdate-CreateEntries. Always create accounting entries.", "False", MyORIS_Interface, true));
                         }
                     }
                     // Cleared after the first row that reaches the question, so later rows reuse

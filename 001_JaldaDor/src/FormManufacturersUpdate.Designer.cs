@@ -1,0 +1,94 @@
+namespace JaldaDor
+{
+    partial class FormManufacturersUpdate
+    {
+        private System.ComponentModel.IContainer components;
+        private System.Windows.Forms.TextBox textBoxName;
+        private System.Windows.Forms.Label labelName;
+        private System.Windows.Forms.Button buttonOK;
+        private System.Windows.Forms.Button buttonClose;
+        private System.Windows.Forms.ToolTip toolTip1;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.textBoxName = new System.Windows.Forms.TextBox();
+            this.labelName = new System.Windows.Forms.Label();
+            this.buttonOK = new System.Windows.Forms.Button();
+            this.buttonClose = new System.Windows.Forms.Button();
+            this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
+            this.SuspendLayout();
+            // 
+            // labelName
+            // 
+            this.labelName.Location = new System.Drawing.Point(10, 13);
+            this.labelName.Name = "labelName";
+            this.labelName.Size = new System.Drawing.Size(126, 23);
+            this.labelName.Text = "Name";
+            this.labelName.TextAlign = System.Drawing.ContentAlignment.TopRight;
+            // 
+            // textBoxName
+            // 
+            this.textBoxName.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBoxName.Location = new System.Drawing.Point(144, 13);
+            this.textBoxName.Name = "textBoxName";
+            this.textBoxName.Size = new System.Drawing.Size(322, 20);
+            this.textBoxName.TabIndex = 0;
+            // 
+            // 
+            // 
+            // 
+            // 
+            // buttonOK
+            // 
+            this.buttonOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.buttonOK.Location = new System.Drawing.Point(295, 49);
+            this.buttonOK.Name = "buttonOK";
+            this.buttonOK.Size = new System.Drawing.Size(83, 27);
+            this.buttonOK.TabIndex = 2;
+            this.buttonOK.Text = "Save";
+            this.buttonOK.UseVisualStyleBackColor = true;
+            this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
+            // 
+            // buttonClose
+            // 
+            this.buttonClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.buttonClose.Location = new System.Drawing.Point(384, 49);
+            this.buttonClose.Name = "buttonClose";
+            this.buttonClose.Size = new System.Drawing.Size(83, 27);
+            this.buttonClose.TabIndex = 3;
+            this.buttonClose.Text = "Cancel";
+            this.buttonClose.UseVisualStyleBackColor = true;
+            this.buttonClose.Click += new System.EventHandler(this.buttonClose_Click);
+            // 
+            // FormManufacturersUpdate
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(478, 85);
+            this.Controls.Add(this.textBoxName);
+            this.Controls.Add(this.labelName);
+            this.Controls.Add(this.buttonOK);
+            this.Controls.Add(this.buttonClose);
+            this.KeyPreview = true;
+            this.MinimumSize = new System.Drawing.Size(494, 124);
+            this.Name = "FormManufacturersUpdate";
+            this.Text = "Manufacturer update";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormManufacturersUpdate_FormClosing);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormManufacturersUpdate_FormClosed);
+            this.Load += new System.EventHandler(this.FormManufacturersUpdate_Load);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FormManufacturersUpdate_KeyDown);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+    }
+}
