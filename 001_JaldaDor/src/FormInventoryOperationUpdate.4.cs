@@ -17,7 +17,7 @@ namespace JaldaDor
         private DataBase ActiveDatabase = new DataBase();
         private System.Data.SqlClient.SqlConnection DBConnection;
         private SqlCeConnection DBCeConnection;
-        private DORVOTRO_Interface MyORIS_Interface;
+        private DORVOTRO_Interface MyDORVOTRO_Interface;
 
         private System.Windows.Forms.Label LabelPayableExciseAccount;
         private VELVETRO.OUCComboButton oucComboButtonPayableExciseAccount;
@@ -36,16 +36,16 @@ namespace JaldaDor
         private System.Windows.Forms.Label labelCorrespondentExpenseAccount;
         private VELVETRO.OUCComboButton oucComboButtonCorrespondentExpenseAccount;
 
-        private ORIS_Tools MyORIS_Tools;
+        private ORIS_Tools MyDORVOTRO_Tools = new ORIS_Tools();
         /// <summary>
         /// This operation object holds the chosen account IDs. The text shown in each picker is
         /// read back from its account properties.
         /// </summary>
-        private InventoryOperation MyInventoryOperation;
+        private InventoryOperation MyInventoryOperation = new InventoryOperation();
         /// <summary>
         /// This object's ID is passed to every account search window.
         /// </summary>
-        private Account MyAccount;
+        private Account MyAccount = new Account();
 
         #region Events
 
@@ -80,8 +80,8 @@ namespace JaldaDor
                     // OA_DebitorCreditorID are offered. The typed text goes through
                     // CorrectForTSQLLike before it goes into the LIKE pattern, and the ESCAPE
                     // clause names the escape character for that pattern.
-                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
-                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
+                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
                         "      <CriteriaPart Criteria=\"Start with\" FieldValue=\"" + sKeyPressed + "\" FieldTag=\"\" OrAnd=\"\" />" +
@@ -106,7 +106,7 @@ namespace JaldaDor
                         oucComboButtonPayableExciseAccount.textBox1.Text = MyInventoryOperation.PayableExciseAccount;
                         // The account name is queried from ViewOA_Accounts by ID. The call gets
                         // both the Compact and the SQL Server connection of the active database.
-                        LabelPayableExciseAccount.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_PayableExciseAccountsID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
+                        LabelPayableExciseAccount.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_PayableExciseAccountsID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
                     }
                 }
                 else
@@ -115,9 +115,9 @@ namespace JaldaDor
                     // Tag, not parsed from the typed text.
                     if ((e.PressedKey == Keys.Enter) || (e.PressedKey == Keys.Tab))
                     {
-                        MyInventoryOperation.OA_PayableExciseAccountsID = MyORIS_Tools.GetIntValue(oucComboButtonPayableExciseAccount.Tag);
+                        MyInventoryOperation.OA_PayableExciseAccountsID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonPayableExciseAccount.Tag);
                         oucComboButtonPayableExciseAccount.textBox1.Text = MyInventoryOperation.PayableExciseAccount;
-                        LabelPayableExciseAccount.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_PayableExciseAccountsID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
+                        LabelPayableExciseAccount.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_PayableExciseAccountsID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
                     }
                     else
                     {
@@ -153,8 +153,8 @@ namespace JaldaDor
                     String sKeyPressed = e.ComboBoxValue.Trim();
                     // The filter is the same as in the other pickers: the account begins with the
                     // typed text and has no item or debtor/creditor link.
-                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
-                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
+                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
                         "      <CriteriaPart Criteria=\"Start with\" FieldValue=\"" + sKeyPressed + "\" FieldTag=\"\" OrAnd=\"\" />" +
@@ -173,7 +173,7 @@ namespace JaldaDor
                         // The ID is set before the text and the label are refreshed from it.
                         MyInventoryOperation.OA_CorrespondentExpenseAccountID = frmAccounts.SelectedID;
                         oucComboButtonCorrespondentExpenseAccount.textBox1.Text = MyInventoryOperation.CorrespondentExpenseAccount;
-                        labelCorrespondentExpenseAccount.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_CorrespondentExpenseAccountID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
+                        labelCorrespondentExpenseAccount.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_CorrespondentExpenseAccountID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
                     }
                 }
                 else
@@ -181,9 +181,9 @@ namespace JaldaDor
                     if ((e.PressedKey == Keys.Enter) || (e.PressedKey == Keys.Tab))
                     {
                         // On Enter or Tab the ID comes from the control's Tag.
-                        MyInventoryOperation.OA_CorrespondentExpenseAccountID = MyORIS_Tools.GetIntValue(oucComboButtonCorrespondentExpenseAccount.Tag);
+                        MyInventoryOperation.OA_CorrespondentExpenseAccountID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonCorrespondentExpenseAccount.Tag);
                         oucComboButtonCorrespondentExpenseAccount.textBox1.Text = MyInventoryOperation.CorrespondentExpenseAccount;
-                        labelCorrespondentExpenseAccount.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_CorrespondentExpenseAccountID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
+                        labelCorrespondentExpenseAccount.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_CorrespondentExpenseAccountID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
                     }
                     else
                     {
@@ -216,8 +216,8 @@ namespace JaldaDor
                     String sKeyPressed = e.ComboBoxValue.Trim();
                     // The filter is the same as in the other pickers: the account begins with the
                     // typed text and has no item or debtor/creditor link.
-                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
-                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
+                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
                         "      <CriteriaPart Criteria=\"Start with\" FieldValue=\"" + sKeyPressed + "\" FieldTag=\"\" OrAnd=\"\" />" +
@@ -236,7 +236,7 @@ namespace JaldaDor
                         // The ID is set first. The text and the label are then derived from it.
                         MyInventoryOperation.OA_IncomesAccountForSupplyID = frmAccounts.SelectedID;
                         oucComboButtonIncomesAccountForSupply.textBox1.Text = MyInventoryOperation.IncomesAccountForSupply;
-                        LabelIncomesAccountForSupply.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_IncomesAccountForSupplyID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
+                        LabelIncomesAccountForSupply.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_IncomesAccountForSupplyID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
                     }
                 }
                 else
@@ -244,9 +244,9 @@ namespace JaldaDor
                     if ((e.PressedKey == Keys.Enter) || (e.PressedKey == Keys.Tab))
                     {
                         // On Enter or Tab the ID comes from the control's Tag.
-                        MyInventoryOperation.OA_IncomesAccountForSupplyID = MyORIS_Tools.GetIntValue(oucComboButtonIncomesAccountForSupply.Tag);
+                        MyInventoryOperation.OA_IncomesAccountForSupplyID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonIncomesAccountForSupply.Tag);
                         oucComboButtonIncomesAccountForSupply.textBox1.Text = MyInventoryOperation.IncomesAccountForSupply;
-                        LabelIncomesAccountForSupply.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_IncomesAccountForSupplyID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
+                        LabelIncomesAccountForSupply.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_IncomesAccountForSupplyID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
                     }
                     else
                     {
@@ -279,8 +279,8 @@ namespace JaldaDor
                     String sKeyPressed = e.ComboBoxValue.Trim();
                     // The filter is the same as in the other pickers: the account begins with the
                     // typed text and has no item or debtor/creditor link.
-                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
-                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
+                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
                         "      <CriteriaPart Criteria=\"Start with\" FieldValue=\"" + sKeyPressed + "\" FieldTag=\"\" OrAnd=\"\" />" +
@@ -299,7 +299,7 @@ namespace JaldaDor
                         // The ID is set first. The text and the label are then derived from it.
                         MyInventoryOperation.OA_NonOperatingProfitAccountID = frmAccounts.SelectedID;
                         oucComboButtonNonOperatingProfitAccount.textBox1.Text = MyInventoryOperation.NonOperatingProfitAccount;
-                        labelNonOperatingProfitAccount.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_NonOperatingProfitAccountID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
+                        labelNonOperatingProfitAccount.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_NonOperatingProfitAccountID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
                     }
                 }
                 else
@@ -307,9 +307,9 @@ namespace JaldaDor
                     if ((e.PressedKey == Keys.Enter) || (e.PressedKey == Keys.Tab))
                     {
                         // On Enter or Tab the ID comes from the control's Tag.
-                        MyInventoryOperation.OA_NonOperatingProfitAccountID = MyORIS_Tools.GetIntValue(oucComboButtonNonOperatingProfitAccount.Tag);
+                        MyInventoryOperation.OA_NonOperatingProfitAccountID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonNonOperatingProfitAccount.Tag);
                         oucComboButtonNonOperatingProfitAccount.textBox1.Text = MyInventoryOperation.NonOperatingProfitAccount;
-                        labelNonOperatingProfitAccount.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_NonOperatingProfitAccountID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
+                        labelNonOperatingProfitAccount.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_NonOperatingProfitAccountID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
                     }
                     else
                     {
@@ -342,8 +342,8 @@ namespace JaldaDor
                     String sKeyPressed = e.ComboBoxValue.Trim();
                     // The filter is the same as in the other pickers: the account begins with the
                     // typed text and has no item or debtor/creditor link.
-                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
-                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
+                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
                         "      <CriteriaPart Criteria=\"Start with\" FieldValue=\"" + sKeyPressed + "\" FieldTag=\"\" OrAnd=\"\" />" +
@@ -362,7 +362,7 @@ namespace JaldaDor
                         // The ID is set first. The text and the label are then derived from it.
                         MyInventoryOperation.OA_ProfitTaxPayableAccountID = frmAccounts.SelectedID;
                         oucComboButtonProfitTaxPayableAccount.textBox1.Text = MyInventoryOperation.ProfitTaxPayableAccount;
-                        labelProfitTaxPayableAccount.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_ProfitTaxPayableAccountID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
+                        labelProfitTaxPayableAccount.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_ProfitTaxPayableAccountID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
                     }
                 }
                 else
@@ -370,9 +370,9 @@ namespace JaldaDor
                     if ((e.PressedKey == Keys.Enter) || (e.PressedKey == Keys.Tab))
                     {
                         // On Enter or Tab the ID comes from the control's Tag.
-                        MyInventoryOperation.OA_ProfitTaxPayableAccountID = MyORIS_Tools.GetIntValue(oucComboButtonProfitTaxPayableAccount.Tag);
+                        MyInventoryOperation.OA_ProfitTaxPayableAccountID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonProfitTaxPayableAccount.Tag);
                         oucComboButtonProfitTaxPayableAccount.textBox1.Text = MyInventoryOperation.ProfitTaxPayableAccount;
-                        labelProfitTaxPayableAccount.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_ProfitTaxPayableAccountID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
+                        labelProfitTaxPayableAccount.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_ProfitTaxPayableAccountID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
                     }
                     else
                     {
@@ -405,8 +405,8 @@ namespace JaldaDor
                     String sKeyPressed = e.ComboBoxValue.Trim();
                     // The filter is the same as in the other pickers: the account begins with the
                     // typed text and has no item or debtor/creditor link.
-                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
-                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
+                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
                         "      <CriteriaPart Criteria=\"Start with\" FieldValue=\"" + sKeyPressed + "\" FieldTag=\"\" OrAnd=\"\" />" +
@@ -425,7 +425,7 @@ namespace JaldaDor
                         // The ID is set first. The text and the label are then derived from it.
                         MyInventoryOperation.OA_IncomesAccountForZeroVATID = frmAccounts.SelectedID;
                         oucComboButtonIncomesAccountForZeroVAT.textBox1.Text = MyInventoryOperation.IncomesAccountForZeroVAT;
-                        LabelIncomesAccountForZeroVAT.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_IncomesAccountForZeroVATID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
+                        LabelIncomesAccountForZeroVAT.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_IncomesAccountForZeroVATID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
                     }
                 }
                 else
@@ -433,9 +433,9 @@ namespace JaldaDor
                     if ((e.PressedKey == Keys.Enter) || (e.PressedKey == Keys.Tab))
                     {
                         // On Enter or Tab the ID comes from the control's Tag.
-                        MyInventoryOperation.OA_IncomesAccountForZeroVATID = MyORIS_Tools.GetIntValue(oucComboButtonIncomesAccountForZeroVAT.Tag);
+                        MyInventoryOperation.OA_IncomesAccountForZeroVATID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonIncomesAccountForZeroVAT.Tag);
                         oucComboButtonIncomesAccountForZeroVAT.textBox1.Text = MyInventoryOperation.IncomesAccountForZeroVAT;
-                        LabelIncomesAccountForZeroVAT.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_IncomesAccountForZeroVATID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
+                        LabelIncomesAccountForZeroVAT.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_IncomesAccountForZeroVATID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
                     }
                     else
                     {
@@ -469,8 +469,8 @@ namespace JaldaDor
                     String sKeyPressed = e.ComboBoxValue.Trim();
                     // The filter is the same as in the other pickers: the account begins with the
                     // typed text and has no item or debtor/creditor link.
-                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, MyAccount.ID.ToString(),
-                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
+                    FormAccounts frmAccounts = new FormAccounts(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, MyAccount.ID.ToString(),
+                         "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(sKeyPressed) + "%' ESCAPE '╚' AND [ViewOA_Accounts].[OA_ItemsID] Is null AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">" +
                         "  <Fields>" +
                         "    <Field FieldName=\"Account\">" +
                         "      <CriteriaPart Criteria=\"Start with\" FieldValue=\"" + sKeyPressed + "\" FieldTag=\"\" OrAnd=\"\" />" +
@@ -489,7 +489,7 @@ namespace JaldaDor
                         // The ID is set first. The text and the label are then derived from it.
                         MyInventoryOperation.OA_IncomesAccountForUntaxedID = frmAccounts.SelectedID;
                         oucComboButtonIncomesAccountForUntaxed.textBox1.Text = MyInventoryOperation.IncomesAccountForUntaxed;
-                        LabelIncomesAccountForUntaxed.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_IncomesAccountForUntaxedID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
+                        LabelIncomesAccountForUntaxed.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_IncomesAccountForUntaxedID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
                     }
                 }
                 else
@@ -497,9 +497,9 @@ namespace JaldaDor
                     if ((e.PressedKey == Keys.Enter) || (e.PressedKey == Keys.Tab))
                     {
                         // On Enter or Tab the ID comes from the control's Tag.
-                        MyInventoryOperation.OA_IncomesAccountForUntaxedID = MyORIS_Tools.GetIntValue(oucComboButtonIncomesAccountForUntaxed.Tag);
+                        MyInventoryOperation.OA_IncomesAccountForUntaxedID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonIncomesAccountForUntaxed.Tag);
                         oucComboButtonIncomesAccountForUntaxed.textBox1.Text = MyInventoryOperation.IncomesAccountForUntaxed;
-                        LabelIncomesAccountForUntaxed.Text = MyORIS_Tools.GetStringValue(MyORIS_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_IncomesAccountForUntaxedID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
+                        LabelIncomesAccountForUntaxed.Text = MyDORVOTRO_Tools.GetStringValue(MyDORVOTRO_Tools.GetValue("[Name]", "[ViewOA_Accounts]", "[OA_AccountsID]=" + MyInventoryOperation.OA_IncomesAccountForUntaxedID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout));
                     }
                     else
                     {

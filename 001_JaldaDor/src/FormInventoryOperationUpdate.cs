@@ -63,7 +63,7 @@ namespace JaldaDor
             MyInventoryOperation.TransactionDocumentNumber = this.textBoxTransactionDocumentNumber.Text;
             MyInventoryOperation.OrderDate = this.dateTimePickerOrderDate.Value;
             MyInventoryOperation.OrderNumber = this.textBoxOrerNumber.Text;
-            MyInventoryOperation.ProfitTaxRate = MyORIS_Tools.GetDoubleValue(numericUpDownProfitTaxRate.Value.ToString(), 8);
+            MyInventoryOperation.ProfitTaxRate = MyDORVOTRO_Tools.GetDoubleValue(numericUpDownProfitTaxRate.Value.ToString(), 8);
             MyInventoryOperation.Supplier = this.oucComboButtonSupplier.textBox1.Text;
             MyInventoryOperation.DocumentComment = oucComboButtonComment.textBox1.Text;
             //-------------------------------------------------------------------
@@ -82,7 +82,7 @@ namespace JaldaDor
                     // visible behind the dialog.
                     SetErrorPointreForColoringQuantity();
                     dataTreeGridViewItems.Refresh();
-                    MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, LocRM.BaseName, false);
+                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, LocRM.BaseName, false);
                     // The wait cursor is reset here because this early return skips the reset
                     // further down.
                     System.Windows.Forms.Cursor.Current = Cursors.Default;
@@ -95,19 +95,19 @@ namespace JaldaDor
             // were just saved.
             _dirtyTracker.IsDirty = false;
             //сохранение выбранных значений по умолчанию (запись в настройки формы)
-            MyVELVETRO_Tools.SetSetting("InventoryOperation", "OA_CostCentreID" + "/" + ActiveDatabase.DatabaseName, this.MyInventoryOperation.OA_CostCentreID.ToString(), MyORIS_Interface);
-            MyVELVETRO_Tools.SetSetting("InventoryOperation", "Supplier" + "/" + ActiveDatabase.DatabaseName, this.MyInventoryOperation.Supplier, MyORIS_Interface);
-            MyVELVETRO_Tools.SetSetting("InventoryOperation", "ParentForResponsiblePerson" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonParentAccountForBuyer.textBox1.Text, MyORIS_Interface);
-            MyVELVETRO_Tools.SetSetting("InventoryOperation", "IncomesAccountForSupply" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonIncomesAccountForSupply.textBox1.Text, MyORIS_Interface);
-            MyVELVETRO_Tools.SetSetting("InventoryOperation", "NonOperatingProfitAccount" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonNonOperatingProfitAccount.textBox1.Text, MyORIS_Interface);
-            MyVELVETRO_Tools.SetSetting("InventoryOperation", "ProfitTaxPayableAccount" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonProfitTaxPayableAccount.textBox1.Text, MyORIS_Interface);
-            MyVELVETRO_Tools.SetSetting("InventoryOperation", "VATCorrespondentExpenseAccount" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonCorrespondentExpenseAccount.textBox1.Text, MyORIS_Interface);
-            MyVELVETRO_Tools.SetSetting("InventoryOperation", "IncomesAccountForZeroVAT" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonIncomesAccountForZeroVAT.textBox1.Text, MyORIS_Interface);
-            MyVELVETRO_Tools.SetSetting("InventoryOperation", "IncomesAccountForUntaxed" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonIncomesAccountForUntaxed.textBox1.Text, MyORIS_Interface);
-            MyVELVETRO_Tools.SetSetting("InventoryOperation", "ExpenseForWriteOffAccount" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonExpenseAccountForitemWriteOff.textBox1.Text, MyORIS_Interface);
-            MyVELVETRO_Tools.SetSetting("InventoryOperation", "PayableVATAccount" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonPayableVATAccount.textBox1.Text, MyORIS_Interface);
-            MyVELVETRO_Tools.SetSetting("InventoryOperation", "PayableExciseAccount" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonPayableExciseAccount.textBox1.Text, MyORIS_Interface);
-            MyVELVETRO_Tools.SetSetting("InventoryOperation", "ExpenseAccountForFixedAssetWriteOff" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonExpenseAccountForFixedAssetWriteOff.textBox1.Text, MyORIS_Interface);
+            MyVELVETRO_Tools.SetSetting("InventoryOperation", "OA_CostCentreID" + "/" + ActiveDatabase.DatabaseName, this.MyInventoryOperation.OA_CostCentreID.ToString(), MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetSetting("InventoryOperation", "Supplier" + "/" + ActiveDatabase.DatabaseName, this.MyInventoryOperation.Supplier, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetSetting("InventoryOperation", "ParentForResponsiblePerson" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonParentAccountForBuyer.textBox1.Text, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetSetting("InventoryOperation", "IncomesAccountForSupply" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonIncomesAccountForSupply.textBox1.Text, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetSetting("InventoryOperation", "NonOperatingProfitAccount" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonNonOperatingProfitAccount.textBox1.Text, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetSetting("InventoryOperation", "ProfitTaxPayableAccount" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonProfitTaxPayableAccount.textBox1.Text, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetSetting("InventoryOperation", "VATCorrespondentExpenseAccount" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonCorrespondentExpenseAccount.textBox1.Text, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetSetting("InventoryOperation", "IncomesAccountForZeroVAT" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonIncomesAccountForZeroVAT.textBox1.Text, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetSetting("InventoryOperation", "IncomesAccountForUntaxed" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonIncomesAccountForUntaxed.textBox1.Text, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetSetting("InventoryOperation", "ExpenseForWriteOffAccount" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonExpenseAccountForitemWriteOff.textBox1.Text, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetSetting("InventoryOperation", "PayableVATAccount" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonPayableVATAccount.textBox1.Text, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetSetting("InventoryOperation", "PayableExciseAccount" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonPayableExciseAccount.textBox1.Text, MyDORVOTRO_Interface);
+            MyVELVETRO_Tools.SetSetting("InventoryOperation", "ExpenseAccountForFixedAssetWriteOff" + "/" + ActiveDatabase.DatabaseName, this.oucComboButtonExpenseAccountForFixedAssetWriteOff.textBox1.Text, MyDORVOTRO_Interface);
             //возвращаем параметры на основную форму
             DialogResult = DialogResult.OK;
             System.Windows.Forms.Cursor.Current = Cursors.Default;
@@ -136,10 +136,10 @@ namespace JaldaDor
             {
                 // Only error rows with a nonzero pointer are used. The pointer is matched against
                 // OA_AccountsID in the transaction's entries.
-                if (MyORIS_Tools.GetIntValue(ActiveDatabase.ErrorDataTable.Rows[i]["ErrorPointer"].ToString()) != 0)
+                if (MyDORVOTRO_Tools.GetIntValue(ActiveDatabase.ErrorDataTable.Rows[i]["ErrorPointer"].ToString()) != 0)
                 {
                     //проверка уровней уже попадающих в документ хозяйственных операций
-                    _managerialEntriesIndex = MyORIS_Tools.FindInDataTable(MyInventoryOperation.BOTransaction.EntriesListView, "OA_AccountsID", ActiveDatabase.ErrorDataTable.Rows[i]["ErrorPointer"].ToString(), 0, false);
+                    _managerialEntriesIndex = MyDORVOTRO_Tools.FindInDataTable(MyInventoryOperation.BOTransaction.EntriesListView, "OA_AccountsID", ActiveDatabase.ErrorDataTable.Rows[i]["ErrorPointer"].ToString(), 0, false);
                     // An error whose account has no entry in this transaction is skipped and marks
                     // nothing.
                     if (_managerialEntriesIndex != -1)
@@ -189,17 +189,17 @@ namespace JaldaDor
         //-------------------------------------------------------------
         private void FormInventoryOperationUpdate_Load(object sender, EventArgs e)
         {
-            //Установка позиции и размеров формы из настроек пользователя (MyORIS_Interface)
-            MyVELVETRO_Tools.SetFormOptionsFromUI(this, this.Name, MyORIS_Interface);
+            //Установка позиции и размеров формы из настроек пользователя (MyDORVOTRO_Interface)
+            MyVELVETRO_Tools.SetFormOptionsFromUI(this, this.Name, MyDORVOTRO_Interface);
             //вывод сообщений, процессируемых в базе об ошибках
             if (ActiveDatabase.ErrorsCount() > 0)
             {
                 // Errors already stored on the database are shown before the form is translated,
                 // so this message uses untranslated texts.
-                MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
             }
             //Перевод формы и контролов и тултипов на формы из базы и запись в LocRM (ResourceManager)
-            LocRM = MyVELVETRO_Tools.TranslateForm(System.Reflection.Assembly.GetExecutingAssembly().FullName, this, MyORIS_Interface, toolTip1);
+            LocRM = MyVELVETRO_Tools.TranslateForm(System.Reflection.Assembly.GetExecutingAssembly().FullName, this, MyDORVOTRO_Interface, toolTip1);
             // The fixed counts 4, 3 and 3 must match the array sizes. VATTypes has one more slot
             // because it is read with OwnerVATType + 1 below.
             for (int i = 0; i < 4; i++) VATTypes[i] = MyVELVETRO_Tools.TranslateString(VATTypes[i], LocRM);
@@ -216,7 +216,7 @@ namespace JaldaDor
             if (MyInventoryOperation.DocumentalConfirm == true)
             {
                 buttonOK.Enabled = false;
-                WarningTextDocumentalConfirm = MyVELVETRO_Tools.TranslateString("Documental confirm checked! Deny update.", MyORIS_Interface, "JaldaDor");
+                WarningTextDocumentalConfirm = MyVELVETRO_Tools.TranslateString("Documental confirm checked! Deny update.", MyDORVOTRO_Interface, "JaldaDor");
                 ShowReflectionWarning(false);
             }
             SetPosition();
@@ -253,7 +253,7 @@ namespace JaldaDor
             _comboboxSourceDataTable.Rows.Add("", 0);
             foreach (DataRow _dataRow in _dataTable.Rows)
             {
-                _comboboxSourceDataTable.Rows.Add(_dataRow["Name"].ToString(), MyORIS_Tools.GetIntValue(_dataRow["OA_StatusID"].ToString()));
+                _comboboxSourceDataTable.Rows.Add(_dataRow["Name"].ToString(), MyDORVOTRO_Tools.GetIntValue(_dataRow["OA_StatusID"].ToString()));
             }
             this.comboBoxStatus.DataSource = _comboboxSourceDataTable;
             this.comboBoxStatus.DisplayMember = "Name";
@@ -292,7 +292,7 @@ namespace JaldaDor
             _comboboxSourceDataTable.Rows.Add("", 0);
             foreach (DataRow _DataRow in _SourceDataTable.Rows)
             {
-                _comboboxSourceDataTable.Rows.Add(_DataRow["Description"].ToString(), MyORIS_Tools.GetIntValue(_DataRow["OA_SalePriceTypesID"].ToString()));
+                _comboboxSourceDataTable.Rows.Add(_DataRow["Description"].ToString(), MyDORVOTRO_Tools.GetIntValue(_DataRow["OA_SalePriceTypesID"].ToString()));
             }
             this.comboBoxSalePriceType.DataSource = _comboboxSourceDataTable;
             this.comboBoxSalePriceType.DisplayMember = "Description";
@@ -320,7 +320,7 @@ namespace JaldaDor
             int i;
             if (OA_ManagerialEntriesIDForSetCursor != 0)
             {
-                i = MyORIS_Tools.FindInDataTable(dataTreeGridViewItems.SourceDataTable, "OA_ManagerialEntriesID", this.OA_ManagerialEntriesIDForSetCursor.ToString(), 0, false);
+                i = MyDORVOTRO_Tools.FindInDataTable(dataTreeGridViewItems.SourceDataTable, "OA_ManagerialEntriesID", this.OA_ManagerialEntriesIDForSetCursor.ToString(), 0, false);
                 if (i!=-1)
                 {
                     this.dataTreeGridViewItems.SetCurrentCell(-1, i);
@@ -330,7 +330,7 @@ namespace JaldaDor
             // managerial-entry row. -1 as the column keeps the current column.
             if (OA_EntriesIDForSetCursor != 0)
             {
-                i = MyORIS_Tools.FindInDataTable(dataTreeGridViewItems.SourceDataTable, "OA_EntriesID", this.OA_EntriesIDForSetCursor.ToString(), 0, false);
+                i = MyDORVOTRO_Tools.FindInDataTable(dataTreeGridViewItems.SourceDataTable, "OA_EntriesID", this.OA_EntriesIDForSetCursor.ToString(), 0, false);
                 if (i!=-1)
                 {
                     this.dataTreeGridViewItems.SetCurrentCell(-1, i);
@@ -348,14 +348,14 @@ namespace JaldaDor
             // form layout are saved.
             if (_dirtyTracker.IsDirty == true)
             {
-                if (MyVELVETRO_Tools.MessageAreYouSure(MyORIS_Interface, this.Text) == false)
+                if (MyVELVETRO_Tools.MessageAreYouSure(MyDORVOTRO_Interface, this.Text) == false)
                 {
                     e.Cancel = true;
                     return;
                 }
             }
             dataTreeGridViewItems.SaveGridStyle();
-            MyVELVETRO_Tools.SaveFormOptionsInToUI(this, this.Name, MyORIS_Interface);
+            MyVELVETRO_Tools.SaveFormOptionsInToUI(this, this.Name, MyDORVOTRO_Interface);
             FormAlreadyActivated = false;
             _dirtyTracker.IsDirty = false;
         }
@@ -408,12 +408,12 @@ namespace JaldaDor
             if (e.FillComboListValueNeeded)//заполнить исходный список для кнопки
             {
                 e.ComboList.Clear();
-                e.ComboList.Rows.Add(this.MyORIS_Tools.GetValue("OwnerName", "OA_Parameters", "[OA_ParametersID]=1", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout));
+                e.ComboList.Rows.Add(this.MyDORVOTRO_Tools.GetValue("OwnerName", "OA_Parameters", "[OA_ParametersID]=1", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout));
                 return;
             }
             if (e.ButtonClicked)//нажата кнопка
             {
-                FormOwner _FormOwner = new FormOwner(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface);
+                FormOwner _FormOwner = new FormOwner(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface);
                 if (_FormOwner.ShowDialog() == DialogResult.OK)
                 {
                     // The old VAT type is kept so prices are recalculated only when the chosen
@@ -426,7 +426,7 @@ namespace JaldaDor
                     this.oucComboButtonSupplier.textBox1.Text = _FormOwner.OwnerName;
                     if (_oldOwnerVATType != _FormOwner.OwnerVATType)
                     {
-                        DialogResult _MessageBoxDialogResult = MyVELVETRO_Tools.ShowMessageBox(MyORIS_Interface, "Attention!",
+                        DialogResult _MessageBoxDialogResult = MyVELVETRO_Tools.ShowMessageBox(MyDORVOTRO_Interface, "Attention!",
                             "Receiver VAT type has been changed. Change the price to the items in the operation?",
                             "JaldaDor", "VATType" + "/" + ActiveDatabase.DatabaseName, MessageBoxButtons.YesNo,
                             MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
@@ -453,12 +453,12 @@ namespace JaldaDor
                     this.textBoxSupplierVATType.Text = VATTypes[MyInventoryOperation.OwnerVATType + 1];
                     this.oucComboButtonSupplier.textBox1.Text = _Owner.Name;
                     System.Data.DataTable ParametersDT = new DataTable();
-                    MyORIS_Tools.FillDataTableFromDatabase("SELECT [OwnerAddress],[OA_CityID] FROM [OA_Parameters]", ParametersDT, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                    MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [OwnerAddress],[OA_CityID] FROM [OA_Parameters]", ParametersDT, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
                     // Here only Yes starts recalculation, unlike the picker branch, which also
                     // accepts Ignore.
                     if (_oldOwnerVATType != (int)_Owner.VATType)
                     {
-                        if (MyVELVETRO_Tools.ShowMessageBox(MyORIS_Interface, "Attention!",
+                        if (MyVELVETRO_Tools.ShowMessageBox(MyDORVOTRO_Interface, "Attention!",
                             "Receiver VAT type has been changed. Change the price to the items in the operation?",
                             "JaldaDor", "VATType" + "/" + ActiveDatabase.DatabaseName, MessageBoxButtons.YesNo,
                             MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
@@ -503,7 +503,7 @@ namespace JaldaDor
             this.dataTreeGridViewItems.DLL_NameForTranslate = this.GetType().Namespace;
             // The grid works on the operation's ItemsView, so changes in the grid go straight into
             // the object saved by OK.
-            this.dataTreeGridViewItems.SetDataSourse(MyInventoryOperation.ItemsView, ActiveDatabase, null, "ViewOA_InventoryOperationItems", this.Name + "/InventoryOperation", MyORIS_Interface);
+            this.dataTreeGridViewItems.SetDataSourse(MyInventoryOperation.ItemsView, ActiveDatabase, null, "ViewOA_InventoryOperationItems", this.Name + "/InventoryOperation", MyDORVOTRO_Interface, "", "");
         }
         private void toolStripButtonAddNewItem_Click(object sender, EventArgs e)
         {
