@@ -34,7 +34,7 @@ namespace JaldaDor
                 }
                 else
                 {
-                    MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
+                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
                 }
                 // Each column branch returns, so no later branch runs for the same event.
                 return;
@@ -47,13 +47,13 @@ namespace JaldaDor
                 // the previous row's units.
                 e.ComboList.Clear();
                 // Если по строке OA_AcceptOperation выбрали номенклатуру
-                if (MyORIS_Tools.GetIntValue(MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString()) != 0)
+                if (MyDORVOTRO_Tools.GetIntValue(MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString()) != 0)
                 {
                     // Id номенклатуры по строке OA_AcceptOperation
                     string OA_ItemsID = MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString();
                     // The typed text is escaped for LIKE and matched as a prefix; '╚' is the
                     // escape character the helper output relies on, so both must change together.
-                    Filter = " [Unit] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'";
+                    Filter = " [Unit] LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'";
                 }
                 else  // Если номенклатура не выбрана, комбо-лист не заполняем
                 {
@@ -75,7 +75,7 @@ namespace JaldaDor
                 }
                 else
                 {
-                    MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
+                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
                 }
                 return;
             }
@@ -86,10 +86,10 @@ namespace JaldaDor
                 e.ComboList.Clear();
                 // Выбираем счета, удовлетворяющие условию пользователя по набору первых цифр кода
                 if (MyAccount.ListFillData(ActiveDatabase, ref ListForBrows, 10, "(UPPER([Account]) LIKE N'"
-                    + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper())
+                    + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper())
                     + "%' ESCAPE '╚'"
                     + " OR UPPER([Name]) LIKE N'%"
-                    + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper())
+                    + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper())
                     + "%' ESCAPE '╚') AND [OA_ItemsID] Is null AND [OA_DebitorCreditorID] Is null", "[Account]", 0))
                 {
                     // перебираем построчно выбранный пользователем список счетов, сформированный запросом к базе по условию
@@ -101,7 +101,7 @@ namespace JaldaDor
                 }
                 else
                 {
-                    MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
+                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
                 }
                 return;                
             }
@@ -111,8 +111,8 @@ namespace JaldaDor
             {
                 e.ComboList.Clear();
                 // Выбираем ЦФУ, удовлетворяющие условию пользователя по набору букв наименования ЦФУ или его комментарию
-                if (MyCostCentre.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" +
-                    " OR UPPER([Comment]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'", "", 0))
+                if (MyCostCentre.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" +
+                    " OR UPPER([Comment]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'", "", 0))
                 {
                     // перебираем построчно выбранный пользователем список ЦФУ, сформированный запросом к базе по условию
                     for (int i = 0; i < ListForBrows.Rows.Count; i++)
@@ -123,7 +123,7 @@ namespace JaldaDor
                 }
                 else
                 {
-                    MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
+                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
                 }
                 return;
             }
@@ -133,8 +133,8 @@ namespace JaldaDor
             {
                 e.ComboList.Clear();
                 // Выбираем ЕТ, удовлетворяющие условию пользователя по набору букв наименования ЕТ или его комментарию
-                if (MyCostUnit.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" +
-                    " OR UPPER([Comment]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'", "", 0))
+                if (MyCostUnit.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'" +
+                    " OR UPPER([Comment]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'", "", 0))
                 {
                     // перебираем построчно выбранный пользователем список ЕТ, сформированный запросом к базе по условию
                     for (int i = 0; i < ListForBrows.Rows.Count; i++)
@@ -145,7 +145,7 @@ namespace JaldaDor
                 }
                 else
                 {
-                    MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
+                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
                 }
                 return;
             }
@@ -162,14 +162,14 @@ namespace JaldaDor
                 case "Code":
                 case "Item":
                     // Если выбрали номенклатуру из комбо-листа, то записываем OA_ItemsID в OA_AcceptOperation
-                    if (e.TagValue != "" || (e.TagValue == "" && MyORIS_Tools.GetStringValue(e.NewValue) != MyORIS_Tools.GetStringValue(e.OldValue)))
+                    if (e.TagValue != "" || (e.TagValue == "" && MyDORVOTRO_Tools.GetStringValue(e.NewValue) != MyDORVOTRO_Tools.GetStringValue(e.OldValue)))
                     {
-                        MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_ItemsID"] = MyORIS_Tools.GetIntValue(e.TagValue);
+                        MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_ItemsID"] = MyDORVOTRO_Tools.GetIntValue(e.TagValue);
                     }
                     // Если номенклатуру ввели с клавиатуры и она не выбрана из комбо-листа, то записываем её код или мнемоник (что ввели в ячейку) в OA_AcceptOperation
                     if (e.TagValue == "" && e.NewValue != "" && e.ColumnName == "Code")
                     {
-                        MyAcceptOperation.ItemsView.Rows[e.RowIndex]["Code"] = MyORIS_Tools.GetStringValue(e.NewValue);
+                        MyAcceptOperation.ItemsView.Rows[e.RowIndex]["Code"] = MyDORVOTRO_Tools.GetStringValue(e.NewValue);
                     }
                     // The handler writes the bound row itself, so the control's own write of the
                     // cell value is cancelled.
@@ -181,7 +181,7 @@ namespace JaldaDor
                     // Если выбрали базовую единицу измерения из комбо-листа, то записываем её OA_StockUnitsID в OA_AcceptOperation
                     if (e.TagValue != "")
                     {
-                        MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_StockUnitsID"] = MyORIS_Tools.GetIntValue(e.TagValue);
+                        MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_StockUnitsID"] = MyDORVOTRO_Tools.GetIntValue(e.TagValue);
                     }
                     e.Cancel = true;
                     break;
@@ -203,7 +203,7 @@ namespace JaldaDor
                                 // Only the first character of the chosen text is read as the type
                                 // number, so the list texts must start with a single digit; for
                                 // example "2 - ..." stores 2.
-                                MyAcceptOperation.ItemsView.Rows[indexes[i]]["Item type"] = MyORIS_Tools.GetIntValue(e.NewValue.Substring(0, 1));
+                                MyAcceptOperation.ItemsView.Rows[indexes[i]]["Item type"] = MyDORVOTRO_Tools.GetIntValue(e.NewValue.Substring(0, 1));
                             }
                         }
                     }
@@ -252,7 +252,7 @@ namespace JaldaDor
                                 // The account id comes from the combo-list tag, not the typed
                                 // text, so text typed without picking from the list stores
                                 // GetIntValue of an empty tag.
-                                MyAcceptOperation.ItemsView.Rows[RowIndexes[i]]["OA_AccountsID"] = MyORIS_Tools.GetIntValue(e.TagValue);
+                                MyAcceptOperation.ItemsView.Rows[RowIndexes[i]]["OA_AccountsID"] = MyDORVOTRO_Tools.GetIntValue(e.TagValue);
                             }
                         }
                     }
@@ -300,7 +300,7 @@ namespace JaldaDor
                             {
                                 // As with the item type, only the leading digit of the chosen text
                                 // is stored.
-                                MyAcceptOperation.ItemsView.Rows[RowIndexes[i]]["Supplier item VAT type"] = MyORIS_Tools.GetIntValue(e.NewValue.Substring(0, 1));
+                                MyAcceptOperation.ItemsView.Rows[RowIndexes[i]]["Supplier item VAT type"] = MyDORVOTRO_Tools.GetIntValue(e.NewValue.Substring(0, 1));
                             }
                         }
                     }
@@ -368,7 +368,7 @@ namespace JaldaDor
                         // The cost centre name text is copied to all selected rows; the
                         // OA_CostCentreID column is not touched here and is set only through the
                         // picker dialog.
-                        MyAcceptOperation.ItemsView.Rows[CostCentreRowIndexes[i]][e.ColumnName] = MyORIS_Tools.GetStringValue(e.NewValue);
+                        MyAcceptOperation.ItemsView.Rows[CostCentreRowIndexes[i]][e.ColumnName] = MyDORVOTRO_Tools.GetStringValue(e.NewValue);
                     }
                     e.Cancel = true;
 
@@ -382,7 +382,7 @@ namespace JaldaDor
                     // Для каждой выделенной пользователем строки
                     for (int i = 0; i < commentRowIndexes.Length; i++)
                     {
-                        MyAcceptOperation.ItemsView.Rows[commentRowIndexes[i]][e.ColumnName] = MyORIS_Tools.GetStringValue(e.NewValue);
+                        MyAcceptOperation.ItemsView.Rows[commentRowIndexes[i]][e.ColumnName] = MyDORVOTRO_Tools.GetStringValue(e.NewValue);
                     }
                     e.Cancel = true;
 
@@ -396,7 +396,7 @@ namespace JaldaDor
                     // Для каждой выделенной пользователем строки
                     for (int i = 0; i < CostUnitRowIndexes.Length; i++)
                     {
-                        MyAcceptOperation.ItemsView.Rows[CostUnitRowIndexes[i]][e.ColumnName] = MyORIS_Tools.GetStringValue(e.NewValue);
+                        MyAcceptOperation.ItemsView.Rows[CostUnitRowIndexes[i]][e.ColumnName] = MyDORVOTRO_Tools.GetStringValue(e.NewValue);
                     }
                     e.Cancel = true;
 
@@ -418,7 +418,7 @@ namespace JaldaDor
                 case "VATRate":
                     // The last VAT rate entered is saved so GetLastVAT can offer it when the
                     // invoice has a single line.
-                    MyVELVETRO_Tools.SetSetting("CurrentSettings", "VATRate", MyAcceptOperation.ItemsView.Rows[e.RowIndex]["VATRate"].ToString(), MyORIS_Interface);
+                    MyVELVETRO_Tools.SetSetting("CurrentSettings", "VATRate", MyAcceptOperation.ItemsView.Rows[e.RowIndex]["VATRate"].ToString(), MyDORVOTRO_Interface);
                     break;
             }
             // Runs before the row is copied into RowAfterUpdate, so the column visibility it may
@@ -429,7 +429,7 @@ namespace JaldaDor
             RowAfterUpdate.ImportRow(MyAcceptOperation.ItemsView.Rows[e.RowIndex]);
 
             // Если изменилось количество строк или содержимое строки, показываем предупреждение
-            if (RowsCountBeforeUpdate != MyAcceptOperation.ItemsView.Rows.Count || !MyORIS_Tools.IsTableRowsEqual(RowBeforeUpdate.Rows[0], RowAfterUpdate))
+            if (RowsCountBeforeUpdate != MyAcceptOperation.ItemsView.Rows.Count || !MyDORVOTRO_Tools.IsTableRowsEqual(RowBeforeUpdate.Rows[0], RowAfterUpdate))
             {
                 ShowReflectionWarning(true);
             }
@@ -437,7 +437,7 @@ namespace JaldaDor
             // Показываем сообщение об необходимости пересчёта расходов по всем строкам накладной из-за изменения акциза и/или НДС, если это требуется
             ShowInvoiceExpensesRecalcMessage();
             // Shows any error queued by the handlers and helpers above during this update.
-            MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "JaldaDor");
+            MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "JaldaDor");
         }
 
         /// <summary>
@@ -453,7 +453,7 @@ namespace JaldaDor
             {
                 return;
             }
-            if (!MyORIS_Tools.GetBooleanValue(dataTreeGridViewItems.SourceDataTable.Rows[RowIndex]["Has a double registration unit"].ToString()))
+            if (!MyDORVOTRO_Tools.GetBooleanValue(dataTreeGridViewItems.SourceDataTable.Rows[RowIndex]["Has a double registration unit"].ToString()))
             {
                 return;
             }
@@ -483,13 +483,13 @@ namespace JaldaDor
                 // The new line is assumed to be the last row, so the one before it (Count - 2)
                 // holds the most recent VAT rate; with one row or none the saved form setting is
                 // used.
-                return MyORIS_Tools.GetDoubleValue(MyAcceptOperation.ItemsView.Rows[MyAcceptOperation.ItemsView.Rows.Count - 2]["VATRate"].ToString(), 8);
+                return MyDORVOTRO_Tools.GetDoubleValue(MyAcceptOperation.ItemsView.Rows[MyAcceptOperation.ItemsView.Rows.Count - 2]["VATRate"].ToString(), 8);
             }
             else
             {
                 // Falls back to the VATRate stored by the AfterUpdate handler, or "0" when nothing
                 // has been saved yet.
-                return MyORIS_Tools.GetDoubleValue(MyVELVETRO_Tools.GetSetting("CurrentSettings", "VATRate", "0", MyORIS_Interface),8);
+                return MyDORVOTRO_Tools.GetDoubleValue(MyVELVETRO_Tools.GetSetting("CurrentSettings", "VATRate", "0", MyDORVOTRO_Interface),8);
             }
         }
         #endregion
@@ -505,7 +505,7 @@ namespace JaldaDor
             {
                 e.ComboList.Clear();
                 // Выбираем комментарии, удовлетворяющие условию пользователя по набору букв
-                if (MyComments.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "UPPER([Comment]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonComment.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'", "[Comment]", 0))
+                if (MyComments.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "UPPER([Comment]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(oucComboButtonComment.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'", "[Comment]", 0))
                 {
                     // перебираем построчно выбранный пользователем список комментариев, сформированный запросом к базе по условию
                     for (int i = 0; i < ListForBrows.Rows.Count; i++)
@@ -519,7 +519,7 @@ namespace JaldaDor
                 }
                 else
                 {
-                    MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
+                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
                 }
                 return;
             }
@@ -529,7 +529,7 @@ namespace JaldaDor
             {
                 FormComments MyComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                               ActiveDatabase,
-                                                              MyORIS_Interface,
+                                                              MyDORVOTRO_Interface,
                                                               "",
                                                               "",
                                                               "",
@@ -546,11 +546,11 @@ namespace JaldaDor
                         if (oucComboButtonComment.textBox1.Text == "")
                         {
                             // Добавляем очередной комментарий в комбо-лист
-                            oucComboButtonComment.textBox1.Text = MyORIS_Tools.GetValue("Comment", "OA_Comments", "OA_CommentsID=" + SelectedIds[i], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                            oucComboButtonComment.textBox1.Text = MyDORVOTRO_Tools.GetValue("Comment", "OA_Comments", "OA_CommentsID=" + SelectedIds[i], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
                         }
                         else
                         {
-                            oucComboButtonComment.textBox1.Text = oucComboButtonComment.textBox1.Text + " " + MyORIS_Tools.GetValue("Comment", "OA_Comments", "OA_CommentsID=" + SelectedIds[i], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                            oucComboButtonComment.textBox1.Text = oucComboButtonComment.textBox1.Text + " " + MyDORVOTRO_Tools.GetValue("Comment", "OA_Comments", "OA_CommentsID=" + SelectedIds[i], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
                         }
                     }
                     // Перемещаем курсор в конец строки
@@ -589,7 +589,7 @@ namespace JaldaDor
                     // Получаем список номенклатур, отвечающий нашему условию отбора
                     FormItems MyFormItems = new FormItems(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                               ActiveDatabase,
-                                                              MyORIS_Interface,
+                                                              MyDORVOTRO_Interface,
                                                               Code,
                                                               "<MainInfo SQL_WHERESring=\"[ViewOA_Items].[Close date] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"Close date\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>",
                                                               "",
@@ -637,7 +637,7 @@ namespace JaldaDor
                         e.TagValue = SelectedIDs[0];
                         dataTreeGridViewItems.Refresh();
                         dataTreeGridViewItems.CurrentColumnIndex = e.ColumnIndex;
-                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "");
+                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "");
                         ShowReflectionWarning(true);
                         // Finish ends the edit with the values written here.
                         e.Finish = true;
@@ -646,7 +646,7 @@ namespace JaldaDor
                 // Обработка для единицы измерения (базовой)
                 case "Unit":
                     // Выясняем, действительно ли выделенная в таблице строка со счётом отвечает номенклатурной единице
-                    if (MyORIS_Tools.GetIntValue(MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString()) == 0)
+                    if (MyDORVOTRO_Tools.GetIntValue(MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_ItemsID"].ToString()) == 0)
                     {
                         // Если номенклатура в строке не выбрана, форму не открываем
                         return;
@@ -658,7 +658,7 @@ namespace JaldaDor
                     // what is passed here.
                     FormStockUnits MyFormStockUnits = new FormStockUnits(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                               ActiveDatabase,
-                                                              MyORIS_Interface,
+                                                              MyDORVOTRO_Interface,
                                                               MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_StockUnitsID"].ToString(),
                                                               OAID,
                                                               "",
@@ -671,18 +671,18 @@ namespace JaldaDor
                         e.TagValue = MyFormStockUnits.SelectedID.ToString();
                         // This lookup uses ConnectionTimeout, while the other lookups use
                         // CommandTimeout.
-                        e.CellTextBox.Text = MyORIS_Tools.GetValue("Unit", "OA_StockUnits", "OA_StockUnitsID=" + MyFormStockUnits.SelectedID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout);
+                        e.CellTextBox.Text = MyDORVOTRO_Tools.GetValue("Unit", "OA_StockUnits", "OA_StockUnitsID=" + MyFormStockUnits.SelectedID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout);
                         ShowReflectionWarning(true);
                     }
                     break;
                 // Обработка для кода родительского счета
                 case "Register parent account":
                     // Получаем список счетов, отвечающий нашему условию отбора
-                    int AccountID = MyORIS_Tools.GetIntValue(MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_AccountsID"].ToString());
+                    int AccountID = MyDORVOTRO_Tools.GetIntValue(MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_AccountsID"].ToString());
 
                     FormAccounts MyFormAccounts = new FormAccounts(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                               ActiveDatabase,
-                                                              MyORIS_Interface,
+                                                              MyDORVOTRO_Interface,
                                                               AccountID.ToString(),
                                                               "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[OA_ItemsID] Is null  &#xA; AND [ViewOA_Accounts].[OA_DebitorCreditorID] Is null \" SQL_WHEREManual=\"False\">  <Fields>    <Field FieldName=\"OA_ItemsID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>    <Field FieldName=\"OA_DebitorCreditorID\">      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />    </Field>  </Fields></MainInfo>",
                                                               "",
@@ -707,7 +707,7 @@ namespace JaldaDor
                             dataTreeGridViewItems.Refresh();
 
                             // Записываем данные с формы в ячейки
-                            e.CellTextBox.Text = MyORIS_Tools.GetValue("Account", "OA_Accounts", "OA_AccountsID=" + AccountsSelectedIds[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                            e.CellTextBox.Text = MyDORVOTRO_Tools.GetValue("Account", "OA_Accounts", "OA_AccountsID=" + AccountsSelectedIds[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
                             dataTreeGridViewItems.treeGridView1.Refresh();
                             e.Finish = true;
                         }
@@ -716,11 +716,11 @@ namespace JaldaDor
                 // Обработка для кода ЦФУ
                 case "Cost centre":
                     // Получаем список ЦФУ, отвечающий нашему условию отбора
-                    int CodeOfCostCentre = MyORIS_Tools.GetIntValue(MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_CostCentreID"].ToString());
+                    int CodeOfCostCentre = MyDORVOTRO_Tools.GetIntValue(MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_CostCentreID"].ToString());
 
                     FormCostCentre MyFormCostCentre = new FormCostCentre(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                               ActiveDatabase,
-                                                              MyORIS_Interface,
+                                                              MyDORVOTRO_Interface,
                                                               CodeOfCostCentre.ToString(),
                                                               "",
                                                               "",
@@ -744,7 +744,7 @@ namespace JaldaDor
                             dataTreeGridViewItems.Refresh();
 
                             // Записываем данные с формы в ячейки
-                            e.CellTextBox.Text = MyORIS_Tools.GetValue("Name", "OA_CostCentre", "OA_CostCentreID=" + SelectedIds[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                            e.CellTextBox.Text = MyDORVOTRO_Tools.GetValue("Name", "OA_CostCentre", "OA_CostCentreID=" + SelectedIds[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
                             dataTreeGridViewItems.treeGridView1.Refresh();
                             e.Finish = true;
                         }
@@ -753,11 +753,11 @@ namespace JaldaDor
                 // Обработка для кода ЕТ
                 case "Cost unit":
                     // Получаем список ЕТ, отвечающий нашему условию отбора
-                    int CodeOfCostUnit = MyORIS_Tools.GetIntValue(MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_CostUnitID"].ToString());
+                    int CodeOfCostUnit = MyDORVOTRO_Tools.GetIntValue(MyAcceptOperation.ItemsView.Rows[e.RowIndex]["OA_CostUnitID"].ToString());
 
                     FormCostUnit MyFormCostUnit = new FormCostUnit(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                               ActiveDatabase,
-                                                              MyORIS_Interface,
+                                                              MyDORVOTRO_Interface,
                                                               CodeOfCostUnit.ToString(),
                                                               "",
                                                               "",
@@ -781,7 +781,7 @@ namespace JaldaDor
                             dataTreeGridViewItems.Refresh();
 
                             // Записываем данные с формы в ячейки
-                            e.CellTextBox.Text = MyORIS_Tools.GetValue("Name", "OA_CostUnit", "OA_CostUnitID=" + SelectedIds[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                            e.CellTextBox.Text = MyDORVOTRO_Tools.GetValue("Name", "OA_CostUnit", "OA_CostUnitID=" + SelectedIds[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
                             dataTreeGridViewItems.treeGridView1.Refresh();
                             e.Finish = true;
                         }
@@ -792,7 +792,7 @@ namespace JaldaDor
                     // Получаем список комментариев, отвечающий нашему условию отбора
                     FormComments MyFormComments = new FormComments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                                               ActiveDatabase,
-                                                              MyORIS_Interface,
+                                                              MyDORVOTRO_Interface,
                                                               "",
                                                               "",
                                                               "",
@@ -810,7 +810,7 @@ namespace JaldaDor
                             int[] indexes = dataTreeGridViewItems.GetSelectedRowIndexes();
                             // The text is looked up once and the same comment is written to every
                             // selected row; only the first chosen comment is used.
-                            string Comment=MyORIS_Tools.GetValue("Comment", "OA_Comments", "OA_CommentsID=" + SelectedIds[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                            string Comment=MyDORVOTRO_Tools.GetValue("Comment", "OA_Comments", "OA_CommentsID=" + SelectedIds[0], ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
 
                             foreach (var rowIndex in indexes)
                             {

@@ -30,13 +30,13 @@ namespace JaldaDor
                 if (!MyCurrency.ListFillData(ActiveDatabase,
                                         ref ListForBrows,
                                         ActiveDatabase.ComboButtonListItemsCount,
-                                        "UPPER([Currency]) LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonCurrency.textBox1.Text.ToUpper()) + @"%' ESCAPE '╚' OR UPPER([Name]) Like N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonCurrency.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'",
+                                        "UPPER([Currency]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(oucComboButtonCurrency.textBox1.Text.ToUpper()) + @"%' ESCAPE '╚' OR UPPER([Name]) Like N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(oucComboButtonCurrency.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'",
                                         "[Currency]",
                                         0))
                 {
                     // If the list query fails, the error is shown and the combo list stays empty,
                     // because it was cleared above.
-                    MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase,
+                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase,
                                                 Assembly.GetExecutingAssembly().FullName,
                                                 true);
                     return;
@@ -68,7 +68,7 @@ namespace JaldaDor
                 FormCurrencies myFormCurrencies = new FormCurrencies(
                                 OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog,
                                 ActiveDatabase,
-                                MyORIS_Interface,
+                                MyDORVOTRO_Interface,
                                 DiapazonPeriodCurrCost,
                                 MyAcceptOperation.OA_CurrenciesID.ToString(),//ID
                                 "",
@@ -125,7 +125,7 @@ namespace JaldaDor
                     // The steps mirror the dialog branch above, and the two must be kept in step.
                     // The date is set first so that Rate follows the chosen currency and date.
                     MyAcceptOperation.DocumentDate = dateTimePickerTransactionDate.Value;
-                    MyAcceptOperation.OA_CurrenciesID=MyORIS_Tools.GetIntValue(oucComboButtonCurrency.Tag);
+                    MyAcceptOperation.OA_CurrenciesID=MyDORVOTRO_Tools.GetIntValue(oucComboButtonCurrency.Tag);
                     oucNumericTextBoxRate.numericTextBox1.Text = MyAcceptOperation.Rate.ToString();
 
                     if (MyAcceptOperation.OA_CurrenciesID == ActiveDatabase.RegisterCurrenciesID)
@@ -213,7 +213,7 @@ namespace JaldaDor
 
             if (Value == false)
             {
-                MyVELVETRO_Tools.ShowMessageBox(MyORIS_Interface, "Attention!",
+                MyVELVETRO_Tools.ShowMessageBox(MyDORVOTRO_Interface, "Attention!",
                     MyVELVETRO_Tools.TranslateString(@"Service record with checked: [Is invoice expense] not found in items list.",
                                                     LocRM,"",""),
                     "JaldaDor", "",
@@ -371,7 +371,7 @@ namespace JaldaDor
             FormTransactions FormTransactions = new FormTransactions(            
                                                                         OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, 
                                                                         ActiveDatabase,
-                                                                        MyORIS_Interface, 
+                                                                        MyDORVOTRO_Interface, 
                                                                         DiapazonPeriodCurrCost,
                                                                         "",
                                                                         Criteria,
@@ -390,7 +390,7 @@ namespace JaldaDor
                 {
                     for (int i = 0; i < aIds.Length; i++)
                     {
-                        if (MyAcceptOperation.AddNewInvoiceExpensesFromTransaction(MyORIS_Tools.GetIntValue(aIds[i])))
+                        if (MyAcceptOperation.AddNewInvoiceExpensesFromTransaction(MyDORVOTRO_Tools.GetIntValue(aIds[i])))
                             RefreshAfterClose = true;
                     }
                 }
@@ -406,7 +406,7 @@ namespace JaldaDor
         private void toolStripButton2_Click(object sender, EventArgs e)
         {
             MyAcceptOperation.ExpenseCostSharing();
-            MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface,ActiveDatabase,"",true);
+            MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface,ActiveDatabase,"",true);
             dataTreeGridViewInvoiceExpensesItems.RefreshStatistics();
         }
 
@@ -417,7 +417,7 @@ namespace JaldaDor
                 return;
 
             // A zero rate is ignored, so Rate keeps its last nonzero value.
-            if (MyORIS_Tools.GetDoubleValue(e.NumericTextBoxValue, 8) == 0)
+            if (MyDORVOTRO_Tools.GetDoubleValue(e.NumericTextBoxValue, 8) == 0)
                 return;
             
             // A PressedKey of 0 marks a change that did not come from a key press, so Rate is not
@@ -426,9 +426,9 @@ namespace JaldaDor
                 return;
             // The rate is compared at 8 decimals, and only a real difference raises the change
             // warning.
-            if (MyAcceptOperation.Rate != MyORIS_Tools.GetDoubleValue(e.NumericTextBoxValue,8))
+            if (MyAcceptOperation.Rate != MyDORVOTRO_Tools.GetDoubleValue(e.NumericTextBoxValue,8))
             {
-                MyAcceptOperation.Rate = MyORIS_Tools.GetDoubleValue(e.NumericTextBoxValue,8);
+                MyAcceptOperation.Rate = MyDORVOTRO_Tools.GetDoubleValue(e.NumericTextBoxValue,8);
                 ShowReflectionWarning(true);
             }
         }
@@ -458,7 +458,7 @@ namespace JaldaDor
                                      
             // The file is read into ImportedDataTable first. The expense amounts are applied only
             // if the read succeeded.
-            ImportSucceeded = DataImport.ImportDataTable(MyORIS_Interface,
+            ImportSucceeded = DataImport.ImportDataTable(MyDORVOTRO_Interface,
                                                             ref ImportedDataTable, e.ImportType, 
                                                             e.ImportFilePathAndName, "", true);
             if (ImportSucceeded)
@@ -468,8 +468,8 @@ namespace JaldaDor
             Cursor.Current = Cursors.Default;
 
             if (!ImportSucceeded)
-                MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface,
-                    -1, "Import error!", DataImport.ErrorDescription, MyORIS_Tools.ErrorCommand, 0, 
+                MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface,
+                    -1, "Import error!", DataImport.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, 0, 
                     "ImportData", "", "Import", "VELVETRO"); 
 
             // The result form opens whenever the apply step reports failed rows. It shows the
@@ -478,7 +478,7 @@ namespace JaldaDor
             {
 
                 FormFormImportResult MyFormImportResult = new FormFormImportResult(ImportedDataTable,
-                                                    MyORIS_Interface, dataTreeGridViewInvoiceExpensesItems,
+                                                    MyDORVOTRO_Interface, dataTreeGridViewInvoiceExpensesItems,
                                                     MyAccount.IDFieldName,
                                                     e.InsertImportedRecords,
                                                     ColumnNamesForImport, "");
@@ -498,7 +498,7 @@ namespace JaldaDor
             // The translated "Expense amount" header is mapped back to the internal name before
             // the columns are checked.
             MyVELVETRO_Tools.BackTranslateDatatableColumns("Expense amount", 
-                                        MyORIS_Interface, this.GetType().Namespace,
+                                        MyDORVOTRO_Interface, this.GetType().Namespace,
                                         ImportedDataTable);
 
             if (!CheckImportDataTableColumns(ImportedDataTable, InsertImportedRecords))
@@ -508,7 +508,7 @@ namespace JaldaDor
             if (RecordsCount == 0)
                 return true;
 
-            MyORIS_Interface.ProgressStart(ImportedDataTable.Rows.Count, "Import: " + this.Text);
+            MyDORVOTRO_Interface.ProgressStart(ImportedDataTable.Rows.Count, "Import: " + this.Text);
 
             bool ImportedSucceded = true;
             int iImported = 0;
@@ -527,10 +527,10 @@ namespace JaldaDor
                 // applied.
                 currImportedRow["OA_ImportSucceeded"] = false;
 
-                MyORIS_Interface.Progress(iImported);
+                MyDORVOTRO_Interface.Progress(iImported);
                 iImported++;
 
-                RowIndex = MyORIS_Tools.FindInDataTable(MyAcceptOperation.InvoiceExpensesItemsView,
+                RowIndex = MyDORVOTRO_Tools.FindInDataTable(MyAcceptOperation.InvoiceExpensesItemsView,
                                                     "OA_InvoiceExpensesItemsID",
                                                     currImportedRow["OA_InvoiceExpensesItemsID"].ToString(),0,false);
 
@@ -547,19 +547,19 @@ namespace JaldaDor
                 }
                 else
                 {
-                    // The value is converted at 8 decimals. MyORIS_Tools.ErrorDescription is read
+                    // The value is converted at 8 decimals. MyDORVOTRO_Tools.ErrorDescription is read
                     // right after the conversion to detect a bad number.
                     MyAcceptOperation.InvoiceExpensesItemsView.Rows[RowIndex]["Expense amount"] =
-                                                                MyORIS_Tools.GetDoubleValue(currImportedRow["Expense amount"].ToString(),8);
+                                                                MyDORVOTRO_Tools.GetDoubleValue(currImportedRow["Expense amount"].ToString(),8);
 
-                    if (MyORIS_Tools.ErrorDescription == "")
+                    if (MyDORVOTRO_Tools.ErrorDescription == "")
                     {
                         currImportedRow["OA_ImportSucceeded"] = true;
                     }
                     else
                     {
                         currImportedRow["OA_ImportErrorCode"] = -1;
-                        currImportedRow["OA_ImportErrorDescriprion"] = "Expense amount - " + MyORIS_Tools.ErrorDescription;
+                        currImportedRow["OA_ImportErrorDescriprion"] = "Expense amount - " + MyDORVOTRO_Tools.ErrorDescription;
                         currImportedRow["OA_ResourceDLL_ForTranslation"] = "JaldaDor";
                         ImportedSucceded = false;
                     }
@@ -571,7 +571,7 @@ namespace JaldaDor
             // the view.
             MyAcceptOperation.InvoiceExpensesItemsView.AcceptChanges();
 
-            MyORIS_Interface.ProgressFinish();
+            MyDORVOTRO_Interface.ProgressFinish();
 
             dataTreeGridViewInvoiceExpensesItems.RefreshStatistics();
             dataTreeGridViewInvoiceExpensesItems.RefreshGrid();
@@ -586,7 +586,7 @@ namespace JaldaDor
         private bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable,
         bool InsertImportedRecords)
         {
-            if (MyORIS_Tools.IsDataTableEmpty(ImportedResultsDataTable))
+            if (MyDORVOTRO_Tools.IsDataTableEmpty(ImportedResultsDataTable))
             {
                 ActiveDatabase.ErrorAdd(51002, "", "Check import file.", "",
                                 ErrorTypeENUM.ErrorType_Error,
@@ -599,7 +599,7 @@ namespace JaldaDor
 
             for (int i = 0; i < sColumnNamesForImport.Length; i++)
             {
-                if (!MyORIS_Tools.CheckColumnExistanceInDataTable(ImportedResultsDataTable, sColumnNamesForImport[i]))
+                if (!MyDORVOTRO_Tools.CheckColumnExistanceInDataTable(ImportedResultsDataTable, sColumnNamesForImport[i]))
                 {
                     ActiveDatabase.ErrorAdd(51003, "", "<T>Column</T> :" + sColumnNamesForImport[i] +
                                                     "\n<T>Following columns have to be in import file:</T> " + ColumnNamesForImport, "",
@@ -667,26 +667,26 @@ namespace JaldaDor
             if (SelRI >= 0)
             {
                 // A zero item ID means the row is not linked to an item, and no card opens.
-                int ItemID = MyORIS_Tools.GetIntValue(dataTreeGridViewItems.SourceDataTable.Rows[SelRI]["OA_ItemsID"].ToString());
+                int ItemID = MyDORVOTRO_Tools.GetIntValue(dataTreeGridViewItems.SourceDataTable.Rows[SelRI]["OA_ItemsID"].ToString());
                 if (ItemID != 0)
                 {
-                    int ItemType = MyORIS_Tools.GetIntValue(MyORIS_Tools.GetValue("ItemType", "OA_Items", "OA_ItemsID=" + ItemID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
+                    int ItemType = MyDORVOTRO_Tools.GetIntValue(MyDORVOTRO_Tools.GetValue("ItemType", "OA_Items", "OA_ItemsID=" + ItemID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
                     // The item type picks which card opens: 0 for an item, 1 for a fixed asset, 2
                     // for a service. Other values open nothing.
                     switch (ItemType)
                     {
                         case 0:
-                            FormItemsUpdate myFormItemsUpdate = new FormItemsUpdate(ActionTypeENUM.ActionType_Update, ItemID, ActiveDatabase, MyORIS_Interface, null);
+                            FormItemsUpdate myFormItemsUpdate = new FormItemsUpdate(ActionTypeENUM.ActionType_Update, ItemID, ActiveDatabase, MyDORVOTRO_Interface, null);
                             if (myFormItemsUpdate.ShowDialog() == DialogResult.OK)
                                 SetItemProperties(SelRI, ItemID);
                             break;
                         case 1:
-                            FormFixedAssetsUpdate myFormFixedAssetsUpdate = new FormFixedAssetsUpdate((int)ActionTypeENUM.ActionType_Update, ItemID, ActiveDatabase, MyORIS_Interface, null);
+                            FormFixedAssetsUpdate myFormFixedAssetsUpdate = new FormFixedAssetsUpdate((int)ActionTypeENUM.ActionType_Update, ItemID, ActiveDatabase, MyDORVOTRO_Interface, null);
                             if (myFormFixedAssetsUpdate.ShowDialog() == DialogResult.OK)
                                 SetItemProperties(SelRI, ItemID);
                             break;
                         case 2:
-                            FormServiceUpdate myFormServiceUpdate = new FormServiceUpdate(ActionTypeENUM.ActionType_Update, ItemID, ActiveDatabase, MyORIS_Interface, null);
+                            FormServiceUpdate myFormServiceUpdate = new FormServiceUpdate(ActionTypeENUM.ActionType_Update, ItemID, ActiveDatabase, MyDORVOTRO_Interface, null);
                             if (myFormServiceUpdate.ShowDialog() == DialogResult.OK)
                                 SetItemProperties(SelRI, ItemID);
                             break;
@@ -701,7 +701,7 @@ namespace JaldaDor
         /// </summary>
         private void SetItemProperties(int SelRowIndex, int ItemID)
         {
-            string ItemAccount = MyORIS_Tools.GetValue("SELECT [Account] FROM [OA_Items] RIGHT JOIN [OA_Accounts] ON [OA_Items].[OA_AccountsID]=[OA_Accounts].[OA_AccountsID] WHERE [OA_Items].[OA_ItemsID]=" + ItemID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, null, null);
+            string ItemAccount = MyDORVOTRO_Tools.GetValue("SELECT [Account] FROM [OA_Items] RIGHT JOIN [OA_Accounts] ON [OA_Items].[OA_AccountsID]=[OA_Accounts].[OA_AccountsID] WHERE [OA_Items].[OA_ItemsID]=" + ItemID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, null, null);
             dataTreeGridViewItems.SourceDataTable.Rows[SelRowIndex]["Register parent account"] = ItemAccount;
 
             dataTreeGridViewItems.Refresh();
@@ -726,7 +726,7 @@ namespace JaldaDor
                         TranslateString("<T>[Unit] is diffetent of [Supplier item unit]!</T> [" +
                                         CurrentRow.Cells["Unit"].Value.ToString() + "] <> [" +
                                         CurrentRow.Cells["Supplier item unit"].Value.ToString()+"]",
-                                        MyORIS_Interface,"JaldaDor");
+                                        MyDORVOTRO_Interface,"JaldaDor");
 
             // Unlike the handlers that change data, this one passes false.
             ShowReflectionWarning(false);
@@ -745,7 +745,7 @@ namespace JaldaDor
                                                             TmpCostCenter.Address;
                 tabControl1.SelectedIndex = 1;
                 oucComboButtonCostCentre.Focus();
-                MyVELVETRO_Tools.ShowMessageBox(MyORIS_Interface, "Attention!",
+                MyVELVETRO_Tools.ShowMessageBox(MyDORVOTRO_Interface, "Attention!",
                                     MyVELVETRO_Tools.TranslateString("<T>Receiver address</T> <T>was changed!</T>", LocRM, "", ""), 
                                     "JaldaDor", this.Name+"-CostCentreAddress",
                                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk,
@@ -759,7 +759,7 @@ namespace JaldaDor
             if (MyAcceptOperation.SellerID != 0)
             {
                 DataTable MyDataTable=new DataTable();
-                MyORIS_Tools.FillDataTableFromDatabase("SELECT Account FROM OA_Accounts WHERE OA_DebitorCreditorID = " + MyAcceptOperation.SellerID, MyDataTable, ActiveDatabase.DBCeConnection,
+                MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT Account FROM OA_Accounts WHERE OA_DebitorCreditorID = " + MyAcceptOperation.SellerID, MyDataTable, ActiveDatabase.DBCeConnection,
                             ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
 
                 if (MyDataTable.Rows.Count == 0)
@@ -782,7 +782,7 @@ namespace JaldaDor
                 MyFormAccountBalances =
                         new FormAccountBalances(OAFormShowModeENUM.Show,
                                                 ActiveDatabase,
-                                                MyORIS_Interface,
+                                                MyDORVOTRO_Interface,
                                                 PeriodDates,
                                                 -1,
                                                 strAccountNos,
@@ -807,24 +807,24 @@ namespace JaldaDor
             if (aIds.Length == 0)
                 return;
 
-            string ParentIDForBalance = MyORIS_Tools.GetValue("[ParentID]", "[OA_Accounts]",
-                                                            "[OA_AccountsID]=" + MyORIS_Tools.GetIntValue(aIds[0]).ToString(),
+            string ParentIDForBalance = MyDORVOTRO_Tools.GetValue("[ParentID]", "[OA_Accounts]",
+                                                            "[OA_AccountsID]=" + MyDORVOTRO_Tools.GetIntValue(aIds[0]).ToString(),
                                                             ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
                                                             ActiveDatabase.CommandTimeout, null, null);
 
             // The seller's parent account is replaced by the parent of the chosen account, and
             // only when the two differ. Tab 3 is shown, so the user sees the change.
-            if (MyAcceptOperation.OA_ParentAccountForSellerID != MyORIS_Tools.GetIntValue(ParentIDForBalance))
+            if (MyAcceptOperation.OA_ParentAccountForSellerID != MyDORVOTRO_Tools.GetIntValue(ParentIDForBalance))
             {
                 tabControl1.SelectedIndex = 3;
                 tabControl1.Refresh();
-                MyAcceptOperation.OA_ParentAccountForSellerID = MyORIS_Tools.GetIntValue(ParentIDForBalance);
+                MyAcceptOperation.OA_ParentAccountForSellerID = MyDORVOTRO_Tools.GetIntValue(ParentIDForBalance);
                 oucComboButtonParentAccountForSeller.textBox1.Text = MyAcceptOperation.ParentAccountForSeller;
                 // The parent account box is flagged for attention after the change.
                 oucComboButtonParentAccountForSeller.AlarmIsReaqired(true);
 
-                LabelParentAccountForSupplier.Text = MyORIS_Tools.GetStringValue(
-                    MyORIS_Tools.GetValue("[Name]", "[OA_Accounts]", "[OA_AccountsID]=" + MyAcceptOperation.OA_ParentAccountForSellerID.ToString(), ActiveDatabase.DBCeConnection,
+                LabelParentAccountForSupplier.Text = MyDORVOTRO_Tools.GetStringValue(
+                    MyDORVOTRO_Tools.GetValue("[Name]", "[OA_Accounts]", "[OA_AccountsID]=" + MyAcceptOperation.OA_ParentAccountForSellerID.ToString(), ActiveDatabase.DBCeConnection,
                             ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null));
 
                 ShowReflectionWarning(true);
@@ -846,7 +846,7 @@ namespace JaldaDor
                 return;
 
             DataTable MyDT = new DataTable();
-            MyORIS_Tools.FillDataTableFromDatabase("SELECT [Account] FROM [OA_Accounts] WHERE [OA_ItemsID] = " +
+            MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [Account] FROM [OA_Accounts] WHERE [OA_ItemsID] = " +
                                                     dataTreeGridViewItems.SourceDataTable.Rows[dataTreeGridViewItems.CurrentRowIndex]["OA_ItemsID"].ToString(),
             MyDT, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
 
@@ -854,7 +854,7 @@ namespace JaldaDor
             // is told, and no form opens.
             if (MyDT.Rows.Count == 0)
             {
-                MyVELVETRO_Tools.ShowMessageBox(MyORIS_Interface, "Attention!",
+                MyVELVETRO_Tools.ShowMessageBox(MyDORVOTRO_Interface, "Attention!",
                         "<T>Item</T> [" + dataTreeGridViewItems.SourceDataTable.Rows[dataTreeGridViewItems.CurrentRowIndex]["Code"].ToString() +
                                                 "] " +
                             dataTreeGridViewItems.SourceDataTable.Rows[dataTreeGridViewItems.CurrentRowIndex]["Item"].ToString() + "\n" +
@@ -880,7 +880,7 @@ namespace JaldaDor
             MyFormAccountBalances =
                     new FormAccountBalances(OAFormShowModeENUM.Show,
                                             ActiveDatabase,
-                                            MyORIS_Interface,
+                                            MyDORVOTRO_Interface,
                                             PeriodDates,
                                             -1,
                                             iIds,
@@ -907,9 +907,9 @@ namespace JaldaDor
             if (aIds.Length == 0)
                 return;
 
-            if (MyAccount.Get(MyORIS_Tools.GetIntValue(aIds[0]), ActiveDatabase, true) &&
+            if (MyAccount.Get(MyDORVOTRO_Tools.GetIntValue(aIds[0]), ActiveDatabase, true) &&
                 MyAccount.AccountParentID != 
-                MyORIS_Tools.GetIntValue(MyAcceptOperation.ItemsView.Rows[dataTreeGridViewItems.CurrentRowIndex]["OA_AccountsID"].ToString()))   
+                MyDORVOTRO_Tools.GetIntValue(MyAcceptOperation.ItemsView.Rows[dataTreeGridViewItems.CurrentRowIndex]["OA_AccountsID"].ToString()))   
             {
                 // The ID and the account number are written together, so the row's "Register
                 // parent account" matches its OA_AccountsID.

@@ -199,19 +199,19 @@ namespace JaldaDor
             // Unknown item types open no editor. A cancelled editor leaves the row unchanged.
             switch (ItemTypeID)
             {
-                case (int)ItemTypeEnum.Item:
+                case (int)ItemTypeENUM.Commodity:
                     FormItemsUpdate fiu = new FormItemsUpdate(ActionTypeENUM.ActionType_Update, CurrentItemID, ActiveDatabase, MyDORVOTRO_Interface);
                     if (fiu.ShowDialog() != DialogResult.OK) break;
                     SetItemProperties(i, CurrentItemID);
                     break;
 
-                case (int)ItemTypeEnum.FixedAsset:
+                case (int)ItemTypeENUM.FixedAsset:
                     FormFixedAssetsUpdate ffo = new FormFixedAssetsUpdate((int)GalmeBex.ActionTypeENUM.ActionType_Update, CurrentItemID, ActiveDatabase, MyDORVOTRO_Interface);
                     if (ffo.ShowDialog() != DialogResult.OK) break;
                     SetItemProperties(i, CurrentItemID);
                     break;
 
-                case (int)ItemTypeEnum.Service:
+                case (int)ItemTypeENUM.Service:
                     FormServiceUpdate fscs = new FormServiceUpdate(GalmeBex.ActionTypeENUM.ActionType_Update, CurrentItemID, ActiveDatabase, MyDORVOTRO_Interface);
                     if (fscs.ShowDialog() != DialogResult.OK) break;
                     SetItemProperties(i, CurrentItemID);

@@ -24,28 +24,28 @@ namespace JaldaDor
     /// </summary>
     public partial class FormAcceptOperationUpdate : Form
     {
-        private readonly VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO_Tools();
-        private readonly DORVOTRO_Tools MyDORVOTRO_Tools = new DORVOTRO_Tools();
-        private readonly AcceptOperation MyAcceptOperation = new AcceptOperation();
-        private readonly Comments MyComments = new Comments();
-        private readonly DebitorCreditor MyDebitorCreditor = new DebitorCreditor();
-        private readonly Agreement MyAgreement = new Agreement();
-        private readonly Item MyItem = new Item();
-        private readonly FixedAssets MyFixedAsset = new FixedAssets();
-        private readonly Service MyService = new Service();
-        private readonly Account MyAccount = new Account();
-        private readonly CostCentre MyCostCentre = new CostCentre();
-        private readonly CostUnit MyCostUnit = new CostUnit();
-        private readonly StockUnits MyStockUnit = new StockUnits();
-        private readonly Transaction MyTransaction = new Transaction();
-        private readonly Currency MyCurrency = new Currency();
-        private readonly Tools MyTools = new Tools();
-        private readonly Status MyStatus = new Status();
-        private readonly DataTable ListForBrows = new DataTable();
+        private VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO_Tools();
+        private DORVOTRO_Tools MyDORVOTRO_Tools = new DORVOTRO_Tools();
+        private AcceptOperation MyAcceptOperation = new AcceptOperation();
+        private Comments MyComments = new Comments();
+        private DebitorCreditor MyDebitorCreditor = new DebitorCreditor();
+        private Agreement MyAgreement = new Agreement();
+        private Item MyItem = new Item();
+        private FixedAssets MyFixedAsset = new FixedAssets();
+        private Service MyService = new Service();
+        private Account MyAccount = new Account();
+        private CostCentre MyCostCentre = new CostCentre();
+        private CostUnit MyCostUnit = new CostUnit();
+        private StockUnits MyStockUnit = new StockUnits();
+        private Transaction MyTransaction = new Transaction();
+        private Currency MyCurrency = new Currency();
+        private Tools MyTools = new Tools();
+        private Status MyStatus = new Status();
+        private DataTable ListForBrows = new DataTable();
         private readonly string[] ItemTypes = new string[3];
         private readonly string[] VATTypes = new string[4];
         private readonly string[] VATTypesItem = new string[3];
-        private readonly JaldaDorTools MyJaldaDorTools = new JaldaDorTools();
+        private JaldaDorTools MyJaldaDorTools = new JaldaDorTools();
         private GetAcceptOperationUpdateIDEventHandler gx;
         public int ID;
 

@@ -54,7 +54,7 @@ namespace JaldaDor
                 return;
             }
             // Проверка на наличие кода в базе данных.
-            if (UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Insert && CheckCodeExistance()) return;
+            if (UpdateAction == (int)GalmeBex.ActionTypeENUM.ActionType_Insert && CheckCodeExistance()) return;
             
             Cursor.Current = Cursors.WaitCursor;
 
@@ -297,7 +297,7 @@ namespace JaldaDor
             FormAlreadyActivated = true;
 
             //Loading default value for depriciation type base on type from last added item
-            if (UpdateAction == ActionTypeENUM.ActionType_Insert && ID == 0 && !BOFixedAssetsIsExternal)
+            if (UpdateAction == (int)ActionTypeENUM.ActionType_Insert && ID == 0 && !BOFixedAssetsIsExternal)
             {
                 string type = MyDORVOTRO_Tools.GetValue("SELECT TOP (1) [DepreciationAccrueMethod] FROM [OA_Items] WHERE [ItemType]=1 ORDER BY [OA_ItemsID] DESC " , ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, null, null);
                 try

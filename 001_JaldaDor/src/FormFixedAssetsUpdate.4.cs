@@ -34,9 +34,9 @@ namespace JaldaDor
                 // The list is capped at ComboButtonListItemsCount rows and sorted by name. The
                 // typed text is matched anywhere in the name, case-insensitively, because both
                 // sides are upper-cased.
-                if (ManufacturersObject.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonManufacturers.textBox1.Text.ToUpper()) + "%' ESCAPE '" + '╚' + "'", "[Name]") == false)
+                if (ManufacturersObject.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(oucComboButtonManufacturers.textBox1.Text.ToUpper()) + "%' ESCAPE '" + '╚' + "'", "[Name]") == false)
                 {    // get the data into the List
-                    MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                     return;
                 }
 
@@ -53,21 +53,21 @@ namespace JaldaDor
 
             if (e.ButtonClicked == true)
             { // the button is clicked
-                FormManufacturers MyFormManufacturers = new FormManufacturers(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, ManufacturersID.ToString());
+                FormManufacturers MyFormManufacturers = new FormManufacturers(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, ManufacturersID.ToString());
                 if (MyFormManufacturers.ShowDialog() == DialogResult.OK)
                 {
                     // SelectedIDs is comma separated; only the first ID is used.
                     string[] GetSelectedID = MyFormManufacturers.SelectedIDs.Split(',');
                     if (GetSelectedID.Length >= 0)
                     {
-                        MyFixedAssets.OA_ManufacturersID = MyORIS_Tools.GetIntValue(GetSelectedID[0]);
+                        MyFixedAssets.OA_ManufacturersID = MyDORVOTRO_Tools.GetIntValue(GetSelectedID[0]);
                         // Kept equal to the asset's value because it is passed to the dialog on
                         // the next button click.
                         ManufacturersID = MyFixedAssets.OA_ManufacturersID;
                         oucComboButtonManufacturers.Tag = MyFixedAssets.OA_ManufacturersID.ToString();
                         // The displayed name is read back from the database by ID instead of being
                         // taken from the dialog.
-                        oucComboButtonManufacturers.textBox1.Text = MyORIS_Tools.GetValue("Name", "OA_Manufacturers", "OA_ManufacturersID=" + MyFixedAssets.OA_ManufacturersID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                        oucComboButtonManufacturers.textBox1.Text = MyDORVOTRO_Tools.GetValue("Name", "OA_Manufacturers", "OA_ManufacturersID=" + MyFixedAssets.OA_ManufacturersID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
                     }
                 }
                 return;
@@ -80,10 +80,10 @@ namespace JaldaDor
                     OA_BusinessObject.Manufacturers MyManufacturer = new OA_BusinessObject.Manufacturers();
                     // Validation looks up the ID stored in Tag, not the typed text, so the text
                     // only decides whether a manufacturer is set at all.
-                    MyManufacturer.Get(MyORIS_Tools.GetIntValue(oucComboButtonManufacturers.Tag), ActiveDatabase);
+                    MyManufacturer.Get(MyDORVOTRO_Tools.GetIntValue(oucComboButtonManufacturers.Tag), ActiveDatabase);
                     if (ActiveDatabase.IsError())
                     { // if error (element not exist)
-                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, LocRM.BaseName);
+                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, LocRM.BaseName);
                         // On a failed lookup the text is cleared and the asset's manufacturer
                         // stays as it was.
                         oucComboButtonManufacturers.textBox1.Text = "";
@@ -91,7 +91,7 @@ namespace JaldaDor
                     }
                     else
                     {
-                        MyFixedAssets.OA_ManufacturersID = MyORIS_Tools.GetIntValue(oucComboButtonManufacturers.Tag);
+                        MyFixedAssets.OA_ManufacturersID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonManufacturers.Tag);
                     } // if (ActiveDatabase.IsError())
                 }
                 else
@@ -138,7 +138,7 @@ namespace JaldaDor
             // Only local helpers and business objects are disposed; the list is dropped by setting
             // it to null.
             MyVELVETRO_Tools.Dispose();
-            MyORIS_Tools.Dispose();
+            MyDORVOTRO_Tools.Dispose();
             // A business object handed in from outside is left for its owner to dispose; only one
             // created by this form is disposed here.
             if (BOFixedAssetsIsExternal == false) MyFixedAssets.Dispose();
@@ -167,9 +167,9 @@ namespace JaldaDor
                 OA_BusinessObject.CostUnit CostUnitObject = new OA_BusinessObject.CostUnit();
                 // The typed text is matched anywhere in either the name or the code, and results
                 // are ordered by code, then name.
-                if (CostUnitObject.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonCostUnitCode.textBox1.Text.ToUpper()) + "%' ESCAPE '" + '╚' + "' OR UPPER([Code]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonCostUnitCode.textBox1.Text.ToUpper()) + "%' ESCAPE '" + '╚' + "'", "[Code],[Name]") == false)
+                if (CostUnitObject.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "UPPER([Name]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(oucComboButtonCostUnitCode.textBox1.Text.ToUpper()) + "%' ESCAPE '" + '╚' + "' OR UPPER([Code]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(oucComboButtonCostUnitCode.textBox1.Text.ToUpper()) + "%' ESCAPE '" + '╚' + "'", "[Code],[Name]") == false)
                 {    // get the data into the List
-                    MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                     return;
                 }
 
@@ -186,13 +186,13 @@ namespace JaldaDor
 
             if (e.ButtonClicked == true)
             { // the button is clicked
-                FormCostUnit MyFormCostUnit = new FormCostUnit(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, CostUnitID.ToString());
+                FormCostUnit MyFormCostUnit = new FormCostUnit(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface, CostUnitID.ToString());
                 if (MyFormCostUnit.ShowDialog() == DialogResult.OK)
                 {
                     string[] GetSelectedID = MyFormCostUnit.SelectedIDs.Split(',');
                     if (GetSelectedID.Length >= 0)
                     {
-                        MyFixedAssets.OA_CostUnitID = MyORIS_Tools.GetIntValue(GetSelectedID[0]);
+                        MyFixedAssets.OA_CostUnitID = MyDORVOTRO_Tools.GetIntValue(GetSelectedID[0]);
                         oucComboButtonCostUnitCode.Tag = MyFixedAssets.OA_CostUnitID.ToString();
                         // These are read only after OA_CostUnitID has been assigned.
                         oucComboButtonCostUnitCode.textBox1.Text = MyFixedAssets.CostUnitCode;
@@ -207,14 +207,14 @@ namespace JaldaDor
                 if (oucComboButtonCostUnitCode.Tag != "")
                 {  // if the text is non empty se have to test, if there is element of this name existing
                     OA_BusinessObject.CostUnit MyCostUnit = new OA_BusinessObject.CostUnit();
-                    MyCostUnit.Get(MyORIS_Tools.GetIntValue(oucComboButtonCostUnitCode.Tag), ActiveDatabase);
+                    MyCostUnit.Get(MyDORVOTRO_Tools.GetIntValue(oucComboButtonCostUnitCode.Tag), ActiveDatabase);
                     if (ActiveDatabase.IsError())
                     { // if error (element not exist)
-                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, LocRM.BaseName);
+                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, LocRM.BaseName);
                     }
                     else
                     {
-                        MyFixedAssets.OA_CostUnitID = MyORIS_Tools.GetIntValue(oucComboButtonCostUnitCode.Tag);
+                        MyFixedAssets.OA_CostUnitID = MyDORVOTRO_Tools.GetIntValue(oucComboButtonCostUnitCode.Tag);
                     } // if (ActiveDatabase.IsError())
                 }
                 else
@@ -279,14 +279,14 @@ namespace JaldaDor
                     // only: there is no leading %. Empty or blank text passes an empty filter.
                     MyCostCentreLocations.ListFillData(ActiveDatabase, ref LocationsData, ActiveDatabase.ComboButtonListItemsCount,
                         (e.ComboTextboxValue.ToUpper().Trim() == "") ? "" :
-                            " UPPER([Location]) LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '" + '╚' + "'  " + GetExistingLocationWhereStr("AND"),
+                            " UPPER([Location]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '" + '╚' + "'  " + GetExistingLocationWhereStr("AND"),
                         "");
 
                     // Failure is detected through the database error count here, not through the
                     // return value of ListFillData.
                     if (ActiveDatabase.ErrorsCount() != 0)
                     {    // get the data into the List
-                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                         return;
                     }
 
@@ -314,7 +314,7 @@ namespace JaldaDor
                 // Each ID goes through GetIntValue, so the list holds only integers. Rows with IDs
                 // 4 and 9 give "AND [OA_CostCentreLocationsID] NOT IN (4,9)"; with no rows the
                 // result is "" and no keyword is added.
-                Ret += (Ret == "" ? "" : ",") + MyORIS_Tools.GetIntValue(SingleInsertedRow["OA_CostCentreLocationsID"].ToString());
+                Ret += (Ret == "" ? "" : ",") + MyDORVOTRO_Tools.GetIntValue(SingleInsertedRow["OA_CostCentreLocationsID"].ToString());
             }
             if (Ret != "") Ret = ANDStr + " [OA_CostCentreLocationsID] NOT IN (" + Ret + ")";
             return Ret;
@@ -334,7 +334,7 @@ namespace JaldaDor
                     // Called without a keyword, so the dialog receives a bare
                     // "[OA_CostCentreLocationsID] NOT IN (...)" clause or an empty string.
                     string LocationID = GetExistingLocationWhereStr();
-                    FormCostCentreLocations MyFormCostCentreLocations = new FormCostCentreLocations(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface,
+                    FormCostCentreLocations MyFormCostCentreLocations = new FormCostCentreLocations(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyDORVOTRO_Interface,
                         dataTreeGridViewLocations.SourceDataTable.Rows[e.GridRowIndex]["OA_CostCentreLocationsID"].ToString(), LocationID);
                     if (MyFormCostCentreLocations.ShowDialog() == DialogResult.OK)
                     {
@@ -354,7 +354,7 @@ namespace JaldaDor
                         MyFixedAssets.DataTableLocationsView.Rows[e.RowIndex]["OA_CostCentreLocationsID"] = Ids[0];
                         dataTreeGridViewLocations.Refresh();
                         dataTreeGridViewLocations.CurrentColumnIndex = e.ColumnIndex;
-                        MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
+                        MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
                         // Marks the combo edit as finished after a confirmed selection; on cancel
                         // it stays unset.
                         e.Finish = true;
@@ -371,12 +371,12 @@ namespace JaldaDor
         private void dataTreeGridViewLocations_AfterUpdate(object sender, VELVETRO.AfterUpdateArgs e)
         {
             // A tag that GetIntValue turns into 0 leaves the row unchanged.
-            if (MyORIS_Tools.GetIntValue(e.TagValue) == 0) return;
+            if (MyDORVOTRO_Tools.GetIntValue(e.TagValue) == 0) return;
             // The ID is written into the bound table and the grid is refreshed so the row shows
             // the new location.
             MyFixedAssets.DataTableLocationsView.Rows[e.RowIndex]["OA_CostCentreLocationsID"] = e.TagValue;
             dataTreeGridViewLocations.Refresh();
-            MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
+            MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         } // dataTreeGridViewLocations_AfterUpdate
 
         protected override void Dispose(bool disposing)

@@ -563,6 +563,19 @@ namespace OA_BusinessObject
             ResetingFlag = false;
         }
 
+        // Called by the form after the supplier's VAT type changed: each row's VAT rate follows the
+        // new types, and unless pKeepPrice its price is taken out of VAT as a newly chosen item's is.
+        public void RecalculateVATRateAndPrice(bool pKeepPrice = false)
+        {
+            foreach (DataRow Row in ItemsView.Rows)
+            {
+                int ItemVATType = MyDORVOTRO_Tools.GetIntValue(Row["Item VAT type"].ToString());
+                if (!pKeepPrice)
+                    Row["Price"] = GeneratePriceWithoutVAT(_OwnerVATType, ItemVATType, _DebitorCreditorVATType, MyDORVOTRO_Tools.GetDoubleValue(Row["Price"].ToString(), 8));
+                Row["VATRate"] = GenerateVATRate(_OwnerVATType, ItemVATType, _DebitorCreditorVATType);
+            }
+        }
+
         // The default rate applies when owner and item are VAT-registered (0) and the supplier is
         // registered or undefined (0, -1); other combinations carry no VAT.
         private int GenerateVATRate(int OwnerVATType, int ItemVATType, int DebitorCreditorVATType)
