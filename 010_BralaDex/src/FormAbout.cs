@@ -26,10 +26,10 @@ namespace BralaDex
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "About";
             MyVELVETRO_Tools.TranslateForm(System.Reflection.Assembly.GetExecutingAssembly().FullName, this, MyORIS_Interface, null);
-            labelAbout.Text = MyVELVETRO_Tools.TranslateString("<T>Version</T>: " + ActiveDatabase.SystemVersion + (EvaluationCopy ? " (<T>Evaluation copy</T>)" : "")
-                + "\n<T>Database</T>: " + ActiveDatabase.DatabaseName + "\n<T>User</T>: " + ActiveDatabase.OA_UserName
-                + "\n<T>Key</T>: " + (HASPIPAddress == "" ? "<T>this computer</T>" : HASPIPAddress)
-                + (ActiveDatabase.HASPDate == DateTime.MinValue ? "" : "\n<T>Key date</T>: " + ActiveDatabase.HASPDate.ToShortDateString()), MyORIS_Interface, "BralaDex");
+            labelAbout.Text = "Version: " + ActiveDatabase.SystemVersion + (EvaluationCopy ? " (Evaluation copy)" : "")
+                + "\nDatabase: " + ActiveDatabase.DatabaseName + "\nUser: " + ActiveDatabase.OA_UserName
+                + "\nKey: " + (HASPIPAddress == "" ? "this computer" : HASPIPAddress)
+                + (ActiveDatabase.HASPDate == DateTime.MinValue ? "" : "\nKey date: " + ActiveDatabase.HASPDate.ToShortDateString());
         }
     }
 }
