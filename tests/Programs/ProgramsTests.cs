@@ -72,9 +72,6 @@ namespace Tests
             return Form;
         }
 
-        // the error message of a refused login (FormErrorMessage) builds its grid through DataTreeGridView.TranslatePopupMenu,
-        // which reads a Tag that VELVETRO's context menu items do not have yet
-        const string Pending = "pending: VELVETRO DataTreeGridView context menu item Tags (FormErrorMessage)";
 
         // Starts a program's main window as its Main does (without the message loop): the dialogs it opens on the way
         // (the login, the key messages, questions) are cancelled from a timer. Its interface database is made anew.
@@ -118,7 +115,7 @@ namespace Tests
 
         const string PendingStart = "pending: ForMain compiles once IxsaLor.ClassRunMacro and JaldaDor.FormDiary do";
 
-        [Fact(Skip = Pending)]
+        [Fact]
         public void OpenDatabaseRefusesAWrongPassword()
         {
             DataBase Database = new DataBase();
