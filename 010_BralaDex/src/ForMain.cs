@@ -871,7 +871,7 @@ namespace BralaDex
                     for (int i = 0; i < dttmp[0].Rows.Count; i++)
                     {
                         MyStartupClassRunMacro[i] = new ClassRunMacro();
-                        MyStartupClassRunMacro[i].RunMacro(ActiveDatabase, MyDORVOTRO_Interface, dttmp[0].Rows[i]["Name"].ToString(), null, null, null, false, false, null);
+                        MyStartupClassRunMacro[i].RunMacroByName(ActiveDatabase, MyDORVOTRO_Interface, dttmp[0].Rows[i]["Name"].ToString());
                     }
                 }
 
@@ -1675,7 +1675,7 @@ namespace BralaDex
                 string HasPermisionToStartMacro = MyGalmeBex.GetValue("Select [OA_MacroDesableID] FROM [OA_MacroDesable] WHERE [OA_UsersID]=" + ActiveDatabase.OA_UsersID + " OR [OA_DepartmentsID] IN(" + ActiveDatabase.DepartmentAncestryIDs + ")", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout);
                 if (HasPermisionToStartMacro == "")
                 {
-                    MyClassRunMacro.RunMacro(ActiveDatabase, MyDORVOTRO_Interface, Macro, null, null, null, false, false, null);
+                    MyClassRunMacro.RunMacroByName(ActiveDatabase, MyDORVOTRO_Interface, Macro);
                 }
                 else
                 {
@@ -2092,7 +2092,7 @@ namespace BralaDex
             dlg.FileName = CurrFileName;
             dlg.Title = "Import Dorvotro Accounting Macro.";
             dlg.Filter = "Dorvotro Accounting Macro file|*.oam";
-            // The dialog does not check that the file exists; RunMacro gets the path exactly as
+            // The dialog does not check that the file exists; RunMacroByName gets the path exactly as
             // entered.
             dlg.CheckFileExists = false;
             if (dlg.ShowDialog() != DialogResult.Cancel)
@@ -2100,7 +2100,7 @@ namespace BralaDex
                 // The chosen folder becomes the default folder for the next run.
                 MyVELVETRO_Tools.SetSetting("CurrentExportImport", "MacroDictionary", Path.GetDirectoryName(dlg.FileName), MyDORVOTRO_Interface);
                 ClassRunMacro MyClassRunMacro = new ClassRunMacro();
-                MyClassRunMacro.RunMacro(ActiveDatabase, MyDORVOTRO_Interface, dlg.FileName, null, null, null, true, false, null);
+                MyClassRunMacro.RunMacroByName(ActiveDatabase, MyDORVOTRO_Interface, dlg.FileName, true);
             }
         }
 
