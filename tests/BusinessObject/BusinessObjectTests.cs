@@ -23,7 +23,9 @@ namespace Tests
             while (!File.Exists(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf")))
                 dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
             File.Copy(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf"), DatabaseFile);
-            // The state a successful key login leaves.
+            // The state a successful key login leaves (after the finalizers of earlier DataBase objects, which log the key out).
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
             typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
             Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
@@ -109,6 +111,24 @@ namespace Tests
             // CurrenciesIDs "0": the balances in the register currency's equivalent
             Assert.Equal(150.0, Convert.ToDouble(Result.Select("[Account]='1610'")[0]["Debit equivalent"]), 2);
             Assert.Equal(150.0, Convert.ToDouble(Result.Select("[Account]='3110'")[0]["Credit equivalent"]), 2);
+        }
+
+        [Fact]
+        public void SupplyOperation_SavedDocument_ReadsBackThroughItsView()
+        {
+            SupplyOperation MySupply = new SupplyOperation();
+            Assert.True(MySupply.AddNew(ActiveDatabase), Errors());
+            Assert.True(MySupply.Update(), Errors());
+            Assert.True(new SupplyOperation().Get(MySupply.ID, ActiveDatabase, false), Errors());
+        }
+
+        [Fact]
+        public void ReturnToSupplier_SavedDocument_ReadsBackThroughItsView()
+        {
+            ReturnToSupplier MyReturn = new ReturnToSupplier();
+            Assert.True(MyReturn.AddNew(ActiveDatabase), Errors());
+            Assert.True(MyReturn.Update(), Errors());
+            Assert.True(new ReturnToSupplier().Get(MyReturn.ID, ActiveDatabase, false), Errors());
         }
     }
 }
