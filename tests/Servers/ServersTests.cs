@@ -1,0 +1,152 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Xml.Linq;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The jobs that call outside servers, against the replacements in stubs/ started on a free
+    /// loopback port, the clients pointed at them through the settings they read. CurrencyRates
+    /// reads RatesDownloader.par beside the program, as SmallTests does: the same collection.
+    /// </summary>
+    [Collection("Test collection for Tests.SmallTests")]
+    public class ServersTests
+    {
+        private sealed class Server : IDisposable
+        {
+            private readonly Process Process;
+            public readonly string Url;
+
+            public Server(string Name, string DataFile)
+            {
+                TcpListener Probe = new TcpListener(IPAddress.Loopback, 0);
+                Probe.Start();
+                int Port = ((IPEndPoint)Probe.LocalEndpoint).Port;
+                Probe.Stop();
+                Url = "http://127.0.0.1:" + Port + "/";
+                string Dll = Path.Combine(Root, "stubs", Name, "bin", "Debug", "net10.0", Name + ".dll");
+                Process = Process.Start(new ProcessStartInfo("dotnet", "\"" + Dll + "\" " + Port + " \"" + DataFile + "\"") { UseShellExecute = false });
+                for (int I = 0; I < 100; I++)
+                {
+                    try { using (new TcpClient("127.0.0.1", Port)) return; }
+                    catch (SocketException) { Thread.Sleep(200); }
+                }
+            }
+
+            public void Dispose()
+            {
+                Process.Kill();
+                Process.WaitForExit();
+            }
+        }
+
+        private static string Root
+        {
+            get
+            {
+                string Folder = AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(Folder, "JaldaDor.slnx"))) Folder = Path.GetDirectoryName(Folder.TrimEnd(Path.DirectorySeparatorChar));
+                return Folder;
+            }
+        }
+
+        private static string DataFile(params string[] Lines)
+        {
+            string File = Path.GetTempFileName();
+            System.IO.File.WriteAllLines(File, Lines);
+            return File;
+        }
+
+        [Fact]
+        public void Waybill_SavedAndActivated_DownloadsWithItsGoods()
+        {
+            using (Server RevenueService = new Server("RevenueService", DataFile("org;206322102;Seller Ltd", "org;400000001;Buyer Ltd", "user;seller:1;pass1;206322102")))
+            {
+                // the program's own .config, its endpoints pointed at the replacement's port
+                string Config = Path.Combine(Path.GetTempPath(), "JaldaDor_" + Guid.NewGuid().ToString("N") + ".config");
+                File.WriteAllText(Config, File.ReadAllText(Path.Combine(Root, "008_JaldaDor", "App.config")).Replace("http://127.0.0.1:8733/", RevenueService.Url));
+                AppDomain Domain = AppDomain.CreateDomain("PRILEVIA", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = Config });
+                try
+                {
+                    Domain.DoCallBack(UploadAndDownloadWaybill);
+                }
+                finally
+                {
+                    AppDomain.Unload(Domain);
+                    File.Delete(Config);
+                }
+            }
+        }
+
+        private static void UploadAndDownloadWaybill()
+        {
+            PRILEVIA.RevenueServiceReference.WayBillsSoapClient Client = new PRILEVIA.RevenueServiceReference.WayBillsSoapClient();
+            XElement Saved = Client.save_waybill("seller:1", "pass1", new XElement("WAYBILL", new XElement("ID", 0), new XElement("TYPE", 2),
+                new XElement("BUYER_TIN", "400000001"), new XElement("BUYER_NAME", "Buyer Ltd"), new XElement("FULL_AMOUNT", "25"),
+                new XElement("GOODS_LIST", new XElement("GOODS", new XElement("W_NAME", "Flour"), new XElement("UNIT_TXT", "kg"), new XElement("QUANTITY", "10"), new XElement("AMOUNT", "25")))));
+            Assert.Equal("0", Saved.Element("STATUS").Value);
+            int WaybillID = int.Parse(Saved.Element("ID").Value);
+            string Number = Client.send_waybill("seller:1", "pass1", WaybillID);
+            Assert.Equal(-1, Client.del_waybill("seller:1", "pass1", WaybillID)); // an activated waybill is closed, not deleted
+
+            DataSet Downloaded = new PRILEVIA.Waybill().DownloadWaybillByID(null, null, WaybillID, "seller:1", "pass1");
+
+            Assert.Empty(Downloaded.Tables["ErrorMessages"].Rows);
+            Assert.Equal(Number, Downloaded.Tables["WaybillDataTable"].Rows[0]["WAYBILL_NUMBER"]);
+            Assert.Equal("1", Downloaded.Tables["WaybillDataTable"].Rows[0]["STATUS"]);
+            Assert.Equal("Flour", Downloaded.Tables["WaybillGoodsDataTable"].Rows[0]["W_NAME"]);
+            Assert.Contains(new PRILEVIA.Waybill().DownloadWaybillByID(null, null, WaybillID, "seller:1", "wrong").Tables["ErrorMessages"].Rows.Cast<DataRow>(),
+                Row => Row["ErrorDescription"].ToString().Contains("not found"));
+        }
+
+        [Fact]
+        public void CurrencyRates_Download_WritesTheRateInForceOnEachDate()
+        {
+            using (Server RatesService = new Server("RatesService", DataFile("USD;2026-12-01;1;2.6912", "USD;2026-12-03;1;2.7001", "EUR;2026-12-01;1;3.1000")))
+            {
+                string ParFile = System.Windows.Forms.Application.StartupPath + @"\RatesDownloader.par";
+                File.WriteAllText(ParFile, RatesService.Url + "rates/TBCWEBRates.asmx");
+                DataSet InDataset = new DataSet();
+                DataTable Table1 = InDataset.Tables.Add("Table1");
+                Table1.Columns.Add("Currency"); Table1.Columns.Add("FromDate"); Table1.Columns.Add("ToDate");
+                Table1.Rows.Add("USD", "2026-12-02", "2026-12-03");
+
+                DataSet Result = new TELRELIN.CurrencyRates().Download(null, null, InDataset);
+                File.Delete(ParFile);
+
+                Assert.Empty(Result.Tables["ErrorMessages"].Rows);
+                Assert.Equal(new[] { "2026-12-02 2.6912", "2026-12-03 2.7001" },
+                    Result.Tables["Rates"].Rows.Cast<DataRow>().Select(Row => Row["Date"] + " " + Row["Amount"]).ToArray());
+            }
+        }
+
+        [Fact]
+        public void POSTerminal_MakePayment_ThenCancel_GetsTheTerminalsApproval()
+        {
+            using (Server Terminal = new Server("POSTerminal", ""))
+            {
+                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\JaldaDor", "ServersTestBank", Terminal.Url + "v103/");
+                DataSet InDataset = new DataSet();
+                DataTable Table = InDataset.Tables.Add("Table1");
+                Table.Columns.Add("BankName"); Table.Columns.Add("Amount"); Table.Columns.Add("PrintOnPOSTerminalPrinter"); Table.Columns.Add("OperationID");
+                Table.Rows.Add("ServersTestBank", "12.35", "True");
+
+                DataRow Paid = new SolteLix.POSTerminal().MakePayment(null, null, InDataset).Tables["ResultTable"].Rows[0];
+                Assert.True((bool)Paid["Status"], Paid["Result"].ToString());
+                Assert.Contains("AMOUNT 12.35", Paid["Print"].ToString());
+
+                Table.Rows[0]["OperationID"] = Paid["OperationID"];
+                Assert.True((bool)new SolteLix.POSTerminal().CancelTransaction(null, null, InDataset).Tables["ResultTable"].Rows[0]["Status"]);
+                DataRow Again = new SolteLix.POSTerminal().CancelTransaction(null, null, InDataset).Tables["ResultTable"].Rows[0];
+                Assert.False((bool)Again["Status"]);
+            }
+        }
+    }
+}
