@@ -64,18 +64,17 @@ namespace Tests
             return File;
         }
 
-        [Fact]
-        public void Waybill_SavedAndActivated_DownloadsWithItsGoods()
+        // Runs Job in a domain with the program's own .config, its endpoints pointed at the tax service replacement.
+        private static void WithRevenueService(CrossAppDomainDelegate Job)
         {
-            using (Server RevenueService = new Server("RevenueService", DataFile("org;206322102;Seller Ltd", "org;400000001;Buyer Ltd", "user;seller:1;pass1;206322102")))
+            using (Server RevenueService = new Server("RevenueService", DataFile("org;206322102;Seller Ltd", "org;400000001;Buyer Ltd", "user;seller:1;pass1;206322102", "user;buyer:1;pass2;400000001")))
             {
-                // the program's own .config, its endpoints pointed at the replacement's port
                 string Config = Path.Combine(Path.GetTempPath(), "JaldaDor_" + Guid.NewGuid().ToString("N") + ".config");
                 File.WriteAllText(Config, File.ReadAllText(Path.Combine(Root, "008_JaldaDor", "App.config")).Replace("http://127.0.0.1:8733/", RevenueService.Url));
                 AppDomain Domain = AppDomain.CreateDomain("PRILEVIA", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = Config });
                 try
                 {
-                    Domain.DoCallBack(UploadAndDownloadWaybill);
+                    Domain.DoCallBack(Job);
                 }
                 finally
                 {
@@ -83,6 +82,43 @@ namespace Tests
                     File.Delete(Config);
                 }
             }
+        }
+
+        [Fact]
+        public void Waybill_SavedAndActivated_DownloadsWithItsGoods()
+        {
+            WithRevenueService(UploadAndDownloadWaybill);
+        }
+
+        [Fact]
+        public void VATInvoice_UploadedAndSent_DownloadsWithItsLinesAndIsAcceptedByTheBuyer()
+        {
+            WithRevenueService(UploadAndDownloadVATInvoice);
+        }
+
+        private static void UploadAndDownloadVATInvoice()
+        {
+            DataSet InDataset = new DataSet();
+            DataTable Table1 = InDataset.Tables.Add("Table1");
+            foreach (string Column in new[] { "PayerCode", "operation_date", "UseAdvanceMethod", "RS_VAT_ID", "RS_VAT_Number", "ServiceUser", "Password", "user_id", "sua", "SendVATInvoice" })
+                Table1.Columns.Add(Column);
+            Table1.Rows.Add("400000001", "2026-12-01", "False", "0", "", "seller:1", "pass1", "1", "1", "True");
+            DataTable Table2 = InDataset.Tables.Add("Table2");
+            foreach (string Column in new[] { "Name", "Unit", "Quantity", "Amount", "VAT", "Excise", "ExciseID" })
+                Table2.Columns.Add(Column);
+            Table2.Rows.Add("Flour", "kg", "10", "25", "3.81", "0", "0");
+
+            DataSet Uploaded = new PRILEVIA.VATInvoice().UploadNewVATInvoice(null, null, InDataset);
+
+            Assert.Empty(Uploaded.Tables["ErrorMessages"].Rows);
+            DataRow Result = Uploaded.Tables["Result"].Rows[0];
+            Assert.Equal(1, Result["status"]);
+            DataSet Downloaded = new PRILEVIA.VATInvoice().DownloadVATInvoiceByID(null, null, (long)Result["invois_id"], "buyer:1", "pass2");
+            Assert.Empty(Downloaded.Tables["ErrorMessages"].Rows);
+            Assert.Equal("Flour", Downloaded.Tables[2].Rows[0]["GOODS"]);
+            PRILEVIA.ntosservice.NtosServiceSoapClient Client = new PRILEVIA.ntosservice.NtosServiceSoapClient();
+            Assert.True(Client.acsept_invoice_status(2, (long)Result["invois_id"], 2, "buyer:1", "pass2"));
+            Assert.False(Client.acsept_invoice_status(2, (long)Result["invois_id"], 2, "buyer:1", "pass2")); // only a sent invoice is accepted
         }
 
         private static void UploadAndDownloadWaybill()

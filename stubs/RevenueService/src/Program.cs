@@ -74,7 +74,15 @@ XElement Response(XElement Body, params (string Name, object Value)[] Members)
         if (M.Value is XElement X) E.Add(X);
         else if (M.Value is DataTable Table)
         {
-            using (XmlWriter Writer = E.CreateWriter()) ((IXmlSerializable)Table).WriteXml(Writer);
+            // the table's schema and diffgram inside its element, as a DataTable result travels
+            StringWriter Xml = new StringWriter();
+            using (XmlWriter Writer = XmlWriter.Create(Xml, new XmlWriterSettings { OmitXmlDeclaration = true }))
+            {
+                Writer.WriteStartElement(M.Name, T.NamespaceName);
+                ((IXmlSerializable)Table).WriteXml(Writer);
+                Writer.WriteEndElement();
+            }
+            E = XElement.Parse(Xml.ToString());
         }
         else E.Value = Text(M.Value);
         R.Add(E);
