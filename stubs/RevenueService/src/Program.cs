@@ -1,4 +1,4 @@
-// Stand-in for the tax authority's SOAP services (waybills WayBillsSoap; VAT invoices NtosServiceSoap at a path holding "ntos"): usage `RevenueService PORT USERSFILE`, the file holding lines `org;TIN;NAME` and `user;NAME;PASSWORD;TIN`.
+// Stand-in for the tax authority's SOAP services (waybills WayBillsSoap; VAT invoices NtosServiceSoap at a path holding "ntos"; special invoices SpecInvoicesServiceSoap at a path holding "spec"): usage `RevenueService PORT DATAFILE`, the file holding lines `org;TIN;NAME`, `user;NAME;PASSWORD;TIN` and the special invoices `spec;SELLER_TIN;BUYER_TIN;yyyy-MM-dd;GOODS;UNIT;QUANTITY;AMOUNT`.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -18,14 +18,22 @@ XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
 XNamespace T = "http://tempuri.org/";
 
 var Orgs = new List<Org>();
+var SpecInvoices = new SortedDictionary<long, Invoice>();
 var Users = new List<User>();
 foreach (string[] F in File.ReadAllLines(args[1]).Where(l => l.Trim() != "").Select(l => l.Split(';')))
 {
     if (F[0] == "org") Orgs.Add(new Org { UnId = 1000 + Orgs.Count + 1, Tin = F[1], Name = F[2] });
     if (F[0] == "user") Users.Add(new User { Id = Users.Count + 1, Name = F[1], Password = F[2], Org = Orgs.First(o => o.Tin == F[3]) });
+    if (F[0] == "spec")
+    {
+        DateTime Date = DateTime.ParseExact(F[3], "yyyy-MM-dd", CultureInfo.InvariantCulture);
+        Invoice I = new Invoice { Id = SpecInvoices.Count + 1, FNumber = SpecInvoices.Count + 1, OperationDt = Date, RegDt = Date, Status = 1, SellerUnId = Orgs.First(o => o.Tin == F[1]).UnId, BuyerUnId = Orgs.First(o => o.Tin == F[2]).UnId };
+        I.Descs.Add(new Desc { Id = I.Id, Goods = F[4], Unit = F[5], Number = decimal.Parse(F[6], CultureInfo.InvariantCulture), FullAmount = decimal.Parse(F[7], CultureInfo.InvariantCulture) });
+        SpecInvoices[I.Id] = I;
+    }
 }
 var Waybills = new SortedDictionary<int, XElement>();
-var Invoices = new SortedDictionary<long, Invoice>();
+var VATInvoices = new SortedDictionary<long, Invoice>();
 int NextWaybill = 1, NextNumber = 1, NextGoods = 1, NextInvoice = 1, NextDesc = 1, NextInvNo = 1;
 
 var Builder = WebApplication.CreateBuilder();
@@ -37,10 +45,10 @@ App.MapPost("/{**path}", async (HttpContext Context) =>
 {
     XDocument Request = await XDocument.LoadAsync(Context.Request.Body, LoadOptions.None, default);
     XElement Body = Request.Root.Element(Soap + "Body").Elements().First();
-    bool Ntos = Context.Request.Path.Value.ToLowerInvariant().Contains("ntos");
+    string Path = Context.Request.Path.Value.ToLowerInvariant();
     XElement Reply;
     lock (Waybills)
-        Reply = Ntos ? NtosOperation(Body) : WaybillOperation(Body);
+        Reply = Path.Contains("ntos") ? NtosOperation(Body, VATInvoices) : Path.Contains("spec") ? NtosOperation(Body, SpecInvoices) : WaybillOperation(Body);
     if (Reply == null)
     {
         Context.Response.StatusCode = 500;
@@ -213,7 +221,7 @@ XElement WaybillOperation(XElement Body)
             foreach (XElement G in Own.Descendants("GOODS"))
                 I.Descs.Add(new Desc { Id = NextDesc++, Goods = Field(G, "W_NAME"), Unit = Field(G, "UNIT_TXT"), Number = decimal.Parse(Field(G, "QUANTITY") == "" ? "0" : Field(G, "QUANTITY"), CultureInfo.InvariantCulture),
                     FullAmount = decimal.Parse(Field(G, "AMOUNT") == "" ? "0" : Field(G, "AMOUNT"), CultureInfo.InvariantCulture) });
-            Invoices[I.Id] = I;
+            VATInvoices[I.Id] = I;
             Set(Own, "INVOICE_ID", I.Id);
             return Response(Body, ("save_invoiceResult", 1), ("out_inv_id", I.Id));
         }
@@ -231,15 +239,17 @@ DataTable InvoiceTable(IEnumerable<Invoice> List)
     return Table;
 }
 
-XElement NtosOperation(XElement Body)
+// the VAT invoices, and the special ones under the same names ending in _n
+XElement NtosOperation(XElement Body, SortedDictionary<long, Invoice> Invoices)
 {
     string Op = Body.Name.LocalName;
+    string Name = Op.EndsWith("_n") ? Op.Substring(0, Op.Length - 2) : Op;
     User U = Login(Arg(Body, "su"), Arg(Body, "sp"));
     Invoice Inv = null;
     long InvId = long.TryParse(Arg(Body, Arg(Body, "inv_id") != "" ? "inv_id" : "invois_id"), out long V) ? V : 0;
     if (U != null) Invoices.TryGetValue(InvId, out Inv);
     bool Seller = Inv != null && Inv.SellerUnId == U.Org.UnId, Buyer = Inv != null && Inv.BuyerUnId == U.Org.UnId && Inv.Status >= 1;
-    switch (Op)
+    switch (Name)
     {
         case "chek":
             return Response(Body, ("chekResult", U != null), ("user_id", U?.Id ?? 0), ("sua", U?.Id ?? 0));
@@ -268,6 +278,8 @@ XElement NtosOperation(XElement Body)
             Inv.BSUserId = IntArg(Body, "b_s_user_id");
             return Response(Body, (Op + "Result", true), ("invois_id", Inv.Id));
         }
+        case "get_invoice" when Op != Name:
+            return Response(Body, (Op + "Result", InvoiceTable(Seller || Buyer ? new[] { Inv } : new Invoice[0])));
         case "get_invoice":
             if (!Seller && !Buyer) return Response(Body, ("get_invoiceResult", false));
             return Response(Body, ("get_invoiceResult", true), ("f_series", Inv.FSeries), ("f_number", Inv.FNumber), ("operation_dt", Inv.OperationDt), ("reg_dt", Inv.RegDt),
@@ -295,7 +307,7 @@ XElement NtosOperation(XElement Body)
                 Table.Columns.Add(C, C == "GOODS" || C == "G_UNIT" ? typeof(string) : C.EndsWith("ID") ? typeof(long) : typeof(decimal));
             if (Seller || Buyer)
                 foreach (Desc D in Inv.Descs) Table.Rows.Add(D.Id, Inv.Id, D.Goods, D.Unit, D.Number, D.FullAmount, D.VatAmount, D.ExciseAmount, D.ExciseId);
-            return Response(Body, ("get_invoice_descResult", Table));
+            return Response(Body, (Op + "Result", Table));
         }
         case "delete_invoice_desc":
         {
@@ -332,7 +344,7 @@ XElement NtosOperation(XElement Body)
         case "get_buyer_invoices":
         {
             int UnId = IntArg(Body, "un_id");
-            bool Sold = Op == "get_seller_invoices";
+            bool Sold = Name == "get_seller_invoices";
             var List = Invoices.Values.Where(i => U != null && UnId == U.Org.UnId && (Sold ? i.SellerUnId == UnId && i.Status != -1 : i.BuyerUnId == UnId && i.Status >= 1)
                 && (DateArg(Body, "s_dt") == null || i.RegDt >= DateArg(Body, "s_dt")) && (DateArg(Body, "e_dt") == null || i.RegDt <= DateArg(Body, "e_dt"))
                 && (DateArg(Body, "op_s_dt") == null || i.OperationDt >= DateArg(Body, "op_s_dt")) && (DateArg(Body, "op_e_dt") == null || i.OperationDt <= DateArg(Body, "op_e_dt"))
