@@ -106,12 +106,12 @@ namespace VELVETRO
             dataGridView1.VirtualMode = true;
             dataGridView1.AllowDrop = true;
 
-            ColmSort.FlatStyle = FlatStyle.Popup;
+            ColmSort.FlatStyle = FlatStyle.Flat;
             ColmSort.Width = 40;
             dataGridView1.Columns.Insert(0, ColmSort);
             dataGridView1.Columns[0].Name = "AxisX";
             
-            ColmAscDec.FlatStyle = FlatStyle.Popup;
+            ColmAscDec.FlatStyle = FlatStyle.Flat;
             ColmAscDec.Width = 40;
             dataGridView1.Columns.Insert(1, ColmAscDec);
             dataGridView1.Columns[1].Name = "AxisY";

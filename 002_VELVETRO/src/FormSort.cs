@@ -304,7 +304,7 @@ namespace VELVETRO
             dataGridView1.VirtualMode = true;
             dataGridView1.AllowDrop = true;
 
-            ColmSort.FlatStyle = FlatStyle.Popup;
+            ColmSort.FlatStyle = FlatStyle.Flat;
             ColmSort.Width = 50;
             dataGridView1.Columns.Insert(0, ColmSort);
             string lHeadrText = "Sort";
@@ -318,7 +318,7 @@ namespace VELVETRO
             catch { }
             dataGridView1.Columns[0].Name = lHeadrText;
 
-            ColmAscDec.FlatStyle = FlatStyle.Popup;
+            ColmAscDec.FlatStyle = FlatStyle.Flat;
             ColmAscDec.Width = 50;
             dataGridView1.Columns.Insert(1, ColmAscDec);
             lHeadrText = "Asc/Des";
