@@ -8,7 +8,7 @@ namespace JaldaDor
     public class ClassTransactionstImport
     {
 
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
         private OA_BusinessObject.DataBase ActiveDatabase;
         private VELVETRO.VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO.VELVETRO_Tools();
         private GalmeBex.ORIS_Tools MyORIS_Tools = new GalmeBex.ORIS_Tools();
@@ -76,7 +76,7 @@ namespace JaldaDor
         /// <param name="DLL_Name">Name of the DLL.</param>
         /// <returns>System.Boolean.</returns>
         public bool ImportData(OA_BusinessObject.DataBase pActiveDatabase,
-            OA_InterfaceOptions.ORIS_Interface pMyORIS_Interface,
+            OA_InterfaceOptions.DORVOTRO_Interface pMyORIS_Interface,
             VELVETRO.ExportTypeENUM ImportType, string ImportFilePathAndName, bool InsertImportedRecords,
             string DLL_Name, string AskQuestionFromForm = "")
         {
@@ -99,7 +99,7 @@ namespace JaldaDor
             DataTableForImport = new DataSet();
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
-            if (ImportType == VELVETRO.ExportTypeENUM.Clipboard)
+            if (ImportType == VELVETRO.ExportTypeENUM.ExportTypeToClipboard)
             {
                 // Only a DataSet placed on the clipboard is accepted. Anything else ends the
                 // import without a message.
@@ -143,7 +143,7 @@ namespace JaldaDor
         /// No the default button next time. Returns "0" for Yes, "1" for No and "2" for Cancel;
         /// Cancel does not change the stored setting.
         /// </summary>
-        public string AskPasteQuestion(OA_BusinessObject.DataBase ActiveDatabase, OA_InterfaceOptions.ORIS_Interface MyORIS_Interface, string AskQuestionFromForm)
+        public string AskPasteQuestion(OA_BusinessObject.DataBase ActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface, string AskQuestionFromForm)
         {
             var SettingsKey = "Copy transactions to the current date/" + AskQuestionFromForm + "/" + ActiveDatabase.DatabaseName + "/" + ActiveDatabase.OA_UsersID;
             var SettingsValue = MyVELVETRO_Tools.GetSetting("CurrentSettings", SettingsKey, "0", MyORIS_Interface, true);
@@ -526,7 +526,7 @@ namespace JaldaDor
             // An empty ID field fails the row before any property is filled.
             if (row[ImportObject.IDFieldName].ToString() == "")
             {
-                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] " + "<T>Field value required!</T>" + " " + "<T>Row number</T>" + " [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
+                ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] " + "<T>Field value required!</T>" + " " + "<T>Row number</T>" + " [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor", 0);
                 return false;
             }
             if (MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[0], "Documental confirm"))
@@ -538,7 +538,7 @@ namespace JaldaDor
                 if (System.DateTime.TryParse(row["Transaction date"].ToString(), out NewDate))
                     ImportObject.TransactionDate = NewDate;
                 else
-                    ActiveDatabase.ErrorAdd(51328, "", "[" + row["Transaction date"].ToString() + "]. Check short date format in controll panell! MM/dd/yyyy <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "] ", "", OA_BusinessObject.ErrorTypeENUM.Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51328, "", "[" + row["Transaction date"].ToString() + "]. Check short date format in controll panell! MM/dd/yyyy <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "] ", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
 
             }
             // This runs after the parsed date, so "move to today" always overrides a valid
@@ -560,7 +560,7 @@ namespace JaldaDor
                 else
                 {
                     ImportObject.TransactionDelay = false;
-                    ActiveDatabase.ErrorAdd(0, "", "Delay" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(0, "", "Delay" + "<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
 
@@ -588,7 +588,7 @@ namespace JaldaDor
                 // and the database error list is then cleared.
                 if (IsImport)
                 {
-                    ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"] + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.Major, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"] + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                     row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                     row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
                     ActiveDatabase.ErrorDataTable.Rows.Clear();

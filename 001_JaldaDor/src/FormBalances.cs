@@ -89,7 +89,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
             }
         }
 
@@ -135,7 +135,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
             }
         }
 
@@ -144,7 +144,7 @@ namespace JaldaDor
         /// </summary>
         private void Init()
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
@@ -225,7 +225,7 @@ namespace JaldaDor
             this.dataTreeGridView1.FieldsManagedFromDPCC = "Stock balance,Unit,Debit balance,Credit balance,Debit equivalent,Credit equivalent,Debit equivalent2,Credit equivalent2,Unit cost,Unit cost by equivalent";
             // With this license, the equivalent columns are never shown, and the currency is
             // forced to the register currency whatever was saved.
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.Unduplicate)
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_SingleCurrency)
             {
                 this.dataTreeGridView1.FieldsNotVisible = "Debit equivalent,Credit equivalent,Debit equivalent2,Credit equivalent2,Unit cost by equivalent,Unit cost by equivalent2";
                 if (MyDPCCstruct.CurrenciesIDs != ActiveDatabase.RegisterCurrenciesID.ToString()) /// если в настройка прошлая или по умолчанию
@@ -235,7 +235,7 @@ namespace JaldaDor
                     MyDPCCstruct.ShowEquivalent = false;
                 }
             }
-            if (ActiveDatabase.LicenseType == GalmeBex.LicenseCurrencyTypeENUM.Duplicate)
+            if (ActiveDatabase.LicenseType == GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency)
             {
                 this.dataTreeGridView1.FieldsNotVisible = "Debit equivalent2,Credit equivalent2,Unit cost by equivalent2";
                 // The second-equivalent columns are hidden under this license, so the "-1" mode is
@@ -253,10 +253,10 @@ namespace JaldaDor
             this.oucdpcc1.SetStructToRichText();
 
             // узнать Filter и SORT_String
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
-                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Selection) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
+                if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/" + DBName, "", MyDORVOTRO_Interface, true);
             }
             else
@@ -293,20 +293,20 @@ namespace JaldaDor
             // swaps the stored number for this translated text.
             AccountTypes[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountTypeENUM.Active.ToString(), LocRM, "", "");
             AccountTypes[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountTypeENUM.Passive.ToString(), LocRM, "", "");
-            AccountCategory[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.Account.ToString(), LocRM, "", "");
+            AccountCategory[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.Financial.ToString(), LocRM, "", "");
             AccountCategory[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.Item.ToString(), LocRM, "", "");
             AccountCategory[2] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountCategoryENUM.DebitorCreditor.ToString(), LocRM, "", "");
-            AccountWriteOffMethod[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.No.ToString(), LocRM, "", "");
-            AccountWriteOffMethod[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.Arrival.ToString(), LocRM, "", "");
-            AccountWriteOffMethod[2] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.Consumption.ToString(), LocRM, "", "");
+            AccountWriteOffMethod[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.None.ToString(), LocRM, "", "");
+            AccountWriteOffMethod[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.FIFO.ToString(), LocRM, "", "");
+            AccountWriteOffMethod[2] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.LIFO.ToString(), LocRM, "", "");
             AccountWriteOffMethod[3] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.AccountWriteOffMethodENUM.FIFO.ToString(), LocRM, "", "");
             ItemType[0] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Commodity.ToString(), LocRM, "", "");
-            ItemType[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.FixedAssets.ToString(), LocRM, "", "");
+            ItemType[1] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.FixedAsset.ToString(), LocRM, "", "");
             ItemType[2] = MyVELVETRO_Tools.TranslateString(OA_BusinessObject.ItemTypeENUM.Service.ToString(), LocRM, "", "");
 
             HideColumns();
 
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Selection)
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
@@ -441,7 +441,7 @@ namespace JaldaDor
             }
             catch (Exception ex)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.Error, this.Name, this.Name, "", "");
+                ActiveDatabase.ErrorAdd(-1, "Error!", ex.ToString(), "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "");
             }
         }
 
@@ -491,7 +491,7 @@ namespace JaldaDor
             // In Selection mode, both filter and sort are saved under Name/DBName, which Init
             // reads back. Other modes save only the sort, because their filter comes from the
             // caller.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Selection) /// сохраняет настройки по умолчанию
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) /// сохраняет настройки по умолчанию
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyDORVOTRO_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyDORVOTRO_Interface);
@@ -675,7 +675,7 @@ namespace JaldaDor
         private void Balances_KeyDown(object sender, KeyEventArgs e)
         {
             // In Selection mode, Escape and Enter do not close or choose.
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Selection) return;  /// при поиске клавиши работать не будут
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) return;  /// при поиске клавиши работать не будут
 
             if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this)) this.Close();
             // Enter acts as Choose only when that button is allowed. buttonOK_Click ignores its
@@ -846,7 +846,7 @@ namespace JaldaDor
 
         private void oucdpcc1_OUCCDPCCChanged(object sender, VELVETRO.OUCCDPCCEventArgs e)
         {
-            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.Selection) /// сохраняет настройки по умолчанию
+            if (OAFormShowMode == OA_InterfaceOptions.OAFormShowModeENUM.MDIChildForm) /// сохраняет настройки по умолчанию
             {
                 // In Selection mode, every change is saved at once, so the next Selection window
                 // opens with it.
@@ -1069,7 +1069,7 @@ namespace JaldaDor
             if (ObjectID == 0 && ItemID == 0) return;
 
             //открывать форму или сразу выделять и добавлять
-            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.Modal, this.ActiveDatabase, this.MyDORVOTRO_Interface, 0, ItemID, ObjectID, true);
+            FormBinaryDocuments MyFormBinaryDocuments = new FormBinaryDocuments(OA_InterfaceOptions.OAFormShowModeENUM.ShowDialog, this.ActiveDatabase, this.MyDORVOTRO_Interface, 0, ItemID, ObjectID, true);
             MyFormBinaryDocuments.ShowDialog();
         }
 

@@ -35,7 +35,7 @@ namespace JaldaDor
         public Boolean FinishFlag;  // ჩამოკეტეს ფორმა საბოლოოდ
         public Boolean CancelFlag;  // ჩამოკეტეს ფორმა დათხოვნილ უარი თქვეს ოპერაციაზე
 
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
         private DataBase ActiveDatabase;
         private string PreviousValue;
@@ -72,7 +72,7 @@ namespace JaldaDor
         private bool ShowNumericKeyBoard;
         private ToolTip toolTip1;
         private bool IgnoreCheckedChange = false;
-        public FormCashDeskOperationPayment(DataTable pTableTerminals, double TotalSum, OA_InterfaceOptions.ORIS_Interface pOrisInterface, DataBase pActiveDatabase, SupplyOperation pSupplyOperation, RetailSaleParameters pParameters, DataTable pSupplyOperationTable, DataTable pTableProductForRetailSale, DataTable pPosTerminalDatasetTable, bool pShowNumericKeyBoard = false)
+        public FormCashDeskOperationPayment(DataTable pTableTerminals, double TotalSum, OA_InterfaceOptions.DORVOTRO_Interface pOrisInterface, DataBase pActiveDatabase, SupplyOperation pSupplyOperation, RetailSaleParameters pParameters, DataTable pSupplyOperationTable, DataTable pTableProductForRetailSale, DataTable pPosTerminalDatasetTable, bool pShowNumericKeyBoard = false)
         {
             InitializeComponent();
             MyORIS_Interface = pOrisInterface;
@@ -604,7 +604,7 @@ namespace JaldaDor
             }
             else if (e.ButtonClicked)
             {
-                FormDebitorCreditors MyFormDebitorCreditors = new FormDebitorCreditors(OAFormShowModeENUM.FormNormal, ActiveDatabase, MyORIS_Interface, BO_SupplyOperation.BuyerID.ToString(),"", "", true);
+                FormDebitorCreditors MyFormDebitorCreditors = new FormDebitorCreditors(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, BO_SupplyOperation.BuyerID.ToString(),"", "", true);
                 if (MyFormDebitorCreditors.ShowDialog() == DialogResult.OK)
                 {
                     // Only the first selected ID is used.
@@ -1504,7 +1504,7 @@ namespace JaldaDor
             else if (e.ButtonClicked)
             {
                 // გამოიძახებს "ტიპიური კომენტარების" ფორმას   
-                FormComments MyFormComments = new FormComments(OAFormShowModeENUM.FormNormal, ActiveDatabase, MyORIS_Interface, "", "", "", true);
+                FormComments MyFormComments = new FormComments(OAFormShowModeENUM.ShowDialog, ActiveDatabase, MyORIS_Interface, "", "", "", true);
                 if (MyFormComments.ShowDialog() == DialogResult.OK)
                 {
                     string[] Ss = MyFormComments.SelectedIDs.Split(',');

@@ -17,7 +17,7 @@ namespace JaldaDor
         private string TaskMenuGUID = "F4172FD6-05F9-4464-B44C-A027315692D0";
         private string DBName;//Active DatabaseName
         private DataBase ActiveDatabase = null;
-        private OA_InterfaceOptions.ORIS_Interface MyORIS_Interface;
+        private OA_InterfaceOptions.DORVOTRO_Interface MyORIS_Interface;
 
         private DifferentChartOfAccountsType MyDifferentChartOfAccountsType= new DifferentChartOfAccountsType();
         private VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO_Tools();
@@ -31,7 +31,7 @@ namespace JaldaDor
       //---------------------- Table specific parameters------------------------
         private string ColumnNamesForImport = "OA_DifferentChartOfAccountsTypeID,Name";
         private bool ShowChooseButton = false;
-        private OAFormShowModeENUM OAFormShowMode = OAFormShowModeENUM.Modal;
+        private OAFormShowModeENUM OAFormShowMode = OAFormShowModeENUM.ShowDialog;
         /// <summary>
         /// Callers read SelectedID and SelectedIDs after the form closes.
         /// </summary>
@@ -50,7 +50,7 @@ namespace JaldaDor
                 GetDifferentChartOfAccountsTypeID(this, e);
         }
 
-        public FormDifferentChartOfAccountsType(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface)
+        public FormDifferentChartOfAccountsType(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface)
         {
             // Only one of DBConnection and DBCeConnection is set. The other stays null.
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
@@ -78,7 +78,7 @@ namespace JaldaDor
                }
             catch (Exception err)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0); 
+                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0); 
             }
         }
 
@@ -87,7 +87,7 @@ namespace JaldaDor
         /// prefers the overload that needs no default values. That one leaves ShowChooseButton
         /// false, while this one defaults it to true.
         /// </summary>
-        public FormDifferentChartOfAccountsType(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface,
+        public FormDifferentChartOfAccountsType(OA_InterfaceOptions.OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface,
             string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true)
         {
             isDBCompactEdition = pActiveDatabase.isDBCompactEdition;
@@ -120,14 +120,14 @@ namespace JaldaDor
            }
             catch (Exception err)
             {
-                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.ERROR, this.Name, this.Name, "", "", 0);
+                ActiveDatabase.ErrorAdd(-1, "Error!", err.ToString(), "", ErrorTypeENUM.ErrorType_Error, this.Name, this.Name, "", "", 0);
             }
         }
 
 
         private void Init()
         {
-            if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 // Control mode uses Cursor.Current, and the other modes use
                 // Application.UseWaitCursor with DoEvents so the cursor repaints. The end of Init
@@ -199,13 +199,13 @@ namespace JaldaDor
             dataTreeGridView1.EnableCopy = true;
             dataTreeGridView1.EnablePaste = true;
             
-                       if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+                       if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 this.MinimumSize = new System.Drawing.Size(0, 0);
                 // In control mode, filter and sort are restored per form and per database, under
                 // "FormName/DBName". FormClosing writes them back under the same key.
                 FilterXML = MyVELVETRO_Tools.GetSetting("CurrentFilter", this.Name + "/" + DBName, "", MyORIS_Interface, true);
-                if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+                if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
                 {
                     Filter = MyVELVETRO_Tools.GetWHERE_From_FilterXML(FilterXML);
                 }
@@ -242,7 +242,7 @@ namespace JaldaDor
                 toolStripTools, toolStripMiscellaneous, toolsToolStripMenuItem, TaskMenuGUID);
 
             TranslateMDIForm();
-            if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 Cursor.Current = Cursors.Default;
             }
@@ -266,7 +266,7 @@ namespace JaldaDor
             }
             // ListRefresh replaces the DataTable field. Callers must read the field only after
             // this returns before handing it to the grid.
-            MyDifferentChartOfAccountsType.ListRefresh(ref DataTable, Filter); 
+            MyDifferentChartOfAccountsType.ListRefresh(ref DataTable, Filter, SORT_String); 
             //-------------------
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
         }
@@ -298,7 +298,7 @@ namespace JaldaDor
 
         private void FormDifferentChartOfAccountsType_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 MyVELVETRO_Tools.SetSetting("CurrentFilter", this.Name + "/" + DBName, FilterXML, MyORIS_Interface);
                 MyVELVETRO_Tools.SetSetting("CurrentSort", this.Name + "/" + DBName, SORT_String, MyORIS_Interface);
@@ -567,7 +567,7 @@ namespace JaldaDor
 
         private void FormDifferentChartOfAccountsType_KeyDown(object sender, KeyEventArgs e)
         {
-            if (OAFormShowMode == OAFormShowModeENUM.AsControl)
+            if (OAFormShowMode == OAFormShowModeENUM.MDIChildForm)
             {
                 return;
             }
@@ -820,13 +820,13 @@ namespace JaldaDor
             {
           
               ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [" + ImportObject.IDFieldName + "]", ""
-                        , ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                        , ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }   
             if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Name"))
             {              
                 ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Name</T>]", ""
-                           , ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                           , ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                 return false;
             }
             return true;
@@ -940,7 +940,7 @@ namespace JaldaDor
             //------fill columns names
             if (row[PasteObject.IDFieldName].ToString() == "") {
                 ActiveDatabase.ErrorAdd(0, "", "[" + PasteObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" +
-                (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ERROR, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
+                (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataSetColumns", "JaldaDor");
                 return false; 
             }
             

@@ -49,9 +49,9 @@ namespace JaldaDor
                 // describes the same three conditions so the form can show them as editable
                 // criteria. If you change one, change the other.
                 FormAccounts fp = new FormAccounts(
-                    OAFormShowModeENUM.FormShowModeSimpleDialog,
+                    OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
-                    this.MyORIS_Interface,
+                    this.MyDORVOTRO_Interface,
                     this.MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tstr) + "%' ESCAPE '╚' " +
                     "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +
@@ -167,9 +167,9 @@ namespace JaldaDor
                 // WHERE string and the Fields block state the same filter and must be kept in
                 // step.
                 FormAccounts fp = new FormAccounts(
-                    OAFormShowModeENUM.FormShowModeSimpleDialog,
+                    OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
-                    this.MyORIS_Interface,
+                    this.MyDORVOTRO_Interface,
                     this.MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tstr) + "%' ESCAPE '╚' " +
                     "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +
@@ -270,9 +270,9 @@ namespace JaldaDor
                 // The lookup lists only accounts without an item or debitor/creditor link. Keep
                 // the SQL string and the Fields description identical in meaning.
                 FormAccounts fp = new FormAccounts(
-                    OAFormShowModeENUM.FormShowModeSimpleDialog,
+                    OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
-                    this.MyORIS_Interface,
+                    this.MyDORVOTRO_Interface,
                     this.MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tstr) + "%' ESCAPE '╚' " +
                     "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +
@@ -374,9 +374,9 @@ namespace JaldaDor
                 // Same account filter as the other pickers: prefix match, no item link, no
                 // debitor/creditor link.
                 FormAccounts fp = new FormAccounts(
-                    OAFormShowModeENUM.FormShowModeSimpleDialog,
+                    OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
-                    this.MyORIS_Interface,
+                    this.MyDORVOTRO_Interface,
                     this.MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tstr) + "%' ESCAPE '╚' " +
                     "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +
@@ -477,9 +477,9 @@ namespace JaldaDor
                 // Lookup restricted to accounts with no item and no debitor/creditor. The SQL and
                 // the criteria description must match.
                 FormAccounts fp = new FormAccounts(
-                    OAFormShowModeENUM.FormShowModeSimpleDialog,
+                    OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
-                    this.MyORIS_Interface,
+                    this.MyDORVOTRO_Interface,
                     this.MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tstr) + "%' ESCAPE '╚' " +
                     "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +
@@ -579,9 +579,9 @@ namespace JaldaDor
                 // Same three-condition account filter as the other pickers. Keep both
                 // representations in sync.
                 FormAccounts fp = new FormAccounts(
-                    OAFormShowModeENUM.FormShowModeSimpleDialog,
+                    OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
-                    this.MyORIS_Interface,
+                    this.MyDORVOTRO_Interface,
                     this.MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tstr) + "%' ESCAPE '╚' " +
                     "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +
@@ -681,9 +681,9 @@ namespace JaldaDor
                 String tstr = e.ComboBoxValue.Trim();
                 // The lookup shows only accounts not tied to an item or a debitor/creditor.
                 FormAccounts fp = new FormAccounts(
-                    OAFormShowModeENUM.FormShowModeSimpleDialog,
+                    OAFormShowModeENUM.ShowDialog,
                     this.ActiveDatabase,
-                    this.MyORIS_Interface,
+                    this.MyDORVOTRO_Interface,
                     this.MyAccount.ID.ToString(),
                     "<MainInfo SQL_WHERESring=\"[ViewOA_Accounts].[Account] LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(tstr) + "%' ESCAPE '╚' " +
                     "AND [ViewOA_Accounts].[OA_ItemsID] Is null " +
