@@ -29,6 +29,8 @@ namespace SqlServer
             Folder = Path.GetFullPath(args.Length > 1 ? args[1] : ".");
             Directory.CreateDirectory(Folder);
             Databases.Init();
+            // statements that fail are written to ERRORLOG in the folder
+            Console.SetError(new StreamWriter(Path.Combine(Folder, "ERRORLOG"), true) { AutoFlush = true });
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             Console.WriteLine("SQL Server stand-in listening on 127.0.0.1," + port + " (" + Folder + ")");
@@ -124,8 +126,6 @@ CREATE TABLE sys_sysprocesses (spid int, dbid int, loginame nvarchar(128), statu
         {
             string n = Find(name);
             if (n == null || n == "master") throw new ServerError(3701, "Cannot drop the database '" + name + "', because it does not exist or you do not have permission.");
-            if (Program.Sessions.Keys.Any(s => n.Equals(s.DatabaseName, StringComparison.OrdinalIgnoreCase)))
-                throw new ServerError(3702, "Cannot drop database \"" + n + "\" because it is currently in use.");
             File.Delete(PathOf(n));
         }
 

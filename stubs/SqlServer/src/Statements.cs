@@ -22,6 +22,7 @@ namespace SqlServer
         static readonly Regex BackupDb = new Regex(@"^BACKUP\s+DATABASE\s+" + Name + @"\s+TO\s+DISK\s*=\s*" + Name, I);
         static readonly Regex RestoreList = new Regex(@"^RESTORE\s+FILELISTONLY\s+FROM\s+DISK\s*=\s*" + Name, I);
         static readonly Regex RestoreDb = new Regex(@"^RESTORE\s+DATABASE\s+" + Name + @"\s+FROM\s+DISK\s*=\s*" + Name, I);
+        static readonly Regex AlterDb = new Regex(@"^ALTER\s+DATABASE\b", I);
         static readonly Regex SetOption = new Regex(@"^SET\s+(?!IDENTITY_INSERT\b)(\w+)\s+(\w+)", I);
         static readonly Regex TranText = new Regex(@"^(BEGIN\s+TRAN(SACTION)?|COMMIT(\s+TRAN(SACTION)?)?|ROLLBACK(\s+TRAN(SACTION)?)?)\s*\w*\s*$", I);
         static readonly Regex ServerProperty = new Regex(@"SERVERPROPERTY\s*\(\s*N?'(\w+)'\s*\)", I);
@@ -60,6 +61,11 @@ namespace SqlServer
                 string old = DatabaseName;
                 Use(name);
                 EnvChange(1, name, old);
+                Done(0, 0, more);
+            }
+            else if (AlterDb.IsMatch(text))
+            {
+                // database options (single user, recovery...) have no meaning for a SQLite file
                 Done(0, 0, more);
             }
             else if ((m = CreateDb.Match(text)).Success)
@@ -102,9 +108,13 @@ namespace SqlServer
                 text = Regex.Replace(text, @"@@TRANCOUNT\b", transaction == null ? "0" : "1", RegexOptions.IgnoreCase);
                 text = Regex.Replace(text, @"@@SPID\b", Spid.ToString(), RegexOptions.IgnoreCase);
                 text = Regex.Replace(text, @"\bDB_NAME\s*\(\s*\)", "'" + DatabaseName + "'", RegexOptions.IgnoreCase);
-                if (Catalog.IsMatch(text) || DbId.IsMatch(text) || DbName.IsMatch(text))
+                text = ServerDdl(text);
+                bool catalog = Catalog.IsMatch(text) || DbId.IsMatch(text) || DbName.IsMatch(text);
+                text = Catalog.Replace(text, c => c.Groups[3].Success ? "sysdatabases" : "sys_" + c.Groups[2].Value.ToLowerInvariant());
+                // the default schema: [dbo].[Table] -> [Table]
+                text = Regex.Replace(text, @"(?<![\w\].])(\[dbo\]|\bdbo)\s*\.\s*(?=[\[\w""])", "", RegexOptions.IgnoreCase);
+                if (catalog)
                 {
-                    text = Catalog.Replace(text, c => c.Groups[3].Success ? "sysdatabases" : "sys_" + c.Groups[2].Value.ToLowerInvariant());
                     text = DbId.Replace(text, c => "(SELECT database_id FROM sys_databases WHERE name = " + c.Groups[1].Value + ")");
                     text = DbName.Replace(text, c => "(SELECT name FROM sys_databases WHERE database_id = " + c.Groups[1].Value + ")");
                     using (var master = Master())
@@ -115,6 +125,17 @@ namespace SqlServer
                 }
                 else Run(text, ps, more, db);
             }
+        }
+
+        // storage clauses of SQL Server DDL that SQL CE (and so the translation) does not have
+        static string ServerDdl(string text)
+        {
+            if (!Regex.IsMatch(text, @"^\s*(CREATE|ALTER)\b", RegexOptions.IgnoreCase)) return text;
+            if (Regex.IsMatch(text, @"^\s*ALTER\s+TABLE\s+\S+\s+(NO)?CHECK\s+CONSTRAINT\b", RegexOptions.IgnoreCase)) return "SELECT 0 WHERE 0";
+            text = Regex.Replace(text, @"\b(NON)?CLUSTERED\b", "", RegexOptions.IgnoreCase);
+            text = Regex.Replace(text, @"\bWITH\s*\(\s*(PAD_INDEX|STATISTICS_NORECOMPUTE|IGNORE_DUP_KEY|ALLOW_ROW_LOCKS|ALLOW_PAGE_LOCKS|FILLFACTOR|SORT_IN_TEMPDB|DROP_EXISTING|ONLINE|DATA_COMPRESSION)\b[^)]*\)", "", RegexOptions.IgnoreCase);
+            text = Regex.Replace(text, @"\b(TEXTIMAGE_)?ON\s+\[PRIMARY\]", "", RegexOptions.IgnoreCase);
+            return Regex.Replace(text, @"\bWITH\s+(NO)?CHECK\s+(?=ADD\b)", "", RegexOptions.IgnoreCase);
         }
 
         static SqlCeConnection Master() { return Databases.Open("master"); }
