@@ -26,7 +26,7 @@ namespace SqlServer
         static readonly Regex SetOption = new Regex(@"^SET\s+(?!IDENTITY_INSERT\b)(\w+)\s+(\w+)", I);
         static readonly Regex TranText = new Regex(@"^(BEGIN\s+TRAN(SACTION)?|COMMIT(\s+TRAN(SACTION)?)?|ROLLBACK(\s+TRAN(SACTION)?)?)\s*\w*\s*$", I);
         static readonly Regex ServerProperty = new Regex(@"SERVERPROPERTY\s*\(\s*N?'(\w+)'\s*\)", I);
-        static readonly Regex Catalog = new Regex(@"\b(?:master\s*\.\s*(?:dbo\s*)?\.\s*)?(?:(sys)\s*\.\s*(databases|master_files|sysprocesses)|(?:dbo\s*\.\s*)?(sysdatabases))\b", I);
+        static readonly Regex Catalog = new Regex(@"\b(?:master\s*\.\s*(?:(?:dbo\s*)?\.\s*)?)?(?:(sys)\s*\.\s*(databases|master_files|sysprocesses)|(?:dbo\s*\.\s*)?(sysdatabases))\b", I);
         static readonly Regex DbId = new Regex(@"\bDB_ID\s*\(([^()]*)\)", I);
         static readonly Regex DbName = new Regex(@"\bDB_NAME\s*\(([^()]*)\)", I);
         bool fmtOnly, browse;
@@ -109,6 +109,7 @@ namespace SqlServer
                 text = Regex.Replace(text, @"@@SPID\b", Spid.ToString(), RegexOptions.IgnoreCase);
                 text = Regex.Replace(text, @"\bDB_NAME\s*\(\s*\)", "'" + DatabaseName + "'", RegexOptions.IgnoreCase);
                 text = ServerDdl(text);
+                text = Regex.Replace(text, @"\bCHARINDEX\s*\(\s*((?:[^,()]|\([^()]*\))+?)\s*,\s*((?:[^,()]|\([^()]*\))+?)\s*\)", "instr($2, $1)", RegexOptions.IgnoreCase);
                 bool catalog = Catalog.IsMatch(text) || DbId.IsMatch(text) || DbName.IsMatch(text);
                 text = Catalog.Replace(text, c => c.Groups[3].Success ? "sysdatabases" : "sys_" + c.Groups[2].Value.ToLowerInvariant());
                 // the default schema: [dbo].[Table] -> [Table]
