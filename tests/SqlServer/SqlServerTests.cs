@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -14,24 +15,26 @@ using Xunit;
 
 namespace Tests
 {
-    // The SQL Server jobs against the replacement in stubs/SqlServer, started on a free loopback port: a local template moved
-    // to the server by MoveSQLDB, opened with DataBase.DatabaseConnection(server, ...) behind the licence check.
-    [Collection("HASP_Tools")]
-    public class SqlServerTests : IDisposable
+    // The replacement in stubs/SqlServer started on a free loopback port, and a local template moved to it by MoveSQLDB.
+    public sealed class SqlServerFixture : IDisposable
     {
         const string Template = "InitDatabaseEntrepreneurialEn.sdf";
         readonly string Folder = Path.Combine(Path.GetTempPath(), "SqlServerTests_" + Guid.NewGuid().ToString("N"));
         readonly Process Server;
-        readonly string ServerName;
+        public readonly string ServerName;
+        public readonly bool Moved;
+        public readonly string MoveErrors;
 
-        public SqlServerTests()
+        public SqlServerFixture()
         {
-            Directory.SetCurrentDirectory(Application.StartupPath);
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(dir, "install", Template)))
                 dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            if (!File.Exists(Path.Combine(Application.StartupPath, Template)))
-                File.Copy(Path.Combine(dir, "install", Template), Path.Combine(Application.StartupPath, Template), true);
+            // MoveSQLDB reads the template beside the program (Application.StartupPath, shared by other runs): a copy of our own
+            // is named from there
+            Directory.CreateDirectory(Folder);
+            File.Copy(Path.Combine(dir, "install", Template), Path.Combine(Folder, Template));
+            string Source = string.Concat(Enumerable.Repeat("..\\", Application.StartupPath.TrimEnd('/').Split('/').Length - 1)) + Path.Combine(Folder, Template).TrimStart('/');
             TcpListener Probe = new TcpListener(IPAddress.Loopback, 0);
             Probe.Start();
             int Port = ((IPEndPoint)Probe.LocalEndpoint).Port;
@@ -44,41 +47,88 @@ namespace Tests
                 try { using (new TcpClient("127.0.0.1", Port)) break; }
                 catch (SocketException) { Thread.Sleep(200); }
             }
+            var Move = new MoveSQLDB();
+            Moved = Move.CreateDataBase(Source, ServerName, false, "Firm", "sa", "sa", 15, 60, new ORIS_Interface()) && File.Exists(Path.Combine(Folder, "Firm.mdf"));
+            MoveErrors = Move.ErrorDescription + " " + Move.ErrorCommend;
         }
 
         public void Dispose()
         {
-            HASP_Tools.HASP_LogOut();
             Server.Kill();
             Server.WaitForExit();
             try { Directory.Delete(Folder, true); } catch { }
         }
+    }
 
-        DataBase Open(string DatabaseName)
+    // The SQL Server jobs through the project's classes: the moved database opened with DataBase.DatabaseConnection(server, ...)
+    // behind the licence check.
+    [Collection("HASP_Tools")]
+    public class SqlServerTests : IDisposable, IClassFixture<SqlServerFixture>
+    {
+        readonly SqlServerFixture Fixture;
+        DataBase db;
+
+        public SqlServerTests(SqlServerFixture Fixture)
         {
-            // the state a successful key login leaves (a DataBase that goes away logs the key out)
-            typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
-            typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
-            var db = new DataBase();
-            bool opened = db.DatabaseConnection(ServerName, false, "sa", "sa", DatabaseName, 15, 60, "sa", "", true);
+            this.Fixture = Fixture;
+            Assert.True(Fixture.Moved, Fixture.MoveErrors);
+        }
+
+        public void Dispose()
+        {
+            if (db != null) db.CloseDatabase();
+            HASP_Tools.HASP_LogOut();
+        }
+
+        string Errors()
+        {
             string errors = "";
             foreach (DataRow row in db.ErrorDataTable.Rows) errors += row["Description"] + " " + row["Comment"] + "\n";
-            Assert.True(opened, errors);
-            return db;
+            return errors;
+        }
+
+        void Open(string DatabaseName)
+        {
+            // the state a successful key login leaves (after the finalizers of earlier DataBase objects, which log the key out)
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
+            typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
+            db = new DataBase();
+            Assert.True(db.DatabaseConnection(Fixture.ServerName, false, "sa", "sa", DatabaseName, 15, 60, "sa", "", true), Errors());
         }
 
         [Fact]
         public void DatabaseMovedToTheServerOpensAndReadsItsParameters()
         {
-            var Move = new MoveSQLDB();
-            Assert.True(Move.CreateDataBase(Template, ServerName, false, "Firm", "sa", "sa", 15, 60, new ORIS_Interface()), Move.ErrorDescription + " " + Move.ErrorCommend);
-            Assert.True(File.Exists(Path.Combine(Folder, "Firm.mdf")));
-            DataBase db = Open("Firm");
+            Open("Firm");
             Assert.False(db.isDBCompactEdition);
             Assert.Equal(1, db.OA_UsersID);
             Assert.Equal("1", db.DatabaseLanguage);
             Assert.Equal(11, new DORVOTRO_Tools().GetSQLVersion(db.MSSQLProductVersion));
-            db.CloseDatabase();
+        }
+
+        [Fact]
+        public void CurrencyAddedAndChangedOnTheServerIsReadBack()
+        {
+            Open("Firm");
+            Currency MyCurrency = new Currency();
+            Assert.True(MyCurrency.AddNew(db), Errors());
+            MyCurrency.Currency_ = "USD";
+            MyCurrency.Name = "US dollar";
+            MyCurrency.RateDate = new DateTime(2024, 3, 1);
+            MyCurrency.Rate = 2.7;
+            MyCurrency.NumberOfUnits = 1;
+            Assert.True(MyCurrency.Update(true), Errors());
+            Currency Read = new Currency();
+            Assert.True(Read.GetByID(MyCurrency.ID, new DateTime(2024, 3, 5), db, false), Errors());
+            Assert.Equal("US dollar", Read.Name);
+            Assert.Equal(2.7, Read.Rate, 6);
+            Read.Name = "Dollar";
+            Assert.True(Read.Update(), Errors());
+            Currency Changed = new Currency();
+            Assert.True(Changed.GetByID(MyCurrency.ID, new DateTime(2024, 3, 5), db, false), Errors());
+            Assert.Equal("Dollar", Changed.Name);
         }
     }
 }
