@@ -19,6 +19,8 @@ namespace SqlServer
         readonly Stream stream;
         internal readonly int Spid = Interlocked.Increment(ref lastSpid);
         internal string DatabaseName = "master";
+        string loginDatabase = "master";
+        byte status;
         SqlCeConnection db;
         SqlCeTransaction transaction;
         long transactionId;
@@ -37,6 +39,8 @@ namespace SqlServer
                 while ((m = ReadMessage(out type)) != null)
                 {
                     output.SetLength(0);
+                    // a pooled connection taken again: back to the login's database
+                    if ((status & 0x18) != 0 && type != 0x10 && type != 0x12 && !DatabaseName.Equals(loginDatabase, StringComparison.OrdinalIgnoreCase) && Databases.Find(loginDatabase) != null) Use(Databases.Find(loginDatabase));
                     switch (type)
                     {
                         case 0x12: PreLogin(); break;
@@ -72,6 +76,7 @@ namespace SqlServer
             while (true)
             {
                 if (!ReadFull(h, 8)) return null;
+                if (body.Length == 0) status = h[1];
                 type = h[0];
                 int len = (h[2] << 8) | h[3];
                 var data = new byte[len - 8];
@@ -190,6 +195,7 @@ namespace SqlServer
                 return false;
             }
             Use(name);
+            loginDatabase = name;
             Program.Sessions[this] = user.Length > 0 ? user : Environment.UserName;
             EnvChange(1, name, "master");
             Token(0xE3, () => { B(7); B(5); Bytes(Collation); B(0); });

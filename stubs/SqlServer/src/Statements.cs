@@ -110,6 +110,10 @@ namespace SqlServer
                 text = Regex.Replace(text, @"\bDB_NAME\s*\(\s*\)", "'" + DatabaseName + "'", RegexOptions.IgnoreCase);
                 text = ServerDdl(text);
                 text = Regex.Replace(text, @"\bCHARINDEX\s*\(\s*((?:[^,()]|\([^()]*\))+?)\s*,\s*((?:[^,()]|\([^()]*\))+?)\s*\)", "instr($2, $1)", RegexOptions.IgnoreCase);
+                // the database's own objects: sysobjects and OBJECT_ID('[dbo].[name]'[, type]) over SQLite's catalog
+                text = Regex.Replace(text, @"(?<![\w.])(?:\[?dbo\]?\s*\.\s*)?\[?sysobjects\]?", "(SELECT rowid AS id, name, CASE type WHEN 'table' THEN 'U' WHEN 'view' THEN 'V' ELSE 'K' END AS xtype FROM sqlite_master)", RegexOptions.IgnoreCase);
+                text = Regex.Replace(text, @"\bOBJECT_ID\s*\(\s*([^,()]+?)\s*(?:,\s*N?'(\w+)'\s*)?\)", o => "(SELECT rowid FROM sqlite_master WHERE type IN (" + (o.Groups[2].Value.ToUpperInvariant() == "U" ? "'table'" : o.Groups[2].Value.ToUpperInvariant() == "V" ? "'view'" : "'table','view'")
+                    + ") AND lower(name) = lower(replace(replace(replace(replace(" + o.Groups[1].Value + ", '[dbo].', ''), 'dbo.', ''), '[', ''), ']', '')))", RegexOptions.IgnoreCase);
                 bool catalog = Catalog.IsMatch(text) || DbId.IsMatch(text) || DbName.IsMatch(text);
                 text = Catalog.Replace(text, c => c.Groups[3].Success ? "sysdatabases" : "sys_" + c.Groups[2].Value.ToLowerInvariant());
                 // the default schema: [dbo].[Table] -> [Table]
