@@ -907,7 +907,7 @@ CREATE TABLE [OA_MenuDesable] (
 );
 CREATE TABLE [OA_OperPeriods] (
     [OA_OperPeriodsID] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [Type] int NULL,
+    [Type] nvarchar(1) COLLATE NOCASE NULL,
     [DateFrom] datetime NULL,
     [DateTo] datetime NULL,
     [OA_DepartmentsID] int NULL,
