@@ -61,6 +61,20 @@ namespace Tests
 
         static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
+        // Answers the next screen of type T once it is shown (inside the modal loop that opened it).
+        static void WhenShown<T>(Action<T> Answer) where T : Form
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                T shown = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (shown == null) return;
+                timer.Stop();
+                Answer(shown);
+            };
+            timer.Start();
+        }
+
         object Scalar(string SQL) => new System.Data.SqlServerCe.SqlCeCommand(SQL, db.DBCeConnection).ExecuteScalar();
 
         [Theory]
@@ -72,6 +86,25 @@ namespace Tests
             string name = Scalar("SELECT [Name] FROM [" + Table + "]").ToString();
             Assert.Contains(Rows(form).Rows.Cast<DataRow>(), r => r["Name"].ToString() == name);
             form.Dispose();
+        }
+    
+        [Fact]
+        public void CityAddedThroughTheCityListEditorIsInTheList()
+        {
+            Form list = OpenFromTaskMenu("FormCity");
+            list.Show();
+            Application.DoEvents();
+            WhenShown<JaldaDor.FormCityUpdate>(f =>
+            {
+                Field<TextBox>(f, "textBoxName").Text = "Batumi";
+                Field<Button>(f, "buttonOK").PerformClick();
+            });
+            // the list's add action
+            list.GetType().GetMethod("CallFormUpdate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { (int)ActionTypeENUM.ActionType_Insert, false });
+
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [OA_City] WHERE [Name] = 'Batumi'")));
+            Assert.Contains(Rows(list).Rows.Cast<DataRow>(), r => r["Name"].ToString() == "Batumi");
+            list.Dispose();
         }
     }
 }
