@@ -62,13 +62,14 @@ namespace Tests
         static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
         // Answers the next screen of type T once it is shown (inside the modal loop that opened it).
-        static void WhenShown<T>(Action<T> Answer) where T : Form
+        // Answers the form once it shows and Ready says its Load has run to the end.
+        static void WhenShown<T>(Action<T> Answer, Func<T, bool> Ready = null) where T : Form
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 T shown = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (shown == null) return;
+                if (shown == null || (Ready != null && !Ready(shown))) return;
                 timer.Stop();
                 Answer(shown);
             };
@@ -98,7 +99,7 @@ namespace Tests
             {
                 Field<TextBox>(f, "textBoxName").Text = "Batumi";
                 Field<Button>(f, "buttonOK").PerformClick();
-            });
+            }, f => Field<object>(f, "_dirtyTracker") != null);
             // the list's add action
             list.GetType().GetMethod("CallFormUpdate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { (int)ActionTypeENUM.ActionType_Insert, false });
 
