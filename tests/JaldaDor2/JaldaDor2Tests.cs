@@ -1,0 +1,99 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GalmeBex;
+using OA_BusinessObject;
+using OA_InterfaceOptions;
+using Xunit;
+
+namespace Tests
+{
+    // The accounting screens as the task menu opens them, over a local database made from the template, behind the licence check.
+    [Collection("HASP_Tools")]
+    public class JaldaDor2Tests : IDisposable
+    {
+        readonly string DatabaseFile = Path.Combine(Path.GetTempPath(), "JaldaDor2Tests_" + Guid.NewGuid().ToString("N") + ".sdf");
+        readonly DataBase db = new DataBase();
+
+        public JaldaDor2Tests()
+        {
+            // a copy of the template of this build
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf")))
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            File.Copy(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf"), DatabaseFile);
+            // the state a successful key login leaves
+            typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
+            typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
+            typeof(HASP_Tools).GetProperty("LicenseType").SetValue(null, LicenseTypeENUM.LicenseTypeENUM_MultyCurrency);
+            foreach (string licence in new[] { "LicenseManagerialAccounting", "LicenseBudgetAccounting", "LicenseManufacturing" })
+                typeof(HASP_Tools).GetProperty(licence).SetValue(null, 1);
+            Assert.True(db.DatabaseConnection(DatabaseFile, "SA", ""));
+        }
+
+        public void Dispose()
+        {
+            foreach (Form open in Application.OpenForms.Cast<Form>().ToArray()) open.Dispose();
+            db.CloseDatabase();
+            HASP_Tools.HASP_LogOut();
+            try { File.Delete(DatabaseFile); } catch { }
+        }
+
+        // As the main program does: the task menu row names the DLL and the form, constructed as an MDI child
+        // (without an interface object: a bare one leaves the grid's settings waiting under Mono).
+        Form OpenFromTaskMenu(string FormName)
+        {
+            // the row of OA_TaskMenu that opens the screen
+            DataTable menu = new DataTable();
+            var select = new System.Data.SqlServerCe.SqlCeCommand("SELECT [DLL],[FormName] FROM [OA_TaskMenu] WHERE [FormName] = @FormName", db.DBCeConnection);
+            select.Parameters.AddWithValue("@FormName", FormName);
+            new System.Data.SqlServerCe.SqlCeDataAdapter(select).Fill(menu);
+            DataRow row = menu.Rows[0];
+            Assembly assembly = Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(typeof(JaldaDor.FormCity).Assembly.Location), row["DLL"] + ".dll"));
+            Type type = assembly.GetType(row["DLL"].ToString().Trim() + "." + row["FormName"].ToString().Trim());
+            return (Form)Activator.CreateInstance(type, new object[] { OAFormShowModeENUM.MDIChildForm, db, null });
+        }
+
+        static DataTable Rows(Form form) => Field<VELVETRO.DataTreeGridView>(form, "dataTreeGridView1").SourceDataTable;
+
+        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+
+        // Answers the next screen of type T once it is shown (inside the modal loop that opened it).
+        static void WhenShown<T>(Action<T> Answer) where T : Form
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                T shown = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (shown == null) return;
+                timer.Stop();
+                Answer(shown);
+            };
+            timer.Start();
+        }
+
+        object Scalar(string SQL) => new System.Data.SqlServerCe.SqlCeCommand(SQL, db.DBCeConnection).ExecuteScalar();
+
+        [Fact]
+        public void ManufacturerAddedThroughTheManufacturerListEditorIsInTheList()
+        {
+            Form list = OpenFromTaskMenu("FormManufacturers");
+            list.Show();
+            Application.DoEvents();
+            WhenShown<JaldaDor.FormManufacturersUpdate>(f =>
+            {
+                Field<TextBox>(f, "textBoxName").Text = "Rustavi Steel";
+                Field<Button>(f, "buttonOK").PerformClick();
+            });
+            // the list's add action
+            list.GetType().GetMethod("CallFormUpdate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { (int)ActionTypeENUM.ActionType_Insert, false });
+
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [OA_Manufacturers] WHERE [Name] = 'Rustavi Steel'")));
+            Assert.Contains(Rows(list).Rows.Cast<DataRow>(), r => r["Name"].ToString() == "Rustavi Steel");
+            list.Dispose();
+        }
+    }
+}
