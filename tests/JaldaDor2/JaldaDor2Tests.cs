@@ -61,14 +61,15 @@ namespace Tests
 
         static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
-        // Answers the next screen of type T once it is shown (inside the modal loop that opened it).
-        static void WhenShown<T>(Action<T> Answer) where T : Form
+        // Answers the next screen of type T once it is shown (inside the modal loop that opened it)
+        // and Ready says its Load has run to the end.
+        static void WhenShown<T>(Action<T> Answer, Func<T, bool> Ready) where T : Form
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 T shown = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (shown == null) return;
+                if (shown == null || !Ready(shown)) return;
                 timer.Stop();
                 Answer(shown);
             };
@@ -87,7 +88,7 @@ namespace Tests
             {
                 Field<TextBox>(f, "textBoxName").Text = "Rustavi Steel";
                 Field<Button>(f, "buttonOK").PerformClick();
-            });
+            }, f => Field<object>(f, "_dirtyTracker") != null);
             // the list's add action
             list.GetType().GetMethod("CallFormUpdate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { (int)ActionTypeENUM.ActionType_Insert, false });
 
