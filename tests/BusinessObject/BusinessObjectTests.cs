@@ -23,10 +23,7 @@ namespace Tests
             while (!File.Exists(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf")))
                 dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
             File.Copy(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf"), DatabaseFile);
-            // The state a successful key login leaves (after the finalizers of earlier DataBase objects, which log the key out).
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-            typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
+            KeyState.LoggedIn();
             typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
             Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
         }

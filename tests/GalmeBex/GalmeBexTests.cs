@@ -47,10 +47,7 @@ namespace Tests
         // The state a successful key login leaves.
         private static void SetKeyLoggedIn()
         {
-            // a DataBase finalized later would log the key out under this test
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-            typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
+            KeyState.LoggedIn();
         }
 
         private DataTable[] NewRecord(string Name, params string[] Items)

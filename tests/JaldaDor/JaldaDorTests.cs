@@ -26,10 +26,7 @@ namespace Tests
                 dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
             File.Copy(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf"), DatabaseFile);
             // the state a successful key login leaves
-            // a DataBase finalized later would log the key out under this test
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-            typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
+            KeyState.LoggedIn();
             typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
             typeof(HASP_Tools).GetProperty("LicenseType").SetValue(null, LicenseTypeENUM.LicenseTypeENUM_MultyCurrency);
             foreach (string licence in new[] { "LicenseManagerialAccounting", "LicenseBudgetAccounting", "LicenseManufacturing" })

@@ -89,10 +89,7 @@ namespace Tests
 
         void Open(string DatabaseName)
         {
-            // the state a successful key login leaves (after the finalizers of earlier DataBase objects, which log the key out)
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-            typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
+            KeyState.LoggedIn();
             typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
             db = new DataBase();
             Assert.True(db.DatabaseConnection(Fixture.ServerName, false, "sa", "sa", DatabaseName, 15, 60, "sa", "", true), Errors());

@@ -25,10 +25,7 @@ namespace Tests
         // the state a successful key login leaves (a DataBase that goes away logs the key out)
         static void KeyLoggedIn()
         {
-            // a DataBase finalized later would log the key out under the next test
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-            typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
+            KeyState.LoggedIn();
             typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
         }
 

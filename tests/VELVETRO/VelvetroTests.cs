@@ -33,10 +33,7 @@ namespace Tests
                 dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
             File.Copy(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf"), DatabaseFile);
             // The state a successful key login leaves.
-            // a DataBase finalized later would log the key out under this test
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-            typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
+            KeyState.LoggedIn();
             typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
             Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", "", true));
             // The main program shows what the connection left in the error list before it opens screens.
