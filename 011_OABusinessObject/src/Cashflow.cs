@@ -1,0 +1,368 @@
+using System;
+using System.IO;
+using System.Data;
+using System.Data.SqlClient;
+using System.Data.SqlServerCe;
+using System.Reflection;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using GalmeBex;
+
+namespace OA_BusinessObject
+{
+    /// <summary>
+    /// The cash-flow report: the entries on the money accounts of OA_CashFlowAccounts in the DPCC
+    /// period, summed by the entry's cashflow category, one result column per split period.
+    /// SortType of the rows, expanded (ReportType 0): 0 opening balance, 1 inflow, 2 inflow of a
+    /// category, 3 inflow without category, 4 outflow, 5 outflow of a category, 6 outflow without
+    /// category, 7 closing balance. Compressed (1): 0 opening balance, 1 net flow of a category,
+    /// 2 net flow without category, 3 closing balance.
+    /// </summary>
+    [ComVisible(true)]
+    public class Cashflow : System.IDisposable
+    {
+        #region Init
+
+        public string ViewName = "ViewOA_CashflowCategories";
+        public string TableName = "OA_CashflowCategories";
+        public string IDFieldName = "OA_CashflowCategoriesID";
+
+        private DORVOTRO_Tools MyDORVOTRO_Tools = new DORVOTRO_Tools();
+        private Tools MyTools = new Tools();
+
+        public DataTable ResultColumns = new DataTable();
+        public int BaseTableColumnsCount = 0;
+        #endregion
+
+        #region  Parametrs
+        private DataBase ActiveDatabase;
+        private DORVOTRO_Tools.SaveDataToDatabasestruct[] MySaveDataToDatabaseForList;
+        private DataTable[] WorkingDataTableForList;
+        private SqlDataAdapter DBSqlDataAdapter;
+        private SqlCeDataAdapter DBCeSqlCeDataAdapter;
+        #endregion
+
+        #region Disposable
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                WorkingDataTableForList = null;
+                ResultColumns = null;
+                MyDORVOTRO_Tools.Dispose();
+                MyTools.Dispose();
+            }
+        }
+        #endregion
+
+        #region Get Set Functions
+        public int PageCount
+        {
+            get
+            {
+                if (MySaveDataToDatabaseForList.Length > 0)
+                {
+                    return MySaveDataToDatabaseForList[0].PageCount;
+                }
+                return 0;
+            }
+        }
+
+        public int RowCount
+        {
+            get
+            {
+                if (MySaveDataToDatabaseForList.Length > 0)
+                {
+                    return MySaveDataToDatabaseForList[0].RowCount;
+                }
+                return 0;
+            }
+        }
+
+        public DataTable GetDataTable(DataBase pActiveDataBase, DPCC pDPCC, int ReportType = 0, int SELECT_TOP_RecordsCount = 0, int PageNumber = 0)
+        {
+            DataTable ListDataTable = new DataTable();
+            ListFillData(pActiveDataBase, ref ListDataTable, pDPCC.Structure, ReportType, SELECT_TOP_RecordsCount, PageNumber);
+            return ListDataTable;
+        }
+
+        public bool ListFillData(DataBase pActiveDataBase, ref DataTable ListDataTable, DPCCstruct pDPCCstruct, int ReportType = 0, int SELECT_TOP_RecordsCount = 0, int PageNumber = 0)
+        {
+            ActiveDatabase = pActiveDataBase;
+
+            MySaveDataToDatabaseForList = new DORVOTRO_Tools.SaveDataToDatabasestruct[1];
+            WorkingDataTableForList = new DataTable[1];
+
+            MySaveDataToDatabaseForList[0].TableName = ViewName;
+            MySaveDataToDatabaseForList[0].ID_FieldName = IDFieldName;
+            MySaveDataToDatabaseForList[0].SELECT_TOP_RecordsCount = SELECT_TOP_RecordsCount;
+            MySaveDataToDatabaseForList[0].SELECT_PageNumber = PageNumber;
+
+            return ListRefresh(ref ListDataTable, ReportType, pDPCCstruct);
+        }
+
+        public bool ListRefresh(ref DataTable ListDataTable, int ReportType, DPCCstruct pDPCCstruct)
+        {
+            MyDORVOTRO_Tools.InitDPCCstruct(ref pDPCCstruct, true, ActiveDatabase.LicenseType, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
+
+            // One column per split period and "Total"; each category row gets an ID, SortType and
+            // HasResult of its own besides the view's columns.
+            MyTools.GetSplitPeriods(pDPCCstruct.DiapazonSplitPeriod.ToString(), pDPCCstruct.DiapazonStartDate.Date, pDPCCstruct.DiapazonEndDate.Date, ref ResultColumns, true);
+            string addFieldsSQL = ",[" + TableName + "].[FieldInteger] AS [ID],[" + TableName + "].[FieldInteger] AS [SortType],[" + TableName + "].[FieldBoolean] AS [HasResult]";
+            foreach (DataRow dr in ResultColumns.Rows)
+            {
+                addFieldsSQL += ",[" + TableName + "].[FieldDouble] AS [" + dr["Description"].ToString() + "]";
+            }
+            MySaveDataToDatabaseForList[0].SQL_SELECT_String = "SELECT * FROM(" + MyDORVOTRO_Tools.ConstructSQLForView(ViewName, TableName, IDFieldName, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans, addFieldsSQL) + ") AS [" + ViewName + "] ";
+            MySaveDataToDatabaseForList[0].ORDERBY_String = IDFieldName;
+            if (!ActiveDatabase.IsTableReadable(TableName, ViewName))
+            {
+                MySaveDataToDatabaseForList[0].WHERE_String = "1=2";
+            }
+            else
+            {
+                MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, "");
+            }
+
+            DataTable Flows = ReadEntries(pDPCCstruct, "[E].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[T].[TransactionDate] AS [TransactionDate],SUM(CASE WHEN {0}>0 THEN {0} ELSE 0 END) AS [Inflow],SUM(CASE WHEN {0}<0 THEN {0} ELSE 0 END) AS [Outflow]",
+                " AND [T].[TransactionDate]>=@StartDate AND [T].[TransactionDate]<@EndDate GROUP BY [E].[OA_CashflowCategoriesID],[T].[TransactionDate]");
+            DataTable Opening = ReadEntries(pDPCCstruct, "SUM({0}) AS [Amount]", " AND [T].[TransactionDate]<@StartDate");
+
+            if (Flows == null || Opening == null)
+            {
+                return false;
+            }
+            if (!MyDORVOTRO_Tools.ReadDataFromDatabase(-1,
+                                MySaveDataToDatabaseForList,
+                                WorkingDataTableForList,
+                                ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter,
+                                ActiveDatabase.oCeTrans,
+                                ActiveDatabase.DBConnection, ref DBSqlDataAdapter,
+                                ActiveDatabase.oTrans,
+                                ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion))
+            {
+                ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "ListRefresh", "JaldaDor");
+                return false;
+            }
+
+            DataTable Categories = WorkingDataTableForList[0];
+            int n = ResultColumns.Rows.Count;
+
+            // Sums per category ID (0 for entries without category) and period column, each
+            // category's also added to its parents.
+            Dictionary<int, int> ParentOf = new Dictionary<int, int>();
+            foreach (DataRow dr in Categories.Rows)
+            {
+                ParentOf[MyDORVOTRO_Tools.GetIntValue(dr[IDFieldName].ToString())] = MyDORVOTRO_Tools.GetIntValue(dr["ParentID"].ToString());
+            }
+            Dictionary<int, double[]> Inflow = new Dictionary<int, double[]>();
+            Dictionary<int, double[]> Outflow = new Dictionary<int, double[]>();
+            double[] OpeningBalance = new double[n];
+            double[] InflowTotal = new double[n];
+            double[] OutflowTotal = new double[n];
+            // Each period column opens with the balance before the report period plus the flows
+            // before its own start.
+            for (int i = 0; i < n; i++)
+            {
+                OpeningBalance[i] = MyDORVOTRO_Tools.GetDoubleValue(Opening.Rows.Count > 0 ? Opening.Rows[0]["Amount"].ToString() : "");
+            }
+            foreach (DataRow dr in Flows.Rows)
+            {
+                DateTime Date = Convert.ToDateTime(dr["TransactionDate"]);
+                double In = MyDORVOTRO_Tools.GetDoubleValue(dr["Inflow"].ToString());
+                double Out = MyDORVOTRO_Tools.GetDoubleValue(dr["Outflow"].ToString());
+                for (int i = 0; i < n; i++)
+                {
+                    if (Date < (DateTime)ResultColumns.Rows[i]["FromDate"])
+                    {
+                        OpeningBalance[i] += In + Out;
+                    }
+                    else if (Date < (DateTime)ResultColumns.Rows[i]["ToDate"])
+                    {
+                        InflowTotal[i] += In;
+                        OutflowTotal[i] += Out;
+                        int ID = MyDORVOTRO_Tools.GetIntValue(dr[IDFieldName].ToString());
+                        do
+                        {
+                            if (!Inflow.ContainsKey(ID)) { Inflow[ID] = new double[n]; Outflow[ID] = new double[n]; }
+                            Inflow[ID][i] += In;
+                            Outflow[ID][i] += Out;
+                        }
+                        while (ID != 0 && ParentOf.ContainsKey(ID) && (ID = ParentOf[ID]) != 0);
+                    }
+                }
+            }
+
+            ListDataTable = Categories.Clone();
+            int RowID = 0;
+            AddRow(ListDataTable, ref RowID, 0, "Opening balance", null, 0, 0, OpeningBalance, true);
+            if (ReportType == 0)
+            {
+                int Header = AddRow(ListDataTable, ref RowID, 1, "Inflow", null, 0, 0, InflowTotal, true);
+                AddCategories(ListDataTable, ref RowID, Categories, 0, Header, 1, 2, Inflow, null, pDPCCstruct.ShowZeroResults);
+                AddRow(ListDataTable, ref RowID, 3, "Without category", null, Header, 1, Get(Inflow, 0, n), pDPCCstruct.ShowZeroResults);
+                Header = AddRow(ListDataTable, ref RowID, 4, "Outflow", null, 0, 0, OutflowTotal, true);
+                AddCategories(ListDataTable, ref RowID, Categories, 0, Header, 1, 5, Outflow, null, pDPCCstruct.ShowZeroResults);
+                AddRow(ListDataTable, ref RowID, 6, "Without category", null, Header, 1, Get(Outflow, 0, n), pDPCCstruct.ShowZeroResults);
+            }
+            else
+            {
+                AddCategories(ListDataTable, ref RowID, Categories, 0, 0, 0, 1, Inflow, Outflow, pDPCCstruct.ShowZeroResults);
+                AddRow(ListDataTable, ref RowID, 2, "Without category", null, 0, 0, Sum(Get(Inflow, 0, n), Get(Outflow, 0, n)), pDPCCstruct.ShowZeroResults);
+            }
+            AddRow(ListDataTable, ref RowID, ReportType == 0 ? 7 : 3, "Closing balance", null, 0, 0, Sum(OpeningBalance, Sum(InflowTotal, OutflowTotal)), true);
+            ListDataTable.AcceptChanges();
+
+            BaseTableColumnsCount = ListDataTable.Columns.Count - n;
+            return true;
+        }
+
+        /// <summary>
+        /// Sums the amounts of the entries on the money accounts of OA_CashFlowAccounts, in the
+        /// currency, cost centres and cost units of the DPCC. Returns null after an error.
+        /// </summary>
+        private DataTable ReadEntries(DPCCstruct pDPCCstruct, string SelectFields, string RestSQL)
+        {
+            // CurrenciesIDs "-1" and "0" choose an equivalent amount column instead of filtering
+            // by currency, as in the other reports.
+            string Amount = pDPCCstruct.CurrenciesIDs == "-1" ? "[E].[Equivalent2]" : (pDPCCstruct.CurrenciesIDs == "0" ? "[E].[Equivalent]" : "[E].[Amount]");
+            string SQL = "SELECT " + SelectFields.Replace("{0}", Amount) + " FROM [OA_Transactions] AS [T] INNER JOIN [OA_Entries] AS [E] ON [T].[OA_TransactionsID] = [E].[OA_TransactionsID]";
+            SQL += " WHERE [T].[Delay]=0 AND [E].[OA_AccountsID] IN (SELECT [OA_AccountsID] FROM [OA_CashFlowAccounts] WHERE ISNULL([NotMoneyAccount],0)=0)";
+            if (pDPCCstruct.CurrenciesIDs != "" && pDPCCstruct.CurrenciesIDs != "0" && pDPCCstruct.CurrenciesIDs != "-1")
+            {
+                SQL += " AND [E].[OA_CurrenciesID] IN (" + IDList(pDPCCstruct.CurrenciesIDs) + ")";
+            }
+            if (pDPCCstruct.CostCentreIDs != "")
+            {
+                SQL += " AND [E].[OA_CostCentreID] IN (" + IDList(pDPCCstruct.CostCentreIDs) + ")";
+            }
+            if (pDPCCstruct.CostUnitIDs != "")
+            {
+                SQL += " AND [E].[OA_CostUnitID] IN (" + IDList(pDPCCstruct.CostUnitIDs) + ")";
+            }
+            SQL += RestSQL;
+
+            DataTable Result = new DataTable();
+            try
+            {
+                if (ActiveDatabase.isDBCompactEdition)
+                {
+                    SqlCeCommand Command = new SqlCeCommand(SQL, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans);
+                    Command.Parameters.AddWithValue("@StartDate", pDPCCstruct.DiapazonStartDate.Date);
+                    Command.Parameters.AddWithValue("@EndDate", pDPCCstruct.DiapazonEndDate.Date);
+                    new SqlCeDataAdapter(Command).Fill(Result);
+                }
+                else
+                {
+                    SqlCommand Command = new SqlCommand(SQL, ActiveDatabase.DBConnection, ActiveDatabase.oTrans);
+                    Command.CommandTimeout = ActiveDatabase.CommandTimeout;
+                    Command.Parameters.AddWithValue("@StartDate", pDPCCstruct.DiapazonStartDate.Date);
+                    Command.Parameters.AddWithValue("@EndDate", pDPCCstruct.DiapazonEndDate.Date);
+                    new SqlDataAdapter(Command).Fill(Result);
+                }
+            }
+            catch (Exception Ex)
+            {
+                ActiveDatabase.ErrorAdd(-1, "Can not get data!", Ex.Message, SQL, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "ReadEntries", "JaldaDor");
+                return null;
+            }
+            return Result;
+        }
+
+        /// <summary>
+        /// Adds the categories under ParentCategoryID, each followed by its children, as rows of
+        /// SortType under the report row ParentRowID. With Amounts2 the row shows the sum of both.
+        /// </summary>
+        private void AddCategories(DataTable ListDataTable, ref int RowID, DataTable Categories, int ParentCategoryID, int ParentRowID, int Level, int SortType, Dictionary<int, double[]> Amounts, Dictionary<int, double[]> Amounts2, bool ShowZeroResults)
+        {
+            foreach (DataRow dr in Categories.Select("ISNULL([ParentID],0)=" + ParentCategoryID, IDFieldName))
+            {
+                int ID = MyDORVOTRO_Tools.GetIntValue(dr[IDFieldName].ToString());
+                double[] Values = Get(Amounts, ID, ResultColumns.Rows.Count);
+                if (Amounts2 != null)
+                {
+                    Values = Sum(Values, Get(Amounts2, ID, ResultColumns.Rows.Count));
+                }
+                int Row = AddRow(ListDataTable, ref RowID, SortType, null, dr, ParentRowID, Level, Values, ShowZeroResults);
+                if (Row != 0)
+                {
+                    AddCategories(ListDataTable, ref RowID, Categories, ID, Row, Level + 1, SortType, Amounts, Amounts2, ShowZeroResults);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds one report row and returns its ID; a row without result is left out (0) unless
+        /// ShowRow.
+        /// </summary>
+        private int AddRow(DataTable ListDataTable, ref int RowID, int SortType, string Comment, DataRow Category, int ParentID, int Level, double[] Values, bool ShowRow)
+        {
+            bool HasResult = Array.Exists(Values, v => v != 0);
+            if (!HasResult && !ShowRow)
+            {
+                return 0;
+            }
+            DataRow NewRow = ListDataTable.NewRow();
+            if (Category != null)
+            {
+                NewRow.ItemArray = Category.ItemArray;
+            }
+            else
+            {
+                NewRow["Comment"] = Comment;
+            }
+            RowID++;
+            NewRow["ID"] = RowID;
+            NewRow["ParentID"] = ParentID;
+            NewRow["Level"] = Level;
+            NewRow["SortType"] = SortType;
+            NewRow["HasResult"] = HasResult;
+            for (int i = 0; i < Values.Length; i++)
+            {
+                NewRow[ResultColumns.Rows[i]["Description"].ToString()] = Values[i];
+            }
+            ListDataTable.Rows.Add(NewRow);
+            return RowID;
+        }
+
+        private static double[] Get(Dictionary<int, double[]> Amounts, int ID, int n)
+        {
+            return Amounts.ContainsKey(ID) ? Amounts[ID] : new double[n];
+        }
+
+        private static double[] Sum(double[] A, double[] B)
+        {
+            double[] Result = new double[A.Length];
+            for (int i = 0; i < A.Length; i++)
+            {
+                Result[i] = A[i] + B[i];
+            }
+            return Result;
+        }
+
+        /// <summary>
+        /// Keeps only the comma-separated parts that parse as integers, as ProfitAndLoss does.
+        /// </summary>
+        private static string IDList(string ids)
+        {
+            List<string> parts = new List<string>();
+            foreach (string part in ids.Split(','))
+            {
+                long id;
+                if (long.TryParse(part.Trim(), System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out id))
+                {
+                    parts.Add(id.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                }
+            }
+            return string.Join(",", parts);
+        }
+        #endregion
+    }
+}
