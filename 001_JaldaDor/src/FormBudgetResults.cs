@@ -473,7 +473,7 @@ string TmpAgreementResource = MyVELVETRO_Tools.TranslateString("Agreement resour
                     //Отображать ли колонку для хранения признака, надо ли выполнить запрос для нее
 
                     string TmpDiap = " ";
-                    if (oucdpcc1.MyDPCCstruct.DiapazonSplitPeriod == SplitPeiodTypeENUM.none) TmpDiap = "";
+                    if (oucdpcc1.MyDPCCstruct.DiapazonSplitPeriod == SplitPeiodTypeENUM.None) TmpDiap = "";
                     
                 foreach (DataRow Row in MyBudgetResults.ResultColumns.Rows)
                 {
@@ -534,7 +534,7 @@ private void SetDisplayIndexForResultFelds()
             int LatIndex = MyBudgetResults.BaseTableColumnsCount;
 
                     string TmpDiap = " ";
-                    if (oucdpcc1.MyDPCCstruct.DiapazonSplitPeriod == SplitPeiodTypeENUM.none) TmpDiap = "";
+                    if (oucdpcc1.MyDPCCstruct.DiapazonSplitPeriod == SplitPeiodTypeENUM.None) TmpDiap = "";
 
                     foreach (DataRow Row in MyBudgetResults.ResultColumns.Rows)
                     {

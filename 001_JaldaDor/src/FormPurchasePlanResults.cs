@@ -447,7 +447,7 @@ namespace JaldaDor
                 // when split and "XApproved" when not. These names must match the columns produced
                 // by the fill.
                 String rrs = " ";
-                if (oucdpcc1.MyDPCCstruct.DiapazonSplitPeriod == SplitPeiodTypeENUM.none)
+                if (oucdpcc1.MyDPCCstruct.DiapazonSplitPeriod == SplitPeiodTypeENUM.None)
                     rrs = "";
 
                 foreach (DataRow ResultColumnsrow in MyPurchasePlanResults.ResultColumns.Rows)
@@ -518,7 +518,7 @@ namespace JaldaDor
                 Int32 LatIndex = MyPurchasePlanResults.BaseTableColumnsCount;
 
                 String rrs = " ";
-                if (oucdpcc1.MyDPCCstruct.DiapazonSplitPeriod == SplitPeiodTypeENUM.none)
+                if (oucdpcc1.MyDPCCstruct.DiapazonSplitPeriod == SplitPeiodTypeENUM.None)
                     rrs = "";
                 foreach (DataRow ResultColumnsrow in MyPurchasePlanResults.ResultColumns.Rows)
                 {

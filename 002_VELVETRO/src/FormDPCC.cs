@@ -433,7 +433,7 @@ namespace VELVETRO
                         break;
                     case "":
                     case "Do not split":
-                        MyDPCCstruct.DiapazonSplitPeriod = SplitPeiodTypeENUM.none;
+                        MyDPCCstruct.DiapazonSplitPeriod = SplitPeiodTypeENUM.None;
                         break;
                 }
             }
@@ -591,7 +591,7 @@ namespace VELVETRO
                         // maps back to the enum. Text holds only the translated label.
                         oucPeriodPicker1.SplitCriteria.Tag = "Do not split";
                         oucPeriodPicker1.SplitCriteria.Text = "";
-                        if (MyDPCCstruct.DiapazonSplitPeriod != SplitPeiodTypeENUM.none)
+                        if (MyDPCCstruct.DiapazonSplitPeriod != SplitPeiodTypeENUM.None)
                             oucPeriodPicker1.SplitCriteria.Tag = MyDPCCstruct.DiapazonSplitPeriod.ToString();
                         oucPeriodPicker1.SplitCriteria.Text =
                             MyVELVETRO_Tools.TranslateString(oucPeriodPicker1.SplitCriteria.Tag.ToString(), LocRM);
@@ -619,7 +619,7 @@ namespace VELVETRO
 
                         oucPeriodPicker1.SplitCriteria.Tag = "Do not split";
                         oucPeriodPicker1.SplitCriteria.Text = "";
-                        if (MyDPCCstruct.DiapazonSplitPeriod != SplitPeiodTypeENUM.none)
+                        if (MyDPCCstruct.DiapazonSplitPeriod != SplitPeiodTypeENUM.None)
                             oucPeriodPicker1.SplitCriteria.Tag = MyDPCCstruct.DiapazonSplitPeriod.ToString();
                         oucPeriodPicker1.SplitCriteria.Text =
                             MyVELVETRO_Tools.TranslateString(oucPeriodPicker1.SplitCriteria.Tag.ToString(), LocRM);
@@ -1559,12 +1559,12 @@ namespace VELVETRO
             }
             if (dataTreeGridView7.SourceDataTable.Rows.Count != 0)
             {
-                SplitPeiodTypeENUM SplitCriteria = SplitPeiodTypeENUM.none;
+                SplitPeiodTypeENUM SplitCriteria = SplitPeiodTypeENUM.None;
                 AnalisePEriodByBudget(ref SplitCriteria);
                 // The Tag keeps the untranslated name that buttonSort_Click maps back to the enum.
                 oucPeriodPicker1.SplitCriteria.Tag = "Do not split";
                 oucPeriodPicker1.SplitCriteria.Text = "";
-                if (SplitCriteria != SplitPeiodTypeENUM.none)
+                if (SplitCriteria != SplitPeiodTypeENUM.None)
                     oucPeriodPicker1.SplitCriteria.Tag = SplitCriteria.ToString();
                 oucPeriodPicker1.SplitCriteria.Text =
                     MyVELVETRO_Tools.TranslateString(oucPeriodPicker1.SplitCriteria.Tag.ToString(), LocRM);
@@ -1595,7 +1595,7 @@ namespace VELVETRO
                         if ((DiapazonEndDate == DateTime.MinValue) ||
                             (DateTime.Parse(MyDataRow["Period end date"].ToString()) > DiapazonEndDate))
                             DiapazonEndDate = DateTime.Parse(MyDataRow["Period end date"].ToString());
-                    if (SplitCriteria == SplitPeiodTypeENUM.none)
+                    if (SplitCriteria == SplitPeiodTypeENUM.None)
                         SplitCriteria = (SplitPeiodTypeENUM) MyDORVOTRO_Tools.GetIntValue(MyDataRow["Split criteria"].ToString());
                 }
             }

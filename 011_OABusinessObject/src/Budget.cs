@@ -135,7 +135,7 @@ namespace OA_BusinessObject
             {
                 // Values outside none..day are rejected and the old value is kept. The accepted
                 // range is 0 to 7, as listed in the message.
-                if ((int)value < (int)SplitPeiodTypeENUM.none || (int)value > (int)SplitPeiodTypeENUM.Day)
+                if ((int)value < (int)SplitPeiodTypeENUM.None || (int)value > (int)SplitPeiodTypeENUM.Day)
                 {
                     ActiveDatabase.ErrorAdd(51277, "", " Split criteria must be:" + "<T>Split criteria</T>=[" + value + "]" + "\nShould be: 0 - Do not split, 1 - Year, 2 - Quarter, 3 - Month, 4 - TenDay, 5 - Week, 6 - FiveDay, 7 - Day", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "set property", "JaldaDor");
                     return;
@@ -408,7 +408,7 @@ namespace OA_BusinessObject
             // The end date is exclusive. For example, with the current year 2024 the default
             // period is 1 Jan 2024 to 1 Jan 2025, which CheckBudgetPeriod reads as all of 2024.
             PeriodEndDate = new DateTime(DateTime.Now.Year + 1, 1, 1);
-            _SplitCriteria = SplitPeiodTypeENUM.none;
+            _SplitCriteria = SplitPeiodTypeENUM.None;
             Comment = "";
             Close = false;
             _OA_CurrenciesID = ActiveDatabase.RegisterCurrenciesID;
@@ -458,7 +458,7 @@ namespace OA_BusinessObject
             DataTable_.Rows[0]["PeriodStartDate"] = PeriodStartDate;
             DataTable_.Rows[0]["PeriodEndDate"] = PeriodEndDate;
             // "none" is stored as NULL. GetProperties turns NULL back into 0 through GetIntValue.
-            if (SplitCriteria == SplitPeiodTypeENUM.none) DataTable_.Rows[0]["SplitCriteria"] = DBNull.Value;
+            if (SplitCriteria == SplitPeiodTypeENUM.None) DataTable_.Rows[0]["SplitCriteria"] = DBNull.Value;
             else DataTable_.Rows[0]["SplitCriteria"] = SplitCriteria;
             if (Comment.Trim() == "") DataTable_.Rows[0]["Comment"] = DBNull.Value;
             else DataTable_.Rows[0]["Comment"] = Comment;

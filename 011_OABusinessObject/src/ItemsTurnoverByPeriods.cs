@@ -396,7 +396,7 @@ namespace OA_BusinessObject
 
                     switch (pDPCCstruct.DiapazonSplitPeriod)
                     {
-                        case SplitPeiodTypeENUM.none:
+                        case SplitPeiodTypeENUM.None:
                             break;
 
                         case SplitPeiodTypeENUM.Day:
@@ -538,7 +538,7 @@ namespace OA_BusinessObject
             SQLString += "[A].[OA_ItemsID] AS [OA_ItemsID]";
             switch (pDPCCstruct.DiapazonSplitPeriod)
             {
-                case SplitPeiodTypeENUM.none:
+                case SplitPeiodTypeENUM.None:
                     break;
 
                 case SplitPeiodTypeENUM.Day:
@@ -591,7 +591,7 @@ namespace OA_BusinessObject
 
             switch (pDPCCstruct.DiapazonSplitPeriod)
             {
-                case SplitPeiodTypeENUM.none:
+                case SplitPeiodTypeENUM.None:
                     break;
 
                 case SplitPeiodTypeENUM.Day:
@@ -621,7 +621,7 @@ namespace OA_BusinessObject
 
             switch (pDPCCstruct.DiapazonSplitPeriod)
             {
-                case SplitPeiodTypeENUM.none:
+                case SplitPeiodTypeENUM.None:
                     break;
 
                 case SplitPeiodTypeENUM.Day:

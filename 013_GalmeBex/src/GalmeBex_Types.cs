@@ -23,7 +23,7 @@ namespace GalmeBex
     /// </summary>
     public enum SplitPeiodTypeENUM
     {
-        none = 0,
+        None = 0,
         Year = 1,
         Quarter = 2,
         Month = 3,
