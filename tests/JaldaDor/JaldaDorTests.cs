@@ -107,5 +107,26 @@ namespace Tests
             Assert.Contains(Rows(list).Rows.Cast<DataRow>(), r => r["Name"].ToString() == "Batumi");
             list.Dispose();
         }
+
+        [Fact]
+        public void CashFlowShowsAPostedCashEntryUnderItsCategory()
+        {
+            foreach (string SQL in new[] {
+                "INSERT INTO [OA_Accounts] ([OA_AccountsID],[Account],[Name],[ParentID],[Level],[Leaf]) VALUES (900,'1210','Cash',0,0,1)",
+                "INSERT INTO [OA_CashFlowAccounts] ([NotMoneyAccount],[OA_AccountsID]) VALUES (0,900)",
+                "INSERT INTO [OA_CashflowCategories] ([OA_CashflowCategoriesID],[Comment],[ParentID],[Level],[Leaf]) VALUES (900,'Sales receipts',0,0,1)",
+                "INSERT INTO [OA_Transactions] ([OA_TransactionsID],[TransactionDate],[Delay],[IsStartBalance]) VALUES (900,@Date,0,0)",
+                "INSERT INTO [OA_Entries] ([OA_TransactionsID],[OA_AccountsID],[Amount],[Equivalent],[OA_CashflowCategoriesID]) VALUES (900,900,250,250,900)" })
+            {
+                var insert = new System.Data.SqlServerCe.SqlCeCommand(SQL, db.DBCeConnection);
+                insert.Parameters.AddWithValue("@Date", DateTime.Today);
+                insert.ExecuteNonQuery();
+            }
+            Form form = OpenFromTaskMenu("FormCashFlow");
+
+            DataRow row = Rows(form).Rows.Cast<DataRow>().Single(r => r["Comment"].ToString() == "Sales receipts");
+            Assert.Equal(250, Convert.ToDouble(row["Total"]));
+            form.Dispose();
+        }
     }
 }
