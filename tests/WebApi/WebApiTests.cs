@@ -115,6 +115,29 @@ namespace Tests
             JsonElement Errors = Send(HttpMethod.Post, "api/CurrenciesList", new { Token = "bad" }, HttpStatusCode.BadRequest);
             Assert.StartsWith("Token analyse error", Errors[0].GetProperty("description").GetString());
         }
+
+        [Fact]
+        public void CashflowsListAnswersTheReportRows()
+        {
+            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
+            {
+                Connection.Open();
+                foreach (string SQL in new[] {
+                    "INSERT INTO [OA_Accounts] ([OA_AccountsID],[Account],[Name],[ParentID],[Level],[Leaf]) VALUES (900,'1210','Cash',0,0,1)",
+                    "INSERT INTO [OA_CashFlowAccounts] ([NotMoneyAccount],[OA_AccountsID]) VALUES (0,900)",
+                    "INSERT INTO [OA_CashflowCategories] ([OA_CashflowCategoriesID],[Comment],[ParentID],[Level],[Leaf]) VALUES (900,'Sales receipts',0,0,1)",
+                    "INSERT INTO [OA_Transactions] ([OA_TransactionsID],[TransactionDate],[Delay],[IsStartBalance]) VALUES (900,@Date,0,0)",
+                    "INSERT INTO [OA_Entries] ([OA_TransactionsID],[OA_AccountsID],[Amount],[Equivalent],[OA_CashflowCategoriesID]) VALUES (900,900,-40,-40,900)" })
+                {
+                    var Insert = new System.Data.SqlServerCe.SqlCeCommand(SQL, Connection);
+                    Insert.Parameters.AddWithValue("@Date", DateTime.Today);
+                    Insert.ExecuteNonQuery();
+                }
+            }
+            string Token = this.Token();
+            JsonElement Result = Send(HttpMethod.Post, "api/CashflowsList", new { Token, DiapazonStartDate = DateTime.Today, DiapazonEndDate = DateTime.Today.AddDays(1), ReportType = 1 }).GetProperty("Result");
+            Assert.Contains(Result.EnumerateArray(), r => r.GetProperty("Comment").GetString() == "Sales receipts" && r.GetProperty("Total").GetDouble() == -40);
+        }
     }
 }
 #endif
