@@ -25,16 +25,18 @@ namespace Tests
         public ProgramsTests()
         {
             Directory.SetCurrentDirectory(Application.StartupPath);
-            Type ClassInterfaceDB = typeof(FormOpenDatabase).Assembly.GetType("JaldaDor.ClassInterfaceDB");
-            Interface.InterfaceDBConnection = (SqlCeConnection)ClassInterfaceDB.GetMethod("CheckInterfaceDB").Invoke(Activator.CreateInstance(ClassInterfaceDB, true), null);
-            // as the main forms set it before any database is opened
-            Interface.LanguageAbreviation = new VELVETRO.VELVETRO_Tools().GetSetting("Main form", "Current language", "ka-GE", Interface, true);
             InstallFolder = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(InstallFolder, "install", "InitDatabaseEntrepreneurialGe.sdf")))
                 InstallFolder = Path.GetDirectoryName(InstallFolder.TrimEnd(Path.DirectorySeparatorChar));
             InstallFolder = Path.Combine(InstallFolder, "install");
             DataFile = Path.Combine(Application.StartupPath, "Data", DatabaseName + ".sdf");
+            // the database of the test is in Data/ before the start looks there (no template is copied beside a test host)
+            Directory.CreateDirectory(Path.GetDirectoryName(DataFile));
             File.Copy(Path.Combine(InstallFolder, "InitDatabaseEntrepreneurialGe.sdf"), DataFile);
+            Type ClassInterfaceDB = typeof(FormOpenDatabase).Assembly.GetType("JaldaDor.ClassInterfaceDB");
+            Interface.InterfaceDBConnection = (SqlCeConnection)ClassInterfaceDB.GetMethod("CheckInterfaceDB").Invoke(Activator.CreateInstance(ClassInterfaceDB, true), null);
+            // as the main forms set it before any database is opened
+            Interface.LanguageAbreviation = new VELVETRO.VELVETRO_Tools().GetSetting("Main form", "Current language", "ka-GE", Interface, true);
         }
 
         public void Dispose()
