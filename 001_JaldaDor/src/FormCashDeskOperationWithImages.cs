@@ -218,7 +218,9 @@ namespace JaldaDor
                                                 null,
                                                 "",
                                                 this.Name,
-                                                this.MyDORVOTRO_Interface);
+                                                this.MyDORVOTRO_Interface,
+                                                "",
+                                                "");
 
             this.dataTreeGridView1.Refresh();
 
