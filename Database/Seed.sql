@@ -247,3 +247,5 @@ INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[Value
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (66,53,'Expense account for fixed asset write off','');
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (67,53,'Payed VAT account','');
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (68,53,'Payed excise account','');
+-- Cash desk
+INSERT INTO [OA_TaskMenu] ([ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (1,1,1,117,'Retail sale (touch screen)','JaldaDor','FormCashDeskOperationWithImages',NULL,NULL);

@@ -8165,3 +8165,28 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (147,30,0,0,29,'Unit cost by equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0);
 UPDATE [OA_ViewFields] SET [IsCustom]=1 WHERE [OA_ViewsID]=147 AND [ID]>17;
 UPDATE [OA_ViewFields] SET [IsAttachedDocument]=0,[IsCustom]=IFNULL([IsCustom],0),[IsPicture]=0,[ShowCheckBox]=0,[FieldWithImage]=0,[RelatedView]='',[RelationCriteria]='';
+-- Cash desk
+-- the item columns SupplyOperation writes on a line of ViewOA_SupplyOperationItems when the cash desk adds an item or a code (SetOA_ItemsID, SetItem)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[OA_Items1].[Code] AS [Code],[OA_CostUnit1].[Name] AS [Cost unit],[OA_CostCentre1].[Name] AS [Cost centre],[OA_ManagerialEntries1].[OA_AccountsID] AS [OA_AccountsID],
+        [OA_Accounts2].[Account] AS [Item write-off expense account],[OA_Items1].[HasDoubleRegisterUnit] AS [Has a double registration unit],[OA_Items1].[OA_StockUnitsID] AS [OA_StockUnitsIDRegisterUnit],[OA_StockUnits2].[Unit] AS [Register unit],[V].[QuantityInRegisterUnit] AS [Quantity in register unit]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_ManagerialEntries] AS [OA_ManagerialEntries1] ON [OA_ManagerialEntries1].[OA_ManagerialEntriesID]=[V].[OA_ManagerialEntriesID]
+      LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[V].[OA_ItemsID] LEFT JOIN [OA_CostUnit] AS [OA_CostUnit1] ON [OA_CostUnit1].[OA_CostUnitID]=[V].[OA_CostUnitID]
+      LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[V].[OA_CostCentreID] LEFT JOIN [OA_Accounts] AS [OA_Accounts2] ON [OA_Accounts2].[OA_AccountsID]=[V].[OA_AccountsIDExpenseAccount]
+      LEFT JOIN [OA_StockUnits] AS [OA_StockUnits2] ON [OA_StockUnits2].[OA_StockUnitsID]=[OA_Items1].[OA_StockUnitsID]' WHERE [ViewName]='ViewOA_SupplyOperationItems';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
+(130,130,0,0,128,'Code','Code','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(130,131,0,0,129,'Cost unit','Cost unit','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(130,132,0,0,130,'Cost centre','Cost centre','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(130,133,0,0,131,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(130,134,0,0,132,'Item write-off expense account','Item write-off expense account','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(130,135,0,0,133,'Has a double registration unit','Has a double registration unit','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(130,136,0,0,134,'OA_StockUnitsIDRegisterUnit','OA_StockUnitsIDRegisterUnit','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(130,137,0,0,135,'Register unit','Register unit','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(130,138,0,0,136,'Quantity in register unit','Quantity in register unit','','',0,'','',NULL,0,0,0,0,0,0,'','');
+-- the bank and account of each terminal that the cash desk payment shows and posts to (FormCashDeskOperationPayment: Bank code, Bank, Account)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[OA_Banks1].[Code] AS [Bank code],[OA_Banks1].[Name] AS [Bank],[OA_Accounts1].[Account] AS [Account]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_Banks] AS [OA_Banks1] ON [OA_Banks1].[OA_BanksID]=[V].[OA_BanksID] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[V].[OA_AccountsID]' WHERE [ViewName]='ViewOA_POSTerminals';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
+(98,5,0,0,4,'Bank code','Bank code','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(98,6,0,0,5,'Bank','Bank','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(98,7,0,0,6,'Account','Account','','',0,'','',NULL,0,0,0,0,0,0,'','');
