@@ -107,5 +107,50 @@ namespace Tests
             Assert.Contains(Rows(list).Rows.Cast<DataRow>(), r => r["Name"].ToString() == "Batumi");
             list.Dispose();
         }
+
+        // What the administrator sets for the cash desk (user 1's retail sale parameters, the supply accounts), a buyer and an item.
+        void RetailSale()
+        {
+            foreach (string Number in new[] { "1110", "1210", "1410", "6110", "7110", "7220", "3330" })
+            {
+                Account MyAccount = new Account();
+                MyAccount.AddNew(0, db);
+                MyAccount.AccountNumber = Number;
+                MyAccount.AccountName = Number;
+                Assert.True(MyAccount.Update());
+            }
+            foreach (string Setting in new[] { "RetailSaleEasy|CashAccountUser_1|1110", "RetailSaleEasy|CardAccountUser_1|1210", "RetailSaleEasy|Debitor/CreditorUser_1|B1",
+                "Supply operations|Parent account for buyer|1410", "Supply operations|Incomes account for supply|6110", "Supply operations|Expense account for item write off|7110", "Supply operations|Payable VAT account|3330" })
+                new Tools().SetSetting(Setting.Split('|')[0], Setting.Split('|')[1], Setting.Split('|')[2], db, false);
+            Scalar("INSERT INTO [OA_DebitorCreditor] ([Code],[Name]) VALUES ('B1','Buyer')");
+            Scalar("INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[SalePrice]) VALUES ('S1','Coffee',2,5)");
+        }
+
+        [Fact]
+        public void CashDeskOpensFromTheTaskMenuWithTheUsersParametersAndItems()
+        {
+            RetailSale();
+            Form form = OpenFromTaskMenu("FormCashDeskOperationWithImages");
+            Assert.Equal("1110", Field<JaldaDor.RetailSaleParameters>(form, "Parameters").VariableCashAccount);
+            Assert.Contains(Field<DataTable>(form, "Items").Rows.Cast<DataRow>(), r => r["Name"].ToString() == "Coffee");
+            form.Dispose();
+        }
+
+        [Fact]
+        public void CashDeskPaymentSavesTheSale()
+        {
+            RetailSale();
+            Form form = OpenFromTaskMenu("FormCashDeskOperationWithImages");
+            form.Show();
+            Application.DoEvents();
+            // the item's code entered on the keypad, then forward to the payment, paid in cash
+            Field<TextBox>(form, "textBoxBarCode").Text = "S1";
+            form.GetType().GetMethod("AddItemByBarCode", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+            WhenShown<JaldaDor.FormCashDeskOperationPayment>(f => Field<Button>(f, "buttonFinish").PerformClick());
+            Field<Button>(form, "buttonForward").PerformClick();
+
+            Assert.Equal(5.0, Convert.ToDouble(Scalar("SELECT [Amount] FROM [OA_Transactions] WHERE [OA_TransactionTypesID]=(SELECT [OA_TransactionTypesID] FROM [OA_TransactionTypes] WHERE [GUID]='51FB3A8D-1B84-4668-B7F9-1F69D269E9B6')")));
+            form.Dispose();
+        }
     }
 }
