@@ -3,10 +3,13 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Data.SqlClient;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using BralaDex;
 using GalmeBex;
 using MelroRo;
 using OA_BusinessObject;
@@ -126,6 +129,60 @@ namespace Tests
             Currency Changed = new Currency();
             Assert.True(Changed.GetByID(MyCurrency.ID, new DateTime(2024, 3, 5), db, false), Errors());
             Assert.Equal("Dollar", Changed.Name);
+        }
+
+        static FieldInfo Field(object Owner, string Name) => Owner.GetType().GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic);
+
+        static object Call(object Owner, string Name, params object[] Args) => Owner.GetType().GetMethod(Name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Owner, Args);
+
+        // BralaDex signs in to the server with Windows sign-in: SPNEGO negotiates NTLM (gss-ntlmssp) with a user file for this user
+        [Fact]
+        public void BackUpAndRestoreWithWindowsSignInBringBackAChangedRecord()
+        {
+            string Folder = Path.Combine(Path.GetTempPath(), "SqlServerBackUp_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            File.WriteAllText(Path.Combine(Folder, "ntlm_users"), "WORKGROUP:" + Environment.UserName + ":password\n");
+            Environment.SetEnvironmentVariable("NTLM_USER_FILE", Path.Combine(Folder, "ntlm_users"));
+            // FormBackUp lists the local databases of the Data folder in the working folder
+            Directory.CreateDirectory(Path.Combine(Directory.GetCurrentDirectory(), "Data"));
+            Open("Firm");
+            Currency MyCurrency = new Currency();
+            Assert.True(MyCurrency.AddNew(db), Errors());
+            MyCurrency.Currency_ = "GBP";
+            MyCurrency.Name = "Pound";
+            MyCurrency.RateDate = new DateTime(2024, 3, 1);
+            Assert.True(MyCurrency.Update(true), Errors());
+            // a failed sign-in would wait at DataBaseListSQL's message box: it fails here instead
+            using (SqlConnection Signed = new SqlConnection("server=" + Fixture.ServerName + "; Trusted_Connection=yes;")) Signed.Open();
+            FormBackUp Back = new FormBackUp(new ORIS_Interface(), false, false);
+            Field(Back, "BackUpFolder").SetValue(Back, Folder);
+            ComboBox Servers = (ComboBox)Field(Back, "comboSQLServers").GetValue(Back);
+            Servers.Items.Add(Fixture.ServerName);
+            Servers.SelectedIndex = 0;
+            CheckedListBox Databases = (CheckedListBox)Field(Back, "checkedListBoxDataBaseListSQL").GetValue(Back);
+            Databases.SetItemChecked(Databases.FindStringExact("Firm - [" + Fixture.ServerName + "]"), true);
+            Assert.True((bool)Call(Back, "MakeSQLBackUp", new object[] { new[] { Fixture.ServerName } }));
+            Currency Changed = new Currency();
+            Assert.True(Changed.GetByID(MyCurrency.ID, new DateTime(2024, 3, 5), db, false), Errors());
+            Changed.Name = "Sterling";
+            Assert.True(Changed.Update(), Errors());
+            db.CloseDatabase();
+            db = null;
+            // the closed connections stay in the pool, signed in to Firm
+            SqlConnection.ClearAllPools();
+            FormRestore Restore = new FormRestore(new ORIS_Interface());
+            Field(Restore, "BackUpFolder").SetValue(Restore, Folder);
+            Field(Restore, "SQLServer").SetValue(Restore, Fixture.ServerName);
+            Field(Restore, "RestoreDatabaseName").SetValue(Restore, "Firm");
+            CheckedListBox Zips = (CheckedListBox)Field(Restore, "checkedListBoxDataBaseList").GetValue(Restore);
+            Zips.Items.Add(Path.GetFileName(Directory.GetFiles(Folder, "Firm_*.zip").Single()), true);
+            Assert.True((bool)Call(Restore, "UnzipAndGetDBType", "", ""));
+            Assert.Equal(0, (int)Call(Restore, "DatabaseActiveConnections", "Firm"));
+            Call(Restore, "MakeRestoreSQL");
+            Open("Firm");
+            Currency Read = new Currency();
+            Assert.True(Read.GetByID(MyCurrency.ID, new DateTime(2024, 3, 5), db, false), Errors());
+            Assert.Equal("Pound", Read.Name);
         }
     }
 }

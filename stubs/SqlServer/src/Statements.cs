@@ -22,6 +22,8 @@ namespace SqlServer
         static readonly Regex BackupDb = new Regex(@"^BACKUP\s+DATABASE\s+" + Name + @"\s+TO\s+DISK\s*=\s*" + Name, I);
         static readonly Regex RestoreList = new Regex(@"^RESTORE\s+FILELISTONLY\s+FROM\s+DISK\s*=\s*" + Name, I);
         static readonly Regex RestoreDb = new Regex(@"^RESTORE\s+DATABASE\s+" + Name + @"\s+FROM\s+DISK\s*=\s*" + Name, I);
+        // the client's catalog queries for SQL Server 2008 and later (GetSchema): the catalog exists, so its ELSE branch runs
+        static readonly Regex IfCatalog = new Regex(@"^IF\s+OBJECT_ID\s*\(\s*'master\.\.\w+'\s*\)\s+IS\s+NULL\b.*\bELSE\s+EXEC\s+sp_executesql\s+N'((?:[^']|'')*)'", I);
         static readonly Regex AlterDb = new Regex(@"^ALTER\s+DATABASE\b", I);
         static readonly Regex SetOption = new Regex(@"^SET\s+(?!IDENTITY_INSERT\b)(\w+)\s+(\w+)", I);
         static readonly Regex TranText = new Regex(@"^(BEGIN\s+TRAN(SACTION)?|COMMIT(\s+TRAN(SACTION)?)?|ROLLBACK(\s+TRAN(SACTION)?)?)\s*\w*\s*$", I);
@@ -96,6 +98,7 @@ namespace SqlServer
                 Databases.Restore(Value(m, 1, ps), Value(m, 6, ps));
                 Done(0, 0, more);
             }
+            else if ((m = IfCatalog.Match(text)).Success) Statement(m.Groups[1].Value.Replace("''", "'"), ps, more);
             else if ((m = TranText.Match(text)).Success)
             {
                 if (text.StartsWith("BEGIN", StringComparison.OrdinalIgnoreCase)) Begin(); else End(text.StartsWith("COMMIT", StringComparison.OrdinalIgnoreCase));
