@@ -1557,3 +1557,8 @@ CREATE TABLE [OA_Views] (
     [AllowManualChange] bit NULL,
     [ParentID] int NULL
 );
+-- Diary
+ALTER TABLE [OA_Diary] ADD COLUMN [Task] ntext COLLATE NOCASE NULL;
+ALTER TABLE [OA_Diary] ADD COLUMN [Date] datetime NULL;
+ALTER TABLE [OA_Diary] ADD COLUMN [Done] bit NULL;
+ALTER TABLE [OA_DiaryDedicatedDays] ADD COLUMN [Date] datetime NULL;

@@ -8165,3 +8165,10 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (147,30,0,0,29,'Unit cost by equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0);
 UPDATE [OA_ViewFields] SET [IsCustom]=1 WHERE [OA_ViewsID]=147 AND [ID]>17;
 UPDATE [OA_ViewFields] SET [IsAttachedDocument]=0,[IsCustom]=IFNULL([IsCustom],0),[IsPicture]=0,[ShowCheckBox]=0,[FieldWithImage]=0,[RelatedView]='',[RelationCriteria]='';
+-- Diary
+INSERT INTO [OA_Views] ([TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES ('OA_Diary','ViewOA_Diary','ViewOA_Diary','SELECT [OA_DiaryID],[OA_UsersID],[Task],[Date],[Done]
+FROM [OA_Diary]',0,'JaldaDor',0,1);
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],[ID],0,0,[ID]-1,[Field],[Field],'','',[ID]=1,'','',NULL,0,0,0,0,0,0,'','' FROM [OA_Views],
+(SELECT 1 AS [ID],'OA_DiaryID' AS [Field] UNION ALL SELECT 2,'OA_UsersID' UNION ALL SELECT 3,'Task' UNION ALL SELECT 4,'Date' UNION ALL SELECT 5,'Done')
+WHERE [ViewName]='ViewOA_Diary';
