@@ -388,7 +388,7 @@ namespace OA_BusinessObject
             MyORIS_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition,
                                              ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
                                              ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
-            bool Result = MyORIS_Tools.SaveOneToManyDataToDatabase((int)UpdateActionDiaryDedicatedDays, ref _OA_DiaryDedicatedDaysID, -1, "", MySaveDataToDatabaseDD, WorkingDataTableDD,
+            bool Result = MyORIS_Tools.SaveOneToManyDataToDatabase((int)UpdateActionDiaryDedicatedDays, ref _OA_DiaryDedicatedDaysID, -1, "Date", MySaveDataToDatabaseDD, WorkingDataTableDD,
                                         ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans,
                                         ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout,
                                         ActiveDatabase.MakeActionLog, ActiveDatabase.OA_UsersID, GetType().Name);

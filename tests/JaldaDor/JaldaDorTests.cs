@@ -107,5 +107,30 @@ namespace Tests
             Assert.Contains(Rows(list).Rows.Cast<DataRow>(), r => r["Name"].ToString() == "Batumi");
             list.Dispose();
         }
+
+        // As the main program opens the diary (ForMain): a separate window filtered before today.
+        JaldaDor.FormDiary OpenDiary() => new JaldaDor.FormDiary(OAFormShowModeENUM.Show, db, null, DateTime.Today);
+
+        [Fact]
+        public void DiaryShowsTheTaskStoredForTheUser()
+        {
+            var insert = new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_Diary] ([OA_UsersID],[Task],[Date],[Done]) VALUES (@User,'Pay the rent',@Date,0)", db.DBCeConnection);
+            insert.Parameters.AddWithValue("@User", db.OA_UsersID);
+            insert.Parameters.AddWithValue("@Date", DateTime.Today.AddDays(-1));
+            insert.ExecuteNonQuery();
+            JaldaDor.FormDiary diary = OpenDiary();
+            Assert.Contains(Field<VELVETRO.DataTreeGridView>(diary, "dataTreeGridViewTasks").SourceDataTable.Rows.Cast<DataRow>(), r => r["Task"].ToString() == "Pay the rent");
+            diary.Dispose();
+        }
+
+        [Fact]
+        public void DayMarkedInTheDiaryIsStored()
+        {
+            JaldaDor.FormDiary diary = OpenDiary();
+            diary.Show();
+            Field<Button>(diary, "buttonHoliday").PerformClick();
+            Assert.Equal(DateTime.Today, Convert.ToDateTime(Scalar("SELECT [Date] FROM [OA_DiaryDedicatedDays]")));
+            diary.Dispose();
+        }
     }
 }
