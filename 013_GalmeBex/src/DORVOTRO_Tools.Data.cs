@@ -10,8 +10,9 @@ namespace GalmeBex
         #region Fill
 
         /// <summary>
-        /// Fills pDataTable with the rows of the command; the open local connection wins over the
-        /// server one. False (ErrorNumber 51109) when the command fails or neither is open.
+        /// Fills pDataTable with the rows of the command, in place of the rows it held (callers such as
+        /// Account.CheckProperties read one table for several commands); the open local connection
+        /// wins over the server one. False (ErrorNumber 51109) when the command fails or neither is open.
         /// </summary>
         public bool FillDataTableFromDatabase(string SQLCommand, DataTable pDataTable, SqlCeConnection DBCeConnection, SqlConnection DBConnection, int CommandTimeout = 0, SqlCeTransaction oCeTrans = null, SqlTransaction oTrans = null)
         {
@@ -35,6 +36,7 @@ namespace GalmeBex
                 {
                     if (oCeTrans != null)
                         Adapter.SelectCommand.Transaction = oCeTrans;
+                    pDataTable.Clear();
                     Adapter.Fill(pDataTable);
                 }
             }
@@ -65,6 +67,7 @@ namespace GalmeBex
                     Adapter.SelectCommand.CommandTimeout = CommandTimeout;
                     if (oTrans != null)
                         Adapter.SelectCommand.Transaction = oTrans;
+                    pDataTable.Clear();
                     Adapter.Fill(pDataTable);
                 }
             }
