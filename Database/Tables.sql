@@ -651,7 +651,7 @@ CREATE TABLE [OA_Items] (
     [TotalWearOA_AccountsID] int NULL,
     [OA_EmployeeDepartmentID] int NULL,
     [ManufacturerNumber] nvarchar(255) COLLATE NOCASE NULL,
-    [WrittenOff] bit NULL,
+    [WrittenOff] bit NULL DEFAULT 0,
     [TotalWearByPurchaseDocument] nvarchar(255) COLLATE NOCASE NULL,
     [Transmetted] bit NULL,
     [OA_CostCentreID] int NULL,
@@ -1557,3 +1557,7 @@ CREATE TABLE [OA_Views] (
     [AllowManualChange] bit NULL,
     [ParentID] int NULL
 );
+-- Web API stock views
+ALTER TABLE [OA_InvoiceExpensesItems] ADD COLUMN [OA_TransactionsID] int NULL;
+ALTER TABLE [OA_ManagerialEntries] ADD COLUMN [IsInvoiceExpense] bit NULL;
+ALTER TABLE [OA_Items] ADD COLUMN [FieldDouble] numeric(38, 8) NULL;

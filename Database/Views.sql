@@ -8165,3 +8165,18 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (147,30,0,0,29,'Unit cost by equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0);
 UPDATE [OA_ViewFields] SET [IsCustom]=1 WHERE [OA_ViewsID]=147 AND [ID]>17;
 UPDATE [OA_ViewFields] SET [IsAttachedDocument]=0,[IsCustom]=IFNULL([IsCustom],0),[IsPicture]=0,[ShowCheckBox]=0,[FieldWithImage]=0,[RelatedView]='',[RelationCriteria]='';
+-- Web API stock views
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [OA_InvoiceExpensesItemsID],[OA_CostCentreID],[OA_EntriesID],[OA_TransactionsID]
+FROM [OA_InvoiceExpensesItems]' WHERE [ViewName]='ViewOA_InvoiceExpensesItems';
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [OA_ManagerialEntries].*,[OA_ManagerialEntries].[FreeSupply] AS [Free accept],[OA_ManagerialEntries].[ItemVATType] AS [Item VAT type],[OA_ManagerialEntries].[SupplierItemVATType] AS [Supplier item VAT type],
+[OA_ManagerialEntries].[ItemType] AS [Item type],[OA_ManagerialEntries].[IsInvoiceExpense] AS [Is invoice expense],[OA_ManagerialEntries].[QuantityInRegisterUnit] AS [Quantity in register unit],
+[OA_ManagerialEntries].[ItemCode] AS [Supplier item code],[OA_ManagerialEntries].[Item] AS [Supplier item name],[OA_ManagerialEntries].[Unit] AS [Supplier item unit],
+[OA_Items1].[Code] AS [Code],[OA_Items1].[HasDoubleRegisterUnit] AS [Has a double registration unit],[OA_Items1].[OA_StockUnitsID] AS [OA_StockUnitsIDRegisterUnit],[OA_StockUnits1].[Unit] AS [Register unit],
+[OA_Accounts1].[Account] AS [Register parent account],[OA_CostCentre1].[Name] AS [Cost centre],[OA_CostUnit1].[Name] AS [Cost unit]
+FROM [OA_ManagerialEntries] LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[OA_ManagerialEntries].[OA_ItemsID]
+LEFT JOIN [OA_StockUnits] AS [OA_StockUnits1] ON [OA_StockUnits1].[OA_StockUnitsID]=[OA_Items1].[OA_StockUnitsID]
+LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[OA_ManagerialEntries].[OA_AccountsID]
+LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[OA_ManagerialEntries].[OA_CostCentreID]
+LEFT JOIN [OA_CostUnit] AS [OA_CostUnit1] ON [OA_CostUnit1].[OA_CostUnitID]=[OA_ManagerialEntries].[OA_CostUnitID]' WHERE [ViewName]='ViewOA_AcceptOperationItems';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
+(72,101,0,0,100,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0,0,0,0,0,0,'','');

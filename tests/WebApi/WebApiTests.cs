@@ -115,6 +115,25 @@ namespace Tests
             JsonElement Errors = Send(HttpMethod.Post, "api/CurrenciesList", new { Token = "bad" }, HttpStatusCode.BadRequest);
             Assert.StartsWith("Token analyse error", Errors[0].GetProperty("description").GetString());
         }
+
+        [Fact]
+        public void AcceptOperationShowsInItemsBalances()
+        {
+            string Token = this.Token();
+            typeof(HASP_Tools).GetProperty("LicenseManagerialAccounting").SetValue(null, 1); // a key with the managerial accounting licence
+            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "1610", AccountName = "Goods" });
+            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "3110", AccountName = "Suppliers", AccountTypeInt = 1 });
+            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "3330", AccountName = "VAT" });
+            // stock units have no controller: the one the item is kept in, as the stock units screen writes it
+            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
+            { Connection.Open(); new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", Connection).ExecuteNonQuery(); }
+            int Item = Send(HttpMethod.Post, "api/Item", new { Token, Code = "I1", Name = "Nail", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
+            int Supplier = Send(HttpMethod.Post, "api/Organization", new { Token, Code = "S1", Name = "Supplier" }).GetProperty("id").GetInt32();
+            Send(HttpMethod.Post, "api/AcceptOperation", new { Token, DocumentDate = new DateTime(2024, 5, 1), SellerID = Supplier, ParentAccountForSeller = "3110", PayedVATAccount = "3330",
+                AcceptOperationItems = new[] { new { OA_ItemsID = Item, Quantity = 5.0, Price = 2.0, Amount = 10.0 } } });
+            JsonElement Row = Send(HttpMethod.Post, "api/ItemsBalancesList", new { Token, Date = new DateTime(2024, 12, 31) }).GetProperty("Result")[0];
+            Assert.Equal(5.0, Row.GetProperty("Stock").GetDouble());
+        }
     }
 }
 #endif
