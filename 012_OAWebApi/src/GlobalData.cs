@@ -58,6 +58,8 @@ public static class GlobalData
             _HASP_IsLocal = value;
         }
     }
+    // the address of the tax service's waybill endpoint (RevenueServiceURL in OAWebAPI.config)
+    public static string RevenueServiceURL { get; set; } = "";
     private static string _HASP_IPAddress = "";
     public static string HASP_IPAddress
     {

@@ -11,6 +11,7 @@ WebAPIconfig.Get();
 GlobalData.TokenTimOutLimitInMinutes = WebAPIconfig.TokenTimOutLimitInMinutes;
 GlobalData.HASP_IsLocal = WebAPIconfig.HASP_IsLocal;
 GlobalData.HASP_IPAddress = WebAPIconfig.HASP_IPAddress;
+GlobalData.RevenueServiceURL = WebAPIconfig.RevenueServiceURL;
 
 var builder = WebApplication.CreateBuilder(args);
 if (!WebAPIconfig.UseIIS)

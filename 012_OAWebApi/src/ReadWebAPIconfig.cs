@@ -25,6 +25,7 @@ namespace OAWebAPI
         public string Language = "";
         public int TokenTimOutLimitInMinutes;
         public bool UseSwagger = false;
+        public string RevenueServiceURL = "";
 
 
         public void Get()
@@ -163,6 +164,12 @@ namespace OAWebAPI
             try
             {
                 TokenTimOutLimitInMinutes = int.Parse(appdoc.GetElementsByTagName("TokenTimOutLimitInMinutes").Item(0).InnerText.ToString());
+            }
+            catch
+            { }
+            try
+            {
+                RevenueServiceURL = appdoc.GetElementsByTagName("RevenueServiceURL").Item(0).InnerText.ToString();
             }
             catch
             { }

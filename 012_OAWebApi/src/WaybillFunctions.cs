@@ -26,7 +26,7 @@ namespace OAWebAPI
             using (XmlWriter Writer = Document.CreateNavigator().AppendChild())
                 new XmlSerializer(typeof(WAYBILL)).Serialize(Writer, Input, new XmlSerializerNamespaces(new[] { XmlQualifiedName.Empty }));
 
-            WayBillsSoapClient Client = new WayBillsSoapClient(WayBillsSoapClient.EndpointConfiguration.WayBillsSoap);
+            WayBillsSoapClient Client = new WayBillsSoapClient(WayBillsSoapClient.EndpointConfiguration.WayBillsSoap, GlobalData.RevenueServiceURL);
             XmlElement Saved = (await Client.save_waybillAsync(Input.RSUserName, Input.RSPassword, Document.DocumentElement)).Body.save_waybillResult;
             int SaveStatus = int.Parse(Saved["STATUS"].InnerText);
             if (SaveStatus < 0)

@@ -1,8 +1,10 @@
 #if NET
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Net.Http;
 using System.Net.Http.Json;
 using System.Text.Json;
@@ -21,6 +23,7 @@ namespace Tests
     public class WebApiTests : IClassFixture<WebApplicationFactory<Program>>, IDisposable
     {
         private readonly HttpClient Client;
+        private readonly string Root;
         private readonly string DatabaseFile = Path.Combine(Path.GetTempPath(), "WebApiTests_" + Guid.NewGuid().ToString("N") + ".sdf");
 
         public WebApiTests(WebApplicationFactory<Program> Factory)
@@ -28,6 +31,7 @@ namespace Tests
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf")))
                 dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            Root = dir;
             File.Copy(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf"), DatabaseFile + "OWNER_APP_ID_1");
             File.CreateSymbolicLink(DatabaseFile + "OWNER_APP_ID_2", DatabaseFile + "OWNER_APP_ID_1");
             Client = Factory.CreateClient();
@@ -133,6 +137,35 @@ namespace Tests
                 AcceptOperationItems = new[] { new { OA_ItemsID = Item, Quantity = 5.0, Price = 2.0, Amount = 10.0 } } });
             JsonElement Row = Send(HttpMethod.Post, "api/ItemsBalancesList", new { Token, Date = new DateTime(2024, 12, 31) }).GetProperty("Result")[0];
             Assert.Equal(5.0, Row.GetProperty("Stock").GetDouble());
+        }
+
+        [Fact]
+        public void WaybillUploadedThroughTheControllerIsActivatedByTheRevenueService()
+        {
+            string Token = this.Token();
+            TcpListener Probe = new TcpListener(IPAddress.Loopback, 0);
+            Probe.Start();
+            int Port = ((IPEndPoint)Probe.LocalEndpoint).Port;
+            Probe.Stop();
+            string DataFile = Path.GetTempFileName();
+            File.WriteAllLines(DataFile, new[] { "org;206322102;Seller Ltd", "user;seller:1;pass1;206322102" });
+            using Process Service = Process.Start("dotnet", "\"" + Path.Combine(Root, "stubs", "RevenueService", "bin", "Debug", "net10.0", "RevenueService.dll") + "\" " + Port + " \"" + DataFile + "\"");
+            try
+            {
+                for (int I = 0; I < 100; I++)
+                    try { using (new TcpClient("127.0.0.1", Port)) break; } catch (SocketException) { System.Threading.Thread.Sleep(200); }
+                // the setting as ReadWebAPIconfig gives it (RevenueServiceURL), pointed at the replacement's port
+                GlobalData.RevenueServiceURL = "http://127.0.0.1:" + Port + "/WayBillService/WayBillService.asmx";
+                JsonElement Result = Send(HttpMethod.Post, "api/UploadWaybillToRS", new { Token, RSUserName = "seller:1", RSPassword = "pass1", Action = 1, TYPE = 2, BUYER_TIN = "400000001",
+                    GOODS_LIST = new[] { new { W_NAME = "Flour", UNIT_TXT = "kg", QUANTITY = 10.0, AMOUNT = 25.0 } } });
+                Assert.Equal(1, Result.GetProperty("status").GetInt32());
+                Assert.Equal("0000000001", Result.GetProperty("number").GetString());
+            }
+            finally
+            {
+                Service.Kill();
+                File.Delete(DataFile);
+            }
         }
     }
 }

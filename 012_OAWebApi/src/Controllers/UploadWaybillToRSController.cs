@@ -40,7 +40,7 @@ namespace OAWebAPI.Controllers
                 if (MyLog.Connect(Input.Token, ref MyDB, ref Language))
                 {
                     RevenueServiceReference.WayBillsSoapClient.EndpointConfiguration endpointConfiguration = RevenueServiceReference.WayBillsSoapClient.EndpointConfiguration.WayBillsSoap;
-                    RevenueServiceReference.WayBillsSoapClient soapClient = new RevenueServiceReference.WayBillsSoapClient(endpointConfiguration);
+                    RevenueServiceReference.WayBillsSoapClient soapClient = new RevenueServiceReference.WayBillsSoapClient(endpointConfiguration, GlobalData.RevenueServiceURL);
                     var rs = await soapClient.chek_service_userAsync(Input.RSUserName, Input.RSPassword);
                     var wb = (RevenueServiceReference.chek_service_userResponse)rs;
 

@@ -14,6 +14,8 @@ public class WayBillsSoapClient : System.ServiceModel.ClientBase<WayBillsSoap>, 
             base(WayBillsSoapClient.GetBindingForEndpoint(endpointConfiguration), new System.ServiceModel.EndpointAddress(remoteAddress))
     {
         this.Endpoint.Name = endpointConfiguration.ToString();
+        // an http address (the service's replacement on this machine) is reached without transport security
+        if (remoteAddress.StartsWith("http:")) ((System.ServiceModel.BasicHttpBinding)this.Endpoint.Binding).Security.Mode = System.ServiceModel.BasicHttpSecurityMode.None;
     }
     
     public WayBillsSoapClient(EndpointConfiguration endpointConfiguration, System.ServiceModel.EndpointAddress remoteAddress) : 
