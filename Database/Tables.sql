@@ -1355,7 +1355,7 @@ CREATE TABLE [OA_Transactions] (
     [Destination] nvarchar(255) COLLATE NOCASE NULL,
     [OA_TransactionTypesID] int NULL,
     [DocumentDate] datetime NULL,
-    [IsStartBalance] bit NULL,
+    [IsStartBalance] bit NULL DEFAULT 0,
     [NumericDocumentNumber] int NULL,
     [DocumentNumber] nvarchar(255) COLLATE NOCASE NULL,
     [OA_CostCentreID] int NULL,
@@ -1561,3 +1561,4 @@ CREATE TABLE [OA_Views] (
 ALTER TABLE [OA_InvoiceExpensesItems] ADD COLUMN [OA_TransactionsID] int NULL;
 ALTER TABLE [OA_ManagerialEntries] ADD COLUMN [IsInvoiceExpense] bit NULL;
 ALTER TABLE [OA_Items] ADD COLUMN [FieldDouble] numeric(38, 8) NULL;
+ALTER TABLE [OA_ManufacturingDesignBOM] ADD COLUMN [OA_ManufacturingDesignID] int NULL;

@@ -8166,6 +8166,8 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 UPDATE [OA_ViewFields] SET [IsCustom]=1 WHERE [OA_ViewsID]=147 AND [ID]>17;
 UPDATE [OA_ViewFields] SET [IsAttachedDocument]=0,[IsCustom]=IFNULL([IsCustom],0),[IsPicture]=0,[ShowCheckBox]=0,[FieldWithImage]=0,[RelatedView]='',[RelationCriteria]='';
 -- Web API stock views
+-- (what the stock documents saved through their controllers and the items and account balance lists read; each declaration
+-- keeps one column per OA_ViewFields row; the flags the INSERTs above leave to the UPDATE after them are given here)
 UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [OA_InvoiceExpensesItemsID],[OA_CostCentreID],[OA_EntriesID],[OA_TransactionsID]
 FROM [OA_InvoiceExpensesItems]' WHERE [ViewName]='ViewOA_InvoiceExpensesItems';
 UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [OA_ManagerialEntries].*,[OA_ManagerialEntries].[FreeSupply] AS [Free accept],[OA_ManagerialEntries].[ItemVATType] AS [Item VAT type],[OA_ManagerialEntries].[SupplierItemVATType] AS [Supplier item VAT type],
@@ -8178,5 +8180,155 @@ LEFT JOIN [OA_StockUnits] AS [OA_StockUnits1] ON [OA_StockUnits1].[OA_StockUnits
 LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[OA_ManagerialEntries].[OA_AccountsID]
 LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[OA_ManagerialEntries].[OA_CostCentreID]
 LEFT JOIN [OA_CostUnit] AS [OA_CostUnit1] ON [OA_CostUnit1].[OA_CostUnitID]=[OA_ManagerialEntries].[OA_CostUnitID]' WHERE [ViewName]='ViewOA_AcceptOperationItems';
+UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],'AS [Item type]'||char(10)||'FROM ','AS [Item type],[OA_StockUnits3].[Unit] AS [Unit]'||char(10)||'FROM [OA_StockUnits] AS [OA_StockUnits3] RIGHT JOIN (')
+    ||') ON [OA_StockUnits3].[OA_StockUnitsID]=[OA_Items].[OA_StockUnitsID]' WHERE [ViewName]='ViewOA_Items';
+UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],'[OA_ManufacturingDesignBOM].[OA_ItemsID] AS [OA_ItemsID],','[OA_ManufacturingDesignBOM].[OA_ItemsID] AS [OA_ItemsID],[OA_ManufacturingDesignBOM].[OA_ManufacturingDesignID] AS [OA_ManufacturingDesignID],') WHERE [ViewName]='ViewOA_ManufacturingDesignBOM';
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
-(72,101,0,0,100,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0,0,0,0,0,0,'','');
+(64,4,0,0,3,'OA_TransactionsID','OA_TransactionsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(80,9,0,0,8,'OA_ManufacturingDesignID','OA_ManufacturingDesignID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(72,101,0,0,100,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0,0,0,0,0,0,'',''),
+(1,118,0,0,117,'IsInvoiceExpense','IsInvoiceExpense','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(1,119,0,0,118,'Item type','ItemType','','',0,'','',0,0,0,0,0,0,0,'',''),
+(1,120,0,0,119,'Is invoice expense','IsInvoiceExpense','','',0,'','',0,0,0,0,0,0,0,'',''),
+(1,121,0,0,120,'Quantity in register unit','QuantityInRegisterUnit','','848084C7-D767-4089-BA82-A492E1B8822AA',0,'','',0,1,0,0,0,0,0,'',''),
+(1,122,0,0,121,'Supplier item code','ItemCode','','',0,'','',0,0,0,0,0,0,0,'',''),
+(1,123,0,0,122,'Supplier item name','Item','','',0,'','',0,0,0,0,0,0,0,'',''),
+(1,124,0,0,123,'Supplier item unit','Unit','','',0,'','',0,0,0,0,0,0,0,'',''),
+(1,125,0,0,124,'Code','OA_ItemsID','','',0,'Code','OA_Items',0,0,0,0,0,0,0,'',''),
+(1,126,0,0,125,'Has a double registration unit','OA_ItemsID','','1ED19E30-BAD9-4B46-84F4-8C9A35DD707FA',0,'HasDoubleRegisterUnit','OA_Items',1,1,0,0,0,0,0,'',''),
+(1,127,0,0,126,'OA_StockUnitsIDRegisterUnit','OA_ItemsID','','12F19910-0D27-4EE2-BA99-778F82BF39AFA',0,'OA_StockUnitsID','OA_Items',1,1,0,0,0,0,0,'',''),
+(1,128,127,1,127,'Register unit','OA_StockUnitsID','','F102CCA0-C8B9-4063-A68F-4DE45ED659CAA',0,'Unit','OA_StockUnits',1,1,0,0,0,0,0,'',''),
+(1,129,0,0,128,'Register parent account','OA_AccountsID','','',0,'Account','OA_Accounts',22,0,0,0,0,0,0,'',''),
+(1,130,0,0,129,'Cost centre','OA_CostCentreID','','0f6a6efd-b697-4a4a-aab9-124c8d038092',0,'Name','OA_CostCentre',22,1,0,0,0,0,0,'',''),
+(1,131,0,0,130,'Cost unit','OA_CostUnitID','','3e8edcd5-f29f-4405-af3c-36e5471e77f9',0,'Name','OA_CostUnit',22,1,0,0,0,0,0,'','');
+-- the order to supplier's items: the columns of the accept operation's items (OrdersToSupplyers reads the same ones)
+INSERT INTO [OA_Views] ([TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault])
+SELECT [TableName],'ViewOA_OrdersToSupplyersItems','ViewOA_OrdersToSupplyersItems',[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault] FROM [OA_Views] WHERE [ViewName]='ViewOA_AcceptOperationItems';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT (SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewOA_OrdersToSupplyersItems'),[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],'',[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]
+FROM [OA_ViewFields] WHERE [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewOA_AcceptOperationItems');
+-- the order from buyer's items: the accept operation's item columns and those of the supply's items (RS item, sale price)
+INSERT INTO [OA_Views] ([TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault])
+SELECT [TableName],'ViewOA_OrdersFromByuersItems','ViewOA_OrdersFromByuersItems',REPLACE([ViewDeclaration],'AS [Cost unit]'||char(10)||'FROM ','AS [Cost unit],
+[OA_ManagerialEntries].[FieldInt] AS [ErrorPointer],[OA_ManagerialEntries].[RSItemVATType] AS [RS item VAT type],[OA_ManagerialEntries].[ItemCode] AS [RS item code],[OA_ManagerialEntries].[Item] AS [RS item name],[OA_ManagerialEntries].[Unit] AS [RS item unit],
+[OA_ManagerialEntries].[ItemSalePrice] AS [Item sale price],[OA_Currencies1].[Currency] AS [Item sale price currency],[OA_StockUnits2].[Unit] AS [Item sale price unit],[OA_ManagerialEntries].[ItemSalePriceInSaleCurrencyAndUnit] AS [Item sale price in sale currency and unit]'||char(10)||'FROM ')||'
+LEFT JOIN [OA_Currencies] AS [OA_Currencies1] ON [OA_Currencies1].[OA_CurrenciesID]=[OA_ManagerialEntries].[ItemSalePriceOA_CurrenciesID]
+LEFT JOIN [OA_StockUnits] AS [OA_StockUnits2] ON [OA_StockUnits2].[OA_StockUnitsID]=[OA_ManagerialEntries].[ItemSalePriceOA_StockUnitsID]',[AllowManualChange],[DLL],[ParentID],[IsDefault] FROM [OA_Views] WHERE [ViewName]='ViewOA_AcceptOperationItems';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT (SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewOA_OrdersFromByuersItems'),[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],'',[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]
+FROM [OA_ViewFields] WHERE [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewOA_AcceptOperationItems')
+UNION ALL SELECT (SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewOA_OrdersFromByuersItems'),14+[ID],0,0,13+[ID],[Description],[Field],'','',0,[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],0,0,0,0,0,'',''
+FROM [OA_ViewFields] WHERE [OA_ViewsID]=130 AND [Description] IN ('ErrorPointer','RS item VAT type','RS item code','RS item name','RS item unit','Item sale price','Item sale price currency','Item sale price unit','Item sale price in sale currency and unit');
+-- the order of transfer's items: the accept operation's item columns, the two cost centres and the destination item's parent account
+INSERT INTO [OA_Views] ([TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault])
+SELECT [TableName],'ViewOA_OrdersOfTransfersItems','ViewOA_OrdersOfTransfersItems',REPLACE([ViewDeclaration],'AS [Cost unit]'||char(10)||'FROM ','AS [Cost unit],
+[OA_CostCentre1].[Name] AS [Cost centre from],[OA_CostCentre2].[Name] AS [Cost centre to],[OA_Accounts2].[Account] AS [Parent account for destination item]'||char(10)||'FROM ')||'
+LEFT JOIN [OA_CostCentre] AS [OA_CostCentre2] ON [OA_CostCentre2].[OA_CostCentreID]=[OA_ManagerialEntries].[ToOA_CostCentreID]
+LEFT JOIN [OA_Accounts] AS [OA_Accounts2] ON [OA_Accounts2].[OA_AccountsID]=[OA_ManagerialEntries].[OA_AccountsIDTo]',[AllowManualChange],[DLL],[ParentID],[IsDefault] FROM [OA_Views] WHERE [ViewName]='ViewOA_AcceptOperationItems';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT (SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewOA_OrdersOfTransfersItems'),[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],'',[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]
+FROM [OA_ViewFields] WHERE [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewOA_AcceptOperationItems');
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],132,0,0,131,'Cost centre from','OA_CostCentreID','','',0,'Name','OA_CostCentre',22,1,0,0,0,0,0,'','' FROM [OA_Views] WHERE [ViewName]='ViewOA_OrdersOfTransfersItems'
+UNION ALL SELECT [OA_ViewsID],133,0,0,132,'Cost centre to','ToOA_CostCentreID','','',0,'Name','OA_CostCentre',22,1,0,0,0,0,0,'','' FROM [OA_Views] WHERE [ViewName]='ViewOA_OrdersOfTransfersItems'
+UNION ALL SELECT [OA_ViewsID],134,0,0,133,'Parent account for destination item','OA_AccountsIDTo','','',0,'Account','OA_Accounts',22,1,0,0,0,0,0,'','' FROM [OA_Views] WHERE [ViewName]='ViewOA_OrdersOfTransfersItems';
+-- the balances of one account by currency, cost centre and cost unit (AccountBalances): the account, its item's units, the result columns it fills
+INSERT INTO [OA_Views] ([TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES ('OA_Accounts','ViewAccountBalances','ViewAccountBalances','SELECT [OA_Accounts].[OA_AccountsID] AS [OA_AccountsID],[OA_Accounts].[Account] AS [Account],[OA_Accounts].[Name] AS [Name],[OA_Accounts].[ParentID] AS [ParentID],[OA_Accounts].[Level] AS [Level],[OA_Accounts].[Leaf] AS [Leaf],[OA_Accounts].[Close] AS [Close],[OA_Accounts].[Type] AS [Type],[OA_Accounts].[Category] AS [Category],[OA_Accounts].[Nonbalance] AS [Nonbalance],[OA_Accounts].[WriteOffMethod] AS [WriteOffMethod],[OA_Accounts].[OA_ItemsID] AS [OA_ItemsID],[OA_Accounts].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Accounts].[Comment] AS [Comment],[OA_Accounts].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Accounts].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Accounts].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Items1].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_StockUnits1].[Unit] AS [Unit],[OA_Items1].[HasDoubleRegisterUnit] AS [Has a double registration unit],[OA_Items1].[OA_StockUnitsID_SaleUnit] AS [OA_StockUnitsID_SaleUnit],[OA_StockUnits2].[Unit] AS [Sale unit],CAST(NULL AS nvarchar(255)) AS [Cost centre],CAST(NULL AS nvarchar(255)) AS [Cost unit],CAST(NULL AS nvarchar(255)) AS [Currency],CAST(NULL AS bit) AS [HasResult],CAST(NULL AS float) AS [Debit balance],CAST(NULL AS float) AS [Credit balance],CAST(NULL AS float) AS [Balance],CAST(NULL AS float) AS [Stock balance],CAST(NULL AS float) AS [Debit equivalent],CAST(NULL AS float) AS [Credit equivalent],CAST(NULL AS float) AS [Equivalent],CAST(NULL AS float) AS [Debit equivalent2],CAST(NULL AS float) AS [Credit equivalent2],CAST(NULL AS float) AS [Equivalent2],CAST(NULL AS float) AS [Unit cost],CAST(NULL AS float) AS [Unit cost by equivalent],CAST(NULL AS float) AS [Unit cost by equivalent2]
+FROM [OA_Accounts] LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[OA_Accounts].[OA_ItemsID]
+LEFT JOIN [OA_StockUnits] AS [OA_StockUnits1] ON [OA_StockUnits1].[OA_StockUnitsID]=[OA_Items1].[OA_StockUnitsID]
+LEFT JOIN [OA_StockUnits] AS [OA_StockUnits2] ON [OA_StockUnits2].[OA_StockUnitsID]=[OA_Items1].[OA_StockUnitsID_SaleUnit]',0,'JaldaDor',0,1);
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+VALUES
+(0,1,0,0,0,'OA_AccountsID','OA_AccountsID','','',1,'','',NULL,0,0,0,0,0,0,'',''),
+(0,2,0,0,1,'Account','Account','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,3,0,0,2,'Name','Name','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,4,0,0,3,'ParentID','ParentID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,5,0,0,4,'Level','Level','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,6,0,0,5,'Leaf','Leaf','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,7,0,0,6,'Close','Close','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,8,0,0,7,'Type','Type','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,9,0,0,8,'Category','Category','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,10,0,0,9,'Nonbalance','Nonbalance','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,11,0,0,10,'WriteOffMethod','WriteOffMethod','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,12,0,0,11,'OA_ItemsID','OA_ItemsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,13,0,0,12,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,14,0,0,13,'Comment','Comment','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,15,0,0,14,'OA_CurrenciesID','OA_CurrenciesID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,16,0,0,15,'OA_CostCentreID','OA_CostCentreID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,17,0,0,16,'OA_CostUnitID','OA_CostUnitID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,18,0,0,17,'OA_StockUnitsID','OA_ItemsID','','',0,'OA_StockUnitsID','OA_Items',0,1,0,0,0,0,0,'',''),
+(0,19,18,1,18,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0,0,0,0,0,0,'',''),
+(0,20,0,0,19,'Has a double registration unit','OA_ItemsID','','0c2a57b8-cf71-4803-8b92-73c8b69225a2',0,'HasDoubleRegisterUnit','OA_Items',0,1,0,0,0,0,0,'',''),
+(0,21,0,0,20,'OA_StockUnitsID_SaleUnit','OA_ItemsID','','52235038-d508-4c52-9850-d33ef5c21dc9',0,'OA_StockUnitsID_SaleUnit','OA_Items',0,1,0,0,0,0,0,'',''),
+(0,22,21,1,21,'Sale unit','OA_StockUnitsID_SaleUnit','','94988f5e-d7bd-42a2-a294-0ea955ccd6c7',0,'Unit','OA_StockUnits',0,1,0,0,0,0,0,'',''),
+(0,23,0,0,22,'Cost centre','CAST(NULL AS nvarchar(255))','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,24,0,0,23,'Cost unit','CAST(NULL AS nvarchar(255))','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,25,0,0,24,'Currency','CAST(NULL AS nvarchar(255))','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,26,0,0,25,'HasResult','CAST(NULL AS bit)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,27,0,0,26,'Debit balance','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,28,0,0,27,'Credit balance','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,29,0,0,28,'Balance','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,30,0,0,29,'Stock balance','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,31,0,0,30,'Debit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,32,0,0,31,'Credit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,33,0,0,32,'Equivalent','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,34,0,0,33,'Debit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,35,0,0,34,'Credit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,36,0,0,35,'Equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,37,0,0,36,'Unit cost','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,38,0,0,37,'Unit cost by equivalent','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,39,0,0,38,'Unit cost by equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'','');
+UPDATE [OA_ViewFields] SET [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewAccountBalances') WHERE [OA_ViewsID]=0;
+-- the inventory's items: the accept operation's item columns and the stock, actual stock, prime cost, sale price and responsible person ones InventoryOperation reads
+INSERT INTO [OA_Views] ([TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault])
+SELECT [TableName],'ViewOA_InventoryOperationItems','ViewOA_InventoryOperationItems',REPLACE([ViewDeclaration],'AS [Cost unit]'||char(10)||'FROM ','AS [Cost unit],
+[OA_ManagerialEntries].[FieldInt] AS [ErrorPointer],
+[OA_ManagerialEntries].[ItemSalePrice] AS [Item sale price],
+[OA_Currencies1].[Currency] AS [Item sale price currency],
+[OA_StockUnits2].[Unit] AS [Item sale price unit],
+[OA_ManagerialEntries].[ItemSalePriceInSaleCurrencyAndUnit] AS [Item sale price in sale currency and unit],
+[OA_ManagerialEntries].[StockBalance] AS [Stock balance],
+[OA_StockUnits3].[Unit] AS [Stock balance unit],
+[OA_ManagerialEntries].[ActualStockBalance] AS [Actual stock balance],
+[OA_ManagerialEntries].[OA_StockUnitsID] AS [OA_StockUnitsIDActualStockUnit],
+[OA_StockUnits4].[Unit] AS [Actual stock balance unit],
+[OA_ManagerialEntries].[BalanceStockInActualUnit] AS [Balance stock in actual unit],
+[OA_ManagerialEntries].[UnitPrimeCost] AS [Unit prime cost],
+[OA_ManagerialEntries].[PrimeCost] AS [Prime cost],
+[OA_Items1].[InventoryNumber] AS [Inventory number],
+[OA_Accounts2].[Account] AS [Item write-off expense account],
+[OA_DebitorCreditor1].[Name] AS [Responsible person],
+[OA_DebitorCreditor1].[Code] AS [Identity number],
+[OA_DebitorCreditor1].[OA_AccountsID] AS [OA_AccountsIDResponsiblePerson],
+[OA_Accounts3].[Account] AS [Responsible person register parent account]'||char(10)||'FROM ')||'
+LEFT JOIN [OA_Currencies] AS [OA_Currencies1] ON [OA_Currencies1].[OA_CurrenciesID]=[OA_ManagerialEntries].[ItemSalePriceOA_CurrenciesID]
+LEFT JOIN [OA_StockUnits] AS [OA_StockUnits2] ON [OA_StockUnits2].[OA_StockUnitsID]=[OA_ManagerialEntries].[ItemSalePriceOA_StockUnitsID]
+LEFT JOIN [OA_StockUnits] AS [OA_StockUnits3] ON [OA_StockUnits3].[OA_StockUnitsID]=[OA_ManagerialEntries].[OA_StockUnitsIDStockBalance]
+LEFT JOIN [OA_StockUnits] AS [OA_StockUnits4] ON [OA_StockUnits4].[OA_StockUnitsID]=[OA_ManagerialEntries].[OA_StockUnitsID]
+LEFT JOIN [OA_Accounts] AS [OA_Accounts2] ON [OA_Accounts2].[OA_AccountsID]=[OA_ManagerialEntries].[OA_AccountsIDExpenseAccount]
+LEFT JOIN [OA_DebitorCreditor] AS [OA_DebitorCreditor1] ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[OA_ManagerialEntries].[OA_DebitorCreditorID]
+LEFT JOIN [OA_Accounts] AS [OA_Accounts3] ON [OA_Accounts3].[OA_AccountsID]=[OA_DebitorCreditor1].[OA_AccountsID]',[AllowManualChange],[DLL],[ParentID],[IsDefault] FROM [OA_Views] WHERE [ViewName]='ViewOA_AcceptOperationItems';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT (SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewOA_InventoryOperationItems'),[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],'',[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]
+FROM [OA_ViewFields] WHERE [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewOA_AcceptOperationItems');
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
+(0,132,0,0,131,'ErrorPointer','FieldInt','','',0,'','',0,0,0,0,0,0,0,'',''),
+(0,133,0,0,132,'Item sale price','ItemSalePrice','','',0,'','',0,0,0,0,0,0,0,'',''),
+(0,134,0,0,133,'Item sale price currency','ItemSalePriceOA_CurrenciesID','','',0,'Currency','OA_Currencies',0,0,0,0,0,0,0,'',''),
+(0,135,0,0,134,'Item sale price unit','ItemSalePriceOA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0,0,0,0,0,0,'',''),
+(0,136,0,0,135,'Item sale price in sale currency and unit','ItemSalePriceInSaleCurrencyAndUnit','','',0,'','',0,0,0,0,0,0,0,'',''),
+(0,137,0,0,136,'Stock balance','StockBalance','','',0,'','',0,0,0,0,0,0,0,'',''),
+(0,138,0,0,137,'Stock balance unit','OA_StockUnitsIDStockBalance','','',0,'Unit','OA_StockUnits',0,0,0,0,0,0,0,'',''),
+(0,139,0,0,138,'Actual stock balance','ActualStockBalance','','',0,'','',0,0,0,0,0,0,0,'',''),
+(0,140,0,0,139,'OA_StockUnitsIDActualStockUnit','OA_StockUnitsID','','',0,'','',0,0,0,0,0,0,0,'',''),
+(0,141,0,0,140,'Actual stock balance unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0,0,0,0,0,0,'',''),
+(0,142,0,0,141,'Balance stock in actual unit','BalanceStockInActualUnit','','',0,'','',0,0,0,0,0,0,0,'',''),
+(0,143,0,0,142,'Unit prime cost','UnitPrimeCost','','',0,'','',0,0,0,0,0,0,0,'',''),
+(0,144,0,0,143,'Prime cost','PrimeCost','','',0,'','',0,0,0,0,0,0,0,'',''),
+(0,145,0,0,144,'Inventory number','OA_ItemsID','','',0,'InventoryNumber','OA_Items',0,0,0,0,0,0,0,'',''),
+(0,146,0,0,145,'Item write-off expense account','OA_AccountsIDExpenseAccount','','',0,'Account','OA_Accounts',0,0,0,0,0,0,0,'',''),
+(0,147,0,0,146,'Responsible person','OA_DebitorCreditorID','','',0,'Name','OA_DebitorCreditor',0,0,0,0,0,0,0,'',''),
+(0,148,0,0,147,'Identity number','OA_DebitorCreditorID','','',0,'Code','OA_DebitorCreditor',0,0,0,0,0,0,0,'',''),
+(0,149,0,0,148,'OA_AccountsIDResponsiblePerson','OA_DebitorCreditorID','','',0,'OA_AccountsID','OA_DebitorCreditor',0,0,0,0,0,0,0,'',''),
+(0,150,149,1,149,'Responsible person register parent account','OA_AccountsID','','',0,'Account','OA_Accounts',0,0,0,0,0,0,0,'','');
+UPDATE [OA_ViewFields] SET [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewOA_InventoryOperationItems') WHERE [OA_ViewsID]=0;
