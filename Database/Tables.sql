@@ -651,7 +651,7 @@ CREATE TABLE [OA_Items] (
     [TotalWearOA_AccountsID] int NULL,
     [OA_EmployeeDepartmentID] int NULL,
     [ManufacturerNumber] nvarchar(255) COLLATE NOCASE NULL,
-    [WrittenOff] bit NULL,
+    [WrittenOff] bit NULL DEFAULT 0,
     [TotalWearByPurchaseDocument] nvarchar(255) COLLATE NOCASE NULL,
     [Transmetted] bit NULL,
     [OA_CostCentreID] int NULL,
@@ -1355,7 +1355,7 @@ CREATE TABLE [OA_Transactions] (
     [Destination] nvarchar(255) COLLATE NOCASE NULL,
     [OA_TransactionTypesID] int NULL,
     [DocumentDate] datetime NULL,
-    [IsStartBalance] bit NULL,
+    [IsStartBalance] bit NULL DEFAULT 0,
     [NumericDocumentNumber] int NULL,
     [DocumentNumber] nvarchar(255) COLLATE NOCASE NULL,
     [OA_CostCentreID] int NULL,
@@ -1562,3 +1562,8 @@ ALTER TABLE [OA_Diary] ADD COLUMN [Task] ntext COLLATE NOCASE NULL;
 ALTER TABLE [OA_Diary] ADD COLUMN [Date] datetime NULL;
 ALTER TABLE [OA_Diary] ADD COLUMN [Done] bit NULL;
 ALTER TABLE [OA_DiaryDedicatedDays] ADD COLUMN [Date] datetime NULL;
+-- Web API stock views
+ALTER TABLE [OA_InvoiceExpensesItems] ADD COLUMN [OA_TransactionsID] int NULL;
+ALTER TABLE [OA_ManagerialEntries] ADD COLUMN [IsInvoiceExpense] bit NULL;
+ALTER TABLE [OA_Items] ADD COLUMN [FieldDouble] numeric(38, 8) NULL;
+ALTER TABLE [OA_ManufacturingDesignBOM] ADD COLUMN [OA_ManufacturingDesignID] int NULL;
