@@ -694,7 +694,7 @@ CREATE TABLE [OA_Macros] (
     [OA_MacrosID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Comment] ntext COLLATE NOCASE NULL,
     [Name] nvarchar(255) COLLATE NOCASE NULL,
-    [MacroCode] ntext COLLATE NOCASE NULL,
+    [MacroCode] image NULL,
     [ParentID] int NULL,
     [Level] int NULL,
     [Leaf] bit NULL,
