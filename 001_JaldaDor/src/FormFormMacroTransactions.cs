@@ -618,7 +618,7 @@ namespace JaldaDor
                         DPCC pDPCC = new DPCC();
                         // The order and types must match the plug-in's RunMacro signature exactly.
                         // A mismatch ends in the catch below with a message box.
-                        object[] parameters = { ActiveDatabase, MyDORVOTRO_Interface, macroName, DataTableIDs, DataTableNames, pDPCC, false, false, DataTableSynchronizationInformation };
+                        object[] parameters = { ActiveDatabase, MyDORVOTRO_Interface, macroName, DataTableIDs, DataTableNames, pDPCC, false, false, DataTableSynchronizationInformation, "" };
                         // The cursor is reset before the macro runs, not after, so the wait cursor
                         // is not left on while the macro is in progress.
                         this.Cursor = Cursors.Default;
