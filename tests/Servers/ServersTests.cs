@@ -184,5 +184,48 @@ namespace Tests
                 Assert.False((bool)Again["Status"]);
             }
         }
+
+        [Fact]
+        public void Macro_GetDataSetFromDLL_CallsTheLibrariesOfTheInstallFolderByName()
+        {
+            using (Server RatesService = new Server("RatesService", DataFile("USD;2026-12-01;1;2.6912")))
+            {
+                string ParFile = System.Windows.Forms.Application.StartupPath + @"\RatesDownloader.par";
+                File.WriteAllText(ParFile, RatesService.Url + "rates/TBCWEBRates.asmx");
+                // the objects a macro script is given: Macro (CallMacro) over its DataSets
+                IxsaLor.CallMacro Macro = new IxsaLor.CallMacro { ActiveDatabase = new OA_BusinessObject.DataBase(), ORIS_Interface = new OA_InterfaceOptions.ORIS_Interface(), MyDataSets = new IxsaLor.DataSets() };
+                Macro.MyDataSets.AddNewDataSet("Rates");
+                DataTable Table1 = Macro.MyDataSets.GetDataset("Rates").Tables.Add("Table1");
+                Table1.Columns.Add("Currency"); Table1.Columns.Add("FromDate"); Table1.Columns.Add("ToDate");
+                Table1.Rows.Add("USD", "2026-12-02", "2026-12-02");
+                Macro.MyDataSets.AddNewDataSet("Test");
+                Macro.MyDataSets.GetDataset("Test").Tables.Add("Table1").Columns.Add("Par1");
+                Macro.MyDataSets.GetDataset("Test").Tables[0].Rows.Add("7");
+                // the program runs in the install folder, where the libraries are looked up
+                string Current = Directory.GetCurrentDirectory();
+                Directory.SetCurrentDirectory(Path.Combine(Root, "install"));
+                // an error message of the call (its own error path) is read and closed: the test fails on it
+                string Shown = "";
+                System.Windows.Forms.Timer Closer = new System.Windows.Forms.Timer { Interval = 100 };
+                Closer.Tick += (s, e) => { foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray()) { Shown += f.Text; f.Close(); } };
+                Closer.Start();
+                try
+                {
+                    DataSet Rates = Macro.GetDataSetFromDLL("TELRELIN", "CurrencyRates", "Download", "Rates");
+                    DataSet Test = Macro.GetDataSetFromDLL("BeltaBex.dll", "ClassTest", "Get", "Test");
+
+                    Assert.Equal("", Shown);
+                    Assert.Empty(Rates.Tables["ErrorMessages"].Rows);
+                    Assert.Equal("2026-12-02 2.6912", Rates.Tables["Rates"].Rows[0]["Date"] + " " + Rates.Tables["Rates"].Rows[0]["Amount"]);
+                    Assert.Single(Test.Tables["Result"].Rows);
+                }
+                finally
+                {
+                    Closer.Dispose();
+                    Directory.SetCurrentDirectory(Current);
+                    File.Delete(ParFile);
+                }
+            }
+        }
     }
 }
