@@ -835,7 +835,7 @@ CREATE TABLE [OA_ManufacturingDesign] (
     [OA_ManufacturingDesignID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_ItemsID] int NULL,
     [OA_StockUnitsID] int NULL,
-    [Quantity] numeric(38, 8) NULL,
+    [Quantity] numeric(38, 8) NULL DEFAULT 0,
     [Comment] ntext COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_ManufacturingDesignBOM] (
@@ -1567,3 +1567,6 @@ ALTER TABLE [OA_InvoiceExpensesItems] ADD COLUMN [OA_TransactionsID] int NULL;
 ALTER TABLE [OA_ManagerialEntries] ADD COLUMN [IsInvoiceExpense] bit NULL;
 ALTER TABLE [OA_Items] ADD COLUMN [FieldDouble] numeric(38, 8) NULL;
 ALTER TABLE [OA_ManufacturingDesignBOM] ADD COLUMN [OA_ManufacturingDesignID] int NULL;
+-- Stock and manufacturing documents
+ALTER TABLE [OA_ManufacturingDesignBOM] ADD COLUMN [Quantity] numeric(38, 8) NULL;
+ALTER TABLE [OA_ManufacturingDesignBOM] ADD COLUMN [OA_StockUnitsID] int NULL;

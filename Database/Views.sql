@@ -8364,3 +8364,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (0,149,0,0,148,'OA_AccountsIDResponsiblePerson','OA_DebitorCreditorID','','',0,'OA_AccountsID','OA_DebitorCreditor',0,0,0,0,0,0,0,'',''),
 (0,150,149,1,149,'Responsible person register parent account','OA_AccountsID','','',0,'Account','OA_Accounts',0,0,0,0,0,0,0,'','');
 UPDATE [OA_ViewFields] SET [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewOA_InventoryOperationItems') WHERE [OA_ViewsID]=0;
+-- Stock and manufacturing documents
+-- the design's material lines as ManufacturingDesign and its controller write them: quantity and unit, the material's code and name
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[OA_Items2].[Code] AS [Code],[OA_Items2].[Name] AS [Material name],[OA_StockUnits1].[Unit] AS [Unit]
+FROM (' || REPLACE([ViewDeclaration],'[OA_ManufacturingDesignBOM].[OA_ItemsID] AS [OA_ItemsID],','[OA_ManufacturingDesignBOM].[OA_ItemsID] AS [OA_ItemsID],[OA_ManufacturingDesignBOM].[Quantity] AS [Quantity],[OA_ManufacturingDesignBOM].[OA_StockUnitsID] AS [OA_StockUnitsID],') || ') AS [V]
+      LEFT JOIN [OA_Items] AS [OA_Items2] ON [OA_Items2].[OA_ItemsID]=[V].[OA_ItemsID] LEFT JOIN [OA_StockUnits] AS [OA_StockUnits1] ON [OA_StockUnits1].[OA_StockUnitsID]=[V].[OA_StockUnitsID]' WHERE [ViewName]='ViewOA_ManufacturingDesignBOM';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
+(80,10,0,0,9,'Quantity','Quantity','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(80,11,0,0,10,'OA_StockUnitsID','OA_StockUnitsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(80,12,0,0,11,'Code','OA_ItemsID','','',0,'Code','OA_Items',0,0,0,0,0,0,0,'',''),
+(80,13,0,0,12,'Material name','OA_ItemsID','','',0,'Name','OA_Items',0,0,0,0,0,0,0,'',''),
+(80,14,0,0,13,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0,0,0,0,0,0,'','');

@@ -163,6 +163,24 @@ namespace Tests
         }
 
         [Fact]
+        public void ManufacturingDesignSavesItsMaterialLine()
+        {
+            string Token = this.Token();
+            typeof(HASP_Tools).GetProperty("LicenseManufacturing").SetValue(null, 1); // a key with the manufacturing licence
+            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "1610", AccountName = "Goods" });
+            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
+            { Connection.Open(); new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", Connection).ExecuteNonQuery(); }
+            int Product = Send(HttpMethod.Post, "api/Item", new { Token, Code = "P1", Name = "Box", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
+            int Material = Send(HttpMethod.Post, "api/Item", new { Token, Code = "M1", Name = "Nail", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
+            int ID = Send(HttpMethod.Post, "api/ManufacturingDesign", new { Token, OA_ItemsID = Product, Quantity = 1.0, ManufacturingDesignBOMs = new[] { new { OA_ItemsID = Material, Quantity = 4.0 } } }).GetProperty("id").GetInt32();
+            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
+            {
+                Connection.Open();
+                Assert.Equal(4m, new System.Data.SqlServerCe.SqlCeCommand("SELECT [Quantity] FROM [OA_ManufacturingDesignBOM] WHERE [OA_ManufacturingDesignID]=" + ID, Connection).ExecuteScalar());
+            }
+        }
+
+        [Fact]
         public void WaybillUploadedThroughTheControllerIsActivatedByTheRevenueService()
         {
             string Token = this.Token();
