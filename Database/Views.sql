@@ -8375,3 +8375,82 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (80,12,0,0,11,'Code','OA_ItemsID','','',0,'Code','OA_Items',0,0,0,0,0,0,0,'',''),
 (80,13,0,0,12,'Material name','OA_ItemsID','','',0,'Name','OA_Items',0,0,0,0,0,0,0,'',''),
 (80,14,0,0,13,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0,0,0,0,0,0,'','');
+-- the write-off's item lines as WriteOffOperation sets and saves them (SetOA_ItemsID, Fill_ItemsDataTable)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[OA_ManagerialEntries1].[OA_AccountsID] AS [OA_AccountsID],[OA_CostCentre1].[Name] AS [Cost centre],[OA_CostUnit1].[Name] AS [Cost unit],[OA_Accounts2].[Account] AS [Item write-off expense account],[OA_Items1].[HasDoubleRegisterUnit] AS [Has a double registration unit],[OA_Items1].[OA_StockUnitsID] AS [OA_StockUnitsIDRegisterUnit],[OA_StockUnits2].[Unit] AS [Register unit],[OA_ManagerialEntries1].[QuantityInRegisterUnit] AS [Quantity in register unit]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_ManagerialEntries] AS [OA_ManagerialEntries1] ON [OA_ManagerialEntries1].[OA_ManagerialEntriesID]=[V].[OA_ManagerialEntriesID]
+      LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[OA_ManagerialEntries1].[OA_ItemsID]
+      LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[OA_ManagerialEntries1].[OA_CostCentreID]
+      LEFT JOIN [OA_CostUnit] AS [OA_CostUnit1] ON [OA_CostUnit1].[OA_CostUnitID]=[OA_ManagerialEntries1].[OA_CostUnitID]
+      LEFT JOIN [OA_Accounts] AS [OA_Accounts2] ON [OA_Accounts2].[OA_AccountsID]=[OA_ManagerialEntries1].[OA_AccountsIDExpenseAccount]
+      LEFT JOIN [OA_StockUnits] AS [OA_StockUnits2] ON [OA_StockUnits2].[OA_StockUnitsID]=[OA_Items1].[OA_StockUnitsID]' WHERE [ViewName]='ViewOA_WriteOffOperationItems';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
+(145,121,0,0,118,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(145,122,0,0,119,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0,0,0,0,0,0,'',''),
+(145,123,0,0,120,'Cost unit','OA_CostUnitID','','',0,'Name','OA_CostUnit',NULL,0,0,0,0,0,0,'',''),
+(145,124,0,0,121,'Item write-off expense account','OA_AccountsIDExpenseAccount','','',0,'Account','OA_Accounts',NULL,0,0,0,0,0,0,'',''),
+(145,125,0,0,122,'Has a double registration unit','OA_ItemsID','','',0,'HasDoubleRegisterUnit','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(145,126,0,0,123,'OA_StockUnitsIDRegisterUnit','OA_ItemsID','','',0,'OA_StockUnitsID','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(145,127,0,0,124,'Register unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',NULL,0,0,0,0,0,0,'',''),
+(145,128,0,0,125,'Quantity in register unit','QuantityInRegisterUnit','','',0,'','',NULL,0,0,0,0,0,0,'','');
+-- the transfer's item lines as TransferOperation sets and saves them
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[OA_Items1].[Code] AS [Code],[OA_ManagerialEntries1].[ItemType] AS [Item type],[OA_ManagerialEntries1].[OA_AccountsID] AS [OA_AccountsID],[OA_CostCentre1].[Name] AS [Cost centre],[OA_CostCentre1].[Name] AS [Cost centre from],[OA_CostCentre2].[Name] AS [Cost centre to],[OA_Items1].[HasDoubleRegisterUnit] AS [Has a double registration unit],[OA_Items1].[OA_StockUnitsID] AS [OA_StockUnitsIDRegisterUnit],[OA_StockUnits2].[Unit] AS [Register unit],[OA_ManagerialEntries1].[QuantityInRegisterUnit] AS [Quantity in register unit],[OA_ManagerialEntries1].[ItemCode] AS [RS item code],[OA_ManagerialEntries1].[Item] AS [RS item name],[OA_ManagerialEntries1].[Unit] AS [RS item unit]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_ManagerialEntries] AS [OA_ManagerialEntries1] ON [OA_ManagerialEntries1].[OA_ManagerialEntriesID]=[V].[OA_ManagerialEntriesID]
+      LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[OA_ManagerialEntries1].[OA_ItemsID]
+      LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[OA_ManagerialEntries1].[OA_CostCentreID]
+      LEFT JOIN [OA_CostCentre] AS [OA_CostCentre2] ON [OA_CostCentre2].[OA_CostCentreID]=[OA_ManagerialEntries1].[ToOA_CostCentreID]
+      LEFT JOIN [OA_StockUnits] AS [OA_StockUnits2] ON [OA_StockUnits2].[OA_StockUnitsID]=[OA_Items1].[OA_StockUnitsID]' WHERE [ViewName]='ViewOA_TransferOperationItems';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
+(138,121,0,0,119,'Code','OA_ItemsID','','',0,'Code','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(138,122,0,0,120,'Item type','ItemType','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(138,123,0,0,121,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(138,124,0,0,122,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0,0,0,0,0,0,'',''),
+(138,125,0,0,123,'Cost centre from','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0,0,0,0,0,0,'',''),
+(138,126,0,0,124,'Cost centre to','ToOA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0,0,0,0,0,0,'',''),
+(138,127,0,0,125,'Has a double registration unit','OA_ItemsID','','',0,'HasDoubleRegisterUnit','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(138,128,0,0,126,'OA_StockUnitsIDRegisterUnit','OA_ItemsID','','',0,'OA_StockUnitsID','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(138,129,0,0,127,'Register unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',NULL,0,0,0,0,0,0,'',''),
+(138,130,0,0,128,'Quantity in register unit','QuantityInRegisterUnit','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(138,131,0,0,129,'RS item code','ItemCode','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(138,132,0,0,130,'RS item name','Item','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(138,133,0,0,131,'RS item unit','Unit','','',0,'','',NULL,0,0,0,0,0,0,'','');
+-- the return to supplier's item lines as ReturnToSupplier sets and saves them
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[OA_ManagerialEntries1].[OA_AccountsID] AS [OA_AccountsID],[OA_CostCentre1].[Name] AS [Cost centre],[OA_CostUnit1].[Name] AS [Cost unit],[OA_Accounts2].[Account] AS [Item write-off expense account],[OA_Items1].[HasDoubleRegisterUnit] AS [Has a double registration unit],[OA_Items1].[OA_StockUnitsID] AS [OA_StockUnitsIDRegisterUnit],[OA_StockUnits2].[Unit] AS [Register unit],[OA_ManagerialEntries1].[QuantityInRegisterUnit] AS [Quantity in register unit],[OA_ManagerialEntries1].[ItemCode] AS [RS item code],[OA_ManagerialEntries1].[Item] AS [RS item name],[OA_ManagerialEntries1].[Unit] AS [RS item unit],[OA_ManagerialEntries1].[RSItemVATType] AS [RS item VAT type],[OA_ManagerialEntries1].[UnitPrimeCost] AS [Unit prime cost],[OA_ManagerialEntries1].[PrimeCost] AS [Prime cost]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_ManagerialEntries] AS [OA_ManagerialEntries1] ON [OA_ManagerialEntries1].[OA_ManagerialEntriesID]=[V].[OA_ManagerialEntriesID]
+      LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[OA_ManagerialEntries1].[OA_ItemsID]
+      LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[OA_ManagerialEntries1].[OA_CostCentreID]
+      LEFT JOIN [OA_CostUnit] AS [OA_CostUnit1] ON [OA_CostUnit1].[OA_CostUnitID]=[OA_ManagerialEntries1].[OA_CostUnitID]
+      LEFT JOIN [OA_Accounts] AS [OA_Accounts2] ON [OA_Accounts2].[OA_AccountsID]=[OA_ManagerialEntries1].[OA_AccountsIDExpenseAccount]
+      LEFT JOIN [OA_StockUnits] AS [OA_StockUnits2] ON [OA_StockUnits2].[OA_StockUnitsID]=[OA_Items1].[OA_StockUnitsID]' WHERE [ViewName]='ViewOA_ReturnToSupplierOperationItems';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
+(115,125,0,0,123,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(115,126,0,0,124,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0,0,0,0,0,0,'',''),
+(115,127,0,0,125,'Cost unit','OA_CostUnitID','','',0,'Name','OA_CostUnit',NULL,0,0,0,0,0,0,'',''),
+(115,128,0,0,126,'Item write-off expense account','OA_AccountsIDExpenseAccount','','',0,'Account','OA_Accounts',NULL,0,0,0,0,0,0,'',''),
+(115,129,0,0,127,'Has a double registration unit','OA_ItemsID','','',0,'HasDoubleRegisterUnit','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(115,130,0,0,128,'OA_StockUnitsIDRegisterUnit','OA_ItemsID','','',0,'OA_StockUnitsID','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(115,131,0,0,129,'Register unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',NULL,0,0,0,0,0,0,'',''),
+(115,132,0,0,130,'Quantity in register unit','QuantityInRegisterUnit','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(115,133,0,0,131,'RS item code','ItemCode','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(115,134,0,0,132,'RS item name','Item','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(115,135,0,0,133,'RS item unit','Unit','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(115,136,0,0,134,'RS item VAT type','RSItemVATType','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(115,137,0,0,135,'Unit prime cost','UnitPrimeCost','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(115,138,0,0,136,'Prime cost','PrimeCost','','',0,'','',NULL,0,0,0,0,0,0,'','');
+-- the return from buyer's item lines as ReturnFromCustomer sets and saves them
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[OA_ManagerialEntries1].[OA_AccountsID] AS [OA_AccountsID],[OA_CostCentre1].[Name] AS [Cost centre],[OA_CostUnit1].[Name] AS [Cost unit],[OA_Items1].[HasDoubleRegisterUnit] AS [Has a double registration unit],[OA_Items1].[OA_StockUnitsID] AS [OA_StockUnitsIDRegisterUnit],[OA_StockUnits2].[Unit] AS [Register unit],[OA_ManagerialEntries1].[QuantityInRegisterUnit] AS [Quantity in register unit],[OA_ManagerialEntries1].[ItemCode] AS [RS item code],[OA_ManagerialEntries1].[Item] AS [RS item name],[OA_ManagerialEntries1].[Unit] AS [RS item unit]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_ManagerialEntries] AS [OA_ManagerialEntries1] ON [OA_ManagerialEntries1].[OA_ManagerialEntriesID]=[V].[OA_ManagerialEntriesID]
+      LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[OA_ManagerialEntries1].[OA_ItemsID]
+      LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[OA_ManagerialEntries1].[OA_CostCentreID]
+      LEFT JOIN [OA_CostUnit] AS [OA_CostUnit1] ON [OA_CostUnit1].[OA_CostUnitID]=[OA_ManagerialEntries1].[OA_CostUnitID]
+      LEFT JOIN [OA_StockUnits] AS [OA_StockUnits2] ON [OA_StockUnits2].[OA_StockUnitsID]=[OA_Items1].[OA_StockUnitsID]' WHERE [ViewName]='ViewOA_ReturnFromCustomerOperationItems';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
+(113,129,0,0,121,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(113,130,0,0,122,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0,0,0,0,0,0,'',''),
+(113,131,0,0,123,'Cost unit','OA_CostUnitID','','',0,'Name','OA_CostUnit',NULL,0,0,0,0,0,0,'',''),
+(113,132,0,0,124,'Has a double registration unit','OA_ItemsID','','',0,'HasDoubleRegisterUnit','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(113,133,0,0,125,'OA_StockUnitsIDRegisterUnit','OA_ItemsID','','',0,'OA_StockUnitsID','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(113,134,0,0,126,'Register unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',NULL,0,0,0,0,0,0,'',''),
+(113,135,0,0,127,'Quantity in register unit','QuantityInRegisterUnit','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(113,136,0,0,128,'RS item code','ItemCode','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(113,137,0,0,129,'RS item name','Item','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(113,138,0,0,130,'RS item unit','Unit','','',0,'','',NULL,0,0,0,0,0,0,'','');

@@ -181,6 +181,26 @@ namespace Tests
         }
 
         [Fact]
+        public void ReturnToSupplierTakesTheItemLineFromStock()
+        {
+            string Token = this.Token();
+            typeof(HASP_Tools).GetProperty("LicenseManagerialAccounting").SetValue(null, 1); // a key with the managerial accounting licence
+            foreach (string Account in new[] { "1610", "3330", "7100" })
+                Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = Account, AccountName = Account });
+            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "3110", AccountName = "Suppliers", AccountTypeInt = 1 });
+            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
+            { Connection.Open(); new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", Connection).ExecuteNonQuery(); }
+            int Item = Send(HttpMethod.Post, "api/Item", new { Token, Code = "I1", Name = "Nail", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
+            int Supplier = Send(HttpMethod.Post, "api/Organization", new { Token, Code = "S1", Name = "Supplier" }).GetProperty("id").GetInt32();
+            Send(HttpMethod.Post, "api/AcceptOperation", new { Token, DocumentDate = new DateTime(2024, 5, 1), SellerID = Supplier, ParentAccountForSeller = "3110", PayedVATAccount = "3330",
+                AcceptOperationItems = new[] { new { OA_ItemsID = Item, Quantity = 5.0, Price = 2.0, Amount = 10.0 } } });
+            Send(HttpMethod.Post, "api/ReturnToSupplier", new { Token, DocumentDate = new DateTime(2024, 6, 1), SellerID = Supplier, SupplierID = Supplier, ParentAccountOfSupplier = "3110", PayedVATAccount = "3330",
+                PurchasedItemReturnAccount = "7100", ExpenseForWriteOffAccount = "7100", ReturnToSupplierItems = new[] { new { OA_ItemsID = Item, Quantity = 1.0, Price = 2.0, Amount = 2.0 } } });
+            JsonElement Row = Send(HttpMethod.Post, "api/ItemsBalancesList", new { Token, Date = new DateTime(2024, 12, 31) }).GetProperty("Result")[0];
+            Assert.Equal(4.0, Row.GetProperty("Stock").GetDouble());
+        }
+
+        [Fact]
         public void WaybillUploadedThroughTheControllerIsActivatedByTheRevenueService()
         {
             string Token = this.Token();
