@@ -857,7 +857,7 @@ CREATE TABLE [OA_ManufacturingPlanning] (
     [OA_ManufacturingPlanningID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_ItemsID] int NULL,
     [OA_StockUnitsID] int NULL,
-    [Quantity] numeric(38,8) NULL,
+    [Quantity] numeric(38,8) NULL DEFAULT 0,
     [Comment] nvarchar(255) COLLATE NOCASE NULL,
     [OA_ManufacturingPlanningOrderID] int NULL,
     [QuantityInRegisterUnit] numeric(38,8) NULL,
@@ -1570,3 +1570,4 @@ ALTER TABLE [OA_ManufacturingDesignBOM] ADD COLUMN [OA_ManufacturingDesignID] in
 -- Stock and manufacturing documents
 ALTER TABLE [OA_ManufacturingDesignBOM] ADD COLUMN [Quantity] numeric(38, 8) NULL;
 ALTER TABLE [OA_ManufacturingDesignBOM] ADD COLUMN [OA_StockUnitsID] int NULL;
+ALTER TABLE [OA_ManagerialEntries] ADD COLUMN [QuantityForOneProduct] numeric(38, 8) NULL;

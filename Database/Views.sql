@@ -8454,3 +8454,61 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (113,136,0,0,128,'RS item code','ItemCode','','',0,'','',NULL,0,0,0,0,0,0,'',''),
 (113,137,0,0,129,'RS item name','Item','','',0,'','',NULL,0,0,0,0,0,0,'',''),
 (113,138,0,0,130,'RS item unit','Unit','','',0,'','',NULL,0,0,0,0,0,0,'','');
+-- the planning's material lines under the names ManufacturingPlanning and its controller give them (Fill_ManufacturingPlanningBOMDataTable), with the material's code, name, type, units, cost driver and currency
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[V].[QuantityForOneProduct] AS [Quantity for one product],[V].[QuantityInRegisterUnit] AS [Quantity in register unit],[V].[PurchasePrice] AS [Purchase price],[V].[PurchaseAmount] AS [Purchase amount],[V].[PurchaseEquivalent] AS [Purchase equivalent],[V].[PurchaseEquivalent2] AS [Purchase equivalent2],[V].[PurchaseAmountWithoutVAT] AS [Purchase amount without VAT],[V].[PurchaseEquivalentWithoutVAT] AS [Purchase equivalent without VAT],[V].[PurchaseEquivalent2WithoutVAT] AS [Purchase equivalent2 without VAT],[V].[StockRegisterRate] AS [Stock register rate],[V].[PriceLastUpdateDate] AS [Price last update date],[V].[PurchaseRate] AS [Purchase rate],[V].[PurchaseRate2] AS [Purchase rate2],[V].[PurchaseRateIsFixed] AS [Purchase rate is fixed],
+        [OA_Items1].[Code] AS [Code],[OA_Items1].[Name] AS [Material name],[OA_Items1].[ItemType] AS [Item type],[OA_Items1].[OA_StockUnitsID] AS [OA_StockUnitsIDItem],[OA_StockUnits2].[Unit] AS [Register unit],[OA_StockUnits1].[Unit] AS [Unit],[OA_CostDriver1].[Description] AS [Cost driver],[OA_Currencies1].[Currency] AS [Purchase currency]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[V].[OA_ItemsID]
+      LEFT JOIN [OA_StockUnits] AS [OA_StockUnits1] ON [OA_StockUnits1].[OA_StockUnitsID]=[V].[OA_StockUnitsID] LEFT JOIN [OA_StockUnits] AS [OA_StockUnits2] ON [OA_StockUnits2].[OA_StockUnitsID]=[OA_Items1].[OA_StockUnitsID]
+      LEFT JOIN [OA_CostDriver] AS [OA_CostDriver1] ON [OA_CostDriver1].[OA_CostDriverID]=[V].[OA_CostDriverID] LEFT JOIN [OA_Currencies] AS [OA_Currencies1] ON [OA_Currencies1].[OA_CurrenciesID]=[V].[OA_CurrenciesID]' WHERE [ViewName]='ViewOA_ManufacturingPlanningBOM';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
+(86,28,0,0,27,'Quantity for one product','QuantityForOneProduct','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(86,29,0,0,28,'Quantity in register unit','QuantityInRegisterUnit','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(86,30,0,0,29,'Purchase price','PurchasePrice','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(86,31,0,0,30,'Purchase amount','PurchaseAmount','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(86,32,0,0,31,'Purchase equivalent','PurchaseEquivalent','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(86,33,0,0,32,'Purchase equivalent2','PurchaseEquivalent2','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(86,34,0,0,33,'Purchase amount without VAT','PurchaseAmountWithoutVAT','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(86,35,0,0,34,'Purchase equivalent without VAT','PurchaseEquivalentWithoutVAT','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(86,36,0,0,35,'Purchase equivalent2 without VAT','PurchaseEquivalent2WithoutVAT','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(86,37,0,0,36,'Stock register rate','StockRegisterRate','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(86,38,0,0,37,'Price last update date','PriceLastUpdateDate','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(86,39,0,0,38,'Purchase rate','PurchaseRate','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(86,40,0,0,39,'Purchase rate2','PurchaseRate2','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(86,41,0,0,40,'Purchase rate is fixed','PurchaseRateIsFixed','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(86,42,0,0,41,'Code','OA_ItemsID','','',0,'Code','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(86,43,0,0,42,'Material name','OA_ItemsID','','',0,'Name','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(86,44,0,0,43,'Item type','OA_ItemsID','','',0,'ItemType','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(86,45,0,0,44,'OA_StockUnitsIDItem','OA_ItemsID','','',0,'OA_StockUnitsID','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(86,46,0,0,45,'Register unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',NULL,0,0,0,0,0,0,'',''),
+(86,47,0,0,46,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',NULL,0,0,0,0,0,0,'',''),
+(86,48,0,0,47,'Cost driver','OA_CostDriverID','','',0,'Description','OA_CostDriver',NULL,0,0,0,0,0,0,'',''),
+(86,49,0,0,48,'Purchase currency','OA_CurrenciesID','','',0,'Currency','OA_Currencies',NULL,0,0,0,0,0,0,'','');
+-- the execution's material lines as ManufacturingExecution and its controller write them: code and name, used quantity and that for one product, cost centre
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[OA_Items2].[Code] AS [Code],[OA_Items2].[Name] AS [Material name],[V].[Quantity] AS [Used quantity],[OA_ManagerialEntries1].[QuantityForOneProduct] AS [Quantity for one product],[OA_CostCentre1].[Name] AS [Cost centre name]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_ManagerialEntries] AS [OA_ManagerialEntries1] ON [OA_ManagerialEntries1].[OA_ManagerialEntriesID]=[V].[OA_ManagerialEntriesID]
+      LEFT JOIN [OA_Items] AS [OA_Items2] ON [OA_Items2].[OA_ItemsID]=[V].[OA_ItemsID] LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[V].[OA_CostCentreID]' WHERE [ViewName]='ViewOA_ManufacturingExecutionBOM';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
+(82,122,0,0,121,'Code','OA_ItemsID','','',0,'Code','OA_Items',0,0,0,0,0,0,0,'',''),
+(82,123,0,0,122,'Material name','OA_ItemsID','','',0,'Name','OA_Items',0,0,0,0,0,0,0,'',''),
+(82,124,0,0,123,'Used quantity','Quantity','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(82,125,0,0,124,'Quantity for one product','QuantityForOneProduct','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(82,126,0,0,125,'Cost centre name','OA_CostCentreID','','',0,'Name','OA_CostCentre',0,0,0,0,0,0,0,'','');
+-- the design's and the planning's product as ManufacturingExecution imports it (ImportResourcesFromDesign, ImportResourcesFromPlanning): code, name and unit, the planning order and its orderer
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[OA_Items2].[Code] AS [Code],[OA_Items2].[Name] AS [Product name],[OA_StockUnits1].[Unit] AS [Unit]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_Items] AS [OA_Items2] ON [OA_Items2].[OA_ItemsID]=[V].[OA_ItemsID] LEFT JOIN [OA_StockUnits] AS [OA_StockUnits1] ON [OA_StockUnits1].[OA_StockUnitsID]=[V].[OA_StockUnitsID]' WHERE [ViewName] IN ('ViewOA_ManufacturingDesign','ViewOA_ManufacturingPlanning');
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[OA_ManufacturingPlanningOrder1].[Date] AS [Planning order date],[OA_ManufacturingPlanningOrder1].[NumericDocumentNumber] AS [Planning order document number],
+        [OA_ManufacturingPlanningOrder1].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_DebitorCreditor1].[Code] AS [Orderer code],[OA_DebitorCreditor1].[Name] AS [Orderer]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_ManufacturingPlanningOrder] AS [OA_ManufacturingPlanningOrder1] ON [OA_ManufacturingPlanningOrder1].[OA_ManufacturingPlanningOrderID]=[V].[OA_ManufacturingPlanningOrderID]
+      LEFT JOIN [OA_DebitorCreditor] AS [OA_DebitorCreditor1] ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[OA_ManufacturingPlanningOrder1].[OA_DebitorCreditorID]' WHERE [ViewName]='ViewOA_ManufacturingPlanning';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
+(79,7,0,0,6,'Code','OA_ItemsID','','',0,'Code','OA_Items',0,0,0,0,0,0,0,'',''),
+(79,8,0,0,7,'Product name','OA_ItemsID','','',0,'Name','OA_Items',0,0,0,0,0,0,0,'',''),
+(79,9,0,0,8,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0,0,0,0,0,0,'',''),
+(85,11,0,0,10,'Code','OA_ItemsID','','',0,'Code','OA_Items',0,0,0,0,0,0,0,'',''),
+(85,12,0,0,11,'Product name','OA_ItemsID','','',0,'Name','OA_Items',0,0,0,0,0,0,0,'',''),
+(85,13,0,0,12,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0,0,0,0,0,0,'',''),
+(85,14,0,0,13,'Planning order date','OA_ManufacturingPlanningOrderID','','',0,'Date','OA_ManufacturingPlanningOrder',0,0,0,0,0,0,0,'',''),
+(85,15,0,0,14,'Planning order document number','OA_ManufacturingPlanningOrderID','','',0,'NumericDocumentNumber','OA_ManufacturingPlanningOrder',0,0,0,0,0,0,0,'',''),
+(85,16,0,0,15,'OA_DebitorCreditorID','OA_ManufacturingPlanningOrderID','','',0,'OA_DebitorCreditorID','OA_ManufacturingPlanningOrder',0,0,0,0,0,0,0,'',''),
+(85,17,16,1,16,'Orderer code','OA_DebitorCreditorID','','',0,'Code','OA_DebitorCreditor',0,0,0,0,0,0,0,'',''),
+(85,18,16,1,17,'Orderer','OA_DebitorCreditorID','','',0,'Name','OA_DebitorCreditor',0,0,0,0,0,0,0,'','');

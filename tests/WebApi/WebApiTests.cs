@@ -201,6 +201,26 @@ namespace Tests
         }
 
         [Fact]
+        public void ManufacturingExecutionOfAPlanningSavesItsMaterialLine()
+        {
+            string Token = this.Token();
+            typeof(HASP_Tools).GetProperty("LicenseManufacturing").SetValue(null, 1); // a key with the manufacturing licence
+            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "1610", AccountName = "Goods" });
+            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
+            { Connection.Open(); new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", Connection).ExecuteNonQuery(); }
+            int Product = Send(HttpMethod.Post, "api/Item", new { Token, Code = "P1", Name = "Box", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
+            int Material = Send(HttpMethod.Post, "api/Item", new { Token, Code = "M1", Name = "Nail", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
+            int Planning = Send(HttpMethod.Post, "api/ManufacturingPlanning", new { Token, OA_ItemsID = Product, Quantity = 1.0, ManufacturingPlanningBOMTable = new[] { new { OA_ItemsID = Material, Quantity = 4.0 } } }).GetProperty("id").GetInt32();
+            int ID = Send(HttpMethod.Post, "api/ManufacturingExecution", new { Token, Date = new DateTime(2024, 6, 1), OA_ManufacturingPlanningID = Planning, OA_ItemsID = Product, ProducedQuantity = 1.0,
+                ManufacturingExecutionBOMTable = new[] { new { OA_ItemsID = Material, UsedQuantity = 4.0, QuantityForOneProduct = 4.0 } } }).GetProperty("id").GetInt32();
+            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
+            {
+                Connection.Open();
+                Assert.Equal(4m, new System.Data.SqlServerCe.SqlCeCommand("SELECT [QuantityForOneProduct] FROM [OA_ManagerialEntries] WHERE [OA_TransactionsID]=" + ID + " AND [OA_ItemsID]=" + Material, Connection).ExecuteScalar());
+            }
+        }
+
+        [Fact]
         public void WaybillUploadedThroughTheControllerIsActivatedByTheRevenueService()
         {
             string Token = this.Token();
