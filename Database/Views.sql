@@ -8512,3 +8512,7 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (85,16,0,0,15,'OA_DebitorCreditorID','OA_ManufacturingPlanningOrderID','','',0,'OA_DebitorCreditorID','OA_ManufacturingPlanningOrder',0,0,0,0,0,0,0,'',''),
 (85,17,16,1,16,'Orderer code','OA_DebitorCreditorID','','',0,'Code','OA_DebitorCreditor',0,0,0,0,0,0,0,'',''),
 (85,18,16,1,17,'Orderer','OA_DebitorCreditorID','','',0,'Name','OA_DebitorCreditor',0,0,0,0,0,0,0,'','');
+-- the views that take every column of OA_ManagerialEntries show the execution's QuantityForOneProduct too
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],MAX([ID])+1,0,0,MAX([SequenceNumber])+1,'QuantityForOneProduct','QuantityForOneProduct','','',0,'','',NULL,0,0,0,0,0,0,'','' FROM [OA_ViewFields]
+WHERE [OA_ViewsID] IN (SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName] IN ('ViewOA_AcceptOperationItems','ViewOA_OrdersToSupplyersItems','ViewOA_OrdersFromByuersItems','ViewOA_OrdersOfTransfersItems','ViewOA_InventoryOperationItems')) GROUP BY [OA_ViewsID];
