@@ -44,7 +44,7 @@ namespace JaldaDor
                 try
                 {
                     string DLLName = System.IO.Path.GetFileNameWithoutExtension(_FArr[i]);
-                    if (DLLName.Length > 5 && DLLName.Substring(0, 5).ToUpper() == "DORVOTRO_")
+                    if (DLLName.Length > 9 && DLLName.Substring(0, 9).ToUpper() == "DORVOTRO_")
                     {
                         loadedAssembly = System.Reflection.Assembly.LoadFrom(DLLName + ".dll");
                         CountDLLToLoad++;
@@ -70,7 +70,7 @@ namespace JaldaDor
                     try
                     {
                         string DLLName = System.IO.Path.GetFileNameWithoutExtension(_FArr[i]);
-                        if (DLLName.Length > 5 && DLLName.Substring(0, 5).ToUpper() == "DORVOTRO_")
+                        if (DLLName.Length > 9 && DLLName.Substring(0, 9).ToUpper() == "DORVOTRO_")
                         {
                             loadedAssembly = System.Reflection.Assembly.LoadFrom(DLLName + ".dll");
                             // Each library is expected to embed its dictionary under the base name

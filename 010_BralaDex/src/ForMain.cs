@@ -1123,7 +1123,7 @@ namespace BralaDex
                 try
                 {
                     var RefrencedDLL = Path.GetFileNameWithoutExtension(DLLList[i]);
-                    if (RefrencedDLL.Length > 5 && RefrencedDLL.Substring(0, 5).ToUpper() == "DORVOTRO_")
+                    if (RefrencedDLL.Length > 9 && RefrencedDLL.Substring(0, 9).ToUpper() == "DORVOTRO_")
                     {
                         MyAssembly = Assembly.LoadFrom(RefrencedDLL + ".dll");
                         DLLCount++;
@@ -1155,7 +1155,7 @@ namespace BralaDex
                     try
                     {
                         var RefrencedDLL = Path.GetFileNameWithoutExtension(DLLList[i]);
-                        if (RefrencedDLL.Length > 5 && RefrencedDLL.Substring(0, 5).ToUpper() == "DORVOTRO_")
+                        if (RefrencedDLL.Length > 9 && RefrencedDLL.Substring(0, 9).ToUpper() == "DORVOTRO_")
                         {
                             MyAssembly = Assembly.LoadFrom(RefrencedDLL + ".dll");
                             MyDORVOTRO_Interface.GlobalRM[DLLCount] = new System.Resources.ResourceManager(RefrencedDLL + ".Dictionary", MyAssembly);
