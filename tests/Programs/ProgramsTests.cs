@@ -100,22 +100,20 @@ namespace Tests
             return Main;
         }
 
-        [Fact(Skip = PendingStart)]
+        [Fact]
         public void TheAdministrationProgramStartsAndMakesItsInterfaceDatabase()
         {
             using (Form Main = Start(Type.GetType("BralaDex.ForMain, BralaDex", true)))
                 Assert.True(Main.IsMdiContainer);
         }
 
-        [Fact(Skip = PendingStart)]
+        [Fact]
         public void TheMainProgramStartsAndMakesItsInterfaceDatabase()
         {
             // JaldaDor.exe is loaded from the install folder: beside JaldaDor.dll a reference to it would take its place
             using (Form Main = Start(System.Reflection.Assembly.LoadFrom(Path.Combine(InstallFolder, "JaldaDor.exe")).GetType("JaldaDor.ForMain", true)))
                 Assert.True(Main.IsMdiContainer);
         }
-
-        const string PendingStart = "pending: ForMain compiles once IxsaLor.ClassRunMacro and JaldaDor.FormDiary do";
 
         [Fact]
         public void OpenDatabaseRefusesAWrongPassword()
