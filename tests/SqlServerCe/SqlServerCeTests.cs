@@ -144,5 +144,17 @@ namespace Tests
             Assert.Contains("[25016]", Tools.ErrorDescription);
             Assert.Equal("1", Tools.GetValue("SELECT COUNT(*) FROM [OA_Users]", Connection, null));
         }
+
+        // What SQL Server / SQL CE do that the code's queries rest on: a CAST column has the CAST's type, = on text
+        // ignores trailing spaces, and INFORMATION_SCHEMA still reads past a view that no longer compiles.
+        [Fact]
+        public void FillDataTable_CastColumnsTrailingSpacesAndABrokenView()
+        {
+            DataTable Table = new DataTable();
+            Assert.True(Tools.FillDataTableFromDatabase("SELECT CAST([OA_UsersID] AS bit) AS [Flag] FROM [OA_Users] WHERE [Name] = N'Адміністратор  '", Table, Connection), Tools.ErrorDescription);
+            Assert.True((bool)Table.Rows[0]["Flag"]);
+            Assert.True(Tools.RunSQLCommand("CREATE TABLE [Gone] ([A] int); CREATE VIEW [Broken] AS SELECT [A] FROM [Gone]; DROP TABLE [Gone]", Connection, 0, false, null), Tools.ErrorDescription);
+            Assert.Equal("7", Tools.GetValue("SELECT COUNT(*) FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = 'OA_Users'", Connection, null));
+        }
     }
 }

@@ -324,22 +324,54 @@ namespace System.Data.SqlServerCe
             }
         }
 
-        // declared column types of the n-th statement of the text that returns columns
+        // declared column types of the n-th statement of the text that returns columns; an expression column takes the
+        // type its CAST names, as SQL CE types it
         public static string[] DeclaredTypes(SqliteConnection c, string sql, int n)
         {
             string tail = sql;
             while (!string.IsNullOrWhiteSpace(tail))
             {
                 SQLitePCL.sqlite3_stmt stmt;
-                if (SQLitePCL.raw.sqlite3_prepare_v2(c.Handle, tail, out stmt, out tail) != 0) return null;
+                string text = tail;
+                if (SQLitePCL.raw.sqlite3_prepare_v2(c.Handle, text, out stmt, out tail) != 0) return null;
                 using (stmt)
                 {
                     int count = stmt.IsInvalid ? 0 : SQLitePCL.raw.sqlite3_column_count(stmt);
                     if (count > 0 && n-- == 0)
-                        return Enumerable.Range(0, count).Select(i => SQLitePCL.raw.sqlite3_column_decltype(stmt, i).utf8_to_string()).ToArray();
+                    {
+                        string[] types = Enumerable.Range(0, count).Select(i => SQLitePCL.raw.sqlite3_column_decltype(stmt, i).utf8_to_string()).ToArray();
+                        string[] casts = types.Contains(null) ? CastTypes(text.Substring(0, text.Length - tail.Length), count) : null;
+                        return casts == null ? types : types.Select((t, i) => t ?? casts[i]).ToArray();
+                    }
                 }
             }
             return null;
+        }
+
+        static readonly Regex SelectStart = new Regex(@"^\s*SELECT\s+(?:ALL\s+|DISTINCT\s+)?", I);
+        static readonly Regex SelectEnd = new Regex(@"\G(FROM|WHERE|GROUP|ORDER|LIMIT|UNION|HAVING)\b", I);
+        static readonly Regex CastColumn = new Regex(@"^\s*CAST\s*\(.*\bAS\s+\[?(\w+)\]?\s*(\([^()]*\))?\s*\)(\s+(AS\s+)?(\[[^\]]*\]|""[^""]*""|\w+))?\s*$", I | RegexOptions.Singleline);
+
+        // the type each item of a statement's SELECT list names by its CAST (null for other items; null where the items
+        // are not the columns one for one)
+        static string[] CastTypes(string sql, int count)
+        {
+            Match m = SelectStart.Match(sql);
+            if (!m.Success) return null;
+            int depth = 0, i = m.Length;
+            char close = '\0';
+            for (; i < sql.Length; i++)
+            {
+                char ch = sql[i];
+                if (close != '\0') { if (ch == close) close = '\0'; }
+                else if (ch == '\'' || ch == '"') close = ch;
+                else if (ch == '[') close = ']';
+                else if (ch == '(') depth++;
+                else if (ch == ')') depth--;
+                else if (depth == 0 && (ch == ';' || !char.IsLetterOrDigit(sql[i - 1]) && SelectEnd.IsMatch(sql, i))) break;
+            }
+            var items = SplitTop(sql.Substring(m.Length, i - m.Length));
+            return items.Count == count ? items.Select(x => CastColumn.Match(x) is Match c && c.Success ? c.Groups[1].Value : null).ToArray() : null;
         }
 
         // the unique index of a table that holds exactly the given columns
@@ -364,9 +396,10 @@ namespace System.Data.SqlServerCe
         // functions of the T-SQL dialect and the INFORMATION_SCHEMA views, per connection
         public static void Prepare(SqliteConnection c)
         {
-            // NOCASE ignores case in every script, as SQL CE's collation does (SQLite's own folds A-Z only); indexes made
-            // with SQLite's NOCASE (sqlite3 tool) are rebuilt once in this order, marked by the application_id
-            c.CreateCollation("NOCASE", (a, b) => string.Compare(a, b, StringComparison.OrdinalIgnoreCase));
+            // NOCASE ignores case in every script, as SQL CE's collation does (SQLite's own folds A-Z only), and trailing
+            // spaces, as SQL Server's = on text does; indexes made with SQLite's NOCASE (sqlite3 tool) are rebuilt once
+            // in this order, marked by the application_id
+            c.CreateCollation("NOCASE", (a, b) => string.Compare(a.TrimEnd(' '), b.TrimEnd(' '), StringComparison.OrdinalIgnoreCase));
             using (var cmd = c.CreateCommand())
             {
                 cmd.CommandText = "PRAGMA application_id";
@@ -387,6 +420,14 @@ namespace System.Data.SqlServerCe
             c.CreateFunction("CE_CONVERT", (object[] a) => ConvertTo((string)a[0], a[1]), true);
             c.CreateFunction("CE_TYPENAME", (string t) => t == null ? null : Regex.Replace(t, @"\s*\(.*$", "").ToLowerInvariant(), true);
             c.CreateFunction("CE_TYPESIZE", (string t, long part) => TypeSize(t, part), true);
+            // a view that no longer compiles (a column of its tables dropped) is left out of INFORMATION_SCHEMA.COLUMNS
+            c.CreateFunction("CE_COMPILES", (string view) =>
+            {
+                SQLitePCL.sqlite3_stmt stmt;
+                int rc = SQLitePCL.raw.sqlite3_prepare_v2(c.Handle, "SELECT * FROM \"" + view.Replace("\"", "\"\"") + "\"", out stmt);
+                stmt.Dispose();
+                return rc == 0;
+            }, false);
             using (var cmd = c.CreateCommand())
             {
                 cmd.CommandText = SchemaTables;
@@ -454,7 +495,7 @@ INSERT INTO temp.INFORMATION_SCHEMA_COLUMNS (TABLE_NAME, COLUMN_NAME, ORDINAL_PO
  CASE WHEN p.pk AND lower(p.type) = 'integer' THEN 'int' ELSE CE_TYPENAME(p.type) END, CE_TYPESIZE(p.type, 0), CE_TYPESIZE(p.type, 0) * 2,
  CE_TYPESIZE(p.type, 1), CE_TYPESIZE(p.type, 2),
  CASE WHEN p.pk AND lower(p.type) = 'integer' AND m.sql LIKE '%AUTOINCREMENT%' THEN 1 END, CASE WHEN p.pk AND lower(p.type) = 'integer' AND m.sql LIKE '%AUTOINCREMENT%' THEN 1 END
- FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table','view') AND m.name NOT LIKE 'sqlite%';
+ FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE (m.type = 'table' OR m.type = 'view' AND CE_COMPILES(m.name)) AND m.name NOT LIKE 'sqlite%';
 INSERT INTO temp.INFORMATION_SCHEMA_INDEXES (TABLE_NAME, INDEX_NAME, PRIMARY_KEY, ""UNIQUE"", CLUSTERED, ORDINAL_POSITION, COLUMN_NAME, COLLATION, NULLS)
  SELECT m.name, CASE WHEN il.origin = 'pk' THEN 'PK_' || m.name ELSE il.name END, il.origin = 'pk', il.""unique"", 0, ii.seqno + 1, ii.name, CASE WHEN ii.""desc"" THEN 2 ELSE 1 END, 1
  FROM main.sqlite_master m JOIN pragma_index_list(m.name) il JOIN pragma_index_xinfo(il.name) ii WHERE m.type = 'table' AND m.name NOT LIKE 'sqlite%' AND ii.key = 1
