@@ -1360,7 +1360,7 @@ namespace JaldaDor
 
                     case "Account":
                         // Account color and icon - acording account type
-                        switch (TMP_DataReadRow["Category"].ToString())
+                        switch (TMP_DataReadRow["Account category"].ToString())
                         {
                             case "0":
                                 e.CellStyle.ForeColor = Color.Black;
