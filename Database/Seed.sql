@@ -178,7 +178,8 @@ INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNu
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (126,0,0,0,3,'Tax service',NULL,NULL,NULL,NULL);
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (127,126,1,1,0,'Download Own Waybills','PRILEVIA','FormDownloadOwnWaybills',NULL,NULL);
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (128,126,1,1,1,'Download Waybill','PRILEVIA','FormDownloadWaybill',NULL,NULL);
--- option sections and keys with the defaults the upgrader gives a database of each type
+-- option sections and keys with the defaults the upgrader gives a database of each type, named as upgrader step 32
+-- (UpgradeTo_6_0_0_6992) renames them, its managerial-entries key under each section
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (1,'Accept operations',0);
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (2,1,'Incomes account for free accept','8190');
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (3,1,'Income tax account',CASE @DatabaseType WHEN 1 THEN '2-13-2100' WHEN 2 THEN '2559' ELSE '3320' END);
@@ -217,23 +218,19 @@ INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) V
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (36,35,'Cash accounts',CASE @DatabaseType WHEN 1 THEN '1-11-1100,1-11-1200' ELSE '1100,1210,1220' END);
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (37,'Accounting entry',0);
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (38,37,'Allow negative budget resources','False');
-INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (39,'AcceptOperation',0);
-INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (40,39,'Always reflect information in accounting entries after performing a managerial operation','False');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (40,1,'Always reflect information in accounting entries after performing a managerial operation','False');
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (42,8,'Always reflect information in accounting entries after performing a managerial operation','False');
-INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (43,'BankTransfers',0);
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (43,'Bank transfers',0);
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (44,43,'Always reflect information in accounting entries after performing a managerial operation','False');
-INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (45,'BankTransfersForeigh',0);
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (45,'Bank transfers (foreign currency)',0);
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (46,45,'Always reflect information in accounting entries after performing a managerial operation','False');
-INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (47,'CashIncomeOrder',0);
-INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (48,47,'Always reflect information in accounting entries after performing a managerial operation','False');
-INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (49,'CashOutLayOrder',0);
-INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (50,49,'Always reflect information in accounting entries after performing a managerial operation','False');
-INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (51,'WriteOffOperation',0);
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (48,31,'Always reflect information in accounting entries after performing a managerial operation','False');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (50,33,'Always reflect information in accounting entries after performing a managerial operation','False');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (51,'Write off operations',0);
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (52,51,'Always reflect information in accounting entries after performing a managerial operation','False');
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (53,'Return to supplier operations',0);
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (54,53,'Always reflect information in accounting entries after performing a managerial operation','False');
-INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (55,'ReturnFromCustomer',0);
-INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (56,55,'Always reflect information in accounting entries after performing a managerial operation','False');
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (56,15,'Always reflect information in accounting entries after performing a managerial operation','False');
 -- the accounts the supply and return-to-supplier documents take from their sections (SupplyOperation.Save, ReturnToSupplier.Save); the user sets them
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (57,8,'Parent account for buyer','');
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (58,8,'Incomes account for supply','');
@@ -247,3 +244,10 @@ INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[Value
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (66,53,'Expense account for fixed asset write off','');
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (67,53,'Payed VAT account','');
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (68,53,'Payed excise account','');
+-- Templates (issue 13)
+-- the salary period the salary screens read from row 1, with the accrued table's columns as CreateDB_FromWOB fills them
+INSERT INTO [OA_SalaryParameters] ([OA_SalaryParametersID],[Year],[Month],[ReportNumber],[MonthWorkingDays],[MonthWorkingDaysColumnInAccruedTable],[WorkedDaysColumnInAccruedTable])
+  VALUES (1,CAST(strftime('%Y','now') AS int),CAST(strftime('%m','now') AS int),'1',22,'AA','J');
+-- the start balances' date (Tools.GetStartDate): the day before the year of the build, so that the period the reports
+-- open with (from the first of the year) is after it
+INSERT INTO [OA_Transactions] ([IsStartBalance],[Delay],[TransactionDate]) VALUES (1,0,date('now','start of year','-1 day'));
