@@ -1557,3 +1557,8 @@ CREATE TABLE [OA_Views] (
     [AllowManualChange] bit NULL,
     [ParentID] int NULL
 );
+-- Templates (issue 13)
+-- the work columns the balance, turnover, minimum stock and sale price reports fill per item and per debtor/creditor
+ALTER TABLE [OA_Items] ADD COLUMN [FieldDouble] numeric(38, 8) NULL;
+ALTER TABLE [OA_DebitorCreditor] ADD COLUMN [FieldDouble] numeric(38, 8) NULL;
+ALTER TABLE [OA_DebitorCreditor] ADD COLUMN [FieldBoolean] bit NULL;

@@ -326,7 +326,7 @@ namespace OA_BusinessObject
             if (AllCombineParenIDs != "-")
             {
                 // With an empty descendant list, only accounts with ParentID=-1 are summed.
-                SELECTstr += " WHERE [A].[OA_DebitorCreditorID]>0 AND " + (AllCombineParenIDs == "" ? "[A].[ParentID]=-1 AND " : "[A].[ParentID] IN (" + AllCombineParenIDs + ") ");
+                SELECTstr += " WHERE [A].[OA_DebitorCreditorID]>0 AND " + (AllCombineParenIDs == "" ? "[A].[ParentID]=-1 " : "[A].[ParentID] IN (" + AllCombineParenIDs + ") ");
             }
             else
             {

@@ -1,8 +1,12 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using GalmeBex;
 using OA_BusinessObject;
+using OA_InterfaceOptions;
 using Xunit;
 
 namespace Tests
@@ -35,13 +39,19 @@ namespace Tests
             try { Directory.Delete(Folder, true); } catch { }
         }
 
-        string Copy(string type, string language)
+        // the install folder of this build, where the programs load their libraries and templates from
+        static string Install()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialGe.sdf")))
                 dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            return Path.Combine(dir, "install");
+        }
+
+        string Copy(string type, string language)
+        {
             string copy = Path.Combine(Folder, type + language + ".sdf");
-            File.Copy(Path.Combine(dir, "install", "InitDatabase" + type + language + ".sdf"), copy, false);
+            File.Copy(Path.Combine(Install(), "InitDatabase" + type + language + ".sdf"), copy, false);
             KeyLoggedIn();
             return copy;
         }
@@ -106,6 +116,72 @@ namespace Tests
                 new ORIS_Tools().FillDataTableFromDatabase("SELECT [ID] FROM [OA_ViewFields] WHERE [OA_ViewsID]=" + view["OA_ViewsID"], fields, db.DBCeConnection, 0, null);
                 Assert.True(rows.Columns.Count == fields.Rows.Count, view["ViewName"] + ": " + Errors(db));
             }
+        }
+
+        // Screens whose errors are not the template's: Mono's chart control is not implemented; the tax service
+        // clients read their endpoints from the main program's .config, not the test host's; ViewAccountBalances is
+        // another job's; the views still to be written (ViewAllStartBalances, ViewStartBalances, ViewChessReport,
+        // ViewTurnover, ViewPaymentAnalize with ViewOA_Entries' CorrAccountID); the results lists build "WHERE AND"
+        // while no budget or purchase plan is chosen; the debtor turnover's result columns.
+        static readonly string[] Waiting = { "FormCurrencyRates", "FormProfitAndLoss", "FormDownloadOwnWaybills", "FormDownloadWaybill",
+            "FormAccountBalances", "FormAllStartBalances", "FormStartBalances", "FormChessReport", "FormTurnover", "FormJournalOrder",
+            "FormPaymentAnalize", "FormBudgetResults", "FormPurchasePlanResults", "FormDebitorCreditorTurnover" };
+
+        // The check: each task menu row's screen, opened as the main program opens it (ForMain's
+        // ActivateMDIChildForm) with the interface object ClassInterfaceDB gives, shows no error; the dialogs a screen
+        // opens are answered, error messages written down.
+        [Fact]
+        public void EachTaskMenuScreenOpensWithoutAnError()
+        {
+            var db = new DataBase();
+            string copy = Copy("Entrepreneurial", "En");
+            typeof(HASP_Tools).GetProperty("LicenseType").SetValue(null, LicenseTypeENUM.LicenseTypeENUM_MultyCurrency);
+            foreach (string licence in new[] { "LicenseManagerialAccounting", "LicenseBudgetAccounting", "LicenseManufacturing" })
+                typeof(HASP_Tools).GetProperty(licence).SetValue(null, 1);
+            Assert.True(db.DatabaseConnection(copy, "sa", "", true), Errors(db));
+            string failed = "", name = "";
+            var answered = new System.Collections.Generic.HashSet<Form>();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                // the newest dialog; one that closing a dialog asks (Are you sure?) is answered from its own loop
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && !answered.Contains(f));
+                if (dialog == null) return;
+                bool asked = answered.Any(f => !f.IsDisposed && f.Visible);
+                answered.Add(dialog);
+                if (dialog is VELVETRO.FormErrorMessage) failed += name + ": " + Errors(db);
+                else if (dialog.GetType().DeclaringType == typeof(MessageBox) && name != "" && !asked)
+                    failed += name + ": " + dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog) + "\n";
+                dialog.BeginInvoke((Action)dialog.Close);
+            };
+            timer.Start();
+            var face = new ORIS_Interface();
+            Type interfaceDB = typeof(BralaDex.FormOpenDatabase).Assembly.GetType("JaldaDor.ClassInterfaceDB");
+            face.InterfaceDBConnection = (System.Data.SqlServerCe.SqlCeConnection)interfaceDB.GetMethod("CheckInterfaceDB").Invoke(Activator.CreateInstance(interfaceDB, true), null);
+            face.LanguageAbreviation = "en-US";
+            face.GlobalRM = new[] { "JaldaDor", "VELVETRO", "MelroRo", "IxsaLor", "PRILEVIA" }.Select(dll => new System.Resources.ResourceManager(dll + ".Dictionary", typeof(VELVETRO.DataTreeGridView).Assembly)).ToArray();
+            foreach (DataRow row in db.TaskMenu.Select("ISNULL([FormName], '') <> ''"))
+            {
+                string dll = row["DLL"].ToString().Trim();
+                name = row["FormName"].ToString().Trim();
+                Type type = Assembly.LoadFrom(Path.Combine(Install(), dll + ".dll")).GetType(dll + "." + name);
+                if (type == null || Waiting.Contains(name)) continue; // held by no file yet (README: still waiting), or waiting as said above
+                try
+                {
+                    Form form;
+                    try { form = (Form)Activator.CreateInstance(type, OAFormShowModeENUM.MDIChildForm, db, face); }
+                    catch (MissingMethodException) { form = (Form)Activator.CreateInstance(type, db, face); } // ForMain's second call
+                    if (!form.IsDisposed) form.Show();
+                    Application.DoEvents();
+                    form.Dispose();
+                }
+                catch (Exception e) { failed += name + ": " + e + "\n"; }
+                if (db.ErrorsCount() > 0) failed += name + ": " + Errors(db);
+                db.ErrorClear();
+            }
+            timer.Stop();
+            face.InterfaceDBConnection.Close();
+            Assert.True(failed == "", failed);
         }
     }
 }
