@@ -248,6 +248,3 @@ INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[Value
 -- the salary period the salary screens read from row 1, with the accrued table's columns as CreateDB_FromWOB fills them
 INSERT INTO [OA_SalaryParameters] ([OA_SalaryParametersID],[Year],[Month],[ReportNumber],[MonthWorkingDays],[MonthWorkingDaysColumnInAccruedTable],[WorkedDaysColumnInAccruedTable])
   VALUES (1,CAST(strftime('%Y','now') AS int),CAST(strftime('%m','now') AS int),'1',22,'AA','J');
--- the start balances' date (Tools.GetStartDate): the day before the year of the build, so that the period the reports
--- open with (from the first of the year) is after it
-INSERT INTO [OA_Transactions] ([IsStartBalance],[Delay],[TransactionDate]) VALUES (1,0,date('now','start of year','-1 day'));

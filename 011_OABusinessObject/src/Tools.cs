@@ -432,6 +432,8 @@ namespace OA_BusinessObject
             {
                 DateTime LastTransactionDate = PreparedEnd();
                 GetFullPeriod(ref RetVal, ref LastTransactionDate, pActiveDatabase);
+                // without start balances the start date is the day before the full period, as their date is
+                RetVal = RetVal.AddDays(-1);
             }
 
             return RetVal;
