@@ -2451,8 +2451,13 @@ INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewD
         [OA_Transactions3].[TransactionDate] AS [Approved budget transaction date],[OA_Transactions3].[OA_CostCentreID] AS [OA_CostCentreIDApprovedBudget],
         [OA_CostCentre1].[Name] AS [Approved budget cost centre],[OA_ManagerialEntries1].[OA_CostUnitIDCommitment] AS [OA_CostUnitIDCommitment],
         [OA_CostUnit1].[Code] AS [Commitment cost unit code],[OA_CostUnit1].[Name] AS [Commitment cost unit],[OA_Transactions1].[RS_Waybill_Number] AS [RS Waybill number],[OA_Transactions1].[RS_VAT_Number] AS [RS VAT number],
-        [OA_Accounts1].[Account] AS [Account],[OA_Entries].[TransactionDate] AS [Transaction date],[OA_Transactions1].[IsStartBalance] AS [Is start balance]
-FROM [OA_Accounts] AS [OA_Accounts1] RIGHT JOIN 
+        [OA_Accounts1].[Account] AS [Account],[OA_Entries].[TransactionDate] AS [Transaction date],[OA_Transactions1].[IsStartBalance] AS [Is start balance],
+        [OA_Accounts1].[Category] AS [Account category],[OA_Accounts1].[Nonbalance] AS [Account nonbalance],[OA_Accounts1].[BackColor] AS [Account back color],[OA_Accounts1].[OA_ItemsID] AS [OA_ItemsID],[OA_Items1].[ItemType] AS [Item type],
+        [OA_DebitorCreditor1].[IsPerson] AS [Is person],[OA_Entries].[MainEntry] AS [Main entry],[OA_Entries1].[OA_AccountsID] AS [Correspondent OA_AccountsID],[OA_Accounts2].[BackColor] AS [Correspondent account back color]
+FROM [OA_Accounts] AS [OA_Accounts2] RIGHT JOIN 
+    ([OA_DebitorCreditor] AS [OA_DebitorCreditor1] RIGHT JOIN 
+    ([OA_Items] AS [OA_Items1] RIGHT JOIN 
+    ([OA_Accounts] AS [OA_Accounts1] RIGHT JOIN 
                                            ([OA_CostUnit] AS [OA_CostUnit1] RIGHT JOIN 
                                        ([OA_CostCentre] AS [OA_CostCentre1] RIGHT JOIN 
                                    ([OA_Transactions] AS [OA_Transactions3] RIGHT JOIN 
@@ -2471,7 +2476,10 @@ FROM [OA_Accounts] AS [OA_Accounts1] RIGHT JOIN
                               ON [OA_Transactions3].[OA_TransactionsID]=[OA_ManagerialEntries1].[OA_TransactionsIDApprovedBudget]) 
                                   ON [OA_CostCentre1].[OA_CostCentreID]=[OA_Transactions3].[OA_CostCentreID]) 
                                       ON [OA_CostUnit1].[OA_CostUnitID]=[OA_ManagerialEntries1].[OA_CostUnitIDCommitment]) 
-                                          ON [OA_Accounts1].[OA_AccountsID]=[OA_Entries].[OA_AccountsID]',0,'JaldaDor',0,1);
+                                          ON [OA_Accounts1].[OA_AccountsID]=[OA_Entries].[OA_AccountsID]) 
+    ON [OA_Items1].[OA_ItemsID]=[OA_Accounts1].[OA_ItemsID]) 
+    ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[OA_Entries].[OA_DebitorCreditorID]) 
+    ON [OA_Accounts2].[OA_AccountsID]=[OA_Entries1].[OA_AccountsID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (58,1,0,0,0,'OA_EntriesID','OA_EntriesID','','',1,'','',NULL,0),
 (58,2,0,0,1,'Comment','Comment','','',0,'','',NULL,0),
@@ -2529,7 +2537,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (58,54,0,0,53,'RS VAT number','OA_TransactionsID','','0a7e2acf-48b5-43ad-8b3e-0563cbe029bc',0,'RS_VAT_Number','OA_Transactions',0,0),
 (58,55,0,0,54,'Account','OA_AccountsID','','',0,'Account','OA_Accounts',NULL,0),
 (58,56,0,0,55,'Transaction date','TransactionDate','','',0,'','',NULL,0),
-(58,57,0,0,56,'Is start balance','OA_TransactionsID','','',0,'IsStartBalance','OA_Transactions',NULL,0);
+(58,57,0,0,56,'Is start balance','OA_TransactionsID','','',0,'IsStartBalance','OA_Transactions',NULL,0),
+(58,58,0,0,57,'Account category','OA_AccountsID','','',0,'Category','OA_Accounts',NULL,0),
+(58,59,0,0,58,'Account nonbalance','OA_AccountsID','','',0,'Nonbalance','OA_Accounts',NULL,0),
+(58,60,0,0,59,'Account back color','OA_AccountsID','','',0,'BackColor','OA_Accounts',NULL,0),
+(58,61,0,0,60,'OA_ItemsID','OA_AccountsID','','',0,'OA_ItemsID','OA_Accounts',NULL,0),
+(58,62,61,1,61,'Item type','OA_ItemsID','','',0,'ItemType','OA_Items',NULL,0),
+(58,63,0,0,62,'Is person','OA_DebitorCreditorID','','',0,'IsPerson','OA_DebitorCreditor',NULL,0),
+(58,64,0,0,63,'Main entry','MainEntry','','',0,'','',NULL,0),
+(58,65,0,0,64,'Correspondent OA_AccountsID','MainEntryID','','',0,'OA_AccountsID','OA_Entries',NULL,1),
+(58,66,65,1,65,'Correspondent account back color','OA_AccountsID','','',0,'BackColor','OA_Accounts',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (59,'OA_FIFOLIFO','ViewOA_FIFOLIFO','ViewOA_FIFOLIFO','SELECT [OA_FIFOLIFOID],[Equivalent],[Equivalent2],[InvoiceOA_EntriesID],[OA_EntriesID],[Stock]
 FROM [OA_FIFOLIFO]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
