@@ -1567,3 +1567,7 @@ ALTER TABLE [OA_InvoiceExpensesItems] ADD COLUMN [OA_TransactionsID] int NULL;
 ALTER TABLE [OA_ManagerialEntries] ADD COLUMN [IsInvoiceExpense] bit NULL;
 ALTER TABLE [OA_Items] ADD COLUMN [FieldDouble] numeric(38, 8) NULL;
 ALTER TABLE [OA_ManufacturingDesignBOM] ADD COLUMN [OA_ManufacturingDesignID] int NULL;
+-- Templates (issue 13)
+-- the work columns the balance, turnover, minimum stock and sale price reports fill per item and per debtor/creditor (OA_Items.FieldDouble above)
+ALTER TABLE [OA_DebitorCreditor] ADD COLUMN [FieldDouble] numeric(38, 8) NULL;
+ALTER TABLE [OA_DebitorCreditor] ADD COLUMN [FieldBoolean] bit NULL;
