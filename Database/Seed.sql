@@ -250,3 +250,6 @@ INSERT INTO [OA_TaskMenu] ([ParentID],[Level],[Leaf],[SequenceNumber],[MenuText]
 -- the salary period the salary screens read from row 1, with the accrued table's columns as CreateDB_FromWOB fills them
 INSERT INTO [OA_SalaryParameters] ([OA_SalaryParametersID],[Year],[Month],[ReportNumber],[MonthWorkingDays],[MonthWorkingDaysColumnInAccruedTable],[WorkedDaysColumnInAccruedTable])
   VALUES (1,CAST(strftime('%Y','now') AS int),CAST(strftime('%m','now') AS int),'1',22,'AA','J');
+-- the transfer section that upgrader step 31 adds, with its managerial-entries key (TransferOperation reads it on save)
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[SectionName],[ParentID]) VALUES (69,'Transfer operations',0);
+INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (70,69,'Always reflect information in accounting entries after performing a managerial operation','False');
