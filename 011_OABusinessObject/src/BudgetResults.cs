@@ -1118,7 +1118,7 @@ namespace OA_BusinessObject
                     " OR [T].[OA_TransactionTypesID]=3 AND [T].[TransactionDate]<=[T].[Date] AND [T].[BudgetTransactionType]=3 AND [T].[OA_AgreementsID] IS NULL" +
                     " OR [T].[OA_TransactionTypesID]=" + lOA_TransactionTypesID + " AND [T].[BudgetTransactionType]=3 AND [T].[OA_AgreementsID] IS NULL" +
                     " OR [T].[OA_TransactionTypesID] IS NULL"
-                    + " )" + " $$AND [T].[Approved]=1";
+                    + " )" + " AND [T].[Approved]=1";
             else if (BudgetTransactionType == "10")
                 WHERE += " AND [T].[OA_TransactionTypesID]=" + lOA_TransactionTypesID + " AND [T].[BudgetTransactionType]=2 AND [T].[OA_AgreementsID] IS NULL";
             else

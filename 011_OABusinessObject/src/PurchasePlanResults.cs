@@ -928,7 +928,7 @@ namespace OA_BusinessObject
             }
 
 
-            s = s + " WHERE ";
+            s = s + " WHERE " + (pDPCCstruct.PurchasePlanIDs == "" ? "1=1" : "");
             if (pDPCCstruct.PurchasePlanIDs != "")
             {
                 if (PurchasePlanTransactionType == "3" || PurchasePlanTransactionType == "4")
