@@ -8405,3 +8405,56 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (202,5,0,0,4,'Code','Code','','',0,'','',NULL,0),
 (202,6,0,0,5,'Name','Name','','',0,'','',NULL,0);
 UPDATE [OA_ViewFields] SET [IsAttachedDocument]=0,[IsCustom]=0,[IsPicture]=0,[ShowCheckBox]=0,[FieldWithImage]=0,[RelatedView]='',[RelationCriteria]='' WHERE [OA_ViewsID] IN (201,202);
+-- Report views
+-- the turnover sheet (Turnover, read by the turnover and journal order screens): the account, its item's type, its person, the result columns Turnover fills
+INSERT INTO [OA_Views] ([TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES ('OA_Accounts','ViewTurnover','ViewTurnover','SELECT [OA_Accounts].[OA_AccountsID] AS [OA_AccountsID],[OA_Accounts].[Account] AS [Account],[OA_Accounts].[Name] AS [Name],[OA_Accounts].[ParentID] AS [ParentID],[OA_Accounts].[Level] AS [Level],[OA_Accounts].[Leaf] AS [Leaf],[OA_Accounts].[Close] AS [Close],[OA_Accounts].[Type] AS [Type],[OA_Accounts].[Category] AS [Category],[OA_Accounts].[Nonbalance] AS [Nonbalance],[OA_Accounts].[WriteOffMethod] AS [WriteOff method],[OA_Accounts].[BackColor] AS [Account back color],[OA_Accounts].[OA_ItemsID] AS [OA_ItemsID],[OA_Items1].[ItemType] AS [Item type],[OA_Accounts].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_DebitorCreditor1].[IsPerson] AS [Is person],CAST(NULL AS nvarchar(4000)) AS [ParentIDs],CAST(NULL AS bit) AS [HasResult],CAST(NULL AS bit) AS [IsRoot],CAST(NULL AS float) AS [Start debit balance],CAST(NULL AS float) AS [Start credit balance],CAST(NULL AS float) AS [Start debit equivalent],CAST(NULL AS float) AS [Start credit equivalent],CAST(NULL AS float) AS [Start debit equivalent2],CAST(NULL AS float) AS [Start credit equivalent2],CAST(NULL AS float) AS [Start stock balance],CAST(NULL AS float) AS [Turnover debit],CAST(NULL AS float) AS [Turnover credit],CAST(NULL AS float) AS [Turnover debit equivalent],CAST(NULL AS float) AS [Turnover credit equivalent],CAST(NULL AS float) AS [Turnover debit equivalent2],CAST(NULL AS float) AS [Turnover credit equivalent2],CAST(NULL AS float) AS [Turnover stock debit],CAST(NULL AS float) AS [Turnover stock credit],CAST(NULL AS float) AS [Debit balance],CAST(NULL AS float) AS [Credit balance],CAST(NULL AS float) AS [Debit equivalent],CAST(NULL AS float) AS [Credit equivalent],CAST(NULL AS float) AS [Debit equivalent2],CAST(NULL AS float) AS [Credit equivalent2],CAST(NULL AS float) AS [Stock balance],CAST(NULL AS float) AS [Difference of turnover],CAST(NULL AS float) AS [Difference of turnover equivalent],CAST(NULL AS float) AS [Difference of turnover equivalent2],CAST(NULL AS float) AS [Difference of turnover stock]
+FROM [OA_Accounts] LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[OA_Accounts].[OA_ItemsID]
+LEFT JOIN [OA_DebitorCreditor] AS [OA_DebitorCreditor1] ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[OA_Accounts].[OA_DebitorCreditorID]',0,'JaldaDor',0,1);
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+VALUES
+(0,1,0,0,0,'OA_AccountsID','OA_AccountsID','','',1,'','',NULL,0,0,0,0,0,0,'',''),
+(0,2,0,0,1,'Account','Account','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,3,0,0,2,'Name','Name','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,4,0,0,3,'ParentID','ParentID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,5,0,0,4,'Level','Level','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,6,0,0,5,'Leaf','Leaf','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,7,0,0,6,'Close','Close','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,8,0,0,7,'Type','Type','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,9,0,0,8,'Category','Category','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,10,0,0,9,'Nonbalance','Nonbalance','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,11,0,0,10,'WriteOff method','WriteOffMethod','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,12,0,0,11,'Account back color','BackColor','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,13,0,0,12,'OA_ItemsID','OA_ItemsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,14,0,0,13,'Item type','OA_ItemsID','','',0,'ItemType','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(0,15,0,0,14,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,16,0,0,15,'Is person','OA_DebitorCreditorID','','',0,'IsPerson','OA_DebitorCreditor',NULL,0,0,0,0,0,0,'',''),
+(0,17,0,0,16,'ParentIDs','CAST(NULL AS nvarchar(4000))','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,18,0,0,17,'HasResult','CAST(NULL AS bit)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,19,0,0,18,'IsRoot','CAST(NULL AS bit)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,20,0,0,19,'Start debit balance','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,21,0,0,20,'Start credit balance','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,22,0,0,21,'Start debit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,23,0,0,22,'Start credit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,24,0,0,23,'Start debit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,25,0,0,24,'Start credit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,26,0,0,25,'Start stock balance','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,27,0,0,26,'Turnover debit','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,28,0,0,27,'Turnover credit','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,29,0,0,28,'Turnover debit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,30,0,0,29,'Turnover credit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,31,0,0,30,'Turnover debit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,32,0,0,31,'Turnover credit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,33,0,0,32,'Turnover stock debit','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,34,0,0,33,'Turnover stock credit','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,35,0,0,34,'Debit balance','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,36,0,0,35,'Credit balance','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,37,0,0,36,'Debit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,38,0,0,37,'Credit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,39,0,0,38,'Debit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,40,0,0,39,'Credit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,41,0,0,40,'Stock balance','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,42,0,0,41,'Difference of turnover','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,43,0,0,42,'Difference of turnover equivalent','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,44,0,0,43,'Difference of turnover equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,45,0,0,44,'Difference of turnover stock','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'','');
+UPDATE [OA_ViewFields] SET [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewTurnover') WHERE [OA_ViewsID]=0;
