@@ -2453,7 +2453,7 @@ INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewD
         [OA_CostUnit1].[Code] AS [Commitment cost unit code],[OA_CostUnit1].[Name] AS [Commitment cost unit],[OA_Transactions1].[RS_Waybill_Number] AS [RS Waybill number],[OA_Transactions1].[RS_VAT_Number] AS [RS VAT number],
         [OA_Accounts1].[Account] AS [Account],[OA_Entries].[TransactionDate] AS [Transaction date],[OA_Transactions1].[IsStartBalance] AS [Is start balance],
         [OA_Accounts1].[Category] AS [Account category],[OA_Accounts1].[Nonbalance] AS [Account nonbalance],[OA_Accounts1].[BackColor] AS [Account back color],[OA_Accounts1].[OA_ItemsID] AS [OA_ItemsID],[OA_Items1].[ItemType] AS [Item type],
-        [OA_DebitorCreditor1].[IsPerson] AS [Is person],[OA_Entries].[MainEntry] AS [Main entry],[OA_Entries1].[OA_AccountsID] AS [Correspondent OA_AccountsID],[OA_Accounts2].[BackColor] AS [Correspondent account back color]
+        [OA_DebitorCreditor1].[IsPerson] AS [Is person],[OA_Entries].[MainEntry] AS [Main entry],[OA_Entries1].[OA_AccountsID] AS [Correspondent OA_AccountsID],[OA_Accounts2].[BackColor] AS [Correspondent account back color],[OA_Entries1].[OA_AccountsID] AS [CorrAccountID]
 FROM [OA_Accounts] AS [OA_Accounts2] RIGHT JOIN 
     ([OA_DebitorCreditor] AS [OA_DebitorCreditor1] RIGHT JOIN 
     ([OA_Items] AS [OA_Items1] RIGHT JOIN 
@@ -2546,7 +2546,8 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (58,63,0,0,62,'Is person','OA_DebitorCreditorID','','',0,'IsPerson','OA_DebitorCreditor',NULL,0),
 (58,64,0,0,63,'Main entry','MainEntry','','',0,'','',NULL,0),
 (58,65,0,0,64,'Correspondent OA_AccountsID','MainEntryID','','',0,'OA_AccountsID','OA_Entries',NULL,1),
-(58,66,65,1,65,'Correspondent account back color','OA_AccountsID','','',0,'BackColor','OA_Accounts',NULL,0);
+(58,66,65,1,65,'Correspondent account back color','OA_AccountsID','','',0,'BackColor','OA_Accounts',NULL,0),
+(58,67,0,0,66,'CorrAccountID','MainEntryID','','',0,'OA_AccountsID','OA_Entries',NULL,1);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (59,'OA_FIFOLIFO','ViewOA_FIFOLIFO','ViewOA_FIFOLIFO','SELECT [OA_FIFOLIFOID],[Equivalent],[Equivalent2],[InvoiceOA_EntriesID],[OA_EntriesID],[Stock]
 FROM [OA_FIFOLIFO]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -8458,3 +8459,73 @@ VALUES
 (0,44,0,0,43,'Difference of turnover equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
 (0,45,0,0,44,'Difference of turnover stock','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'','');
 UPDATE [OA_ViewFields] SET [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewTurnover') WHERE [OA_ViewsID]=0;
+-- the start balances by chart of accounts (StartBalances): the account, its item type and person, the columns FillBalancesByID fills
+INSERT INTO [OA_Views] ([TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES ('OA_Accounts','ViewStartBalances','ViewStartBalances','SELECT [OA_Accounts].[OA_AccountsID] AS [OA_AccountsID],[OA_Accounts].[Account] AS [Account],[OA_Accounts].[Name] AS [Name],[OA_Accounts].[ParentID] AS [ParentID],[OA_Accounts].[Level] AS [Level],[OA_Accounts].[Leaf] AS [Leaf],[OA_Accounts].[Close] AS [Close],[OA_Accounts].[Type] AS [Type],[OA_Accounts].[Category] AS [Category],[OA_Accounts].[Nonbalance] AS [Nonbalance],[OA_Accounts].[Comment] AS [Comment],[OA_Accounts].[OA_ItemsID] AS [OA_ItemsID],[OA_Accounts].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Accounts].[BackColor] AS [Account back color],[OA_Items1].[ItemType] AS [Item type],[OA_DebitorCreditor1].[IsPerson] AS [Is person],CAST(NULL AS bit) AS [HasResult],CAST(NULL AS float) AS [Start debit balance],CAST(NULL AS float) AS [Start credit balance],CAST(NULL AS float) AS [Start debit equivalent],CAST(NULL AS float) AS [Start credit equivalent],CAST(NULL AS float) AS [Start debit equivalent2],CAST(NULL AS float) AS [Start credit equivalent2],CAST(NULL AS float) AS [Start stock],CAST(NULL AS float) AS [Start stock available],CAST(NULL AS float) AS [Start quantity],CAST(NULL AS float) AS [Start stock register rate],CAST(NULL AS bit) AS [Is rate fixed],CAST(NULL AS int) AS [OA_StockUnitsID],CAST(NULL AS nvarchar(255)) AS [Unit]
+FROM [OA_Accounts] LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[OA_Accounts].[OA_ItemsID]
+LEFT JOIN [OA_DebitorCreditor] AS [OA_DebitorCreditor1] ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[OA_Accounts].[OA_DebitorCreditorID]',0,'JaldaDor',0,1);
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+VALUES
+(0,1,0,0,0,'OA_AccountsID','OA_AccountsID','','',1,'','',NULL,0,0,0,0,0,0,'',''),
+(0,2,0,0,1,'Account','Account','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,3,0,0,2,'Name','Name','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,4,0,0,3,'ParentID','ParentID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,5,0,0,4,'Level','Level','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,6,0,0,5,'Leaf','Leaf','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,7,0,0,6,'Close','Close','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,8,0,0,7,'Type','Type','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,9,0,0,8,'Category','Category','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,10,0,0,9,'Nonbalance','Nonbalance','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,11,0,0,10,'Comment','Comment','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,12,0,0,11,'OA_ItemsID','OA_ItemsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,13,0,0,12,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,14,0,0,13,'Account back color','BackColor','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,15,0,0,14,'Item type','OA_ItemsID','','',0,'ItemType','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(0,16,0,0,15,'Is person','OA_DebitorCreditorID','','',0,'IsPerson','OA_DebitorCreditor',NULL,0,0,0,0,0,0,'',''),
+(0,17,0,0,16,'HasResult','CAST(NULL AS bit)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,18,0,0,17,'Start debit balance','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,19,0,0,18,'Start credit balance','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,20,0,0,19,'Start debit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,21,0,0,20,'Start credit equivalent','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,22,0,0,21,'Start debit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,23,0,0,22,'Start credit equivalent2','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,24,0,0,23,'Start stock','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,25,0,0,24,'Start stock available','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,26,0,0,25,'Start quantity','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,27,0,0,26,'Start stock register rate','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,28,0,0,27,'Is rate fixed','CAST(NULL AS bit)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,29,0,0,28,'OA_StockUnitsID','CAST(NULL AS int)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,30,0,0,29,'Unit','CAST(NULL AS nvarchar(255))','','',0,'','',NULL,0,0,1,0,0,0,'','');
+UPDATE [OA_ViewFields] SET [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewStartBalances') WHERE [OA_ViewsID]=0;
+-- the start balance entries (StartBalances): their account, currency, cost centre, cost unit and unit, the amounts split into debit and credit
+INSERT INTO [OA_Views] ([TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES ('OA_Entries','ViewAllStartBalances','ViewAllStartBalances','SELECT [OA_Entries].[OA_EntriesID] AS [OA_EntriesID],[OA_Entries].[OA_TransactionsID] AS [OA_TransactionsID],[OA_Entries].[OA_AccountsID] AS [OA_AccountsID],[OA_Entries].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Entries].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Entries].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Entries].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Entries].[Comment] AS [Comment],[OA_Entries].[Rate] AS [Rate],[OA_Entries].[Rate2] AS [Rate2],[OA_Accounts1].[Account] AS [Account],[OA_Currencies1].[Currency] AS [Currency],[OA_StockUnits1].[Unit] AS [Unit],CASE WHEN [OA_Entries].[Amount]>0 THEN [OA_Entries].[Amount] ELSE 0 END AS [Start debit balance],CASE WHEN [OA_Entries].[Equivalent]>0 THEN [OA_Entries].[Equivalent] ELSE 0 END AS [Start debit equivalent],CASE WHEN [OA_Entries].[Equivalent2]>0 THEN [OA_Entries].[Equivalent2] ELSE 0 END AS [Start debit equivalent2],CASE WHEN [OA_Entries].[Amount]<0 THEN -[OA_Entries].[Amount] ELSE 0 END AS [Start credit balance],CASE WHEN [OA_Entries].[Equivalent]<0 THEN -[OA_Entries].[Equivalent] ELSE 0 END AS [Start credit equivalent],CASE WHEN [OA_Entries].[Equivalent2]<0 THEN -[OA_Entries].[Equivalent2] ELSE 0 END AS [Start credit equivalent2],[OA_Entries].[Stock] AS [Start stock],[OA_Entries].[StockAvailable] AS [Start stock available],[OA_Entries].[Quantity] AS [Start quantity],[OA_Entries].[StockRegisterRate] AS [Stock register rate],[OA_Entries].[IsRateFixed] AS [Is rate fixed]
+FROM [OA_Entries] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[OA_Entries].[OA_AccountsID]
+LEFT JOIN [OA_Currencies] AS [OA_Currencies1] ON [OA_Currencies1].[OA_CurrenciesID]=[OA_Entries].[OA_CurrenciesID]
+LEFT JOIN [OA_StockUnits] AS [OA_StockUnits1] ON [OA_StockUnits1].[OA_StockUnitsID]=[OA_Entries].[OA_StockUnitsID]
+LEFT JOIN [OA_Transactions] AS [OA_Transactions1] ON [OA_Transactions1].[OA_TransactionsID]=[OA_Entries].[OA_TransactionsID] WHERE [OA_Transactions1].[IsStartBalance]=1',0,'JaldaDor',0,1);
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+VALUES
+(0,1,0,0,0,'OA_EntriesID','OA_EntriesID','','',1,'','',NULL,0,0,0,0,0,0,'',''),
+(0,2,0,0,1,'OA_TransactionsID','OA_TransactionsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,3,0,0,2,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,4,0,0,3,'OA_CurrenciesID','OA_CurrenciesID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,5,0,0,4,'OA_CostCentreID','OA_CostCentreID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,6,0,0,5,'OA_CostUnitID','OA_CostUnitID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,7,0,0,6,'OA_StockUnitsID','OA_StockUnitsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,8,0,0,7,'Comment','Comment','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,9,0,0,8,'Rate','Rate','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,10,0,0,9,'Rate2','Rate2','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,11,0,0,10,'Account','OA_AccountsID','','',0,'Account','OA_Accounts',NULL,0,0,0,0,0,0,'',''),
+(0,12,0,0,11,'Currency','OA_CurrenciesID','','',0,'Currency','OA_Currencies',NULL,0,0,0,0,0,0,'',''),
+(0,13,0,0,12,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',NULL,0,0,0,0,0,0,'',''),
+(0,14,0,0,13,'Start debit balance','CASE WHEN [OA_Entries].[Amount]>0 THEN [OA_Entries].[Amount] ELSE 0 END','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,15,0,0,14,'Start debit equivalent','CASE WHEN [OA_Entries].[Equivalent]>0 THEN [OA_Entries].[Equivalent] ELSE 0 END','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,16,0,0,15,'Start debit equivalent2','CASE WHEN [OA_Entries].[Equivalent2]>0 THEN [OA_Entries].[Equivalent2] ELSE 0 END','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,17,0,0,16,'Start credit balance','CASE WHEN [OA_Entries].[Amount]<0 THEN -[OA_Entries].[Amount] ELSE 0 END','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,18,0,0,17,'Start credit equivalent','CASE WHEN [OA_Entries].[Equivalent]<0 THEN -[OA_Entries].[Equivalent] ELSE 0 END','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,19,0,0,18,'Start credit equivalent2','CASE WHEN [OA_Entries].[Equivalent2]<0 THEN -[OA_Entries].[Equivalent2] ELSE 0 END','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,20,0,0,19,'Start stock','Stock','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,21,0,0,20,'Start stock available','StockAvailable','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,22,0,0,21,'Start quantity','Quantity','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,23,0,0,22,'Stock register rate','StockRegisterRate','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,24,0,0,23,'Is rate fixed','IsRateFixed','','',0,'','',NULL,0,0,0,0,0,0,'','');
+UPDATE [OA_ViewFields] SET [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewAllStartBalances') WHERE [OA_ViewsID]=0;

@@ -123,8 +123,7 @@ namespace Tests
         // ViewPaymentAnalize with ViewOA_Entries' CorrAccountID); the budget results read agreement columns
         // (OA_TransactionTypesID, BudgetTransactionType, ...) that OA_Agreements has not.
         static readonly string[] Waiting = { "FormCurrencyRates", "FormProfitAndLoss", "FormDownloadOwnWaybills", "FormDownloadWaybill",
-            "FormAllStartBalances", "FormStartBalances", "FormChessReport",
-            "FormPaymentAnalize", "FormBudgetResults" };
+            "FormChessReport", "FormPaymentAnalize", "FormBudgetResults" };
 
         // The check: each task menu row's screen, opened as the main program opens it (ForMain's
         // ActivateMDIChildForm) with the interface object ClassInterfaceDB gives, shows no error; the dialogs a screen
