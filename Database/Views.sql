@@ -2453,7 +2453,7 @@ INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewD
         [OA_CostUnit1].[Code] AS [Commitment cost unit code],[OA_CostUnit1].[Name] AS [Commitment cost unit],[OA_Transactions1].[RS_Waybill_Number] AS [RS Waybill number],[OA_Transactions1].[RS_VAT_Number] AS [RS VAT number],
         [OA_Accounts1].[Account] AS [Account],[OA_Entries].[TransactionDate] AS [Transaction date],[OA_Transactions1].[IsStartBalance] AS [Is start balance],
         [OA_Accounts1].[Category] AS [Account category],[OA_Accounts1].[Nonbalance] AS [Account nonbalance],[OA_Accounts1].[BackColor] AS [Account back color],[OA_Accounts1].[OA_ItemsID] AS [OA_ItemsID],[OA_Items1].[ItemType] AS [Item type],
-        [OA_DebitorCreditor1].[IsPerson] AS [Is person],[OA_Entries].[MainEntry] AS [Main entry],[OA_Entries1].[OA_AccountsID] AS [Correspondent OA_AccountsID],[OA_Accounts2].[BackColor] AS [Correspondent account back color],[OA_Entries1].[OA_AccountsID] AS [CorrAccountID]
+        [OA_DebitorCreditor1].[IsPerson] AS [Is person],[OA_Entries].[MainEntry] AS [Main entry],[OA_Entries1].[OA_AccountsID] AS [Correspondent OA_AccountsID],[OA_Accounts2].[BackColor] AS [Correspondent account back color],[OA_Entries1].[OA_AccountsID] AS [CorrAccountID],[OA_Entries1].[OA_DebitorCreditorID] AS [Correspondent OA_DebitorCreditorID]
 FROM [OA_Accounts] AS [OA_Accounts2] RIGHT JOIN 
     ([OA_DebitorCreditor] AS [OA_DebitorCreditor1] RIGHT JOIN 
     ([OA_Items] AS [OA_Items1] RIGHT JOIN 
@@ -2547,7 +2547,8 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (58,64,0,0,63,'Main entry','MainEntry','','',0,'','',NULL,0),
 (58,65,0,0,64,'Correspondent OA_AccountsID','MainEntryID','','',0,'OA_AccountsID','OA_Entries',NULL,1),
 (58,66,65,1,65,'Correspondent account back color','OA_AccountsID','','',0,'BackColor','OA_Accounts',NULL,0),
-(58,67,0,0,66,'CorrAccountID','MainEntryID','','',0,'OA_AccountsID','OA_Entries',NULL,1);
+(58,67,0,0,66,'CorrAccountID','MainEntryID','','',0,'OA_AccountsID','OA_Entries',NULL,1),
+(58,68,0,0,67,'Correspondent OA_DebitorCreditorID','MainEntryID','','',0,'OA_DebitorCreditorID','OA_Entries',NULL,1);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (59,'OA_FIFOLIFO','ViewOA_FIFOLIFO','ViewOA_FIFOLIFO','SELECT [OA_FIFOLIFOID],[Equivalent],[Equivalent2],[InvoiceOA_EntriesID],[OA_EntriesID],[Stock]
 FROM [OA_FIFOLIFO]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -8529,3 +8530,30 @@ VALUES
 (0,23,0,0,22,'Stock register rate','StockRegisterRate','','',0,'','',NULL,0,0,0,0,0,0,'',''),
 (0,24,0,0,23,'Is rate fixed','IsRateFixed','','',0,'','',NULL,0,0,0,0,0,0,'','');
 UPDATE [OA_ViewFields] SET [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewAllStartBalances') WHERE [OA_ViewsID]=0;
+-- the payments analysis (PaymentAnalize adds its WHERE on [OA_Accounts1] and [OA_TransactionTypes1]): the debtors' entries with their document's date, due date and number, the columns it fills
+INSERT INTO [OA_Views] ([TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES ('OA_Transactions','ViewPaymentAnalize','ViewPaymentAnalize','SELECT [OA_Entries].[OA_TransactionsID] AS [OA_TransactionsID],CAST(NULL AS int) AS [ID],CAST(NULL AS int) AS [ParentID],CAST(NULL AS int) AS [Level],[OA_Transactions1].[TransactionDate] AS [Transaction date],[OA_Transactions1].[DueDate] AS [Due date],[OA_Transactions1].[DocumentNumber] AS [DocumentNumber],[OA_Entries].[SequenceNumber] AS [SequenceNumber],[OA_Entries].[OA_AccountsID] AS [OA_AccountsID],[OA_Accounts1].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Entries].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Currencies1].[Currency] AS [Currency],[OA_Entries].[Amount] AS [Amount],[OA_Entries].[Equivalent] AS [Equivalent],[OA_Entries].[Equivalent2] AS [Equivalent2],CAST(NULL AS float) AS [Paid amount],CAST(NULL AS float) AS [Amount to be paid],CAST(NULL AS int) AS [Days overdue]
+FROM [OA_Entries] LEFT JOIN [OA_Transactions] AS [OA_Transactions1] ON [OA_Transactions1].[OA_TransactionsID]=[OA_Entries].[OA_TransactionsID]
+LEFT JOIN [OA_TransactionTypes] AS [OA_TransactionTypes1] ON [OA_TransactionTypes1].[OA_TransactionTypesID]=[OA_Transactions1].[OA_TransactionTypesID]
+LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[OA_Entries].[OA_AccountsID]
+LEFT JOIN [OA_Currencies] AS [OA_Currencies1] ON [OA_Currencies1].[OA_CurrenciesID]=[OA_Entries].[OA_CurrenciesID]',0,'JaldaDor',0,1);
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+VALUES
+(0,1,0,0,0,'OA_TransactionsID','OA_TransactionsID','','',1,'','',NULL,0,0,0,0,0,0,'',''),
+(0,2,0,0,1,'ID','CAST(NULL AS int)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,3,0,0,2,'ParentID','CAST(NULL AS int)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,4,0,0,3,'Level','CAST(NULL AS int)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,5,0,0,4,'Transaction date','OA_TransactionsID','','',0,'TransactionDate','OA_Transactions',NULL,0,0,0,0,0,0,'',''),
+(0,6,0,0,5,'Due date','OA_TransactionsID','','',0,'DueDate','OA_Transactions',NULL,0,0,0,0,0,0,'',''),
+(0,7,0,0,6,'DocumentNumber','OA_TransactionsID','','',0,'DocumentNumber','OA_Transactions',NULL,0,0,0,0,0,0,'',''),
+(0,8,0,0,7,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,9,0,0,8,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,10,0,0,9,'OA_DebitorCreditorID','OA_AccountsID','','',0,'OA_DebitorCreditorID','OA_Accounts',NULL,0,0,0,0,0,0,'',''),
+(0,11,0,0,10,'OA_CurrenciesID','OA_CurrenciesID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,12,0,0,11,'Currency','OA_CurrenciesID','','',0,'Currency','OA_Currencies',NULL,0,0,0,0,0,0,'',''),
+(0,13,0,0,12,'Amount','Amount','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,14,0,0,13,'Equivalent','Equivalent','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,15,0,0,14,'Equivalent2','Equivalent2','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,16,0,0,15,'Paid amount','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,17,0,0,16,'Amount to be paid','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,18,0,0,17,'Days overdue','CAST(NULL AS int)','','',0,'','',NULL,0,0,1,0,0,0,'','');
+UPDATE [OA_ViewFields] SET [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewPaymentAnalize') WHERE [OA_ViewsID]=0;
