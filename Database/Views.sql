@@ -8557,3 +8557,24 @@ VALUES
 (0,17,0,0,16,'Amount to be paid','CAST(NULL AS float)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
 (0,18,0,0,17,'Days overdue','CAST(NULL AS int)','','',0,'','',NULL,0,0,1,0,0,0,'','');
 UPDATE [OA_ViewFields] SET [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewPaymentAnalize') WHERE [OA_ViewsID]=0;
+-- the chess report (ChessReport): the accounts as rows, each with its parent account; the account columns it adds follow HasResult, the last column
+INSERT INTO [OA_Views] ([TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES ('OA_Accounts','ViewChessReport','ViewChessReport','SELECT [OA_Accounts].[OA_AccountsID] AS [OA_AccountsID],[OA_Accounts].[Account] AS [Account],[OA_Accounts].[Name] AS [Name],[OA_Accounts].[ParentID] AS [ParentID],[OA_Accounts].[Level] AS [Level],[OA_Accounts].[Leaf] AS [Leaf],[OA_Accounts].[Close] AS [Close],[OA_Accounts].[Type] AS [Type],[OA_Accounts].[Category] AS [Category],[OA_Accounts].[Nonbalance] AS [Nonbalance],[OA_Accounts].[OA_ItemsID] AS [OA_ItemsID],[OA_Accounts].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Accounts1].[Account] AS [Parent account],CAST(NULL AS bit) AS [IsRoot],CAST(NULL AS bit) AS [HasResult]
+FROM [OA_Accounts] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[OA_Accounts].[ParentID]',0,'JaldaDor',0,1);
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+VALUES
+(0,1,0,0,0,'OA_AccountsID','OA_AccountsID','','',1,'','',NULL,0,0,0,0,0,0,'',''),
+(0,2,0,0,1,'Account','Account','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,3,0,0,2,'Name','Name','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,4,0,0,3,'ParentID','ParentID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,5,0,0,4,'Level','Level','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,6,0,0,5,'Leaf','Leaf','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,7,0,0,6,'Close','Close','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,8,0,0,7,'Type','Type','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,9,0,0,8,'Category','Category','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,10,0,0,9,'Nonbalance','Nonbalance','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,11,0,0,10,'OA_ItemsID','OA_ItemsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,12,0,0,11,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(0,13,0,0,12,'Parent account','ParentID','','',0,'Account','OA_Accounts',NULL,0,0,0,0,0,0,'',''),
+(0,14,0,0,13,'IsRoot','CAST(NULL AS bit)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
+(0,15,0,0,14,'HasResult','CAST(NULL AS bit)','','',0,'','',NULL,0,0,1,0,0,0,'','');
+UPDATE [OA_ViewFields] SET [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewChessReport') WHERE [OA_ViewsID]=0;

@@ -119,11 +119,10 @@ namespace Tests
         }
 
         // Screens whose errors are not the template's: Mono's chart control is not implemented; the tax service
-        // clients read their endpoints from the main program's .config, not the test host's; the view still to be written (ViewChessReport);
-        // the budget results read agreement columns
-        // (OA_TransactionTypesID, BudgetTransactionType, ...) that OA_Agreements has not.
+        // clients read their endpoints from the main program's .config, not the test host's; the budget results read agreement
+        // columns (OA_TransactionTypesID, BudgetTransactionType, ...) that OA_Agreements has not.
         static readonly string[] Waiting = { "FormCurrencyRates", "FormProfitAndLoss", "FormDownloadOwnWaybills", "FormDownloadWaybill",
-            "FormChessReport", "FormBudgetResults" };
+            "FormBudgetResults" };
 
         // The check: each task menu row's screen, opened as the main program opens it (ForMain's
         // ActivateMDIChildForm) with the interface object ClassInterfaceDB gives, shows no error; the dialogs a screen
