@@ -12,7 +12,8 @@ namespace JaldaDor
     /// <summary>
     /// Manufacturing designs: the list that the macros' Interface opens as a chooser; SelectedIDs (comma
     /// separated) and SelectedID hold the rows chosen with OK. The list has no BOM grid, so the BOM
-    /// row given for the cursor has nowhere to stand.
+    /// row given for the cursor has nowhere to stand. FormManufacturingPlannings shows the plannings
+    /// the same way, over its own business object.
     /// </summary>
     public partial class FormManufacturingDesigns : Form
     {
@@ -20,11 +21,11 @@ namespace JaldaDor
         private DORVOTRO_Tools MyDORVOTRO_Tools = new DORVOTRO_Tools();
         private OA_BusinessObject.ManufacturingDesign MyManufacturingDesign = new OA_BusinessObject.ManufacturingDesign();
         private DataTable ListDataTable = new DataTable();
-        private DataBase ActiveDatabase;
+        protected DataBase ActiveDatabase;
         private DORVOTRO_Interface MyDORVOTRO_Interface;
         private OAFormShowModeENUM OAFormShowMode;
-        private string Filter;
-        private string SORT_String;
+        protected string Filter;
+        protected string SORT_String;
 
         public int SelectedID;
         public string SelectedIDs = "";
@@ -39,6 +40,7 @@ namespace JaldaDor
             SORT_String = pSORT_String;
 
             InitializeComponent();
+            Name = GetType().Name;
 
             buttonOK.Visible = pShowChooseButton;
             buttonClose.Visible = pShowChooseButton;
@@ -54,11 +56,17 @@ namespace JaldaDor
             }
         }
 
+        // the list's business object
+        protected virtual bool ListFillData(ref DataTable List) { return MyManufacturingDesign.ListFillData(ActiveDatabase, ref List, 0, Filter, SORT_String); }
+        protected virtual string ListViewName { get { return MyManufacturingDesign.ViewName; } }
+        protected virtual string ListIDFieldName { get { return MyManufacturingDesign.IDFieldName; } }
+        protected virtual void ListDispose() { MyManufacturingDesign.Dispose(); }
+
         private void Init()
         {
             Cursor.Current = Cursors.WaitCursor;
 
-            if (!MyManufacturingDesign.ListFillData(ActiveDatabase, ref ListDataTable, 0, Filter, SORT_String))
+            if (!ListFillData(ref ListDataTable))
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
             }
@@ -68,12 +76,12 @@ namespace JaldaDor
             dataTreeGridView1.EnableStyle = true;
             dataTreeGridView1.EnableSort = true;
             dataTreeGridView1.DLL_NameForTranslate = GetType().Namespace;
-            dataTreeGridView1.SetDataSourse(ListDataTable, ActiveDatabase, null, MyManufacturingDesign.ViewName, Name, MyDORVOTRO_Interface, "", SORT_String);
+            dataTreeGridView1.SetDataSourse(ListDataTable, ActiveDatabase, null, ListViewName, Name, MyDORVOTRO_Interface, "", SORT_String);
 
             // The rows the caller passed in are the ones marked when the list opens.
             if (SelectedIDs != "")
             {
-                MyVELVETRO_Tools.SelectMultipleCellsByID(SelectedIDs, dataTreeGridView1, MyManufacturingDesign.IDFieldName);
+                MyVELVETRO_Tools.SelectMultipleCellsByID(SelectedIDs, dataTreeGridView1, ListIDFieldName);
             }
 
             MyVELVETRO_Tools.TranslateForm(Assembly.GetExecutingAssembly().FullName, this, MyDORVOTRO_Interface);
@@ -95,7 +103,7 @@ namespace JaldaDor
             {
                 if (SelectedIDs != "")
                     SelectedIDs += ",";
-                SelectedIDs += dataTreeGridView1.SourceDataTable.Rows[RowIndexes[i]][MyManufacturingDesign.IDFieldName];
+                SelectedIDs += dataTreeGridView1.SourceDataTable.Rows[RowIndexes[i]][ListIDFieldName];
             }
             SelectedID = MyDORVOTRO_Tools.GetIntValue(SelectedIDs.Split(',')[0]);
 
@@ -128,7 +136,7 @@ namespace JaldaDor
         {
             MyVELVETRO_Tools.Dispose();
             MyDORVOTRO_Tools.Dispose();
-            MyManufacturingDesign.Dispose();
+            ListDispose();
         }
 
         private void FormManufacturingDesigns_KeyDown(object sender, KeyEventArgs e)
