@@ -246,25 +246,7 @@ namespace OA_BusinessObject
                 return false;
             }
             if (ActiveDatabase.IsError()) return false;
-            MyORIS_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition,
-                                             ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
-                                             ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
-            bool Result = MyORIS_Tools.SaveOneToManyDataToDatabase((int)UpdateAction, ref _ID, -1, "Task", MySaveDataToDatabase, WorkingDataTable,
-                                        ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans,
-                                        ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout,
-                                        ActiveDatabase.MakeActionLog, ActiveDatabase.OA_UsersID, GetType().Name);
-            if (!Result)
-            {
-                MyORIS_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
-                ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!",
-                    IDFieldName + "=" + _ID.ToString() + "\n" + MyORIS_Tools.ErrorDescription,
-                                            MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error,
-                                                Path.GetFileName(Assembly.GetExecutingAssembly().Location),
-                                                GetType().Name, "Update", "JaldaDor", 0);
-                return false;
-            }
-
-            MyORIS_Tools.DB_CommitTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
+            if (!SaveInTransaction(UpdateAction, ref _ID, "Task", MySaveDataToDatabase, WorkingDataTable, IDFieldName, "Update")) return false;
             _ID = MyORIS_Tools.GetIntValue(DataTable_.Rows[0][IDFieldName].ToString());
             return true;
         }
@@ -283,10 +265,17 @@ namespace OA_BusinessObject
             {
                 return false;
             }
+            return SaveInTransaction(UpdateAction, ref _ID, "Task", MySaveDataToDatabase, WorkingDataTable, IDFieldName, "Delete");
+        }
+        #endregion Delete
+
+        // The save of a task or a dedicated day (Action says which save) in one transaction; an error is recorded under Method.
+        private bool SaveInTransaction(ActionTypeENUM Action, ref int pID, string CheckFieldName, ORIS_Tools.SaveDataToDatabasestruct[] SaveStructs, DataTable[] SaveTables, string pIDFieldName, string Method)
+        {
             MyORIS_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition,
                                              ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
                                              ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
-            bool Result = MyORIS_Tools.SaveOneToManyDataToDatabase((int)UpdateAction, ref _ID, -1, "Task", MySaveDataToDatabase, WorkingDataTable,
+            bool Result = MyORIS_Tools.SaveOneToManyDataToDatabase((int)Action, ref pID, -1, CheckFieldName, SaveStructs, SaveTables,
                                         ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans,
                                         ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout,
                                         ActiveDatabase.MakeActionLog, ActiveDatabase.OA_UsersID, GetType().Name);
@@ -294,16 +283,15 @@ namespace OA_BusinessObject
             {
                 MyORIS_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!",
-                    IDFieldName + "=" + _ID.ToString() + "\n" + MyORIS_Tools.ErrorDescription,
+                    pIDFieldName + "=" + pID.ToString() + "\n" + MyORIS_Tools.ErrorDescription,
                                             MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error,
                                                 Path.GetFileName(Assembly.GetExecutingAssembly().Location),
-                                                GetType().Name, "Delete", "JaldaDor", 0);
+                                                GetType().Name, Method, "JaldaDor", 0);
                 return false;
             }
             MyORIS_Tools.DB_CommitTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
             return true;
         }
-        #endregion Delete
 
         #region Dedicated days
         /// <summary>
@@ -385,25 +373,7 @@ namespace OA_BusinessObject
         {
             if (!ActiveDatabase.IsActionEnable(UpdateActionDiaryDedicatedDays, ViewName, DiaryDedicatedDaysTableName, ref MySaveDataToDatabaseDD[0].PermissionWHERE_String, DataTableDD_))
                 return false;
-            MyORIS_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition,
-                                             ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
-                                             ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
-            bool Result = MyORIS_Tools.SaveOneToManyDataToDatabase((int)UpdateActionDiaryDedicatedDays, ref _OA_DiaryDedicatedDaysID, -1, "Date", MySaveDataToDatabaseDD, WorkingDataTableDD,
-                                        ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans,
-                                        ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout,
-                                        ActiveDatabase.MakeActionLog, ActiveDatabase.OA_UsersID, GetType().Name);
-            if (!Result)
-            {
-                MyORIS_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
-                ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!",
-                    DiaryDedicatedDaysIDFieldName + "=" + _OA_DiaryDedicatedDaysID.ToString() + "\n" + MyORIS_Tools.ErrorDescription,
-                                            MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error,
-                                                Path.GetFileName(Assembly.GetExecutingAssembly().Location),
-                                                GetType().Name, MethodName, "JaldaDor", 0);
-                return false;
-            }
-            MyORIS_Tools.DB_CommitTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
-            return true;
+            return SaveInTransaction(UpdateActionDiaryDedicatedDays, ref _OA_DiaryDedicatedDaysID, "Date", MySaveDataToDatabaseDD, WorkingDataTableDD, DiaryDedicatedDaysIDFieldName, MethodName);
         }
         #endregion Dedicated days
     }
