@@ -38,6 +38,7 @@ namespace Tests
         {
             foreach (Form open in Application.OpenForms.Cast<Form>().ToArray()) open.Dispose();
             db.CloseDatabase();
+            db.Dispose();
             HASP_Tools.HASP_LogOut();
             try { File.Delete(DatabaseFile); } catch { }
         }

@@ -134,6 +134,7 @@ namespace Tests
             Assert.Equal(1, Database.OA_UsersID);
             Assert.Equal(DatabaseName, new VELVETRO.VELVETRO_Tools().GetSetting("CurrentDB", "DatabaseName", "", Interface, false));
             Database.CloseDatabase();
+            Database.Dispose();
         }
     }
 }

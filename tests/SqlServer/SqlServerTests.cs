@@ -79,7 +79,11 @@ namespace Tests
 
         public void Dispose()
         {
-            if (db != null) db.CloseDatabase();
+            if (db != null)
+            {
+                db.CloseDatabase();
+                db.Dispose();
+            }
             HASP_Tools.HASP_LogOut();
         }
 
@@ -167,6 +171,7 @@ namespace Tests
             Changed.Name = "Sterling";
             Assert.True(Changed.Update(), Errors());
             db.CloseDatabase();
+            db.Dispose();
             db = null;
             // the closed connections stay in the pool, signed in to Firm
             SqlConnection.ClearAllPools();

@@ -78,6 +78,7 @@ namespace Tests
                     Assert.Equal("GEL", db.RegisterCurrency);
                     Assert.NotEqual("", db.RegisterCostCentre);
                     db.CloseDatabase();
+                    db.Dispose();
                 }
         }
 
