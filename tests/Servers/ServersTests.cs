@@ -1,11 +1,7 @@
 using System;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using System.Xml.Linq;
 using Xunit;
 
@@ -19,69 +15,28 @@ namespace Tests
     [Collection("Test collection for Tests.SmallTests")]
     public class ServersTests
     {
-        private sealed class Server : IDisposable
+        // Runs Job in a domain with the program's own .config, its endpoints pointed at Url.
+        internal static void WithProgramConfig(string Url, CrossAppDomainDelegate Job)
         {
-            private readonly Process Process;
-            public readonly string Url;
-
-            public Server(string Name, string DataFile)
+            string Config = Path.Combine(Path.GetTempPath(), "JaldaDor_" + Guid.NewGuid().ToString("N") + ".config");
+            File.WriteAllText(Config, File.ReadAllText(Path.Combine(Server.Root, "008_JaldaDor", "App.config")).Replace("http://127.0.0.1:8733/", Url));
+            AppDomain Domain = AppDomain.CreateDomain("PRILEVIA", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = Config });
+            try
             {
-                TcpListener Probe = new TcpListener(IPAddress.Loopback, 0);
-                Probe.Start();
-                int Port = ((IPEndPoint)Probe.LocalEndpoint).Port;
-                Probe.Stop();
-                Url = "http://127.0.0.1:" + Port + "/";
-                string Dll = Path.Combine(Root, "stubs", Name, "bin", "Debug", "net10.0", Name + ".dll");
-                Process = Process.Start(new ProcessStartInfo("dotnet", "\"" + Dll + "\" " + Port + " \"" + DataFile + "\"") { UseShellExecute = false });
-                for (int I = 0; I < 100; I++)
-                {
-                    try { using (new TcpClient("127.0.0.1", Port)) return; }
-                    catch (SocketException) { Thread.Sleep(200); }
-                }
+                Domain.DoCallBack(Job);
             }
-
-            public void Dispose()
+            finally
             {
-                Process.Kill();
-                Process.WaitForExit();
+                AppDomain.Unload(Domain);
+                File.Delete(Config);
             }
         }
 
-        private static string Root
-        {
-            get
-            {
-                string Folder = AppDomain.CurrentDomain.BaseDirectory;
-                while (!File.Exists(Path.Combine(Folder, "JaldaDor.slnx"))) Folder = Path.GetDirectoryName(Folder.TrimEnd(Path.DirectorySeparatorChar));
-                return Folder;
-            }
-        }
-
-        private static string DataFile(params string[] Lines)
-        {
-            string File = Path.GetTempFileName();
-            System.IO.File.WriteAllLines(File, Lines);
-            return File;
-        }
-
-        // Runs Job in a domain with the program's own .config, its endpoints pointed at the tax service replacement.
+        // Runs Job with the program's endpoints pointed at the tax service replacement.
         private static void WithRevenueService(CrossAppDomainDelegate Job)
         {
-            using (Server RevenueService = new Server("RevenueService", DataFile("org;206322102;Seller Ltd", "org;400000001;Buyer Ltd", "user;seller:1;pass1;206322102", "user;buyer:1;pass2;400000001")))
-            {
-                string Config = Path.Combine(Path.GetTempPath(), "JaldaDor_" + Guid.NewGuid().ToString("N") + ".config");
-                File.WriteAllText(Config, File.ReadAllText(Path.Combine(Root, "008_JaldaDor", "App.config")).Replace("http://127.0.0.1:8733/", RevenueService.Url));
-                AppDomain Domain = AppDomain.CreateDomain("PRILEVIA", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = Config });
-                try
-                {
-                    Domain.DoCallBack(Job);
-                }
-                finally
-                {
-                    AppDomain.Unload(Domain);
-                    File.Delete(Config);
-                }
-            }
+            using (Server RevenueService = new Server("RevenueService", Server.DataFile("org;206322102;Seller Ltd", "org;400000001;Buyer Ltd", "user;seller:1;pass1;206322102", "user;buyer:1;pass2;400000001")))
+                WithProgramConfig(RevenueService.Url, Job);
         }
 
         [Fact]
@@ -145,7 +100,7 @@ namespace Tests
         [Fact]
         public void CurrencyRates_Download_WritesTheRateInForceOnEachDate()
         {
-            using (Server RatesService = new Server("RatesService", DataFile("USD;2026-12-01;1;2.6912", "USD;2026-12-03;1;2.7001", "EUR;2026-12-01;1;3.1000")))
+            using (Server RatesService = new Server("RatesService", Server.DataFile("USD;2026-12-01;1;2.6912", "USD;2026-12-03;1;2.7001", "EUR;2026-12-01;1;3.1000")))
             {
                 string ParFile = System.Windows.Forms.Application.StartupPath + @"\RatesDownloader.par";
                 File.WriteAllText(ParFile, RatesService.Url + "rates/TBCWEBRates.asmx");
@@ -188,7 +143,7 @@ namespace Tests
         [Fact]
         public void Macro_GetDataSetFromDLL_CallsTheLibrariesOfTheInstallFolderByName()
         {
-            using (Server RatesService = new Server("RatesService", DataFile("USD;2026-12-01;1;2.6912")))
+            using (Server RatesService = new Server("RatesService", Server.DataFile("USD;2026-12-01;1;2.6912")))
             {
                 string ParFile = System.Windows.Forms.Application.StartupPath + @"\RatesDownloader.par";
                 File.WriteAllText(ParFile, RatesService.Url + "rates/TBCWEBRates.asmx");
@@ -203,7 +158,7 @@ namespace Tests
                 Macro.MyDataSets.GetDataset("Test").Tables[0].Rows.Add("7");
                 // the program runs in the install folder, where the libraries are looked up
                 string Current = Directory.GetCurrentDirectory();
-                Directory.SetCurrentDirectory(Path.Combine(Root, "install"));
+                Directory.SetCurrentDirectory(Path.Combine(Server.Root, "install"));
                 // an error message of the call (its own error path) is read and closed: the test fails on it
                 string Shown = "";
                 System.Windows.Forms.Timer Closer = new System.Windows.Forms.Timer { Interval = 100 };

@@ -144,23 +144,8 @@ namespace Tests
         [Fact]
         public void WaybillScreensOfTheTaskMenu_Construct_OverTheClientEndpointsOfTheHostConfig()
         {
-            // The clients take their endpoints from the host's configuration, as the program's own
-            // .config gives them; here a domain with such a configuration, pointing at loopback.
-            string Config = Path.Combine(Path.GetTempPath(), "PRILEVIA_" + Guid.NewGuid().ToString("N") + ".config");
-            File.WriteAllText(Config, "<configuration><system.serviceModel><client>"
-                + "<endpoint address=\"http://127.0.0.1:8733/WayBillService.asmx\" binding=\"basicHttpBinding\" contract=\"RevenueServiceReference.WayBillsSoap\" name=\"WayBillsSoap\" />"
-                + "<endpoint address=\"http://127.0.0.1:8733/ntosservice.asmx\" binding=\"basicHttpBinding\" contract=\"ntosservice.NtosServiceSoap\" name=\"NtosServiceSoap\" />"
-                + "</client></system.serviceModel></configuration>");
-            AppDomain Domain = AppDomain.CreateDomain("PRILEVIA", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = Config });
-            try
-            {
-                Domain.DoCallBack(ConstructWaybillScreens);
-            }
-            finally
-            {
-                AppDomain.Unload(Domain);
-                File.Delete(Config);
-            }
+            // The clients take their endpoints from the host's configuration: the program's own .config, pointing at loopback.
+            ServersTests.WithProgramConfig("http://127.0.0.1:8733/", ConstructWaybillScreens);
         }
 
         private static void ConstructWaybillScreens()

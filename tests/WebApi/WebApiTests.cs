@@ -1,10 +1,8 @@
 #if NET
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Net.Http;
 using System.Net.Http.Json;
 using System.Text.Json;
@@ -23,16 +21,11 @@ namespace Tests
     public class WebApiTests : IClassFixture<WebApplicationFactory<Program>>, IDisposable
     {
         private readonly HttpClient Client;
-        private readonly string Root;
         private readonly string DatabaseFile = Path.Combine(Path.GetTempPath(), "WebApiTests_" + Guid.NewGuid().ToString("N") + ".sdf");
 
         public WebApiTests(WebApplicationFactory<Program> Factory)
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf")))
-                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-            Root = dir;
-            File.Copy(Path.Combine(dir, "install", "InitDatabaseEntrepreneurialEn.sdf"), DatabaseFile + "OWNER_APP_ID_1");
+            File.Copy(Path.Combine(Server.Root, "install", "InitDatabaseEntrepreneurialEn.sdf"), DatabaseFile + "OWNER_APP_ID_1");
             File.CreateSymbolicLink(DatabaseFile + "OWNER_APP_ID_2", DatabaseFile + "OWNER_APP_ID_1");
             Client = Factory.CreateClient();
             HASP_Tools.HASP_LogOut();
@@ -45,13 +38,10 @@ namespace Tests
             File.Delete(DatabaseFile + "OWNER_APP_ID_1");
         }
 
-        // The state a successful key login with the programming licence leaves, set after the
-        // finalizers of earlier DataBase objects (which may log the key out) have run.
+        // The state a successful key login with the programming licence leaves.
         private static void SetKeyLoggedIn()
         {
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-            typeof(HASP_Tools).GetProperty("HaspExists").SetValue(null, true);
+            KeyState.LoggedIn();
             typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
         }
 
@@ -75,6 +65,37 @@ namespace Tests
             string Body = Response.Content.ReadAsStringAsync().Result;
             Assert.True(Response.StatusCode == Expected, Body);
             return JsonDocument.Parse(Body).RootElement;
+        }
+
+        // Stock units have no controller: the one the items are kept in, as the stock units screen writes it.
+        private void AddStockUnit()
+        {
+            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
+            { Connection.Open(); new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", Connection).ExecuteNonQuery(); }
+        }
+
+        private object Scalar(string SQL)
+        {
+            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
+            {
+                Connection.Open();
+                return new System.Data.SqlServerCe.SqlCeCommand(SQL, Connection).ExecuteScalar();
+            }
+        }
+
+        // Five nails accepted from a supplier on 2024-05-01 through the controllers; returns the item and the supplier.
+        private (int Item, int Supplier) AcceptFiveNails(string Token)
+        {
+            typeof(HASP_Tools).GetProperty("LicenseManagerialAccounting").SetValue(null, 1); // a key with the managerial accounting licence
+            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "1610", AccountName = "Goods" });
+            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "3110", AccountName = "Suppliers", AccountTypeInt = 1 });
+            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "3330", AccountName = "VAT" });
+            AddStockUnit();
+            int Item = Send(HttpMethod.Post, "api/Item", new { Token, Code = "I1", Name = "Nail", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
+            int Supplier = Send(HttpMethod.Post, "api/Organization", new { Token, Code = "S1", Name = "Supplier" }).GetProperty("id").GetInt32();
+            Send(HttpMethod.Post, "api/AcceptOperation", new { Token, DocumentDate = new DateTime(2024, 5, 1), SellerID = Supplier, ParentAccountForSeller = "3110", PayedVATAccount = "3330",
+                AcceptOperationItems = new[] { new { OA_ItemsID = Item, Quantity = 5.0, Price = 2.0, Amount = 10.0 } } });
+            return (Item, Supplier);
         }
 
         [Fact]
@@ -147,17 +168,7 @@ namespace Tests
         public void AcceptOperationShowsInItemsBalances()
         {
             string Token = this.Token();
-            typeof(HASP_Tools).GetProperty("LicenseManagerialAccounting").SetValue(null, 1); // a key with the managerial accounting licence
-            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "1610", AccountName = "Goods" });
-            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "3110", AccountName = "Suppliers", AccountTypeInt = 1 });
-            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "3330", AccountName = "VAT" });
-            // stock units have no controller: the one the item is kept in, as the stock units screen writes it
-            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
-            { Connection.Open(); new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", Connection).ExecuteNonQuery(); }
-            int Item = Send(HttpMethod.Post, "api/Item", new { Token, Code = "I1", Name = "Nail", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
-            int Supplier = Send(HttpMethod.Post, "api/Organization", new { Token, Code = "S1", Name = "Supplier" }).GetProperty("id").GetInt32();
-            Send(HttpMethod.Post, "api/AcceptOperation", new { Token, DocumentDate = new DateTime(2024, 5, 1), SellerID = Supplier, ParentAccountForSeller = "3110", PayedVATAccount = "3330",
-                AcceptOperationItems = new[] { new { OA_ItemsID = Item, Quantity = 5.0, Price = 2.0, Amount = 10.0 } } });
+            AcceptFiveNails(Token);
             JsonElement Row = Send(HttpMethod.Post, "api/ItemsBalancesList", new { Token, Date = new DateTime(2024, 12, 31) }).GetProperty("Result")[0];
             Assert.Equal(5.0, Row.GetProperty("Stock").GetDouble());
         }
@@ -168,32 +179,19 @@ namespace Tests
             string Token = this.Token();
             typeof(HASP_Tools).GetProperty("LicenseManufacturing").SetValue(null, 1); // a key with the manufacturing licence
             Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "1610", AccountName = "Goods" });
-            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
-            { Connection.Open(); new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", Connection).ExecuteNonQuery(); }
+            AddStockUnit();
             int Product = Send(HttpMethod.Post, "api/Item", new { Token, Code = "P1", Name = "Box", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
             int Material = Send(HttpMethod.Post, "api/Item", new { Token, Code = "M1", Name = "Nail", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
             int ID = Send(HttpMethod.Post, "api/ManufacturingDesign", new { Token, OA_ItemsID = Product, Quantity = 1.0, ManufacturingDesignBOMs = new[] { new { OA_ItemsID = Material, Quantity = 4.0 } } }).GetProperty("id").GetInt32();
-            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
-            {
-                Connection.Open();
-                Assert.Equal(4m, new System.Data.SqlServerCe.SqlCeCommand("SELECT [Quantity] FROM [OA_ManufacturingDesignBOM] WHERE [OA_ManufacturingDesignID]=" + ID, Connection).ExecuteScalar());
-            }
+            Assert.Equal(4m, Scalar("SELECT [Quantity] FROM [OA_ManufacturingDesignBOM] WHERE [OA_ManufacturingDesignID]=" + ID));
         }
 
         [Fact]
         public void ReturnToSupplierTakesTheItemLineFromStock()
         {
             string Token = this.Token();
-            typeof(HASP_Tools).GetProperty("LicenseManagerialAccounting").SetValue(null, 1); // a key with the managerial accounting licence
-            foreach (string Account in new[] { "1610", "3330", "7100" })
-                Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = Account, AccountName = Account });
-            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "3110", AccountName = "Suppliers", AccountTypeInt = 1 });
-            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
-            { Connection.Open(); new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", Connection).ExecuteNonQuery(); }
-            int Item = Send(HttpMethod.Post, "api/Item", new { Token, Code = "I1", Name = "Nail", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
-            int Supplier = Send(HttpMethod.Post, "api/Organization", new { Token, Code = "S1", Name = "Supplier" }).GetProperty("id").GetInt32();
-            Send(HttpMethod.Post, "api/AcceptOperation", new { Token, DocumentDate = new DateTime(2024, 5, 1), SellerID = Supplier, ParentAccountForSeller = "3110", PayedVATAccount = "3330",
-                AcceptOperationItems = new[] { new { OA_ItemsID = Item, Quantity = 5.0, Price = 2.0, Amount = 10.0 } } });
+            (int Item, int Supplier) = AcceptFiveNails(Token);
+            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "7100", AccountName = "7100" });
             Send(HttpMethod.Post, "api/ReturnToSupplier", new { Token, DocumentDate = new DateTime(2024, 6, 1), SellerID = Supplier, SupplierID = Supplier, ParentAccountOfSupplier = "3110", PayedVATAccount = "3330",
                 PurchasedItemReturnAccount = "7100", ExpenseForWriteOffAccount = "7100", ReturnToSupplierItems = new[] { new { OA_ItemsID = Item, Quantity = 1.0, Price = 2.0, Amount = 2.0 } } });
             JsonElement Row = Send(HttpMethod.Post, "api/ItemsBalancesList", new { Token, Date = new DateTime(2024, 12, 31) }).GetProperty("Result")[0];
@@ -206,46 +204,27 @@ namespace Tests
             string Token = this.Token();
             typeof(HASP_Tools).GetProperty("LicenseManufacturing").SetValue(null, 1); // a key with the manufacturing licence
             Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "1610", AccountName = "Goods" });
-            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
-            { Connection.Open(); new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", Connection).ExecuteNonQuery(); }
+            AddStockUnit();
             int Product = Send(HttpMethod.Post, "api/Item", new { Token, Code = "P1", Name = "Box", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
             int Material = Send(HttpMethod.Post, "api/Item", new { Token, Code = "M1", Name = "Nail", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
             int Planning = Send(HttpMethod.Post, "api/ManufacturingPlanning", new { Token, OA_ItemsID = Product, Quantity = 1.0, ManufacturingPlanningBOMTable = new[] { new { OA_ItemsID = Material, Quantity = 4.0 } } }).GetProperty("id").GetInt32();
             int ID = Send(HttpMethod.Post, "api/ManufacturingExecution", new { Token, Date = new DateTime(2024, 6, 1), OA_ManufacturingPlanningID = Planning, OA_ItemsID = Product, ProducedQuantity = 1.0,
                 ManufacturingExecutionBOMTable = new[] { new { OA_ItemsID = Material, UsedQuantity = 4.0, QuantityForOneProduct = 4.0 } } }).GetProperty("id").GetInt32();
-            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
-            {
-                Connection.Open();
-                Assert.Equal(4m, new System.Data.SqlServerCe.SqlCeCommand("SELECT [QuantityForOneProduct] FROM [OA_ManagerialEntries] WHERE [OA_TransactionsID]=" + ID + " AND [OA_ItemsID]=" + Material, Connection).ExecuteScalar());
-            }
+            Assert.Equal(4m, Scalar("SELECT [QuantityForOneProduct] FROM [OA_ManagerialEntries] WHERE [OA_TransactionsID]=" + ID + " AND [OA_ItemsID]=" + Material));
         }
 
         [Fact]
         public void WaybillUploadedThroughTheControllerIsActivatedByTheRevenueService()
         {
             string Token = this.Token();
-            TcpListener Probe = new TcpListener(IPAddress.Loopback, 0);
-            Probe.Start();
-            int Port = ((IPEndPoint)Probe.LocalEndpoint).Port;
-            Probe.Stop();
-            string DataFile = Path.GetTempFileName();
-            File.WriteAllLines(DataFile, new[] { "org;206322102;Seller Ltd", "user;seller:1;pass1;206322102" });
-            using Process Service = Process.Start("dotnet", "\"" + Path.Combine(Root, "stubs", "RevenueService", "bin", "Debug", "net10.0", "RevenueService.dll") + "\" " + Port + " \"" + DataFile + "\"");
-            try
+            using (Server RevenueService = new Server("RevenueService", Server.DataFile("org;206322102;Seller Ltd", "user;seller:1;pass1;206322102")))
             {
-                for (int I = 0; I < 100; I++)
-                    try { using (new TcpClient("127.0.0.1", Port)) break; } catch (SocketException) { System.Threading.Thread.Sleep(200); }
                 // the setting as ReadWebAPIconfig gives it (RevenueServiceURL), pointed at the replacement's port
-                GlobalData.RevenueServiceURL = "http://127.0.0.1:" + Port + "/WayBillService/WayBillService.asmx";
+                GlobalData.RevenueServiceURL = RevenueService.Url + "WayBillService/WayBillService.asmx";
                 JsonElement Result = Send(HttpMethod.Post, "api/UploadWaybillToRS", new { Token, RSUserName = "seller:1", RSPassword = "pass1", Action = 1, TYPE = 2, BUYER_TIN = "400000001",
                     GOODS_LIST = new[] { new { W_NAME = "Flour", UNIT_TXT = "kg", QUANTITY = 10.0, AMOUNT = 25.0 } } });
                 Assert.Equal(1, Result.GetProperty("status").GetInt32());
                 Assert.Equal("0000000001", Result.GetProperty("number").GetString());
-            }
-            finally
-            {
-                Service.Kill();
-                File.Delete(DataFile);
             }
         }
     }
