@@ -935,7 +935,7 @@ namespace JaldaDor
                         bool PosTerminalHasPrinter = MyORIS_Tools.GetBooleanValue(MyORIS_Tools.GetRegistry(PosTerminalBankCode + "_PosTerminalHasPrinter", "False", false, ""));
                         PosTerminalDatasetTable.Rows[0]["PrintOnPOSTerminalPrinter"] = PosTerminalHasPrinter;
                         PosTerminalDataset.Tables.Add(PosTerminalDatasetTable);
-                        Result = MyPosTerminal.MakePayment(ActiveDatabase, (OA_InterfaceOptions.ORIS_Interface)MyORIS_Interface, PosTerminalDataset);
+                        Result = MyPosTerminal.MakePayment(ActiveDatabase, MyORIS_Interface, PosTerminalDataset);
                         PosTerminalDataset = null;
                         if (Result.Tables["ResultTable"].Rows.Count > 0)
                         {
@@ -990,7 +990,7 @@ namespace JaldaDor
                     PosTerminalDatasetTable.Rows[0]["BankName"] = BankCode;
                     PosTerminalDatasetTable.Rows[0]["OperationID"] = IsPosTerminalExecutedYet;
                     Datasets.Tables.Add(PosTerminalDatasetTable);
-                    MyPosTerminal.CancelTransaction(ActiveDatabase, (OA_InterfaceOptions.ORIS_Interface)MyORIS_Interface, Datasets);
+                    MyPosTerminal.CancelTransaction(ActiveDatabase, MyORIS_Interface, Datasets);
                     // Resetting after the cancel keeps a second call from reversing the same
                     // operation twice.
                     TableTerminals.Rows[i]["PosTerminalResult"] = 0;

@@ -41,6 +41,7 @@ namespace JaldaDor
 
             InitializeComponent();
             Name = GetType().Name;
+            Text = ListTitle;
 
             buttonOK.Visible = pShowChooseButton;
             buttonClose.Visible = pShowChooseButton;
@@ -61,6 +62,8 @@ namespace JaldaDor
         protected virtual string ListViewName { get { return MyManufacturingDesign.ViewName; } }
         protected virtual string ListIDFieldName { get { return MyManufacturingDesign.IDFieldName; } }
         protected virtual void ListDispose() { MyManufacturingDesign.Dispose(); }
+        // the title, translated with the form
+        protected virtual string ListTitle { get { return Text; } }
 
         private void Init()
         {

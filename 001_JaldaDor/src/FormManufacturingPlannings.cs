@@ -16,12 +16,12 @@ namespace JaldaDor
         public FormManufacturingPlannings(OAFormShowModeENUM pOAFormShowMode, DataBase pActiveDatabase, DORVOTRO_Interface pDORVOTRO_Interface, string pSelectedIDs = "", string pFilter_String = "", string pSORT_String = "", bool pShowChooseButton = true, int pOA_ManufacturingPlanningBOMID = 0)
             : base(pOAFormShowMode, pActiveDatabase, pDORVOTRO_Interface, pSelectedIDs, pFilter_String, pSORT_String, pShowChooseButton, pOA_ManufacturingPlanningBOMID)
         {
-            Text = "Manufacturing plannings";
         }
 
         protected override bool ListFillData(ref DataTable List) { return MyManufacturingPlanning.ListFillData(ActiveDatabase, ref List, 0, Filter, SORT_String); }
         protected override string ListViewName { get { return MyManufacturingPlanning.ViewName; } }
         protected override string ListIDFieldName { get { return MyManufacturingPlanning.IDFieldName; } }
-        protected override void ListDispose() { MyManufacturingPlanning.Dispose(); }
+        protected override void ListDispose() { MyManufacturingPlanning.Dispose(); base.ListDispose(); }
+        protected override string ListTitle { get { return "Manufacturing plannings"; } }
     }
 }

@@ -18,7 +18,7 @@ namespace SolteLix
         /// optionally print, close the document, lock. Any failure before authorization returns at
         /// once with a false flag and leaves later steps unrun.
         /// </summary>
-        public System.Data.DataSet MakePayment(OA_BusinessObject.DataBase ActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, DataSet InDataset)
+        public System.Data.DataSet MakePayment(OA_BusinessObject.DataBase ActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, DataSet InDataset)
         {
             Tuple<bool, string> result = new Tuple<bool, string>(true, "Ok");
 
@@ -140,7 +140,7 @@ namespace SolteLix
         /// Closes the business day on the terminal and ends the session. The event queue is emptied
         /// before CloseDay so earlier events are not read as its outcome.
         /// </summary>
-        public System.Data.DataSet CloseDayAndConnection(OA_BusinessObject.DataBase ActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, DataSet InDataset)
+        public System.Data.DataSet CloseDayAndConnection(OA_BusinessObject.DataBase ActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, DataSet InDataset)
         {
             Tuple<bool, string> result = new Tuple<bool, string>(true, "Ok");
             if (!InitCloseDay(InDataset))
@@ -199,7 +199,7 @@ namespace SolteLix
         /// Voids the transaction identified by _operationId, which InitCancelTransaction is
         /// expected to set from the input data.
         /// </summary>
-        public System.Data.DataSet CancelTransaction(OA_BusinessObject.DataBase ActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, DataSet InDataset)
+        public System.Data.DataSet CancelTransaction(OA_BusinessObject.DataBase ActiveDatabase, OA_InterfaceOptions.DORVOTRO_Interface pORIS_Interface, DataSet InDataset)
         {
             Tuple<bool, string> result = new Tuple<bool, string>(true, "Ok");
 
