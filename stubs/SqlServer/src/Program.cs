@@ -62,6 +62,9 @@ CREATE TABLE sys_sysprocesses (spid int, dbid int, loginame nvarchar(128), statu
 
         internal static string PathOf(string name) { return Path.Combine(Program.Folder, name + ".mdf"); }
 
+        // the log file the catalog and RESTORE FILELISTONLY name beside each database (there is none on disk)
+        internal static string LogPathOf(string name) { return Path.Combine(Program.Folder, name + "_log.ldf"); }
+
         internal static List<string> Names()
         {
             var names = Directory.GetFiles(Program.Folder, "*.mdf").Select(Path.GetFileNameWithoutExtension).Where(n => !n.Equals("master", StringComparison.OrdinalIgnoreCase)).OrderBy(n => n, StringComparer.OrdinalIgnoreCase).ToList();
@@ -76,7 +79,10 @@ CREATE TABLE sys_sysprocesses (spid int, dbid int, loginame nvarchar(128), statu
             return Names().FirstOrDefault(n => n.Equals(name, StringComparison.OrdinalIgnoreCase));
         }
 
-        internal static int Id(string name) { int i = Names().FindIndex(n => n.Equals(name, StringComparison.OrdinalIgnoreCase)); return i < 0 ? 0 : i == 0 ? 1 : i + 4; }
+        // a database's id from its place in Names(): master is 1, the others follow from 5; 0 for a name not there
+        static int IdAt(int index) { return index < 0 ? 0 : index == 0 ? 1 : index + 4; }
+
+        static int Id(List<string> names, string name) { return IdAt(names.FindIndex(n => n.Equals(name, StringComparison.OrdinalIgnoreCase))); }
 
         internal static SqlCeConnection Open(string name)
         {
@@ -101,10 +107,12 @@ CREATE TABLE sys_sysprocesses (spid int, dbid int, loginame nvarchar(128), statu
             lock (Lock)
             {
                 Run(master, "DELETE FROM sys_databases; DELETE FROM sysdatabases; DELETE FROM sys_master_files; DELETE FROM sys_sysprocesses");
-                foreach (string n in Names())
+                List<string> names = Names();
+                for (int i = 0; i < names.Count; i++)
                 {
-                    var p = new[] { new SqlCeParameter("@n", n), new SqlCeParameter("@id", Id(n)), new SqlCeParameter("@f", PathOf(n)), new SqlCeParameter("@l", Path.Combine(Program.Folder, n + "_log.ldf")),
-                        new SqlCeParameter("@d", File.GetCreationTime(PathOf(n))), new SqlCeParameter("@s", (int)(new FileInfo(PathOf(n)).Length / 8192)) };
+                    string n = names[i], f = PathOf(n);
+                    var p = new[] { new SqlCeParameter("@n", n), new SqlCeParameter("@id", IdAt(i)), new SqlCeParameter("@f", f), new SqlCeParameter("@l", LogPathOf(n)),
+                        new SqlCeParameter("@d", File.GetCreationTime(f)), new SqlCeParameter("@s", (int)(new FileInfo(f).Length / 8192)) };
                     Run(master, "INSERT INTO sys_databases (name, database_id, create_date, state, compatibility_level) VALUES (@n, @id, @d, 0, 110);" +
                         "INSERT INTO sysdatabases (name, dbid, crdate, filename, cmptlevel) VALUES (@n, @id, @d, @f, 110);" +
                         "INSERT INTO sys_master_files (database_id, file_id, type, name, physical_name, size) VALUES (@id, 1, 0, @n, @f, @s);" +
@@ -112,7 +120,7 @@ CREATE TABLE sys_sysprocesses (spid int, dbid int, loginame nvarchar(128), statu
                 }
                 foreach (var s in Program.Sessions)
                     Run(master, "INSERT INTO sys_sysprocesses (spid, dbid, loginame, status) VALUES (@spid, @dbid, @login, 'sleeping')",
-                        new SqlCeParameter("@spid", s.Key.Spid), new SqlCeParameter("@dbid", Id(s.Key.DatabaseName)), new SqlCeParameter("@login", s.Value));
+                        new SqlCeParameter("@spid", s.Key.Spid), new SqlCeParameter("@dbid", Id(names, s.Key.DatabaseName)), new SqlCeParameter("@login", s.Value));
             }
         }
 

@@ -40,7 +40,11 @@ namespace SqlServer
                 {
                     output.SetLength(0);
                     // a pooled connection taken again: back to the login's database
-                    if ((status & 0x18) != 0 && type != 0x10 && type != 0x12 && !DatabaseName.Equals(loginDatabase, StringComparison.OrdinalIgnoreCase) && Databases.Find(loginDatabase) != null) Use(Databases.Find(loginDatabase));
+                    if ((status & 0x18) != 0 && type != 0x10 && type != 0x12 && !DatabaseName.Equals(loginDatabase, StringComparison.OrdinalIgnoreCase))
+                    {
+                        string name = Databases.Find(loginDatabase);
+                        if (name != null) Use(name);
+                    }
                     switch (type)
                     {
                         case 0x12: PreLogin(); break;
@@ -169,7 +173,7 @@ namespace SqlServer
             // VERSION, ENCRYPTION (not supported), INSTOPT, THREADID, MARS; then the terminator
             byte[] data = { 11, 0, 0x1B, 0x59, 0, 0,  0x02,  0,  0, 0, 0, 0,  0 };
             int[] lengths = { 6, 1, 1, 4, 1 };
-            int offset = 5 * 5 + 1, at = 0;
+            int offset = 5 * 5 + 1;
             for (int i = 0; i < 5; i++)
             {
                 B(i); B(offset >> 8); B(offset); B(lengths[i] >> 8); B(lengths[i]);

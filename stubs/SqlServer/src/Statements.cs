@@ -7,7 +7,6 @@ using System.Data.SqlServerCe;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.RegularExpressions;
 
 namespace SqlServer
@@ -91,7 +90,7 @@ namespace SqlServer
                 if (!File.Exists(file)) throw new ServerError(3201, "Cannot open backup device '" + file + "'.");
                 string n = Path.GetFileNameWithoutExtension(file);
                 Run("SELECT @n AS LogicalName, @f AS PhysicalName, 'D' AS Type, 'PRIMARY' AS FileGroupName, 1 AS FileId UNION ALL SELECT @n || '_log', @l, 'L', NULL, 2",
-                    new List<SqlCeParameter> { new SqlCeParameter("@n", n), new SqlCeParameter("@f", Databases.PathOf(n)), new SqlCeParameter("@l", Path.Combine(Program.Folder, n + "_log.ldf")) }, more, Master());
+                    new List<SqlCeParameter> { new SqlCeParameter("@n", n), new SqlCeParameter("@f", Databases.PathOf(n)), new SqlCeParameter("@l", Databases.LogPathOf(n)) }, more, Master());
             }
             else if ((m = RestoreDb.Match(text)).Success)
             {
@@ -112,7 +111,6 @@ namespace SqlServer
                 text = Regex.Replace(text, @"@@SPID\b", Spid.ToString(), RegexOptions.IgnoreCase);
                 text = Regex.Replace(text, @"\bDB_NAME\s*\(\s*\)", "'" + DatabaseName + "'", RegexOptions.IgnoreCase);
                 text = ServerDdl(text);
-                text = Regex.Replace(text, @"\bCHARINDEX\s*\(\s*((?:[^,()]|\([^()]*\))+?)\s*,\s*((?:[^,()]|\([^()]*\))+?)\s*\)", "instr($2, $1)", RegexOptions.IgnoreCase);
                 // the database's own objects: sysobjects and OBJECT_ID('[dbo].[name]'[, type]) over SQLite's catalog
                 text = Regex.Replace(text, @"(?<![\w.])(?:\[?dbo\]?\s*\.\s*)?\[?sysobjects\]?", "(SELECT rowid AS id, name, CASE type WHEN 'table' THEN 'U' WHEN 'view' THEN 'V' ELSE 'K' END AS xtype FROM sqlite_master)", RegexOptions.IgnoreCase);
                 text = Regex.Replace(text, @"\bOBJECT_ID\s*\(\s*([^,()]+?)\s*(?:,\s*N?'(\w+)'\s*)?\)", o => "(SELECT rowid FROM sqlite_master WHERE type IN (" + (o.Groups[2].Value.ToUpperInvariant() == "U" ? "'table'" : o.Groups[2].Value.ToUpperInvariant() == "V" ? "'view'" : "'table','view'")
@@ -182,20 +180,13 @@ namespace SqlServer
         static List<string> Split(string sql)
         {
             var list = new List<string>();
-            var sb = new StringBuilder();
-            char quote = '\0';
-            int depth = 0;
-            foreach (char c in sql)
+            for (int start = 0; start <= sql.Length; )
             {
-                if (quote != '\0') { if (c == quote) quote = '\0'; }
-                else if (c == '\'' || c == '"') quote = c;
-                else if (c == '[') quote = ']';
-                else if (c == '(') depth++;
-                else if (c == ')') depth--;
-                else if (c == ';' && depth == 0) { if (sb.ToString().Trim().Length > 0) list.Add(sb.ToString()); sb.Clear(); continue; }
-                sb.Append(c);
+                int end = SqlCeTranslator.TopLevelEnd(sql, start, at => sql[at] == ';');
+                string part = sql.Substring(start, end - start);
+                if (part.Trim().Length > 0) list.Add(part);
+                start = end + 1;
             }
-            if (sb.ToString().Trim().Length > 0) list.Add(sb.ToString());
             return list;
         }
 

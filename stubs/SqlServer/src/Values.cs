@@ -76,9 +76,17 @@ namespace SqlServer
             Done(0x0010, count, more);
         }
 
+        // the types sent with a fixed length; the others (text, binary) go as PLP, the length first and then one chunk
+        static readonly HashSet<Type> FixedSize = new HashSet<Type> { typeof(int), typeof(long), typeof(short), typeof(byte), typeof(bool), typeof(DateTime), typeof(decimal), typeof(double), typeof(float), typeof(Guid) };
+
         void TypeInfo(Type t, int scale, bool money)
         {
-            if (t == typeof(int)) { B(0x26); B(4); }
+            if (!FixedSize.Contains(t))
+            {
+                if (t == typeof(byte[])) { B(0xA5); U16(0xFFFF); }
+                else { B(0xE7); U16(0xFFFF); Bytes(Collation); }
+            }
+            else if (t == typeof(int)) { B(0x26); B(4); }
             else if (t == typeof(long)) { B(0x26); B(8); }
             else if (t == typeof(short)) { B(0x26); B(2); }
             else if (t == typeof(byte)) { B(0x26); B(1); }
@@ -89,15 +97,12 @@ namespace SqlServer
             else if (t == typeof(double)) { B(0x6D); B(8); }
             else if (t == typeof(float)) { B(0x6D); B(4); }
             else if (t == typeof(Guid)) { B(0x24); B(16); }
-            else if (t == typeof(byte[])) { B(0xA5); U16(0xFFFF); }
-            else { B(0xE7); U16(0xFFFF); Bytes(Collation); }
         }
 
         void Write(Type t, int scale, bool money, object v)
         {
             bool nil = v == null || v is DBNull;
-            if (t == typeof(byte[]) || t == typeof(string) || !(t == typeof(int) || t == typeof(long) || t == typeof(short) || t == typeof(byte) || t == typeof(bool)
-                || t == typeof(DateTime) || t == typeof(decimal) || t == typeof(double) || t == typeof(float) || t == typeof(Guid)))
+            if (!FixedSize.Contains(t))
             {
                 // PLP: total length, one chunk, terminator
                 if (nil) { I64(-1); return; }

@@ -7,6 +7,9 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 
+// the SQL Server stand-in splits its batches with TopLevelEnd
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("SqlServer")]
+
 namespace System.Data.SqlServerCe
 {
     internal static class SqlCeTranslator
@@ -23,6 +26,7 @@ namespace System.Data.SqlServerCe
             R(@"@@IDENTITY\b|\bSCOPE_IDENTITY\s*\(\s*\)", "last_insert_rowid()"),
             R(@"\bINFORMATION_SCHEMA\s*\.\s*\[?(\w+)\]?", "INFORMATION_SCHEMA_$1"),
             R(@"\bISNULL\s*\(", "IFNULL("),
+            R(@"\bCHARINDEX\s*\(\s*((?:[^,()]|\([^()]*\))+?)\s*,\s*((?:[^,()]|\([^()]*\))+?)\s*\)", "instr($2, $1)"),
             R(@"\b(DATEADD|DATEDIFF|DATEPART)\s*\(\s*\[?(\w+)\]?\s*,", "$1('$2',"),
             R(@"\bCONVERT\s*\(\s*\[?(\w+)\]?\s*(\([^)]*\))?\s*,", "CE_CONVERT('$1',"),
             R(@"\bOFFSET\s+(\d+|@\w+)\s+ROWS?\s+FETCH\s+(?:NEXT|FIRST)\s+(\d+|@\w+)\s+ROWS?\s+ONLY\b", "LIMIT $2 OFFSET $1"),
@@ -358,20 +362,27 @@ namespace System.Data.SqlServerCe
         {
             Match m = SelectStart.Match(sql);
             if (!m.Success) return null;
-            int depth = 0, i = m.Length;
+            int i = TopLevelEnd(sql, m.Length, at => sql[at] == ';' || !char.IsLetterOrDigit(sql[at - 1]) && SelectEnd.IsMatch(sql, at));
+            var items = SplitTop(sql.Substring(m.Length, i - m.Length));
+            return items.Count == count ? items.Select(x => CastColumn.Match(x) is Match c && c.Success ? c.Groups[1].Value : null).ToArray() : null;
+        }
+
+        // the first place from start where stop holds outside literals, [names] and parentheses; s.Length if there is none
+        public static int TopLevelEnd(string s, int start, Func<int, bool> stop)
+        {
+            int depth = 0;
             char close = '\0';
-            for (; i < sql.Length; i++)
+            for (int i = start; i < s.Length; i++)
             {
-                char ch = sql[i];
+                char ch = s[i];
                 if (close != '\0') { if (ch == close) close = '\0'; }
                 else if (ch == '\'' || ch == '"') close = ch;
                 else if (ch == '[') close = ']';
                 else if (ch == '(') depth++;
                 else if (ch == ')') depth--;
-                else if (depth == 0 && (ch == ';' || !char.IsLetterOrDigit(sql[i - 1]) && SelectEnd.IsMatch(sql, i))) break;
+                else if (depth == 0 && stop(i)) return i;
             }
-            var items = SplitTop(sql.Substring(m.Length, i - m.Length));
-            return items.Count == count ? items.Select(x => CastColumn.Match(x) is Match c && c.Success ? c.Groups[1].Value : null).ToArray() : null;
+            return s.Length;
         }
 
         // the unique index of a table that holds exactly the given columns
