@@ -35,12 +35,13 @@ App.MapPost("/{**path}", async (HttpContext Context) =>
     DateTime To = DateTime.Parse((string)GetRates.Element(Bank + "enddate"), CultureInfo.InvariantCulture).Date;
 
     // each day asked gets the rate in force that day: the latest one held on or before it
+    var Held = Rates.Where(r => string.Equals(r.ISO, ISO, StringComparison.OrdinalIgnoreCase)).OrderBy(r => r.Date).ToList();
     XElement Response = new XElement(Bank + "GetRatesResponse");
     for (DateTime Day = From; Day <= To; Day = Day.AddDays(1))
     {
-        var Held = Rates.Where(r => string.Equals(r.ISO, ISO, StringComparison.OrdinalIgnoreCase) && r.Date <= Day).OrderBy(r => r.Date).ToList();
-        if (Held.Count == 0) continue;
-        var Rate = Held.Last();
+        int Last = Held.FindLastIndex(r => r.Date <= Day);
+        if (Last < 0) continue;
+        var Rate = Held[Last];
         Response.Add(new XElement(Bank + "Rate", new XElement(Bank + "ISO", Rate.ISO), new XElement(Bank + "Date", Day.ToString("yyyy-MM-dd")),
             new XElement(Bank + "Items", Rate.Items), new XElement(Bank + "Amount", Rate.Amount)));
     }

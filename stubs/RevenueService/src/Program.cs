@@ -101,6 +101,13 @@ XElement Response(XElement Body, params (string Name, object Value)[] Members)
 User Login(string Name, string Password) => Users.FirstOrDefault(u => u.Name == Name && u.Password == Password);
 Org OrgByTin(string Tin) => Orgs.FirstOrDefault(o => o.Tin == Tin);
 
+// get_tin_from_un_id, the same on the waybill and the invoice services: the TIN and name of an organization, for a user logged in
+XElement TinFromUnId(XElement Body, User U)
+{
+    Org O = U == null ? null : Orgs.FirstOrDefault(o => o.UnId == IntArg(Body, "un_id"));
+    return Response(Body, ("get_tin_from_un_idResult", O?.Tin ?? ""), ("name", O?.Name ?? ""));
+}
+
 void Set(XElement W, string Name, object Value)
 {
     if (W.Element(Name) == null) W.Add(new XElement(Name));
@@ -143,10 +150,7 @@ XElement WaybillOperation(XElement Body)
     if (Op == "chek_service_user")
         return Response(Body, ("chek_service_userResult", U != null), ("un_id", U?.Org.UnId ?? 0), ("s_user_id", U?.Id ?? 0));
     if (Op == "get_tin_from_un_id")
-    {
-        Org O = U == null ? null : Orgs.FirstOrDefault(o => o.UnId == IntArg(Body, "un_id"));
-        return Response(Body, ("get_tin_from_un_idResult", O?.Tin ?? ""), ("name", O?.Name ?? ""));
-    }
+        return TinFromUnId(Body, U);
 
     int Id = IntArg(Body, "waybill_id");
     XElement Own = U != null && Waybills.TryGetValue(Id, out XElement Found) && Field(Found, "SELER_UN_ID") == U.Org.UnId.ToString() ? Found : null;
@@ -256,10 +260,7 @@ XElement NtosOperation(XElement Body, SortedDictionary<long, Invoice> Invoices)
         case "get_un_id_from_user_id":
             return Response(Body, ("get_un_id_from_user_idResult", U?.Org.UnId ?? -1));
         case "get_tin_from_un_id":
-        {
-            Org O = U == null ? null : Orgs.FirstOrDefault(o => o.UnId == IntArg(Body, "un_id"));
-            return Response(Body, ("get_tin_from_un_idResult", O?.Tin ?? ""), ("name", O?.Name ?? ""));
-        }
+            return TinFromUnId(Body, U);
         case "get_un_id_from_tin":
         {
             Org O = U == null ? null : OrgByTin(Arg(Body, "tin"));
@@ -345,9 +346,10 @@ XElement NtosOperation(XElement Body, SortedDictionary<long, Invoice> Invoices)
         {
             int UnId = IntArg(Body, "un_id");
             bool Sold = Name == "get_seller_invoices";
+            DateTime? RegFrom = DateArg(Body, "s_dt"), RegTo = DateArg(Body, "e_dt"), OpFrom = DateArg(Body, "op_s_dt"), OpTo = DateArg(Body, "op_e_dt");
             var List = Invoices.Values.Where(i => U != null && UnId == U.Org.UnId && (Sold ? i.SellerUnId == UnId && i.Status != -1 : i.BuyerUnId == UnId && i.Status >= 1)
-                && (DateArg(Body, "s_dt") == null || i.RegDt >= DateArg(Body, "s_dt")) && (DateArg(Body, "e_dt") == null || i.RegDt <= DateArg(Body, "e_dt"))
-                && (DateArg(Body, "op_s_dt") == null || i.OperationDt >= DateArg(Body, "op_s_dt")) && (DateArg(Body, "op_e_dt") == null || i.OperationDt <= DateArg(Body, "op_e_dt"))
+                && (RegFrom == null || i.RegDt >= RegFrom) && (RegTo == null || i.RegDt <= RegTo)
+                && (OpFrom == null || i.OperationDt >= OpFrom) && (OpTo == null || i.OperationDt <= OpTo)
                 && (Arg(Body, "invoice_no") == "" || i.FNumber.ToString() == Arg(Body, "invoice_no")));
             return Response(Body, (Op + "Result", InvoiceTable(List)));
         }
