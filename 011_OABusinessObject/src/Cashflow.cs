@@ -237,15 +237,15 @@ namespace OA_BusinessObject
             SQL += " WHERE [T].[Delay]=0 AND [E].[OA_AccountsID] IN (SELECT [OA_AccountsID] FROM [OA_CashFlowAccounts] WHERE ISNULL([NotMoneyAccount],0)=0)";
             if (pDPCCstruct.CurrenciesIDs != "" && pDPCCstruct.CurrenciesIDs != "0" && pDPCCstruct.CurrenciesIDs != "-1")
             {
-                SQL += " AND [E].[OA_CurrenciesID] IN (" + IDList(pDPCCstruct.CurrenciesIDs) + ")";
+                SQL += " AND [E].[OA_CurrenciesID] IN (" + MyTools.IDList(pDPCCstruct.CurrenciesIDs) + ")";
             }
             if (pDPCCstruct.CostCentreIDs != "")
             {
-                SQL += " AND [E].[OA_CostCentreID] IN (" + IDList(pDPCCstruct.CostCentreIDs) + ")";
+                SQL += " AND [E].[OA_CostCentreID] IN (" + MyTools.IDList(pDPCCstruct.CostCentreIDs) + ")";
             }
             if (pDPCCstruct.CostUnitIDs != "")
             {
-                SQL += " AND [E].[OA_CostUnitID] IN (" + IDList(pDPCCstruct.CostUnitIDs) + ")";
+                SQL += " AND [E].[OA_CostUnitID] IN (" + MyTools.IDList(pDPCCstruct.CostUnitIDs) + ")";
             }
             SQL += RestSQL;
 
@@ -347,22 +347,6 @@ namespace OA_BusinessObject
             return Result;
         }
 
-        /// <summary>
-        /// Keeps only the comma-separated parts that parse as integers, as ProfitAndLoss does.
-        /// </summary>
-        private static string IDList(string ids)
-        {
-            List<string> parts = new List<string>();
-            foreach (string part in ids.Split(','))
-            {
-                long id;
-                if (long.TryParse(part.Trim(), System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out id))
-                {
-                    parts.Add(id.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                }
-            }
-            return string.Join(",", parts);
-        }
         #endregion
     }
 }

@@ -204,7 +204,7 @@ namespace OA_BusinessObject
             // An empty ID string means no restriction, so every cost centre row is read.
             if (pDPCCstruct.CostCentreIDs != "")
             {
-                MySaveDataToDatabaseForList[4].WHERE_String = "[OA_CostCentreID] IN (" + IDList(pDPCCstruct.CostCentreIDs) + ")";
+                MySaveDataToDatabaseForList[4].WHERE_String = "[OA_CostCentreID] IN (" + MyTools.IDList(pDPCCstruct.CostCentreIDs) + ")";
             }
             else
             {
@@ -222,7 +222,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabaseForList[7].SQL_SELECT_String = "SELECT * FROM(" + this.InsertCostFieldsIntoView(pDPCCstruct, WorkingDataTableForPreList[5], "OA_CostUnit", "OA_CostUnitID") + ") AS [" + ViewCostUnitName + "] ";
             if (pDPCCstruct.CostUnitIDs != "")
             {
-                MySaveDataToDatabaseForList[7].WHERE_String = "[OA_CostUnitID] IN (" + IDList(pDPCCstruct.CostUnitIDs) + ")";
+                MySaveDataToDatabaseForList[7].WHERE_String = "[OA_CostUnitID] IN (" + MyTools.IDList(pDPCCstruct.CostUnitIDs) + ")";
             }
             else
             {
@@ -691,46 +691,23 @@ namespace OA_BusinessObject
             // Currencies
             if (MyDORVOTRO_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "" && pDPCCstruct.CurrenciesIDs != "0" && pDPCCstruct.CurrenciesIDs != "-1")
             {
-                ConstructedWHERErest += " AND [E].[OA_CurrenciesID] IN (" + IDList(pDPCCstruct.CurrenciesIDs) + ")";
+                ConstructedWHERErest += " AND [E].[OA_CurrenciesID] IN (" + MyTools.IDList(pDPCCstruct.CurrenciesIDs) + ")";
             }
 
             //CostCentres
             if (MyDORVOTRO_Tools.GetStringValue(pDPCCstruct.CostCentreIDs) != "")
             {
-                ConstructedWHERErest += " AND [E].[OA_CostCentreID] IN (" + IDList(pDPCCstruct.CostCentreIDs) + ")";
+                ConstructedWHERErest += " AND [E].[OA_CostCentreID] IN (" + MyTools.IDList(pDPCCstruct.CostCentreIDs) + ")";
             }
 
             //CostUnits
             if (MyDORVOTRO_Tools.GetStringValue(pDPCCstruct.CostUnitIDs) != "")
             {
-                ConstructedWHERErest += " AND [E].[OA_CostUnitID] IN (" + IDList(pDPCCstruct.CostUnitIDs) + ")";
+                ConstructedWHERErest += " AND [E].[OA_CostUnitID] IN (" + MyTools.IDList(pDPCCstruct.CostUnitIDs) + ")";
             }
 
             return ConstructedWHERErest;
         }
-
-        /// <summary>
-        /// Keeps only the comma-separated parts that parse as integers and writes them back in
-        /// invariant form. For example, " 3, x,5" gives "3,5". A null input gives "".
-        /// </summary>
-        private static string IDList(string ids)
-        {
-            System.Collections.Generic.List<string> parts = new System.Collections.Generic.List<string>();
-            if (ids == null)
-            {
-                return "";
-            }
-            foreach (string part in ids.Split(','))
-            {
-                long id;
-                if (long.TryParse(part.Trim(), System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out id))
-                {
-                    parts.Add(id.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                }
-            }
-            return string.Join(",", parts);
-        }
-
 
         /// <summary>
         /// Merge walk over the cost rows, sorted by ID, and the grouped entries, which the query

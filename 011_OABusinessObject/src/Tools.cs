@@ -184,6 +184,28 @@ namespace OA_BusinessObject
             }
             return ReturnValue;
         }
+        /// <summary>
+        /// Keeps only the comma-separated parts that parse as integers and writes them back in
+        /// invariant form, for an IN (...) list in SQL text. For example, " 3, x,5" gives "3,5".
+        /// A null input gives "".
+        /// </summary>
+        public string IDList(string ids)
+        {
+            List<string> parts = new List<string>();
+            if (ids == null)
+            {
+                return "";
+            }
+            foreach (string part in ids.Split(','))
+            {
+                long id;
+                if (long.TryParse(part.Trim(), System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out id))
+                {
+                    parts.Add(id.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                }
+            }
+            return string.Join(",", parts);
+        }
         public string ConstructDPCCString(DPCCstruct pDPCCstruct, DataBase pActiveDatabase)
         {
             string RetVal = "";
