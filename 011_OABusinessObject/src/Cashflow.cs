@@ -97,13 +97,21 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDataBase;
 
-            MySaveDataToDatabaseForList = new DORVOTRO_Tools.SaveDataToDatabasestruct[1];
-            WorkingDataTableForList = new DataTable[1];
+            MySaveDataToDatabaseForList = new DORVOTRO_Tools.SaveDataToDatabasestruct[3];
+            WorkingDataTableForList = new DataTable[3];
 
             MySaveDataToDatabaseForList[0].TableName = ViewName;
             MySaveDataToDatabaseForList[0].ID_FieldName = IDFieldName;
             MySaveDataToDatabaseForList[0].SELECT_TOP_RecordsCount = SELECT_TOP_RecordsCount;
             MySaveDataToDatabaseForList[0].SELECT_PageNumber = PageNumber;
+
+            // Slots 1 and 2 read the entry sums (EntriesSELECT), set in ListRefresh; only slot 0
+            // is paged.
+            MySaveDataToDatabaseForList[1].TableName = "OA_Entries";
+            MySaveDataToDatabaseForList[1].ID_FieldName = "OA_EntriesID";
+
+            MySaveDataToDatabaseForList[2].TableName = "OA_Entries";
+            MySaveDataToDatabaseForList[2].ID_FieldName = "OA_EntriesID";
 
             return ListRefresh(ref ListDataTable, ReportType, pDPCCstruct);
         }
@@ -131,14 +139,14 @@ namespace OA_BusinessObject
                 MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, "");
             }
 
-            DataTable Flows = ReadEntries(pDPCCstruct, "[E].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[T].[TransactionDate] AS [TransactionDate],SUM(CASE WHEN {0}>0 THEN {0} ELSE 0 END) AS [Inflow],SUM(CASE WHEN {0}<0 THEN {0} ELSE 0 END) AS [Outflow]",
-                " AND [T].[TransactionDate]>=@StartDate AND [T].[TransactionDate]<@EndDate GROUP BY [E].[OA_CashflowCategoriesID],[T].[TransactionDate]");
-            DataTable Opening = ReadEntries(pDPCCstruct, "SUM({0}) AS [Amount]", " AND [T].[TransactionDate]<@StartDate");
+            // Slot 1: the inflows and outflows in the period per category and day; slot 2: the
+            // balance before the period.
+            string StartDate = MyDORVOTRO_Tools.SQLDateTime(pDPCCstruct.DiapazonStartDate.Date, ActiveDatabase.isDBCompactEdition);
+            string EndDate = MyDORVOTRO_Tools.SQLDateTime(pDPCCstruct.DiapazonEndDate.Date, ActiveDatabase.isDBCompactEdition);
+            MySaveDataToDatabaseForList[1].SQL_SELECT_String = EntriesSELECT(pDPCCstruct, "[E].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[T].[TransactionDate] AS [TransactionDate],SUM(CASE WHEN {0}>0 THEN {0} ELSE 0 END) AS [Inflow],SUM(CASE WHEN {0}<0 THEN {0} ELSE 0 END) AS [Outflow]",
+                " AND [T].[TransactionDate]>=" + StartDate + " AND [T].[TransactionDate]<" + EndDate + " GROUP BY [E].[OA_CashflowCategoriesID],[T].[TransactionDate]");
+            MySaveDataToDatabaseForList[2].SQL_SELECT_String = EntriesSELECT(pDPCCstruct, "SUM({0}) AS [Amount]", " AND [T].[TransactionDate]<" + StartDate);
 
-            if (Flows == null || Opening == null)
-            {
-                return false;
-            }
             if (!MyDORVOTRO_Tools.ReadDataFromDatabase(-1,
                                 MySaveDataToDatabaseForList,
                                 WorkingDataTableForList,
@@ -153,6 +161,8 @@ namespace OA_BusinessObject
             }
 
             DataTable Categories = WorkingDataTableForList[0];
+            DataTable Flows = WorkingDataTableForList[1];
+            DataTable Opening = WorkingDataTableForList[2];
             int n = ResultColumns.Rows.Count;
 
             // Sums per category ID (0 for entries without category) and period column, each
@@ -225,17 +235,19 @@ namespace OA_BusinessObject
         }
 
         /// <summary>
-        /// Sums the amounts of the entries on the money accounts of OA_CashFlowAccounts, in the
-        /// currency, cost centres and cost units of the DPCC. Returns null after an error.
+        /// The SELECT that sums the amounts of the entries on the money accounts of
+        /// OA_CashFlowAccounts, in the currency, cost centres and cost units of the DPCC; RestSQL
+        /// adds its date conditions and GROUP BY.
         /// </summary>
-        private DataTable ReadEntries(DPCCstruct pDPCCstruct, string SelectFields, string RestSQL)
+        private string EntriesSELECT(DPCCstruct pDPCCstruct, string SelectFields, string RestSQL)
         {
             // CurrenciesIDs "-1" and "0" choose an equivalent amount column instead of filtering
-            // by currency, as in the other reports.
+            // by currency, as in the other reports. InitDPCCstruct has turned an empty
+            // CurrenciesIDs into "0".
             string Amount = pDPCCstruct.CurrenciesIDs == "-1" ? "[E].[Equivalent2]" : (pDPCCstruct.CurrenciesIDs == "0" ? "[E].[Equivalent]" : "[E].[Amount]");
             string SQL = "SELECT " + SelectFields.Replace("{0}", Amount) + " FROM [OA_Transactions] AS [T] INNER JOIN [OA_Entries] AS [E] ON [T].[OA_TransactionsID] = [E].[OA_TransactionsID]";
             SQL += " WHERE [T].[Delay]=0 AND [E].[OA_AccountsID] IN (SELECT [OA_AccountsID] FROM [OA_CashFlowAccounts] WHERE ISNULL([NotMoneyAccount],0)=0)";
-            if (pDPCCstruct.CurrenciesIDs != "" && pDPCCstruct.CurrenciesIDs != "0" && pDPCCstruct.CurrenciesIDs != "-1")
+            if (pDPCCstruct.CurrenciesIDs != "0" && pDPCCstruct.CurrenciesIDs != "-1")
             {
                 SQL += " AND [E].[OA_CurrenciesID] IN (" + MyTools.IDList(pDPCCstruct.CurrenciesIDs) + ")";
             }
@@ -247,33 +259,7 @@ namespace OA_BusinessObject
             {
                 SQL += " AND [E].[OA_CostUnitID] IN (" + MyTools.IDList(pDPCCstruct.CostUnitIDs) + ")";
             }
-            SQL += RestSQL;
-
-            DataTable Result = new DataTable();
-            try
-            {
-                if (ActiveDatabase.isDBCompactEdition)
-                {
-                    SqlCeCommand Command = new SqlCeCommand(SQL, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans);
-                    Command.Parameters.AddWithValue("@StartDate", pDPCCstruct.DiapazonStartDate.Date);
-                    Command.Parameters.AddWithValue("@EndDate", pDPCCstruct.DiapazonEndDate.Date);
-                    new SqlCeDataAdapter(Command).Fill(Result);
-                }
-                else
-                {
-                    SqlCommand Command = new SqlCommand(SQL, ActiveDatabase.DBConnection, ActiveDatabase.oTrans);
-                    Command.CommandTimeout = ActiveDatabase.CommandTimeout;
-                    Command.Parameters.AddWithValue("@StartDate", pDPCCstruct.DiapazonStartDate.Date);
-                    Command.Parameters.AddWithValue("@EndDate", pDPCCstruct.DiapazonEndDate.Date);
-                    new SqlDataAdapter(Command).Fill(Result);
-                }
-            }
-            catch (Exception Ex)
-            {
-                ActiveDatabase.ErrorAdd(-1, "Can not get data!", Ex.Message, SQL, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "ReadEntries", "JaldaDor");
-                return null;
-            }
-            return Result;
+            return SQL + RestSQL;
         }
 
         /// <summary>
