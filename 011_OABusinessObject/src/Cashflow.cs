@@ -32,6 +32,8 @@ namespace OA_BusinessObject
 
         public DataTable ResultColumns = new DataTable();
         public int BaseTableColumnsCount = 0;
+        // The Description of each ResultColumns row, taken once per ListRefresh.
+        private string[] ResultColumnNames = new string[0];
         #endregion
 
         #region  Parametrs
@@ -123,10 +125,20 @@ namespace OA_BusinessObject
             // One column per split period and "Total"; each category row gets an ID, SortType and
             // HasResult of its own besides the view's columns.
             MyTools.GetSplitPeriods(pDPCCstruct.DiapazonSplitPeriod.ToString(), pDPCCstruct.DiapazonStartDate.Date, pDPCCstruct.DiapazonEndDate.Date, ref ResultColumns, true);
-            string addFieldsSQL = ",[" + TableName + "].[FieldInteger] AS [ID],[" + TableName + "].[FieldInteger] AS [SortType],[" + TableName + "].[FieldBoolean] AS [HasResult]";
-            foreach (DataRow dr in ResultColumns.Rows)
+            int n = ResultColumns.Rows.Count;
+            ResultColumnNames = new string[n];
+            DateTime[] FromDates = new DateTime[n];
+            DateTime[] ToDates = new DateTime[n];
+            for (int i = 0; i < n; i++)
             {
-                addFieldsSQL += ",[" + TableName + "].[FieldDouble] AS [" + dr["Description"].ToString() + "]";
+                ResultColumnNames[i] = ResultColumns.Rows[i]["Description"].ToString();
+                FromDates[i] = (DateTime)ResultColumns.Rows[i]["FromDate"];
+                ToDates[i] = (DateTime)ResultColumns.Rows[i]["ToDate"];
+            }
+            string addFieldsSQL = ",[" + TableName + "].[FieldInteger] AS [ID],[" + TableName + "].[FieldInteger] AS [SortType],[" + TableName + "].[FieldBoolean] AS [HasResult]";
+            foreach (string Name in ResultColumnNames)
+            {
+                addFieldsSQL += ",[" + TableName + "].[FieldDouble] AS [" + Name + "]";
             }
             MySaveDataToDatabaseForList[0].SQL_SELECT_String = "SELECT * FROM(" + MyDORVOTRO_Tools.ConstructSQLForView(ViewName, TableName, IDFieldName, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans, addFieldsSQL) + ") AS [" + ViewName + "] ";
             MySaveDataToDatabaseForList[0].ORDERBY_String = IDFieldName;
@@ -163,7 +175,6 @@ namespace OA_BusinessObject
             DataTable Categories = WorkingDataTableForList[0];
             DataTable Flows = WorkingDataTableForList[1];
             DataTable Opening = WorkingDataTableForList[2];
-            int n = ResultColumns.Rows.Count;
 
             // Sums per category ID (0 for entries without category) and period column, each
             // category's also added to its parents.
@@ -179,33 +190,36 @@ namespace OA_BusinessObject
             double[] OutflowTotal = new double[n];
             // Each period column opens with the balance before the report period plus the flows
             // before its own start.
+            double OpeningAmount = MyDORVOTRO_Tools.GetDoubleValue(Opening.Rows.Count > 0 ? Opening.Rows[0]["Amount"].ToString() : "");
             for (int i = 0; i < n; i++)
             {
-                OpeningBalance[i] = MyDORVOTRO_Tools.GetDoubleValue(Opening.Rows.Count > 0 ? Opening.Rows[0]["Amount"].ToString() : "");
+                OpeningBalance[i] = OpeningAmount;
             }
             foreach (DataRow dr in Flows.Rows)
             {
                 DateTime Date = Convert.ToDateTime(dr["TransactionDate"]);
                 double In = MyDORVOTRO_Tools.GetDoubleValue(dr["Inflow"].ToString());
                 double Out = MyDORVOTRO_Tools.GetDoubleValue(dr["Outflow"].ToString());
+                int CategoryID = MyDORVOTRO_Tools.GetIntValue(dr[IDFieldName].ToString());
                 for (int i = 0; i < n; i++)
                 {
-                    if (Date < (DateTime)ResultColumns.Rows[i]["FromDate"])
+                    if (Date < FromDates[i])
                     {
                         OpeningBalance[i] += In + Out;
                     }
-                    else if (Date < (DateTime)ResultColumns.Rows[i]["ToDate"])
+                    else if (Date < ToDates[i])
                     {
                         InflowTotal[i] += In;
                         OutflowTotal[i] += Out;
-                        int ID = MyDORVOTRO_Tools.GetIntValue(dr[IDFieldName].ToString());
+                        int ID = CategoryID;
+                        int Parent;
                         do
                         {
                             if (!Inflow.ContainsKey(ID)) { Inflow[ID] = new double[n]; Outflow[ID] = new double[n]; }
                             Inflow[ID][i] += In;
                             Outflow[ID][i] += Out;
                         }
-                        while (ID != 0 && ParentOf.ContainsKey(ID) && (ID = ParentOf[ID]) != 0);
+                        while (ID != 0 && ParentOf.TryGetValue(ID, out Parent) && (ID = Parent) != 0);
                     }
                 }
             }
@@ -312,7 +326,7 @@ namespace OA_BusinessObject
             NewRow["HasResult"] = HasResult;
             for (int i = 0; i < Values.Length; i++)
             {
-                NewRow[ResultColumns.Rows[i]["Description"].ToString()] = Values[i];
+                NewRow[ResultColumnNames[i]] = Values[i];
             }
             ListDataTable.Rows.Add(NewRow);
             return RowID;
