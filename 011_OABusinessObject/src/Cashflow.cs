@@ -32,6 +32,8 @@ namespace OA_BusinessObject
 
         public DataTable ResultColumns = new DataTable();
         public int BaseTableColumnsCount = 0;
+        // The Description of each ResultColumns row, taken once per ListRefresh.
+        private string[] ResultColumnNames = new string[0];
         #endregion
 
         #region  Parametrs
@@ -97,13 +99,21 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDataBase;
 
-            MySaveDataToDatabaseForList = new DORVOTRO_Tools.SaveDataToDatabasestruct[1];
-            WorkingDataTableForList = new DataTable[1];
+            MySaveDataToDatabaseForList = new DORVOTRO_Tools.SaveDataToDatabasestruct[3];
+            WorkingDataTableForList = new DataTable[3];
 
             MySaveDataToDatabaseForList[0].TableName = ViewName;
             MySaveDataToDatabaseForList[0].ID_FieldName = IDFieldName;
             MySaveDataToDatabaseForList[0].SELECT_TOP_RecordsCount = SELECT_TOP_RecordsCount;
             MySaveDataToDatabaseForList[0].SELECT_PageNumber = PageNumber;
+
+            // Slots 1 and 2 read the entry sums (EntriesSELECT), set in ListRefresh; only slot 0
+            // is paged.
+            MySaveDataToDatabaseForList[1].TableName = "OA_Entries";
+            MySaveDataToDatabaseForList[1].ID_FieldName = "OA_EntriesID";
+
+            MySaveDataToDatabaseForList[2].TableName = "OA_Entries";
+            MySaveDataToDatabaseForList[2].ID_FieldName = "OA_EntriesID";
 
             return ListRefresh(ref ListDataTable, ReportType, pDPCCstruct);
         }
@@ -115,10 +125,20 @@ namespace OA_BusinessObject
             // One column per split period and "Total"; each category row gets an ID, SortType and
             // HasResult of its own besides the view's columns.
             MyTools.GetSplitPeriods(pDPCCstruct.DiapazonSplitPeriod.ToString(), pDPCCstruct.DiapazonStartDate.Date, pDPCCstruct.DiapazonEndDate.Date, ref ResultColumns, true);
-            string addFieldsSQL = ",[" + TableName + "].[FieldInteger] AS [ID],[" + TableName + "].[FieldInteger] AS [SortType],[" + TableName + "].[FieldBoolean] AS [HasResult]";
-            foreach (DataRow dr in ResultColumns.Rows)
+            int n = ResultColumns.Rows.Count;
+            ResultColumnNames = new string[n];
+            DateTime[] FromDates = new DateTime[n];
+            DateTime[] ToDates = new DateTime[n];
+            for (int i = 0; i < n; i++)
             {
-                addFieldsSQL += ",[" + TableName + "].[FieldDouble] AS [" + dr["Description"].ToString() + "]";
+                ResultColumnNames[i] = ResultColumns.Rows[i]["Description"].ToString();
+                FromDates[i] = (DateTime)ResultColumns.Rows[i]["FromDate"];
+                ToDates[i] = (DateTime)ResultColumns.Rows[i]["ToDate"];
+            }
+            string addFieldsSQL = ",[" + TableName + "].[FieldInteger] AS [ID],[" + TableName + "].[FieldInteger] AS [SortType],[" + TableName + "].[FieldBoolean] AS [HasResult]";
+            foreach (string Name in ResultColumnNames)
+            {
+                addFieldsSQL += ",[" + TableName + "].[FieldDouble] AS [" + Name + "]";
             }
             MySaveDataToDatabaseForList[0].SQL_SELECT_String = "SELECT * FROM(" + MyDORVOTRO_Tools.ConstructSQLForView(ViewName, TableName, IDFieldName, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans, addFieldsSQL) + ") AS [" + ViewName + "] ";
             MySaveDataToDatabaseForList[0].ORDERBY_String = IDFieldName;
@@ -131,14 +151,14 @@ namespace OA_BusinessObject
                 MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, "");
             }
 
-            DataTable Flows = ReadEntries(pDPCCstruct, "[E].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[T].[TransactionDate] AS [TransactionDate],SUM(CASE WHEN {0}>0 THEN {0} ELSE 0 END) AS [Inflow],SUM(CASE WHEN {0}<0 THEN {0} ELSE 0 END) AS [Outflow]",
-                " AND [T].[TransactionDate]>=@StartDate AND [T].[TransactionDate]<@EndDate GROUP BY [E].[OA_CashflowCategoriesID],[T].[TransactionDate]");
-            DataTable Opening = ReadEntries(pDPCCstruct, "SUM({0}) AS [Amount]", " AND [T].[TransactionDate]<@StartDate");
+            // Slot 1: the inflows and outflows in the period per category and day; slot 2: the
+            // balance before the period.
+            string StartDate = MyDORVOTRO_Tools.SQLDateTime(pDPCCstruct.DiapazonStartDate.Date, ActiveDatabase.isDBCompactEdition);
+            string EndDate = MyDORVOTRO_Tools.SQLDateTime(pDPCCstruct.DiapazonEndDate.Date, ActiveDatabase.isDBCompactEdition);
+            MySaveDataToDatabaseForList[1].SQL_SELECT_String = EntriesSELECT(pDPCCstruct, "[E].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[T].[TransactionDate] AS [TransactionDate],SUM(CASE WHEN {0}>0 THEN {0} ELSE 0 END) AS [Inflow],SUM(CASE WHEN {0}<0 THEN {0} ELSE 0 END) AS [Outflow]",
+                " AND [T].[TransactionDate]>=" + StartDate + " AND [T].[TransactionDate]<" + EndDate + " GROUP BY [E].[OA_CashflowCategoriesID],[T].[TransactionDate]");
+            MySaveDataToDatabaseForList[2].SQL_SELECT_String = EntriesSELECT(pDPCCstruct, "SUM({0}) AS [Amount]", " AND [T].[TransactionDate]<" + StartDate);
 
-            if (Flows == null || Opening == null)
-            {
-                return false;
-            }
             if (!MyDORVOTRO_Tools.ReadDataFromDatabase(-1,
                                 MySaveDataToDatabaseForList,
                                 WorkingDataTableForList,
@@ -153,7 +173,8 @@ namespace OA_BusinessObject
             }
 
             DataTable Categories = WorkingDataTableForList[0];
-            int n = ResultColumns.Rows.Count;
+            DataTable Flows = WorkingDataTableForList[1];
+            DataTable Opening = WorkingDataTableForList[2];
 
             // Sums per category ID (0 for entries without category) and period column, each
             // category's also added to its parents.
@@ -169,33 +190,36 @@ namespace OA_BusinessObject
             double[] OutflowTotal = new double[n];
             // Each period column opens with the balance before the report period plus the flows
             // before its own start.
+            double OpeningAmount = MyDORVOTRO_Tools.GetDoubleValue(Opening.Rows.Count > 0 ? Opening.Rows[0]["Amount"].ToString() : "");
             for (int i = 0; i < n; i++)
             {
-                OpeningBalance[i] = MyDORVOTRO_Tools.GetDoubleValue(Opening.Rows.Count > 0 ? Opening.Rows[0]["Amount"].ToString() : "");
+                OpeningBalance[i] = OpeningAmount;
             }
             foreach (DataRow dr in Flows.Rows)
             {
                 DateTime Date = Convert.ToDateTime(dr["TransactionDate"]);
                 double In = MyDORVOTRO_Tools.GetDoubleValue(dr["Inflow"].ToString());
                 double Out = MyDORVOTRO_Tools.GetDoubleValue(dr["Outflow"].ToString());
+                int CategoryID = MyDORVOTRO_Tools.GetIntValue(dr[IDFieldName].ToString());
                 for (int i = 0; i < n; i++)
                 {
-                    if (Date < (DateTime)ResultColumns.Rows[i]["FromDate"])
+                    if (Date < FromDates[i])
                     {
                         OpeningBalance[i] += In + Out;
                     }
-                    else if (Date < (DateTime)ResultColumns.Rows[i]["ToDate"])
+                    else if (Date < ToDates[i])
                     {
                         InflowTotal[i] += In;
                         OutflowTotal[i] += Out;
-                        int ID = MyDORVOTRO_Tools.GetIntValue(dr[IDFieldName].ToString());
+                        int ID = CategoryID;
+                        int Parent;
                         do
                         {
                             if (!Inflow.ContainsKey(ID)) { Inflow[ID] = new double[n]; Outflow[ID] = new double[n]; }
                             Inflow[ID][i] += In;
                             Outflow[ID][i] += Out;
                         }
-                        while (ID != 0 && ParentOf.ContainsKey(ID) && (ID = ParentOf[ID]) != 0);
+                        while (ID != 0 && ParentOf.TryGetValue(ID, out Parent) && (ID = Parent) != 0);
                     }
                 }
             }
@@ -225,55 +249,31 @@ namespace OA_BusinessObject
         }
 
         /// <summary>
-        /// Sums the amounts of the entries on the money accounts of OA_CashFlowAccounts, in the
-        /// currency, cost centres and cost units of the DPCC. Returns null after an error.
+        /// The SELECT that sums the amounts of the entries on the money accounts of
+        /// OA_CashFlowAccounts, in the currency, cost centres and cost units of the DPCC; RestSQL
+        /// adds its date conditions and GROUP BY.
         /// </summary>
-        private DataTable ReadEntries(DPCCstruct pDPCCstruct, string SelectFields, string RestSQL)
+        private string EntriesSELECT(DPCCstruct pDPCCstruct, string SelectFields, string RestSQL)
         {
             // CurrenciesIDs "-1" and "0" choose an equivalent amount column instead of filtering
-            // by currency, as in the other reports.
+            // by currency, as in the other reports. InitDPCCstruct has turned an empty
+            // CurrenciesIDs into "0".
             string Amount = pDPCCstruct.CurrenciesIDs == "-1" ? "[E].[Equivalent2]" : (pDPCCstruct.CurrenciesIDs == "0" ? "[E].[Equivalent]" : "[E].[Amount]");
             string SQL = "SELECT " + SelectFields.Replace("{0}", Amount) + " FROM [OA_Transactions] AS [T] INNER JOIN [OA_Entries] AS [E] ON [T].[OA_TransactionsID] = [E].[OA_TransactionsID]";
             SQL += " WHERE [T].[Delay]=0 AND [E].[OA_AccountsID] IN (SELECT [OA_AccountsID] FROM [OA_CashFlowAccounts] WHERE ISNULL([NotMoneyAccount],0)=0)";
-            if (pDPCCstruct.CurrenciesIDs != "" && pDPCCstruct.CurrenciesIDs != "0" && pDPCCstruct.CurrenciesIDs != "-1")
+            if (pDPCCstruct.CurrenciesIDs != "0" && pDPCCstruct.CurrenciesIDs != "-1")
             {
-                SQL += " AND [E].[OA_CurrenciesID] IN (" + IDList(pDPCCstruct.CurrenciesIDs) + ")";
+                SQL += " AND [E].[OA_CurrenciesID] IN (" + MyTools.IDList(pDPCCstruct.CurrenciesIDs) + ")";
             }
             if (pDPCCstruct.CostCentreIDs != "")
             {
-                SQL += " AND [E].[OA_CostCentreID] IN (" + IDList(pDPCCstruct.CostCentreIDs) + ")";
+                SQL += " AND [E].[OA_CostCentreID] IN (" + MyTools.IDList(pDPCCstruct.CostCentreIDs) + ")";
             }
             if (pDPCCstruct.CostUnitIDs != "")
             {
-                SQL += " AND [E].[OA_CostUnitID] IN (" + IDList(pDPCCstruct.CostUnitIDs) + ")";
+                SQL += " AND [E].[OA_CostUnitID] IN (" + MyTools.IDList(pDPCCstruct.CostUnitIDs) + ")";
             }
-            SQL += RestSQL;
-
-            DataTable Result = new DataTable();
-            try
-            {
-                if (ActiveDatabase.isDBCompactEdition)
-                {
-                    SqlCeCommand Command = new SqlCeCommand(SQL, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans);
-                    Command.Parameters.AddWithValue("@StartDate", pDPCCstruct.DiapazonStartDate.Date);
-                    Command.Parameters.AddWithValue("@EndDate", pDPCCstruct.DiapazonEndDate.Date);
-                    new SqlCeDataAdapter(Command).Fill(Result);
-                }
-                else
-                {
-                    SqlCommand Command = new SqlCommand(SQL, ActiveDatabase.DBConnection, ActiveDatabase.oTrans);
-                    Command.CommandTimeout = ActiveDatabase.CommandTimeout;
-                    Command.Parameters.AddWithValue("@StartDate", pDPCCstruct.DiapazonStartDate.Date);
-                    Command.Parameters.AddWithValue("@EndDate", pDPCCstruct.DiapazonEndDate.Date);
-                    new SqlDataAdapter(Command).Fill(Result);
-                }
-            }
-            catch (Exception Ex)
-            {
-                ActiveDatabase.ErrorAdd(-1, "Can not get data!", Ex.Message, SQL, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "ReadEntries", "JaldaDor");
-                return null;
-            }
-            return Result;
+            return SQL + RestSQL;
         }
 
         /// <summary>
@@ -326,7 +326,7 @@ namespace OA_BusinessObject
             NewRow["HasResult"] = HasResult;
             for (int i = 0; i < Values.Length; i++)
             {
-                NewRow[ResultColumns.Rows[i]["Description"].ToString()] = Values[i];
+                NewRow[ResultColumnNames[i]] = Values[i];
             }
             ListDataTable.Rows.Add(NewRow);
             return RowID;
@@ -347,22 +347,6 @@ namespace OA_BusinessObject
             return Result;
         }
 
-        /// <summary>
-        /// Keeps only the comma-separated parts that parse as integers, as ProfitAndLoss does.
-        /// </summary>
-        private static string IDList(string ids)
-        {
-            List<string> parts = new List<string>();
-            foreach (string part in ids.Split(','))
-            {
-                long id;
-                if (long.TryParse(part.Trim(), System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out id))
-                {
-                    parts.Add(id.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                }
-            }
-            return string.Join(",", parts);
-        }
         #endregion
     }
 }
