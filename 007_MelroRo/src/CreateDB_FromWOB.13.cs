@@ -42,7 +42,7 @@ namespace MelroRo
         DataTable SalaryResultFields = new DataTable();
         DataTable OA_SystemOptions = new DataTable();
         DataTable ManufacturingAccounts = new DataTable();
-        string OwnerApp = "OWNER_APP_PLACEHOLDER";
+        string OwnerApp = "";
         System.Diagnostics.Stopwatch ProcessSW = new System.Diagnostics.Stopwatch();
         /// <summary>
         /// Copies one source row into the new database; returns false as soon as ErrorAnalizer

@@ -253,7 +253,6 @@ namespace JaldaDor
             MyClassInterfaceDB = new ClassInterfaceDB();
             InterfaceDB = new ClassInterfaceDB();
             ActiveDatabase = new OA_BusinessObject.DataBase();
-            ActiveDatabase.OwnerApp = "<OWNER_APP_KEY>";
             MyCheckOperationPeriod = new OA_BusinessObject.OperationPeriod();
             TMP_DPCC = new OA_BusinessObject.DPCC();
             MyClassRunMacro = new IxsaLor.ClassRunMacro();

@@ -82,7 +82,6 @@ namespace BralaDex
             MyClassInterfaceDB = new ClassInterfaceDB();
             InterfaceDB = new ClassInterfaceDB();
             ActiveDatabase = new DataBase();
-            ActiveDatabase.OwnerApp = "OWNER_APP_KEY_PLACEHOLDER";
             MyCheckOperationPeriod = new OperationPeriod();
             TMP_DPCC = new DPCC();
 

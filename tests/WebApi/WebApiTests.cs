@@ -13,9 +13,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The Web API as ASP.NET runs it (in memory), over a copy of the new-database template.
-    /// The database opens under the name the request gives followed by the owner-app text of the
-    /// log-in (OWNER_APP_ID_2) or of the later requests (OWNER_APP_ID_1): both name the copy.
+    /// The Web API as ASP.NET runs it (in memory), over a copy of the new-database template,
+    /// logged in to by its plain path.
     /// HASP_Tools state is process wide: the tests of this class run one after another.
     /// </summary>
     public class WebApiTests : IClassFixture<WebApplicationFactory<Program>>, IDisposable
@@ -25,8 +24,7 @@ namespace Tests
 
         public WebApiTests(WebApplicationFactory<Program> Factory)
         {
-            File.Copy(Path.Combine(Server.Root, "install", "InitDatabaseEntrepreneurialEn.sdf"), DatabaseFile + "OWNER_APP_ID_1");
-            File.CreateSymbolicLink(DatabaseFile + "OWNER_APP_ID_2", DatabaseFile + "OWNER_APP_ID_1");
+            File.Copy(Path.Combine(Server.Root, "install", "InitDatabaseEntrepreneurialEn.sdf"), DatabaseFile);
             Client = Factory.CreateClient();
             HASP_Tools.HASP_LogOut();
         }
@@ -34,8 +32,7 @@ namespace Tests
         public void Dispose()
         {
             HASP_Tools.HASP_LogOut();
-            File.Delete(DatabaseFile + "OWNER_APP_ID_2");
-            File.Delete(DatabaseFile + "OWNER_APP_ID_1");
+            File.Delete(DatabaseFile);
         }
 
         // The state a successful key login with the programming licence leaves.
@@ -70,13 +67,13 @@ namespace Tests
         // Stock units have no controller: the one the items are kept in, as the stock units screen writes it.
         private void AddStockUnit()
         {
-            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
+            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile))
             { Connection.Open(); new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", Connection).ExecuteNonQuery(); }
         }
 
         private object Scalar(string SQL)
         {
-            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
+            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile))
             {
                 Connection.Open();
                 return new System.Data.SqlServerCe.SqlCeCommand(SQL, Connection).ExecuteScalar();
@@ -144,7 +141,7 @@ namespace Tests
         [Fact]
         public void CashflowsListAnswersTheReportRows()
         {
-            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile + "OWNER_APP_ID_1"))
+            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile))
             {
                 Connection.Open();
                 foreach (string SQL in new[] {

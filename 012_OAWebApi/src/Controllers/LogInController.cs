@@ -68,7 +68,6 @@ namespace OAWebAPI.Controllers
             {
                 OA_BusinessObject.DataBase MyDB = new OA_BusinessObject.DataBase();
 
-                MyDB.OwnerApp = "OWNER_APP_ID_2";
                 MyDB.ExternalHASP_Info = GlobalData.HASP_Info;
                 MyDB.ExternalHASP_IsLocal = GlobalData.HASP_IsLocal;
                 MyDB.ExternalHASP_IPAddress = GlobalData.HASP_IPAddress;

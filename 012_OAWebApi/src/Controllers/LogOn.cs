@@ -37,7 +37,6 @@ namespace OAWebAPI.Controllers
 
                 Language = tokenData.Language;
 
-                MyDB.OwnerApp = "OWNER_APP_ID_1";
                 MyDB.ExternalHASP_Info = GlobalData.HASP_Info;
                 MyDB.ExternalHASP_IsLocal = GlobalData.HASP_IsLocal;
                 MyDB.ExternalHASP_IPAddress = GlobalData.HASP_IPAddress;
@@ -58,7 +57,6 @@ namespace OAWebAPI.Controllers
                     SuccessOperation = MyDB.DatabaseConnection(tokenData.LocalDatabasePath, tokenData.User, tokenData.Password, false, true, 4091, 0, false, false, "", "");
                     if (MyDB.LicenseProgramming != 1)
                     {
-                        MyDB.OwnerApp = "OWNER_APP_ID_2";
                         SuccessOperation = MyDB.DatabaseConnection(tokenData.LocalDatabasePath, tokenData.User, tokenData.Password, false, true, 4091, 0, false, false, "", "");
                     }
                 }
@@ -67,7 +65,6 @@ namespace OAWebAPI.Controllers
                     SuccessOperation = MyDB.DatabaseConnection(tokenData.SQLServer, tokenData.UseWindowsAuthentication, tokenData.DatabaseUserName, tokenData.DatabaseUserPassword, tokenData.DatabaseName, 0, 0, tokenData.User, tokenData.Password, false, true, false, false, "", "", tokenData.SQLServerConnectionString);
                     if (MyDB.LicenseProgramming != 1)
                     {
-                        MyDB.OwnerApp = "OWNER_APP_ID_2";
                         SuccessOperation = MyDB.DatabaseConnection(tokenData.SQLServer, tokenData.UseWindowsAuthentication, tokenData.DatabaseUserName, tokenData.DatabaseUserPassword, tokenData.DatabaseName, 0, 0, tokenData.User, tokenData.Password, false, true, false, false, "", "", tokenData.SQLServerConnectionString);
                     }
                 }
