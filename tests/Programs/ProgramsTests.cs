@@ -1,140 +1,91 @@
 using System;
+using System.Data;
 using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using BralaDex;
-using GalmeBex;
-using OA_BusinessObject;
-using OA_InterfaceOptions;
 using Xunit;
 
 namespace Tests
 {
-    // The programs' start and login, under Xvfb, in the folder the programs run from (Application.StartupPath),
-    // with the interface database that ClassInterfaceDB makes there.
+    // The programs' start and login, under Xvfb, as their users start them (MainWindow), behind the licence check.
     [Collection("HASP_Tools")]
-    public class ProgramsTests : IDisposable
+    public class ProgramsTests
     {
-        readonly string DatabaseName = "ProgramsTests_" + Guid.NewGuid().ToString("N");
-        readonly string DataFile;
-        readonly string InstallFolder;
-        readonly ORIS_Interface Interface = new ORIS_Interface();
-
-        public ProgramsTests()
+        // Fills the open dialog as the user does (the database by its name, the user, the password) and presses OK,
+        // after the timer's tick, so that a message the press brings up is closed from the timer. A present key logs
+        // in again after the logout with which a switch of databases begins; the stand-in finds none, so the old
+        // connection is closed first, and the switch has no session to log out.
+        static Func<Form, bool> LogIn(MainWindow Window, string DatabaseName, string Password)
         {
-            Directory.SetCurrentDirectory(Application.StartupPath);
-            InstallFolder = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(InstallFolder, "install", "InitDatabaseEntrepreneurialGe.sdf")))
-                InstallFolder = Path.GetDirectoryName(InstallFolder.TrimEnd(Path.DirectorySeparatorChar));
-            InstallFolder = Path.Combine(InstallFolder, "install");
-            DataFile = Path.Combine(Application.StartupPath, "Data", DatabaseName + ".sdf");
-            // the database of the test is in Data/ before the start looks there (no template is copied beside a test host)
-            Directory.CreateDirectory(Path.GetDirectoryName(DataFile));
-            File.Copy(Path.Combine(InstallFolder, "InitDatabaseEntrepreneurialGe.sdf"), DataFile);
-            Type ClassInterfaceDB = typeof(FormOpenDatabase).Assembly.GetType("JaldaDor.ClassInterfaceDB");
-            Interface.InterfaceDBConnection = (SqlCeConnection)ClassInterfaceDB.GetMethod("CheckInterfaceDB").Invoke(Activator.CreateInstance(ClassInterfaceDB, true), null);
-            // as the main forms set it before any database is opened
-            Interface.LanguageAbreviation = new VELVETRO.VELVETRO_Tools().GetSetting("Main form", "Current language", "ka-GE", Interface, true);
-        }
-
-        public void Dispose()
-        {
-            HASP_Tools.HASP_LogOut();
-            Interface.InterfaceDBConnection.Close();
-            try { File.Delete(DataFile); } catch { }
-        }
-
-        // The state a successful key login leaves.
-        static void KeyLoggedIn()
-        {
-            KeyState.LoggedIn();
-            typeof(HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
-        }
-
-        // Fills the login as the user does and presses OK; an error message the form shows is closed from a timer.
-        FormOpenDatabase Login(DataBase Database, string Password)
-        {
-            FormOpenDatabase Form = new FormOpenDatabase(Interface, ref Database);
-            ComboBox Databases = (ComboBox)Form.Controls["comboBoxDatabase"];
-            Databases.SelectedIndex = Enumerable.Range(0, Databases.Items.Count).First(i => Databases.GetItemText(Databases.Items[i]) == DatabaseName);
-            Form.Controls["textBoxUser"].Text = "sa";
-            Form.Controls["textBoxPassword"].Text = Password;
-            Timer CloseMessages = new Timer() { Interval = 500 };
-            CloseMessages.Tick += delegate
+            return Dialog =>
             {
-                foreach (Form Open in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Modal).ToList())
-                    Open.Close();
+                if (!(Dialog is FormOpenDatabase)) return false;
+                ComboBox Databases = (ComboBox)Dialog.Controls["comboBoxDatabase"];
+                Databases.SelectedIndex = Enumerable.Range(0, Databases.Items.Count).First(i => Databases.GetItemText(Databases.Items[i]) == DatabaseName);
+                Dialog.Controls["textBoxUser"].Text = "sa";
+                Dialog.Controls["textBoxPassword"].Text = Password;
+                Dialog.BeginInvoke((Action)delegate
+                {
+                    Window.ActiveDatabase.DBCeConnection.Close();
+                    MainWindow.KeyLoggedIn();
+                    ((Button)Dialog.Controls["buttonOK"]).PerformClick();
+                    if (Dialog.DialogResult != DialogResult.OK) Dialog.Close();
+                });
+                return true;
             };
-            CloseMessages.Start();
-            KeyLoggedIn();
-            typeof(FormOpenDatabase).GetMethod("buttonOK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, new object[] { null, EventArgs.Empty });
-            CloseMessages.Stop();
-            return Form;
         }
 
-
-        // Starts a program's main window as its Main does (without the message loop): the dialogs it opens on the way
-        // (the login, the key messages, questions) are cancelled from a timer. Its interface database is made anew.
-        Form Start(Type MainWindow)
+        static void AssertStartedOn(MainWindow Window, string DatabaseName)
         {
-            string File_ = Path.Combine(Application.StartupPath, "JaldaDorInterface_" + Environment.UserName + ".sdf");
-            Interface.InterfaceDBConnection.Close();
-            File.Delete(File_);
-            Timer CancelDialogs = new Timer() { Interval = 1000 };
-            CancelDialogs.Tick += delegate
+            Assert.True(File.Exists(Path.Combine(Application.StartupPath, "JaldaDorInterface_" + Environment.UserName + ".sdf")));
+            Assert.True(Window.Form.IsMdiContainer);
+            Assert.Equal(ConnectionState.Open, Window.ActiveDatabase.DBCeConnection.State);
+            Assert.Equal(1, Window.ActiveDatabase.OA_UsersID);
+            Assert.Equal(DatabaseName, Window.ActiveDatabase.DatabaseName);
+        }
+
+        [Fact]
+        public void TheMainProgramOpensTheDatabaseOfItsDataFolderAtStart()
+        {
+            using (MainWindow Window = new MainWindow())
+                AssertStartedOn(Window, Window.DatabaseName);
+        }
+
+        [Fact]
+        public void TheAdministrationProgramOpensTheDatabaseOfItsDataFolderAtStart()
+        {
+            using (MainWindow Window = new MainWindow("BralaDex.exe"))
+                AssertStartedOn(Window, Window.DatabaseName);
+        }
+
+        // File > Open existing database, on a second database made from another template.
+        [Fact]
+        public void OpenExistingDatabaseRefusesAWrongPasswordAndOpensTheChosenDatabase()
+        {
+            using (MainWindow Window = new MainWindow())
             {
-                foreach (Form Open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    Open.Close();
-            };
-            CancelDialogs.Start();
-            Form Main = (Form)Activator.CreateInstance(MainWindow);
-            CancelDialogs.Stop();
-            Assert.True(File.Exists(File_));
-            using (SqlCeConnection Connection = new SqlCeConnection("Data Source = " + File_))
-            {
-                Connection.Open();
-                Assert.Equal(0, Convert.ToInt32(new SqlCeCommand("SELECT COUNT(*) FROM [NetworkDatabases]", Connection).ExecuteScalar()));
+                string Second = "Second_" + Guid.NewGuid().ToString("N");
+                File.Copy(Path.Combine(MainWindow.InstallFolder, "InitDatabasePublicEn.sdf"), MainWindow.DataFile(Second));
+                try
+                {
+                    Window.Answer = LogIn(Window, Second, "wrong");
+                    Window.Call("openExistingDataBaseToolStripMenuItem_Click", null, EventArgs.Empty);
+                    Assert.Equal(Window.DatabaseName, Window.ActiveDatabase.DatabaseName);
+
+                    Window.Answer = LogIn(Window, Second, "");
+                    Window.Call("openExistingDataBaseToolStripMenuItem_Click", null, EventArgs.Empty);
+                    Assert.Equal(Second, Window.ActiveDatabase.DatabaseName);
+                    Assert.Equal(1, Window.ActiveDatabase.OA_UsersID);
+                    Assert.Equal(Second, new VELVETRO.VELVETRO_Tools().GetSetting("CurrentDB", "DatabaseName", "", (OA_InterfaceOptions.ORIS_Interface)Window.Field("MyORIS_Interface"), false));
+                }
+                finally
+                {
+                    Window.ActiveDatabase.CloseDatabase();
+                    File.Delete(MainWindow.DataFile(Second));
+                }
             }
-            return Main;
-        }
-
-        [Fact]
-        public void TheAdministrationProgramStartsAndMakesItsInterfaceDatabase()
-        {
-            using (Form Main = Start(Type.GetType("BralaDex.ForMain, BralaDex", true)))
-                Assert.True(Main.IsMdiContainer);
-        }
-
-        [Fact]
-        public void TheMainProgramStartsAndMakesItsInterfaceDatabase()
-        {
-            // JaldaDor.exe is loaded from the install folder: beside JaldaDor.dll a reference to it would take its place
-            using (Form Main = Start(System.Reflection.Assembly.LoadFrom(Path.Combine(InstallFolder, "JaldaDor.exe")).GetType("JaldaDor.ForMain", true)))
-                Assert.True(Main.IsMdiContainer);
-        }
-
-        [Fact]
-        public void OpenDatabaseRefusesAWrongPassword()
-        {
-            DataBase Database = new DataBase();
-            Assert.NotEqual(DialogResult.OK, Login(Database, "wrong").DialogResult);
-            Assert.Equal(0, Database.OA_UsersID);
-        }
-
-        [Fact]
-        public void OpenDatabaseConnectsTheAdministratorAndMakesItCurrent()
-        {
-            DataBase Database = new DataBase();
-            FormOpenDatabase Form = Login(Database, "");
-            Assert.Equal(DialogResult.OK, Form.DialogResult);
-            Assert.Equal(DatabaseName, Form.DBName);
-            Assert.False(Form.IsNetworkDatabase);
-            Assert.Equal(1, Database.OA_UsersID);
-            Assert.Equal(DatabaseName, new VELVETRO.VELVETRO_Tools().GetSetting("CurrentDB", "DatabaseName", "", Interface, false));
-            Database.CloseDatabase();
-            Database.Dispose();
         }
     }
 }
