@@ -366,9 +366,9 @@ namespace JaldaDor
         private void HandleChildMerge()
         {            
             // Remove previous merge
-            ToolStripManager.RevertMerge(toolStripAction);
-            ToolStripManager.RevertMerge(toolStripTools);
-            ToolStripManager.RevertMerge(toolStripMiscellaneous);
+            // A strip with nothing merged into it has nothing to revert: .NET returns false, Mono throws.
+            foreach (ToolStrip Strip in new ToolStrip[] { toolStripAction, toolStripTools, toolStripMiscellaneous })
+                try { ToolStripManager.RevertMerge(Strip); } catch (ArgumentNullException) { }
             // Apply new merge (if any)
             Form activeChild = ActiveMdiChild;
             if (activeChild != null)

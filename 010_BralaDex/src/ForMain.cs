@@ -737,9 +737,9 @@ namespace BralaDex
             // Items merged from the previously active child are taken back first, or they would
             // stay on the main toolstrips after switching children. The operation period strip is
             // never merged.
-            ToolStripManager.RevertMerge(toolStripAction);
-            ToolStripManager.RevertMerge(toolStripTools);
-            ToolStripManager.RevertMerge(toolStripMiscellaneous);
+            // A strip with nothing merged into it has nothing to revert: .NET returns false, Mono throws.
+            foreach (ToolStrip Strip in new ToolStrip[] { toolStripAction, toolStripTools, toolStripMiscellaneous })
+                try { ToolStripManager.RevertMerge(Strip); } catch (ArgumentNullException) { }
 
             if (ActiveMdiChild != null)
             {
