@@ -446,6 +446,8 @@ namespace VELVETRO
             // The position prefix is drawn only when more than one column is sorted.
             if (Level > 1) strLevel = LevelPos.ToString() + ".";
 
+            // Under Mono the header's cell style may hold no font: the grid's own font is taken then.
+            if (e.CellStyle.Font == null) e.CellStyle.Font = treeGridView1.Font;
             int myValueCellLeft = e.CellBounds.X;
             int myValueCellTop = e.CellBounds.Height / 2 - e.CellStyle.Font.Height / 2;
 
