@@ -518,6 +518,8 @@ namespace JaldaDor
             }
             catch
             {
+                // the abort that ends the thread leaves the window open under Mono
+                if (myFormHASPDetection != null) myFormHASPDetection.Dispose();
             }
 
         }

@@ -226,6 +226,8 @@ namespace BralaDex
             }
             catch
             {
+                // the abort that ends the thread leaves the window open under Mono
+                if (myFormHASPDetection != null) myFormHASPDetection.Dispose();
             }
         }
         
