@@ -1575,3 +1575,15 @@ ALTER TABLE [OA_DebitorCreditor] ADD COLUMN [FieldBoolean] bit NULL;
 ALTER TABLE [OA_ManufacturingDesignBOM] ADD COLUMN [Quantity] numeric(38, 8) NULL;
 ALTER TABLE [OA_ManufacturingDesignBOM] ADD COLUMN [OA_StockUnitsID] int NULL;
 ALTER TABLE [OA_ManagerialEntries] ADD COLUMN [QuantityForOneProduct] numeric(38, 8) NULL;
+-- Web API reads and saves (issue 24)
+-- the owner's addresses, phones and bank accounts as Owner saves them under OA_Parameters (Fill_Owner*DataTable: Comment, SequenceNumber)
+ALTER TABLE [OA_OwnerAddresses] ADD COLUMN [Comment] ntext COLLATE NOCASE NULL;
+ALTER TABLE [OA_OwnerAddresses] ADD COLUMN [OA_ParametersID] int NULL;
+ALTER TABLE [OA_OwnerAddresses] ADD COLUMN [SequenceNumber] int NULL;
+ALTER TABLE [OA_OwnerBankAccounts] ADD COLUMN [SequenceNumber] int NULL;
+ALTER TABLE [OA_OwnerPhones] ADD COLUMN [SequenceNumber] int NULL;
+-- an organisation's bank accounts as Organization saves them (Fill_OrganizationBankAccountsDataTable)
+ALTER TABLE [OA_DebitorCreditorBankAccounts] ADD COLUMN [SequenceNumber] int NULL;
+-- the work columns ProfitAndLoss fills per account, as the other tables with Field* columns have them
+ALTER TABLE [OA_Accounts] ADD COLUMN [FieldDouble] numeric(38, 8) NULL;
+ALTER TABLE [OA_Accounts] ADD COLUMN [FieldBoolean] bit NULL;
