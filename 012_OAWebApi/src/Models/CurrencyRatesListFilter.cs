@@ -3,14 +3,15 @@ using System;
 namespace OAWebAPI.Models
 {
 	/// <summary>
-	/// Query filter for listing currency rates over a date range; only Token gets a default, every
-	/// other member starts at its type default.
+	/// Query filter for listing currency rates over a date range; Token and Filter start empty, as in
+	/// the other date-range list filters (DPCCAndListFilter), every other member at its type default.
 	/// </summary>
 	public class CurrencyRatesListFilter
 	{
 		public CurrencyRatesListFilter()
 		{
 			this.Token = @"";
+			this.Filter = @"";
 		}
 		public string Token { get; set; }
 		public DateTime? DiapazonStartDate { get; set; }
