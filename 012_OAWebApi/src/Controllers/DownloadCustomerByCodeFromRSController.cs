@@ -118,7 +118,8 @@ namespace OAWebAPI.Controllers
                 // Sets the TLS version for the whole process, not just this request, before the
                 // connection is made.
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-                WebRequest request = WebRequest.Create("https://eapi.rs.ge/Users/Authenticate");
+                // the revenue service's host as OAWebAPI.config gives it (RevenueServiceURL, as the waybill upload takes it)
+                WebRequest request = WebRequest.Create(new Uri(new Uri(GlobalData.RevenueServiceURL), "/Users/Authenticate"));
                 request.Method = "POST";
                 request.ContentType = "application/json";
                 using (var streamWriter = new System.IO.StreamWriter(request.GetRequestStream()))
@@ -168,7 +169,7 @@ namespace OAWebAPI.Controllers
             try
             {
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-                WebRequest request = WebRequest.Create("https://eapi.rs.ge/Org/GetOrgInfoByTin");
+                WebRequest request = WebRequest.Create(new Uri(new Uri(GlobalData.RevenueServiceURL), "/Org/GetOrgInfoByTin"));
                 request.Method = "POST";
                 // RSToken must come from a successful LogInToDocumentService call before this one;
                 // an empty token is still sent as "Bearer ".

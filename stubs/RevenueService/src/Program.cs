@@ -1,4 +1,5 @@
-// Stand-in for the tax authority's SOAP services (waybills WayBillsSoap; VAT invoices NtosServiceSoap at a path holding "ntos"; special invoices SpecInvoicesServiceSoap at a path holding "spec"): usage `RevenueService PORT DATAFILE`, the file holding lines `org;TIN;NAME`, `user;NAME;PASSWORD;TIN` and the special invoices `spec;SELLER_TIN;BUYER_TIN;yyyy-MM-dd;GOODS;UNIT;QUANTITY;AMOUNT`.
+// Stand-in for the tax authority's SOAP services (waybills WayBillsSoap; VAT invoices NtosServiceSoap at a path holding "ntos"; special invoices SpecInvoicesServiceSoap at a path holding "spec")
+// and for its JSON service's organisation lookup (Users/Authenticate, Org/GetOrgInfoByTin): usage `RevenueService PORT DATAFILE`, the file holding lines `org;TIN;NAME`, `user;NAME;PASSWORD;TIN` and the special invoices `spec;SELLER_TIN;BUYER_TIN;yyyy-MM-dd;GOODS;UNIT;QUANTITY;AMOUNT`.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -41,6 +42,27 @@ Builder.WebHost.UseUrls("http://127.0.0.1:" + args[0]);
 Builder.Logging.SetMinimumLevel(LogLevel.Warning);
 var App = Builder.Build();
 
+// the JSON service: a user's sign-in gives a token, with which an organisation is looked up by its TIN
+var Tokens = new Dictionary<string, User>();
+var Json = new System.Text.Json.JsonSerializerOptions();
+App.MapPost("/Users/Authenticate", async (HttpContext Context) =>
+{
+    var Request = await System.Text.Json.JsonDocument.ParseAsync(Context.Request.Body);
+    User U = Login(Request.RootElement.GetProperty("USERNAME").GetString(), Request.RootElement.GetProperty("PASSWORD").GetString());
+    if (U == null) return Results.Json(new { STATUS = new { ID = -1, TEXT = "Wrong user name or password" } }, Json);
+    string Token = Guid.NewGuid().ToString("N");
+    lock (Tokens) Tokens[Token] = U;
+    return Results.Json(new { STATUS = new { ID = 0, TEXT = "" }, DATA = new { ACCESS_TOKEN = Token } }, Json);
+});
+App.MapPost("/Org/GetOrgInfoByTin", async (HttpContext Context) =>
+{
+    var Request = await System.Text.Json.JsonDocument.ParseAsync(Context.Request.Body);
+    bool SignedIn;
+    lock (Tokens) SignedIn = Tokens.ContainsKey(Context.Request.Headers.Authorization.ToString().Replace("Bearer ", ""));
+    Org O = OrgByTin(Request.RootElement.GetProperty("Tin").GetString());
+    if (!SignedIn || O == null) return Results.Json(new { STATUS = new { ID = -1, TEXT = SignedIn ? "Organization not found" : "Not signed in" } }, Json);
+    return Results.Json(new { STATUS = new { ID = 0, TEXT = "" }, DATA = new { O.Tin, Address = "", IsVatPayer = false, IsDiplomat = false, UnID = O.UnId, O.Name } }, Json);
+});
 App.MapPost("/{**path}", async (HttpContext Context) =>
 {
     XDocument Request = await XDocument.LoadAsync(Context.Request.Body, LoadOptions.None, default);
