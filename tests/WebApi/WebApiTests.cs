@@ -211,6 +211,53 @@ namespace Tests
         }
 
         [Fact]
+        public void OwnerSavesItsAddressPhoneAndBankAccount()
+        {
+            string Token = this.Token();
+            Send(HttpMethod.Post, "api/Bank", new { Token, Code = "TBCBGE22", Name = "TBC Bank" });
+            Send(HttpMethod.Put, "api/Owner", new { Token, Code = "O1", Name = "Owner", OwnerAddresses = new[] { new { Address = "Main st 1" } },
+                OwnerPhones = new[] { new { Phone = "555-01" } }, OwnerBankAccounts = new[] { new { Account = "GE00TB1", BankCode = "TBCBGE22" } } });
+            JsonElement Owner = Send(HttpMethod.Post, "api/Owner", new { Token });
+            Assert.Equal("Main st 1", Owner.GetProperty("ownerAddresses")[0].GetProperty("address").GetString());
+            Assert.Equal("555-01", Owner.GetProperty("ownerPhones")[0].GetProperty("phone").GetString());
+            Assert.Equal("TBC Bank", Owner.GetProperty("ownerBankAccounts")[0].GetProperty("bankName").GetString());
+        }
+
+        [Fact]
+        public void OrganizationSavesItsBankAccount()
+        {
+            string Token = this.Token();
+            Send(HttpMethod.Post, "api/Bank", new { Token, Code = "TBCBGE22", Name = "TBC Bank" });
+            int ID = Send(HttpMethod.Post, "api/Organization", new { Token, Code = "C1", Name = "Client", OrganizationBankAccounts = new[] { new { Account = "GE11TB", BankCode = "TBCBGE22" } } }).GetProperty("id").GetInt32();
+            JsonElement Account = Send(HttpMethod.Post, "api/GetOrganizationByID", new { Token, OA_DebitorCreditorID = ID }).GetProperty("organizationBankAccounts")[0];
+            Assert.Equal("GE11TB", Account.GetProperty("account").GetString());
+            Assert.Equal("TBC Bank", Account.GetProperty("bankName").GetString());
+        }
+
+        [Fact]
+        public void AccountStatementListsTheCashOrderOfThePeriod()
+        {
+            string Token = this.Token();
+            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "1110", AccountName = "Cash" });
+            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "6110", AccountName = "Sales" });
+            foreach (var (Day, Amount) in new[] { (1, 40.0), (10, 25.0) })
+                Send(HttpMethod.Post, "api/CashIncomeOrder", new { Token, DocumentDate = new DateTime(2024, 6, Day), Amount, CashAccountInRegisterCurrency = "1110", CorrAccount = "6110", Currency = "GEL", CreateAccountingEntries = true });
+            JsonElement Entry = Send(HttpMethod.Post, "api/AccountStatementList", new { Token, DiapazonStartDate = new DateTime(2024, 6, 2), DiapazonEndDate = new DateTime(2024, 6, 30), Account = "6110" }).GetProperty("Result")[1];
+            Assert.Equal("1110", Entry.GetProperty("Correspondent account").GetString());
+            Assert.Equal(25.0, Entry.GetProperty("Credit amount").GetDouble());
+        }
+
+        [Fact]
+        public void AcceptOperationIsReadBackByID()
+        {
+            string Token = this.Token();
+            AcceptFiveNails(Token);
+            JsonElement Operation = Send(HttpMethod.Post, "api/GetAcceptOperationByID", new { Token, OA_TransactionsID = Convert.ToInt32(Scalar("SELECT MAX([OA_TransactionsID]) FROM [OA_Transactions]")) });
+            Assert.Equal("S1", Operation.GetProperty("sellerCode").GetString());
+            Assert.Equal(5.0, Operation.GetProperty("acceptOperationItems")[0].GetProperty("quantity").GetDouble());
+        }
+
+        [Fact]
         public void WaybillUploadedThroughTheControllerIsActivatedByTheRevenueService()
         {
             string Token = this.Token();
