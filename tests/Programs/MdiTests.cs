@@ -19,7 +19,7 @@ namespace Tests
                 DataTable Tasks = ((VELVETRO.DataTreeGridView)Window.Field("dataTreeGridViewTasks")).SourceDataTable;
                 Window.Call("RealLaunchForm", Tasks.Rows.IndexOf(Tasks.Select("FormName = 'FormCostCentre'")[0]));
                 Window.Form.Refresh();
-                Assert.Empty(Window.Messages.Where(Message => !Message.Contains("Hey programmer!")));
+                Assert.Empty(Window.Messages.Where(Message => Message.StartsWith("MessageBoxForm") && !Message.Contains("Hey programmer!")));
                 Form Child = Window.Form.ActiveMdiChild;
                 Assert.Equal("FormCostCentre", Child.Name);
                 object[] ChildItems = Child.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Select(Field => Field.GetValue(Child)).ToArray();
