@@ -936,7 +936,7 @@ namespace JaldaDor
                         PosTerminalDatasetTable.Rows[0]["PrintOnPOSTerminalPrinter"] = PosTerminalHasPrinter;
                         PosTerminalDataset.Tables.Add(PosTerminalDatasetTable);
                         Result = MyPosTerminal.MakePayment(ActiveDatabase, MyORIS_Interface, PosTerminalDataset);
-                        PosTerminalDataset = null;
+                        PosTerminalDataset.Tables.Remove(PosTerminalDatasetTable);
                         if (Result.Tables["ResultTable"].Rows.Count > 0)
                         {
                             var IsPosTerminalExecutedYet = Result.Tables["ResultTable"].Rows[0]["Status"];
@@ -991,6 +991,7 @@ namespace JaldaDor
                     PosTerminalDatasetTable.Rows[0]["OperationID"] = IsPosTerminalExecutedYet;
                     Datasets.Tables.Add(PosTerminalDatasetTable);
                     MyPosTerminal.CancelTransaction(ActiveDatabase, MyORIS_Interface, Datasets);
+                    Datasets.Tables.Remove(PosTerminalDatasetTable);
                     // Resetting after the cancel keeps a second call from reversing the same
                     // operation twice.
                     TableTerminals.Rows[i]["PosTerminalResult"] = 0;
