@@ -68,7 +68,7 @@ App.MapMethods("/{**path}", new[] { "GET", "POST" }, async (HttpContext Context)
                     Events.Enqueue(Event("ONTRNSTATUS", new JsonObject { ["state"] = "Declined", ["operationId"] = "" }));
                     return Result("OK");
                 }
-                string OperationId = NextOperation++.ToString("D8");
+                string OperationId = NextOperation++.ToString();
                 Operations[OperationId] = (Amount, false);
                 Events.Enqueue(Event("ONTRNSTATUS", new JsonObject { ["state"] = "Approved", ["operationId"] = OperationId }));
                 Events.Enqueue(Event("ONPRINT", new JsonObject { ["receiptText"] = "SALE\nAMOUNT " + Money(Amount) + "\nOPERATION " + OperationId + "\nDOCUMENT " + (string)Params["documentNr"] }));
