@@ -14,7 +14,7 @@ namespace SolteLix
     {
         /// <summary>
         /// Drains the terminal's event queue and reports whether any event read was named ONPRINT,
-        /// compared case-insensitively.
+        /// compared case-insensitively; the printed text is kept as the receipt.
         /// </summary>
         private bool CheckOnPrintEvent()
         {
@@ -35,6 +35,7 @@ namespace SolteLix
                 if (string.Compare(pResultEvent.eventName.Value, "ONPRINT", true) == 0)
                 {
                     Result = true;
+                    _receiptText = pResultEvent.properties.receiptText.Value;
                 }
             }
             while (!string.IsNullOrWhiteSpace(pResultEvent.eventName.Value));
