@@ -16,7 +16,7 @@ namespace Tests
     public class JaldaDorTests : IDisposable
     {
         readonly string DatabaseFile = Path.Combine(Path.GetTempPath(), "JaldaDorTests_" + Guid.NewGuid().ToString("N") + ".sdf");
-        readonly DataBase db = new DataBase();
+        internal readonly DataBase db = new DataBase();
 
         public JaldaDorTests()
         {
@@ -45,7 +45,7 @@ namespace Tests
 
         // As the main program does: the task menu row names the DLL and the form, constructed as an MDI child
         // (without an interface object: a bare one leaves the grid's settings waiting under Mono).
-        Form OpenFromTaskMenu(string FormName)
+        internal Form OpenFromTaskMenu(string FormName)
         {
             // the row of OA_TaskMenu that opens the screen
             DataTable menu = new DataTable();
@@ -60,11 +60,11 @@ namespace Tests
 
         static DataTable Rows(Form form) => Field<VELVETRO.DataTreeGridView>(form, "dataTreeGridView1").SourceDataTable;
 
-        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        internal static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
         // Answers the next screen of type T once it is shown (inside the modal loop that opened it).
         // Answers the form once it shows and Ready says its Load has run to the end.
-        static void WhenShown<T>(Action<T> Answer, Func<T, bool> Ready = null) where T : Form
+        internal static void WhenShown<T>(Action<T> Answer, Func<T, bool> Ready = null) where T : Form
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -77,7 +77,7 @@ namespace Tests
             timer.Start();
         }
 
-        object Scalar(string SQL) => new System.Data.SqlServerCe.SqlCeCommand(SQL, db.DBCeConnection).ExecuteScalar();
+        internal object Scalar(string SQL) => new System.Data.SqlServerCe.SqlCeCommand(SQL, db.DBCeConnection).ExecuteScalar();
 
         [Theory]
         [InlineData("FormCostCentre", "OA_CostCentre")]
@@ -110,7 +110,7 @@ namespace Tests
         }
 
         // What the administrator sets for the cash desk (user 1's retail sale parameters, the supply accounts), a buyer and an item.
-        void RetailSale()
+        internal void RetailSale()
         {
             foreach (string Number in new[] { "1110", "1210", "1410", "6110", "7110", "7220", "3330" })
             {

@@ -1,0 +1,129 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Tests
+{
+    // The organisation editor and the cash desk's card void, on the main window started behind the licence check.
+    // The screens come from the library the main window loads, so they are reached by name.
+    [Collection("HASP_Tools")]
+    public class OrganizationAndCardTests
+    {
+        static object Get(object o, string Name)
+        {
+            const BindingFlags All = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            FieldInfo Field = o.GetType().GetField(Name, All);
+            return Field != null ? Field.GetValue(o) : o.GetType().GetProperty(Name, All).GetValue(o);
+        }
+
+        static object Invoke(object o, string Name, params object[] Arguments) => o.GetType().GetMethod(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, Arguments);
+
+        static object Scalar(MainWindow Window, string SQL) => new System.Data.SqlServerCe.SqlCeCommand(SQL, Window.ActiveDatabase.DBCeConnection).ExecuteScalar();
+
+        // Opens a task menu screen as the main window does and answers the named dialog, after the timer's tick, with Answer.
+        static Form Open(MainWindow Window, string FormName)
+        {
+            Window.Call("ActivateMDIChildForm", "JaldaDor", FormName, "", "", "", "");
+            return Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == FormName);
+        }
+
+        static void WhenShown(MainWindow Window, string FormName, Action<Form> Answer)
+        {
+            Window.Answer = Dialog =>
+            {
+                if (Dialog.GetType().Name != FormName) return false;
+                Dialog.BeginInvoke(Answer, Dialog);
+                return true;
+            };
+        }
+
+        // Debitor/Creditors > Add > Organization: OK with an empty code is refused, OK with a code and a name saves it.
+        [Fact]
+        public void OrganizationAddedFromTheDebitorCreditorsListIsSavedAndListed()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Form List = Open(Window, "FormDebitorCreditors");
+                int SavedWithEmptyCode = -1;
+                WhenShown(Window, "FormChooseOrganizationOrPerson", Choose =>
+                {
+                    WhenShown(Window, "FormOrganizationsUpdate", Organization =>
+                    {
+                        ((TextBox)Get(Organization, "textBoxCode")).Text = "";
+                        ((Button)Get(Organization, "buttonOK")).PerformClick();
+                        SavedWithEmptyCode = Convert.ToInt32(Scalar(Window, "SELECT COUNT(*) FROM [OA_DebitorCreditor]"));
+                        ((TextBox)Get(Organization, "textBoxCode")).Text = "ORG1";
+                        ((TextBox)Get(Organization, "textBoxName")).Text = "First organisation";
+                        ((Button)Get(Organization, "buttonOK")).PerformClick();
+                    });
+                    ((Button)Get(Choose, "buttonOK")).PerformClick();
+                });
+                Invoke(List, "CallFormUpdate", 0, false);
+
+                Assert.Equal(0, SavedWithEmptyCode);
+                Assert.Equal("First organisation", Scalar(Window, "SELECT [Name] FROM [OA_DebitorCreditor] WHERE [Code] = 'ORG1'"));
+                Assert.Contains(((DataTable)Get(Get(List, "dataTreeGridView1"), "SourceDataTable")).Rows.Cast<DataRow>(), r => r["Name"].ToString() == "First organisation");
+            }
+        }
+
+        static DataSet Request(string OperationID)
+        {
+            DataSet Set = new DataSet();
+            DataTable Table = Set.Tables.Add();
+            Table.Columns.Add("BankName"); Table.Columns.Add("OperationID");
+            Table.Rows.Add("BAGAGE22", OperationID);
+            return Set;
+        }
+
+        // A sale paid by card on the Bank of Georgia terminal (the stand-in), then voided by the payment screen, on the
+        // cash desk as JaldaDorTests opens it: the terminal approves the void and refuses a second one; the day closed
+        // on the screen's terminal session reports no payment.
+        [Fact]
+        public void CardPaymentVoidedByTheCashDeskIsRefusedASecondTimeAndLeftOutOfTheDaysReport()
+        {
+            using (Server Terminal = new Server("POSTerminal", ""))
+            using (JaldaDorTests Desk = new JaldaDorTests())
+            {
+                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\JaldaDor", "BAGAGE22", Terminal.Url + "v103/");
+                try
+                {
+                    Desk.RetailSale();
+                    Desk.Scalar("INSERT INTO [OA_Banks] ([OA_BanksID],[Name],[Code]) VALUES (1,'Bank of Georgia','BAGAGE22')");
+                    Desk.Scalar("INSERT INTO [OA_POSTerminals] ([OA_BanksID],[OA_AccountsID]) SELECT 1,[OA_AccountsID] FROM [OA_Accounts] WHERE [Account]='1210'");
+                    new OA_BusinessObject.Tools().SetSetting("RetailSaleEasy", "EnableBOGPosterminal_1", "True", Desk.db, false);
+                    Form Sale = Desk.OpenFromTaskMenu("FormCashDeskOperationWithImages");
+                    Sale.Show();
+                    Application.DoEvents();
+                    JaldaDorTests.Field<TextBox>(Sale, "textBoxBarCode").Text = "S1";
+                    Invoke(Sale, "AddItemByBarCode");
+
+                    object Paid = null;
+                    string Operation = null;
+                    SolteLix.POSTerminal PaymentTerminal = null;
+                    JaldaDorTests.WhenShown<JaldaDor.FormCashDeskOperationPayment>(Payment =>
+                    {
+                        JaldaDorTests.Field<RadioButton>(Payment, "radioButtonByCard").Checked = true;
+                        Paid = Invoke(Payment, "RunPosTerminal");
+                        Operation = JaldaDorTests.Field<DataTable>(Payment, "TableTerminals").Rows[0]["PosTerminalOperationID"].ToString();
+                        Invoke(Payment, "CancelPosTerminalTransaction");
+                        PaymentTerminal = JaldaDorTests.Field<SolteLix.POSTerminal>(Payment, "MyPosTerminal");
+                        JaldaDorTests.Field<Button>(Payment, "buttonCancel").PerformClick();
+                    });
+                    JaldaDorTests.Field<Button>(Sale, "buttonForward").PerformClick();
+
+                    Assert.Equal(true, Paid);
+                    Assert.False((bool)new SolteLix.POSTerminal().CancelTransaction(null, null, Request(Operation)).Tables["ResultTable"].Rows[0]["Status"]);
+                    Assert.Equal(@"CLOSE DAY\pPAYMENTS 0\pTOTAL 0.00", PaymentTerminal.CloseDayAndConnection(null, null, Request("")).Tables["ResultTable"].Rows[0]["Print"]);
+                    Sale.Dispose();
+                }
+                finally
+                {
+                    Microsoft.Win32.Registry.CurrentUser.OpenSubKey("JaldaDor", true).DeleteValue("BAGAGE22", false);
+                }
+            }
+        }
+    }
+}
