@@ -23,47 +23,51 @@ namespace Tests
 
         static object Scalar(MainWindow Window, string SQL) => new System.Data.SqlServerCe.SqlCeCommand(SQL, Window.ActiveDatabase.DBCeConnection).ExecuteScalar();
 
-        // Opens a task menu screen as the main window does and answers the named dialog, after the timer's tick, with Answer.
+        // Opens a task menu screen as the main window does.
         static Form Open(MainWindow Window, string FormName)
         {
             Window.Call("ActivateMDIChildForm", "JaldaDor", FormName, "", "", "", "");
             return Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == FormName);
         }
 
-        static void WhenShown(MainWindow Window, string FormName, Action<Form> Answer)
-        {
-            Window.Answer = Dialog =>
-            {
-                if (Dialog.GetType().Name != FormName) return false;
-                Dialog.BeginInvoke(Answer, Dialog);
-                return true;
-            };
-        }
-
-        // Debitor/Creditors > Add > Organization: OK with an empty code is refused, OK with a code and a name saves it.
+        // Debitor/Creditors > Add > Organization: OK with a blank code is refused with the organisation's own error,
+        // OK with a code and a name saves it and the list shows it. The dialogs are answered after the timer's tick.
         [Fact]
         public void OrganizationAddedFromTheDebitorCreditorsListIsSavedAndListed()
         {
             using (MainWindow Window = new MainWindow())
             {
                 Form List = Open(Window, "FormDebitorCreditors");
-                int SavedWithEmptyCode = -1;
-                WhenShown(Window, "FormChooseOrganizationOrPerson", Choose =>
+                string Refusal = null;
+                int SavedWithBlankCode = -1;
+                Window.Answer = Dialog =>
                 {
-                    WhenShown(Window, "FormOrganizationsUpdate", Organization =>
+                    switch (Dialog.GetType().Name)
                     {
-                        ((TextBox)Get(Organization, "textBoxCode")).Text = "";
-                        ((Button)Get(Organization, "buttonOK")).PerformClick();
-                        SavedWithEmptyCode = Convert.ToInt32(Scalar(Window, "SELECT COUNT(*) FROM [OA_DebitorCreditor]"));
-                        ((TextBox)Get(Organization, "textBoxCode")).Text = "ORG1";
-                        ((TextBox)Get(Organization, "textBoxName")).Text = "First organisation";
-                        ((Button)Get(Organization, "buttonOK")).PerformClick();
-                    });
-                    ((Button)Get(Choose, "buttonOK")).PerformClick();
-                });
+                        case "FormChooseOrganizationOrPerson":
+                            Dialog.BeginInvoke((Action)(() => ((Button)Get(Dialog, "buttonOK")).PerformClick()));
+                            return true;
+                        case "FormOrganizationsUpdate":
+                            Dialog.BeginInvoke((Action)delegate
+                            {
+                                ((TextBox)Get(Dialog, "textBoxName")).Text = "First organisation";
+                                ((TextBox)Get(Dialog, "textBoxCode")).Text = " ";
+                                ((Button)Get(Dialog, "buttonOK")).PerformClick();
+                                SavedWithBlankCode = Convert.ToInt32(Scalar(Window, "SELECT COUNT(*) FROM [OA_DebitorCreditor]"));
+                                ((TextBox)Get(Dialog, "textBoxCode")).Text = "ORG1";
+                                ((Button)Get(Dialog, "buttonOK")).PerformClick();
+                            });
+                            return true;
+                        case "FormErrorMessage":
+                            Refusal = ((DataTable)Get(Dialog, "ErrorDataTable")).Rows[0]["ErrorNumber"].ToString();
+                            break;
+                    }
+                    return false;
+                };
                 Invoke(List, "CallFormUpdate", 0, false);
 
-                Assert.Equal(0, SavedWithEmptyCode);
+                Assert.Equal("51137", Refusal);
+                Assert.Equal(0, SavedWithBlankCode);
                 Assert.Equal("First organisation", Scalar(Window, "SELECT [Name] FROM [OA_DebitorCreditor] WHERE [Code] = 'ORG1'"));
                 Assert.Contains(((DataTable)Get(Get(List, "dataTreeGridView1"), "SourceDataTable")).Rows.Cast<DataRow>(), r => r["Name"].ToString() == "First organisation");
             }
