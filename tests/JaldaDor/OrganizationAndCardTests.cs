@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Tests
 {
-    // The organisation editor and the cash desk's card void, on the main window started behind the licence check.
-    // The screens come from the library the main window loads, so they are reached by name.
+    // The organisation editor on the main window started behind the licence check (its screens come from the library
+    // the main window loads, so they are reached by name), and the cash desk's card void as JaldaDorTests opens the cash desk.
     [Collection("HASP_Tools")]
     public class OrganizationAndCardTests
     {
