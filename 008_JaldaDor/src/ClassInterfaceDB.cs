@@ -482,12 +482,10 @@ namespace JaldaDor
         {
 
 
-            // The key strings are used exactly as written, including trailing spaces, so they must
-            // match the names used when these settings are saved.
-            UserName = MyVELVETRO_Tools.GetSetting("CurrentDB", "UserName ", "sa", MyORIS_Interface, true);
+            UserName = MyVELVETRO_Tools.GetSetting("CurrentDB", "UserName", "sa", MyORIS_Interface, true);
             // The stored text must parse as a Boolean. The default "False" makes a missing setting
             // mean a local database.
-            IsNetworkDatabase = Boolean.Parse(MyVELVETRO_Tools.GetSetting("CurrentDB", "IsNetworkDatabase ", "False", MyORIS_Interface, true).ToString());
+            IsNetworkDatabase = Boolean.Parse(MyVELVETRO_Tools.GetSetting("CurrentDB", "IsNetworkDatabase", "False", MyORIS_Interface, true).ToString());
             if (!IsNetworkDatabase)
             {
                 DatabaseName = MyVELVETRO_Tools.GetSetting("CurrentDB", "DatabaseName", "", MyORIS_Interface, true).ToString();
@@ -506,7 +504,7 @@ namespace JaldaDor
             }
             else
             {
-                CurrentRowInNetworkDB = int.Parse(MyVELVETRO_Tools.GetSetting("CurrentDB", "CurrentRowInNetworkDB ", "", MyORIS_Interface, true).ToString());
+                CurrentRowInNetworkDB = int.Parse(MyVELVETRO_Tools.GetSetting("CurrentDB", "CurrentRowInNetworkDB", "", MyORIS_Interface, true).ToString());
                 this.GetDatabasePropertiesFromUI(CurrentRowInNetworkDB, ref DatabaseName, ref UserName, ref SQLServer, ref UseWindowsAuthentication,
                  ref DatabaseUserName, ref DatabaseUserPassword, ref ConnectionTimeout, ref CommandExecutionTimeout, MyORIS_Interface, ref ConnectionString);
                 // A network entry with no matching row, or with an empty database name, counts as

@@ -623,9 +623,8 @@ namespace JaldaDor
             if (DatabaseIsConnected)
             {
                 // This local variable reads the type from settings and hides the IsNetworkDatabase
-                // field for the rest of this block. The key contains a trailing space, so it must
-                // match the stored key exactly.
-                bool IsNetworkDatabase = Convert.ToBoolean(MyVELVETRO_Tools.GetSetting("CurrentDB", "IsNetworkDatabase ", "False", MyORIS_Interface, true).ToString());
+                // field for the rest of this block.
+                bool IsNetworkDatabase = Convert.ToBoolean(MyVELVETRO_Tools.GetSetting("CurrentDB", "IsNetworkDatabase", "False", MyORIS_Interface, true).ToString());
                 if (IsNetworkDatabase)
                 {
                     // A network database is shown as "(server) database". Trim removes the space

@@ -384,12 +384,10 @@ namespace BralaDex
         }
         public bool GetCurrentDatabasePropertiesFromUI(ref bool IsNetworkDatabase, ref int CurrentRowInNetworkDB, ref string DatabaseName, ref string UserName, ref string SQLServer, ref bool UseWindowsAuthentication, ref string DatabaseUserName, ref string DatabaseUserPassword, ref int ConnectionTimeout, ref int CommandExecutionTimeout, ORIS_Interface MyORIS_Interface)
         {
-            // Three of the key names here end with a space. Keep them exactly as written, because
-            // the trimmed name is a different key.
-            UserName = MyVELVETRO_Tools.GetSetting("CurrentDB", "UserName ", "sa", MyORIS_Interface, true);
+            UserName = MyVELVETRO_Tools.GetSetting("CurrentDB", "UserName", "sa", MyORIS_Interface, true);
             // bool.Parse accepts only "True" or "False" (any case). Other stored text throws out
             // of this method.
-            IsNetworkDatabase = bool.Parse(MyVELVETRO_Tools.GetSetting("CurrentDB", "IsNetworkDatabase ", "False", MyORIS_Interface, true).ToString());
+            IsNetworkDatabase = bool.Parse(MyVELVETRO_Tools.GetSetting("CurrentDB", "IsNetworkDatabase", "False", MyORIS_Interface, true).ToString());
             if (!IsNetworkDatabase)
             {
                 DatabaseName = MyVELVETRO_Tools.GetSetting("CurrentDB", "DatabaseName", "Default", MyORIS_Interface, true).ToString();
@@ -402,7 +400,7 @@ namespace BralaDex
             {
                 // The key must hold an integer. Its empty default makes int.Parse throw out of
                 // this method.
-                CurrentRowInNetworkDB = int.Parse(MyVELVETRO_Tools.GetSetting("CurrentDB", "CurrentRowInNetworkDB ", "", MyORIS_Interface, true).ToString());
+                CurrentRowInNetworkDB = int.Parse(MyVELVETRO_Tools.GetSetting("CurrentDB", "CurrentRowInNetworkDB", "", MyORIS_Interface, true).ToString());
                 GetDatabasePropertiesFromUI(CurrentRowInNetworkDB, ref DatabaseName, ref UserName, ref SQLServer, ref UseWindowsAuthentication, ref DatabaseUserName, ref DatabaseUserPassword, ref ConnectionTimeout, ref CommandExecutionTimeout, MyORIS_Interface);
                 // DatabaseName is overwritten only when a row with that ID exists. Otherwise it
                 // keeps the value the caller passed in.

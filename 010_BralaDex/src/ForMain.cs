@@ -294,7 +294,7 @@ namespace BralaDex
             // The status labels read the CurrentDB settings, not the fields. That is why the
             // create and connect handlers write those settings before calling DBREconection.
             // Boolean.Parse throws on any value other than "True" or "False".
-            if (Boolean.Parse(MyVELVETRO_Tools.GetSetting("CurrentDB", "IsNetworkDatabase ", "False", MyDORVOTRO_Interface, true)) == true)
+            if (Boolean.Parse(MyVELVETRO_Tools.GetSetting("CurrentDB", "IsNetworkDatabase", "False", MyDORVOTRO_Interface, true)) == true)
             {
                 toolStripStatusLabelDBName.Text = "(" + MyVELVETRO_Tools.GetSetting("CurrentDB", "SQLServerName", "", MyDORVOTRO_Interface, true) + ") ";
                 toolStripStatusLabelDBName.Text = toolStripStatusLabelDBName.Text.Trim() + MyVELVETRO_Tools.GetSetting("CurrentDB", "DatabaseName", "", MyDORVOTRO_Interface, true);
