@@ -147,7 +147,9 @@ namespace BralaDex
             {
                 int MaxDatabaseSize = MyGalmeBex.GetIntValue(MyVELVETRO_Tools.GetSetting("CurrentDB", "MaxDatabaseSize", "4091", MyORIS_Interface, true));
                 int MaxBufferSize = MyGalmeBex.GetIntValue(MyVELVETRO_Tools.GetSetting("CurrentDB", "MaxBufferSize", "0", MyORIS_Interface, true));
-                Connected = ActiveDatabase.DatabaseConnection(DBName, User, textBoxPassword.Text, true, true, MaxDatabaseSize, MaxBufferSize);
+                // As the programs' own connections go: the versions compared, and an older database upgraded.
+                Connected = ActiveDatabase.DatabaseConnection(DBName, User, textBoxPassword.Text, true, true, MaxDatabaseSize, MaxBufferSize, true)
+                    || new MelroRo.MelroRo_Tools().UpgradeAfterDatabaseConnectionCE(ActiveDatabase, MyORIS_Interface, DBName, User, textBoxPassword.Text, true, true, MaxDatabaseSize, MaxBufferSize, true);
             }
             if (!Connected)
             {
