@@ -1,0 +1,101 @@
+using System;
+using System.Data.SqlServerCe;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BralaDex;
+using OA_InterfaceOptions;
+using Xunit;
+
+namespace Tests
+{
+    // The main program's database jobs, behind the licence check, with a database "Firm" on the SQL Server replacement.
+    [Collection("HASP_Tools")]
+    public class DatabaseJobsTests : IDisposable
+    {
+        readonly string Folder = Path.Combine(Path.GetTempPath(), "DatabaseJobs_" + Guid.NewGuid().ToString("N"));
+        readonly Server Sql;
+        readonly string ServerName;
+
+        public DatabaseJobsTests()
+        {
+            Directory.CreateDirectory(Folder);
+            File.Copy(Path.Combine(MainWindow.InstallFolder, "InitDatabaseEntrepreneurialEn.sdf"), Path.Combine(Folder, "Firm.mdf"));
+            Sql = new Server("SqlServer", Folder);
+            ServerName = "127.0.0.1," + new Uri(Sql.Url).Port;
+        }
+
+        public void Dispose()
+        {
+            Sql.Dispose();
+            try { Directory.Delete(Folder, true); } catch { }
+        }
+
+        // File > Create new database > Network: the status bar and the next start's reading of the settings.
+        [Fact]
+        public void AServerDatabaseConnectedToStaysTheCurrentOne()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Window.Answer = Dialog =>
+                {
+                    if (!(Dialog is FormConnectToDatabase)) return false;
+                    Dialog.Controls["textBoxSQLServer"].Text = ServerName;
+                    Dialog.Controls["textBoxDatabaseName"].Text = "Firm";
+                    ((CheckBox)Dialog.Controls["checkBoxWindowsAuthentication"]).Checked = false;
+                    Dialog.Controls["textBoxDatabaseUserName"].Text = "sa";
+                    Dialog.BeginInvoke((Action)delegate
+                    {
+                        Window.ActiveDatabase.DBCeConnection.Close();
+                        MainWindow.KeyLoggedIn();
+                        ((Button)Dialog.Controls["buttonOK"]).PerformClick();
+                    });
+                    return true;
+                };
+                Window.Call("networkToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Equal("(" + ServerName + ")Firm", ((ToolStripStatusLabel)Window.Field("toolStripStatusLabelDBName")).Text);
+
+                // as the start reads them (ForMain's ClassInterfaceDB): network, name, server, SQL user
+                object InterfaceDB = Window.Field("MyClassInterfaceDB");
+                object[] Read = { false, 0, "", "", "", false, "", "", 0, 0, Window.Field("MyORIS_Interface"), "" };
+                Assert.True((bool)InterfaceDB.GetType().GetMethod("GetCurrentDatabasePropertiesFromUI").Invoke(InterfaceDB, Read));
+                Assert.Equal(new object[] { true, "Firm", ServerName, "sa" }, new[] { Read[0], Read[2], Read[4], Read[6] });
+            }
+        }
+
+        // The database list's Delete record with two local databases and the server one chosen: FormDeleteDatabases is
+        // answered Delete (once for the local ones, once for the server one), and the list is read again.
+        [Fact]
+        public void DatabasesChosenInTheListAreDeletedThroughFormDeleteDatabases()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                ORIS_Interface Interface = (ORIS_Interface)Window.Field("MyORIS_Interface");
+                foreach (string Name in new[] { "First", "Second" })
+                    File.Copy(Path.Combine(MainWindow.InstallFolder, "InitDatabasePublicEn.sdf"), MainWindow.DataFile(Name));
+                SqlCeCommand Link = new SqlCeCommand("INSERT INTO [NetworkDatabases] ([SQL Server],[Windows Authentication],[SQL User],[SQL Password],[Database name]) VALUES (@Server,0,'sa',@Password,'Firm')", Interface.InterfaceDBConnection);
+                Link.Parameters.AddWithValue("@Server", ServerName);
+                Link.Parameters.AddWithValue("@Password", new GalmeBex.ORIS_Tools().EncreptPassword(""));
+                Link.ExecuteNonQuery();
+
+                FormDataBases List = new FormDataBases(Interface, OAFormShowModeENUM.MDIChildForm, -1, "", false);
+                List.Show();
+                Application.DoEvents();
+                DataGridView Grid = (DataGridView)List.Controls["dataGridViewDatabases"];
+                foreach (DataGridViewRow Row in Grid.Rows)
+                    Row.Selected = Row.Cells["Database name"].Value.ToString() != Window.DatabaseName;
+                Window.Answer = Dialog =>
+                {
+                    if (!(Dialog is FormDeleteDatabases)) return false;
+                    Dialog.BeginInvoke((Action)(() => ((Button)Dialog.Controls["buttonDelete"]).PerformClick()));
+                    return true;
+                };
+                ((MenuStrip)List.Controls["menuStrip1"]).Items.Cast<ToolStripMenuItem>().Single().DropDownItems[0].PerformClick();
+
+                Assert.False(File.Exists(MainWindow.DataFile("First")) || File.Exists(MainWindow.DataFile("Second")) || File.Exists(Path.Combine(Folder, "Firm.mdf")), string.Join("\n", Window.Messages));
+                Assert.Equal(new[] { Window.DatabaseName }, Grid.Rows.Cast<DataGridViewRow>().Select(Row => Row.Cells["Database name"].Value.ToString()));
+                List.Dispose();
+            }
+        }
+    }
+}
