@@ -39,14 +39,16 @@ namespace OA_InterfaceOptions
         public int BuildNumber;
 
         /// <summary>
-        /// Index in GlobalRM of the dictionary of DLLName, -1 when there is none.
+        /// Index in GlobalRM of the dictionary of DLLName ("DLLName.Dictionary", or a library's
+        /// "DORVOTRO_DLLName.Dictionary" from DORVOTRO_DLLName.dll), -1 when there is none.
         /// </summary>
         public int GetGlobalRM_IndexByName(string DLLName)
         {
             if (GlobalRM == null || DLLName == null) return -1;
             for (int i = 0; i < GlobalRM.Length; i++)
             {
-                if (GlobalRM[i] != null && String.Compare(GlobalRM[i].BaseName, DLLName.Trim() + ".Dictionary", true) == 0) return i;
+                if (GlobalRM[i] != null && (String.Compare(GlobalRM[i].BaseName, DLLName.Trim() + ".Dictionary", true) == 0
+                    || String.Compare(GlobalRM[i].BaseName, "DORVOTRO_" + DLLName.Trim() + ".Dictionary", true) == 0)) return i;
             }
             return -1;
         }
