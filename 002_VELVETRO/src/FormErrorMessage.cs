@@ -146,11 +146,12 @@ namespace VELVETRO
 				ResourceDLL = DLL_Name.IndexOf(".") == -1 ? DLL_Name + ".Dictionary" : DLL_Name;
 			}
 
-			// Only the first resource manager whose trimmed BaseName matches is used; with no
-			// match the text is returned untranslated.
+			// Only the first resource manager whose trimmed BaseName matches (a library's with or
+			// without the DORVOTRO_ prefix of its file) is used; with no match the text is returned
+			// untranslated.
 			for (int i = 0; i < MyDORVOTRO_Interface.GlobalRM.Length; i++)
 			{
-				if (MyDORVOTRO_Interface.GlobalRM[i].BaseName.ToString().Trim() == ResourceDLL)
+				if (MyDORVOTRO_Interface.GlobalRM[i].BaseName.ToString().Trim() == ResourceDLL || MyDORVOTRO_Interface.GlobalRM[i].BaseName.ToString().Trim() == "DORVOTRO_" + ResourceDLL)
 				{
 					string TranslationTemp = MyVELVETRO_Tools.TranslateString(SourceString, MyDORVOTRO_Interface.GlobalRM[i], DateTimeFormat, DateFormat);
 
