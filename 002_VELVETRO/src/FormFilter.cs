@@ -603,7 +603,7 @@ namespace VELVETRO
                 string lOrAnd = pOrAnd;
                 try
                 {
-                    lOrAnd = LocRM.GetString(pOrAnd);
+                    lOrAnd = LocRM.GetString(pOrAnd) ?? pOrAnd;
                 }
                 catch { }
                 dataGridView1.Rows[CurrRow].Cells[pColumnCount + 2].Value = lOrAnd;
@@ -1438,7 +1438,7 @@ namespace VELVETRO
 							lCriteria = LocRM.GetString(CriteriaSet[i]);
                         }
 						catch { }
-						if (lCriteria == "") { lCriteria = CriteriaSet[i]; }
+						if (String.IsNullOrEmpty(lCriteria)) { lCriteria = CriteriaSet[i]; }
                         CriteriaSetTranslated[i] = lCriteria.Trim();
                         comboBox1.comboBox1.Items.Add(new ComboItem(lCriteria, CriteriaSet[i]));
 					}
@@ -2592,7 +2592,7 @@ namespace VELVETRO
                     lIsNULL = LocRM.GetString("Is null");
                 }
                 catch { }
-                if (lIsNULL == "") { lIsNULL = "Is null"; }
+                if (String.IsNullOrEmpty(lIsNULL)) { lIsNULL = "Is null"; }
 
                 string lIsNotNULL = "";
                 try
@@ -2600,7 +2600,7 @@ namespace VELVETRO
                     lIsNotNULL = LocRM.GetString("Is not null");
                 }
                 catch { }
-                if (lIsNotNULL == "") { lIsNotNULL = "Is not null"; }
+                if (String.IsNullOrEmpty(lIsNotNULL)) { lIsNotNULL = "Is not null"; }
 
                 string lEQUAL = "";
                 try
@@ -2608,7 +2608,7 @@ namespace VELVETRO
                     lEQUAL = LocRM.GetString("Equal");
                 }
                 catch { }
-                if (lEQUAL == "") { lEQUAL = "Equal"; }
+                if (String.IsNullOrEmpty(lEQUAL)) { lEQUAL = "Equal"; }
 
                 for (int index = 0; index < TableForCellFiltering.Rows.Count; index++)
                 {
@@ -3859,7 +3859,7 @@ namespace VELVETRO
                         lCriteria = LocRM.GetString(CriteriaSet[i]);
                     }
                     catch { }
-                    if (lCriteria == "") { lCriteria = CriteriaSet[i]; }
+                    if (String.IsNullOrEmpty(lCriteria)) { lCriteria = CriteriaSet[i]; }
                     CriteriaSetTranslated[i] = lCriteria.Trim();
                     toolStripComboBoxAddFilter.Items.Add(new ComboItem(lCriteria, CriteriaSet[i]));
                     toolStripComboBox1.Items.Add(new ComboItem(lCriteria, CriteriaSet[i]));

@@ -254,7 +254,7 @@ namespace VELVETRO
             try
             {
                 // A missing resource or a lookup error leaves AllCols as the English text.
-                AllCols = rm.GetString("-- All column --");
+                AllCols = rm.GetString("-- All column --") ?? AllCols;
             }
             catch 
             {

@@ -312,7 +312,7 @@ namespace VELVETRO
             {
                 if (LocRM != null)
                 {
-                    lHeadrText = LocRM.GetString("Sort");
+                    lHeadrText = LocRM.GetString("Sort") ?? lHeadrText;
                 }
             }
             catch { }
@@ -326,7 +326,7 @@ namespace VELVETRO
             {
                 if (LocRM != null)
                 {
-                    lHeadrText = LocRM.GetString("Asc/Des");
+                    lHeadrText = LocRM.GetString("Asc/Des") ?? lHeadrText;
                 }
             }
             catch { }
@@ -341,7 +341,7 @@ namespace VELVETRO
             {
                 if (LocRM != null)
                 {
-                    lHeadrText = LocRM.GetString("Column name");
+                    lHeadrText = LocRM.GetString("Column name") ?? lHeadrText;
                 }
             }
             catch { }
