@@ -179,8 +179,8 @@ namespace JaldaDor
             {
                 Form CurFrm = this.ActiveMdiChild;
                 // Setting the active child to null and back re-runs MDI activation for the same
-                // form, so its merged menus and toolbars are merged again.
-                this.ActivateMdiChild(null);
+                // form, so its merged menus and toolbars are merged again. Mono's MdiClient takes no null child (NullReferenceException).
+                try { this.ActivateMdiChild(null); } catch (NullReferenceException) { }
                 this.ActivateMdiChild(CurFrm);
             }
         }

@@ -1250,7 +1250,8 @@ namespace BralaDex
                 Form ActiveForm = ActiveMdiChild;
                 // Activating null and then the same form makes OnMdiChildActivate run again. That
                 // redoes the merge and translates the toolstrips and menu into the new language.
-                ActivateMdiChild(null);
+                // Mono's MdiClient takes no null child (NullReferenceException).
+                try { ActivateMdiChild(null); } catch (NullReferenceException) { }
                 ActivateMdiChild(ActiveForm);
             }
         }

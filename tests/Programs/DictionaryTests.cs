@@ -18,13 +18,14 @@ namespace Tests
             using (MainWindow Window = new MainWindow())
             {
                 Assert.Equal("ka-GE", Thread.CurrentThread.CurrentUICulture.Name);
-                Window.Call("englishToolStripMenuItem_Click", null, EventArgs.Empty);
-                Assert.Equal("", new VELVETRO_Tools().GetSetting("Main form", "Current language", "ka-GE", (OA_InterfaceOptions.ORIS_Interface)Window.Field("MyORIS_Interface"), false));
-                Assert.Equal(CultureInfo.InvariantCulture, Thread.CurrentThread.CurrentUICulture);
-
                 DataTable Tasks = ((DataTreeGridView)Window.Field("dataTreeGridViewTasks")).SourceDataTable;
                 foreach (string FormName in new[] { "FormAccounts", "FormDictionary", "FormMacros" })
                     Window.Call("RealLaunchForm", Tasks.Rows.IndexOf(Tasks.Select("FormName = '" + FormName + "'")[0]));
+
+                // the switch translates the open screens and activates the active one again
+                Window.Call("englishToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Equal("", new VELVETRO_Tools().GetSetting("Main form", "Current language", "ka-GE", (OA_InterfaceOptions.ORIS_Interface)Window.Field("MyORIS_Interface"), false));
+                Assert.Equal(CultureInfo.InvariantCulture, Thread.CurrentThread.CurrentUICulture);
                 Assert.DoesNotContain(Window.Messages, Message => Message.Contains("Hey programmer"));
             }
         }
