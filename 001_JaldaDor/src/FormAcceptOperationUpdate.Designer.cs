@@ -21,6 +21,7 @@ namespace JaldaDor
             this.oucComboButtonComment = new VELVETRO.OUCComboButton();
             this.label15 = new System.Windows.Forms.Label();
             this.textBoxDocumentNumber = new System.Windows.Forms.NumericUpDown();
+            this.dateTimePickerTransactionDate = new System.Windows.Forms.DateTimePicker();
             this.label13 = new System.Windows.Forms.Label();
             this.toolStripButtonAddNewItem = new System.Windows.Forms.ToolStripButton();
             this.toolStripButtonUpdateItem = new System.Windows.Forms.ToolStripButton();
@@ -161,6 +162,10 @@ namespace JaldaDor
             this.textBoxDocumentNumber.Location = new System.Drawing.Point(10, 166);
             this.textBoxDocumentNumber.Size = new System.Drawing.Size(400, 21);
             tabPageDocument.Controls.Add(this.textBoxDocumentNumber);
+            this.dateTimePickerTransactionDate.Name = "dateTimePickerTransactionDate";
+            this.dateTimePickerTransactionDate.Location = new System.Drawing.Point(420, 166);
+            this.dateTimePickerTransactionDate.Size = new System.Drawing.Size(400, 21);
+            tabPageDocument.Controls.Add(this.dateTimePickerTransactionDate);
             this.label13.Name = "label13";
             this.label13.Location = new System.Drawing.Point(10, 192);
             this.label13.Size = new System.Drawing.Size(400, 21);
@@ -616,6 +621,8 @@ namespace JaldaDor
             this.toolStripButtonUpdateItem.Click += this.toolStripButtonUpdateItem_Click;
             this.toolStripButtonDeleteItem.Click += this.toolStripButtonDeleteItem_Click;
             this.textBoxDocumentNumber.ValueChanged += this.textBoxDocumentNumber_ValueChanged;
+            this.dateTimePickerTransactionDate.ValueChanged += this.dateTimePickerTransactionDate_ValueChanged;
+            this.dateTimePickerTransactionDate.Leave += this.dateTimePickerTransactionDate_Leave;
             this.oucComboButtonCurrency.OUCComboButtonChanged += this.oucComboButtonCurrency_OUCComboButtonChanged;
             this.checkBoxIsRateFixed.CheckedChanged += this.checkBoxIsRateFixed_CheckedChanged;
             this.toolStripButtonAddItem.Click += this.toolStripButtonAddItem_Click;
