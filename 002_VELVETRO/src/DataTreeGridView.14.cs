@@ -529,7 +529,7 @@ namespace VELVETRO
             // "typeInternal" field of the .NET Framework's HitTestInfo is read by name to tell a
             // row-resize hit apart from a cell hit. A double-click on a row border is ignored.
             FieldInfo test = hit.GetType().GetField("typeInternal", BindingFlags.NonPublic | BindingFlags.Instance);
-            string Result = test.GetValue(hit).ToString();
+            string Result = (test != null ? test.GetValue(hit) : hit.Type).ToString();
 
             if (Result.Equals("RowResizeTop") || Result.Equals("RowResizeBottom"))
                 return;
@@ -554,7 +554,7 @@ namespace VELVETRO
             Point point = treeGridView1.PointToClient(Cursor.Position);
             DataGridView.HitTestInfo hit = treeGridView1.HitTest(point.X, point.Y);
             FieldInfo test = hit.GetType().GetField("typeInternal", BindingFlags.NonPublic | BindingFlags.Instance);
-            string Result = test.GetValue(hit).ToString();
+            string Result = (test != null ? test.GetValue(hit) : hit.Type).ToString();
             contextMenuStrip2.Show(this, new Point(point.X, point.Y));
         }
 
