@@ -8757,13 +8757,19 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[Field],[Field],'','',0,'','',NULL,0,0,0,0,0,0,'','' FROM [OA_Views],
 (SELECT 1 AS [N],'SequenceNumber' AS [Field] UNION ALL SELECT 2,'Bank code' UNION ALL SELECT 3,'Bank name')
 WHERE [ViewName]='ViewOA_DebitorCreditorBankAccounts';
--- a person's or organisation's city and register parent account (Person and Organization GetProperties read them from their views)
+-- a person's or organisation's city and register parent account (Person, Organization and DebitorCreditor GetProperties read them from their views)
 UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[OA_City1].[Name] AS [City],[OA_Accounts1].[Account] AS [Register parent account]
-FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_City] AS [OA_City1] ON [OA_City1].[OA_CityID]=[V].[OA_CityID] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[V].[OA_AccountsID]' WHERE [ViewName] IN ('ViewOA_Person','ViewOA_Organizations');
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_City] AS [OA_City1] ON [OA_City1].[OA_CityID]=[V].[OA_CityID] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[V].[OA_AccountsID]' WHERE [ViewName] IN ('ViewOA_Person','ViewOA_Organizations','ViewOA_DebitorCreditors');
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
 SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[Field],[Field],'','',0,'','',NULL,0,0,0,0,0,0,'','' FROM [OA_Views],
 (SELECT 1 AS [N],'City' AS [Field] UNION ALL SELECT 2,'Register parent account')
-WHERE [ViewName] IN ('ViewOA_Person','ViewOA_Organizations');
+WHERE [ViewName] IN ('ViewOA_Person','ViewOA_Organizations','ViewOA_DebitorCreditors');
+-- whether a debitor/creditor is a person, as the Debitor/Creditors list reads it to open the person's or the organisation's screen (FormDebitorCreditors CallFormUpdate)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[V].[IsPerson] AS [Is person]
+FROM (' || [ViewDeclaration] || ') AS [V]' WHERE [ViewName]='ViewOA_DebitorCreditors';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+1,0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+1,'Is person','Is person','','',0,'','',NULL,0,0,0,0,0,0,'','' FROM [OA_Views]
+WHERE [ViewName]='ViewOA_DebitorCreditors';
 -- a document's entries with the account of the main entry they correspond to, as the document controllers read them (CorrOA_AccountsID, Correspondent account)
 UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[OA_Entries1].[OA_AccountsID] AS [CorrOA_AccountsID],[OA_Accounts1].[Account] AS [Correspondent account]
 FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_Entries] AS [OA_Entries1] ON [OA_Entries1].[OA_EntriesID]=[V].[MainEntryID] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[OA_Entries1].[OA_AccountsID]' WHERE [ViewName]='ViewOA_TransactionEntries';
