@@ -115,6 +115,14 @@ namespace Tests
             return Result;
         }
 
+        // Opens a screen through its task menu row, as a click on the row does; returns the screen.
+        public Form Open(string FormName)
+        {
+            System.Data.DataTable Tasks = ((VELVETRO.DataTreeGridView)Field("dataTreeGridViewTasks")).SourceDataTable;
+            Call("RealLaunchForm", Tasks.Rows.IndexOf(Tasks.Select("FormName = '" + FormName + "'")[0]));
+            return Form.ActiveMdiChild;
+        }
+
         public OA_BusinessObject.DataBase ActiveDatabase
         {
             get { return (OA_BusinessObject.DataBase)Field("ActiveDatabase"); }
