@@ -8763,12 +8763,14 @@ FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_City] AS [OA_City1] ON [
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
 SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[Field],[Field],'','',0,'','',NULL,0,0,0,0,0,0,'','' FROM [OA_Views],
 (SELECT 1 AS [N],'City' AS [Field] UNION ALL SELECT 2,'Register parent account')
-WHERE [ViewName] IN ('ViewOA_Person','ViewOA_Organizations','ViewOA_DebitorCreditors');
--- whether a debitor/creditor is a person, as the Debitor/Creditors list reads it to open the person's or the organisation's screen (FormDebitorCreditors CallFormUpdate)
+WHERE [ViewName] IN ('ViewOA_Person','ViewOA_Organizations');
+-- whether a debitor/creditor is a person, as the Debitor/Creditors list reads it to open the person's or the organisation's screen (FormDebitorCreditors CallFormUpdate);
+-- its fields with their related tables, as the balances and turnover build the view from them (ConstructSQLForView)
 UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[V].[IsPerson] AS [Is person]
 FROM (' || [ViewDeclaration] || ') AS [V]' WHERE [ViewName]='ViewOA_DebitorCreditors';
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
-SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+1,0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+1,'Is person','Is person','','',0,'','',NULL,0,0,0,0,0,0,'','' FROM [OA_Views]
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,0,0,0,0,'','' FROM [OA_Views],
+(SELECT 1 AS [N],'City' AS [Description],'OA_CityID' AS [Field],'Name' AS [RelatedField],'OA_City' AS [RelatedTable] UNION ALL SELECT 2,'Register parent account','OA_AccountsID','Account','OA_Accounts' UNION ALL SELECT 3,'Is person','IsPerson','','') AS [X]
 WHERE [ViewName]='ViewOA_DebitorCreditors';
 -- a document's entries with the account of the main entry they correspond to, as the document controllers read them (CorrOA_AccountsID, Correspondent account)
 UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[OA_Entries1].[OA_AccountsID] AS [CorrOA_AccountsID],[OA_Accounts1].[Account] AS [Correspondent account]
