@@ -246,6 +246,10 @@ INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[Value
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (68,53,'Payed excise account','');
 -- Cash desk
 INSERT INTO [OA_TaskMenu] ([ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (1,1,1,117,'Retail sale (touch screen)','JaldaDor','FormCashDeskOperationWithImages',NULL,NULL);
+-- Administration: MelroRo's users, departments and parameters screens
+INSERT INTO [OA_TaskMenu] ([ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (119,1,1,4,'Users','MelroRo','FormUsers',NULL,NULL);
+INSERT INTO [OA_TaskMenu] ([ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (119,1,1,5,'Departments','MelroRo','FormDepartments',NULL,NULL);
+INSERT INTO [OA_TaskMenu] ([ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (119,1,1,6,'Parameters','MelroRo','FormParameters',NULL,NULL);
 -- Templates (issue 13)
 -- the salary period the salary screens read from row 1, with the accrued table's columns as CreateDB_FromWOB fills them
 INSERT INTO [OA_SalaryParameters] ([OA_SalaryParametersID],[Year],[Month],[ReportNumber],[MonthWorkingDays],[MonthWorkingDaysColumnInAccruedTable],[WorkedDaysColumnInAccruedTable])

@@ -43,7 +43,7 @@ namespace JaldaDor
 
             foreach (String Path in Folders)
             {
-                Str1 = Path.Substring(Path.LastIndexOf("\\") + 1);
+                Str1 = System.IO.Path.GetFileName(Path);
                 try
                 {
                     CI = new CultureInfo(Str1, false);
@@ -828,7 +828,10 @@ namespace JaldaDor
 
                 try
                 {
-                    MyForm = Activator.CreateInstance(type, new object[] { OAFormShowModeENUM.MDIChildForm, ActiveDatabase, MyORIS_Interface }) as Form;
+                    // As a C# call with these three arguments: the constructor that takes just them, or else the one whose
+                    // further parameters are optional, with their defaults.
+                    object[] Arguments = new object[] { OAFormShowModeENUM.MDIChildForm, ActiveDatabase, MyORIS_Interface };
+                    MyForm = (type.GetConstructor(Type.GetTypeArray(Arguments)) != null ? Activator.CreateInstance(type, Arguments) : Activator.CreateInstance(type, BindingFlags.OptionalParamBinding | BindingFlags.Public | BindingFlags.Instance | BindingFlags.CreateInstance, null, Arguments, null)) as Form;
                     if (MyForm != null)
                     {
                         MyForm.MdiParent = this;

@@ -167,7 +167,8 @@ namespace Tests
                 try
                 {
                     Form form;
-                    try { form = (Form)Activator.CreateInstance(type, OAFormShowModeENUM.MDIChildForm, db, face); }
+                    object[] args = { OAFormShowModeENUM.MDIChildForm, db, face }; // as ForMain: the three, or with the optional parameters' defaults
+                    try { form = (Form)(type.GetConstructor(Type.GetTypeArray(args)) != null ? Activator.CreateInstance(type, args) : Activator.CreateInstance(type, BindingFlags.OptionalParamBinding | BindingFlags.Public | BindingFlags.Instance | BindingFlags.CreateInstance, null, args, null)); }
                     catch (MissingMethodException) { form = (Form)Activator.CreateInstance(type, db, face); } // ForMain's second call
                     if (!form.IsDisposed) form.Show();
                     Application.DoEvents();
