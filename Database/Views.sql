@@ -6840,13 +6840,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (133,'OA_TaskMenu','ViewOA_TaskMenu','ViewOA_TaskMenu','SELECT [OA_TaskMenu].[OA_TaskMenuID] AS [OA_TaskMenuID],[OA_TaskMenu].[OA_StylesID] AS [OA_StylesID],[OA_TaskMenu].[ViewName] AS [ViewName],[OA_TaskMenu].[IsDefault] AS [IsDefault],[OA_TaskMenu].[Leaf] AS [Leaf],[OA_TaskMenu].[ViewUpdateOA_MacrosID] AS [ViewUpdateOA_MacrosID],[OA_TaskMenu].[ParentID] AS [ParentID],[OA_TaskMenu].[MenuText] AS [MenuText],[OA_TaskMenu].[DLL] AS [DLL],[OA_TaskMenu].[FormName] AS [FormName],[OA_TaskMenu].[OA_MacrosID] AS [OA_MacrosID],[OA_TaskMenu].[GUID] AS [GUID],[OA_TaskMenu].[SequenceNumber] AS [SequenceNumber],[OA_TaskMenu].[Image] AS [Image],[OA_TaskMenu].[Level] AS [Level],[OA_TaskMenu].[ViewName] AS [View name],
         [OA_Styles1].[TableName] AS [Grouping table],[OA_Styles1].[Description] AS [Grouping description],[OA_TaskMenu].[IsDefault] AS [Is default],
         [OA_TaskMenu1].[GUID] AS [Parent GUID],
-        [OA_Macros1].[Name] AS [View update Macro]
-FROM [OA_Macros] AS [OA_Macros1] RIGHT JOIN 
+        [OA_Macros1].[Name] AS [View update Macro],
+        [OA_TaskMenu].[MenuText] AS [Menu text],[OA_TaskMenu].[FormName] AS [Form name],[OA_Macros2].[Name] AS [Macro],[OA_Macros2].[MacroType] AS [Macro type]
+FROM [OA_Macros] AS [OA_Macros2] RIGHT JOIN 
+   ([OA_Macros] AS [OA_Macros1] RIGHT JOIN 
                ([OA_TaskMenu] AS [OA_TaskMenu1] RIGHT JOIN 
            ([OA_Styles] AS [OA_Styles1] RIGHT JOIN [OA_TaskMenu]
       ON [OA_Styles1].[OA_StylesID]=[OA_TaskMenu].[OA_StylesID]) 
           ON [OA_TaskMenu1].[OA_TaskMenuID]=[OA_TaskMenu].[ParentID]) 
-              ON [OA_Macros1].[OA_MacrosID]=[OA_TaskMenu].[ViewUpdateOA_MacrosID]',0,'JaldaDor',0,1);
+              ON [OA_Macros1].[OA_MacrosID]=[OA_TaskMenu].[ViewUpdateOA_MacrosID]) 
+                  ON [OA_Macros2].[OA_MacrosID]=[OA_TaskMenu].[OA_MacrosID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (133,1,0,0,0,'OA_TaskMenuID','OA_TaskMenuID','','',1,'','',NULL,0),
 (133,2,0,0,1,'OA_StylesID','OA_StylesID','','',0,'','',NULL,0),
@@ -6868,7 +6871,11 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (133,18,0,0,17,'Grouping description','OA_StylesID','','0635e949-b478-4a15-98b8-e6789f793a3c',0,'Description','OA_Styles',0,0),
 (133,19,0,0,18,'Is default','IsDefault','','e3c6ef67-37c2-497e-a6c3-a863415166bf',0,'','',0,0),
 (133,20,0,0,19,'Parent GUID','ParentID','','a444babd-1da3-46eb-8912-cea8d3657aab',0,'GUID','OA_TaskMenu',0,1),
-(133,21,0,0,20,'View update Macro','ViewUpdateOA_MacrosID','','f5141e1e-e7a9-4e29-9480-78a3b6b0cc2f',0,'Name','OA_Macros',0,0);
+(133,21,0,0,20,'View update Macro','ViewUpdateOA_MacrosID','','f5141e1e-e7a9-4e29-9480-78a3b6b0cc2f',0,'Name','OA_Macros',0,0),
+(133,22,0,0,21,'Menu text','MenuText','','',0,'','',0,0),
+(133,23,0,0,22,'Form name','FormName','','',0,'','',0,0),
+(133,24,0,0,23,'Macro','OA_MacrosID','','',0,'Name','OA_Macros',0,0),
+(133,25,0,0,24,'Macro type','OA_MacrosID','','',0,'MacroType','OA_Macros',0,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (134,'OA_Entries','ViewOA_TransactionEntries','ViewOA_TransactionEntries','SELECT [OA_Entries].[OA_EntriesID] AS [OA_EntriesID],[OA_Entries].[Comment] AS [Comment],[OA_Entries].[OA_SalaryResultsID] AS [OA_SalaryResultsID],[OA_Entries].[RelatedOA_TransactionsID] AS [RelatedOA_TransactionsID],[OA_Entries].[BudgetTransactionDate] AS [BudgetTransactionDate],[OA_Entries].[OA_ManagerialEntriesIDCommitment] AS [OA_ManagerialEntriesIDCommitment],[OA_Entries].[OA_CostUnitIDApprovedBudget] AS [OA_CostUnitIDApprovedBudget],[OA_Entries].[OA_BudgetID] AS [OA_BudgetID],[OA_Entries].[OA_AgreementsID] AS [OA_AgreementsID],[OA_Entries].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Entries].[OA_AccountsID] AS [OA_AccountsID],[OA_Entries].[OA_TransactionsID] AS [OA_TransactionsID],[OA_Entries].[SequenceNumber] AS [SequenceNumber],[OA_Entries].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Entries].[MainEntryID] AS [MainEntryID],[OA_Entries].[InternalTurnOver] AS [InternalTurnOver],[OA_Entries].[TransferWithinCostCentreGroup] AS [TransferWithinCostCentreGroup],[OA_Entries].[RelatedOA_EntriesID] AS [RelatedOA_EntriesID],[OA_Entries].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Entries].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Entries].[IsReverseEntry] AS [IsReverseEntry],[OA_Entries].[TransactionDate] AS [TransactionDate],[OA_Entries].[Delay] AS [Delay],[OA_Entries].[DocumentalConfirm] AS [DocumentalConfirm],[OA_Entries].[DocumentNumber] AS [DocumentNumber],[OA_Entries].[Amount] AS [Amount],[OA_Entries].[OA_TransactionTypesID] AS [OA_TransactionTypesID],[OA_Entries].[Equivalent] AS [Equivalent],[OA_Entries].[Equivalent2] AS [Equivalent2],[OA_Entries].[WOB_RelatedDocNumber] AS [WOB_RelatedDocNumber],[OA_Entries].[Quantity] AS [Quantity],[OA_Entries].[Stock] AS [Stock],[OA_Entries].[StockRegisterRate] AS [StockRegisterRate],[OA_Entries].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Entries].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[OA_Entries].[StockAvailable] AS [StockAvailable],[OA_Entries].[IsRateFixed] AS [IsRateFixed],[OA_Entries].[Rate] AS [Rate],[OA_Entries].[Rate2] AS [Rate2],[OA_Entries].[MainEntry] AS [MainEntry],[OA_Entries].[Memorial] AS [Memorial],[OA_Entries].[AmountCalculationType] AS [AmountCalculationType],[OA_Entries].[ActionInCaseDisbalance] AS [ActionInCaseDisbalance],[OA_Entries].[RelatedSequenceNumber] AS [RelatedSequenceNumber],[OA_Entries].[FieldBoolean] AS [FieldBoolean],[OA_Entries].[RelatedOA_TransactionsID] AS [Related OA_TransactionsID],
         [OA_Transactions1].[DocumentNumber] AS [Related document number],
         [OA_ManagerialEntries1].[OA_TransactionsID] AS [OA_TransactionsIDCommitment],
