@@ -446,7 +446,10 @@ namespace VELVETRO
 
         private void FormGroupTool_Resize(object sender, EventArgs e)
         {
-            ResizeLastColumn();
+            // The font scaling at the end of InitializeComponent resizes the form (under Mono, or where the
+            // font differs from the designer's) before init() has inserted the columns.
+            if (dataGridView1.ColumnCount > 2)
+                ResizeLastColumn();
         }
 
 
