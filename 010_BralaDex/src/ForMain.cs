@@ -226,6 +226,8 @@ namespace BralaDex
             }
             catch
             {
+                // the abort that ends the thread leaves the window open under Mono
+                if (myFormHASPDetection != null) myFormHASPDetection.Dispose();
             }
         }
         
@@ -294,7 +296,7 @@ namespace BralaDex
             // The status labels read the CurrentDB settings, not the fields. That is why the
             // create and connect handlers write those settings before calling DBREconection.
             // Boolean.Parse throws on any value other than "True" or "False".
-            if (Boolean.Parse(MyVELVETRO_Tools.GetSetting("CurrentDB", "IsNetworkDatabase ", "False", MyDORVOTRO_Interface, true)) == true)
+            if (Boolean.Parse(MyVELVETRO_Tools.GetSetting("CurrentDB", "IsNetworkDatabase", "False", MyDORVOTRO_Interface, true)) == true)
             {
                 toolStripStatusLabelDBName.Text = "(" + MyVELVETRO_Tools.GetSetting("CurrentDB", "SQLServerName", "", MyDORVOTRO_Interface, true) + ") ";
                 toolStripStatusLabelDBName.Text = toolStripStatusLabelDBName.Text.Trim() + MyVELVETRO_Tools.GetSetting("CurrentDB", "DatabaseName", "", MyDORVOTRO_Interface, true);
@@ -737,9 +739,9 @@ namespace BralaDex
             // Items merged from the previously active child are taken back first, or they would
             // stay on the main toolstrips after switching children. The operation period strip is
             // never merged.
-            ToolStripManager.RevertMerge(toolStripAction);
-            ToolStripManager.RevertMerge(toolStripTools);
-            ToolStripManager.RevertMerge(toolStripMiscellaneous);
+            // A strip with nothing merged into it has nothing to revert: .NET returns false, Mono throws.
+            foreach (ToolStrip Strip in new ToolStrip[] { toolStripAction, toolStripTools, toolStripMiscellaneous })
+                try { ToolStripManager.RevertMerge(Strip); } catch (ArgumentNullException) { }
 
             if (ActiveMdiChild != null)
             {
