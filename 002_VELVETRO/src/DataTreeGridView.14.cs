@@ -528,8 +528,9 @@ namespace VELVETRO
             // The public HitTestInfo.Type has no value for the row divider, so the non-public
             // "typeInternal" field of the .NET Framework's HitTestInfo is read by name to tell a
             // row-resize hit apart from a cell hit. A double-click on a row border is ignored.
+            // Mono's HitTestInfo has no such field: its hits are taken as cell hits.
             FieldInfo test = hit.GetType().GetField("typeInternal", BindingFlags.NonPublic | BindingFlags.Instance);
-            string Result = test.GetValue(hit).ToString();
+            string Result = Convert.ToString(test?.GetValue(hit));
 
             if (Result.Equals("RowResizeTop") || Result.Equals("RowResizeBottom"))
                 return;

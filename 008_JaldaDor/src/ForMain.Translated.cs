@@ -177,11 +177,9 @@ namespace JaldaDor
         {
             if (this.ActiveMdiChild != null)
             {
-                Form CurFrm = this.ActiveMdiChild;
-                // Setting the active child to null and back re-runs MDI activation for the same
-                // form, so its merged menus and toolbars are merged again.
-                this.ActivateMdiChild(null);
-                this.ActivateMdiChild(CurFrm);
+                // MDI activation is re-run for the same form, so its merged menus and toolbars are merged
+                // again (activating null first throws under Mono).
+                this.OnMdiChildActivate(EventArgs.Empty);
             }
         }
         /// <summary>
