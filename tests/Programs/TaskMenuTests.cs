@@ -1,0 +1,52 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Tests
+{
+    // The main window's task menu, through its own handlers (MainWindow), behind the licence check.
+    [Collection("HASP_Tools")]
+    public class TaskMenuTests
+    {
+        // Each Administration item opens its own screen from the Tasks menu (ChildClick), and a toolbar button
+        // (tsb_Click) by its task's GUID: the row found in the task menu is the row the screen is read from.
+        [Fact]
+        public void AnAdministrationItemOpensItsOwnScreen()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                DataTable Tasks = Window.ActiveDatabase.TaskMenu;
+                foreach (DataRow Row in Tasks.Select("ParentID = 119"))
+                {
+                    Window.Call("ChildClick", new ToolStripMenuItem() { Tag = "0," + Row["OA_TaskMenuID"] + "," }, EventArgs.Empty);
+                    Assert.Equal(Row["FormName"], Window.Form.ActiveMdiChild.GetType().Name);
+                }
+                DataRow Log = Tasks.Select("FormName = 'FormLog'")[0];
+                foreach (Form Screen in Window.Form.MdiChildren) Screen.Close();
+                Window.Call("tsb_Click", new ToolStripButton() { Tag = Log["GUID"] }, EventArgs.Empty);
+                Assert.Equal("FormLog", Window.Form.ActiveMdiChild.GetType().Name);
+            }
+        }
+
+        // The grid's Form options button on a list reads the task menu's view with the columns it names.
+        [Fact]
+        public void FormOptionsOpensOnAListWithNoError()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                DataRow Banks = Window.ActiveDatabase.TaskMenu.Select("FormName = 'FormBanks'")[0];
+                Window.Call("ChildClick", new ToolStripMenuItem() { Tag = "0," + Banks["OA_TaskMenuID"] + "," }, EventArgs.Empty);
+                Window.Messages.Clear();
+                VELVETRO.DataTreeGridView Grid = Window.Form.ActiveMdiChild.Controls.Find("dataTreeGridView1", true).OfType<VELVETRO.DataTreeGridView>().First();
+                Grid.ShowFormOptions();
+                for (int i = 0; i < 5; i++) { System.Threading.Thread.Sleep(100); Application.DoEvents(); }
+                Form Options = Application.OpenForms.OfType<VELVETRO.FormOptions>().FirstOrDefault();
+                Options?.Close();
+                Assert.Empty(Window.Messages);
+                Assert.NotNull(Options);
+            }
+        }
+    }
+}
