@@ -528,6 +528,7 @@ namespace VELVETRO
             // The public HitTestInfo.Type has no value for the row divider, so the non-public
             // "typeInternal" field of the .NET Framework's HitTestInfo is read by name to tell a
             // row-resize hit apart from a cell hit. A double-click on a row border is ignored.
+            // Mono's HitTestInfo has no such field: its public Type is read.
             FieldInfo test = hit.GetType().GetField("typeInternal", BindingFlags.NonPublic | BindingFlags.Instance);
             string Result = (test != null ? test.GetValue(hit) : hit.Type).ToString();
 
