@@ -799,22 +799,23 @@ namespace VELVETRO
             if (PanelName == "Up" || PanelName == "toolStripPanel1")
             {
                 pToolStripPanel1.Join(lCustomToolStrip, P);
+                return;
             }
             if (PanelName == "Left" || PanelName == "toolStripPanel2")
             {
                 pToolStripPanel2.Join(lCustomToolStrip, P);
+                return;
             }
             if (PanelName == "Right" || PanelName == "toolStripPanel3")
             {
                 pToolStripPanel3.Join(lCustomToolStrip, P);
+                return;
             }
             if (PanelName == "Down" || PanelName == "toolStripPanel4")
             {
                 pToolStripPanel4.Join(lCustomToolStrip, P);
+                return;
             }
-            // Mono's Join adds the strip where its own layout puts it (over the first strip of the row), not at P.
-            lCustomToolStrip.Location = P;
-            if (lCustomToolStrip.Parent != null) lCustomToolStrip.Parent.PerformLayout();
         }
 
     }
