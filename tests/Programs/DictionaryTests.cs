@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.Globalization;
 using System.Threading;
 using VELVETRO;
@@ -18,9 +17,8 @@ namespace Tests
             using (MainWindow Window = new MainWindow())
             {
                 Assert.Equal("ka-GE", Thread.CurrentThread.CurrentUICulture.Name);
-                DataTable Tasks = ((DataTreeGridView)Window.Field("dataTreeGridViewTasks")).SourceDataTable;
                 foreach (string FormName in new[] { "FormAccounts", "FormDictionary", "FormMacros" })
-                    Window.Call("RealLaunchForm", Tasks.Rows.IndexOf(Tasks.Select("FormName = '" + FormName + "'")[0]));
+                    Window.Open(FormName);
 
                 // the switch translates the open screens and activates the active one again
                 Window.Call("englishToolStripMenuItem_Click", null, EventArgs.Empty);

@@ -1,4 +1,3 @@
-using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -16,8 +15,7 @@ namespace Tests
         {
             using (MainWindow Window = new MainWindow())
             {
-                DataTable Tasks = ((VELVETRO.DataTreeGridView)Window.Field("dataTreeGridViewTasks")).SourceDataTable;
-                Window.Call("RealLaunchForm", Tasks.Rows.IndexOf(Tasks.Select("FormName = 'FormCostCentre'")[0]));
+                Window.Open("FormCostCentre");
                 Window.Form.Refresh();
                 Assert.Empty(Window.Messages.Where(Message => Message.StartsWith("MessageBoxForm") && !Message.Contains("Hey programmer!")));
                 Form Child = Window.Form.ActiveMdiChild;

@@ -1,4 +1,3 @@
-using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -15,9 +14,7 @@ namespace Tests
         {
             using (MainWindow Window = new MainWindow())
             {
-                DataTable Tasks = ((VELVETRO.DataTreeGridView)Window.Field("dataTreeGridViewTasks")).SourceDataTable;
-                Window.Call("RealLaunchForm", Tasks.Rows.IndexOf(Tasks.Select("FormName = 'FormCostUnit'")[0]));
-                VELVETRO.DataTreeGridView Grid = Window.Form.ActiveMdiChild.Controls.OfType<VELVETRO.DataTreeGridView>().First();
+                VELVETRO.DataTreeGridView Grid = Window.Open("FormCostUnit").Controls.OfType<VELVETRO.DataTreeGridView>().First();
                 Assert.Equal(1, Grid.SourceDataTable.Rows.Count);
                 Grid.ShowFormGroup();
                 Assert.Contains(Window.Messages, Message => Message.StartsWith("FormGroupTool"));
