@@ -583,6 +583,13 @@ namespace VELVETRO
 
         private void treeGridView1_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
+            // An empty image cell is formatted as no image, which .NET's image cell shows as it shows DBNull;
+            // Mono's converts DBNull to an Image and throws while painting.
+            if (e.Value == DBNull.Value && treeGridView1.Columns[e.ColumnIndex] is DataGridViewImageColumn)
+            {
+                e.Value = null;
+                e.FormattingApplied = true;
+            }
             try
             {
                 if (CellFormatting != null)
