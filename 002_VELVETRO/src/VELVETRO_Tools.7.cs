@@ -799,22 +799,50 @@ namespace VELVETRO
             if (PanelName == "Up" || PanelName == "toolStripPanel1")
             {
                 pToolStripPanel1.Join(lCustomToolStrip, P);
+                PlaceInRow(pToolStripPanel1, lCustomToolStrip);
                 return;
             }
             if (PanelName == "Left" || PanelName == "toolStripPanel2")
             {
                 pToolStripPanel2.Join(lCustomToolStrip, P);
+                PlaceInRow(pToolStripPanel2, lCustomToolStrip);
                 return;
             }
             if (PanelName == "Right" || PanelName == "toolStripPanel3")
             {
                 pToolStripPanel3.Join(lCustomToolStrip, P);
+                PlaceInRow(pToolStripPanel3, lCustomToolStrip);
                 return;
             }
             if (PanelName == "Down" || PanelName == "toolStripPanel4")
             {
                 pToolStripPanel4.Join(lCustomToolStrip, P);
+                PlaceInRow(pToolStripPanel4, lCustomToolStrip);
                 return;
+            }
+        }
+
+        /// <summary>
+        /// Mono's ToolStripPanel.Join ignores the point and leaves a strip that opens a new row at the
+        /// panel's top, and the panel's size does not count its rows: the strip is put on its row and
+        /// the panel keeps at least the size of its rows. Under .NET both are so already.
+        /// </summary>
+        private void PlaceInRow(ToolStripPanel pToolStripPanel, ToolStrip lCustomToolStrip)
+        {
+            foreach (ToolStripPanelRow Row in pToolStripPanel.Rows)
+            {
+                if (!Row.Controls.Contains(lCustomToolStrip)) continue;
+                Rectangle Last = pToolStripPanel.Rows[pToolStripPanel.Rows.Length - 1].Bounds;
+                if (Row.Orientation == Orientation.Horizontal)
+                {
+                    lCustomToolStrip.Top = Row.Bounds.Top;
+                    pToolStripPanel.MinimumSize = new Size(0, Last.Bottom);
+                }
+                else
+                {
+                    lCustomToolStrip.Left = Row.Bounds.Left;
+                    pToolStripPanel.MinimumSize = new Size(Last.Right, 0);
+                }
             }
         }
 
