@@ -11,11 +11,6 @@ namespace Tests
     [Collection("HASP_Tools")]
     public class ListTests
     {
-        static object Field(object Of, string Name)
-        {
-            return Of.GetType().GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Of);
-        }
-
         // The grid's double-click handler with the cell that Mono's HitTest gives (its HitTestInfo has no typeInternal);
         // the Debitor/Creditors list opens an organisation's screen by the row's "Is person", which shows its city.
         [Fact]
@@ -25,7 +20,7 @@ namespace Tests
             {
                 foreach (string Insert in new[] { "INSERT INTO [OA_City] ([OA_CityID],[Name]) VALUES (1,N'Kutaisi')", "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[OA_CityID]) VALUES (N'C1',N'Client',0,1)" })
                     new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
-                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)Field(Window.Open("FormDebitorCreditors"), "dataTreeGridView1");
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open("FormDebitorCreditors"), "dataTreeGridView1");
                 Grid.treeGridView1.CurrentCell = Grid.treeGridView1[1, 0];
                 Grid.GetType().GetMethod("treeGridView1_CellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Grid, new object[] { Grid.treeGridView1, new DataGridViewCellEventArgs(1, 0) });
                 Assert.Contains(Window.Messages, Message => Message.StartsWith("FormOrganizationsUpdate") && Message.Contains("Kutaisi"));
@@ -37,10 +32,10 @@ namespace Tests
         {
             using (MainWindow Window = new MainWindow())
             {
-                ((ToolStripMenuItem)Field(Window.Open("FormAcceptOperations"), "addRecordToolStripMenuItem")).PerformClick();
+                ((ToolStripMenuItem)MainWindow.Field(Window.Open("FormAcceptOperations"), "addRecordToolStripMenuItem")).PerformClick();
                 Form Screen = Application.OpenForms.Cast<Form>().Single(Form => Form.Name == "FormAcceptOperationUpdate");
-                ((DateTimePicker)Field(Screen, "dateTimePickerTransactionDate")).Value = new DateTime(2024, 5, 1);
-                ((Button)Field(Screen, "buttonOK")).PerformClick();
+                ((DateTimePicker)MainWindow.Field(Screen, "dateTimePickerTransactionDate")).Value = new DateTime(2024, 5, 1);
+                ((Button)MainWindow.Field(Screen, "buttonOK")).PerformClick();
                 using (SqlCeCommand Command = new SqlCeCommand("SELECT [DocumentDate] FROM [OA_Transactions]", Window.ActiveDatabase.DBCeConnection))
                     Assert.Equal(new DateTime(2024, 5, 1), Command.ExecuteScalar());
             }

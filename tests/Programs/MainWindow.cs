@@ -103,7 +103,13 @@ namespace Tests
 
         public object Field(string Name)
         {
-            return Form.GetType().GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Form);
+            return Field(Form, Name);
+        }
+
+        // A field of a screen or of the main window, by name.
+        public static object Field(object Of, string Name)
+        {
+            return Of.GetType().GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Of);
         }
 
         // Calls a method of the main window as its own menus and task menu do.
