@@ -769,7 +769,8 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (8,'OA_TrialBalanceAccounts','ViewOA_ActiveTrialBalanceAccounts','ViewOA_ActiveTrialBalanceAccounts','SELECT [OA_TrialBalanceAccounts].[OA_TrialBalanceAccountsID] AS [OA_TrialBalanceAccountsID],[OA_TrialBalanceAccounts].[SequenceNumber] AS [SequenceNumber],[OA_TrialBalanceAccounts].[Comment1] AS [Comment1],[OA_TrialBalanceAccounts].[OA_AccountsID] AS [OA_AccountsID],[OA_TrialBalanceAccounts].[Comment2] AS [Comment2],[OA_TrialBalanceAccounts].[Type] AS [Type],
         [OA_Accounts1].[Account] AS [Account]
 FROM [OA_Accounts] AS [OA_Accounts1] RIGHT JOIN [OA_TrialBalanceAccounts]
-      ON [OA_Accounts1].[OA_AccountsID]=[OA_TrialBalanceAccounts].[OA_AccountsID]',0,'JaldaDor',0,1);
+      ON [OA_Accounts1].[OA_AccountsID]=[OA_TrialBalanceAccounts].[OA_AccountsID]
+WHERE [OA_TrialBalanceAccounts].[Type]=0',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (8,1,0,0,0,'OA_TrialBalanceAccountsID','OA_TrialBalanceAccountsID','','',1,'','',NULL,0),
 (8,2,0,0,1,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0),
@@ -4475,7 +4476,8 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (101,'OA_TrialBalanceAccounts','ViewOA_PassiveTrialBalanceAccounts','ViewOA_PassiveTrialBalanceAccounts','SELECT [OA_TrialBalanceAccounts].[OA_TrialBalanceAccountsID] AS [OA_TrialBalanceAccountsID],[OA_TrialBalanceAccounts].[SequenceNumber] AS [SequenceNumber],[OA_TrialBalanceAccounts].[Comment1] AS [Comment1],[OA_TrialBalanceAccounts].[OA_AccountsID] AS [OA_AccountsID],[OA_TrialBalanceAccounts].[Comment2] AS [Comment2],[OA_TrialBalanceAccounts].[Type] AS [Type],
         [OA_Accounts1].[Account] AS [Account]
 FROM [OA_Accounts] AS [OA_Accounts1] RIGHT JOIN [OA_TrialBalanceAccounts]
-      ON [OA_Accounts1].[OA_AccountsID]=[OA_TrialBalanceAccounts].[OA_AccountsID]',0,'JaldaDor',0,1);
+      ON [OA_Accounts1].[OA_AccountsID]=[OA_TrialBalanceAccounts].[OA_AccountsID]
+WHERE [OA_TrialBalanceAccounts].[Type]=1',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (101,1,0,0,0,'OA_TrialBalanceAccountsID','OA_TrialBalanceAccountsID','','',1,'','',NULL,0),
 (101,2,0,0,1,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0),
