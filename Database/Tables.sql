@@ -306,7 +306,9 @@ CREATE TABLE [OA_DebitorCreditorAddresses] (
     [OA_CityID] int NULL,
     [Zip] nvarchar(50) COLLATE NOCASE NULL,
     [OA_DebitorCreditorID] int NULL,
-    [Address] nvarchar(255) COLLATE NOCASE NULL
+    [Address] nvarchar(255) COLLATE NOCASE NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
+    [SequenceNumber] int NULL
 );
 CREATE TABLE [OA_DebitorCreditorBankAccounts] (
     [OA_DebitorCreditorBankAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -338,7 +340,9 @@ CREATE TABLE [OA_DebitorCreditorGroup] (
 CREATE TABLE [OA_DebitorCreditorPhones] (
     [OA_DebitorCreditorPhonesID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Phone] nvarchar(255) COLLATE NOCASE NULL,
-    [OA_DebitorCreditorID] int NULL
+    [OA_DebitorCreditorID] int NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
+    [SequenceNumber] int NULL
 );
 CREATE TABLE [OA_Departments] (
     [OA_DepartmentsID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -672,7 +676,9 @@ CREATE TABLE [OA_LegalIdentifiers] (
     [Date] datetime NULL,
     [IssuedBy] nvarchar(255) COLLATE NOCASE NULL,
     [Number] nvarchar(50) COLLATE NOCASE NULL,
-    [OA_DebitorCreditorID] int NULL
+    [OA_DebitorCreditorID] int NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
+    [SequenceNumber] int NULL
 );
 CREATE TABLE [OA_Log] (
     [OA_LogID] INTEGER PRIMARY KEY AUTOINCREMENT,

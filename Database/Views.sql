@@ -2130,7 +2130,7 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (38,2,0,0,1,'Currency','Currency','','',0,'','',NULL,0),
 (38,3,0,0,2,'Name','Name','','',0,'','',NULL,0),
 (38,4,0,0,3,'Image','Image','','',0,'','',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (39,'OA_DebitorCreditorAddresses','ViewOA_DebitorCreditorAddresses','ViewOA_DebitorCreditorAddresses','SELECT [OA_DebitorCreditorAddresses].[OA_DebitorCreditorAddressesID] AS [OA_DebitorCreditorAddressesID],[OA_DebitorCreditorAddresses].[OA_CountryID] AS [OA_CountryID],[OA_DebitorCreditorAddresses].[OA_CityID] AS [OA_CityID],[OA_DebitorCreditorAddresses].[Zip] AS [Zip],[OA_DebitorCreditorAddresses].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_DebitorCreditorAddresses].[Address] AS [Address],
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (39,'OA_DebitorCreditorAddresses','ViewOA_DebitorCreditorAddresses','ViewOA_DebitorCreditorAddresses','SELECT [OA_DebitorCreditorAddresses].[OA_DebitorCreditorAddressesID] AS [OA_DebitorCreditorAddressesID],[OA_DebitorCreditorAddresses].[OA_CountryID] AS [OA_CountryID],[OA_DebitorCreditorAddresses].[OA_CityID] AS [OA_CityID],[OA_DebitorCreditorAddresses].[Zip] AS [Zip],[OA_DebitorCreditorAddresses].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_DebitorCreditorAddresses].[Address] AS [Address],[OA_DebitorCreditorAddresses].[Comment] AS [Comment],[OA_DebitorCreditorAddresses].[SequenceNumber] AS [SequenceNumber],
         [OA_Country1].[Name] AS [Country],
         [OA_City1].[Name] AS [City]
 FROM [OA_City] AS [OA_City1] RIGHT JOIN 
@@ -2145,7 +2145,9 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (39,5,0,0,4,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0),
 (39,6,0,0,5,'Address','Address','','',0,'','',NULL,0),
 (39,7,0,0,6,'Country','OA_CountryID','','d133c506-2b14-4721-82f5-55ddf1471d5a',0,'Name','OA_Country',22,0),
-(39,8,0,0,7,'City','OA_CityID','','14ede44f-a8e0-4092-9b63-54061f4c81ee',0,'Name','OA_City',22,0);
+(39,8,0,0,7,'City','OA_CityID','','14ede44f-a8e0-4092-9b63-54061f4c81ee',0,'Name','OA_City',22,0),
+(39,9,0,0,8,'Comment','Comment','','',0,'','',NULL,0),
+(39,10,0,0,9,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (40,'OA_DebitorCreditorBankAccounts','ViewOA_DebitorCreditorBankAccounts','ViewOA_DebitorCreditorBankAccounts','SELECT [OA_DebitorCreditorBankAccountsID],[Code],[Name],[OA_DebitorCreditorGroupID],[OA_SalePriceTypesID],[OA_CityID],[OA_CountryID],[OA_AccountsID],[Address],[Zip],[IsForeigner],[SWIFT_Code],[FirstPerson],[SecondPerson],[TreasuryCode],[Comment],[VATType],[IsPerson],[OA_DebitorCreditorID],[OA_BanksID],[Account]
 FROM [OA_DebitorCreditorBankAccounts]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -2175,12 +2177,14 @@ FROM [OA_DebitorCreditorGroup]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (41,1,0,0,0,'OA_DebitorCreditorGroupID','OA_DebitorCreditorGroupID','','',1,'','',NULL,0),
 (41,2,0,0,1,'Name','Name','','',0,'','',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (42,'OA_DebitorCreditorPhones','ViewOA_DebitorCreditorPhones','ViewOA_DebitorCreditorPhones','SELECT [OA_DebitorCreditorPhonesID],[Phone],[OA_DebitorCreditorID]
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (42,'OA_DebitorCreditorPhones','ViewOA_DebitorCreditorPhones','ViewOA_DebitorCreditorPhones','SELECT [OA_DebitorCreditorPhonesID],[Phone],[OA_DebitorCreditorID],[Comment],[SequenceNumber]
 FROM [OA_DebitorCreditorPhones]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (42,1,0,0,0,'OA_DebitorCreditorPhonesID','OA_DebitorCreditorPhonesID','','',1,'','',NULL,0),
 (42,2,0,0,1,'Phone','Phone','','',0,'','',NULL,0),
-(42,3,0,0,2,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0);
+(42,3,0,0,2,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0),
+(42,4,0,0,3,'Comment','Comment','','',0,'','',NULL,0),
+(42,5,0,0,4,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (43,'OA_DebitorCreditor','ViewOA_DebitorCreditors','ViewOA_DebitorCreditors','SELECT [OA_DebitorCreditor].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_DebitorCreditor].[IncomeTaxRate] AS [IncomeTaxRate],[OA_DebitorCreditor].[VATType] AS [VATType],[OA_DebitorCreditor].[IncomeTax] AS [IncomeTax],[OA_DebitorCreditor].[AccumulatedPension] AS [AccumulatedPension],[OA_DebitorCreditor].[OA_GenderID] AS [OA_GenderID],[OA_DebitorCreditor].[OA_AccountsID] AS [OA_AccountsID],[OA_DebitorCreditor].[OA_DebitorCreditorGroupID] AS [OA_DebitorCreditorGroupID],[OA_DebitorCreditor].[OA_SalePriceTypesID] AS [OA_SalePriceTypesID],[OA_DebitorCreditor].[OA_CountryID] AS [OA_CountryID],[OA_DebitorCreditor].[Name] AS [Name],[OA_DebitorCreditor].[Code] AS [Code],[OA_DebitorCreditor].[BirthDay] AS [BirthDay],[OA_DebitorCreditor].[ClockNumber] AS [ClockNumber],[OA_DebitorCreditor].[IsForeigner] AS [IsForeigner],[OA_DebitorCreditor].[OA_CityID] AS [OA_CityID],[OA_DebitorCreditor].[Address] AS [Address],[OA_DebitorCreditor].[Zip] AS [Zip],[OA_DebitorCreditor].[Comment] AS [Comment],[OA_DebitorCreditor].[IsPerson] AS [IsPerson],[OA_DebitorCreditor].[SWIFT_Code] AS [SWIFT_Code],[OA_DebitorCreditor].[FirstPerson] AS [FirstPerson],[OA_DebitorCreditor].[SecondPerson] AS [SecondPerson],[OA_DebitorCreditor].[TreasuryCode] AS [TreasuryCode],[OA_DebitorCreditor].[VATType] AS [VAT type],
         [OA_Gender1].[Name] AS [Gender],
         [OA_DebitorCreditorGroup1].[Name] AS [Group],
@@ -3027,14 +3031,17 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (72,98,0,0,97,'Has a double registration unit','HasDoubleRegisterUnit','','4662d64a-ac5e-42d5-9629-dcb392c9ca20',0,'','',0,1),
 (72,99,0,0,98,'Price increase percentage','PriceIncreasePercentage','','99b35e16-2208-4d45-9d0a-69fdae394e40',0,'','',0,0),
 (72,100,0,0,99,'Item type','ItemType','','',0,'','',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (73,'OA_LegalIdentifiers','ViewOA_LegalIdentifiers','ViewOA_LegalIdentifiers','SELECT [OA_LegalIdentifiersID],[Date],[IssuedBy],[Number],[OA_DebitorCreditorID]
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (73,'OA_LegalIdentifiers','ViewOA_LegalIdentifiers','ViewOA_LegalIdentifiers','SELECT [OA_LegalIdentifiersID],[Date],[IssuedBy],[Number],[OA_DebitorCreditorID],[Comment],[SequenceNumber],[OA_LegalIdentifiers].[IssuedBy] AS [Issued by]
 FROM [OA_LegalIdentifiers]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (73,1,0,0,0,'OA_LegalIdentifiersID','OA_LegalIdentifiersID','','',1,'','',NULL,0),
 (73,2,0,0,1,'Date','Date','','',0,'','',NULL,0),
 (73,3,0,0,2,'IssuedBy','IssuedBy','','',0,'','',NULL,0),
 (73,4,0,0,3,'Number','Number','','',0,'','',NULL,0),
-(73,5,0,0,4,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0);
+(73,5,0,0,4,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0),
+(73,6,0,0,5,'Comment','Comment','','',0,'','',NULL,0),
+(73,7,0,0,6,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0),
+(73,8,0,0,7,'Issued by','IssuedBy','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (74,'OA_Log','ViewOA_Log','ViewOA_Log','SELECT [OA_LogID],[Action],[Comment],[ActionSource],[RecordID],[Date],[TableName],[OA_UsersID]
 FROM [OA_Log]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
