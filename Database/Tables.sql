@@ -93,7 +93,11 @@ CREATE TABLE [OA_Agreements] (
     [OA_UsersID] int NULL,
     [OA_DepartmentsID] int NULL,
     [OA_StatusID] int NULL,
-    [DocumentNumber] int NULL
+    [DocumentNumber] int NULL,
+    [OA_TransactionTypesID] int NULL,
+    [BudgetTransactionType] tinyint NULL,
+    [TransactionDate] datetime NULL,
+    [Approved] bit NULL
 );
 CREATE TABLE [OA_AgreementsLog] (
     [OA_AgreementsLogID] INTEGER PRIMARY KEY AUTOINCREMENT,

@@ -120,10 +120,8 @@ namespace Tests
         }
 
         // Screens whose errors are not the template's: Mono's chart control is not implemented; the tax service
-        // clients read their endpoints from the main program's .config, not the test host's; the budget results read agreement
-        // columns (OA_TransactionTypesID, BudgetTransactionType, ...) that OA_Agreements has not, nor in the upgrader.
-        static readonly string[] Waiting = { "FormCurrencyRates", "FormProfitAndLoss", "FormDownloadOwnWaybills", "FormDownloadWaybill",
-            "FormBudgetResults" };
+        // clients read their endpoints from the main program's .config, not the test host's.
+        static readonly string[] Waiting = { "FormCurrencyRates", "FormProfitAndLoss", "FormDownloadOwnWaybills", "FormDownloadWaybill" };
 
         // The check: each task menu row's screen, opened as the main program opens it (ForMain's
         // ActivateMDIChildForm) with the interface object ClassInterfaceDB gives, shows no error; the dialogs a screen
