@@ -57,9 +57,10 @@ namespace OAWebAPI.Controllers
                 {
                     
                     var oProfitAndLossCategory = new OA_BusinessObject.ProfitAndLossCategory();
-                    // AddNew takes the name first. Below, the name is applied again only when it
-                    // is non-null, so a null name reaches AddNew as it stands.
-                    oProfitAndLossCategory.AddNew(profitAndLossCategory.ProfitAndLossCategoryName, cDatabase);
+                    // AddNew takes the parent: by ID when the request gives one, else by name
+                    // (none: a root category). The new category's name is applied below.
+                    if (profitAndLossCategory.ProfitAndLossCategoryParentID != null) oProfitAndLossCategory.AddNew((int)profitAndLossCategory.ProfitAndLossCategoryParentID, cDatabase);
+                    else oProfitAndLossCategory.AddNew(profitAndLossCategory.ParentProfitAndLossCategory ?? "", cDatabase);
 
                     // Each optional field is copied only when the request sends it, so an omitted
                     // field keeps whatever AddNew set rather than being cleared to null or zero.
