@@ -165,7 +165,7 @@ namespace OA_BusinessObject
                 if (!MyTools.CheckStartDate(ActiveDatabase, pDPCCstruct.DiapazonStartDate))
                 {
                     ActiveDatabase.ErrorAdd(51124,
-                        "", "<T>Date</T> <d>" + pDPCCstruct.Date + "</d>\n" + "<T>Start date</T> <d>" + MyTools.GetStartDate(ActiveDatabase) + "</d>",
+                        "", "<T>Period start date</T> <d>" + pDPCCstruct.DiapazonStartDate + "</d>\n" + "<T>Start date</T> <d>" + MyTools.GetStartDate(ActiveDatabase) + "</d>",
                         MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                         this.GetType().Name, "ListRefresh", "JaldaDor");
                     MySaveDataToDatabaseForList[0].WHERE_String = "1=2";
