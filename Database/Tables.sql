@@ -634,7 +634,7 @@ CREATE TABLE [OA_Items] (
     [OA_ItemGroupID] int NULL,
     [OA_DebitorCreditorID] int NULL,
     [TechnicalDatas] nvarchar(255) COLLATE NOCASE NULL,
-    [DepreciationAccrueMethod] nvarchar(255) COLLATE NOCASE NULL,
+    [DepreciationAccrueMethod] int NULL,
     [InventoryNumber] nvarchar(255) COLLATE NOCASE NULL,
     [ProductionDate] datetime NULL,
     [IncomeDate] datetime NULL,
