@@ -110,6 +110,77 @@ namespace Tests
             Assert.Equal(150.0, Convert.ToDouble(Result.Select("[Account]='3110'")[0]["Credit equivalent"]), 2);
         }
 
+        // cash 1210 (the main entry) debited 1290 against sales 6110 (1000) and capital 5150 (290), on 2024-03-01
+        private readonly System.Collections.Generic.Dictionary<string, int> AccountIDs = new System.Collections.Generic.Dictionary<string, int>();
+
+        private DPCCstruct PostCashAgainstTwoAccounts()
+        {
+            AccountIDs["1210"] = NewAccount("1210", "Cash");
+            AccountIDs["6110"] = NewAccount("6110", "Sales");
+            AccountIDs["5150"] = NewAccount("5150", "Capital");
+            Transaction MyTransaction = new Transaction();
+            Assert.True(MyTransaction.AddNew(ActiveDatabase, false), Errors());
+            MyTransaction.TransactionDate = new DateTime(2024, 3, 1);
+            foreach (var Line in new[] { Tuple.Create("1210", "Debit amount", 1290.0), Tuple.Create("6110", "Credit amount", 1000.0), Tuple.Create("5150", "Credit amount", 290.0) })
+            {
+                DataRow Row = MyTransaction.EntriesListView.NewRow();
+                MyTransaction.EntriesListView.Rows.Add(Row);
+                Row["Account"] = Line.Item1;
+                Row[Line.Item2] = Line.Item3;
+                Row["Main entry"] = Line.Item1 == "1210";
+            }
+            Assert.True(MyTransaction.Update(), Errors());
+            DPCCstruct Period = new DPCC().Structure;
+            Period.Date = new DateTime(2024, 12, 31);
+            Period.DiapazonStartDate = new DateTime(2024, 3, 1); // the template's start date is 2024-02-29
+            Period.DiapazonEndDate = new DateTime(2024, 12, 31);
+            Period.ShowDiapazon = true;
+            Period.CurrenciesIDs = "0";
+            return Period;
+        }
+
+        [Fact]
+        public void TrialBalance_EachSideListsItsOwnLines()
+        {
+            DPCCstruct Period = PostCashAgainstTwoAccounts();
+            TrialBalanceActiveAccounts Active = new TrialBalanceActiveAccounts();
+            Assert.True(Active.AddNew(ActiveDatabase), Errors());
+            Active.OA_AccountsID = AccountIDs["1210"];
+            Assert.True(Active.Update(), Errors());
+            foreach (string Number in new[] { "6110", "5150" })
+            {
+                TrialBalancePassiveAccounts Passive = new TrialBalancePassiveAccounts();
+                Assert.True(Passive.AddNew(ActiveDatabase), Errors());
+                Passive.OA_AccountsID = AccountIDs[Number];
+                Assert.True(Passive.Update(), Errors());
+            }
+            Assert.Equal(2, new TrialBalancePassiveAccounts().GetDataTable(ActiveDatabase).Rows.Count);
+
+            DataTable Result = new DataTable();
+            Assert.True(new TrialBalance().ListFillData(ActiveDatabase, ref Result, Period), Errors());
+            // by hand: actives 1210 = 1290; passives 6110 + 5150 = 1000 + 290 = 1290
+            Assert.Equal(1290.0, Convert.ToDouble(Result.Select("[Account1]='Total'")[0]["Balance1"]), 2);
+            Assert.Equal(1290.0, Convert.ToDouble(Result.Select("[Account2]='Total'")[0]["Balance2"]), 2);
+        }
+
+        [Fact]
+        public void Entries_ListThePeriodsEntries_StatementSplitsTheMainEntryByCorrespondent()
+        {
+            DPCCstruct Period = PostCashAgainstTwoAccounts();
+            DataTable Entries = new DataTable();
+            Assert.True(new Entries().ListFillData(ActiveDatabase, ref Entries, Period), Errors());
+            Assert.True(Entries.Rows.Count == 3, Errors());
+            DataTable Dual = new DataTable();
+            Assert.True(new DualEntries().ListFillData(ActiveDatabase, ref Dual, Period), Errors());
+            Assert.True(Dual.Rows.Count == 3, Errors());
+
+            DataTable Journal = new DataTable();
+            Assert.True(new JournalOrder().ListFillData(ActiveDatabase, ref Journal, Period, "1210"), Errors());
+            // by hand: 1210's debit turnover 1290 split by correspondent, 6110 1000 and 5150 290
+            Assert.Equal(1000.0, Convert.ToDouble(Journal.Select("[Correspondent account]='6110'")[0]["Debit equivalent"]), 2);
+            Assert.Equal(290.0, Convert.ToDouble(Journal.Select("[Correspondent account]='5150'")[0]["Debit equivalent"]), 2);
+        }
+
         [Fact]
         public void SupplyOperation_SavedDocument_ReadsBackThroughItsView()
         {

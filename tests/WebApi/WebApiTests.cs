@@ -235,6 +235,18 @@ namespace Tests
         }
 
         [Fact]
+        public void OrganizationSavesItsPhoneAndExtraAddress()
+        {
+            string Token = this.Token();
+            int ID = Send(HttpMethod.Post, "api/Organization", new { Token, Code = "C2", Name = "Client", OrganizationAddresses = new[] { new { Address = "Depot 2", Comment = "depot" } },
+                OrganizationPhones = new[] { new { Phone = "555-02", Comment = "office" } } }).GetProperty("id").GetInt32();
+            JsonElement Organization = Send(HttpMethod.Post, "api/GetOrganizationByID", new { Token, OA_DebitorCreditorID = ID });
+            Assert.Equal("depot", Organization.GetProperty("organizationAddresses")[0].GetProperty("comment").GetString());
+            Assert.Equal("555-02", Organization.GetProperty("organizationPhones")[0].GetProperty("phone").GetString());
+            Assert.Equal("office", Organization.GetProperty("organizationPhones")[0].GetProperty("comment").GetString());
+        }
+
+        [Fact]
         public void AccountStatementListsTheCashOrderOfThePeriod()
         {
             string Token = this.Token();
