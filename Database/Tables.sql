@@ -93,7 +93,11 @@ CREATE TABLE [OA_Agreements] (
     [OA_UsersID] int NULL,
     [OA_DepartmentsID] int NULL,
     [OA_StatusID] int NULL,
-    [DocumentNumber] int NULL
+    [DocumentNumber] int NULL,
+    [OA_TransactionTypesID] int NULL,
+    [BudgetTransactionType] tinyint NULL,
+    [TransactionDate] datetime NULL,
+    [Approved] bit NULL
 );
 CREATE TABLE [OA_AgreementsLog] (
     [OA_AgreementsLogID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -306,7 +310,9 @@ CREATE TABLE [OA_DebitorCreditorAddresses] (
     [OA_CityID] int NULL,
     [Zip] nvarchar(50) COLLATE NOCASE NULL,
     [OA_DebitorCreditorID] int NULL,
-    [Address] nvarchar(255) COLLATE NOCASE NULL
+    [Address] nvarchar(255) COLLATE NOCASE NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
+    [SequenceNumber] int NULL
 );
 CREATE TABLE [OA_DebitorCreditorBankAccounts] (
     [OA_DebitorCreditorBankAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -338,7 +344,9 @@ CREATE TABLE [OA_DebitorCreditorGroup] (
 CREATE TABLE [OA_DebitorCreditorPhones] (
     [OA_DebitorCreditorPhonesID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Phone] nvarchar(255) COLLATE NOCASE NULL,
-    [OA_DebitorCreditorID] int NULL
+    [OA_DebitorCreditorID] int NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
+    [SequenceNumber] int NULL
 );
 CREATE TABLE [OA_Departments] (
     [OA_DepartmentsID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -626,7 +634,7 @@ CREATE TABLE [OA_Items] (
     [OA_ItemGroupID] int NULL,
     [OA_DebitorCreditorID] int NULL,
     [TechnicalDatas] nvarchar(255) COLLATE NOCASE NULL,
-    [DepreciationAccrueMethod] nvarchar(255) COLLATE NOCASE NULL,
+    [DepreciationAccrueMethod] int NULL,
     [InventoryNumber] nvarchar(255) COLLATE NOCASE NULL,
     [ProductionDate] datetime NULL,
     [IncomeDate] datetime NULL,
@@ -672,7 +680,9 @@ CREATE TABLE [OA_LegalIdentifiers] (
     [Date] datetime NULL,
     [IssuedBy] nvarchar(255) COLLATE NOCASE NULL,
     [Number] nvarchar(50) COLLATE NOCASE NULL,
-    [OA_DebitorCreditorID] int NULL
+    [OA_DebitorCreditorID] int NULL,
+    [Comment] ntext COLLATE NOCASE NULL,
+    [SequenceNumber] int NULL
 );
 CREATE TABLE [OA_Log] (
     [OA_LogID] INTEGER PRIMARY KEY AUTOINCREMENT,
