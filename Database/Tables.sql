@@ -131,7 +131,7 @@ CREATE TABLE [OA_BinaryDocuments] (
     [IsDefaultImage] bit NULL,
     [OA_DocumentsID] int NULL,
     [Comment] ntext COLLATE NOCASE NULL,
-    [Type] int NULL,
+    [Type] nvarchar(50) COLLATE NOCASE NULL,
     [OA_DebitorCreditorID] int NULL,
     [OA_ItemsID] int NULL,
     [OA_TransactionsID] int NULL,

@@ -110,6 +110,45 @@ namespace Tests
             Assert.Equal(150.0, Convert.ToDouble(Result.Select("[Account]='3110'")[0]["Credit equivalent"]), 2);
         }
 
+        // A file attached to a posted cash income order as the documents' Attach screen does (FormBinaryDocuments): its
+        // extension is the record's Type, listed by the order, read back and deleted.
+        [Fact]
+        public void BinaryDocument_AttachedToAPostedCashIncomeOrder_IsListedReadBackAndDeleted()
+        {
+            NewAccount("1110", "Cash");
+            NewAccount("6110", "Sales");
+            CashIncomeOrder Order = new CashIncomeOrder();
+            Assert.True(Order.AddNew(ActiveDatabase), Errors());
+            Order.DocumentDate = new DateTime(2024, 6, 1);
+            Order.Amount = 40;
+            Order.Currency = "GEL";
+            Order.CashAccountInRegisterCurrency = "1110";
+            Order.CorrAccount = "6110";
+            Assert.True(Order.CreateTransactionEntries(), Errors());
+            Assert.True(Order.Update(), Errors());
+
+            byte[] File_ = { 1, 2, 3 };
+            BinaryDocuments Document = new BinaryDocuments();
+            Assert.True(Document.AddNew(ActiveDatabase), Errors());
+            Document.OA_TransactionsID = Order.ID;
+            Document.Comment = "Receipt";
+            Document.Type = ".pdf";
+            Document.Image = File_;
+            Assert.True(Document.Update(), Errors());
+
+            DataTable List = new DataTable();
+            Assert.True(new BinaryDocuments().ListFillData(ActiveDatabase, ref List, 0, "[OA_TransactionsID]=" + Order.ID), Errors());
+            Assert.Equal(".pdf", Assert.Single(List.Select())["Type"]);
+            BinaryDocuments Read = new BinaryDocuments();
+            Assert.True(Read.Get(Document.ID, ActiveDatabase, false), Errors());
+            Assert.Equal(".pdf", Read.Type);
+            Assert.Equal(File_, Read.Image);
+
+            Assert.True(new BinaryDocuments().Delete(Document.ID, ActiveDatabase, false), Errors());
+            Assert.True(new BinaryDocuments().ListFillData(ActiveDatabase, ref List, 0, "[OA_TransactionsID]=" + Order.ID), Errors());
+            Assert.Empty(List.Rows);
+        }
+
         [Fact]
         public void SupplyOperation_SavedDocument_ReadsBackThroughItsView()
         {
