@@ -1435,7 +1435,7 @@ CREATE TABLE [OA_Transactions] (
     [ReceiverBankSWIFT] nvarchar(255) COLLATE NOCASE NULL,
     [IntermediateBankName] nvarchar(255) COLLATE NOCASE NULL,
     [IntermediateBankSWIFT] nvarchar(255) COLLATE NOCASE NULL,
-    [IntermediateBankServiceType] int NULL,
+    [IntermediateBankServiceType] nvarchar(255) COLLATE NOCASE NULL,
     [DebitAmountAccount] nvarchar(255) COLLATE NOCASE NULL,
     [DebitTransfersAccount] nvarchar(255) COLLATE NOCASE NULL,
     [CompanyManager] nvarchar(255) COLLATE NOCASE NULL,
