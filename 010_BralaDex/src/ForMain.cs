@@ -1084,7 +1084,10 @@ namespace BralaDex
                 // exception, including a missing type or one thrown by Show, falls back to a
                 // non-MDI form built from (database, interface). If that also fails, the message
                 // includes the exception text.
-                MyForm = Activator.CreateInstance(MyType, new object[] { OAFormShowModeENUM.MDIChildForm, ActiveDatabase, MyDORVOTRO_Interface }) as Form;
+                // As a C# call with these three arguments: the constructor that takes just them, or else the one whose
+                // further parameters are optional, with their defaults.
+                object[] Arguments = new object[] { OAFormShowModeENUM.MDIChildForm, ActiveDatabase, MyDORVOTRO_Interface };
+                MyForm = (MyType.GetConstructor(Type.GetTypeArray(Arguments)) != null ? Activator.CreateInstance(MyType, Arguments) : Activator.CreateInstance(MyType, BindingFlags.OptionalParamBinding | BindingFlags.Public | BindingFlags.Instance | BindingFlags.CreateInstance, null, Arguments, null)) as Form;
                 if (MyForm != null)
                 {
                     MyForm.MdiParent = this;
