@@ -22,7 +22,7 @@ namespace VELVETRO
             Label labelMessage = new Label();
             labelMessage.Location = new Point(12, 12);
             labelMessage.Size = new Size(396, 96);
-            labelMessage.Text = pActiveDatabase.ErrorDescription(ErrIndex) + "\r\n" + pActiveDatabase.ErrorComment(ErrIndex);
+            labelMessage.Text = new VELVETRO_Tools().TranslateString(pActiveDatabase.ErrorDescription(ErrIndex) + "\r\n" + pActiveDatabase.ErrorComment(ErrIndex), pDORVOTRO_Interface, pActiveDatabase.ResourceDLL_ForTranslation(ErrIndex));
             Button buttonOK = new Button();
             buttonOK.Text = "OK";
             buttonOK.Location = new Point(333, 116);
