@@ -8,8 +8,9 @@ namespace BralaDex
     public delegate void RaiseConnectDatabaseEventHandler(object sender, RaiseConnectDatabaseEventArgs e);
 
     /// <summary>
-    /// A SQL Server database: its server, log-in and database name are kept as a row of
-    /// NetworkDatabases in the interface database (CurrentRowInNetworkDB), and the caller connects it.
+    /// A new SQL Server database: made on the server from the chosen template (an InitDatabase*.sdf beside the program),
+    /// its server, log-in and database name kept as a row of NetworkDatabases in the interface database
+    /// (CurrentRowInNetworkDB), and the caller connects it.
     /// </summary>
     public class FormConnectToDatabase : Form
     {
@@ -32,6 +33,7 @@ namespace BralaDex
         protected TextBox textBoxSQLServer;
         protected TextBox textBoxDatabaseName;
         protected CheckBox checkBoxWindowsAuthentication;
+        protected ComboBox comboBoxTemplate;
         protected TextBox textBoxDatabaseUserName;
         protected TextBox textBoxDatabaseUserPassword;
         protected Button buttonOK;
@@ -61,10 +63,19 @@ namespace BralaDex
         }
 
         /// <summary>
-        /// The work done on the database before it is recorded; nothing for a database that exists.
+        /// The work done on the database before it is recorded: the database is made from the template, as
+        /// CreateDB_FromWOB makes its server database.
         /// </summary>
         protected virtual bool Prepare()
         {
+            MelroRo.MoveSQLDB MySQLDB = new MelroRo.MoveSQLDB();
+            if (!MySQLDB.CreateDataBase(comboBoxTemplate.Text, SQLServer, UseWindowsAuthentication, DatabaseName, DatabaseUserName, DatabaseUserPassword, ConnectionTimeout,
+                CommandTimeout, MyORIS_Interface))
+            {
+                MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, -1, "Error in create database!", MySQLDB.ErrorDescription, MySQLDB.ErrorCommend,
+                0, "CreateDataBase", "FormConnectToDatabase", "Prepare", "MelroRo");
+                return false;
+            }
             return true;
         }
 
@@ -115,12 +126,14 @@ namespace BralaDex
             this.checkBoxWindowsAuthentication = new CheckBox();
             this.textBoxDatabaseUserName = new TextBox();
             this.textBoxDatabaseUserPassword = new TextBox();
+            this.comboBoxTemplate = new ComboBox();
             this.buttonOK = new Button();
             this.buttonCancel = new Button();
             Label labelSQLServer = new Label() { Text = "SQL Server", Location = new System.Drawing.Point(12, 15), AutoSize = true };
             Label labelDatabaseName = new Label() { Text = "Database name", Location = new System.Drawing.Point(12, 42), AutoSize = true };
             Label labelDatabaseUserName = new Label() { Text = "SQL user", Location = new System.Drawing.Point(12, 96), AutoSize = true };
             Label labelDatabaseUserPassword = new Label() { Text = "SQL password", Location = new System.Drawing.Point(12, 123), AutoSize = true };
+            Label labelTemplate = new Label() { Name = "labelTemplate", Text = "Template", Location = new System.Drawing.Point(12, 153), AutoSize = true };
             this.SuspendLayout();
             this.textBoxSQLServer.SetBounds(130, 12, 220, 20);
             this.textBoxSQLServer.Name = "textBoxSQLServer";
@@ -135,6 +148,12 @@ namespace BralaDex
             this.textBoxDatabaseUserPassword.SetBounds(130, 120, 220, 20);
             this.textBoxDatabaseUserPassword.Name = "textBoxDatabaseUserPassword";
             this.textBoxDatabaseUserPassword.UseSystemPasswordChar = true;
+            this.comboBoxTemplate.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.comboBoxTemplate.Sorted = true;
+            this.comboBoxTemplate.Items.AddRange(System.Array.ConvertAll(System.IO.Directory.GetFiles(Application.StartupPath, "InitDatabase*.sdf"), System.IO.Path.GetFileName));
+            this.comboBoxTemplate.SelectedItem = "InitDatabaseEntrepreneurialGe.sdf";
+            this.comboBoxTemplate.SetBounds(130, 150, 220, 21);
+            this.comboBoxTemplate.Name = "comboBoxTemplate";
             this.buttonOK.SetBounds(194, 190, 75, 23);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.Text = "OK";
@@ -146,14 +165,14 @@ namespace BralaDex
             this.AcceptButton = this.buttonOK;
             this.CancelButton = this.buttonCancel;
             this.ClientSize = new System.Drawing.Size(362, 225);
-            this.Controls.AddRange(new Control[] { labelSQLServer, labelDatabaseName, labelDatabaseUserName, labelDatabaseUserPassword, this.textBoxSQLServer, this.textBoxDatabaseName, this.checkBoxWindowsAuthentication, this.textBoxDatabaseUserName, this.textBoxDatabaseUserPassword, this.buttonOK, this.buttonCancel });
+            this.Controls.AddRange(new Control[] { labelSQLServer, labelDatabaseName, labelDatabaseUserName, labelDatabaseUserPassword, labelTemplate, this.textBoxSQLServer, this.textBoxDatabaseName, this.checkBoxWindowsAuthentication, this.textBoxDatabaseUserName, this.textBoxDatabaseUserPassword, this.comboBoxTemplate, this.buttonOK, this.buttonCancel });
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "FormConnectToDatabase";
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "Connect to SQL Server database";
+            this.Text = "Create SQL Server database";
             this.ResumeLayout(false);
             this.PerformLayout();
         }

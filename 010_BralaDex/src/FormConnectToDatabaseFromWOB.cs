@@ -23,6 +23,8 @@ namespace BralaDex
             : base(-1, null, null, pORIS_Interface)
         {
             ActiveDatabase = pActiveDatabase;
+            // The conversion makes its database from its own template.
+            this.Controls["labelTemplate"].Visible = comboBoxTemplate.Visible = false;
             this.Controls.Add(new Label() { Text = "Version 5 data folder", Location = new System.Drawing.Point(12, 153), AutoSize = true });
             this.Controls.Add(textBoxWOB_Folder);
             this.Name = "FormConnectToDatabaseFromWOB";
