@@ -24,6 +24,7 @@ namespace BralaDex
         private MenuStrip menuStrip1;
         private ToolStripMenuItem editToolStripMenuItem;
         private ToolStripMenuItem deleteToolStripMenuItem;
+        private ToolStrip toolStripAction;
 
         public FormDataBases(ORIS_Interface pORIS_Interface, OAFormShowModeENUM pOAFormShowMode, int pSelectedID, string pSelectedIDs, bool pEvaluationCopy, int pLocalSelectedRow = -1, int pNetworkSelectedRow = -1)
         {
@@ -39,6 +40,10 @@ namespace BralaDex
             this.menuStrip1 = new MenuStrip() { Name = "menuStrip1", Visible = false };
             this.menuStrip1.Items.Add(this.editToolStripMenuItem);
             this.Controls.Add(this.menuStrip1);
+            // and the Action toolstrip's Delete record, merged into the main window's as the other list screens' are
+            // (Mono merges no MDI child's MenuStrip)
+            this.toolStripAction = new ToolStrip(new ToolStripButton("Delete record", Properties.Resources.x, this.deleteToolStripMenuItem_Click, "toolStripButtonDeleteRecord") { DisplayStyle = ToolStripItemDisplayStyle.Image, MergeAction = MergeAction.Replace }) { Name = "toolStripAction", Visible = false };
+            this.Controls.Add(this.toolStripAction);
             this.ClientSize = new System.Drawing.Size(600, 360);
             this.Name = "FormDataBases";
             this.Text = "Databases";
