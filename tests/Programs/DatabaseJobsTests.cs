@@ -31,9 +31,10 @@ namespace Tests
             try { Directory.Delete(Folder, true); } catch { }
         }
 
-        // File > Create new database > Network: the status bar and the next start's reading of the settings.
+        // File > Create new database > Network: the database "Branch" made on the server from the chosen template and connected,
+        // the status bar and the next start's reading of the settings.
         [Fact]
-        public void AServerDatabaseConnectedToStaysTheCurrentOne()
+        public void AServerDatabaseCreatedFromTheChosenTemplateIsConnectedAndStaysTheCurrentOne()
         {
             using (MainWindow Window = new MainWindow())
             {
@@ -41,7 +42,8 @@ namespace Tests
                 {
                     if (!(Dialog is FormConnectToDatabase)) return false;
                     Dialog.Controls["textBoxSQLServer"].Text = ServerName;
-                    Dialog.Controls["textBoxDatabaseName"].Text = "Firm";
+                    Dialog.Controls["textBoxDatabaseName"].Text = "Branch";
+                    ((ComboBox)Dialog.Controls["comboBoxTemplate"]).SelectedItem = "InitDatabasePublicEn.sdf";
                     ((CheckBox)Dialog.Controls["checkBoxWindowsAuthentication"]).Checked = false;
                     Dialog.Controls["textBoxDatabaseUserName"].Text = "sa";
                     Dialog.BeginInvoke((Action)delegate
@@ -53,18 +55,20 @@ namespace Tests
                     return true;
                 };
                 Window.Call("networkToolStripMenuItem_Click", null, EventArgs.Empty);
-                Assert.Equal("(" + ServerName + ")Firm", ((ToolStripStatusLabel)Window.Field("toolStripStatusLabelDBName")).Text);
+                Assert.Equal("(" + ServerName + ")Branch", ((ToolStripStatusLabel)Window.Field("toolStripStatusLabelDBName")).Text);
+                Assert.True(File.Exists(Path.Combine(Folder, "Branch.mdf")), string.Join("\n", Window.Messages));
+                Assert.Equal("1", Window.ActiveDatabase.DatabaseType);
 
                 // as the start reads them (ForMain's ClassInterfaceDB): network, name, server, SQL user
                 object InterfaceDB = Window.Field("MyClassInterfaceDB");
                 object[] Read = { false, 0, "", "", "", false, "", "", 0, 0, Window.Field("MyORIS_Interface"), "" };
                 Assert.True((bool)InterfaceDB.GetType().GetMethod("GetCurrentDatabasePropertiesFromUI").Invoke(InterfaceDB, Read));
-                Assert.Equal(new object[] { true, "Firm", ServerName, "sa" }, new[] { Read[0], Read[2], Read[4], Read[6] });
+                Assert.Equal(new object[] { true, "Branch", ServerName, "sa" }, new[] { Read[0], Read[2], Read[4], Read[6] });
             }
         }
 
-        // The database list's Delete record with two local databases and the server one chosen: FormDeleteDatabases is
-        // answered Delete (once for the local ones, once for the server one), and the list is read again.
+        // File > Database list, and the main window's Delete record with two local databases and the server one chosen:
+        // FormDeleteDatabases is answered Delete (once for the local ones, once for the server one), and the list is read again.
         [Fact]
         public void DatabasesChosenInTheListAreDeletedThroughFormDeleteDatabases()
         {
@@ -78,9 +82,8 @@ namespace Tests
                 Link.Parameters.AddWithValue("@Password", new GalmeBex.ORIS_Tools().EncreptPassword(""));
                 Link.ExecuteNonQuery();
 
-                FormDataBases List = new FormDataBases(Interface, OAFormShowModeENUM.MDIChildForm, -1, "", false);
-                List.Show();
-                Application.DoEvents();
+                Window.Call("toolStripMenuItem1_Click", null, EventArgs.Empty);
+                Form List = Window.Form.ActiveMdiChild;
                 DataGridView Grid = (DataGridView)List.Controls["dataGridViewDatabases"];
                 foreach (DataGridViewRow Row in Grid.Rows)
                     Row.Selected = Row.Cells["Database name"].Value.ToString() != Window.DatabaseName;
@@ -90,11 +93,10 @@ namespace Tests
                     Dialog.BeginInvoke((Action)(() => ((Button)Dialog.Controls["buttonDelete"]).PerformClick()));
                     return true;
                 };
-                ((MenuStrip)List.Controls["menuStrip1"]).Items.Cast<ToolStripMenuItem>().Single().DropDownItems[0].PerformClick();
+                ((ToolStrip)Window.Field("toolStripAction")).Items.Cast<ToolStripItem>().Single(Item => Item.Text == "Delete record").PerformClick();
 
                 Assert.False(File.Exists(MainWindow.DataFile("First")) || File.Exists(MainWindow.DataFile("Second")) || File.Exists(Path.Combine(Folder, "Firm.mdf")), string.Join("\n", Window.Messages));
                 Assert.Equal(new[] { Window.DatabaseName }, Grid.Rows.Cast<DataGridViewRow>().Select(Row => Row.Cells["Database name"].Value.ToString()));
-                List.Dispose();
             }
         }
     }
