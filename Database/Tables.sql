@@ -1259,6 +1259,7 @@ CREATE TABLE [OA_TaskMenu] (
     [DLL] nvarchar(255) COLLATE NOCASE NULL,
     [FormName] nvarchar(255) COLLATE NOCASE NULL,
     [OA_MacrosID] int NULL,
+    [FormOptionType] int NULL,
     [GUID] nvarchar(40) COLLATE NOCASE NULL,
     [SequenceNumber] int NULL,
     [Image] image NULL,
