@@ -633,6 +633,13 @@ namespace TreeGridViewLib
             // The visible list is rebuilt from scratch, and count equals m_NodesList.Count.
             int count = GetNodeExpandedChildren(m_Root, m_NodesList);
 
+            // A flat list bound through DataSource keeps its source's rows: .NET refuses to clear
+            // a bound grid (the catch below), while Mono clears it and a collapse left it empty.
+            if (DataSource != null)
+            {
+                return;
+            }
+
             // For next usings whe need save Current cell and First Displayed cell
             int fdc_ColumnIndex = -1;
             int fdc_RowIndex = -1;
