@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlServerCe;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -46,6 +47,33 @@ namespace Tests
                 Options?.Close();
                 Assert.Empty(Window.Messages);
                 Assert.NotNull(Options);
+            }
+        }
+
+        // Tasks > Administration > Task Menu: after Collapse all (the list stays as it is), the Edit menu's Add child
+        // and Update open FormTaskMenuUpdate on the current row; OA_TaskMenu holds the child under it, renamed.
+        [Fact]
+        public void TheTaskMenuEditorAddsAndRenamesAChild()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Form Editor = Window.Open("FormTaskMenu");
+                VELVETRO.DataTreeGridView Grid = Editor.Controls.Find("dataTreeGridView1", true).OfType<VELVETRO.DataTreeGridView>().First();
+                Grid.CollapsAll();
+                string MenuText = "Added";
+                Window.Answer = Dialog =>
+                {
+                    if (Dialog.GetType().Name != "FormTaskMenuUpdate") return false;
+                    Dialog.Controls.Find("textBoxName", true)[0].Text = MenuText;
+                    Dialog.BeginInvoke((Action)(() => ((Button)Dialog.Controls.Find("buttonOK", true)[0]).PerformClick()));
+                    return true;
+                };
+                Grid.SetCurrentCell(1, Grid.FindInTreeGridView("OA_TaskMenuID", "119", -1, false));
+                ((ToolStripMenuItem)MainWindow.Field(Editor, "addChildToolStripMenuItem")).PerformClick();
+                MenuText = "Renamed";
+                ((ToolStripMenuItem)MainWindow.Field(Editor, "updateToolStripMenuItem")).PerformClick();
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT [MenuText] FROM [OA_TaskMenu] WHERE [ParentID] = 119 AND [MenuText] IN ('Added', 'Renamed')", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True("Renamed" == (string)Command.ExecuteScalar(), string.Join("\n", Window.Messages));
             }
         }
     }
