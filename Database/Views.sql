@@ -4527,14 +4527,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (102,27,0,0,26,'Group','OA_DebitorCreditorGroupID','','2ffa2afd-9d91-4464-a9a2-86fc50edf097',0,'Name','OA_DebitorCreditorGroup',0,0),
 (102,28,0,0,27,'Sale price type','OA_SalePriceTypesID','','28a9a3ac-4183-45dd-96bc-0e32bb9a12ea',0,'Description','OA_SalePriceTypes',0,0),
 (102,29,0,0,28,'Country','OA_CountryID','','63b58d18-7c03-4bed-aaec-03f85f68f05b',0,'Name','OA_Country',0,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (103,'OA_ProfitAndLossCategories','ViewOA_ProfitAndLossCategories','ViewOA_ProfitAndLossCategories','SELECT [OA_ProfitAndLossCategoriesID],[FieldDouble],[FieldBoolean],[OA_AccountsID],[Name],[ParentID],[Leaf],[Level]
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (103,'OA_ProfitAndLossCategories','ViewOA_ProfitAndLossCategories','ViewOA_ProfitAndLossCategories','SELECT [OA_ProfitAndLossCategoriesID],[FieldDouble],[FieldBoolean],[OA_AccountsID],[Name] AS [Profit and loss category],[ParentID],[Leaf],[Level]
 FROM [OA_ProfitAndLossCategories]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (103,1,0,0,0,'OA_ProfitAndLossCategoriesID','OA_ProfitAndLossCategoriesID','','',1,'','',NULL,0),
 (103,2,0,0,1,'FieldDouble','FieldDouble','','',0,'','',NULL,0),
 (103,3,0,0,2,'FieldBoolean','FieldBoolean','','',0,'','',NULL,0),
 (103,4,0,0,3,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0),
-(103,5,0,0,4,'Name','Name','','',0,'','',NULL,0),
+(103,5,0,0,4,'Profit and loss category','Name','','',0,'','',NULL,0),
 (103,6,0,0,5,'ParentID','ParentID','','',0,'','',NULL,0),
 (103,7,0,0,6,'Leaf','Leaf','','',0,'','',NULL,0),
 (103,8,0,0,7,'Level','Level','','',0,'','',NULL,0);
