@@ -4,6 +4,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 
 [assembly: System.Reflection.AssemblyVersion("4.0.0.0")]
@@ -16,13 +17,14 @@ namespace System.Windows.Forms.DataVisualization.Charting
     [Flags]
     public enum AreaAlignmentOrientations { None = 0, Vertical = 1, Horizontal = 2, All = 3 }
 
-    /// <summary>A collection of named chart elements; the indexer takes a position or a name.</summary>
+    /// <summary>A collection of named chart elements; the indexer takes a position or a name, an unnamed element gets the first free name of its type and a repeated name throws, as the real chart does.</summary>
     public class NamedCollection<T> : Collection<T> where T : NamedElement
     {
         public T this[string name] { get { foreach (T item in this) if (item.Name == name) return item; throw new ArgumentException("No element named " + name); } }
         protected override void InsertItem(int index, T item)
         {
-            if (string.IsNullOrEmpty(item.Name)) item.Name = typeof(T).Name + (Count + 1);
+            for (int n = 1; string.IsNullOrEmpty(item.Name); n++)
+                if (!this.Any(other => other.Name == typeof(T).Name + n)) item.Name = typeof(T).Name + n;
             foreach (T other in this) if (other.Name == item.Name) throw new ArgumentException("An element named " + item.Name + " already exists.");
             base.InsertItem(index, item);
         }
