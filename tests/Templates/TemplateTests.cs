@@ -119,10 +119,10 @@ namespace Tests
             }
         }
 
-        // Screens whose errors are not the template's: Mono's chart control is not implemented; the tax service
+        // Screens whose errors are not the template's: the tax service
         // clients read their endpoints from the main program's .config, not the test host's; the budget results read agreement
         // columns (OA_TransactionTypesID, BudgetTransactionType, ...) that OA_Agreements has not, nor in the upgrader.
-        static readonly string[] Waiting = { "FormCurrencyRates", "FormProfitAndLoss", "FormDownloadOwnWaybills", "FormDownloadWaybill",
+        static readonly string[] Waiting = { "FormDownloadOwnWaybills", "FormDownloadWaybill",
             "FormBudgetResults" };
 
         // The check: each task menu row's screen, opened as the main program opens it (ForMain's
