@@ -40,5 +40,30 @@ namespace Tests
                     Assert.Equal(new DateTime(2024, 5, 1), Command.ExecuteScalar());
             }
         }
+
+        // Currency Rates (its chart held by the chart stand-in; in the task menu under a multi-currency licence) saves a rate
+        // entered in its update dialog and lists it under its currency's code.
+        [Fact]
+        public void CurrencyRatesSavesAndListsARate()
+        {
+            typeof(GalmeBex.HASP_Tools).GetProperty("LicenseType").SetValue(null, GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency);
+            using (MainWindow Window = new MainWindow())
+            {
+                new SqlCeCommand("INSERT INTO [OA_Currencies] ([Currency],[Name]) VALUES (N'USD',N'US Dollar')", Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                Window.Answer = Dialog =>
+                {
+                    if (Dialog.Name != "FormCurrencyRatesUpdate") return false;
+                    ComboBox Currency = (ComboBox)MainWindow.Field(Dialog, "comboBoxOA_CurrenciesID");
+                    Currency.SelectedIndex = Currency.FindStringExact("USD");
+                    ((TextBox)MainWindow.Field(Dialog, "textBoxRate")).Text = "2.7";
+                    ((Button)MainWindow.Field(Dialog, "buttonOK")).PerformClick();
+                    return true;
+                };
+                Form Screen = Window.Open("FormCurrencyRates");
+                ((ToolStripMenuItem)MainWindow.Field(Screen, "addRecordToolStripMenuItem")).PerformClick();
+                System.Data.DataRow Rate = ((VELVETRO.DataTreeGridView)MainWindow.Field(Screen, "dataTreeGridView1")).SourceDataTable.Select("[Currency] = 'USD'").Single();
+                Assert.Equal(2.7, Convert.ToDouble(Rate["Rate"]));
+            }
+        }
     }
 }
