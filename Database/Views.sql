@@ -2389,14 +2389,15 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (53,4,0,0,3,'Name','Name','','',0,'','',NULL,0),
 (53,5,0,0,4,'ParentID','ParentID','','',0,'','',NULL,0),
 (53,6,0,0,5,'Level','Level','','',0,'','',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (54,'OA_EmployeePositionTitle','ViewOA_EmployeePositionTitle','ViewOA_EmployeePositionTitle','SELECT [OA_EmployeePositionTitleID],[SequenceNumber],[NominalWage],[Name],[OA_EmployeeDepartmentID]
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (54,'OA_EmployeePositionTitle','ViewOA_EmployeePositionTitle','ViewOA_EmployeePositionTitle','SELECT [OA_EmployeePositionTitleID],[SequenceNumber],[NominalWage],[Name],[OA_EmployeeDepartmentID],[OA_EmployeePositionTitle].[NominalWage] AS [Nominal wage]
 FROM [OA_EmployeePositionTitle]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (54,1,0,0,0,'OA_EmployeePositionTitleID','OA_EmployeePositionTitleID','','',1,'','',NULL,0),
 (54,2,0,0,1,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0),
 (54,3,0,0,2,'NominalWage','NominalWage','','',0,'','',NULL,0),
 (54,4,0,0,3,'Name','Name','','',0,'','',NULL,0),
-(54,5,0,0,4,'OA_EmployeeDepartmentID','OA_EmployeeDepartmentID','','',0,'','',NULL,0);
+(54,5,0,0,4,'OA_EmployeeDepartmentID','OA_EmployeeDepartmentID','','',0,'','',NULL,0),
+(54,6,0,0,5,'Nominal wage','NominalWage','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (55,'OA_EmployeePositionTitle','ViewOA_EmployeePositions','ViewOA_EmployeePositions','SELECT [OA_EmployeePositionTitleID],[SequenceNumber],[NominalWage],[Name],[OA_EmployeeDepartmentID]
 FROM [OA_EmployeePositionTitle]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -6018,13 +6019,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (117,5,0,0,4,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0),
 (117,6,0,0,5,'CreateSubAccounts','CreateSubAccounts','','',0,'','',NULL,0),
 (117,7,0,0,6,'Is default','IsDefault','','bd6c4bf3-b371-4eb8-8f50-bf5120813775',0,'','',1,1);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (118,'OA_SalaryAccruedFields','ViewOA_SalaryAccruedFields','ViewOA_SalaryAccruedFields','SELECT [OA_SalaryAccruedFieldsID],[RepeatableField],[Name],[Declaration]
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (118,'OA_SalaryAccruedFields','ViewOA_SalaryAccruedFields','ViewOA_SalaryAccruedFields','SELECT [OA_SalaryAccruedFieldsID],[RepeatableField],[Name],[Declaration],[OA_SalaryAccruedFields].[RepeatableField] AS [Repeatable field]
 FROM [OA_SalaryAccruedFields]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (118,1,0,0,0,'OA_SalaryAccruedFieldsID','OA_SalaryAccruedFieldsID','','',1,'','',NULL,0),
 (118,2,0,0,1,'RepeatableField','RepeatableField','','',0,'','',NULL,0),
 (118,3,0,0,2,'Name','Name','','',0,'','',NULL,0),
-(118,4,0,0,3,'Declaration','Declaration','','',0,'','',NULL,0);
+(118,4,0,0,3,'Declaration','Declaration','','',0,'','',NULL,0),
+(118,5,0,0,4,'Repeatable field','RepeatableField','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (119,'OA_SalaryAccrueds','ViewOA_SalaryAccrueds','ViewOA_SalaryAccrueds','SELECT [OA_SalaryAccrueds].[OA_SalaryAccruedsID] AS [OA_SalaryAccruedsID],[OA_SalaryAccrueds].[AM] AS [AM],[OA_SalaryAccrueds].[AI] AS [AI],[OA_SalaryAccrueds].[OA_I] AS [OA_I],[OA_SalaryAccrueds].[OA_J] AS [OA_J],[OA_SalaryAccrueds].[OA_K] AS [OA_K],[OA_SalaryAccrueds].[OA_L] AS [OA_L],[OA_SalaryAccrueds].[OA_M] AS [OA_M],[OA_SalaryAccrueds].[OA_N] AS [OA_N],[OA_SalaryAccrueds].[AF] AS [AF],[OA_SalaryAccrueds].[K] AS [K],[OA_SalaryAccrueds].[AJ] AS [AJ],[OA_SalaryAccrueds].[AK] AS [AK],[OA_SalaryAccrueds].[AL] AS [AL],[OA_SalaryAccrueds].[AN] AS [AN],[OA_SalaryAccrueds].[AO] AS [AO],[OA_SalaryAccrueds].[OA_G] AS [OA_G],[OA_SalaryAccrueds].[OA_H] AS [OA_H],[OA_SalaryAccrueds].[AP] AS [AP],[OA_SalaryAccrueds].[AQ] AS [AQ],[OA_SalaryAccrueds].[OA_A] AS [OA_A],[OA_SalaryAccrueds].[OA_B] AS [OA_B],[OA_SalaryAccrueds].[OA_C] AS [OA_C],[OA_SalaryAccrueds].[OA_D] AS [OA_D],[OA_SalaryAccrueds].[OA_E] AS [OA_E],[OA_SalaryAccrueds].[OA_F] AS [OA_F],[OA_SalaryAccrueds].[MAT_A] AS [MAT_A],[OA_SalaryAccrueds].[MAT_B] AS [MAT_B],[OA_SalaryAccrueds].[MAT_C] AS [MAT_C],[OA_SalaryAccrueds].[MAT_D] AS [MAT_D],[OA_SalaryAccrueds].[MAT_E] AS [MAT_E],[OA_SalaryAccrueds].[MAT_F] AS [MAT_F],[OA_SalaryAccrueds].[MAT_G] AS [MAT_G],[OA_SalaryAccrueds].[MAT_H] AS [MAT_H],[OA_SalaryAccrueds].[AG] AS [AG],[OA_SalaryAccrueds].[AH] AS [AH],[OA_SalaryAccrueds].[J] AS [J],[OA_SalaryAccrueds].[AA] AS [AA],[OA_SalaryAccrueds].[OA_EmployeeID] AS [OA_EmployeeID],[OA_SalaryAccrueds].[Year] AS [Year],[OA_SalaryAccrueds].[Month] AS [Month],[OA_SalaryAccrueds].[A] AS [A],[OA_SalaryAccrueds].[B] AS [B],[OA_SalaryAccrueds].[C] AS [C],[OA_SalaryAccrueds].[D] AS [D],[OA_SalaryAccrueds].[E] AS [E],[OA_SalaryAccrueds].[F] AS [F],[OA_SalaryAccrueds].[G] AS [G],[OA_SalaryAccrueds].[H] AS [H],[OA_SalaryAccrueds].[I] AS [I],[OA_SalaryAccrueds].[L] AS [L],[OA_SalaryAccrueds].[M] AS [M],[OA_SalaryAccrueds].[O] AS [O],[OA_SalaryAccrueds].[P] AS [P],[OA_SalaryAccrueds].[Q] AS [Q],[OA_SalaryAccrueds].[R] AS [R],[OA_SalaryAccrueds].[S] AS [S],[OA_SalaryAccrueds].[T] AS [T],[OA_SalaryAccrueds].[U] AS [U],[OA_SalaryAccrueds].[V] AS [V],[OA_SalaryAccrueds].[W] AS [W],[OA_SalaryAccrueds].[X] AS [X],[OA_SalaryAccrueds].[Y] AS [Y],[OA_SalaryAccrueds].[Z] AS [Z],
         [OA_Employee1].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Employee1].[OA_CostUnitID] AS [OA_CostUnitID]
 FROM [OA_Employee] AS [OA_Employee1] RIGHT JOIN [OA_SalaryAccrueds]

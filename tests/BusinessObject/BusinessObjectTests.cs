@@ -111,6 +111,29 @@ namespace Tests
         }
 
         [Fact]
+        public void EmployeeDepartment_TwoPositionTitles_KeepTheirNominalWages()
+        {
+            EmployeeDepartment MyDepartment = new EmployeeDepartment();
+            Assert.True(MyDepartment.AddNew(0, ActiveDatabase), Errors());
+            MyDepartment.Name = "Sales";
+            foreach (var Title in new[] { Tuple.Create("Manager", 1500.0), Tuple.Create("Clerk", 800.5) })
+            {
+                DataRow Row = MyDepartment.GetDataTableEmployeePositionTitle().NewRow();
+                Row["Name"] = Title.Item1;
+                Row["Nominal wage"] = Title.Item2;
+                MyDepartment.GetDataTableEmployeePositionTitle().Rows.Add(Row);
+            }
+            Assert.True(MyDepartment.Update(), Errors());
+
+            EmployeeDepartment Read = new EmployeeDepartment();
+            Assert.True(Read.Get(MyDepartment.ID, ActiveDatabase, false), Errors());
+            DataTable Titles = Read.GetDataTableEmployeePositionTitle();
+            Assert.Equal(2, Titles.Rows.Count);
+            Assert.Equal(1500.0, Convert.ToDouble(Titles.Select("[Name]='Manager'")[0]["Nominal wage"]), 2);
+            Assert.Equal(800.5, Convert.ToDouble(Titles.Select("[Name]='Clerk'")[0]["Nominal wage"]), 2);
+        }
+
+        [Fact]
         public void SupplyOperation_SavedDocument_ReadsBackThroughItsView()
         {
             SupplyOperation MySupply = new SupplyOperation();
