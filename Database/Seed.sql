@@ -12,6 +12,10 @@ INSERT INTO [OA_Parameters] ([OA_ParametersID],[OwnerCode],[OwnerName],[MakeActi
   VALUES (1,'','',1,1,1,NULL,1,1,10,0,@DatabaseType,@DatabaseLanguage,7,0,0,10173);
 -- Salary.cs reads the months of a year from OA_SalaryMonthList
 INSERT INTO [OA_SalaryMonthList] ([MonthNumber]) VALUES (1),(2),(3),(4),(5),(6),(7),(8),(9),(10),(11),(12);
+-- a depreciation method's E, G and S formulas, read and saved by the method's DepreciationAccrueMethodENUM index as ID (FormFixedAssetsUpdate,
+-- FixedAssets.Calculate_E/G/S; the v5 import and the upgrader update these rows): the linear method's E as upgrader 14 states it, with the
+-- values Calculate names A cost, R liquidation value, J service life, C charging months, D depreciation cost, E accrued amount; the others empty
+INSERT INTO [OA_FixedAssetsFormula] ([OA_FixedAssetsFormulaID],[E],[G],[S]) VALUES (1,'','',''),(2,'D<E ? D : ((A-R)/(J*12))*C','',''),(3,'','',''),(4,'','',''),(5,'','',''),(6,'','','');
 -- transaction types the business objects look up by GUID
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('DBE6D069-453E-4DB5-A010-D528DD66227D','Accept Operation',1);
 INSERT INTO [OA_TransactionTypes] ([GUID],[Name],[ContainsManagerialInformation]) VALUES ('A57E77E8-23E0-4DE5-8D91-1170A749BA04','Agreement Items',0);

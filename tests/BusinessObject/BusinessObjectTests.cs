@@ -134,6 +134,20 @@ namespace Tests
         }
 
         [Fact]
+        public void FixedAssetsFormula_EachDepreciationMethod_SavesItsFormulas()
+        {
+            // as the fixed asset editor: the method's list index is the formula's ID, its E, G and S boxes saved before the asset
+            for (int Method = 1; Method < Enum.GetValues(typeof(DepreciationAccrueMethodENUM)).Length; Method++)
+            {
+                FixedAssetsFormula MyFormula = new FixedAssetsFormula();
+                Assert.True(MyFormula.GetByID(Method, ActiveDatabase, false), Method + " " + Errors());
+                Assert.Equal(Method == (int)DepreciationAccrueMethodENUM.Linear ? "D<E ? D : ((A-R)/(J*12))*C" : "", MyFormula.EFormula);
+                MyFormula.SFormula = "A-G";
+                Assert.True(MyFormula.Update(), Errors());
+            }
+        }
+
+        [Fact]
         public void SupplyOperation_SavedDocument_ReadsBackThroughItsView()
         {
             SupplyOperation MySupply = new SupplyOperation();
