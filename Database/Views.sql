@@ -2384,7 +2384,12 @@ INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewD
         [OA_Gender1].[Name] AS [Gender],
         [OA_Calendars1].[Name] AS [Calendar],[OA_DebitorCreditor1].[OA_CountryID] AS [OA_CountryID],
         [OA_Country1].[Name] AS [Country],
-        [OA_EmployeePositionTitle1].[NominalWage] AS [Nominal wage],[OA_Employee].[CloseDate] AS [Close date]
+        [OA_EmployeePositionTitle1].[NominalWage] AS [Nominal wage],[OA_Employee].[CloseDate] AS [Close date],[OA_Employee].[ValidFrom] AS [Valid from],[OA_Employee].[FiredDate] AS [Fired date],
+        [OA_DebitorCreditor1].[Code] AS [Identity number],[OA_DebitorCreditor1].[Name] AS [Legal name],[OA_DebitorCreditor1].[BirthDay] AS [Birth day],[OA_DebitorCreditor1].[ClockNumber] AS [Clock number],[OA_DebitorCreditor1].[Address] AS [Address],
+        [OA_DebitorCreditorPhones1].[Phone] AS [Phone],[OA_EmployeeDepartment1].[Name] AS [Department],[OA_EmployeePositionTitle1].[Name] AS [Position title],
+        [OA_LegalIdentifiers1].[Number] AS [ID card number],[OA_LegalIdentifiers1].[Date] AS [ID card date],[OA_LegalIdentifiers1].[IssuedBy] AS [ID card issued by],
+        [OA_DebitorCreditorBankAccounts1].[OA_BanksID] AS [OA_BanksID],[OA_DebitorCreditorBankAccounts1].[Account] AS [Bank account],[OA_Banks1].[Code] AS [Bank code],[OA_Banks1].[Name] AS [Bank name],
+        [OA_CostCentre1].[Name] AS [Cost centre],[OA_CostUnit1].[Name] AS [Cost unit],[OA_CostUnit1].[Code] AS [Cost unit code]
 FROM [OA_EmployeePositionTitle] AS [OA_EmployeePositionTitle1] RIGHT JOIN 
                            ([OA_Country] AS [OA_Country1] RIGHT JOIN 
                        ([OA_Calendars] AS [OA_Calendars1] RIGHT JOIN 
@@ -2396,7 +2401,11 @@ FROM [OA_EmployeePositionTitle] AS [OA_EmployeePositionTitle1] RIGHT JOIN
               ON [OA_Gender1].[OA_GenderID]=[OA_DebitorCreditor1].[OA_GenderID]) 
                   ON [OA_Calendars1].[OA_CalendarsID]=[OA_Employee].[OA_CalendarsID]) 
                       ON [OA_Country1].[OA_CountryID]=[OA_DebitorCreditor1].[OA_CountryID]) 
-                          ON [OA_EmployeePositionTitle1].[OA_EmployeePositionTitleID]=[OA_Employee].[OA_EmployeePositionTitleID]',0,'JaldaDor',0,1);
+                          ON [OA_EmployeePositionTitle1].[OA_EmployeePositionTitleID]=[OA_Employee].[OA_EmployeePositionTitleID]
+      LEFT JOIN [OA_DebitorCreditorPhones] AS [OA_DebitorCreditorPhones1] ON [OA_DebitorCreditorPhones1].[OA_DebitorCreditorPhonesID]=[OA_Employee].[OA_DebitorCreditorPhonesID] LEFT JOIN [OA_EmployeeDepartment] AS [OA_EmployeeDepartment1] ON [OA_EmployeeDepartment1].[OA_EmployeeDepartmentID]=[OA_Employee].[OA_EmployeeDepartmentID]
+      LEFT JOIN [OA_LegalIdentifiers] AS [OA_LegalIdentifiers1] ON [OA_LegalIdentifiers1].[OA_LegalIdentifiersID]=[OA_Employee].[OA_LegalIdentifiersID] LEFT JOIN [OA_DebitorCreditorBankAccounts] AS [OA_DebitorCreditorBankAccounts1] ON [OA_DebitorCreditorBankAccounts1].[OA_DebitorCreditorBankAccountsID]=[OA_Employee].[OA_DebitorCreditorBankAccountsID]
+      LEFT JOIN [OA_Banks] AS [OA_Banks1] ON [OA_Banks1].[OA_BanksID]=[OA_DebitorCreditorBankAccounts1].[OA_BanksID] LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[OA_Employee].[OA_CostCentreID]
+      LEFT JOIN [OA_CostUnit] AS [OA_CostUnit1] ON [OA_CostUnit1].[OA_CostUnitID]=[OA_Employee].[OA_CostUnitID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (52,1,0,0,0,'OA_EmployeeID','OA_EmployeeID','','',1,'','',NULL,0),
 (52,2,0,0,1,'OA_CostUnitID','OA_CostUnitID','','',0,'','',NULL,0),
@@ -2422,7 +2431,27 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (52,22,0,0,21,'OA_CountryID','OA_DebitorCreditorID','','e5f362b9-d9dc-4634-9e97-f34cff63fad5',0,'OA_CountryID','OA_DebitorCreditor',0,0),
 (52,23,17,1,22,'Country','OA_CountryID','','b3d79dcb-93c2-4043-b8cf-f57e06d78d45',0,'Name','OA_Country',0,0),
 (52,24,0,0,23,'Nominal wage','OA_EmployeePositionTitleID','','a444babd-1da3-46eb-8912-cea8d3657aab',0,'NominalWage','OA_EmployeePositionTitle',0,0),
-(52,25,0,0,24,'Close date','CloseDate','','e4ee83c1-8715-4737-a181-a24d59f35514',0,'','',0,0);
+(52,25,0,0,24,'Close date','CloseDate','','e4ee83c1-8715-4737-a181-a24d59f35514',0,'','',0,0),
+(52,26,0,0,25,'Valid from','ValidFrom','','',0,'','',NULL,0),
+(52,27,0,0,26,'Fired date','FiredDate','','',0,'','',NULL,0),
+(52,28,0,0,27,'Identity number','OA_DebitorCreditorID','','',0,'Code','OA_DebitorCreditor',NULL,0),
+(52,29,0,0,28,'Legal name','OA_DebitorCreditorID','','',0,'Name','OA_DebitorCreditor',NULL,0),
+(52,30,0,0,29,'Birth day','OA_DebitorCreditorID','','',0,'BirthDay','OA_DebitorCreditor',NULL,0),
+(52,31,0,0,30,'Clock number','OA_DebitorCreditorID','','',0,'ClockNumber','OA_DebitorCreditor',NULL,0),
+(52,32,0,0,31,'Address','OA_DebitorCreditorID','','',0,'Address','OA_DebitorCreditor',NULL,0),
+(52,33,0,0,32,'Phone','OA_DebitorCreditorPhonesID','','',0,'Phone','OA_DebitorCreditorPhones',NULL,0),
+(52,34,0,0,33,'Department','OA_EmployeeDepartmentID','','',0,'Name','OA_EmployeeDepartment',NULL,0),
+(52,35,0,0,34,'Position title','OA_EmployeePositionTitleID','','',0,'Name','OA_EmployeePositionTitle',NULL,0),
+(52,36,0,0,35,'ID card number','OA_LegalIdentifiersID','','',0,'Number','OA_LegalIdentifiers',NULL,0),
+(52,37,0,0,36,'ID card date','OA_LegalIdentifiersID','','',0,'Date','OA_LegalIdentifiers',NULL,0),
+(52,38,0,0,37,'ID card issued by','OA_LegalIdentifiersID','','',0,'IssuedBy','OA_LegalIdentifiers',NULL,0),
+(52,39,0,0,38,'OA_BanksID','OA_DebitorCreditorBankAccountsID','','',0,'OA_BanksID','OA_DebitorCreditorBankAccounts',NULL,0),
+(52,40,0,0,39,'Bank account','OA_DebitorCreditorBankAccountsID','','',0,'Account','OA_DebitorCreditorBankAccounts',NULL,0),
+(52,41,0,0,40,'Bank code','OA_BanksID','','',0,'','',NULL,0),
+(52,42,0,0,41,'Bank name','OA_BanksID','','',0,'','',NULL,0),
+(52,43,0,0,42,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0),
+(52,44,0,0,43,'Cost unit','OA_CostUnitID','','',0,'Name','OA_CostUnit',NULL,0),
+(52,45,0,0,44,'Cost unit code','OA_CostUnitID','','',0,'Code','OA_CostUnit',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (53,'OA_EmployeeDepartment','ViewOA_EmployeeDepartment','ViewOA_EmployeeDepartment','SELECT [OA_EmployeeDepartmentID],[Comment],[Leaf],[Name],[ParentID],[Level]
 FROM [OA_EmployeeDepartment]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -4532,7 +4561,7 @@ INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewD
         [OA_Gender1].[Name] AS [Gender],
         [OA_DebitorCreditorGroup1].[Name] AS [Group],
         [OA_SalePriceTypes1].[Description] AS [Sale price type],
-        [OA_Country1].[Name] AS [Country]
+        [OA_Country1].[Name] AS [Country],[OA_DebitorCreditor].[Code] AS [Identity number],[OA_DebitorCreditor].[ClockNumber] AS [Clock number]
 FROM [OA_Country] AS [OA_Country1] RIGHT JOIN 
                    ([OA_SalePriceTypes] AS [OA_SalePriceTypes1] RIGHT JOIN 
                ([OA_DebitorCreditorGroup] AS [OA_DebitorCreditorGroup1] RIGHT JOIN 
@@ -4570,7 +4599,9 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (102,26,0,0,25,'Gender','OA_GenderID','','afa1a9a7-47d0-4586-a6f9-567c6a3b75b5',0,'Name','OA_Gender',0,0),
 (102,27,0,0,26,'Group','OA_DebitorCreditorGroupID','','2ffa2afd-9d91-4464-a9a2-86fc50edf097',0,'Name','OA_DebitorCreditorGroup',0,0),
 (102,28,0,0,27,'Sale price type','OA_SalePriceTypesID','','28a9a3ac-4183-45dd-96bc-0e32bb9a12ea',0,'Description','OA_SalePriceTypes',0,0),
-(102,29,0,0,28,'Country','OA_CountryID','','63b58d18-7c03-4bed-aaec-03f85f68f05b',0,'Name','OA_Country',0,0);
+(102,29,0,0,28,'Country','OA_CountryID','','63b58d18-7c03-4bed-aaec-03f85f68f05b',0,'Name','OA_Country',0,0),
+(102,30,0,0,29,'Identity number','Code','','',0,'','',NULL,0),
+(102,31,0,0,30,'Clock number','ClockNumber','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (103,'OA_ProfitAndLossCategories','ViewOA_ProfitAndLossCategories','ViewOA_ProfitAndLossCategories','SELECT [OA_ProfitAndLossCategoriesID],[FieldDouble],[FieldBoolean],[OA_AccountsID],[Name],[ParentID],[Leaf],[Level]
 FROM [OA_ProfitAndLossCategories]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
