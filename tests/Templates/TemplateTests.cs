@@ -119,6 +119,43 @@ namespace Tests
             }
         }
 
+        // Columns the business objects and screens read from their views by name (Rows[i]["..."], a new row's or a grid's columns):
+        // each view gives them, beside the table's own columns
+        static readonly string[][] ReadByName = {
+            new[] { "ViewOA_EmployeePositionTitle", "Nominal wage" }, // EmployeeDepartment, FormEmployeeDepartmentUpdate, FormEmployeeUpdate
+            new[] { "ViewOA_SalaryAccruedFields", "Repeatable field" }, // FormEmployeeAccrueds
+            new[] { "ViewOA_Budget", "Source of financing", "Currency", "Period start date", "Period end date", "Split criteria" }, // Budget
+            new[] { "ViewOA_Documents", "Document type" }, // Documents
+            new[] { "ViewOA_DocumentLinkedPersons", "Name", "Identity number", "Clock number" },
+            new[] { "ViewOA_AgreementItems", "Sequence number", "Delivery date", "Item code", "Item", "Unit", "Cost centre", "Purchase plan", "Purchase type", "Purchase mean", "OA_PurchaseTypesID",
+                "OA_PurchaseMeansID", "CPV group code", "CPV group", "CPV code", "CPV", "Budget", "OA_SourceOfFinancingID", "Source of financing", "Approved budget cost unit code", "Approved budget cost unit" }, // Agreement
+            new[] { "ViewOA_PurchasePlan", "Purchase type", "Purchase mean" }, // PurchasePlan
+            new[] { "ViewOA_BudgetTransaction", "Budget", "Cost centre", "Agreement document number", "Agreement amount", "Debitor/Creditor", "Identification code" }, // BudgetTransaction
+            new[] { "ViewOA_BudgetTransactionEntries", "OA_EntriesID", "Sequence number", "Code", "Cost unit", "Commitment cost unit code", "Commitment cost unit", "Amount" },
+            new[] { "ViewOA_Employee", "Valid from", "Fired date", "Identity number", "Legal name", "Birth day", "Clock number", "Address", "Phone", "Department", "Position title", "Nominal wage",
+                "ID card number", "ID card date", "ID card issued by", "OA_BanksID", "Bank account", "Bank code", "Bank name", "Cost centre", "Cost unit", "Cost unit code" }, // Employee
+            new[] { "ViewOA_Person", "Identity number", "Clock number" }, // the person lookups of FormEmployeeUpdate, FormInventoryOperationUpdate, FormDocumentsUpdate
+            new[] { "ViewOA_CostDriverProducts", "Code", "Product name", "Unit" }, // CostDriver
+            new[] { "ViewOA_CostCentreLocations", "Cost centre" }, // CostCentreLocations
+            new[] { "ViewOA_ItemStockUnits", "Register unit", " ", "Related unit", "Related unit quantity", "Stock register rate" }, // Item
+            new[] { "ViewOA_ItemLocations", "Location", "OA_CostCentreID", "Cost centre" },
+            new[] { "ViewOA_ItemResponsiblePerson", "Cost centre", "Responsible person" }
+        };
+
+        [Fact]
+        public void EachViewGivesTheColumnsTheCodeReadsByName()
+        {
+            var db = new DataBase();
+            Assert.True(db.DatabaseConnection(Copy("Entrepreneurial", "En"), "sa", ""), Errors(db));
+            string missing = "";
+            foreach (string[] view in ReadByName)
+            {
+                DataTable rows = new Tools().GetDataTable(db, view[0]);
+                missing += string.Concat(view.Skip(1).Where(column => !rows.Columns.Contains(column)).Select(column => view[0] + ": " + column + "\n"));
+            }
+            Assert.True(missing == "", missing + Errors(db));
+        }
+
         // Screens whose errors are not the template's: Mono's chart control is not implemented; the tax service
         // clients read their endpoints from the main program's .config, not the test host's; the budget results read agreement
         // columns (OA_TransactionTypesID, BudgetTransactionType, ...) that OA_Agreements has not, nor in the upgrader.
