@@ -944,9 +944,9 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (10,113,0,0,112,'Description','Description','','',0,'','',NULL,0),
 (10,114,0,0,113,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (11,'OA_Agreements','ViewOA_Agreements','ViewOA_Agreements','SELECT [OA_Agreements].[OA_AgreementsID] AS [OA_AgreementsID],[OA_Agreements].[TermOfValidityFrom] AS [TermOfValidityFrom],[OA_Agreements].[TermOfValidityTo] AS [TermOfValidityTo],[OA_Agreements].[TermOfValidityDays] AS [TermOfValidityDays],[OA_Agreements].[Basis] AS [Basis],[OA_Agreements].[PurposeDate] AS [PurposeDate],[OA_Agreements].[NameOfPurchaseObject] AS [NameOfPurchaseObject],[OA_Agreements].[AdditionalInformation] AS [AdditionalInformation],[OA_Agreements].[PurchaseType] AS [PurchaseType],[OA_Agreements].[FieldDouble] AS [FieldDouble],[OA_Agreements].[Date] AS [Date],[OA_Agreements].[Number] AS [Number],[OA_Agreements].[Comment] AS [Comment],[OA_Agreements].[CreateDate] AS [CreateDate],[OA_Agreements].[LastUpdateDate] AS [LastUpdateDate],[OA_Agreements].[Amount] AS [Amount],[OA_Agreements].[Close] AS [Close],[OA_Agreements].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Agreements].[OA_UsersID] AS [OA_UsersID],[OA_Agreements].[OA_DepartmentsID] AS [OA_DepartmentsID],[OA_Agreements].[OA_StatusID] AS [OA_StatusID],[OA_Agreements].[DocumentNumber] AS [DocumentNumber],
-        [OA_DebitorCreditor1].[Code] AS [Code]
+        [OA_DebitorCreditor1].[Code] AS [Code],[OA_DebitorCreditor1].[Name] AS [Name],[OA_Status1].[Name] AS [Status]
 FROM [OA_DebitorCreditor] AS [OA_DebitorCreditor1] RIGHT JOIN [OA_Agreements]
-      ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[OA_Agreements].[OA_DebitorCreditorID]',0,'JaldaDor',0,1);
+      ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[OA_Agreements].[OA_DebitorCreditorID] LEFT JOIN [OA_Status] AS [OA_Status1] ON [OA_Status1].[OA_StatusID]=[OA_Agreements].[OA_StatusID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (11,1,0,0,0,'OA_AgreementsID','OA_AgreementsID','','',1,'','',NULL,0),
 (11,2,0,0,1,'TermOfValidityFrom','TermOfValidityFrom','','',0,'','',NULL,0),
@@ -970,7 +970,9 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (11,20,0,0,19,'OA_DepartmentsID','OA_DepartmentsID','','',0,'','',NULL,0),
 (11,21,0,0,20,'OA_StatusID','OA_StatusID','','',0,'','',NULL,0),
 (11,22,0,0,21,'DocumentNumber','DocumentNumber','','',0,'','',NULL,0),
-(11,23,0,0,22,'Code','OA_DebitorCreditorID','','',0,'Code','OA_DebitorCreditor',NULL,0);
+(11,23,0,0,22,'Code','OA_DebitorCreditorID','','',0,'Code','OA_DebitorCreditor',NULL,0),
+(11,24,0,0,23,'Name','OA_DebitorCreditorID','','',0,'Name','OA_DebitorCreditor',NULL,0),
+(11,25,0,0,24,'Status','OA_StatusID','','',0,'Name','OA_Status',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (12,'OA_AgreementsLog','ViewOA_AgreementsLog','ViewOA_AgreementsLog','SELECT [OA_AgreementsLogID],[Comment],[OA_UsersID],[Date],[XML],[RecordID]
 FROM [OA_AgreementsLog]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES

@@ -129,6 +129,7 @@ namespace Tests
             new[] { "ViewOA_DocumentLinkedPersons", "Name", "Identity number", "Clock number" },
             new[] { "ViewOA_AgreementItems", "Sequence number", "Delivery date", "Item code", "Item", "Unit", "Cost centre", "Purchase plan", "Purchase type", "Purchase mean", "OA_PurchaseTypesID",
                 "OA_PurchaseMeansID", "CPV group code", "CPV group", "CPV code", "CPV", "Budget", "OA_SourceOfFinancingID", "Source of financing", "Approved budget cost unit code", "Approved budget cost unit" }, // Agreement
+            new[] { "ViewOA_Agreements", "Code", "Name", "Status" },
             new[] { "ViewOA_PurchasePlan", "Purchase type", "Purchase mean" }, // PurchasePlan
             new[] { "ViewOA_BudgetTransaction", "Budget", "Cost centre", "Agreement document number", "Agreement amount", "Debitor/Creditor", "Identification code" }, // BudgetTransaction
             new[] { "ViewOA_BudgetTransactionEntries", "OA_EntriesID", "Sequence number", "Code", "Cost unit", "Commitment cost unit code", "Commitment cost unit", "Amount" },
