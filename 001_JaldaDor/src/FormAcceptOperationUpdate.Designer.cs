@@ -617,6 +617,11 @@ namespace JaldaDor
             this.KeyDown += this.FormAcceptOperationUpdate_KeyDown;
             this.oucComboButtonReceiver.OUCComboButtonChanged += this.oucComboButtonReceiver_OUCComboButtonChanged;
             this.oucComboButtonSupplierCode.OUCComboButtonChanged += this.oucComboButtonSupplierCode_OUCComboButtonChanged;
+            this.oucComboButtonSellerCode.OUCComboButtonChanged += this.oucComboButtonSellerCode_OUCComboButtonChanged;
+            this.oucComboButtonParentAccountForSeller.OUCComboButtonChanged += this.oucComboButtonParentAccountForSupplier_OUCComboButtonChanged;
+            this.oucComboButtonCostCentre.OUCComboButtonChanged += this.oucComboButtonCostCentre_OUCComboButtonChanged;
+            this.oucComboButtonSupplierAddress.OUCComboButtonChanged += this.oucComboButtonSupplierAddress_OUCComboButtonChanged;
+            this.oucComboButtonReceiverAddress.OUCComboButtonChanged += this.oucComboButtonReceiverAddress_OUCComboButtonChanged;
             this.toolStripButtonAddNewItem.Click += this.toolStripButtonAddNewItem_Click;
             this.toolStripButtonUpdateItem.Click += this.toolStripButtonUpdateItem_Click;
             this.toolStripButtonDeleteItem.Click += this.toolStripButtonDeleteItem_Click;
