@@ -83,7 +83,7 @@ namespace JaldaDor
             using (OA_BusinessObject.Account MyList = new OA_BusinessObject.Account())
             {
                 DataTable Rows = new DataTable();
-                MyList.ListFillData(ActiveDatabase, ref Rows, 0, "[Leaf]=1", "[Account]");
+                MyList.ListFillData(ActiveDatabase, ref Rows, 0, "[OA_ItemsID] Is null AND [OA_DebitorCreditorID] Is null", "[Account]");
                 FillList(comboBoxReceiverParentAccountsID, Rows, "Account", "OA_AccountsID");
             }
             using (OA_BusinessObject.CostCentre MyList = new OA_BusinessObject.CostCentre())
