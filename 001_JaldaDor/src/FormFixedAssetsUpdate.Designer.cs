@@ -637,6 +637,8 @@ namespace JaldaDor
             this.buttonG.Click += this.buttonG_Click;
             this.buttonS.Click += this.buttonS_Click;
             this.oucComboButtonCostCentre.OUCComboButtonChanged += this.oucComboButtonCostCentre_OUCComboButtonChanged;
+            this.oucComboButtonGroupCode.OUCComboButtonChanged += this.oucComboButtonItemGroup_OUCComboButtonChanged;
+            this.oucComboButtonCostUnitCode.OUCComboButtonChanged += this.oucComboButtonCostUnit_OUCComboButtonChanged;
             this.oucNumericTextBoxBalanceCost.Enter += this.oucNumericTextBoxBalanceCost_Enter;
             this.oucComboButtonCurrency.OUCComboButtonChanged += this.oucComboButtonCurrency_OUCComboButtonChanged;
             this.oucComboButtonManufacturers.OUCComboButtonChanged += this.oucComboButtonManufacturers_OUCComboButtonChanged;

@@ -430,6 +430,7 @@ namespace JaldaDor
             this.toolStripButtonDeleteRecord.Click += this.toolStripButtonDeleteRecord_Click;
             this.dataTreeGridView1.AfterEndDelete += this.dataTreeGridView1_AfterEndDelete;
             this.dataTreeGridView1.SelectionChanged += this.dataTreeGridView1_SelectionChanged;
+            this.dataTreeGridView1.BeforeRefreshGrid += this.dataTreeGridView1_BeforeRefreshGrid;
             this.dataTreeGridView2.BeforeRefreshGrid += this.dataTreeGridView2_BeforeRefreshGrid;
             this.dataTreeGridView2.BeforeInsert += this.dataTreeGridView2_BeforeInsert;
             this.dataTreeGridView2.BeforeStartDelete += this.dataTreeGridView2_BeforeStartDelete;
@@ -453,10 +454,12 @@ namespace JaldaDor
             this.dataTreeGridView1.BeforeCopy += this.dataTreeGridView1_BeforeCopy;
             this.dataTreeGridView1.BeforePaste += this.dataTreeGridView1_BeforePaste;
             this.copyToolStripMenuItem.Click += this.copyToolStripMenuItem_Click;
-            this.pasteToolStripMenuItem.Click += this.pasteToolStripMenuItem_Click;
+            this.pasteToolStripMenuItem.Click += this.pasteToolStripMenuItem_Click_1;
             this.toolStripButtonDrillDown.ButtonClick += this.toolStripButtonDrillDown_ButtonClick;
             this.drillDownToolStripMenuItem.Click += this.drillDownToolStripMenuItem_Click;
             this.formOptionsToolStripMenuItem.Click += this.formOptionsToolStripMenuItem_Click;
+            this.buttonOK.Click += this.buttonOK_Click;
+            this.buttonClose.Click += this.buttonClose_Click;
             this.AttachtoolStripMenuItem.Click += this.AttachtoolStripMenuItem_Click;
             this.toolStripButtonAttach.Click += this.toolStripButtonAttach_Click;
             this.dataTreeGridView1.BeforeShowAttach += this.dataTreeGridView1_BeforeShowAttach;

@@ -44,7 +44,7 @@ namespace VELVETRO
             this.finedToolStripMenuItem = MenuItem("finedToolStripMenuItem", "Find", this.finedToolStripMenuItem_Click);
             this.sortToolStripMenuItem = MenuItem("sortToolStripMenuItem", "Sort", this.sortToolStripMenuItem_Click);
             this.filterToolStripMenuItem = MenuItem("filterToolStripMenuItem", "Filter", this.filterToolStripMenuItem_Click);
-            this.grouptoolStripMenuItem = MenuItem("grouptoolStripMenuItem", "Group", null);
+            this.grouptoolStripMenuItem = MenuItem("grouptoolStripMenuItem", "Group", this.GrouptoolStripMenuItem_Click);
             this.styleToolStripMenuItem = MenuItem("styleToolStripMenuItem", "Style", this.styleToolStripMenuItem_Click_1);
             this.refreshToolStripMenuItem = MenuItem("refreshToolStripMenuItem", "Refresh", this.refreshToolStripMenuItem_Click);
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
