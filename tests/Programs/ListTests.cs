@@ -40,5 +40,94 @@ namespace Tests
                     Assert.Equal(new DateTime(2024, 5, 1), Command.ExecuteScalar());
             }
         }
+
+        // The supplier, its parent account, the paid VAT account and the cost centre chosen in their drop-down lists on
+        // the accept operation screen; the purchase of two items posts its stock, VAT and supplier entries.
+        [Fact]
+        public void TheAcceptOperationScreenPostsAPurchaseFromTheSupplierChosenInItsList()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'1610',N'Goods',0,0,1,0),(N'3110',N'Suppliers',0,0,1,0),(N'3340',N'VAT paid',0,0,1,0)",
+                    "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_CostCentre] ([Name]) VALUES (N'Shop')",
+                    "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'S1',N'Supplier',0,0)",
+                    "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_AccountsID]) VALUES (N'I1',N'Chair',0,0,1,1),(N'I2',N'Table',0,0,1,1)" })
+                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                ((ToolStripMenuItem)MainWindow.Field(Window.Open("FormAcceptOperations"), "addRecordToolStripMenuItem")).PerformClick();
+                Form Screen = Application.OpenForms.Cast<Form>().Single(Form => Form.Name == "FormAcceptOperationUpdate");
+                foreach (string[] Choice in new[] { new[] { "oucComboButtonSellerCode", "S1" }, new[] { "oucComboButtonParentAccountForSeller", "3110" }, new[] { "oucComboButtonPayedVATAccount", "3340" }, new[] { "oucComboButtonCostCentre", "Shop" } })
+                    ChooseFromList((VELVETRO.OUCComboButton)MainWindow.Field(Screen, Choice[0]), Choice[1]);
+                System.Data.DataTable Items = ((OA_BusinessObject.AcceptOperation)MainWindow.Field(Screen, "MyAcceptOperation")).ItemsView;
+                foreach (int Item in new[] { 1, 2 })
+                {
+                    System.Data.DataRow Row = Items.NewRow();
+                    Items.Rows.Add(Row);
+                    Row["OA_ItemsID"] = Item;
+                    Row["Quantity"] = 2;
+                    Row["Price"] = 59;
+                }
+                ((Button)MainWindow.Field(Screen, "buttonCreateTransaction")).PerformClick();
+                ((Button)MainWindow.Field(Screen, "buttonOK")).PerformClick();
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT [OA_Accounts].[Account] FROM [OA_Entries] JOIN [OA_Accounts] ON [OA_Accounts].[OA_AccountsID]=[OA_Entries].[OA_AccountsID] ORDER BY [OA_Accounts].[Account]", Window.ActiveDatabase.DBCeConnection))
+                using (SqlCeDataReader Reader = Command.ExecuteReader())
+                {
+                    string Accounts = "";
+                    while (Reader.Read())
+                        Accounts += Reader.GetString(0) + ";";
+                    Assert.True(Accounts == "1610 1;1610 2;3110 1;3340;", Accounts + string.Join("\n", Window.Messages));
+                }
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT [OA_CostCentre].[Name] FROM [OA_Transactions] JOIN [OA_CostCentre] ON [OA_CostCentre].[OA_CostCentreID]=[OA_Transactions].[OA_CostCentreID]", Window.ActiveDatabase.DBCeConnection))
+                    Assert.Equal("Shop", Command.ExecuteScalar());
+            }
+        }
+
+        // Bank transfers to one partner: the first makes the partner's sub-account "3110 1", and the parent account 3110
+        // stays offered as the receiver's parent, so a second transfer under it and an edit of the first post.
+        [Fact]
+        public void BankTransfersToOnePartnerPostUnderOneParentAccount()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'1210',N'Bank',0,0,1,0),(N'3110',N'Suppliers',0,0,1,0)",
+                    "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'P1',N'Partner',0,0)" })
+                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                Window.Answer = Dialog => Dialog.Name == "FormTransactionsUpdate" && Click(Dialog);
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open("FormBankTransfers"), "dataTreeGridView1");
+                foreach (string Amount in new[] { "100", "200", "150" })
+                {
+                    if (Amount == "150")
+                    {
+                        Grid.SetCursor(1, Grid.SourceDataTable.Rows.IndexOf(Grid.SourceDataTable.Select("[Amount] = 100")[0]));
+                        Grid.StartEditing();
+                    }
+                    else
+                        Grid.InsertNewRecord();
+                    Form Screen = Application.OpenForms.Cast<Form>().Single(Form => Form.Name == "FormBankTransfersUpdate");
+                    ((ComboBox)MainWindow.Field(Screen, "comboBoxBankAccountsID")).SelectedValue = 1;
+                    ((ComboBox)MainWindow.Field(Screen, "comboBoxReceiverID")).SelectedValue = 1;
+                    ((ComboBox)MainWindow.Field(Screen, "comboBoxReceiverParentAccountsID")).SelectedValue = 2;
+                    ((TextBox)MainWindow.Field(Screen, "textBoxAmount")).Text = Amount;
+                    ((Button)MainWindow.Field(Screen, "buttonEntries")).PerformClick();
+                    ((Button)MainWindow.Field(Screen, "buttonOK")).PerformClick();
+                    Application.DoEvents();
+                }
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT SUM(ABS([OA_Entries].[Equivalent])) FROM [OA_Entries] JOIN [OA_Accounts] ON [OA_Accounts].[OA_AccountsID]=[OA_Entries].[OA_AccountsID] WHERE [OA_Accounts].[Account]=N'3110 1'", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(350.0 == Convert.ToDouble(Command.ExecuteScalar()), Command.ExecuteScalar() + string.Join("\n", Window.Messages));
+            }
+        }
+
+        static bool Click(Form Dialog)
+        {
+            ((Button)MainWindow.Field(Dialog, "buttonOK")).PerformClick();
+            return true;
+        }
+
+        // A drop-down list as the user uses it: the typed text makes the screen fill the list, and its first row is chosen.
+        static void ChooseFromList(VELVETRO.OUCComboButton Combo, string Typed)
+        {
+            Combo.RaiseTextChanged = true;
+            Combo.textBox1.Text = Typed;
+            typeof(VELVETRO.OUCComboButton).GetMethod("ChoooseFromList", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Combo, new object[] { Combo, new VELVETRO.ComboButtonListChooseEventArgs(Combo.Combolist.Rows[0][1].ToString(), Combo.Combolist.Rows[0][2].ToString(), false, false, false, false) });
+        }
     }
 }
