@@ -3774,9 +3774,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (87,4,0,0,3,'Comment','Comment','','',0,'','',NULL,0),
 (87,5,0,0,4,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (88,'OA_Entries','ViewOA_Memorial','ViewOA_Memorial','SELECT [OA_Entries].[OA_EntriesID] AS [OA_EntriesID],[OA_Entries].[Comment] AS [Comment],[OA_Entries].[OA_SalaryResultsID] AS [OA_SalaryResultsID],[OA_Entries].[RelatedOA_TransactionsID] AS [RelatedOA_TransactionsID],[OA_Entries].[BudgetTransactionDate] AS [BudgetTransactionDate],[OA_Entries].[OA_ManagerialEntriesIDCommitment] AS [OA_ManagerialEntriesIDCommitment],[OA_Entries].[OA_CostUnitIDApprovedBudget] AS [OA_CostUnitIDApprovedBudget],[OA_Entries].[OA_BudgetID] AS [OA_BudgetID],[OA_Entries].[OA_AgreementsID] AS [OA_AgreementsID],[OA_Entries].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Entries].[OA_AccountsID] AS [OA_AccountsID],[OA_Entries].[OA_TransactionsID] AS [OA_TransactionsID],[OA_Entries].[SequenceNumber] AS [SequenceNumber],[OA_Entries].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Entries].[MainEntryID] AS [MainEntryID],[OA_Entries].[InternalTurnOver] AS [InternalTurnOver],[OA_Entries].[TransferWithinCostCentreGroup] AS [TransferWithinCostCentreGroup],[OA_Entries].[RelatedOA_EntriesID] AS [RelatedOA_EntriesID],[OA_Entries].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Entries].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Entries].[IsReverseEntry] AS [IsReverseEntry],[OA_Entries].[TransactionDate] AS [TransactionDate],[OA_Entries].[Delay] AS [Delay],[OA_Entries].[DocumentalConfirm] AS [DocumentalConfirm],[OA_Entries].[DocumentNumber] AS [DocumentNumber],[OA_Entries].[Amount] AS [Amount],[OA_Entries].[OA_TransactionTypesID] AS [OA_TransactionTypesID],[OA_Entries].[Equivalent] AS [Equivalent],[OA_Entries].[Equivalent2] AS [Equivalent2],[OA_Entries].[WOB_RelatedDocNumber] AS [WOB_RelatedDocNumber],[OA_Entries].[Quantity] AS [Quantity],[OA_Entries].[Stock] AS [Stock],[OA_Entries].[StockRegisterRate] AS [StockRegisterRate],[OA_Entries].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Entries].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[OA_Entries].[StockAvailable] AS [StockAvailable],[OA_Entries].[IsRateFixed] AS [IsRateFixed],[OA_Entries].[Rate] AS [Rate],[OA_Entries].[Rate2] AS [Rate2],
-        [OA_Transactions1].[Memorial] AS [Memorial],[OA_Transactions1].[TransactionDate] AS [Transaction date]
+        [OA_Entries].[Memorial] AS [Memorial],[OA_Transactions1].[TransactionDate] AS [Transaction date],
+        CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Amount]<0 THEN [OA_Entries].[Amount] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Amount]>0 THEN [OA_Entries].[Amount] ELSE 0 END) END AS float) AS [Debit amount],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Amount]>0 THEN -[OA_Entries].[Amount] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Amount]<0 THEN -[OA_Entries].[Amount] ELSE 0 END) END AS float) AS [Credit amount],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent]<0 THEN [OA_Entries].[Equivalent] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent]>0 THEN [OA_Entries].[Equivalent] ELSE 0 END) END AS float) AS [Debit equivalent],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent]>0 THEN -[OA_Entries].[Equivalent] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent]<0 THEN -[OA_Entries].[Equivalent] ELSE 0 END) END AS float) AS [Credit equivalent],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent2]<0 THEN [OA_Entries].[Equivalent2] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent2]>0 THEN [OA_Entries].[Equivalent2] ELSE 0 END) END AS float) AS [Debit equivalent2],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent2]>0 THEN -[OA_Entries].[Equivalent2] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent2]<0 THEN -[OA_Entries].[Equivalent2] ELSE 0 END) END AS float) AS [Credit equivalent2],
+        [OA_Accounts1].[Account] AS [Account],[OA_Accounts1].[Name] AS [Account name],[OA_Accounts1].[Level] AS [Account level],
+        [OA_Entries1].[OA_AccountsID] AS [CorrAccountID],[OA_Accounts2].[Account] AS [Correspondent account],[OA_Accounts2].[Name] AS [Correspondent account name],[OA_Accounts2].[Level] AS [Correspondent account level]
 FROM [OA_Transactions] AS [OA_Transactions1] RIGHT JOIN [OA_Entries]
-      ON [OA_Transactions1].[OA_TransactionsID]=[OA_Entries].[OA_TransactionsID]',0,'JaldaDor',0,1);
+      ON [OA_Transactions1].[OA_TransactionsID]=[OA_Entries].[OA_TransactionsID]
+      INNER JOIN [OA_Entries] AS [OA_Entries1] ON [OA_Entries1].[OA_EntriesID]=[OA_Entries].[MainEntryID]
+      LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[OA_Entries].[OA_AccountsID] LEFT JOIN [OA_Accounts] AS [OA_Accounts2] ON [OA_Accounts2].[OA_AccountsID]=[OA_Entries1].[OA_AccountsID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (88,1,0,0,0,'OA_EntriesID','OA_EntriesID','','',1,'','',NULL,0),
 (88,2,0,0,1,'Comment','Comment','','',0,'','',NULL,0),
@@ -3817,8 +3822,21 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (88,37,0,0,36,'IsRateFixed','IsRateFixed','','',0,'','',NULL,0),
 (88,38,0,0,37,'Rate','Rate','','',0,'','',NULL,0),
 (88,39,0,0,38,'Rate2','Rate2','','',0,'','',NULL,0),
-(88,40,0,0,39,'Memorial','OA_TransactionsID','','',0,'Memorial','OA_Transactions',NULL,0),
-(88,41,0,0,40,'Transaction date','TransactionDate','','',0,'','',NULL,0);
+(88,40,0,0,39,'Memorial','Memorial','','',0,'','',NULL,0),
+(88,41,0,0,40,'Transaction date','TransactionDate','','',0,'','',NULL,0),
+(88,42,0,0,41,'Debit amount','Debit amount','','',0,'','',NULL,0),
+(88,43,0,0,42,'Credit amount','Credit amount','','',0,'','',NULL,0),
+(88,44,0,0,43,'Debit equivalent','Debit equivalent','','',0,'','',NULL,0),
+(88,45,0,0,44,'Credit equivalent','Credit equivalent','','',0,'','',NULL,0),
+(88,46,0,0,45,'Debit equivalent2','Debit equivalent2','','',0,'','',NULL,0),
+(88,47,0,0,46,'Credit equivalent2','Credit equivalent2','','',0,'','',NULL,0),
+(88,48,0,0,47,'Account','Account','','',0,'','',NULL,0),
+(88,49,0,0,48,'Account name','Account name','','',0,'','',NULL,0),
+(88,50,0,0,49,'Account level','Account level','','',0,'','',NULL,0),
+(88,51,0,0,50,'CorrAccountID','CorrAccountID','','',0,'','',NULL,0),
+(88,52,0,0,51,'Correspondent account','Correspondent account','','',0,'','',NULL,0),
+(88,53,0,0,52,'Correspondent account name','Correspondent account name','','',0,'','',NULL,0),
+(88,54,0,0,53,'Correspondent account level','Correspondent account level','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (89,'OA_OperPeriods','ViewOA_OperPeriods','ViewOA_OperPeriods','SELECT [OA_OperPeriodsID],[Type],[DateFrom],[DateTo],[OA_DepartmentsID],[OA_UsersID],[CanChangeOperationPeriod],[ProgPeriodSQLStart],[ProgPeriodSQLEnd],[Comment]
 FROM [OA_OperPeriods]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
