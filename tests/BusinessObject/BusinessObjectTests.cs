@@ -128,6 +128,7 @@ namespace Tests
                 Row["Account"] = Line.Item1;
                 Row[Line.Item2] = Line.Item3;
                 Row["Main entry"] = Line.Item1 == "1210";
+                if (Line.Item1 != "1210") Row["Memorial"] = 1; // the memorial sits on the entries with a correspondent
             }
             Assert.True(MyTransaction.Update(), Errors());
             DPCCstruct Period = new DPCC().Structure;
@@ -179,6 +180,13 @@ namespace Tests
             // by hand: 1210's debit turnover 1290 split by correspondent, 6110 1000 and 5150 290
             Assert.Equal(1000.0, Convert.ToDouble(Journal.Select("[Correspondent account]='6110'")[0]["Debit equivalent"]), 2);
             Assert.Equal(290.0, Convert.ToDouble(Journal.Select("[Correspondent account]='5150'")[0]["Debit equivalent"]), 2);
+
+            DataTable Lines = new DataTable();
+            Assert.True(new Memorial().ListFillData(ActiveDatabase, ref Lines, Period, 1, 9), Errors());
+            // by hand: memorial 1 is Dr 1210 Cr 6110 1000 and Dr 1210 Cr 5150 290, each once
+            Assert.Equal(2, Lines.Rows.Count);
+            Assert.Equal(1000.0, Convert.ToDouble(Lines.Select("[Debit]='1210 - Cash' AND [Credit]='6110 - Sales'")[0]["Amount"]), 2);
+            Assert.Equal(290.0, Convert.ToDouble(Lines.Select("[Debit]='1210 - Cash' AND [Credit]='5150 - Capital'")[0]["Amount"]), 2);
         }
 
         [Fact]
