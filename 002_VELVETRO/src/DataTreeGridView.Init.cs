@@ -67,6 +67,7 @@ namespace VELVETRO
                 this.addToolStripMenuItem, this.addSunToolStripMenuItem, this.duplicateToolStripMenuItem, this.updateToolStripMenuItem,
                 this.deleteToolStripMenuItem, this.copyToolStripMenuItem, this.pasteToolStripMenuItem, this.toolStripSeparator1,
                 this.finedToolStripMenuItem, this.sortToolStripMenuItem, this.filterToolStripMenuItem, this.grouptoolStripMenuItem,
+                MenuItem("chartToolStripMenuItem", "Chart", this.chartToolStripMenuItem_Click),
                 this.styleToolStripMenuItem, this.refreshToolStripMenuItem, this.toolStripSeparator2, this.printToolStripMenuItem,
                 this.exportToolStripMenuItem, this.importToolStripMenuItem, this.moveUpToolStripMenuItem, this.moveDownToolStripMenuItem,
                 this.moveRightToolStripMenuItem, this.moveLeftToolStripMenuItem, this.toolStripSeparator3, this.colapsAllToolStripMenuItem,

@@ -69,6 +69,7 @@ namespace Tests
                     return true;
                 };
                 Grid.SetCurrentCell(1, Grid.FindInTreeGridView("OA_TaskMenuID", "119", -1, false));
+                MainWindow.KeyLoggedIn(); // a database the screen left to the collector may have logged the key out
                 ((ToolStripMenuItem)MainWindow.Field(Editor, "addChildToolStripMenuItem")).PerformClick();
                 MenuText = "Renamed";
                 ((ToolStripMenuItem)MainWindow.Field(Editor, "updateToolStripMenuItem")).PerformClick();
