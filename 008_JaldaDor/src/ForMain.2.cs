@@ -411,6 +411,12 @@ namespace JaldaDor
                     }
                 }
             }
+            // Mono's Merge leaves the items it puts in with MergeAction.Replace parented to the child's
+            // hidden strip, so they count as hidden and a mouse click passes them by; .NET parents them
+            // to the main strip, as done here.
+            foreach (ToolStrip Strip in new ToolStrip[] { toolStripAction, toolStripTools, toolStripMiscellaneous })
+                foreach (ToolStripItem Item in Strip.Items)
+                    typeof(ToolStripItem).GetProperty("Parent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Item, Strip, null);
         }
 
         private void ForMain_FormClosing(object sender, FormClosingEventArgs e)

@@ -1,7 +1,9 @@
 using System;
 using System.Data.SqlServerCe;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using BralaDex;
 using OA_InterfaceOptions;
@@ -93,7 +95,11 @@ namespace Tests
                     Dialog.BeginInvoke((Action)(() => ((Button)Dialog.Controls["buttonDelete"]).PerformClick()));
                     return true;
                 };
-                ((ToolStrip)Window.Field("toolStripAction")).Items.Cast<ToolStripItem>().Single(Item => Item.Text == "Delete record").PerformClick();
+                // Clicked as a user clicks it: the mouse moves onto the merged button, goes down and comes up there.
+                ToolStrip Strip = (ToolStrip)Window.Field("toolStripAction");
+                Rectangle Bounds = Strip.Items.Cast<ToolStripItem>().Single(Item => Item.Text == "Delete record").Bounds;
+                foreach (string Event in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
+                    typeof(ToolStrip).GetMethod(Event, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Strip, new object[] { new MouseEventArgs(Event == "OnMouseMove" ? MouseButtons.None : MouseButtons.Left, 1, Bounds.X + 2, Bounds.Y + 2, 0) });
 
                 Assert.False(File.Exists(MainWindow.DataFile("First")) || File.Exists(MainWindow.DataFile("Second")) || File.Exists(Path.Combine(Folder, "Firm.mdf")), string.Join("\n", Window.Messages));
                 Assert.Equal(new[] { Window.DatabaseName }, Grid.Rows.Cast<DataGridViewRow>().Select(Row => Row.Cells["Database name"].Value.ToString()));
