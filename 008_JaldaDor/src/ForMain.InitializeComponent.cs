@@ -888,7 +888,7 @@ namespace JaldaDor
             this.toolStripButtonAddNewRecord.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonAddNewRecord.Name = "toolStripButtonAddNewRecord";
             this.toolStripButtonAddNewRecord.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonAddNewRecord.Text = "Add record";
+            this.toolStripButtonAddNewRecord.Text = "Add record - Ins";
             // 
             // toolStripButtonAddChild
             // 
@@ -898,7 +898,7 @@ namespace JaldaDor
             this.toolStripButtonAddChild.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonAddChild.Name = "toolStripButtonAddChild";
             this.toolStripButtonAddChild.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonAddChild.Text = "Add child";
+            this.toolStripButtonAddChild.Text = "Add child - Ctrl+Ins";
             // 
             // toolStripButtonDuplicate
             // 
@@ -908,7 +908,7 @@ namespace JaldaDor
             this.toolStripButtonDuplicate.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonDuplicate.Name = "toolStripButtonDuplicate";
             this.toolStripButtonDuplicate.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonDuplicate.Text = "Duplicate record";
+            this.toolStripButtonDuplicate.Text = "Duplicate record - Ctrl+F2";
             // 
             // toolStripButtonUpdate
             // 
@@ -918,7 +918,7 @@ namespace JaldaDor
             this.toolStripButtonUpdate.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonUpdate.Name = "toolStripButtonUpdate";
             this.toolStripButtonUpdate.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonUpdate.Text = "Update";
+            this.toolStripButtonUpdate.Text = "Update - F2";
             // 
             // toolStripButtonDeleteRecord
             // 
@@ -927,7 +927,7 @@ namespace JaldaDor
             this.toolStripButtonDeleteRecord.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonDeleteRecord.Name = "toolStripButtonDeleteRecord";
             this.toolStripButtonDeleteRecord.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonDeleteRecord.Text = "Delete record";
+            this.toolStripButtonDeleteRecord.Text = "Delete record - Del";
             // 
             // toolStripSeparator11
             // 
@@ -941,7 +941,7 @@ namespace JaldaDor
             this.toolStripButtonCopy.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonCopy.Name = "toolStripButtonCopy";
             this.toolStripButtonCopy.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonCopy.Text = "Copy";
+            this.toolStripButtonCopy.Text = "Copy - (Ctrl+Shift+C) Ctrl+C";
             // 
             // toolStripButtonPaste
             // 
@@ -950,7 +950,7 @@ namespace JaldaDor
             this.toolStripButtonPaste.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonPaste.Name = "toolStripButtonPaste";
             this.toolStripButtonPaste.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonPaste.Text = "Paste";
+            this.toolStripButtonPaste.Text = "Paste - Ctrl+V";
             // 
             // toolStripPanel1
             // 
@@ -997,7 +997,7 @@ namespace JaldaDor
             this.toolStripButtonPrint.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonPrint.Name = "toolStripButtonPrint";
             this.toolStripButtonPrint.Size = new System.Drawing.Size(32, 22);
-            this.toolStripButtonPrint.Text = "Print";
+            this.toolStripButtonPrint.Text = "Print - Ctrl+P";
             // 
             // toolStripButtonFined
             // 
@@ -1007,7 +1007,7 @@ namespace JaldaDor
             this.toolStripButtonFined.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonFined.Name = "toolStripButtonFined";
             this.toolStripButtonFined.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonFined.Text = "Find";
+            this.toolStripButtonFined.Text = "Find - Ctrl+F";
             // 
             // toolStripButtonFilter
             // 
@@ -1017,7 +1017,7 @@ namespace JaldaDor
             this.toolStripButtonFilter.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonFilter.Name = "toolStripButtonFilter";
             this.toolStripButtonFilter.Size = new System.Drawing.Size(32, 22);
-            this.toolStripButtonFilter.Text = "Filter";
+            this.toolStripButtonFilter.Text = "Filter - Ctrl+T";
             // 
             // toolStripButtonSort
             // 
@@ -1037,7 +1037,7 @@ namespace JaldaDor
             this.toolStripButtonStyle.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonStyle.Name = "toolStripButtonStyle";
             this.toolStripButtonStyle.Size = new System.Drawing.Size(32, 22);
-            this.toolStripButtonStyle.Text = "Style";
+            this.toolStripButtonStyle.Text = "Style - F10";
             // 
             // toolStripButtonExport
             // 
@@ -1078,7 +1078,7 @@ namespace JaldaDor
             this.toolStripButtonRefresh.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonRefresh.Name = "toolStripButtonRefresh";
             this.toolStripButtonRefresh.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonRefresh.Text = "Refresh";
+            this.toolStripButtonRefresh.Text = "Refresh - F5";
             // 
             // toolStripSeparator6
             // 
@@ -1148,7 +1148,7 @@ namespace JaldaDor
             this.toolStripButtonFormOptions.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonFormOptions.Name = "toolStripButtonFormOptions";
             this.toolStripButtonFormOptions.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonFormOptions.Text = "Form options";
+            this.toolStripButtonFormOptions.Text = "Form options - F12";
             // 
             // toolStripSeparator9
             // 
@@ -1350,14 +1350,14 @@ namespace JaldaDor
             this.toolStripButtonAttach.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.toolStripButtonAttach.Enabled = false;
             this.toolStripButtonAttach.Name = "toolStripButtonAttach";
-            this.toolStripButtonAttach.Text = "Attachments";
+            this.toolStripButtonAttach.Text = "Record related binary documents";
             // 
             // toolStripButtonGroup
             // 
             this.toolStripButtonGroup.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.toolStripButtonGroup.Enabled = false;
             this.toolStripButtonGroup.Name = "toolStripButtonGroup";
-            this.toolStripButtonGroup.Text = "Group";
+            this.toolStripButtonGroup.Text = "Grouping";
             // 
             // toolStripSeparator19
             // 
