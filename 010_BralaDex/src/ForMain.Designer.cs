@@ -893,7 +893,7 @@ namespace BralaDex
             this.toolStripButtonAddNewRecord.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonAddNewRecord.Name = "toolStripButtonAddNewRecord";
             this.toolStripButtonAddNewRecord.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonAddNewRecord.Text = "Add record";
+            this.toolStripButtonAddNewRecord.Text = "Add record - Ins";
             // 
             // toolStripButtonAddChild
             // 
@@ -903,7 +903,7 @@ namespace BralaDex
             this.toolStripButtonAddChild.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonAddChild.Name = "toolStripButtonAddChild";
             this.toolStripButtonAddChild.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonAddChild.Text = "Add child";
+            this.toolStripButtonAddChild.Text = "Add child - Ctrl+Ins";
             // 
             // toolStripButtonDuplicate
             // 
@@ -913,7 +913,7 @@ namespace BralaDex
             this.toolStripButtonDuplicate.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonDuplicate.Name = "toolStripButtonDuplicate";
             this.toolStripButtonDuplicate.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonDuplicate.Text = "Duplicate record";
+            this.toolStripButtonDuplicate.Text = "Duplicate record - Ctrl+F2";
             // 
             // toolStripButtonUpdate
             // 
@@ -923,7 +923,7 @@ namespace BralaDex
             this.toolStripButtonUpdate.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonUpdate.Name = "toolStripButtonUpdate";
             this.toolStripButtonUpdate.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonUpdate.Text = "Update";
+            this.toolStripButtonUpdate.Text = "Update - F2";
             // 
             // toolStripButtonDeleteRecord
             // 
@@ -933,7 +933,7 @@ namespace BralaDex
             this.toolStripButtonDeleteRecord.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonDeleteRecord.Name = "toolStripButtonDeleteRecord";
             this.toolStripButtonDeleteRecord.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonDeleteRecord.Text = "Delete record";
+            this.toolStripButtonDeleteRecord.Text = "Delete record - Del";
             // 
             // toolStripSeparator11
             // 
@@ -948,7 +948,7 @@ namespace BralaDex
             this.toolStripButtonCopy.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonCopy.Name = "toolStripButtonCopy";
             this.toolStripButtonCopy.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonCopy.Text = "Copy";
+            this.toolStripButtonCopy.Text = "Copy - (Ctrl+Shift+C) Ctrl+C";
             // 
             // toolStripButtonPaste
             // 
@@ -958,7 +958,7 @@ namespace BralaDex
             this.toolStripButtonPaste.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonPaste.Name = "toolStripButtonPaste";
             this.toolStripButtonPaste.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonPaste.Text = "Paste";
+            this.toolStripButtonPaste.Text = "Paste - Ctrl+V";
             // 
             // toolStripPanel1
             // 
@@ -1003,7 +1003,7 @@ namespace BralaDex
             this.toolStripButtonPrint.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonPrint.Name = "toolStripButtonPrint";
             this.toolStripButtonPrint.Size = new System.Drawing.Size(32, 22);
-            this.toolStripButtonPrint.Text = "Print";
+            this.toolStripButtonPrint.Text = "Print - Ctrl+P";
             // 
             // toolStripButtonFined
             // 
@@ -1013,7 +1013,7 @@ namespace BralaDex
             this.toolStripButtonFined.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonFined.Name = "toolStripButtonFined";
             this.toolStripButtonFined.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonFined.Text = "Find";
+            this.toolStripButtonFined.Text = "Find - Ctrl+F";
             // 
             // toolStripButtonFilter
             // 
@@ -1023,7 +1023,7 @@ namespace BralaDex
             this.toolStripButtonFilter.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonFilter.Name = "toolStripButtonFilter";
             this.toolStripButtonFilter.Size = new System.Drawing.Size(32, 22);
-            this.toolStripButtonFilter.Text = "Filter";
+            this.toolStripButtonFilter.Text = "Filter - Ctrl+T";
             // 
             // toolStripButtonSort
             // 
@@ -1043,7 +1043,7 @@ namespace BralaDex
             this.toolStripButtonStyle.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonStyle.Name = "toolStripButtonStyle";
             this.toolStripButtonStyle.Size = new System.Drawing.Size(32, 22);
-            this.toolStripButtonStyle.Text = "Style";
+            this.toolStripButtonStyle.Text = "Style - F10";
             // 
             // toolStripButtonExport
             // 
@@ -1088,7 +1088,7 @@ namespace BralaDex
             this.toolStripButtonRefresh.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonRefresh.Name = "toolStripButtonRefresh";
             this.toolStripButtonRefresh.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonRefresh.Text = "Refresh";
+            this.toolStripButtonRefresh.Text = "Refresh - F5";
             // 
             // toolStripSeparator6
             // 
@@ -1162,7 +1162,7 @@ namespace BralaDex
             this.toolStripButtonFormOptions.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonFormOptions.Name = "toolStripButtonFormOptions";
             this.toolStripButtonFormOptions.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButtonFormOptions.Text = "Form options";
+            this.toolStripButtonFormOptions.Text = "Form options - F12";
             // 
             // toolStripSeparator9
             // 

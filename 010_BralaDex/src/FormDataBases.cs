@@ -42,7 +42,7 @@ namespace BralaDex
             this.Controls.Add(this.menuStrip1);
             // and the Action toolstrip's Delete record, merged into the main window's as the other list screens' are
             // (Mono merges no MDI child's MenuStrip)
-            this.toolStripAction = new ToolStrip(new ToolStripButton("Delete record", Properties.Resources.x, this.deleteToolStripMenuItem_Click, "toolStripButtonDeleteRecord") { DisplayStyle = ToolStripItemDisplayStyle.Image, MergeAction = MergeAction.Replace }) { Name = "toolStripAction", Visible = false };
+            this.toolStripAction = new ToolStrip(new ToolStripButton("Delete record - Del", Properties.Resources.x, this.deleteToolStripMenuItem_Click, "toolStripButtonDeleteRecord") { DisplayStyle = ToolStripItemDisplayStyle.Image, MergeAction = MergeAction.Replace }) { Name = "toolStripAction", Visible = false };
             this.Controls.Add(this.toolStripAction);
             this.ClientSize = new System.Drawing.Size(600, 360);
             this.Name = "FormDataBases";

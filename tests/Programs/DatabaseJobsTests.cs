@@ -97,7 +97,7 @@ namespace Tests
                 };
                 // Clicked as a user clicks it: the mouse moves onto the merged button, goes down and comes up there.
                 ToolStrip Strip = (ToolStrip)Window.Field("toolStripAction");
-                Rectangle Bounds = Strip.Items.Cast<ToolStripItem>().Single(Item => Item.Text == "Delete record").Bounds;
+                Rectangle Bounds = Strip.Items.Cast<ToolStripItem>().Single(Item => Item.Text == "Delete record - Del").Bounds;
                 foreach (string Event in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
                     typeof(ToolStrip).GetMethod(Event, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Strip, new object[] { new MouseEventArgs(Event == "OnMouseMove" ? MouseButtons.None : MouseButtons.Left, 1, Bounds.X + 2, Bounds.Y + 2, 0) });
 

@@ -92,7 +92,9 @@ namespace Tests
                     Row["Price"] = 59;
                 }
                 ((Button)MainWindow.Field(Screen, "buttonCreateTransaction")).PerformClick();
-                Click(Application.OpenForms.Cast<Form>().Single(Form => Form.Name == "FormTransactionsUpdate"));
+                Form Entries = Application.OpenForms.Cast<Form>().SingleOrDefault(Form => Form.Name == "FormTransactionsUpdate");
+                Assert.True(Entries != null, string.Join("\n", Window.Messages));
+                Click(Entries);
                 ((Button)MainWindow.Field(Screen, "buttonOK")).PerformClick();
                 using (SqlCeCommand Command = new SqlCeCommand("SELECT [OA_Accounts].[Account] FROM [OA_Entries] JOIN [OA_Accounts] ON [OA_Accounts].[OA_AccountsID]=[OA_Entries].[OA_AccountsID] ORDER BY [OA_Accounts].[Account]", Window.ActiveDatabase.DBCeConnection))
                 using (SqlCeDataReader Reader = Command.ExecuteReader())
