@@ -2112,14 +2112,13 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (32,1,0,0,0,'OA_CostCentreGroupID','OA_CostCentreGroupID','','',1,'','',NULL,0),
 (32,2,0,0,1,'Comment','Comment','','',0,'','',NULL,0),
 (32,3,0,0,2,'Name','Name','','',0,'','',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (33,'OA_CostCentreLocations','ViewOA_CostCentreLocations','ViewOA_CostCentreLocations','SELECT [OA_CostCentreLocations].[OA_CostCentreLocationsID] AS [OA_CostCentreLocationsID],[OA_CostCentreLocations].[OA_CostCentreID] AS [OA_CostCentreID],[OA_CostCentreLocations].[Location] AS [Location],[OA_CostCentreLocations].[Comment] AS [Comment],[OA_CostCentre1].[Name] AS [Cost centre]
-FROM [OA_CostCentreLocations] LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[OA_CostCentreLocations].[OA_CostCentreID]',0,'JaldaDor',0,1);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (33,'OA_CostCentreLocations','ViewOA_CostCentreLocations','ViewOA_CostCentreLocations','SELECT [OA_CostCentreLocationsID],[OA_CostCentreID],[Location],[Comment]
+FROM [OA_CostCentreLocations]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (33,1,0,0,0,'OA_CostCentreLocationsID','OA_CostCentreLocationsID','','',1,'','',NULL,0),
 (33,2,0,0,1,'OA_CostCentreID','OA_CostCentreID','','',0,'','',NULL,0),
 (33,3,0,0,2,'Location','Location','','',0,'','',NULL,0),
-(33,4,0,0,3,'Comment','Comment','','',0,'','',NULL,0),
-(33,5,0,0,4,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0);
+(33,4,0,0,3,'Comment','Comment','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (34,'OA_CostDriver','ViewOA_CostDriver','ViewOA_CostDriver','SELECT [OA_CostDriverID],[OA_ItemsID],[OA_StockUnitsID],[Description],[Quantity],[FieldDouble],[FieldBoolean]
 FROM [OA_CostDriver]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -2130,8 +2129,8 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (34,5,0,0,4,'Quantity','Quantity','','',0,'','',NULL,0),
 (34,6,0,0,5,'FieldDouble','FieldDouble','','',0,'','',NULL,0),
 (34,7,0,0,6,'FieldBoolean','FieldBoolean','','',0,'','',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (35,'OA_CostDriverProducts','ViewOA_CostDriverProducts','ViewOA_CostDriverProducts','SELECT [OA_CostDriverProducts].[OA_CostDriverProductsID] AS [OA_CostDriverProductsID],[OA_CostDriverProducts].[OA_CostDriverID] AS [OA_CostDriverID],[OA_CostDriverProducts].[OA_ItemsID] AS [OA_ItemsID],[OA_CostDriverProducts].[Coefficient] AS [Coefficient],[OA_CostDriverProducts].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_CostDriverProducts].[SequenceNumber] AS [SequenceNumber],[OA_CostDriverProducts].[Quantity] AS [Quantity],[OA_Items1].[Code] AS [Code],[OA_Items1].[Name] AS [Product name],[OA_StockUnits1].[Unit] AS [Unit]
-FROM [OA_CostDriverProducts] LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[OA_CostDriverProducts].[OA_ItemsID] LEFT JOIN [OA_StockUnits] AS [OA_StockUnits1] ON [OA_StockUnits1].[OA_StockUnitsID]=[OA_CostDriverProducts].[OA_StockUnitsID]',0,'JaldaDor',0,1);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (35,'OA_CostDriverProducts','ViewOA_CostDriverProducts','ViewOA_CostDriverProducts','SELECT [OA_CostDriverProductsID],[OA_CostDriverID],[OA_ItemsID],[Coefficient],[OA_StockUnitsID],[SequenceNumber],[Quantity]
+FROM [OA_CostDriverProducts]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (35,1,0,0,0,'OA_CostDriverProductsID','OA_CostDriverProductsID','','',1,'','',NULL,0),
 (35,2,0,0,1,'OA_CostDriverID','OA_CostDriverID','','',0,'','',NULL,0),
@@ -2139,10 +2138,7 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (35,4,0,0,3,'Coefficient','Coefficient','','',0,'','',NULL,0),
 (35,5,0,0,4,'OA_StockUnitsID','OA_StockUnitsID','','',0,'','',NULL,0),
 (35,6,0,0,5,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0),
-(35,7,0,0,6,'Quantity','Quantity','','',0,'','',NULL,0),
-(35,8,0,0,7,'Code','OA_ItemsID','','',0,'Code','OA_Items',NULL,0),
-(35,9,0,0,8,'Product name','OA_ItemsID','','',0,'Name','OA_Items',NULL,0),
-(35,10,0,0,9,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',NULL,0);
+(35,7,0,0,6,'Quantity','Quantity','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (36,'OA_CostUnit','ViewOA_CostUnit','ViewOA_CostUnit','SELECT [OA_CostUnit].[OA_CostUnitID] AS [OA_CostUnitID],[OA_CostUnit].[FieldDouble] AS [FieldDouble],[OA_CostUnit].[FieldBoolean] AS [FieldBoolean],[OA_CostUnit].[Code] AS [Code],[OA_CostUnit].[Name] AS [Name],[OA_CostUnit].[Comment] AS [Comment],[OA_CostUnit].[ParentID] AS [ParentID],[OA_CostUnit].[OA_TransactionsID] AS [OA_TransactionsID],[OA_CostUnit].[Level] AS [Level],[OA_CostUnit].[Leaf] AS [Leaf],
         [OA_CostUnit1].[Code] AS [Parent Code]
 FROM [OA_CostUnit] AS [OA_CostUnit1] RIGHT JOIN [OA_CostUnit]
@@ -2990,16 +2986,13 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (66,9,0,0,8,'CPV code','Code','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'','',0,1),
 (66,10,0,0,9,'Parent Item Group','ParentID','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Name','OA_ItemGroup',0,1),
 (66,11,0,0,10,'Parent Code','ParentID','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Code','OA_ItemGroup',0,1);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (67,'OA_ItemLocations','ViewOA_ItemLocations','ViewOA_ItemLocations','SELECT [OA_ItemLocations].[OA_ItemLocationsID] AS [OA_ItemLocationsID],[OA_ItemLocations].[OA_CostCentreLocationsID] AS [OA_CostCentreLocationsID],[OA_ItemLocations].[OA_ItemsID] AS [OA_ItemsID],[OA_ItemLocations].[SequenceNumber] AS [SequenceNumber],[OA_CostCentreLocations1].[Location] AS [Location],[OA_CostCentreLocations1].[OA_CostCentreID] AS [OA_CostCentreID],[OA_CostCentre1].[Name] AS [Cost centre]
-FROM [OA_ItemLocations] LEFT JOIN [OA_CostCentreLocations] AS [OA_CostCentreLocations1] ON [OA_CostCentreLocations1].[OA_CostCentreLocationsID]=[OA_ItemLocations].[OA_CostCentreLocationsID] LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[OA_CostCentreLocations1].[OA_CostCentreID]',0,'JaldaDor',0,1);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (67,'OA_ItemLocations','ViewOA_ItemLocations','ViewOA_ItemLocations','SELECT [OA_ItemLocationsID],[OA_CostCentreLocationsID],[OA_ItemsID],[SequenceNumber]
+FROM [OA_ItemLocations]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (67,1,0,0,0,'OA_ItemLocationsID','OA_ItemLocationsID','','',1,'','',NULL,0),
 (67,2,0,0,1,'OA_CostCentreLocationsID','OA_CostCentreLocationsID','','',0,'','',NULL,0),
 (67,3,0,0,2,'OA_ItemsID','OA_ItemsID','','',0,'','',NULL,0),
-(67,4,0,0,3,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0),
-(67,5,0,0,4,'Location','OA_CostCentreLocationsID','','',0,'Location','OA_CostCentreLocations',NULL,0),
-(67,6,0,0,5,'OA_CostCentreID','OA_CostCentreLocationsID','','',0,'OA_CostCentreID','OA_CostCentreLocations',NULL,0),
-(67,7,0,0,6,'Cost centre','OA_CostCentreID','','',0,'','',NULL,0);
+(67,4,0,0,3,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (68,'OA_ItemMinimumStock','ViewOA_ItemMinimumStock','ViewOA_ItemMinimumStock','SELECT [OA_ItemMinimumStockID],[OA_ItemsID],[OA_CostCentreID],[MinimumStock],[SequenceNumber]
 FROM [OA_ItemMinimumStock]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -3019,20 +3012,17 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (69,6,0,0,5,'Comment','Comment','','',0,'','',NULL,0),
 (69,7,0,0,6,'Amount','Amount','','',0,'','',NULL,0),
 (69,8,0,0,7,'Price','Price','','',0,'','',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (70,'OA_ItemResponsiblePerson','ViewOA_ItemResponsiblePerson','ViewOA_ItemResponsiblePerson','SELECT [OA_ItemResponsiblePerson].[OA_ItemResponsiblePersonID] AS [OA_ItemResponsiblePersonID],[OA_ItemResponsiblePerson].[OA_CostCentreID] AS [OA_CostCentreID],[OA_ItemResponsiblePerson].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_ItemResponsiblePerson].[OA_ItemsID] AS [OA_ItemsID],[OA_ItemResponsiblePerson].[Transmetted] AS [Transmetted],[OA_ItemResponsiblePerson].[SequenceNumber] AS [SequenceNumber],[OA_CostCentre1].[Name] AS [Cost centre],[OA_DebitorCreditor1].[Name] AS [Responsible person]
-FROM [OA_ItemResponsiblePerson] LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[OA_ItemResponsiblePerson].[OA_CostCentreID] LEFT JOIN [OA_DebitorCreditor] AS [OA_DebitorCreditor1] ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[OA_ItemResponsiblePerson].[OA_DebitorCreditorID]',0,'JaldaDor',0,1);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (70,'OA_ItemResponsiblePerson','ViewOA_ItemResponsiblePerson','ViewOA_ItemResponsiblePerson','SELECT [OA_ItemResponsiblePersonID],[OA_CostCentreID],[OA_DebitorCreditorID],[OA_ItemsID],[Transmetted],[SequenceNumber]
+FROM [OA_ItemResponsiblePerson]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (70,1,0,0,0,'OA_ItemResponsiblePersonID','OA_ItemResponsiblePersonID','','',1,'','',NULL,0),
 (70,2,0,0,1,'OA_CostCentreID','OA_CostCentreID','','',0,'','',NULL,0),
 (70,3,0,0,2,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0),
 (70,4,0,0,3,'OA_ItemsID','OA_ItemsID','','',0,'','',NULL,0),
 (70,5,0,0,4,'Transmetted','Transmetted','','',0,'','',NULL,0),
-(70,6,0,0,5,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0),
-(70,7,0,0,6,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0),
-(70,8,0,0,7,'Responsible person','OA_DebitorCreditorID','','',0,'Name','OA_DebitorCreditor',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (71,'OA_ItemStockUnits','ViewOA_ItemStockUnits','ViewOA_ItemStockUnits','SELECT [OA_ItemStockUnits].[OA_ItemStockUnitsID] AS [OA_ItemStockUnitsID],[OA_ItemStockUnits].[OA_ItemsID] AS [OA_ItemsID],[OA_ItemStockUnits].[RelatedOA_StockUnitsID] AS [RelatedOA_StockUnitsID],[OA_ItemStockUnits].[StockRegisterRate] AS [StockRegisterRate],[OA_ItemStockUnits].[Measure] AS [Measure],[OA_ItemStockUnits].[RelatedUnitQuantity] AS [RelatedUnitQuantity],[OA_ItemStockUnits].[Unit] AS [Unit],[OA_StockUnits1].[Unit] AS [Register unit],''='' AS [ ],[OA_StockUnits2].[Unit] AS [Related unit],[OA_ItemStockUnits].[RelatedUnitQuantity] AS [Related unit quantity],[OA_ItemStockUnits].[StockRegisterRate] AS [Stock register rate]
-FROM [OA_ItemStockUnits] LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[OA_ItemStockUnits].[OA_ItemsID] LEFT JOIN [OA_StockUnits] AS [OA_StockUnits1] ON [OA_StockUnits1].[OA_StockUnitsID]=[OA_Items1].[OA_StockUnitsID]
-      LEFT JOIN [OA_StockUnits] AS [OA_StockUnits2] ON [OA_StockUnits2].[OA_StockUnitsID]=[OA_ItemStockUnits].[RelatedOA_StockUnitsID]',0,'JaldaDor',0,1);
+(70,6,0,0,5,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (71,'OA_ItemStockUnits','ViewOA_ItemStockUnits','ViewOA_ItemStockUnits','SELECT [OA_ItemStockUnitsID],[OA_ItemsID],[RelatedOA_StockUnitsID],[StockRegisterRate],[Measure],[RelatedUnitQuantity],[Unit]
+FROM [OA_ItemStockUnits]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (71,1,0,0,0,'OA_ItemStockUnitsID','OA_ItemStockUnitsID','','',1,'','',NULL,0),
 (71,2,0,0,1,'OA_ItemsID','OA_ItemsID','','',0,'','',NULL,0),
@@ -3040,12 +3030,7 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (71,4,0,0,3,'StockRegisterRate','StockRegisterRate','','',0,'','',NULL,0),
 (71,5,0,0,4,'Measure','Measure','','',0,'','',NULL,0),
 (71,6,0,0,5,'RelatedUnitQuantity','RelatedUnitQuantity','','',0,'','',NULL,0),
-(71,7,0,0,6,'Unit','Unit','','',0,'','',NULL,0),
-(71,8,0,0,7,'Register unit','OA_ItemsID','','',0,'','',NULL,0),
-(71,9,0,0,8,' ',' ','','',0,'','',NULL,0),
-(71,10,0,0,9,'Related unit','RelatedOA_StockUnitsID','','',0,'Unit','OA_StockUnits',NULL,0),
-(71,11,0,0,10,'Related unit quantity','RelatedUnitQuantity','','',0,'','',NULL,0),
-(71,12,0,0,11,'Stock register rate','StockRegisterRate','','',0,'','',NULL,0);
+(71,7,0,0,6,'Unit','Unit','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (72,'OA_Items','ViewOA_Items','ViewOA_Items','SELECT [OA_Items].[OA_ItemsID] AS [OA_ItemsID],[OA_Items].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Items].[OA_AccountsIDExpenseAccount] AS [OA_AccountsIDExpenseAccount],[OA_Items].[VATType] AS [VATType],[OA_Items].[OA_ManufacturersID] AS [OA_ManufacturersID],[OA_Items].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Items].[OA_StockUnitsID_SaleUnit] AS [OA_StockUnitsID_SaleUnit],[OA_Items].[CodeContainsWeight] AS [CodeContainsWeight],[OA_Items].[DateOfExpiration] AS [DateOfExpiration],[OA_Items].[FieldCurrency] AS [FieldCurrency],[OA_Items].[FieldInt] AS [FieldInt],[OA_Items].[CodeContainsQuantity] AS [CodeContainsQuantity],[OA_Items].[DepreciationAccrueMethod2] AS [DepreciationAccrueMethod2],[OA_Items].[BalanceCost2] AS [BalanceCost2],[OA_Items].[LiquidationValue2] AS [LiquidationValue2],[OA_Items].[ServiceLife2] AS [ServiceLife2],[OA_Items].[ProductionQuantityServiceLife2] AS [ProductionQuantityServiceLife2],[OA_Items].[ProductionQuantityChargingPeriod2] AS [ProductionQuantityChargingPeriod2],[OA_Items].[RemainedMonthsQuantityServiceLife2] AS [RemainedMonthsQuantityServiceLife2],[OA_Items].[YearDepreciationCoefficient2] AS [YearDepreciationCoefficient2],[OA_Items].[ChargingMonthsQuantity2] AS [ChargingMonthsQuantity2],[OA_Items].[DepreciationCost2] AS [DepreciationCost2],[OA_Items].[DepreciationAccrueAmount2] AS [DepreciationAccrueAmount2],[OA_Items].[BalanceCostRevaluationAmount2] AS [BalanceCostRevaluationAmount2],[OA_Items].[TotalWear2] AS [TotalWear2],[OA_Items].[TotalWearRevaluationAmount2] AS [TotalWearRevaluationAmount2],[OA_Items].[OA_CostCentreID2] AS [OA_CostCentreID2],[OA_Items].[ExciseRate] AS [ExciseRate],[OA_Items].[OA_StockUnitsID_ExciseUnit] AS [OA_StockUnitsID_ExciseUnit],[OA_Items].[HasDoubleRegisterUnit] AS [HasDoubleRegisterUnit],[OA_Items].[PriceIncreasePercentage] AS [PriceIncreasePercentage],[OA_Items].[Code] AS [Code],[OA_Items].[Name] AS [Name],[OA_Items].[CloseDate] AS [CloseDate],[OA_Items].[ItemType] AS [ItemType],[OA_Items].[Comment] AS [Comment],[OA_Items].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Items].[OA_AccountsID] AS [OA_AccountsID],[OA_Items].[SalePrice] AS [SalePrice],[OA_Items].[OA_ItemGroupID] AS [OA_ItemGroupID],[OA_Items].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Items].[TechnicalDatas] AS [TechnicalDatas],[OA_Items].[DepreciationAccrueMethod] AS [DepreciationAccrueMethod],[OA_Items].[InventoryNumber] AS [InventoryNumber],[OA_Items].[ProductionDate] AS [ProductionDate],[OA_Items].[IncomeDate] AS [IncomeDate],[OA_Items].[DateFunctioningBegan] AS [DateFunctioningBegan],[OA_Items].[BalanceCost] AS [BalanceCost],[OA_Items].[Quantity] AS [Quantity],[OA_Items].[LiquidationValue] AS [LiquidationValue],[OA_Items].[ServiceLife] AS [ServiceLife],[OA_Items].[ProductionQuantityServiceLife] AS [ProductionQuantityServiceLife],[OA_Items].[ProductionQuantityChargingPeriod] AS [ProductionQuantityChargingPeriod],[OA_Items].[RemainedMonthsQuantityServiceLife] AS [RemainedMonthsQuantityServiceLife],[OA_Items].[YearDepreciationCoefficient] AS [YearDepreciationCoefficient],[OA_Items].[ChargingMonthsQuantity] AS [ChargingMonthsQuantity],[OA_Items].[DepreciationCost] AS [DepreciationCost],[OA_Items].[DepreciationAccrueAmount] AS [DepreciationAccrueAmount],[OA_Items].[TotalWearRevaluationAmount] AS [TotalWearRevaluationAmount],[OA_Items].[TotalWear] AS [TotalWear],[OA_Items].[BalanceCostRevaluationAmount] AS [BalanceCostRevaluationAmount],[OA_Items].[VAT] AS [VAT],[OA_Items].[ClosedByDesintegration] AS [ClosedByDesintegration],[OA_Items].[ClosedByIntegration] AS [ClosedByIntegration],[OA_Items].[TotalWearOA_AccountsID] AS [TotalWearOA_AccountsID],[OA_Items].[OA_EmployeeDepartmentID] AS [OA_EmployeeDepartmentID],[OA_Items].[ManufacturerNumber] AS [ManufacturerNumber],[OA_Items].[WrittenOff] AS [WrittenOff],[OA_Items].[TotalWearByPurchaseDocument] AS [TotalWearByPurchaseDocument],[OA_Items].[Transmetted] AS [Transmetted],[OA_Items].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Items].[NotValuable] AS [NotValuable],[OA_Items].[TechnicalDatasTMP] AS [TechnicalDatasTMP],[OA_Items].[FieldBoolean] AS [FieldBoolean],[OA_Items].[ID] AS [ID],[OA_Items].[Currency] AS [Currency],[OA_Items].[OA_SalePricesID] AS [OA_SalePricesID],[OA_Items].[OA_SalePriceTypesID] AS [OA_SalePriceTypesID],[OA_Items].[Sale price] AS [Sale price],[OA_Items].[InventaryNumber] AS [InventaryNumber],[OA_Items].[IsProductForRetailSale] AS [IsProductForRetailSale],[OA_Items].[Account] AS [Account],
         [OA_Accounts1].[Account] AS [Item write-off expense account],[OA_Items].[VATType] AS [VAT type],
         [OA_Manufacturers1].[Name] AS [Manufacturer],[OA_Items].[InventoryNumber] AS [Inventory number],
