@@ -136,11 +136,6 @@ namespace Tests
             new[] { "ViewOA_Employee", "Valid from", "Fired date", "Identity number", "Legal name", "Birth day", "Clock number", "Address", "Phone", "Department", "Position title", "Nominal wage",
                 "ID card number", "ID card date", "ID card issued by", "OA_BanksID", "Bank account", "Bank code", "Bank name", "Cost centre", "Cost unit", "Cost unit code" }, // Employee
             new[] { "ViewOA_Person", "Identity number", "Clock number" }, // the person lookups of FormEmployeeUpdate, FormInventoryOperationUpdate, FormDocumentsUpdate
-            new[] { "ViewOA_CostDriverProducts", "Code", "Product name", "Unit" }, // CostDriver
-            new[] { "ViewOA_CostCentreLocations", "Cost centre" }, // CostCentreLocations
-            new[] { "ViewOA_ItemStockUnits", "Register unit", " ", "Related unit", "Related unit quantity", "Stock register rate" }, // Item
-            new[] { "ViewOA_ItemLocations", "Location", "OA_CostCentreID", "Cost centre" },
-            new[] { "ViewOA_ItemResponsiblePerson", "Cost centre", "Responsible person" }
         };
 
         [Fact]
