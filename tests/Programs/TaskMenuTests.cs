@@ -77,5 +77,24 @@ namespace Tests
                     Assert.True("Renamed" == (string)Command.ExecuteScalar(), string.Join("\n", Window.Messages));
             }
         }
+
+        // Tasks > Administration > Parameters: the system options stand in the grid after its Collapse all, and a value
+        // changed in the grid's source is written to OA_SystemOptions by OK (SaveSystemParameters).
+        [Fact]
+        public void TheSystemParametersShowTheirOptionsAndSaveAChangedValue()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Form Parameters = Window.Open("FormParameters");
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Parameters, "dataTreeGridView1");
+                Assert.Equal(Grid.SourceDataTable.Rows.Count, Grid.Controls.Find("treeGridView1", true).OfType<DataGridView>().Single().RowCount);
+                DataRow Option = Grid.SourceDataTable.Select("[ParentID] > 0")[0];
+                Option["ValueString"] = "8192";
+                MainWindow.KeyLoggedIn();
+                ((Button)MainWindow.Field(Parameters, "buttonOK")).PerformClick();
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT [ValueString] FROM [OA_SystemOptions] WHERE [OA_SystemOptionsID] = " + Option["OA_SystemOptionsID"], Window.ActiveDatabase.DBCeConnection))
+                    Assert.True("8192" == (string)Command.ExecuteScalar(), string.Join("\n", Window.Messages));
+            }
+        }
     }
 }
