@@ -94,8 +94,8 @@ namespace GalmeBex
 
         /// <summary>
         /// The SELECT of one DataStruct entry: its SQL_SELECT_String, or all columns of its table
-        /// (a view declared in OA_Views of a local database, as a table or after FROM or JOIN in the
-        /// given SELECT, is read through its declaration), then WHERE, GROUP BY and ORDER BY. TOP applies when no page is asked for.
+        /// (a view declared in OA_Views of a local database, named after FROM or JOIN, is read through
+        /// its declaration), then WHERE, GROUP BY and ORDER BY. TOP applies when no page is asked for.
         /// </summary>
         private string ConstructReadString(SaveDataToDatabasestruct DataStruct, SqlCeConnection DBCeConnection, SqlCeTransaction oCeTrans, bool Paging)
         {
@@ -108,25 +108,18 @@ namespace GalmeBex
                     string Head = Select.TrimStart().ToUpper().StartsWith("SELECT DISTINCT ") ? "SELECT DISTINCT " : "SELECT ";
                     Select = Head + "TOP " + DataStruct.SELECT_TOP_RecordsCount + " " + Select.TrimStart().Substring(Head.Length);
                 }
-                if (DBCeConnection != null)
-                    Select = System.Text.RegularExpressions.Regex.Replace(Select, @"\b(FROM|JOIN)\s+\[([^\]]+)\](\s+AS\b)?", m =>
-                    {
-                        string ViewDeclaration = GetViewDeclaration(m.Groups[2].Value, DBCeConnection, oCeTrans);
-                        return ViewDeclaration == "" ? m.Value : m.Groups[1].Value + " (" + ViewDeclaration + " )" + (m.Groups[3].Success ? m.Groups[3].Value : " AS [" + m.Groups[2].Value + "]");
-                    }, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             }
             else
             {
                 string TableName = GetStringValue(DataStruct.TableName).Trim();
-                string From = TableName.StartsWith("[") ? TableName : "[" + TableName + "]";
-                if (DBCeConnection != null)
-                {
-                    string ViewDeclaration = GetViewDeclaration(TableName, DBCeConnection, oCeTrans);
-                    if (ViewDeclaration != "")
-                        From = "(" + ViewDeclaration + " ) AS [" + TableName.Replace("[", "").Replace("]", "") + "]";
-                }
-                Select = "SELECT " + ((!Paging && DataStruct.SELECT_TOP_RecordsCount > 0) ? "TOP " + DataStruct.SELECT_TOP_RecordsCount + " " : "") + "* FROM " + From;
+                Select = "SELECT " + ((!Paging && DataStruct.SELECT_TOP_RecordsCount > 0) ? "TOP " + DataStruct.SELECT_TOP_RecordsCount + " " : "") + "* FROM " + (TableName.StartsWith("[") ? TableName : "[" + TableName + "]");
             }
+            if (DBCeConnection != null)
+                Select = System.Text.RegularExpressions.Regex.Replace(Select, @"\b(FROM|JOIN)\s+\[([^\]]+)\](\s+AS\b)?", m =>
+                {
+                    string ViewDeclaration = GetViewDeclaration(m.Groups[2].Value, DBCeConnection, oCeTrans);
+                    return ViewDeclaration == "" ? m.Value : m.Groups[1].Value + " (" + ViewDeclaration + " )" + (m.Groups[3].Success ? m.Groups[3].Value : " AS [" + m.Groups[2].Value + "]");
+                }, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             Select += GlueWHERE(DataStruct.WHERE_String);
             if (GetStringValue(DataStruct.GROUPBY_String).Trim() != "")
                 Select += (DataStruct.GROUPBY_String.Trim().ToUpper().StartsWith("GROUP BY") ? " " : " GROUP BY ") + DataStruct.GROUPBY_String.Trim();
