@@ -8709,6 +8709,38 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (85,16,0,0,15,'OA_DebitorCreditorID','OA_ManufacturingPlanningOrderID','','',0,'OA_DebitorCreditorID','OA_ManufacturingPlanningOrder',0,0,0,0,0,0,0,'',''),
 (85,17,16,1,16,'Orderer code','OA_DebitorCreditorID','','',0,'Code','OA_DebitorCreditor',0,0,0,0,0,0,0,'',''),
 (85,18,16,1,17,'Orderer','OA_DebitorCreditorID','','',0,'Name','OA_DebitorCreditor',0,0,0,0,0,0,0,'','');
+-- an execution as ManufacturingExecution.GetProperties reads it back and its list shows it: the product's code (the item's, not OA_Transactions.Code), name
+-- and unit, the cost centre, the produced quantity, the execution order with its date, number, comment, work in process account and redistribution,
+-- the orderer of the planning order (its OA_DebitorCreditorID, not OA_Transactions'), whether it has entries
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[OA_StockUnits1].[Unit] AS [Unit],[OA_CostCentre1].[Name] AS [Cost centre name],[V].[Quantity] AS [Produced quantity],
+        [OA_ManufacturingExecutionOrder1].[Date] AS [Execution order date],[OA_ManufacturingExecutionOrder1].[NumericDocumentNumber] AS [Execution order document number],
+        [OA_ManufacturingExecutionOrder1].[Comment] AS [Execution order comment],[OA_ManufacturingExecutionOrder1].[OA_AccountsID] AS [WorkInProcessOA_AccountsID],
+        [OA_Accounts2].[Account] AS [Work in process account],[OA_ManufacturingExecutionOrder1].[RedistributeTotalCost] AS [Redistribute the total cost in proportion to the number of products produced],
+        [OA_DebitorCreditor1].[Code] AS [Orderer code],[OA_DebitorCreditor1].[Name] AS [Orderer],[V].[HasEntries] AS [Has entries]
+FROM (' || REPLACE(REPLACE(REPLACE([ViewDeclaration],'[OA_Transactions].[Code] AS [Code]','[OA_Items1].[Code] AS [Code]'),
+        '[OA_Transactions].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID]','[OA_ManufacturingPlanningOrder1].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID]'),
+        '[OA_Items1].[ItemType] AS [Item type],','[OA_Items1].[ItemType] AS [Item type],[OA_Items1].[Name] AS [Product name],') || ') AS [V]
+      LEFT JOIN [OA_StockUnits] AS [OA_StockUnits1] ON [OA_StockUnits1].[OA_StockUnitsID]=[V].[OA_StockUnitsID] LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[V].[OA_CostCentreID]
+      LEFT JOIN [OA_ManufacturingExecutionOrder] AS [OA_ManufacturingExecutionOrder1] ON [OA_ManufacturingExecutionOrder1].[OA_ManufacturingExecutionOrderID]=[V].[OA_ManufacturingExecutionOrderID]
+      LEFT JOIN [OA_Accounts] AS [OA_Accounts2] ON [OA_Accounts2].[OA_AccountsID]=[OA_ManufacturingExecutionOrder1].[OA_AccountsID]
+      LEFT JOIN [OA_DebitorCreditor] AS [OA_DebitorCreditor1] ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[V].[OA_DebitorCreditorID]' WHERE [ViewName]='ViewOA_ManufacturingExecution';
+UPDATE [OA_ViewFields] SET [Field]='OA_ManufacturingPlanningOrderID',[GUID]='e0887901-8950-46e0-aeb9-9c53c38682c2',[RelatedField]='OA_DebitorCreditorID',[RelatedTable]='OA_ManufacturingPlanningOrder',[FieldUpdateType]=1,[Hide]=1
+WHERE [OA_ViewsID]=81 AND [Description]='OA_DebitorCreditorID';
+UPDATE [OA_ViewFields] SET [Field]='OA_ItemsID',[RelatedField]='Code',[RelatedTable]='OA_Items',[FieldUpdateType]=22 WHERE [OA_ViewsID]=81 AND [Description]='Code';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
+(81,171,0,0,170,'Product name','OA_ItemsID','','',0,'Name','OA_Items',22,0,0,0,0,0,0,'',''),
+(81,172,0,0,171,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',22,0,0,0,0,0,0,'',''),
+(81,173,0,0,172,'Cost centre name','OA_CostCentreID','','',0,'Name','OA_CostCentre',22,0,0,0,0,0,0,'',''),
+(81,174,0,0,173,'Produced quantity','Quantity','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(81,175,0,0,174,'Execution order date','OA_ManufacturingExecutionOrderID','','',0,'Date','OA_ManufacturingExecutionOrder',0,0,0,0,0,0,0,'',''),
+(81,176,0,0,175,'Execution order document number','OA_ManufacturingExecutionOrderID','','',0,'NumericDocumentNumber','OA_ManufacturingExecutionOrder',22,0,0,0,0,0,0,'',''),
+(81,177,0,0,176,'Execution order comment','OA_ManufacturingExecutionOrderID','','',0,'Comment','OA_ManufacturingExecutionOrder',0,0,0,0,0,0,0,'',''),
+(81,178,0,0,177,'WorkInProcessOA_AccountsID','OA_ManufacturingExecutionOrderID','','',0,'OA_AccountsID','OA_ManufacturingExecutionOrder',1,1,0,0,0,0,0,'',''),
+(81,179,178,1,178,'Work in process account','WorkInProcessOA_AccountsID','','',0,'Account','OA_Accounts',0,0,0,0,0,0,0,'',''),
+(81,180,0,0,179,'Redistribute the total cost in proportion to the number of products produced','OA_ManufacturingExecutionOrderID','','',0,'RedistributeTotalCost','OA_ManufacturingExecutionOrder',0,0,0,0,0,0,0,'',''),
+(81,181,143,1,180,'Orderer code','OA_DebitorCreditorID','','b63a157c-09e6-4c11-bf8d-3fbbc0862559',0,'Code','OA_DebitorCreditor',1,0,0,0,0,0,0,'',''),
+(81,182,143,1,181,'Orderer','OA_DebitorCreditorID','','2cf780c3-9b58-485e-9ea4-2c0f4b337970',0,'Name','OA_DebitorCreditor',1,0,0,0,0,0,0,'',''),
+(81,183,0,0,182,'Has entries','HasEntries','','',0,'','',NULL,0,0,0,0,0,0,'','');
 -- the views that take every column of OA_ManagerialEntries show the execution's QuantityForOneProduct too
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
 SELECT [OA_ViewsID],MAX([ID])+1,0,0,MAX([SequenceNumber])+1,'QuantityForOneProduct','QuantityForOneProduct','','',0,'','',NULL,0,0,0,0,0,0,'','' FROM [OA_ViewFields]
