@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using GalmeBex;
 using OA_BusinessObject;
 using Xunit;
@@ -281,6 +282,65 @@ namespace Tests
             Assert.True(MyReturn.AddNew(ActiveDatabase), Errors());
             Assert.True(MyReturn.Update(), Errors());
             Assert.True(new ReturnToSupplier().Get(MyReturn.ID, ActiveDatabase, false), Errors());
+        }
+
+        // Two materials bought into stock (10 M1 at 2, 5 M2 at 4), a design of the product P1 from 2 M1 and 1 M2, and an
+        // execution of 3 P1 made from the design: saved, it reads back with its product, and posted, it takes 6 M1 and 3 M2
+        // from stock into 3 P1 at their cost, 24.
+        [Fact]
+        public void ManufacturingExecution_OfADesignFromTwoMaterials_ReadsBackItsProductAndPostsMaterialsIntoIt()
+        {
+            typeof(HASP_Tools).GetProperty("LicenseManufacturing").SetValue(null, 1); // a key with the manufacturing licence, read as the database opens
+            ActiveDatabase.CloseDatabase();
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
+            foreach (string Insert in new[] { "INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category],[WriteOffMethod]) VALUES (N'1610',N'Materials',0,0,1,0,3),(N'1620',N'Products',0,0,1,0,3),(N'3110',N'Suppliers',0,0,1,0,0),(N'3340',N'VAT paid',0,0,1,0,0)",
+                "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'S1',N'Supplier',0,0)",
+                "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_AccountsID]) VALUES (N'M1',N'Board',0,2,1,1),(N'M2',N'Nail box',0,2,1,1),(N'P1',N'Box',0,2,1,2)" })
+                new System.Data.SqlServerCe.SqlCeCommand(Insert, ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+            AcceptOperation Purchase = new AcceptOperation();
+            Assert.True(Purchase.AddNew(ActiveDatabase), Errors());
+            Purchase.DocumentDate = new DateTime(2024, 5, 1);
+            Purchase.SellerID = 1;
+            Purchase.ParentAccountForSeller = "3110";
+            Purchase.PayedVATAccount = "3340";
+            foreach (var Line in new[] { Tuple.Create(1, 10.0, 2.0), Tuple.Create(2, 5.0, 4.0) })
+            {
+                DataRow Row = Purchase.GetDataTableItems().NewRow();
+                Purchase.GetDataTableItems().Rows.Add(Row);
+                Row["OA_ItemsID"] = Line.Item1;
+                Row["Quantity"] = Line.Item2;
+                Row["Price"] = Line.Item3;
+            }
+            Assert.True(Purchase.CreateTransactionEntries() && Purchase.Update(), Errors());
+
+            ManufacturingDesign Design = new ManufacturingDesign();
+            Assert.True(Design.AddNew(ActiveDatabase), Errors());
+            Design.OA_ItemsID = 3;
+            foreach (var Line in new[] { Tuple.Create(1, 2.0), Tuple.Create(2, 1.0) })
+            {
+                DataRow Row = Design.ManufacturingDesignBOMView.NewRow();
+                Design.ManufacturingDesignBOMView.Rows.Add(Row);
+                Row["OA_ItemsID"] = Line.Item1;
+                Row["Quantity"] = Line.Item2;
+            }
+            Assert.True(Design.Update(true), Errors());
+
+            ManufacturingExecution Execution = new ManufacturingExecution();
+            Assert.True(Execution.AddNew(ActiveDatabase, 0, 0, Design.ID), Errors());
+            Execution.Date = new DateTime(2024, 6, 1);
+            Execution.ProducedQuantity = 3;
+            Assert.True(Execution.Update(true), Errors());
+            ManufacturingExecution Read = new ManufacturingExecution();
+            Assert.True(Read.GetByID(Execution.ID, ActiveDatabase, false), Errors());
+            Assert.Equal("Box", Read.Name);
+            Assert.Equal("pcs", Read.Unit);
+            Assert.Equal(2, Read.ManufacturingExecutionBOMView.Rows.Count);
+
+            Assert.True(Read.CreateTransaction(Read.OA_ManufacturingExecutionOrderID, ActiveDatabase), Errors());
+            DataTable Stock = new DataTable();
+            new ORIS_Tools().FillDataTableFromDatabase("SELECT [I].[Code],SUM([E].[Stock]) AS [Stock],SUM([E].[Equivalent]) AS [Equivalent] FROM [OA_Entries] AS [E] JOIN [OA_Accounts] AS [A] ON [A].[OA_AccountsID]=[E].[OA_AccountsID] JOIN [OA_Items] AS [I] ON [I].[OA_ItemsID]=[A].[OA_ItemsID] WHERE [E].[OA_TransactionsID]=" + Execution.ID + " GROUP BY [I].[Code] ORDER BY [I].[Code]", Stock, ActiveDatabase.DBCeConnection, 0, null);
+            string Posted = string.Join(";", Stock.Rows.Cast<DataRow>().Select(Row => Row["Code"] + " " + Convert.ToDouble(Row["Stock"]) + " " + Convert.ToDouble(Row["Equivalent"])));
+            Assert.True(Posted == "M1 -6 -12;M2 -3 -12;P1 3 24", Posted + "\n" + Errors());
         }
     }
 }
