@@ -120,8 +120,11 @@ INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNu
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (64,1,1,1,62,'Items Turnover By Periods','JaldaDor','FormItemsTurnoverByPeriods',NULL,'77bdeb0d-0444-4eba-bc89-bf70d17c7e81');
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (65,1,1,1,63,'Journal Order','JaldaDor','FormJournalOrder',NULL,'3bdc1e00-f4fe-4e27-8fae-cb08a438f70a');
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (66,1,1,1,64,'Manufacturers','JaldaDor','FormManufacturers',NULL,'0AF7AEF1-A731-42E0-80B3-372F09785F85');
+INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (129,1,1,1,64,'Manufacturing Designs','JaldaDor','FormManufacturingDesigns',NULL,NULL);
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (67,1,1,1,65,'Manufacturing Execution Order','JaldaDor','FormManufacturingExecutionOrder',NULL,'47f2df77-9d3d-4ccc-a77f-94184f44f495');
+INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (130,1,1,1,65,'Manufacturing Executions','JaldaDor','FormManufacturingExecutions',NULL,'B5D522B1-79EE-432C-BAB3-FA42A677128E');
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (68,1,1,1,66,'Manufacturing Planning Order','JaldaDor','FormManufacturingPlanningOrder',NULL,'B7B41190-43E6-47B2-9FAF-ECBCEABB987E');
+INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (131,1,1,1,66,'Manufacturing Plannings','JaldaDor','FormManufacturingPlannings',NULL,NULL);
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (69,1,1,1,67,'Memorial','JaldaDor','FormMemorial',NULL,'721c953f-18ea-4a13-ada5-3b8f43c166d2');
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (70,1,1,1,68,'Orders From Byuers','JaldaDor','FormOrdersFromByuers',NULL,'7C1CFD45-8B15-4D7B-9752-4B11CE5CA7B3');
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (71,1,1,1,69,'Orders Of Transfers','JaldaDor','FormOrdersOfTransfers',NULL,'C996BECD-7441-4D07-988D-4A1C2190383D');
@@ -141,6 +144,7 @@ INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNu
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (85,1,1,1,83,'Purchase Plan Results','JaldaDor','FormPurchasePlanResults',NULL,'99b800f3-5a2d-465a-841c-a42e2a5ac501');
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (86,1,1,1,84,'Purchase Plan Transactions','JaldaDor','FormPurchasePlanTransactions',NULL,'001A7FFF-755E-4408-84ED-6B4B94ED0AE2');
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (87,1,1,1,85,'Purchase Types','JaldaDor','FormPurchaseTypes',NULL,'E790C7C4-84A2-4E70-B123-4345A43D2662');
+INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (132,1,1,1,85,'Return From Customers','JaldaDor','FormReturnFromCustomers',NULL,'22113f15-5366-4abf-968a-27240d18b7e4');
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (88,1,1,1,86,'Return To Supplier Operations','JaldaDor','FormReturnToSupplierOperations',NULL,'2c91a652-c4f5-47d6-aa43-11e24dff634f');
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (89,1,1,1,87,'Salary Accounts','JaldaDor','FormSalaryAccounts',NULL,'08CFB2AC-779E-4482-BCDB-15170FDB98C9');
 INSERT INTO [OA_TaskMenu] ([OA_TaskMenuID],[ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (90,1,1,1,88,'Salary Accrued Fields','JaldaDor','FormSalaryAccruedFields',NULL,'D86CF7E8-711C-42DC-9160-3A6679CC7014');
@@ -250,6 +254,11 @@ INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[Value
 INSERT INTO [OA_SystemOptions] ([OA_SystemOptionsID],[ParentID],[KeyName],[ValueString]) VALUES (68,53,'Payed excise account','');
 -- Cash desk
 INSERT INTO [OA_TaskMenu] ([ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (1,1,1,117,'Retail sale (touch screen)','JaldaDor','FormCashDeskOperationWithImages',NULL,NULL);
+-- Accounting's rows numbered again in their order, so that the rows 129-132 (Manufacturing Designs, Executions, Plannings, Return From Customers),
+-- which take the SequenceNumber of the row they follow in the menu's alphabetical order, stand after it
+CREATE TEMP TABLE [TaskMenuOrder] AS SELECT [OA_TaskMenuID],ROW_NUMBER() OVER (ORDER BY [SequenceNumber],[OA_TaskMenuID])-1 AS [SequenceNumber] FROM [OA_TaskMenu] WHERE [ParentID]=1;
+UPDATE [OA_TaskMenu] SET [SequenceNumber]=(SELECT [SequenceNumber] FROM [TaskMenuOrder] WHERE [TaskMenuOrder].[OA_TaskMenuID]=[OA_TaskMenu].[OA_TaskMenuID]) WHERE [ParentID]=1;
+DROP TABLE [TaskMenuOrder];
 -- Administration: MelroRo's users, departments and parameters screens
 INSERT INTO [OA_TaskMenu] ([ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (119,1,1,4,'Users','MelroRo','FormUsers',NULL,NULL);
 INSERT INTO [OA_TaskMenu] ([ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (119,1,1,5,'Departments','MelroRo','FormDepartments',NULL,NULL);

@@ -87,10 +87,15 @@ namespace Tests
         {
             var db = new DataBase();
             Assert.True(db.DatabaseConnection(Copy("Entrepreneurial", "En"), "sa", "", true), Errors(db));
-            DataRow[] accounts = db.TaskMenu.Select("[FormName] = 'FormAccounts'");
-            Assert.True(accounts.Length == 1, Errors(db));
-            Assert.Equal("JaldaDor", accounts[0]["DLL"].ToString());
-            Assert.Equal("fca7e6f8-e42a-4238-af77-bf5d003fd876", accounts[0]["GUID"].ToString());
+            // each screen once, under its TaskMenuGUID (the designs and plannings lists keep none)
+            foreach (string[] screen in new[] { new[] { "FormAccounts", "fca7e6f8-e42a-4238-af77-bf5d003fd876" }, new[] { "FormReturnFromCustomers", "22113f15-5366-4abf-968a-27240d18b7e4" },
+                new[] { "FormManufacturingDesigns", "" }, new[] { "FormManufacturingPlannings", "" }, new[] { "FormManufacturingExecutions", "B5D522B1-79EE-432C-BAB3-FA42A677128E" } })
+            {
+                DataRow[] rows = db.TaskMenu.Select("[FormName] = '" + screen[0] + "'");
+                Assert.True(rows.Length == 1, screen[0] + " " + Errors(db));
+                Assert.Equal("JaldaDor", rows[0]["DLL"].ToString());
+                Assert.Equal(screen[1], rows[0]["GUID"].ToString());
+            }
         }
 
         [Fact]
