@@ -94,13 +94,14 @@ namespace JaldaDor
             dataTreeGridView1.EnableCopy = dataTreeGridView1.EnablePaste = true;
             dataTreeGridView1.ForceRefrerGridAfterSort = true;
             dataTreeGridView2.EnableInsert = dataTreeGridView2.EnableUpdate = dataTreeGridView2.EnableDelete = true;
-            dataTreeGridView2.EnableSort = dataTreeGridView2.EnableStyle = true;
+            dataTreeGridView2.EnableSort = dataTreeGridView2.EnableStyle = dataTreeGridView2.EnableRefresh = true;
 
             if (!MyExecution.ListFillData(ActiveDatabase, ref DataTableExecution, 0, Filter, SORT_String))
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
 
             dataTreeGridView1.DLL_NameForTranslate = dataTreeGridView2.DLL_NameForTranslate = GetType().Namespace;
             dataTreeGridView1.SetDataSourse(DataTableExecution, ActiveDatabase, null, MyExecution.ViewName, Name, MyORIS_Interface, FilterXML, SORT_String, null, null, null, TaskMenuGUID);
+            MyExecution.GetByID(0, ActiveDatabase); // the materials grid is bound to the BOM view's columns, read with no execution
             dataTreeGridView2.SetDataSourse(MyExecution.ManufacturingExecutionBOMView, ActiveDatabase, null, "ViewOA_ManufacturingExecutionBOM", Name + "/Materials", MyORIS_Interface, "", SORT_StringMaterials);
 
             TranslateMDIForm();

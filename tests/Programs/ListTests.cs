@@ -144,6 +144,30 @@ namespace Tests
             }
         }
 
+        // The manufacturing executions screen, opened from its task menu row, lists an execution of 3 boxes with its product and
+        // shows the two materials of the execution chosen (its materials grid stayed empty: bound to a table without columns, never refreshed).
+        [Fact]
+        public void TheManufacturingExecutionsScreenShowsTheChosenExecutionWithItsMaterials()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'1610',N'Materials',0,0,1,0)",
+                    "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')",
+                    "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_AccountsID]) VALUES (N'M1',N'Board',0,0,1,1),(N'M2',N'Nail box',0,0,1,1),(N'P1',N'Box',0,0,1,1)",
+                    "INSERT INTO [OA_ManufacturingExecutionOrder] ([NumericDocumentNumber],[Date]) VALUES (1,'2026-01-02')",
+                    "INSERT INTO [OA_Transactions] ([OA_TransactionTypesID],[TransactionDate],[OA_ItemsID],[OA_StockUnitsID],[Quantity],[OA_ManufacturingExecutionOrderID],[OA_CostCentreID],[HasEntries],[IsStartBalance],[Delay]) " +
+                        "SELECT [OA_TransactionTypesID],'2026-01-02',3,1,3,1,1,0,0,0 FROM [OA_TransactionTypes] WHERE [GUID]=N'B5D522B1-79EE-432C-BAB3-FA42A677128E'",
+                    "INSERT INTO [OA_ManagerialEntries] ([OA_TransactionsID],[OA_ItemsID],[OA_StockUnitsID],[Quantity],[QuantityForOneProduct],[SequenceNumber]) VALUES (1,1,1,6,2,1),(1,2,1,3,1,2)" })
+                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                Form Screen = Window.Open("FormManufacturingExecutions");
+                System.Data.DataRow Execution = ((VELVETRO.DataTreeGridView)MainWindow.Field(Screen, "dataTreeGridView1")).SourceDataTable.Rows.Cast<System.Data.DataRow>().Single();
+                Assert.Equal("Box pcs 3", Execution["Product name"] + " " + Execution["Unit"] + " " + Convert.ToDouble(Execution["Produced quantity"]));
+                System.Data.DataTable Materials = ((VELVETRO.DataTreeGridView)MainWindow.Field(Screen, "dataTreeGridView2")).SourceDataTable;
+                Assert.True(Materials.Rows.Count == 2, Materials.Rows.Count + string.Join("\n", Window.Messages));
+                Assert.Equal("Board 6;Nail box 3", string.Join(";", Materials.Rows.Cast<System.Data.DataRow>().Select(Row => Row["Material name"] + " " + Convert.ToDouble(Row["Used quantity"]))));
+            }
+        }
+
         static bool Click(Form Dialog)
         {
             ((Button)MainWindow.Field(Dialog, "buttonOK")).PerformClick();
