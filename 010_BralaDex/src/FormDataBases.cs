@@ -41,8 +41,10 @@ namespace BralaDex
             this.menuStrip1.Items.Add(this.editToolStripMenuItem);
             this.Controls.Add(this.menuStrip1);
             // and the Action toolstrip's Delete record, merged into the main window's as the other list screens' are
-            // (Mono merges no MDI child's MenuStrip)
-            this.toolStripAction = new ToolStrip(new ToolStripButton("Delete record - Del", Properties.Resources.x, this.deleteToolStripMenuItem_Click, "toolStripButtonDeleteRecord") { DisplayStyle = ToolStripItemDisplayStyle.Image, MergeAction = MergeAction.Replace }) { Name = "toolStripAction", Visible = false };
+            // (Mono merges no MDI child's MenuStrip); added through Items, as Mono's ToolStrip(items) gives the button no owner,
+            // and a merged button without one stays on the main window's strip after the revert, so the next opening's revert fails
+            this.toolStripAction = new ToolStrip() { Name = "toolStripAction", Visible = false };
+            this.toolStripAction.Items.Add(new ToolStripButton("Delete record - Del", Properties.Resources.x, this.deleteToolStripMenuItem_Click, "toolStripButtonDeleteRecord") { DisplayStyle = ToolStripItemDisplayStyle.Image, MergeAction = MergeAction.Replace });
             this.Controls.Add(this.toolStripAction);
             this.ClientSize = new System.Drawing.Size(600, 360);
             this.Name = "FormDataBases";

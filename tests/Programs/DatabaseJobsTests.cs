@@ -84,6 +84,12 @@ namespace Tests
                 Link.Parameters.AddWithValue("@Password", new GalmeBex.ORIS_Tools().EncreptPassword(""));
                 Link.ExecuteNonQuery();
 
+                // opened and closed three times first: each opening merges its buttons anew
+                for (int Opening = 0; Opening < 3; Opening++)
+                {
+                    Window.Call("toolStripMenuItem1_Click", null, EventArgs.Empty);
+                    Window.Form.ActiveMdiChild.Close();
+                }
                 Window.Call("toolStripMenuItem1_Click", null, EventArgs.Empty);
                 Form List = Window.Form.ActiveMdiChild;
                 DataGridView Grid = (DataGridView)List.Controls["dataGridViewDatabases"];
