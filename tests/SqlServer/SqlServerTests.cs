@@ -135,6 +135,25 @@ namespace Tests
             Assert.Equal("Dollar", Changed.Name);
         }
 
+        // Account's check before a delete asks the server IF EXISTS(SELECT ... [ParentID] = ...) SELECT 1 ELSE SELECT 0
+        [Fact]
+        public void AnAccountWithASubAccountOnTheServerIsNotDeleted()
+        {
+            Open("Firm");
+            Account Parent = new Account();
+            Assert.True(Parent.AddNew(0, db), Errors());
+            Parent.AccountNumber = "1610";
+            Parent.AccountName = "Goods";
+            Assert.True(Parent.Update(), Errors());
+            Account Sub = new Account();
+            Assert.True(Sub.AddNew(Parent.ID, db), Errors());
+            Sub.AccountNumber = "1610 1";
+            Sub.AccountName = "Goods in stock";
+            Assert.True(Sub.Update(), Errors());
+            Assert.False(new Account().Delete(Parent.ID, db, false));
+            Assert.Equal(new[] { 51014 }, db.ErrorDataTable.Rows.Cast<DataRow>().Select(Row => (int)Row["ErrorNumber"]));
+        }
+
         static FieldInfo Field(object Owner, string Name) => Owner.GetType().GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic);
 
         static object Call(object Owner, string Name, params object[] Args) => Owner.GetType().GetMethod(Name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Owner, Args);

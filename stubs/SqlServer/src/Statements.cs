@@ -23,6 +23,8 @@ namespace SqlServer
         static readonly Regex RestoreDb = new Regex(@"^RESTORE\s+DATABASE\s+" + Name + @"\s+FROM\s+DISK\s*=\s*" + Name, I);
         // the client's catalog queries for SQL Server 2008 and later (GetSchema): the catalog exists, so its ELSE branch runs
         static readonly Regex IfCatalog = new Regex(@"^IF\s+OBJECT_ID\s*\(\s*'master\.\.\w+'\s*\)\s+IS\s+NULL\b.*\bELSE\s+EXEC\s+sp_executesql\s+N'((?:[^']|'')*)'", I);
+        // the business objects' existence checks, IF [NOT] EXISTS(<select>) SELECT a ELSE SELECT b: one SELECT of a CASE
+        static readonly Regex IfExists = new Regex(@"^IF\s+((?:NOT\s+)?EXISTS\s*\(.*\))\s*SELECT\s+([^;]+?)\s+ELSE\s+SELECT\s+([^;]+?)\s*$", I);
         static readonly Regex AlterDb = new Regex(@"^ALTER\s+DATABASE\b", I);
         static readonly Regex SetOption = new Regex(@"^SET\s+(?!IDENTITY_INSERT\b)(\w+)\s+(\w+)", I);
         static readonly Regex TranText = new Regex(@"^(BEGIN\s+TRAN(SACTION)?|COMMIT(\s+TRAN(SACTION)?)?|ROLLBACK(\s+TRAN(SACTION)?)?)\s*\w*\s*$", I);
@@ -98,6 +100,7 @@ namespace SqlServer
                 Done(0, 0, more);
             }
             else if ((m = IfCatalog.Match(text)).Success) Statement(m.Groups[1].Value.Replace("''", "'"), ps, more);
+            else if ((m = IfExists.Match(text)).Success) Statement("SELECT CASE WHEN " + m.Groups[1].Value + " THEN " + m.Groups[2].Value + " ELSE " + m.Groups[3].Value + " END", ps, more);
             else if ((m = TranText.Match(text)).Success)
             {
                 if (text.StartsWith("BEGIN", StringComparison.OrdinalIgnoreCase)) Begin(); else End(text.StartsWith("COMMIT", StringComparison.OrdinalIgnoreCase));
