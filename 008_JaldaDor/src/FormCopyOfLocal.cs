@@ -119,15 +119,27 @@ namespace JaldaDor
             using (System.Data.SqlClient.SqlConnection Connection = new System.Data.SqlClient.SqlConnection(Builder.ConnectionString))
             {
                 Connection.Open();
-                // The copy is restored from a copy-only backup beside the server's own files, each file renamed after the new database.
-                System.Data.SqlClient.SqlCommand Command = new System.Data.SqlClient.SqlCommand(
-                    "DECLARE @File nvarchar(4000) = CAST(SERVERPROPERTY('InstanceDefaultBackupPath') AS nvarchar(4000)) + N'\\' + @NewName + N'.bak'; " +
-                    "DECLARE @Sql nvarchar(max) = N'BACKUP DATABASE ' + QUOTENAME(@Source) + N' TO DISK = @File WITH COPY_ONLY, INIT'; EXEC sp_executesql @Sql, N'@File nvarchar(4000)', @File; " +
-                    "SELECT @Sql = N'RESTORE DATABASE ' + QUOTENAME(@NewName) + N' FROM DISK = @File WITH ' + STUFF((SELECT N', MOVE ' + QUOTENAME(name, '''') + N' TO ' + QUOTENAME(REPLACE(physical_name, @Source, @NewName), '''') FROM sys.master_files WHERE database_id = DB_ID(@Source) FOR XML PATH('')), 1, 2, N''); " +
-                    "EXEC sp_executesql @Sql, N'@File nvarchar(4000)', @File;", Connection);
+                // The copy is restored from a copy-only backup beside the server's own files, each file renamed after the new database:
+                // plain statements with parameters, one step at a time, as a SQL Server and its replacement here both run them.
+                System.Data.SqlClient.SqlCommand Command = new System.Data.SqlClient.SqlCommand("SELECT CAST(SERVERPROPERTY('InstanceDefaultBackupPath') AS nvarchar(4000))", Connection);
+                Command.CommandTimeout = CommandTimeout;
+                Command.Parameters.AddWithValue("@File", Command.ExecuteScalar().ToString() + "\\" + NewName + ".bak");
                 Command.Parameters.AddWithValue("@Source", DatabaseName);
                 Command.Parameters.AddWithValue("@NewName", NewName);
-                Command.CommandTimeout = CommandTimeout;
+                Command.CommandText = "BACKUP DATABASE @Source TO DISK = @File WITH COPY_ONLY, INIT";
+                Command.ExecuteNonQuery();
+                Command.CommandText = "SELECT name, REPLACE(physical_name, @Source, @NewName) FROM sys.master_files WHERE database_id = DB_ID(@Source)";
+                string Restore = "RESTORE DATABASE @NewName FROM DISK = @File WITH ";
+                using (System.Data.SqlClient.SqlDataReader Files = Command.ExecuteReader())
+                {
+                    for (int i = 0; Files.Read(); i++)
+                    {
+                        Restore += (i == 0 ? "" : ", ") + "MOVE @Name" + i + " TO @Path" + i;
+                        Command.Parameters.AddWithValue("@Name" + i, Files.GetString(0));
+                        Command.Parameters.AddWithValue("@Path" + i, Files.GetString(1));
+                    }
+                }
+                Command.CommandText = Restore;
                 Command.ExecuteNonQuery();
             }
         }

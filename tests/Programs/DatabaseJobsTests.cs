@@ -69,6 +69,53 @@ namespace Tests
             }
         }
 
+        // The server's "Firm" in the list of network databases, as File > Create new database > Network records it.
+        void LinkFirm(MainWindow Window)
+        {
+            ORIS_Interface Interface = (ORIS_Interface)Window.Field("MyORIS_Interface");
+            SqlCeCommand Link = new SqlCeCommand("INSERT INTO [NetworkDatabases] ([SQL Server],[Windows Authentication],[SQL User],[SQL Password],[Database name]) VALUES (@Server,0,'sa',@Password,'Firm')", Interface.InterfaceDBConnection);
+            Link.Parameters.AddWithValue("@Server", ServerName);
+            Link.Parameters.AddWithValue("@Password", new GalmeBex.ORIS_Tools().EncreptPassword(""));
+            Link.ExecuteNonQuery();
+        }
+
+        // File > Create new database > Copy of network database: "Firm" copied on its server as "Firm copy", which opens with Firm's account 1610.
+        [Fact]
+        public void ANetworkDatabaseIsCopiedOnItsServerWithItsAccounts()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                LinkFirm(Window);
+                OA_BusinessObject.DataBase Firm = new OA_BusinessObject.DataBase();
+                MainWindow.KeyLoggedIn();
+                Assert.True(Firm.DatabaseConnection(ServerName, false, "sa", "", "Firm", 15, 60, "sa", "", true));
+                OA_BusinessObject.Account Goods = new OA_BusinessObject.Account();
+                Assert.True(Goods.AddNew(0, Firm));
+                Goods.AccountNumber = "1610";
+                Goods.AccountName = "Goods";
+                Assert.True(Goods.Update());
+                Firm.CloseDatabase();
+                Window.Answer = Dialog =>
+                {
+                    if (Dialog.Name != "FormCopyOfNetwork") return false;
+                    ((ComboBox)Dialog.Controls["comboBoxDatabase"]).SelectedIndex = 0;
+                    Dialog.Controls["textBoxNewDatabaseName"].Text = "Firm copy";
+                    // a failed copy leaves the dialog open after its message
+                    Dialog.BeginInvoke((Action)(() => { ((Button)Dialog.Controls["buttonOK"]).PerformClick(); Dialog.Close(); }));
+                    return true;
+                };
+                Window.Call("copyOfNetworkToolStripMenuItem_Click", null, EventArgs.Empty);
+
+                OA_BusinessObject.DataBase Copy = new OA_BusinessObject.DataBase();
+                MainWindow.KeyLoggedIn();
+                Assert.True(Copy.DatabaseConnection(ServerName, false, "sa", "", "Firm copy", 15, 60, "sa", "", true), string.Join("\n", Window.Messages));
+                OA_BusinessObject.Account Read = new OA_BusinessObject.Account();
+                Assert.True(Read.GetByID(Goods.ID, Copy, false));
+                Assert.Equal("1610", Read.AccountNumber);
+                Copy.CloseDatabase();
+            }
+        }
+
         // File > Database list, and the main window's Delete record with two local databases and the server one chosen:
         // FormDeleteDatabases is answered Delete (once for the local ones, once for the server one), and the list is read again.
         [Fact]
@@ -76,13 +123,9 @@ namespace Tests
         {
             using (MainWindow Window = new MainWindow())
             {
-                ORIS_Interface Interface = (ORIS_Interface)Window.Field("MyORIS_Interface");
                 foreach (string Name in new[] { "First", "Second" })
                     File.Copy(Path.Combine(MainWindow.InstallFolder, "InitDatabasePublicEn.sdf"), MainWindow.DataFile(Name));
-                SqlCeCommand Link = new SqlCeCommand("INSERT INTO [NetworkDatabases] ([SQL Server],[Windows Authentication],[SQL User],[SQL Password],[Database name]) VALUES (@Server,0,'sa',@Password,'Firm')", Interface.InterfaceDBConnection);
-                Link.Parameters.AddWithValue("@Server", ServerName);
-                Link.Parameters.AddWithValue("@Password", new GalmeBex.ORIS_Tools().EncreptPassword(""));
-                Link.ExecuteNonQuery();
+                LinkFirm(Window);
 
                 // opened and closed three times first: each opening merges its buttons anew
                 for (int Opening = 0; Opening < 3; Opening++)
