@@ -766,6 +766,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (7,39,0,0,38,'WriteOff Method','WriteOffMethod','','',0,'','',0,0),
 (7,40,0,0,39,'Item type','OA_ItemsID','','',0,'ItemType','OA_Items',0,0),
 (7,41,0,0,40,'Is person','OA_DebitorCreditorID','','',0,'IsPerson','OA_DebitorCreditor',0,0);
+-- the parent account by number and the minus stock option the accounts' import reads (FormAccounts)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [OA_Accounts1].[Account] AS [Parent account],
+        [V].[EnableMinusStockBalance] AS [Enable Minus Stock Balance]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[V].[ParentID]' WHERE [ViewName]='ViewOA_Accounts';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Parent account' AS [Description],'ParentID' AS [Field],'Account' AS [RelatedField],'OA_Accounts' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Enable Minus Stock Balance','EnableMinusStockBalance','','',0,'') AS [X]
+WHERE [ViewName]='ViewOA_Accounts';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (8,'OA_TrialBalanceAccounts','ViewOA_ActiveTrialBalanceAccounts','ViewOA_ActiveTrialBalanceAccounts','SELECT [OA_TrialBalanceAccounts].[OA_TrialBalanceAccountsID] AS [OA_TrialBalanceAccountsID],[OA_TrialBalanceAccounts].[SequenceNumber] AS [SequenceNumber],[OA_TrialBalanceAccounts].[Comment1] AS [Comment1],[OA_TrialBalanceAccounts].[OA_AccountsID] AS [OA_AccountsID],[OA_TrialBalanceAccounts].[Comment2] AS [Comment2],[OA_TrialBalanceAccounts].[Type] AS [Type],
         [OA_Accounts1].[Account] AS [Account]
 FROM [OA_Accounts] AS [OA_Accounts1] RIGHT JOIN [OA_TrialBalanceAccounts]
@@ -974,6 +984,24 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (11,23,0,0,22,'Code','OA_DebitorCreditorID','','',0,'Code','OA_DebitorCreditor',NULL,0),
 (11,24,0,0,23,'Name','OA_DebitorCreditorID','','',0,'Name','OA_DebitorCreditor',NULL,0),
 (11,25,0,0,24,'Status','OA_StatusID','','',0,'Name','OA_Status',NULL,0);
+-- the agreement's columns its import reads by name (ClassAgreementsImport)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [V].[NameOfPurchaseObject] AS [Name of purchase object],
+        [V].[AdditionalInformation] AS [Additional information],
+        [V].[PurchaseType] AS [Purchase type],
+        [V].[TermOfValidityFrom] AS [Term of validity from],
+        [V].[TermOfValidityTo] AS [Term of validity to],
+        [V].[PurposeDate] AS [Purpose/Date]
+FROM (' || [ViewDeclaration] || ') AS [V]' WHERE [ViewName]='ViewOA_Agreements';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Name of purchase object' AS [Description],'NameOfPurchaseObject' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Additional information','AdditionalInformation','','',0,'' UNION ALL
+ SELECT 3,'Purchase type','PurchaseType','','',0,'' UNION ALL
+ SELECT 4,'Term of validity from','TermOfValidityFrom','','',0,'' UNION ALL
+ SELECT 5,'Term of validity to','TermOfValidityTo','','',0,'' UNION ALL
+ SELECT 6,'Purpose/Date','PurposeDate','','',0,'') AS [X]
+WHERE [ViewName]='ViewOA_Agreements';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (12,'OA_AgreementsLog','ViewOA_AgreementsLog','ViewOA_AgreementsLog','SELECT [OA_AgreementsLogID],[Comment],[OA_UsersID],[Date],[XML],[RecordID]
 FROM [OA_AgreementsLog]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -1153,6 +1181,44 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (13,165,0,0,163,'Registration country code','RegistrationCountryCode','','e8a842f6-023e-43bd-b2d7-117cfabf4bb9',0,'','',0,1),
 (13,166,0,0,164,'Country code','CountryCode','','15f74f46-8e77-4d78-b2e6-0708e30b12fe',0,'','',0,1),
 (13,167,0,0,165,'Reporting value','ReportingValue','','2c4f55b3-7158-486d-b9f9-cbf5f311bf43',0,'','',0,1);
+-- the columns the foreign bank transfers list exports for import and its import reads back by name (FormBankTransferForeign): the banks, the intermediate bank,
+-- the debit accounts, the bank account and the receiver's parent account by number, cost centre, status
+UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],char(10)||'FROM [OA_Transactions]',',
+        [OA_Transactions].[PayerBankCode] AS [Payer bank code],
+        [OA_Transactions].[ReceiverBankCode] AS [Receiver bank code],
+        [OA_Transactions].[ReceiverBankAccount] AS [Receiver bank account],
+        [OA_Transactions].[ReceiverBankSWIFT] AS [Receiver bank SWIFT],
+        [OA_Transactions].[IntermediateBankName] AS [Intermediate bank name],
+        [OA_Transactions].[IntermediateBankSWIFT] AS [Intermediate bank SWIFT],
+        [OA_Transactions].[IntermediateBankServiceType] AS [Intermediate bank service type],
+        [OA_Transactions].[DebitAmountAccount] AS [Debit amount account],
+        [OA_Transactions].[DebitTransfersAccount] AS [Debit transfers account],
+        [OA_Transactions].[DocumentDate] AS [Document date],
+        [OA_Transactions].[DocumentNumber] AS [Document number],
+        (SELECT [R].[Account] FROM [OA_Accounts] AS [R] WHERE [R].[OA_AccountsID]=[OA_Transactions].[BankAccountsID]) AS [Bank account],
+        (SELECT [R].[Account] FROM [OA_Accounts] AS [R] WHERE [R].[OA_AccountsID]=[OA_Transactions].[ReceiverParentAccountsID]) AS [Receiver parent account],
+        (SELECT [R].[Name] FROM [OA_CostCentre] AS [R] WHERE [R].[OA_CostCentreID]=[OA_Transactions].[OA_CostCentreID]) AS [Cost centre],
+        [OA_Transactions].[HasEntries] AS [Has entries],
+        (SELECT [R].[Name] FROM [OA_Status] AS [R] WHERE [R].[OA_StatusID]=[OA_Transactions].[OA_StatusID]) AS [Status]'||char(10)||'FROM [OA_Transactions]') WHERE [ViewName]='ViewOA_BankTransferForeign';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Payer bank code' AS [Description],'PayerBankCode' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Receiver bank code','ReceiverBankCode','','',0,'' UNION ALL
+ SELECT 3,'Receiver bank account','ReceiverBankAccount','','',0,'' UNION ALL
+ SELECT 4,'Receiver bank SWIFT','ReceiverBankSWIFT','','',0,'' UNION ALL
+ SELECT 5,'Intermediate bank name','IntermediateBankName','','',0,'' UNION ALL
+ SELECT 6,'Intermediate bank SWIFT','IntermediateBankSWIFT','','',0,'' UNION ALL
+ SELECT 7,'Intermediate bank service type','IntermediateBankServiceType','','',0,'' UNION ALL
+ SELECT 8,'Debit amount account','DebitAmountAccount','','',0,'' UNION ALL
+ SELECT 9,'Debit transfers account','DebitTransfersAccount','','',0,'' UNION ALL
+ SELECT 10,'Document date','DocumentDate','','',0,'' UNION ALL
+ SELECT 11,'Document number','DocumentNumber','','',0,'' UNION ALL
+ SELECT 12,'Bank account','BankAccountsID','Account','OA_Accounts',0,'' UNION ALL
+ SELECT 13,'Receiver parent account','ReceiverParentAccountsID','Account','OA_Accounts',0,'' UNION ALL
+ SELECT 14,'Cost centre','OA_CostCentreID','Name','OA_CostCentre',0,'' UNION ALL
+ SELECT 15,'Has entries','HasEntries','','',0,'' UNION ALL
+ SELECT 16,'Status','OA_StatusID','Name','OA_Status',0,'') AS [X]
+WHERE [ViewName]='ViewOA_BankTransferForeign';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (14,'OA_Transactions','ViewOA_BankTransfers','ViewOA_BankTransfers','SELECT [OA_TransactionsID],[OA_StatusID],[SupplierAddressID],[ReceiverAddressID],[OA_IncomeAccountForZeroVATID],[OA_IncomeAccountForUntaxedID],[OA_IncomeAccountForFreeSupplyID],[RS_TaxDocument_ID],[RS_TaxDocument_Number],[OA_ManufacturingPlanningOrderID],[OA_EntriesIDProduct],[OA_NonOperatingProfitAccountID],[OA_ProfitTaxPayableAccountID],[ProfitTaxRate],[OA_CorrespondentExpenseAccountID],[OrderNumber],[DeliveryDate],[RegistrationCountryCode],[CountryCode],[City],[ReportingValue],[OwnerVATType],[DebitorCreditorVATType],[SupplierCode],[Comment],[OA_IncomeTaxAccountID],[OA_IncomeTaxExpenseAccountID],[OA_AccumulatedPensionAccountID],[OA_AccumulatedPensionExpenseAccountID],[DocumentComment],[TransactionDate],[ExpenseSharingType],[Memorial],[CashierID],[OA_AccountsID],[OA_ExpenseAccountForFreeSupplyID],[OA_ParentAccountOfSupplierID],[OA_PurchasedItemReturnAccountID],[OA_PayedExciseAccountsID],[ReturnToSupplierOperationsSupplierAddressID],[OA_ParentAReturnToSupplierOperationsReceiverAddressesIDccountOfSupplierID],[ReturnToSupplierOperationsReceiverAddressesID],[DueDate],[OA_ManagerialEntriesIDCommitment],[OA_CostUnitIDApprovedBudget],[OA_CostUnitID],[OA_SalePriceTypesID],[OA_PurchasePlanID],[OA_AgreementsID],[OA_OwnerBankAccountsIDReceiver],[OA_BudgetID],[BudgetTransactionType],[OA_ParentAccountForBuyerID],[OA_IncomeAccountForEqualizeID],[OA_ReturnedGoodLossAccountID],[OA_PayedVATAccountID],[OA_PayedExciseAccountID],[ReturnFromCustomerOperationsSupplierAddressID],[ReturnFromCustomerOperationsReceiverAddressID],[OA_EmployeeID],[AddvanceAccountNumber],[AddvanceAmount],[RecievedAmount],[OrderDate],[DateFrom],[DateTo],[Destination],[OA_TransactionTypesID],[DocumentDate],[IsStartBalance],[NumericDocumentNumber],[DocumentNumber],[OA_CostCentreID],[ToOA_CostCentreID],[Amount],[CreateDate],[LastUpdateDate],[OA_DepartmentsID],[OA_UsersID],[Supplier],[OA_ParentForBuyerAccountsID],[OA_IncomesAccountForSupplyID],[Rate],[OA_ExpenseForWriteOffAccountsID],[IsRateFixed],[OA_PayableVATAccountsID],[OA_PayableExciseAccountsID],[OA_ExpenseAccountForFixedAssetWriteOffID],[OA_CurrenciesID],[VAT],[Excise],[DocumentalConfirm],[Delay],[HasEntries],[Payer],[PayerCode],[PayerBankID],[PayerBankCode],[PayerBankName],[PayerBankAccount],[TaxPayerCode],[TaxPayerName],[ReceiverID],[Receiver],[ReceiverCode],[ReceiverBankID],[ReceiverBankCode],[ReceiverBankName],[ReceiverBankAccount],[TreasuryCode],[AdditionalInfo],[BankAccountsID],[ReceiverParentAccountsID],[OA_CashflowCategoriesID],[PurposeCode],[TransactionReceiverCashAccountInRegisterCurrencyID],[TransactionReceiverCashAccountInOtherCurrencyID],[Document],[DateAndPlace],[RS_VAT_ID],[RS_Waybill_ID],[BuyerID],[ReceiverAddress],[SupplierAddress],[RS_Waybill_Number],[RS_VAT_Number],[SellerID],[SupplierID],[RedistributableInvoiceExpense],[OA_ParentAccountForSellerID],[OA_ItemsID],[OA_StockUnitsID],[OA_ManufacturingExecutionOrderID],[Quantity],[SupplierBankID],[SupplierBankCode],[SupplierBankName],[SupplierBankAccount],[ReceiverName],[Name],[Number],[OA_DebitorCreditorID],[Code],[PayerAddress],[Currency],[ReceiverBankSWIFT],[IntermediateBankName],[IntermediateBankSWIFT],[IntermediateBankServiceType],[DebitAmountAccount],[DebitTransfersAccount],[CompanyManager],[ChiefAccountant],[ReceiverAccount],[IntermediateBankAddress],[AnalyticalAccountingCode],[GUID],[Equivalent],[Equivalent2],[Stock],[StockAvailable],[Rate2],[OM_Table_ID_Field_TransactionsID]
 FROM [OA_Transactions]
  WHERE [OA_Transactions].[OA_TransactionTypesID] IN (SELECT [OA_TransactionTypesID] FROM [OA_TransactionTypes] WHERE [GUID]=N''1C4345B5-D0C3-448C-BF64-CA76E5E124EE'')',0,'JaldaDor',0,1);
@@ -1320,6 +1386,44 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (14,162,0,0,161,'StockAvailable','StockAvailable','','',0,'','',NULL,0),
 (14,163,0,0,162,'Rate2','Rate2','','',0,'','',NULL,0),
 (14,164,0,0,163,'OM_Table_ID_Field_TransactionsID','OM_Table_ID_Field_TransactionsID','','',0,'','',NULL,0);
+-- the columns the bank transfers list exports for import and its import reads back by name (FormBankTransfers): payer, receiver and their banks,
+-- the bank account and the receiver's parent account by number, cost centre, status
+UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],char(10)||'FROM [OA_Transactions]',',
+        [OA_Transactions].[PayerCode] AS [Payer code],
+        [OA_Transactions].[PayerBankCode] AS [Payer bank code],
+        [OA_Transactions].[PayerBankAccount] AS [Payer bank account],
+        [OA_Transactions].[TaxPayerCode] AS [Tax payer code],
+        [OA_Transactions].[ReceiverCode] AS [Receiver code],
+        [OA_Transactions].[ReceiverBankCode] AS [Receiver bank code],
+        [OA_Transactions].[ReceiverBankAccount] AS [Receiver bank account],
+        [OA_Transactions].[TreasuryCode] AS [Treasury code],
+        [OA_Transactions].[AdditionalInfo] AS [Additional information],
+        [OA_Transactions].[DocumentDate] AS [Document date],
+        [OA_Transactions].[DocumentNumber] AS [Document number],
+        (SELECT [R].[Account] FROM [OA_Accounts] AS [R] WHERE [R].[OA_AccountsID]=[OA_Transactions].[BankAccountsID]) AS [Bank account],
+        (SELECT [R].[Account] FROM [OA_Accounts] AS [R] WHERE [R].[OA_AccountsID]=[OA_Transactions].[ReceiverParentAccountsID]) AS [Receiver parent account],
+        (SELECT [R].[Name] FROM [OA_CostCentre] AS [R] WHERE [R].[OA_CostCentreID]=[OA_Transactions].[OA_CostCentreID]) AS [Cost centre],
+        [OA_Transactions].[HasEntries] AS [Has entries],
+        (SELECT [R].[Name] FROM [OA_Status] AS [R] WHERE [R].[OA_StatusID]=[OA_Transactions].[OA_StatusID]) AS [Status]'||char(10)||'FROM [OA_Transactions]') WHERE [ViewName]='ViewOA_BankTransfers';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Payer code' AS [Description],'PayerCode' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Payer bank code','PayerBankCode','','',0,'' UNION ALL
+ SELECT 3,'Payer bank account','PayerBankAccount','','',0,'' UNION ALL
+ SELECT 4,'Tax payer code','TaxPayerCode','','',0,'' UNION ALL
+ SELECT 5,'Receiver code','ReceiverCode','','',0,'' UNION ALL
+ SELECT 6,'Receiver bank code','ReceiverBankCode','','',0,'' UNION ALL
+ SELECT 7,'Receiver bank account','ReceiverBankAccount','','',0,'' UNION ALL
+ SELECT 8,'Treasury code','TreasuryCode','','',0,'' UNION ALL
+ SELECT 9,'Additional information','AdditionalInfo','','',0,'' UNION ALL
+ SELECT 10,'Document date','DocumentDate','','',0,'' UNION ALL
+ SELECT 11,'Document number','DocumentNumber','','',0,'' UNION ALL
+ SELECT 12,'Bank account','BankAccountsID','Account','OA_Accounts',0,'' UNION ALL
+ SELECT 13,'Receiver parent account','ReceiverParentAccountsID','Account','OA_Accounts',0,'' UNION ALL
+ SELECT 14,'Cost centre','OA_CostCentreID','Name','OA_CostCentre',0,'' UNION ALL
+ SELECT 15,'Has entries','HasEntries','','',0,'' UNION ALL
+ SELECT 16,'Status','OA_StatusID','Name','OA_Status',0,'') AS [X]
+WHERE [ViewName]='ViewOA_BankTransfers';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (15,'OA_BankTransfersTaxDepartCodes','ViewOA_BankTransfersTaxDepartCodes','ViewOA_BankTransfersTaxDepartCodes','SELECT [OA_BankTransfersTaxDepartCodesID],[Name],[Code]
 FROM [OA_BankTransfersTaxDepartCodes]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -1339,6 +1443,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (17,2,0,0,1,'Name','Name','','',0,'','',NULL,0),
 (17,3,0,0,2,'Code','Code','','',0,'','',NULL,0),
 (17,4,0,0,3,'BackTaxation','BackTaxation','','',0,'','',NULL,0);
+-- the back taxation option the treasury codes' import reads (FormBankTransfersTreasuryCodes)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [V].[BackTaxation] AS [Back taxation]
+FROM (' || [ViewDeclaration] || ') AS [V]' WHERE [ViewName]='ViewOA_BankTransfersTreasuryCodes';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Back taxation' AS [Description],'BackTaxation' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria]) AS [X]
+WHERE [ViewName]='ViewOA_BankTransfersTreasuryCodes';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (18,'OA_Banks','ViewOA_Banks','ViewOA_Banks','SELECT [OA_BanksID],[Name],[Code]
 FROM [OA_Banks]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -1378,6 +1490,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (20,12,0,0,11,'Period start date','PeriodStartDate','','',0,'','',NULL,0),
 (20,13,0,0,12,'Period end date','PeriodEndDate','','',0,'','',NULL,0),
 (20,14,0,0,13,'Split criteria','SplitCriteria','','',0,'','',NULL,0);
+-- the budget period under the names the budgets' import reads (FormBudget)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [V].[PeriodStartDate] AS [Diapazon start date],
+        [V].[PeriodEndDate] AS [Diapazon end date]
+FROM (' || [ViewDeclaration] || ') AS [V]' WHERE [ViewName]='ViewOA_Budget';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Diapazon start date' AS [Description],'PeriodStartDate' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Diapazon end date','PeriodEndDate','','',0,'') AS [X]
+WHERE [ViewName]='ViewOA_Budget';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (21,'OA_ManagerialEntries','ViewOA_BudgetEntries','ViewOA_BudgetEntries','SELECT [OA_ManagerialEntries].[OA_ManagerialEntriesID] AS [OA_ManagerialEntriesID],[OA_ManagerialEntries].[OA_CostDriverID] AS [OA_CostDriverID],[OA_ManagerialEntries].[OA_CostUnitID] AS [OA_CostUnitID],[OA_ManagerialEntries].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_ManagerialEntries].[Comment] AS [Comment],[OA_ManagerialEntries].[OA_AccountsIDExpenseAccount] AS [OA_AccountsIDExpenseAccount],[OA_ManagerialEntries].[FreeSupply] AS [FreeSupply],[OA_ManagerialEntries].[StockBalance] AS [StockBalance],[OA_ManagerialEntries].[OA_StockUnitsIDStockBalance] AS [OA_StockUnitsIDStockBalance],[OA_ManagerialEntries].[Excess] AS [Excess],[OA_ManagerialEntries].[Shortage] AS [Shortage],[OA_ManagerialEntries].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_ManagerialEntries].[ActualStockBalance] AS [ActualStockBalance],[OA_ManagerialEntries].[BalanceStockInActualUnit] AS [BalanceStockInActualUnit],[OA_ManagerialEntries].[ItemVATType] AS [ItemVATType],[OA_ManagerialEntries].[SupplierItemVATType] AS [SupplierItemVATType],[OA_ManagerialEntries].[RSItemVATType] AS [RSItemVATType],[OA_ManagerialEntries].[OA_AccountsID] AS [OA_AccountsID],[OA_ManagerialEntries].[ItemType] AS [ItemType],[OA_ManagerialEntries].[FieldInt] AS [FieldInt],[OA_ManagerialEntries].[OA_AccountsIDTo] AS [OA_AccountsIDTo],[OA_ManagerialEntries].[IsAScrap] AS [IsAScrap],[OA_ManagerialEntries].[ItemSalePrice] AS [ItemSalePrice],[OA_ManagerialEntries].[ItemSalePriceOA_CurrenciesID] AS [ItemSalePriceOA_CurrenciesID],[OA_ManagerialEntries].[ItemSalePriceOA_StockUnitsID] AS [ItemSalePriceOA_StockUnitsID],[OA_ManagerialEntries].[ItemSalePriceInSaleCurrencyAndUnit] AS [ItemSalePriceInSaleCurrencyAndUnit],[OA_ManagerialEntries].[OA_TransactionsIDPurchasePlan] AS [OA_TransactionsIDPurchasePlan],[OA_ManagerialEntries].[OA_CostUnitIDCommitment] AS [OA_CostUnitIDCommitment],[OA_ManagerialEntries].[OA_ItemGroupID] AS [OA_ItemGroupID],[OA_ManagerialEntries].[OA_ItemGroupIDCommitment] AS [OA_ItemGroupIDCommitment],[OA_ManagerialEntries].[OA_BudgetID] AS [OA_BudgetID],[OA_ManagerialEntries].[OA_PurchasePlanID] AS [OA_PurchasePlanID],[OA_ManagerialEntries].[OA_AgreementsID] AS [OA_AgreementsID],[OA_ManagerialEntries].[Equivalent] AS [Equivalent],[OA_ManagerialEntries].[FieldDouble] AS [FieldDouble],[OA_ManagerialEntries].[OA_TransactionsIDApprovedBudget] AS [OA_TransactionsIDApprovedBudget],[OA_ManagerialEntries].[QuantityInRegisterUnit] AS [QuantityInRegisterUnit],[OA_ManagerialEntries].[UnitPrimeCost] AS [UnitPrimeCost],[OA_ManagerialEntries].[PrimeCost] AS [PrimeCost],[OA_ManagerialEntries].[ToOA_CostCentreID] AS [ToOA_CostCentreID],[OA_ManagerialEntries].[DocumentDate] AS [DocumentDate],[OA_ManagerialEntries].[DueDate] AS [DueDate],[OA_ManagerialEntries].[SupplierAddress] AS [SupplierAddress],[OA_ManagerialEntries].[Receiver] AS [Receiver],[OA_ManagerialEntries].[ReceiverAddress] AS [ReceiverAddress],[OA_ManagerialEntries].[Rate] AS [Rate],[OA_ManagerialEntries].[IsRateFixed] AS [IsRateFixed],[OA_ManagerialEntries].[Amount] AS [Amount],[OA_ManagerialEntries].[VAT] AS [VAT],[OA_ManagerialEntries].[Excise] AS [Excise],[OA_ManagerialEntries].[RedistributableInvoiceExpense] AS [RedistributableInvoiceExpense],[OA_ManagerialEntries].[OA_TransactionTypesID] AS [OA_TransactionTypesID],[OA_ManagerialEntries].[DocumentComment] AS [DocumentComment],[OA_ManagerialEntries].[NumericDocumentNumber] AS [NumericDocumentNumber],[OA_ManagerialEntries].[DocumentNumber] AS [DocumentNumber],[OA_ManagerialEntries].[SellerID] AS [SellerID],[OA_ManagerialEntries].[SupplierID] AS [SupplierID],[OA_ManagerialEntries].[OA_CostCentreID] AS [OA_CostCentreID],[OA_ManagerialEntries].[OA_StatusID] AS [OA_StatusID],[OA_ManagerialEntries].[OA_ParentAccountForSellerID] AS [OA_ParentAccountForSellerID],[OA_ManagerialEntries].[OA_PayedVATAccountID] AS [OA_PayedVATAccountID],[OA_ManagerialEntries].[SupplierAddressID] AS [SupplierAddressID],[OA_ManagerialEntries].[OA_IncomeAccountForFreeSupplyID] AS [OA_IncomeAccountForFreeSupplyID],[OA_ManagerialEntries].[OA_PayedExciseAccountID] AS [OA_PayedExciseAccountID],[OA_ManagerialEntries].[OA_IncomeTaxAccountID] AS [OA_IncomeTaxAccountID],[OA_ManagerialEntries].[OA_IncomeTaxExpenseAccountID] AS [OA_IncomeTaxExpenseAccountID],[OA_ManagerialEntries].[OA_AccumulatedPensionAccountID] AS [OA_AccumulatedPensionAccountID],[OA_ManagerialEntries].[OA_AccumulatedPensionExpenseAccountID] AS [OA_AccumulatedPensionExpenseAccountID],[OA_ManagerialEntries].[ReceiverAddressID] AS [ReceiverAddressID],[OA_ManagerialEntries].[RS_Waybill_ID] AS [RS_Waybill_ID],[OA_ManagerialEntries].[RS_Waybill_Number] AS [RS_Waybill_Number],[OA_ManagerialEntries].[RS_VAT_ID] AS [RS_VAT_ID],[OA_ManagerialEntries].[RS_VAT_Number] AS [RS_VAT_Number],[OA_ManagerialEntries].[RS_TaxDocument_ID] AS [RS_TaxDocument_ID],[OA_ManagerialEntries].[RS_TaxDocument_Number] AS [RS_TaxDocument_Number],[OA_ManagerialEntries].[OwnerVATType] AS [OwnerVATType],[OA_ManagerialEntries].[DebitorCreditorVATType] AS [DebitorCreditorVATType],[OA_ManagerialEntries].[OA_ItemsID] AS [OA_ItemsID],[OA_ManagerialEntries].[OA_TransactionsID] AS [OA_TransactionsID],[OA_ManagerialEntries].[Supplier] AS [Supplier],[OA_ManagerialEntries].[OA_ParentAccountForBuyerID] AS [OA_ParentAccountForBuyerID],[OA_ManagerialEntries].[OA_IncomeAccountForEqualizeID] AS [OA_IncomeAccountForEqualizeID],[OA_ManagerialEntries].[OA_IncomeAccountForZeroVATID] AS [OA_IncomeAccountForZeroVATID],[OA_ManagerialEntries].[OA_IncomeAccountForUntaxedID] AS [OA_IncomeAccountForUntaxedID],[OA_ManagerialEntries].[OA_ReturnedGoodLossAccountID] AS [OA_ReturnedGoodLossAccountID],[OA_ManagerialEntries].[BuyerID] AS [BuyerID],[OA_ManagerialEntries].[ReceiverID] AS [ReceiverID],[OA_ManagerialEntries].[IsStartBalance] AS [IsStartBalance],[OA_ManagerialEntries].[TransactionDate] AS [TransactionDate],[OA_ManagerialEntries].[OrderDate] AS [OrderDate],[OA_ManagerialEntries].[OrderNumber] AS [OrderNumber],[OA_ManagerialEntries].[OA_ParentForBuyerAccountsID] AS [OA_ParentForBuyerAccountsID],[OA_ManagerialEntries].[OA_IncomesAccountForSupplyID] AS [OA_IncomesAccountForSupplyID],[OA_ManagerialEntries].[OA_NonOperatingProfitAccountID] AS [OA_NonOperatingProfitAccountID],[OA_ManagerialEntries].[OA_ProfitTaxPayableAccountID] AS [OA_ProfitTaxPayableAccountID],[OA_ManagerialEntries].[OA_CorrespondentExpenseAccountID] AS [OA_CorrespondentExpenseAccountID],[OA_ManagerialEntries].[ProfitTaxRate] AS [ProfitTaxRate],[OA_ManagerialEntries].[OA_ExpenseForWriteOffAccountsID] AS [OA_ExpenseForWriteOffAccountsID],[OA_ManagerialEntries].[OA_ExpenseAccountForFixedAssetWriteOffID] AS [OA_ExpenseAccountForFixedAssetWriteOffID],[OA_ManagerialEntries].[OA_PayableVATAccountsID] AS [OA_PayableVATAccountsID],[OA_ManagerialEntries].[OA_PayableExciseAccountsID] AS [OA_PayableExciseAccountsID],[OA_ManagerialEntries].[OA_SalePriceTypesID] AS [OA_SalePriceTypesID],[OA_ManagerialEntries].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_ManagerialEntries].[Price] AS [Price],[OA_ManagerialEntries].[Item] AS [Item],[OA_ManagerialEntries].[Unit] AS [Unit],[OA_ManagerialEntries].[ExciseRate] AS [ExciseRate],[OA_ManagerialEntries].[Quantity] AS [Quantity],[OA_ManagerialEntries].[VATRate] AS [VATRate],[OA_ManagerialEntries].[ItemCode] AS [ItemCode],[OA_ManagerialEntries].[OA_EntriesID] AS [OA_EntriesID],[OA_ManagerialEntries].[Name] AS [Name],[OA_ManagerialEntries].[Description] AS [Description],[OA_ManagerialEntries].[SequenceNumber] AS [SequenceNumber],
         [OA_Transactions1].[Delay] AS [Delay],[OA_Transactions1].[BudgetTransactionType] AS [Budget transaction type],
         [OA_Accounts1].[Close] AS [Close],[OA_ManagerialEntries].[TransactionDate] AS [Transaction date]
@@ -1682,6 +1804,17 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (22,170,0,0,168,'Agreement amount','OA_AgreementsID','','',0,'Amount','OA_Agreements',NULL,0),
 (22,171,0,0,169,'Debitor/Creditor','Debitor/Creditor','','',0,'','',NULL,0),
 (22,172,0,0,170,'Identification code','Identification code','','',0,'','',NULL,0);
+-- the budget transaction's type the list colours rows by (FormBudgetTransactions) and its date and number its import reads (ClassBudgetTransactionstImport)
+UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],char(10)||'FROM [OA_Transactions]',',
+        [OA_Transactions].[BudgetTransactionType] AS [Budget transaction type],
+        [OA_Transactions].[DocumentDate] AS [Document date],
+        [OA_Transactions].[DocumentNumber] AS [Document number]'||char(10)||'FROM [OA_Transactions]') WHERE [ViewName]='ViewOA_BudgetTransaction';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Budget transaction type' AS [Description],'BudgetTransactionType' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Document date','DocumentDate','','',0,'' UNION ALL
+ SELECT 3,'Document number','DocumentNumber','','',0,'') AS [X]
+WHERE [ViewName]='ViewOA_BudgetTransaction';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (23,'OA_Calendars','ViewOA_Calendars','ViewOA_Calendars','SELECT [OA_CalendarsID],[Name]
 FROM [OA_Calendars]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -1700,6 +1833,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (25,1,0,0,0,'OA_CashFlowAccountsID','OA_CashFlowAccountsID','','',1,'','',NULL,0),
 (25,2,0,0,1,'NotMoneyAccount','NotMoneyAccount','','',0,'','',NULL,0),
 (25,3,0,0,2,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0);
+-- the account by number and the not money option the cash flow accounts' import reads (FormCashflowAccounts)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [OA_Accounts1].[Account] AS [Account],
+        [V].[NotMoneyAccount] AS [Not money account]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[V].[OA_AccountsID]' WHERE [ViewName]='ViewOA_CashFlowAccounts';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Account' AS [Description],'OA_AccountsID' AS [Field],'Account' AS [RelatedField],'OA_Accounts' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Not money account','NotMoneyAccount','','',0,'') AS [X]
+WHERE [ViewName]='ViewOA_CashFlowAccounts';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (26,'OA_Transactions','ViewOA_CashIncomeOrders','ViewOA_CashIncomeOrders','SELECT [OA_Transactions].[OA_TransactionsID] AS [OA_TransactionsID],[OA_Transactions].[OA_StatusID] AS [OA_StatusID],[OA_Transactions].[SupplierAddressID] AS [SupplierAddressID],[OA_Transactions].[ReceiverAddressID] AS [ReceiverAddressID],[OA_Transactions].[OA_IncomeAccountForZeroVATID] AS [OA_IncomeAccountForZeroVATID],[OA_Transactions].[OA_IncomeAccountForUntaxedID] AS [OA_IncomeAccountForUntaxedID],[OA_Transactions].[OA_IncomeAccountForFreeSupplyID] AS [OA_IncomeAccountForFreeSupplyID],[OA_Transactions].[RS_TaxDocument_ID] AS [RS_TaxDocument_ID],[OA_Transactions].[RS_TaxDocument_Number] AS [RS_TaxDocument_Number],[OA_Transactions].[OA_ManufacturingPlanningOrderID] AS [OA_ManufacturingPlanningOrderID],[OA_Transactions].[OA_EntriesIDProduct] AS [OA_EntriesIDProduct],[OA_Transactions].[OA_NonOperatingProfitAccountID] AS [OA_NonOperatingProfitAccountID],[OA_Transactions].[OA_ProfitTaxPayableAccountID] AS [OA_ProfitTaxPayableAccountID],[OA_Transactions].[ProfitTaxRate] AS [ProfitTaxRate],[OA_Transactions].[OA_CorrespondentExpenseAccountID] AS [OA_CorrespondentExpenseAccountID],[OA_Transactions].[OrderNumber] AS [OrderNumber],[OA_Transactions].[DeliveryDate] AS [DeliveryDate],[OA_Transactions].[RegistrationCountryCode] AS [RegistrationCountryCode],[OA_Transactions].[CountryCode] AS [CountryCode],[OA_Transactions].[City] AS [City],[OA_Transactions].[ReportingValue] AS [ReportingValue],[OA_Transactions].[OwnerVATType] AS [OwnerVATType],[OA_Transactions].[DebitorCreditorVATType] AS [DebitorCreditorVATType],[OA_Transactions].[SupplierCode] AS [SupplierCode],[OA_Transactions].[Comment] AS [Comment],[OA_Transactions].[OA_IncomeTaxAccountID] AS [OA_IncomeTaxAccountID],[OA_Transactions].[OA_IncomeTaxExpenseAccountID] AS [OA_IncomeTaxExpenseAccountID],[OA_Transactions].[OA_AccumulatedPensionAccountID] AS [OA_AccumulatedPensionAccountID],[OA_Transactions].[OA_AccumulatedPensionExpenseAccountID] AS [OA_AccumulatedPensionExpenseAccountID],[OA_Transactions].[DocumentComment] AS [DocumentComment],[OA_Transactions].[TransactionDate] AS [TransactionDate],[OA_Transactions].[ExpenseSharingType] AS [ExpenseSharingType],[OA_Transactions].[Memorial] AS [Memorial],[OA_Transactions].[CashierID] AS [CashierID],[OA_Transactions].[OA_AccountsID] AS [OA_AccountsID],[OA_Transactions].[OA_ExpenseAccountForFreeSupplyID] AS [OA_ExpenseAccountForFreeSupplyID],[OA_Transactions].[OA_ParentAccountOfSupplierID] AS [OA_ParentAccountOfSupplierID],[OA_Transactions].[OA_PurchasedItemReturnAccountID] AS [OA_PurchasedItemReturnAccountID],[OA_Transactions].[OA_PayedExciseAccountsID] AS [OA_PayedExciseAccountsID],[OA_Transactions].[ReturnToSupplierOperationsSupplierAddressID] AS [ReturnToSupplierOperationsSupplierAddressID],[OA_Transactions].[OA_ParentAReturnToSupplierOperationsReceiverAddressesIDccountOfSupplierID] AS [OA_ParentAReturnToSupplierOperationsReceiverAddressesIDccountOfSupplierID],[OA_Transactions].[ReturnToSupplierOperationsReceiverAddressesID] AS [ReturnToSupplierOperationsReceiverAddressesID],[OA_Transactions].[DueDate] AS [DueDate],[OA_Transactions].[OA_ManagerialEntriesIDCommitment] AS [OA_ManagerialEntriesIDCommitment],[OA_Transactions].[OA_CostUnitIDApprovedBudget] AS [OA_CostUnitIDApprovedBudget],[OA_Transactions].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Transactions].[OA_SalePriceTypesID] AS [OA_SalePriceTypesID],[OA_Transactions].[OA_PurchasePlanID] AS [OA_PurchasePlanID],[OA_Transactions].[OA_AgreementsID] AS [OA_AgreementsID],[OA_Transactions].[OA_OwnerBankAccountsIDReceiver] AS [OA_OwnerBankAccountsIDReceiver],[OA_Transactions].[OA_BudgetID] AS [OA_BudgetID],[OA_Transactions].[BudgetTransactionType] AS [BudgetTransactionType],[OA_Transactions].[OA_ParentAccountForBuyerID] AS [OA_ParentAccountForBuyerID],[OA_Transactions].[OA_IncomeAccountForEqualizeID] AS [OA_IncomeAccountForEqualizeID],[OA_Transactions].[OA_ReturnedGoodLossAccountID] AS [OA_ReturnedGoodLossAccountID],[OA_Transactions].[OA_PayedVATAccountID] AS [OA_PayedVATAccountID],[OA_Transactions].[OA_PayedExciseAccountID] AS [OA_PayedExciseAccountID],[OA_Transactions].[ReturnFromCustomerOperationsSupplierAddressID] AS [ReturnFromCustomerOperationsSupplierAddressID],[OA_Transactions].[ReturnFromCustomerOperationsReceiverAddressID] AS [ReturnFromCustomerOperationsReceiverAddressID],[OA_Transactions].[OA_EmployeeID] AS [OA_EmployeeID],[OA_Transactions].[AddvanceAccountNumber] AS [AddvanceAccountNumber],[OA_Transactions].[AddvanceAmount] AS [AddvanceAmount],[OA_Transactions].[RecievedAmount] AS [RecievedAmount],[OA_Transactions].[OrderDate] AS [OrderDate],[OA_Transactions].[DateFrom] AS [DateFrom],[OA_Transactions].[DateTo] AS [DateTo],[OA_Transactions].[Destination] AS [Destination],[OA_Transactions].[OA_TransactionTypesID] AS [OA_TransactionTypesID],[OA_Transactions].[DocumentDate] AS [DocumentDate],[OA_Transactions].[IsStartBalance] AS [IsStartBalance],[OA_Transactions].[NumericDocumentNumber] AS [NumericDocumentNumber],[OA_Transactions].[DocumentNumber] AS [DocumentNumber],[OA_Transactions].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Transactions].[ToOA_CostCentreID] AS [ToOA_CostCentreID],[OA_Transactions].[Amount] AS [Amount],[OA_Transactions].[CreateDate] AS [CreateDate],[OA_Transactions].[LastUpdateDate] AS [LastUpdateDate],[OA_Transactions].[OA_DepartmentsID] AS [OA_DepartmentsID],[OA_Transactions].[OA_UsersID] AS [OA_UsersID],[OA_Transactions].[Supplier] AS [Supplier],[OA_Transactions].[OA_ParentForBuyerAccountsID] AS [OA_ParentForBuyerAccountsID],[OA_Transactions].[OA_IncomesAccountForSupplyID] AS [OA_IncomesAccountForSupplyID],[OA_Transactions].[Rate] AS [Rate],[OA_Transactions].[OA_ExpenseForWriteOffAccountsID] AS [OA_ExpenseForWriteOffAccountsID],[OA_Transactions].[IsRateFixed] AS [IsRateFixed],[OA_Transactions].[OA_PayableVATAccountsID] AS [OA_PayableVATAccountsID],[OA_Transactions].[OA_PayableExciseAccountsID] AS [OA_PayableExciseAccountsID],[OA_Transactions].[OA_ExpenseAccountForFixedAssetWriteOffID] AS [OA_ExpenseAccountForFixedAssetWriteOffID],[OA_Transactions].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Transactions].[VAT] AS [VAT],[OA_Transactions].[Excise] AS [Excise],[OA_Transactions].[DocumentalConfirm] AS [DocumentalConfirm],[OA_Transactions].[Delay] AS [Delay],[OA_Transactions].[HasEntries] AS [HasEntries],[OA_Transactions].[PayerID] AS [PayerID],[OA_Transactions].[Payer] AS [Payer],[OA_Transactions].[PayerCode] AS [PayerCode],[OA_Transactions].[PayerBankID] AS [PayerBankID],[OA_Transactions].[PayerBankCode] AS [PayerBankCode],[OA_Transactions].[PayerBankName] AS [PayerBankName],[OA_Transactions].[PayerBankAccount] AS [PayerBankAccount],[OA_Transactions].[TaxPayerCode] AS [TaxPayerCode],[OA_Transactions].[TaxPayerName] AS [TaxPayerName],[OA_Transactions].[ReceiverID] AS [ReceiverID],[OA_Transactions].[Receiver] AS [Receiver],[OA_Transactions].[ReceiverCode] AS [ReceiverCode],[OA_Transactions].[ReceiverBankID] AS [ReceiverBankID],[OA_Transactions].[ReceiverBankCode] AS [ReceiverBankCode],[OA_Transactions].[ReceiverBankName] AS [ReceiverBankName],[OA_Transactions].[ReceiverBankAccount] AS [ReceiverBankAccount],[OA_Transactions].[TreasuryCode] AS [TreasuryCode],[OA_Transactions].[AdditionalInfo] AS [AdditionalInfo],[OA_Transactions].[BankAccountsID] AS [BankAccountsID],[OA_Transactions].[ReceiverParentAccountsID] AS [ReceiverParentAccountsID],[OA_Transactions].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[OA_Transactions].[PurposeCode] AS [PurposeCode],[OA_Transactions].[TransactionReceiverCashAccountInRegisterCurrencyID] AS [TransactionReceiverCashAccountInRegisterCurrencyID],[OA_Transactions].[TransactionReceiverCashAccountInOtherCurrencyID] AS [TransactionReceiverCashAccountInOtherCurrencyID],[OA_Transactions].[Document] AS [Document],[OA_Transactions].[DateAndPlace] AS [DateAndPlace],[OA_Transactions].[RS_VAT_ID] AS [RS_VAT_ID],[OA_Transactions].[RS_Waybill_ID] AS [RS_Waybill_ID],[OA_Transactions].[BuyerID] AS [BuyerID],[OA_Transactions].[ReceiverAddress] AS [ReceiverAddress],[OA_Transactions].[SupplierAddress] AS [SupplierAddress],[OA_Transactions].[RS_Waybill_Number] AS [RS_Waybill_Number],[OA_Transactions].[RS_VAT_Number] AS [RS_VAT_Number],[OA_Transactions].[SellerID] AS [SellerID],[OA_Transactions].[SupplierID] AS [SupplierID],[OA_Transactions].[RedistributableInvoiceExpense] AS [RedistributableInvoiceExpense],[OA_Transactions].[OA_ParentAccountForSellerID] AS [OA_ParentAccountForSellerID],[OA_Transactions].[OA_ItemsID] AS [OA_ItemsID],[OA_Transactions].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Transactions].[OA_ManufacturingExecutionOrderID] AS [OA_ManufacturingExecutionOrderID],[OA_Transactions].[Quantity] AS [Quantity],[OA_Transactions].[SupplierBankID] AS [SupplierBankID],[OA_Transactions].[SupplierBankCode] AS [SupplierBankCode],[OA_Transactions].[SupplierBankName] AS [SupplierBankName],[OA_Transactions].[SupplierBankAccount] AS [SupplierBankAccount],[OA_Transactions].[ReceiverName] AS [ReceiverName],[OA_Transactions].[Name] AS [Name],[OA_Transactions].[Number] AS [Number],[OA_Transactions].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Transactions].[Code] AS [Code],[OA_Transactions].[PayerAddress] AS [PayerAddress],[OA_Transactions].[Currency] AS [Currency],[OA_Transactions].[ReceiverBankSWIFT] AS [ReceiverBankSWIFT],[OA_Transactions].[IntermediateBankName] AS [IntermediateBankName],[OA_Transactions].[IntermediateBankSWIFT] AS [IntermediateBankSWIFT],[OA_Transactions].[IntermediateBankServiceType] AS [IntermediateBankServiceType],[OA_Transactions].[DebitAmountAccount] AS [DebitAmountAccount],[OA_Transactions].[DebitTransfersAccount] AS [DebitTransfersAccount],[OA_Transactions].[CompanyManager] AS [CompanyManager],[OA_Transactions].[ChiefAccountant] AS [ChiefAccountant],[OA_Transactions].[ReceiverAccount] AS [ReceiverAccount],[OA_Transactions].[IntermediateBankAddress] AS [IntermediateBankAddress],[OA_Transactions].[AnalyticalAccountingCode] AS [AnalyticalAccountingCode],[OA_Transactions].[GUID] AS [GUID],[OA_Transactions].[Equivalent] AS [Equivalent],[OA_Transactions].[Equivalent2] AS [Equivalent2],[OA_Transactions].[Stock] AS [Stock],[OA_Transactions].[StockAvailable] AS [StockAvailable],[OA_Transactions].[Rate2] AS [Rate2],[OA_Transactions].[OM_Table_ID_Field_TransactionsID] AS [OM_Table_ID_Field_TransactionsID],
         [OA_Employee1].[OA_DebitorCreditorID] AS [OA_DebitorCreditorIDCashier],
         [OA_DebitorCreditor1].[Name] AS [Cashier]
@@ -2063,6 +2206,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (28,8,0,0,7,'ParentID','ParentID','','',0,'','',NULL,0),
 (28,9,0,0,8,'Leaf','Leaf','','',0,'','',NULL,0),
 (28,10,0,0,9,'Level','Level','','',0,'','',NULL,0);
+-- the parent abridgment and the alternative comment the cash flow categories' import reads (FormCashflowCategories, CashflowCategories.AddNew)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [OA_CashflowCategories1].[Abridgment] AS [Parent Abridgment],
+        [V].[AlternativeComment] AS [Alternative comment]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_CashflowCategories] AS [OA_CashflowCategories1] ON [OA_CashflowCategories1].[OA_CashflowCategoriesID]=[V].[ParentID]' WHERE [ViewName]='ViewOA_CashflowCategories';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Parent Abridgment' AS [Description],'ParentID' AS [Field],'Abridgment' AS [RelatedField],'OA_CashflowCategories' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Alternative comment','AlternativeComment','','',0,'') AS [X]
+WHERE [ViewName]='ViewOA_CashflowCategories';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (29,'OA_City','ViewOA_City','ViewOA_City','SELECT [OA_City].[OA_CityID] AS [OA_CityID],[OA_City].[OA_CountryID] AS [OA_CountryID],[OA_City].[Name] AS [Name],
         [OA_Country1].[Name] AS [Country]
 FROM [OA_Country] AS [OA_Country1] RIGHT JOIN [OA_City]
@@ -2106,6 +2259,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (31,15,0,0,14,'City','OA_CityID','','ae030553-2627-4a71-9a50-6ba91518f8a0',0,'Name','OA_City',0,0),
 (31,16,0,0,15,'Sale price type','OA_SalePriceTypesID','','b4bcc2d9-ea7b-4701-9811-e11e3722686b',0,'Description','OA_SalePriceTypes',0,0),
 (31,17,0,0,16,'Cost centre group','OA_CostCentreGroupID','','',0,'Name','OA_CostCentreGroup',NULL,0);
+-- the parent cost centre by name the cost centres' import reads (FormCostCentre, CostCentre.AddNew)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [OA_CostCentre1].[Name] AS [Parent Cost Centre]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[V].[ParentID]' WHERE [ViewName]='ViewOA_CostCentre';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Parent Cost Centre' AS [Description],'ParentID' AS [Field],'Name' AS [RelatedField],'OA_CostCentre' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria]) AS [X]
+WHERE [ViewName]='ViewOA_CostCentre';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (32,'OA_CostCentreGroup','ViewOA_CostCentreGroup','ViewOA_CostCentreGroup','SELECT [OA_CostCentreGroupID],[Comment],[Name]
 FROM [OA_CostCentreGroup]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -2155,6 +2316,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (36,9,0,0,8,'Level','Level','','',0,'','',NULL,0),
 (36,10,0,0,9,'Leaf','Leaf','','',0,'','',NULL,0),
 (36,11,0,0,10,'Parent Code','ParentID','','90c4674e-54f2-4faa-b53d-1689773bc14f',0,'Code','OA_CostUnit',0,1);
+-- the parent cost unit by name the cost units' import reads (FormCostUnit, CostUnit.AddNew)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [OA_CostUnit1].[Name] AS [Parent Cost Unit]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_CostUnit] AS [OA_CostUnit1] ON [OA_CostUnit1].[OA_CostUnitID]=[V].[ParentID]' WHERE [ViewName]='ViewOA_CostUnit';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Parent Cost Unit' AS [Description],'ParentID' AS [Field],'Name' AS [RelatedField],'OA_CostUnit' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria]) AS [X]
+WHERE [ViewName]='ViewOA_CostUnit';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (37,'OA_Country','ViewOA_Country','ViewOA_Country','SELECT [OA_CountryID],[CountryCode],[NumericCode],[Name],[OA_Country].[CountryCode] AS [Country code],[OA_Country].[NumericCode] AS [Numeric code]
 FROM [OA_Country]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -2299,6 +2468,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (45,12,0,0,11,'FieldDouble','FieldDouble','','',0,'','',NULL,0),
 (45,13,0,0,12,'FieldInt','FieldInt','','',0,'','',NULL,0),
 (45,14,0,0,13,'FieldBoolean','FieldBoolean','','',0,'','',NULL,0);
+-- the parent account by number the different chart's import reads (FormDifferentChartOfAccounts, DifferentChartOfAccounts.AddNew)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [OA_DifferentChartOfAccounts1].[Account] AS [Parent account]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_DifferentChartOfAccounts] AS [OA_DifferentChartOfAccounts1] ON [OA_DifferentChartOfAccounts1].[OA_DifferentChartOfAccountsID]=[V].[ParentID]' WHERE [ViewName]='ViewOA_DifferentChartOfAccounts';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Parent account' AS [Description],'ParentID' AS [Field],'Account' AS [RelatedField],'OA_DifferentChartOfAccounts' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria]) AS [X]
+WHERE [ViewName]='ViewOA_DifferentChartOfAccounts';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (46,'OA_DifferentChartOfAccountsRelatedAccounts','ViewOA_DifferentChartOfAccountsRelatedAccounts','ViewOA_DifferentChartOfAccountsRelatedAccounts','SELECT [OA_DifferentChartOfAccountsRelatedAccountsID],[SequenceNumber],[OA_DifferentChartOfAccountsID],[OA_AccountsID]
 FROM [OA_DifferentChartOfAccountsRelatedAccounts]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -2306,6 +2483,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (46,2,0,0,1,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0),
 (46,3,0,0,2,'OA_DifferentChartOfAccountsID','OA_DifferentChartOfAccountsID','','',0,'','',NULL,0),
 (46,4,0,0,3,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0);
+-- the related account by number the different chart's import reads (FormDifferentChartOfAccounts)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [OA_Accounts1].[Account] AS [Account]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[V].[OA_AccountsID]' WHERE [ViewName]='ViewOA_DifferentChartOfAccountsRelatedAccounts';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Account' AS [Description],'OA_AccountsID' AS [Field],'Account' AS [RelatedField],'OA_Accounts' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria]) AS [X]
+WHERE [ViewName]='ViewOA_DifferentChartOfAccountsRelatedAccounts';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (47,'OA_DifferentChartOfAccountsType','ViewOA_DifferentChartOfAccountsType','ViewOA_DifferentChartOfAccountsType','SELECT [OA_DifferentChartOfAccountsTypeID],[Name]
 FROM [OA_DifferentChartOfAccountsType]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -2339,6 +2524,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (50,8,0,0,7,'Comment','Comment','','',0,'','',NULL,0),
 (50,9,0,0,8,'OA_DocumentTypesID','OA_DocumentTypesID','','',0,'','',NULL,0),
 (50,10,0,0,9,'Document type','OA_DocumentTypesID','','',0,'Name','OA_DocumentTypes',NULL,0);
+-- the term of validity the documents' import reads (FormDocuments)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [V].[TermOfValidityFrom] AS [Term of validity from],
+        [V].[TermOfValidityTo] AS [Term of validity to]
+FROM (' || [ViewDeclaration] || ') AS [V]' WHERE [ViewName]='ViewOA_Documents';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Term of validity from' AS [Description],'TermOfValidityFrom' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Term of validity to','TermOfValidityTo','','',0,'') AS [X]
+WHERE [ViewName]='ViewOA_Documents';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (51,'OA_Entries','ViewOA_DualEntries','ViewOA_DualEntries','SELECT [OA_Entries].[OA_EntriesID] AS [OA_EntriesID],[OA_Entries].[Comment] AS [Comment],[OA_Entries].[OA_SalaryResultsID] AS [OA_SalaryResultsID],[OA_Entries].[RelatedOA_TransactionsID] AS [RelatedOA_TransactionsID],[OA_Entries].[BudgetTransactionDate] AS [BudgetTransactionDate],[OA_Entries].[OA_ManagerialEntriesIDCommitment] AS [OA_ManagerialEntriesIDCommitment],[OA_Entries].[OA_CostUnitIDApprovedBudget] AS [OA_CostUnitIDApprovedBudget],[OA_Entries].[OA_BudgetID] AS [OA_BudgetID],[OA_Entries].[OA_AgreementsID] AS [OA_AgreementsID],[OA_Entries].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Entries].[OA_AccountsID] AS [OA_AccountsID],[OA_Entries].[OA_TransactionsID] AS [OA_TransactionsID],[OA_Entries].[SequenceNumber] AS [SequenceNumber],[OA_Entries].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Entries].[MainEntryID] AS [MainEntryID],[OA_Entries].[InternalTurnOver] AS [InternalTurnOver],[OA_Entries].[TransferWithinCostCentreGroup] AS [TransferWithinCostCentreGroup],[OA_Entries].[RelatedOA_EntriesID] AS [RelatedOA_EntriesID],[OA_Entries].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Entries].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Entries].[IsReverseEntry] AS [IsReverseEntry],[OA_Entries].[TransactionDate] AS [TransactionDate],[OA_Entries].[Delay] AS [Delay],[OA_Entries].[DocumentalConfirm] AS [DocumentalConfirm],[OA_Entries].[DocumentNumber] AS [DocumentNumber],[OA_Entries].[Amount] AS [Amount],[OA_Entries].[OA_TransactionTypesID] AS [OA_TransactionTypesID],[OA_Entries].[Equivalent] AS [Equivalent],[OA_Entries].[Equivalent2] AS [Equivalent2],[OA_Entries].[WOB_RelatedDocNumber] AS [WOB_RelatedDocNumber],[OA_Entries].[Quantity] AS [Quantity],[OA_Entries].[Stock] AS [Stock],[OA_Entries].[StockRegisterRate] AS [StockRegisterRate],[OA_Entries].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Entries].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[OA_Entries].[StockAvailable] AS [StockAvailable],[OA_Entries].[IsRateFixed] AS [IsRateFixed],[OA_Entries].[Rate] AS [Rate],[OA_Entries].[Rate2] AS [Rate2],[OA_Transactions1].[TransactionDate] AS [Transaction date],
         [OA_Transactions1].[IsStartBalance] AS [Is start balance]
 FROM [OA_Transactions] AS [OA_Transactions1] RIGHT JOIN [OA_Entries]
@@ -2521,6 +2716,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (57,4,0,0,3,'EmploymentEndDate','EmploymentEndDate','','',0,'','',NULL,0),
 (57,5,0,0,4,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0),
 (57,6,0,0,5,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0);
+-- the employment dates DebitorCreditor.CheckProperties compares and the persons' import reads (FormDebitorCreditors, FormPerson)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [V].[EmploymentStartDate] AS [Employment start date],
+        [V].[EmploymentEndDate] AS [Employment end date]
+FROM (' || [ViewDeclaration] || ') AS [V]' WHERE [ViewName]='ViewOA_EmploymentHistory';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Employment start date' AS [Description],'EmploymentStartDate' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Employment end date','EmploymentEndDate','','',0,'') AS [X]
+WHERE [ViewName]='ViewOA_EmploymentHistory';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (58,'OA_Entries','ViewOA_Entries','ViewOA_Entries','SELECT [OA_Entries].[OA_EntriesID] AS [OA_EntriesID],[OA_Entries].[Comment] AS [Comment],[OA_Entries].[OA_SalaryResultsID] AS [OA_SalaryResultsID],[OA_Entries].[RelatedOA_TransactionsID] AS [RelatedOA_TransactionsID],[OA_Entries].[BudgetTransactionDate] AS [BudgetTransactionDate],[OA_Entries].[OA_ManagerialEntriesIDCommitment] AS [OA_ManagerialEntriesIDCommitment],[OA_Entries].[OA_CostUnitIDApprovedBudget] AS [OA_CostUnitIDApprovedBudget],[OA_Entries].[OA_BudgetID] AS [OA_BudgetID],[OA_Entries].[OA_AgreementsID] AS [OA_AgreementsID],[OA_Entries].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Entries].[OA_AccountsID] AS [OA_AccountsID],[OA_Entries].[OA_TransactionsID] AS [OA_TransactionsID],[OA_Entries].[SequenceNumber] AS [SequenceNumber],[OA_Entries].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Entries].[MainEntryID] AS [MainEntryID],[OA_Entries].[InternalTurnOver] AS [InternalTurnOver],[OA_Entries].[TransferWithinCostCentreGroup] AS [TransferWithinCostCentreGroup],[OA_Entries].[RelatedOA_EntriesID] AS [RelatedOA_EntriesID],[OA_Entries].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Entries].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Entries].[IsReverseEntry] AS [IsReverseEntry],[OA_Entries].[TransactionDate] AS [TransactionDate],[OA_Entries].[Delay] AS [Delay],[OA_Entries].[DocumentalConfirm] AS [DocumentalConfirm],[OA_Entries].[DocumentNumber] AS [DocumentNumber],[OA_Entries].[Amount] AS [Amount],[OA_Entries].[OA_TransactionTypesID] AS [OA_TransactionTypesID],[OA_Entries].[Equivalent] AS [Equivalent],[OA_Entries].[Equivalent2] AS [Equivalent2],[OA_Entries].[WOB_RelatedDocNumber] AS [WOB_RelatedDocNumber],[OA_Entries].[Quantity] AS [Quantity],[OA_Entries].[Stock] AS [Stock],[OA_Entries].[StockRegisterRate] AS [StockRegisterRate],[OA_Entries].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Entries].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[OA_Entries].[StockAvailable] AS [StockAvailable],[OA_Entries].[IsRateFixed] AS [IsRateFixed],[OA_Entries].[Rate] AS [Rate],[OA_Entries].[Rate2] AS [Rate2],
         [OA_Transactions1].[RS_TaxDocument_Number] AS [RS Tax document number],
         [OA_Entries1].[OA_CashflowCategoriesID] AS [Correspondent OA_CashflowCategoriesID],
@@ -2954,6 +3159,58 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (63,162,0,0,161,'StockAvailable','StockAvailable','','',0,'','',NULL,0),
 (63,163,0,0,162,'Rate2','Rate2','','',0,'','',NULL,0),
 (63,164,0,0,163,'OM_Table_ID_Field_TransactionsID','OM_Table_ID_Field_TransactionsID','','',0,'','',NULL,0);
+-- the inventory operation's own columns that InventoryOperation.GetProperties reads from its view (confirmation, cost centre, status, price type, the accounts by number),
+-- the VAT types its list colours rows by, and the columns its list pastes and imports (FormInventoryOperations)
+UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],char(10)||'FROM [OA_Transactions]',',
+        [OA_Transactions].[DocumentalConfirm] AS [Documental confirm],
+        (SELECT [R].[Name] FROM [OA_CostCentre] AS [R] WHERE [R].[OA_CostCentreID]=[OA_Transactions].[OA_CostCentreID]) AS [Cost centre],
+        (SELECT [R].[Name] FROM [OA_Status] AS [R] WHERE [R].[OA_StatusID]=[OA_Transactions].[OA_StatusID]) AS [Status],
+        (SELECT [R].[Description] FROM [OA_SalePriceTypes] AS [R] WHERE [R].[OA_SalePriceTypesID]=[OA_Transactions].[OA_SalePriceTypesID]) AS [Price type],
+        (SELECT [R].[Account] FROM [OA_Accounts] AS [R] WHERE [R].[OA_AccountsID]=[OA_Transactions].[OA_ParentForBuyerAccountsID]) AS [Parent account for a buyer],
+        (SELECT [R].[Account] FROM [OA_Accounts] AS [R] WHERE [R].[OA_AccountsID]=[OA_Transactions].[OA_IncomesAccountForSupplyID]) AS [Incomes account for supply],
+        (SELECT [R].[Account] FROM [OA_Accounts] AS [R] WHERE [R].[OA_AccountsID]=[OA_Transactions].[OA_NonOperatingProfitAccountID]) AS [Non-operating profit account],
+        (SELECT [R].[Account] FROM [OA_Accounts] AS [R] WHERE [R].[OA_AccountsID]=[OA_Transactions].[OA_ProfitTaxPayableAccountID]) AS [Profit tax payable account],
+        (SELECT [R].[Account] FROM [OA_Accounts] AS [R] WHERE [R].[OA_AccountsID]=[OA_Transactions].[OA_CorrespondentExpenseAccountID]) AS [Correspondent expense account],
+        (SELECT [R].[Account] FROM [OA_Accounts] AS [R] WHERE [R].[OA_AccountsID]=[OA_Transactions].[OA_IncomeAccountForZeroVATID]) AS [Incomes account for zero VAT supply],
+        (SELECT [R].[Account] FROM [OA_Accounts] AS [R] WHERE [R].[OA_AccountsID]=[OA_Transactions].[OA_IncomeAccountForUntaxedID]) AS [Incomes account for untaxed supply],
+        (SELECT [R].[Account] FROM [OA_Accounts] AS [R] WHERE [R].[OA_AccountsID]=[OA_Transactions].[OA_ExpenseForWriteOffAccountsID]) AS [Expense account for item write off],
+        (SELECT [R].[Account] FROM [OA_Accounts] AS [R] WHERE [R].[OA_AccountsID]=[OA_Transactions].[OA_ExpenseAccountForFixedAssetWriteOffID]) AS [Expense account for fixed asset write off],
+        (SELECT [R].[Account] FROM [OA_Accounts] AS [R] WHERE [R].[OA_AccountsID]=[OA_Transactions].[OA_PayableVATAccountsID]) AS [Payable VAT account],
+        (SELECT [R].[Account] FROM [OA_Accounts] AS [R] WHERE [R].[OA_AccountsID]=[OA_Transactions].[OA_PayableExciseAccountsID]) AS [Payable excise account],
+        [OA_Transactions].[OwnerVATType] AS [Owner VAT type],
+        [OA_Transactions].[DebitorCreditorVATType] AS [DebitorCreditor VAT type],
+        [OA_Transactions].[DocumentDate] AS [Document date],
+        [OA_Transactions].[DocumentNumber] AS [Document number],
+        [OA_Transactions].[ProfitTaxRate] AS [Profit tax rate],
+        [OA_Transactions].[HasEntries] AS [Has entries],
+        [OA_Transactions].[OrderDate] AS [Order date],
+        [OA_Transactions].[OrderNumber] AS [Order number]'||char(10)||'FROM [OA_Transactions]') WHERE [ViewName]='ViewOA_InventoryOperations';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Documental confirm' AS [Description],'DocumentalConfirm' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Cost centre','OA_CostCentreID','Name','OA_CostCentre',0,'' UNION ALL
+ SELECT 3,'Status','OA_StatusID','Name','OA_Status',0,'' UNION ALL
+ SELECT 4,'Price type','OA_SalePriceTypesID','Description','OA_SalePriceTypes',0,'' UNION ALL
+ SELECT 5,'Parent account for a buyer','OA_ParentForBuyerAccountsID','Account','OA_Accounts',0,'' UNION ALL
+ SELECT 6,'Incomes account for supply','OA_IncomesAccountForSupplyID','Account','OA_Accounts',0,'' UNION ALL
+ SELECT 7,'Non-operating profit account','OA_NonOperatingProfitAccountID','Account','OA_Accounts',0,'' UNION ALL
+ SELECT 8,'Profit tax payable account','OA_ProfitTaxPayableAccountID','Account','OA_Accounts',0,'' UNION ALL
+ SELECT 9,'Correspondent expense account','OA_CorrespondentExpenseAccountID','Account','OA_Accounts',0,'' UNION ALL
+ SELECT 10,'Incomes account for zero VAT supply','OA_IncomeAccountForZeroVATID','Account','OA_Accounts',0,'' UNION ALL
+ SELECT 11,'Incomes account for untaxed supply','OA_IncomeAccountForUntaxedID','Account','OA_Accounts',0,'' UNION ALL
+ SELECT 12,'Expense account for item write off','OA_ExpenseForWriteOffAccountsID','Account','OA_Accounts',0,'' UNION ALL
+ SELECT 13,'Expense account for fixed asset write off','OA_ExpenseAccountForFixedAssetWriteOffID','Account','OA_Accounts',0,'' UNION ALL
+ SELECT 14,'Payable VAT account','OA_PayableVATAccountsID','Account','OA_Accounts',0,'' UNION ALL
+ SELECT 15,'Payable excise account','OA_PayableExciseAccountsID','Account','OA_Accounts',0,'' UNION ALL
+ SELECT 16,'Owner VAT type','OwnerVATType','','',0,'' UNION ALL
+ SELECT 17,'DebitorCreditor VAT type','DebitorCreditorVATType','','',0,'' UNION ALL
+ SELECT 18,'Document date','DocumentDate','','',0,'' UNION ALL
+ SELECT 19,'Document number','DocumentNumber','','',0,'' UNION ALL
+ SELECT 20,'Profit tax rate','ProfitTaxRate','','',0,'' UNION ALL
+ SELECT 21,'Has entries','HasEntries','','',0,'' UNION ALL
+ SELECT 22,'Order date','OrderDate','','',0,'' UNION ALL
+ SELECT 23,'Order number','OrderNumber','','',0,'') AS [X]
+WHERE [ViewName]='ViewOA_InventoryOperations';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (64,'OA_InvoiceExpensesItems','ViewOA_InvoiceExpensesItems','ViewOA_InvoiceExpensesItems','SELECT [OA_InvoiceExpensesItemsID],[OA_CostCentreID],[OA_EntriesID]
 FROM [OA_InvoiceExpensesItems]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -3167,6 +3424,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (74,6,0,0,5,'Date','Date','','',0,'','',NULL,0),
 (74,7,0,0,6,'TableName','TableName','','',0,'','',NULL,0),
 (74,8,0,0,7,'OA_UsersID','OA_UsersID','','',0,'','',NULL,0);
+-- the logged record's ID and table the restore reads (JaldaDorTools)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [V].[RecordID] AS [Record ID],
+        [V].[TableName] AS [Table name]
+FROM (' || [ViewDeclaration] || ') AS [V]' WHERE [ViewName]='ViewOA_Log';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Record ID' AS [Description],'RecordID' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Table name','TableName','','',0,'') AS [X]
+WHERE [ViewName]='ViewOA_Log';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (75,'OA_Macros','ViewOA_Macros','ViewOA_Macros','SELECT [OA_MacrosID],[Comment],[Name],[MacroCode],[ParentID],[Level],[Leaf],[MacroType],[SequenceNumber],[IsDefault],[RunAtSystemStartup],[Hide],[rate],[OA_Macros].[MacroType] AS [Macro type]
 FROM [OA_Macros]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -3184,6 +3451,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (75,12,0,0,11,'Hide','Hide','','',0,'','',NULL,0),
 (75,13,0,0,12,'rate','rate','','',0,'','',NULL,0),
 (75,14,0,0,13,'Macro type','MacroType','','',0,'','',NULL,0);
+-- the parent macro by name the macros' import reads (FormMacros, Macros.AddNew)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [OA_Macros1].[Name] AS [Parent Macros]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_Macros] AS [OA_Macros1] ON [OA_Macros1].[OA_MacrosID]=[V].[ParentID]' WHERE [ViewName]='ViewOA_Macros';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Parent Macros' AS [Description],'ParentID' AS [Field],'Name' AS [RelatedField],'OA_Macros' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria]) AS [X]
+WHERE [ViewName]='ViewOA_Macros';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (76,'OA_ManagerialEntries','ViewOA_ManagerialEntries','ViewOA_ManagerialEntries','SELECT [OA_ManagerialEntries].[OA_ManagerialEntriesID] AS [OA_ManagerialEntriesID],[OA_ManagerialEntries].[OA_CostDriverID] AS [OA_CostDriverID],[OA_ManagerialEntries].[OA_CostUnitID] AS [OA_CostUnitID],[OA_ManagerialEntries].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_ManagerialEntries].[Comment] AS [Comment],[OA_ManagerialEntries].[OA_AccountsIDExpenseAccount] AS [OA_AccountsIDExpenseAccount],[OA_ManagerialEntries].[FreeSupply] AS [FreeSupply],[OA_ManagerialEntries].[StockBalance] AS [StockBalance],[OA_ManagerialEntries].[OA_StockUnitsIDStockBalance] AS [OA_StockUnitsIDStockBalance],[OA_ManagerialEntries].[Excess] AS [Excess],[OA_ManagerialEntries].[Shortage] AS [Shortage],[OA_ManagerialEntries].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_ManagerialEntries].[ActualStockBalance] AS [ActualStockBalance],[OA_ManagerialEntries].[BalanceStockInActualUnit] AS [BalanceStockInActualUnit],[OA_ManagerialEntries].[ItemVATType] AS [ItemVATType],[OA_ManagerialEntries].[SupplierItemVATType] AS [SupplierItemVATType],[OA_ManagerialEntries].[RSItemVATType] AS [RSItemVATType],[OA_ManagerialEntries].[OA_AccountsID] AS [OA_AccountsID],[OA_ManagerialEntries].[ItemType] AS [ItemType],[OA_ManagerialEntries].[FieldInt] AS [FieldInt],[OA_ManagerialEntries].[OA_AccountsIDTo] AS [OA_AccountsIDTo],[OA_ManagerialEntries].[IsAScrap] AS [IsAScrap],[OA_ManagerialEntries].[ItemSalePrice] AS [ItemSalePrice],[OA_ManagerialEntries].[ItemSalePriceOA_CurrenciesID] AS [ItemSalePriceOA_CurrenciesID],[OA_ManagerialEntries].[ItemSalePriceOA_StockUnitsID] AS [ItemSalePriceOA_StockUnitsID],[OA_ManagerialEntries].[ItemSalePriceInSaleCurrencyAndUnit] AS [ItemSalePriceInSaleCurrencyAndUnit],[OA_ManagerialEntries].[OA_TransactionsIDPurchasePlan] AS [OA_TransactionsIDPurchasePlan],[OA_ManagerialEntries].[OA_CostUnitIDCommitment] AS [OA_CostUnitIDCommitment],[OA_ManagerialEntries].[OA_ItemGroupID] AS [OA_ItemGroupID],[OA_ManagerialEntries].[OA_ItemGroupIDCommitment] AS [OA_ItemGroupIDCommitment],[OA_ManagerialEntries].[OA_BudgetID] AS [OA_BudgetID],[OA_ManagerialEntries].[OA_PurchasePlanID] AS [OA_PurchasePlanID],[OA_ManagerialEntries].[OA_AgreementsID] AS [OA_AgreementsID],[OA_ManagerialEntries].[Equivalent] AS [Equivalent],[OA_ManagerialEntries].[FieldDouble] AS [FieldDouble],[OA_ManagerialEntries].[OA_TransactionsIDApprovedBudget] AS [OA_TransactionsIDApprovedBudget],[OA_ManagerialEntries].[QuantityInRegisterUnit] AS [QuantityInRegisterUnit],[OA_ManagerialEntries].[UnitPrimeCost] AS [UnitPrimeCost],[OA_ManagerialEntries].[PrimeCost] AS [PrimeCost],[OA_ManagerialEntries].[ToOA_CostCentreID] AS [ToOA_CostCentreID],[OA_ManagerialEntries].[DocumentDate] AS [DocumentDate],[OA_ManagerialEntries].[DueDate] AS [DueDate],[OA_ManagerialEntries].[SupplierAddress] AS [SupplierAddress],[OA_ManagerialEntries].[Receiver] AS [Receiver],[OA_ManagerialEntries].[ReceiverAddress] AS [ReceiverAddress],[OA_ManagerialEntries].[Rate] AS [Rate],[OA_ManagerialEntries].[IsRateFixed] AS [IsRateFixed],[OA_ManagerialEntries].[Amount] AS [Amount],[OA_ManagerialEntries].[VAT] AS [VAT],[OA_ManagerialEntries].[Excise] AS [Excise],[OA_ManagerialEntries].[RedistributableInvoiceExpense] AS [RedistributableInvoiceExpense],[OA_ManagerialEntries].[OA_TransactionTypesID] AS [OA_TransactionTypesID],[OA_ManagerialEntries].[DocumentComment] AS [DocumentComment],[OA_ManagerialEntries].[NumericDocumentNumber] AS [NumericDocumentNumber],[OA_ManagerialEntries].[DocumentNumber] AS [DocumentNumber],[OA_ManagerialEntries].[SellerID] AS [SellerID],[OA_ManagerialEntries].[SupplierID] AS [SupplierID],[OA_ManagerialEntries].[OA_CostCentreID] AS [OA_CostCentreID],[OA_ManagerialEntries].[OA_StatusID] AS [OA_StatusID],[OA_ManagerialEntries].[OA_ParentAccountForSellerID] AS [OA_ParentAccountForSellerID],[OA_ManagerialEntries].[OA_PayedVATAccountID] AS [OA_PayedVATAccountID],[OA_ManagerialEntries].[SupplierAddressID] AS [SupplierAddressID],[OA_ManagerialEntries].[OA_IncomeAccountForFreeSupplyID] AS [OA_IncomeAccountForFreeSupplyID],[OA_ManagerialEntries].[OA_PayedExciseAccountID] AS [OA_PayedExciseAccountID],[OA_ManagerialEntries].[OA_IncomeTaxAccountID] AS [OA_IncomeTaxAccountID],[OA_ManagerialEntries].[OA_IncomeTaxExpenseAccountID] AS [OA_IncomeTaxExpenseAccountID],[OA_ManagerialEntries].[OA_AccumulatedPensionAccountID] AS [OA_AccumulatedPensionAccountID],[OA_ManagerialEntries].[OA_AccumulatedPensionExpenseAccountID] AS [OA_AccumulatedPensionExpenseAccountID],[OA_ManagerialEntries].[ReceiverAddressID] AS [ReceiverAddressID],[OA_ManagerialEntries].[RS_Waybill_ID] AS [RS_Waybill_ID],[OA_ManagerialEntries].[RS_Waybill_Number] AS [RS_Waybill_Number],[OA_ManagerialEntries].[RS_VAT_ID] AS [RS_VAT_ID],[OA_ManagerialEntries].[RS_VAT_Number] AS [RS_VAT_Number],[OA_ManagerialEntries].[RS_TaxDocument_ID] AS [RS_TaxDocument_ID],[OA_ManagerialEntries].[RS_TaxDocument_Number] AS [RS_TaxDocument_Number],[OA_ManagerialEntries].[OwnerVATType] AS [OwnerVATType],[OA_ManagerialEntries].[DebitorCreditorVATType] AS [DebitorCreditorVATType],[OA_ManagerialEntries].[OA_ItemsID] AS [OA_ItemsID],[OA_ManagerialEntries].[OA_TransactionsID] AS [OA_TransactionsID],[OA_ManagerialEntries].[Supplier] AS [Supplier],[OA_ManagerialEntries].[OA_ParentAccountForBuyerID] AS [OA_ParentAccountForBuyerID],[OA_ManagerialEntries].[OA_IncomeAccountForEqualizeID] AS [OA_IncomeAccountForEqualizeID],[OA_ManagerialEntries].[OA_IncomeAccountForZeroVATID] AS [OA_IncomeAccountForZeroVATID],[OA_ManagerialEntries].[OA_IncomeAccountForUntaxedID] AS [OA_IncomeAccountForUntaxedID],[OA_ManagerialEntries].[OA_ReturnedGoodLossAccountID] AS [OA_ReturnedGoodLossAccountID],[OA_ManagerialEntries].[BuyerID] AS [BuyerID],[OA_ManagerialEntries].[ReceiverID] AS [ReceiverID],[OA_ManagerialEntries].[IsStartBalance] AS [IsStartBalance],[OA_ManagerialEntries].[TransactionDate] AS [TransactionDate],[OA_ManagerialEntries].[OrderDate] AS [OrderDate],[OA_ManagerialEntries].[OrderNumber] AS [OrderNumber],[OA_ManagerialEntries].[OA_ParentForBuyerAccountsID] AS [OA_ParentForBuyerAccountsID],[OA_ManagerialEntries].[OA_IncomesAccountForSupplyID] AS [OA_IncomesAccountForSupplyID],[OA_ManagerialEntries].[OA_NonOperatingProfitAccountID] AS [OA_NonOperatingProfitAccountID],[OA_ManagerialEntries].[OA_ProfitTaxPayableAccountID] AS [OA_ProfitTaxPayableAccountID],[OA_ManagerialEntries].[OA_CorrespondentExpenseAccountID] AS [OA_CorrespondentExpenseAccountID],[OA_ManagerialEntries].[ProfitTaxRate] AS [ProfitTaxRate],[OA_ManagerialEntries].[OA_ExpenseForWriteOffAccountsID] AS [OA_ExpenseForWriteOffAccountsID],[OA_ManagerialEntries].[OA_ExpenseAccountForFixedAssetWriteOffID] AS [OA_ExpenseAccountForFixedAssetWriteOffID],[OA_ManagerialEntries].[OA_PayableVATAccountsID] AS [OA_PayableVATAccountsID],[OA_ManagerialEntries].[OA_PayableExciseAccountsID] AS [OA_PayableExciseAccountsID],[OA_ManagerialEntries].[OA_SalePriceTypesID] AS [OA_SalePriceTypesID],[OA_ManagerialEntries].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_ManagerialEntries].[Price] AS [Price],[OA_ManagerialEntries].[Item] AS [Item],[OA_ManagerialEntries].[Unit] AS [Unit],[OA_ManagerialEntries].[ExciseRate] AS [ExciseRate],[OA_ManagerialEntries].[Quantity] AS [Quantity],[OA_ManagerialEntries].[VATRate] AS [VATRate],[OA_ManagerialEntries].[ItemCode] AS [ItemCode],[OA_ManagerialEntries].[OA_EntriesID] AS [OA_EntriesID],[OA_ManagerialEntries].[Name] AS [Name],[OA_ManagerialEntries].[Description] AS [Description],[OA_ManagerialEntries].[SequenceNumber] AS [SequenceNumber],[OA_ManagerialEntries].[FreeSupply] AS [Free supply],
         [OA_Entries1].[Amount] AS [Entry amount],[OA_Entries1].[Equivalent] AS [Entry equivalent],[OA_Entries1].[Equivalent2] AS [Entry equivalent2]
 FROM [OA_Entries] AS [OA_Entries1] RIGHT JOIN [OA_ManagerialEntries]
@@ -3795,6 +4070,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (84,4,0,0,3,'RedistributeTotalCost','RedistributeTotalCost','','',0,'','',NULL,0),
 (84,5,0,0,4,'Date','Date','','',0,'','',NULL,0),
 (84,6,0,0,5,'Comment','Comment','','',0,'','',NULL,0);
+-- the order's document number and work in process account its import and the executions' order drop-down read (FormManufacturingExecutionOrder, FormManufacturingExecutions)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [V].[NumericDocumentNumber] AS [Document number],
+        [OA_Accounts1].[Account] AS [Work in process account]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[V].[OA_AccountsID]' WHERE [ViewName]='ViewOA_ManufacturingExecutionOrder';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Document number' AS [Description],'NumericDocumentNumber' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Work in process account','OA_AccountsID','Account','OA_Accounts',0,'') AS [X]
+WHERE [ViewName]='ViewOA_ManufacturingExecutionOrder';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (85,'OA_ManufacturingPlanning','ViewOA_ManufacturingPlanning','ViewOA_ManufacturingPlanning','SELECT [OA_ManufacturingPlanning].[OA_ManufacturingPlanningID] AS [OA_ManufacturingPlanningID],[OA_ManufacturingPlanning].[OA_ItemsID] AS [OA_ItemsID],[OA_ManufacturingPlanning].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_ManufacturingPlanning].[Quantity] AS [Quantity],[OA_ManufacturingPlanning].[Comment] AS [Comment],[OA_ManufacturingPlanning].[OA_ManufacturingPlanningOrderID] AS [OA_ManufacturingPlanningOrderID],[OA_ManufacturingPlanning].[QuantityInRegisterUnit] AS [QuantityInRegisterUnit],[OA_ManufacturingPlanning].[StockRegisterRate] AS [StockRegisterRate],[OA_ManufacturingPlanning].[OA_StatusID] AS [OA_StatusID],
         [OA_Status1].[Name] AS [Status]
 FROM [OA_Status] AS [OA_Status1] RIGHT JOIN [OA_ManufacturingPlanning]
@@ -3848,6 +4133,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (87,3,0,0,2,'NumericDocumentNumber','NumericDocumentNumber','','',0,'','',NULL,0),
 (87,4,0,0,3,'Comment','Comment','','',0,'','',NULL,0),
 (87,5,0,0,4,'OA_DebitorCreditorID','OA_DebitorCreditorID','','',0,'','',NULL,0);
+-- the order's document number and orderer code its import and the executions' order drop-down read (FormManufacturingPlanningOrder, FormManufacturingExecutions)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [V].[NumericDocumentNumber] AS [Document number],
+        [OA_DebitorCreditor1].[Code] AS [Orderer code]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_DebitorCreditor] AS [OA_DebitorCreditor1] ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[V].[OA_DebitorCreditorID]' WHERE [ViewName]='ViewOA_ManufacturingPlanningOrder';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Document number' AS [Description],'NumericDocumentNumber' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Orderer code','OA_DebitorCreditorID','Code','OA_DebitorCreditor',0,'') AS [X]
+WHERE [ViewName]='ViewOA_ManufacturingPlanningOrder';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (88,'OA_Entries','ViewOA_Memorial','ViewOA_Memorial','SELECT [OA_Entries].[OA_EntriesID] AS [OA_EntriesID],[OA_Entries].[Comment] AS [Comment],[OA_Entries].[OA_SalaryResultsID] AS [OA_SalaryResultsID],[OA_Entries].[RelatedOA_TransactionsID] AS [RelatedOA_TransactionsID],[OA_Entries].[BudgetTransactionDate] AS [BudgetTransactionDate],[OA_Entries].[OA_ManagerialEntriesIDCommitment] AS [OA_ManagerialEntriesIDCommitment],[OA_Entries].[OA_CostUnitIDApprovedBudget] AS [OA_CostUnitIDApprovedBudget],[OA_Entries].[OA_BudgetID] AS [OA_BudgetID],[OA_Entries].[OA_AgreementsID] AS [OA_AgreementsID],[OA_Entries].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Entries].[OA_AccountsID] AS [OA_AccountsID],[OA_Entries].[OA_TransactionsID] AS [OA_TransactionsID],[OA_Entries].[SequenceNumber] AS [SequenceNumber],[OA_Entries].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Entries].[MainEntryID] AS [MainEntryID],[OA_Entries].[InternalTurnOver] AS [InternalTurnOver],[OA_Entries].[TransferWithinCostCentreGroup] AS [TransferWithinCostCentreGroup],[OA_Entries].[RelatedOA_EntriesID] AS [RelatedOA_EntriesID],[OA_Entries].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Entries].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Entries].[IsReverseEntry] AS [IsReverseEntry],[OA_Entries].[TransactionDate] AS [TransactionDate],[OA_Entries].[Delay] AS [Delay],[OA_Entries].[DocumentalConfirm] AS [DocumentalConfirm],[OA_Entries].[DocumentNumber] AS [DocumentNumber],[OA_Entries].[Amount] AS [Amount],[OA_Entries].[OA_TransactionTypesID] AS [OA_TransactionTypesID],[OA_Entries].[Equivalent] AS [Equivalent],[OA_Entries].[Equivalent2] AS [Equivalent2],[OA_Entries].[WOB_RelatedDocNumber] AS [WOB_RelatedDocNumber],[OA_Entries].[Quantity] AS [Quantity],[OA_Entries].[Stock] AS [Stock],[OA_Entries].[StockRegisterRate] AS [StockRegisterRate],[OA_Entries].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Entries].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[OA_Entries].[StockAvailable] AS [StockAvailable],[OA_Entries].[IsRateFixed] AS [IsRateFixed],[OA_Entries].[Rate] AS [Rate],[OA_Entries].[Rate2] AS [Rate2],
         [OA_Entries].[Memorial] AS [Memorial],[OA_Transactions1].[TransactionDate] AS [Transaction date],
         CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Amount]<0 THEN [OA_Entries].[Amount] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Amount]>0 THEN [OA_Entries].[Amount] ELSE 0 END) END AS float) AS [Debit amount],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Amount]>0 THEN -[OA_Entries].[Amount] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Amount]<0 THEN -[OA_Entries].[Amount] ELSE 0 END) END AS float) AS [Credit amount],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent]<0 THEN [OA_Entries].[Equivalent] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent]>0 THEN [OA_Entries].[Equivalent] ELSE 0 END) END AS float) AS [Debit equivalent],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent]>0 THEN -[OA_Entries].[Equivalent] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent]<0 THEN -[OA_Entries].[Equivalent] ELSE 0 END) END AS float) AS [Credit equivalent],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent2]<0 THEN [OA_Entries].[Equivalent2] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent2]>0 THEN [OA_Entries].[Equivalent2] ELSE 0 END) END AS float) AS [Debit equivalent2],CAST(CASE WHEN [OA_Entries].[IsReverseEntry]=1 THEN (CASE WHEN [OA_Entries].[Equivalent2]>0 THEN -[OA_Entries].[Equivalent2] ELSE 0 END) ELSE (CASE WHEN [OA_Entries].[Equivalent2]<0 THEN -[OA_Entries].[Equivalent2] ELSE 0 END) END AS float) AS [Credit equivalent2],
@@ -4093,6 +4388,46 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (90,162,0,0,161,'StockAvailable','StockAvailable','','',0,'','',NULL,0),
 (90,163,0,0,162,'Rate2','Rate2','','',0,'','',NULL,0),
 (90,164,0,0,163,'OM_Table_ID_Field_TransactionsID','OM_Table_ID_Field_TransactionsID','','',0,'','',NULL,0);
+-- the order's own columns that OrdersFromByuers.GetProperties reads from its view (buyer and receiver by code and name, the buyer's group, cost centre, status, price type),
+-- its linked operations as upgrader 21 declares them and the VAT types the list colours rows by, and the columns its list pastes and imports (FormOrdersFromByuers)
+UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],char(10)||'FROM [OA_Transactions]',',
+        (SELECT [R].[Code] FROM [OA_DebitorCreditor] AS [R] WHERE [R].[OA_DebitorCreditorID]=[OA_Transactions].[BuyerID]) AS [Buyer code],
+        (SELECT [R].[Name] FROM [OA_DebitorCreditor] AS [R] WHERE [R].[OA_DebitorCreditorID]=[OA_Transactions].[BuyerID]) AS [Buyer name],
+        (SELECT [R].[OA_DebitorCreditorGroupID] FROM [OA_DebitorCreditor] AS [R] WHERE [R].[OA_DebitorCreditorID]=[OA_Transactions].[BuyerID]) AS [OA_DebitorCreditorGroupID],
+        (SELECT [R].[Code] FROM [OA_DebitorCreditor] AS [R] WHERE [R].[OA_DebitorCreditorID]=[OA_Transactions].[ReceiverID]) AS [Receiver code],
+        (SELECT [R].[Name] FROM [OA_DebitorCreditor] AS [R] WHERE [R].[OA_DebitorCreditorID]=[OA_Transactions].[ReceiverID]) AS [Receiver name],
+        (SELECT [R].[Name] FROM [OA_CostCentre] AS [R] WHERE [R].[OA_CostCentreID]=[OA_Transactions].[OA_CostCentreID]) AS [Cost centre],
+        (SELECT [R].[Name] FROM [OA_Status] AS [R] WHERE [R].[OA_StatusID]=[OA_Transactions].[OA_StatusID]) AS [Status],
+        (SELECT [R].[Description] FROM [OA_SalePriceTypes] AS [R] WHERE [R].[OA_SalePriceTypesID]=[OA_Transactions].[OA_SalePriceTypesID]) AS [Price type],
+        (SELECT COUNT(*) FROM [OA_TransactionLinks] AS [R] WHERE [R].[OA_TransactionsID]=[OA_Transactions].[OA_TransactionsID] GROUP BY [R].[OA_TransactionsID]) AS [Linked operations],
+        [OA_Transactions].[OwnerVATType] AS [Owner VAT type],
+        [OA_Transactions].[DebitorCreditorVATType] AS [DebitorCreditor VAT type],
+        [OA_Transactions].[DocumentDate] AS [Document date],
+        [OA_Transactions].[DueDate] AS [Due date],
+        [OA_Transactions].[SupplierAddress] AS [Supplier address],
+        [OA_Transactions].[DocumentNumber] AS [Document number],
+        [OA_Transactions].[ReceiverAddress] AS [Receiver address],
+        [OA_Transactions].[IsRateFixed] AS [Is rate fixed]'||char(10)||'FROM [OA_Transactions]') WHERE [ViewName]='ViewOA_OrdersFromByuers';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Buyer code' AS [Description],'BuyerID' AS [Field],'Code' AS [RelatedField],'OA_DebitorCreditor' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Buyer name','BuyerID','Name','OA_DebitorCreditor',0,'' UNION ALL
+ SELECT 3,'OA_DebitorCreditorGroupID','BuyerID','OA_DebitorCreditorGroupID','OA_DebitorCreditor',0,'' UNION ALL
+ SELECT 4,'Receiver code','ReceiverID','Code','OA_DebitorCreditor',0,'' UNION ALL
+ SELECT 5,'Receiver name','ReceiverID','Name','OA_DebitorCreditor',0,'' UNION ALL
+ SELECT 6,'Cost centre','OA_CostCentreID','Name','OA_CostCentre',0,'' UNION ALL
+ SELECT 7,'Status','OA_StatusID','Name','OA_Status',0,'' UNION ALL
+ SELECT 8,'Price type','OA_SalePriceTypesID','Description','OA_SalePriceTypes',0,'' UNION ALL
+ SELECT 9,'Linked operations','[OA_Links].[Linked operations]','','(SELECT [OA_TransactionsID],COUNT(*) AS [Linked operations] FROM [OA_TransactionLinks] WHERE [OA_TransactionsID] IS NOT NULL GROUP BY [OA_TransactionsID]) AS [OA_Links]',1,'[OA_Links].[OA_TransactionsID]=[OA_Transactions].[OA_TransactionsID]' UNION ALL
+ SELECT 10,'Owner VAT type','OwnerVATType','','',0,'' UNION ALL
+ SELECT 11,'DebitorCreditor VAT type','DebitorCreditorVATType','','',0,'' UNION ALL
+ SELECT 12,'Document date','DocumentDate','','',0,'' UNION ALL
+ SELECT 13,'Due date','DueDate','','',0,'' UNION ALL
+ SELECT 14,'Supplier address','SupplierAddress','','',0,'' UNION ALL
+ SELECT 15,'Document number','DocumentNumber','','',0,'' UNION ALL
+ SELECT 16,'Receiver address','ReceiverAddress','','',0,'' UNION ALL
+ SELECT 17,'Is rate fixed','IsRateFixed','','',0,'') AS [X]
+WHERE [ViewName]='ViewOA_OrdersFromByuers';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (91,'OA_Transactions','ViewOA_OrdersOfTransfers','ViewOA_OrdersOfTransfers','SELECT [OA_TransactionsID],[OA_StatusID],[SupplierAddressID],[ReceiverAddressID],[OA_IncomeAccountForZeroVATID],[OA_IncomeAccountForUntaxedID],[OA_IncomeAccountForFreeSupplyID],[RS_TaxDocument_ID],[RS_TaxDocument_Number],[OA_ManufacturingPlanningOrderID],[OA_EntriesIDProduct],[OA_NonOperatingProfitAccountID],[OA_ProfitTaxPayableAccountID],[ProfitTaxRate],[OA_CorrespondentExpenseAccountID],[OrderNumber],[DeliveryDate],[RegistrationCountryCode],[CountryCode],[City],[ReportingValue],[OwnerVATType],[DebitorCreditorVATType],[SupplierCode],[Comment],[OA_IncomeTaxAccountID],[OA_IncomeTaxExpenseAccountID],[OA_AccumulatedPensionAccountID],[OA_AccumulatedPensionExpenseAccountID],[DocumentComment],[TransactionDate],[ExpenseSharingType],[Memorial],[CashierID],[OA_AccountsID],[OA_ExpenseAccountForFreeSupplyID],[OA_ParentAccountOfSupplierID],[OA_PurchasedItemReturnAccountID],[OA_PayedExciseAccountsID],[ReturnToSupplierOperationsSupplierAddressID],[OA_ParentAReturnToSupplierOperationsReceiverAddressesIDccountOfSupplierID],[ReturnToSupplierOperationsReceiverAddressesID],[DueDate],[OA_ManagerialEntriesIDCommitment],[OA_CostUnitIDApprovedBudget],[OA_CostUnitID],[OA_SalePriceTypesID],[OA_PurchasePlanID],[OA_AgreementsID],[OA_OwnerBankAccountsIDReceiver],[OA_BudgetID],[BudgetTransactionType],[OA_ParentAccountForBuyerID],[OA_IncomeAccountForEqualizeID],[OA_ReturnedGoodLossAccountID],[OA_PayedVATAccountID],[OA_PayedExciseAccountID],[ReturnFromCustomerOperationsSupplierAddressID],[ReturnFromCustomerOperationsReceiverAddressID],[OA_EmployeeID],[AddvanceAccountNumber],[AddvanceAmount],[RecievedAmount],[OrderDate],[DateFrom],[DateTo],[Destination],[OA_TransactionTypesID],[DocumentDate],[IsStartBalance],[NumericDocumentNumber],[DocumentNumber],[OA_CostCentreID],[ToOA_CostCentreID],[Amount],[CreateDate],[LastUpdateDate],[OA_DepartmentsID],[OA_UsersID],[Supplier],[OA_ParentForBuyerAccountsID],[OA_IncomesAccountForSupplyID],[Rate],[OA_ExpenseForWriteOffAccountsID],[IsRateFixed],[OA_PayableVATAccountsID],[OA_PayableExciseAccountsID],[OA_ExpenseAccountForFixedAssetWriteOffID],[OA_CurrenciesID],[VAT],[Excise],[DocumentalConfirm],[Delay],[HasEntries],[PayerID],[Payer],[PayerCode],[PayerBankID],[PayerBankCode],[PayerBankName],[PayerBankAccount],[TaxPayerCode],[TaxPayerName],[ReceiverID],[Receiver],[ReceiverCode],[ReceiverBankID],[ReceiverBankCode],[ReceiverBankName],[ReceiverBankAccount],[TreasuryCode],[AdditionalInfo],[BankAccountsID],[ReceiverParentAccountsID],[OA_CashflowCategoriesID],[PurposeCode],[TransactionReceiverCashAccountInRegisterCurrencyID],[TransactionReceiverCashAccountInOtherCurrencyID],[Document],[DateAndPlace],[RS_VAT_ID],[RS_Waybill_ID],[BuyerID],[ReceiverAddress],[SupplierAddress],[RS_Waybill_Number],[RS_VAT_Number],[SellerID],[SupplierID],[RedistributableInvoiceExpense],[OA_ParentAccountForSellerID],[OA_ItemsID],[OA_StockUnitsID],[OA_ManufacturingExecutionOrderID],[Quantity],[SupplierBankID],[SupplierBankCode],[SupplierBankName],[SupplierBankAccount],[ReceiverName],[Name],[Number],[OA_DebitorCreditorID],[Code],[PayerAddress],[Currency],[ReceiverBankSWIFT],[IntermediateBankName],[IntermediateBankSWIFT],[IntermediateBankServiceType],[DebitAmountAccount],[DebitTransfersAccount],[CompanyManager],[ChiefAccountant],[ReceiverAccount],[IntermediateBankAddress],[AnalyticalAccountingCode],[GUID],[Equivalent],[Equivalent2],[Stock],[StockAvailable],[Rate2],[OM_Table_ID_Field_TransactionsID]
 FROM [OA_Transactions]
  WHERE [OA_Transactions].[OA_TransactionTypesID] IN (SELECT [OA_TransactionTypesID] FROM [OA_TransactionTypes] WHERE [GUID]=N''C996BECD-7441-4D07-988D-4A1C2190383D'')',0,'JaldaDor',0,1);
@@ -4261,6 +4596,26 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (91,162,0,0,161,'StockAvailable','StockAvailable','','',0,'','',NULL,0),
 (91,163,0,0,162,'Rate2','Rate2','','',0,'','',NULL,0),
 (91,164,0,0,163,'OM_Table_ID_Field_TransactionsID','OM_Table_ID_Field_TransactionsID','','',0,'','',NULL,0);
+-- the order's own columns that OrdersOfTransfers.GetProperties reads from its view (the cost centres from and to, status), its linked operations as upgrader 21
+-- declares them, and the columns its list pastes and imports (FormOrdersOfTransfers)
+UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],char(10)||'FROM [OA_Transactions]',',
+        (SELECT [R].[Name] FROM [OA_CostCentre] AS [R] WHERE [R].[OA_CostCentreID]=[OA_Transactions].[OA_CostCentreID]) AS [Cost centre from],
+        (SELECT [R].[Name] FROM [OA_CostCentre] AS [R] WHERE [R].[OA_CostCentreID]=[OA_Transactions].[ToOA_CostCentreID]) AS [Cost centre to],
+        (SELECT [R].[Name] FROM [OA_Status] AS [R] WHERE [R].[OA_StatusID]=[OA_Transactions].[OA_StatusID]) AS [Status],
+        (SELECT COUNT(*) FROM [OA_TransactionLinks] AS [R] WHERE [R].[OA_TransactionsID]=[OA_Transactions].[OA_TransactionsID] GROUP BY [R].[OA_TransactionsID]) AS [Linked operations],
+        [OA_Transactions].[DocumentDate] AS [Document date],
+        [OA_Transactions].[DocumentNumber] AS [Document number],
+        (SELECT [R].[Description] FROM [OA_SalePriceTypes] AS [R] WHERE [R].[OA_SalePriceTypesID]=[OA_Transactions].[OA_SalePriceTypesID]) AS [Price type]'||char(10)||'FROM [OA_Transactions]') WHERE [ViewName]='ViewOA_OrdersOfTransfers';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Cost centre from' AS [Description],'OA_CostCentreID' AS [Field],'Name' AS [RelatedField],'OA_CostCentre' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Cost centre to','ToOA_CostCentreID','Name','OA_CostCentre',0,'' UNION ALL
+ SELECT 3,'Status','OA_StatusID','Name','OA_Status',0,'' UNION ALL
+ SELECT 4,'Linked operations','[OA_Links].[Linked operations]','','(SELECT [OA_TransactionsID],COUNT(*) AS [Linked operations] FROM [OA_TransactionLinks] WHERE [OA_TransactionsID] IS NOT NULL GROUP BY [OA_TransactionsID]) AS [OA_Links]',1,'[OA_Links].[OA_TransactionsID]=[OA_Transactions].[OA_TransactionsID]' UNION ALL
+ SELECT 5,'Document date','DocumentDate','','',0,'' UNION ALL
+ SELECT 6,'Document number','DocumentNumber','','',0,'' UNION ALL
+ SELECT 7,'Price type','OA_SalePriceTypesID','Description','OA_SalePriceTypes',0,'') AS [X]
+WHERE [ViewName]='ViewOA_OrdersOfTransfers';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (92,'OA_Transactions','ViewOA_OrdersToSupplyers','ViewOA_OrdersToSupplyers','SELECT [OA_TransactionsID],[OA_StatusID],[SupplierAddressID],[ReceiverAddressID],[OA_IncomeAccountForZeroVATID],[OA_IncomeAccountForUntaxedID],[OA_IncomeAccountForFreeSupplyID],[RS_TaxDocument_ID],[RS_TaxDocument_Number],[OA_ManufacturingPlanningOrderID],[OA_EntriesIDProduct],[OA_NonOperatingProfitAccountID],[OA_ProfitTaxPayableAccountID],[ProfitTaxRate],[OA_CorrespondentExpenseAccountID],[OrderNumber],[DeliveryDate],[RegistrationCountryCode],[CountryCode],[City],[ReportingValue],[OwnerVATType],[DebitorCreditorVATType],[SupplierCode],[Comment],[OA_IncomeTaxAccountID],[OA_IncomeTaxExpenseAccountID],[OA_AccumulatedPensionAccountID],[OA_AccumulatedPensionExpenseAccountID],[DocumentComment],[TransactionDate],[ExpenseSharingType],[Memorial],[CashierID],[OA_AccountsID],[OA_ExpenseAccountForFreeSupplyID],[OA_ParentAccountOfSupplierID],[OA_PurchasedItemReturnAccountID],[OA_PayedExciseAccountsID],[ReturnToSupplierOperationsSupplierAddressID],[OA_ParentAReturnToSupplierOperationsReceiverAddressesIDccountOfSupplierID],[ReturnToSupplierOperationsReceiverAddressesID],[DueDate],[OA_ManagerialEntriesIDCommitment],[OA_CostUnitIDApprovedBudget],[OA_CostUnitID],[OA_SalePriceTypesID],[OA_PurchasePlanID],[OA_AgreementsID],[OA_OwnerBankAccountsIDReceiver],[OA_BudgetID],[BudgetTransactionType],[OA_ParentAccountForBuyerID],[OA_IncomeAccountForEqualizeID],[OA_ReturnedGoodLossAccountID],[OA_PayedVATAccountID],[OA_PayedExciseAccountID],[ReturnFromCustomerOperationsSupplierAddressID],[ReturnFromCustomerOperationsReceiverAddressID],[OA_EmployeeID],[AddvanceAccountNumber],[AddvanceAmount],[RecievedAmount],[OrderDate],[DateFrom],[DateTo],[Destination],[OA_TransactionTypesID],[DocumentDate],[IsStartBalance],[NumericDocumentNumber],[DocumentNumber],[OA_CostCentreID],[ToOA_CostCentreID],[Amount],[CreateDate],[LastUpdateDate],[OA_DepartmentsID],[OA_UsersID],[Supplier],[OA_ParentForBuyerAccountsID],[OA_IncomesAccountForSupplyID],[Rate],[OA_ExpenseForWriteOffAccountsID],[IsRateFixed],[OA_PayableVATAccountsID],[OA_PayableExciseAccountsID],[OA_ExpenseAccountForFixedAssetWriteOffID],[OA_CurrenciesID],[VAT],[Excise],[DocumentalConfirm],[Delay],[HasEntries],[PayerID],[Payer],[PayerCode],[PayerBankID],[PayerBankCode],[PayerBankName],[PayerBankAccount],[TaxPayerCode],[TaxPayerName],[ReceiverID],[Receiver],[ReceiverCode],[ReceiverBankID],[ReceiverBankCode],[ReceiverBankName],[ReceiverBankAccount],[TreasuryCode],[AdditionalInfo],[BankAccountsID],[ReceiverParentAccountsID],[OA_CashflowCategoriesID],[PurposeCode],[TransactionReceiverCashAccountInRegisterCurrencyID],[TransactionReceiverCashAccountInOtherCurrencyID],[Document],[DateAndPlace],[RS_VAT_ID],[RS_Waybill_ID],[BuyerID],[ReceiverAddress],[SupplierAddress],[RS_Waybill_Number],[RS_VAT_Number],[SellerID],[SupplierID],[RedistributableInvoiceExpense],[OA_ParentAccountForSellerID],[OA_ItemsID],[OA_StockUnitsID],[OA_ManufacturingExecutionOrderID],[Quantity],[SupplierBankID],[SupplierBankCode],[SupplierBankName],[SupplierBankAccount],[ReceiverName],[Name],[Number],[OA_DebitorCreditorID],[Code],[PayerAddress],[Currency],[ReceiverBankSWIFT],[IntermediateBankName],[IntermediateBankSWIFT],[IntermediateBankServiceType],[DebitAmountAccount],[DebitTransfersAccount],[CompanyManager],[ChiefAccountant],[ReceiverAccount],[IntermediateBankAddress],[AnalyticalAccountingCode],[GUID],[Equivalent],[Equivalent2],[Stock],[StockAvailable],[Rate2],[OM_Table_ID_Field_TransactionsID]
 FROM [OA_Transactions]
  WHERE [OA_Transactions].[OA_TransactionTypesID] IN (SELECT [OA_TransactionTypesID] FROM [OA_TransactionTypes] WHERE [GUID]=N''BCF7EFDB-4A3A-44AC-8387-738F9C3A86F9'')',0,'JaldaDor',0,1);
@@ -4429,6 +4784,40 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (92,162,0,0,161,'StockAvailable','StockAvailable','','',0,'','',NULL,0),
 (92,163,0,0,162,'Rate2','Rate2','','',0,'','',NULL,0),
 (92,164,0,0,163,'OM_Table_ID_Field_TransactionsID','OM_Table_ID_Field_TransactionsID','','',0,'','',NULL,0);
+-- the order's own columns that OrdersToSupplyers.GetProperties reads from its view (seller and supplier by code and name, cost centre, status),
+-- its linked operations as upgrader 21 declares them and the VAT types the list colours rows by, and the columns its list pastes and imports (FormOrdersToSupplyers)
+UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],char(10)||'FROM [OA_Transactions]',',
+        (SELECT [R].[Code] FROM [OA_DebitorCreditor] AS [R] WHERE [R].[OA_DebitorCreditorID]=[OA_Transactions].[SellerID]) AS [Seller code],
+        (SELECT [R].[Name] FROM [OA_DebitorCreditor] AS [R] WHERE [R].[OA_DebitorCreditorID]=[OA_Transactions].[SellerID]) AS [Seller],
+        (SELECT [R].[Code] FROM [OA_DebitorCreditor] AS [R] WHERE [R].[OA_DebitorCreditorID]=[OA_Transactions].[SupplierID]) AS [Supplier code],
+        (SELECT [R].[Name] FROM [OA_CostCentre] AS [R] WHERE [R].[OA_CostCentreID]=[OA_Transactions].[OA_CostCentreID]) AS [Cost centre],
+        (SELECT [R].[Name] FROM [OA_Status] AS [R] WHERE [R].[OA_StatusID]=[OA_Transactions].[OA_StatusID]) AS [Status],
+        (SELECT COUNT(*) FROM [OA_TransactionLinks] AS [R] WHERE [R].[OA_TransactionsID]=[OA_Transactions].[OA_TransactionsID] GROUP BY [R].[OA_TransactionsID]) AS [Linked operations],
+        [OA_Transactions].[OwnerVATType] AS [Owner VAT type],
+        [OA_Transactions].[DebitorCreditorVATType] AS [DebitorCreditor VAT type],
+        [OA_Transactions].[DocumentDate] AS [Document date],
+        [OA_Transactions].[DueDate] AS [Due date],
+        [OA_Transactions].[SupplierAddress] AS [Supplier address],
+        [OA_Transactions].[ReceiverAddress] AS [Receiver address],
+        [OA_Transactions].[DocumentNumber] AS [Document number],
+        [OA_Transactions].[IsRateFixed] AS [Is rate fixed]'||char(10)||'FROM [OA_Transactions]') WHERE [ViewName]='ViewOA_OrdersToSupplyers';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Seller code' AS [Description],'SellerID' AS [Field],'Code' AS [RelatedField],'OA_DebitorCreditor' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Seller','SellerID','Name','OA_DebitorCreditor',0,'' UNION ALL
+ SELECT 3,'Supplier code','SupplierID','Code','OA_DebitorCreditor',0,'' UNION ALL
+ SELECT 4,'Cost centre','OA_CostCentreID','Name','OA_CostCentre',0,'' UNION ALL
+ SELECT 5,'Status','OA_StatusID','Name','OA_Status',0,'' UNION ALL
+ SELECT 6,'Linked operations','[OA_Links].[Linked operations]','','(SELECT [OA_TransactionsID],COUNT(*) AS [Linked operations] FROM [OA_TransactionLinks] WHERE [OA_TransactionsID] IS NOT NULL GROUP BY [OA_TransactionsID]) AS [OA_Links]',1,'[OA_Links].[OA_TransactionsID]=[OA_Transactions].[OA_TransactionsID]' UNION ALL
+ SELECT 7,'Owner VAT type','OwnerVATType','','',0,'' UNION ALL
+ SELECT 8,'DebitorCreditor VAT type','DebitorCreditorVATType','','',0,'' UNION ALL
+ SELECT 9,'Document date','DocumentDate','','',0,'' UNION ALL
+ SELECT 10,'Due date','DueDate','','',0,'' UNION ALL
+ SELECT 11,'Supplier address','SupplierAddress','','',0,'' UNION ALL
+ SELECT 12,'Receiver address','ReceiverAddress','','',0,'' UNION ALL
+ SELECT 13,'Document number','DocumentNumber','','',0,'' UNION ALL
+ SELECT 14,'Is rate fixed','IsRateFixed','','',0,'') AS [X]
+WHERE [ViewName]='ViewOA_OrdersToSupplyers';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (93,'OA_EmployeeDepartment','ViewOA_OrganizationStructure','ViewOA_OrganizationStructure','SELECT [OA_EmployeeDepartmentID],[Comment],[Leaf],[Name],[ParentID],[Level]
 FROM [OA_EmployeeDepartment]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -7024,6 +7413,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (133,23,0,0,22,'Form name','FormName','','',0,'','',0,0),
 (133,24,0,0,23,'Macro','OA_MacrosID','','',0,'Name','OA_Macros',0,0),
 (133,25,0,0,24,'Macro type','OA_MacrosID','','',0,'MacroType','OA_Macros',0,0);
+-- the menu text under the name the task menu editor's parent drop-down filters, orders and reads by (FormTaskMenuUpdate)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [V].[MenuText] AS [Name]
+FROM (' || [ViewDeclaration] || ') AS [V]' WHERE [ViewName]='ViewOA_TaskMenu';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Name' AS [Description],'MenuText' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria]) AS [X]
+WHERE [ViewName]='ViewOA_TaskMenu';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (134,'OA_Entries','ViewOA_TransactionEntries','ViewOA_TransactionEntries','SELECT [OA_Entries].[OA_EntriesID] AS [OA_EntriesID],[OA_Entries].[Comment] AS [Comment],[OA_Entries].[OA_SalaryResultsID] AS [OA_SalaryResultsID],[OA_Entries].[RelatedOA_TransactionsID] AS [RelatedOA_TransactionsID],[OA_Entries].[BudgetTransactionDate] AS [BudgetTransactionDate],[OA_Entries].[OA_ManagerialEntriesIDCommitment] AS [OA_ManagerialEntriesIDCommitment],[OA_Entries].[OA_CostUnitIDApprovedBudget] AS [OA_CostUnitIDApprovedBudget],[OA_Entries].[OA_BudgetID] AS [OA_BudgetID],[OA_Entries].[OA_AgreementsID] AS [OA_AgreementsID],[OA_Entries].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Entries].[OA_AccountsID] AS [OA_AccountsID],[OA_Entries].[OA_TransactionsID] AS [OA_TransactionsID],[OA_Entries].[SequenceNumber] AS [SequenceNumber],[OA_Entries].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Entries].[MainEntryID] AS [MainEntryID],[OA_Entries].[InternalTurnOver] AS [InternalTurnOver],[OA_Entries].[TransferWithinCostCentreGroup] AS [TransferWithinCostCentreGroup],[OA_Entries].[RelatedOA_EntriesID] AS [RelatedOA_EntriesID],[OA_Entries].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Entries].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Entries].[IsReverseEntry] AS [IsReverseEntry],[OA_Entries].[TransactionDate] AS [TransactionDate],[OA_Entries].[Delay] AS [Delay],[OA_Entries].[DocumentalConfirm] AS [DocumentalConfirm],[OA_Entries].[DocumentNumber] AS [DocumentNumber],[OA_Entries].[Amount] AS [Amount],[OA_Entries].[OA_TransactionTypesID] AS [OA_TransactionTypesID],[OA_Entries].[Equivalent] AS [Equivalent],[OA_Entries].[Equivalent2] AS [Equivalent2],[OA_Entries].[WOB_RelatedDocNumber] AS [WOB_RelatedDocNumber],[OA_Entries].[Quantity] AS [Quantity],[OA_Entries].[Stock] AS [Stock],[OA_Entries].[StockRegisterRate] AS [StockRegisterRate],[OA_Entries].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Entries].[OA_CashflowCategoriesID] AS [OA_CashflowCategoriesID],[OA_Entries].[StockAvailable] AS [StockAvailable],[OA_Entries].[IsRateFixed] AS [IsRateFixed],[OA_Entries].[Rate] AS [Rate],[OA_Entries].[Rate2] AS [Rate2],[OA_Entries].[MainEntry] AS [MainEntry],[OA_Entries].[Memorial] AS [Memorial],[OA_Entries].[AmountCalculationType] AS [AmountCalculationType],[OA_Entries].[ActionInCaseDisbalance] AS [ActionInCaseDisbalance],[OA_Entries].[RelatedSequenceNumber] AS [RelatedSequenceNumber],[OA_Entries].[FieldBoolean] AS [FieldBoolean],[OA_Entries].[RelatedOA_TransactionsID] AS [Related OA_TransactionsID],
         [OA_Transactions1].[DocumentNumber] AS [Related document number],
         [OA_ManagerialEntries1].[OA_TransactionsID] AS [OA_TransactionsIDCommitment],
@@ -7966,6 +8363,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (142,2,0,0,1,'AccountsID1','AccountsID1','','',0,'','',NULL,0),
 (142,3,0,0,2,'AccountsID2','AccountsID2','','',0,'','',NULL,0),
 (142,4,0,0,3,'Note','Note','','',0,'','',NULL,0);
+-- the two accounts by number the trial balance categories' import reads (FormTrialBalanceCategories)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [OA_Accounts1].[Account] AS [Account1],
+        [OA_Accounts2].[Account] AS [Account2]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[V].[AccountsID1] LEFT JOIN [OA_Accounts] AS [OA_Accounts2] ON [OA_Accounts2].[OA_AccountsID]=[V].[AccountsID2]' WHERE [ViewName]='ViewOA_TrialBalanceCategories';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Account1' AS [Description],'AccountsID1' AS [Field],'Account' AS [RelatedField],'OA_Accounts' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Account2','AccountsID2','Account','OA_Accounts',0,'') AS [X]
+WHERE [ViewName]='ViewOA_TrialBalanceCategories';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (143,'OA_Users','ViewOA_Users','ViewOA_Users','SELECT [OA_UsersID],[ShowUser],[Question],[Answer],[NeedsChange],[OA_DepartmentsID],[UserName],[Disable],[Comment],[Password],[OA_Users].[ShowUser] AS [Show User name in users list]
 FROM [OA_Users]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -8392,6 +8799,22 @@ LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentre
 LEFT JOIN [OA_CostUnit] AS [OA_CostUnit1] ON [OA_CostUnit1].[OA_CostUnitID]=[OA_ManagerialEntries].[OA_CostUnitID]' WHERE [ViewName]='ViewOA_AcceptOperationItems';
 UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],'AS [Item type]'||char(10)||'FROM ','AS [Item type],[OA_StockUnits3].[Unit] AS [Unit]'||char(10)||'FROM [OA_StockUnits] AS [OA_StockUnits3] RIGHT JOIN (')
     ||') ON [OA_StockUnits3].[OA_StockUnitsID]=[OA_Items].[OA_StockUnitsID]' WHERE [ViewName]='ViewOA_Items';
+-- the register parent account, the group and the cost unit by code and name the items' import reads (FormItems)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [OA_Accounts1].[Account] AS [Register parent account],
+        [OA_ItemGroup2].[Name] AS [Group],
+        [OA_ItemGroup2].[Code] AS [Item group code],
+        [OA_CostUnit3].[Name] AS [Cost unit],
+        [OA_CostUnit3].[Code] AS [Cost unit code]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[V].[OA_AccountsID] LEFT JOIN [OA_ItemGroup] AS [OA_ItemGroup2] ON [OA_ItemGroup2].[OA_ItemGroupID]=[V].[OA_ItemGroupID] LEFT JOIN [OA_CostUnit] AS [OA_CostUnit3] ON [OA_CostUnit3].[OA_CostUnitID]=[V].[OA_CostUnitID]' WHERE [ViewName]='ViewOA_Items';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Register parent account' AS [Description],'OA_AccountsID' AS [Field],'Account' AS [RelatedField],'OA_Accounts' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Group','OA_ItemGroupID','Name','OA_ItemGroup',0,'' UNION ALL
+ SELECT 3,'Item group code','OA_ItemGroupID','Code','OA_ItemGroup',0,'' UNION ALL
+ SELECT 4,'Cost unit','OA_CostUnitID','Name','OA_CostUnit',0,'' UNION ALL
+ SELECT 5,'Cost unit code','OA_CostUnitID','Code','OA_CostUnit',0,'') AS [X]
+WHERE [ViewName]='ViewOA_Items';
 UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],'[OA_ManufacturingDesignBOM].[OA_ItemsID] AS [OA_ItemsID],','[OA_ManufacturingDesignBOM].[OA_ItemsID] AS [OA_ItemsID],[OA_ManufacturingDesignBOM].[OA_ManufacturingDesignID] AS [OA_ManufacturingDesignID],') WHERE [ViewName]='ViewOA_ManufacturingDesignBOM';
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
 (64,4,0,0,3,'OA_TransactionsID','OA_TransactionsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
@@ -8837,6 +9260,18 @@ VALUES
 (0,23,0,0,22,'Stock register rate','StockRegisterRate','','',0,'','',NULL,0,0,0,0,0,0,'',''),
 (0,24,0,0,23,'Is rate fixed','IsRateFixed','','',0,'','',NULL,0,0,0,0,0,0,'','');
 UPDATE [OA_ViewFields] SET [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewAllStartBalances') WHERE [OA_ViewsID]=0;
+-- the cost centre, cost unit and account name the start balances' export orders and fills by (StartBalances) and the list reads (FormAllStartBalances)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [OA_CostCentre1].[Name] AS [Cost centre],
+        [OA_CostUnit2].[Name] AS [Cost unit],
+        [OA_Accounts3].[Name] AS [Account name]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[V].[OA_CostCentreID] LEFT JOIN [OA_CostUnit] AS [OA_CostUnit2] ON [OA_CostUnit2].[OA_CostUnitID]=[V].[OA_CostUnitID] LEFT JOIN [OA_Accounts] AS [OA_Accounts3] ON [OA_Accounts3].[OA_AccountsID]=[V].[OA_AccountsID]' WHERE [ViewName]='ViewAllStartBalances';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Cost centre' AS [Description],'OA_CostCentreID' AS [Field],'Name' AS [RelatedField],'OA_CostCentre' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Cost unit','OA_CostUnitID','Name','OA_CostUnit',0,'' UNION ALL
+ SELECT 3,'Account name','OA_AccountsID','Name','OA_Accounts',0,'') AS [X]
+WHERE [ViewName]='ViewAllStartBalances';
 -- the payments analysis (PaymentAnalize adds its WHERE on [OA_Accounts1] and [OA_TransactionTypes1]): the debtors' entries with their document's date, due date and number, the columns it fills
 INSERT INTO [OA_Views] ([TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES ('OA_Transactions','ViewPaymentAnalize','ViewPaymentAnalize','SELECT [OA_Entries].[OA_TransactionsID] AS [OA_TransactionsID],CAST(NULL AS int) AS [ID],CAST(NULL AS int) AS [ParentID],CAST(NULL AS int) AS [Level],[OA_Transactions1].[TransactionDate] AS [Transaction date],[OA_Transactions1].[DueDate] AS [Due date],[OA_Transactions1].[DocumentNumber] AS [DocumentNumber],[OA_Entries].[SequenceNumber] AS [SequenceNumber],[OA_Entries].[OA_AccountsID] AS [OA_AccountsID],[OA_Accounts1].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Entries].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Currencies1].[Currency] AS [Currency],[OA_Entries].[Amount] AS [Amount],[OA_Entries].[Equivalent] AS [Equivalent],[OA_Entries].[Equivalent2] AS [Equivalent2],CAST(NULL AS float) AS [Paid amount],CAST(NULL AS float) AS [Amount to be paid],CAST(NULL AS int) AS [Days overdue]
 FROM [OA_Entries] LEFT JOIN [OA_Transactions] AS [OA_Transactions1] ON [OA_Transactions1].[OA_TransactionsID]=[OA_Entries].[OA_TransactionsID]
@@ -8885,6 +9320,16 @@ VALUES
 (0,14,0,0,13,'IsRoot','CAST(NULL AS bit)','','',0,'','',NULL,0,0,1,0,0,0,'',''),
 (0,15,0,0,14,'HasResult','CAST(NULL AS bit)','','',0,'','',NULL,0,0,1,0,0,0,'','');
 UPDATE [OA_ViewFields] SET [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewChessReport') WHERE [OA_ViewsID]=0;
+-- the account's item type, person, colour and write-off method the chess report's grid colours its rows by (FormChessReport),
+-- before IsRoot and HasResult, as ChessReport counts its own columns from the one after HasResult
+UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],',CAST(NULL AS bit) AS [IsRoot]',',[OA_Items2].[ItemType] AS [Item type],[OA_DebitorCreditor2].[IsPerson] AS [Is person],[OA_Accounts].[BackColor] AS [Account back color],[OA_Accounts].[WriteOffMethod] AS [WriteOff method],CAST(NULL AS bit) AS [IsRoot]') || ' LEFT JOIN [OA_Items] AS [OA_Items2] ON [OA_Items2].[OA_ItemsID]=[OA_Accounts].[OA_ItemsID] LEFT JOIN [OA_DebitorCreditor] AS [OA_DebitorCreditor2] ON [OA_DebitorCreditor2].[OA_DebitorCreditorID]=[OA_Accounts].[OA_DebitorCreditorID]' WHERE [ViewName]='ViewChessReport';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Item type' AS [Description],'OA_ItemsID' AS [Field],'ItemType' AS [RelatedField],'OA_Items' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Is person','OA_DebitorCreditorID','IsPerson','OA_DebitorCreditor',0,'' UNION ALL
+ SELECT 3,'Account back color','OA_AccountsID','BackColor','OA_Accounts',0,'' UNION ALL
+ SELECT 4,'WriteOff method','OA_AccountsID','WriteOffMethod','OA_Accounts',0,'') AS [X]
+WHERE [ViewName]='ViewChessReport';
 -- Web API reads and saves (issue 24)
 -- the owner's addresses, phones and bank accounts as Owner and its controller read and write them: the sequence number the saved rows are paired by,
 -- the address's comment and owner, the bank's code and name, the related account's number and name, the currency (SetOA_BanksID, SetOA_AccountsID, SetOA_CurrenciesID)
@@ -8919,6 +9364,40 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[Field],[Field],'','',0,'','',NULL,0,0,0,0,0,0,'','' FROM [OA_Views],
 (SELECT 1 AS [N],'City' AS [Field] UNION ALL SELECT 2,'Register parent account')
 WHERE [ViewName] IN ('ViewOA_Person','ViewOA_Organizations');
+-- the person's columns its import reads (FormPerson)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [V].[BirthDay] AS [Birth day],
+        [V].[IsForeigner] AS [Is foreigner],
+        [V].[IncomeTax] AS [Income tax],
+        [V].[AccumulatedPension] AS [Accumulated pension],
+        [V].[IncomeTaxRate] AS [Income tax rate]
+FROM (' || [ViewDeclaration] || ') AS [V]' WHERE [ViewName]='ViewOA_Person';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Birth day' AS [Description],'BirthDay' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Is foreigner','IsForeigner','','',0,'' UNION ALL
+ SELECT 3,'Income tax','IncomeTax','','',0,'' UNION ALL
+ SELECT 4,'Accumulated pension','AccumulatedPension','','',0,'' UNION ALL
+ SELECT 5,'Income tax rate','IncomeTaxRate','','',0,'') AS [X]
+WHERE [ViewName]='ViewOA_Person';
+-- the organisation's columns its import reads (FormOrganizations)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [V].[Code] AS [Identification code],
+        [V].[SWIFT_Code] AS [SWIFT code],
+        [V].[FirstPerson] AS [First person],
+        [V].[SecondPerson] AS [Second person],
+        [V].[TreasuryCode] AS [Treasury code],
+        [V].[IsForeigner] AS [Is foreigner]
+FROM (' || [ViewDeclaration] || ') AS [V]' WHERE [ViewName]='ViewOA_Organizations';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Identification code' AS [Description],'Code' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'SWIFT code','SWIFT_Code','','',0,'' UNION ALL
+ SELECT 3,'First person','FirstPerson','','',0,'' UNION ALL
+ SELECT 4,'Second person','SecondPerson','','',0,'' UNION ALL
+ SELECT 5,'Treasury code','TreasuryCode','','',0,'' UNION ALL
+ SELECT 6,'Is foreigner','IsForeigner','','',0,'') AS [X]
+WHERE [ViewName]='ViewOA_Organizations';
 -- whether a debitor/creditor is a person, as the Debitor/Creditors list reads it to open the person's or the organisation's screen (FormDebitorCreditors CallFormUpdate);
 -- its fields with their related tables, as the balances and turnover build the view from them (ConstructSQLForView)
 UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[V].[IsPerson] AS [Is person]
@@ -8926,6 +9405,32 @@ FROM (' || [ViewDeclaration] || ') AS [V]' WHERE [ViewName]='ViewOA_DebitorCredi
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
 SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,0,0,0,0,'','' FROM [OA_Views],
 (SELECT 1 AS [N],'City' AS [Description],'OA_CityID' AS [Field],'Name' AS [RelatedField],'OA_City' AS [RelatedTable] UNION ALL SELECT 2,'Register parent account','OA_AccountsID','Account','OA_Accounts' UNION ALL SELECT 3,'Is person','IsPerson','','') AS [X]
+WHERE [ViewName]='ViewOA_DebitorCreditors';
+-- the person's and organisation's columns the debitor/creditors' import reads (FormDebitorCreditors)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [V].[BirthDay] AS [Birth day],
+        [V].[ClockNumber] AS [Clock number],
+        [V].[SWIFT_Code] AS [SWIFT code],
+        [V].[FirstPerson] AS [First person],
+        [V].[SecondPerson] AS [Second person],
+        [V].[TreasuryCode] AS [Treasury code],
+        [V].[IsForeigner] AS [Is foreigner],
+        [V].[IncomeTax] AS [Income tax],
+        [V].[AccumulatedPension] AS [Accumulated pension],
+        [V].[IncomeTaxRate] AS [Income tax rate]
+FROM (' || [ViewDeclaration] || ') AS [V]' WHERE [ViewName]='ViewOA_DebitorCreditors';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Birth day' AS [Description],'BirthDay' AS [Field],'' AS [RelatedField],'' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Clock number','ClockNumber','','',0,'' UNION ALL
+ SELECT 3,'SWIFT code','SWIFT_Code','','',0,'' UNION ALL
+ SELECT 4,'First person','FirstPerson','','',0,'' UNION ALL
+ SELECT 5,'Second person','SecondPerson','','',0,'' UNION ALL
+ SELECT 6,'Treasury code','TreasuryCode','','',0,'' UNION ALL
+ SELECT 7,'Is foreigner','IsForeigner','','',0,'' UNION ALL
+ SELECT 8,'Income tax','IncomeTax','','',0,'' UNION ALL
+ SELECT 9,'Accumulated pension','AccumulatedPension','','',0,'' UNION ALL
+ SELECT 10,'Income tax rate','IncomeTaxRate','','',0,'') AS [X]
 WHERE [ViewName]='ViewOA_DebitorCreditors';
 -- a document's entries with the account of the main entry they correspond to, as the document controllers read them (CorrOA_AccountsID, Correspondent account)
 UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,[OA_Entries1].[OA_AccountsID] AS [CorrOA_AccountsID],[OA_Accounts1].[Account] AS [Correspondent account]
@@ -8982,3 +9487,10 @@ VALUES
 (0,11,0,0,10,'Commitment cost unit','OA_CostUnitIDCommitment','','',0,'Name','OA_CostUnit',NULL,0,0,0,0,0,0,'',''),
 (0,12,0,0,11,'Amount','Amount','','',0,'','',NULL,0,0,0,0,0,0,'','');
 UPDATE [OA_ViewFields] SET [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewOA_BudgetTransactionEntries') WHERE [OA_ViewsID]=0;
+-- the approved budget's document number its import names (ClassBudgetTransactionstImport)
+UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],char(10)||'FROM [OA_ManagerialEntries]',',
+        (SELECT [R].[DocumentNumber] FROM [OA_Transactions] AS [R] WHERE [R].[OA_TransactionsID]=[OA_ManagerialEntries].[OA_TransactionsIDApprovedBudget]) AS [Approved budget document number]'||char(10)||'FROM [OA_ManagerialEntries]') WHERE [ViewName]='ViewOA_BudgetTransactionEntries';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Approved budget document number' AS [Description],'OA_TransactionsIDApprovedBudget' AS [Field],'DocumentNumber' AS [RelatedField],'OA_Transactions' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria]) AS [X]
+WHERE [ViewName]='ViewOA_BudgetTransactionEntries';

@@ -136,6 +136,47 @@ namespace Tests
             new[] { "ViewOA_Employee", "Valid from", "Fired date", "Identity number", "Legal name", "Birth day", "Clock number", "Address", "Phone", "Department", "Position title", "Nominal wage",
                 "ID card number", "ID card date", "ID card issued by", "OA_BanksID", "Bank account", "Bank code", "Bank name", "Cost centre", "Cost unit", "Cost unit code" }, // Employee
             new[] { "ViewOA_Person", "Identity number", "Clock number" }, // the person lookups of FormEmployeeUpdate, FormInventoryOperationUpdate, FormDocumentsUpdate
+            new[] { "ViewOA_InventoryOperations", "Documental confirm", "Cost centre", "Status", "Price type", "Parent account for a buyer", "Incomes account for supply",
+                "Non-operating profit account", "Profit tax payable account", "Correspondent expense account", "Incomes account for zero VAT supply", "Incomes account for untaxed supply",
+                "Expense account for item write off", "Expense account for fixed asset write off", "Payable VAT account", "Payable excise account", "Owner VAT type",
+                "DebitorCreditor VAT type", "Document date", "Document number", "Profit tax rate", "Has entries", "Order date", "Order number" }, // InventoryOperation, FormInventoryOperations
+            new[] { "ViewOA_OrdersFromByuers", "Buyer code", "Buyer name", "OA_DebitorCreditorGroupID", "Receiver code", "Receiver name", "Cost centre", "Status", "Price type",
+                "Linked operations", "Owner VAT type", "DebitorCreditor VAT type", "Document date", "Due date", "Supplier address", "Document number", "Receiver address", "Is rate fixed" }, // OrdersFromByuers, FormOrdersFromByuers
+            new[] { "ViewOA_OrdersToSupplyers", "Seller code", "Seller", "Supplier code", "Cost centre", "Status", "Linked operations", "Owner VAT type", "DebitorCreditor VAT type",
+                "Document date", "Due date", "Supplier address", "Receiver address", "Document number", "Is rate fixed" }, // OrdersToSupplyers, FormOrdersToSupplyers
+            new[] { "ViewOA_OrdersOfTransfers", "Cost centre from", "Cost centre to", "Status", "Linked operations", "Document date", "Document number", "Price type" }, // OrdersOfTransfers, FormOrdersOfTransfers
+            new[] { "ViewOA_BankTransfers", "Payer code", "Payer bank code", "Payer bank account", "Tax payer code", "Receiver code", "Receiver bank code", "Receiver bank account",
+                "Treasury code", "Additional information", "Document date", "Document number", "Bank account", "Receiver parent account", "Cost centre", "Has entries", "Status" }, // FormBankTransfers
+            new[] { "ViewOA_BankTransferForeign", "Payer bank code", "Receiver bank code", "Receiver bank account", "Receiver bank SWIFT", "Intermediate bank name",
+                "Intermediate bank SWIFT", "Intermediate bank service type", "Debit amount account", "Debit transfers account", "Document date", "Document number", "Bank account",
+                "Receiver parent account", "Cost centre", "Has entries", "Status" }, // FormBankTransferForeign
+            new[] { "ViewOA_BudgetTransaction", "Budget transaction type", "Document date", "Document number" }, // FormBudgetTransactions, ClassBudgetTransactionstImport
+            new[] { "ViewOA_BudgetTransactionEntries", "Approved budget document number" }, // ClassBudgetTransactionstImport
+            new[] { "ViewOA_ManufacturingExecutionOrder", "Document number", "Work in process account" }, // FormManufacturingExecutionOrder, FormManufacturingExecutions
+            new[] { "ViewOA_ManufacturingPlanningOrder", "Document number", "Orderer code" }, // FormManufacturingPlanningOrder, FormManufacturingExecutions
+            new[] { "ViewOA_Agreements", "Name of purchase object", "Additional information", "Purchase type", "Term of validity from", "Term of validity to", "Purpose/Date" }, // ClassAgreementsImport
+            new[] { "ViewOA_Accounts", "Parent account", "Enable Minus Stock Balance" }, // FormAccounts
+            new[] { "ViewOA_CostCentre", "Parent Cost Centre" }, // FormCostCentre
+            new[] { "ViewOA_CostUnit", "Parent Cost Unit" }, // FormCostUnit
+            new[] { "ViewOA_CashflowCategories", "Parent Abridgment", "Alternative comment" }, // FormCashflowCategories
+            new[] { "ViewOA_CashFlowAccounts", "Account", "Not money account" }, // FormCashflowAccounts
+            new[] { "ViewOA_DifferentChartOfAccounts", "Parent account" }, // FormDifferentChartOfAccounts
+            new[] { "ViewOA_DifferentChartOfAccountsRelatedAccounts", "Account" }, // FormDifferentChartOfAccounts
+            new[] { "ViewOA_Documents", "Term of validity from", "Term of validity to" }, // FormDocuments
+            new[] { "ViewOA_DebitorCreditors", "Birth day", "Clock number", "SWIFT code", "First person", "Second person", "Treasury code", "Is foreigner", "Income tax",
+                "Accumulated pension", "Income tax rate" }, // FormDebitorCreditors
+            new[] { "ViewOA_Organizations", "Identification code", "SWIFT code", "First person", "Second person", "Treasury code", "Is foreigner" }, // FormOrganizations
+            new[] { "ViewOA_Person", "Birth day", "Is foreigner", "Income tax", "Accumulated pension", "Income tax rate" }, // FormPerson
+            new[] { "ViewOA_EmploymentHistory", "Employment start date", "Employment end date" }, // DebitorCreditor, FormDebitorCreditors, FormPerson
+            new[] { "ViewOA_Budget", "Diapazon start date", "Diapazon end date" }, // FormBudget
+            new[] { "ViewOA_BankTransfersTreasuryCodes", "Back taxation" }, // FormBankTransfersTreasuryCodes
+            new[] { "ViewOA_Macros", "Parent Macros" }, // FormMacros
+            new[] { "ViewOA_Items", "Register parent account", "Group", "Item group code", "Cost unit", "Cost unit code" }, // FormItems
+            new[] { "ViewOA_Log", "Record ID", "Table name" }, // JaldaDorTools
+            new[] { "ViewAllStartBalances", "Cost centre", "Cost unit", "Account name" }, // StartBalances, FormAllStartBalances
+            new[] { "ViewOA_TaskMenu", "Name" }, // FormTaskMenuUpdate
+            new[] { "ViewOA_TrialBalanceCategories", "Account1", "Account2" }, // FormTrialBalanceCategories
+            new[] { "ViewChessReport", "Item type", "Is person", "Account back color", "WriteOff method" }, // FormChessReport
         };
 
         [Fact]
