@@ -589,7 +589,8 @@ CREATE TABLE [OA_ItemStockUnits] (
     [StockRegisterRate] numeric(38, 8) NULL,
     [Measure] numeric(38, 8) NULL,
     [RelatedUnitQuantity] numeric(38, 8) NULL,
-    [Unit] nvarchar(255) COLLATE NOCASE NULL
+    [Unit] nvarchar(255) COLLATE NOCASE NULL,
+    [SequenceNumber] int NULL
 );
 CREATE TABLE [OA_Items] (
     [OA_ItemsID] INTEGER PRIMARY KEY AUTOINCREMENT,

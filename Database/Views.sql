@@ -2300,6 +2300,18 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (35,5,0,0,4,'OA_StockUnitsID','OA_StockUnitsID','','',0,'','',NULL,0),
 (35,6,0,0,5,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0),
 (35,7,0,0,6,'Quantity','Quantity','','',0,'','',NULL,0);
+-- the product's code, name and unit the cost driver's products grid sets and reads (CostDriver)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [OA_Items1].[Code] AS [Code],
+        [OA_Items1].[Name] AS [Product name],
+        [OA_StockUnits2].[Unit] AS [Unit]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[V].[OA_ItemsID] LEFT JOIN [OA_StockUnits] AS [OA_StockUnits2] ON [OA_StockUnits2].[OA_StockUnitsID]=[V].[OA_StockUnitsID]' WHERE [ViewName]='ViewOA_CostDriverProducts';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Code' AS [Description],'OA_ItemsID' AS [Field],'Code' AS [RelatedField],'OA_Items' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Product name','OA_ItemsID','Name','OA_Items',0,'' UNION ALL
+ SELECT 3,'Unit','OA_StockUnitsID','Unit','OA_StockUnits',0,'') AS [X]
+WHERE [ViewName]='ViewOA_CostDriverProducts';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (36,'OA_CostUnit','ViewOA_CostUnit','ViewOA_CostUnit','SELECT [OA_CostUnit].[OA_CostUnitID] AS [OA_CostUnitID],[OA_CostUnit].[FieldDouble] AS [FieldDouble],[OA_CostUnit].[FieldBoolean] AS [FieldBoolean],[OA_CostUnit].[Code] AS [Code],[OA_CostUnit].[Name] AS [Name],[OA_CostUnit].[Comment] AS [Comment],[OA_CostUnit].[ParentID] AS [ParentID],[OA_CostUnit].[OA_TransactionsID] AS [OA_TransactionsID],[OA_CostUnit].[Level] AS [Level],[OA_CostUnit].[Leaf] AS [Leaf],
         [OA_CostUnit1].[Code] AS [Parent Code]
 FROM [OA_CostUnit] AS [OA_CostUnit1] RIGHT JOIN [OA_CostUnit]
@@ -3250,6 +3262,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (67,2,0,0,1,'OA_CostCentreLocationsID','OA_CostCentreLocationsID','','',0,'','',NULL,0),
 (67,3,0,0,2,'OA_ItemsID','OA_ItemsID','','',0,'','',NULL,0),
 (67,4,0,0,3,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0);
+-- the location and its cost centre the item's and fixed asset's locations grids set and read (Item, FormItemsUpdate, FormFixedAssetsUpdate)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [OA_CostCentreLocations1].[Location] AS [Location],
+        (SELECT [C].[Name] FROM [OA_CostCentreLocations] AS [L] JOIN [OA_CostCentre] AS [C] ON [C].[OA_CostCentreID]=[L].[OA_CostCentreID] WHERE [L].[OA_CostCentreLocationsID]=[V].[OA_CostCentreLocationsID]) AS [Cost centre]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_CostCentreLocations] AS [OA_CostCentreLocations1] ON [OA_CostCentreLocations1].[OA_CostCentreLocationsID]=[V].[OA_CostCentreLocationsID]' WHERE [ViewName]='ViewOA_ItemLocations';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Location' AS [Description],'OA_CostCentreLocationsID' AS [Field],'Location' AS [RelatedField],'OA_CostCentreLocations' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Cost centre','(SELECT [C].[Name] FROM [OA_CostCentreLocations] AS [L] JOIN [OA_CostCentre] AS [C] ON [C].[OA_CostCentreID]=[L].[OA_CostCentreID] WHERE [L].[OA_CostCentreLocationsID]=[OA_ItemLocations].[OA_CostCentreLocationsID])','','',1,'') AS [X]
+WHERE [ViewName]='ViewOA_ItemLocations';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (68,'OA_ItemMinimumStock','ViewOA_ItemMinimumStock','ViewOA_ItemMinimumStock','SELECT [OA_ItemMinimumStockID],[OA_ItemsID],[OA_CostCentreID],[MinimumStock],[SequenceNumber]
 FROM [OA_ItemMinimumStock]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -3278,7 +3300,17 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (70,4,0,0,3,'OA_ItemsID','OA_ItemsID','','',0,'','',NULL,0),
 (70,5,0,0,4,'Transmetted','Transmetted','','',0,'','',NULL,0),
 (70,6,0,0,5,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (71,'OA_ItemStockUnits','ViewOA_ItemStockUnits','ViewOA_ItemStockUnits','SELECT [OA_ItemStockUnitsID],[OA_ItemsID],[RelatedOA_StockUnitsID],[StockRegisterRate],[Measure],[RelatedUnitQuantity],[Unit]
+-- the cost centre and the responsible person by name the item's responsible persons grid sets and reads (Item, FormItemsUpdate)
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [OA_CostCentre1].[Name] AS [Cost centre],
+        [OA_DebitorCreditor2].[Name] AS [Responsible person]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[V].[OA_CostCentreID] LEFT JOIN [OA_DebitorCreditor] AS [OA_DebitorCreditor2] ON [OA_DebitorCreditor2].[OA_DebitorCreditorID]=[V].[OA_DebitorCreditorID]' WHERE [ViewName]='ViewOA_ItemResponsiblePerson';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Cost centre' AS [Description],'OA_CostCentreID' AS [Field],'Name' AS [RelatedField],'OA_CostCentre' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Responsible person','OA_DebitorCreditorID','Name','OA_DebitorCreditor',0,'') AS [X]
+WHERE [ViewName]='ViewOA_ItemResponsiblePerson';
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (71,'OA_ItemStockUnits','ViewOA_ItemStockUnits','ViewOA_ItemStockUnits','SELECT [OA_ItemStockUnitsID],[OA_ItemsID],[RelatedOA_StockUnitsID],[StockRegisterRate],[Measure],[RelatedUnitQuantity],[Unit],[SequenceNumber]
 FROM [OA_ItemStockUnits]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (71,1,0,0,0,'OA_ItemStockUnitsID','OA_ItemStockUnitsID','','',1,'','',NULL,0),
@@ -3287,7 +3319,23 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (71,4,0,0,3,'StockRegisterRate','StockRegisterRate','','',0,'','',NULL,0),
 (71,5,0,0,4,'Measure','Measure','','',0,'','',NULL,0),
 (71,6,0,0,5,'RelatedUnitQuantity','RelatedUnitQuantity','','',0,'','',NULL,0),
-(71,7,0,0,6,'Unit','Unit','','',0,'','',NULL,0);
+(71,7,0,0,6,'Unit','Unit','','',0,'','',NULL,0),
+(71,8,0,0,7,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0);
+-- the related unit by name, its quantity, the stock register rate and the item's code (hidden) the item's units grid sets and reads (Item, FormItemsUpdate, AccountBalances);
+-- ' ' and 'Register unit' stay out, as Item adds them to the rows itself
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
+        [OA_StockUnits1].[Unit] AS [Related unit],
+        [V].[RelatedUnitQuantity] AS [Related unit quantity],
+        [V].[StockRegisterRate] AS [Stock register rate],
+        [OA_Items2].[Code] AS [Code]
+FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_StockUnits] AS [OA_StockUnits1] ON [OA_StockUnits1].[OA_StockUnitsID]=[V].[RelatedOA_StockUnitsID] LEFT JOIN [OA_Items] AS [OA_Items2] ON [OA_Items2].[OA_ItemsID]=[V].[OA_ItemsID]' WHERE [ViewName]='ViewOA_ItemStockUnits';
+INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
+SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
+(SELECT 1 AS [N],'Related unit' AS [Description],'RelatedOA_StockUnitsID' AS [Field],'Unit' AS [RelatedField],'OA_StockUnits' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria] UNION ALL
+ SELECT 2,'Related unit quantity','RelatedUnitQuantity','','',0,'' UNION ALL
+ SELECT 3,'Stock register rate','StockRegisterRate','','',0,'' UNION ALL
+ SELECT 4,'Code','OA_ItemsID','Code','OA_Items',0,'') AS [X]
+WHERE [ViewName]='ViewOA_ItemStockUnits';
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (72,'OA_Items','ViewOA_Items','ViewOA_Items','SELECT [OA_Items].[OA_ItemsID] AS [OA_ItemsID],[OA_Items].[OA_CostUnitID] AS [OA_CostUnitID],[OA_Items].[OA_AccountsIDExpenseAccount] AS [OA_AccountsIDExpenseAccount],[OA_Items].[VATType] AS [VATType],[OA_Items].[OA_ManufacturersID] AS [OA_ManufacturersID],[OA_Items].[OA_CurrenciesID] AS [OA_CurrenciesID],[OA_Items].[OA_StockUnitsID_SaleUnit] AS [OA_StockUnitsID_SaleUnit],[OA_Items].[CodeContainsWeight] AS [CodeContainsWeight],[OA_Items].[DateOfExpiration] AS [DateOfExpiration],[OA_Items].[FieldCurrency] AS [FieldCurrency],[OA_Items].[FieldInt] AS [FieldInt],[OA_Items].[CodeContainsQuantity] AS [CodeContainsQuantity],[OA_Items].[DepreciationAccrueMethod2] AS [DepreciationAccrueMethod2],[OA_Items].[BalanceCost2] AS [BalanceCost2],[OA_Items].[LiquidationValue2] AS [LiquidationValue2],[OA_Items].[ServiceLife2] AS [ServiceLife2],[OA_Items].[ProductionQuantityServiceLife2] AS [ProductionQuantityServiceLife2],[OA_Items].[ProductionQuantityChargingPeriod2] AS [ProductionQuantityChargingPeriod2],[OA_Items].[RemainedMonthsQuantityServiceLife2] AS [RemainedMonthsQuantityServiceLife2],[OA_Items].[YearDepreciationCoefficient2] AS [YearDepreciationCoefficient2],[OA_Items].[ChargingMonthsQuantity2] AS [ChargingMonthsQuantity2],[OA_Items].[DepreciationCost2] AS [DepreciationCost2],[OA_Items].[DepreciationAccrueAmount2] AS [DepreciationAccrueAmount2],[OA_Items].[BalanceCostRevaluationAmount2] AS [BalanceCostRevaluationAmount2],[OA_Items].[TotalWear2] AS [TotalWear2],[OA_Items].[TotalWearRevaluationAmount2] AS [TotalWearRevaluationAmount2],[OA_Items].[OA_CostCentreID2] AS [OA_CostCentreID2],[OA_Items].[ExciseRate] AS [ExciseRate],[OA_Items].[OA_StockUnitsID_ExciseUnit] AS [OA_StockUnitsID_ExciseUnit],[OA_Items].[HasDoubleRegisterUnit] AS [HasDoubleRegisterUnit],[OA_Items].[PriceIncreasePercentage] AS [PriceIncreasePercentage],[OA_Items].[Code] AS [Code],[OA_Items].[Name] AS [Name],[OA_Items].[CloseDate] AS [CloseDate],[OA_Items].[ItemType] AS [ItemType],[OA_Items].[Comment] AS [Comment],[OA_Items].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Items].[OA_AccountsID] AS [OA_AccountsID],[OA_Items].[SalePrice] AS [SalePrice],[OA_Items].[OA_ItemGroupID] AS [OA_ItemGroupID],[OA_Items].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_Items].[TechnicalDatas] AS [TechnicalDatas],[OA_Items].[DepreciationAccrueMethod] AS [DepreciationAccrueMethod],[OA_Items].[InventoryNumber] AS [InventoryNumber],[OA_Items].[ProductionDate] AS [ProductionDate],[OA_Items].[IncomeDate] AS [IncomeDate],[OA_Items].[DateFunctioningBegan] AS [DateFunctioningBegan],[OA_Items].[BalanceCost] AS [BalanceCost],[OA_Items].[Quantity] AS [Quantity],[OA_Items].[LiquidationValue] AS [LiquidationValue],[OA_Items].[ServiceLife] AS [ServiceLife],[OA_Items].[ProductionQuantityServiceLife] AS [ProductionQuantityServiceLife],[OA_Items].[ProductionQuantityChargingPeriod] AS [ProductionQuantityChargingPeriod],[OA_Items].[RemainedMonthsQuantityServiceLife] AS [RemainedMonthsQuantityServiceLife],[OA_Items].[YearDepreciationCoefficient] AS [YearDepreciationCoefficient],[OA_Items].[ChargingMonthsQuantity] AS [ChargingMonthsQuantity],[OA_Items].[DepreciationCost] AS [DepreciationCost],[OA_Items].[DepreciationAccrueAmount] AS [DepreciationAccrueAmount],[OA_Items].[TotalWearRevaluationAmount] AS [TotalWearRevaluationAmount],[OA_Items].[TotalWear] AS [TotalWear],[OA_Items].[BalanceCostRevaluationAmount] AS [BalanceCostRevaluationAmount],[OA_Items].[VAT] AS [VAT],[OA_Items].[ClosedByDesintegration] AS [ClosedByDesintegration],[OA_Items].[ClosedByIntegration] AS [ClosedByIntegration],[OA_Items].[TotalWearOA_AccountsID] AS [TotalWearOA_AccountsID],[OA_Items].[OA_EmployeeDepartmentID] AS [OA_EmployeeDepartmentID],[OA_Items].[ManufacturerNumber] AS [ManufacturerNumber],[OA_Items].[WrittenOff] AS [WrittenOff],[OA_Items].[TotalWearByPurchaseDocument] AS [TotalWearByPurchaseDocument],[OA_Items].[Transmetted] AS [Transmetted],[OA_Items].[OA_CostCentreID] AS [OA_CostCentreID],[OA_Items].[NotValuable] AS [NotValuable],[OA_Items].[TechnicalDatasTMP] AS [TechnicalDatasTMP],[OA_Items].[FieldBoolean] AS [FieldBoolean],[OA_Items].[ID] AS [ID],[OA_Items].[Currency] AS [Currency],[OA_Items].[OA_SalePricesID] AS [OA_SalePricesID],[OA_Items].[OA_SalePriceTypesID] AS [OA_SalePriceTypesID],[OA_Items].[Sale price] AS [Sale price],[OA_Items].[InventaryNumber] AS [InventaryNumber],[OA_Items].[IsProductForRetailSale] AS [IsProductForRetailSale],[OA_Items].[Account] AS [Account],
         [OA_Accounts1].[Account] AS [Item write-off expense account],[OA_Items].[VATType] AS [VAT type],
         [OA_Manufacturers1].[Name] AS [Manufacturer],[OA_Items].[InventoryNumber] AS [Inventory number],

@@ -177,6 +177,10 @@ namespace Tests
             new[] { "ViewOA_TaskMenu", "Name" }, // FormTaskMenuUpdate
             new[] { "ViewOA_TrialBalanceCategories", "Account1", "Account2" }, // FormTrialBalanceCategories
             new[] { "ViewChessReport", "Item type", "Is person", "Account back color", "WriteOff method" }, // FormChessReport
+            new[] { "ViewOA_ItemStockUnits", "Related unit", "Related unit quantity", "Stock register rate", "SequenceNumber", "Code" }, // Item, FormItemsUpdate, AccountBalances
+            new[] { "ViewOA_ItemLocations", "Location", "Cost centre" }, // Item, FormItemsUpdate, FormFixedAssetsUpdate
+            new[] { "ViewOA_ItemResponsiblePerson", "Cost centre", "Responsible person" }, // Item, FormItemsUpdate
+            new[] { "ViewOA_CostDriverProducts", "Code", "Product name", "Unit" }, // CostDriver
         };
 
         [Fact]
