@@ -1108,7 +1108,7 @@ CREATE TABLE [OA_SalaryAccrueds] (
 CREATE TABLE [OA_SalaryDepartmentAccounts] (
     [OA_SalaryDepartmentAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_EmployeeDepartmentID] int NULL,
-    [CreateSubAccounts] bit NULL,
+    [CreateSubAccounts] bit NULL DEFAULT 0,
     [OA_AccountsID] int NULL,
     [OA_SalaryAccountsID] int NULL
 );

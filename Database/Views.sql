@@ -6155,8 +6155,10 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (116,189,0,0,187,'Supplier name','SupplierID','','',0,'Name','OA_DebitorCreditor',0,0),
 (116,190,0,0,188,'Status','OA_StatusID','','',0,'Name','OA_Status',0,0),
 (116,191,0,0,189,'Currency','OA_CurrenciesID','','',0,'Currency','OA_Currencies',0,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (117,'OA_SalaryAccounts','ViewOA_SalaryAccounts','ViewOA_SalaryAccounts','SELECT [OA_SalaryAccountsID],[IsDefault],[Name],[Description],[OA_AccountsID],[CreateSubAccounts],[OA_SalaryAccounts].[IsDefault] AS [Is default]
-FROM [OA_SalaryAccounts]',0,'JaldaDor',0,1);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (117,'OA_SalaryAccounts','ViewOA_SalaryAccounts','ViewOA_SalaryAccounts','SELECT [OA_SalaryAccounts].[OA_SalaryAccountsID] AS [OA_SalaryAccountsID],[OA_SalaryAccounts].[IsDefault] AS [IsDefault],[OA_SalaryAccounts].[Name] AS [Name],[OA_SalaryAccounts].[Description] AS [Description],[OA_SalaryAccounts].[OA_AccountsID] AS [OA_AccountsID],[OA_SalaryAccounts].[CreateSubAccounts] AS [CreateSubAccounts],[OA_SalaryAccounts].[IsDefault] AS [Is default],
+        [OA_SalaryAccounts].[CreateSubAccounts] AS [Create sub accounts],[OA_Accounts1].[Account] AS [Account]
+FROM [OA_Accounts] AS [OA_Accounts1] RIGHT JOIN [OA_SalaryAccounts]
+      ON [OA_Accounts1].[OA_AccountsID]=[OA_SalaryAccounts].[OA_AccountsID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (117,1,0,0,0,'OA_SalaryAccountsID','OA_SalaryAccountsID','','',1,'','',NULL,0),
 (117,2,0,0,1,'IsDefault','IsDefault','','',0,'','',NULL,0),
@@ -6164,7 +6166,9 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (117,4,0,0,3,'Description','Description','','',0,'','',NULL,0),
 (117,5,0,0,4,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0),
 (117,6,0,0,5,'CreateSubAccounts','CreateSubAccounts','','',0,'','',NULL,0),
-(117,7,0,0,6,'Is default','IsDefault','','bd6c4bf3-b371-4eb8-8f50-bf5120813775',0,'','',1,1);
+(117,7,0,0,6,'Is default','IsDefault','','bd6c4bf3-b371-4eb8-8f50-bf5120813775',0,'','',1,1),
+(117,8,0,0,7,'Create sub accounts','CreateSubAccounts','','',0,'','',NULL,0),
+(117,9,0,0,8,'Account','OA_AccountsID','','',0,'Account','OA_Accounts',22,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (118,'OA_SalaryAccruedFields','ViewOA_SalaryAccruedFields','ViewOA_SalaryAccruedFields','SELECT [OA_SalaryAccruedFieldsID],[RepeatableField],[Name],[Declaration],[OA_SalaryAccruedFields].[RepeatableField] AS [Repeatable field]
 FROM [OA_SalaryAccruedFields]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -6244,14 +6248,19 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (119,64,0,0,63,'Z','Z','','',0,'','',NULL,0),
 (119,65,0,0,64,'OA_CostCentreID','OA_EmployeeID','','',0,'OA_CostCentreID','OA_Employee',NULL,0),
 (119,66,0,0,65,'OA_CostUnitID','OA_EmployeeID','','',0,'OA_CostUnitID','OA_Employee',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (120,'OA_SalaryDepartmentAccounts','ViewOA_SalaryDepartmentAccounts','ViewOA_SalaryDepartmentAccounts','SELECT [OA_SalaryDepartmentAccountsID],[OA_EmployeeDepartmentID],[CreateSubAccounts],[OA_AccountsID],[OA_SalaryAccountsID]
-FROM [OA_SalaryDepartmentAccounts]',0,'JaldaDor',0,1);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (120,'OA_SalaryDepartmentAccounts','ViewOA_SalaryDepartmentAccounts','ViewOA_SalaryDepartmentAccounts','SELECT [OA_SalaryDepartmentAccounts].[OA_SalaryDepartmentAccountsID] AS [OA_SalaryDepartmentAccountsID],[OA_SalaryDepartmentAccounts].[OA_EmployeeDepartmentID] AS [OA_EmployeeDepartmentID],[OA_SalaryDepartmentAccounts].[CreateSubAccounts] AS [CreateSubAccounts],[OA_SalaryDepartmentAccounts].[OA_AccountsID] AS [OA_AccountsID],[OA_SalaryDepartmentAccounts].[OA_SalaryAccountsID] AS [OA_SalaryAccountsID],
+        [OA_SalaryDepartmentAccounts].[CreateSubAccounts] AS [Create sub accounts],[OA_Accounts1].[Account] AS [Account],[OA_EmployeeDepartment1].[Name] AS [Department]
+FROM [OA_SalaryDepartmentAccounts] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[OA_SalaryDepartmentAccounts].[OA_AccountsID]
+      LEFT JOIN [OA_EmployeeDepartment] AS [OA_EmployeeDepartment1] ON [OA_EmployeeDepartment1].[OA_EmployeeDepartmentID]=[OA_SalaryDepartmentAccounts].[OA_EmployeeDepartmentID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (120,1,0,0,0,'OA_SalaryDepartmentAccountsID','OA_SalaryDepartmentAccountsID','','',1,'','',NULL,0),
 (120,2,0,0,1,'OA_EmployeeDepartmentID','OA_EmployeeDepartmentID','','',0,'','',NULL,0),
 (120,3,0,0,2,'CreateSubAccounts','CreateSubAccounts','','',0,'','',NULL,0),
 (120,4,0,0,3,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0),
-(120,5,0,0,4,'OA_SalaryAccountsID','OA_SalaryAccountsID','','',0,'','',NULL,0);
+(120,5,0,0,4,'OA_SalaryAccountsID','OA_SalaryAccountsID','','',0,'','',NULL,0),
+(120,6,0,0,5,'Create sub accounts','CreateSubAccounts','','',0,'','',NULL,0),
+(120,7,0,0,6,'Account','OA_AccountsID','','',0,'Account','OA_Accounts',22,0),
+(120,8,0,0,7,'Department','OA_EmployeeDepartmentID','','',0,'Name','OA_EmployeeDepartment',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (121,'OA_SalaryParameters','ViewOA_SalaryParameters','ViewOA_SalaryParameters','SELECT [OA_SalaryParametersID],[IncomeTaxRate],[SaveReportRezultInArchiveIfEmployeeSumAccruedValueIsZero],[CalculateBulletinInSeparateReport],[MissEmployerPensionFundAccruingEntries],[Year],[Month],[MonthWorkingDays],[ReportNumber],[MonthWorkingDaysColumnInAccruedTable],[WorkedDaysColumnInAccruedTable],[OA_EmployeeID],[OA_MacrosID]
 FROM [OA_SalaryParameters]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES

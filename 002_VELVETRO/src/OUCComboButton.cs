@@ -272,7 +272,9 @@ namespace VELVETRO
                 // raised only when the text was typed and Enter was not already handled.
                 if ((!TabPress && !EnterPress && !EscapePress) && textBox1.AcceptsTab)
                 {
-                    if (((ForceToChooseFromComboList && RaiseTextChanged)))
+                    // A hidden editor has finished its edit: Mono leaves the focus in it after
+                    // Enter hides it, and this Leave, at the next click, committed its emptied text.
+                    if (((ForceToChooseFromComboList && RaiseTextChanged && this.Visible)))
                     {
                         // In forced mode the first matching row replaces the typed text. After the
                         // event is raised the box is emptied, so only a value chosen from the list

@@ -144,6 +144,36 @@ namespace Tests
             }
         }
 
+        // Salary Accounts: the account typed in a grid's Account column and taken with Enter stays when the hidden editor is left
+        // (Mono's Leave at the next click), on the salary account and on its department's row, which is inserted with the table's
+        // default columns
+        [Fact]
+        public void SalaryAccountsKeepTheAccountsEnteredInTheirGrids()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                new SqlCeCommand("INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'3130',N'Salary payable',0,0,1,0),(N'7410',N'Salary expense',0,0,1,0)", Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                Form Screen = Window.Open("FormSalaryAccounts");
+                foreach (string[] Grid in new[] { new[] { "dataTreeGridView1", "7410" }, new[] { "dataTreeGridView2", "3130" } })
+                {
+                    VELVETRO.DataTreeGridView List = (VELVETRO.DataTreeGridView)MainWindow.Field(Screen, Grid[0]);
+                    if (Grid[0] == "dataTreeGridView2")
+                        List.RefreshGrid(); // the departments of the salary account just added, as the list's Refresh button reads them
+                    List.InsertNewRecord();
+                    List.treeGridView1.CurrentCell = List.treeGridView1[List.treeGridView1.Columns["Account"].Index, 0]; // a click on the cell
+                    List.StartEditing();
+                    VELVETRO.OUCComboButton Editor = (VELVETRO.OUCComboButton)MainWindow.Field(List, "oucComboButton1");
+                    Editor.RaiseTextChanged = true;
+                    Editor.textBox1.Text = Grid[1];
+                    typeof(VELVETRO.OUCComboButton).GetMethod("textBox1_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Editor, new object[] { Editor.textBox1, new KeyEventArgs(Keys.Return) });
+                    Editor.OUCComboButton_Leave(Editor, EventArgs.Empty);
+                }
+                foreach (string Table in new[] { "OA_SalaryAccounts", "OA_SalaryDepartmentAccounts" })
+                    using (SqlCeCommand Command = new SqlCeCommand("SELECT [OA_Accounts].[Account] FROM [" + Table + "] JOIN [OA_Accounts] ON [OA_Accounts].[OA_AccountsID]=[" + Table + "].[OA_AccountsID]", Window.ActiveDatabase.DBCeConnection))
+                        Assert.True((Table == "OA_SalaryAccounts" ? "7410" : "3130").Equals(Command.ExecuteScalar()), Table + " " + string.Join("\n", Window.Messages));
+            }
+        }
+
         static bool Click(Form Dialog)
         {
             ((Button)MainWindow.Field(Dialog, "buttonOK")).PerformClick();
