@@ -1196,7 +1196,8 @@ CREATE TABLE [OA_SalePriceFormulas] (
     [SalePriceField] nvarchar(255) COLLATE NOCASE NULL,
     [Formula] ntext COLLATE NOCASE NULL,
     [SequenceNumber] int NULL,
-    [EnableFormula] bit NULL
+    [EnableFormula] bit NULL,
+    [Equals] nvarchar(1) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_SalePriceTypes] (
     [OA_SalePriceTypesID] INTEGER PRIMARY KEY AUTOINCREMENT,
