@@ -138,6 +138,7 @@ namespace Tests
             new[] { "ViewOA_Person", "Identity number", "Clock number" }, // the person lookups of FormEmployeeUpdate, FormInventoryOperationUpdate, FormDocumentsUpdate
             new[] { "ViewOA_SalaryAccounts", "Create sub accounts", "Account" }, // FormSalaryAccounts, SalaryAccounts
             new[] { "ViewOA_SalaryDepartmentAccounts", "Create sub accounts", "Account", "Department" },
+            new[] { "ViewOA_OrdersOfTransfersItems", "ErrorPointer" }, // FormOrdersOfTransfersUpdate
         };
 
         [Fact]
