@@ -174,6 +174,30 @@ namespace Tests
             form.Dispose();
         }
 
+        // An approved purchase plan transaction with one CPV line, saved as FormPurchasePlanTransactionUpdate saves it: Purchase Plan
+        // Entries lists the line in the period by its transaction's date and plan (the line itself carries neither)
+        [Fact]
+        public void PurchasePlanEntriesListTheLineOfAnApprovedPlan()
+        {
+            Scalar("INSERT INTO [OA_ItemGroup] ([Code],[ParentID],[Level],[Leaf],[Name]) VALUES ('30190000',0,0,1,'Office supplies')");
+            Scalar("INSERT INTO [OA_PurchasePlan] ([Year],[Name],[Close]) VALUES (2024,'Plan 2024',0)");
+            PurchasePlanTransaction Plan = new PurchasePlanTransaction();
+            Assert.True(Plan.AddNew(db, 0), Errors());
+            Plan.TransactionDate = new DateTime(2024, 3, 1);
+            Plan.OA_PurchasePlanID = 1;
+            DataRow Line = Plan.EntriesView.NewRow();
+            Plan.EntriesView.Rows.Add(Line);
+            Line["OA_ItemGroupID"] = 1;
+            Line["Quantity"] = 10;
+            Line["Price"] = 25;
+            Assert.True(Plan.Update(), Errors());
+            Form form = OpenFromTaskMenu("FormPurchasePlanEntries");
+            Assert.True(Rows(form).Rows.Cast<DataRow>().Any(r => Convert.ToDouble(r["Amount"]) == 250), Errors());
+            form.Dispose();
+        }
+
+        string Errors() => string.Concat(Enumerable.Range(0, db.ErrorsCount()).Select(i => db.ErrorNumber(i) + " " + db.ErrorDescription(i) + "\n"));
+
         // As the main program opens the diary (ForMain): a separate window filtered before today.
         JaldaDor.FormDiary OpenDiary() => new JaldaDor.FormDiary(OAFormShowModeENUM.Show, db, null, DateTime.Today);
 

@@ -139,6 +139,9 @@ namespace Tests
             new[] { "ViewOA_SalaryAccounts", "Create sub accounts", "Account" }, // FormSalaryAccounts, SalaryAccounts
             new[] { "ViewOA_SalaryDepartmentAccounts", "Create sub accounts", "Account", "Department" },
             new[] { "ViewOA_OrdersOfTransfersItems", "ErrorPointer" }, // FormOrdersOfTransfersUpdate
+            new[] { "ViewOA_PurchasePlanTransactionEntries", "OA_ManagerialEntriesID", "OA_TransactionsID", "OA_ItemGroupID", "OA_ItemGroupIDCommitment", "OA_CostUnitIDApprovedBudget",
+                "OA_StockUnitsID", "Sequence number", "CPV group code", "CPV group", "CPV code", "CPV", "Approved budget cost unit code", "Approved budget cost unit", "Quantity", "Unit",
+                "Price", "Amount" }, // PurchasePlanTransaction, FormPurchasePlanTransactionUpdate
         };
 
         [Fact]
