@@ -530,7 +530,21 @@ CREATE TABLE [OA_Gender] (
 CREATE TABLE [OA_InvoiceExpensesItems] (
     [OA_InvoiceExpensesItemsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_CostCentreID] int NULL,
-    [OA_EntriesID] int NULL
+    [OA_EntriesID] int NULL,
+    [Related_OA_TransactionsID] int NULL,
+    [OA_AccountsID] int NULL,
+    [OA_StockUnitsID] int NULL,
+    [ExpenseAmount] numeric(38, 8) NULL,
+    [InvoiceNo] nvarchar(255) COLLATE NOCASE NULL,
+    [InvoiceDate] datetime NULL,
+    [InvoiceQuantity] numeric(38, 8) NULL,
+    [InvoiceAmount] numeric(38, 8) NULL,
+    [OA_InvoiceCurrenciesID] int NULL,
+    [InvoiceEquivalent] numeric(38, 8) NULL,
+    [InvoiceEquivalent2] numeric(38, 8) NULL,
+    [InvoiceStock] numeric(38, 8) NULL,
+    [OA_InvoiceStockUnitsID] int NULL,
+    [ManagerialEntrySequenceNumber] int NULL
 );
 CREATE TABLE [OA_ItemChangeOfResponsiblePerson] (
     [OA_ItemChangeOfResponsiblePersonID] INTEGER PRIMARY KEY AUTOINCREMENT,

@@ -2958,7 +2958,7 @@ INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewD
 FROM [OA_InvoiceExpensesItems]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (64,1,0,0,0,'OA_InvoiceExpensesItemsID','OA_InvoiceExpensesItemsID','','',1,'','',NULL,0),
-(64,2,0,0,1,'OA_CostCentreID','OA_CostCentreID','','',0,'','',NULL,0),
+(64,2,0,0,1,'OA_CostCentreID','OA_EntriesID','','69e2ad87-8276-4e6f-b30b-ede044abed6b',0,'OA_CostCentreID','OA_Entries',0,1),
 (64,3,0,0,2,'OA_EntriesID','OA_EntriesID','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (65,'OA_ItemChangeOfResponsiblePerson','ViewOA_ItemChangeOfResponsiblePerson','ViewOA_ItemChangeOfResponsiblePerson','SELECT [OA_ItemChangeOfResponsiblePersonID],[OA_ItemsID],[OA_DebitorCreditorIDNext],[OA_DebitorCreditorIDPrevious],[OA_CostCentreID],[Comment],[Transmetted]
 FROM [OA_ItemChangeOfResponsiblePerson]',0,'JaldaDor',0,1);
@@ -8387,8 +8387,20 @@ WHERE [ViewName]='ViewOA_Diary';
 -- Web API stock views
 -- (what the stock documents saved through their controllers and the items and account balance lists read; each declaration
 -- keeps one column per OA_ViewFields row; the flags the INSERTs above leave to the UPDATE after them are given here)
-UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [OA_InvoiceExpensesItemsID],[OA_CostCentreID],[OA_EntriesID],[OA_TransactionsID]
-FROM [OA_InvoiceExpensesItems]' WHERE [ViewName]='ViewOA_InvoiceExpensesItems';
+UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [OA_InvoiceExpensesItems].[OA_InvoiceExpensesItemsID] AS [OA_InvoiceExpensesItemsID],[OA_Entries1].[OA_CostCentreID] AS [OA_CostCentreID],[OA_InvoiceExpensesItems].[OA_EntriesID] AS [OA_EntriesID],[OA_InvoiceExpensesItems].[OA_TransactionsID] AS [OA_TransactionsID],
+[OA_InvoiceExpensesItems].[Related_OA_TransactionsID] AS [Related_OA_TransactionsID],[OA_InvoiceExpensesItems].[OA_AccountsID] AS [OA_AccountsID],[OA_InvoiceExpensesItems].[OA_StockUnitsID] AS [OA_StockUnitsID],[OA_Accounts1].[OA_ItemsID] AS [OA_ItemsID],
+[OA_Items1].[Code] AS [Code],[OA_Items1].[Name] AS [Item],[OA_Items1].[ItemType] AS [Item type],[OA_StockUnits1].[Unit] AS [Unit],[OA_InvoiceExpensesItems].[ExpenseAmount] AS [Expense amount],[OA_Accounts1].[ParentID] AS [OA_ParentAccountsID],
+[OA_InvoiceExpensesItems].[InvoiceNo] AS [Invoice number],[OA_InvoiceExpensesItems].[InvoiceDate] AS [Invoice date],[OA_InvoiceExpensesItems].[InvoiceQuantity] AS [Invoice quantity],[OA_InvoiceExpensesItems].[InvoiceAmount] AS [Invoice amount],
+[OA_InvoiceExpensesItems].[OA_InvoiceCurrenciesID] AS [OA_InvoiceCurrenciesID],[OA_Currencies1].[Currency] AS [Invoice currency],[OA_InvoiceExpensesItems].[InvoiceEquivalent] AS [Invoice equivalent],[OA_InvoiceExpensesItems].[InvoiceEquivalent2] AS [Invoice equivalent2],
+[OA_InvoiceExpensesItems].[InvoiceStock] AS [Invoice stock],[OA_InvoiceExpensesItems].[OA_InvoiceStockUnitsID] AS [OA_InvoiceStockUnitsID],[OA_StockUnits2].[Unit] AS [Invoice unit],
+[OA_InvoiceExpensesItems].[ManagerialEntrySequenceNumber] AS [ManagerialEntrySequenceNumber],[OA_CostCentre1].[Name] AS [Cost centre]
+FROM [OA_InvoiceExpensesItems] LEFT JOIN [OA_Entries] AS [OA_Entries1] ON [OA_Entries1].[OA_EntriesID]=[OA_InvoiceExpensesItems].[OA_EntriesID]
+LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[OA_InvoiceExpensesItems].[OA_AccountsID]
+LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[OA_Accounts1].[OA_ItemsID]
+LEFT JOIN [OA_StockUnits] AS [OA_StockUnits1] ON [OA_StockUnits1].[OA_StockUnitsID]=[OA_InvoiceExpensesItems].[OA_StockUnitsID]
+LEFT JOIN [OA_Currencies] AS [OA_Currencies1] ON [OA_Currencies1].[OA_CurrenciesID]=[OA_InvoiceExpensesItems].[OA_InvoiceCurrenciesID]
+LEFT JOIN [OA_StockUnits] AS [OA_StockUnits2] ON [OA_StockUnits2].[OA_StockUnitsID]=[OA_InvoiceExpensesItems].[OA_InvoiceStockUnitsID]
+LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[OA_Entries1].[OA_CostCentreID]' WHERE [ViewName]='ViewOA_InvoiceExpensesItems';
 UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [OA_ManagerialEntries].*,[OA_ManagerialEntries].[FreeSupply] AS [Free accept],[OA_ManagerialEntries].[ItemVATType] AS [Item VAT type],[OA_ManagerialEntries].[SupplierItemVATType] AS [Supplier item VAT type],
 [OA_ManagerialEntries].[ItemType] AS [Item type],[OA_ManagerialEntries].[IsInvoiceExpense] AS [Is invoice expense],[OA_ManagerialEntries].[QuantityInRegisterUnit] AS [Quantity in register unit],
 [OA_ManagerialEntries].[ItemCode] AS [Supplier item code],[OA_ManagerialEntries].[Item] AS [Supplier item name],[OA_ManagerialEntries].[Unit] AS [Supplier item unit],
@@ -8404,6 +8416,29 @@ UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],'AS [Item type
 UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],'[OA_ManufacturingDesignBOM].[OA_ItemsID] AS [OA_ItemsID],','[OA_ManufacturingDesignBOM].[OA_ItemsID] AS [OA_ItemsID],[OA_ManufacturingDesignBOM].[OA_ManufacturingDesignID] AS [OA_ManufacturingDesignID],') WHERE [ViewName]='ViewOA_ManufacturingDesignBOM';
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria]) VALUES
 (64,4,0,0,3,'OA_TransactionsID','OA_TransactionsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(64,5,0,0,4,'Related_OA_TransactionsID','Related_OA_TransactionsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(64,6,0,0,5,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(64,7,0,0,6,'OA_StockUnitsID','OA_StockUnitsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(64,8,0,0,7,'OA_ItemsID','OA_AccountsID','','',0,'OA_ItemsID','OA_Accounts',NULL,0,0,0,0,0,0,'',''),
+(64,9,8,1,8,'Code','OA_ItemsID','','',0,'Code','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(64,10,8,1,9,'Item','OA_ItemsID','','',0,'Name','OA_Items',NULL,0,0,0,0,0,0,'',''),
+(64,11,8,1,10,'Item type','OA_ItemsID','','a8175cfe-f91c-4ef4-9f46-2f95fb769e49',0,'ItemType','OA_Items',0,0,0,0,0,0,0,'',''),
+(64,12,0,0,11,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',NULL,0,0,0,0,0,0,'',''),
+(64,13,0,0,12,'Expense amount','ExpenseAmount','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(64,14,0,0,13,'OA_ParentAccountsID','OA_AccountsID','','',0,'ParentID','OA_Accounts',NULL,0,0,0,0,0,0,'',''),
+(64,15,0,0,14,'Invoice number','InvoiceNo','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(64,16,0,0,15,'Invoice date','InvoiceDate','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(64,17,0,0,16,'Invoice quantity','InvoiceQuantity','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(64,18,0,0,17,'Invoice amount','InvoiceAmount','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(64,19,0,0,18,'OA_InvoiceCurrenciesID','OA_InvoiceCurrenciesID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(64,20,0,0,19,'Invoice currency','OA_InvoiceCurrenciesID','','',0,'Currency','OA_Currencies',NULL,0,0,0,0,0,0,'',''),
+(64,21,0,0,20,'Invoice equivalent','InvoiceEquivalent','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(64,22,0,0,21,'Invoice equivalent2','InvoiceEquivalent2','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(64,23,0,0,22,'Invoice stock','InvoiceStock','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(64,24,0,0,23,'OA_InvoiceStockUnitsID','OA_InvoiceStockUnitsID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(64,25,0,0,24,'Invoice unit','OA_InvoiceStockUnitsID','','',0,'Unit','OA_StockUnits',22,0,0,0,0,0,0,'',''),
+(64,26,0,0,25,'ManagerialEntrySequenceNumber','ManagerialEntrySequenceNumber','','',0,'','',NULL,0,0,0,0,0,0,'',''),
+(64,27,2,1,26,'Cost centre','OA_CostCentreID','','fa52bb41-a02c-4f72-9ebd-39c9e00705b0',0,'Name','OA_CostCentre',0,1,0,0,0,0,0,'',''),
 (80,9,0,0,8,'OA_ManufacturingDesignID','OA_ManufacturingDesignID','','',0,'','',NULL,0,0,0,0,0,0,'',''),
 (72,101,0,0,100,'Unit','OA_StockUnitsID','','',0,'Unit','OA_StockUnits',0,0,0,0,0,0,0,'',''),
 (1,118,0,0,117,'IsInvoiceExpense','IsInvoiceExpense','','',0,'','',NULL,0,0,0,0,0,0,'',''),

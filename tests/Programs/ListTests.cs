@@ -109,6 +109,53 @@ namespace Tests
             }
         }
 
+        // A purchase of two items with an invoice-expense service of 20 (16.95 without its VAT): the items copied to the invoice
+        // expense list with the screen's button share it by their amounts (10.17, 6.78), the purchase is saved with them and posts
+        // each share against its item's entry, as Invoice Items And Expenses shows
+        [Fact]
+        public void APurchasesInvoiceExpenseIsSharedOverItsItemsAndShownWithThem()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'1610',N'Goods',0,0,1,0),(N'3110',N'Suppliers',0,0,1,0),(N'3340',N'VAT paid',0,0,1,0)",
+                    "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'S1',N'Supplier',0,0)",
+                    "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_AccountsID]) VALUES (N'I1',N'Chair',0,0,1,1),(N'I2',N'Table',0,0,1,1),(N'D1',N'Delivery',2,0,1,NULL)" })
+                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                ((ToolStripMenuItem)MainWindow.Field(Window.Open("FormAcceptOperations"), "addRecordToolStripMenuItem")).PerformClick();
+                Form Screen = Application.OpenForms.Cast<Form>().Single(Form => Form.Name == "FormAcceptOperationUpdate");
+                foreach (string[] Choice in new[] { new[] { "oucComboButtonSellerCode", "S1" }, new[] { "oucComboButtonParentAccountForSeller", "3110" }, new[] { "oucComboButtonPayedVATAccount", "3340" }, new[] { "oucComboButtonCostCentre", "Head" } })
+                    ChooseFromList((VELVETRO.OUCComboButton)MainWindow.Field(Screen, Choice[0]), Choice[1]);
+                OA_BusinessObject.AcceptOperation Purchase = (OA_BusinessObject.AcceptOperation)MainWindow.Field(Screen, "MyAcceptOperation");
+                foreach (object[] Line in new[] { new object[] { 1, 2, 60 }, new object[] { 2, 1, 80 }, new object[] { 3, 1, 20 } })
+                {
+                    System.Data.DataRow Row = Purchase.ItemsView.NewRow();
+                    Purchase.ItemsView.Rows.Add(Row);
+                    Row["OA_ItemsID"] = Line[0];
+                    Row["Quantity"] = Line[1];
+                    Row["Price"] = Line[2];
+                    Row["Is invoice expense"] = (int)Line[0] == 3;
+                }
+                ((Button)MainWindow.Field(Screen, "buttonCopyItemsToInvoiceExpensesItemsTable")).PerformClick();
+                ((ToolStripButton)MainWindow.Field(Screen, "toolStripButton2")).PerformClick();
+                ((Button)MainWindow.Field(Screen, "buttonCreateTransaction")).PerformClick();
+                Form Entries = Application.OpenForms.Cast<Form>().SingleOrDefault(Form => Form.Name == "FormTransactionsUpdate");
+                Assert.True(Entries != null, string.Join("\n", Window.Messages));
+                Click(Entries);
+                ((Button)MainWindow.Field(Screen, "buttonOK")).PerformClick();
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT [ExpenseAmount] FROM [OA_InvoiceExpensesItems] ORDER BY [ManagerialEntrySequenceNumber]", Window.ActiveDatabase.DBCeConnection))
+                using (SqlCeDataReader Reader = Command.ExecuteReader())
+                {
+                    string Shares = "";
+                    while (Reader.Read())
+                        Shares += Convert.ToDouble(Reader[0]) + ";";
+                    Assert.True(Shares == "10.17;6.78;", Shares + string.Join("\n", Window.Messages));
+                }
+                System.Data.DataTable Shown = new System.Data.DataTable();
+                Assert.True(new OA_BusinessObject.InvoiceItemsAndExpenses().ListFillData(Window.ActiveDatabase, ref Shown, Purchase.ID));
+                Assert.Equal("I1 10.17;I2 6.78;", string.Concat(Shown.Rows.Cast<System.Data.DataRow>().OrderBy(r => r["Code"]).Select(r => r["Code"] + " " + r["Expense"] + ";")));
+            }
+        }
+
         // Bank transfers to one partner: the first makes the partner's sub-account "3110 1", and the parent account 3110
         // stays offered as the receiver's parent, so a second transfer under it and an edit of the first post.
         [Fact]

@@ -142,6 +142,9 @@ namespace Tests
             new[] { "ViewOA_PurchasePlanTransactionEntries", "OA_ManagerialEntriesID", "OA_TransactionsID", "OA_ItemGroupID", "OA_ItemGroupIDCommitment", "OA_CostUnitIDApprovedBudget",
                 "OA_StockUnitsID", "Sequence number", "CPV group code", "CPV group", "CPV code", "CPV", "Approved budget cost unit code", "Approved budget cost unit", "Quantity", "Unit",
                 "Price", "Amount" }, // PurchasePlanTransaction, FormPurchasePlanTransactionUpdate
+            new[] { "ViewOA_InvoiceExpensesItems", "Related_OA_TransactionsID", "OA_AccountsID", "OA_StockUnitsID", "OA_ItemsID", "Code", "Item", "Item type", "Unit", "Expense amount",
+                "OA_ParentAccountsID", "Invoice number", "Invoice date", "Invoice quantity", "Invoice amount", "OA_InvoiceCurrenciesID", "Invoice currency", "Invoice equivalent",
+                "Invoice equivalent2", "Invoice stock", "OA_InvoiceStockUnitsID", "Invoice unit", "ManagerialEntrySequenceNumber", "Cost centre" }, // AcceptOperation, FormAcceptOperationUpdate
         };
 
         [Fact]
