@@ -140,6 +140,52 @@ namespace Tests
             return Period;
         }
 
+        // A sale of 129.80 to a buyer and a cash payment of 50 from him, on his account: Payment Analize lists the sale to be paid in
+        // full, with the buyer's code, and after Link (as its Link button sets it) 50 paid and 79.80 to pay
+        [Fact]
+        public void PaymentAnalize_ASaleLinkedToAPayment_HasTheRestToPay()
+        {
+            int Buyer = Convert.ToInt32(Scalar("INSERT INTO [OA_DebitorCreditor] ([Code],[Name]) VALUES ('B1','Buyer'); SELECT last_insert_rowid()"));
+            int Account = NewAccount("1410", "Buyers");
+            Scalar("UPDATE [OA_Accounts] SET [OA_DebitorCreditorID]=" + Buyer + " WHERE [OA_AccountsID]=" + Account);
+            int Cash = NewAccount("1210", "Cash");
+            int Sale = Posted("51FB3A8D-1B84-4668-B7F9-1F69D269E9B6", new DateTime(2024, 3, 1), Account, 129.80);
+            int Payment = Posted("E37A63A5-4A78-4A8A-870F-1D59AC9DC0AD", new DateTime(2024, 3, 5), Cash, 50, Account);
+            DPCCstruct Period = new DPCC().Structure;
+            Period.DiapazonStartDate = new DateTime(2024, 3, 1);
+            Period.DiapazonEndDate = new DateTime(2024, 12, 31);
+            PaymentAnalize MyPaymentAnalize = new PaymentAnalize();
+            DataTable List = new DataTable();
+            Assert.True(MyPaymentAnalize.ListFillData(ActiveDatabase, ref List, Period), Errors());
+            DataRow Operation = List.Select("[OA_TransactionsID]=" + Sale)[0];
+            Assert.Equal(129.80, Convert.ToDouble(Operation["Amount to be paid"]), 2);
+            Assert.Equal("B1", Operation["DebitorCreditor code"]);
+
+            MyPaymentAnalize.SetLink(Payment.ToString(), Sale, ActiveDatabase);
+            Assert.True(MyPaymentAnalize.ListFillData(ActiveDatabase, ref List, Period), Errors());
+            Operation = List.Select("[OA_TransactionsID]=" + Sale)[0];
+            Assert.Equal(-50, Convert.ToDouble(Operation["Paid amount"]), 2);
+            Assert.Equal(79.80, Convert.ToDouble(Operation["Amount to be paid"]), 2);
+        }
+
+        private object Scalar(string SQL) => new System.Data.SqlServerCe.SqlCeCommand(SQL, ActiveDatabase.DBCeConnection).ExecuteScalar();
+
+        // A transaction of the given type posting Amount on a debit account against a credit one (the buyer's, when not given)
+        private int Posted(string TypeGUID, DateTime Date, int DebitAccount, double Amount, int CreditAccount = 0)
+        {
+            var Insert = new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_Transactions] ([OA_TransactionTypesID],[TransactionDate],[DocumentNumber],[Delay],[IsStartBalance]) " +
+                "VALUES ((SELECT [OA_TransactionTypesID] FROM [OA_TransactionTypes] WHERE [GUID]=@Type),@Date,'1',0,0); SELECT last_insert_rowid()", ActiveDatabase.DBCeConnection);
+            Insert.Parameters.AddWithValue("@Type", TypeGUID);
+            Insert.Parameters.AddWithValue("@Date", Date);
+            int ID = Convert.ToInt32(Insert.ExecuteScalar());
+            int Sequence = 1;
+            foreach (var Side in new[] { Tuple.Create(DebitAccount, Amount), Tuple.Create(CreditAccount, -Amount) })
+                if (Side.Item1 != 0)
+                    Scalar("INSERT INTO [OA_Entries] ([OA_TransactionsID],[SequenceNumber],[OA_AccountsID],[OA_CurrenciesID],[Amount],[Equivalent]) VALUES (" + ID + "," + Sequence++ + "," + Side.Item1 + "," +
+                        ActiveDatabase.RegisterCurrenciesID + "," + Side.Item2.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + Side.Item2.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")");
+            return ID;
+        }
+
         [Fact]
         public void TrialBalance_EachSideListsItsOwnLines()
         {

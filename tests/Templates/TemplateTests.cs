@@ -145,6 +145,7 @@ namespace Tests
             new[] { "ViewOA_InvoiceExpensesItems", "Related_OA_TransactionsID", "OA_AccountsID", "OA_StockUnitsID", "OA_ItemsID", "Code", "Item", "Item type", "Unit", "Expense amount",
                 "OA_ParentAccountsID", "Invoice number", "Invoice date", "Invoice quantity", "Invoice amount", "OA_InvoiceCurrenciesID", "Invoice currency", "Invoice equivalent",
                 "Invoice equivalent2", "Invoice stock", "OA_InvoiceStockUnitsID", "Invoice unit", "ManagerialEntrySequenceNumber", "Cost centre" }, // AcceptOperation, FormAcceptOperationUpdate
+            new[] { "ViewPaymentAnalize", "DebitorCreditor code", "DebitorCreditor" }, // FormPaymentAnalize
         };
 
         [Fact]
