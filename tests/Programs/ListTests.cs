@@ -207,6 +207,8 @@ namespace Tests
                     if (Grid[0] == "dataTreeGridView2")
                         List.RefreshGrid(); // the departments of the salary account just added, as the list's Refresh button reads them
                     List.InsertNewRecord();
+                    for (int Wait = 0; List.treeGridView1.RowCount == 0 && Wait < 100; Wait++)
+                        Application.DoEvents(); // the grid shows the new row
                     List.treeGridView1.CurrentCell = List.treeGridView1[List.treeGridView1.Columns["Account"].Index, 0]; // a click on the cell
                     List.StartEditing();
                     VELVETRO.OUCComboButton Editor = (VELVETRO.OUCComboButton)MainWindow.Field(List, "oucComboButton1");
