@@ -530,7 +530,21 @@ CREATE TABLE [OA_Gender] (
 CREATE TABLE [OA_InvoiceExpensesItems] (
     [OA_InvoiceExpensesItemsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_CostCentreID] int NULL,
-    [OA_EntriesID] int NULL
+    [OA_EntriesID] int NULL,
+    [Related_OA_TransactionsID] int NULL,
+    [OA_AccountsID] int NULL,
+    [OA_StockUnitsID] int NULL,
+    [ExpenseAmount] numeric(38, 8) NULL,
+    [InvoiceNo] nvarchar(255) COLLATE NOCASE NULL,
+    [InvoiceDate] datetime NULL,
+    [InvoiceQuantity] numeric(38, 8) NULL,
+    [InvoiceAmount] numeric(38, 8) NULL,
+    [OA_InvoiceCurrenciesID] int NULL,
+    [InvoiceEquivalent] numeric(38, 8) NULL,
+    [InvoiceEquivalent2] numeric(38, 8) NULL,
+    [InvoiceStock] numeric(38, 8) NULL,
+    [OA_InvoiceStockUnitsID] int NULL,
+    [ManagerialEntrySequenceNumber] int NULL
 );
 CREATE TABLE [OA_ItemChangeOfResponsiblePerson] (
     [OA_ItemChangeOfResponsiblePersonID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1109,7 +1123,7 @@ CREATE TABLE [OA_SalaryAccrueds] (
 CREATE TABLE [OA_SalaryDepartmentAccounts] (
     [OA_SalaryDepartmentAccountsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [OA_EmployeeDepartmentID] int NULL,
-    [CreateSubAccounts] bit NULL,
+    [CreateSubAccounts] bit NULL DEFAULT 0,
     [OA_AccountsID] int NULL,
     [OA_SalaryAccountsID] int NULL
 );
@@ -1197,7 +1211,8 @@ CREATE TABLE [OA_SalePriceFormulas] (
     [SalePriceField] nvarchar(255) COLLATE NOCASE NULL,
     [Formula] ntext COLLATE NOCASE NULL,
     [SequenceNumber] int NULL,
-    [EnableFormula] bit NULL
+    [EnableFormula] bit NULL,
+    [Equals] nvarchar(1) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_SalePriceTypes] (
     [OA_SalePriceTypesID] INTEGER PRIMARY KEY AUTOINCREMENT,
