@@ -26,6 +26,8 @@ namespace System.Data.SqlServerCe
             R(@"@@IDENTITY\b|\bSCOPE_IDENTITY\s*\(\s*\)", "last_insert_rowid()"),
             R(@"\bINFORMATION_SCHEMA\s*\.\s*\[?(\w+)\]?", "INFORMATION_SCHEMA_$1"),
             R(@"\bISNULL\s*\(", "IFNULL("),
+            // a number written against the next keyword ("[Is start balance]=0AND (...)" of DualEntries) is two tokens to SQL Server
+            R(@"(?<![\w.\[])(\d+)(AND|OR)\b", "$1 $2"),
             R(@"\bCHARINDEX\s*\(\s*((?:[^,()]|\([^()]*\))+?)\s*,\s*((?:[^,()]|\([^()]*\))+?)\s*\)", "instr($2, $1)"),
             R(@"\b(DATEADD|DATEDIFF|DATEPART)\s*\(\s*\[?(\w+)\]?\s*,", "$1('$2',"),
             R(@"\bCONVERT\s*\(\s*\[?(\w+)\]?\s*(\([^)]*\))?\s*,", "CE_CONVERT('$1',"),
