@@ -164,6 +164,20 @@ namespace Tests
             Assert.Equal(1290.0, Convert.ToDouble(Result.Select("[Account2]='Total'")[0]["Balance2"]), 2);
         }
 
+        // Dual Entries as FormDualEntries lists them: one row per posting, with its debit and its credit account
+        [Fact]
+        public void DualEntries_ListEachPostingOnceWithItsDebitAndCreditAccount()
+        {
+            DPCCstruct Period = PostCashAgainstTwoAccounts();
+            Period.CostCentreIDs = ActiveDatabase.OA_CostCentreID.ToString();
+            DataTable Dual = new DataTable();
+            Assert.True(new DualEntries().ListFillData(ActiveDatabase, ref Dual, Period), Errors());
+            // by hand: Dr 1210 Cr 6110 1000 and Dr 1210 Cr 5150 290, each once
+            Assert.Equal(2, Dual.Rows.Count);
+            Assert.Equal(1000.0, Convert.ToDouble(Dual.Select("[Debit account]='1210' AND [Credit account]='6110'")[0]["Amount"]), 2);
+            Assert.Equal(290.0, Convert.ToDouble(Dual.Select("[Debit account]='1210' AND [Credit account]='5150'")[0]["Amount"]), 2);
+        }
+
         [Fact]
         public void Entries_ListThePeriodsEntries_StatementSplitsTheMainEntryByCorrespondent()
         {
@@ -171,9 +185,6 @@ namespace Tests
             DataTable Entries = new DataTable();
             Assert.True(new Entries().ListFillData(ActiveDatabase, ref Entries, Period), Errors());
             Assert.True(Entries.Rows.Count == 3, Errors());
-            DataTable Dual = new DataTable();
-            Assert.True(new DualEntries().ListFillData(ActiveDatabase, ref Dual, Period), Errors());
-            Assert.True(Dual.Rows.Count == 3, Errors());
 
             DataTable Journal = new DataTable();
             Assert.True(new JournalOrder().ListFillData(ActiveDatabase, ref Journal, Period, "1210"), Errors());
