@@ -139,6 +139,7 @@ namespace Tests
             new[] { "ViewOA_DualEntries", "Debit account", "Credit account", "Debit category", "Credit category", "Debit item type", "Credit item type", "Debit is person", "Credit is person",
                 "Debit account back color", "Credit account back color", "Transaction type", "DebitOA_CostCentreID", "CreditOA_CostCentreID", "DebitOA_CostUnitID", "CreditOA_CostUnitID" }, // FormDualEntries, DualEntries
             new[] { "ViewOA_Entries", "Debit amount", "Credit amount", "Debit equivalent", "Credit equivalent", "Correspondent account", "Transaction type" }, // FormEntries, ProfitAndLoss's entries filter
+            new[] { "ViewOA_ProfitAndLossCategories", "Account", "Parent category" }, // FormProfitAndLossCategory
         };
 
         [Fact]
