@@ -2503,15 +2503,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (53,4,0,0,3,'Name','Name','','',0,'','',NULL,0),
 (53,5,0,0,4,'ParentID','ParentID','','',0,'','',NULL,0),
 (53,6,0,0,5,'Level','Level','','',0,'','',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (54,'OA_EmployeePositionTitle','ViewOA_EmployeePositionTitle','ViewOA_EmployeePositionTitle','SELECT [OA_EmployeePositionTitleID],[SequenceNumber],[NominalWage],[Name],[OA_EmployeeDepartmentID],[OA_EmployeePositionTitle].[NominalWage] AS [Nominal wage]
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (54,'OA_EmployeePositionTitle','ViewOA_EmployeePositionTitle','ViewOA_EmployeePositionTitle','SELECT [OA_EmployeePositionTitleID],[SequenceNumber],[Name],[OA_EmployeeDepartmentID],[OA_EmployeePositionTitle].[NominalWage] AS [Nominal wage]
 FROM [OA_EmployeePositionTitle]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (54,1,0,0,0,'OA_EmployeePositionTitleID','OA_EmployeePositionTitleID','','',1,'','',NULL,0),
 (54,2,0,0,1,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0),
-(54,3,0,0,2,'NominalWage','NominalWage','','',0,'','',NULL,0),
-(54,4,0,0,3,'Name','Name','','',0,'','',NULL,0),
-(54,5,0,0,4,'OA_EmployeeDepartmentID','OA_EmployeeDepartmentID','','',0,'','',NULL,0),
-(54,6,0,0,5,'Nominal wage','NominalWage','','',0,'','',NULL,0);
+(54,3,0,0,2,'Name','Name','','',0,'','',NULL,0),
+(54,4,0,0,3,'OA_EmployeeDepartmentID','OA_EmployeeDepartmentID','','',0,'','',NULL,0),
+(54,5,0,0,4,'Nominal wage','NominalWage','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (55,'OA_EmployeePositionTitle','ViewOA_EmployeePositions','ViewOA_EmployeePositions','SELECT [OA_EmployeePositionTitleID],[SequenceNumber],[NominalWage],[Name],[OA_EmployeeDepartmentID]
 FROM [OA_EmployeePositionTitle]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
