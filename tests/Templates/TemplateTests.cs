@@ -140,6 +140,8 @@ namespace Tests
                 "Debit account back color", "Credit account back color", "Transaction type", "DebitOA_CostCentreID", "CreditOA_CostCentreID", "DebitOA_CostUnitID", "CreditOA_CostUnitID" }, // FormDualEntries, DualEntries
             new[] { "ViewOA_Entries", "Debit amount", "Credit amount", "Debit equivalent", "Credit equivalent", "Correspondent account", "Transaction type" }, // FormEntries, ProfitAndLoss's entries filter
             new[] { "ViewOA_ProfitAndLossCategories", "Account", "Parent category" }, // FormProfitAndLossCategory
+            new[] { "ViewOA_ProformaInvoicesItems", "Code", "Cost centre", "Has a double registration unit", "Register unit", "OA_StockUnitsIDRegisterUnit", "Quantity in register unit" }, // ProformaInvoices, FormProformaInvoicesUpdate
+            new[] { "ViewOA_ProformaInvoices", "Status" }, // ProformaInvoices
         };
 
         [Fact]
