@@ -1482,7 +1482,7 @@ CREATE TABLE [OA_TrialBalanceAccountsRelations] (
     [OA_TrialBalanceAccountsRelationsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [MainAccountID] int NULL,
     [CorrAccountID] int NULL,
-    [DebitCredit] nvarchar(255) COLLATE NOCASE NULL
+    [DebitCredit] bit NULL
 );
 CREATE TABLE [OA_TrialBalanceCategories] (
     [OA_TrialBalanceCategoriesID] INTEGER PRIMARY KEY AUTOINCREMENT,

@@ -8015,13 +8015,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (140,164,0,0,163,'OM_Table_ID_Field_TransactionsID','OM_Table_ID_Field_TransactionsID','','',0,'','',NULL,0),
 (140,165,0,0,164,'RS Tax document number','RS_TaxDocument_Number','','2e124910-2a40-4520-8a04-a1ce9525e752',0,'','',0,0),
 (140,166,0,0,165,'Price type','OA_SalePriceTypesID','','a7b9870d-ea73-4fd6-bbe0-6dba073b6d11',0,'Description','OA_SalePriceTypes',0,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (141,'OA_TrialBalanceAccountsRelations','ViewOA_TrialBalanceAccountsRelations','ViewOA_TrialBalanceAccountsRelations','SELECT [OA_TrialBalanceAccountsRelationsID],[MainAccountID],[CorrAccountID],[DebitCredit]
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (141,'OA_TrialBalanceAccountsRelations','ViewOA_TrialBalanceAccountsRelations','ViewOA_TrialBalanceAccountsRelations','SELECT [OA_TrialBalanceAccountsRelationsID],[MainAccountID],[CorrAccountID],[DebitCredit],CASE WHEN [DebitCredit]=0 THEN 1 ELSE 0 END AS [Debit]
 FROM [OA_TrialBalanceAccountsRelations]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (141,1,0,0,0,'OA_TrialBalanceAccountsRelationsID','OA_TrialBalanceAccountsRelationsID','','',1,'','',NULL,0),
 (141,2,0,0,1,'MainAccountID','MainAccountID','','',0,'','',NULL,0),
 (141,3,0,0,2,'CorrAccountID','CorrAccountID','','',0,'','',NULL,0),
-(141,4,0,0,3,'DebitCredit','DebitCredit','','',0,'','',NULL,0);
+(141,4,0,0,3,'DebitCredit','DebitCredit','','',0,'','',NULL,0),
+(141,5,0,0,4,'Debit','Debit','','',0,'','',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (142,'OA_TrialBalanceCategories','ViewOA_TrialBalanceCategories','ViewOA_TrialBalanceCategories','SELECT [OA_TrialBalanceCategoriesID],[AccountsID1],[AccountsID2],[Note]
 FROM [OA_TrialBalanceCategories]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES

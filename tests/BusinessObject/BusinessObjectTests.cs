@@ -164,6 +164,45 @@ namespace Tests
             Assert.Equal(1290.0, Convert.ToDouble(Result.Select("[Account2]='Total'")[0]["Balance2"]), 2);
         }
 
+        // The trial balance with an accounts relation as Trial Balance Accounts Relations saves it (Debit: 1210's debit
+        // balance goes to 1110), reopened and saved again as its editor does.
+        [Fact]
+        public void TrialBalance_DebitRelation_MovesTheMainAccountsDebitToItsCorrespondent()
+        {
+            DPCCstruct Period = PostCashAgainstTwoAccounts();
+            Period.ShowZeroResults = true;
+            AccountIDs["1110"] = NewAccount("1110", "Bank");
+            foreach (string Number in new[] { "1210", "1110" })
+            {
+                TrialBalanceActiveAccounts Active = new TrialBalanceActiveAccounts();
+                Assert.True(Active.AddNew(ActiveDatabase), Errors());
+                Active.OA_AccountsID = AccountIDs[Number];
+                Assert.True(Active.Update(), Errors());
+            }
+            foreach (string Number in new[] { "6110", "5150" })
+            {
+                TrialBalancePassiveAccounts Passive = new TrialBalancePassiveAccounts();
+                Assert.True(Passive.AddNew(ActiveDatabase), Errors());
+                Passive.OA_AccountsID = AccountIDs[Number];
+                Assert.True(Passive.Update(), Errors());
+            }
+            TrialBalanceAccountsRelations Relation = new TrialBalanceAccountsRelations();
+            Assert.True(Relation.AddNew(ActiveDatabase), Errors());
+            Relation.MainAccountID = AccountIDs["1210"];
+            Relation.CorrAccountID = AccountIDs["1110"];
+            Relation.DebitCredit = 0; // the editor's Debit
+            Assert.True(Relation.Update(), Errors());
+            TrialBalanceAccountsRelations Reopened = new TrialBalanceAccountsRelations();
+            Assert.True(Reopened.GetByID(Relation.ID, ActiveDatabase, false), Errors());
+            Assert.True(Reopened.Update(), Errors());
+
+            DataTable Result = new DataTable();
+            Assert.True(new TrialBalance().ListFillData(ActiveDatabase, ref Result, Period), Errors());
+            // by hand: 1210's debit 1290 shows on 1110, 1210 keeps 0
+            Assert.Equal(1290.0, Convert.ToDouble(Result.Select("[Account1]='1110'")[0]["Balance1"]), 2);
+            Assert.Equal(0.0, Convert.ToDouble(Result.Select("[Account1]='1210'")[0]["Balance1"]), 2);
+        }
+
         // Dual Entries as FormDualEntries lists them: one row per posting, with its debit and its credit account
         [Fact]
         public void DualEntries_ListEachPostingOnceWithItsDebitAndCreditAccount()
