@@ -143,6 +143,7 @@ namespace Tests
             new[] { "ViewOA_ProformaInvoicesItems", "Code", "Cost centre", "Has a double registration unit", "Register unit", "OA_StockUnitsIDRegisterUnit", "Quantity in register unit" }, // ProformaInvoices, FormProformaInvoicesUpdate
             new[] { "ViewOA_ProformaInvoices", "Status" }, // ProformaInvoices
             new[] { "ViewOA_TrialBalanceAccountsRelations", "Debit" }, // TrialBalance
+            new[] { "ViewOA_TransactionsLinks", "ID", "ParentID", "Level" }, // TransactionsLinks
         };
 
         [Fact]
