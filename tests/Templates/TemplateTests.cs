@@ -196,6 +196,14 @@ namespace Tests
                 "OA_ParentAccountsID", "Invoice number", "Invoice date", "Invoice quantity", "Invoice amount", "OA_InvoiceCurrenciesID", "Invoice currency", "Invoice equivalent",
                 "Invoice equivalent2", "Invoice stock", "OA_InvoiceStockUnitsID", "Invoice unit", "ManagerialEntrySequenceNumber", "Cost centre" }, // AcceptOperation, FormAcceptOperationUpdate
             new[] { "ViewPaymentAnalize", "DebitorCreditor code", "DebitorCreditor" }, // FormPaymentAnalize
+            new[] { "ViewOA_DualEntries", "Debit account", "Credit account", "Debit category", "Credit category", "Debit item type", "Credit item type", "Debit is person", "Credit is person",
+                "Debit account back color", "Credit account back color", "Transaction type", "DebitOA_CostCentreID", "CreditOA_CostCentreID", "DebitOA_CostUnitID", "CreditOA_CostUnitID" }, // FormDualEntries, DualEntries
+            new[] { "ViewOA_Entries", "Debit amount", "Credit amount", "Debit equivalent", "Credit equivalent", "Correspondent account", "Transaction type" }, // FormEntries, ProfitAndLoss's entries filter
+            new[] { "ViewOA_ProfitAndLossCategories", "Account", "Parent category" }, // FormProfitAndLossCategory
+            new[] { "ViewOA_ProformaInvoicesItems", "Code", "Cost centre", "Has a double registration unit", "Register unit", "OA_StockUnitsIDRegisterUnit", "Quantity in register unit" }, // ProformaInvoices, FormProformaInvoicesUpdate
+            new[] { "ViewOA_ProformaInvoices", "Status" }, // ProformaInvoices
+            new[] { "ViewOA_TrialBalanceAccountsRelations", "Debit" }, // TrialBalance
+            new[] { "ViewOA_TransactionsLinks", "ID", "ParentID", "Level" }, // TransactionsLinks
         };
 
         [Fact]
