@@ -847,7 +847,7 @@ namespace JaldaDor
 
             DateTime tmpDT2; 
             if (MyVELVETRO_Tools.IsColumnExists(PastedDataTable, "Diapazon end date"))
-            { if (DateTime.TryParse(row["Diapazon end date"].ToString(), out tmpDT2)) { PasteObject.PeriodStartDate = tmpDT2; }
+            { if (DateTime.TryParse(row["Diapazon end date"].ToString(), out tmpDT2)) { PasteObject.PeriodEndDate = tmpDT2; }
             else { ActiveDatabase.ErrorAdd(0, "", "Diapazon end date" + "<T>Row number</T>" + " " + "[" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor"); } }
 
             // ErrorsCount() covers every error queued in ActiveDatabase, not only this row's. A

@@ -127,6 +127,22 @@ namespace Tests
             Scalar("INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[SalePrice]) VALUES ('S1','Coffee',2,5)");
         }
 
+        // A budget pasted or imported with its range keeps both dates (the end date was written over the start date)
+        [Fact]
+        public void ABudgetPastedWithItsRangeKeepsItsStartAndEndDates()
+        {
+            Form form = OpenFromTaskMenu("FormBudget");
+            DataTable Pasted = new DataTable();
+            foreach (string Column in new[] { "OA_BudgetID", "Diapazon start date", "Diapazon end date" })
+                Pasted.Columns.Add(Column);
+            DataRow Row = Pasted.Rows.Add("1", "2026-01-01", "2026-12-31");
+            Budget Pasting = new Budget();
+            Assert.True((bool)form.GetType().GetMethod("fillPropertiesFromImportRow", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { Pasted, Row, Pasting }));
+            Assert.Equal(new DateTime(2026, 1, 1), Pasting.PeriodStartDate);
+            Assert.Equal(new DateTime(2026, 12, 31), Pasting.PeriodEndDate);
+            form.Dispose();
+        }
+
         [Fact]
         public void CashDeskOpensFromTheTaskMenuWithTheUsersParametersAndItems()
         {
