@@ -109,6 +109,25 @@ namespace Tests
             list.Dispose();
         }
 
+        [Fact]
+        public void DifferentChartOfAccountsTypeAddedThroughItsListIsSaved()
+        {
+            Form list = OpenFromTaskMenu("FormDifferentChartOfAccountsType");
+            list.Show();
+            Application.DoEvents();
+            WhenShown<JaldaDor.FormDifferentChartOfAccountsTypesUpdate>(f =>
+            {
+                Field<TextBox>(f, "textBoxName").Text = "IFRS";
+                Field<Button>(f, "buttonOK").PerformClick();
+            }, f => Field<object>(f, "_dirtyTracker") != null);
+            // the list's add action
+            list.GetType().GetMethod("CallFormUpdate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { (int)ActionTypeENUM.ActionType_Insert, false });
+
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [OA_DifferentChartOfAccountsType] WHERE [Name] = 'IFRS'")));
+            Assert.Contains(Rows(list).Rows.Cast<DataRow>(), r => r["Name"].ToString() == "IFRS");
+            list.Dispose();
+        }
+
         // What the administrator sets for the cash desk (user 1's retail sale parameters, the supply accounts), a buyer and an item.
         internal void RetailSale()
         {
