@@ -2112,13 +2112,15 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (32,1,0,0,0,'OA_CostCentreGroupID','OA_CostCentreGroupID','','',1,'','',NULL,0),
 (32,2,0,0,1,'Comment','Comment','','',0,'','',NULL,0),
 (32,3,0,0,2,'Name','Name','','',0,'','',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (33,'OA_CostCentreLocations','ViewOA_CostCentreLocations','ViewOA_CostCentreLocations','SELECT [OA_CostCentreLocationsID],[OA_CostCentreID],[Location],[Comment]
-FROM [OA_CostCentreLocations]',0,'JaldaDor',0,1);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (33,'OA_CostCentreLocations','ViewOA_CostCentreLocations','ViewOA_CostCentreLocations','SELECT [OA_CostCentreLocations].[OA_CostCentreLocationsID] AS [OA_CostCentreLocationsID],[OA_CostCentreLocations].[OA_CostCentreID] AS [OA_CostCentreID],[OA_CostCentreLocations].[Location] AS [Location],[OA_CostCentreLocations].[Comment] AS [Comment],[OA_CostCentre1].[Name] AS [Cost centre],[OA_CostCentre1].[Address] AS [Address]
+FROM [OA_CostCentreLocations] LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[OA_CostCentreLocations].[OA_CostCentreID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (33,1,0,0,0,'OA_CostCentreLocationsID','OA_CostCentreLocationsID','','',1,'','',NULL,0),
 (33,2,0,0,1,'OA_CostCentreID','OA_CostCentreID','','',0,'','',NULL,0),
 (33,3,0,0,2,'Location','Location','','',0,'','',NULL,0),
-(33,4,0,0,3,'Comment','Comment','','',0,'','',NULL,0);
+(33,4,0,0,3,'Comment','Comment','','',0,'','',NULL,0),
+(33,5,0,0,4,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0),
+(33,6,0,0,5,'Address','OA_CostCentreID','','',0,'Address','OA_CostCentre',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (34,'OA_CostDriver','ViewOA_CostDriver','ViewOA_CostDriver','SELECT [OA_CostDriverID],[OA_ItemsID],[OA_StockUnitsID],[Description],[Quantity],[FieldDouble],[FieldBoolean]
 FROM [OA_CostDriver]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES

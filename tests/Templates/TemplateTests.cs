@@ -136,6 +136,7 @@ namespace Tests
             new[] { "ViewOA_Employee", "Valid from", "Fired date", "Identity number", "Legal name", "Birth day", "Clock number", "Address", "Phone", "Department", "Position title", "Nominal wage",
                 "ID card number", "ID card date", "ID card issued by", "OA_BanksID", "Bank account", "Bank code", "Bank name", "Cost centre", "Cost unit", "Cost unit code" }, // Employee
             new[] { "ViewOA_Person", "Identity number", "Clock number" }, // the person lookups of FormEmployeeUpdate, FormInventoryOperationUpdate, FormDocumentsUpdate
+            new[] { "ViewOA_CostCentreLocations", "Cost centre", "Address" }, // CostCentreLocations
         };
 
         [Fact]
