@@ -2962,8 +2962,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (64,1,0,0,0,'OA_InvoiceExpensesItemsID','OA_InvoiceExpensesItemsID','','',1,'','',NULL,0),
 (64,2,0,0,1,'OA_CostCentreID','OA_CostCentreID','','',0,'','',NULL,0),
 (64,3,0,0,2,'OA_EntriesID','OA_EntriesID','','',0,'','',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (65,'OA_ItemChangeOfResponsiblePerson','ViewOA_ItemChangeOfResponsiblePerson','ViewOA_ItemChangeOfResponsiblePerson','SELECT [OA_ItemChangeOfResponsiblePersonID],[OA_ItemsID],[OA_DebitorCreditorIDNext],[OA_DebitorCreditorIDPrevious],[OA_CostCentreID],[Comment],[Transmetted]
-FROM [OA_ItemChangeOfResponsiblePerson]',0,'JaldaDor',0,1);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (65,'OA_ItemChangeOfResponsiblePerson','ViewOA_ItemChangeOfResponsiblePerson','ViewOA_ItemChangeOfResponsiblePerson','SELECT [OA_ItemChangeOfResponsiblePerson].[OA_ItemChangeOfResponsiblePersonID] AS [OA_ItemChangeOfResponsiblePersonID],[OA_ItemChangeOfResponsiblePerson].[OA_ItemsID] AS [OA_ItemsID],[OA_ItemChangeOfResponsiblePerson].[OA_DebitorCreditorIDNext] AS [OA_DebitorCreditorIDNext],[OA_ItemChangeOfResponsiblePerson].[OA_DebitorCreditorIDPrevious] AS [OA_DebitorCreditorIDPrevious],[OA_ItemChangeOfResponsiblePerson].[OA_CostCentreID] AS [OA_CostCentreID],[OA_ItemChangeOfResponsiblePerson].[Comment] AS [Comment],[OA_ItemChangeOfResponsiblePerson].[Transmetted] AS [Transmetted],
+        [OA_Items1].[Code] AS [Item code],[OA_Items1].[InventoryNumber] AS [Item inventory number],[OA_Items1].[ItemType] AS [Item type],[OA_Items1].[Name] AS [Item name],
+        [OA_DebitorCreditor1].[Code] AS [Previous responsible person identity number],[OA_DebitorCreditor1].[Name] AS [Previous responsible person],
+        [OA_DebitorCreditor2].[Code] AS [Next responsible person identity number],[OA_DebitorCreditor2].[Name] AS [Next responsible person],[OA_CostCentre1].[Name] AS [Cost centre]
+FROM [OA_ItemChangeOfResponsiblePerson] LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[OA_ItemChangeOfResponsiblePerson].[OA_ItemsID]
+        LEFT JOIN [OA_DebitorCreditor] AS [OA_DebitorCreditor1] ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[OA_ItemChangeOfResponsiblePerson].[OA_DebitorCreditorIDPrevious]
+        LEFT JOIN [OA_DebitorCreditor] AS [OA_DebitorCreditor2] ON [OA_DebitorCreditor2].[OA_DebitorCreditorID]=[OA_ItemChangeOfResponsiblePerson].[OA_DebitorCreditorIDNext]
+        LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[OA_ItemChangeOfResponsiblePerson].[OA_CostCentreID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (65,1,0,0,0,'OA_ItemChangeOfResponsiblePersonID','OA_ItemChangeOfResponsiblePersonID','','',1,'','',NULL,0),
 (65,2,0,0,1,'OA_ItemsID','OA_ItemsID','','',0,'','',NULL,0),
@@ -2971,7 +2977,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (65,4,0,0,3,'OA_DebitorCreditorIDPrevious','OA_DebitorCreditorIDPrevious','','',0,'','',NULL,0),
 (65,5,0,0,4,'OA_CostCentreID','OA_CostCentreID','','',0,'','',NULL,0),
 (65,6,0,0,5,'Comment','Comment','','',0,'','',NULL,0),
-(65,7,0,0,6,'Transmetted','Transmetted','','',0,'','',NULL,0);
+(65,7,0,0,6,'Transmetted','Transmetted','','',0,'','',NULL,0),
+(65,8,0,0,7,'Item code','OA_ItemsID','','',0,'Code','OA_Items',NULL,0),
+(65,9,0,0,8,'Item inventory number','OA_ItemsID','','',0,'InventoryNumber','OA_Items',NULL,0),
+(65,10,0,0,9,'Item type','OA_ItemsID','','',0,'ItemType','OA_Items',NULL,0),
+(65,11,0,0,10,'Item name','OA_ItemsID','','',0,'Name','OA_Items',NULL,0),
+(65,12,0,0,11,'Previous responsible person identity number','OA_DebitorCreditorIDPrevious','','',0,'Code','OA_DebitorCreditor',NULL,0),
+(65,13,0,0,12,'Previous responsible person','OA_DebitorCreditorIDPrevious','','',0,'Name','OA_DebitorCreditor',NULL,0),
+(65,14,0,0,13,'Next responsible person identity number','OA_DebitorCreditorIDNext','','',0,'Code','OA_DebitorCreditor',NULL,0),
+(65,15,0,0,14,'Next responsible person','OA_DebitorCreditorIDNext','','',0,'Name','OA_DebitorCreditor',NULL,0),
+(65,16,0,0,15,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (66,'OA_ItemGroup','ViewOA_ItemGroup','ViewOA_ItemGroup','SELECT [OA_ItemGroup].[OA_ItemGroupID] AS [OA_ItemGroupID],[OA_ItemGroup].[FieldBoolean] AS [FieldBoolean],[OA_ItemGroup].[FieldDouble] AS [FieldDouble],[OA_ItemGroup].[Code] AS [Code],[OA_ItemGroup].[ParentID] AS [ParentID],[OA_ItemGroup].[Level] AS [Level],[OA_ItemGroup].[Leaf] AS [Leaf],[OA_ItemGroup].[Name] AS [Name],[OA_ItemGroup].[Code] AS [CPV code],
         [OA_ItemGroup1].[Name] AS [Parent Item Group],[OA_ItemGroup1].[Code] AS [Parent Code]
 FROM [OA_ItemGroup] AS [OA_ItemGroup1] RIGHT JOIN [OA_ItemGroup]

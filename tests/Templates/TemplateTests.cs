@@ -137,6 +137,8 @@ namespace Tests
                 "ID card number", "ID card date", "ID card issued by", "OA_BanksID", "Bank account", "Bank code", "Bank name", "Cost centre", "Cost unit", "Cost unit code" }, // Employee
             new[] { "ViewOA_Person", "Identity number", "Clock number" }, // the person lookups of FormEmployeeUpdate, FormInventoryOperationUpdate, FormDocumentsUpdate
             new[] { "ViewOA_CostCentreLocations", "Cost centre", "Address" }, // CostCentreLocations
+            new[] { "ViewOA_ItemChangeOfResponsiblePerson", "Item code", "Item inventory number", "Item type", "Item name", "Previous responsible person identity number",
+                "Previous responsible person", "Next responsible person identity number", "Next responsible person", "Cost centre" }, // ItemChangeOfResponsiblePerson, FormItemChangeOfResponsiblePerson
         };
 
         [Fact]
