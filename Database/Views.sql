@@ -2301,13 +2301,18 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (45,12,0,0,11,'FieldDouble','FieldDouble','','',0,'','',NULL,0),
 (45,13,0,0,12,'FieldInt','FieldInt','','',0,'','',NULL,0),
 (45,14,0,0,13,'FieldBoolean','FieldBoolean','','',0,'','',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (46,'OA_DifferentChartOfAccountsRelatedAccounts','ViewOA_DifferentChartOfAccountsRelatedAccounts','ViewOA_DifferentChartOfAccountsRelatedAccounts','SELECT [OA_DifferentChartOfAccountsRelatedAccountsID],[SequenceNumber],[OA_DifferentChartOfAccountsID],[OA_AccountsID]
-FROM [OA_DifferentChartOfAccountsRelatedAccounts]',0,'JaldaDor',0,1);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (46,'OA_DifferentChartOfAccountsRelatedAccounts','ViewOA_DifferentChartOfAccountsRelatedAccounts','ViewOA_DifferentChartOfAccountsRelatedAccounts','SELECT [OA_DifferentChartOfAccountsRelatedAccounts].[OA_DifferentChartOfAccountsRelatedAccountsID] AS [OA_DifferentChartOfAccountsRelatedAccountsID],[OA_DifferentChartOfAccountsRelatedAccounts].[SequenceNumber] AS [SequenceNumber],[OA_DifferentChartOfAccountsRelatedAccounts].[OA_DifferentChartOfAccountsID] AS [OA_DifferentChartOfAccountsID],[OA_DifferentChartOfAccountsRelatedAccounts].[OA_AccountsID] AS [OA_AccountsID],
+        [OA_Accounts1].[Account] AS [Account],[OA_Accounts1].[Name] AS [Name],[OA_Accounts1].[Type] AS [Type],[OA_Accounts1].[Nonbalance] AS [Nonbalance]
+FROM [OA_DifferentChartOfAccountsRelatedAccounts] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[OA_DifferentChartOfAccountsRelatedAccounts].[OA_AccountsID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (46,1,0,0,0,'OA_DifferentChartOfAccountsRelatedAccountsID','OA_DifferentChartOfAccountsRelatedAccountsID','','',1,'','',NULL,0),
 (46,2,0,0,1,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0),
 (46,3,0,0,2,'OA_DifferentChartOfAccountsID','OA_DifferentChartOfAccountsID','','',0,'','',NULL,0),
-(46,4,0,0,3,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0);
+(46,4,0,0,3,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0),
+(46,5,0,0,4,'Account','OA_AccountsID','','',0,'Account','OA_Accounts',NULL,0),
+(46,6,0,0,5,'Name','OA_AccountsID','','',0,'Name','OA_Accounts',NULL,0),
+(46,7,0,0,6,'Type','OA_AccountsID','','',0,'Type','OA_Accounts',NULL,0),
+(46,8,0,0,7,'Nonbalance','OA_AccountsID','','',0,'Nonbalance','OA_Accounts',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (47,'OA_DifferentChartOfAccountsType','ViewOA_DifferentChartOfAccountsType','ViewOA_DifferentChartOfAccountsType','SELECT [OA_DifferentChartOfAccountsTypeID],[Name]
 FROM [OA_DifferentChartOfAccountsType]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES

@@ -139,6 +139,7 @@ namespace Tests
             new[] { "ViewOA_CostCentreLocations", "Cost centre", "Address" }, // CostCentreLocations
             new[] { "ViewOA_ItemChangeOfResponsiblePerson", "Item code", "Item inventory number", "Item type", "Item name", "Previous responsible person identity number",
                 "Previous responsible person", "Next responsible person identity number", "Next responsible person", "Cost centre" }, // ItemChangeOfResponsiblePerson, FormItemChangeOfResponsiblePerson
+            new[] { "ViewOA_DifferentChartOfAccountsRelatedAccounts", "Account", "Name", "Type", "Nonbalance" }, // DifferentChartOfAccounts, FormDifferentChartOfAccountsUpdate
         };
 
         [Fact]
