@@ -2273,13 +2273,15 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (32,1,0,0,0,'OA_CostCentreGroupID','OA_CostCentreGroupID','','',1,'','',NULL,0),
 (32,2,0,0,1,'Comment','Comment','','',0,'','',NULL,0),
 (32,3,0,0,2,'Name','Name','','',0,'','',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (33,'OA_CostCentreLocations','ViewOA_CostCentreLocations','ViewOA_CostCentreLocations','SELECT [OA_CostCentreLocationsID],[OA_CostCentreID],[Location],[Comment]
-FROM [OA_CostCentreLocations]',0,'JaldaDor',0,1);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (33,'OA_CostCentreLocations','ViewOA_CostCentreLocations','ViewOA_CostCentreLocations','SELECT [OA_CostCentreLocations].[OA_CostCentreLocationsID] AS [OA_CostCentreLocationsID],[OA_CostCentreLocations].[OA_CostCentreID] AS [OA_CostCentreID],[OA_CostCentreLocations].[Location] AS [Location],[OA_CostCentreLocations].[Comment] AS [Comment],[OA_CostCentre1].[Name] AS [Cost centre],[OA_CostCentre1].[Address] AS [Address]
+FROM [OA_CostCentreLocations] LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[OA_CostCentreLocations].[OA_CostCentreID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (33,1,0,0,0,'OA_CostCentreLocationsID','OA_CostCentreLocationsID','','',1,'','',NULL,0),
 (33,2,0,0,1,'OA_CostCentreID','OA_CostCentreID','','',0,'','',NULL,0),
 (33,3,0,0,2,'Location','Location','','',0,'','',NULL,0),
-(33,4,0,0,3,'Comment','Comment','','',0,'','',NULL,0);
+(33,4,0,0,3,'Comment','Comment','','',0,'','',NULL,0),
+(33,5,0,0,4,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0),
+(33,6,0,0,5,'Address','OA_CostCentreID','','',0,'Address','OA_CostCentre',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (34,'OA_CostDriver','ViewOA_CostDriver','ViewOA_CostDriver','SELECT [OA_CostDriverID],[OA_ItemsID],[OA_StockUnitsID],[Description],[Quantity],[FieldDouble],[FieldBoolean]
 FROM [OA_CostDriver]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -2488,21 +2490,18 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
 (SELECT 1 AS [N],'Parent account' AS [Description],'ParentID' AS [Field],'Account' AS [RelatedField],'OA_DifferentChartOfAccounts' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria]) AS [X]
 WHERE [ViewName]='ViewOA_DifferentChartOfAccounts';
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (46,'OA_DifferentChartOfAccountsRelatedAccounts','ViewOA_DifferentChartOfAccountsRelatedAccounts','ViewOA_DifferentChartOfAccountsRelatedAccounts','SELECT [OA_DifferentChartOfAccountsRelatedAccountsID],[SequenceNumber],[OA_DifferentChartOfAccountsID],[OA_AccountsID]
-FROM [OA_DifferentChartOfAccountsRelatedAccounts]',0,'JaldaDor',0,1);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (46,'OA_DifferentChartOfAccountsRelatedAccounts','ViewOA_DifferentChartOfAccountsRelatedAccounts','ViewOA_DifferentChartOfAccountsRelatedAccounts','SELECT [OA_DifferentChartOfAccountsRelatedAccounts].[OA_DifferentChartOfAccountsRelatedAccountsID] AS [OA_DifferentChartOfAccountsRelatedAccountsID],[OA_DifferentChartOfAccountsRelatedAccounts].[SequenceNumber] AS [SequenceNumber],[OA_DifferentChartOfAccountsRelatedAccounts].[OA_DifferentChartOfAccountsID] AS [OA_DifferentChartOfAccountsID],[OA_DifferentChartOfAccountsRelatedAccounts].[OA_AccountsID] AS [OA_AccountsID],
+        [OA_Accounts1].[Account] AS [Account],[OA_Accounts1].[Name] AS [Name],[OA_Accounts1].[Type] AS [Type],[OA_Accounts1].[Nonbalance] AS [Nonbalance]
+FROM [OA_DifferentChartOfAccountsRelatedAccounts] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[OA_DifferentChartOfAccountsRelatedAccounts].[OA_AccountsID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (46,1,0,0,0,'OA_DifferentChartOfAccountsRelatedAccountsID','OA_DifferentChartOfAccountsRelatedAccountsID','','',1,'','',NULL,0),
 (46,2,0,0,1,'SequenceNumber','SequenceNumber','','',0,'','',NULL,0),
 (46,3,0,0,2,'OA_DifferentChartOfAccountsID','OA_DifferentChartOfAccountsID','','',0,'','',NULL,0),
-(46,4,0,0,3,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0);
--- the related account by number the different chart's import reads (FormDifferentChartOfAccounts)
-UPDATE [OA_Views] SET [ViewDeclaration]='SELECT [V].*,
-        [OA_Accounts1].[Account] AS [Account]
-FROM (' || [ViewDeclaration] || ') AS [V] LEFT JOIN [OA_Accounts] AS [OA_Accounts1] ON [OA_Accounts1].[OA_AccountsID]=[V].[OA_AccountsID]' WHERE [ViewName]='ViewOA_DifferentChartOfAccountsRelatedAccounts';
-INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide],[IsAttachedDocument],[IsCustom],[IsPicture],[ShowCheckBox],[FieldWithImage],[RelatedView],[RelationCriteria])
-SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],0,0,(SELECT MAX([SequenceNumber]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_ViewsID]=[OA_Views].[OA_ViewsID])+[N],[X].[Description],[X].[Field],'','',0,[X].[RelatedField],[X].[RelatedTable],NULL,0,0,[X].[IsCustom],0,0,0,'',[X].[RelationCriteria] FROM [OA_Views],
-(SELECT 1 AS [N],'Account' AS [Description],'OA_AccountsID' AS [Field],'Account' AS [RelatedField],'OA_Accounts' AS [RelatedTable],0 AS [IsCustom],'' AS [RelationCriteria]) AS [X]
-WHERE [ViewName]='ViewOA_DifferentChartOfAccountsRelatedAccounts';
+(46,4,0,0,3,'OA_AccountsID','OA_AccountsID','','',0,'','',NULL,0),
+(46,5,0,0,4,'Account','OA_AccountsID','','',0,'Account','OA_Accounts',NULL,0),
+(46,6,0,0,5,'Name','OA_AccountsID','','',0,'Name','OA_Accounts',NULL,0),
+(46,7,0,0,6,'Type','OA_AccountsID','','',0,'Type','OA_Accounts',NULL,0),
+(46,8,0,0,7,'Nonbalance','OA_AccountsID','','',0,'Nonbalance','OA_Accounts',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (47,'OA_DifferentChartOfAccountsType','ViewOA_DifferentChartOfAccountsType','ViewOA_DifferentChartOfAccountsType','SELECT [OA_DifferentChartOfAccountsTypeID],[Name]
 FROM [OA_DifferentChartOfAccountsType]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
@@ -3278,8 +3277,14 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (64,1,0,0,0,'OA_InvoiceExpensesItemsID','OA_InvoiceExpensesItemsID','','',1,'','',NULL,0),
 (64,2,0,0,1,'OA_CostCentreID','OA_EntriesID','','69e2ad87-8276-4e6f-b30b-ede044abed6b',0,'OA_CostCentreID','OA_Entries',0,1),
 (64,3,0,0,2,'OA_EntriesID','OA_EntriesID','','',0,'','',NULL,0);
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (65,'OA_ItemChangeOfResponsiblePerson','ViewOA_ItemChangeOfResponsiblePerson','ViewOA_ItemChangeOfResponsiblePerson','SELECT [OA_ItemChangeOfResponsiblePersonID],[OA_ItemsID],[OA_DebitorCreditorIDNext],[OA_DebitorCreditorIDPrevious],[OA_CostCentreID],[Comment],[Transmetted]
-FROM [OA_ItemChangeOfResponsiblePerson]',0,'JaldaDor',0,1);
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (65,'OA_ItemChangeOfResponsiblePerson','ViewOA_ItemChangeOfResponsiblePerson','ViewOA_ItemChangeOfResponsiblePerson','SELECT [OA_ItemChangeOfResponsiblePerson].[OA_ItemChangeOfResponsiblePersonID] AS [OA_ItemChangeOfResponsiblePersonID],[OA_ItemChangeOfResponsiblePerson].[OA_ItemsID] AS [OA_ItemsID],[OA_ItemChangeOfResponsiblePerson].[OA_DebitorCreditorIDNext] AS [OA_DebitorCreditorIDNext],[OA_ItemChangeOfResponsiblePerson].[OA_DebitorCreditorIDPrevious] AS [OA_DebitorCreditorIDPrevious],[OA_ItemChangeOfResponsiblePerson].[OA_CostCentreID] AS [OA_CostCentreID],[OA_ItemChangeOfResponsiblePerson].[Comment] AS [Comment],[OA_ItemChangeOfResponsiblePerson].[Transmetted] AS [Transmetted],
+        [OA_Items1].[Code] AS [Item code],[OA_Items1].[InventoryNumber] AS [Item inventory number],[OA_Items1].[ItemType] AS [Item type],[OA_Items1].[Name] AS [Item name],
+        [OA_DebitorCreditor1].[Code] AS [Previous responsible person identity number],[OA_DebitorCreditor1].[Name] AS [Previous responsible person],
+        [OA_DebitorCreditor2].[Code] AS [Next responsible person identity number],[OA_DebitorCreditor2].[Name] AS [Next responsible person],[OA_CostCentre1].[Name] AS [Cost centre]
+FROM [OA_ItemChangeOfResponsiblePerson] LEFT JOIN [OA_Items] AS [OA_Items1] ON [OA_Items1].[OA_ItemsID]=[OA_ItemChangeOfResponsiblePerson].[OA_ItemsID]
+        LEFT JOIN [OA_DebitorCreditor] AS [OA_DebitorCreditor1] ON [OA_DebitorCreditor1].[OA_DebitorCreditorID]=[OA_ItemChangeOfResponsiblePerson].[OA_DebitorCreditorIDPrevious]
+        LEFT JOIN [OA_DebitorCreditor] AS [OA_DebitorCreditor2] ON [OA_DebitorCreditor2].[OA_DebitorCreditorID]=[OA_ItemChangeOfResponsiblePerson].[OA_DebitorCreditorIDNext]
+        LEFT JOIN [OA_CostCentre] AS [OA_CostCentre1] ON [OA_CostCentre1].[OA_CostCentreID]=[OA_ItemChangeOfResponsiblePerson].[OA_CostCentreID]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (65,1,0,0,0,'OA_ItemChangeOfResponsiblePersonID','OA_ItemChangeOfResponsiblePersonID','','',1,'','',NULL,0),
 (65,2,0,0,1,'OA_ItemsID','OA_ItemsID','','',0,'','',NULL,0),
@@ -3287,7 +3292,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (65,4,0,0,3,'OA_DebitorCreditorIDPrevious','OA_DebitorCreditorIDPrevious','','',0,'','',NULL,0),
 (65,5,0,0,4,'OA_CostCentreID','OA_CostCentreID','','',0,'','',NULL,0),
 (65,6,0,0,5,'Comment','Comment','','',0,'','',NULL,0),
-(65,7,0,0,6,'Transmetted','Transmetted','','',0,'','',NULL,0);
+(65,7,0,0,6,'Transmetted','Transmetted','','',0,'','',NULL,0),
+(65,8,0,0,7,'Item code','OA_ItemsID','','',0,'Code','OA_Items',NULL,0),
+(65,9,0,0,8,'Item inventory number','OA_ItemsID','','',0,'InventoryNumber','OA_Items',NULL,0),
+(65,10,0,0,9,'Item type','OA_ItemsID','','',0,'ItemType','OA_Items',NULL,0),
+(65,11,0,0,10,'Item name','OA_ItemsID','','',0,'Name','OA_Items',NULL,0),
+(65,12,0,0,11,'Previous responsible person identity number','OA_DebitorCreditorIDPrevious','','',0,'Code','OA_DebitorCreditor',NULL,0),
+(65,13,0,0,12,'Previous responsible person','OA_DebitorCreditorIDPrevious','','',0,'Name','OA_DebitorCreditor',NULL,0),
+(65,14,0,0,13,'Next responsible person identity number','OA_DebitorCreditorIDNext','','',0,'Code','OA_DebitorCreditor',NULL,0),
+(65,15,0,0,14,'Next responsible person','OA_DebitorCreditorIDNext','','',0,'Name','OA_DebitorCreditor',NULL,0),
+(65,16,0,0,15,'Cost centre','OA_CostCentreID','','',0,'Name','OA_CostCentre',NULL,0);
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (66,'OA_ItemGroup','ViewOA_ItemGroup','ViewOA_ItemGroup','SELECT [OA_ItemGroup].[OA_ItemGroupID] AS [OA_ItemGroupID],[OA_ItemGroup].[FieldBoolean] AS [FieldBoolean],[OA_ItemGroup].[FieldDouble] AS [FieldDouble],[OA_ItemGroup].[Code] AS [Code],[OA_ItemGroup].[ParentID] AS [ParentID],[OA_ItemGroup].[Level] AS [Level],[OA_ItemGroup].[Leaf] AS [Leaf],[OA_ItemGroup].[Name] AS [Name],[OA_ItemGroup].[Code] AS [CPV code],
         [OA_ItemGroup1].[Name] AS [Parent Item Group],[OA_ItemGroup1].[Code] AS [Parent Code]
 FROM [OA_ItemGroup] AS [OA_ItemGroup1] RIGHT JOIN [OA_ItemGroup]

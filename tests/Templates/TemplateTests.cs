@@ -166,7 +166,6 @@ namespace Tests
             new[] { "ViewOA_CashflowCategories", "Parent Abridgment", "Alternative comment" }, // FormCashflowCategories
             new[] { "ViewOA_CashFlowAccounts", "Account", "Not money account" }, // FormCashflowAccounts
             new[] { "ViewOA_DifferentChartOfAccounts", "Parent account" }, // FormDifferentChartOfAccounts
-            new[] { "ViewOA_DifferentChartOfAccountsRelatedAccounts", "Account" }, // FormDifferentChartOfAccounts
             new[] { "ViewOA_Documents", "Term of validity from", "Term of validity to" }, // FormDocuments
             new[] { "ViewOA_DebitorCreditors", "Birth day", "Clock number", "SWIFT code", "First person", "Second person", "Treasury code", "Is foreigner", "Income tax",
                 "Accumulated pension", "Income tax rate" }, // FormDebitorCreditors
@@ -204,6 +203,10 @@ namespace Tests
             new[] { "ViewOA_ProformaInvoices", "Status" }, // ProformaInvoices
             new[] { "ViewOA_TrialBalanceAccountsRelations", "Debit" }, // TrialBalance
             new[] { "ViewOA_TransactionsLinks", "ID", "ParentID", "Level" }, // TransactionsLinks
+            new[] { "ViewOA_CostCentreLocations", "Cost centre", "Address" }, // CostCentreLocations
+            new[] { "ViewOA_ItemChangeOfResponsiblePerson", "Item code", "Item inventory number", "Item type", "Item name", "Previous responsible person identity number",
+                "Previous responsible person", "Next responsible person identity number", "Next responsible person", "Cost centre" }, // ItemChangeOfResponsiblePerson, FormItemChangeOfResponsiblePerson
+            new[] { "ViewOA_DifferentChartOfAccountsRelatedAccounts", "Account", "Name", "Type", "Nonbalance" }, // DifferentChartOfAccounts, FormDifferentChartOfAccountsUpdate
         };
 
         [Fact]
