@@ -192,9 +192,10 @@ namespace OA_BusinessObject
             if (MyDORVOTRO_Tools.GetStringValue(Account) != "")
             {
                 // Apostrophes in the account are doubled before it is embedded in the N'...'
-                // literal. A failed balances read ends the refresh with false.
+                // literal. A failed balances read ends the refresh with false. The start date check is
+                // skipped, as in AccountStatementDetailed: it refuses the opening day of a period from the start date.
                 if (!MyBalances.ListFillData(ActiveDatabase, ref BalancesDatatable, pBalancesDPCCstruct, 0,
-                                                "WHERE [ViewBalances].[Account]=N'" + Account.Replace("'", "''") + "'")) return false;
+                                                "WHERE [ViewBalances].[Account]=N'" + Account.Replace("'", "''") + "'", "", true)) return false;
             }
 
             #endregion

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using GalmeBex;
 using OA_BusinessObject;
 using Xunit;
@@ -187,6 +188,20 @@ namespace Tests
             Assert.Equal(2, Lines.Rows.Count);
             Assert.Equal(1000.0, Convert.ToDouble(Lines.Select("[Debit]='1210 - Cash' AND [Credit]='6110 - Sales'")[0]["Amount"]), 2);
             Assert.Equal(290.0, Convert.ToDouble(Lines.Select("[Debit]='1210 - Cash' AND [Credit]='5150 - Capital'")[0]["Amount"]), 2);
+        }
+
+        [Fact]
+        public void AccountStatement_FromTheDayAfterTheStartDate_ListsOnlyTheAccountsLines()
+        {
+            DPCCstruct Period = PostCashAgainstTwoAccounts();
+            DataTable Statement = new DataTable();
+            Assert.True(new AccountStatement().ListFillData(ActiveDatabase, ref Statement, Period, "1210"), Errors());
+            // by hand (the template's start date is 2024-02-29, the opening balances are of that day): 1210's
+            // own lines, debit 1000 from 6110 and 290 from 5150, and a final debit of 1290 with no credit
+            Assert.Equal(new[] { "1210 6110 1000", "1210 5150 290" }, Statement.Select("[SortType]=1").Select(r => r["Account"] + " " + r["Correspondent account"] + " " + r["Debit amount"]));
+            DataRow Final = Statement.Select("[SortType]=2")[0];
+            Assert.Equal(1290.0, Convert.ToDouble(Final["Debit amount"]), 2);
+            Assert.Equal(0.0, Convert.ToDouble(Final["Credit amount"]), 2);
         }
 
         // A file attached to a posted cash income order as the documents' Attach screen does (FormBinaryDocuments): its
