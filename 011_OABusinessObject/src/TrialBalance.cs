@@ -858,7 +858,8 @@ namespace OA_BusinessObject
 					}
 					j++;
 				}
-				if (i > j)
+				// a row moved up to j-1 is cleared in its old place too
+				if (i >= j)
 				{
 					ListDatatable.Rows[i]["Account1"] = "";
 					ListDatatable.Rows[i]["Comment1"] = "";
@@ -892,7 +893,8 @@ namespace OA_BusinessObject
 					}
 					j++;
 				}
-				if (i > j)
+				// a row moved up to j-1 is cleared in its old place too
+				if (i >= j)
 				{
 					ListDatatable.Rows[i]["Account2"] = "";
 					ListDatatable.Rows[i]["Comment2"] = "";

@@ -166,6 +166,31 @@ namespace Tests
         }
 
         [Fact]
+        public void TrialBalance_WithoutZeroLines_ShowsEachTotalOnce()
+        {
+            DPCCstruct Period = PostCashAgainstTwoAccounts();
+            AccountIDs["3110"] = NewAccount("3110", "Suppliers");
+            TrialBalanceActiveAccounts Active = new TrialBalanceActiveAccounts();
+            Assert.True(Active.AddNew(ActiveDatabase), Errors());
+            Active.OA_AccountsID = AccountIDs["1210"];
+            Assert.True(Active.Update(), Errors());
+            foreach (string Number in new[] { "3110", "6110", "5150" })
+            {
+                TrialBalancePassiveAccounts Passive = new TrialBalancePassiveAccounts();
+                Assert.True(Passive.AddNew(ActiveDatabase), Errors());
+                Passive.OA_AccountsID = AccountIDs[Number];
+                Assert.True(Passive.Update(), Errors());
+            }
+            Period.ShowZeroResults = false;
+            DataTable Result = new DataTable();
+            Assert.True(new TrialBalance().ListFillData(ActiveDatabase, ref Result, Period), Errors());
+            // by hand: the zero line 3110 is dropped and the lines below move up; passives 5150 290 and 6110 1000, their
+            // sum and the total 1290, each once
+            Assert.Equal(new[] { "5150 290", "6110 1000", "Sum 1290", "Total 1290" }, Result.Select("[Account2]<>''").Select(r => r["Account2"] + " " + r["Balance2"]));
+            Assert.Single(Result.Select("[Account1]='Total'"));
+        }
+
+        [Fact]
         public void Entries_ListThePeriodsEntries_StatementSplitsTheMainEntryByCorrespondent()
         {
             DPCCstruct Period = PostCashAgainstTwoAccounts();
