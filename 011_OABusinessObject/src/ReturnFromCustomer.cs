@@ -1802,7 +1802,7 @@ namespace OA_BusinessObject
                             args.Row["Amount"] = Math.Round(MyORIS_Tools.GetDoubleValue(args.Row["Quantity"].ToString(), 8) * MyORIS_Tools.GetDoubleValue(args.Row["Price"].ToString(), 8), 2);
                         }
                         args.Row["Unit prime cost"] = 0; args.Row["Prime cost"] = 0;
-                        this.GetPrimeCost(args.ProposedValue.ToString(), args.Row);
+                        this.GetPrimeCost(args.Row["OA_ItemsID"].ToString(), args.Row); // the ID SetItem found for the code
                         args.Row["VAT"] = 0;
                         args.Row["VATRate"] = GenerateVATRate(_OwnerVATType, MyORIS_Tools.GetIntValue(args.Row["Item VAT type"].ToString()), _DebitorCreditorVATType);
                         if (MyORIS_Tools.GetDoubleValue(args.Row["VATRate"].ToString(), 8) != 0)

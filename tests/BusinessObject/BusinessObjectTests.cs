@@ -305,6 +305,41 @@ namespace Tests
             }
         }
 
+        // Two chairs accepted from a supplier at 59 each (VAT-free), then one returned by a customer, typed by its code
+        // on the return's line as the return's grid sets it.
+        [Fact]
+        public void ReturnFromCustomer_AnItemTypedByCode_ComesBackAtItsPrimeCost()
+        {
+            foreach (string Insert in new[] { "INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'1610',N'Goods',0,0,1,0),(N'3110',N'Suppliers',0,0,1,0),(N'3340',N'VAT paid',0,0,1,0)",
+                "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'S1',N'Supplier',0,0)",
+                "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_AccountsID]) VALUES (N'I1',N'Chair',0,1,1,1)" })
+                new System.Data.SqlServerCe.SqlCeCommand(Insert, ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+            AcceptOperation Purchase = new AcceptOperation();
+            Assert.True(Purchase.AddNew(ActiveDatabase), Errors());
+            Purchase.DocumentDate = new DateTime(2024, 5, 1);
+            Purchase.SellerID = 1;
+            Purchase.ParentAccountForSeller = "3110";
+            Purchase.PayedVATAccount = "3340";
+            DataRow Line = Purchase.ItemsView.NewRow();
+            Purchase.ItemsView.Rows.Add(Line);
+            Line["OA_ItemsID"] = 1;
+            Line["Quantity"] = 2;
+            Line["Price"] = 59;
+            Assert.True(Purchase.CreateTransactionEntries(), Errors());
+            Assert.True(Purchase.Update(), Errors());
+
+            ReturnFromCustomer Return = new ReturnFromCustomer();
+            Assert.True(Return.AddNew(ActiveDatabase), Errors());
+            Return.DocumentDate = new DateTime(2024, 6, 1);
+            DataRow Row = Return.ItemsView.NewRow();
+            Return.ItemsView.Rows.Add(Row);
+            Row["Quantity"] = 1;
+            Row["Code"] = "I1";
+            // by hand: 2 chairs in stock for 118, 59 a chair
+            Assert.True(59.0 == Convert.ToDouble(Row["Unit prime cost"]), Row["Unit prime cost"] + " " + Errors());
+            Assert.Equal(59.0, Convert.ToDouble(Row["Prime cost"]), 2);
+        }
+
         [Fact]
         public void SupplyOperation_SavedDocument_ReadsBackThroughItsView()
         {
