@@ -175,7 +175,9 @@ namespace JaldaDor
             MyOrdersFromByuers.BuyerID = MyDORVOTRO_Tools.GetIntValue(comboBoxBuyerID.SelectedValue);
             MyOrdersFromByuers.OA_CurrenciesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CurrenciesID.SelectedValue);
             MyOrdersFromByuers.OA_CostCentreID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CostCentreID.SelectedValue);
-            MyOrdersFromByuers.OA_SalePriceTypesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_SalePriceTypesID.SelectedValue);
+            // Assigned only when changed: the setter resets every line's price to the price type's.
+            if (MyOrdersFromByuers.OA_SalePriceTypesID != MyDORVOTRO_Tools.GetIntValue(comboBoxOA_SalePriceTypesID.SelectedValue))
+                MyOrdersFromByuers.OA_SalePriceTypesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_SalePriceTypesID.SelectedValue);
             MyOrdersFromByuers.DueDate = dateTimePickerDueDate.Value;
             MyOrdersFromByuers.DeliveryDate = dateTimePickerDeliveryDate.Value;
             MyOrdersFromByuers.DocumentComment = textBoxDocumentComment.Text;
