@@ -935,6 +935,7 @@ namespace JaldaDor
                             else
                             {
                                 MyEmployeeDepartment.Get(oucComboButtonDepartment.textBox1.Text, ActiveDatabase, true);
+                                EmployeeDepartmentID = MyEmployeeDepartment.ID;
                                 oucComboButtonDepartment.textBox1.Text = MyEmployeeDepartment.Name;
                                 if (MyEmployeeDepartment.EmployeePositionTitleView.Rows.Count > 0)
                                 {

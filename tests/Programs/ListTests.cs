@@ -134,6 +134,46 @@ namespace Tests
             }
         }
 
+        // Employee Accrueds > Add record: a person chosen in its list and the department typed in full and confirmed with
+        // Return (which fills its first position title); OK saves the employee in that department.
+        [Fact]
+        public void TheEmployeeScreenSavesADepartmentTypedByName()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson]) VALUES (N'01001',N'Nino',1)",
+                    "INSERT INTO [OA_EmployeeDepartment] ([Name],[ParentID],[Level],[Leaf]) VALUES (N'Sales',0,0,1)",
+                    "INSERT INTO [OA_EmployeePositionTitle] ([OA_EmployeeDepartmentID],[Name],[NominalWage],[SequenceNumber]) VALUES (1,N'Clerk',800,1)" })
+                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                string Title = null;
+                Window.Answer = Dialog =>
+                {
+                    if (Dialog.Name != "FormEmployeeUpdate") return false;
+                    Dialog.BeginInvoke((Action)delegate
+                    {
+                        ChooseFromList((VELVETRO.OUCComboButton)MainWindow.Field(Dialog, "oucComboButtonPersonCode"), "01001");
+                        VELVETRO.OUCComboButton Department = (VELVETRO.OUCComboButton)MainWindow.Field(Dialog, "oucComboButtonDepartment");
+                        Department.textBox1.Text = "Sales";
+                        typeof(VELVETRO.OUCComboButton).GetMethod("textBox1_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Department, new object[] { Department.textBox1, new KeyEventArgs(Keys.Return) });
+                        Title = ((VELVETRO.OUCComboButton)MainWindow.Field(Dialog, "oucComboButtonPositionTitle")).textBox1.Text;
+                        ((Button)MainWindow.Field(Dialog, "buttonOK")).PerformClick();
+                        if (Dialog.Visible) // the save was refused: the screen is left unsaved
+                        {
+                            ((VELVETRO.ClassFormDirtyTracker)MainWindow.Field(Dialog, "_dirtyTracker")).IsDirty = false;
+                            Dialog.Close();
+                        }
+                    });
+                    return true;
+                };
+                ((ToolStripMenuItem)MainWindow.Field(Window.Open("FormEmployeeAccrueds"), "addRecordToolStripMenuItem")).PerformClick();
+                // the person list the test chose from stays shown (a click on its row would hide it)
+                foreach (Form List in Application.OpenForms.OfType<VELVETRO.FormComboButtonList>().ToArray()) List.Dispose();
+                Assert.Equal("Clerk", Title);
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT [OA_EmployeeDepartmentID] FROM [OA_Employee]", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(1 == Convert.ToInt32(Command.ExecuteScalar()), Command.ExecuteScalar() + string.Join("\n", Window.Messages));
+            }
+        }
+
         // Bank transfers to one partner: the first makes the partner's sub-account "3110 1", and the parent account 3110
         // stays offered as the receiver's parent, so a second transfer under it and an edit of the first post.
         [Fact]
