@@ -584,9 +584,9 @@ namespace MelroRo
 
         /// <summary>
         /// pUpdateAction 0 means a new record, 1 means edit the current one, and 2 returns at once.
-        /// For an edit, id is the current row's ID. parentID takes the current row's ParentID when
-        /// the current column index is above 0; for a new child it is replaced by the current row's
-        /// own ID.
+        /// For an edit, id is the current row's ID. parentID takes the current row's ParentID for an
+        /// edit (FormTaskMenuUpdate saves it back), and for a new record when the current column index
+        /// is above 0; for a new child it is replaced by the current row's own ID.
         /// </summary>
         private void CallFormUpdate(int pUpdateAction, Boolean AddChild)
         {
@@ -598,7 +598,7 @@ namespace MelroRo
             int parentID = 0;
             if (pUpdateAction > 0)
                 id = int.Parse(this.dataTreeGridView1.SourceDataTable.Rows[this.dataTreeGridView1.CurrentRowIndex][this.MyTaskMenu.IDFieldName].ToString());
-            if (colPos > 0)
+            if (colPos > 0 || pUpdateAction > 0)
                 parentID = int.Parse(this.dataTreeGridView1.SourceDataTable.Rows[this.dataTreeGridView1.CurrentRowIndex]["ParentID"].ToString());
 
             if (pUpdateAction == 0)  //NewRecord

@@ -51,7 +51,9 @@ namespace Tests
         }
 
         // Tasks > Administration > Task Menu: after Collapse all (the list stays as it is), the Edit menu's Add child
-        // and Update open FormTaskMenuUpdate on the current row; OA_TaskMenu holds the child under it, renamed.
+        // and Update open FormTaskMenuUpdate on the current row, the cursor in the grid's first column (the template
+        // has no grid style for the editor, so every column shows, OA_TaskMenuID first); OA_TaskMenu holds the child
+        // under it, renamed.
         [Fact]
         public void TheTaskMenuEditorAddsAndRenamesAChild()
         {
@@ -68,7 +70,7 @@ namespace Tests
                     Dialog.BeginInvoke((Action)(() => ((Button)Dialog.Controls.Find("buttonOK", true)[0]).PerformClick()));
                     return true;
                 };
-                Grid.SetCurrentCell(1, Grid.FindInTreeGridView("OA_TaskMenuID", "119", -1, false));
+                Grid.SetCurrentCell(0, Grid.FindInTreeGridView("OA_TaskMenuID", "119", -1, false));
                 MainWindow.KeyLoggedIn(); // a database the screen left to the collector may have logged the key out
                 ((ToolStripMenuItem)MainWindow.Field(Editor, "addChildToolStripMenuItem")).PerformClick();
                 MenuText = "Renamed";
