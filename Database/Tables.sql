@@ -1224,8 +1224,7 @@ CREATE TABLE [OA_Status] (
 CREATE TABLE [OA_StockUnits] (
     [OA_StockUnitsID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Unit] nvarchar(255) COLLATE NOCASE NULL,
-    [Comment] ntext COLLATE NOCASE NULL,
-    [OA_ItemsID] int NULL
+    [Comment] ntext COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_Styles] (
     [OA_StylesID] INTEGER PRIMARY KEY AUTOINCREMENT,
