@@ -195,19 +195,23 @@ namespace Tests
             Assert.Equal(4.0, Row.GetProperty("Stock").GetDouble());
         }
 
+        // Four of the five nails accepted make one box under an execution order: the execution saves its material line
+        // and posts the nails out of stock and the box into it.
         [Fact]
         public void ManufacturingExecutionOfAPlanningSavesItsMaterialLine()
         {
             string Token = this.Token();
+            int Material = AcceptFiveNails(Token).Item;
             typeof(HASP_Tools).GetProperty("LicenseManufacturing").SetValue(null, 1); // a key with the manufacturing licence
-            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "1610", AccountName = "Goods" });
-            AddStockUnit();
             int Product = Send(HttpMethod.Post, "api/Item", new { Token, Code = "P1", Name = "Box", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
-            int Material = Send(HttpMethod.Post, "api/Item", new { Token, Code = "M1", Name = "Nail", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
             int Planning = Send(HttpMethod.Post, "api/ManufacturingPlanning", new { Token, OA_ItemsID = Product, Quantity = 1.0, ManufacturingPlanningBOMTable = new[] { new { OA_ItemsID = Material, Quantity = 4.0 } } }).GetProperty("id").GetInt32();
-            int ID = Send(HttpMethod.Post, "api/ManufacturingExecution", new { Token, Date = new DateTime(2024, 6, 1), OA_ManufacturingPlanningID = Planning, OA_ItemsID = Product, ProducedQuantity = 1.0,
+            int Order = Send(HttpMethod.Post, "api/ManufacturingExecutionOrder", new { Token, Date = new DateTime(2024, 6, 1) }).GetProperty("id").GetInt32();
+            int ID = Send(HttpMethod.Post, "api/ManufacturingExecution", new { Token, Date = new DateTime(2024, 6, 1), OA_ManufacturingExecutionOrderID = Order, OA_ManufacturingPlanningID = Planning, OA_ItemsID = Product, ProducedQuantity = 1.0,
                 ManufacturingExecutionBOMTable = new[] { new { OA_ItemsID = Material, UsedQuantity = 4.0, QuantityForOneProduct = 4.0 } } }).GetProperty("id").GetInt32();
             Assert.Equal(4m, Scalar("SELECT [QuantityForOneProduct] FROM [OA_ManagerialEntries] WHERE [OA_TransactionsID]=" + ID + " AND [OA_ItemsID]=" + Material));
+            // the execution's entries: the box into stock (1610 2, one) and the nails out of it (1610 1, four)
+            foreach (var (Account, Stock) in new[] { ("1610 2", 1.0), ("1610 1", -4.0) })
+                Assert.Equal(Stock, Convert.ToDouble(Scalar("SELECT [E].[Stock] FROM [OA_Entries] AS [E] JOIN [OA_Accounts] AS [A] ON [A].[OA_AccountsID]=[E].[OA_AccountsID] WHERE [E].[OA_TransactionsID]=" + ID + " AND [A].[Account]=N'" + Account + "'")));
         }
 
         [Fact]
@@ -241,6 +245,7 @@ namespace Tests
             int ID = Send(HttpMethod.Post, "api/Organization", new { Token, Code = "C2", Name = "Client", OrganizationAddresses = new[] { new { Address = "Depot 2", Comment = "depot" } },
                 OrganizationPhones = new[] { new { Phone = "555-02", Comment = "office" } } }).GetProperty("id").GetInt32();
             JsonElement Organization = Send(HttpMethod.Post, "api/GetOrganizationByID", new { Token, OA_DebitorCreditorID = ID });
+            Assert.Equal(ID, Organization.GetProperty("oA_DebitorCreditorID").GetInt32());
             Assert.Equal("depot", Organization.GetProperty("organizationAddresses")[0].GetProperty("comment").GetString());
             Assert.Equal("555-02", Organization.GetProperty("organizationPhones")[0].GetProperty("phone").GetString());
             Assert.Equal("office", Organization.GetProperty("organizationPhones")[0].GetProperty("comment").GetString());

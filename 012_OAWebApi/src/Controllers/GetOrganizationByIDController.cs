@@ -125,6 +125,7 @@ namespace OAWebAPI.Controllers
                     }
 
                     Models.Organization om = new Models.Organization();
+                    om.OA_DebitorCreditorID = oOrg.ID;
                     om.Address = oOrg.Address;
                     om.CityName = oOrg.CityName;
                     om.Code = oOrg.Code;

@@ -208,7 +208,7 @@ namespace OAWebAPI.Controllers
                         }
                     }
 
-                    bResult = manufacturingExecutionBO.CreateTransaction(iOrderId, DB);
+                    bResult = manufacturingExecutionBO.Update(false);
 
                     if (!bResult)
                     {
@@ -219,7 +219,7 @@ namespace OAWebAPI.Controllers
                         return BadRequest(lErrors);
                     }
 
-                    bResult = manufacturingExecutionBO.Update(false);
+                    bResult = manufacturingExecutionBO.CreateTransaction(iOrderId, DB);
 
                     if (bResult)
                     {
@@ -427,7 +427,7 @@ namespace OAWebAPI.Controllers
                         }
                     }
 
-                    bResult = manufacturingExecutionBO.CreateTransaction(iOrderId, DB);
+                    bResult = manufacturingExecutionBO.Update(false);
 
                     if (!bResult)
                     {
@@ -438,7 +438,7 @@ namespace OAWebAPI.Controllers
                         return BadRequest(lErrors);
                     }
 
-                    bResult = manufacturingExecutionBO.Update(false);
+                    bResult = manufacturingExecutionBO.CreateTransaction(iOrderId, DB);
 
                     if (bResult)
                     {
