@@ -265,6 +265,31 @@ namespace Tests
         }
 
         [Fact]
+        public void TrialBalance_WithoutZeroLines_ShowsEachTotalOnce()
+        {
+            DPCCstruct Period = PostCashAgainstTwoAccounts();
+            AccountIDs["3110"] = NewAccount("3110", "Suppliers");
+            TrialBalanceActiveAccounts Active = new TrialBalanceActiveAccounts();
+            Assert.True(Active.AddNew(ActiveDatabase), Errors());
+            Active.OA_AccountsID = AccountIDs["1210"];
+            Assert.True(Active.Update(), Errors());
+            foreach (string Number in new[] { "3110", "6110", "5150" })
+            {
+                TrialBalancePassiveAccounts Passive = new TrialBalancePassiveAccounts();
+                Assert.True(Passive.AddNew(ActiveDatabase), Errors());
+                Passive.OA_AccountsID = AccountIDs[Number];
+                Assert.True(Passive.Update(), Errors());
+            }
+            Period.ShowZeroResults = false;
+            DataTable Result = new DataTable();
+            Assert.True(new TrialBalance().ListFillData(ActiveDatabase, ref Result, Period), Errors());
+            // by hand: the zero line 3110 is dropped and the lines below move up; passives 5150 290 and 6110 1000, their
+            // sum and the total 1290, each once
+            Assert.Equal(new[] { "5150 290", "6110 1000", "Sum 1290", "Total 1290" }, Result.Select("[Account2]<>''").Select(r => r["Account2"] + " " + r["Balance2"]));
+            Assert.Single(Result.Select("[Account1]='Total'"));
+        }
+
+        [Fact]
         public void Entries_ListThePeriodsEntries_StatementSplitsTheMainEntryByCorrespondent()
         {
             DPCCstruct Period = PostCashAgainstTwoAccounts();
@@ -284,6 +309,20 @@ namespace Tests
             Assert.Equal(2, Lines.Rows.Count);
             Assert.Equal(1000.0, Convert.ToDouble(Lines.Select("[Debit]='1210 - Cash' AND [Credit]='6110 - Sales'")[0]["Amount"]), 2);
             Assert.Equal(290.0, Convert.ToDouble(Lines.Select("[Debit]='1210 - Cash' AND [Credit]='5150 - Capital'")[0]["Amount"]), 2);
+        }
+
+        [Fact]
+        public void AccountStatement_FromTheDayAfterTheStartDate_ListsOnlyTheAccountsLines()
+        {
+            DPCCstruct Period = PostCashAgainstTwoAccounts();
+            DataTable Statement = new DataTable();
+            Assert.True(new AccountStatement().ListFillData(ActiveDatabase, ref Statement, Period, "1210"), Errors());
+            // by hand (the template's start date is 2024-02-29, the opening balances are of that day): 1210's
+            // own lines, debit 1000 from 6110 and 290 from 5150, and a final debit of 1290 with no credit
+            Assert.Equal(new[] { "1210 6110 1000", "1210 5150 290" }, Statement.Select("[SortType]=1").Select(r => r["Account"] + " " + r["Correspondent account"] + " " + r["Debit amount"]));
+            DataRow Final = Statement.Select("[SortType]=2")[0];
+            Assert.Equal(1290.0, Convert.ToDouble(Final["Debit amount"]), 2);
+            Assert.Equal(0.0, Convert.ToDouble(Final["Credit amount"]), 2);
         }
 
         // A file attached to a posted cash income order as the documents' Attach screen does (FormBinaryDocuments): its
@@ -360,6 +399,41 @@ namespace Tests
                 MyFormula.SFormula = "A-G";
                 Assert.True(MyFormula.Update(), Errors());
             }
+        }
+
+        // Two chairs accepted from a supplier at 59 each (VAT-free), then one returned by a customer, typed by its code
+        // on the return's line as the return's grid sets it.
+        [Fact]
+        public void ReturnFromCustomer_AnItemTypedByCode_ComesBackAtItsPrimeCost()
+        {
+            foreach (string Insert in new[] { "INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'1610',N'Goods',0,0,1,0),(N'3110',N'Suppliers',0,0,1,0),(N'3340',N'VAT paid',0,0,1,0)",
+                "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'S1',N'Supplier',0,0)",
+                "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_AccountsID]) VALUES (N'I1',N'Chair',0,1,1,1)" })
+                new System.Data.SqlServerCe.SqlCeCommand(Insert, ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+            AcceptOperation Purchase = new AcceptOperation();
+            Assert.True(Purchase.AddNew(ActiveDatabase), Errors());
+            Purchase.DocumentDate = new DateTime(2024, 5, 1);
+            Purchase.SellerID = 1;
+            Purchase.ParentAccountForSeller = "3110";
+            Purchase.PayedVATAccount = "3340";
+            DataRow Line = Purchase.ItemsView.NewRow();
+            Purchase.ItemsView.Rows.Add(Line);
+            Line["OA_ItemsID"] = 1;
+            Line["Quantity"] = 2;
+            Line["Price"] = 59;
+            Assert.True(Purchase.CreateTransactionEntries(), Errors());
+            Assert.True(Purchase.Update(), Errors());
+
+            ReturnFromCustomer Return = new ReturnFromCustomer();
+            Assert.True(Return.AddNew(ActiveDatabase), Errors());
+            Return.DocumentDate = new DateTime(2024, 6, 1);
+            DataRow Row = Return.ItemsView.NewRow();
+            Return.ItemsView.Rows.Add(Row);
+            Row["Quantity"] = 1;
+            Row["Code"] = "I1";
+            // by hand: 2 chairs in stock for 118, 59 a chair
+            Assert.True(59.0 == Convert.ToDouble(Row["Unit prime cost"]), Row["Unit prime cost"] + " " + Errors());
+            Assert.Equal(59.0, Convert.ToDouble(Row["Prime cost"]), 2);
         }
 
         [Fact]
