@@ -109,6 +109,56 @@ namespace Tests
             }
         }
 
+        // A saved purchase opened again from the list shows its currency, so Create transaction on its changed quantity is
+        // taken and the purchase's entries are rebuilt: 3 chairs at 59 instead of 2.
+        [Fact]
+        public void TheAcceptOperationScreenRebuildsTheEntriesOfAnEditedPurchase()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'1610',N'Goods',0,0,1,0),(N'3110',N'Suppliers',0,0,1,0),(N'3340',N'VAT paid',0,0,1,0)",
+                    "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'S1',N'Supplier',0,0)",
+                    "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_AccountsID]) VALUES (N'I1',N'Chair',0,0,1,1)" })
+                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open("FormAcceptOperations"), "dataTreeGridView1");
+                foreach (int Quantity in new[] { 2, 3 })
+                {
+                    if (Quantity == 2)
+                        Grid.InsertNewRecord();
+                    else
+                    {
+                        Grid.SetCursor(1, 0);
+                        Grid.StartEditing();
+                    }
+                    Form Screen = Application.OpenForms.Cast<Form>().Single(Form => Form.Name == "FormAcceptOperationUpdate");
+                    System.Data.DataTable Items = ((OA_BusinessObject.AcceptOperation)MainWindow.Field(Screen, "MyAcceptOperation")).ItemsView;
+                    if (Quantity == 2)
+                    {
+                        foreach (string[] Choice in new[] { new[] { "oucComboButtonSellerCode", "S1" }, new[] { "oucComboButtonParentAccountForSeller", "3110" }, new[] { "oucComboButtonPayedVATAccount", "3340" } })
+                            ChooseFromList((VELVETRO.OUCComboButton)MainWindow.Field(Screen, Choice[0]), Choice[1]);
+                        Items.Rows.Add(Items.NewRow());
+                        Items.Rows[0]["OA_ItemsID"] = 1;
+                        Items.Rows[0]["Price"] = 59;
+                    }
+                    Items.Rows[0]["Quantity"] = Quantity;
+                    if (Quantity == 3)
+                    {
+                        // the entries of the saved purchase are erased on the screen's question answered Yes
+                        Window.Answer = Dialog => Dialog.Text == "Attention!" && (Dialog.DialogResult = DialogResult.Yes) == DialogResult.Yes;
+                        ((Button)MainWindow.Field(Screen, "buttonDeleteTransaction")).PerformClick();
+                    }
+                    ((Button)MainWindow.Field(Screen, "buttonCreateTransaction")).PerformClick();
+                    Form Entries = Application.OpenForms.Cast<Form>().SingleOrDefault(Form => Form.Name == "FormTransactionsUpdate");
+                    Assert.True(Entries != null, Quantity + " " + string.Join("\n", Window.Messages));
+                    Click(Entries);
+                    ((Button)MainWindow.Field(Screen, "buttonOK")).PerformClick();
+                    Application.DoEvents();
+                }
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT SUM([OA_Entries].[Quantity]) FROM [OA_Entries] JOIN [OA_Accounts] ON [OA_Accounts].[OA_AccountsID]=[OA_Entries].[OA_AccountsID] WHERE [OA_Accounts].[Account]=N'1610 1'", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(3.0 == Convert.ToDouble(Command.ExecuteScalar()), Command.ExecuteScalar() + string.Join("\n", Window.Messages));
+            }
+        }
+
         // Bank transfers to one partner: the first makes the partner's sub-account "3110 1", and the parent account 3110
         // stays offered as the receiver's parent, so a second transfer under it and an edit of the first post.
         [Fact]
