@@ -269,6 +269,19 @@ namespace Tests
             Assert.Equal(5.0, Operation.GetProperty("acceptOperationItems")[0].GetProperty("quantity").GetDouble());
         }
 
+        // The update reads the saved asset back by its ID before it changes it, its date functioning began with it.
+        [Fact]
+        public void FixedAssetWithTheDateItBeganFunctioningIsUpdated()
+        {
+            string Token = this.Token();
+            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "2110", AccountName = "Fixed assets" });
+            AddStockUnit();
+            int ID = Send(HttpMethod.Post, "api/FixedAsset", new { Token, Code = "F1", Name = "Lathe", Unit = "pcs", BalanceCostParentAccount = "2110", DateFunctioningBegan = new DateTime(2024, 5, 1) }).GetProperty("id").GetInt32();
+            Send(HttpMethod.Put, "api/FixedAsset", new { Token, OA_ItemsID = ID, Name = "Lathe 2", DateFunctioningBegan = new DateTime(2024, 6, 1) });
+            Assert.Equal("Lathe 2", Scalar("SELECT [Name] FROM [OA_Items] WHERE [OA_ItemsID]=" + ID));
+            Assert.Equal(new DateTime(2024, 6, 1), Scalar("SELECT [DateFunctioningBegan] FROM [OA_Items] WHERE [OA_ItemsID]=" + ID));
+        }
+
         [Fact]
         public void WaybillUploadedThroughTheControllerIsActivatedByTheRevenueService()
         {
