@@ -514,7 +514,9 @@ CREATE TABLE [OA_FIFOLIFO] (
     [InvoiceOA_EntriesID] int NULL,
     [OA_EntriesID] int NULL,
     [Stock] numeric(38, 8) NULL,
-    [OA_TransactionsID] int NULL
+    [OA_TransactionsID] int NULL,
+    [SequenceNumber] int NULL,
+    [InvoiceSequenceNumber] int NULL
 );
 CREATE TABLE [OA_FixedAssetsFormula] (
     [OA_FixedAssetsFormulaID] INTEGER PRIMARY KEY AUTOINCREMENT,

@@ -265,6 +265,50 @@ namespace Tests
             }
         }
 
+        // Goods kept on a FIFO account (WriteOffMethod 1): 10 chairs bought at 2, then 10 at 3 (2.36 and 3.54 with the
+        // 18% VAT); a write-off of 12 takes the first purchase whole and 2 of the second.
+        [Fact]
+        public void WriteOffOperation_FromAFIFOAccount_CarriesTheCostOfTheFirstPurchases()
+        {
+            NewAccount("1610", "Goods");
+            NewAccount("3110", "Suppliers");
+            NewAccount("3340", "VAT paid");
+            NewAccount("7100", "Write-off expense");
+            foreach (string Insert in new[] { "UPDATE [OA_Accounts] SET [WriteOffMethod]=1 WHERE [Account]=N'1610'", "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')",
+                "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'S1',N'Supplier',0,0)",
+                "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_AccountsID]) SELECT N'I1',N'Chair',0,0,1,[OA_AccountsID] FROM [OA_Accounts] WHERE [Account]=N'1610'" })
+                new System.Data.SqlServerCe.SqlCeCommand(Insert, ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+            foreach (var Purchase in new[] { Tuple.Create(1, 2.36), Tuple.Create(2, 3.54) })
+            {
+                AcceptOperation Accept = new AcceptOperation();
+                Assert.True(Accept.AddNew(ActiveDatabase), Errors());
+                Accept.DocumentDate = new DateTime(2024, 5, Purchase.Item1);
+                Accept.SellerID = 1;
+                Accept.ParentAccountForSeller = "3110";
+                Accept.PayedVATAccount = "3340";
+                DataRow Row = Accept.ItemsView.NewRow();
+                Accept.ItemsView.Rows.Add(Row);
+                Row["OA_ItemsID"] = 1;
+                Row["Quantity"] = 10;
+                Row["Price"] = Purchase.Item2;
+                Assert.True(Accept.CreateTransactionEntries(), Errors());
+                Assert.True(Accept.Update(), Errors());
+            }
+            WriteOffOperation WriteOff = new WriteOffOperation();
+            Assert.True(WriteOff.AddNew(ActiveDatabase), Errors());
+            WriteOff.DocumentDate = new DateTime(2024, 5, 3);
+            WriteOff.ExpenseForWriteOffAccount = "7100";
+            DataRow Line = WriteOff.GetDataTableItems().NewRow();
+            WriteOff.GetDataTableItems().Rows.Add(Line);
+            Line["OA_ItemsID"] = 1;
+            Line["Quantity"] = 12;
+            Assert.True(WriteOff.CreateTransactionEntries(), Errors());
+            Assert.True(WriteOff.Update(), Errors());
+            using (var Command = new System.Data.SqlServerCe.SqlCeCommand("SELECT SUM([OA_Entries].[Equivalent]) FROM [OA_Entries] JOIN [OA_Accounts] ON [OA_Accounts].[OA_AccountsID]=[OA_Entries].[OA_AccountsID] WHERE [OA_Accounts].[Account]=N'7100'", ActiveDatabase.DBCeConnection))
+                // by hand: 10 x 2 + 2 x 3 = 26
+                Assert.Equal(26.0, Convert.ToDouble(Command.ExecuteScalar()), 2);
+        }
+
         [Fact]
         public void SupplyOperation_SavedDocument_ReadsBackThroughItsView()
         {
