@@ -292,6 +292,14 @@ namespace JaldaDor
             this.comboBoxDepreciationAccrueMethod.Name = "comboBoxDepreciationAccrueMethod";
             this.comboBoxDepreciationAccrueMethod.Location = new System.Drawing.Point(10, 1024);
             this.comboBoxDepreciationAccrueMethod.Size = new System.Drawing.Size(400, 21);
+            this.comboBoxDepreciationAccrueMethod.Items.AddRange(new object[] {
+            "None",
+            "Taxation",
+            "Linear",
+            "WithProduction",
+            "SumOfNumbers",
+            "Doubled",
+            "Budgetary"});
             tabPageDocument.Controls.Add(this.comboBoxDepreciationAccrueMethod);
             this.label20.Name = "label20";
             this.label20.Location = new System.Drawing.Point(10, 1050);
@@ -566,6 +574,7 @@ namespace JaldaDor
             this.textBoxCostUnit.Size = new System.Drawing.Size(400, 21);
             tabPageDocument.Controls.Add(this.textBoxCostUnit);
             tabPageDocument.AutoScroll = true;
+            tabPageDocument.Name = "tabPageDocument";
             this.toolStripButtonAddNewLocation.Name = "toolStripButtonAddNewLocation";
             this.toolStripButtonAddNewLocation.Text = "toolStripButtonAddNewLocation";
             this.toolStrip2.Items.Add(this.toolStripButtonAddNewLocation);
@@ -579,6 +588,7 @@ namespace JaldaDor
             this.dataTreeGridViewLocations.Dock = System.Windows.Forms.DockStyle.Fill;
             tabPageItems.Controls.Add(this.dataTreeGridViewLocations);
             tabPageItems.Controls.Add(this.toolStrip2);
+            tabPageItems.Name = "tabPageItems";
             this.tabControl1.Controls.Add(tabPageDocument);
             this.tabControl1.Controls.Add(tabPageItems);
             this.tabControl1.Controls.Add(this.tabPage1);

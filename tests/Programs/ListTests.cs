@@ -159,6 +159,51 @@ namespace Tests
             }
         }
 
+        // A saved fixed asset with the date it began functioning, opened again from the Fixed Assets list: its editor shows
+        // the balance cost and the date, and OK saves the balance cost changed in it with the date kept.
+        [Fact]
+        public void TheFixedAssetEditorOpensASavedAssetAndSavesIt()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'2110',N'Fixed assets',0,0,1,0)", "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')" })
+                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                OA_BusinessObject.FixedAssets Asset = new OA_BusinessObject.FixedAssets();
+                Asset.AddNew(Window.ActiveDatabase);
+                Asset.Code = "F1";
+                Asset.Name = "Lathe";
+                Asset.Unit = "pcs";
+                Asset.CostCentre = "Head office";
+                Asset.BalanceCostParentAccount = "2110";
+                Asset.BalanceCost = 1000;
+                Asset.DateFunctioningBegan = new DateTime(2024, 5, 1);
+                Assert.True(Asset.Update(), string.Join("\n", Window.Messages));
+                string Shown = null;
+                Window.Answer = Dialog =>
+                {
+                    if (Dialog.Name != "FormFixedAssetsUpdate") return false;
+                    Shown = ((VELVETRO.OUCNumericTextBox)MainWindow.Field(Dialog, "oucNumericTextBoxBalanceCost")).numericTextBox1.Text + " " +
+                        ((DateTimePicker)MainWindow.Field(Dialog, "dateTimePickerDateFunctioninigBegan")).Value.ToString("yyyy-MM-dd");
+                    ((VELVETRO.OUCNumericTextBox)MainWindow.Field(Dialog, "oucNumericTextBoxBalanceCost")).numericTextBox1.Text = "1200";
+                    Click(Dialog);
+                    Shown += " " + Dialog.DialogResult;
+                    if (Dialog.DialogResult != DialogResult.OK) Dialog.Close(); // a refused save leaves the editor open
+                    return true;
+                };
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open("FormFixedAssets"), "dataTreeGridView1");
+                Grid.SetCursor(1, 0);
+                Grid.StartEditing();
+                Assert.True(Shown == "1000 2024-05-01 OK", Shown + " " + string.Join("\n", Window.Messages));
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT [BalanceCost],[DateFunctioningBegan] FROM [OA_Items] WHERE [Code]=N'F1'", Window.ActiveDatabase.DBCeConnection))
+                using (SqlCeDataReader Reader = Command.ExecuteReader())
+                {
+                    Assert.True(Reader.Read());
+                    Assert.Equal(1200.0, Convert.ToDouble(Reader[0]));
+                    Assert.Equal(new DateTime(2024, 5, 1), Reader[1]);
+                }
+            }
+        }
+
         // Bank transfers to one partner: the first makes the partner's sub-account "3110 1", and the parent account 3110
         // stays offered as the receiver's parent, so a second transfer under it and an edit of the first post.
         [Fact]
