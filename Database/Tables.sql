@@ -514,7 +514,9 @@ CREATE TABLE [OA_FIFOLIFO] (
     [InvoiceOA_EntriesID] int NULL,
     [OA_EntriesID] int NULL,
     [Stock] numeric(38, 8) NULL,
-    [OA_TransactionsID] int NULL
+    [OA_TransactionsID] int NULL,
+    [SequenceNumber] int NULL,
+    [InvoiceSequenceNumber] int NULL
 );
 CREATE TABLE [OA_FixedAssetsFormula] (
     [OA_FixedAssetsFormulaID] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -653,7 +655,7 @@ CREATE TABLE [OA_Items] (
     [InventoryNumber] nvarchar(255) COLLATE NOCASE NULL,
     [ProductionDate] datetime NULL,
     [IncomeDate] datetime NULL,
-    [DateFunctioningBegan] nvarchar(255) COLLATE NOCASE NULL,
+    [DateFunctioningBegan] datetime NULL,
     [BalanceCost] numeric(38, 8) NULL,
     [Quantity] numeric(38, 8) NULL,
     [LiquidationValue] nvarchar(255) COLLATE NOCASE NULL,
@@ -676,7 +678,7 @@ CREATE TABLE [OA_Items] (
     [ManufacturerNumber] nvarchar(255) COLLATE NOCASE NULL,
     [WrittenOff] bit NULL DEFAULT 0,
     [TotalWearByPurchaseDocument] nvarchar(255) COLLATE NOCASE NULL,
-    [Transmetted] bit NULL,
+    [Transmetted] datetime NULL,
     [OA_CostCentreID] int NULL,
     [NotValuable] nvarchar(255) COLLATE NOCASE NULL,
     [TechnicalDatasTMP] nvarchar(255) COLLATE NOCASE NULL,

@@ -109,6 +109,101 @@ namespace Tests
             }
         }
 
+        // A saved purchase opened again from the list shows its currency, so Create transaction on its changed quantity is
+        // taken and the purchase's entries are rebuilt: 3 chairs at 59 instead of 2.
+        [Fact]
+        public void TheAcceptOperationScreenRebuildsTheEntriesOfAnEditedPurchase()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'1610',N'Goods',0,0,1,0),(N'3110',N'Suppliers',0,0,1,0),(N'3340',N'VAT paid',0,0,1,0)",
+                    "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'S1',N'Supplier',0,0)",
+                    "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_AccountsID]) VALUES (N'I1',N'Chair',0,0,1,1)" })
+                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open("FormAcceptOperations"), "dataTreeGridView1");
+                foreach (int Quantity in new[] { 2, 3 })
+                {
+                    if (Quantity == 2)
+                        Grid.InsertNewRecord();
+                    else
+                    {
+                        Grid.SetCursor(1, 0);
+                        Grid.StartEditing();
+                    }
+                    Form Screen = Application.OpenForms.Cast<Form>().Single(Form => Form.Name == "FormAcceptOperationUpdate");
+                    System.Data.DataTable Items = ((OA_BusinessObject.AcceptOperation)MainWindow.Field(Screen, "MyAcceptOperation")).ItemsView;
+                    if (Quantity == 2)
+                    {
+                        foreach (string[] Choice in new[] { new[] { "oucComboButtonSellerCode", "S1" }, new[] { "oucComboButtonParentAccountForSeller", "3110" }, new[] { "oucComboButtonPayedVATAccount", "3340" } })
+                            ChooseFromList((VELVETRO.OUCComboButton)MainWindow.Field(Screen, Choice[0]), Choice[1]);
+                        Items.Rows.Add(Items.NewRow());
+                        Items.Rows[0]["OA_ItemsID"] = 1;
+                        Items.Rows[0]["Price"] = 59;
+                    }
+                    Items.Rows[0]["Quantity"] = Quantity;
+                    if (Quantity == 3)
+                    {
+                        // the entries of the saved purchase are erased on the screen's question answered Yes
+                        Window.Answer = Dialog => Dialog.Text == "Attention!" && (Dialog.DialogResult = DialogResult.Yes) == DialogResult.Yes;
+                        ((Button)MainWindow.Field(Screen, "buttonDeleteTransaction")).PerformClick();
+                    }
+                    ((Button)MainWindow.Field(Screen, "buttonCreateTransaction")).PerformClick();
+                    Form Entries = Application.OpenForms.Cast<Form>().SingleOrDefault(Form => Form.Name == "FormTransactionsUpdate");
+                    Assert.True(Entries != null, Quantity + " " + string.Join("\n", Window.Messages));
+                    Click(Entries);
+                    ((Button)MainWindow.Field(Screen, "buttonOK")).PerformClick();
+                    Application.DoEvents();
+                }
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT SUM([OA_Entries].[Quantity]) FROM [OA_Entries] JOIN [OA_Accounts] ON [OA_Accounts].[OA_AccountsID]=[OA_Entries].[OA_AccountsID] WHERE [OA_Accounts].[Account]=N'1610 1'", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(3.0 == Convert.ToDouble(Command.ExecuteScalar()), Command.ExecuteScalar() + string.Join("\n", Window.Messages));
+            }
+        }
+
+        // A saved fixed asset with the date it began functioning, opened again from the Fixed Assets list: its editor shows
+        // the balance cost and the date, and OK saves the balance cost changed in it with the date kept.
+        [Fact]
+        public void TheFixedAssetEditorOpensASavedAssetAndSavesIt()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'2110',N'Fixed assets',0,0,1,0)", "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')" })
+                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                OA_BusinessObject.FixedAssets Asset = new OA_BusinessObject.FixedAssets();
+                Asset.AddNew(Window.ActiveDatabase);
+                Asset.Code = "F1";
+                Asset.Name = "Lathe";
+                Asset.Unit = "pcs";
+                Asset.CostCentre = "Head office";
+                Asset.BalanceCostParentAccount = "2110";
+                Asset.BalanceCost = 1000;
+                Asset.DateFunctioningBegan = new DateTime(2024, 5, 1);
+                Assert.True(Asset.Update(), string.Join("\n", Window.Messages));
+                string Shown = null;
+                Window.Answer = Dialog =>
+                {
+                    if (Dialog.Name != "FormFixedAssetsUpdate") return false;
+                    Shown = ((VELVETRO.OUCNumericTextBox)MainWindow.Field(Dialog, "oucNumericTextBoxBalanceCost")).numericTextBox1.Text + " " +
+                        ((DateTimePicker)MainWindow.Field(Dialog, "dateTimePickerDateFunctioninigBegan")).Value.ToString("yyyy-MM-dd");
+                    ((VELVETRO.OUCNumericTextBox)MainWindow.Field(Dialog, "oucNumericTextBoxBalanceCost")).numericTextBox1.Text = "1200";
+                    Click(Dialog);
+                    Shown += " " + Dialog.DialogResult;
+                    if (Dialog.DialogResult != DialogResult.OK) Dialog.Close(); // a refused save leaves the editor open
+                    return true;
+                };
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open("FormFixedAssets"), "dataTreeGridView1");
+                Grid.SetCursor(1, 0);
+                Grid.StartEditing();
+                Assert.True(Shown == "1000 2024-05-01 OK", Shown + " " + string.Join("\n", Window.Messages));
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT [BalanceCost],[DateFunctioningBegan] FROM [OA_Items] WHERE [Code]=N'F1'", Window.ActiveDatabase.DBCeConnection))
+                using (SqlCeDataReader Reader = Command.ExecuteReader())
+                {
+                    Assert.True(Reader.Read());
+                    Assert.Equal(1200.0, Convert.ToDouble(Reader[0]));
+                    Assert.Equal(new DateTime(2024, 5, 1), Reader[1]);
+                }
+            }
+        }
+
         // A purchase of two items with an invoice-expense service of 20 (16.95 without its VAT): the items copied to the invoice
         // expense list with the screen's button share it by their amounts (10.17, 6.78), the purchase is saved with them and posts
         // each share against its item's entry, as Invoice Items And Expenses shows
