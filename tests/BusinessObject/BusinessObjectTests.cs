@@ -169,6 +169,28 @@ namespace Tests
             Assert.Equal(79.80, Convert.ToDouble(Operation["Amount to be paid"]), 2);
         }
 
+        // A cash income order of 50 from the buyer, on his account, as its screen posts it: Payment Analize lists it among
+        // his payments (the debtor of an entry is its account's)
+        [Fact]
+        public void PaymentAnalize_ACashIncomeOrderFromTheBuyer_IsListedInHisPayments()
+        {
+            int Buyer = Convert.ToInt32(Scalar("INSERT INTO [OA_DebitorCreditor] ([Code],[Name]) VALUES ('B1','Buyer'); SELECT last_insert_rowid()"));
+            Scalar("UPDATE [OA_Accounts] SET [OA_DebitorCreditorID]=" + Buyer + " WHERE [OA_AccountsID]=" + NewAccount("1410", "Buyers"));
+            int Cash = NewAccount("1210", "Cash");
+            CashIncomeOrder Order = new CashIncomeOrder();
+            Assert.True(Order.AddNew(ActiveDatabase), Errors());
+            Order.DocumentDate = new DateTime(2024, 3, 5);
+            Order.Amount = 50;
+            Order.Currency = "GEL";
+            Order.CashAccountInRegisterCurrency = "1210";
+            Order.CorrAccount = "1410";
+            Assert.True(Order.CreateTransactionEntries(), Errors());
+            Assert.True(Order.Update(), Errors());
+
+            DataTable Payments = new PaymentAnalize().GetDataTablePayments(ActiveDatabase, Buyer, Cash.ToString(), false);
+            Assert.Equal(50, Math.Abs(Convert.ToDouble(Assert.Single(Payments.Select("[OA_TransactionsID]=" + Order.ID))["Amount"])), 2);
+        }
+
         private object Scalar(string SQL) => new System.Data.SqlServerCe.SqlCeCommand(SQL, ActiveDatabase.DBCeConnection).ExecuteScalar();
 
         // A transaction of the given type posting Amount on a debit account against a credit one (the buyer's, when not given)
