@@ -41,6 +41,28 @@ namespace Tests
             }
         }
 
+        // The purchase plan picker of a new purchase plan transaction lists the open plan (Close = 0, which the code's
+        // [Close]=N'' matches on SQL Server) and not the closed one.
+        [Fact]
+        public void ThePurchasePlanPickerListsTheOpenPlan()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                new SqlCeCommand("INSERT INTO [OA_PurchasePlan] ([Year],[Name],[Close]) VALUES (2024,N'Plan open',0),(2024,N'Plan closed',1)", Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                Window.Answer = Dialog => Dialog.Name == "FormChoosePurchasePlanTransactionType" && Click(Dialog);
+                ((ToolStripMenuItem)MainWindow.Field(Window.Open("FormPurchasePlanTransactions"), "addRecordToolStripMenuItem")).PerformClick();
+                Form Screen = Application.OpenForms.Cast<Form>().Single(Form => Form.Name == "FormPurchasePlanTransactionUpdate");
+                VELVETRO.OUCComboButton Picker = (VELVETRO.OUCComboButton)MainWindow.Field(Screen, "oucComboButtonPurchasePlan");
+                Picker.RaiseTextChanged = true;
+                Picker.textBox1.Text = "Plan";
+                string[] Listed = Picker.Combolist.Rows.Cast<System.Data.DataRow>().Select(Row => Row[1].ToString()).ToArray();
+                // the list window and the screen stay open otherwise (a later test looks for shown windows)
+                Picker.MyFormComboButtonList.Dispose();
+                Screen.Dispose();
+                Assert.Equal(new[] { "Plan open" }, Listed);
+            }
+        }
+
         // Currency Rates (its chart held by the chart stand-in; in the task menu under a multi-currency licence) saves a rate
         // entered in its update dialog and lists it under its currency's code.
         [Fact]

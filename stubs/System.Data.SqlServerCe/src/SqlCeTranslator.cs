@@ -48,7 +48,7 @@ namespace System.Data.SqlServerCe
         static readonly Regex DateLiteral = new Regex(@"^'\d{4}-\d\d-\d\d[ T]\d\d:\d\d(:\d\d(\.\d+)?)?'$");
         static readonly string[] IsoDate = { "yyyy-MM-dd HH:mm", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-dd HH:mm:ss.FFFFFFF", "yyyy-MM-ddTHH:mm:ss.FFFFFFF" };
         static readonly Regex HexLiteral = new Regex(@"\b0x([0-9A-Fa-f]*)\b");
-        static readonly Regex BoolLiteral = new Regex("(=|<>|!=)\\s*\u0001(\\d+)\u0002");
+        static readonly Regex BoolLiteral = new Regex("((?<![@\\w.\\]])(?:\\[[^\\]]+\\]|\\w+)(?:\\.(?:\\[[^\\]]+\\]|\\w+))*\\s*)?(=|<>|!=)\\s*\u0001(\\d+)\u0002");
         static readonly Regex Top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*\(?\s*(\d+)\s*\)?(\s*PERCENT\b)?", I);
         static readonly Regex CreateTable = new Regex(@"^\s*CREATE\s+TABLE\s+(?:\[[^\]]+\]|""[^""]+""|\w+)\s*\(", I);
         static readonly Regex TableConstraint = new Regex(@"^\s*(CONSTRAINT|PRIMARY|UNIQUE|FOREIGN|CHECK|INDEX)\b", I);
@@ -77,11 +77,13 @@ namespace System.Data.SqlServerCe
                 literals.Add(lit);
                 return "\u0001" + (literals.Count - 1) + "\u0002";
             });
-            // bit columns hold 1/0: = 'True' / = 'False'
+            // bit columns hold 1/0: = 'True' / = 'False'; a column = N'' is = 0 where it holds numbers (bit, int), as SQL
+            // Server converts the '' to the column's type
             s = BoolLiteral.Replace(s, m =>
             {
-                string lit = literals[int.Parse(m.Groups[2].Value)];
-                return lit.Equals("'true'", StringComparison.OrdinalIgnoreCase) ? m.Groups[1].Value + " 1" : lit.Equals("'false'", StringComparison.OrdinalIgnoreCase) ? m.Groups[1].Value + " 0" : m.Value;
+                string lit = literals[int.Parse(m.Groups[3].Value)], op = m.Groups[1].Value + m.Groups[2].Value;
+                return lit.Equals("'true'", StringComparison.OrdinalIgnoreCase) ? op + " 1" : lit.Equals("'false'", StringComparison.OrdinalIgnoreCase) ? op + " 0"
+                    : lit == "''" && m.Groups[1].Success ? op + " (CASE typeof(" + m.Groups[1].Value.Trim() + ") WHEN 'text' THEN '' ELSE 0 END)" : m.Value;
             });
             var statements = new List<string>();
             foreach (string part in s.Split(';'))
