@@ -137,7 +137,8 @@ namespace Tests
         public void Dispose()
         {
             CloseDialogs.Stop();
-            foreach (Form Child in Form.MdiChildren)
+            // its screens and the pick lists or dialogs they left open go with it (a later test looks for shown windows)
+            foreach (Form Child in Application.OpenForms.Cast<Form>().Where(Open => Open != Form).ToArray())
                 Child.Dispose();
             ActiveDatabase.CloseDatabase();
             ActiveDatabase.Dispose();
