@@ -177,18 +177,25 @@ namespace Tests
             int Buyer = Convert.ToInt32(Scalar("INSERT INTO [OA_DebitorCreditor] ([Code],[Name]) VALUES ('B1','Buyer'); SELECT last_insert_rowid()"));
             Scalar("UPDATE [OA_Accounts] SET [OA_DebitorCreditorID]=" + Buyer + " WHERE [OA_AccountsID]=" + NewAccount("1410", "Buyers"));
             int Cash = NewAccount("1210", "Cash");
-            CashIncomeOrder Order = new CashIncomeOrder();
-            Assert.True(Order.AddNew(ActiveDatabase), Errors());
-            Order.DocumentDate = new DateTime(2024, 3, 5);
-            Order.Amount = 50;
-            Order.Currency = "GEL";
-            Order.CashAccountInRegisterCurrency = "1210";
-            Order.CorrAccount = "1410";
-            Assert.True(Order.CreateTransactionEntries(), Errors());
-            Assert.True(Order.Update(), Errors());
+            CashIncomeOrder Order = PostedCashIncomeOrder(new DateTime(2024, 3, 5), 50, "1210", "1410");
 
             DataTable Payments = new PaymentAnalize().GetDataTablePayments(ActiveDatabase, Buyer, Cash.ToString(), false);
             Assert.Equal(50, Math.Abs(Convert.ToDouble(Assert.Single(Payments.Select("[OA_TransactionsID]=" + Order.ID))["Amount"])), 2);
+        }
+
+        // A cash income order into the cash account from the correspondent, posted as its screen posts it
+        private CashIncomeOrder PostedCashIncomeOrder(DateTime Date, double Amount, string Cash, string Correspondent)
+        {
+            CashIncomeOrder Order = new CashIncomeOrder();
+            Assert.True(Order.AddNew(ActiveDatabase), Errors());
+            Order.DocumentDate = Date;
+            Order.Amount = Amount;
+            Order.Currency = "GEL";
+            Order.CashAccountInRegisterCurrency = Cash;
+            Order.CorrAccount = Correspondent;
+            Assert.True(Order.CreateTransactionEntries(), Errors());
+            Assert.True(Order.Update(), Errors());
+            return Order;
         }
 
         private object Scalar(string SQL) => new System.Data.SqlServerCe.SqlCeCommand(SQL, ActiveDatabase.DBCeConnection).ExecuteScalar();
@@ -354,15 +361,7 @@ namespace Tests
         {
             NewAccount("1110", "Cash");
             NewAccount("6110", "Sales");
-            CashIncomeOrder Order = new CashIncomeOrder();
-            Assert.True(Order.AddNew(ActiveDatabase), Errors());
-            Order.DocumentDate = new DateTime(2024, 6, 1);
-            Order.Amount = 40;
-            Order.Currency = "GEL";
-            Order.CashAccountInRegisterCurrency = "1110";
-            Order.CorrAccount = "6110";
-            Assert.True(Order.CreateTransactionEntries(), Errors());
-            Assert.True(Order.Update(), Errors());
+            CashIncomeOrder Order = PostedCashIncomeOrder(new DateTime(2024, 6, 1), 40, "1110", "6110");
 
             byte[] File_ = { 1, 2, 3 };
             BinaryDocuments Document = new BinaryDocuments();
