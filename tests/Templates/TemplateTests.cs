@@ -187,7 +187,7 @@ namespace Tests
             new[] { "ViewOA_CostDriverProducts", "Code", "Product name", "Unit" }, // CostDriver
             new[] { "ViewOA_SalaryAccounts", "Create sub accounts", "Account" }, // FormSalaryAccounts, SalaryAccounts
             new[] { "ViewOA_SalaryDepartmentAccounts", "Create sub accounts", "Account", "Department" },
-            new[] { "ViewOA_OrdersOfTransfersItems", "ErrorPointer" }, // FormOrdersOfTransfersUpdate
+            new[] { "ViewOA_OrdersOfTransfersItems", "ErrorPointer", "RS item VAT type", "RS item unit" }, // FormOrdersOfTransfersUpdate
             new[] { "ViewOA_PurchasePlanTransactionEntries", "OA_ManagerialEntriesID", "OA_TransactionsID", "OA_ItemGroupID", "OA_ItemGroupIDCommitment", "OA_CostUnitIDApprovedBudget",
                 "OA_StockUnitsID", "Sequence number", "CPV group code", "CPV group", "CPV code", "CPV", "Approved budget cost unit code", "Approved budget cost unit", "Quantity", "Unit",
                 "Price", "Amount" }, // PurchasePlanTransaction, FormPurchasePlanTransactionUpdate
@@ -200,13 +200,30 @@ namespace Tests
             new[] { "ViewOA_Entries", "Debit amount", "Credit amount", "Debit equivalent", "Credit equivalent", "Correspondent account", "Transaction type" }, // FormEntries, ProfitAndLoss's entries filter
             new[] { "ViewOA_ProfitAndLossCategories", "Account", "Parent category" }, // FormProfitAndLossCategory
             new[] { "ViewOA_ProformaInvoicesItems", "Code", "Cost centre", "Has a double registration unit", "Register unit", "OA_StockUnitsIDRegisterUnit", "Quantity in register unit" }, // ProformaInvoices, FormProformaInvoicesUpdate
-            new[] { "ViewOA_ProformaInvoices", "Status" }, // ProformaInvoices
-            new[] { "ViewOA_TrialBalanceAccountsRelations", "Debit" }, // TrialBalance
+            new[] { "ViewOA_ProformaInvoices", "Status", "Document number", "Document date", "Receiver code", "Receiver bank account", "Receiver bank code", "Receiver bank name",
+                "Supplier bank account", "Supplier bank code", "Supplier bank name", "Receiver address", "Supplier address" }, // ProformaInvoices, FormProformaInvoices
+            new[] { "ViewOA_TrialBalanceAccountsRelations", "Debit", "Main account", "Corresponding account" }, // TrialBalance, FormTrialBalanceAccountsRelations
             new[] { "ViewOA_TransactionsLinks", "ID", "ParentID", "Level" }, // TransactionsLinks
             new[] { "ViewOA_CostCentreLocations", "Cost centre", "Address" }, // CostCentreLocations
             new[] { "ViewOA_ItemChangeOfResponsiblePerson", "Item code", "Item inventory number", "Item type", "Item name", "Previous responsible person identity number",
                 "Previous responsible person", "Next responsible person identity number", "Next responsible person", "Cost centre" }, // ItemChangeOfResponsiblePerson, FormItemChangeOfResponsiblePerson
             new[] { "ViewOA_DifferentChartOfAccountsRelatedAccounts", "Account", "Name", "Type", "Nonbalance" }, // DifferentChartOfAccounts, FormDifferentChartOfAccountsUpdate
+            new[] { "ViewOA_CashIncomeOrders", "Date", "Analytical code", "Appendix", "Corresponding account", "Document number", "Purpose code",
+                "Transaction receiver cash account in register currency", "Transaction receiver cash account in other currency", "Cost centre", "Base", "Has entries", "Status" }, // FormCashIncomeOrders
+            new[] { "ViewOA_CashOutlayOrders", "Date", "Analytical code", "Appendix", "Corresponding account", "Document number", "Purpose code",
+                "Transaction receiver cash account in register currency", "Transaction receiver cash account in other currency", "Cost centre", "Date and place", "Base", "Has entries",
+                "Status" }, // FormCashOutlayOrders
+            new[] { "ViewOA_TransferOperations", "Documental confirm", "Cost centre from", "Cost centre to", "Status", "Document number", "Document date", "Has entries",
+                "RS Waybill number" }, // TransferOperation, FormTransferOperations
+            new[] { "ViewOA_WriteOffOperations", "Status" }, // WriteOffOperation, FormWriteOffOperations
+            new[] { "ViewOA_ReturnFromCustomerOperations", "Status", "Incomes account for zero VAT return", "Incomes account for untaxed return", "Supplier address" }, // ReturnFromCustomer, FormReturnFromCustomers
+            new[] { "ViewOA_ReturnToSupplierOperations", "RS Waybill number", "RS VAT number" }, // FormReturnToSupplierOperations
+            new[] { "ViewOA_AcceptOperations", "Document date", "Document number", "Supplier address", "Receiver address", "Is rate fixed", "RS Waybill number", "RS VAT number",
+                "Has entries" }, // FormAcceptOperations
+            new[] { "ViewOA_SupplyOperations", "Supplier address", "Document date", "Document number", "Has entries", "RS Waybill number", "RS VAT number" }, // FormSupplyOperations
+            new[] { "ViewOA_PurchasePlanTransaction", "Purchase plan", "Budget", "Cost centre", "Purchase plan transaction type", "Close", "Document date", "Document number" }, // PurchasePlanTransaction, FormPurchasePlanTransactions, ClassPurchasePlanTransactionstImport
+            new[] { "ViewOA_PurchasePlanEntries", "Purchase plan transaction type", "Close" }, // FormPurchasePlanEntries
+            new[] { "ViewOA_ManufacturingPlanning", "Orderer VAT type" }, // ManufacturingPlanning
         };
 
         [Fact]
