@@ -1255,9 +1255,9 @@ namespace JaldaDor
         {
             e.Cancel = true;
             int BudgetTransactionRecordID = 0;
-            if (e.RowIndex >= 0) BudgetTransactionRecordID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_BudgetTransactionsID"].ToString());
+            if (e.RowIndex >= 0) BudgetTransactionRecordID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_TransactionsID"].ToString());
 
-            VELVETRO.FormRecordLog MyFormRecordLog = new VELVETRO.FormRecordLog(MyORIS_Interface, ActiveDatabase, "MelroRo", "OA_BudgetTransactions", BudgetTransactionRecordID, true, "");
+            VELVETRO.FormRecordLog MyFormRecordLog = new VELVETRO.FormRecordLog(MyORIS_Interface, ActiveDatabase, "MelroRo", "OA_Transactions", BudgetTransactionRecordID, true, "");
             MyFormRecordLog.BeforeFormRestoreLog += new VELVETRO.BeforeFormRestoreLogEventHandler(EventMaintRestoreLog);
             MyFormRecordLog.Owner = MyVELVETRO_Tools.GetParentForm(this);
             MyFormRecordLog.Show();

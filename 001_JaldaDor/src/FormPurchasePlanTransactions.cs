@@ -1247,9 +1247,9 @@ namespace JaldaDor
             int selectedRow = 0;
             // With no row selected, selectedRow stays 0.
             if (e.RowIndex >= 0)
-                selectedRow = int.Parse(dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_PurchasePlanTransactionsID"].ToString());
+                selectedRow = int.Parse(dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_TransactionsID"].ToString());
 
-            FormRecordLog MyFormRecordLog = new FormRecordLog(this.MyORIS_Interface, ActiveDatabase, "MelroRo", "OA_PurchasePlanTransactions", (int)selectedRow, true, "");
+            FormRecordLog MyFormRecordLog = new FormRecordLog(this.MyORIS_Interface, ActiveDatabase, "MelroRo", "OA_Transactions", (int)selectedRow, true, "");
 
             MyFormRecordLog.BeforeFormRestoreLog += new BeforeFormRestoreLogEventHandler(EventMaintRestoreLog);
             MyFormRecordLog.Owner = MyVELVETRO_Tools.GetParentForm(this);

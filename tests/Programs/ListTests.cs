@@ -63,6 +63,32 @@ namespace Tests
             }
         }
 
+        // The record log of a budget transaction and of a purchase plan transaction, asked for on the list's row, opens
+        // on that transaction's record.
+        [Fact]
+        public void TheBudgetAndPurchasePlanTransactionListsShowTheLogOfTheirRow()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                // start balances of 2000, so the period of this year is after the start date, which the lists check
+                new SqlCeCommand("INSERT INTO [OA_Transactions] ([TransactionDate],[IsStartBalance]) VALUES ('2000-01-01',1)", Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                foreach (string[] List in new[] { new[] { "FormBudgetTransactions", "58840F4F-1719-423E-927E-2B4983ADE94C" }, new[] { "FormPurchasePlanTransactions", "001A7FFF-755E-4408-84ED-6B4B94ED0AE2" } })
+                {
+                    SqlCeCommand Insert = new SqlCeCommand("INSERT INTO [OA_Transactions] ([OA_TransactionTypesID],[TransactionDate],[DocumentDate],[DocumentNumber]) " +
+                        "VALUES ((SELECT [OA_TransactionTypesID] FROM [OA_TransactionTypes] WHERE [GUID]=@Type),@Date,@Date,'1'); SELECT last_insert_rowid()", Window.ActiveDatabase.DBCeConnection);
+                    Insert.Parameters.AddWithValue("@Type", List[1]);
+                    Insert.Parameters.AddWithValue("@Date", DateTime.Today);
+                    string ID = Insert.ExecuteScalar().ToString();
+                    VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open(List[0]), "dataTreeGridView1");
+                    Grid.treeGridView1.CurrentCell = Grid.treeGridView1[1, 0]; // a click on the row
+                    Grid.ShowRecordLog();
+                    VELVETRO.FormRecordLog Log = Application.OpenForms.OfType<VELVETRO.FormRecordLog>().Single();
+                    Log.Dispose();
+                    Assert.Equal("OA_Transactions " + ID, MainWindow.Field(Log, "TableName") + " " + MainWindow.Field(Log, "IDs"));
+                }
+            }
+        }
+
         // Currency Rates (its chart held by the chart stand-in; in the task menu under a multi-currency licence) saves a rate
         // entered in its update dialog and lists it under its currency's code.
         [Fact]
