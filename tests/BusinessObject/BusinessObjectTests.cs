@@ -183,6 +183,24 @@ namespace Tests
             Assert.Equal(50, Math.Abs(Convert.ToDouble(Assert.Single(Payments.Select("[OA_TransactionsID]=" + Order.ID))["Amount"])), 2);
         }
 
+        // A purchase of item 1 from seller 1 under 3110 with its VAT on 3340, posted as its screen posts it
+        private void PostedPurchase(DateTime Date, double Quantity, double Price)
+        {
+            AcceptOperation Purchase = new AcceptOperation();
+            Assert.True(Purchase.AddNew(ActiveDatabase), Errors());
+            Purchase.DocumentDate = Date;
+            Purchase.SellerID = 1;
+            Purchase.ParentAccountForSeller = "3110";
+            Purchase.PayedVATAccount = "3340";
+            DataRow Line = Purchase.ItemsView.NewRow();
+            Purchase.ItemsView.Rows.Add(Line);
+            Line["OA_ItemsID"] = 1;
+            Line["Quantity"] = Quantity;
+            Line["Price"] = Price;
+            Assert.True(Purchase.CreateTransactionEntries(), Errors());
+            Assert.True(Purchase.Update(), Errors());
+        }
+
         // A cash income order into the cash account from the correspondent, posted as its screen posts it
         private CashIncomeOrder PostedCashIncomeOrder(DateTime Date, double Amount, string Cash, string Correspondent)
         {
@@ -437,19 +455,7 @@ namespace Tests
                 new System.Data.SqlServerCe.SqlCeCommand(Insert, ActiveDatabase.DBCeConnection).ExecuteNonQuery();
             foreach (var Purchase in new[] { Tuple.Create(1, 2.36), Tuple.Create(2, 3.54) })
             {
-                AcceptOperation Accept = new AcceptOperation();
-                Assert.True(Accept.AddNew(ActiveDatabase), Errors());
-                Accept.DocumentDate = new DateTime(2024, 5, Purchase.Item1);
-                Accept.SellerID = 1;
-                Accept.ParentAccountForSeller = "3110";
-                Accept.PayedVATAccount = "3340";
-                DataRow Row = Accept.ItemsView.NewRow();
-                Accept.ItemsView.Rows.Add(Row);
-                Row["OA_ItemsID"] = 1;
-                Row["Quantity"] = 10;
-                Row["Price"] = Purchase.Item2;
-                Assert.True(Accept.CreateTransactionEntries(), Errors());
-                Assert.True(Accept.Update(), Errors());
+                PostedPurchase(new DateTime(2024, 5, Purchase.Item1), 10, Purchase.Item2);
             }
             WriteOffOperation WriteOff = new WriteOffOperation();
             Assert.True(WriteOff.AddNew(ActiveDatabase), Errors());
@@ -475,19 +481,7 @@ namespace Tests
                 "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'S1',N'Supplier',0,0)",
                 "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_AccountsID]) VALUES (N'I1',N'Chair',0,1,1,1)" })
                 new System.Data.SqlServerCe.SqlCeCommand(Insert, ActiveDatabase.DBCeConnection).ExecuteNonQuery();
-            AcceptOperation Purchase = new AcceptOperation();
-            Assert.True(Purchase.AddNew(ActiveDatabase), Errors());
-            Purchase.DocumentDate = new DateTime(2024, 5, 1);
-            Purchase.SellerID = 1;
-            Purchase.ParentAccountForSeller = "3110";
-            Purchase.PayedVATAccount = "3340";
-            DataRow Line = Purchase.ItemsView.NewRow();
-            Purchase.ItemsView.Rows.Add(Line);
-            Line["OA_ItemsID"] = 1;
-            Line["Quantity"] = 2;
-            Line["Price"] = 59;
-            Assert.True(Purchase.CreateTransactionEntries(), Errors());
-            Assert.True(Purchase.Update(), Errors());
+            PostedPurchase(new DateTime(2024, 5, 1), 2, 59);
 
             ReturnFromCustomer Return = new ReturnFromCustomer();
             Assert.True(Return.AddNew(ActiveDatabase), Errors());
