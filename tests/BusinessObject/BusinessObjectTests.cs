@@ -183,6 +183,25 @@ namespace Tests
             Assert.Equal(50, Math.Abs(Convert.ToDouble(Assert.Single(Payments.Select("[OA_TransactionsID]=" + Order.ID))["Amount"])), 2);
         }
 
+        // The trial balance's active and passive accounts, as their lists save them
+        private void TrialBalanceSides(string[] Actives, string[] Passives)
+        {
+            foreach (string Number in Actives)
+            {
+                TrialBalanceActiveAccounts Active = new TrialBalanceActiveAccounts();
+                Assert.True(Active.AddNew(ActiveDatabase), Errors());
+                Active.OA_AccountsID = AccountIDs[Number];
+                Assert.True(Active.Update(), Errors());
+            }
+            foreach (string Number in Passives)
+            {
+                TrialBalancePassiveAccounts Passive = new TrialBalancePassiveAccounts();
+                Assert.True(Passive.AddNew(ActiveDatabase), Errors());
+                Passive.OA_AccountsID = AccountIDs[Number];
+                Assert.True(Passive.Update(), Errors());
+            }
+        }
+
         // A purchase of item 1 from seller 1 under 3110 with its VAT on 3340, posted as its screen posts it
         private void PostedPurchase(DateTime Date, double Quantity, double Price)
         {
@@ -238,17 +257,7 @@ namespace Tests
         public void TrialBalance_EachSideListsItsOwnLines()
         {
             DPCCstruct Period = PostCashAgainstTwoAccounts();
-            TrialBalanceActiveAccounts Active = new TrialBalanceActiveAccounts();
-            Assert.True(Active.AddNew(ActiveDatabase), Errors());
-            Active.OA_AccountsID = AccountIDs["1210"];
-            Assert.True(Active.Update(), Errors());
-            foreach (string Number in new[] { "6110", "5150" })
-            {
-                TrialBalancePassiveAccounts Passive = new TrialBalancePassiveAccounts();
-                Assert.True(Passive.AddNew(ActiveDatabase), Errors());
-                Passive.OA_AccountsID = AccountIDs[Number];
-                Assert.True(Passive.Update(), Errors());
-            }
+            TrialBalanceSides(new[] { "1210" }, new[] { "6110", "5150" });
             Assert.Equal(2, new TrialBalancePassiveAccounts().GetDataTable(ActiveDatabase).Rows.Count);
 
             DataTable Result = new DataTable();
@@ -266,20 +275,7 @@ namespace Tests
             DPCCstruct Period = PostCashAgainstTwoAccounts();
             Period.ShowZeroResults = true;
             AccountIDs["1110"] = NewAccount("1110", "Bank");
-            foreach (string Number in new[] { "1210", "1110" })
-            {
-                TrialBalanceActiveAccounts Active = new TrialBalanceActiveAccounts();
-                Assert.True(Active.AddNew(ActiveDatabase), Errors());
-                Active.OA_AccountsID = AccountIDs[Number];
-                Assert.True(Active.Update(), Errors());
-            }
-            foreach (string Number in new[] { "6110", "5150" })
-            {
-                TrialBalancePassiveAccounts Passive = new TrialBalancePassiveAccounts();
-                Assert.True(Passive.AddNew(ActiveDatabase), Errors());
-                Passive.OA_AccountsID = AccountIDs[Number];
-                Assert.True(Passive.Update(), Errors());
-            }
+            TrialBalanceSides(new[] { "1210", "1110" }, new[] { "6110", "5150" });
             TrialBalanceAccountsRelations Relation = new TrialBalanceAccountsRelations();
             Assert.True(Relation.AddNew(ActiveDatabase), Errors());
             Relation.MainAccountID = AccountIDs["1210"];
@@ -316,17 +312,7 @@ namespace Tests
         {
             DPCCstruct Period = PostCashAgainstTwoAccounts();
             AccountIDs["3110"] = NewAccount("3110", "Suppliers");
-            TrialBalanceActiveAccounts Active = new TrialBalanceActiveAccounts();
-            Assert.True(Active.AddNew(ActiveDatabase), Errors());
-            Active.OA_AccountsID = AccountIDs["1210"];
-            Assert.True(Active.Update(), Errors());
-            foreach (string Number in new[] { "3110", "6110", "5150" })
-            {
-                TrialBalancePassiveAccounts Passive = new TrialBalancePassiveAccounts();
-                Assert.True(Passive.AddNew(ActiveDatabase), Errors());
-                Passive.OA_AccountsID = AccountIDs[Number];
-                Assert.True(Passive.Update(), Errors());
-            }
+            TrialBalanceSides(new[] { "1210" }, new[] { "3110", "6110", "5150" });
             Period.ShowZeroResults = false;
             DataTable Result = new DataTable();
             Assert.True(new TrialBalance().ListFillData(ActiveDatabase, ref Result, Period), Errors());

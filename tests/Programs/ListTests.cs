@@ -56,9 +56,6 @@ namespace Tests
                 Picker.RaiseTextChanged = true;
                 Picker.textBox1.Text = "Plan";
                 string[] Listed = Picker.Combolist.Rows.Cast<System.Data.DataRow>().Select(Row => Row[1].ToString()).ToArray();
-                // the list window and the screen stay open otherwise (a later test looks for shown windows)
-                Picker.MyFormComboButtonList.Dispose();
-                Screen.Dispose();
                 Assert.Equal(new[] { "Plan open" }, Listed);
             }
         }
@@ -356,8 +353,6 @@ namespace Tests
                     return true;
                 };
                 ((ToolStripMenuItem)MainWindow.Field(Window.Open("FormEmployeeAccrueds"), "addRecordToolStripMenuItem")).PerformClick();
-                // the person list the test chose from stays shown (a click on its row would hide it)
-                foreach (Form List in Application.OpenForms.OfType<VELVETRO.FormComboButtonList>().ToArray()) List.Dispose();
                 Assert.Equal("Clerk", Title);
                 using (SqlCeCommand Command = new SqlCeCommand("SELECT [OA_EmployeeDepartmentID] FROM [OA_Employee]", Window.ActiveDatabase.DBCeConnection))
                     Assert.True(1 == Convert.ToInt32(Command.ExecuteScalar()), Command.ExecuteScalar() + string.Join("\n", Window.Messages));
