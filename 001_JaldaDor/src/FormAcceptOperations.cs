@@ -907,7 +907,7 @@ namespace JaldaDor
             if (!MyObject.ListFillData(ActiveDatabase, ref dt, 0, delFilter, SORT_String, true)) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true); return; }
             DataSet ClipBoardDataSet = MyObject.ListDataSet;
             // SetDataObject without the copy flag keeps the data only while this application runs.
-            Clipboard.SetDataObject(ClipBoardDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", ClipBoardDataSet));
         }
 
         private void PasteFromClipboard()

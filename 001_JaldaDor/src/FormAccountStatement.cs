@@ -1827,7 +1827,7 @@ namespace JaldaDor
             DataSet MyDS = MyTransaction.ListDataSet;
             // Clipboard.SetDataObject without the copy flag keeps the data only while this
             // application runs.
-            Clipboard.SetDataObject(MyDS);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", MyDS));
 
         }
 

@@ -1640,7 +1640,7 @@ namespace JaldaDor
                 }
 
                 DataSet TMPDataSet = TMP_Transaction.ListDataSet;
-                Clipboard.SetDataObject(TMPDataSet);
+                Clipboard.SetDataObject(new DataObject("System.Data.DataSet", TMPDataSet));
             }
         }
         private void PasteFromClipboard()

@@ -944,7 +944,7 @@ namespace JaldaDor
             DataSet BO_Specificstion = MyAgreements.ListDataSet;
             // The whole DataSet goes to the clipboard. PasteFromClipboard reads it back through
             // ClassAgreementsImport with ExportTypeENUM.ExportTypeToClipboard.
-            System.Windows.Forms.Clipboard.SetDataObject(BO_Specificstion);
+            System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject("System.Data.DataSet", BO_Specificstion));
 
             //*...................................
         }

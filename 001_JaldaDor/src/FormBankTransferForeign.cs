@@ -1000,7 +1000,7 @@ namespace JaldaDor
             returnTable.Tables.Add(TMPTable.Copy());
             // Without the copy argument set to true, the data is not kept on the clipboard after
             // the application exits.
-            Clipboard.SetDataObject(returnTable);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", returnTable));
         }
 
         private void PasteFromClipboard()

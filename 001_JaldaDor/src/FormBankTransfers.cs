@@ -996,7 +996,7 @@ namespace JaldaDor
             DataSet.Tables.Add(MyDataTable.Copy());
             // This one-argument overload does not keep the data on the clipboard after the
             // application exits.
-            Clipboard.SetDataObject(DataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", DataSet));
         }
         //------------------------------------------------------------------------
         // PasteFromClipboard

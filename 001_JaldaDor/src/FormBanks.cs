@@ -822,7 +822,7 @@ namespace JaldaDor
             // "System.Data.DataSet" format.
             DataSet TMPPastedDataSet = new DataSet();
             TMPPastedDataSet.Tables.Add(ResultDataTable.Copy());
-            Clipboard.SetDataObject(TMPPastedDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", TMPPastedDataSet));
         }
 
         private void PasteFromClipboard()

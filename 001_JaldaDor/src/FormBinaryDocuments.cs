@@ -766,7 +766,7 @@ namespace JaldaDor
             {
                 System.Data.DataSet dataSet = new System.Data.DataSet();
                 dataSet.Tables.Add(CopiedDataTable.Copy());//since the table is being passed
-                Clipboard.SetDataObject(dataSet);
+                Clipboard.SetDataObject(new DataObject("System.Data.DataSet", dataSet));
             }
         }
 

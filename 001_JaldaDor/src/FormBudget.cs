@@ -759,7 +759,7 @@ namespace JaldaDor
             // Copy() gives a table not owned by any DataSet, because a DataTable can belong to
             // only one DataSet at a time.
             DataSet PseudoClipboardDataSet = new DataSet { Tables = { PseudoClipboardDataTable.Copy() } };
-            Clipboard.SetDataObject(PseudoClipboardDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", PseudoClipboardDataSet));
         }
 
         /// <summary>

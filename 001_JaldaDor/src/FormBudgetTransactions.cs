@@ -1127,7 +1127,7 @@ namespace JaldaDor
 
 
             DataSet TMPDataSet = TransactionObjectLocal.ListDataSet;
-            Clipboard.SetDataObject(TMPDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", TMPDataSet));
         }
 
         void PasteFromClipboard()

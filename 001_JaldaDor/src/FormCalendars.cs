@@ -836,7 +836,7 @@ namespace JaldaDor
                 return;
             }
             DataSet DataSetToCopy = ListExequteObject.ListDataSet;
-            Clipboard.SetDataObject(DataSetToCopy);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", DataSetToCopy));
         }
 
         private void PasteFromClipboard()

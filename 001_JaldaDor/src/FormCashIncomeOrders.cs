@@ -809,7 +809,7 @@ namespace JaldaDor
             }
 
             ds.Tables.Add(dt.Copy());
-            Clipboard.SetDataObject(ds);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", ds));
         }
 
         /// <summary>

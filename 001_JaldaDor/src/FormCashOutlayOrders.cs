@@ -812,7 +812,7 @@ namespace JaldaDor
             }
             System.Data.DataSet ds = new DataSet() { Tables = { CashOutOrders_TMP.Copy() } };
             // The clipboard receives a DataSet. PasteFromClipboard accepts only that format.
-            System.Windows.Forms.Clipboard.SetDataObject(ds);
+            System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject("System.Data.DataSet", ds));
         }
         void PasteFromClipboard()
         {

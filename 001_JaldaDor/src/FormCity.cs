@@ -898,7 +898,7 @@ namespace JaldaDor
             // The table is wrapped in a DataSet, which PasteFromClipboard looks for under the
             // format "System.Data.DataSet". A copy is stored so later changes to the loaded table
             // do not reach the clipboard.
-            Clipboard.SetDataObject(new DataSet() { Tables = { SourceDataTable_City.Copy() } });
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", new DataSet() { Tables = { SourceDataTable_City.Copy() } }));
         }
 
         void PasteFromClipboard()

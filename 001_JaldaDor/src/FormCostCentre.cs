@@ -916,7 +916,7 @@ namespace JaldaDor
             DataSet ds = new DataSet() { Tables = { resultDatatable.Copy() } };
             // The DataSet is stored under its type's full name, which is the format
             // PasteFromClipboard checks for.
-            Clipboard.SetDataObject(ds);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", ds));
         }
         private void PasteFromClipboard()
         {

@@ -1005,7 +1005,7 @@ namespace JaldaDor
    // format.
    DataSet TMPDataTable = new DataSet();
    TMPDataTable.Tables.Add(ForCopy.Copy());
-   Clipboard.SetDataObject(TMPDataTable);
+   Clipboard.SetDataObject(new DataObject("System.Data.DataSet", TMPDataTable));
   }
 
   private void PasteFromClipboard()

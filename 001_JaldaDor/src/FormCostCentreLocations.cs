@@ -1214,7 +1214,7 @@ namespace JaldaDor
             ds.Tables.Add(TMPDataTable.Copy());
             // Without the copy flag, the DataSet stays on the clipboard only while this
             // application runs.
-            Clipboard.SetDataObject(ds);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", ds));
         }
 
         #endregion

@@ -947,7 +947,7 @@ namespace JaldaDor
                 Tables = { TMPDT2.Copy() }
             };
 
-            System.Windows.Forms.Clipboard.SetDataObject(TMPDS);
+            System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject("System.Data.DataSet", TMPDS));
         }
         private void PasteFromClipboard()
         {

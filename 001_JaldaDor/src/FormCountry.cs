@@ -885,13 +885,13 @@ namespace JaldaDor
 			}
 			else
 			{
-				Clipboard.SetDataObject(new DataSet
+				Clipboard.SetDataObject(new DataObject("System.Data.DataSet", new DataSet
 				{
 					Tables = 
 					{
 						dataTable.Copy()
 					}
-				});
+				}));
 			}
 		}
 

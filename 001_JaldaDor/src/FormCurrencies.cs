@@ -1024,7 +1024,7 @@ namespace JaldaDor
             // format.
             System.Data.DataSet DS = new DataSet();
             DS.Tables.Add(DT.Copy());
-            Clipboard.SetDataObject(DS);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", DS));
         }
 
         private void FormCurrencies_FormClosed(object sender, FormClosedEventArgs e)

@@ -976,7 +976,7 @@ namespace JaldaDor
                 return;
             }
             DataSet MyDataset = MyDebitorCreditor.ListDataSet;
-            System.Windows.Forms.Clipboard.SetDataObject(MyDataset);
+            System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject("System.Data.DataSet", MyDataset));
         }
 
         private void PasteFromClipboard()

@@ -712,7 +712,7 @@ namespace JaldaDor
 
             // A DataSet placed on the clipboard is registered under its type name
             // "System.Data.DataSet". PasteFromClipboard looks for that same format.
-            Clipboard.SetDataObject(new DataSet { Tables = { CopyresultUI.Copy() } });
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", new DataSet { Tables = { CopyresultUI.Copy() } }));
         }
 
         private void PasteFromClipboard()

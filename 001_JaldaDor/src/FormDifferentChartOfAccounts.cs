@@ -1091,7 +1091,7 @@ namespace JaldaDor
             }
             // The whole DataSet goes on the clipboard under its type name, which is the format
             // PasteFromClipboard looks for.
-            System.Windows.Forms.Clipboard.SetDataObject(ObjectForCopy.ListDataSet);
+            System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject("System.Data.DataSet", ObjectForCopy.ListDataSet));
             
             return;
         }

@@ -880,7 +880,7 @@ namespace JaldaDor
             // A DataSet goes on the clipboard under the format name "System.Data.DataSet", which
             // is what PasteFromClipboard checks for. Without the copy flag, the data does not stay
             // on the clipboard after the program exits.
-            Clipboard.SetDataObject(DataSetForCopy); 
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", DataSetForCopy)); 
 
         }
 

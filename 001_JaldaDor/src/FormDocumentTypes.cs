@@ -868,7 +868,7 @@ namespace JaldaDor
             MyClipboardDataSet.Tables.Add(DT.Copy());
             // The DataSet is stored in the format that PasteFromClipboard checks for. Any other
             // clipboard content is ignored there.
-            Clipboard.SetDataObject(MyClipboardDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", MyClipboardDataSet));
         }
 
         private void PasteFromClipboard()

@@ -867,7 +867,7 @@ namespace JaldaDor
             }
 
             DataSet Tmp = ForCopy.ListDataSet;
-            Clipboard.SetDataObject(Tmp);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", Tmp));
         }
         private void PasteFromClipboard()
         {

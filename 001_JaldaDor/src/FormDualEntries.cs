@@ -1407,7 +1407,7 @@ namespace JaldaDor
                 return;
             }
             DataSet ClipboardData = tmpMyTransaction.ListDataSet;
-            Clipboard.SetDataObject(ClipboardData);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", ClipboardData));
         }
 
         private void PasteFromClipboard()

@@ -1064,7 +1064,7 @@ private void RefreshGrid()
             System.Data.DataSet DataSetForExport = MyEmployee.ListDataSet;
             // SetDataObject without the copy flag keeps the data on the clipboard only while the
             // application runs.
-            Clipboard.SetDataObject(DataSetForExport);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", DataSetForExport));
         }
 
         private void PasteFromClipboard()

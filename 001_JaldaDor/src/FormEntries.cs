@@ -1625,7 +1625,7 @@ namespace JaldaDor
 
             // The whole transaction data set goes to the clipboard, and PasteFromClipboard imports
             // it again through ClassTransactionstImport.
-            Clipboard.SetDataObject(TMP_DataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", TMP_DataSet));
         }
 
         /// <summary>

@@ -2166,7 +2166,7 @@ namespace JaldaDor
 
             // The DataSet is placed as an object so that PasteFromClipboard can read it back by
             // type.
-            Clipboard.SetDataObject(ds);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", ds));
         }
 
         private void PasteFromClipboard()

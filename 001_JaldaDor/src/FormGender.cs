@@ -1122,7 +1122,7 @@ namespace JaldaDor
             // Tables.Add rejects a table that already belongs to another DataSet, so a copy is put
             // on the clipboard. PasteFromClipboard reads it back under the "System.Data.DataSet"
             // format.
-            Clipboard.SetDataObject(new DataSet() { Tables = { CopyDataTable.Copy() } });
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", new DataSet() { Tables = { CopyDataTable.Copy() } }));
         }
 
         #endregion

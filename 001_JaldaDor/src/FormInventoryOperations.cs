@@ -961,7 +961,7 @@ namespace JaldaDor
                 return;
             }
             DataSet ExportDataSet = MyExport.ListDataSet;
-            Clipboard.SetDataObject(ExportDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", ExportDataSet));
         }
 
         private void PasteFromClipboard()

@@ -1098,7 +1098,7 @@ namespace JaldaDor
             // object.
             ClipboardDataSet.Tables.Add(SortedDataTable.Copy());
             // Without the copy flag the data stays on the clipboard only while this process runs.
-            Clipboard.SetDataObject(ClipboardDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", ClipboardDataSet));
         }
 
         #endregion CopyToClipboard

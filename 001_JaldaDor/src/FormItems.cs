@@ -1487,7 +1487,7 @@ namespace JaldaDor
             DataSet ExportDataSet = ListExportObject.ListDataSet;
             // The DataSet goes to the clipboard as an object. PasteFromClipboard reads it back by
             // the type name "System.Data.DataSet".
-            Clipboard.SetDataObject(ExportDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", ExportDataSet));
         }
 
         /// <summary>

@@ -880,7 +880,7 @@ namespace JaldaDor
             }
 
             // put the DataSet onto the clipboard
-            Clipboard.SetDataObject(new DataSet() {Tables = {copiedDataTable.Copy()}});
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", new DataSet() {Tables = {copiedDataTable.Copy()}}));
         }
 
         private void PasteFromClipboard()

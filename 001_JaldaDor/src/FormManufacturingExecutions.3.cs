@@ -774,7 +774,7 @@ namespace JaldaDor
 
             // The full data set of the business object goes to the clipboard. Paste looks for it
             // by the DataSet type name.
-            System.Windows.Forms.Clipboard.SetDataObject(MyDataSet);
+            System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject("System.Data.DataSet", MyDataSet));
 
 
         }

@@ -972,7 +972,7 @@ namespace JaldaDor
             MyDataSet.Tables.Add(ClipboardDataTable.Copy());
             // A DataSet is placed on the clipboard under its type name "System.Data.DataSet", the
             // format PasteFromClipboard checks for.
-            Clipboard.SetDataObject(MyDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", MyDataSet));
         }
 
 

@@ -1300,7 +1300,7 @@ namespace JaldaDor
 
             // Without the copy flag, the clipboard keeps this DataSet only while this application
             // is running.
-            System.Windows.Forms.Clipboard.SetDataObject(MyDataSet);
+            System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject("System.Data.DataSet", MyDataSet));
         }
 
         private void PasteFromClipboard()

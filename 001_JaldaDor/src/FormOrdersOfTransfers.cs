@@ -908,7 +908,7 @@ namespace JaldaDor
 
             // A DataSet is stored under its type's full name, "System.Data.DataSet", which is the
             // format PasteFromClipboard looks for.
-            System.Windows.Forms.Clipboard.SetDataObject(CopyDataSet);
+            System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject("System.Data.DataSet", CopyDataSet));
         }
         private void PasteFromClipboard ()
         {

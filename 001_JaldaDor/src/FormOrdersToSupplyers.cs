@@ -942,7 +942,7 @@ namespace JaldaDor
             DataSet MyDataSet = BO.ListDataSet;
             // Without the copy flag the DataSet stays on the clipboard only while this application
             // runs.
-            Clipboard.SetDataObject(MyDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", MyDataSet));
 
         }
 

@@ -1103,7 +1103,7 @@ namespace JaldaDor
             // The whole DataSet, headers and item lines, goes to the clipboard as a DataSet
             // object, which is the only format PasteFromClipboard accepts. Without the copy flag,
             // the data does not stay on the clipboard after the application exits.
-            System.Windows.Forms.Clipboard.SetDataObject(ResultDataSet);
+            System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject("System.Data.DataSet", ResultDataSet));
 
         }
         #endregion

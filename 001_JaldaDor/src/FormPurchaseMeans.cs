@@ -1020,7 +1020,7 @@ namespace JaldaDor
 
       // A DataSet is put on the clipboard so that PasteFromClipboard can find it under the
       // "System.Data.DataSet" format.
-      Clipboard.SetDataObject(CopyData);
+      Clipboard.SetDataObject(new DataObject("System.Data.DataSet", CopyData));
     }
     #endregion
 

@@ -913,7 +913,7 @@ namespace JaldaDor
             MyDataSet.Tables.Add(CompleteCopiedRowsDataTable.Copy());
             // The DataSet goes onto the clipboard under its type name, "System.Data.DataSet",
             // which PasteFromClipboard checks for.
-            Clipboard.SetDataObject(MyDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", MyDataSet));
         }
 
         private void PasteFromClipboard()

@@ -1231,7 +1231,7 @@ namespace JaldaDor
             System.Data.DataSet TMP_DataSet = TMP_PurchasePlanTransaction.ListDataSet;
             // The whole transaction data set goes to the clipboard; paste reads it back through
             // the import class.
-            Clipboard.SetDataObject(TMP_DataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", TMP_DataSet));
         }
 
         /// <summary>

@@ -1109,7 +1109,7 @@ namespace JaldaDor
 
             DataSet DataSetForClipboard = MyPurchasePlanTransaction.ListDataSet;
             // The whole ListDataSet goes onto the clipboard, including any detail tables.
-            System.Windows.Forms.Clipboard.SetDataObject(DataSetForClipboard);
+            System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject("System.Data.DataSet", DataSetForClipboard));
         }//CopyToClipboard
 
         private void PasteFromClipboard()

@@ -877,7 +877,7 @@ namespace JaldaDor
             dataSet.Tables.Add(MyDataTable.Copy());
             // The DataSet is stored under its type name, which is the format PasteFromClipboard
             // checks for.
-            Clipboard.SetDataObject(dataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", dataSet));
         }
 
         private void PasteFromClipboard()

@@ -983,7 +983,7 @@ namespace JaldaDor
             DataSet ForCopyDataSet = MyCopyObject.ListDataSet;
 
             //Copy to Clipboard
-            Clipboard.SetDataObject(ForCopyDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", ForCopyDataSet));
         }
 
         //-\PasteFromClipboard\-

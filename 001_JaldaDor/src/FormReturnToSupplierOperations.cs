@@ -1067,7 +1067,7 @@ namespace JaldaDor
 
             // The whole DataSet goes onto the clipboard, and paste looks for it under the
             // "System.Data.DataSet" format.
-            Clipboard.SetDataObject(CopyDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", CopyDataSet));
 
         }
         private void PasteFromClipboard()

@@ -986,7 +986,7 @@ namespace JaldaDor
             // The DataSet is stored under its type's full name, which is the format that
             // PasteFromClipboard asks for. Without the copy flag, the data is not kept on the
             // clipboard after the program exits.
-            Clipboard.SetDataObject(ds);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", ds));
         }
 
         void PasteFromClipboard()

@@ -1391,7 +1391,7 @@ namespace JaldaDor
 
             DataSet ItemsList = tmp.ListDataSet;
 
-            Clipboard.SetDataObject(ItemsList);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", ItemsList));
         }
 
         /// <summary>

@@ -970,7 +970,7 @@ namespace JaldaDor
 
             CopyDataSet.Tables.Add(TMPDatatable.Copy());
 
-            Clipboard.SetDataObject(CopyDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", CopyDataSet));
         }
 
         void PasteFromClipboard()

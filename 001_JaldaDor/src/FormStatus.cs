@@ -1090,7 +1090,7 @@ namespace JaldaDor
             // The clipboard gets a DataSet holding a copy of the table, which is the format
             // PasteFromClipboard checks for.
             copData.Tables.Add(TMPDataTable.Copy());
-            Clipboard.SetDataObject(copData);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", copData));
         }
 
         private void PasteFromClipboard()

@@ -1042,7 +1042,7 @@ namespace JaldaDor
             // SetDataObject stores the DataSet under its type's full name, "System.Data.DataSet",
             // which is the format PasteFromClipboard looks for.
             Clipboard.SetDataObject(
-                                    new DataSet { Tables = { ResultDataTable.Copy() } }
+                                    new DataObject("System.Data.DataSet", new DataSet { Tables = { ResultDataTable.Copy() } })
                                    );
         }
 

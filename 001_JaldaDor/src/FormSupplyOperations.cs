@@ -920,7 +920,7 @@ namespace JaldaDor
             DataSet ClipboardDataSet = ExportObject.ListDataSet;
             // The whole DataSet, headers and item lines, goes to the clipboard. Without the copy
             // flag the data is not kept after the application exits.
-            Clipboard.SetDataObject(ClipboardDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", ClipboardDataSet));
         }
 
         private void PasteFromClipboard()

@@ -1031,7 +1031,7 @@ namespace JaldaDor
 
             // The whole ListDataSet goes to the clipboard, so every table it holds is copied, not
             // just the visible list.
-            Clipboard.SetDataObject(TMPTransaction.ListDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", TMPTransaction.ListDataSet));
         }
         private void PasteFromClipboard()
         {

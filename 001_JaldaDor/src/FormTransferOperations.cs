@@ -901,7 +901,7 @@ namespace JaldaDor
             DataSet TransfertDataSet = ListExportDataObject.ListDataSet;
             // A DataSet is placed under its type name "System.Data.DataSet", which is the format
             // PasteFromClipboard looks for.
-            Clipboard.SetDataObject(TransfertDataSet);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", TransfertDataSet));
         }
 
         private void PasteFromClipboard()

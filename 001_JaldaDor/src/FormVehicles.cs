@@ -686,7 +686,7 @@ namespace JaldaDor
             DataSet ClipboardData = new DataSet();
             ClipboardData.Tables.Add(CopyDatatable.Copy());
 
-            Clipboard.SetDataObject(ClipboardData);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", ClipboardData));
         }
 
         private void PasteFromClipboard()

@@ -856,7 +856,7 @@ namespace JaldaDor
             }
             System.Data.DataSet dataSet = ForCopy.ListDataSet;
 
-            System.Windows.Forms.Clipboard.SetDataObject(dataSet);
+            System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject("System.Data.DataSet", dataSet));
         }
         private void PasteFromClipboard()
         {

@@ -1291,7 +1291,7 @@ namespace IxsaLor
 
                 // One table inside a DataSet goes on the clipboard. With SetDataObject(object),
                 // the data is not kept after the application exits.
-                Clipboard.SetDataObject(CopyDataSet);
+                Clipboard.SetDataObject(new DataObject("System.Data.DataSet", CopyDataSet));
             } // CopyToClipboard
 
             //toolStripButtonPaste

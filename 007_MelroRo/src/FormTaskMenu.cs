@@ -1129,7 +1129,7 @@ namespace MelroRo
 
             DataSet ds = new DataSet();
             ds.Tables.Add(ClipboardDataTable.Copy());
-            Clipboard.SetDataObject(ds);
+            Clipboard.SetDataObject(new DataObject("System.Data.DataSet", ds));
 
         }
 

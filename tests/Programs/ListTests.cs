@@ -86,6 +86,31 @@ namespace Tests
             }
         }
 
+        // A budget copied with the grid menu's Copy and pasted with the toolbar's Paste comes back as a new budget with its dates
+        // (through the clipboard, which under Mono gives a bare DataSet no format).
+        [Fact]
+        public void ABudgetCopiedAndPastedInItsListComesBackWithItsDates()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_SourceOfFinancing] ([Name]) VALUES (N'State')",
+                    "INSERT INTO [OA_Budget] ([OA_SourceOfFinancingID],[OA_CurrenciesID],[Name],[Close],[PeriodStartDate],[PeriodEndDate]) VALUES (1,1,N'Budget',0,'2024-03-15','2024-11-20')" })
+                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                Form Screen = Window.Open("FormBudget");
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Screen, "dataTreeGridView1");
+                Grid.SetCursor(1, 0);
+                ((ToolStripMenuItem)MainWindow.Field(Grid, "copyToolStripMenuItem")).PerformClick();
+                ((ToolStripButton)MainWindow.Field(Screen, "toolStripButtonPaste")).PerformClick();
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT [PeriodStartDate],[PeriodEndDate] FROM [OA_Budget] WHERE [OA_BudgetID]=2", Window.ActiveDatabase.DBCeConnection))
+                using (SqlCeDataReader Reader = Command.ExecuteReader())
+                {
+                    Assert.True(Reader.Read(), string.Join("\n", Window.Messages));
+                    Assert.Equal(new DateTime(2024, 3, 15), Reader[0]);
+                    Assert.Equal(new DateTime(2024, 11, 20), Reader[1]);
+                }
+            }
+        }
+
         // Currency Rates (its chart held by the chart stand-in; in the task menu under a multi-currency licence) saves a rate
         // entered in its update dialog and lists it under its currency's code.
         [Fact]
