@@ -903,7 +903,7 @@ namespace VELVETRO
                 {
                     if (ClipboardDataSet != null)
                     {
-                        System.Windows.Forms.Clipboard.SetDataObject(ClipboardDataSet);
+                        System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject("System.Data.DataSet", ClipboardDataSet));
                     }
                 }
             }
