@@ -214,6 +214,22 @@ namespace Tests
                 Assert.Equal(Stock, Convert.ToDouble(Scalar("SELECT [E].[Stock] FROM [OA_Entries] AS [E] JOIN [OA_Accounts] AS [A] ON [A].[OA_AccountsID]=[E].[OA_AccountsID] WHERE [E].[OA_TransactionsID]=" + ID + " AND [A].[Account]=N'" + Account + "'")));
         }
 
+        // Six nails of the five in stock: the posting is refused and the execution is not saved either.
+        [Fact]
+        public void ManufacturingExecutionOverStockLeavesNoExecution()
+        {
+            string Token = this.Token();
+            int Material = AcceptFiveNails(Token).Item;
+            typeof(HASP_Tools).GetProperty("LicenseManufacturing").SetValue(null, 1); // a key with the manufacturing licence
+            int Product = Send(HttpMethod.Post, "api/Item", new { Token, Code = "P1", Name = "Box", Unit = "pcs", RegisterParentAccount = "1610" }).GetProperty("id").GetInt32();
+            int Order = Send(HttpMethod.Post, "api/ManufacturingExecutionOrder", new { Token, Date = new DateTime(2024, 6, 1) }).GetProperty("id").GetInt32();
+            JsonElement Errors = Send(HttpMethod.Post, "api/ManufacturingExecution", new { Token, Date = new DateTime(2024, 6, 1), OA_ManufacturingExecutionOrderID = Order, OA_ItemsID = Product, ProducedQuantity = 1.0,
+                ManufacturingExecutionBOMTable = new[] { new { OA_ItemsID = Material, UsedQuantity = 6.0, QuantityForOneProduct = 6.0 } } }, HttpStatusCode.BadRequest);
+            Assert.Contains(Errors.EnumerateArray(), e => e.GetProperty("errorNumber").GetInt32() == 51042);
+            Assert.Equal(0, Scalar("SELECT COUNT(*) FROM [OA_Transactions] WHERE [OA_ManufacturingExecutionOrderID]=" + Order));
+            Assert.Equal(1, Scalar("SELECT COUNT(*) FROM [OA_ManagerialEntries]")); // the accept's nail line alone
+        }
+
         [Fact]
         public void OwnerSavesItsAddressPhoneAndBankAccount()
         {

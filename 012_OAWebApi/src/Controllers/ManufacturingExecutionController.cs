@@ -38,6 +38,7 @@ namespace OAWebAPI.Controllers
             DB = new DataBase();
             OAWebAPI.Controllers.Tools tTools = new OAWebAPI.Controllers.Tools();
             OAWebAPI.Controllers.LogOn tLogOn = new OAWebAPI.Controllers.LogOn();
+            OA_BusinessObject.Tools BO_Tools = new OA_BusinessObject.Tools();
             bool bResult;
             DataRow drRow;
             int iOrderId = 0, iCostCentreId = 0, iDesignId = 0, iPlanningId = 0;
@@ -208,10 +209,13 @@ namespace OAWebAPI.Controllers
                         }
                     }
 
+                    // the execution and its posting are saved in one transaction, so a refused posting leaves no execution
+                    BO_Tools.DBBeginTransaction(DB);
                     bResult = manufacturingExecutionBO.Update(false);
 
                     if (!bResult)
                     {
+                        BO_Tools.DBRollbackTransaction(DB);
                         lErrors = tTools.CombineErrors(DB, Message);
                         manufacturingExecutionBO.Dispose();
                         DB.CloseDatabase();
@@ -223,6 +227,7 @@ namespace OAWebAPI.Controllers
 
                     if (bResult)
                     {
+                        BO_Tools.DBCommitTransaction(DB);
                         returnID = new OAWebAPI.Models.ReturnID(); returnID.ID = manufacturingExecutionBO.ID; returnID.IDFieldName = manufacturingExecutionBO.IDFieldName;
                         manufacturingExecutionBO.Dispose();
                         DB.CloseDatabase();
@@ -237,6 +242,7 @@ namespace OAWebAPI.Controllers
             {
                 tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionsController", "PostTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
+            BO_Tools.DBRollbackTransaction(DB);
             lErrors = tTools.CombineErrors(DB, Message);
             DB.CloseDatabase();
             DB.Dispose();
@@ -255,6 +261,7 @@ namespace OAWebAPI.Controllers
             DB = new DataBase();
             OAWebAPI.Controllers.Tools tTools = new OAWebAPI.Controllers.Tools();
             OAWebAPI.Controllers.LogOn tLogOn = new OAWebAPI.Controllers.LogOn(); bool bResult; DataRow drRow; int iOrderId = 0, i = 0;
+            OA_BusinessObject.Tools BO_Tools = new OA_BusinessObject.Tools();
 
             try
             {
@@ -427,10 +434,12 @@ namespace OAWebAPI.Controllers
                         }
                     }
 
+                    BO_Tools.DBBeginTransaction(DB);
                     bResult = manufacturingExecutionBO.Update(false);
 
                     if (!bResult)
                     {
+                        BO_Tools.DBRollbackTransaction(DB);
                         lErrors = tTools.CombineErrors(DB, Message);
                         manufacturingExecutionBO.Dispose();
                         DB.CloseDatabase();
@@ -442,6 +451,7 @@ namespace OAWebAPI.Controllers
 
                     if (bResult)
                     {
+                        BO_Tools.DBCommitTransaction(DB);
                         returnID = new OAWebAPI.Models.ReturnID(); returnID.ID = manufacturingExecutionBO.ID; returnID.IDFieldName = manufacturingExecutionBO.IDFieldName;
                         manufacturingExecutionBO.Dispose();
                         DB.CloseDatabase();
@@ -456,6 +466,7 @@ namespace OAWebAPI.Controllers
             {
                 tTools.AddError(DB, -1, Ex.Message, "", "", "ManufacturingExecutionsController", "PutTransaction", "JaldaDorWebService", "JaldaDor", ErrorTypeENUM.ErrorType_Error);
             }
+            BO_Tools.DBRollbackTransaction(DB);
             lErrors = tTools.CombineErrors(DB, Message);
             DB.CloseDatabase();
             DB.Dispose();
