@@ -363,6 +363,14 @@ namespace JaldaDor
             TranslateMenu();
         }
 
+        // Mono raises no MdiChildActivate when the last child closes, so its merge is taken back here; .NET still counts
+        // the closing child and takes the merge back in OnMdiChildActivate.
+        private void ChildClosed(object sender, FormClosedEventArgs e)
+        {
+            if (MdiChildren.Length == 0)
+                HandleChildMerge();
+        }
+
         private void HandleChildMerge()
         {            
             // Remove previous merge
@@ -373,6 +381,8 @@ namespace JaldaDor
             Form activeChild = ActiveMdiChild;
             if (activeChild != null)
             {
+                activeChild.FormClosed -= ChildClosed;
+                activeChild.FormClosed += ChildClosed;
                 Boolean Stop = false;
                 Boolean FindActionStrip = false;
                 Boolean FindToolsStrip = false;

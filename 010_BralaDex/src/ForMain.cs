@@ -734,6 +734,14 @@ namespace BralaDex
             TranslateMenu();
         }
 
+        // Mono raises no MdiChildActivate when the last child closes, so its merge is taken back here. .NET still
+        // counts the closing child and takes the merge back in OnMdiChildActivate.
+        private void ChildClosed(object sender, FormClosedEventArgs e)
+        {
+            if (MdiChildren.Length == 0)
+                HandleChildMerge();
+        }
+
         private void HandleChildMerge()
         {
             // Items merged from the previously active child are taken back first, or they would
@@ -745,6 +753,8 @@ namespace BralaDex
 
             if (ActiveMdiChild != null)
             {
+                ActiveMdiChild.FormClosed -= ChildClosed;
+                ActiveMdiChild.FormClosed += ChildClosed;
                 bool ActionFound = false;
                 bool ToolsFound = false;
                 bool AdditionalFound = false;

@@ -25,5 +25,21 @@ namespace Tests
                     Assert.Contains(((ToolStrip)Window.Field(Strip)).Items.Cast<object>(), ChildItems.Contains);
             }
         }
+
+        // The Database list of both programs, closed as the last child (Mono raises no MdiChildActivate then), takes its
+        // merged items back: the main strips hold their own items only.
+        [Fact]
+        public void TheLastChildClosedLeavesTheMainStripsWithTheirOwnItems()
+        {
+            foreach (string Program in new[] { "JaldaDor.exe", "BralaDex.exe" })
+                using (MainWindow Window = new MainWindow(Program))
+                {
+                    ToolStrip[] Strips = new[] { "toolStripAction", "toolStripTools", "toolStripMiscellaneous" }.Select(Strip => (ToolStrip)Window.Field(Strip)).ToArray();
+                    object[] Own = Strips.SelectMany(Strip => Strip.Items.Cast<object>()).ToArray();
+                    Window.Call("toolStripMenuItem1_Click", null, System.EventArgs.Empty);
+                    Window.Form.ActiveMdiChild.Close();
+                    Assert.Equal(Own, Strips.SelectMany(Strip => Strip.Items.Cast<object>()));
+                }
+        }
     }
 }
