@@ -142,6 +142,12 @@ namespace JaldaDor
                 Command.CommandText = Restore;
                 Command.ExecuteNonQuery();
             }
+            // the copy is linked as FormConnectToDatabase links a database, a row of NetworkDatabases: the source's server, sign-in and time-outs
+            System.Data.SqlServerCe.SqlCeCommand Link = new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [NetworkDatabases] ([SQL Server],[Windows Authentication],[SQL User],[SQL Password],[Database name],[Connection time-out],[Command execution time-out]) "
+                + "SELECT [SQL Server],[Windows Authentication],[SQL User],[SQL Password],@DatabaseName,[Connection time-out],[Command execution time-out] FROM [NetworkDatabases] WHERE [NetworkDatabasesID]=@ID", MyORIS_Interface.InterfaceDBConnection);
+            Link.Parameters.AddWithValue("@DatabaseName", NewName);
+            Link.Parameters.AddWithValue("@ID", Row["NetworkDatabasesID"]);
+            Link.ExecuteNonQuery();
         }
     }
 }

@@ -79,7 +79,8 @@ namespace Tests
             Link.ExecuteNonQuery();
         }
 
-        // File > Create new database > Copy of network database: "Firm" copied on its server as "Firm copy", which opens with Firm's account 1610.
+        // File > Create new database > Copy of network database: "Firm" copied on its server as "Firm copy", which File > Open existing
+        // lists and opens with Firm's account 1610; a second copy onto "Firm copy" is refused by the server.
         [Fact]
         public void ANetworkDatabaseIsCopiedOnItsServerWithItsAccounts()
         {
@@ -105,14 +106,15 @@ namespace Tests
                     return true;
                 };
                 Window.Call("copyOfNetworkToolStripMenuItem_Click", null, EventArgs.Empty);
+                Window.Call("copyOfNetworkToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Contains("The backup set holds a backup of a database other than the existing 'Firm copy' database.", Assert.Single(Window.Messages));
 
-                OA_BusinessObject.DataBase Copy = new OA_BusinessObject.DataBase();
-                MainWindow.KeyLoggedIn();
-                Assert.True(Copy.DatabaseConnection(ServerName, false, "sa", "", "Firm copy", 15, 60, "sa", "", true), string.Join("\n", Window.Messages));
+                Window.Answer = ProgramsTests.LogIn(Window, "(" + ServerName + ") Firm copy", "");
+                Window.Call("openExistingDataBaseToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Equal("Firm copy", Window.ActiveDatabase.DatabaseName);
                 OA_BusinessObject.Account Read = new OA_BusinessObject.Account();
-                Assert.True(Read.GetByID(Goods.ID, Copy, false));
+                Assert.True(Read.GetByID(Goods.ID, Window.ActiveDatabase, false));
                 Assert.Equal("1610", Read.AccountNumber);
-                Copy.CloseDatabase();
             }
         }
 

@@ -17,7 +17,7 @@ namespace Tests
         // after the timer's tick, so that a message the press brings up is closed from the timer. A present key logs
         // in again after the logout with which a switch of databases begins; the stand-in finds none, so the old
         // connection is closed first, and the switch has no session to log out.
-        static Func<Form, bool> LogIn(MainWindow Window, string DatabaseName, string Password)
+        internal static Func<Form, bool> LogIn(MainWindow Window, string DatabaseName, string Password)
         {
             return Dialog =>
             {

@@ -137,7 +137,8 @@ CREATE TABLE sys_sysprocesses (spid int, dbid int, loginame nvarchar(128), statu
             File.Delete(PathOf(n));
         }
 
-        // a backup file is a SQLite copy of the database
+        // a backup file is a SQLite copy of the database, its table backup_header naming the database it holds (RESTORE HEADERONLY's
+        // DatabaseName)
         internal static void Backup(string name, string file)
         {
             string n = Find(name);
@@ -145,16 +146,33 @@ CREATE TABLE sys_sysprocesses (spid int, dbid int, loginame nvarchar(128), statu
             file = LocalPath(file);
             if (File.Exists(file)) File.Delete(file);
             Copy(PathOf(n), file);
+            Sqlite(file, "CREATE TABLE backup_header (DatabaseName TEXT); INSERT INTO backup_header VALUES ($n)", n);
         }
 
-        internal static void Restore(string name, string file)
+        // an existing database is replaced by a backup of another only WITH REPLACE
+        internal static void Restore(string name, string file, bool replace)
         {
             file = LocalPath(file);
             if (!File.Exists(file)) throw new ServerError(3201, "Cannot open backup device '" + file + "'. Operating system error 2(The system cannot find the file specified.).");
-            string n = Find(name) ?? name;
+            string n = Find(name);
+            if (n != null && !replace && !n.Equals(Sqlite(file, "SELECT DatabaseName FROM backup_header", null) as string, StringComparison.OrdinalIgnoreCase))
+                throw new ServerError(3154, "The backup set holds a backup of a database other than the existing '" + n + "' database.");
+            n = n ?? name;
             if (Program.Sessions.Keys.Any(s => n.Equals(s.DatabaseName, StringComparison.OrdinalIgnoreCase)))
                 throw new ServerError(3101, "Exclusive access could not be obtained because the database is in use.");
             Copy(file, PathOf(n));
+            Sqlite(PathOf(n), "DROP TABLE IF EXISTS backup_header", null);
+        }
+
+        static object Sqlite(string file, string sql, string name)
+        {
+            using (var c = new SqliteConnection("Data Source=" + file + ";Pooling=False"))
+            using (var cmd = new SqliteCommand(sql, c))
+            {
+                c.Open();
+                cmd.Parameters.AddWithValue("$n", (object)name ?? DBNull.Value);
+                return cmd.ExecuteScalar();
+            }
         }
 
         static void Copy(string from, string to)

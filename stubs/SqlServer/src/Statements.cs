@@ -96,7 +96,7 @@ namespace SqlServer
             }
             else if ((m = RestoreDb.Match(text)).Success)
             {
-                Databases.Restore(Value(m, 1, ps), Value(m, 6, ps));
+                Databases.Restore(Value(m, 1, ps), Value(m, 6, ps), Regex.IsMatch(text.Substring(m.Length), @"\bREPLACE\b", I));
                 Done(0, 0, more);
             }
             else if ((m = IfCatalog.Match(text)).Success) Statement(m.Groups[1].Value.Replace("''", "'"), ps, more);
