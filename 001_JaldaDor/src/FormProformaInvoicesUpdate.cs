@@ -167,7 +167,9 @@ namespace JaldaDor
             MyProformaInvoices.ReceiverID = MyDORVOTRO_Tools.GetIntValue(comboBoxReceiverID.SelectedValue);
             MyProformaInvoices.OA_CurrenciesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CurrenciesID.SelectedValue);
             MyProformaInvoices.OA_CostCentreID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CostCentreID.SelectedValue);
-            MyProformaInvoices.OA_SalePriceTypesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_SalePriceTypesID.SelectedValue);
+            // Assigned only when changed: the setter resets every line's price to the price type's.
+            if (MyProformaInvoices.OA_SalePriceTypesID != MyDORVOTRO_Tools.GetIntValue(comboBoxOA_SalePriceTypesID.SelectedValue))
+                MyProformaInvoices.OA_SalePriceTypesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_SalePriceTypesID.SelectedValue);
             MyProformaInvoices.DocumentComment = textBoxDocumentComment.Text;
             MyProformaInvoices.OA_StatusID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_StatusID.SelectedValue);
         }

@@ -1898,7 +1898,7 @@ namespace OA_BusinessObject
                 CurrentRow["Unit"] = MyItem.SaleUnit;
                 
                 CurrentRow["Item sale price"] = MyItem.SalePrice;
-                CurrentRow["ItemSalePriceOA_CurrenciesID"] = MyItem.OA_CurrenciesID;
+                CurrentRow["ItemSalePriceOA_CurrenciesID"] = MyItem.OA_CurrenciesID == 0 ? ActiveDatabase.RegisterCurrenciesID : MyItem.OA_CurrenciesID;
                 CurrentRow["Item sale price currency"] = MyItem.Currencies;
                 CurrentRow["ItemSalePriceOA_StockUnitsID"] = MyItem.OA_StockUnitsID_SaleUnit;
                 CurrentRow["Item sale price unit"] = MyItem.SaleUnit;

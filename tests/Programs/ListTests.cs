@@ -321,6 +321,31 @@ namespace Tests
             }
         }
 
+        // Pro-forma Invoices > Add record: a buyer chosen in its list and a line typed with its price (the item has no sale price
+        // nor currency of its own); OK saves the invoice with the typed price.
+        [Fact]
+        public void TheProformaInvoiceScreenSavesTheTypedPrices()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'B1',N'Buyer',0,0)",
+                    "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID]) VALUES (N'I1',N'Chair',0,0,1)" })
+                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                ((ToolStripMenuItem)MainWindow.Field(Window.Open("FormProformaInvoices"), "addRecordToolStripMenuItem")).PerformClick();
+                Form Screen = Application.OpenForms.Cast<Form>().Single(Form => Form.Name == "FormProformaInvoicesUpdate");
+                ((ComboBox)MainWindow.Field(Screen, "comboBoxReceiverID")).SelectedValue = 1;
+                System.Data.DataTable Items = ((OA_BusinessObject.ProformaInvoices)MainWindow.Field(Screen, "MyProformaInvoices")).ItemsView;
+                System.Data.DataRow Row = Items.NewRow();
+                Items.Rows.Add(Row);
+                Row["Code"] = "I1";
+                Row["Quantity"] = 2;
+                Row["Price"] = 23.6;
+                ((Button)MainWindow.Field(Screen, "buttonOK")).PerformClick();
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT [Amount] FROM [OA_ManagerialEntries] WHERE [OA_ItemsID]=1", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(47.2 == Convert.ToDouble(Command.ExecuteScalar()), Command.ExecuteScalar() + string.Join("\n", Window.Messages));
+            }
+        }
+
         // Employee Accrueds > Add record: a person chosen in its list and the department typed in full and confirmed with
         // Return (which fills its first position title); OK saves the employee in that department.
         [Fact]
