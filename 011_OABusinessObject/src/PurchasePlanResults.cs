@@ -146,8 +146,8 @@ namespace OA_BusinessObject
         {
             ActiveDatabase = pActiveDatabase;
 
-            MySaveDataToDatabaseForList = new GalmeBex.DORVOTRO_Tools.SaveDataToDatabasestruct[4];
-            WorkingDataTableForList = new DataTable[4];
+            MySaveDataToDatabaseForList = new GalmeBex.DORVOTRO_Tools.SaveDataToDatabasestruct[5];
+            WorkingDataTableForList = new DataTable[5];
 
             MySaveDataToDatabaseForList[0].TableName = ViewName;
             MySaveDataToDatabaseForList[0].ID_FieldName = IDFieldName;
@@ -190,6 +190,7 @@ namespace OA_BusinessObject
             MySaveDataToDatabaseForList[1].SQL_SELECT_String = ConstrucesEntriesSELECTForTurnover(pDPCCstruct, Filter_String, pExcludeOA_TransactionsID, pExcludeOA_AgreementsID, "0");
             MySaveDataToDatabaseForList[2].SQL_SELECT_String = ConstrucesEntriesSELECTForTurnover(pDPCCstruct, Filter_String, pExcludeOA_TransactionsID, pExcludeOA_AgreementsID, "1");
             MySaveDataToDatabaseForList[3].SQL_SELECT_String = ConstrucesEntriesSELECTForTurnover(pDPCCstruct, Filter_String, pExcludeOA_TransactionsID, pExcludeOA_AgreementsID, "2");
+            MySaveDataToDatabaseForList[4].SQL_SELECT_String = ConstrucesEntriesSELECTForTurnover(pDPCCstruct, Filter_String, pExcludeOA_TransactionsID, pExcludeOA_AgreementsID, "5");
 
 
             if (ActiveDatabase.LicenseBudgetAccounting == 0)
@@ -200,9 +201,9 @@ namespace OA_BusinessObject
             }
 
 
-            // One call reads four result sets: the item group view plus the entries with
-            // BudgetTransactionType 0, 1 and agreement items ("2"). Slots 1 to 3 become
-            // AprrovedEntries, ModificationEntries and AgreementEntries in that order.
+            // One call reads five result sets: the item group view plus the entries with
+            // BudgetTransactionType 0, 1, agreement items ("2") and commitments ("5"). Slots 1 to 4
+            // become AprrovedEntries, ModificationEntries, AgreementEntries and commitments in that order.
             if (!MyDORVOTRO_Tools.ReadDataFromDatabase(-1, MySaveDataToDatabaseForList, WorkingDataTableForList,
                                             ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, ActiveDatabase.oCeTrans,
                                             ActiveDatabase.DBConnection, ref DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout,
@@ -270,6 +271,8 @@ namespace OA_BusinessObject
                 pDPCCstruct, "Modified", ModificationEntries);
             FillTurnoverByID(ref ListDataTable,
                 pDPCCstruct, "Agreement", AgreementEntries);
+            FillTurnoverByID(ref ListDataTable,
+                pDPCCstruct, "Agreement", WorkingDataTableForList[4]);
 
 
             // SumUp must run before LastRemoveZeroResults. Rows with no result of their own still
@@ -858,7 +861,8 @@ namespace OA_BusinessObject
         /// PurchasePlanTransactionType "0" and "1" read managerial entries filtered by
         /// BudgetTransactionType. "2" reads agreement items grouped by OA_ItemGroupIDCommitment
         /// with no date split. "3" and "4" select reverse or non-reverse agreement entries, and the
-        /// SELECT list is not built for them here.
+        /// SELECT list is not built for them here. "5" reads the commitments (BudgetTransactionType 2)
+        /// by OA_ItemGroupIDCommitment.
         /// </summary>
         private string ConstrucesEntriesSELECTForTurnover(GalmeBex.DPCCstruct pDPCCstruct,
                                                             string  Filter, 
@@ -869,7 +873,7 @@ namespace OA_BusinessObject
             string s = "";
             if (PurchasePlanTransactionType != "3" && PurchasePlanTransactionType != "4")
             {
-                if (PurchasePlanTransactionType == "2")
+                if (PurchasePlanTransactionType == "2" || PurchasePlanTransactionType == "5")
                     s = "SELECT " + (pDPCCstruct.ShowFinanceValues == true ? "SUM(E.Amount) AS [Amount]," : "") + (pDPCCstruct.ShowStockValues == true ? "SUM(E.Quantity) AS [Quantity]," : "") + "[E].[OA_ItemGroupIDCommitment] AS [OA_ItemGroupID]";
                 else
                     s = "SELECT " + (pDPCCstruct.ShowFinanceValues == true ? "SUM(E.Amount) AS [Amount]," : "") + (pDPCCstruct.ShowStockValues == true ? "SUM(E.Quantity) AS [Quantity]," : "") + "[E].[OA_ItemGroupID] AS [OA_ItemGroupID]";
@@ -953,7 +957,7 @@ namespace OA_BusinessObject
             {
                 s = s + " GROUP BY [M].[OA_ItemGroupIDCommitment]";
             }
-            else if (PurchasePlanTransactionType == "2")
+            else if (PurchasePlanTransactionType == "2" || PurchasePlanTransactionType == "5")
             {
                 s = s + " GROUP BY [E].[OA_ItemGroupIDCommitment]";
             }
@@ -996,7 +1000,7 @@ namespace OA_BusinessObject
             {
                 s = s + " ORDER BY [M].[OA_ItemGroupIDCommitment]";
             }
-            else if (PurchasePlanTransactionType == "2")
+            else if (PurchasePlanTransactionType == "2" || PurchasePlanTransactionType == "5")
             {
                 s = s + " ORDER BY [E].[OA_ItemGroupIDCommitment]";
             }
@@ -1048,7 +1052,7 @@ namespace OA_BusinessObject
             else if (PurchasePlanTransactionType == "4")
                 s = s + " AND [E].[IsReverseEntry]<>0";
             else if (PurchasePlanTransactionType != "2")
-                s = s + " AND [T].[BudgetTransactionType]=" + PurchasePlanTransactionType;
+                s = s + " AND [T].[BudgetTransactionType]=" + (PurchasePlanTransactionType == "5" ? "2" : PurchasePlanTransactionType);
 
             if (PurchasePlanTransactionType != "2")
                 s = s + (MyDORVOTRO_Tools.GetStringValue(pDPCCstruct.CostCentreIDs) != "" ? " AND [T].[OA_CostCentreID] IN (" + pDPCCstruct.CostCentreIDs + ")" : "");

@@ -146,10 +146,10 @@ namespace OA_BusinessObject {
 		public int PurchasePlanTransactionType { 
 			get {return _PurchasePlanTransactionType; } 
 		    set{
-				if(value<0 || value >1){
+				if(value<0 || value >2){
 		           	ActiveDatabase.ErrorAdd(51307,"",
 										"<T>Purchase plan transaction type</T>=["+value+"]. " +
-										"<T>Should be: 0-approved, 1-modification.</T>" ,
+										"<T>Should be: 0-approved, 1-modification, 2-Commitment.</T>" ,
 										MyORIS_Tools.ErrorCommand,
 										ErrorTypeENUM.ErrorType_Error,
 										Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),

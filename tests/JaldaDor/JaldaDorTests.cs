@@ -231,6 +231,37 @@ namespace Tests
             form.Dispose();
         }
 
+        // A commitment of 3 x 100 on the CPV group Paper, under Office supplies approved for 10 x 100, saved as
+        // FormPurchasePlanTransactionUpdate saves it (type 2): Purchase Plan Results shows it as Paper's agreed amount and
+        // leaves 700 of the plan, and a commitment of 800 more is refused as over the plan
+        [Fact]
+        public void PurchasePlanResultsShowACommitmentAgainstTheApprovedPlan()
+        {
+            Scalar("INSERT INTO [OA_ItemGroup] ([Code],[ParentID],[Level],[Leaf],[Name]) VALUES ('30190000',0,0,0,'Office supplies'),('30192000',1,1,1,'Paper')");
+            Scalar("INSERT INTO [OA_PurchasePlan] ([Year],[Name],[Close]) VALUES (" + DateTime.Today.Year + ",'Plan',0)");
+            Func<int, int, bool> Save = (Type, Quantity) =>
+            {
+                PurchasePlanTransaction Plan = new PurchasePlanTransaction();
+                Plan.AddNew(db, Type);
+                Plan.TransactionDate = DateTime.Today;
+                Plan.OA_PurchasePlanID = 1;
+                DataRow Line = Plan.EntriesView.NewRow();
+                Plan.EntriesView.Rows.Add(Line);
+                Line["OA_ItemGroupID"] = 1;
+                Line["OA_ItemGroupIDCommitment"] = 2;
+                Line["Quantity"] = Quantity;
+                Line["Price"] = 100;
+                return Plan.Update();
+            };
+            Assert.True(Save(0, 10) && Save(2, 3), Errors());
+            Form form = OpenFromTaskMenu("FormPurchasePlanResults");
+            DataRow[] Results = Rows(form).Select("[Code] IN ('30190000','30192000')", "[Code]");
+            Assert.Equal(new[] { 300.0, 700.0, 300.0 }, new[] { Results[0]["Agreement"], Results[0]["Resource"], Results[1]["Agreement"] }.Select(Convert.ToDouble));
+            form.Dispose();
+            Assert.False(Save(2, 8));
+            Assert.StartsWith("51294", Errors());
+        }
+
         string Errors() => string.Concat(Enumerable.Range(0, db.ErrorsCount()).Select(i => db.ErrorNumber(i) + " " + db.ErrorDescription(i) + "\n"));
 
         // As the main program opens the diary (ForMain): a separate window filtered before today.
