@@ -321,45 +321,22 @@ namespace Tests
             }
         }
 
-        // Orders From Byuers > Add record: a buyer chosen in its list and a line typed with its price (the item has no sale
-        // price); OK saves the order with the typed price.
-        [Fact]
-        public void TheOrderFromBuyerScreenSavesTheTypedPrices()
+        // Orders From Byuers and Pro-forma Invoices > Add record: a buyer chosen in its list and a line typed with its price (the
+        // item has no sale price nor currency of its own); OK saves the document with the typed price.
+        [Theory]
+        [InlineData("FormOrdersFromByuers", "FormOrdersFromByuerUpdate", "comboBoxBuyerID", "MyOrdersFromByuers")]
+        [InlineData("FormProformaInvoices", "FormProformaInvoicesUpdate", "comboBoxReceiverID", "MyProformaInvoices")]
+        public void TheOrderFromBuyerAndProformaInvoiceScreensSaveTheTypedPrices(string List, string Update, string Buyer, string Document)
         {
             using (MainWindow Window = new MainWindow())
             {
                 foreach (string Insert in new[] { "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'B1',N'Buyer',0,0)",
                     "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID]) VALUES (N'I1',N'Chair',0,0,1)" })
                     new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
-                ((ToolStripMenuItem)MainWindow.Field(Window.Open("FormOrdersFromByuers"), "addRecordToolStripMenuItem")).PerformClick();
-                Form Screen = Application.OpenForms.Cast<Form>().Single(Form => Form.Name == "FormOrdersFromByuerUpdate");
-                ((ComboBox)MainWindow.Field(Screen, "comboBoxBuyerID")).SelectedValue = 1;
-                System.Data.DataTable Items = ((OA_BusinessObject.OrdersFromByuers)MainWindow.Field(Screen, "MyOrdersFromByuers")).ItemsView;
-                System.Data.DataRow Row = Items.NewRow();
-                Items.Rows.Add(Row);
-                Row["Code"] = "I1";
-                Row["Quantity"] = 3;
-                Row["Price"] = 12.5;
-                ((Button)MainWindow.Field(Screen, "buttonOK")).PerformClick();
-                using (SqlCeCommand Command = new SqlCeCommand("SELECT [Amount] FROM [OA_ManagerialEntries] WHERE [OA_ItemsID]=1", Window.ActiveDatabase.DBCeConnection))
-                    Assert.True(37.5 == Convert.ToDouble(Command.ExecuteScalar()), Command.ExecuteScalar() + string.Join("\n", Window.Messages));
-            }
-        }
-
-        // Pro-forma Invoices > Add record: a buyer chosen in its list and a line typed with its price (the item has no sale price
-        // nor currency of its own); OK saves the invoice with the typed price.
-        [Fact]
-        public void TheProformaInvoiceScreenSavesTheTypedPrices()
-        {
-            using (MainWindow Window = new MainWindow())
-            {
-                foreach (string Insert in new[] { "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'B1',N'Buyer',0,0)",
-                    "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID]) VALUES (N'I1',N'Chair',0,0,1)" })
-                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
-                ((ToolStripMenuItem)MainWindow.Field(Window.Open("FormProformaInvoices"), "addRecordToolStripMenuItem")).PerformClick();
-                Form Screen = Application.OpenForms.Cast<Form>().Single(Form => Form.Name == "FormProformaInvoicesUpdate");
-                ((ComboBox)MainWindow.Field(Screen, "comboBoxReceiverID")).SelectedValue = 1;
-                System.Data.DataTable Items = ((OA_BusinessObject.ProformaInvoices)MainWindow.Field(Screen, "MyProformaInvoices")).ItemsView;
+                ((ToolStripMenuItem)MainWindow.Field(Window.Open(List), "addRecordToolStripMenuItem")).PerformClick();
+                Form Screen = Application.OpenForms.Cast<Form>().Single(Form => Form.Name == Update);
+                ((ComboBox)MainWindow.Field(Screen, Buyer)).SelectedValue = 1;
+                System.Data.DataTable Items = (System.Data.DataTable)MainWindow.Field(MainWindow.Field(Screen, Document), "ItemsView");
                 System.Data.DataRow Row = Items.NewRow();
                 Items.Rows.Add(Row);
                 Row["Code"] = "I1";
