@@ -683,14 +683,10 @@ CREATE TABLE [OA_Items] (
     [NotValuable] nvarchar(255) COLLATE NOCASE NULL,
     [TechnicalDatasTMP] nvarchar(255) COLLATE NOCASE NULL,
     [FieldBoolean] bit NULL,
-    [ID] int NULL,
-    [Currency] nvarchar(255) COLLATE NOCASE NULL,
     [OA_SalePricesID] int NULL,
     [OA_SalePriceTypesID] int NULL,
-    [Sale price] numeric(38, 8) NULL,
     [InventaryNumber] nvarchar(255) COLLATE NOCASE NULL,
-    [IsProductForRetailSale] bit NULL,
-    [Account] nvarchar(50) COLLATE NOCASE NULL
+    [IsProductForRetailSale] bit NULL
 );
 CREATE TABLE [OA_LegalIdentifiers] (
     [OA_LegalIdentifiersID] INTEGER PRIMARY KEY AUTOINCREMENT,

@@ -321,6 +321,28 @@ namespace Tests
             }
         }
 
+        // Sale Prices shows an item's own sale price of 25, and Sale price formulas > Change sale prices keeps it (the default
+        // "Sale price" formula gives an item without prime cost its sale price).
+        [Fact]
+        public void ChangeSalePricesKeepsTheSalePriceThatSalePricesShows()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                new SqlCeCommand("INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[SalePrice]) VALUES (N'I1',N'Chair',0,25)", Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                Form List = Window.Open("FormSalePrices");
+                Assert.Equal(25.0, Convert.ToDouble(((VELVETRO.DataTreeGridView)MainWindow.Field(List, "dataTreeGridView1")).SourceDataTable.Rows[0]["Sale price"]));
+                Window.Answer = Dialog =>
+                {
+                    if (Dialog.Name != "FormSalePriceFormulas") return false;
+                    ((Button)MainWindow.Field(Dialog, "button2")).PerformClick(); // Change sale prices
+                    return true;
+                };
+                ((ToolStripButton)MainWindow.Field(List, "toolStripButtonSalePriceFormulas")).PerformClick();
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT [SalePrice] FROM [OA_Items]", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(25.0 == Convert.ToDouble(Command.ExecuteScalar()), Command.ExecuteScalar() + string.Join("\n", Window.Messages));
+            }
+        }
+
         // Employee Accrueds > Add record: a person chosen in its list and the department typed in full and confirmed with
         // Return (which fills its first position title); OK saves the employee in that department.
         [Fact]

@@ -176,6 +176,7 @@ namespace Tests
             new[] { "ViewOA_BankTransfersTreasuryCodes", "Back taxation" }, // FormBankTransfersTreasuryCodes
             new[] { "ViewOA_Macros", "Parent Macros" }, // FormMacros
             new[] { "ViewOA_Items", "Register parent account", "Group", "Item group code", "Cost unit", "Cost unit code" }, // FormItems
+            new[] { "ViewOA_Items", "Sale price", "Currency" }, new[] { "ViewOA_Service", "Sale price", "Currency" }, new[] { "ViewOA_FixedAssets", "Sale price", "Currency" }, // SalePrices, Item, FormItems, FormFixedAssets
             new[] { "ViewOA_Log", "Record ID", "Table name" }, // JaldaDorTools
             new[] { "ViewAllStartBalances", "Cost centre", "Cost unit", "Account name" }, // StartBalances, FormAllStartBalances
             new[] { "ViewOA_TaskMenu", "Name" }, // FormTaskMenuUpdate
