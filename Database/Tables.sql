@@ -840,8 +840,6 @@ CREATE TABLE [OA_ManagerialEntries] (
     [VATRate] numeric(38, 8) NULL,
     [ItemCode] nvarchar(255) COLLATE NOCASE NULL,
     [OA_EntriesID] int NULL,
-    [Name] nvarchar(255) COLLATE NOCASE NULL,
-    [Description] nvarchar(255) COLLATE NOCASE NULL,
     [SequenceNumber] int NULL
 );
 CREATE TABLE [OA_Manufacturers] (

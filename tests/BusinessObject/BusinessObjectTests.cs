@@ -499,6 +499,27 @@ namespace Tests
             Assert.True(new ReturnToSupplier().Get(MyReturn.ID, ActiveDatabase, false), Errors());
         }
 
+        // An order of transfers of 3 chairs, saved and opened again: its line shows the item's name and unit.
+        [Fact]
+        public void OrdersOfTransfers_SavedDocument_ReopensWithItsLinesItemNameAndUnit()
+        {
+            typeof(HASP_Tools).GetProperty("LicenseManagerialAccounting").SetValue(null, 1); // a key with the managerial accounting licence, read as the database opens
+            ActiveDatabase.CloseDatabase();
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
+            foreach (string Insert in new[] { "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID]) VALUES (N'I1',N'Chair',0,0,1)" })
+                new System.Data.SqlServerCe.SqlCeCommand(Insert, ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+            OrdersOfTransfers Order = new OrdersOfTransfers();
+            Assert.True(Order.AddNew(ActiveDatabase), Errors());
+            DataRow Line = Order.ItemsView.NewRow();
+            Order.ItemsView.Rows.Add(Line);
+            Line["OA_ItemsID"] = 1;
+            Line["Quantity"] = 3;
+            Assert.True(Order.Update(), Errors());
+            OrdersOfTransfers Read = new OrdersOfTransfers();
+            Assert.True(Read.Get(Order.ID, ActiveDatabase, false), Errors());
+            Assert.Equal("I1 Chair 3 pcs", Read.ItemsView.Rows[0]["Code"] + " " + Read.ItemsView.Rows[0]["Item"] + " " + Convert.ToDouble(Read.ItemsView.Rows[0]["Quantity"]) + " " + Read.ItemsView.Rows[0]["Unit"]);
+        }
+
         // Two materials bought into stock (10 M1 at 2, 5 M2 at 4), a design of the product P1 from 2 M1 and 1 M2, and an
         // execution of 3 P1 made from the design: saved, it reads back with its product, and posted, it takes 6 M1 and 3 M2
         // from stock into 3 P1 at their cost, 24.

@@ -189,6 +189,10 @@ namespace Tests
             new[] { "ViewOA_SalaryAccounts", "Create sub accounts", "Account" }, // FormSalaryAccounts, SalaryAccounts
             new[] { "ViewOA_SalaryDepartmentAccounts", "Create sub accounts", "Account", "Department" },
             new[] { "ViewOA_OrdersOfTransfersItems", "ErrorPointer", "RS item VAT type", "RS item unit" }, // FormOrdersOfTransfersUpdate
+            new[] { "ViewOA_AcceptOperationItems", "Item", "Unit" }, new[] { "ViewOA_SupplyOperationItems", "Item", "Unit" }, new[] { "ViewOA_OrdersFromByuersItems", "Item", "Unit" },
+                new[] { "ViewOA_OrdersToSupplyersItems", "Item", "Unit" }, new[] { "ViewOA_OrdersOfTransfersItems", "Item", "Unit" }, new[] { "ViewOA_ProformaInvoicesItems", "Item", "Unit" },
+                new[] { "ViewOA_TransferOperationItems", "Item", "Unit" }, new[] { "ViewOA_WriteOffOperationItems", "Item", "Unit" }, new[] { "ViewOA_ReturnFromCustomerOperationItems", "Item", "Unit" },
+                new[] { "ViewOA_ReturnToSupplierOperationItems", "Item", "Unit" }, new[] { "ViewOA_InventoryOperationItems", "Item", "Unit" }, // a line's item name and unit: the documents and their screens
             new[] { "ViewOA_PurchasePlanTransactionEntries", "OA_ManagerialEntriesID", "OA_TransactionsID", "OA_ItemGroupID", "OA_ItemGroupIDCommitment", "OA_CostUnitIDApprovedBudget",
                 "OA_StockUnitsID", "Sequence number", "CPV group code", "CPV group", "CPV code", "CPV", "Approved budget cost unit code", "Approved budget cost unit", "Quantity", "Unit",
                 "Price", "Amount" }, // PurchasePlanTransaction, FormPurchasePlanTransactionUpdate
