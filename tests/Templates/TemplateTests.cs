@@ -150,6 +150,8 @@ namespace Tests
             new[] { "ViewOA_OrdersToSupplyers", "Seller code", "Seller", "Supplier code", "Cost centre", "Status", "Linked operations", "Owner VAT type", "DebitorCreditor VAT type",
                 "Document date", "Due date", "Supplier address", "Receiver address", "Document number", "Is rate fixed" }, // OrdersToSupplyers, FormOrdersToSupplyers
             new[] { "ViewOA_OrdersOfTransfers", "Cost centre from", "Cost centre to", "Status", "Linked operations", "Document date", "Document number", "Price type" }, // OrdersOfTransfers, FormOrdersOfTransfers
+            new[] { "ViewOA_InventoryOperations", "Currency" }, new[] { "ViewOA_OrdersFromByuers", "Currency" }, new[] { "ViewOA_OrdersOfTransfers", "Currency" },
+                new[] { "ViewOA_OrdersToSupplyers", "Currency" }, // the document's currency by its OA_CurrenciesID: InventoryOperation, OrdersFromByuers, OrdersToSupplyers and their lists
             new[] { "ViewOA_BankTransfers", "Payer code", "Payer bank code", "Payer bank account", "Tax payer code", "Receiver code", "Receiver bank code", "Receiver bank account",
                 "Treasury code", "Additional information", "Document date", "Document number", "Bank account", "Receiver parent account", "Cost centre", "Has entries", "Status" }, // FormBankTransfers
             new[] { "ViewOA_BankTransferForeign", "Payer bank code", "Receiver bank code", "Receiver bank account", "Receiver bank SWIFT", "Intermediate bank name",
