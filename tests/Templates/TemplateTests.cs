@@ -150,6 +150,8 @@ namespace Tests
             new[] { "ViewOA_OrdersToSupplyers", "Seller code", "Seller", "Supplier code", "Cost centre", "Status", "Linked operations", "Owner VAT type", "DebitorCreditor VAT type",
                 "Document date", "Due date", "Supplier address", "Receiver address", "Document number", "Is rate fixed" }, // OrdersToSupplyers, FormOrdersToSupplyers
             new[] { "ViewOA_OrdersOfTransfers", "Cost centre from", "Cost centre to", "Status", "Linked operations", "Document date", "Document number", "Price type" }, // OrdersOfTransfers, FormOrdersOfTransfers
+            new[] { "ViewOA_InventoryOperations", "Currency" }, new[] { "ViewOA_OrdersFromByuers", "Currency" }, new[] { "ViewOA_OrdersOfTransfers", "Currency" },
+                new[] { "ViewOA_OrdersToSupplyers", "Currency" }, // the document's currency by its OA_CurrenciesID: InventoryOperation, OrdersFromByuers, OrdersToSupplyers and their lists
             new[] { "ViewOA_BankTransfers", "Payer code", "Payer bank code", "Payer bank account", "Tax payer code", "Receiver code", "Receiver bank code", "Receiver bank account",
                 "Treasury code", "Additional information", "Document date", "Document number", "Bank account", "Receiver parent account", "Cost centre", "Has entries", "Status" }, // FormBankTransfers
             new[] { "ViewOA_BankTransferForeign", "Payer bank code", "Receiver bank code", "Receiver bank account", "Receiver bank SWIFT", "Intermediate bank name",
@@ -176,6 +178,7 @@ namespace Tests
             new[] { "ViewOA_BankTransfersTreasuryCodes", "Back taxation" }, // FormBankTransfersTreasuryCodes
             new[] { "ViewOA_Macros", "Parent Macros" }, // FormMacros
             new[] { "ViewOA_Items", "Register parent account", "Group", "Item group code", "Cost unit", "Cost unit code" }, // FormItems
+            new[] { "ViewOA_Items", "Sale price", "Currency" }, new[] { "ViewOA_Service", "Sale price", "Currency" }, new[] { "ViewOA_FixedAssets", "Sale price", "Currency" }, // SalePrices, Item, FormItems, FormFixedAssets
             new[] { "ViewOA_Log", "Record ID", "Table name" }, // JaldaDorTools
             new[] { "ViewAllStartBalances", "Cost centre", "Cost unit", "Account name" }, // StartBalances, FormAllStartBalances
             new[] { "ViewOA_TaskMenu", "Name" }, // FormTaskMenuUpdate
@@ -188,6 +191,10 @@ namespace Tests
             new[] { "ViewOA_SalaryAccounts", "Create sub accounts", "Account" }, // FormSalaryAccounts, SalaryAccounts
             new[] { "ViewOA_SalaryDepartmentAccounts", "Create sub accounts", "Account", "Department" },
             new[] { "ViewOA_OrdersOfTransfersItems", "ErrorPointer", "RS item VAT type", "RS item unit" }, // FormOrdersOfTransfersUpdate
+            new[] { "ViewOA_AcceptOperationItems", "Item", "Unit" }, new[] { "ViewOA_SupplyOperationItems", "Item", "Unit" }, new[] { "ViewOA_OrdersFromByuersItems", "Item", "Unit" },
+                new[] { "ViewOA_OrdersToSupplyersItems", "Item", "Unit" }, new[] { "ViewOA_OrdersOfTransfersItems", "Item", "Unit" }, new[] { "ViewOA_ProformaInvoicesItems", "Item", "Unit" },
+                new[] { "ViewOA_TransferOperationItems", "Item", "Unit" }, new[] { "ViewOA_WriteOffOperationItems", "Item", "Unit" }, new[] { "ViewOA_ReturnFromCustomerOperationItems", "Item", "Unit" },
+                new[] { "ViewOA_ReturnToSupplierOperationItems", "Item", "Unit" }, new[] { "ViewOA_InventoryOperationItems", "Item", "Unit" }, // a line's item name and unit: the documents and their screens
             new[] { "ViewOA_PurchasePlanTransactionEntries", "OA_ManagerialEntriesID", "OA_TransactionsID", "OA_ItemGroupID", "OA_ItemGroupIDCommitment", "OA_CostUnitIDApprovedBudget",
                 "OA_StockUnitsID", "Sequence number", "CPV group code", "CPV group", "CPV code", "CPV", "Approved budget cost unit code", "Approved budget cost unit", "Quantity", "Unit",
                 "Price", "Amount" }, // PurchasePlanTransaction, FormPurchasePlanTransactionUpdate
