@@ -80,7 +80,8 @@ namespace Tests
         }
 
         // File > Create new database > Copy of network database: "Firm" copied on its server as "Firm copy", which File > Open existing
-        // lists and opens with Firm's account 1610; a second copy onto "Firm copy" is refused by the server.
+        // lists and opens with Firm's account 1610 (with the reminder that it was never backed up); a second copy onto "Firm copy" is
+        // refused by the server.
         [Fact]
         public void ANetworkDatabaseIsCopiedOnItsServerWithItsAccounts()
         {
@@ -109,9 +110,12 @@ namespace Tests
                 Window.Call("copyOfNetworkToolStripMenuItem_Click", null, EventArgs.Empty);
                 Assert.Contains("The backup set holds a backup of a database other than the existing 'Firm copy' database.", Assert.Single(Window.Messages));
 
+                Window.Messages.Clear();
                 Window.Answer = ProgramsTests.LogIn(Window, "(" + ServerName + ") Firm copy", "");
                 Window.Call("openExistingDataBaseToolStripMenuItem_Click", null, EventArgs.Empty);
                 Assert.Equal("Firm copy", Window.ActiveDatabase.DatabaseName);
+                // the server's backup history (msdb) has Firm's backup, none of the copy: the reminder is the one message
+                Assert.Contains("days has been passed since the date, last backup was done", Assert.Single(Window.Messages));
                 OA_BusinessObject.Account Read = new OA_BusinessObject.Account();
                 Assert.True(Read.GetByID(Goods.ID, Window.ActiveDatabase, false));
                 Assert.Equal("1610", Read.AccountNumber);

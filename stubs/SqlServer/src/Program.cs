@@ -58,6 +58,11 @@ namespace SqlServer
 CREATE TABLE sysdatabases (name nvarchar(128), dbid int, sid varbinary(85), crdate datetime, filename nvarchar(260), cmptlevel int);
 CREATE TABLE sys_master_files (database_id int, file_id int, type int, name nvarchar(128), physical_name nvarchar(260), size int);
 CREATE TABLE sys_sysprocesses (spid int, dbid int, loginame nvarchar(128), status nvarchar(30));");
+            // msdb keeps the backup history the main program reads (backupset), across the server's starts
+            if (File.Exists(PathOf("msdb"))) return;
+            new SqlCeEngine("Data Source=" + PathOf("msdb")).CreateDatabase();
+            using (var c = Open("msdb"))
+                Run(c, "CREATE TABLE backupset (database_name nvarchar(128), backup_finish_date datetime)");
         }
 
         internal static string PathOf(string name) { return Path.Combine(Program.Folder, name + ".mdf"); }
@@ -147,6 +152,8 @@ CREATE TABLE sys_sysprocesses (spid int, dbid int, loginame nvarchar(128), statu
             if (File.Exists(file)) File.Delete(file);
             Copy(PathOf(n), file);
             Sqlite(file, "CREATE TABLE backup_header (DatabaseName TEXT); INSERT INTO backup_header VALUES ($n)", n);
+            using (var c = Open("msdb"))
+                Run(c, "INSERT INTO backupset (database_name, backup_finish_date) VALUES (@n, @d)", new SqlCeParameter("@n", n), new SqlCeParameter("@d", DateTime.Now));
         }
 
         // an existing database is replaced by a backup of another only WITH REPLACE
