@@ -406,7 +406,9 @@ namespace VELVETRO
             int[] cellRowIndexes;
             try
             {
-                int CellSelectionCount = this.treeGridView1.GetCellCount(DataGridViewElementStates.Selected);
+                // Sized from the collection it is filled from: Mono's GetCellCount(Selected) leaves out the
+                // cells of a row selected by its header, which SelectedCells holds.
+                int CellSelectionCount = this.treeGridView1.SelectedCells.Count;
                 this.SelectedCells = new int[CellSelectionCount, 2];
                 int NextIndex = -1;
                 if (ExistsTreeColumn)

@@ -111,6 +111,27 @@ namespace Tests
             }
         }
 
+        // Banks: a row selected by its header is copied with the grid menu's Copy, pasted back as a second bank, and the
+        // copy, selected by its header, deleted with the grid menu's Delete.
+        [Fact]
+        public void ABankSelectedByItsRowHeaderIsCopiedPastedAndDeleted()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                new SqlCeCommand("INSERT INTO [OA_Banks] ([Code],[Name]) VALUES (N'TBC',N'Bank')", Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                Window.Answer = Dialog => Dialog.Text == "Delete selected row(s)." && (Dialog.DialogResult = DialogResult.Yes) == DialogResult.Yes;
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open("FormBanks"), "dataTreeGridView1");
+                foreach (string Item in new[] { "copyToolStripMenuItem", "pasteToolStripMenuItem", "deleteToolStripMenuItem" })
+                {
+                    Grid.treeGridView1.ClearSelection();
+                    Grid.treeGridView1.Rows[Grid.treeGridView1.RowCount - 1].Selected = true; // a click on the row's header
+                    ((ToolStripMenuItem)MainWindow.Field(Grid, Item)).PerformClick();
+                    using (SqlCeCommand Command = new SqlCeCommand("SELECT COUNT(*) FROM [OA_Banks] WHERE [Code]=N'TBC'", Window.ActiveDatabase.DBCeConnection))
+                        Assert.True((Item == "pasteToolStripMenuItem" ? 2 : 1) == Convert.ToInt32(Command.ExecuteScalar()), Item + " " + string.Join("\n", Window.Messages));
+                }
+            }
+        }
+
         // Currency Rates (its chart held by the chart stand-in; in the task menu under a multi-currency licence) saves a rate
         // entered in its update dialog and lists it under its currency's code.
         [Fact]
