@@ -95,6 +95,7 @@ namespace VELVETRO
                     if (ctl is ComboBox)
                     {
                         ((ComboBox)ctl).TextChanged += new EventHandler(this.FormDirtyTracker_TextChanged);
+                        ((ComboBox)ctl).SelectedIndexChanged += new EventHandler(this.ComboBox_SelectedIndexChanged);
                     }
                     if (ctl is RadioButton)
                     {
@@ -141,6 +142,16 @@ namespace VELVETRO
             // The flag only moves to true here. It stays set until SetAsClean is called or IsDirty
             // is assigned.
             _isDirty = true;
+        }
+        // .NET raises a ComboBox's TextChanged when its selection changes once it has its handle; Mono's
+        // ComboBox in DropDownList style raises only SelectedIndexChanged, so a selection the editor makes
+        // before the form is shown leaves it clean and one made afterwards marks it changed.
+        private void ComboBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (((ComboBox)sender).IsHandleCreated)
+            {
+                _isDirty = true;
+            }
         }
         private void NumericDropDown_Leave(object sender, EventArgs e)
         {

@@ -369,6 +369,39 @@ namespace Tests
             }
         }
 
+        // A saved order from a buyer opened again from its list: unchanged it is not taken as changed, and OK saves only its
+        // cost centre chosen in the drop-down list (Mono's list in DropDownList style raises no TextChanged on a selection).
+        [Fact]
+        public void TheOrderFromBuyerScreenSavesACostCentreChangedInItsList()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'B1',N'Buyer',0,0)", "INSERT INTO [OA_CostCentre] ([Name]) VALUES (N'Shop')" })
+                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open("FormOrdersFromByuers"), "dataTreeGridView1");
+                foreach (int CostCentre in new[] { 1, 2 })
+                {
+                    if (CostCentre == 1)
+                        Grid.InsertNewRecord();
+                    else
+                    {
+                        Grid.SetCursor(1, 0);
+                        Grid.StartEditing();
+                    }
+                    Form Screen = Application.OpenForms.Cast<Form>().Single(Form => Form.Name == "FormOrdersFromByuerUpdate");
+                    Application.DoEvents();
+                    if (CostCentre == 2)
+                        Assert.False(((VELVETRO.ClassFormDirtyTracker)MainWindow.Field(Screen, "_dirtyTracker")).IsDirty);
+                    ((ComboBox)MainWindow.Field(Screen, "comboBoxBuyerID")).SelectedValue = 1;
+                    ((ComboBox)MainWindow.Field(Screen, "comboBoxOA_CostCentreID")).SelectedValue = CostCentre;
+                    ((Button)MainWindow.Field(Screen, "buttonOK")).PerformClick();
+                    Application.DoEvents();
+                }
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT [OA_CostCentreID] FROM [OA_Transactions]", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(2 == Convert.ToInt32(Command.ExecuteScalar()), Command.ExecuteScalar() + string.Join("\n", Window.Messages));
+            }
+        }
+
         // Sale Prices shows an item's own sale price of 25, and Sale price formulas > Change sale prices keeps it (the default
         // "Sale price" formula gives an item without prime cost its sale price).
         [Fact]
