@@ -202,7 +202,8 @@ namespace VELVETRO
                 if (m == null)
                 {
                     // The delegate touches controls and the grid, so it has to run through Invoke
-                    // on the control's own thread, not on the search thread.
+                    // on the UI thread, not on the search thread: through the grid searched, as
+                    // Mono runs no Invoke on the bar once it has been hidden.
                     m = delegate()
                     {
                         if (searchForQuickSearch(e.dataGridView1, e.CellIndex, true))
@@ -232,7 +233,7 @@ namespace VELVETRO
                     };
 
                 }
-                this.Invoke(m);
+                e.dataGridView1.Invoke(m);
             }
             catch
             {

@@ -91,6 +91,26 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void QuickSearch_MovesToTheRowOfEachSearchInTurn()
+        {
+            using (Form form = OpenView("ViewOA_Country"))
+            {
+                form.Show();
+                DataTreeGridView grid = Grid(form);
+                foreach (string name in new[] { "Germany", "France", "Georgia" })
+                {
+                    // Typed into the grid, then Escape, as the user does between searches.
+                    foreach (char c in name.Substring(0, 3))
+                        Call(grid, "treeGridView1_KeyPress_1", grid.treeGridView1, new KeyPressEventArgs(c));
+                    for (DateTime until = DateTime.Now.AddSeconds(5); !Equals(grid.SourceDataTable.Rows[grid.treeGridView1.CurrentCell.RowIndex]["Name"], name) && DateTime.Now < until; )
+                        Application.DoEvents();
+                    Assert.Equal(name, grid.SourceDataTable.Rows[grid.treeGridView1.CurrentCell.RowIndex]["Name"]);
+                    Call(grid, "treeGridView1_KeyDown_1", grid.treeGridView1, new KeyEventArgs(Keys.Escape));
+                }
+            }
+        }
+
         /// <summary>
         /// Answers the dialog the grid opens (run while its modal loop runs): finds it among the open
         /// forms and hands it to Answer.
