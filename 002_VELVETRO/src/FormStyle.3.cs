@@ -219,13 +219,15 @@ namespace VELVETRO
         {
             try
             {
+                // The grid's styles get a fresh default (a new grid's), which is what .NET gives for
+                // null; Mono keeps null, and the grid's next paint throws.
                 switch (TabIndex)
                 {
                     case 1:
-                        _dataGridView.ColumnHeadersDefaultCellStyle = null;
+                        _dataGridView.ColumnHeadersDefaultCellStyle = new DataGridView().ColumnHeadersDefaultCellStyle;
                         break;
                     case 2:
-                        _dataGridView.RowsDefaultCellStyle = null;
+                        _dataGridView.RowsDefaultCellStyle = new DataGridViewCellStyle();
                         break;
                     case 4:
                         int[] lSortedIndexes = GetSortedColumns();
@@ -265,7 +267,7 @@ namespace VELVETRO
                         catch { }
                         break;
                     case 6:
-                        _dataGridView.RowHeadersDefaultCellStyle = null;
+                        _dataGridView.RowHeadersDefaultCellStyle = new DataGridView().RowHeadersDefaultCellStyle;
                         break;
 
                 }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlServerCe;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -161,6 +162,37 @@ namespace Tests
                 });
                 grid.ShowFormFilter();
                 Assert.Equal(new[] { "Germany" }, grid.SourceDataTable.Rows.Cast<DataRow>().Select(r => r["Name"].ToString()));
+            }
+        }
+
+        [Fact]
+        public void FormStyle_DiscardedChangeRestoresTheGridsLook()
+        {
+            using (Form form = OpenView("ViewOA_Country"))
+            {
+                form.Show();
+                DataTreeGridView grid = Grid(form);
+                int width = grid.treeGridView1.Columns["Name"].Width;
+                int header = grid.treeGridView1.ColumnHeadersDefaultCellStyle.BackColor.ToArgb();
+                WhenShown<FormStyle>(style =>
+                {
+                    // A column's width changed in the dialog, then Close, "Are you sure?" Yes.
+                    DataGridView columns = (DataGridView)Field(style, "treeGridView1");
+                    columns.CurrentCell = columns.Rows.Cast<DataGridViewRow>().First(r => Equals(r.Cells[3].Value, "Name")).Cells[3];
+                    ((NumericUpDown)Field(style, "numericUpDown4")).Value -= 3;
+                    Timer yes = new Timer { Interval = 100 };
+                    yes.Tick += delegate
+                    {
+                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().DeclaringType == typeof(MessageBox));
+                        if (box != null) { yes.Stop(); box.DialogResult = DialogResult.Yes; }
+                    };
+                    yes.Start();
+                    style.Close();
+                });
+                grid.ShowFormStyle();
+                grid.treeGridView1.DrawToBitmap(new Bitmap(400, 200), new Rectangle(0, 0, 400, 200));
+                Assert.Equal(width, grid.treeGridView1.Columns["Name"].Width);
+                Assert.Equal(header, grid.treeGridView1.ColumnHeadersDefaultCellStyle.BackColor.ToArgb());
             }
         }
 
