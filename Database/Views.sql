@@ -4975,7 +4975,7 @@ SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_
  SELECT 13,'Document number','DocumentNumber','','',0,'' UNION ALL
  SELECT 14,'Is rate fixed','IsRateFixed','','',0,'') AS [X]
 WHERE [ViewName]='ViewOA_OrdersToSupplyers';
-INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (93,'OA_EmployeeDepartment','ViewOA_OrganizationStructure','ViewOA_OrganizationStructure','SELECT [OA_EmployeeDepartmentID],[Comment],[Leaf],[Name],[ParentID],[Level]
+INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (93,'OA_EmployeeDepartment','ViewOA_OrganizationStructure','ViewOA_OrganizationStructure','SELECT [OA_EmployeeDepartmentID],[Comment],[Leaf],[Name],[ParentID],[Level],[Name] AS [Department/Position],CAST(NULL AS nvarchar(255)) AS [Employee],CAST(NULL AS nvarchar(255)) AS [Identity number],CAST(NULL AS nvarchar(255)) AS [Clock number],CAST(0 AS int) AS [OA_EmployeeID],CAST(NULL AS int) AS [HasResult],CAST(NULL AS int) AS [OA_DebitorCreditorID],CAST(NULL AS int) AS [OA_ItemsID]
 FROM [OA_EmployeeDepartment]',0,'JaldaDor',0,1);
 INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumber],[Description],[Field],[Caption],[GUID],[IsAutoIncrement],[RelatedField],[RelatedTable],[FieldUpdateType],[Hide]) VALUES
 (93,1,0,0,0,'OA_EmployeeDepartmentID','OA_EmployeeDepartmentID','','',1,'','',NULL,0),
@@ -4983,7 +4983,16 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (93,3,0,0,2,'Leaf','Leaf','','',0,'','',NULL,0),
 (93,4,0,0,3,'Name','Name','','',0,'','',NULL,0),
 (93,5,0,0,4,'ParentID','ParentID','','',0,'','',NULL,0),
-(93,6,0,0,5,'Level','Level','','',0,'','',NULL,0);
+(93,6,0,0,5,'Level','Level','','',0,'','',NULL,0),
+(93,7,0,0,6,'Department/Position','Name','','',0,'','',NULL,0),
+(93,8,0,0,7,'Employee','CAST(NULL AS nvarchar(255))','','',0,'','',NULL,0),
+(93,9,0,0,8,'Identity number','CAST(NULL AS nvarchar(255))','','',0,'','',NULL,0),
+(93,10,0,0,9,'Clock number','CAST(NULL AS nvarchar(255))','','',0,'','',NULL,0),
+(93,11,0,0,10,'OA_EmployeeID','CAST(0 AS int)','','',0,'','',NULL,1),
+(93,12,0,0,11,'HasResult','CAST(NULL AS int)','','',0,'','',NULL,1),
+(93,13,0,0,12,'OA_DebitorCreditorID','CAST(NULL AS int)','','',0,'','',NULL,1),
+(93,14,0,0,13,'OA_ItemsID','CAST(NULL AS int)','','',0,'','',NULL,1);
+UPDATE [OA_ViewFields] SET [IsCustom]=1 WHERE [OA_ViewsID]=93 AND [ID]>7;
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (94,'OA_DebitorCreditor','ViewOA_Organizations','ViewOA_Organizations','SELECT [OA_DebitorCreditor].[OA_DebitorCreditorID] AS [OA_DebitorCreditorID],[OA_DebitorCreditor].[IncomeTaxRate] AS [IncomeTaxRate],[OA_DebitorCreditor].[VATType] AS [VATType],[OA_DebitorCreditor].[IncomeTax] AS [IncomeTax],[OA_DebitorCreditor].[AccumulatedPension] AS [AccumulatedPension],[OA_DebitorCreditor].[OA_GenderID] AS [OA_GenderID],[OA_DebitorCreditor].[OA_AccountsID] AS [OA_AccountsID],[OA_DebitorCreditor].[OA_DebitorCreditorGroupID] AS [OA_DebitorCreditorGroupID],[OA_DebitorCreditor].[OA_SalePriceTypesID] AS [OA_SalePriceTypesID],[OA_DebitorCreditor].[OA_CountryID] AS [OA_CountryID],[OA_DebitorCreditor].[Name] AS [Name],[OA_DebitorCreditor].[Code] AS [Code],[OA_DebitorCreditor].[BirthDay] AS [BirthDay],[OA_DebitorCreditor].[ClockNumber] AS [ClockNumber],[OA_DebitorCreditor].[IsForeigner] AS [IsForeigner],[OA_DebitorCreditor].[OA_CityID] AS [OA_CityID],[OA_DebitorCreditor].[Address] AS [Address],[OA_DebitorCreditor].[Zip] AS [Zip],[OA_DebitorCreditor].[Comment] AS [Comment],[OA_DebitorCreditor].[IsPerson] AS [IsPerson],[OA_DebitorCreditor].[SWIFT_Code] AS [SWIFT_Code],[OA_DebitorCreditor].[FirstPerson] AS [FirstPerson],[OA_DebitorCreditor].[SecondPerson] AS [SecondPerson],[OA_DebitorCreditor].[TreasuryCode] AS [TreasuryCode],[OA_DebitorCreditor].[VATType] AS [VAT type],
         [OA_DebitorCreditorGroup1].[Name] AS [Group],
         [OA_SalePriceTypes1].[Description] AS [Sale price type],

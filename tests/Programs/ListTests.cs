@@ -408,6 +408,28 @@ namespace Tests
             }
         }
 
+        // Organization Structure lists the departments with their employees under them, and with zero results shown the
+        // employee of no department under an empty root.
+        [Fact]
+        public void OrganizationStructureListsTheEmployeesUnderTheirDepartments()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_EmployeeDepartment] ([Name],[ParentID],[Level],[Leaf]) VALUES (N'Office',0,0,0),(N'Sales',1,1,1),(N'Finance',1,1,1)",
+                    "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson]) VALUES (N'01001',N'Nino',1),(N'01002',N'Giorgi',1)",
+                    "INSERT INTO [OA_Employee] ([OA_DebitorCreditorID],[OA_EmployeeDepartmentID]) VALUES (1,2),(2,NULL)" })
+                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                Form Screen = Window.Open("FormOrganizationStructure");
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Screen, "dataTreeGridView1");
+                Func<string, System.Data.DataRow> Row = Name => Grid.SourceDataTable.Select("[Employee]='" + Name + "' OR [Department/Position]='" + Name + "'").Single();
+                Assert.True(Grid.SourceDataTable.Rows.Count == 4, string.Join("\n", Window.Messages));
+                Assert.Equal(Row("Sales")["OA_EmployeeDepartmentID"], Row("Nino")["ParentID"]);
+                ((VELVETRO.OUCDPCC)MainWindow.Field(Screen, "oucdpcc1")).MyDPCCstruct.ShowZeroResults = true;
+                Grid.RefreshGrid();
+                Assert.Equal("", Grid.SourceDataTable.Select("[OA_EmployeeDepartmentID]=" + Row("Giorgi")["ParentID"]).Single()["Department/Position"]);
+            }
+        }
+
         // Bank transfers to one partner: the first makes the partner's sub-account "3110 1", and the parent account 3110
         // stays offered as the receiver's parent, so a second transfer under it and an edit of the first post.
         [Fact]

@@ -211,6 +211,8 @@ namespace Tests
                 "Supplier bank account", "Supplier bank code", "Supplier bank name", "Receiver address", "Supplier address" }, // ProformaInvoices, FormProformaInvoices
             new[] { "ViewOA_TrialBalanceAccountsRelations", "Debit", "Main account", "Corresponding account" }, // TrialBalance, FormTrialBalanceAccountsRelations
             new[] { "ViewOA_TransactionsLinks", "ID", "ParentID", "Level" }, // TransactionsLinks
+            new[] { "ViewOA_OrganizationStructure", "Department/Position", "Employee", "Identity number", "Clock number", "OA_EmployeeID", "HasResult", "OA_DebitorCreditorID",
+                "OA_ItemsID" }, // OrganizationStructure, FormOrganizationStructure
             new[] { "ViewOA_CostCentreLocations", "Cost centre", "Address" }, // CostCentreLocations
             new[] { "ViewOA_ItemChangeOfResponsiblePerson", "Item code", "Item inventory number", "Item type", "Item name", "Previous responsible person identity number",
                 "Previous responsible person", "Next responsible person identity number", "Next responsible person", "Cost centre" }, // ItemChangeOfResponsiblePerson, FormItemChangeOfResponsiblePerson
