@@ -111,6 +111,45 @@ namespace Tests
             }
         }
 
+        // Budget entries that a macro opens (IxsaLor's Interface.BudgetEntries) with a period and a budget list the
+        // commitments saved under that budget in the period, not another budget's nor those of another day.
+        [Fact]
+        public void BudgetEntriesListTheCommitmentsOfTheBudgetInThePeriod()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_Transactions] ([TransactionDate],[IsStartBalance]) VALUES ('2000-01-01',1)",
+                    "INSERT INTO [OA_SourceOfFinancing] ([Name]) VALUES (N'State')", "INSERT INTO [OA_Budget] ([OA_SourceOfFinancingID],[OA_CurrenciesID],[Name],[Close],[PeriodStartDate],[PeriodEndDate]) VALUES (1,1,N'B1',0,'2000-01-01','2100-01-01'),(1,1,N'B2',0,'2000-01-01','2100-01-01')",
+                    "INSERT INTO [OA_CostUnit] ([Code],[Name],[ParentID],[Level],[Leaf]) VALUES (N'C1',N'Works',0,0,1)" })
+                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                // the approved budgets of 1000 ten days before, then the commitments: budget, type, day, amount
+                foreach (int[] Saved in new[] { new[] { 1, 0, -10, 1000 }, new[] { 2, 0, -10, 1000 }, new[] { 1, 2, 0, 100 }, new[] { 2, 2, 0, 200 }, new[] { 1, 2, -5, 300 } })
+                {
+                    OA_BusinessObject.BudgetTransaction Transaction = new OA_BusinessObject.BudgetTransaction();
+                    Transaction.AddNew(Window.ActiveDatabase, Saved[1]);
+                    Transaction.OA_BudgetID = Saved[0];
+                    Transaction.TransactionDate = DateTime.Today.AddDays(Saved[2]);
+                    System.Data.DataRow Line = Transaction.EntriesView.NewRow();
+                    Line["OA_CostUnitID"] = 1;
+                    Line["OA_CostUnitIDCommitment"] = 1;
+                    Line["Amount"] = Saved[3];
+                    Transaction.EntriesView.Rows.Add(Line);
+                    Assert.True(Transaction.Update(), string.Join("\n", Window.ActiveDatabase.ErrorDataTable.Rows.Cast<System.Data.DataRow>().Select(R => R["ErrorNumber"] + " " + R["Comment"])));
+                }
+                string Listed = null;
+                Window.Answer = Dialog =>
+                {
+                    if (Dialog.Name != "FormBudgetEntries") return false;
+                    Listed = string.Join(",", ((VELVETRO.DataTreeGridView)MainWindow.Field(Dialog, "dataTreeGridView1")).SourceDataTable.Rows.Cast<System.Data.DataRow>().Select(Row => Convert.ToDouble(Row["Amount"])));
+                    Dialog.BeginInvoke((Action)Dialog.Close);
+                    return true;
+                };
+                OA_BusinessObject.DPCC Period = new OA_BusinessObject.DPCC { ShowDiapazon = true, DiapazonStartDate = DateTime.Today, DiapazonEndDate = DateTime.Today.AddDays(1), BudgetIDs = "1" };
+                new IxsaLor.Interface { MyDORVOTRO_Interface = (OA_InterfaceOptions.ORIS_Interface)Window.Field("MyORIS_Interface") }.BudgetEntries(Window.ActiveDatabase, Period);
+                Assert.True("100" == Listed, Listed + string.Join("\n", Window.Messages));
+            }
+        }
+
         // Currency Rates (its chart held by the chart stand-in; in the task menu under a multi-currency licence) saves a rate
         // entered in its update dialog and lists it under its currency's code.
         [Fact]
