@@ -264,7 +264,7 @@ CREATE TABLE [OA_CostUnit] (
 CREATE TABLE [OA_Country] (
     [OA_CountryID] INTEGER PRIMARY KEY AUTOINCREMENT,
     [CountryCode] nvarchar(2) COLLATE NOCASE NULL,
-    [NumericCode] int NULL,
+    [NumericCode] nvarchar(3) COLLATE NOCASE NULL,
     [Name] nvarchar(50) COLLATE NOCASE NULL
 );
 CREATE TABLE [OA_Currencies] (

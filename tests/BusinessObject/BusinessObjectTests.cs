@@ -70,6 +70,24 @@ namespace Tests
             Assert.False(new Currency().GetByID(ID, new DateTime(2024, 3, 5), ActiveDatabase, true));
         }
 
+        // The ISO numeric code is text: a country saves without one, and Armenia's keeps its leading zero.
+        [Fact]
+        public void Country_SavedWithAndWithoutANumericCode_KeepsItAsTyped()
+        {
+            foreach (string[] Typed in new[] { new[] { "Georgia", "GE", "" }, new[] { "Armenia", "AM", "051" } })
+            {
+                Country MyCountry = new Country();
+                Assert.True(MyCountry.AddNew(ActiveDatabase), Errors());
+                MyCountry.Name = Typed[0];
+                MyCountry.CountryCode = Typed[1];
+                MyCountry.NumericCode = Typed[2];
+                Assert.True(MyCountry.Update(), Errors());
+                Country Read = new Country();
+                Assert.True(Read.GetByID(MyCountry.ID, ActiveDatabase, false), Errors());
+                Assert.Equal(Typed[2], Read.NumericCode);
+            }
+        }
+
         private int NewAccount(string Number, string Name)
         {
             Account MyAccount = new Account();
