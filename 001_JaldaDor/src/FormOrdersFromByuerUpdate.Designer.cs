@@ -120,6 +120,7 @@ namespace JaldaDor
             this.comboBoxBuyerID.Size = new System.Drawing.Size(500, 21);
             this.comboBoxBuyerID.TabIndex = 2;
             this.comboBoxBuyerID.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxBuyerID.SelectedIndexChanged += new System.EventHandler(this.SetChoices);
             // 
             // labelOA_CurrenciesID
             // 
@@ -137,6 +138,7 @@ namespace JaldaDor
             this.comboBoxOA_CurrenciesID.Size = new System.Drawing.Size(500, 21);
             this.comboBoxOA_CurrenciesID.TabIndex = 3;
             this.comboBoxOA_CurrenciesID.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxOA_CurrenciesID.SelectedIndexChanged += new System.EventHandler(this.SetChoices);
             // 
             // labelOA_CostCentreID
             // 
@@ -154,6 +156,7 @@ namespace JaldaDor
             this.comboBoxOA_CostCentreID.Size = new System.Drawing.Size(500, 21);
             this.comboBoxOA_CostCentreID.TabIndex = 4;
             this.comboBoxOA_CostCentreID.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxOA_CostCentreID.SelectedIndexChanged += new System.EventHandler(this.SetChoices);
             // 
             // labelOA_SalePriceTypesID
             // 
@@ -171,6 +174,7 @@ namespace JaldaDor
             this.comboBoxOA_SalePriceTypesID.Size = new System.Drawing.Size(500, 21);
             this.comboBoxOA_SalePriceTypesID.TabIndex = 5;
             this.comboBoxOA_SalePriceTypesID.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxOA_SalePriceTypesID.SelectedIndexChanged += new System.EventHandler(this.SetChoices);
             // 
             // labelDueDate
             // 

@@ -172,16 +172,30 @@ namespace JaldaDor
         {
             MyOrdersFromByuers.DocumentDate = dateTimePickerDocumentDate.Value;
             MyOrdersFromByuers.TransactionDocumentNumber = textBoxTransactionDocumentNumber.Text;
-            MyOrdersFromByuers.BuyerID = MyDORVOTRO_Tools.GetIntValue(comboBoxBuyerID.SelectedValue);
-            MyOrdersFromByuers.OA_CurrenciesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CurrenciesID.SelectedValue);
-            MyOrdersFromByuers.OA_CostCentreID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CostCentreID.SelectedValue);
-            // Assigned only when changed: the setter resets every line's price to the price type's.
-            if (MyOrdersFromByuers.OA_SalePriceTypesID != MyDORVOTRO_Tools.GetIntValue(comboBoxOA_SalePriceTypesID.SelectedValue))
-                MyOrdersFromByuers.OA_SalePriceTypesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_SalePriceTypesID.SelectedValue);
+            SetChoices(null, null);
             MyOrdersFromByuers.DueDate = dateTimePickerDueDate.Value;
             MyOrdersFromByuers.DeliveryDate = dateTimePickerDeliveryDate.Value;
             MyOrdersFromByuers.DocumentComment = textBoxDocumentComment.Text;
             MyOrdersFromByuers.OA_StatusID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_StatusID.SelectedValue);
+        }
+
+        /// <summary>
+        /// The buyer, currency, cost centre and price type reach the document when chosen in their lists (and again at OK),
+        /// each only when it differs from the document's: their setters reprice every line, so OK saves the lines as they
+        /// stand. The price type goes first, and the list then shows the one that the buyer or cost centre brought.
+        /// </summary>
+        private void SetChoices(object sender, EventArgs e)
+        {
+            if (_dirtyTracker == null) return; // the lists are filled and set before the document is loaded
+            if (MyOrdersFromByuers.OA_SalePriceTypesID != MyDORVOTRO_Tools.GetIntValue(comboBoxOA_SalePriceTypesID.SelectedValue))
+                MyOrdersFromByuers.OA_SalePriceTypesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_SalePriceTypesID.SelectedValue);
+            if (MyOrdersFromByuers.BuyerID != MyDORVOTRO_Tools.GetIntValue(comboBoxBuyerID.SelectedValue))
+                MyOrdersFromByuers.BuyerID = MyDORVOTRO_Tools.GetIntValue(comboBoxBuyerID.SelectedValue);
+            if (MyOrdersFromByuers.OA_CurrenciesID != MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CurrenciesID.SelectedValue))
+                MyOrdersFromByuers.OA_CurrenciesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CurrenciesID.SelectedValue);
+            if (MyOrdersFromByuers.OA_CostCentreID != MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CostCentreID.SelectedValue))
+                MyOrdersFromByuers.OA_CostCentreID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CostCentreID.SelectedValue);
+            comboBoxOA_SalePriceTypesID.SelectedValue = MyOrdersFromByuers.OA_SalePriceTypesID;
         }
 
         private void buttonOK_Click(object sender, EventArgs e)

@@ -112,6 +112,7 @@ namespace JaldaDor
             this.comboBoxReceiverID.Size = new System.Drawing.Size(500, 21);
             this.comboBoxReceiverID.TabIndex = 2;
             this.comboBoxReceiverID.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxReceiverID.SelectedIndexChanged += new System.EventHandler(this.SetChoices);
             // 
             // labelOA_CurrenciesID
             // 
@@ -129,6 +130,7 @@ namespace JaldaDor
             this.comboBoxOA_CurrenciesID.Size = new System.Drawing.Size(500, 21);
             this.comboBoxOA_CurrenciesID.TabIndex = 3;
             this.comboBoxOA_CurrenciesID.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxOA_CurrenciesID.SelectedIndexChanged += new System.EventHandler(this.SetChoices);
             // 
             // labelOA_CostCentreID
             // 
@@ -146,6 +148,7 @@ namespace JaldaDor
             this.comboBoxOA_CostCentreID.Size = new System.Drawing.Size(500, 21);
             this.comboBoxOA_CostCentreID.TabIndex = 4;
             this.comboBoxOA_CostCentreID.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxOA_CostCentreID.SelectedIndexChanged += new System.EventHandler(this.SetChoices);
             // 
             // labelOA_SalePriceTypesID
             // 
@@ -163,6 +166,7 @@ namespace JaldaDor
             this.comboBoxOA_SalePriceTypesID.Size = new System.Drawing.Size(500, 21);
             this.comboBoxOA_SalePriceTypesID.TabIndex = 5;
             this.comboBoxOA_SalePriceTypesID.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxOA_SalePriceTypesID.SelectedIndexChanged += new System.EventHandler(this.SetChoices);
             // 
             // labelDocumentComment
             // 

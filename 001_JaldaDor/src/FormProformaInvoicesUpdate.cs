@@ -164,14 +164,28 @@ namespace JaldaDor
         {
             MyProformaInvoices.DocumentDate = dateTimePickerDocumentDate.Value;
             MyProformaInvoices.TransactionDocumentNumber = textBoxTransactionDocumentNumber.Text;
-            MyProformaInvoices.ReceiverID = MyDORVOTRO_Tools.GetIntValue(comboBoxReceiverID.SelectedValue);
-            MyProformaInvoices.OA_CurrenciesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CurrenciesID.SelectedValue);
-            MyProformaInvoices.OA_CostCentreID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CostCentreID.SelectedValue);
-            // Assigned only when changed: the setter resets every line's price to the price type's.
-            if (MyProformaInvoices.OA_SalePriceTypesID != MyDORVOTRO_Tools.GetIntValue(comboBoxOA_SalePriceTypesID.SelectedValue))
-                MyProformaInvoices.OA_SalePriceTypesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_SalePriceTypesID.SelectedValue);
+            SetChoices(null, null);
             MyProformaInvoices.DocumentComment = textBoxDocumentComment.Text;
             MyProformaInvoices.OA_StatusID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_StatusID.SelectedValue);
+        }
+
+        /// <summary>
+        /// The receiver, currency, cost centre and price type reach the document when chosen in their lists (and again at OK),
+        /// each only when it differs from the document's: their setters reprice every line, so OK saves the lines as they
+        /// stand. The price type goes first, and the list then shows the one that the receiver or cost centre brought.
+        /// </summary>
+        private void SetChoices(object sender, EventArgs e)
+        {
+            if (_dirtyTracker == null) return; // the lists are filled and set before the document is loaded
+            if (MyProformaInvoices.OA_SalePriceTypesID != MyDORVOTRO_Tools.GetIntValue(comboBoxOA_SalePriceTypesID.SelectedValue))
+                MyProformaInvoices.OA_SalePriceTypesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_SalePriceTypesID.SelectedValue);
+            if (MyProformaInvoices.ReceiverID != MyDORVOTRO_Tools.GetIntValue(comboBoxReceiverID.SelectedValue))
+                MyProformaInvoices.ReceiverID = MyDORVOTRO_Tools.GetIntValue(comboBoxReceiverID.SelectedValue);
+            if (MyProformaInvoices.OA_CurrenciesID != MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CurrenciesID.SelectedValue))
+                MyProformaInvoices.OA_CurrenciesID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CurrenciesID.SelectedValue);
+            if (MyProformaInvoices.OA_CostCentreID != MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CostCentreID.SelectedValue))
+                MyProformaInvoices.OA_CostCentreID = MyDORVOTRO_Tools.GetIntValue(comboBoxOA_CostCentreID.SelectedValue);
+            comboBoxOA_SalePriceTypesID.SelectedValue = MyProformaInvoices.OA_SalePriceTypesID;
         }
 
         private void buttonOK_Click(object sender, EventArgs e)

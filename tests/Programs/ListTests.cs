@@ -321,8 +321,9 @@ namespace Tests
             }
         }
 
-        // Orders From Byuers and Pro-forma Invoices > Add record: a buyer chosen in its list and a line typed with its price (the
-        // item has no sale price nor currency of its own); OK saves the document with the typed price.
+        // Orders From Byuers and Pro-forma Invoices > Add record: a buyer, the currency USD and the price type Wholesale chosen
+        // in their lists and a line of an item priced in the register currency typed with its price; opened again from the
+        // list, the line's price typed anew. OK saves each time the typed price, not one the choices made again.
         [Theory]
         [InlineData("FormOrdersFromByuers", "FormOrdersFromByuerUpdate", "comboBoxBuyerID", "MyOrdersFromByuers")]
         [InlineData("FormProformaInvoices", "FormProformaInvoicesUpdate", "comboBoxReceiverID", "MyProformaInvoices")]
@@ -331,20 +332,36 @@ namespace Tests
             using (MainWindow Window = new MainWindow())
             {
                 foreach (string Insert in new[] { "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'B1',N'Buyer',0,0)",
-                    "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID]) VALUES (N'I1',N'Chair',0,0,1)" })
+                    "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[SalePrice]) VALUES (N'I1',N'Chair',0,0,1,25)", "INSERT INTO [OA_Currencies] ([Currency]) VALUES (N'USD')",
+                    "INSERT INTO [OA_Rates] ([OA_CurrenciesID],[Date],[NumberOfUnits],[Rate]) VALUES (2,'2000-01-01',1,2.5)", "INSERT INTO [OA_SalePriceTypes] ([Description]) VALUES (N'Wholesale')" })
                     new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
-                ((ToolStripMenuItem)MainWindow.Field(Window.Open(List), "addRecordToolStripMenuItem")).PerformClick();
-                Form Screen = Application.OpenForms.Cast<Form>().Single(Form => Form.Name == Update);
-                ((ComboBox)MainWindow.Field(Screen, Buyer)).SelectedValue = 1;
-                System.Data.DataTable Items = (System.Data.DataTable)MainWindow.Field(MainWindow.Field(Screen, Document), "ItemsView");
-                System.Data.DataRow Row = Items.NewRow();
-                Items.Rows.Add(Row);
-                Row["Code"] = "I1";
-                Row["Quantity"] = 2;
-                Row["Price"] = 23.6;
-                ((Button)MainWindow.Field(Screen, "buttonOK")).PerformClick();
-                using (SqlCeCommand Command = new SqlCeCommand("SELECT [Amount] FROM [OA_ManagerialEntries] WHERE [OA_ItemsID]=1", Window.ActiveDatabase.DBCeConnection))
-                    Assert.True(47.2 == Convert.ToDouble(Command.ExecuteScalar()), Command.ExecuteScalar() + string.Join("\n", Window.Messages));
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open(List), "dataTreeGridView1");
+                foreach (double Price in new[] { 23.6, 9.44 })
+                {
+                    if (Price == 23.6)
+                        Grid.InsertNewRecord();
+                    else
+                    {
+                        Grid.SetCursor(1, 0);
+                        Grid.StartEditing();
+                    }
+                    Form Screen = Application.OpenForms.Cast<Form>().Single(Form => Form.Name == Update);
+                    System.Data.DataTable Items = (System.Data.DataTable)MainWindow.Field(MainWindow.Field(Screen, Document), "ItemsView");
+                    if (Price == 23.6)
+                    {
+                        foreach (string Choice in new[] { Buyer, "comboBoxOA_CurrenciesID", "comboBoxOA_SalePriceTypesID" })
+                            ((ComboBox)MainWindow.Field(Screen, Choice)).SelectedValue = Choice == "comboBoxOA_CurrenciesID" ? 2 : 1;
+                        Items.Rows.Add(Items.NewRow());
+                        Items.Rows[0]["Code"] = "I1";
+                        Items.Rows[0]["Quantity"] = 2;
+                    }
+                    Items.Rows[0]["Price"] = Price;
+                    ((VELVETRO.ClassFormDirtyTracker)MainWindow.Field(Screen, "_dirtyTracker")).IsDirty = true; // as the grid's edit of a line does
+                    ((Button)MainWindow.Field(Screen, "buttonOK")).PerformClick();
+                    Application.DoEvents();
+                    using (SqlCeCommand Command = new SqlCeCommand("SELECT [Amount] FROM [OA_ManagerialEntries] WHERE [OA_ItemsID]=1", Window.ActiveDatabase.DBCeConnection))
+                        Assert.True(Math.Round(2 * Price, 2) == Convert.ToDouble(Command.ExecuteScalar()), Price + ": " + Command.ExecuteScalar() + string.Join("\n", Window.Messages));
+                }
             }
         }
 
