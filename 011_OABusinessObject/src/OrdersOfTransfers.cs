@@ -1021,6 +1021,9 @@ namespace OA_BusinessObject
             else
                 DataTable_.Rows[0]["OA_SalePriceTypesID"] = _OA_SalePriceTypesID;
 
+            // The lines' prices are in the register currency (the item's price is converted to it), which the orders' list shows.
+            DataTable_.Rows[0]["OA_CurrenciesID"] = ActiveDatabase.RegisterCurrenciesID;
+
             if (UpdateAction == ActionTypeENUM.ActionType_Insert)
             {
                 DataTable_.Rows[0]["OA_UsersID"] = ActiveDatabase.OA_UsersID;
@@ -2007,7 +2010,7 @@ namespace OA_BusinessObject
                 return _ID;
             }
         }
-        private string SQLSelectForUpdate = @"SELECT [OA_TransactionsID],[OA_TransactionTypesID],[DocumentDate],[IsStartBalance],[DocumentComment],[NumericDocumentNumber],[DocumentNumber],[OA_CostCentreID],[ToOA_CostCentreID],[Amount],[OA_SalePriceTypesID],[CreateDate],[LastUpdateDate],[OA_DepartmentsID],[OA_UsersID],[OA_StatusID],[DeliveryDate]  FROM OA_Transactions";
+        private string SQLSelectForUpdate = @"SELECT [OA_TransactionsID],[OA_TransactionTypesID],[DocumentDate],[IsStartBalance],[DocumentComment],[NumericDocumentNumber],[DocumentNumber],[OA_CostCentreID],[ToOA_CostCentreID],[Amount],[OA_SalePriceTypesID],[OA_CurrenciesID],[CreateDate],[LastUpdateDate],[OA_DepartmentsID],[OA_UsersID],[OA_StatusID],[DeliveryDate]  FROM OA_Transactions";
         DebitorCreditor MyDebitorCreditor = new DebitorCreditor();
         Owner MyOwner = new Owner();
         Tools MyTools = new Tools();

@@ -365,6 +365,20 @@ namespace Tests
             }
         }
 
+        // Orders Of Transfers > Add record, OK: the list shows the new order in the register currency, in which its lines are
+        // priced.
+        [Fact]
+        public void TheOrdersOfTransfersListShowsTheRegisterCurrency()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open("FormOrdersOfTransfers"), "dataTreeGridView1");
+                Grid.InsertNewRecord();
+                ((Button)MainWindow.Field(Application.OpenForms.Cast<Form>().Single(Form => Form.Name == "FormOrdersOfTransfersUpdate"), "buttonOK")).PerformClick();
+                Assert.True("GEL" == Grid.SourceDataTable.Rows[0]["Currency"].ToString(), Grid.SourceDataTable.Rows.Count + string.Join("\n", Window.Messages));
+            }
+        }
+
         // Sale Prices shows an item's own sale price of 25, and Sale price formulas > Change sale prices keeps it (the default
         // "Sale price" formula gives an item without prime cost its sale price).
         [Fact]
