@@ -558,7 +558,7 @@ namespace JaldaDor
             FillItemsSalePticeTypes();
 
             comboBoxVATType.Items.Clear();
-            for (int i = (int)VATTypeENUM.Standard; i <= (int)VATTypeENUM.Untaxed; i++)
+            for (int i = (int)VATTypeENUM.Undefined; i <= (int)VATTypeENUM.Untaxed; i++)
             {
                 comboBoxVATType.Items.Add(MyVELVETRO_Tools.TranslateString(((VATTypeENUM)i).ToString(), this.LocRM, "", ""));
             }
@@ -1536,9 +1536,9 @@ namespace JaldaDor
             {
                 return;
             }
-            // Any VAT type other than Normal clears both tax boxes. Their handlers then write
+            // Any VAT type other than Undefined clears both tax boxes. Their handlers then write
             // false into MyPerson straight away.
-            if (comboBoxVATType.SelectedIndex - 1 != (int)VATTypeENUM.Standard)
+            if (comboBoxVATType.SelectedIndex - 1 != (int)VATTypeENUM.Undefined)
             {
                 checkBoxIncomeTax.Checked = false;
                 checkBoxAccumulatedPension.Checked = false;
@@ -1551,9 +1551,9 @@ namespace JaldaDor
         /// </summary>
         private void DisableBeTaxed()
         {
-            // The tax block is enabled only for VATTypeENUM.Standard. This runs at load and after
-            // every VAT change.
-            if (comboBoxVATType.SelectedIndex - 1 == (int)VATTypeENUM.Standard)
+            // The tax block is enabled only for VATTypeENUM.Undefined, the type Person.Update stores
+            // the taxes for. This runs at load and after every VAT change.
+            if (comboBoxVATType.SelectedIndex - 1 == (int)VATTypeENUM.Undefined)
             {
                 checkBoxIncomeTax.Enabled = true;
                 oucNumericTextBoxIncomeTaxRate.Enabled = true;

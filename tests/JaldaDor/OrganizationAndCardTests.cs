@@ -73,6 +73,55 @@ namespace Tests
             }
         }
 
+        // Debitor/Creditors > Add > Person, then the person edited: the VAT type list is Undefined..Untaxed as the
+        // organisation's; Undefined enables income tax, which is stored with it, a person stored as Standard opens showing
+        // Standard, and Untaxed picked there is stored as Untaxed.
+        [Fact]
+        public void PersonsVATTypeIsSavedAndShownAsPicked()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Form List = Open(Window, "FormDebitorCreditors");
+                string[] Types = null;
+                string Shown = null;
+                bool Taxable = false;
+                Window.Answer = Dialog =>
+                {
+                    if (Dialog.GetType().Name == "FormChooseOrganizationOrPerson")
+                        ((RadioButton)Get(Dialog, "radioButton2")).Checked = true;
+                    else if (Dialog.GetType().Name != "FormPersonUpdate")
+                        return false;
+                    Dialog.BeginInvoke((Action)delegate
+                    {
+                        if (Dialog.GetType().Name == "FormPersonUpdate" && Types == null)
+                        {
+                            Types = ((ComboBox)Get(Dialog, "comboBoxVATType")).Items.Cast<string>().ToArray();
+                            ((TextBox)Get(Dialog, "textBoxCode")).Text = "P1";
+                            ((ComboBox)Get(Dialog, "comboBoxVATType")).SelectedIndex = 0;
+                            Taxable = ((CheckBox)Get(Dialog, "checkBoxIncomeTax")).Enabled;
+                            ((CheckBox)Get(Dialog, "checkBoxIncomeTax")).Checked = true;
+                        }
+                        else if (Dialog.GetType().Name == "FormPersonUpdate")
+                        {
+                            Shown = ((ComboBox)Get(Dialog, "comboBoxVATType")).Text;
+                            ((ComboBox)Get(Dialog, "comboBoxVATType")).SelectedIndex = 3;
+                        }
+                        ((Button)Get(Dialog, "buttonOK")).PerformClick();
+                    });
+                    return true;
+                };
+                Invoke(List, "CallFormUpdate", 0, false);
+                Assert.Equal(new[] { "Undefined", "Standard", "ZeroRate", "Untaxed" }, Types);
+                Assert.True(Taxable);
+                Assert.Equal("-1 1", Scalar(Window, "SELECT [VATType] || ' ' || [IncomeTax] FROM [OA_DebitorCreditor] WHERE [Code] = 'P1'"));
+
+                Scalar(Window, "UPDATE [OA_DebitorCreditor] SET [VATType] = 0 WHERE [Code] = 'P1'");
+                Invoke(List, "CallFormUpdate", 1, false);
+                Assert.Equal("Standard", Shown);
+                Assert.Equal(2, Convert.ToInt32(Scalar(Window, "SELECT [VATType] FROM [OA_DebitorCreditor] WHERE [Code] = 'P1'")));
+            }
+        }
+
         static DataSet Request(string OperationID)
         {
             DataSet Set = new DataSet();
