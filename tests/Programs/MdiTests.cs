@@ -26,6 +26,25 @@ namespace Tests
             }
         }
 
+        // BralaDex's Tasks > Tax service rows (127, 128) open their screens (as windows: by the program's second call),
+        // whose clients take the endpoints of its own .config, as in the main program.
+        [Fact]
+        public void TheAdministrationProgramOpensTheTaxServiceRowsOverItsOwnConfig()
+        {
+            ServersTests.WithProgramConfig("http://127.0.0.1:8733/", OpenTaxServiceRows, System.IO.Path.Combine(MainWindow.InstallFolder, "BralaDex.exe.config"));
+        }
+
+        static void OpenTaxServiceRows()
+        {
+            using (MainWindow Window = new MainWindow("BralaDex.exe"))
+            {
+                Window.Call("ActivateMDIChildForm", "PRILEVIA", "FormDownloadOwnWaybills");
+                Window.Call("ActivateMDIChildForm", "PRILEVIA", "FormDownloadWaybill");
+                Assert.DoesNotContain(Window.Messages, Message => Message.Contains("MDI form"));
+                Assert.Equal(new[] { "ForMain", "FormDownloadOwnWaybills", "FormDownloadWaybill" }, Application.OpenForms.Cast<Form>().Select(Open => Open.Name));
+            }
+        }
+
         // The Database list of both programs, closed as the last child (Mono raises no MdiChildActivate then), takes its
         // merged items back: the main strips hold their own items only.
         [Fact]

@@ -15,11 +15,11 @@ namespace Tests
     [Collection("Test collection for Tests.SmallTests")]
     public class ServersTests
     {
-        // Runs Job in a domain with the program's own .config, its endpoints pointed at Url.
-        internal static void WithProgramConfig(string Url, CrossAppDomainDelegate Job)
+        // Runs Job in a domain with the program's own .config (the main program's, or the one named), its endpoints pointed at Url.
+        internal static void WithProgramConfig(string Url, CrossAppDomainDelegate Job, string ProgramConfig = null)
         {
             string Config = Path.Combine(Path.GetTempPath(), "JaldaDor_" + Guid.NewGuid().ToString("N") + ".config");
-            File.WriteAllText(Config, File.ReadAllText(Path.Combine(Server.Root, "008_JaldaDor", "App.config")).Replace("http://127.0.0.1:8733/", Url));
+            File.WriteAllText(Config, File.ReadAllText(ProgramConfig ?? Path.Combine(Server.Root, "008_JaldaDor", "App.config")).Replace("http://127.0.0.1:8733/", Url));
             AppDomain Domain = AppDomain.CreateDomain("PRILEVIA", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = Config });
             try
             {

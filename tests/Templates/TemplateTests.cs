@@ -247,8 +247,8 @@ namespace Tests
             Assert.True(missing == "", missing + Errors(db));
         }
 
-        // Screens whose errors are not the template's: the tax service clients read their endpoints from the main
-        // program's .config, not the test host's.
+        // Screens whose errors are not the template's: the tax service clients read their endpoints from the programs'
+        // .config, not the test host's.
         static readonly string[] Waiting = { "FormDownloadOwnWaybills", "FormDownloadWaybill" };
 
         // The check: each task menu row's screen, opened as the main program opens it (ForMain's
