@@ -24,6 +24,9 @@ namespace IxsaLor
         Macros MyMacros = new Macros();
         VELVETRO.VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO.VELVETRO_Tools();
 
+        Label labelName;
+        Label labelComment;
+        Label labelType;
         TextBox textBoxName;
         TextBox textBoxComment;
         ComboBox comboBoxType;
@@ -78,7 +81,17 @@ namespace IxsaLor
             MyMacros.Type = (int)comboBoxType.SelectedItem;
             MyMacros.Hide = checkBoxHide.Checked;
             MyMacros.RunAtSystemStartup = checkBoxRunAtSystemStartup.Checked;
-            if (!MyMacros.Update())
+            // Macros are found by name (RunMacroByName, the code editor's Save): an empty name, or the
+            // name of another macro, is refused. A name Get does not find (51051) is free.
+            Macros Other = new Macros();
+            ActiveDatabase.IgnoreError = true;
+            bool Taken = Other.Get(MyMacros.Name, ActiveDatabase) && Other.ID != MyMacros.ID;
+            ActiveDatabase.IgnoreError = false;
+            if (MyMacros.Name == "")
+                ActiveDatabase.ErrorAdd(51137, "", "<T>Name</T>[]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "buttonOK_Click", "IxsaLor");
+            else if (Taken)
+                ActiveDatabase.ErrorAdd(51056, "", "<T>Name</T> [" + MyMacros.Name + "]\nOA_MacrosID [" + Other.ID + "]", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "buttonOK_Click", "IxsaLor");
+            if (MyMacros.Name == "" || Taken || !MyMacros.Update())
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
                 return;
@@ -91,6 +104,9 @@ namespace IxsaLor
 
         private void InitializeComponent()
         {
+            this.labelName = new Label();
+            this.labelComment = new Label();
+            this.labelType = new Label();
             this.textBoxName = new TextBox();
             this.textBoxComment = new TextBox();
             this.comboBoxType = new ComboBox();
@@ -99,12 +115,21 @@ namespace IxsaLor
             this.buttonOK = new Button();
             this.buttonClose = new Button();
             this.SuspendLayout();
-            this.textBoxName.Location = new Point(12, 12);
-            this.textBoxName.Size = new Size(360, 20);
-            this.textBoxComment.Location = new Point(12, 40);
-            this.textBoxComment.Size = new Size(360, 20);
+            this.labelName.Location = new Point(12, 15);
+            this.labelName.AutoSize = true;
+            this.labelName.Text = "Name";
+            this.labelComment.Location = new Point(12, 43);
+            this.labelComment.AutoSize = true;
+            this.labelComment.Text = "Comment";
+            this.labelType.Location = new Point(12, 71);
+            this.labelType.AutoSize = true;
+            this.labelType.Text = "Macro type";
+            this.textBoxName.Location = new Point(120, 12);
+            this.textBoxName.Size = new Size(252, 20);
+            this.textBoxComment.Location = new Point(120, 40);
+            this.textBoxComment.Size = new Size(252, 20);
             this.comboBoxType.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.comboBoxType.Location = new Point(12, 68);
+            this.comboBoxType.Location = new Point(120, 68);
             this.comboBoxType.Size = new Size(120, 21);
             this.checkBoxHide.Location = new Point(12, 96);
             this.checkBoxHide.Size = new Size(360, 20);
@@ -121,7 +146,7 @@ namespace IxsaLor
             this.buttonClose.Size = new Size(86, 26);
             this.buttonClose.Text = "Cancel";
             this.ClientSize = new Size(384, 186);
-            this.Controls.AddRange(new Control[] { textBoxName, textBoxComment, comboBoxType, checkBoxHide, checkBoxRunAtSystemStartup, buttonOK, buttonClose });
+            this.Controls.AddRange(new Control[] { labelName, labelComment, labelType, textBoxName, textBoxComment, comboBoxType, checkBoxHide, checkBoxRunAtSystemStartup, buttonOK, buttonClose });
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;

@@ -136,6 +136,41 @@ namespace Tests
             }
         }
 
+        // Macros > Add: the dialog names its boxes; OK with an empty name and with another macro's name is refused with
+        // the error form and saves nothing, OK with a free name saves the macro.
+        [Fact]
+        public void TheMacroDialogRefusesAnEmptyAndATakenName()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                new SqlCeCommand("INSERT INTO [OA_Macros] ([Name],[MacroType],[ParentID]) VALUES (N'Taken',0,0)", Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                string[] Labels = null;
+                var Refusals = new System.Collections.Generic.List<object>();
+                Window.Answer = Dialog =>
+                {
+                    if (Dialog.Name == "FormErrorMessage")
+                        Refusals.Add(((System.Data.DataTable)MainWindow.Field(Dialog, "ErrorDataTable")).Rows[0]["ErrorNumber"]);
+                    if (Dialog.Name != "FormMacrosUpdate") return false;
+                    Dialog.BeginInvoke((Action)delegate
+                    {
+                        Labels = Dialog.Controls.OfType<Label>().Select(Label => Label.Text).ToArray();
+                        MainWindow.KeyLoggedIn(); // as a present key leaves it (a finalized DataBase logs the stand-in out)
+                        foreach (string Name in new[] { " ", "Taken", "Free" })
+                        {
+                            ((TextBox)MainWindow.Field(Dialog, "textBoxName")).Text = Name;
+                            Click(Dialog);
+                        }
+                    });
+                    return true;
+                };
+                ((ToolStripMenuItem)MainWindow.Field(Window.Open("FormMacros"), "addRecordToolStripMenuItem")).PerformClick();
+                Assert.Equal(new[] { "Name", "Comment", "Macro type" }, Labels);
+                Assert.Equal(new object[] { 51137, 51056 }, Refusals);
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT GROUP_CONCAT([Name]) FROM [OA_Macros]", Window.ActiveDatabase.DBCeConnection))
+                    Assert.Equal("Taken,Free", Command.ExecuteScalar());
+            }
+        }
+
         // The supplier, its parent account, the paid VAT account and the cost centre chosen in their drop-down lists on
         // the accept operation screen; the purchase of two items posts its stock, VAT and supplier entries.
         [Fact]
