@@ -371,6 +371,16 @@ namespace JaldaDor
                 HandleChildMerge();
         }
 
+        // Mono raises no MdiChildActivate either when a child becomes active through a click on one of its controls or
+        // the Window menu (its Activated only when the main window's active control was not that child); the MdiClient
+        // brings the child to the front and so lays itself out, and the merge follows the active child here.
+        private Form MergedChild;
+        private void MdiClientLayout(object sender, LayoutEventArgs e)
+        {
+            if (ActiveMdiChild != MergedChild)
+                HandleChildMerge();
+        }
+
         private void HandleChildMerge()
         {            
             // Remove previous merge
@@ -379,10 +389,13 @@ namespace JaldaDor
                 try { ToolStripManager.RevertMerge(Strip); } catch (ArgumentNullException) { }
             // Apply new merge (if any)
             Form activeChild = ActiveMdiChild;
+            MergedChild = activeChild;
             if (activeChild != null)
             {
                 activeChild.FormClosed -= ChildClosed;
                 activeChild.FormClosed += ChildClosed;
+                activeChild.Parent.Layout -= MdiClientLayout;
+                activeChild.Parent.Layout += MdiClientLayout;
                 Boolean Stop = false;
                 Boolean FindActionStrip = false;
                 Boolean FindToolsStrip = false;

@@ -742,6 +742,16 @@ namespace BralaDex
                 HandleChildMerge();
         }
 
+        // Mono raises no MdiChildActivate either when a child becomes active through a click on one of its controls or
+        // the Window menu (its Activated only when the main window's active control was not that child); the MdiClient
+        // brings the child to the front and so lays itself out, and the merge follows the active child here.
+        private Form MergedChild;
+        private void MdiClientLayout(object sender, LayoutEventArgs e)
+        {
+            if (ActiveMdiChild != MergedChild)
+                HandleChildMerge();
+        }
+
         private void HandleChildMerge()
         {
             // Items merged from the previously active child are taken back first, or they would
@@ -751,10 +761,13 @@ namespace BralaDex
             foreach (ToolStrip Strip in new ToolStrip[] { toolStripAction, toolStripTools, toolStripMiscellaneous })
                 try { ToolStripManager.RevertMerge(Strip); } catch (ArgumentNullException) { }
 
+            MergedChild = ActiveMdiChild;
             if (ActiveMdiChild != null)
             {
                 ActiveMdiChild.FormClosed -= ChildClosed;
                 ActiveMdiChild.FormClosed += ChildClosed;
+                ActiveMdiChild.Parent.Layout -= MdiClientLayout;
+                ActiveMdiChild.Parent.Layout += MdiClientLayout;
                 bool ActionFound = false;
                 bool ToolsFound = false;
                 bool AdditionalFound = false;

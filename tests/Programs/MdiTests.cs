@@ -41,5 +41,26 @@ namespace Tests
                     Assert.Equal(Own, Strips.SelectMany(Strip => Strip.Items.Cast<object>()));
                 }
         }
+
+        // Banks, then Currencies (in the task menu under a multi-currency licence), then Banks chosen in the Window menu, which
+        // activates it as a click into it does (Mono raises no MdiChildActivate then): the main toolbar's Add opens a new bank.
+        [Fact]
+        public void TheMainToolbarActsOnTheListChosenInTheWindowMenu()
+        {
+            foreach (string Program in new[] { "JaldaDor.exe", "BralaDex.exe" })
+            {
+                // the key logout with which a program closes clears the licence type
+                typeof(GalmeBex.HASP_Tools).GetProperty("LicenseType").SetValue(null, GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency);
+                using (MainWindow Window = new MainWindow(Program))
+                {
+                    Window.Open("FormBanks");
+                    Window.Open("FormCurrencies");
+                    Window.Form.MainMenuStrip.MdiWindowListItem.DropDownItems.Cast<ToolStripItem>().Single(Item => Item.Text.EndsWith("Banks")).PerformClick();
+                    Window.Messages.Clear();
+                    ((ToolStrip)Window.Field("toolStripAction")).Items["toolStripButtonAddNewRecord"].PerformClick();
+                    Assert.StartsWith("FormBanksUpdate", Assert.Single(Window.Messages));
+                }
+            }
+        }
     }
 }
