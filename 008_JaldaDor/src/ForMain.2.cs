@@ -557,18 +557,22 @@ namespace JaldaDor
 
         private Boolean OpenDatabase(Boolean ShowExitMenu = false)
         {
-            // State is reset before the dialog opens, so a cancelled open leaves all fields blank.
-            IsNetworkDatabase = false;
-            DBName = "";
-            User = "";
-            SQLServer = "";
-            UseWindowsAuthentication = false;
-            DatabaseUserName = "";
-            DatabaseUserPassword = "";
-            ConnectionTimeout = 30;
-            CommandTimeout = 0;
+            // With no database open, state is reset before the dialog opens, so a cancelled open leaves all fields blank;
+            // an open database keeps its fields, which the backup check after a cancelled open reads.
+            if (ActiveDatabase.DatabaseName == "")
+            {
+                IsNetworkDatabase = false;
+                DBName = "";
+                User = "";
+                SQLServer = "";
+                UseWindowsAuthentication = false;
+                DatabaseUserName = "";
+                DatabaseUserPassword = "";
+                ConnectionTimeout = 30;
+                CommandTimeout = 0;
 
-            ConnectionString = "";
+                ConnectionString = "";
+            }
 
             FormOpenDatabase MyForm = new FormOpenDatabase(MyORIS_Interface, ref ActiveDatabase, ShowExitMenu);
             MyForm.RaiseOpenDatabase += new RaiseOpenDatabaseEventHandler(this.BeforeOpenDatabase);

@@ -122,6 +122,32 @@ namespace Tests
             }
         }
 
+        // File > Open existing, cancelled on the server's "Firm", open and backed up: Firm keeps its fields, so the backup check
+        // that follows reads Firm's history on its server and shows nothing (blank fields gave an error and a never-backed-up reminder).
+        [Fact]
+        public void ACancelledOpenOnABackedUpNetworkDatabaseShowsNoMessage()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                LinkFirm(Window);
+                Window.Answer = ProgramsTests.LogIn(Window, "(" + ServerName + ") Firm", "");
+                Window.Call("openExistingDataBaseToolStripMenuItem_Click", null, EventArgs.Empty);
+                System.Data.SqlClient.SqlCommand Backup = new System.Data.SqlClient.SqlCommand("BACKUP DATABASE @Source TO DISK = @File WITH INIT", Window.ActiveDatabase.DBConnection);
+                Backup.Parameters.AddWithValue("@Source", "Firm");
+                Backup.Parameters.AddWithValue("@File", Path.Combine(Folder, "Firm.bak"));
+                Backup.ExecuteNonQuery();
+                Window.Messages.Clear();
+                Window.Answer = Dialog =>
+                {
+                    if (!(Dialog is FormOpenDatabase)) return false;
+                    Dialog.BeginInvoke((Action)Dialog.Close);
+                    return true;
+                };
+                Window.Call("openExistingDataBaseToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Empty(Window.Messages);
+            }
+        }
+
         // File > Database list, and the main window's Delete record with two local databases and the server one chosen:
         // FormDeleteDatabases is answered Delete (once for the local ones, once for the server one), and the list is read again.
         [Fact]
