@@ -45,6 +45,14 @@ namespace Tests
             WithRevenueService(UploadAndDownloadWaybill);
         }
 
+        // BralaDex's Tasks > Tax service > Download Waybill: the buyer's list, asked by the seller's TIN, names the seller
+        // (its Details read SELLER_NAME; the replacement gave no seller, so the list was empty when so asked and Details did nothing).
+        [Fact]
+        public void Waybill_Activated_IsListedToTheBuyerUnderItsSeller()
+        {
+            WithRevenueService(ListBuyerWaybill);
+        }
+
         [Fact]
         public void VATInvoice_UploadedAndSent_DownloadsWithItsLinesAndIsAcceptedByTheBuyer()
         {
@@ -95,6 +103,15 @@ namespace Tests
             Assert.Equal("Flour", Downloaded.Tables["WaybillGoodsDataTable"].Rows[0]["W_NAME"]);
             Assert.Contains(new PRILEVIA.Waybill().DownloadWaybillByID(null, null, WaybillID, "seller:1", "wrong").Tables["ErrorMessages"].Rows.Cast<DataRow>(),
                 Row => Row["ErrorDescription"].ToString().Contains("not found"));
+        }
+
+        private static void ListBuyerWaybill()
+        {
+            PRILEVIA.RevenueServiceReference.WayBillsSoapClient Client = new PRILEVIA.RevenueServiceReference.WayBillsSoapClient();
+            int WaybillID = int.Parse(Client.save_waybill("seller:1", "pass1", new XElement("WAYBILL", new XElement("ID", 0), new XElement("BUYER_TIN", "400000001"))).Element("ID").Value);
+            Client.send_waybill("seller:1", "pass1", WaybillID);
+            XElement Listed = Client.get_buyer_waybills("buyer:1", "pass2", "", "206322102", "", "", null, null, null, null, "", null, null, null, "", null, null, "", "");
+            Assert.Equal("Seller Ltd", Listed.Element("WAYBILL").Element("SELLER_NAME").Value);
         }
 
         [Fact]

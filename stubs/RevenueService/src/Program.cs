@@ -192,6 +192,8 @@ XElement WaybillOperation(XElement Body)
             if (WaybillId <= 0) WaybillId = NextWaybill++;
             Set(W, "ID", WaybillId);
             Set(W, "SELER_UN_ID", U.Org.UnId);
+            Set(W, "SELLER_TIN", U.Org.Tin); // the seller as the buyer's list shows it and filters it by
+            Set(W, "SELLER_NAME", U.Org.Name);
             Set(W, "S_USER_ID", U.Id);
             Set(W, "STATUS", 0);
             Set(W, "WAYBILL_NUMBER", "");
