@@ -219,10 +219,12 @@ namespace VELVETRO
         private void OUCNumericTextBox_Leave_1(object sender, EventArgs e)
         {
             // In a grid, leaving by mouse commits an edited value as Return, or cancels an
-            // unedited one as Escape, and both are sent with the leave flag set.
+            // unedited one as Escape, and both are sent with the leave flag set. A hidden editor
+            // has finished its edit: Mono leaves the focus in it after Enter hides it, and this
+            // Leave, at the next click, committed its text again into the cell then current.
             if (!TabPress && !EnterPress && !EscapePress && CallFromGrid)
             {
-                if (RaiseTextChanged)
+                if (RaiseTextChanged && this.Visible)
                 {
                     TabPress = false;
                     // EscapePress is set so that the non-grid branch below cannot report the same

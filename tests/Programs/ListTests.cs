@@ -460,6 +460,41 @@ namespace Tests
             }
         }
 
+        // Orders From Byuers > Add record: a line's price typed in the grid and taken with Enter, then the lines' Add: the hidden
+        // numeric editor's Leave (Mono's, at that click) commits nothing into the new line, and OK saves the typed price
+        [Fact]
+        public void AnOrderFromBuyerKeepsAPriceTypedBeforeTheNextLineIsAdded()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'B1',N'Buyer',0,0)",
+                    "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[SalePrice]) VALUES (N'I1',N'Chair',0,0,1,25)" })
+                    new SqlCeCommand(Insert, Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                ((VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open("FormOrdersFromByuers"), "dataTreeGridView1")).InsertNewRecord();
+                Form Screen = Application.OpenForms.Cast<Form>().Single(Form => Form.Name == "FormOrdersFromByuerUpdate");
+                ((ComboBox)MainWindow.Field(Screen, "comboBoxBuyerID")).SelectedValue = 1;
+                VELVETRO.DataTreeGridView Lines = (VELVETRO.DataTreeGridView)MainWindow.Field(Screen, "dataTreeGridViewItems");
+                System.Data.DataTable Items = (System.Data.DataTable)MainWindow.Field(MainWindow.Field(Screen, "MyOrdersFromByuers"), "ItemsView");
+                for (int Line = 0; Line < 2; Line++)
+                {
+                    Lines.InsertNewRecord(); // the lines' Add, at whose click Mono brings the Leave of the editor used before
+                    if (Line == 1)
+                        typeof(VELVETRO.OUCNumericTextBox).GetMethod("OUCNumericTextBox_Leave_1", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MainWindow.Field(Lines, "oucNumericTextBox1"), new object[] { null, EventArgs.Empty });
+                    Items.Rows[Line]["Code"] = "I1";
+                    Items.Rows[Line]["Quantity"] = 2;
+                    Lines.treeGridView1.CurrentCell = Lines.treeGridView1[Lines.treeGridView1.Columns["Price"].Index, Line]; // a click on the cell
+                    Lines.StartEditing();
+                    VELVETRO.OUCNumericTextBox Editor = (VELVETRO.OUCNumericTextBox)MainWindow.Field(Lines, "oucNumericTextBox1");
+                    Editor.RaiseTextChanged = true;
+                    Editor.numericTextBox1.Text = "3.5";
+                    typeof(VELVETRO.OUCNumericTextBox).GetMethod("numericTextBox1_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Editor, new object[] { Editor.numericTextBox1, new KeyEventArgs(Keys.Return) });
+                }
+                ((Button)MainWindow.Field(Screen, "buttonOK")).PerformClick();
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT ISNULL(SUM([Amount]),0) FROM [OA_ManagerialEntries]", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(14 == Convert.ToDouble(Command.ExecuteScalar()), Command.ExecuteScalar() + string.Join("\n", Window.Messages));
+            }
+        }
+
         // Orders Of Transfers > Add record, OK: the list shows the new order in the register currency, in which its lines are
         // priced.
         [Fact]
