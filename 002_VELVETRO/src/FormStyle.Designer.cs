@@ -710,6 +710,7 @@ namespace VELVETRO
             this.flowLayoutPanel1.Controls.Add(new Label { Text = "3", AutoSize = true });
             this.flowLayoutPanel1.Controls.Add(this.numericUpDown3);
             this.numericUpDown4.Name = "numericUpDown4";
+            this.numericUpDown4.Maximum = 65536; // a column's widest width
             this.flowLayoutPanel1.Controls.Add(new Label { Text = "4", AutoSize = true });
             this.flowLayoutPanel1.Controls.Add(this.numericUpDown4);
             this.numericUpDown5.Name = "numericUpDown5";

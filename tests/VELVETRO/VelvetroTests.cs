@@ -197,6 +197,35 @@ namespace Tests
         }
 
         [Fact]
+        public void FormStyle_ShowsAndSetsAColumnWidthAboveAHundred()
+        {
+            using (Form form = OpenView("ViewOA_Country"))
+            {
+                form.Show();
+                DataTreeGridView grid = Grid(form);
+                grid.treeGridView1.Columns["Name"].Width = 160;
+                decimal shown = 0;
+                int set = 0;
+                int before = grid.treeGridView1.Columns["Numeric code"].Width;
+                WhenShown<FormStyle>(style =>
+                {
+                    DataGridView columns = (DataGridView)Field(style, "treeGridView1");
+                    NumericUpDown width = (NumericUpDown)Field(style, "numericUpDown4");
+                    columns.CurrentCell = columns.Rows.Cast<DataGridViewRow>().First(r => Equals(r.Cells[3].Value, "Name")).Cells[3];
+                    shown = width.Value;
+                    columns.CurrentCell = columns.Rows.Cast<DataGridViewRow>().First(r => Equals(r.Cells[3].Value, "Numeric code")).Cells[3];
+                    try { width.Value = 160; } catch (ArgumentOutOfRangeException) { }
+                    set = grid.treeGridView1.Columns["Numeric code"].Width;
+                    width.Value = before; // unchanged, so Close asks nothing
+                    style.Close();
+                });
+                grid.ShowFormStyle();
+                Assert.Equal(160, shown);
+                Assert.Equal(160, set);
+            }
+        }
+
+        [Fact]
         public void FormExport_WritesTheGridsValues()
         {
             string file = Path.Combine(Path.GetTempPath(), "VelvetroExport_" + Guid.NewGuid().ToString("N") + ".csv");
