@@ -53,7 +53,7 @@ namespace JaldaDor
             Cursor.Current = Cursors.WaitCursor; // Keiciasi pelytes rodykles piktograma ta, kuri nustaciau zemiau
             if (ImportType == VELVETRO.ExportTypeENUM.ExportTypeToClipboard)
             {
-                System.Windows.Forms.IDataObject importedClipboardInfo = System.Windows.Forms.Clipboard.GetDataObject();//=============
+                System.Windows.Forms.IDataObject importedClipboardInfo = System.Windows.Forms.Clipboard.GetDataObject() ?? new System.Windows.Forms.DataObject();//=============
                 // Only a DataSet placed on the clipboard is accepted; plain text or grid cells are
                 // rejected.
                 if (importedClipboardInfo.GetDataPresent("System.Data.DataSet"))

@@ -47,7 +47,7 @@ namespace JaldaDor
             Cursor.Current = Cursors.WaitCursor; // Keiciasi pelytes rodykles piktograma ta, kuri nustaciau zemiau
             if (ImportType == VELVETRO.ExportTypeENUM.ExportTypeToClipboard)
             {
-                System.Windows.Forms.IDataObject importedClipboardInfo = System.Windows.Forms.Clipboard.GetDataObject();//=============
+                System.Windows.Forms.IDataObject importedClipboardInfo = System.Windows.Forms.Clipboard.GetDataObject() ?? new System.Windows.Forms.DataObject();//=============
                 if (importedClipboardInfo.GetDataPresent("System.Data.DataSet"))
                 {
                     DataTableForImport = (DataSet)importedClipboardInfo.GetData("System.Data.DataSet");

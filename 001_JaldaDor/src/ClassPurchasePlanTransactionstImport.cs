@@ -74,7 +74,7 @@ namespace JaldaDor
         // left in place.
         if (ImportType == VELVETRO.ExportTypeENUM.ExportTypeToClipboard)
         {      
-                IDataObject data = Clipboard.GetDataObject();
+                IDataObject data = Clipboard.GetDataObject() ?? new DataObject();
                 if (data.GetDataPresent("System.Data.DataSet"))
                 {
                     DataTableForImport = (DataSet)data.GetData("System.Data.DataSet");

@@ -103,7 +103,7 @@ namespace JaldaDor
             {
                 // Only a DataSet placed on the clipboard is accepted. Anything else ends the
                 // import without a message.
-                var dataObj = System.Windows.Forms.Clipboard.GetDataObject();
+                var dataObj = System.Windows.Forms.Clipboard.GetDataObject() ?? new System.Windows.Forms.DataObject();
                 if (dataObj.GetDataPresent("System.Data.DataSet"))
                     DataTableForImport = (DataSet)dataObj.GetData("System.Data.DataSet");
                 else

@@ -912,7 +912,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject data = Clipboard.GetDataObject();
+            IDataObject data = Clipboard.GetDataObject() ?? new DataObject();
             DataSet ClipBoardDataSet;
             // Only a whole DataSet is accepted. Any other clipboard content is ignored.
             if (data.GetDataPresent("System.Data.DataSet"))

@@ -1833,7 +1833,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            System.Windows.Forms.IDataObject dataobj = Clipboard.GetDataObject();
+            System.Windows.Forms.IDataObject dataobj = Clipboard.GetDataObject() ?? new DataObject();
             // Text goes into the account box only when the account strip has focus and the
             // clipboard holds no DataSet. Otherwise a DataSet is imported as transactions.
             if (this.ActiveControl == this.splitContainer1 && !dataobj.GetDataPresent("System.Data.DataSet"))

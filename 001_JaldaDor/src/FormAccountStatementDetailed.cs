@@ -1645,7 +1645,7 @@ namespace JaldaDor
         }
         private void PasteFromClipboard()
         {
-            IDataObject ClipboardData = Clipboard.GetDataObject();
+            IDataObject ClipboardData = Clipboard.GetDataObject() ?? new DataObject();
 
             DataSet TMPDataSet;
 

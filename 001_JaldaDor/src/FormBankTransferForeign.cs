@@ -1005,7 +1005,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject iData = Clipboard.GetDataObject();
+            IDataObject iData = Clipboard.GetDataObject() ?? new DataObject();
 
             DataSet DataSetForPaste;
 

@@ -1003,7 +1003,7 @@ namespace JaldaDor
         //------------------------------------------------------------------------
         private void PasteFromClipboard()
         {
-            IDataObject ClipboardData = Clipboard.GetDataObject();
+            IDataObject ClipboardData = Clipboard.GetDataObject() ?? new DataObject();
             DataSet DataSet = new DataSet();
 
             // Clipboard content that is not a DataSet is ignored. Only the first table is pasted.

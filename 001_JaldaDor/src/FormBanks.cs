@@ -827,7 +827,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            System.Windows.Forms.IDataObject PastedDataObject = System.Windows.Forms.Clipboard.GetDataObject();
+            System.Windows.Forms.IDataObject PastedDataObject = System.Windows.Forms.Clipboard.GetDataObject() ?? new System.Windows.Forms.DataObject();
             DataSet TMPPastedDataSet;
             // Any other clipboard content is ignored.
             if (PastedDataObject.GetDataPresent("System.Data.DataSet"))

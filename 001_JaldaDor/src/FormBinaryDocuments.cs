@@ -772,7 +772,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject iDataObject = Clipboard.GetDataObject();
+            IDataObject iDataObject = Clipboard.GetDataObject() ?? new DataObject();
             System.Data.DataSet PastedDataSet;
 
             if (iDataObject.GetDataPresent("System.Data.DataSet") == true)

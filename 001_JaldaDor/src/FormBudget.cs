@@ -768,7 +768,7 @@ namespace JaldaDor
         /// </summary>
         void PasteFromClipboard()
         {
-            IDataObject DataObject = Clipboard.GetDataObject();
+            IDataObject DataObject = Clipboard.GetDataObject() ?? new DataObject();
             DataSet ClipboardDataSet;
             if (DataObject.GetDataPresent("System.Data.DataSet")) { ClipboardDataSet = (DataSet)DataObject.GetData("System.Data.DataSet"); }
             else { return; }

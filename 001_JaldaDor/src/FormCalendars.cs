@@ -841,7 +841,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject ClipboardDataSet = Clipboard.GetDataObject();
+            IDataObject ClipboardDataSet = Clipboard.GetDataObject() ?? new DataObject();
             DataSet DataSetToPaste;
             // Only a DataSet put there by CopyToClipboard is accepted. Any other clipboard content
             // is ignored.

@@ -820,7 +820,7 @@ namespace JaldaDor
         {
             string DataObjectName = "System.Data.DataSet";
 
-            IDataObject data = Clipboard.GetDataObject();
+            IDataObject data = Clipboard.GetDataObject() ?? new DataObject();
 
             DataSet ds;
             if (data.GetDataPresent("System.Data.DataSet"))

@@ -817,7 +817,7 @@ namespace JaldaDor
         void PasteFromClipboard()
         {
 
-            IDataObject iData = Clipboard.GetDataObject();
+            IDataObject iData = Clipboard.GetDataObject() ?? new DataObject();
 
             System.Data.DataSet ds;
             // Clipboard content that is not a DataSet, such as text from another program, is

@@ -903,7 +903,7 @@ namespace JaldaDor
 
         void PasteFromClipboard()
         {
-            IDataObject MyClipboardDataObjecte = Clipboard.GetDataObject();
+            IDataObject MyClipboardDataObjecte = Clipboard.GetDataObject() ?? new DataObject();
             DataSet ds;
             // Anything else on the clipboard is ignored, and only the first table of the DataSet
             // is pasted.

@@ -976,7 +976,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject ClipboardData = System.Windows.Forms.Clipboard.GetDataObject();
+            IDataObject ClipboardData = System.Windows.Forms.Clipboard.GetDataObject() ?? new System.Windows.Forms.DataObject();
 
             DataSet ClipboardDataSet;
             // Anything on the clipboard other than a DataSet is ignored without a message, and

@@ -920,7 +920,7 @@ namespace JaldaDor
         }
         private void PasteFromClipboard()
         {
-            IDataObject dataObject = Clipboard.GetDataObject();
+            IDataObject dataObject = Clipboard.GetDataObject() ?? new DataObject();
             DataSet ds;
 
             // Any other clipboard content is ignored.

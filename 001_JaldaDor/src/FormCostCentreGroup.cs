@@ -1010,7 +1010,7 @@ namespace JaldaDor
 
   private void PasteFromClipboard()
   {
-   IDataObject DataFromClipboard = Clipboard.GetDataObject();
+   IDataObject DataFromClipboard = Clipboard.GetDataObject() ?? new DataObject();
 
    DataSet TMPDataSet;
 

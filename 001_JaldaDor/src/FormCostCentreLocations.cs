@@ -1223,7 +1223,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject iData = Clipboard.GetDataObject();
+            IDataObject iData = Clipboard.GetDataObject() ?? new DataObject();
             DataSet ds;
 
             // Anything other than a DataSet on the clipboard is ignored. Only its first table is

@@ -952,7 +952,7 @@ namespace JaldaDor
         private void PasteFromClipboard()
         {
             //Read clipboard data
-            System.Windows.Forms.IDataObject TMPIDO = System.Windows.Forms.Clipboard.GetDataObject();
+            System.Windows.Forms.IDataObject TMPIDO = System.Windows.Forms.Clipboard.GetDataObject() ?? new System.Windows.Forms.DataObject();
             System.Data.DataSet TMPDS;
             // Anything other than a DataSet on the clipboard, plain text for example, makes paste
             // do nothing.

@@ -897,7 +897,7 @@ namespace JaldaDor
 
 		private void PasteFromClipboard()
 		{
-			IDataObject dataObject = Clipboard.GetDataObject();
+			IDataObject dataObject = Clipboard.GetDataObject() ?? new DataObject();
 			// Only a DataSet on the clipboard is accepted. Its first table holds the rows to
 			// paste.
 			bool flag = !dataObject.GetDataPresent(typeof(DataSet));

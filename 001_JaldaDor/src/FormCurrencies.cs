@@ -1054,7 +1054,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject iDataObject = Clipboard.GetDataObject();
+            IDataObject iDataObject = Clipboard.GetDataObject() ?? new DataObject();
             System.Data.DataSet DS;
             // Clipboard content in any other format is ignored. Only the first table of the data
             // set is pasted.

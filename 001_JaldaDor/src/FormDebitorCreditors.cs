@@ -981,7 +981,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject testDataObject = System.Windows.Forms.Clipboard.GetDataObject();
+            IDataObject testDataObject = System.Windows.Forms.Clipboard.GetDataObject() ?? new System.Windows.Forms.DataObject();
             DataSet MyDataset;
             // SetDataObject stores a DataSet under its type's full name, which is the format
             // checked here.

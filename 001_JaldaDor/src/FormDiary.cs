@@ -718,7 +718,7 @@ namespace JaldaDor
         private void PasteFromClipboard()
         {
             DataSet ds;
-            IDataObject d = Clipboard.GetDataObject();
+            IDataObject d = Clipboard.GetDataObject() ?? new DataObject();
             // Clipboard content in any other format is ignored.
             if (d.GetDataPresent("System.Data.DataSet"))
             {

@@ -1098,7 +1098,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject Data = System.Windows.Forms.Clipboard.GetDataObject();
+            IDataObject Data = System.Windows.Forms.Clipboard.GetDataObject() ?? new System.Windows.Forms.DataObject();
             DataSet PastedData;
             // Anything else on the clipboard is ignored.
             if (Data.GetDataPresent("System.Data.DataSet"))

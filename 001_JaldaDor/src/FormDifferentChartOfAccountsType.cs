@@ -886,7 +886,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject ClipboardData = Clipboard.GetDataObject();
+            IDataObject ClipboardData = Clipboard.GetDataObject() ?? new DataObject();
             DataSet PastedDataSet;
             // Clipboard content in any other format is ignored.
             if (ClipboardData.GetDataPresent("System.Data.DataSet"))

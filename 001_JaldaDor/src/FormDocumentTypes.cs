@@ -873,7 +873,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject myDataObject = Clipboard.GetDataObject();
+            IDataObject myDataObject = Clipboard.GetDataObject() ?? new DataObject();
             DataSet MyClipboardDataSet;
 
             if (myDataObject.GetDataPresent("System.Data.DataSet"))

@@ -872,7 +872,7 @@ namespace JaldaDor
         private void PasteFromClipboard()
         {
             IDataObject ClipboardData;
-            ClipboardData = Clipboard.GetDataObject();
+            ClipboardData = Clipboard.GetDataObject() ?? new DataObject();
             System.Data.DataSet PastedResultsDataSet;
 
             // Only a DataSet on the clipboard is accepted; anything else returns silently.

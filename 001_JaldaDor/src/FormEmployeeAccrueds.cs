@@ -1074,7 +1074,7 @@ private void RefreshGrid()
             if (dataTreeGridView1.PasteFromClipboardToEditingCell()) { return; }
             if (dataTreeGridView2.PasteFromClipboardToEditingCell()) { return; }
             // process the clipboard contents
-            IDataObject objData = Clipboard.GetDataObject();
+            IDataObject objData = Clipboard.GetDataObject() ?? new DataObject();
             System.Data.DataSet PastedDataSet;
             if (objData.GetDataPresent("System.Data.DataSet"))
             { PastedDataSet = (System.Data.DataSet)objData.GetData("System.Data.DataSet"); }

@@ -2176,7 +2176,7 @@ namespace JaldaDor
                 return;
             }
 
-            IDataObject iDT = Clipboard.GetDataObject();
+            IDataObject iDT = Clipboard.GetDataObject() ?? new DataObject();
 
             System.Data.DataSet ds;
             //---------------------------------------- import data set

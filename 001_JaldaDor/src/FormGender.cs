@@ -1137,7 +1137,7 @@ namespace JaldaDor
             DataTable ResultDataTable = new DataTable();
 
             //get Data table from buffer
-            IDataObject clipboardData1 = Clipboard.GetDataObject();
+            IDataObject clipboardData1 = Clipboard.GetDataObject() ?? new DataObject();
             DataSet ds;
 
             // Only a DataSet on the clipboard is accepted, and only its first table is used. Any

@@ -966,7 +966,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject ClipBoardData = Clipboard.GetDataObject();
+            IDataObject ClipBoardData = Clipboard.GetDataObject() ?? new DataObject();
             DataSet PastedDataSet;
             // Only a DataSet on the clipboard is accepted; any other content is ignored.
             if (ClipBoardData.GetDataPresent("System.Data.DataSet"))

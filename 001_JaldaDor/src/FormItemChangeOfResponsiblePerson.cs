@@ -1107,7 +1107,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject SystemClipboard = Clipboard.GetDataObject();
+            IDataObject SystemClipboard = Clipboard.GetDataObject() ?? new DataObject();
 
             DataSet PastedDataSet;
             if (SystemClipboard.GetDataPresent("System.Data.DataSet"))

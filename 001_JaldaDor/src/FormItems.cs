@@ -1496,7 +1496,7 @@ namespace JaldaDor
         /// </summary>
         private void PasteFromClipboard()
         {
-            IDataObject data = Clipboard.GetDataObject();
+            IDataObject data = Clipboard.GetDataObject() ?? new DataObject();
             DataSet PastedDataSet;
             // Anything else on the clipboard is ignored.
             if (data.GetDataPresent("System.Data.DataSet"))

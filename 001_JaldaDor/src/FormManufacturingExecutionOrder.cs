@@ -885,7 +885,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject iData = Clipboard.GetDataObject(); // retrieves the datastored in clipboard
+            IDataObject iData = Clipboard.GetDataObject() ?? new DataObject(); // retrieves the datastored in clipboard
 
             DataSet ds;
             // Clipboard content of any other format is ignored.

@@ -787,7 +787,7 @@ namespace JaldaDor
                 return;
 
 
-            System.Windows.Forms.IDataObject iData = System.Windows.Forms.Clipboard.GetDataObject();
+            System.Windows.Forms.IDataObject iData = System.Windows.Forms.Clipboard.GetDataObject() ?? new System.Windows.Forms.DataObject();
 
             DataSet MyDataSet;
 

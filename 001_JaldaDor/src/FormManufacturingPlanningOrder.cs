@@ -978,7 +978,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject MyDataObject = System.Windows.Forms.Clipboard.GetDataObject();
+            IDataObject MyDataObject = System.Windows.Forms.Clipboard.GetDataObject() ?? new System.Windows.Forms.DataObject();
             DataSet MyDataSet;
 
             // Anything else on the clipboard is ignored, and only the first table of the DataSet

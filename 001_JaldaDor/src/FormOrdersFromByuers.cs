@@ -1305,7 +1305,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject ClipboardData = Clipboard.GetDataObject();
+            IDataObject ClipboardData = Clipboard.GetDataObject() ?? new DataObject();
             DataSet PastedDataSet;
 
             // Only data put on the clipboard as a DataSet is pasted. Anything else is ignored

@@ -913,7 +913,7 @@ namespace JaldaDor
         private void PasteFromClipboard ()
         {
             // If the clipboard holds no DataSet, nothing is pasted.
-            IDataObject iData = Clipboard.GetDataObject();
+            IDataObject iData = Clipboard.GetDataObject() ?? new DataObject();
             DataSet PastedDataSet;
             if (iData.GetDataPresent("System.Data.DataSet"))
                 PastedDataSet = (System.Data.DataSet)(iData.GetData("System.Data.DataSet"));

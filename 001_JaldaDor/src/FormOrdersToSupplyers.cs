@@ -950,7 +950,7 @@ namespace JaldaDor
         {
             // Only a DataSet on the clipboard is accepted. Any other clipboard content is ignored
             // without a message.
-            var dataObject = System.Windows.Forms.Clipboard.GetDataObject();
+            var dataObject = System.Windows.Forms.Clipboard.GetDataObject() ?? new System.Windows.Forms.DataObject();
             DataSet ClipBoardDataSet;
             if (dataObject.GetDataPresent(typeof(System.Data.DataSet)) == true)
             {

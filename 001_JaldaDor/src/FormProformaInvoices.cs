@@ -1112,7 +1112,7 @@ namespace JaldaDor
         private void PasteFromClipboard()
         {
 
-            IDataObject iData = System.Windows.Forms.Clipboard.GetDataObject();
+            IDataObject iData = System.Windows.Forms.Clipboard.GetDataObject() ?? new System.Windows.Forms.DataObject();
             DataSet ResultDataSet;
 
             // Clipboard content that is not a DataSet is ignored without a message.

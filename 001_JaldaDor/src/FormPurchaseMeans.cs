@@ -1027,7 +1027,7 @@ namespace JaldaDor
     #region void PasteFromClipboard()
     private void PasteFromClipboard()
     {
-      IDataObject data = Clipboard.GetDataObject();
+      IDataObject data = Clipboard.GetDataObject() ?? new DataObject();
 
       DataSet PastedDataSet;
 

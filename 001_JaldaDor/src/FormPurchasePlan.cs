@@ -918,7 +918,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject ido = Clipboard.GetDataObject();
+            IDataObject ido = Clipboard.GetDataObject() ?? new DataObject();
             DataSet ds;
             // Any clipboard content other than a DataSet is ignored. Only the first table is
             // pasted.

@@ -883,7 +883,7 @@ namespace JaldaDor
         private void PasteFromClipboard()
         {
             IDataObject ClipboardData;
-            ClipboardData = Clipboard.GetDataObject();
+            ClipboardData = Clipboard.GetDataObject() ?? new DataObject();
             DataSet PastedDataSet;
             // Anything other than a DataSet on the clipboard is ignored silently. Only the first
             // table is pasted.

@@ -990,7 +990,7 @@ namespace JaldaDor
         //--------------------------------------------------
         private void PasteFromClipboard()
         {
-            IDataObject iData = Clipboard.GetDataObject();
+            IDataObject iData = Clipboard.GetDataObject() ?? new DataObject();
 
             DataSet MyDataSet;
             if (iData.GetDataPresent("System.Data.DataSet"))

@@ -1072,7 +1072,7 @@ namespace JaldaDor
         }
         private void PasteFromClipboard()
         {
-            IDataObject iData = Clipboard.GetDataObject();
+            IDataObject iData = Clipboard.GetDataObject() ?? new DataObject();
             DataSet CopyDataSet;
             // Anything else on the clipboard is ignored.
             if (iData.GetDataPresent("System.Data.DataSet"))

@@ -991,7 +991,7 @@ namespace JaldaDor
 
         void PasteFromClipboard()
         {
-            IDataObject iData = Clipboard.GetDataObject();
+            IDataObject iData = Clipboard.GetDataObject() ?? new DataObject();
             DataSet ds1;
 
             if (iData.GetDataPresent("System.Data.DataSet"))

@@ -1400,7 +1400,7 @@ namespace JaldaDor
         private void PasteFromClipboard()
         {
             IDataObject ClipboardData;
-            ClipboardData = Clipboard.GetDataObject();
+            ClipboardData = Clipboard.GetDataObject() ?? new DataObject();
 
             DataSet ClipboardDataSet;
 

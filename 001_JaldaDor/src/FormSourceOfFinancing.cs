@@ -975,7 +975,7 @@ namespace JaldaDor
 
         void PasteFromClipboard()
         {
-            IDataObject ClipboardData = Clipboard.GetDataObject();
+            IDataObject ClipboardData = Clipboard.GetDataObject() ?? new DataObject();
             System.Data.DataSet PasteDataSet;
 
             // The format name is the full type name, which is what Clipboard.SetDataObject uses

@@ -1095,7 +1095,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject clib = Clipboard.GetDataObject();
+            IDataObject clib = Clipboard.GetDataObject() ?? new DataObject();
 
             DataSet Pasteddataset;
             // Only a DataSet, the format CopyToClipboard writes, is accepted. Anything else on the

@@ -1049,7 +1049,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject idata = Clipboard.GetDataObject();
+            IDataObject idata = Clipboard.GetDataObject() ?? new DataObject();
             DataSet PastedData;
 
             if (idata.GetDataPresent("System.Data.DataSet"))

@@ -925,7 +925,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject IDClipboard = Clipboard.GetDataObject();
+            IDataObject IDClipboard = Clipboard.GetDataObject() ?? new DataObject();
             DataSet PastedDataSet;
             
             // Any clipboard content other than a DataSet is ignored without a message.

@@ -906,7 +906,7 @@ namespace JaldaDor
 
         private void PasteFromClipboard()
         {
-            IDataObject iData = Clipboard.GetDataObject();
+            IDataObject iData = Clipboard.GetDataObject() ?? new DataObject();
             DataSet RetrievedDataSet;
             // Only a DataSet on the clipboard is pasted. Any other content is ignored without a
             // message.

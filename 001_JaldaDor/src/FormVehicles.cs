@@ -693,7 +693,7 @@ namespace JaldaDor
         {
             // Clipboard content that is not a DataSet is ignored without a message; only the first
             // table is pasted.
-            IDataObject DataObject = Clipboard.GetDataObject();
+            IDataObject DataObject = Clipboard.GetDataObject() ?? new DataObject();
             DataSet PastedDataSet;
             if (DataObject.GetDataPresent("System.Data.DataSet"))
             {

@@ -860,7 +860,7 @@ namespace JaldaDor
         }
         private void PasteFromClipboard()
         {
-            System.Windows.Forms.IDataObject iData = Clipboard.GetDataObject();
+            System.Windows.Forms.IDataObject iData = Clipboard.GetDataObject() ?? new DataObject();
             System.Data.DataSet dataSet;
             // Clipboard content that is not a DataSet is ignored.
             if (iData.GetDataPresent(typeof(System.Data.DataSet)))

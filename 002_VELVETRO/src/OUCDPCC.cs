@@ -253,7 +253,7 @@ namespace VELVETRO
                 // ignored so the label is still built.
                 string ClipboardTxtRead = Clipboard.GetText(TextDataFormat.UnicodeText);
 
-                IDataObject iData = Clipboard.GetDataObject();
+                IDataObject iData = Clipboard.GetDataObject() ?? new DataObject();
                 if (iData.GetDataPresent("System.Data.DataSet"))
                 {
                     ClipboardDataSet = (System.Data.DataSet)iData.GetData("System.Data.DataSet");

@@ -1308,7 +1308,7 @@ namespace IxsaLor
 
             private void PasteFromClipboard()
             {
-                IDataObject iData = Clipboard.GetDataObject();
+                IDataObject iData = Clipboard.GetDataObject() ?? new DataObject();
                 DataSet PasteDataSet;
                 // Only clipboard content stored as a DataSet is pasted; anything else is ignored.
                 if (iData.GetDataPresent(typeof(DataSet)))

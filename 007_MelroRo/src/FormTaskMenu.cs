@@ -1155,7 +1155,7 @@ namespace MelroRo
             int[] CurrentRows = this.dataTreeGridView1.GetSelectedRowIndexes();
             string OA_TaskMenuID = dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]["OA_TaskMenuID"].ToString();
 
-            IDataObject iData = Clipboard.GetDataObject();
+            IDataObject iData = Clipboard.GetDataObject() ?? new DataObject();
             DataSet ds;
 
             if (iData.GetDataPresent("System.Data.DataSet"))

@@ -132,6 +132,23 @@ namespace Tests
             }
         }
 
+        // With nothing copied, Paste from the grid menu (Banks) and from the main toolbar (Country) adds nothing and
+        // leaves the program running.
+        [Fact]
+        public void PasteWithAnEmptyClipboardAddsNothing()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                SqlCeCommand Count = new SqlCeCommand("SELECT (SELECT COUNT(*) FROM [OA_Banks]) + (SELECT COUNT(*) FROM [OA_Country])", Window.ActiveDatabase.DBCeConnection);
+                object Before = Count.ExecuteScalar();
+                Clipboard.Clear();
+                ((ToolStripMenuItem)MainWindow.Field(MainWindow.Field(Window.Open("FormBanks"), "dataTreeGridView1"), "pasteToolStripMenuItem")).PerformClick();
+                Window.Open("FormCountry");
+                ((ToolStrip)Window.Field("toolStripAction")).Items["toolStripButtonPaste"].PerformClick();
+                Assert.Equal(Before, Count.ExecuteScalar());
+            }
+        }
+
         // Budget entries that a macro opens (IxsaLor's Interface.BudgetEntries) with a period and a budget list the
         // commitments saved under that budget in the period, not another budget's nor those of another day.
         [Fact]
