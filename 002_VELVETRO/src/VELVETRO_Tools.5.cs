@@ -309,6 +309,41 @@ namespace VELVETRO
             SetSetting("Main form", "Menu and tool strip/" + DBNameAndUser, GetFormDockObjects(MainForm, MultipleMDIChild), pDORVOTRO_Interface);
         }
 
+        // Mono fires the first enabled menu item with the key pressed among the menus of the main window and of all its
+        // children, in the order they were made, where .NET takes the main menu with the active child's merged into it, in
+        // place of the main window's menus it replaces (Edit, Tools). So only the active child's menus stay on, and the
+        // replaced ones while no child with a menu is active. A child's item is known by its owner's form, as Mono merges it
+        // later than MdiChildActivate and leaves it owned by the child's strip. Drop-downs are switched, not items, so each
+        // item keeps the on/off its window gives it.
+        public void SwitchMdiChildMenus(Form MainForm, params ToolStripMenuItem[] Replaced)
+        {
+            bool ChildMenu = false;
+            List<MenuStrip> Strips = new List<MenuStrip>() { MainForm.MainMenuStrip };
+            foreach (Form Child in MainForm.MdiChildren)
+                foreach (Control Strip in Child.Controls)
+                    if (Strip is MenuStrip)
+                        Strips.Add((MenuStrip)Strip);
+            foreach (MenuStrip Strip in Strips)
+                foreach (ToolStripItem Item in Strip.Items)
+                {
+                    Form Owner = Item.Owner.FindForm();
+                    SwitchDropDowns(Item, Owner == MainForm || Owner == MainForm.ActiveMdiChild);
+                    ChildMenu |= Owner != MainForm && Owner == MainForm.ActiveMdiChild;
+                }
+            foreach (ToolStripMenuItem Item in Replaced)
+                SwitchDropDowns(Item, !ChildMenu);
+        }
+
+        private void SwitchDropDowns(ToolStripItem Item, bool Enabled)
+        {
+            ToolStripMenuItem MenuItem = Item as ToolStripMenuItem;
+            if (MenuItem == null || !MenuItem.HasDropDownItems)
+                return;
+            MenuItem.DropDown.Enabled = Enabled;
+            foreach (ToolStripItem Inner in MenuItem.DropDownItems)
+                SwitchDropDowns(Inner, Enabled);
+        }
+
         /// <summary>
         /// Builds a MenuAndTool root element. It holds a MenuStrip element with X and Y, a
         /// MultipleMDIChild element with Enable, and a Tools element. Tools holds one ToolStrip

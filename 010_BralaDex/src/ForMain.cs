@@ -809,6 +809,7 @@ namespace BralaDex
             foreach (ToolStrip Strip in new ToolStrip[] { toolStripAction, toolStripTools, toolStripMiscellaneous })
                 foreach (ToolStripItem Item in Strip.Items)
                     typeof(ToolStripItem).GetProperty("Parent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Item, Strip, null);
+            MyVELVETRO_Tools.SwitchMdiChildMenus(this, editToolStripMenuItem, toolsToolStripMenuItem);
         }
 
         private void ForMain_FormClosing(object sender, FormClosingEventArgs e)

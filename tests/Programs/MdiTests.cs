@@ -81,5 +81,40 @@ namespace Tests
                 }
             }
         }
-    }
+    
+
+        // Banks, then Currencies: the keys of Currencies' grid act on Currencies, not on the list opened first (Mono fires the
+        // first enabled menu item with the key of any window), and once both close Ctrl+F opens the task panel's Find again.
+        [Fact]
+        public void TheKeysOfTheActiveListActOnIt()
+        {
+            foreach (string Program in new[] { "JaldaDor.exe", "BralaDex.exe" })
+            {
+                typeof(GalmeBex.HASP_Tools).GetProperty("LicenseType").SetValue(null, GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency);
+                using (MainWindow Window = new MainWindow(Program))
+                {
+                    Form Banks = Window.Open("FormBanks");
+                    Form Currencies = Window.Open("FormCurrencies");
+                    Control Grid = (Control)MainWindow.Field(Currencies, "dataTreeGridView1");
+                    Window.Messages.Clear();
+                    foreach (Keys Key in new[] { Keys.Insert, Keys.F2 })
+                        Press(Grid, Key);
+                    Assert.All(Window.Messages, Message => Assert.StartsWith("FormCurrenciesUpdate", Message));
+                    Assert.Equal(2, Window.Messages.Count);
+                    Currencies.Close();
+                    Banks.Close();
+                    Application.DoEvents();
+                    Press((Control)Window.Field("dataTreeGridViewTasks"), Keys.Control | Keys.F);
+                    Assert.Contains(Application.OpenForms.Cast<Form>(), Open => Open.Name == "FormFind");
+                }
+            }
+        }
+
+        static void Press(Control Control, Keys Key)
+        {
+            Message Down = Message.Create(Control.Handle, 0x100, (System.IntPtr)(Key & Keys.KeyCode), System.IntPtr.Zero);
+            typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Control, new object[] { Down, Key });
+            Application.DoEvents();
+        }
+}
 }
