@@ -245,6 +245,7 @@ namespace VELVETRO
             DPCCRichText.ReadOnly = false;
             DPCCRichText.Clear();
 
+            ClipboardDataSet = null;
             try
             {
                 // The clipboard's text and any DataSet are saved here because every icon below is

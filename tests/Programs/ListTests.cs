@@ -149,6 +149,24 @@ namespace Tests
             }
         }
 
+        // With nothing copied, the period control of Transactions (which pastes its icons through the clipboard and puts it back)
+        // leaves no empty DataSet there: Currencies (under a multi-currency licence) adds nothing on the toolbar's Paste.
+        [Fact]
+        public void PasteAfterTheTransactionsPeriodControlWithAnEmptyClipboardAddsNothing()
+        {
+            typeof(GalmeBex.HASP_Tools).GetProperty("LicenseType").SetValue(null, GalmeBex.LicenseTypeENUM.LicenseTypeENUM_MultyCurrency);
+            using (MainWindow Window = new MainWindow())
+            {
+                SqlCeCommand Count = new SqlCeCommand("SELECT COUNT(*) FROM [OA_Currencies]", Window.ActiveDatabase.DBCeConnection);
+                object Before = Count.ExecuteScalar();
+                Clipboard.Clear();
+                Window.Open("FormTransactions");
+                Window.Open("FormCurrencies");
+                ((ToolStrip)Window.Field("toolStripAction")).Items["toolStripButtonPaste"].PerformClick();
+                Assert.Equal(Before, Count.ExecuteScalar());
+            }
+        }
+
         // Budget entries that a macro opens (IxsaLor's Interface.BudgetEntries) with a period and a budget list the
         // commitments saved under that budget in the period, not another budget's nor those of another day.
         [Fact]
