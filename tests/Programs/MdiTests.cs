@@ -81,7 +81,6 @@ namespace Tests
                 }
             }
         }
-    
 
         // Banks, then Currencies: the keys of Currencies' grid act on Currencies, not on the list opened first (Mono fires the
         // first enabled menu item with the key of any window), and once both close Ctrl+F opens the task panel's Find again.
@@ -116,5 +115,5 @@ namespace Tests
             typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Control, new object[] { Down, Key });
             Application.DoEvents();
         }
-}
+    }
 }
