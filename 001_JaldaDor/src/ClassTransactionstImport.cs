@@ -202,8 +202,8 @@ namespace JaldaDor
             ColumnNamesForImport[1] += "," + MyVELVETRO_Tools.ChangeEquivalentColumndName("Rate", MyORIS_Interface, Currencies, 0)
                 + "," + MyVELVETRO_Tools.ChangeEquivalentColumndName("Rate2", MyORIS_Interface, Currencies, 1)
                 + "," + MyVELVETRO_Tools.ChangeEquivalentColumndName("Debit equivalent", MyORIS_Interface, Currencies, 0)
-                + "," + MyVELVETRO_Tools.ChangeEquivalentColumndName("Credit equivalent", MyORIS_Interface, Currencies, 1)
-                + "," + MyVELVETRO_Tools.ChangeEquivalentColumndName("Debit equivalent2", MyORIS_Interface, Currencies, 0)
+                + "," + MyVELVETRO_Tools.ChangeEquivalentColumndName("Credit equivalent", MyORIS_Interface, Currencies, 0)
+                + "," + MyVELVETRO_Tools.ChangeEquivalentColumndName("Debit equivalent2", MyORIS_Interface, Currencies, 1)
                 + "," + MyVELVETRO_Tools.ChangeEquivalentColumndName("Credit equivalent2", MyORIS_Interface, Currencies, 1);
 
         }
@@ -589,9 +589,10 @@ namespace JaldaDor
                 if (IsImport)
                 {
                     ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"] + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
-                    row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                    row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                    row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorsCount() - 1);
+                    row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorsCount() - 1);
                     ActiveDatabase.ErrorDataTable.Rows.Clear();
+                    return false;
 
                 }
             }
