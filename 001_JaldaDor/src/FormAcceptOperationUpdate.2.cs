@@ -351,7 +351,7 @@ namespace JaldaDor
 
             // Enter saves through the same path as the OK button, including all its checks, but
             // only while focus is on a form control.
-            if (e.KeyCode == Keys.Return && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
+            if (e.KeyCode == Keys.Return && buttonOK.Enabled && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                 buttonOK_Click(null, null);
 
             if (e.Alt)
