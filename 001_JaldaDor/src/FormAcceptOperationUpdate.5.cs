@@ -444,7 +444,7 @@ namespace JaldaDor
 								if( this.MyFixedAsset.AddNew( this.ActiveDatabase) ) {
 									this.MyFixedAsset.Code = Supplier_item_code;
 									this.MyFixedAsset.Name = Supplier_item_name;
-									this.MyItem.VATType = (OA_BusinessObject.VATTypeItemENUM)Supplier_item_VAT_type;
+									this.MyFixedAsset.VATType = (OA_BusinessObject.VATTypeItemENUM)Supplier_item_VAT_type;
 									//Check for stock unit
 									if( !this.MyStockUnit.Get( Supplier_item_unit, this.ActiveDatabase, true ) ) {
 										this.ActiveDatabase.ErrorClear();
@@ -476,7 +476,7 @@ namespace JaldaDor
 								if( this.MyService.AddNew( this.ActiveDatabase) ) {
 									this.MyService.Code = Supplier_item_code;
 									this.MyService.Name = Supplier_item_name;
-									this.MyItem.VATType = (OA_BusinessObject.VATTypeItemENUM)Supplier_item_VAT_type;
+									this.MyService.VATType = (OA_BusinessObject.VATTypeItemENUM)Supplier_item_VAT_type;
 									//Check for stock unit
 									if( !this.MyStockUnit.Get( Supplier_item_unit, this.ActiveDatabase, true ) ) {
 										this.ActiveDatabase.ErrorClear();
