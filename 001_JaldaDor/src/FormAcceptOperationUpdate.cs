@@ -380,7 +380,7 @@ namespace JaldaDor
             }
             // Saved per-database defaults apply only to a brand-new operation built by this form,
             // never to an edit, a copy shown with an external object, or an external object.
-            if (UpdateAction == 0 && !BOAcceptOperationIsExternal)
+            if (UpdateAction == 0 && !BOAcceptOperationIsExternal && ID <= 0)
             {
                 string pPayedVATAccount = MyVELVETRO_Tools.GetSetting("AcceptOperation", "PayedVATAccount/" + ActiveDatabase.DatabaseName, "", MyDORVOTRO_Interface, false);
                 // An empty saved setting means "no default", so the value the business object
