@@ -1294,7 +1294,7 @@ namespace JaldaDor
             // Row 0 is the start balance row and has no transaction, so the log opens with ID 0
             // for it.
             if (e.RowIndex > 0)
-                IDValue = int.Parse(dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_TransactionsID"].ToString());
+                IDValue = MyORIS_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_TransactionsID"].ToString());
             FormRecordLog MyFormRecordLog2 = new FormRecordLog(MyORIS_Interface, ActiveDatabase, "MelroRo", "OA_Transactions", IDValue, false, "");
             MyFormRecordLog2.Owner = MyVELVETRO_Tools.GetParentForm(this);
             MyFormRecordLog2.Show();
