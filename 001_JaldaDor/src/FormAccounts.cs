@@ -541,7 +541,7 @@ namespace JaldaDor
             {
                 selID = int.Parse(this.dataTreeGridView1.SourceDataTable.Rows[this.dataTreeGridView1.CurrentRowIndex][MyAccount.IDFieldName].ToString());
             }
-            if (pColumnIndex > 0)
+            if (pColumnIndex >= 0 && this.dataTreeGridView1.CurrentRowIndex >= 0)
             {
                 pParendID = int.Parse(this.dataTreeGridView1.SourceDataTable.Rows[this.dataTreeGridView1.CurrentRowIndex]["ParentID"].ToString());
             }
@@ -906,6 +906,7 @@ namespace JaldaDor
                 if (!DataSaveSuccesfully)
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                    return;
                 }
                 //Покажи резултат
                 DataTable ImportResultsDataTable = ImportObject.GetDataTable(ActiveDatabase, 0,
