@@ -434,7 +434,7 @@ namespace JaldaDor
             if (e.FillComboListValueNeeded)
             {
                 e.ComboList.Clear();
-                if (!MyParentAccount.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " " + MyAccount.IDFieldName + "<>" + MyAccount.ID + "  AND [OA_ItemsID] IS NULL AND UPPER([Account]) LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(oucComboButton1.textBox1.Text.ToUpper()) + "%' ESCAPE '╚' OR UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButton1.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'", "[Account]"))
+                if (!MyParentAccount.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, " " + MyAccount.IDFieldName + "<>" + MyAccount.ID + "  AND [OA_ItemsID] IS NULL AND (UPPER([Account]) LIKE N'" + MyORIS_Tools.CorrectForTSQLLike(oucComboButton1.textBox1.Text.ToUpper()) + "%' ESCAPE '╚' OR UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButton1.textBox1.Text.ToUpper()) + "%' ESCAPE '╚')", "[Account]"))
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
                     return;
