@@ -682,8 +682,8 @@ namespace JaldaDor
 
             Cursor.Current = Cursors.Default;
 
-            // A parse failure returns before any grid sync. A row-level failure shows the error
-            // but still goes on to sync whatever rows were saved.
+            // A parse failure or a failed column check returns before any grid sync. A row-level
+            // failure still goes on to sync whatever rows were saved.
             if (!Result)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, -1, "Import error!", Import.ErrorDescription, MyORIS_Tools.ErrorCommand, 0, "ImportData", "", "Import", "VELVETRO");
@@ -692,6 +692,7 @@ namespace JaldaDor
             else if (!Result2)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             // The saved records are reloaded from the database by the IDs written into the result
@@ -1045,6 +1046,7 @@ namespace JaldaDor
 
             int CurrentColIndex = dataTreeGridView1.CurrentColumnIndex;
             int CurrentRowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
 
             FistrQuesTionInPaste = true;
 
@@ -1056,6 +1058,8 @@ namespace JaldaDor
                 // accumulate until the single ShowErrorMessage at the end.
                 MyORIS_Interface.Progress(ProgressStep);                //Progress step
                 ProgressStep++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 if (!DetectCodeAndParent(row, true, MyObject))
                 {
@@ -1086,6 +1090,9 @@ namespace JaldaDor
 
             MyORIS_Interface.ProgressFinish();                          //End progress bar
 
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
         }
 
@@ -1105,13 +1112,13 @@ namespace JaldaDor
             ImportObject.ReceiverID = 0;        //reset from import file
             ImportObject.ReceiverBankID = 0;    //the  ReceiverBank field have string value, and is not a comboBox
 
-            if (MyVELVETRO_Tools.IsColumnExists(PastedDataTable, "Transaction date"))
+            if (MyVELVETRO_Tools.IsColumnExists(PastedDataTable, "Document date"))
             {
                 try
                 {
                     // An unparsable date is ignored and leaves DocumentDate unchanged rather than
                     // failing the row.
-                    ImportObject.DocumentDate = MyORIS_Tools.GetDateTimeValue((DateTime.Parse(row["Transaction date"].ToString())), true);
+                    ImportObject.DocumentDate = MyORIS_Tools.GetDateTimeValue((DateTime.Parse(row["Document date"].ToString())), true);
                 }
                 catch { }
             }
@@ -1235,9 +1242,8 @@ namespace JaldaDor
                 ImportObject.OA_AgreementsID = MyORIS_Tools.GetIntValue(row["OA_AgreementsID"].ToString());
             }
 
-            // Unlike the other fields, "Has entries" is read without IsColumnExists. Every
-            // imported or pasted table must contain this column, or the DataRow indexer throws.
-            bool HasEntries = MyORIS_Tools.GetBooleanValue(row["Has entries"].ToString());
+            // A missing "Has entries" column counts as false.
+            bool HasEntries = MyVELVETRO_Tools.IsColumnExists(PastedDataTable, "Has entries") && MyORIS_Tools.GetBooleanValue(row["Has entries"].ToString());
 
             // Errors from the field conversions above stop the row before any entries are created
             // or cleared.
@@ -1270,11 +1276,7 @@ namespace JaldaDor
             }
             else
             {
-                if (ImportObject.ReflectInformationInEntries)
-                {
-                    CreateEntriesInCasePaste = true;
-                }
-                else
+                if (!ImportObject.ReflectInformationInEntries)
                 {
                     // A row with ReflectInformationInEntries does not consume the question. The
                     // first row without it asks, and the answer then applies to every later row.
@@ -1290,8 +1292,6 @@ namespace JaldaDor
                             FormManagerialEntryQuestion MyForm = new FormManagerialEntryQuestion("FormBankTransferForeignUpdate", ActiveDatabase, MyORIS_Interface, false);
                             Result = MyForm.ShowDialog();
                             // Any result other than OK leaves CreateEntriesInCasePaste unchanged.
-                            // In that case entries are created only if an earlier row already set
-                            // the flag.
                             if (Result == DialogResult.OK)
                             {
                                 CreateEntriesInCasePaste = true;
@@ -1304,7 +1304,7 @@ namespace JaldaDor
                     }
                     FistrQuesTionInPaste = false;
                 }
-                if (CreateEntriesInCasePaste)
+                if (ImportObject.ReflectInformationInEntries || CreateEntriesInCasePaste)
                 {
                     ImportObject.CreateTransactionEntries();
                 }
