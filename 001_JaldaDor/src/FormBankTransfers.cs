@@ -700,10 +700,12 @@ namespace JaldaDor
                 return;
             }
 
-            // Row-level failures are reported, but the rows that did save are still reloaded
-            // below.
+            // A failed column check is reported and stops the import.
             if (!bListImportResult)
+            {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
+            }
 
             //Now refresh only imported ids
             DataTable FormDatatable = ImportObject.GetDataTable(ActiveDatabase, 0,
@@ -1045,6 +1047,7 @@ namespace JaldaDor
             // This is the row count before pasting, which is the index of the first pasted row.
             // With 40 rows shown, the cursor lands on row 40 afterwards.
             int SourceRowId = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
 
             FistrQuesTionInPaste = true;
 
@@ -1052,6 +1055,8 @@ namespace JaldaDor
             {
                 MyDORVOTRO_Interface.Progress(i);
                 i++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 // Pasted rows are always inserted as new records, even though they carry the ID
                 // they were copied with.
@@ -1081,6 +1086,9 @@ namespace JaldaDor
 
             MyDORVOTRO_Interface.ProgressFinish();
 
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
 
@@ -1108,13 +1116,13 @@ namespace JaldaDor
             ImportObject.ReceiverBankID = 0;
 
             //Transaction date
-            if (MyVELVETRO_Tools.IsColumnExists(PastedDataTable, "Transaction date"))
+            if (MyVELVETRO_Tools.IsColumnExists(PastedDataTable, "Document date"))
             {
-                // An unparseable date is ignored and leaves the transaction date unchanged, so the
+                // An unparseable date is ignored and leaves the document date unchanged, so the
                 // row is not failed for it.
                 try
                 {
-                    ImportObject.BOTransaction.TransactionDate = MyDORVOTRO_Tools.GetDateTimeValue(DateTime.Parse(row["Transaction date"].ToString()), true);
+                    ImportObject.DocumentDate = MyDORVOTRO_Tools.GetDateTimeValue(DateTime.Parse(row["Document date"].ToString()), true);
                 }
                 catch { }
             }
@@ -1226,13 +1234,10 @@ namespace JaldaDor
             }
             else
             {
-                // The entry flag is sticky for the whole paste. Once one record has
-                // ReflectInformationInEntries set, or the user confirms the question, every later
-                // pasted row also gets entries. The flag is reset only after the loop, at the end
-                // of ListPasteData.
-                if (ImportObject.ReflectInformationInEntries == true)
-                    CreateEntriesInCasePaste = true;
-                else
+                // A record with ReflectInformationInEntries set gets entries. Once the user
+                // confirms the question, every later pasted row also gets entries. The flag is
+                // reset only after the loop, at the end of ListPasteData.
+                if (ImportObject.ReflectInformationInEntries != true)
                 {
                 
                     // The entries question is asked at most once per paste. FistrQuesTionInPaste
@@ -1266,7 +1271,7 @@ namespace JaldaDor
                     FistrQuesTionInPaste = false;
                 }
                 
-                if (CreateEntriesInCasePaste)
+                if (ImportObject.ReflectInformationInEntries == true || CreateEntriesInCasePaste)
                     ImportObject.CreateTransactionEntries();
             }
 
