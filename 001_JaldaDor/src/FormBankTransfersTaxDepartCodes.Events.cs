@@ -356,7 +356,7 @@ namespace JaldaDor
 
             // Values are trimmed. In update mode they overwrite the loaded Code and Name.
             ImportObject.Code = row["Code"].ToString().Trim();
-            ImportObject.Name = row["Name"].ToString().Trim();
+            if (MyVELVETRO_Tools.IsColumnExists(row.Table, "Name")) ImportObject.Name = row["Name"].ToString().Trim();
 
             // Any pending error in ActiveDatabase fails the row, which is why ListImportData
             // clears the errors after each failure.
