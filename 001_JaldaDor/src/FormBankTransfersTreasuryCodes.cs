@@ -628,7 +628,10 @@ namespace JaldaDor
       }
 
       if (!ListImportDataB)
+      {
         MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+        return;
+      }
 
       // Looks up the imported records by ID, using the ID and OA_ImportSucceeded columns of the
       // import table, to refresh the grid with database values.
@@ -754,9 +757,11 @@ namespace JaldaDor
       }
 
       if ((!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Code"))
+          || (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Name"))
+          || (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Back taxation"))
           )
       {
-        ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Code</T>]", ""
+        ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Code</T>], [<T>Name</T>], [<T>Back taxation</T>]", ""
                                  , OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
          return false;
       }
@@ -843,7 +848,7 @@ namespace JaldaDor
 	      return;
 	    }
 
-	    OA_BusinessObject.BankTransfersTaxDepartCodes ForSyncronization = new OA_BusinessObject.BankTransfersTaxDepartCodes();
+	    OA_BusinessObject.BankTransferTreasuryCodes ForSyncronization = new OA_BusinessObject.BankTransferTreasuryCodes();
 
       System.Data.DataTable TMPDataTable = new System.Data.DataTable();
 
