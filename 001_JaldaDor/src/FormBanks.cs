@@ -860,11 +860,14 @@ namespace JaldaDor
             // Before the loop this is the row count, which is the index the first pasted row will
             // take. With 10 rows already shown, the cursor lands on row 10.
             int CurentRowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
 
             foreach (DataRow row in PastedDataTable.Rows)
             {
                 MyDORVOTRO_Interface.Progress(i);
                 i++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 if (!DetectCodeAndParent(row, true, ImportObj))
                     continue;
                 if (!fillPropertiesFromImportRow(PastedDataTable, row, ImportObj)) continue;
@@ -880,6 +883,9 @@ namespace JaldaDor
             dataTreeGridView1.RefreshStatistics();
             dataTreeGridView1.SetCurrentCell(CurentColumnIndex, CurentRowIndex);
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
 
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
