@@ -525,6 +525,7 @@ namespace JaldaDor
                 if (If_ImportSuccess == false)
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                    return;
                 }
             }
             //condition for selection successful marked imported rows
@@ -807,10 +808,13 @@ namespace JaldaDor
             int selectedColumnIndex = dataTreeGridView1.CurrentColumnIndex;
             int previousLastRowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
 
+            System.Data.DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (System.Data.DataRow row in PastedDataTable.Rows)
             {
                 MyORIS_Interface.Progress(IterrationNumber);
                 IterrationNumber += 1;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 if (DetectCodeAndParent(row, true, PasteObject) &&
                     fillPropertiesFromImportRow(PastedDataTable, row, PasteObject) &&
                     PasteObject.Update())
@@ -823,6 +827,9 @@ namespace JaldaDor
             }
             dataTreeGridView1.SetCurrentCell(selectedColumnIndex, previousLastRowIndex);
             MyORIS_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
             return;
         }
