@@ -789,6 +789,8 @@ namespace JaldaDor
             if (pAgreementID == 0)
             {
                 ClearAgreementFields();
+                FillComboText();
+                return;
             }
 
             MyAgreement.Get(pAgreementID, ActiveDatabase);
