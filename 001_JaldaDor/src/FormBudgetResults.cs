@@ -308,7 +308,7 @@ dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase, FieldDescription, MyB
             {
                 dataTreeGridView1.treeGridView1.ClearSelection();
                 string[] IDs = SelectedIDs.Split(new char[] {','});
-                dataTreeGridView1.CurrentRowIndex = MyORIS_Tools.GetIntValue(IDs[0]);
+                dataTreeGridView1.CurrentRowIndex = dataTreeGridView1.FindInTreeGridView(MyBudgetResults.IDFieldName, IDs[0], 0, false, false);
 
                 int k = 0;
                 int j;
