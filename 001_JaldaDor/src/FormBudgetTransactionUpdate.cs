@@ -754,6 +754,7 @@ namespace JaldaDor
             // The document date follows the transaction date. The numbers are then read back from
             // the object.
             MyBudgetTransaction.DocumentDate = dateTimePickerTransactionDate.Value;
+            dateTimePickerDocumentDate.Value = dateTimePickerTransactionDate.Value;
             textBoxDocumentNumber.Value = MyBudgetTransaction.DocumentNumber;
             textBoxTransactionDocumentNumber.Text = MyBudgetTransaction.TransactionDocumentNumber;
 
