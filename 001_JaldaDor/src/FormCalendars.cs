@@ -598,6 +598,7 @@ namespace JaldaDor
             if (!ListImportSuccedeed)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
+                return;
             }
             DataTable ImportedResultDataTable = Calendar.GetDataTable(ActiveDatabase, 0, Calendar.IDFieldName + " IN(" + MyVELVETRO_Tools.ConcatenateIDs(ImportedData.Tables[0], Calendar.IDFieldName, "OA_ImportSucceeded", "0") + ")", "", 0);
             if (MyVELVETRO_Tools.SynchronizeGridWithImportedDatatable(ImportedResultDataTable, ref dataTreeGridView1, Calendar.IDFieldName))
@@ -631,7 +632,7 @@ namespace JaldaDor
                 {
                     if(bool.TryParse(row[2+j].ToString(), out boolDay) && boolDay) weekDays = weekDays | (WeekDays)pow2;
                     pow2 = pow2 * 2;
-                    pow2 = j == 7 ? 1 : pow2;
+                    pow2 = j == 6 ? 1 : pow2;
                 }
                 // A row with no day ticked is stored as the working days Monday to Friday, not as none.
                 if (weekDays == 0) weekDays = WeekDays.Monday | WeekDays.Tuesday | WeekDays.Wednesday | WeekDays.Thursday | WeekDays.Friday;
@@ -651,6 +652,7 @@ namespace JaldaDor
 
         private bool ListImportData(OA_BusinessObject.DataBase pActiveDatabase, DataSet ImportedDataSet, bool InsertImportedRecords)
         {
+            if (ColumnNamesForImport.Length != ImportedDataSet.Tables.Count) return CheckImportDataSetColumns(ImportedDataSet, InsertImportedRecords);
             MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[0], MyORIS_Interface, this.GetType().Namespace, ImportedDataSet.Tables[0]);
             MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyORIS_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
             MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[2], MyORIS_Interface, this.GetType().Namespace, ImportedDataSet.Tables[2]);
@@ -866,10 +868,13 @@ namespace JaldaDor
             // pasted row. For example, 12 rows before pasting puts the cursor on index 12.
             int RelativeToOwner_RowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
             DataRow PasteDataRow;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataSet.Tables[0].Rows)
             {
                 MyORIS_Interface.Progress(i);
                 i++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 // Pasting always inserts new records, even when the clipboard rows carry existing
                 // IDs, so a paste duplicates the copied calendars.
                 if (AddChangeItem(out CalendarsItem, true, row)
@@ -884,6 +889,9 @@ namespace JaldaDor
             }
             dataTreeGridView1.SetCurrentCell(RelativeToOwner_ColIndex, RelativeToOwner_RowIndex);
             MyORIS_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "");
 
         }
