@@ -170,7 +170,7 @@ namespace JaldaDor
             // 
             // dateTimePickerTransactionDate
             // 
-            this.dateTimePickerTransactionDate.CustomFormat = "dd/MM/yyyy HH:MM:ss";
+            this.dateTimePickerTransactionDate.CustomFormat = "dd/MM/yyyy HH:mm:ss";
             this.dateTimePickerTransactionDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.dateTimePickerTransactionDate.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.dateTimePickerTransactionDate.Location = new System.Drawing.Point(155, 18);
