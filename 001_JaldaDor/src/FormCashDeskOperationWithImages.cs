@@ -1213,7 +1213,7 @@ namespace JaldaDor
 
             if (this.ItemGroups.Rows.Count > 0)
             {
-                this.oucImagesList1.DrawImages(1);
+                this.oucImagesList2.DrawImages(1);
             }
 
         }
