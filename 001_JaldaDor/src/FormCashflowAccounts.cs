@@ -663,12 +663,11 @@ namespace JaldaDor
                             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, -1, "Import error!", MyImportData.ErrorDescription, MyORIS_Tools.ErrorCommand, 0, "ImportData", "", "Import", "VELVETRO");
                             return;
                         }
-                        // Row failures show the collected errors, but the grid is still
-                        // synchronised and the report is still shown for the rows that did
-                        // succeed.
+                        // A missing column shows its error and stops before the grid is touched.
                         if (ImportSucceeded1 == false)
                         {
                             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                            return;
                         }
             
                         // Only the records whose IDs came out of the import are reloaded, rather
@@ -803,6 +802,15 @@ namespace JaldaDor
                         if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName) == false)
                         {
                             ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ErrorType_Error,
+                                System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location),
+                                this.GetType().Name,
+                                "CheckImportDataTableColumns", "JaldaDor");
+                            return false;
+                        }
+
+                        if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Not money account") == false)
+                        {
+                            ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Not money account</T>]", "", ErrorTypeENUM.ErrorType_Error,
                                 System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                 this.GetType().Name,
                                 "CheckImportDataTableColumns", "JaldaDor");
