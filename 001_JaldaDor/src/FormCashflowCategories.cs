@@ -528,7 +528,7 @@ namespace JaldaDor
                 // throws if the cell is not an integer. For insert, currentID stays 0.
                 currentID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyCashflowCategories.IDFieldName].ToString());
             }
-            if (currentGridViewColIndex > 0)
+            if (currentGridViewColIndex >= 0 && dataTreeGridView1.CurrentRowIndex >= 0)
             {
                 currentParentID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]["ParentID"].ToString());
             }
@@ -769,11 +769,12 @@ namespace JaldaDor
                     MyImportData.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, 0, "ImportData", "", "Import", "VELVETRO");
                 return;
             }
-            // Row errors are shown, but the handler goes on to sync the rows that did import.
+            // A missing column shows its error and stops before the grid is touched.
             if (IsClearSucceeded == false)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase,
                     System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             //4 Get SQL records from grid if there is	
