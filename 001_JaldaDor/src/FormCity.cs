@@ -575,8 +575,8 @@ namespace JaldaDor
             bool BackTrSuccesed = true;
             bool ImportSuccesed = true;
             // Two flags are kept. If the file cannot be read, the handler stops with the reader's
-            // message. If only some rows fail, their errors are shown and the grid is still
-            // brought up to date with the rows that were stored.
+            // message, and a missing column with its error. Otherwise the grid is brought up to
+            // date with the rows that were stored.
             BackTrSuccesed = MyImportData.ImportDataTable(MyORIS_Interface, ref ImportedResultsDataTable, dataTreeGridView1.ImportType, dataTreeGridView1.ImportFilePathAndName, "", true);
             if (BackTrSuccesed == true)
             {
@@ -593,6 +593,7 @@ namespace JaldaDor
             else if (ImportSuccesed == false)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
             // Only the imported records are fetched, through an IN list of IDs taken from the
             // result table, instead of reloading the whole list.
@@ -939,10 +940,13 @@ namespace JaldaDor
             // Row is the count before pasting, which is the index of the first pasted row: with 20
             // rows loaded, the cursor goes to row 20.
             int Row = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow cRow in PastedDataTable.Rows)
             {
                 MyORIS_Interface.Progress(row_counter);
                 row_counter++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 if (DetectCodeAndParent(cRow, true
                     , tmpObject
@@ -963,6 +967,9 @@ namespace JaldaDor
             }
             dataTreeGridView1.SetCurrentCell(Col, Row);
             MyORIS_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             // Failed rows are not reported one by one; their queued errors are shown together
             // here.
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
