@@ -780,6 +780,7 @@ namespace JaldaDor
             if (!ResultIsImported)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             // The saved records are read back by the IDs that ConcatenateIDs collects from the
@@ -1010,10 +1011,13 @@ namespace JaldaDor
             // The cursor goes to the index equal to the row count before pasting. With 10 rows
             // already present, that is row 10.
             int CurentRowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataTable.Rows)
             {
                 MyORIS_Interface.Progress(Progresscounter);
                 Progresscounter++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 if (DetectCodeAndParent(row, true, PasteObject)
                  && fillPropertiesFromImportRow(PastedDataTable, row, PasteObject)
                  && PasteObject.Update())
@@ -1029,6 +1033,9 @@ namespace JaldaDor
 
             dataTreeGridView1.SetCurrentCell(CurentColumnindex, CurentRowIndex);
             MyORIS_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
         }
 
