@@ -439,10 +439,9 @@ namespace JaldaDor
 
             if (pUpdateAction > 0)
                 ID_ForUpdating_InSourceRow = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyCostCentre.IDFieldName].ToString());
-            // When the cursor is past the first column, the new or edited record takes the current
-            // row's ParentID, so an add becomes a sibling. In the first column, or with no column,
-            // the parent stays 0.
-            if (colIndex > 0)
+            // With a current row, the new or edited record takes the current row's ParentID, so an
+            // add becomes a sibling. With no current row, the parent stays 0.
+            if (colIndex >= 0 && dataTreeGridView1.CurrentRowIndex >= 0)
                 Parent_ID_ForUpdating = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]["ParentID"].ToString());
             // Add child runs after the sibling rule so it wins. The current row itself becomes the
             // parent.
@@ -604,7 +603,10 @@ namespace JaldaDor
                 return;
             }
             if (!ImportResult)
+            {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                return;
+            }
 
             DataTable dt = ImportedObject.GetDataTable(this.ActiveDatabase, 0, ImportedObject.IDFieldName + " IN(" +
                     MyVELVETRO_Tools.ConcatenateIDs(DataTable, ImportedObject.IDFieldName, "OA_ImportSucceeded", "0", ",") + ")", "", 0);
@@ -953,12 +955,15 @@ namespace JaldaDor
                 int AfterPasteRowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
 
             DataRow newRow;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
 
             foreach (DataRow mRow in PastedDataTable.Rows)
             {
                 //Every progress have to be handled!!!
                 MyDORVOTRO_Interface.Progress(Poss);
                 Poss++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 if (DetectCodeAndParent(mRow, true, ImportObject) && fillPropertiesFromImportRow(PastedDataTable, mRow, ImportObject) && ImportObject.Update())
                 {         
@@ -973,6 +978,9 @@ namespace JaldaDor
             //Call SetCurrentCell as soon as possible - first paste that is not block paste spot the cell without current point - it shall be on first column from begin of the paste
             dataTreeGridView1.SetCurrentCell(ActiveColIndex, AfterPasteRowIndex);
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
         private bool fillPropertiesFromImportRow(DataTable PastedDataTable, DataRow row, CostCentre ImportObject)
