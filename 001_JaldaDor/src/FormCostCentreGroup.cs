@@ -638,6 +638,7 @@ namespace JaldaDor
    if (ImportOperationResult == false)
    {
     MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+    return;
    }
 
    // Re-reads the imported records from the database to bring the grid up to date.
@@ -1054,6 +1055,7 @@ namespace JaldaDor
    // The row count before pasting is the index of the first pasted row. With 12 rows already
    // loaded the cursor goes to index 12.
    int RowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
+   DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
 
    foreach (DataRow row in PastedDataTable.Rows)
    {
@@ -1061,6 +1063,8 @@ namespace JaldaDor
     MyDORVOTRO_Interface.Progress(Iterator);
     Iterator++;
     //*** End - Show progress ***
+    PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+    ActiveDatabase.ErrorDataTable.Rows.Clear();
 
     if (DetectCodeAndParent(row, true, ImportObject) && fillPropertiesFromImportRow(PastedDataTable, row, ImportObject) && ImportObject.Update() == true)
     {
@@ -1076,6 +1080,9 @@ namespace JaldaDor
    dataTreeGridView1.SetCurrentCell(GridID, RowIndex);
 
    MyDORVOTRO_Interface.ProgressFinish();
+   PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+   ActiveDatabase.ErrorDataTable.Rows.Clear();
+   ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
   }
 
