@@ -837,9 +837,8 @@ namespace JaldaDor
 
             Cursor.Current = System.Windows.Forms.Cursors.Default;
 
-            // A failure to read the file is reported and stops the handler. A failure while
-            // writing rows is only shown, and the grid is still synchronised with whatever did get
-            // saved.
+            // A failure to read the file, or a missing column, is reported and stops the handler.
+            // Otherwise the grid is synchronised with whatever did get saved.
             if (OKResult == false)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, -1, "Import error!", RM.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, 0, "ImportData", "", "Import", "VELVETRO");
@@ -848,7 +847,10 @@ namespace JaldaDor
 
 
             if (ListImportResult == false)
+            {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
+            }
 
             // Reloads the imported records from the database by ID, using the IDs collected from
             // the results table with its OA_ImportSucceeded column, so the grid receives full view
@@ -1266,10 +1268,13 @@ namespace JaldaDor
 
             DataRow newRow;
 
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow item in PastedDataTable.Rows)
             {
                 MyDORVOTRO_Interface.Progress(CurrentProgress);
                 CurrentProgress += 1;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 if (DetectCodeAndParent(item, true, ImportObject))
                 {
@@ -1292,6 +1297,9 @@ namespace JaldaDor
 
             MyDORVOTRO_Interface.ProgressFinish();
 
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
 
