@@ -158,6 +158,7 @@ namespace JaldaDor
             // The Tag keeps the parent's ID so Return or Tab can resolve the parent by ID before
             // falling back to the typed name.
             oucComboButton1.textBox1.Tag = MyCostCentre.CostCentreParentID;
+            ParentID = MyCostCentre.CostCentreParentID;
 
             // Name
             textBoxCostCentre.Text = MyCostCentre.CostCentreName;
@@ -171,6 +172,7 @@ namespace JaldaDor
             //City
             oucComboButtonCity.textBox1.Text = MyORIS_Tools.GetValue("Name", "OA_City", "OA_CityID=" + MyCostCentre.OA_CityID, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout);
             CityID = MyCostCentre.OA_CityID;
+            oucComboButtonCity.textBox1.Tag = MyCostCentre.OA_CityID;
 
             // Zip
             textBoxZip.Text = MyCostCentre.Zip;
@@ -392,7 +394,7 @@ namespace JaldaDor
 
             if (e.PressedKey == Keys.Escape)
             {
-                oucComboButton1.textBox1.Text = MyParentCostCentre.ParentCostCentre;
+                oucComboButton1.textBox1.Text = MyCostCentre.ParentCostCentre;
                 return;
             }
         }
@@ -622,6 +624,7 @@ namespace JaldaDor
                     {                        
                         // CityID, not the text box, is what buttonOK_Click saves as the city.
                         CityID = MyORIS_Tools.GetIntValue(Result[0]);
+                        oucComboButtonCity.textBox1.Tag = CityID;
                         oucComboButtonCity.textBox1.Text = MyORIS_Tools.GetValue("Name", "OA_City", "OA_CityID=" + Result[0], this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout);
                     }
                 }
@@ -647,6 +650,8 @@ namespace JaldaDor
             if (e.PressedKey == Keys.Escape)
             {
                 oucComboButtonCity.textBox1.Text = MyORIS_Tools.GetValue("Name", "OA_City", "OA_CityID=" + MyCostCentre.OA_CityID, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout);
+                CityID = MyCostCentre.OA_CityID;
+                oucComboButtonCity.textBox1.Tag = MyCostCentre.OA_CityID;
                 return;
             }
         }
