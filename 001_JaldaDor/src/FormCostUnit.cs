@@ -427,7 +427,7 @@ namespace JaldaDor
             int ParentID = 0;
             if (pUpdateAction > 0)
             { ID = int.Parse(this.dataTreeGridView1.SourceDataTable.Rows[this.dataTreeGridView1.CurrentRowIndex][this.MyCostUnit.IDFieldName].ToString()); }
-            if (ColIndex > 0)
+            if (ColIndex >= 0 && this.dataTreeGridView1.CurrentRowIndex >= 0)
             { ParentID = int.Parse(this.dataTreeGridView1.SourceDataTable.Rows[this.dataTreeGridView1.CurrentRowIndex]["ParentID"].ToString()); }
 
             if (pUpdateAction == 0)
@@ -638,6 +638,7 @@ namespace JaldaDor
             if (!ImportResult)
             {
                 this.MyVELVETRO_Tools.ShowErrorMessage(this.MyDORVOTRO_Interface, this.ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             //Synchronize datatable
@@ -992,10 +993,13 @@ namespace JaldaDor
             // rows loaded, the cursor ends on index 40.
             int CurrentRowIndex = this.dataTreeGridView1.SourceDataTable.Rows.Count;
 
+            System.Data.DataTable PasteErrors = this.ActiveDatabase.ErrorDataTable.Clone();
             foreach (System.Data.DataRow row in PastedDataTable.Rows)
             { 
                 this.MyDORVOTRO_Interface.Progress(RowsCounter);
                 RowsCounter++;
+                PasteErrors.Merge(this.ActiveDatabase.ErrorDataTable);
+                this.ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 //Detect cost unit and parent
                 if (this.DetectCodeAndParent(row, true, ImportObject))
@@ -1023,6 +1027,9 @@ namespace JaldaDor
             this.dataTreeGridView1.SetCurrentCell(CurrentColumnIndex, CurrentRowIndex);
 
             this.MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(this.ActiveDatabase.ErrorDataTable);
+            this.ActiveDatabase.ErrorDataTable.Rows.Clear();
+            this.ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             this.MyVELVETRO_Tools.ShowErrorMessage(this.MyDORVOTRO_Interface, this.ActiveDatabase, "", true);
         }
         /// <summary>
