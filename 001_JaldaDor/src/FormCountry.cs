@@ -597,6 +597,7 @@ namespace JaldaDor
 				if (flag5)
 				{
 					this.MyVELVETRO_Tools.ShowErrorMessage(this.MyORIS_Interface, this.ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+					return;
 				}
 				// Re-reads the imported records from the database by the IDs that ConcatenateIDs
 				// collects from the result table. The grid then shows stored values rather than
@@ -923,11 +924,14 @@ namespace JaldaDor
 				int currentColumnIndex = this.dataTreeGridView1.CurrentColumnIndex;
 				int count2 = this.dataTreeGridView1.SourceDataTable.Rows.Count;
 				IEnumerator enumerator = PastedDataTable.Rows.GetEnumerator();
+				DataTable PasteErrors = this.ActiveDatabase.ErrorDataTable.Clone();
 				while (enumerator.MoveNext())
 				{
 					DataRow row = (DataRow)enumerator.Current;
 					this.MyORIS_Interface.Progress(num);
 					num++;
+					PasteErrors.Merge(this.ActiveDatabase.ErrorDataTable);
+					this.ActiveDatabase.ErrorDataTable.Rows.Clear();
 					// Pasted rows are always inserted as new records. Rows that fail are skipped,
 					// and errors are shown once at the end.
 					bool flag2 = this.DetectCodeAndParent(row, true, country) && this.fillPropertiesFromImportRow(PastedDataTable, row, country) && country.Update();
@@ -941,6 +945,9 @@ namespace JaldaDor
 				}
 				this.dataTreeGridView1.SetCurrentCell(currentColumnIndex, count2);
 				this.MyORIS_Interface.ProgressFinish();
+				PasteErrors.Merge(this.ActiveDatabase.ErrorDataTable);
+				this.ActiveDatabase.ErrorDataTable.Rows.Clear();
+				this.ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
 				this.MyVELVETRO_Tools.ShowErrorMessage(this.MyORIS_Interface, this.ActiveDatabase, "", true);
 			}
 		}
