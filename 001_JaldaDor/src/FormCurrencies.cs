@@ -697,6 +697,7 @@ namespace JaldaDor
                 if (!ImportSuccess)
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName);
+                    return;
                 }
                 // Reloads the imported records from the database by their IDs, so the grid shows
                 // stored values rather than file values.
@@ -1084,10 +1085,13 @@ namespace JaldaDor
             // The index the first pasted row takes when appended at the end of the source table,
             // where the cursor is placed after the refresh.
             int RowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow item in PastedDataTable.Rows)
             {
                 this.MyORIS_Interface.Progress(Progress);
                 Progress++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 if (DetectCodeAndParent(item, true, ImportObject))
                 {
                     if (fillPropertiesFromImportRow(item, ImportObject))
@@ -1108,6 +1112,9 @@ namespace JaldaDor
             dataTreeGridView1.SetCurrentCell(ColumnIndex, RowIndex);
 
             MyORIS_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "");
         } //on function ListPasteData
 
