@@ -320,7 +320,10 @@ namespace JaldaDor
             {
                 dataTreeGridView1.treeGridView1.ClearSelection();
                 string[] SelIDs = SelectedIDs.Split(new Char[] { ',' });
-                dataTreeGridView1.CurrentRowIndex = MyDORVOTRO_Tools.GetIntValue(SelIDs[0]);
+                int FirstRNum = dataTreeGridView1.FindInTreeGridView(MyDebitorCreditorBalances.IDFieldName,
+                                        SelIDs[0].ToString(), 0, false, false);
+                if (FirstRNum >= 0)
+                    dataTreeGridView1.CurrentRowIndex = FirstRNum;
                 // The selection is made cell by cell in the current column, so one cell per
                 // matching row is marked.
                 int ColIndex = dataTreeGridView1.treeGridView1.CurrentCell.ColumnIndex;
