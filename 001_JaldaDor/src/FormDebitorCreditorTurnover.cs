@@ -317,7 +317,8 @@ namespace JaldaDor
             {
                 dataTreeGridView1.treeGridView1.ClearSelection();
                 string[] IDs = SelectedIDs.Split(',');
-                dataTreeGridView1.CurrentRowIndex = MyDORVOTRO_Tools.GetIntValue(IDs[0]);
+                int FirstRowIndex = dataTreeGridView1.FindInTreeGridView(MyDebitorCreditorTurnover.IDFieldName, IDs[0], 0, false);
+                dataTreeGridView1.CurrentRowIndex = FirstRowIndex >= 0 ? FirstRowIndex : 0;
                 int ColumnIndex = dataTreeGridView1.treeGridView1.CurrentCell.ColumnIndex;
                 for (int i = 0; i < IDs.Length; i++)
                 {
