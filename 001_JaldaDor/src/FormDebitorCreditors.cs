@@ -624,6 +624,7 @@ namespace JaldaDor
                 if (!LINQImportResult)
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                    return;
                 }
 
                 // The IN list is built from Tables[0] by ConcatenateIDs with the
@@ -1011,10 +1012,13 @@ namespace JaldaDor
             // New rows are appended, so the row count before pasting is the index of the first
             // pasted row. With 40 rows, the cursor goes to index 40.
             int parentCurrentRowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataSet.Tables[0].Rows)
             {
                 MyDORVOTRO_Interface.Progress(i);
                 i++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 if (DetectCodeAndParent(row, true, ImportObject) &&
                     fillPropertiesFromImportRow(row, PastedDataSet, ImportObject, false) &&
@@ -1028,6 +1032,9 @@ namespace JaldaDor
             }
             dataTreeGridView1.SetCurrentCell(parentCurrentColumnIndex, parentCurrentRowIndex);
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
 
