@@ -167,8 +167,8 @@ namespace JaldaDor
                 
                 //Remove selected dates from the database
                 if (!MyDiary.Delete_DiaryDedicatedDays(
-                    int.Parse(MyDiary.DiaryDedicatedDaysDataTable.Select(
-                        "Date = '" + dateToProcess.ToString("yyyy-MM-dd") + "'")[0]["OA_DiaryDedicatedDaysID"].ToString()),
+                    int.Parse(MyDiary.DiaryDedicatedDaysDataTable.Rows.Cast<DataRow>().First(r =>
+                        ((DateTime)r["Date"]).Month == dateToProcess.Month && ((DateTime)r["Date"]).Day == dateToProcess.Day)["OA_DiaryDedicatedDaysID"].ToString()),
                     ActiveDatabase))
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, LocRM.BaseName, true);
@@ -215,9 +215,8 @@ namespace JaldaDor
         {
             for (int i = 0; i < AnnuallyDates.Length; i++)
             {
-                // Equals compares the full value, time of day included, so a stored date only
-                // matches when its time part equals the selection's.
-                if (AnnuallyDates[i].Equals(CheckDate))
+                // Annual dates match on month and day only, whatever year they were stored with.
+                if (AnnuallyDates[i].Month == CheckDate.Month && AnnuallyDates[i].Day == CheckDate.Day)
                     return true;
             }
             return false;
@@ -746,8 +745,11 @@ namespace JaldaDor
             // The row count before pasting is the index the first pasted row takes in the source
             // table. For example, with 5 existing rows the cursor goes to index 5.
             int saveRow = dataTreeGridViewTasks.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataTable.Rows)
             {
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 //Inserting a new rege in the event does not cause problems
                 if (PasteObject.AddNew(ActiveDatabase))
                 {
@@ -775,6 +777,9 @@ namespace JaldaDor
                 }
             }
             dataTreeGridViewTasks.SetCurrentCell(saveColm, saveRow);
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             // Errors gathered over all rows are shown once, after the loop.
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
         }
