@@ -508,7 +508,7 @@ namespace JaldaDor
                 // Only update needs the current row's ID; int.Parse throws if that cell is empty.
                 RecortdID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyDifferentChartOfAccounts.IDFieldName].ToString());
             }
-            if (tmpGridViewColIndex > 0)
+            if (tmpGridViewColIndex >= 0 && dataTreeGridView1.CurrentRowIndex >= 0)
             {
                 ParentID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]["ParentID"].ToString());
             }
@@ -745,6 +745,7 @@ namespace JaldaDor
             if (ListImportDataIsOk == false)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
 
@@ -781,7 +782,10 @@ namespace JaldaDor
             // Imported headers are turned back into internal column names before any check, since
             // the checks and fillPropertiesFromImportRow look columns up by those names.
             MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[0], MyDORVOTRO_Interface, this.GetType().Namespace, ImportedDataSet.Tables[0]);
-            MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyDORVOTRO_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
+            if (ImportedDataSet.Tables.Count > 1)
+            {
+                MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyDORVOTRO_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
+            }
 
             if (!CheckImportDataSetColumns(ImportedDataSet, InsertImportedRecords)) return false;
 
@@ -1130,10 +1134,13 @@ namespace JaldaDor
             // The row count is taken before pasting, so the cursor lands on the first pasted row
             // afterwards.
             int newRowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow r in PastedDataSet.Tables[0].Rows)
             {
                 MyDORVOTRO_Interface.Progress(DataSetRowIndex);
                 DataSetRowIndex++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 ImportItem = new DifferentChartOfAccounts();
                 if (AddChangeItem(out ImportItem, true, r))
                 {
@@ -1156,6 +1163,9 @@ namespace JaldaDor
             dataTreeGridView1.SetCurrentCell(tmpCursorPositionCol, newRowIndex);
             dataTreeGridView1_SelectionChanged(null, null);
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             // Errors from every pasted row are reported together at the end.
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
