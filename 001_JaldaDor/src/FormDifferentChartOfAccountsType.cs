@@ -690,6 +690,7 @@ namespace JaldaDor
             else if(!ImportedSuccessfully)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
             DataTable ImportedDataTableFIlled = ImportObject.GetDataTable(ActiveDatabase, 0, ImportObject.IDFieldName + " IN(" + MyVELVETRO_Tools.ConcatenateIDs(ImportedResultsDataTable, ImportObject.IDFieldName, "OA_ImportSucceeded", "0") + ")");
             if (MyVELVETRO_Tools.SynchronizeGridWithImportedDatatable(ImportedDataTableFIlled, ref dataTreeGridView1, ImportObject.IDFieldName))
@@ -910,10 +911,13 @@ namespace JaldaDor
             // rows the cursor ends on index 10.
             int CurrentRowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
 
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataTable.Rows)
             {
                 MyORIS_Interface.Progress(i);
                 i++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 // Pasting always inserts, so every pasted row becomes a new record with a new ID.
                 if (DetectCodeAndParent(row, true, PasteObject))
                 {
@@ -932,6 +936,9 @@ namespace JaldaDor
             }
             dataTreeGridView1.SetCurrentCell(CurrentColIndex, CurrentRowIndex);
             MyORIS_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
         }
 
