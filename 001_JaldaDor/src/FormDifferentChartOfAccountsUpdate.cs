@@ -352,9 +352,10 @@ namespace JaldaDor
             }
             else if ((e.PressedKey == Keys.Return) || (e.PressedKey == Keys.Tab))
             {
-                // The Tag holds the parent ID set in Init, so Return or Tab resolves by ID first
-                // and falls back to the typed text.
+                // The Tag holds the current parent ID. Return or Tab resolves by that ID while the
+                // text still shows the parent's code, and otherwise by the typed text.
                 int tempid=MyDORVOTRO_Tools.GetIntValue(oucComboButton1.textBox1.Tag.ToString());
+                if (oucComboButton1.textBox1.Text != MyDifferentChartOfAccounts.ParentDifferentChartOfAccount) tempid = 0;
                 if (GetAccountByParent(oucComboButton1.textBox1.Text, tempid))
                 {
                     textBoxAccount.Focus();
@@ -363,7 +364,7 @@ namespace JaldaDor
             }
             else if (e.PressedKey == Keys.Escape)
             {
-                oucComboButton1.textBox1.Text = MyParentDifferentChartOfAccounts.ParentDifferentChartOfAccount;
+                oucComboButton1.textBox1.Text = MyDifferentChartOfAccounts.ParentDifferentChartOfAccount;
             }
         }
 
@@ -386,6 +387,7 @@ namespace JaldaDor
                     MyDifferentChartOfAccounts.DifferentChartOfAccountsParentID = 0;
                     MyDifferentChartOfAccounts.ParentDifferentChartOfAccount = "";
                     ParentID = 0;
+                    oucComboButton1.textBox1.Tag = 0;
                     oucComboButton1.textBox1.Text = "";
                     // Keeps the typed name in the object when the parent is cleared.
                     MyDifferentChartOfAccounts.DifferentChartOfAccountName = textBoxName.Text;
@@ -409,6 +411,8 @@ namespace JaldaDor
             MyDifferentChartOfAccounts.DifferentChartOfAccountsParentID = MyParentDifferentChartOfAccounts.ID;
             MyDifferentChartOfAccounts.ParentDifferentChartOfAccountName = MyParentDifferentChartOfAccounts.DifferentChartOfAccountName;
             ParentID = MyParentDifferentChartOfAccounts.ID;
+            MyDifferentChartOfAccounts.ParentDifferentChartOfAccount = MyParentDifferentChartOfAccounts.DifferentChartOfAccount;
+            oucComboButton1.textBox1.Tag = ParentID;
             oucComboButton1.textBox1.Text = MyParentDifferentChartOfAccounts.DifferentChartOfAccount;
             // The child takes over the parent's off-balance flag, replacing whatever the user had
             // ticked.
