@@ -672,6 +672,7 @@ namespace JaldaDor
             if (!ListImportSucceeded)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             DataTable ImportedDataTable = MyObject.GetDataTable(ActiveDatabase, 0,
@@ -909,10 +910,13 @@ namespace JaldaDor
             // with 10 rows it moves to index 10.
             int CurrentRowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
 
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataTable.Rows)
             {
                 MyDORVOTRO_Interface.Progress(i);
                 i++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 if (DetectCodeAndParent(row, true, PasteObject) && fillPropertiesFromImportRow(PastedDataTable, row, PasteObject))
                 {
                     if (PasteObject.Update())
@@ -927,6 +931,9 @@ namespace JaldaDor
 
             dataTreeGridView1.SetCurrentCell(CurrentColIndex, CurrentRowIndex);
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
 
