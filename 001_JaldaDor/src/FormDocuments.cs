@@ -676,6 +676,7 @@ namespace JaldaDor
             if (DataImportResult == false)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             DataTable SynchroDataTable = ImportObject.GetDataTable(ActiveDatabase, 0, ImportObject.IDFieldName + " IN(" + MyVELVETRO_Tools.ConcatenateIDs(ImportedResultsDataSet.Tables[0],
@@ -911,10 +912,13 @@ namespace JaldaDor
 
             FistrQuesTionInPaste = true;
 
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (System.Data.DataRow row in PastedDataSet.Tables[0].Rows)
             {
                 MyDORVOTRO_Interface.Progress(i);
                 i++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 // Pasted rows always go through insert mode with IsImport false. A pasted table
                 // has no OA_Import* columns, and IsImport false keeps fillPropertiesFromImportRow
@@ -931,6 +935,9 @@ namespace JaldaDor
             dataTreeGridView1.RefreshStatistics();
             dataTreeGridView1.SetCurrentCell(CurMaxColIndex, CurMaxRowIndex);
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
 
         }
@@ -1038,7 +1045,7 @@ namespace JaldaDor
                     // about and still imported.
                     row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorDataTable.Rows.Count - 1);
                     row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorDataTable.Rows.Count - 1);
-                    ActiveDatabase.ErrorDataTable.Rows.Clear();
+                    ActiveDatabase.ErrorDataTable.Rows.RemoveAt(ActiveDatabase.ErrorDataTable.Rows.Count - 1);
                 }
             }
 
