@@ -1098,10 +1098,13 @@ private void RefreshGrid()
             // Starts one past the last row and ends on the last pasted row. If nothing was added,
             // the cursor is set past the end.
             int LastRow = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataSet.Tables[0].Rows)
             {
                 MyDORVOTRO_Interface.Progress(NewList);
                 NewList++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 // Pasting always inserts new employees. Each copied row still needs its ID,
                 // because the ID is used to find that row's accruals.
                 if (DetectCodeAndParent(row, true, ImportObject) && fillPropertiesFromImportRow(row, PastedDataSet, ImportObject, true, false) && ImportObject.Update(true))
@@ -1116,6 +1119,9 @@ private void RefreshGrid()
             dataTreeGridView1.SetCurrentCell(LastColumn, LastRow);
             MyDORVOTRO_Interface.ProgressFinish();
             dataTreeGridView1_SelectionChanged(null, null);
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
 
@@ -1340,6 +1346,8 @@ private void RefreshGrid()
 
         private void dataTreeGridView1_BeforeDelete(object sender, BeforeDeleteArgs e)
         {
+            // The next employee takes the deleted row's index, so its accruals are reloaded.
+            PreviousSelectedRowIndex = -1;
         }
 
         private void dataTreeGridView1_AfterEndDelete(object sender, EventArgs e)
