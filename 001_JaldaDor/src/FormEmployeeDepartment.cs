@@ -316,7 +316,7 @@ namespace JaldaDor
             {
                 ID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyEmployeeDepartment.IDFieldName].ToString());
             }
-            if (ColIndex > 0)
+            if (ColIndex >= 0 && dataTreeGridView1.CurrentRowIndex >= 0)
             {
                 ParentID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]["ParentID"].ToString());
             }
@@ -575,6 +575,7 @@ namespace JaldaDor
             if (!ListImportSucceeded)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
             // This reloads the imported records from the database, so the grid shows stored values
             // rather than the file's values.
@@ -601,7 +602,10 @@ namespace JaldaDor
             // Column headers are translated back to field names first, because the check below
             // looks for the ID field by its untranslated name.
             MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[0], MyORIS_Interface, this.GetType().Namespace, ImportedDataSet.Tables[0]);
-            MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyORIS_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
+            if (ImportedDataSet.Tables.Count > 1)
+            {
+                MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyORIS_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
+            }
             if (!CheckImportDataSetColumns(ImportedDataSet, InsertImportedRecords, ImportObject))
             {
                 return false;
