@@ -126,6 +126,7 @@ namespace JaldaDor
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
             MyEmployeeDepartment.Name = textBoxName.Text;
+            MyEmployeeDepartment.Comment = oucComboButtonComment.textBox1.Text;
             // The object takes ParentID from this field, not from the parent box's Tag. The parent
             // handlers below keep this field current.
             MyEmployeeDepartment.ParentID = ParentID;
