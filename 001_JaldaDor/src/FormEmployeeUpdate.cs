@@ -795,7 +795,7 @@ namespace JaldaDor
                 // person's phone rows, not in SQL.
                 MyPerson.Get(DebitorCreditorID, ActiveDatabase, true);
 
-                DataRow[] Rows = MyPerson.PersonPhonesView.Select("[Phone] LIKE '%" + oucComboButtonPhone.textBox1.Text + "%'");
+                DataRow[] Rows = MyPerson.PersonPhonesView.Select("[Phone] LIKE '%" + EscapeRowFilterLike(oucComboButtonPhone.textBox1.Text) + "%'");
                 if (Rows.Length > 0)
                 {
                     for (int i = 0; i < Rows.Length; i++)
@@ -1006,7 +1006,7 @@ namespace JaldaDor
 
                 MyPerson.Get(DebitorCreditorID, ActiveDatabase, true);
 
-                DataRow[] Rows = MyPerson.PersonLegalIdentifiersView.Select("Number LIKE '%" + oucComboButtonIDCardNumber.textBox1.Text + "%'");
+                DataRow[] Rows = MyPerson.PersonLegalIdentifiersView.Select("Number LIKE '%" + EscapeRowFilterLike(oucComboButtonIDCardNumber.textBox1.Text) + "%'");
                 if (Rows.Length > 0)
                 {
                     for (int i = 0; i < Rows.Length; i++)
@@ -1075,6 +1075,21 @@ namespace JaldaDor
             return OutPut;
         }//private string SplitDateString(string , string)
 
+        /// <summary>
+        /// Makes typed text literal inside a DataTable LIKE pattern.
+        /// </summary>
+        private string EscapeRowFilterLike(string value)
+        {
+            string result = "";
+            foreach (char c in value)
+            {
+                if (c == '*' || c == '%' || c == '[' || c == ']') { result += "[" + c + "]"; }
+                else if (c == '\'') { result += "''"; }
+                else { result += c; }
+            }
+            return result;
+        }
+
         private void oucComboButtonBankCode_OUCComboButtonChanged(object sender, VELVETRO.OUCComboButtonEventArgs e)
         {
             if (DebitorCreditorID == 0)
@@ -1088,7 +1103,7 @@ namespace JaldaDor
                 MyPerson.Get(DebitorCreditorID, ActiveDatabase, true);
 
                 // List rows carry the bank's ID, not the account's ID.
-                DataRow[] Rows = MyPerson.PersonBankAccountsView.Select("[Bank code] LIKE '%" + oucComboButtonBankCode.textBox1.Text + "%'");
+                DataRow[] Rows = MyPerson.PersonBankAccountsView.Select("[Bank code] LIKE '%" + EscapeRowFilterLike(oucComboButtonBankCode.textBox1.Text) + "%'");
                 if (Rows.Length > 0)
                 {
                     for (int i = 0; i < Rows.Length; i++)
