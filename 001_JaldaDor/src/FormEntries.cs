@@ -1159,7 +1159,7 @@ namespace JaldaDor
                     else
                     {
                         // Get table bny filter
-                        TMP_Filter = MyTransaction.IDFieldName + " IN (SELECT [OA_TransactionsID] FROM [ViewOA_Entries] " + Filter + ")";
+                        TMP_Filter = MyTransaction.IDFieldName + " IN (SELECT [OA_TransactionsID] FROM [ViewOA_Entries] " + MyORIS_Tools.GlueWHERE(Filter) + ")";
                     }
                 }
 
