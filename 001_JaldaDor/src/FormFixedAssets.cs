@@ -1685,6 +1685,7 @@ namespace JaldaDor
             {
                 //Show Error
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             // Only records that passed are re-read, by the IDs gathered from the
@@ -2227,10 +2228,13 @@ namespace JaldaDor
             int TotalRows = dataTreeGridView1.SourceDataTable.Rows.Count;
 
 
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (System.Data.DataRow row in PastedDataSet.Tables[0].Rows)
             {
                 MyDORVOTRO_Interface.Progress(currentRow);
                 currentRow = currentRow + 1;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 // Every pasted row becomes a new record, whatever ID it carries; the ID only has
                 // to be non-empty.
@@ -2251,6 +2255,9 @@ namespace JaldaDor
             dataTreeGridView1.SetCurrentCell(currentIndex, TotalRows);
 
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
 
@@ -2541,8 +2548,7 @@ namespace JaldaDor
 
             if (MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[0], "VAT type"))
             {
-                if (!Enum.IsDefined(typeof(VATTypeENUM), MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString()))
-                    && MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString()) >= 0 && MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString()) <= 1)
+                if (!Enum.IsDefined(typeof(VATTypeENUM), MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString())))
                 {
                     ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>VAT type</T> [" + row["VAT type"].ToString() + "].\n<T>Available</T> <T>Value</T> [0,1].", "",
                                                 ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "", 0);
