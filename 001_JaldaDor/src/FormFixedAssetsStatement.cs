@@ -1015,7 +1015,7 @@ namespace JaldaDor
                 // Upper-casing both sides makes the match case-insensitive. The code is matched as
                 // a prefix and the name as a substring, using the escape character given in the
                 // ESCAPE clause.
-                if (!this.MyFixedAssets.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "[Item type]=1 AND UPPER([Code]) LIKE N'" + this.MyORIS_Tools.CorrectForTSQLLike(this.oucComboButton1.textBox1.Text.ToUpper()) + "%' ESCAPE '╚' OR UPPER([Name]) LIKE N'%" + this.MyORIS_Tools.CorrectForTSQLLike(this.oucComboButton1.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'", "[Code]"))
+                if (!this.MyFixedAssets.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "[Item type]=1 AND (UPPER([Code]) LIKE N'" + this.MyORIS_Tools.CorrectForTSQLLike(this.oucComboButton1.textBox1.Text.ToUpper()) + "%' ESCAPE '╚' OR UPPER([Name]) LIKE N'%" + this.MyORIS_Tools.CorrectForTSQLLike(this.oucComboButton1.textBox1.Text.ToUpper()) + "%' ESCAPE '╚')", "[Code]"))
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
                     return;
