@@ -972,7 +972,7 @@ namespace JaldaDor
 				// The code matches as a prefix and the name as a substring, both upper-cased, with
 				// '╚' as the LIKE escape character. The list is capped at
 				// ComboButtonListItemsCount rows.
-				if (!this.MyFixedAssets.ListFillData(this.ActiveDatabase, ref this.ListForBrows, this.ActiveDatabase.ComboButtonListItemsCount, "[Item type]=1 AND UPPER([Code]) LIKE N'" + this.MyORIS_Tools.CorrectForTSQLLike(this.oucComboButton1.textBox1.Text.ToUpper()) + "%' ESCAPE '╚' OR UPPER([Name]) LIKE N'%" + this.MyORIS_Tools.CorrectForTSQLLike(this.oucComboButton1.textBox1.Text.ToUpper()) + "%' ESCAPE '╚'", "[Code]", 0, false))
+				if (!this.MyFixedAssets.ListFillData(this.ActiveDatabase, ref this.ListForBrows, this.ActiveDatabase.ComboButtonListItemsCount, "[Item type]=1 AND (UPPER([Code]) LIKE N'" + this.MyORIS_Tools.CorrectForTSQLLike(this.oucComboButton1.textBox1.Text.ToUpper()) + "%' ESCAPE '╚' OR UPPER([Name]) LIKE N'%" + this.MyORIS_Tools.CorrectForTSQLLike(this.oucComboButton1.textBox1.Text.ToUpper()) + "%' ESCAPE '╚')", "[Code]", 0, false))
 				{
 					this.MyVELVETRO_Tools.ShowErrorMessage(this.MyORIS_Interface, this.ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
 					return;
