@@ -413,6 +413,13 @@ namespace JaldaDor
             if (e.FillComboListValueNeeded)
             {
                 e.ComboList.Clear();
+
+                if (!MyComments.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount, "UPPER([Comment]) LIKE N'%" + MyDORVOTRO_Tools.CorrectForTSQLLike(((OUCComboButton)sender).textBox1.Text.ToUpper()) + "%' ESCAPE '╚'", "[Comment]", 0))
+                {
+                    MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                    return;
+                }
+
                 for (int i = 0; i < ListForBrows.Rows.Count; i++)
                 {
                     e.ComboList.Rows.Add(new object[] { ListForBrows.Rows[i]["Comment"].ToString(), ListForBrows.Rows[i]["Comment"].ToString() });
