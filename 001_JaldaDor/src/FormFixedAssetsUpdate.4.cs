@@ -276,9 +276,9 @@ namespace JaldaDor
                     e.ComboList.Clear();
                     DataTable LocationsData = new DataTable();
                     // Unlike the manufacturer and cost unit lists, locations are matched by prefix
-                    // only: there is no leading %. Empty or blank text passes an empty filter.
+                    // only: there is no leading %. Empty or blank text passes only the exclusion of locations already in the list.
                     MyCostCentreLocations.ListFillData(ActiveDatabase, ref LocationsData, ActiveDatabase.ComboButtonListItemsCount,
-                        (e.ComboTextboxValue.ToUpper().Trim() == "") ? "" :
+                        (e.ComboTextboxValue.ToUpper().Trim() == "") ? GetExistingLocationWhereStr() :
                             " UPPER([Location]) LIKE N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '" + '╚' + "'  " + GetExistingLocationWhereStr("AND"),
                         "");
 
