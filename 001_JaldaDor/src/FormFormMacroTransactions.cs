@@ -491,11 +491,11 @@ namespace JaldaDor
         }
 
         /// <summary>
-        /// The macro grid's sort goes into the same field that FormClosing saves as CurrentSort.
+        /// The macro grid's sort is kept apart from the transaction sort that FormClosing saves as CurrentSort.
         /// </summary>
         private void dataTreeGridView1_AfterConstructSort(object sender, AfterConstructSortArgs e)
         {
-            SORT_String = e.SortResult;
+            MacroSORT_String = e.SortResult;
         }
 
         /// <summary>
@@ -904,7 +904,7 @@ namespace JaldaDor
 
             Cursor.Current = Cursors.WaitCursor;
             RefreshGrid2();
-            e.pDatatable = DataTable;
+            e.pDatatable = DataTableTransaction;
             Cursor.Current = Cursors.Default;
             dataTreeGridView2.Focus();
         }
@@ -917,7 +917,7 @@ namespace JaldaDor
             // filter XML with GetWHERE_From_FilterXML.
             Filter = e.SQL_WHERESring;
             RefreshGrid2();
-            e.pDatatable = DataTable;
+            e.pDatatable = DataTableTransaction;
             Cursor.Current = Cursors.Default;
         }
         
@@ -926,7 +926,7 @@ namespace JaldaDor
             // The period is read from the selector on every refresh, so a change there takes
             // effect without reopening the form.
             MyDPCCstruct = oucdpcc1.MyDPCCstruct;
-            MyTransaction.ListRefresh(ref DataTable, Filter, "", MyDPCCstruct, false, false);
+            MyTransaction.ListRefresh(ref DataTableTransaction, Filter, "", MyDPCCstruct, false, false);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
             HideColumns();
         }
