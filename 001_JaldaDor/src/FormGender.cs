@@ -1177,11 +1177,14 @@ namespace JaldaDor
             //save current position
             int SelectedRowIndex = dataTreeGridView1.CurrentColumnIndex;
             int SelectedColumnIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
 
             foreach (DataRow aRow in PastedDataTable.Rows)
             {
                 MyORIS_Interface.Progress(q);
                 q++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 if (DetectCodeAndParent(aRow, true, PasteObject) && fillPropertiesFromImportRow(PastedDataTable, aRow, PasteObject))
                 {
                     if (PasteObject.Update())
@@ -1200,6 +1203,9 @@ namespace JaldaDor
             dataTreeGridView1.RefreshStatistics();//Refresh rows; 
             dataTreeGridView1.SetCurrentCell(SelectedRowIndex, SelectedColumnIndex);
             MyORIS_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
 
         }
