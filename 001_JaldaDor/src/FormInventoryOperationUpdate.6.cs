@@ -388,8 +388,8 @@ namespace JaldaDor
 
       void TransactionLinksEventHandler(object selder, GetTransactionLinksEventArgs e)
       {
-         // The child's flag replaces the form's flag, including a false value.
-         _dirtyTracker.IsDirty = e.IsDirty;
+         // The child's flag is added to the form's flag; a false value keeps earlier edits dirty.
+         _dirtyTracker.IsDirty = _dirtyTracker.IsDirty || e.IsDirty;
          Activate();
       }
 
@@ -410,6 +410,8 @@ namespace JaldaDor
       private void toolStripButton3_Click(object sender, EventArgs e)
       {
          int[] iii = dataTreeGridViewItems.GetSelectedRowIndexes();
+         if (iii == null || iii.Length == 0)
+            return;
          string ItemIDs = "";
          // Selected item IDs are joined with commas for the IN filter, e.g. rows with items 5 and
          // 9 give "[OA_ItemsID] IN (5,9)".
