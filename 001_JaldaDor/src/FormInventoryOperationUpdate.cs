@@ -373,7 +373,7 @@ namespace JaldaDor
             {
                 this.Close();
             }
-            if ((e.KeyCode == Keys.Return) && (MyVELVETRO_Tools.DetectFocusOnFormControll(this)))
+            if ((e.KeyCode == Keys.Return) && buttonOK.Enabled && (MyVELVETRO_Tools.DetectFocusOnFormControll(this)))
             {
                 // Return runs the same checks and save as pressing OK.
                 buttonOK_Click(null, null);
