@@ -873,9 +873,8 @@ namespace JaldaDor
 
             if (!IsListImportDataOk)
             {
-                // Row errors are shown, but the grid is still synchronised, so records that did
-                // save appear.
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName);
+                return;
             }
 
             //Synchronize data grid 
@@ -1151,11 +1150,14 @@ namespace JaldaDor
             // CurrentColumnIndex.
             Int32 SourceDataTableRowsCount = dataTreeGridView1.SourceDataTable.Rows.Count;
 
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             // loop thought imported rows
             foreach (DataRow row in PastedDataTable.Rows)
             {
                 MyDORVOTRO_Interface.Progress(progressRow);
                 progressRow += 1;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 // Every pasted row becomes a new record; the copied ID only has to be non-empty to
                 // pass fillPropertiesFromImportRow and is not reused.
@@ -1180,6 +1182,9 @@ namespace JaldaDor
 
             MyDORVOTRO_Interface.ProgressFinish();
 
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase);
         }
 
