@@ -424,8 +424,8 @@ namespace JaldaDor
                 // contains-matched. For typed "ab", the code pattern is 'AB%' or '%AB%'.
                 if (!MyItem.ListFillData(ActiveDatabase, ref ListForBrows,
                                         ActiveDatabase.ComboButtonListItemsCount,
-                                          "UPPER([Code]) LIKE N'" + (ActiveDatabase.ComboButtonListEnableItemCodeContecstSearch ? "%" : "") + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonItem.textBox1.Text.ToUpper()) + "%' ESCAPE '╚' OR " +
-                                        "UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonItem.textBox1.Text.ToUpper()) + "%' ESCAPE '╚' AND [Item type] IN (0,1)",
+                                          "(UPPER([Code]) LIKE N'" + (ActiveDatabase.ComboButtonListEnableItemCodeContecstSearch ? "%" : "") + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonItem.textBox1.Text.ToUpper()) + "%' ESCAPE '╚' OR " +
+                                        "UPPER([Name]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(oucComboButtonItem.textBox1.Text.ToUpper()) + "%' ESCAPE '╚') AND [Item type] IN (0,1)",
                     
                     
                                         "[Name]",false,0,0))
