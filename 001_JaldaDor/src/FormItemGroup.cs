@@ -316,10 +316,10 @@ namespace JaldaDor {
             int intOA_ItemGroupID = 0;
             int ParentOA_ItemGroupID=0;
             if (pUpdateAction > 0) intOA_ItemGroupID = int.Parse(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyItemGroup.IDFieldName].ToString());
-            // The parent is read from the current row only when the grid reports a column index
-            // above 0. For a child insert it is then replaced by the current row's own ID, so the
-            // new group is placed under the selected one.
-            if(newColumnIndex>0)ParentOA_ItemGroupID = MyDORVOTRO_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]["ParentID"].ToString());
+            // The parent is read from the current row when there is one. For a child insert it
+            // is then replaced by the current row's own ID, so the new group is placed under the
+            // selected one.
+            if(newColumnIndex>=0 && dataTreeGridView1.CurrentRowIndex>=0)ParentOA_ItemGroupID = MyDORVOTRO_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]["ParentID"].ToString());
             if (pUpdateAction == 0) {
                 if(AddChild){ParentOA_ItemGroupID = MyDORVOTRO_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyItemGroup.IDFieldName].ToString());}
             }
@@ -465,7 +465,7 @@ namespace JaldaDor {
             Cursor.Current = Cursors.Default;
             // If the file cannot be read, the error is shown and the grid is left untouched.
             if (!ImportOK) {MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, -1, "Import error!", pImportData.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, 0, "ImportData", "", "Import", "VELVETRO"); return;}
-            if (!ListIsSucceeded) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true); }
+            if (!ListIsSucceeded) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true); return; }
 
             DataTable QueriRez = pItemGroup.GetDataTable(ActiveDatabase, 0, pItemGroup.IDFieldName + " IN(" + MyVELVETRO_Tools.ConcatenateIDs(ImportedResultsDataTable, pItemGroup.IDFieldName, "OA_ImportSucceeded", "0", ",") + ")", "", 0);
             // The result window is shown modeless and owned by the parent form, so it stays open
@@ -537,8 +537,8 @@ namespace JaldaDor {
             }
             else {
                 if (!ImportObject.Get(MyDORVOTRO_Tools.GetIntValue(row[ImportObject.IDFieldName].ToString()), ActiveDatabase, true)) { return false; }
-                if (MyVELVETRO_Tools.IsColumnExists(row.Table, "Parent Item Group") || MyVELVETRO_Tools.IsColumnExists(row.Table, "Parent Code")) {
-                    // When either parent column is present, the parent is reset to 0 first. A row
+                if (MyVELVETRO_Tools.IsColumnExists(row.Table, "Parent Item Group") && MyVELVETRO_Tools.IsColumnExists(row.Table, "Parent Code")) {
+                    // When both parent columns are present, the parent is reset to 0 first. A row
                     // with both parent cells blank therefore moves the group to the top level
                     // rather than keeping its old parent.
                     ImportObject.ItemGroupParentID = 0;
@@ -546,7 +546,7 @@ namespace JaldaDor {
                         // The parent is looked up by both Name and Code. Single quotes in either
                         // value are doubled before they go into the WHERE text.
                         string IDOA_ItemGroupParentStr = MyDORVOTRO_Tools.GetValue(ImportObject.IDFieldName, ImportObject.TableName,
-                                                                                       "WHERE [Name]='" + row["Parent Item Group"].ToString().Replace("'", "''") + "' AND [Code]=N'" + MyDORVOTRO_Tools.GetStringValue(row["Parent Code"].ToString()).Replace("'", "''") + "'",
+                                                                                       "WHERE [Name]=N'" + row["Parent Item Group"].ToString().Replace("'", "''") + "' AND [Code]=N'" + MyDORVOTRO_Tools.GetStringValue(row["Parent Code"].ToString()).Replace("'", "''") + "'",
                                                                                        ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
                         if (MyDORVOTRO_Tools.GetIntValue(IDOA_ItemGroupParentStr) > 0) {
                             ImportObject.ItemGroupParentID = MyDORVOTRO_Tools.GetIntValue(IDOA_ItemGroupParentStr);
