@@ -959,11 +959,12 @@ namespace JaldaDor
                 return;
             }
 
-            // Database errors are shown, but the grid is still synchronised below.
+            // Errors of a failed column check are shown and the import stops.
             if (!ImportSucceeded)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase,
                 System.Reflection.Assembly.GetExecutingAssembly().FullName);
+                return;
             }
 
             // Reloads the imported records by the IDs in the head table, which hold database IDs
@@ -1006,8 +1007,11 @@ namespace JaldaDor
             // ColumnNamesForImport before any check or lookup by name.
             MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[0], MyDORVOTRO_Interface, 
                 this.GetType().Namespace, ImportedDataSet.Tables[0]);
-            MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyDORVOTRO_Interface,
+            if (ImportedDataSet.Tables.Count > 1)
+            {
+                MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyDORVOTRO_Interface,
                 this.GetType().Namespace, ImportedDataSet.Tables[1]);
+            }
             // Related tables 2 and 3 are translated only when present. Translation runs before
             // CheckImportDataSetColumns rejects a data set that does not have exactly four tables.
             if (ImportedDataSet.Tables.Count > 2)
@@ -1536,9 +1540,12 @@ namespace JaldaDor
             // The row count before pasting is the index of the first pasted row. The cursor is
             // placed there after the loop.
             int RowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataSet.Tables[0].Rows)
             {
                 MyDORVOTRO_Interface.Progress(i); i++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 // The pasted data set must have an "Item type" column; row lookup by a missing
                 // column name throws.
                 int ItemType = MyDORVOTRO_Tools.GetIntValue(row["Item type"].ToString());
@@ -1557,6 +1564,9 @@ namespace JaldaDor
             }
             dataTreeGridView1.SetCurrentCell(ColNum, RowIndex);
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             // The errors of all pasted rows are shown together after the loop.
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase,
                         "");
@@ -1758,7 +1768,7 @@ namespace JaldaDor
             if (MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[0], "VAT type"))
             {
                 if ((!Enum.IsDefined(typeof(VATTypeENUM), MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString())))
-                    && (MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString()) >= 0 && MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString()) <= 2))
+                    || !(MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString()) >= 0 && MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString()) <= 2))
                 {
 
                     ActiveDatabase.ErrorAdd(-1, "",
@@ -1830,7 +1840,7 @@ namespace JaldaDor
                     if (MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[2], "Cost centre") &&
                         MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[2], "Location"))
                     {
-                        foreach (DataRow Location in ImportedDataSet.Tables[2].Rows)
+                        foreach (DataRow Location in ImportedDataSet.Tables[2].Select("[OA_ItemsID]= '" + row["OA_ItemsID"].ToString() + "'"))
                         {
                             // Rows with an empty cost centre or location are skipped without an
                             // error and keep no location ID.
