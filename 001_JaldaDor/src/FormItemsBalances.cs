@@ -413,7 +413,8 @@ namespace JaldaDor
             {
                 dataTreeGridView1.treeGridView1.ClearSelection();
                 String[] TmpSelectedIDs = SelectedIDs.Split(new Char[] { ',' });
-                dataTreeGridView1.CurrentRowIndex = MyDORVOTRO_Tools.GetIntValue(TmpSelectedIDs[0]);
+                int FirstSelectedRowIndex = dataTreeGridView1.FindInTreeGridView(MyItemsBalances.IDFieldName, TmpSelectedIDs[0], 0, false);
+                dataTreeGridView1.CurrentRowIndex = Math.Max(FirstSelectedRowIndex, 0);
                 int SelectedColumnIndex = dataTreeGridView1.treeGridView1.CurrentCell.ColumnIndex;
                 for (int ti = 0; ti < TmpSelectedIDs.Length; ti++)
                 {
