@@ -337,7 +337,8 @@ namespace JaldaDor
             {
                 this.dataTreeGridView1.treeGridView1.ClearSelection();
                 string[] IDStrings = SelectedIDs.Split(',');
-                this.dataTreeGridView1.CurrentRowIndex = MyORIS_Tools.GetIntValue(IDStrings[0]);
+                int FirstRowIndex = this.dataTreeGridView1.FindInTreeGridView(MyItemsMinimumStock.IDFieldName, IDStrings[0], 0, false);
+                this.dataTreeGridView1.CurrentRowIndex = Math.Max(FirstRowIndex, 0);
                 int PasteColumnIndex = dataTreeGridView1.treeGridView1.CurrentCell.ColumnIndex;
                 for (int i = 0; i < IDStrings.Length; i++)
                 {
