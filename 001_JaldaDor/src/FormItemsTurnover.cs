@@ -397,7 +397,8 @@ namespace JaldaDor
             {
                 this.dataTreeGridView1.treeGridView1.ClearSelection();
                 string[] TMP_IDs = SelectedIDs.Split(',');
-                dataTreeGridView1.CurrentRowIndex = MyORIS_Tools.GetIntValue(TMP_IDs[0]);
+                int TMPFirstRowIndex = dataTreeGridView1.FindInTreeGridView(MyItemsTurnover.IDFieldName, TMP_IDs[0], 0, false);
+                dataTreeGridView1.CurrentRowIndex = Math.Max(TMPFirstRowIndex, 0);
                 int TMPCurrentCellColIndex = this.dataTreeGridView1.treeGridView1.CurrentCell.ColumnIndex;
                 for (int i = 0; i < TMP_IDs.Length; i++)
                 {
