@@ -463,14 +463,15 @@ namespace JaldaDor
                 dataTreeGridView1.treeGridView1.ClearSelection();
 
                 string[] IDsArray = SelectedIDs.Split(',');
-                dataTreeGridView1.CurrentRowIndex = MyORIS_Tools.GetIntValue(IDsArray[0]);
+                int FirstRowIndex = dataTreeGridView1.FindInTreeGridView(MyItemsTurnoverByPeriods.IDFieldName, IDsArray[0], 0, false);
+                if (FirstRowIndex >= 0) dataTreeGridView1.CurrentRowIndex = FirstRowIndex;
 
-                int CelIndex = dataTreeGridView1.treeGridView1.CurrentCell.ColumnIndex;
+                int CelIndex = dataTreeGridView1.treeGridView1.CurrentCell != null ? dataTreeGridView1.treeGridView1.CurrentCell.ColumnIndex : -1;
 
                 for (int i = 0; i < IDsArray.Length; i++)
                 {
                     int RowIndex = dataTreeGridView1.FindInTreeGridView(MyItemsTurnoverByPeriods.IDFieldName, IDsArray[i], 0, false);
-                    if (RowIndex >= 0)
+                    if (RowIndex >= 0 && CelIndex >= 0)
                     {
                         dataTreeGridView1.treeGridView1.Rows[RowIndex].Cells[CelIndex].Selected = true;
                     }
