@@ -1067,7 +1067,10 @@ namespace JaldaDor
             }
 
             // Leading and trailing spaces are removed, e.g. "  Steel  " becomes "Steel".
-            ImportObject.Name = row["Name"].ToString().Trim();
+            if (MyVELVETRO_Tools.IsColumnExists(row.Table, "Name"))
+            {
+                ImportObject.Name = row["Name"].ToString().Trim();
+            }
             
             // Any error in the database log fails the row, including errors left by earlier steps.
             // That is why the import loop clears the log after each failed row.
