@@ -625,7 +625,10 @@ namespace JaldaDor
             }
 
             if (!importEnded)
+            {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
+            }
 
             // The imported records are reloaded by the IDs gathered from the status columns, then
             // merged into the grid.
@@ -920,11 +923,14 @@ namespace JaldaDor
             // The row count before pasting is the index the first pasted row will get. With 10
             // rows already listed, the cursor goes to row 10.
             int currentRow = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
 
             foreach (DataRow row in PastedDataTable.Rows)
             {
                 MyDORVOTRO_Interface.Progress(iteration);
                 iteration++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 // A row that fails is skipped, and its errors stay queued until the single report
                 // at the end.
@@ -944,6 +950,9 @@ namespace JaldaDor
             
             MyDORVOTRO_Interface.ProgressFinish();
 
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
 
@@ -970,7 +979,7 @@ namespace JaldaDor
                     ActiveDatabase.ErrorAdd(0, "", "Date<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1) + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
 
             if (MyVELVETRO_Tools.IsColumnExists(PastedDataTable, "Document number"))
-                row["Document number"] = ImportObject.DocumentNumber;
+                ImportObject.DocumentNumber = MyDORVOTRO_Tools.GetIntValue(row["Document number"].ToString().Trim());
 
             if (MyVELVETRO_Tools.IsColumnExists(PastedDataTable, "Comment"))
                 ImportObject.Comment = row["Comment"].ToString().Trim();
