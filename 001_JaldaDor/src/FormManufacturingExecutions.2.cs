@@ -156,8 +156,9 @@ namespace JaldaDor
                     return;
 
                 // Status applies to every selected row, not only the edited one. Each execution is
-                // loaded, changed and saved on its own, and failed saves are not reported.
+                // loaded, changed and saved on its own, and failed saves are reported.
                 case "Status":
+                    bool tStatusSaved = true;
                     int[] tSelectedIndexes=dataTreeGridView1.GetSelectedRowIndexes();
                     for (int i = 0; i < tSelectedIndexes.Length; i++)
                     {
@@ -165,12 +166,18 @@ namespace JaldaDor
                         if (MyExecution.GetByID(tManufacturingExeId, ActiveDatabase))
                         {
                             MyExecution.Status = e.NewValue;
-                            MyExecution.Update( false);
+                            if (!MyExecution.Update( false))
+                            {
+                                MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
+                                tStatusSaved = false;
+                            }
                         }
                     }
-                    // Because this case does not cancel, the grid goes on to apply the edit itself
-                    // after the full refresh.
+                    // Unless a save failed, this case does not cancel, so the grid goes on to apply
+                    // the edit itself after the full refresh.
                     dataTreeGridView1.RefreshGrid();
+                    if (!tStatusSaved)
+                        e.Cancel = true;
                     break;
             }
 
@@ -448,10 +455,9 @@ namespace JaldaDor
                 case "Cost driver":
                     e.ComboList.Clear();
                     e.ForceToChooseFromComboList = true;
-                    // The cost driver item is read from the BOM table at the grid's row index,
-                    // while other cases read from the grid's source table. This relies on both
-                    // tables having the same row order.
-                    string tOA_Items_CostDriverID = MyExecution.ManufacturingExecutionBOMView.Rows[e.RowIndex]["OA_ItemsID"].ToString();
+                    // The cost driver item is read from the grid's source table, like the other
+                    // cases.
+                    string tOA_Items_CostDriverID = dataTreeGridView2.SourceDataTable.Rows[e.RowIndex]["OA_ItemsID"].ToString();
                     if (!MyCostDriver.ListFillData(ActiveDatabase, ref ListForBrows, ActiveDatabase.ComboButtonListItemsCount,
                         "[OA_ItemsID]=" + tOA_Items_CostDriverID + " AND UPPER([Description]) LIKE N'%" + MyORIS_Tools.CorrectForTSQLLike(e.ComboTextboxValue.ToUpper()) + "%' ESCAPE '╚'",
                         "[Description]", false, 0))
@@ -548,12 +554,16 @@ namespace JaldaDor
                     return;
 
                 case "Comment":
-                    // Comment, cost centre and account are applied to every selected row. The grid
-                    // indexes are used directly as BOM table indexes, so these paths depend on
-                    // both tables having the same order.
+                    // Comment, cost centre and account are applied to every selected row. Each grid
+                    // index is mapped to its BOM table row by entry ID.
                     int[] tRowIndexes=dataTreeGridView2.GetSelectedRowIndexes();
                     for (int i = 0; i < tRowIndexes.Length; i++)
-                        MyExecution.ManufacturingExecutionBOMView.Rows[tRowIndexes[i]]["Comment"] = e.NewValue;
+                    {
+                        int tBOMIDValue = 0;
+                        int tBOMRowIndex = getMyExecutionBOMRowIndexRowGridIndex(tRowIndexes[i], ref tBOMIDValue);
+                        if (tBOMRowIndex != -1)
+                            MyExecution.ManufacturingExecutionBOMView.Rows[tBOMRowIndex]["Comment"] = e.NewValue;
+                    }
                     MyExecution.UpdateAction = ActionTypeENUM.ActionType_Update;
                     if (!MyExecution.Update(false))
                         MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
@@ -583,7 +593,12 @@ namespace JaldaDor
                     {
                         int[] tChoosedRowIndexes = dataTreeGridView2.GetSelectedRowIndexes();
                         for (int i = 0; i < tChoosedRowIndexes.Length; i++)
-                            MyExecution.ManufacturingExecutionBOMView.Rows[tChoosedRowIndexes[i]]["OA_CostCentreID"] = tOA_CostCentreID;
+                        {
+                            int tBOMIDValue = 0;
+                            int tBOMRowIndex = getMyExecutionBOMRowIndexRowGridIndex(tChoosedRowIndexes[i], ref tBOMIDValue);
+                            if (tBOMRowIndex != -1)
+                                MyExecution.ManufacturingExecutionBOMView.Rows[tBOMRowIndex]["OA_CostCentreID"] = tOA_CostCentreID;
+                        }
                         MyExecution.UpdateAction = ActionTypeENUM.ActionType_Update;
                         if (!MyExecution.Update(true))
                             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
@@ -617,7 +632,12 @@ namespace JaldaDor
                     {
                         int[] tChoosedRowIndexes = dataTreeGridView2.GetSelectedRowIndexes();
                         for (int i = 0; i < tChoosedRowIndexes.Length; i++)
-                            MyExecution.ManufacturingExecutionBOMView.Rows[tChoosedRowIndexes[i]]["MaterialOA_AccountsID"] = tMaterialOA_AccountCodeID;
+                        {
+                            int tBOMIDValue = 0;
+                            int tBOMRowIndex = getMyExecutionBOMRowIndexRowGridIndex(tChoosedRowIndexes[i], ref tBOMIDValue);
+                            if (tBOMRowIndex != -1)
+                                MyExecution.ManufacturingExecutionBOMView.Rows[tBOMRowIndex]["MaterialOA_AccountsID"] = tMaterialOA_AccountCodeID;
+                        }
                         MyExecution.UpdateAction = ActionTypeENUM.ActionType_Update;
                         if (!MyExecution.Update(true))
                             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
