@@ -569,7 +569,10 @@ namespace JaldaDor
             #endregion
 
             if (!ListImportDataResult)
+            {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                return;
+            }
 
 
             // The grid is synced only with records picked out of the imported table through the
@@ -677,9 +680,10 @@ namespace JaldaDor
         private bool ListImportData(DataBase pActiveDatabase, DataSet ImportedDataSet, bool InsertImportedRecords, ManufacturingExecution ImportObject)
         {
             // Translated column headers are turned back into field names before any checks.
-            // Because of this, the data set must have at least two tables.
+            // The materials table is only translated when the data set contains it.
             MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[0], MyORIS_Interface, this.GetType().Namespace, ImportedDataSet.Tables[0]);
-            MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyORIS_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
+            if (ImportedDataSet.Tables.Count > 1)
+                MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyORIS_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
 
             // ispitivanje pre pretvaranja
             if (!CheckImportDataSetColumns(ImportedDataSet, InsertImportedRecords))
@@ -825,10 +829,13 @@ namespace JaldaDor
             // The row count is taken before any rows are added, so it becomes the index of the
             // first pasted row.
             int MyCurrentSourceDataTableRowsCount = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataSet.Tables[0].Rows)
             {
                 MyORIS_Interface.Progress(ProgressCounter);
                 ProgressCounter++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 // Pasted runs are always inserted as new records, never matched to existing ones.
                 if ((DetectCodeAndParent(row, true, ImportObject)))
@@ -856,6 +863,9 @@ namespace JaldaDor
             dataTreeGridView1_SelectionChanged(null, null);
             MyORIS_Interface.ProgressFinish();
 
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             // Errors from rows that failed during paste are shown once at the end.
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
         }
