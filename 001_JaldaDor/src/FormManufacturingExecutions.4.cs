@@ -102,8 +102,8 @@ namespace JaldaDor
 
                     // The error is copied onto the import row, and then the error table is
                     // cleared. The message therefore stays only on that row.
-                    row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                    row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                    row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorsCount() - 1);
+                    row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorsCount() - 1);
 
                     ActiveDatabase.ErrorDataTable.Rows.Clear();
                 }
