@@ -696,11 +696,11 @@ namespace JaldaDor
                 return;
             }
             
-            // Row errors are shown, but the rows that did save are still brought into the grid
-            // below.
+            // A failed column check shows its errors and stops here.
             if (!ListImportDataReturns)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             DataTable TMPDataTable = MyImportedPlanningOrder.GetDataTable(ActiveDatabase, 0, MyImportedPlanningOrder.IDFieldName + " IN(" + MyVELVETRO_Tools.ConcatenateIDs(ImportedDataTable, MyImportedPlanningOrder.IDFieldName, "OA_ImportSucceeded", "0", ",") + ")", "", 0);
@@ -1010,10 +1010,13 @@ namespace JaldaDor
             // Taken before rows are appended, this is the index the first pasted row gets. With 10
             // rows already present, the cursor moves to index 10.
             int currRow = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataTable.Rows)
             {
                 MyDORVOTRO_Interface.Progress(LoopCounter);
                 LoopCounter++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 // Pasted rows are always inserted as new records. Their ID column must still be
                 // non-empty to pass fillPropertiesFromImportRow, which rows copied by
@@ -1031,6 +1034,9 @@ namespace JaldaDor
             dataTreeGridView1.SetCurrentCell(currCol, currRow);
 
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             // Errors from all pasted rows are shown once at the end.
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
