@@ -579,7 +579,12 @@ namespace JaldaDor
                 return;
             }
             if (!ListSucceeded)
+            {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
+            }
+            if (ImportedDataSet.Tables[0].Rows.Count == 0)
+                return;
 
             // The orders are read back from the database, so the grid shows stored values, not
             // file values.
@@ -612,6 +617,8 @@ namespace JaldaDor
         /// </summary>
         private bool ListImportData(OA_BusinessObject.DataBase pActiveDatabase, DataSet ImportedDataSet, bool InsertImportedRecords, OrdersOfTransfers ImportObject)
         {
+            if (ColumnNamesForImport.Length != ImportedDataSet.Tables.Count)
+                return CheckImportDataSetColumns(ImportedDataSet, InsertImportedRecords);
             MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[0], MyORIS_Interface, this.GetType().Namespace, ImportedDataSet.Tables[0]);
             MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyORIS_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
 
@@ -938,6 +945,7 @@ namespace JaldaDor
             int i = 0;
 
             OrdersOfTransfers PasteObject = new OrdersOfTransfers();
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
 
             int rowIndex = dataTreeGridView1.CurrentColumnIndex;
             int colIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
@@ -947,6 +955,8 @@ namespace JaldaDor
             {
                 MyORIS_Interface.Progress(i);
                 i++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 if (DetectCodeAndParent(row, true, PasteObject)
                     && fillPropertiesFromImportRow(row, PastedDataSet, PasteObject, true, false) 
@@ -970,6 +980,9 @@ namespace JaldaDor
             CreateEntriesInCasePaste = false;
 
             MyORIS_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
         }
 
@@ -1042,8 +1055,8 @@ namespace JaldaDor
                             " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error
                             , (Path.GetFileName(Assembly.GetExecutingAssembly().Location)),
                             this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
-                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorDataTable.Rows.Count - 1);
+                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorDataTable.Rows.Count - 1);
                         // The error is cleared at once, so a header without item lines does not by
                         // itself fail the final error check. The order is still saved.
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
@@ -1121,8 +1134,8 @@ namespace JaldaDor
                             " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error
                             , (Path.GetFileName(Assembly.GetExecutingAssembly().Location)),
                             this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
-                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorDataTable.Rows.Count - 1);
+                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorDataTable.Rows.Count - 1);
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
                     }
                 }
