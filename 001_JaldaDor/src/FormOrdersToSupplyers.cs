@@ -614,6 +614,7 @@ namespace JaldaDor
             else if (!Succeeded)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             //Show Import Result Form and set positon in Main grid
@@ -636,6 +637,7 @@ namespace JaldaDor
 
         private bool ListImportData(DataBase pActiveDatabase, DataSet ImportedDataSet, bool InsertImportedRecords, OrdersToSupplyers ImportObject)
         {
+            if (ColumnNamesForImport.Length != ImportedDataSet.Tables.Count) return CheckImportDataSetColumns(ImportedDataSet, InsertImportedRecords);
             // Column headers are translated back from the user's language to the internal names
             // before they are checked. Table 0 holds the orders and table 1 their item lines, in
             // the order of ColumnNamesForImport.
@@ -984,6 +986,7 @@ namespace JaldaDor
             int ProgressViewCounter = 0;
 
             OrdersToSupplyers ImportObject = new OrdersToSupplyers();
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             var CurrentColumnIndex = dataTreeGridView1.CurrentColumnIndex;
             // The row count before pasting is the index of the first pasted row. Example: with 10
             // rows, pasting 3 adds rows 10, 11 and 12, and the cursor lands on row 10.
@@ -993,6 +996,8 @@ namespace JaldaDor
             {
                 MyORIS_Interface.Progress(ProgressViewCounter);
                 ProgressViewCounter = ProgressViewCounter + 1;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 if (!DetectCodeAndParent(row, true, ImportObject))
                 {
@@ -1016,6 +1021,9 @@ namespace JaldaDor
             dataTreeGridView1.SetCurrentCell(CurrentColumnIndex, DataTableCountBeforeUpdate);
             CreateEntriesInCasePaste = false;
             MyORIS_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
         }
 
