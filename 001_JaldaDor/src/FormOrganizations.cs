@@ -547,8 +547,7 @@ namespace JaldaDor
 			bool importSucceeded = true;
 			bool flag = true;
 			// If the file cannot be read, the import error is shown and the grid is left
-			// untouched. A failure in ListImportData is shown but still falls through to the grid
-			// sync.
+			// untouched. A failure in ListImportData is shown and stops there too.
 			importSucceeded = importData.ImportDataSet(this.MyDORVOTRO_Interface, ref dataSet, this.dataTreeGridView1.ImportType, this.dataTreeGridView1.ImportFilePathAndName, true, false);
 			if (importSucceeded)
 			{
@@ -563,6 +562,7 @@ namespace JaldaDor
 			if (!flag)
 			{
 				this.MyVELVETRO_Tools.ShowErrorMessage(this.MyDORVOTRO_Interface, this.ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+				return;
 			}
 			// The grid is refreshed only with partners whose IDs appear in the imported table,
 			// reloaded from the database by an IN list.
