@@ -1233,7 +1233,7 @@ namespace JaldaDor
                 // payment amount exactly, and the currency must match. Only the first match is
                 // used.
                 DataRow[] AutoLinkRows = dataTreeGridView1.SourceDataTable.Select("[ParentID]=0 AND [OA_DebitorCreditorID]=" + DebCredID +
-                                                            " AND [Amount to be paid]=" + Amount.ToString() +
+                                                            " AND [Amount to be paid]=" + Amount.ToString(System.Globalization.CultureInfo.InvariantCulture) +
                                                             " AND [OA_CurrenciesID]=" + CurrencyID);
                 if (AutoLinkRows.Length != 0)
                 {
@@ -1308,7 +1308,7 @@ namespace JaldaDor
             if (e.GridRowIndexOfItemUnderMouseToDrop == -1) return;
             string OperOA_TransactionsID = "";
             // A drop on a child row links to that child's operation.
-            int PaymentOA_TransactionsID = GetPaymentOA_TransactionsID(e.GridRowIndexOfItemUnderMouseToDrop, 0);
+            int PaymentOA_TransactionsID = GetPaymentOA_TransactionsID(0, dataTreeGridView1.ExistsTreeColumn ? dataTreeGridView1.GetTableIndex(e.GridRowIndexOfItemUnderMouseToDrop) : e.GridRowIndexOfItemUnderMouseToDrop);
             if (MouseDragPaymentRowIndex != -1)
             {
                 OperOA_TransactionsID = dataTreeGridView2.SourceDataTable.Rows[MouseDragPaymentRowIndex]["OA_TransactionsID"].ToString();
