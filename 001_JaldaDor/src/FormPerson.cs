@@ -645,6 +645,7 @@ namespace JaldaDor
             if (!ListImportDataIsSucceeded)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             DataTable TMPDataTable;
