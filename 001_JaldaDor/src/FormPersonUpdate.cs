@@ -1171,6 +1171,10 @@ namespace JaldaDor
                         if (e.PressedKey == Keys.Escape)
                         {
                             oucComboButtonCity.textBox1.Text = MyORIS_Tools.GetValue("Name", "OA_City", "OA_CityID=" + MyPerson.OA_CityID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout).ToString();
+                            CityID = MyPerson.OA_CityID;
+                            oucComboButtonCity.textBox1.Tag = MyPerson.OA_CityID;
+                            CountryID = MyPerson.OA_CountryID;
+                            oucComboButtonCountry.textBox1.Text = MyORIS_Tools.GetValue("Name", "OA_Country", "OA_CountryID=" + MyPerson.OA_CountryID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout).ToString();
                         }
                     }
                 }
@@ -1493,7 +1497,6 @@ namespace JaldaDor
             MySalePriceTypes.Dispose();
             MyAccount.Dispose();
             MyGender.Dispose();
-            MyPerson.Dispose();
 
             dataTreeGridViewBankAccounts.Dispose();
             dataTreeGridViewAddresses.Dispose();
