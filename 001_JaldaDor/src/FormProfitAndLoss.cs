@@ -1214,15 +1214,15 @@ namespace JaldaDor
                     break;
                 case 4:
                     tabControl1.SelectedIndex = 3;
-                    tabControl1.TabPages.Remove(tabPage4);
-                    tabControl1.TabPages.Remove(tabPage4);
+                    tabControl1.TabPages.Remove(tabPage1);
+                    tabControl1.TabPages.Remove(tabPage2);
 
                     MyVELVETRO_Tools.SelectMultipleCellsByID(MyDORVOTRO_Tools.GetStringValue(SelectedIDs), dataTreeGridView4, "OA_CostCentreID");
                     break;
                 case 5:
                     tabControl1.SelectedIndex = 4;
-                    tabControl1.TabPages.Remove(tabPage5);
-                    tabControl1.TabPages.Remove(tabPage5);
+                    tabControl1.TabPages.Remove(tabPage1);
+                    tabControl1.TabPages.Remove(tabPage2);
 
                     MyVELVETRO_Tools.SelectMultipleCellsByID(MyDORVOTRO_Tools.GetStringValue(SelectedIDs), dataTreeGridView5, "OA_CostUnitID");
                     break;
