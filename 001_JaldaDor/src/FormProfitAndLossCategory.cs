@@ -302,7 +302,7 @@ namespace JaldaDor
                 {
                     iD = int.Parse(this.dataTreeGridView1.SourceDataTable.Rows[this.dataTreeGridView1.CurrentRowIndex][this.MyProfitAndLossCategory.IDFieldName].ToString());
                 }
-                if (gridViewColIndex > 0)
+                if (gridViewColIndex >= 0 && this.dataTreeGridView1.CurrentRowIndex >= 0)
                 {
                     parentID = int.Parse(this.dataTreeGridView1.SourceDataTable.Rows[this.dataTreeGridView1.CurrentRowIndex]["ParentID"].ToString());
                 }
@@ -575,6 +575,7 @@ namespace JaldaDor
                 if (!pSuccess)
                 {
                     this.MyVELVETRO_Tools.ShowErrorMessage(this.MyORIS_Interface, this.ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                    return;
                 }
                 // The records named by the imported IDs are read back from the database and merged
                 // into the grid before the result form opens.
