@@ -726,6 +726,7 @@ namespace JaldaDor
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase,
                     System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             // The imported records are reloaded from the database by ID so that the grid shows
@@ -949,6 +950,7 @@ namespace JaldaDor
             MyDORVOTRO_Interface.ProgressStart(PastedDataTable.Rows.Count, "Import: " + this.Text);
             int k = 0;
             PurchasePlan PasteObject = new PurchasePlan();
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
 
             int ColumnIndex = dataTreeGridView1.CurrentColumnIndex;
             // This is taken before any row is added, so it is the index of the first pasted row.
@@ -957,6 +959,8 @@ namespace JaldaDor
             foreach (DataRow row in PastedDataTable.Rows)
             {
                 MyDORVOTRO_Interface.Progress(k++);
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 // Pasted rows are always inserted as new records. Their own ID only has to be
                 // non-empty to pass fillPropertiesFromImportRow.
                 if (DetectCodeAndParent(row, true, PasteObject))
@@ -979,6 +983,9 @@ namespace JaldaDor
             }
             dataTreeGridView1.SetCurrentCell(ColumnIndex, RowIndex);
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
 
