@@ -271,7 +271,7 @@ namespace JaldaDor
                 if (MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                     Close();
             if (e.KeyCode == Keys.Return)
-                if (MyVELVETRO_Tools.DetectFocusOnFormControll(this))
+                if (buttonOK.Enabled && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
                     buttonOK_Click(null, null);
 
             if (e.Alt)
