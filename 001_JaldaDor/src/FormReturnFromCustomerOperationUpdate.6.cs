@@ -504,9 +504,8 @@ namespace JaldaDor
 
 		private void TransactionLinksEventHandler(object selder, GetTransactionLinksEventArgs e)
 		{
-			// This assigns rather than ORs the flag, so a false from the links form clears edits
-			// made here earlier.
-			this._dirtyTracker.IsDirty = e.IsDirty;
+			// This ORs the flag, so a false from the links form keeps edits made here earlier.
+			this._dirtyTracker.IsDirty = this._dirtyTracker.IsDirty || e.IsDirty;
 			// The links form is modeless, so focus is brought back here when it reports.
 			base.Activate();
 		}
