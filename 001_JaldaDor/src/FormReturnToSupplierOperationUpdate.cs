@@ -403,6 +403,7 @@ namespace JaldaDor
                 // wins only when it exists.
                 oucComboButtonReceiver.textBox1.Text = MyVELVETRO_Tools.GetSetting("ReturnToSupplier", "Receiver/" + ActiveDatabase.DatabaseName, MyReturnToSupplier.Receiver, MyORIS_Interface, false);
                 oucComboButtonReceiverAddress.textBox1.Text = MyVELVETRO_Tools.GetSetting("ReturnToSupplier", "ReceiverAddress/" + ActiveDatabase.DatabaseName, MyReturnToSupplier.ReceiverAddress, MyORIS_Interface, false);
+                oucComboButtonSupplierAddress.textBox1.Text = MyReturnToSupplier.SupplierAddress;
 
                 // Cost centre and currency IDs are stored as text and read back through
                 // GetIntValue; the document's current ID is the fallback, so an unset key leaves
