@@ -702,10 +702,11 @@ namespace JaldaDor
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, -1, "Import error!", MyImportTool.ErrorDescription, MyORIS_Tools.ErrorCommand, 0, "ImportData", "", "Import", "VELVETRO");
                 return;
             }
-            // These are errors from the column checks. The grid is still synchronized below.
+            // These are errors from the column checks.
             if (!IsImportFromFile)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
             // Reloads, by their saved IDs, only the rows whose OA_ImportSucceeded is not "0", and
             // merges them into the grid.
@@ -731,6 +732,7 @@ namespace JaldaDor
 
         private bool ListImportData(DataBase pActiveDatabase, DataSet ImportedDataSet, bool InsertImportedRecords, ReturnToSupplier ImportObject)
         {
+            if (this.ColumnNamesForImport.Length != ImportedDataSet.Tables.Count) return CheckImportDataSetColumns(ImportedDataSet, InsertImportedRecords);
             // Headers may arrive translated. They are turned back into the internal names in
             // ColumnNamesForImport before any column is looked up.
             MyVELVETRO_Tools.BackTranslateDatatableColumns(this.ColumnNamesForImport[0], MyORIS_Interface, this.GetType().Namespace, ImportedDataSet.Tables[0]);
@@ -1114,10 +1116,13 @@ namespace JaldaDor
             int currentRowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
             // Reset for each paste so the entries question is asked at most once per batch.
             FistrQuesTionInPaste = true;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataSet.Tables[0].Rows)
             {
                 MyORIS_Interface.Progress(y);
                 y += 1;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 // Paste always inserts new documents and passes IsImport false, so missing item
                 // lines are not reported. The RS fields are skipped because IsExportImport is
@@ -1142,6 +1147,9 @@ namespace JaldaDor
             // own setting turns them on.
             CreateEntriesInCasePaste = false;
             MyORIS_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
 
         }
@@ -1662,12 +1670,8 @@ namespace JaldaDor
             {
                 // On paste, a document that already reflects information in entries gets them.
                 // Otherwise the user is asked once per paste run, unless the stored "do not show"
-                // setting is on; then the stored "always create" setting decides. Once
-                // CreateEntriesInCasePaste is true it stays true for the remaining rows of this
-                // paste.
-                if (ImportObject.ReflectInformationInEntries)
-                    CreateEntriesInCasePaste = true;
-                else
+                // setting is on; then the stored "always create" setting decides.
+                if (!ImportObject.ReflectInformationInEntries)
                 {
                     if (FistrQuesTionInPaste)
                     {
@@ -1692,7 +1696,7 @@ namespace JaldaDor
                     // the first answer.
                     FistrQuesTionInPaste = false;
                 }
-                if (CreateEntriesInCasePaste)
+                if (ImportObject.ReflectInformationInEntries || CreateEntriesInCasePaste)
                     ImportObject.CreateTransactionEntries();
             }
 
