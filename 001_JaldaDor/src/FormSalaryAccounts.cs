@@ -860,6 +860,12 @@ namespace JaldaDor
 
         private void dataTreeGridView2_BeforeInsert(object sender, VELVETRO.BeforeInsertArgs e)
             {
+            if (dataTreeGridView1.CurrentRowIndex < 0)
+                {
+                e.Cancel = true;
+                return;
+                }
+
             int OA_SalaryAccountsID = MyDORVOTRO_Tools.GetIntValue( dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]["OA_SalaryAccountsID"].ToString());
 
             // A parent ID that reads as 0 cancels the insert with no message. This keeps
@@ -1013,6 +1019,7 @@ namespace JaldaDor
                 {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
                 e.Cancel = true;
+                return;
                 }
 
             // The Department cell is not edited in place. The edit is cancelled and a picker opens
