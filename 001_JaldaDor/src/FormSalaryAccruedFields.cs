@@ -599,7 +599,7 @@ namespace JaldaDor
                 return;
             }
 
-            Banks ForSyncronization = new Banks();
+            SalaryAccruedFields ForSyncronization = new SalaryAccruedFields();
             DataTable TMPDataTable = new DataTable();
 
             // Keep only the comma-separated tokens that parse as integers, trimmed, before they go
@@ -651,7 +651,7 @@ namespace JaldaDor
                 return;
             }
 
-            dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex].Delete();
+            dataTreeGridView1.SourceDataTable.Rows[e.RowsForDelete[0]].Delete();
             // DataRow.Delete only marks the row as Deleted. AcceptChanges removes it from the
             // table so it no longer counts as a row.
             dataTreeGridView1.SourceDataTable.AcceptChanges();
