@@ -125,7 +125,10 @@ namespace JaldaDor
                  (_dirtyTracker.IsDirty))){ if (!MySalaryAccruedFields.Update()) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, LocRM.BaseName, true); Cursor.Current = Cursors.Default; return; } }
 
 
-            AddFields(textBoxName.Text, comboBoxFieldtype.Text);
+            if (MySalaryAccruedFields.UpdateAction != ActionTypeENUM.ActionType_Update)
+            {
+                if (!AddFields(textBoxName.Text, comboBoxFieldtype.Text)) { ActiveDatabase.ErrorAdd(MyDORVOTRO_Tools.ErrorNumber, "Error!", MyDORVOTRO_Tools.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "AddFields", "JaldaDor"); MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, LocRM.BaseName, true); Cursor.Current = Cursors.Default; return; }
+            }
             // This gives the caller the stored record's ID once the dialog returns OK.
             ID = MySalaryAccruedFields.ID;
             
@@ -207,7 +210,7 @@ namespace JaldaDor
             if (isDBCompactEdition) { SQLText = MyDORVOTRO_Tools.ConstructSQLForView("OA_SalaryAccrueds", "OA_SalaryAccruedsID", ViewFieldsTable, DBCeConnection, null, ""); }
             else { SQLText = MyDORVOTRO_Tools.ConstructSQLForView("OA_SalaryAccrueds", "OA_SalaryAccruedsID", ViewFieldsTable, DBConnection, 0, null, ""); }
 
-            MyDORVOTRO_Tools.RunSQLCommand("UPDATE [OA_Views] SET [ViewDeclaration] = '" + SQLText + "' WHERE OA_ViewsID = " + OA_ViewsID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.MakeActionLog, null, null);
+            if (!MyDORVOTRO_Tools.RunSQLCommand("UPDATE [OA_Views] SET [ViewDeclaration] = '" + QuoteSQLString(SQLText) + "' WHERE OA_ViewsID = " + OA_ViewsID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.MakeActionLog, null, null)) { return false; }
 
             if (!isDBCompactEdition)
             { 
