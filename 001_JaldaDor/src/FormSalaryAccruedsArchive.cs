@@ -404,6 +404,10 @@ namespace JaldaDor
         {
             dataTreeGridView1.CopyMarkedRecords();
         }
+        private void buttonClose_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
         /// <summary>
         /// Helpers and the grid are disposed once the form has closed. FormClosing has already
         /// saved the grid style and options by then.
@@ -947,6 +951,7 @@ namespace JaldaDor
             this.buttonClose.TabIndex = 31;
             this.buttonClose.Text = "&Close";
             this.buttonClose.UseVisualStyleBackColor = true;
+            this.buttonClose.Click += new EventHandler(this.buttonClose_Click);
             // 
             // buttonOK
             // 
