@@ -687,6 +687,11 @@ namespace JaldaDor
 				String MaxID = MyORIS_Tools.GetValue("SELECT MAX(OA_SalaryResultsID) FROM [OA_SalaryResults]" +
 				                                     "WHERE OA_MacrosID = " + MySalary.OA_MacrosID,
 				                                     ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+				if (String.IsNullOrEmpty(MaxID))
+				{
+					labelReportInArchive.Text = MyVELVETRO_Tools.TranslateString("No one report was calculated. Check the boxes and press OK.", MyORIS_Interface, "JaldaDor");
+					return;
+				}
 				DataTable LastRowFromOA_SalaryResult = new DataTable();
 				MyORIS_Tools.FillDataTableFromDatabase("SELECT [Year],[Month],[OA_MacrosID],[ReportNumber] FROM [OA_SalaryResults] WHERE [OA_SalaryResultsID] = " + MaxID,
 				                                       LastRowFromOA_SalaryResult, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
