@@ -646,7 +646,7 @@ namespace JaldaDor
                     return;
                 }
 
-                Banks ForSyncronization = new Banks();
+                OA_BusinessObject.SalaryResultFields ForSyncronization = new OA_BusinessObject.SalaryResultFields();
                 DataTable TMPDataTable = new DataTable();
 
                 // Keep only numeric IDs for the filter
@@ -732,7 +732,7 @@ namespace JaldaDor
                     MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, LocRM.BaseName, true);
                 }
 
-                dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex].Delete();
+                dataTreeGridView1.SourceDataTable.Rows[e.RowsForDelete[0]].Delete();
                 // Commits the local removal at once, so the table holds no pending deleted row.
                 dataTreeGridView1.SourceDataTable.AcceptChanges();
 
