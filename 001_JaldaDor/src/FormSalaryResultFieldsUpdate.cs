@@ -168,8 +168,15 @@ namespace JaldaDor
             }
             #endregion MySalaryResultFields.Update
             // This runs after the record is stored, for edits as well as new fields, using the
-            // name and type on the form.
-            AddFields(textBoxName.Text, comboBoxFieldtype.Text);
+            // name and type on the form. When the column already exists only the view field is added.
+            bool FieldsAdded = (GetFieldType(textBoxName.Text) != "") ? AddViewFields(textBoxName.Text) : AddFields(textBoxName.Text, comboBoxFieldtype.Text);
+            if (!FieldsAdded)
+            {
+                ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "AddFields", "JaldaDor");
+                MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, LocRM.BaseName, true);
+                Cursor.Current = Cursors.Default;
+                return;
+            }
 
             #region Defoult
             // The ID is read back after Update so the caller gets the key of a newly added record.
@@ -246,7 +253,8 @@ namespace JaldaDor
 
             // The stored declaration is itself a quoted literal, so its quotes are doubled before
             // it is written.
-            MyORIS_Tools.RunSQLCommand("UPDATE [OA_Views] SET [ViewDeclaration] = '" + SQL_SQLForView.Replace("'", "''") + "' WHERE OA_ViewsID = " + OA_ViewsID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.MakeActionLog);
+            if (!MyORIS_Tools.RunSQLCommand("UPDATE [OA_Views] SET [ViewDeclaration] = '" + SQL_SQLForView.Replace("'", "''") + "' WHERE OA_ViewsID = " + OA_ViewsID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.MakeActionLog))
+            { return false; }
 
             // SQL Server Compact has no views, so there only the stored declaration is kept. The
             // real view is rebuilt on the server edition only.
@@ -256,7 +264,8 @@ namespace JaldaDor
                 // exists.
                 MyORIS_Tools.RunSQLCommand("IF EXISTS (SELECT TABLE_NAME FROM INFORMATION_SCHEMA.VIEWS WHERE TABLE_NAME = 'ViewOA_SalaryResults') DROP VIEW [ViewOA_SalaryResults]", DBConnection, 0);
                 // Newlines are removed from the declaration before it is sent.
-                MyORIS_Tools.RunSQLCommand("CREATE VIEW [ViewOA_SalaryResults] AS " + SQL_SQLForView.Replace("\n", ""), DBConnection, 0);
+                if (!MyORIS_Tools.RunSQLCommand("CREATE VIEW [ViewOA_SalaryResults] AS " + SQL_SQLForView.Replace("\n", ""), DBConnection, 0))
+                { return false; }
             }
 
 
