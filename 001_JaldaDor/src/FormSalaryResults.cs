@@ -583,9 +583,9 @@ namespace JaldaDor
             if (e.IsProgressStart)
                 MyORIS_Interface.ProgressStart(e.RowsForDelete.Length, "");
 
-            int[] SelectedRowIndexes = dataTreeGridView1.GetSelectedRowIndexes();
+            int[] SelectedRowIndexes = e.RowsForDelete;
 
-            // The IN list is built from the grid's selected rows. For example, IDs 12, 15 and 40
+            // The IN list is built from the rows marked for deletion. For example, IDs 12, 15 and 40
             // give "12,15,40".
             string SelectedRecords = "";
 
@@ -599,7 +599,8 @@ namespace JaldaDor
 
 
             string SQLCommand_DeleteExpenseTemplateTabel = "DELETE [OA_SalaryResults] WHERE OA_SalaryResultsID IN (" + SelectedRecords + ")";
-            MyORIS_Tools.RunSQLCommand(SQLCommand_DeleteExpenseTemplateTabel, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.MakeActionLog);
+            if (SelectedRecords != "")
+                MyORIS_Tools.RunSQLCommand(SQLCommand_DeleteExpenseTemplateTabel, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.MakeActionLog);
 
             MyORIS_Interface.Progress(-1);
         }
