@@ -317,6 +317,7 @@ namespace JaldaDor
         {
             // Dropping onto the variables grid itself is cancelled, so that list is never
             // reordered.
+            DragVariable = "";
             e.Cancel = true;
         }
 
@@ -325,6 +326,7 @@ namespace JaldaDor
             // A drop outside any row is cancelled.
             if(e.GridRowIndexOfItemUnderMouseToDrop == -1)
             {
+                DragVariable = "";
                 e.Cancel = true;
                 return;
             }
@@ -425,6 +427,7 @@ namespace JaldaDor
                         dataTreeGridView2.SourceDataTable.Rows[SelectedRowIndexes[i]]["EnableFormula"] = MyDORVOTRO_Tools.GetBooleanValue(e.NewValue);
                     }
 
+                    _dirtyTracker.IsDirty = true;
                     e.Cancel = true;
                     break;
 
@@ -436,6 +439,7 @@ namespace JaldaDor
                         dataTreeGridView2.SourceDataTable.Rows[SelectedRowIndexes2[i]]["Formula"] = MyDORVOTRO_Tools.GetStringValue(e.NewValue);
                     }
 
+                    _dirtyTracker.IsDirty = true;
                     e.Cancel = true;
                     break;
             }
