@@ -772,6 +772,7 @@ namespace JaldaDor
                 if (ListImportResults == false)
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                    return;
                 }
 
                 //Prepre datatable for syncronization
@@ -1027,10 +1028,13 @@ namespace JaldaDor
             // cursor moves to row 10 after the paste.
             int NewRecordRowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
 
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataTable.Rows)
             {
                 MyDORVOTRO_Interface.Progress(Progress);
                 Progress++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 // Paste always inserts new records, even though rows copied by CopyToClipboard
                 // carry their original IDs. Each new record is appended to the grid under the ID
@@ -1056,6 +1060,9 @@ namespace JaldaDor
 
             MyDORVOTRO_Interface.ProgressFinish();
 
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
 
