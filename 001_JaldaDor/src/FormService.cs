@@ -604,7 +604,7 @@ namespace JaldaDor {
             try { ImportObject.OA_StockUnitsID = MyDORVOTRO_Tools.GetIntValue(row["OA_StockUnitsID"].ToString().Trim()); } catch { }
 
             try {
-                if (!Enum.IsDefined(typeof(VATTypeENUM), MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString())) && MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString()) >= 0 && MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString()) <= 1) {
+                if (!Enum.IsDefined(typeof(VATTypeENUM), MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString())) || MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString()) < 0 || MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString()) > 2) {
                     ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>VAT type</T> [" + row["VAT type"].ToString() + "].\n<T>Available</T> <T>Value</T> [0,1].", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "");
                     return false;
                 } else ImportObject.VATType = (OA_BusinessObject.VATTypeItemENUM)MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString());
