@@ -186,7 +186,11 @@ namespace JaldaDor
             // FormServiceUpdate_Load shows them once the form appears.
             try
             {
-                Init();
+                if (!Init())
+                {
+                    LocRM = MyVELVETRO_Tools.TranslateForm(this.GetType().Assembly.FullName, this, MyORIS_Interface, toolTip1);
+                    Cursor.Current = Cursors.Default;
+                }
             }
             catch (System.Exception excpt)
             {
@@ -304,6 +308,9 @@ namespace JaldaDor
                 // With an external service, the action comes from that object and overrides the
                 // one passed to the constructor. The Insert/Update loading above is skipped.
                 UpdateAction = MyService.UpdateAction;
+                if (!MyService.IsCloseDateNULL) { dateTimePickerCloseDate.Value = MyService.CloseDate; }
+                dateTimePickerCloseDate.Checked = !MyService.IsCloseDateNULL;
+                dateTimePickerCloseDate.CustomFormat = MyService.IsCloseDateNULL ? " " : DateFormat;
             }
             #endregion
 
@@ -328,8 +335,8 @@ namespace JaldaDor
             #endregion
 
             #region Prevodjenje
-            // LocRM is set only here. Save and the lookup handlers read LocRM.BaseName, so they
-            // depend on Init having reached this point.
+            // LocRM is set here, or in the constructor when Init returns early. Save and the
+            // lookup handlers read LocRM.BaseName.
             LocRM = MyVELVETRO_Tools.TranslateForm(this.GetType().Assembly.FullName, this, MyORIS_Interface, toolTip1);
 
             #region Definisanje vrednosti enumeratora za VAT TYPE kao podrska za Combo
