@@ -762,8 +762,8 @@ namespace JaldaDor
 
             Cursor.Current = Cursors.Default;
 
-            // A file that could not be read stops here. List errors are shown, but the records
-            // that did import are still synchronized into the grid.
+            // A file that could not be read stops here, and so does a failed column check after
+            // its errors are shown.
             if (Result_Import == false)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, -1, "Import error!", MyVELVETRO_ImportDate.ErrorDescription, MyORIS_Tools.ErrorCommand, 0, "ImportData", "", "Import", "VELVETRO");
@@ -773,6 +773,7 @@ namespace JaldaDor
             if (Result_List == false)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             // The imported records are read back from the database so the grid shows stored
@@ -1016,11 +1017,14 @@ namespace JaldaDor
             // SourceDataTable. For example, with 10 rows the cursor lands on index 10.
             int CurrentRowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
 
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             //FOR ALL ROWS (START)
             foreach (DataRow row1 in PastedDataTable.Rows)
             {
                 MyORIS_Interface.Progress(i);
                 i++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 // Paste always creates new records and never updates existing ones. The pasted ID
                 // must be non-empty to pass fillPropertiesFromImportRow, but it is replaced by the
@@ -1049,6 +1053,9 @@ namespace JaldaDor
             dataTreeGridView1.SetCurrentCell(CurrentColumnIndex, CurrentRowIndex);
             MyORIS_Interface.ProgressFinish();
 
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             // Errors from failed rows are collected during the loop and shown once at the end.
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "");
         }
