@@ -750,8 +750,8 @@ namespace JaldaDor
             Cursor.Current = Cursors.Default;
 
             // ImportSucceeded covers reading the file and ImportOneSucceeded covers writing the
-            // records. A read error shows ImportData's own message. Otherwise record errors are
-            // shown and the grid is still synchronized.
+            // records. A read error shows ImportData's own message, a failed column check its
+            // errors; either stops the import. Otherwise the grid is synchronized.
             if (!ImportSucceeded)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, -1, "Import error!", ImportData.ErrorDescription, MyORIS_Tools.ErrorCommand, 0, "ImportData", "", "Import", "VELVETRO");
@@ -761,6 +761,7 @@ namespace JaldaDor
                 if (!ImportOneSucceeded)
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                    return;
                 }
 
                 // Synchronize Grid with ID`s from datatable
@@ -1132,10 +1133,13 @@ namespace JaldaDor
             // The row count before pasting is the index of the first pasted row. With 10 rows
             // present, the cursor goes to index 10 afterwards.
             int CurrentRowIndex = this.dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataTable.Rows)
             {
                 MyORIS_Interface.Progress(ProgressValue);
                 ProgressValue++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 // Pasting always inserts new records, whatever IDs the copied rows carry. The ID
                 // column only has to be non-empty to pass fillPropertiesFromImportRow.
@@ -1158,6 +1162,9 @@ namespace JaldaDor
             dataTreeGridView1.SetCurrentCell(CurrentColumnIndex, CurrentRowIndex);
 
             MyORIS_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
         }
 
