@@ -718,8 +718,9 @@ namespace JaldaDor
             
             Cursor.Current = Cursors.Default;
 
-            // A failed file read stops here with the import's own message. A failed row import
-            // still goes on to sync the grid and show the results window.
+            // A failed file read stops here with the import's own message, a failed column check
+            // with its errors. A failed row import still goes on to sync the grid and show the
+            // results window.
             if (bResult == false)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, -1,
@@ -734,6 +735,7 @@ namespace JaldaDor
                 if (bResult2 == false)
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
+                    return;
                 }
             }
 
@@ -1080,10 +1082,13 @@ namespace JaldaDor
             int CurrentRowIndex = dataTreeGridView1.CurrentColumnIndex;
             int RecordsCount = dataTreeGridView1.SourceDataTable.Rows.Count;
 
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataTable.Rows)
             {                
                 MyDORVOTRO_Interface.Progress(i);
                 i += 1;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 // Pasted rows are always inserted as new records, never matched to existing IDs. A
                 // row that fails is skipped here, and its error is shown once after the loop.
@@ -1110,6 +1115,9 @@ namespace JaldaDor
 
             MyDORVOTRO_Interface.ProgressFinish();
 
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "");
         }
 
