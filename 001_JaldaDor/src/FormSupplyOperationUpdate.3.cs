@@ -53,9 +53,9 @@ namespace JaldaDor
                         FormItemsBalances formItems = new FormItemsBalances(OAFormShowModeENUM.ShowDialog, 
                             ActiveDatabase, MyDORVOTRO_Interface, ItemLocationStruct, SearchItemID,
                             "<MainInfo SQL_WHERESring=\"UPPER([ViewOA_Items].[Name]) LIKE N'%"
-                            + e.CellTextBox.Text.Trim().Replace("'", "''") + "%' " +
+                            + System.Security.SecurityElement.Escape(e.CellTextBox.Text.Trim().Replace("'", "''")) + "%' " +
                             "&#xA; AND [ViewOA_Items].[Close date] Is null \" SQL_WHEREManual=\"False\" AdditionalFilter=\"\">" + "  <Fields>" + "    <Field FieldName=\"Name\">" +
-                                "      <CriteriaPart Criteria=\"Contains\" FieldValue=\"\" FieldTag=\"" + e.CellTextBox.Text.Trim() +
+                                "      <CriteriaPart Criteria=\"Contains\" FieldValue=\"\" FieldTag=\"" + System.Security.SecurityElement.Escape(e.CellTextBox.Text.Trim()) +
                                     "\" OrAnd=\"\" />" + "    </Field>" + "    <Field FieldName=\"Close date\">" +
                                 "      <CriteriaPart Criteria=\"Is null\" FieldValue=\"\" FieldTag=\"\" OrAnd=\"\" />" + "    </Field>" + "  </Fields>"
                             + "</MainInfo>",
