@@ -778,8 +778,8 @@ namespace JaldaDor
 
         private void TransactionLinksEventHandler(object selder, GetTransactionLinksEventArgs e)
         {
-            // The dirty flag takes the links form's value, then focus returns to this form.
-            _dirtyTracker.IsDirty = e.IsDirty;
+            // A change in the links form makes this form dirty, then focus returns to this form.
+            _dirtyTracker.IsDirty = _dirtyTracker.IsDirty || e.IsDirty;
             this.Activate();
         }
 
@@ -797,6 +797,7 @@ namespace JaldaDor
             {
                 MySupplyOperation.OA_SalePriceTypesID = MyORIS_Tools.GetIntValue(comboBoxSalePriceType.SelectedValue.ToString());
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
+                ShowReflectionWarning(true);
                 dataTreeGridViewItems.treeGridView1.Refresh();
             }
         }
