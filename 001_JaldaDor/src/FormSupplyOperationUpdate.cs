@@ -400,7 +400,7 @@ namespace JaldaDor
     private void FormSupplyOperationUpdate_KeyDown(object sender, KeyEventArgs e)
     {
       // Escape and Enter act only when DetectFocusOnFormControll allows it. Enter calls the OK
-      // handler directly with null arguments.
+      // handler directly with null arguments when the OK button is enabled.
       if (e.KeyCode == Keys.Escape && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
       {
         Close();
@@ -409,7 +409,8 @@ namespace JaldaDor
 
       if ((e.KeyCode == Keys.Return) && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
       {
-        buttonOK_Click(null, null);
+        if (buttonOK.Enabled)
+          buttonOK_Click(null, null);
         return;
       }
 
