@@ -592,6 +592,7 @@ namespace JaldaDor
             if (!ListImportIsOK)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
+                return;
             }
             //------------
             DataTable GetNewRecordsWhichImported = ForSyncronization.GetDataTable(ActiveDatabase,
@@ -626,7 +627,8 @@ namespace JaldaDor
             // Headers are mapped back to the internal names in ColumnNamesForImport before any
             // column is read by name.
             MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[0], MyDORVOTRO_Interface, this.GetType().Namespace, ImportedDataSet.Tables[0]);
-            MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyDORVOTRO_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
+            if (ImportedDataSet.Tables.Count > 1)
+                MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyDORVOTRO_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
             //--------
             if (!CheckImportDataSetColumns(ImportedDataSet, InsertImportedRecords)) return false;
             Int32 Count = ImportedDataSet.Tables[0].Rows.Count;
@@ -942,10 +944,13 @@ namespace JaldaDor
             int CurrentRowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
             // Reset per paste so the create-entries question can be asked once for this paste.
             FistrQuesTionInPaste = true;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataSet.Tables[0].Rows)
             {
                 MyDORVOTRO_Interface.Progress(index);
                 index++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 if (DetectCodeAndParent(row, true, ForPasteOperation) &&
                 fillPropertiesFromImportRow(row, PastedDataSet, ForPasteOperation, true, false) &&
                 ForPasteOperation.Update())
@@ -964,6 +969,9 @@ namespace JaldaDor
             // Reset so the next paste decides again.
             CreateEntriesInCasePaste = false;
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "");
         }
 
@@ -1071,8 +1079,8 @@ namespace JaldaDor
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error,
                                                                         System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                                                                         "fillPropertiesFromImportRow", "JaldaDor", 0);
-                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorDataTable.Rows.Count - 1);
+                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorDataTable.Rows.Count - 1);
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
                     }
                 }
@@ -1133,8 +1141,8 @@ namespace JaldaDor
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error,
                                                                         System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                                                                         "fillPropertiesFromImportRow", "JaldaDor", 0);
-                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorDataTable.Rows.Count - 1);
+                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorDataTable.Rows.Count - 1);
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
                     }
                 }
@@ -1221,7 +1229,7 @@ namespace JaldaDor
                 // applies to every later document in the same paste.
                 if (ImportObject.ReflectInformationInEntries)
                 {
-                    CreateEntriesInCasePaste = true;
+                    // Entries are created below for this document without changing the paste decision.
                 }
                 else
                 {
@@ -1246,7 +1254,7 @@ namespace JaldaDor
                     // CreateEntriesInCasePaste without asking again.
                     FistrQuesTionInPaste = false;
                 }//else-of if (ImportObject.ReflectInformationInEntries)
-                if(CreateEntriesInCasePaste)
+                if(ImportObject.ReflectInformationInEntries || CreateEntriesInCasePaste)
                 {
                     ImportObject.CreateTransactionEntries();
                 }
