@@ -241,7 +241,7 @@ namespace JaldaDor
                 {
                     this.buttonOK.Visible = false;
                     this.buttonClose.Visible = false;
-                    this.dataTreeGridView1.Height = this.buttonOK.Location.Y - this.toolStripAction.Location.Y - this.toolStripAction.Height + this.buttonOK.Height - 2;
+                    this.dataTreeGridView1.Height = this.buttonOK.Location.Y - this.oucdpcc1.Location.Y - this.oucdpcc1.Height + this.buttonOK.Height - 2;
                 }
                 else
                 {
