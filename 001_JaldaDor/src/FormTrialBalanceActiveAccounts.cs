@@ -553,7 +553,10 @@ namespace JaldaDor
             }
 
             if (!ListOK) //fail
+            {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                return;
+            }
 
             DataTable ResultDataTable = ImportObject.GetDataTable(this.ActiveDatabase, 0, ImportObject.IDFieldName + " IN(" + MyVELVETRO_Tools.ConcatenateIDs(ImportedResultsDataTable, ImportObject.IDFieldName, "OA_ImportSucceeded", "0", ",") + ")", "", 0);
             if (MyVELVETRO_Tools.SynchronizeGridWithImportedDatatable(ResultDataTable, ref dataTreeGridView1, ImportObject.IDFieldName))
