@@ -659,12 +659,12 @@ namespace JaldaDor
                     MyImportData.ErrorDescription, MyORIS_Tools.ErrorCommand, 0, "ImportData","", "Import",  "VELVETRO"); 
                 return;
             }
-            // A failed row import only reports errors. Synchronization still runs, so the records
-            // that were saved appear in the grid.
+            // A failed column check reports its errors and stops.
             if (!ListImport)
             {
                 // Show error(s)
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             // Now some rows can be added and so in the dataTreeGridView1.SourceDataTable rows has to be synchronized
@@ -828,7 +828,7 @@ namespace JaldaDor
             ImportObject.AccountsID1 = MyORIS_Tools.GetIntValue(AccountsID1);
             ImportObject.AccountsID2 = MyORIS_Tools.GetIntValue(AccountsID2);
         
-            ImportObject.Note = row["Note"].ToString();
+            if (MyVELVETRO_Tools.IsColumnExists(row.Table, "Note")) ImportObject.Note = row["Note"].ToString();
 
             // Any error still in the database list fails the row, including errors from the two
             // account lookups above.
