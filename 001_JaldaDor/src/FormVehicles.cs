@@ -497,12 +497,13 @@ namespace JaldaDor
             }
             else
             {
-                // Partly failed imports still go on to sync the grid and show the result form, so
-                // the user sees which rows failed.
+                // A failed column check stops here. Partly failed imports go on to sync the grid
+                // and show the result form, so the user sees which rows failed.
                 if (!importres)
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase,
                        System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                    return;
                 }
 
                 // Reloads from the database only the records marked in OA_ImportSucceeded, using
@@ -729,10 +730,13 @@ namespace JaldaDor
             // rows before pasting, the cursor lands on row 10 in the current column.
             int EndIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
 
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow Row in PastedDataTable.Rows)
             {
                 MyORIS_Interface.Progress(j);
                 j++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 if (DetectCodeAndParent(ActiveDatabase, Row, true, PasteObject) &&
                     fillPropertiesFromImportRow(PastedDataTable, Row, PasteObject)
                     && PasteObject.Update())
@@ -749,6 +753,9 @@ namespace JaldaDor
             dataTreeGridView1.SetCurrentCell(StartIndex, EndIndex);
 
             MyORIS_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "", true);
         }
 
