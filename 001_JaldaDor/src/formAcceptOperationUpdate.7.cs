@@ -88,10 +88,15 @@ namespace JaldaDor
             MyAcceptOperation.BOTransaction.TransactionLinks.TransactionComment = oucComboButtonComment.textBox1.Text;
             FormTransactionLinks frm =
                 new FormTransactionLinks(MyAcceptOperation.BOTransaction.TransactionLinks, ActiveDatabase, MyDORVOTRO_Interface);
-            // Show is not modal and returns at once. The dirty flag is copied from the links form
-            // at that moment, before the user has done anything there.
+            // The links form is modeless; its dirty state arrives in TransactionLinksEventHandler.
+            frm.GetTransactionLinks += new GetTransactionLinksEventHandler(TransactionLinksEventHandler);
             frm.Show();
-            _dirtyTracker.IsDirty = frm._dirtyTracker.IsDirty;
+        }
+
+        private void TransactionLinksEventHandler(object selder, GetTransactionLinksEventArgs e)
+        {
+            _dirtyTracker.IsDirty = _dirtyTracker.IsDirty || e.IsDirty;
+            this.Activate();
         }
 
         /// <summary>
