@@ -39,7 +39,7 @@ namespace VELVETRO
                 if (this.Image != value)
                 {
                     this.imageValue = value;
-                    this.imageSize = value.Size;
+                    this.imageSize = (value != null) ? value.Size : Size.Empty;
                     if (this.InheritedStyle != null)
                     {
                         Padding inheritedPadding = this.InheritedStyle.Padding;
@@ -94,7 +94,7 @@ namespace VELVETRO
                 if (this.imageValue != value)
                 {
                     this.imageValue = value;
-                    this.imageSize = value.Size;
+                    this.imageSize = (value != null) ? value.Size : Size.Empty;
                     Padding inheritedPadding = this.InheritedStyle.Padding;
                     this.Style.Padding = new Padding(imageSize.Width, inheritedPadding.Top, inheritedPadding.Right, inheritedPadding.Bottom);
                 }
@@ -111,11 +111,12 @@ namespace VELVETRO
                 // restores the previous graphics state.
                 System.Drawing.Drawing2D.GraphicsContainer container = graphics.BeginContainer();
                 graphics.SetClip(cellBounds);
-                Rectangle imageBounds = new Rectangle(cellBounds.X, cellBounds.Y, this.imageSize.Width, this.imageSize.Height);
+                Size drawSize = this.Image.Size;
+                Rectangle imageBounds = new Rectangle(cellBounds.X, cellBounds.Y, drawSize.Width, drawSize.Height);
                 // The image sits 2 pixels in from the left edge and is centred vertically. For
                 // example, a 22-pixel-high cell with a 16-pixel image gives a vertical offset of
                 // 22/2 - 16/2 = 3.
-                imageBounds.Offset(2, cellBounds.Height / 2 - imageSize.Height / 2);
+                imageBounds.Offset(2, cellBounds.Height / 2 - drawSize.Height / 2);
                 graphics.DrawImageUnscaled(this.Image, imageBounds);
                 graphics.EndContainer(container);
             }
