@@ -86,6 +86,7 @@ namespace VELVETRO {
             _FilterXML = FilterXML;
             _SQL_WHEREManual = SQL_WHEREManual;
             _Datatable = pDatatable;
+            _FeedBack = FeedBack;
             _SortResult = SortResult;
             _WizardID = WizardID;
             _WizardTableID = WizardTableID;
@@ -111,6 +112,7 @@ namespace VELVETRO {
 
         public AfterConstructSortArgs(string SortResult, DataTable pDatatable) {
             _SortResult = SortResult;
+            _Datatable = pDatatable;
         }
         public string SortResult { get { return _SortResult; } }
         public System.Data.DataTable pDatatable { get { return _Datatable; } set { _Datatable = value; } }
