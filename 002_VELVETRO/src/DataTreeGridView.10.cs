@@ -299,6 +299,10 @@ namespace VELVETRO
             {
                 // Despite its name, this holds the current row index, and the search starts from
                 // that row.
+                if (treeGridView1.CurrentCell == null)
+                {
+                    return;
+                }
                 int CurColumnIndex = treeGridView1.CurrentCell.RowIndex;
                 int CurColumn = treeGridView1.CurrentCell.ColumnIndex;
 
@@ -543,7 +547,7 @@ namespace VELVETRO
                     MarkToolstripSort();
                     RefreshGrid();
                 }
-                else if ((SQLCE_Connection && _CeDataAdapter != null) || (SQL_Connection && _CeDataAdapter != null))
+                else if ((SQLCE_Connection && _CeDataAdapter != null) || (SQL_Connection && _DataAdapter != null))
                 {
                     // In database mode the handler must supply the freshly queried table in
                     // args1.pDatatable. The old rows are cleared and the grid is detached first,
@@ -606,7 +610,7 @@ namespace VELVETRO
             {
                 // With a data adapter, sorting has to happen in the AfterConstructSort handler,
                 // because the grid cannot reorder rows that come straight from the database.
-                if ((SQLCE_Connection && _CeDataAdapter != null) || (SQL_Connection && _CeDataAdapter != null))
+                if ((SQLCE_Connection && _CeDataAdapter != null) || (SQL_Connection && _DataAdapter != null))
                 {
                     MessageBox.Show("For sorting datatable use AfterConstructSort event in case use DataAdapter (Direct access to data base)!");
                     return;
