@@ -444,7 +444,8 @@ namespace VELVETRO
             CloseAllVELVETRO();
 
             if (SourceDataTable == null) return;    //kontrola pro MainMenu;
-            // Needs a current cell. With none, CurrentCell is null and this line throws.
+            // Needs a current cell. With none, the chart is not opened.
+            if (treeGridView1.CurrentCell == null) return;
             CurrColumn = int.Parse(treeGridView1.CurrentCell.ColumnIndex.ToString());
             FormChart ChartForm = new FormChart(CurrColumn, SourceDataTable, _FieldTable, treeGridView1, _ChartXML,this.MyDORVOTRO_Interface);
 
@@ -1038,6 +1039,7 @@ namespace VELVETRO
                         catch (System.Exception exc)
                         {
                             System.Windows.Forms.MessageBox.Show(exc.Message);
+                            return false;
                         }
                     }
                 }
