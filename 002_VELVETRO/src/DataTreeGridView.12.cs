@@ -101,7 +101,7 @@ namespace VELVETRO
 						{
 							MessageBox.Show("Error in adding row!" + exc.Message);
 						}
-						MyGalmeBex.SynchronizeDataTableOneRecord(SourceDataTable, _TableName, SourceDataTable.Columns[treeGridView1.ItemID].ColumnName, newID, this._CeConnection, this._Connection, null, null, ActiveDatabase.CommandTimeout);
+						MyGalmeBex.SynchronizeDataTableOneRecord(SourceDataTable, _TableName, SourceDataTable.Columns[treeGridView1.ItemID].ColumnName, newID, this._CeConnection, this._Connection, null, null, ActiveDatabase == null ? 0 : ActiveDatabase.CommandTimeout);
 						
 						if (this.treeGridView1.CurrentCell != null)
 						{
