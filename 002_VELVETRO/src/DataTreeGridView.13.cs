@@ -711,7 +711,8 @@ namespace VELVETRO
 					}
 
 					int NextParentID1 = GetAncestryParentID(ref NextSequenceNumber, CurrRow, CurrLevel);
-					SetTreeProperties(CurrRow, NextParentID1, CurrLevel - 1);
+					if (NextParentID1 != -1)
+						SetTreeProperties(CurrRow, NextParentID1, CurrLevel - 1);
 				}
 			}
 			else if (CurrRow == this.treeGridView1.Rows.Count - 1)
