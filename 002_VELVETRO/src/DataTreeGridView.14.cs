@@ -825,7 +825,7 @@ namespace VELVETRO
                             // ReorderSequenceNumber then closes the gaps.
                             SourceDataTable.Rows[rowIndexFromMouseDown][SequenceNumberFieldName] = NewSeqNo;
                             SourceDataTable.Rows[rowIndexOfItemUnderMouseToDrop][SequenceNumberFieldName] = NewSeqNo + 1;
-                            int ID = MyGalmeBex.GetIntValue(SourceDataTable.Rows[CurrSeqNo][AutoIncrementField].ToString());
+                            int ID = MyGalmeBex.GetIntValue(SourceDataTable.Rows[rowIndexFromMouseDown][AutoIncrementField].ToString());
                             ReorderSequenceNumber(ID);
                         }
                     }
