@@ -226,12 +226,12 @@ namespace VELVETRO
                 return false;
             }
 
-            if (this.oucNumericTextBox1.Visible)
+            if (this.oucNumericTextBox1.Visible && this.oucNumericTextBox1.numericTextBox1.SelectedText != "")
             {
 
                 Clipboard.SetText(this.oucNumericTextBox1.numericTextBox1.SelectedText, TextDataFormat.UnicodeText);
             }
-            if (this.oucTextBoxButton1.Visible)
+            if (this.oucTextBoxButton1.Visible && this.oucTextBoxButton1.textBox1.SelectedText != "")
             {
                 Clipboard.SetText(this.oucTextBoxButton1.textBox1.SelectedText, TextDataFormat.UnicodeText);
             }
@@ -239,11 +239,11 @@ namespace VELVETRO
             {
                 Clipboard.SetText(this.oucDateTimePicker1.dateTimePicker1.Value.ToString(), TextDataFormat.UnicodeText);
             }
-            if (this.oucComboBox1.Visible)
+            if (this.oucComboBox1.Visible && this.oucComboBox1.comboBox1.Text != "")
             {
                 Clipboard.SetText(this.oucComboBox1.comboBox1.Text, TextDataFormat.UnicodeText);
             }
-            if (this.oucComboButton1.Visible)
+            if (this.oucComboButton1.Visible && this.oucComboButton1.textBox1.SelectedText != "")
             {
                 Clipboard.SetText(this.oucComboButton1.textBox1.SelectedText, TextDataFormat.UnicodeText);
             }
