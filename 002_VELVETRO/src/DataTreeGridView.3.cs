@@ -236,7 +236,7 @@ namespace VELVETRO
                 // Trailing markers are hidden and sent to the back before the array is cut.
                 // Array.Resize only drops the array's references; the controls stay in
                 // this.Controls.
-                for (int i = PositionsCount - 1; i < this.MyOUCPositionOnVerticalScrollBar.Length; i++)
+                for (int i = PositionsCount; i < this.MyOUCPositionOnVerticalScrollBar.Length; i++)
                 {
                     this.MyOUCPositionOnVerticalScrollBar[i].Visible = false;
                     this.MyOUCPositionOnVerticalScrollBar[i].SendToBack();
