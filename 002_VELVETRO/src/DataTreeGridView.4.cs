@@ -507,7 +507,7 @@ namespace VELVETRO
                                 DataGridViewElementStates.None);
                 // Tab on the last visible column of the last row sends Enter, which commits the
                 // edit.
-                if (this.treeGridView1.CurrentCell.RowIndex == this.treeGridView1.Rows.Count - 1 && this.treeGridView1.CurrentCell.ColumnIndex == lastColumn.Index)
+                if (this.treeGridView1.CurrentCell != null && lastColumn != null && this.treeGridView1.CurrentCell.RowIndex == this.treeGridView1.Rows.Count - 1 && this.treeGridView1.CurrentCell.ColumnIndex == lastColumn.Index)
                 {
                     SendKeys.Send("{ENTER}");
                 }
