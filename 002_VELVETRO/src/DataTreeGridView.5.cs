@@ -520,7 +520,7 @@ namespace VELVETRO {
                 if (MyError) {
                     SourceDataTable.Rows[CurrTreeRow].CancelEdit();
                     treeGridView1.Refresh();
-                    return true;
+                    return false;
                 }
                 SourceDataTable.Rows[CurrTreeRow].EndEdit();
                 treeGridView1.Refresh();
