@@ -157,7 +157,7 @@ namespace VELVETRO
                 // Empty text clears the cell instead of being converted.
                 if (e_Value == "")
                 {
-                    this.SourceDataTable.Rows[CurrTreeRow][CurrColumn] = null;
+                    this.SourceDataTable.Rows[CurrTreeRow][CurrColumn] = DBNull.Value;
                 }
                 else
                 {
@@ -811,7 +811,7 @@ namespace VELVETRO
                 {
                     Val1 = "NOT NULL";
                 }
-                if (!DBNull.Value.Equals(e.ResultImagePickerValue))
+                if (e.ResultImagePickerValue != null)
                 {
                     Val2 = "NOT NULL";
                 }
