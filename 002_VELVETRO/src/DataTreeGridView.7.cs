@@ -34,7 +34,7 @@ namespace VELVETRO
                 {
                     eOldValue = "NOT NULL";
                 }
-                if (!DBNull.Value.Equals(e.ResultDocumentPickerValue))
+                if (e.ResultDocumentPickerValue != null)
                 {
                     eNewValue = "NOT NULL";
                 }
