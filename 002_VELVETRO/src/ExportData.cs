@@ -32,7 +32,7 @@ namespace VELVETRO
         {
             //delete existing file
             if (OverwriteExistingFile)
-                if (File.Exists(FilePathAndName))
+                if (File.Exists(FilePathAndName) && !MyGalmeBex.IsFileLocked(FilePathAndName))
                     File.Delete(FilePathAndName);
             //check whetehr file is open or locked
             if (MyGalmeBex.IsFileLocked(FilePathAndName))
@@ -252,8 +252,13 @@ namespace VELVETRO
 
                     }
 
-                    // Clipboard.SetText throws on an empty string, so an export with no rows fails
-                    // here. It also needs an STA thread.
+                    // Clipboard.SetText throws on an empty string, so an export with no rows
+                    // returns false before it. It also needs an STA thread.
+                    if (myString.Length == 0)
+                    {
+                        MyDORVOTRO_Interface.ProgressFinish();
+                        return false;
+                    }
                     Clipboard.SetText(myString);
 
                     MyDORVOTRO_Interface.ProgressFinish();
@@ -280,7 +285,7 @@ namespace VELVETRO
 
             //delete existing file
             if (OverwriteExistingFile)
-                if (File.Exists(FilePathAndName))
+                if (File.Exists(FilePathAndName) && !MyGalmeBex.IsFileLocked(FilePathAndName))
                     File.Delete(FilePathAndName);
             //check whetehr file is open or locked
             if (MyGalmeBex.IsFileLocked(FilePathAndName))
@@ -502,6 +507,11 @@ namespace VELVETRO
                         myString += "\r\n";
                     }
 
+                    if (myString.Length == 0)
+                    {
+                        if (ShowProgress) { MyDORVOTRO_Interface.ProgressFinish(); }
+                        return false;
+                    }
                     Clipboard.SetText(myString);
 
                     if (ShowProgress) { MyDORVOTRO_Interface.ProgressFinish(); }
