@@ -276,11 +276,8 @@ namespace JaldaDor
                 if (IsImport)
                 {
                     ActiveDatabase.ErrorAdd(51195, "", "[OA_AgreementsID]= " + row["OA_AgreementsID"].ToString() + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
-                    // The row's index in table 0 is used as an index into the error table, which
-                    // was just cleared to a single entry. Past the first row this index does not
-                    // point at that entry.
-                    row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                    row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                    row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorsCount() - 1);
+                    row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorsCount() - 1);
                     ActiveDatabase.ErrorDataTable.Rows.Clear();
                 }
             }
