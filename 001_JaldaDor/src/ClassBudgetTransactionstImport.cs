@@ -250,12 +250,13 @@ namespace JaldaDor
             {
                 if (IsImport)
                 {
-                    // A missing entry list is logged, copied into the row and cleared at once, so
-                    // the header can still be saved without entries.
+                    // A missing entry list is logged, copied into the row and cleared at once, and
+                    // the row fails.
                     ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
-                    row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                    row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                    row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorsCount() - 1);
+                    row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorsCount() - 1);
                     ActiveDatabase.ErrorDataTable.Rows.Clear();
+                    return false;
                 }
             }
             EntryDataTable.AcceptChanges();
