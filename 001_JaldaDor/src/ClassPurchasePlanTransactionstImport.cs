@@ -380,8 +380,8 @@ namespace JaldaDor
                 // is then cleared, so a transaction without items does not fail the check at the
                 // end of this method.
                 ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann\'t found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
-                row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorsCount() - 1);
+                row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorsCount() - 1);
                 ActiveDatabase.ErrorDataTable.Rows.Clear();
             }
 
