@@ -606,6 +606,7 @@ namespace JaldaDor
             if (!ImportSucceed)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);   
+                return;
             }      
             // Only the records built from the header table's IDs and OA_ImportSucceeded are
             // reloaded. They are then merged into the grid instead of refreshing the whole list.
@@ -1084,8 +1085,8 @@ namespace JaldaDor
                     if (IsImport)
                     {
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
-                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorsCount() - 1);
+                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorsCount() - 1);
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
                     }
                 }
@@ -1189,8 +1190,8 @@ namespace JaldaDor
                     if (IsImport)
                     {
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
-                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorsCount() - 1);
+                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorsCount() - 1);
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
                     }
                 }
@@ -1320,14 +1321,10 @@ namespace JaldaDor
             }
             else
             {
-                // On paste, a source with ReflectInformationInEntries set turns entry creation on.
+                // On paste, a source with ReflectInformationInEntries set gets entries.
                 // Otherwise the user is asked once per paste, and the answer holds for the rest of
                 // the rows in that paste.
-                if (ImportObject.ReflectInformationInEntries)
-                {
-                    CreateEntriesInCasePaste = true;
-                }
-                else
+                if (!ImportObject.ReflectInformationInEntries)
                 {
                     if (FistrQuesTionInPaste)
                     {
@@ -1349,7 +1346,7 @@ namespace JaldaDor
                     }
                     FistrQuesTionInPaste = false;
                 }
-                if (CreateEntriesInCasePaste)
+                if (ImportObject.ReflectInformationInEntries || CreateEntriesInCasePaste)
                 {
                     ImportObject.CreateTransactionEntries();
                 }
