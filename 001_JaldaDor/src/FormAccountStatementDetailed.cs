@@ -1081,7 +1081,7 @@ namespace JaldaDor
             // Row 0 is the opening row and has no transaction, so ID 0 is passed.
             if (e.RowIndex > 0)
             {
-                TMP_TransactionsID = Int32.Parse(dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_TransactionsID"].ToString());
+                TMP_TransactionsID = MyDORVOTRO_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[e.RowIndex]["OA_TransactionsID"].ToString());
             }
             FormRecordLog FormTransactionsRelationLog = new FormRecordLog(MyDORVOTRO_Interface, ActiveDatabase, "MelroRo", "OA_Transactions", TMP_TransactionsID);
             FormTransactionsRelationLog.Owner = MyVELVETRO_Tools.GetParentForm(this);
