@@ -580,8 +580,8 @@ namespace JaldaDor
         }
 
         /// <summary>
-        /// A file read failure shows the reader's error and stops. Row errors are shown, but rows
-        /// that imported are still synchronized into the grid.
+        /// A file read failure or a failed column check shows its error and stops. Rows that
+        /// imported are synchronized into the grid.
         /// </summary>
         private void dataTreeGridView1_ImporFormOKClick(object sender, ImporFormOKClickArgs e)
         {
@@ -608,7 +608,7 @@ namespace JaldaDor
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, -1, "Import error!", ImportInstance.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, 0, "ImportData", "", "Import", "VELVETRO");
                 return;
             }
-            if (!ImportRes2) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); }
+            if (!ImportRes2) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
 
             DataTable ImportedDBRows = MyBudget.GetDataTable(ActiveDatabase, 0, MyBudget.IDFieldName + " IN(" + MyVELVETRO_Tools.ConcatenateIDs(ImportResults, MyBudget.IDFieldName, "OA_ImportSucceeded", "0", ",") + ")");
             
@@ -796,10 +796,13 @@ namespace JaldaDor
             // Taken before appending, this is the index of the first pasted row. With 10 rows
             // before the paste it is 10.
             int SelectedRowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
 
             foreach (DataRow row in PastedDataTable.Rows)
             {
                 MyDORVOTRO_Interface.Progress(RowCounter); RowCounter = RowCounter + 1;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 if (DetectCodeAndParent(row, true, PasteObject))
                     if (fillPropertiesFromImportRow(PastedDataTable, row, PasteObject))
                         if (PasteObject.Update())
@@ -813,6 +816,9 @@ namespace JaldaDor
 
             dataTreeGridView1.SetCurrentCell(SelectedColumIndex, SelectedRowIndex);
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "");
         }
 
