@@ -945,6 +945,7 @@ namespace JaldaDor
             // This is the row count before any pasted row is added. The cursor therefore lands on
             // the first appended row. For example, with 10 rows the cursor goes to index 10.
             int Row_Index = dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             // It is reset for every paste, so the create-entries question is asked at most once
             // per paste.
             FistrQuesTionInPaste = true;
@@ -952,6 +953,8 @@ namespace JaldaDor
             {
                 MyDORVOTRO_Interface.Progress(i);
                 i++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 // A paste always inserts new documents, and IsImport is false. A source without
                 // item lines gives no warning.
                 if (DetectCodeAndParent(row, true, ImportObject) && fillPropertiesFromImportRow(row, PastedDataSet, ImportObject, true, false) && ImportObject.Update())
@@ -968,6 +971,9 @@ namespace JaldaDor
             // It is reset after the loop so the answer does not carry into the next paste.
             CreateEntriesInCasePaste = false;
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
 
