@@ -487,12 +487,11 @@ namespace JaldaDor
         ListRes = ListImportData(ActiveDatabase, ImportedResultsDataTable, e.InsertImportedRecords, MyImportObject);
       }
       Cursor.Current = Cursors.Default;
-      // A file read error returns before the grid is touched. Database errors are shown, and the
-      // grid is still synchronized, so rows that did import appear.
+      // A file read error or a failed column check returns before the grid is touched.
       if (!Res)
       { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, -1, "Import error!", MyImportData.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, 0, "ImportData", "", "Import", "VELVETRO"); return; }
       if (!ListRes)
-      { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true); }
+      { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true); return; }
 
       // Показываем изменения в dataTreeGridView1
       DataTable ImportedResultsUpdatedDataTable = MyImportObject.GetDataTable(ActiveDatabase, 0, MyImportObject.IDFieldName + " IN(" + MyVELVETRO_Tools.ConcatenateIDs(ImportedResultsDataTable, MyImportObject.IDFieldName, "OA_ImportSucceeded", "0", ",") + ")", "", 0);
@@ -590,8 +589,7 @@ namespace JaldaDor
 
     private bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable, bool InsertImportedRecords, OA_BusinessObject.BankTransfersTransitCodes ImportObject)
     {
-      // Only the ID column and Code are required here. Name is read in fillPropertiesFromImportRow
-      // as well, and DataRow's indexer throws for a column that does not exist.
+      // Only the ID column and Code are required here.
       if (!(MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))) { ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "JaldaDor"); return false; }
       if (!(MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "Code"))) { ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> [<T>Code</T>]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "JaldaDor"); return false; }
       return true;
@@ -604,7 +602,7 @@ namespace JaldaDor
       if (row[ImportObject.IDFieldName].ToString() == "")
       { ActiveDatabase.ErrorAdd(0, "", "[" + ImportObject.IDFieldName + "] <T>Field value required!</T> <T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataSetColumns", "JaldaDor"); return false; }
       ImportObject.Code = row["Code"].ToString().Trim();
-      ImportObject.Name = row["Name"].ToString().Trim();
+      if (MyVELVETRO_Tools.IsColumnExists(row.Table, "Name")) ImportObject.Name = row["Name"].ToString().Trim();
       // Any error already in the database error list fails this row, including errors left over
       // from earlier steps. ListImportData clears the list after each failed row for this reason.
       if (ActiveDatabase.ErrorsCount() > 0) { return false; }
