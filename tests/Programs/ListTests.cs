@@ -132,6 +132,52 @@ namespace Tests
             }
         }
 
+        // Accounts: Add with the cursor in the first column of a sub-account offers the new account under that
+        // sub-account's parent, as from any other column, not at the root.
+        [Fact]
+        public void AnAccountAddedFromTheFirstColumnOfASubAccountGetsItsParent()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                new SqlCeCommand("INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'9000',N'Parent',0,0,0,0)", Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                int Parent = Convert.ToInt32(new SqlCeCommand("SELECT [OA_AccountsID] FROM [OA_Accounts] WHERE [Account]=N'9000'", Window.ActiveDatabase.DBCeConnection).ExecuteScalar());
+                new SqlCeCommand("INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'9010',N'Child'," + Parent + ",1,1,0)", Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                int Offered = 0;
+                Window.Answer = Dialog =>
+                {
+                    if (Dialog.Name != "FormAccountsUpdate") return false;
+                    Offered = (int)MainWindow.Field(Dialog, "ParentID");
+                    Dialog.BeginInvoke((Action)Dialog.Close);
+                    return true;
+                };
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open("FormAccounts"), "dataTreeGridView1");
+                Grid.SetCursor(0, Grid.FindInTreeGridView("Account", "9010", 0, false));
+                Grid.InsertNewRecord();
+                Assert.True(Parent == Offered, Offered + " " + string.Join("\n", Window.Messages));
+            }
+        }
+
+        // Banks: of two pasted rows, the first without its ID (rejected with a message), the second is still added.
+        [Fact]
+        public void ABankPastedAfterARejectedRowIsStillAdded()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                System.Data.DataTable Pasted = new System.Data.DataTable();
+                foreach (string Column in new[] { "OA_BanksID", "Code", "Name" })
+                    Pasted.Columns.Add(Column);
+                Pasted.Rows.Add("", "TB1", "First");
+                Pasted.Rows.Add("7", "TB2", "Second");
+                System.Data.DataSet Copied = new System.Data.DataSet();
+                Copied.Tables.Add(Pasted);
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open("FormBanks"), "dataTreeGridView1");
+                Clipboard.SetDataObject(new DataObject("System.Data.DataSet", Copied));
+                ((ToolStripMenuItem)MainWindow.Field(Grid, "pasteToolStripMenuItem")).PerformClick();
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT COUNT(*) FROM [OA_Banks] WHERE [Code]=N'TB2'", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(1 == Convert.ToInt32(Command.ExecuteScalar()), string.Join("\n", Window.Messages));
+            }
+        }
+
         // With nothing copied, Paste from the grid menu (Banks) and from the main toolbar (Country) adds nothing and
         // leaves the program running.
         [Fact]
