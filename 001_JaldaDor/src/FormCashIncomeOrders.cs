@@ -859,10 +859,13 @@ namespace JaldaDor
             FistrQuesTionInPaste = true;
 
             DataRow ActiveRow;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataTable.Rows)
             {
                 MyDORVOTRO_Interface.Progress(i);
                 i++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 if (DetectCodeAndParent(row, true, ImportObject))
                 {
@@ -883,6 +886,9 @@ namespace JaldaDor
             dataTreeGridView1.RefreshStatistics();
             dataTreeGridView1.SetCurrentCell(SourceDataTableColIndex, SourceDataTableRowIndex);
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "");
         }
 
@@ -946,11 +952,7 @@ namespace JaldaDor
             {
                 // When the record itself reflects information in entries, entries are created
                 // without asking.
-                if (ImportObject.ReflectInformationInEntries)
-                {
-                    CreateEntriesInCasePaste = true;
-                }
-                else
+                if (!ImportObject.ReflectInformationInEntries)
                 {
                     if (FistrQuesTionInPaste)
                     {
@@ -971,7 +973,7 @@ namespace JaldaDor
                     }
                     FistrQuesTionInPaste = false;
                 }
-                if (CreateEntriesInCasePaste) ImportObject.CreateTransactionEntries();
+                if (ImportObject.ReflectInformationInEntries || CreateEntriesInCasePaste) ImportObject.CreateTransactionEntries();
             }
 
             // The result reflects the whole database error list, not only errors raised for this
