@@ -868,10 +868,13 @@ namespace JaldaDor
             int RowNumber = this.dataTreeGridView1.SourceDataTable.Rows.Count;
 
             this.FistrQuesTionInPaste = true;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (DataRow row in PastedDataTable.Rows)
             {
                 this.MyDORVOTRO_Interface.Progress(index);
                 index++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 // Pasted rows always go through AddNew, so a paste creates copies and never
                 // changes the source orders.
                 if (DetectCodeAndParent(row, true, PasteObject))
@@ -890,6 +893,9 @@ namespace JaldaDor
             this.dataTreeGridView1.RefreshStatistics();
             this.dataTreeGridView1.SetCurrentCell(ColumnNumber, RowNumber);
             this.MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "");
         }
 
@@ -992,11 +998,7 @@ namespace JaldaDor
                 // On paste the source's "Has entries" is ignored. Entries are created when the
                 // order reflects information in entries, or when the user agrees or has stored
                 // "always create".
-                if (ImportObject.ReflectInformationInEntries)
-                {
-                    CreateEntriesInCasePaste = true;
-                }
-                else
+                if (!ImportObject.ReflectInformationInEntries)
                 {
                     if (FistrQuesTionInPaste)
                     {
@@ -1023,7 +1025,7 @@ namespace JaldaDor
                     this.FistrQuesTionInPaste = false;
                 }
 
-                if (CreateEntriesInCasePaste)
+                if (ImportObject.ReflectInformationInEntries || CreateEntriesInCasePaste)
                 {
                     ImportObject.CreateTransactionEntries();
                 }
