@@ -796,6 +796,70 @@ namespace Tests
             }
         }
 
+        // Cities pasted with the grid menu's Paste: a row without an ID is refused, and the rows after it are still added.
+        [Fact]
+        public void CitiesPastedAfterARowWithoutAnIDAreAdded()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                System.Data.DataTable Cities = new System.Data.DataTable();
+                Cities.Columns.Add("OA_CityID");
+                Cities.Columns.Add("Name");
+                Cities.Rows.Add("", "Gori");
+                Cities.Rows.Add("1", "Kutaisi");
+                Cities.Rows.Add("2", "Batumi");
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open("FormCity"), "dataTreeGridView1");
+                Clipboard.SetDataObject(new DataObject("System.Data.DataSet", new System.Data.DataSet() { Tables = { Cities } }));
+                ((ToolStripMenuItem)MainWindow.Field(Grid, "pasteToolStripMenuItem")).PerformClick();
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT COUNT(*) FROM [OA_City] WHERE [Name] IN (N'Gori',N'Kutaisi',N'Batumi')", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(2 == Convert.ToInt32(Command.ExecuteScalar()), string.Join("\n", Window.Messages));
+            }
+        }
+
+        // Cost Centres with the cursor in the list's first column: a sub-centre edited and saved keeps its parent, and a
+        // centre added beside it goes under the same parent.
+        [Fact]
+        public void ACostCentreEditedOrAddedInTheFirstColumnKeepsTheParentOfItsRow()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                new SqlCeCommand("INSERT INTO [OA_CostCentre] ([Name],[ParentID],[Level],[Leaf]) VALUES (N'Branch',1,1,1)", Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                Window.Answer = Dialog =>
+                {
+                    if (Dialog.Name != "FormCostCentreUpdate") return false;
+                    Dialog.BeginInvoke((Action)delegate
+                    {
+                        TextBox Name = (TextBox)MainWindow.Field(Dialog, "textBoxCostCentre");
+                        if (Name.Text == "") Name.Text = "Shop";
+                        ((Button)MainWindow.Field(Dialog, "buttonOK")).PerformClick();
+                    });
+                    return true;
+                };
+                Form Screen = Window.Open("FormCostCentre");
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Screen, "dataTreeGridView1");
+                foreach (string Item in new[] { "updateToolStripMenuItem", "addRecordToolStripMenuItem" })
+                {
+                    Grid.treeGridView1.CurrentCell = Grid.treeGridView1[0, Grid.FindInTreeGridView("OA_CostCentreID", "2", 0, false)]; // a click on the row's first cell
+                    ((ToolStripMenuItem)MainWindow.Field(Screen, Item)).PerformClick();
+                }
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT COUNT(*) FROM [OA_CostCentre] WHERE [Name] IN (N'Branch',N'Shop') AND [ParentID]=1", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(2 == Convert.ToInt32(Command.ExecuteScalar()), string.Join("\n", Window.Messages));
+            }
+        }
+
+        // Cashflow Categories: the first category is added to the empty list.
+        [Fact]
+        public void TheFirstCashflowCategoryIsAddedToTheEmptyList()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Window.Answer = Dialog => Dialog.Name == "FormCashflowCategoriesUpdate" && Click(Dialog);
+                ((ToolStripMenuItem)MainWindow.Field(Window.Open("FormCashflowCategories"), "addRecordToolStripMenuItem")).PerformClick();
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT COUNT(*) FROM [OA_CashflowCategories]", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(1 == Convert.ToInt32(Command.ExecuteScalar()), string.Join("\n", Window.Messages));
+            }
+        }
+
         static bool Click(Form Dialog)
         {
             ((Button)MainWindow.Field(Dialog, "buttonOK")).PerformClick();
