@@ -286,7 +286,7 @@ namespace JaldaDor
                 }
                 else if (e.PressedKey == Keys.Escape)
                 {
-                    oucComboButton1.textBox1.Text = MyParentCostUnit.ParentCostUnit;
+                    oucComboButton1.textBox1.Text = MyCostUnit.ParentCostUnit;
                 }
             }
         }
