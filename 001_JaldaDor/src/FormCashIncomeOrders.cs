@@ -543,8 +543,8 @@ namespace JaldaDor
         }
 
         /// <summary>
-        /// A failure reading the file stops here with an import error. A failure writing rows is
-        /// shown, but rows that did succeed are still loaded into the grid and listed in the result
+        /// A failure reading the file stops here with an import error, and a missing column with
+        /// its error. Rows that did succeed are loaded into the grid and listed in the result
         /// window.
         /// </summary>
         private void dataTreeGridView1_ImporFormOKClick(object sender, ImporFormOKClickArgs e)
@@ -564,7 +564,7 @@ namespace JaldaDor
             Cursor.Current = Cursors.Default;
 
             if (!RetVal1) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, -1, "Import error!", MyImportData.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, 0, "ImportData", "", "Import", "VELVETRO"); return; }
-            if (!RetVal2) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); }
+            if (!RetVal2) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName); return; }
             
             DataTable ResultResource = MyImportObject.GetDataTable(ActiveDatabase, 0, MyImportObject.IDFieldName + " IN(" + MyVELVETRO_Tools.ConcatenateIDs(ImportedDataTable, MyImportObject.IDFieldName, "OA_ImportSucceeded", "0", ",") + ")", "", 0);
             if (MyVELVETRO_Tools.SynchronizeGridWithImportedDatatable(ResultResource, ref dataTreeGridView1, MyImportObject.IDFieldName))
