@@ -636,6 +636,7 @@ namespace JaldaDor
             if (!ListImportDataSuccess)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(this.MyDORVOTRO_Interface, this.ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
+                return;
             }
 
             // The grid is re-read only for the IDs of the imported rows, so other rows keep their
