@@ -761,8 +761,8 @@ using System.Windows.Forms.DataVisualization.Charting;
                 jastaItkaka = ListImportData(ActiveDatabase, ImportedResultsDataTable, e.InsertImportedRecords, ImportObject);
             System.Windows.Forms.Cursor.Current = Cursors.Default;
 
-            // A file that cannot be read stops here. Row-level failures still go on to grid
-            // synchronization and the results window.
+            // A file that cannot be read, or a missing column, stops here. Row-level failures go
+            // on to grid synchronization and the results window.
             if (!ImportDataTableONK)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, -1, "Import error!", MyImportData.ErrorDescription, MyORIS_Tools.ErrorCommand, 0, "ImportData",
@@ -773,6 +773,7 @@ using System.Windows.Forms.DataVisualization.Charting;
             if (!jastaItkaka)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
