@@ -770,8 +770,8 @@ namespace JaldaDor
             Cursor.Current = Cursors.Default;
 
             // A file that could not be read is reported with the import's own error text, and
-            // nothing else is done. A failure in ListImportData is reported as well, but the grid
-            // is still synchronized with the rows that were saved.
+            // nothing else is done. A missing column found by ListImportData is reported and
+            // stops it as well; otherwise the grid is synchronized with the rows that were saved.
             if (retOK == false)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, -1, "Import error!", MyImportData.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, 0, "ImportData", "", "Import", "VELVETRO");
@@ -781,6 +781,7 @@ namespace JaldaDor
             if (retLIST == false)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             // The imported records are read back from the database, limited to the IDs built from
