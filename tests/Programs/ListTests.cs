@@ -764,6 +764,36 @@ namespace Tests
             }
         }
 
+        // Employee Departments: the first department added to the empty list through its menu is saved, and a department
+        // edited with the cursor in the list's first column keeps its parent
+        [Fact]
+        public void AnEmployeeDepartmentEditedInTheFirstColumnKeepsItsParent()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                string Name = "Office";
+                Window.Answer = Dialog =>
+                {
+                    if (Dialog.Name != "FormEmployeeDepartmentUpdate") return false;
+                    ((TextBox)MainWindow.Field(Dialog, "textBoxName")).Text = Name;
+                    ((Button)MainWindow.Field(Dialog, "buttonOK")).PerformClick();
+                    if (Dialog.Visible) Dialog.Close(); // a refused save leaves the editor open
+                    return true;
+                };
+                Form Screen = Window.Open("FormEmployeeDepartment");
+                ((ToolStripMenuItem)MainWindow.Field(Screen, "addRecordToolStripMenuItem")).PerformClick();
+                new SqlCeCommand("INSERT INTO [OA_EmployeeDepartment] ([Name],[ParentID],[Level],[Leaf]) SELECT N'Sales',[OA_EmployeeDepartmentID],1,1 FROM [OA_EmployeeDepartment] WHERE [Name]=N'Office'", Window.ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Screen, "dataTreeGridView1");
+                Grid.RefreshGrid();
+                Grid.ExpandAll();
+                Grid.SetCursor(0, Grid.treeGridView1.RowCount - 1);
+                Name = "Sales team";
+                Grid.StartEditing();
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT [Parent].[Name] FROM [OA_EmployeeDepartment] JOIN [OA_EmployeeDepartment] AS [Parent] ON [Parent].[OA_EmployeeDepartmentID]=[OA_EmployeeDepartment].[ParentID] WHERE [OA_EmployeeDepartment].[Name]=N'Sales team'", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True("Office".Equals(Command.ExecuteScalar()), Command.ExecuteScalar() + " " + string.Join("\n", Window.Messages));
+            }
+        }
+
         // Salary Accounts: the account typed in a grid's Account column and taken with Enter stays when the hidden editor is left
         // (Mono's Leave at the next click), on the salary account and on its department's row, which is inserted with the table's
         // default columns
