@@ -794,6 +794,25 @@ namespace Tests
             }
         }
 
+        // Document Types: of three pasted rows the second, without its ID, is refused and the third is still saved
+        [Fact]
+        public void PastedDocumentTypesAfterARefusedRowAreSaved()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Form Screen = Window.Open("FormDocumentTypes");
+                System.Data.DataTable Pasted = new System.Data.DataTable();
+                Pasted.Columns.Add("OA_DocumentTypesID");
+                Pasted.Columns.Add("Name");
+                Pasted.Rows.Add("1", "Passport");
+                Pasted.Rows.Add("", "Broken");
+                Pasted.Rows.Add("3", "Licence");
+                Screen.GetType().GetMethod("ListPasteData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Screen, new object[] { Window.ActiveDatabase, Pasted });
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT COUNT(*) FROM [OA_DocumentTypes] WHERE [Name] IN (N'Passport',N'Licence')", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(2 == Convert.ToInt32(Command.ExecuteScalar()), Command.ExecuteScalar() + " " + string.Join("\n", Window.Messages));
+            }
+        }
+
         // Salary Accounts: the account typed in a grid's Account column and taken with Enter stays when the hidden editor is left
         // (Mono's Leave at the next click), on the salary account and on its department's row, which is inserted with the table's
         // default columns
