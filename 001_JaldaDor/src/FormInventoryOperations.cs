@@ -626,6 +626,7 @@ namespace JaldaDor
             if (!ListImportDataSucceeded)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
+                return;
             }
 
             // Only records flagged in OA_ImportSucceeded are reloaded from the database and merged
@@ -651,7 +652,8 @@ namespace JaldaDor
             // ColumnNamesForImport. This must happen before the column check and before any field
             // is read by name.
             MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[0], MyDORVOTRO_Interface, this.GetType().Namespace, ImportedDataSet.Tables[0]);
-            MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyDORVOTRO_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
+            if (ImportedDataSet.Tables.Count > 1)
+                MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyDORVOTRO_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
 
             //Check DataTable columns names; and find in some of columns code or ID value
             //Return if import files is incorrect.
@@ -1185,8 +1187,8 @@ namespace JaldaDor
                     if (IsImport)
                     {
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
-                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorsCount() - 1);
+                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorsCount() - 1);
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
                     }
                 }
@@ -1346,8 +1348,8 @@ namespace JaldaDor
                     if (IsImport)
                     {
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
-                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorsCount() - 1);
+                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorsCount() - 1);
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
                     }
                 }
@@ -1531,14 +1533,9 @@ namespace JaldaDor
             }
             else
             {
-                // During paste, one document that reflects information in entries sets
-                // CreateEntriesInCasePaste. From then on the remaining pasted documents of the
-                // same paste also get entries.
-                if (ImportObject.ReflectInformationInEntries)
-                {
-                    CreateEntriesInCasePaste = true;
-                }
-                else
+                // During paste, a document that reflects information in entries gets entries;
+                // the others follow the answer given for this paste.
+                if (!ImportObject.ReflectInformationInEntries)
                 {
                     // The question is asked at most once per paste. If the user chose not to see
                     // it again, the stored "Always create accounting entries" setting gives the
@@ -1565,7 +1562,7 @@ namespace JaldaDor
                     // answer already in CreateEntriesInCasePaste.
                     FistrQuesTionInPaste = false;
                 }
-                if (CreateEntriesInCasePaste)
+                if (ImportObject.ReflectInformationInEntries || CreateEntriesInCasePaste)
                 {
                     ImportObject.CreateTransactionEntries();
                 }
