@@ -904,6 +904,7 @@ namespace JaldaDor
                 if (!ListImportDataResults)
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
+                    return;
                 }
 
                 // Reloads the imported orders by ID from the result table and merges them into the
@@ -940,7 +941,8 @@ namespace JaldaDor
             // before the column checks. Entry 0 of ColumnNamesForImport covers order headers and
             // entry 1 covers item lines.
             MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[0], MyORIS_Interface, this.GetType().Namespace, ImportedDataSet.Tables[0]);
-            MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyORIS_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
+            if (ImportedDataSet.Tables.Count > 1)
+                MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyORIS_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
 
             if (!CheckImportDataSetColumns(ImportedDataSet, InsertImportedRecords))
             {
@@ -1551,8 +1553,8 @@ namespace JaldaDor
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Warning,
                                                     Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                                     this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
-                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorsCount() - 1);
+                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorsCount() - 1);
 
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
                     }
@@ -1572,8 +1574,8 @@ namespace JaldaDor
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Warning,
                                                     Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                                     this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
-                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorsCount() - 1);
+                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorsCount() - 1);
 
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
                     }
