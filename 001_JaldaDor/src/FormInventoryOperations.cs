@@ -1004,12 +1004,15 @@ namespace JaldaDor
             int CountRows = dataTreeGridView1.SourceDataTable.Rows.Count;
             // Reset so the entries question can be asked again for this paste.
             FistrQuesTionInPaste = true;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
 
             foreach (DataRow row in PastedDataSet.Tables[0].Rows)
             {
                 MyDORVOTRO_Interface.Progress(CountPasted);
 
                 CountPasted++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 // Pasted documents are always inserted as new records. The copied
                 // OA_TransactionsID only links each header to its lines in the pasted DataSet.
@@ -1034,6 +1037,9 @@ namespace JaldaDor
             // Cleared so the next paste does not inherit this paste's answer.
             CreateEntriesInCasePaste = false;
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "");
         }
 
