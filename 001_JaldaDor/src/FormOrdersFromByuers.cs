@@ -1350,11 +1350,14 @@ namespace JaldaDor
             int CurrRowIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
 
             FistrQuesTionInPaste = true;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
 
             foreach (DataRow dataRow in PastedDataSet.Tables[0].Rows)
             {
                 MyORIS_Interface.Progress(ProgressIndex);
                 ProgressIndex++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 // Paste always creates new records. IsImport is false, so Status is not copied and
                 // a header without lines raises no warning.
@@ -1386,6 +1389,9 @@ namespace JaldaDor
             CreateEntriesInCasePaste = false;
 
             MyORIS_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             // Errors from all pasted rows are shown once, after the loop.
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "");
          }
