@@ -1350,7 +1350,7 @@ namespace JaldaDor
         /// </summary>
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            string AccountID = MyORIS_Tools.GetValue("OA_AccountsID", "OA_Accounts", "[Account] = '" + oucComboButton1.textBox1.Text.Replace("'", "''") + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+            string AccountID = MyORIS_Tools.GetValue("OA_AccountsID", "OA_Accounts", "[Account] = N'" + oucComboButton1.textBox1.Text.Replace("'", "''") + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
 
             if (AccountID != "")
             {
