@@ -213,6 +213,31 @@ namespace Tests
             }
         }
 
+        // Rows pasted in a list (its ListPasteData) after a row that fails: Gender's row without its ID, and a manufacturing
+        // execution order's date that does not parse; the rows after them are still added, the order with its document number.
+        [Fact]
+        public void RowsPastedAfterAFailedRowAreStillAdded()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                foreach (string[] Paste in new[] { new[] { "FormGender", "OA_GenderID,Code,Name", ",1,Failed", "7,2,Pasted",
+                        "SELECT [Code] FROM [OA_Gender] WHERE [Name]=N'Pasted'", "2" },
+                    new[] { "FormManufacturingExecutionOrder", "OA_ManufacturingExecutionOrderID,Date,Document number,Comment", "1,Failed,5,Failed", "2,2026-01-02,7,Pasted",
+                        "SELECT [NumericDocumentNumber] FROM [OA_ManufacturingExecutionOrder] WHERE [Comment]=N'Pasted'", "7" } })
+                {
+                    Form Screen = Window.Open(Paste[0]);
+                    System.Data.DataTable Pasted = new System.Data.DataTable();
+                    foreach (string Column in Paste[1].Split(','))
+                        Pasted.Columns.Add(Column);
+                    Pasted.Rows.Add(Paste[2].Split(','));
+                    Pasted.Rows.Add(Paste[3].Split(','));
+                    Screen.GetType().GetMethod("ListPasteData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Screen, new object[] { Window.ActiveDatabase, Pasted });
+                    using (SqlCeCommand Command = new SqlCeCommand(Paste[4], Window.ActiveDatabase.DBCeConnection))
+                        Assert.True(Paste[5] == Convert.ToString(Command.ExecuteScalar()), Paste[0] + " " + string.Join("\n", Window.Messages));
+                }
+            }
+        }
+
         // Budget entries that a macro opens (IxsaLor's Interface.BudgetEntries) with a period and a budget list the
         // commitments saved under that budget in the period, not another budget's nor those of another day.
         [Fact]
