@@ -861,6 +861,10 @@ namespace JaldaDor
             {
                 // Escape restores the city saved on the organization, not the last one picked.
                 oucComboButtonCity.textBox1.Text = MyDORVOTRO_Tools.GetValue("Name", "OA_City", "OA_CityID=" + MyOrganization.OA_CityID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
+                CityID = MyOrganization.OA_CityID;
+                oucComboButtonCity.textBox1.Tag = MyOrganization.OA_CityID;
+                CountryID = MyOrganization.OA_CountryID;
+                oucComboButtonCountry.textBox1.Text = MyDORVOTRO_Tools.GetValue("Name", "OA_Country", "OA_CountryID=" + MyOrganization.OA_CountryID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
             }
         }
 
