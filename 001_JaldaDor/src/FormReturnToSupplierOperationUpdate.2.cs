@@ -373,7 +373,7 @@ namespace JaldaDor
                 Close();
             }
 
-            if (e.KeyCode == Keys.Return && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
+            if (e.KeyCode == Keys.Return && buttonOK.Enabled && MyVELVETRO_Tools.DetectFocusOnFormControll(this))
             {
                 // Enter runs the OK handler directly with null arguments.
                 buttonOK_Click(null, null);
