@@ -1471,11 +1471,11 @@ namespace JaldaDor
         }
 
         /// <summary>
-        /// Replaces the dirty flag with the links window's own value.
+        /// Adds the links window's dirty flag to this form's own.
         /// </summary>
         private void TransactionLinksEventHandler(object selder, GetTransactionLinksEventArgs e)
         {
-            this._dirtyTracker.IsDirty = e.IsDirty;
+            this._dirtyTracker.IsDirty = this._dirtyTracker.IsDirty || e.IsDirty;
             this.Activate();
         }
 
