@@ -427,12 +427,11 @@ namespace JaldaDor
         }
 
         /// <summary>
-        /// Takes the links window's flag as is, replacing whatever value the dirty tracker held
-        /// before.
+        /// Adds the links window's dirty flag to this form's own.
         /// </summary>
         private void TransactionLinksEventHandler(object selder, GetTransactionLinksEventArgs e)
         {
-            this._dirtyTracker.IsDirty = e.IsDirty;
+            this._dirtyTracker.IsDirty = this._dirtyTracker.IsDirty || e.IsDirty;
             base.Activate();
         }
 
