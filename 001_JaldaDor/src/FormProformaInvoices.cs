@@ -1148,6 +1148,7 @@ namespace JaldaDor
             int currentRecordCount = 0;
 
             ProformaInvoices PasteObject = new ProformaInvoices();
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
 
             int currentCellIndex = dataTreeGridView1.CurrentColumnIndex;
             // The row count before pasting is the index the first pasted row takes in
@@ -1158,6 +1159,8 @@ namespace JaldaDor
             {
                 MyDORVOTRO_Interface.Progress(currentRecordCount);
                 currentRecordCount = currentRecordCount + 1;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 if (DetectCodeAndParent(PastedDataRow, true, PasteObject)
                     && fillPropertiesFromImportRow(PastedDataRow, PastedDataSet, PasteObject, true, false)
@@ -1178,6 +1181,9 @@ namespace JaldaDor
             dataTreeGridView1.RefreshStatistics();
             dataTreeGridView1.SetCurrentCell(currentCellIndex, currentLAst);
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
 
         }
