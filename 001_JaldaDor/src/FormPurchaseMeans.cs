@@ -829,6 +829,7 @@ namespace JaldaDor
       if (!ListImportDataOK)
       {
         MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+        return;
       }
 
       DataTable ModifiedRecordsTable = ImportObject.GetDataTable(ActiveDatabase, 0, ImportObject.IDFieldName + " IN(" + MyVELVETRO_Tools.ConcatenateIDs(ImportedResultsDataTable, ImportObject.IDFieldName, "OA_ImportSucceeded", "0") + ")");
@@ -1059,6 +1060,7 @@ namespace JaldaDor
       int i = 0;
 
       PurchaseMeans PasteObject = new PurchaseMeans();
+      DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
 
       int CurrentRowIndex = dataTreeGridView1.CurrentColumnIndex;
       int CurrentColumnIndex = dataTreeGridView1.SourceDataTable.Rows.Count;
@@ -1066,6 +1068,8 @@ namespace JaldaDor
       foreach (DataRow row in PastedDataTable.Rows)
       {
         MyDORVOTRO_Interface.Progress(i++);
+        PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+        ActiveDatabase.ErrorDataTable.Rows.Clear();
 
         // Pasted rows are always inserted as new records. The ID column must still be non-empty,
         // because fillPropertiesFromImportRow rejects blank IDs.
@@ -1084,6 +1088,9 @@ namespace JaldaDor
 
       MyDORVOTRO_Interface.ProgressFinish();
 
+      PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+      ActiveDatabase.ErrorDataTable.Rows.Clear();
+      ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
       // Errors from all pasted rows are shown once, after the loop.
       MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
     }
