@@ -706,6 +706,7 @@ namespace JaldaDor
             else if (!ImportListProcess)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             // Rereads the imported records by the IDs collected from the status column. The result
@@ -914,6 +915,7 @@ namespace JaldaDor
             MyDORVOTRO_Interface.ProgressStart(PastedDataTable.Rows.Count, "Import: " + this.Text);
             i = 0;
             OA_BusinessObject.PurchaseTypes PasteObject = new OA_BusinessObject.PurchaseTypes();
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             int CurrentColumnIndex = dataTreeGridView1.CurrentColumnIndex;
             // The row count before pasting is the index of the first appended row. With 10
             // existing rows, the cursor lands on row 10 afterwards.
@@ -923,7 +925,8 @@ namespace JaldaDor
 
                 MyDORVOTRO_Interface.Progress(i);
                 i++;
-
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 // DetectCodeAndParent
                 if (!DetectCodeAndParent(MyPastedDataRow, true, PasteObject)) //insert = true
@@ -954,6 +957,9 @@ namespace JaldaDor
             dataTreeGridView1.SetCurrentCell(CurrentColumnIndex, CurrentGridRowCount);
             MyDORVOTRO_Interface.ProgressFinish();
 
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
 
