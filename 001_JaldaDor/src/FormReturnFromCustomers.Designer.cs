@@ -1026,6 +1026,7 @@ namespace JaldaDor
             MyDORVOTRO_Interface.ProgressStart(PastedDataSet.Tables[0].Rows.Count, "");
             int sss = 0;
             OA_BusinessObject.ReturnFromCustomer MyImportObject = new OA_BusinessObject.ReturnFromCustomer();
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
 
             int ColIndex = dataTreeGridView1.CurrentColumnIndex;
             int RowsCountWithoutAdded = dataTreeGridView1.SourceDataTable.Rows.Count;
@@ -1036,6 +1037,8 @@ namespace JaldaDor
             {
                 MyDORVOTRO_Interface.Progress(sss);
                 sss++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
 
                 if (DetectCodeAndParent(row, true, MyImportObject) == true
                         && fillPropertiesFromImportRow(row, PastedDataSet, MyImportObject, true, false) == true
@@ -1055,6 +1058,9 @@ namespace JaldaDor
             MyDORVOTRO_Interface.ProgressFinish();
 
             CreateEntriesInCasePaste = false;
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
 
