@@ -60,6 +60,25 @@ namespace Tests
             }
         }
 
+        // Two copied purchase plans pasted into their list: the first, whose purchase mean no longer exists, is refused, and
+        // the second is still added.
+        [Fact]
+        public void APastedPurchasePlanIsAddedAfterAnEarlierOneIsRefused()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Form Screen = Window.Open("FormPurchasePlan");
+                System.Data.DataTable Copied = new System.Data.DataTable();
+                foreach (string Column in new[] { "OA_PurchasePlanID", "Name", "Year", "Close", "Purchase mean" })
+                    Copied.Columns.Add(Column);
+                Copied.Rows.Add("1", "Plan of a deleted mean", "2024", "False", "Deleted mean");
+                Copied.Rows.Add("2", "Plan 2024", "2024", "False", "");
+                Screen.GetType().GetMethod("ListPasteData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Screen, new object[] { Window.ActiveDatabase, Copied });
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT [Name] FROM [OA_PurchasePlan]", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True("Plan 2024".Equals(Command.ExecuteScalar()), string.Join("\n", Window.Messages));
+            }
+        }
+
         // The record log of a budget transaction and of a purchase plan transaction, asked for on the list's row, opens
         // on that transaction's record.
         [Fact]
@@ -931,6 +950,20 @@ namespace Tests
                 ((ToolStripMenuItem)MainWindow.Field(Window.Open("FormCashflowCategories"), "addRecordToolStripMenuItem")).PerformClick();
                 using (SqlCeCommand Command = new SqlCeCommand("SELECT COUNT(*) FROM [OA_CashflowCategories]", Window.ActiveDatabase.DBCeConnection))
                     Assert.True(1 == Convert.ToInt32(Command.ExecuteScalar()), string.Join("\n", Window.Messages));
+            }
+        }
+
+        // Salary Accounts with no salary account: an Insert in the departments' grid adds nothing and raises no error.
+        [Fact]
+        public void ADepartmentIsNotInsertedWithoutASalaryAccount()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                VELVETRO.DataTreeGridView Departments = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open("FormSalaryAccounts"), "dataTreeGridView2");
+                Departments.InsertNewRecord();
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT COUNT(*) FROM [OA_SalaryDepartmentAccounts]", Window.ActiveDatabase.DBCeConnection))
+                    Assert.Equal(0, Convert.ToInt32(Command.ExecuteScalar()));
+                Assert.Empty(Window.Messages);
             }
         }
 
