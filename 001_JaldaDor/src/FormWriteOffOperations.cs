@@ -535,8 +535,8 @@ namespace JaldaDor
 
             bool Result = true;
             bool Result1 = true;
-            // A file read failure stops here, before any record is touched. A processing failure
-            // is shown, but the rows that did save are still merged into the grid.
+            // A file read failure stops here, before any record is touched. A failed column check
+            // is shown and stops as well.
             Result = ImportDataObject.ImportDataSet(MyDORVOTRO_Interface, ref ImportedDataSet, dataTreeGridView1.ImportType, dataTreeGridView1.ImportFilePathAndName);
             if (Result)
             {
@@ -552,6 +552,7 @@ namespace JaldaDor
             if (!Result1)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName);
+                return;
             }
             // IDs are gathered from the header table using the OA_ImportSucceeded column, whose ID
             // cells ListImportData replaced with saved record IDs.
@@ -997,8 +998,8 @@ namespace JaldaDor
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.",
                             MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                             this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
-                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorDataTable.Rows.Count - 1);
+                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorDataTable.Rows.Count - 1);
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
                     }
                 }
@@ -1069,8 +1070,8 @@ namespace JaldaDor
                         ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann't found in table</T> Table1.",
                             MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Warning, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                             this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
-                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ImportedDataSet.Tables[0].Rows.IndexOf(row));
-                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ImportedDataSet.Tables[0].Rows.IndexOf(row));
+                        row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorDataTable.Rows.Count - 1);
+                        row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorDataTable.Rows.Count - 1);
                         ActiveDatabase.ErrorDataTable.Rows.Clear();
                     }
                 }
