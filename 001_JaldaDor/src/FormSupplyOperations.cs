@@ -618,7 +618,8 @@ namespace JaldaDor
             MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[0], MyDORVOTRO_Interface, this.GetType().Namespace, ImportedDataSet.Tables[0]);
             // Back-translation runs before the column check, so headers written under translated
             // names match the base names checked and read below.
-            MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyDORVOTRO_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
+            if (ImportedDataSet.Tables.Count > 1)
+                MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyDORVOTRO_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
 
             if (!CheckImportDataSetColumns(ImportedDataSet, InsertImportedRecords)) { return false; }
             int rowsCount = ImportedDataSet.Tables[0].Rows.Count;
