@@ -586,7 +586,8 @@ namespace JaldaDor
         private bool ListImportData(DataBase pActiveDatabase, System.Data.DataSet ImportedDataSet, bool InsertImportedRecords, OA_BusinessObject.WriteOffOperation ImportObject)
         {
             MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[0], MyDORVOTRO_Interface, this.GetType().Namespace, ImportedDataSet.Tables[0]);
-            MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyDORVOTRO_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
+            if (ImportedDataSet.Tables.Count > 1)
+                MyVELVETRO_Tools.BackTranslateDatatableColumns(ColumnNamesForImport[1], MyDORVOTRO_Interface, this.GetType().Namespace, ImportedDataSet.Tables[1]);
 
             if (!CheckImportDataSetColumns(ImportedDataSet, InsertImportedRecords))
             {
