@@ -1221,11 +1221,9 @@ namespace JaldaDor
             else
             {
                 // Paste path. A document with ReflectInformationInEntries set gets entries without
-                // a question. Once the flag is set here, it stays true for the rest of this paste,
-                // so later rows also get entries.
-                if (ImportObject.ReflectInformationInEntries) { CreateEntriesInCasePaste = true; }
+                // a question; the others follow the answer given for this paste.
                 // Copy/Paste ask only one time for one copy
-                else
+                if (!ImportObject.ReflectInformationInEntries)
                 {
                     // The question is asked at most once per paste. FistrQuesTionInPaste is reset
                     // at the start of ListPasteData and cleared after the first row that reaches
@@ -1259,7 +1257,7 @@ namespace JaldaDor
 
                 // The decision persists for the rest of this paste and is reset when the paste
                 // ends.
-                if (CreateEntriesInCasePaste) { ImportObject.CreateTransactionEntries(); }
+                if (ImportObject.ReflectInformationInEntries || CreateEntriesInCasePaste) { ImportObject.CreateTransactionEntries(); }
             }
             // Entry creation errors also fail the row.
             if (ActiveDatabase.ErrorsCount() > 0) { return false; }
