@@ -1178,15 +1178,10 @@ namespace JaldaDor
             }
             else
             {
-                // Paste only. A record with ReflectInformationInEntries sets the flag, so it and
-                // every later pasted record get entries. Otherwise the question is asked once per
-                // paste. If the user chose not to see it again, the stored "Always create
-                // accounting entries" setting decides instead.
-                if (ImportObject.ReflectInformationInEntries)
-                {
-                    CreateEntriesInCasePaste = true;
-                }
-                else
+                // Paste only. A record with ReflectInformationInEntries gets entries. Otherwise the
+                // question is asked once per paste. If the user chose not to see it again, the
+                // stored "Always create accounting entries" setting decides instead.
+                if (!ImportObject.ReflectInformationInEntries)
                 {
                     if (FistrQuesTionInPaste)
                     {
@@ -1208,7 +1203,7 @@ namespace JaldaDor
                     }
                     FistrQuesTionInPaste = false;
                 }
-                if (CreateEntriesInCasePaste)
+                if (ImportObject.ReflectInformationInEntries || CreateEntriesInCasePaste)
                 {
                     ImportObject.CreateTransactionEntries();
                 }
