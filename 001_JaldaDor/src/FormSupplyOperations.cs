@@ -962,11 +962,14 @@ namespace JaldaDor
             
             FistrQuesTionInPaste = true;
 
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             // each ID on main table
             foreach (DataRow row in PastedDataSet.Tables[0].Rows)
             {
                 MyDORVOTRO_Interface.Progress(rowIndex);
                 rowIndex++;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 // Paste always inserts new records and never updates the source documents. The
                 // copied ids only link header rows to their item lines.
                 if (this.DetectCodeAndParent(row, true, ImportObject)
@@ -992,6 +995,9 @@ namespace JaldaDor
             CreateEntriesInCasePaste = false;
             MyDORVOTRO_Interface.ProgressFinish();
 
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "", true);
         }
         
