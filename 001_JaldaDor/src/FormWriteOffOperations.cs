@@ -900,10 +900,13 @@ namespace JaldaDor
             int SelectedColNumb = dataTreeGridView1.CurrentColumnIndex;
             int TMPSourceDataTableOldRows = dataTreeGridView1.SourceDataTable.Rows.Count;
             FistrQuesTionInPaste = true;
+            DataTable PasteErrors = ActiveDatabase.ErrorDataTable.Clone();
             foreach (System.Data.DataRow dr in PastedDataSet.Tables[0].Rows)
             {
                 MyDORVOTRO_Interface.Progress(ProgressPosition);
                 ProgressPosition += 1;
+                PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+                ActiveDatabase.ErrorDataTable.Rows.Clear();
                 if (DetectCodeAndParent(dr, true, ImportObject) && fillPropertiesFromImportRow(dr, PastedDataSet, ImportObject, true, false) && ImportObject.Update())
                 {
                     DataRow NewRow = dataTreeGridView1.SourceDataTable.NewRow();
@@ -920,6 +923,9 @@ namespace JaldaDor
             // Reset so the next paste starts without entries chosen.
             CreateEntriesInCasePaste = false;
             MyDORVOTRO_Interface.ProgressFinish();
+            PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
+            ActiveDatabase.ErrorDataTable.Rows.Clear();
+            ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, "");
         }
         /// <summary>
