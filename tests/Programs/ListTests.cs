@@ -909,6 +909,25 @@ namespace Tests
             }
         }
 
+        // A pasted stock unit that fails (no ID) leaves its error behind; the units pasted after it are saved all the same.
+        [Fact]
+        public void PastedStockUnitsAfterARowWithoutAnIDAreSaved()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Form Screen = Window.Open("FormStockUnits");
+                System.Data.DataTable Pasted = new System.Data.DataTable();
+                foreach (string Column in new[] { "OA_StockUnitsID", "Unit" })
+                    Pasted.Columns.Add(Column);
+                Pasted.Rows.Add("", "box");
+                Pasted.Rows.Add("1", "crate");
+                Pasted.Rows.Add("2", "pallet");
+                Screen.GetType().GetMethod("ListPasteData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Screen, new object[] { Window.ActiveDatabase, Pasted });
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT COUNT(*) FROM [OA_StockUnits] WHERE [Unit] IN (N'crate',N'pallet')", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(2 == Convert.ToInt32(Command.ExecuteScalar()), string.Join("\n", Window.Messages));
+            }
+        }
+
         // Cost Centres with the cursor in the list's first column: a sub-centre edited and saved keeps its parent, and a
         // centre added beside it goes under the same parent.
         [Fact]
@@ -964,6 +983,46 @@ namespace Tests
                 using (SqlCeCommand Command = new SqlCeCommand("SELECT COUNT(*) FROM [OA_SalaryDepartmentAccounts]", Window.ActiveDatabase.DBCeConnection))
                     Assert.Equal(0, Convert.ToInt32(Command.ExecuteScalar()));
                 Assert.Empty(Window.Messages);
+            }
+        }
+
+        // An import file of transfer operations with only the documents' table is refused for its table count, not by a crash.
+        [Fact]
+        public void ATransferOperationsImportFileWithOneTableIsRefusedForItsTableCount()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Form Screen = Window.Open("FormTransferOperations");
+                System.Data.DataSet File = new System.Data.DataSet();
+                File.Tables.Add().Columns.Add("OA_TransactionsID");
+                object Imported = Screen.GetType().GetMethod("ListImportData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Screen, new object[] { Window.ActiveDatabase, File, true, new OA_BusinessObject.TransferOperation() });
+                Assert.False((bool)Imported);
+                Assert.Contains(Window.ActiveDatabase.ErrorDataTable.Rows.Cast<System.Data.DataRow>(), Row => Row["Description"].ToString().Contains("Wrong number of tables"));
+            }
+        }
+
+        // Imported services keep a VAT type that the service screen offers (2, untaxed), and one out of range (5) is refused.
+        [Fact]
+        public void ImportedServicesKeepAnOfferedVATTypeAndRefuseOneOutOfRange()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Form Screen = Window.Open("FormService");
+                OA_BusinessObject.Service Importing = new OA_BusinessObject.Service();
+                System.Data.DataTable File = new System.Data.DataTable();
+                foreach (string Column in new[] { Importing.IDFieldName, "Code", "Name", "VAT type" })
+                    File.Columns.Add(Column);
+                File.Rows.Add("1", "S2", "Untaxed service", "2");
+                File.Rows.Add("2", "S5", "Wrong service", "5");
+                Screen.GetType().GetMethod("ListImportData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Screen, new object[] { Window.ActiveDatabase, File, true, Importing });
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT [Code],[VATType] FROM [OA_Items] WHERE [Code] IN (N'S2',N'S5')", Window.ActiveDatabase.DBCeConnection))
+                using (SqlCeDataReader Saved = Command.ExecuteReader())
+                {
+                    Assert.True(Saved.Read(), string.Join("\n", File.Rows.Cast<System.Data.DataRow>().Select(Row => Row["OA_ImportErrorDescriprion"])));
+                    Assert.Equal("S2", Saved[0]);
+                    Assert.Equal(2, Convert.ToInt32(Saved[1]));
+                    Assert.False(Saved.Read());
+                }
             }
         }
 
