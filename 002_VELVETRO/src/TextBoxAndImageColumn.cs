@@ -29,7 +29,7 @@ namespace VELVETRO
                 if (this.Image != value)
                 {
                     this.imageValue = value;
-                    this.imageSize = value.Size;
+                    this.imageSize = (value != null) ? value.Size : Size.Empty;
                     if (this.InheritedStyle != null)
                     {
                         Padding inheritedPadding = this.InheritedStyle.Padding;
@@ -63,7 +63,7 @@ namespace VELVETRO
                 if (this.imageValue != value)
                 {
                     this.imageValue = value;
-                    this.imageSize = value.Size;
+                    this.imageSize = (value != null) ? value.Size : Size.Empty;
                     Padding inheritedPadding = this.InheritedStyle.Padding;
                     this.Style.Padding = new Padding(imageSize.Width, inheritedPadding.Top, inheritedPadding.Right, inheritedPadding.Bottom);
                 }
