@@ -254,5 +254,52 @@ namespace Tests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void FormExport_ToTheClipboardOfAnEmptyList()
+        {
+            new SqlCeCommand("DELETE FROM [OA_Country]", ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+            using (Form form = OpenView("ViewOA_Country"))
+            {
+                DataTreeGridView grid = Grid(form);
+                grid.exportCheckBoxShowExportFileValue = false;
+                grid.exportCheckBoxExportSelectedRecordsValue = false;
+                WhenShown<FormExport>(export =>
+                {
+                    ((RadioButton[])Field(export, "radioButtons"))[3].Checked = true;
+                    Call(export, "buttonOK_Click", null, EventArgs.Empty);
+                });
+                grid.ShowFormExport();
+                Assert.Equal(0, grid.SourceDataTable.Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void DragDrop_MovesARowOfAListNumberedBySequence()
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("ID", typeof(int));
+            table.Columns.Add("SequenceNumber", typeof(int));
+            table.Columns.Add("Name", typeof(string));
+            table.Rows.Add(1, 1, "Georgia");
+            table.Rows.Add(2, 2, "Germany");
+            table.Rows.Add(3, 3, "France");
+            using (Form form = new Form { Width = 600, Height = 400 })
+            {
+                DataTreeGridView grid = new DataTreeGridView { Dock = DockStyle.Fill };
+                form.Controls.Add(grid);
+                form.Show();
+                grid.AutoIncrementFieldName = "ID";
+                grid.EnableDragDrop = true;
+                grid.SetDataSourse(table);
+                Application.DoEvents();
+                // France, the last row, dragged onto Georgia, the first.
+                typeof(DataTreeGridView).GetField("rowIndexFromMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(grid, 2);
+                Rectangle first = grid.treeGridView1.GetRowDisplayRectangle(0, true);
+                Point drop = grid.treeGridView1.PointToScreen(new Point(first.X + 5, first.Y + first.Height / 2));
+                Call(grid, "treeGridView1_DragDrop", grid.treeGridView1, new DragEventArgs(null, 0, drop.X, drop.Y, DragDropEffects.Move, DragDropEffects.Move));
+                Assert.Equal(new[] { "France", "Georgia", "Germany" }, grid.SourceDataTable.Select("", "[SequenceNumber]").Select(r => r["Name"].ToString()));
+            }
+        }
     }
 }
