@@ -1158,7 +1158,7 @@ namespace JaldaDor
             }
             else
             {
-                if (ListImportDataResult == false) MyVELVETRO_Tools.ShowErrorMessage(this.MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                if (ListImportDataResult == false) { MyVELVETRO_Tools.ShowErrorMessage(this.MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true); return; }
 
                 // After an update the grid rows are synced by OA_EntriesID. After an insert the
                 // whole grid is reloaded, because the new records are not in it yet.
