@@ -1042,6 +1042,7 @@ namespace JaldaDor
                 if (!Result)
                 {
                     MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName);
+                    return;
                 }
 
                 dataTreeGridView1.RefreshGrid();
