@@ -880,8 +880,8 @@ namespace JaldaDor
 
         /// <summary>
         /// The steps run in this order: read the file into ImportResultsDataTable, import row by
-        /// row, refresh the grid, then show the per-row results. A read failure returns before the
-        /// refresh and the result form. A failed import still refreshes and shows the results.
+        /// row, refresh the grid, then show the per-row results. A read failure or a failed column
+        /// check returns before the refresh and the result form.
         /// </summary>
         private void dataTreeGridView1_ImporFormOKClick(object sender, ImporFormOKClickArgs e)
         {
@@ -920,6 +920,7 @@ namespace JaldaDor
             {
 
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             dataTreeGridView1.RefreshGrid();
