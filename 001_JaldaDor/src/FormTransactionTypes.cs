@@ -571,7 +571,10 @@ namespace JaldaDor
             }
 
             if (!succ_saveCzk)
+            {
                 MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, ActiveDatabase, "JaldaDor", true);
+                return;
+            }
 
             // The result window is shown without blocking. It is owned by the parent form, so it
             // stays above that form also when this window is embedded.
