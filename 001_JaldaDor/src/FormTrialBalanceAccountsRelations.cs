@@ -538,8 +538,7 @@ namespace JaldaDor
 
             #region IMPORT AGREGATION
             // A file that could not be read stops here with the reader's own error text. A failure
-            // from ListImportData is shown, but the grid is still synchronized with the rows that
-            // did import.
+            // from ListImportData is shown and stops there too.
             if (!Result)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, -1, "Import error!", ID.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand,
@@ -550,6 +549,7 @@ namespace JaldaDor
             if (!Finish)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+                return;
             }
 
             // Reloads only the imported records by building an IN(...) list from the IDs that
