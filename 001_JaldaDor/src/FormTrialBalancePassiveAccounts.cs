@@ -552,14 +552,14 @@ namespace JaldaDor
             }
             Cursor.Current = Cursors.Default;
 
-            // When the file could not be read, the grid is left untouched. Row-level failures
-            // still go on to sync and the result form.
+            // When the file could not be read or its columns fail the check, the grid is left
+            // untouched. Row-level failures still go on to sync and the result form.
             if (!ImportSucceeded)
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, -1, "Import error!", MyImportData.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, 0, "ImportData", "", "Import", "VELVETRO");
                 return;
             }
-            if (!ListImportSucceeded) MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
+            if (!ListImportSucceeded) { MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true); return; }
 
             // The reload is limited to the IDs that ConcatenateIDs picks from the result table
             // using the OA_ImportSucceeded column.
