@@ -1001,6 +1001,36 @@ namespace Tests
             }
         }
 
+        // A returns-to-supplier import file with only the documents' table, imported through the screen's import, stops at
+        // its table count error: no crash and no import result window.
+        [Fact]
+        public void AReturnsToSupplierImportFileWithOneTableStopsAtItsTableCountError()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Form Screen = Window.Open("FormReturnToSupplierOperations");
+                string Errors = "";
+                Window.Answer = Dialog =>
+                {
+                    if (Dialog is VELVETRO.FormErrorMessage)
+                        foreach (System.Data.DataRow Row in ((System.Data.DataTable)MainWindow.Field(Dialog, "ErrorDataTable")).Rows)
+                            Errors += Row["Description"] + "\n";
+                    return false;
+                };
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Screen, "dataTreeGridView1");
+                System.Data.DataSet File = new System.Data.DataSet("Import");
+                File.Tables.Add("Documents").Columns.Add("OA_TransactionsID");
+                File.Tables[0].Rows.Add("1");
+                Grid.ImportType = VELVETRO.ExportTypeENUM.ExportTypeToXML;
+                Grid.ImportFilePathAndName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+                File.WriteXml(Grid.ImportFilePathAndName);
+                Screen.GetType().GetMethod("dataTreeGridView1_ImporFormOKClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Screen, new object[] { Grid, new VELVETRO.ImporFormOKClickArgs(true, Grid.ImportType, Grid.ImportFilePathAndName, 0, 0) });
+                System.IO.File.Delete(Grid.ImportFilePathAndName);
+                Assert.Contains("Wrong number of tables", Errors);
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), Open => Open is VELVETRO.FormFormImportResult);
+            }
+        }
+
         // Imported services keep a VAT type that the service screen offers (2, untaxed), and one out of range (5) is refused.
         [Fact]
         public void ImportedServicesKeepAnOfferedVATTypeAndRefuseOneOutOfRange()
