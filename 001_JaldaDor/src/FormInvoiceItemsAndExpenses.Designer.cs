@@ -675,6 +675,7 @@ namespace JaldaDor
             this.buttonClose.TabIndex = 31;
             this.buttonClose.Text = "&Close";
             this.buttonClose.UseVisualStyleBackColor = true;
+            this.buttonClose.Click += new System.EventHandler(this.buttonClose_Click);
             // 
             // buttonOK
             // 

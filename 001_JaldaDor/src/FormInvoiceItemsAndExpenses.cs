@@ -494,6 +494,11 @@ namespace JaldaDor
             Close();
         }
 
+        private void buttonClose_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
         private void button1_Click_1(object sender, EventArgs e)
         {
             // The setting defaults to "true". Unless it is turned off, the saved global period
