@@ -1056,6 +1056,58 @@ namespace Tests
             }
         }
 
+        // Payment Analize of a buyer with two sales and two cash income orders, in its lists as they load (no tree): a payment
+        // dragged from the second row of the payments onto the second operation is linked to that operation.
+        [Fact]
+        public void APaymentDraggedOntoTheSecondOperationIsLinkedToIt()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Func<string, object> Scalar = SQL => new SqlCeCommand(SQL, Window.ActiveDatabase.DBCeConnection).ExecuteScalar();
+                int Buyer = Convert.ToInt32(Scalar("INSERT INTO [OA_DebitorCreditor] ([Code],[Name]) VALUES ('B1','Buyer'); SELECT last_insert_rowid()"));
+                foreach (string Number in new[] { "1410", "1210" })
+                {
+                    OA_BusinessObject.Account Account = new OA_BusinessObject.Account();
+                    Assert.True(Account.AddNew(0, Window.ActiveDatabase));
+                    Account.AccountNumber = Number;
+                    Assert.True(Account.Update());
+                }
+                Scalar("UPDATE [OA_Accounts] SET [OA_DebitorCreditorID]=" + Buyer + " WHERE [Account]='1410'");
+                // two sales on the buyer's account
+                foreach (string Amount in new[] { "129.8", "70" })
+                    using (SqlCeCommand Sale = new SqlCeCommand("INSERT INTO [OA_Transactions] ([OA_TransactionTypesID],[TransactionDate],[DocumentNumber],[Delay],[IsStartBalance]) VALUES ((SELECT " +
+                        "[OA_TransactionTypesID] FROM [OA_TransactionTypes] WHERE [GUID]='51FB3A8D-1B84-4668-B7F9-1F69D269E9B6'),@Date,'1',0,0); INSERT INTO [OA_Entries] ([OA_TransactionsID],[SequenceNumber]," +
+                        "[OA_AccountsID],[OA_CurrenciesID],[Amount],[Equivalent]) VALUES (last_insert_rowid(),1,(SELECT [OA_AccountsID] FROM [OA_Accounts] WHERE [Account]='1410')," +
+                        Window.ActiveDatabase.RegisterCurrenciesID + "," + Amount + "," + Amount + ")", Window.ActiveDatabase.DBCeConnection))
+                    {
+                        Sale.Parameters.AddWithValue("@Date", DateTime.Today);
+                        Sale.ExecuteNonQuery();
+                    }
+                foreach (double Amount in new[] { 50.0, 20.0 })
+                {
+                    OA_BusinessObject.CashIncomeOrder Order = new OA_BusinessObject.CashIncomeOrder();
+                    Assert.True(Order.AddNew(Window.ActiveDatabase));
+                    Order.DocumentDate = DateTime.Today;
+                    Order.Amount = Amount;
+                    Order.Currency = "GEL";
+                    Order.CashAccountInRegisterCurrency = "1210";
+                    Order.CorrAccount = "1410";
+                    Assert.True(Order.CreateTransactionEntries());
+                    Assert.True(Order.Update());
+                }
+                Form Screen = Window.Open("FormPaymentAnalize");
+                VELVETRO.DataTreeGridView Operations = (VELVETRO.DataTreeGridView)MainWindow.Field(Screen, "dataTreeGridView1");
+                VELVETRO.DataTreeGridView Payments = (VELVETRO.DataTreeGridView)MainWindow.Field(Screen, "dataTreeGridView2");
+                object Payment = Payments.treeGridView1.Rows[1].Cells["OA_TransactionsID"].Value;
+                object Operation = Operations.treeGridView1.Rows[1].Cells["OA_TransactionsID"].Value;
+                // the events as the grids raise them: the drag's start in the payments, its drop in the operations
+                typeof(VELVETRO.DataTreeGridView).GetMethod("OnBeforeDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Payments, new object[] { new VELVETRO.BeforeDragDropArgs(false, Payments.GetTableIndex(1), 1) });
+                typeof(VELVETRO.DataTreeGridView).GetMethod("OnAfterDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Operations, new object[] { new VELVETRO.AfterDragDropArgs(false, -1, Operations.GetTableIndex(1), -1, 1) });
+                Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [OA_TransactionLinks]")));
+                Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [OA_TransactionLinks] WHERE [OA_TransactionsIDLink]=" + Payment + " AND [OA_TransactionsID]=" + Operation)));
+            }
+        }
+
         static bool Click(Form Dialog)
         {
             ((Button)MainWindow.Field(Dialog, "buttonOK")).PerformClick();
