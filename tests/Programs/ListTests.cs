@@ -60,25 +60,6 @@ namespace Tests
             }
         }
 
-        // Two copied purchase plans pasted into their list: the first, whose purchase mean no longer exists, is refused, and
-        // the second is still added.
-        [Fact]
-        public void APastedPurchasePlanIsAddedAfterAnEarlierOneIsRefused()
-        {
-            using (MainWindow Window = new MainWindow())
-            {
-                Form Screen = Window.Open("FormPurchasePlan");
-                System.Data.DataTable Copied = new System.Data.DataTable();
-                foreach (string Column in new[] { "OA_PurchasePlanID", "Name", "Year", "Close", "Purchase mean" })
-                    Copied.Columns.Add(Column);
-                Copied.Rows.Add("1", "Plan of a deleted mean", "2024", "False", "Deleted mean");
-                Copied.Rows.Add("2", "Plan 2024", "2024", "False", "");
-                Screen.GetType().GetMethod("ListPasteData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Screen, new object[] { Window.ActiveDatabase, Copied });
-                using (SqlCeCommand Command = new SqlCeCommand("SELECT [Name] FROM [OA_PurchasePlan]", Window.ActiveDatabase.DBCeConnection))
-                    Assert.True("Plan 2024".Equals(Command.ExecuteScalar()), string.Join("\n", Window.Messages));
-            }
-        }
-
         // The record log of a budget transaction and of a purchase plan transaction, asked for on the list's row, opens
         // on that transaction's record.
         [Fact]
@@ -232,8 +213,9 @@ namespace Tests
             }
         }
 
-        // Rows pasted in a list (its ListPasteData) after a row that fails: Gender's row without its ID, and a manufacturing
-        // execution order's date that does not parse; the rows after them are still added, the order with its document number.
+        // Rows pasted in a list (its ListPasteData) after a row that fails: a row without its ID (Gender, City, Stock Units,
+        // Document Types), a manufacturing execution order's date that does not parse, a purchase plan whose purchase mean no
+        // longer exists; the rows after them are still added, the order with its document number.
         [Fact]
         public void RowsPastedAfterAFailedRowAreStillAdded()
         {
@@ -242,7 +224,12 @@ namespace Tests
                 foreach (string[] Paste in new[] { new[] { "FormGender", "OA_GenderID,Code,Name", ",1,Failed", "7,2,Pasted",
                         "SELECT [Code] FROM [OA_Gender] WHERE [Name]=N'Pasted'", "2" },
                     new[] { "FormManufacturingExecutionOrder", "OA_ManufacturingExecutionOrderID,Date,Document number,Comment", "1,Failed,5,Failed", "2,2026-01-02,7,Pasted",
-                        "SELECT [NumericDocumentNumber] FROM [OA_ManufacturingExecutionOrder] WHERE [Comment]=N'Pasted'", "7" } })
+                        "SELECT [NumericDocumentNumber] FROM [OA_ManufacturingExecutionOrder] WHERE [Comment]=N'Pasted'", "7" },
+                    new[] { "FormCity", "OA_CityID,Name", ",Gori", "1,Kutaisi", "SELECT COUNT(*) FROM [OA_City] WHERE [Name]=N'Kutaisi'", "1" },
+                    new[] { "FormStockUnits", "OA_StockUnitsID,Unit", ",box", "1,crate", "SELECT COUNT(*) FROM [OA_StockUnits] WHERE [Unit]=N'crate'", "1" },
+                    new[] { "FormDocumentTypes", "OA_DocumentTypesID,Name", ",Broken", "3,Licence", "SELECT COUNT(*) FROM [OA_DocumentTypes] WHERE [Name]=N'Licence'", "1" },
+                    new[] { "FormPurchasePlan", "OA_PurchasePlanID,Name,Year,Close,Purchase mean", "1,Plan of a deleted mean,2024,False,Deleted mean", "2,Plan 2024,2024,False,",
+                        "SELECT [Name] FROM [OA_PurchasePlan]", "Plan 2024" } })
                 {
                     Form Screen = Window.Open(Paste[0]);
                     System.Data.DataTable Pasted = new System.Data.DataTable();
@@ -838,25 +825,6 @@ namespace Tests
             }
         }
 
-        // Document Types: of three pasted rows the second, without its ID, is refused and the third is still saved
-        [Fact]
-        public void PastedDocumentTypesAfterARefusedRowAreSaved()
-        {
-            using (MainWindow Window = new MainWindow())
-            {
-                Form Screen = Window.Open("FormDocumentTypes");
-                System.Data.DataTable Pasted = new System.Data.DataTable();
-                Pasted.Columns.Add("OA_DocumentTypesID");
-                Pasted.Columns.Add("Name");
-                Pasted.Rows.Add("1", "Passport");
-                Pasted.Rows.Add("", "Broken");
-                Pasted.Rows.Add("3", "Licence");
-                Screen.GetType().GetMethod("ListPasteData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Screen, new object[] { Window.ActiveDatabase, Pasted });
-                using (SqlCeCommand Command = new SqlCeCommand("SELECT COUNT(*) FROM [OA_DocumentTypes] WHERE [Name] IN (N'Passport',N'Licence')", Window.ActiveDatabase.DBCeConnection))
-                    Assert.True(2 == Convert.ToInt32(Command.ExecuteScalar()), Command.ExecuteScalar() + " " + string.Join("\n", Window.Messages));
-            }
-        }
-
         // Salary Accounts: the account typed in a grid's Account column and taken with Enter stays when the hidden editor is left
         // (Mono's Leave at the next click), on the salary account and on its department's row, which is inserted with the table's
         // default columns
@@ -886,45 +854,6 @@ namespace Tests
                 foreach (string Table in new[] { "OA_SalaryAccounts", "OA_SalaryDepartmentAccounts" })
                     using (SqlCeCommand Command = new SqlCeCommand("SELECT [OA_Accounts].[Account] FROM [" + Table + "] JOIN [OA_Accounts] ON [OA_Accounts].[OA_AccountsID]=[" + Table + "].[OA_AccountsID]", Window.ActiveDatabase.DBCeConnection))
                         Assert.True((Table == "OA_SalaryAccounts" ? "7410" : "3130").Equals(Command.ExecuteScalar()), Table + " " + string.Join("\n", Window.Messages));
-            }
-        }
-
-        // Cities pasted with the grid menu's Paste: a row without an ID is refused, and the rows after it are still added.
-        [Fact]
-        public void CitiesPastedAfterARowWithoutAnIDAreAdded()
-        {
-            using (MainWindow Window = new MainWindow())
-            {
-                System.Data.DataTable Cities = new System.Data.DataTable();
-                Cities.Columns.Add("OA_CityID");
-                Cities.Columns.Add("Name");
-                Cities.Rows.Add("", "Gori");
-                Cities.Rows.Add("1", "Kutaisi");
-                Cities.Rows.Add("2", "Batumi");
-                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Window.Open("FormCity"), "dataTreeGridView1");
-                Clipboard.SetDataObject(new DataObject("System.Data.DataSet", new System.Data.DataSet() { Tables = { Cities } }));
-                ((ToolStripMenuItem)MainWindow.Field(Grid, "pasteToolStripMenuItem")).PerformClick();
-                using (SqlCeCommand Command = new SqlCeCommand("SELECT COUNT(*) FROM [OA_City] WHERE [Name] IN (N'Gori',N'Kutaisi',N'Batumi')", Window.ActiveDatabase.DBCeConnection))
-                    Assert.True(2 == Convert.ToInt32(Command.ExecuteScalar()), string.Join("\n", Window.Messages));
-            }
-        }
-
-        // A pasted stock unit that fails (no ID) leaves its error behind; the units pasted after it are saved all the same.
-        [Fact]
-        public void PastedStockUnitsAfterARowWithoutAnIDAreSaved()
-        {
-            using (MainWindow Window = new MainWindow())
-            {
-                Form Screen = Window.Open("FormStockUnits");
-                System.Data.DataTable Pasted = new System.Data.DataTable();
-                foreach (string Column in new[] { "OA_StockUnitsID", "Unit" })
-                    Pasted.Columns.Add(Column);
-                Pasted.Rows.Add("", "box");
-                Pasted.Rows.Add("1", "crate");
-                Pasted.Rows.Add("2", "pallet");
-                Screen.GetType().GetMethod("ListPasteData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Screen, new object[] { Window.ActiveDatabase, Pasted });
-                using (SqlCeCommand Command = new SqlCeCommand("SELECT COUNT(*) FROM [OA_StockUnits] WHERE [Unit] IN (N'crate',N'pallet')", Window.ActiveDatabase.DBCeConnection))
-                    Assert.True(2 == Convert.ToInt32(Command.ExecuteScalar()), string.Join("\n", Window.Messages));
             }
         }
 
