@@ -1227,11 +1227,7 @@ namespace JaldaDor
                 // the others the question is asked at most once per paste, or the saved "always
                 // create" setting is used when the question is switched off. The answer then
                 // applies to every later document in the same paste.
-                if (ImportObject.ReflectInformationInEntries)
-                {
-                    // Entries are created below for this document without changing the paste decision.
-                }
-                else
+                if (!ImportObject.ReflectInformationInEntries)
                 {
                     if (FistrQuesTionInPaste)
                     {
@@ -1253,7 +1249,7 @@ namespace JaldaDor
                     // Whatever the first document decided, later documents in this paste reuse
                     // CreateEntriesInCasePaste without asking again.
                     FistrQuesTionInPaste = false;
-                }//else-of if (ImportObject.ReflectInformationInEntries)
+                }//if (!ImportObject.ReflectInformationInEntries)
                 if(ImportObject.ReflectInformationInEntries || CreateEntriesInCasePaste)
                 {
                     ImportObject.CreateTransactionEntries();
