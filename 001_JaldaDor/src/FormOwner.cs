@@ -854,6 +854,7 @@ namespace JaldaDor
                 // Escape restores the saved owner's city and country, names and IDs.
                 oucComboButtonCity.textBox1.Text = MyORIS_Tools.GetValue("Name", "OA_City", "OA_CityID=" + MyOwner.OA_CityID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
                 CityID = MyOwner.OA_CityID;
+                oucComboButtonCity.textBox1.Tag = MyOwner.OA_CityID;
                 CountryID = MyOwner.OA_CountryID;
                 oucComboButtonCountry.textBox1.Text = MyORIS_Tools.GetValue("Name", "OA_Country", "OA_CountryID=" + MyOwner.OA_CountryID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout);
             }
