@@ -46,38 +46,45 @@ namespace VELVETRO
             Excel.Application excel = (Excel.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
 
             //Get a new workbook.
-            Excel.Workbook theWorkbook = excel.Workbooks.Open(filename, Missing.Value, Missing.Value, Missing.Value,
-            Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value,
-            Missing.Value, Missing.Value, Missing.Value, Missing.Value);
-
-            // start and check first Workbook for sheet names
-            if (CheckSheetExistance(dt, theWorkbook))
+            Excel.Workbook theWorkbook = null;
+            try
             {
-                // Every sheet is visited, and WriteValue picks out the rows meant for that sheet
-                // by name.
-                for (int i = 1; i <= theWorkbook.Sheets.Count; i++)
+                theWorkbook = excel.Workbooks.Open(filename, Missing.Value, Missing.Value, Missing.Value,
+                Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value,
+                Missing.Value, Missing.Value, Missing.Value, Missing.Value);
+
+                // start and check first Workbook for sheet names
+                if (CheckSheetExistance(dt, theWorkbook))
                 {
-                    WriteValue(dt, theWorkbook.Sheets[i]);
+                    // Every sheet is visited, and WriteValue picks out the rows meant for that sheet
+                    // by name.
+                    for (int i = 1; i <= theWorkbook.Sheets.Count; i++)
+                    {
+                        WriteValue(dt, theWorkbook.Sheets[i]);
+                    }
+
+                    try
+                    {
+                        theWorkbook.Save();
+                    }
+                    catch (Exception ex)
+                    {
+                        ErrorDescription = ex.Message;
+
+                        result = false;
+                    }
                 }
 
-                try
-                {
-                    theWorkbook.Save();
-                }
-                catch (Exception ex)
-                {
-                    ErrorDescription = ex.Message;
-
-                    result = false;
-                }
             }
-
-            // Close and Quit run on every path that gets here, so a failed check or save does not
-            // leave Excel running. An exception thrown before this point skips them.
-            theWorkbook.Close();
-            excel.Quit();
-            Marshal.ReleaseComObject(theWorkbook);
-            Marshal.ReleaseComObject(excel);
+            finally
+            {
+                // Close and Quit run on every path, so a failed check, a failed save or an exception
+                // does not leave Excel running.
+                if (theWorkbook != null) theWorkbook.Close();
+                excel.Quit();
+                if (theWorkbook != null) Marshal.ReleaseComObject(theWorkbook);
+                Marshal.ReleaseComObject(excel);
+            }
             return result;
 
         }
@@ -90,6 +97,7 @@ namespace VELVETRO
         {
 
             string sheetName = "";
+            ErrorDescription = "";
             DataRow[] dra = dt.Select("", "[SheetName]");
             if (dra.Length > 0)
             {
@@ -103,8 +111,8 @@ namespace VELVETRO
                         if (!RealCheckSheetName(sheetName, wb))
                         { 
                             // The first missing sheet starts the message and later ones are
-                            // appended as ", [name]". A non-empty ErrorDescription left from an
-                            // earlier call also makes the check fail.
+                            // appended as ", [name]". ErrorDescription is cleared at the start of
+                            // each check.
                             ErrorDescription += ErrorDescription==""?" [" + sheetName + "]\n<T>The sheet does not exist in the Excel file!</T>":", ["+ sheetName+"]";
                         }
 
