@@ -310,6 +310,9 @@ namespace VELVETRO
 
         private void dataGridView1_CellClick(object sender, DataGridViewCellEventArgs e)
         {
+            if (e.RowIndex < 0)
+                return;
+
             if (e.ColumnIndex == 0)
             {
                 // The new value is the inverse of what the grid currently shows, so each click
