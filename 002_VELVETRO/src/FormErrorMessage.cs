@@ -76,9 +76,9 @@ namespace VELVETRO
 			// This column stays empty here, so translation uses the DLL name passed in.
 			this.ErrorDataTable.Columns.Add("ResourceDLL_ForTranslation", typeof(System.String));
 			this.ErrorDataTable.Columns.Add("ErrorPointer", typeof(System.Int32));
-			// Nine values for ten columns: ResourceDLL_ForTranslation stays null and the 0 goes to
+			// Ten values for ten columns: ResourceDLL_ForTranslation stays null and the 0 goes to
 			// ErrorPointer.
-			this.ErrorDataTable.Rows.Add((object)ErrorNumber, (object)Description, (object)Comment, (object)Command, (object)ErrorType, (object)Source, (object)Class, (object)EntryPoint, (object)0);
+			this.ErrorDataTable.Rows.Add((object)ErrorNumber, (object)Description, (object)Comment, (object)Command, (object)ErrorType, (object)Source, (object)Class, (object)EntryPoint, (object)DBNull.Value, (object)0);
 
 			this.InitializeComponent();
 			this.ShowInTaskbar = false;
