@@ -2476,7 +2476,7 @@ namespace VELVETRO
                     {
                         if (CurrentCriteria == "<=")
                         {
-                            return prevString + (_AndOr == "Start" ? "" : " " + _AndOr + " ") + "([" + tempstr + "]<=" + NApostrophe() + MyVELVETRO_Tools.ConvertStringDateTimeToUniversalFormat(CurrentValue, 1.0, 0) + "' ";
+                            return prevString + (_AndOr == "Start" ? "" : " " + _AndOr + " ") + "([" + tempstr + "]<=" + NApostrophe() + MyVELVETRO_Tools.ConvertStringDateTimeToUniversalFormat(CurrentValue, 1.0, 0) + "') ";
                         }
                         else
                         {
@@ -2557,7 +2557,7 @@ namespace VELVETRO
             bool NullCheckedTrue = false;
             bool NullCheckedFalse = false;
 
-            if (((DataGridView)_dataGridView.treeGridView1).GetCellCount(DataGridViewElementStates.Selected) > 0)
+            if (_dataGridView != null && ((DataGridView)_dataGridView.treeGridView1).GetCellCount(DataGridViewElementStates.Selected) > 0)
             {
                 int selectedCellCount;
                 selectedCellCount = ((DataGridView)_dataGridView.treeGridView1).GetCellCount(DataGridViewElementStates.Selected);
@@ -2617,16 +2617,18 @@ namespace VELVETRO
 
                     co = (int)TableForCellFiltering.Rows[index]["SelectedCol"];
                     ro = (int)TableForCellFiltering.Rows[index]["SelectedRow"];
-                    Co = co;
+                    Co = dataGridView1.Rows.Count;
 
                     for (int i = 0; i < dataGridView1.Rows.Count; i++)
                     {
-                        if (dataGridView1.Rows[i].Cells[1].Tag.ToString() == _DataTable.Columns[co].ColumnName)
+                        if (dataGridView1.Rows[i].Cells[1].Tag != null && dataGridView1.Rows[i].Cells[1].Tag.ToString() == _DataTable.Columns[co].ColumnName)
                         {
                             Co = i;
                             break;
                         }
                     }
+
+                    if (Co >= dataGridView1.Rows.Count) { continue; }
 
                     if (lPreviousColIndex != co)  // switch to next column segment
                     {
@@ -2674,7 +2676,7 @@ namespace VELVETRO
                                     if (MyVELVETRO_Tools.IsColumnTypeFloat(_DataTable, _DataTable.Columns[co].ToString()))
                                     {
                                         double val_temp = Convert.ToDouble(_DataTable.Rows[ro][co].ToString());
-                                        CondtructGridCells(CurrCriteriaNumber, Co, "=", "=", val_temp.ToString(), "", true);
+                                        CondtructGridCells(CurrCriteriaNumber, Co, "=", "=", val_temp.ToString(System.Globalization.CultureInfo.InvariantCulture), "", true);
                                     }
                                     else
                                     {
@@ -2693,7 +2695,7 @@ namespace VELVETRO
                                     if (MyVELVETRO_Tools.IsColumnTypeFloat(_DataTable, _DataTable.Columns[co].ToString()))
                                     {
                                         double val_temp = Convert.ToDouble(_DataTable.Rows[ro][co].ToString());
-                                        CondtructGridCells(CurrCriteriaNumber, Co, "=", "=", val_temp.ToString(), "", true);
+                                        CondtructGridCells(CurrCriteriaNumber, Co, "=", "=", val_temp.ToString(System.Globalization.CultureInfo.InvariantCulture), "", true);
                                     }
                                     else
                                     {
