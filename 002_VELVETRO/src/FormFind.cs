@@ -170,7 +170,7 @@ namespace VELVETRO
 
         /// <summary>
         /// Clears earlier highlights, then marks each occurrence. The loop continues while the next
-        /// start is before the last match, and each new start is one past the previous hit, so
+        /// start is at or before the last match, and each new start is one past the previous hit, so
         /// overlapping occurrences are marked too. With no match, LastIndexOf gives -1 and the loop
         /// never runs.
         /// </summary>
@@ -183,7 +183,7 @@ namespace VELVETRO
             TagCharPosition = 0;
 
             int ii = lRichTextBox.Text.LastIndexOf(comboBoxFinedWhat.Text);
-            while (TagCharPosition < ii)
+            while (TagCharPosition <= ii)
             {
                 lRichTextBox.Find(comboBoxFinedWhat.Text, TagCharPosition, SearchStart, RichTextBoxFinds.None);
                 lRichTextBox.SelectionBackColor = System.Drawing.Color.FromArgb(246, 185, 77);
@@ -307,6 +307,12 @@ namespace VELVETRO
         /// </summary>
         private Boolean searchForQuickSerch(Boolean IsForward)
         {
+            if (_dataGridView.CurrentCell == null)
+            {
+                labelNoMoreResult.Visible = true;
+                return false;
+            }
+
             Cursor.Current = Cursors.WaitCursor;
 
             if (IsForward)
@@ -317,7 +323,7 @@ namespace VELVETRO
                     QuickSirchedRow = QuickSirchedRow + 1;
                 }
                 // For a forward search, the column index may go past the last column. SearchByRows
-                // limits it to the last column.
+                // then moves on to the next row.
                 QuickSirchedCol = _dataGridView.CurrentCell.ColumnIndex + 1;
 
                 // Search from selected row
@@ -342,8 +348,8 @@ namespace VELVETRO
                 {
                     QuickSirchedRow = QuickSirchedRow - 1;
                 }
-                // For a backward search, the column may become -1. SearchByRows reads that column
-                // and fails before its own check.
+                // For a backward search, the column may become -1. SearchByRows then moves on to
+                // the previous row.
                 QuickSirchedCol = _dataGridView.CurrentCell.ColumnIndex - 1;
 
                 if (SearchByRows (QuickSirchedRow,0,QuickSirchedCol,0, IsForward))
@@ -399,11 +405,11 @@ namespace VELVETRO
 
                     while (LoopInCols)
                     {
-                        // Keeps a start column one past the end, from a forward search, inside the
-                        // grid.
-                        if (ColIndex > _dataGridView.Columns.Count - 1)
+                        // A start column outside the grid, from either direction, moves on to the
+                        // next row in the search direction.
+                        if (ColIndex > _dataGridView.Columns.Count - 1 || ColIndex < 0)
                         {
-                            ColIndex = _dataGridView.Columns.Count - 1;
+                            break;
                         }
                         DataGridViewColumn GridColumn = _dataGridView.Columns[ColIndex];
                         if (GridColumn.Visible == true)
