@@ -299,6 +299,7 @@ namespace VELVETRO
 
             MySaveDataToDatabaseForList[0].SQL_SELECT_String = MyVELVETRO_Tools.ConstructGroupSQL(ActiveDatabase, ViewName,
                 GroupDataTable, SQLManual, SQL_String, this.Filter, DPCC);
+            MySaveDataToDatabaseForList[0].ORDERBY_String = SORT_String;
 
             // The adapters are passed by ref, so the data read helper can create them once and
             // reuse them on later refreshes.
