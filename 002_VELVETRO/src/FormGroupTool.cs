@@ -188,7 +188,7 @@ namespace VELVETRO
             // database replaces the pGroupXML passed in. FormGroupTool_FormClosing writes the same
             // key.
             if (ActiveDatabase != null) 
-                _GroupXML = MyVELVETRO_Tools.GetSetting("CurrentGroup", _StyleName + "/" + ActiveDatabase.DatabaseName, "", MyDORVOTRO_Interface, true);
+                _GroupXML = MyVELVETRO_Tools.GetSetting("CurrentGroup", _StyleName + "/" + ActiveDatabase.DatabaseName, _GroupXML, MyDORVOTRO_Interface, true);
         
 
             LocRM = MyTools.TranslateForm(System.Reflection.Assembly.GetExecutingAssembly().FullName, this, MyDORVOTRO_Interface, null, false);
@@ -219,7 +219,7 @@ namespace VELVETRO
             string[] managedFields = FieldsNotVisible.Split(new char[] { ',' });
             for (int i = 0; i < dataGridView1.Rows.Count; i++)
             {
-                if (FieldExistsInLimitationList(_DataTable.Rows[i][2].ToString(), managedFields))
+                if (FieldExistsInLimitationList(_DataTable.Rows[i]["Field"].ToString(), managedFields))
                 {
                     dataGridView1.Rows[i].Visible = false;
                 }
@@ -421,8 +421,8 @@ namespace VELVETRO
 
 
         /// <summary>
-        /// Clears every group type and function choice, including both hidden indices, and empties
-        /// the SQL and XML boxes. The current cell is saved first and put back after the refresh,
+        /// Clears every group type and function choice, including both hidden indices, empties
+        /// the SQL box and rebuilds the XML. The current cell is saved first and put back after the refresh,
         /// so the cursor stays where it was.
         /// </summary>
         private void toolStripButton1_Click(object sender, EventArgs e)
@@ -439,6 +439,7 @@ namespace VELVETRO
             }
             SQLString.Text = "";
             richTextBoxXML.Text = "";
+            ConstructGroup();
             dataGridView1.Refresh();
             dataGridView1.CurrentCell = dataGridView1.Rows[curRow].Cells[curCol];
 
@@ -887,19 +888,19 @@ namespace VELVETRO
         }
 
         /// <summary>
-        /// Clears every column except 1, the read-only column name, in each row, then empties the
-        /// SQL and rebuilds the XML.
+        /// Clears the group type and function choices, including both hidden indices, in each row,
+        /// then empties the SQL and rebuilds the XML.
         /// </summary>
         public void EmptyGroup()
         {
-            for (int i = 0; i < dataGridView1.RowCount; i++)
+            for (int i = 0; i < _DataTable.Rows.Count; i++)
             {
-                dataGridView1.Rows[i].Cells[0].Value = null;
-                for (int j = 2; j < dataGridView1.ColumnCount; j++)
-                {
-                    dataGridView1.Rows[i].Cells[j].Value = null;
-                }
+                _DataTable.Rows[i]["Group type"] = "";
+                _DataTable.Rows[i]["Function"] = "";
+                _DataTable.Rows[i]["GroupTypeIndex"] = DBNull.Value;
+                _DataTable.Rows[i]["FunctionIndex"] = DBNull.Value;
             }
+            dataGridView1.Refresh();
             _SQL_String = "";
             SQLString.Text = _SQL_String;
             ConstructGroup();
