@@ -238,16 +238,17 @@ namespace VELVETRO
             Int32 NewRowTableID = 0;
             if (IsCe == true)
             {
-                // Only TableName is written here. StyleType and the other columns are filled in by
-                // the adapter Update below.
-                string ins = "INSERT INTO OA_Styles (TableName) VALUES (@TableName);    SELECT CAST(scope_identity() AS int); ";
+                // Only TableName and StyleType are written here. The other columns stay empty
+                // until the row is edited.
+                string ins = "INSERT INTO OA_Styles (TableName, StyleType) VALUES (@TableName, @StyleType)";
 
                 SqlCeCommand MyInsertSqlCeCommand = new SqlCeCommand(ins, DBCeConnection);
                 MyInsertSqlCeCommand.Parameters.AddWithValue("@TableName", StyleName ?? "");
+                MyInsertSqlCeCommand.Parameters.AddWithValue("@StyleType", StyleType.GetHashCode());
 
                 NewRowTableID = 0;
                 try
-                { NewRowTableID = (Int32)MyInsertSqlCeCommand.ExecuteScalar(); }
+                { MyInsertSqlCeCommand.ExecuteNonQuery(); NewRowTableID = Convert.ToInt32(new SqlCeCommand("SELECT @@IDENTITY", DBCeConnection).ExecuteScalar()); }
                 catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message);
@@ -258,10 +259,11 @@ namespace VELVETRO
             }
             else
             {
-                string ins = "INSERT INTO OA_Styles (TableName) VALUES (@TableName);    SELECT CAST(scope_identity() AS int); ";
+                string ins = "INSERT INTO OA_Styles (TableName, StyleType) VALUES (@TableName, @StyleType);    SELECT CAST(scope_identity() AS int); ";
 
                 SqlCommand MyInsertSqlCommand = new SqlCommand(ins, DBConnection);
                 MyInsertSqlCommand.Parameters.AddWithValue("@TableName", StyleName ?? "");
+                MyInsertSqlCommand.Parameters.AddWithValue("@StyleType", StyleType.GetHashCode());
 
                 NewRowTableID = 0;
                 try
@@ -280,6 +282,7 @@ namespace VELVETRO
             NewRow["StyleType"] = StyleType.GetHashCode();
             NewRow["TableName"] = StyleName;
             DBDataTable.Rows.Add(NewRow);
+            NewRow.AcceptChanges();
             if (IsCe == true)
             {
                 DBCeDataAdapter.Update(DBDataTable);
