@@ -518,21 +518,25 @@ namespace VELVETRO
             {
                 if (tabControl1.SelectedIndex == 0)
                 {
+                    if (dataTreeGridView1.SourceDataTable.Rows.Count == 0) return;
                     string strTemp = MyORIS_Tools.GetStringValue(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]["Macro"].ToString().Trim());
                     dataTreeGridViewShowMacro(strTemp, true, false, false);
                 }
                 if (tabControl1.SelectedIndex == 1)
                 {
+                    if (dataTreeGridView2.SourceDataTable.Rows.Count == 0) return;
                     string strTemp = MyORIS_Tools.GetStringValue(dataTreeGridView2.SourceDataTable.Rows[dataTreeGridView2.CurrentRowIndex]["Macro"].ToString().Trim());
                     dataTreeGridViewShowMacro(strTemp, false, true, false);
                 }
                 if (tabControl1.SelectedIndex == 2)
                 {
+                    if (dataTreeGridView3.SourceDataTable.Rows.Count == 0) return;
                     string strTemp = MyORIS_Tools.GetStringValue(dataTreeGridView3.SourceDataTable.Rows[dataTreeGridView3.CurrentRowIndex]["Macro"].ToString().Trim());
                     dataTreeGridViewShowMacro(strTemp, false, false, true);
                 }
                 if (tabControl1.SelectedIndex == 3)
                 {
+                    if (dataTreeGridView4.SourceDataTable.Rows.Count == 0) return;
                     string strTemp = MyORIS_Tools.GetStringValue(dataTreeGridView4.SourceDataTable.Rows[dataTreeGridView4.CurrentRowIndex]["Macro"].ToString().Trim());
                     dataTreeGridViewShowMacro(strTemp, false, false, false, true);
                 }
