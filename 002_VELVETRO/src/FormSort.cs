@@ -182,6 +182,12 @@ namespace VELVETRO
             string[] loSplit = SortResult.Split(',');
             int Pos;
 
+            for (int i = 0; i < _DataTable.Rows.Count; i++)
+            {
+                _DataTable.Rows[i]["Sort"] = false;
+                _DataTable.Rows[i]["Asc/Des"] = true;
+            }
+
             foreach (string str in loSplit)
             {
                 Field = str;
@@ -204,8 +210,8 @@ namespace VELVETRO
                     if (Pos >= 0)
                     {
                         // Only an explicit " DESC" clears Asc/Des. Rows that are not named, or
-                        // that have no marker, keep the true (ascending) value they were created
-                        // with.
+                        // that have no marker, keep the true (ascending) value set at the start
+                        // of this method.
                         if (str.Length > 5)
                             if (str.Substring(str.Length - 5, 5).ToUpper() == " DESC")
                                 _DataTable.Rows[Pos]["Asc/Des"] = false;
