@@ -306,7 +306,7 @@ namespace VELVETRO
         }
 
         /// <summary>
-        /// Only the first frozen column in collection order is unfrozen. The grid keeps frozen
+        /// Only the first frozen column in display order is unfrozen. The grid keeps frozen
         /// columns as a block on the left, so unfreezing one also releases those displayed after
         /// it.
         /// </summary>
@@ -314,7 +314,7 @@ namespace VELVETRO
         {
             for (int i = 0; i < _dataGridView.Columns.Count; i++)
             {
-                if (_dataGridView.Columns[i].Frozen)
+                if (_dataGridView.Columns[i].Frozen && _dataGridView.Columns[i].DisplayIndex == 0)
                 {
                     _dataGridView.Columns[i].Frozen = false;
                     break;
@@ -418,6 +418,7 @@ namespace VELVETRO
                 Selecteditems = new int[count];
                 for (int i = 0; i < count; i++)
                 {
+                    Selecteditems[i] = -1;
                     if (int.Parse(treeGridView1.Rows[treeGridView1.SelectedCells[i].RowIndex].Cells[1].Value.ToString()) == 6)
                         Selecteditems[i] = int.Parse(treeGridView1.Rows[treeGridView1.SelectedCells[i].RowIndex].Cells[5].Value.ToString());
 
@@ -440,6 +441,9 @@ namespace VELVETRO
 
                     }
                 }
+                int lValidCount = Array.IndexOf(Selecteditems, -1);
+                if (lValidCount >= 0)
+                    Array.Resize(ref Selecteditems, lValidCount);
             }
             catch (Exception lEx)
             {
