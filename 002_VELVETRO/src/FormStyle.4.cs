@@ -794,11 +794,11 @@ namespace VELVETRO
                 try
                 {
                     // Odd rows get the stored colour; zero means there is none. The loop runs to
-                    // the tree's row count, and an out-of-range index is absorbed by the catch.
+                    // the data grid's row count.
                     if (_EvenRowBackColor != 0)
                     {
                         int i = 0;
-                        for (i = 0; i < treeGridView1.RowCount; i++)
+                        for (i = 0; i < _dataGridView.Rows.Count; i++)
                         {
                             if (i % 2 != 0)
                             {
