@@ -17,7 +17,7 @@ namespace VELVETRO
             // designer values.
             try
             {
-                SetFontPropertiesFromDatGridView(_dataGridView.Font, textBoxFontName0, textBoxFontSize0, checkBoxFontStrikeout0, checkBoxFontUnderline0, radioButtonFontRegular0, radioButtonFontItalic0, radioButtonFontBold0, radioButtonFontBoldItalic0, textBoxFontType0);
+                SetFontPropertiesFromDatGridView(_dataGridView.Font, textBoxFontName0, textBoxFontSize0, checkBoxFontStrikeout0, checkBoxFontUnderline0, radioButtonFontRegular0, radioButtonFontBold0, radioButtonFontItalic0, radioButtonFontBoldItalic0, textBoxFontType0);
                 checkBoxShowStatistic.Checked = _StatisticdataGridView.Visible;
                 checkBoxShowCollapsedTree.Checked = _ShowCollapsedTree;
                 numericUpDownCollapsLevel.Value = _CollapsLevel;
@@ -38,7 +38,7 @@ namespace VELVETRO
                     checkBox9.Checked = true;
                 }
 
-                SetFontPropertiesFromDatGridView(_dataGridView.ColumnHeadersDefaultCellStyle.Font, textBoxFontName1, textBoxFontSize1, checkBoxFontStrikeout1, checkBoxFontUnderline1, radioButtonFontRegular1, radioButtonFontItalic1, radioButtonFontBold1, radioButtonFontBoldItalic1, textBoxFontType1);
+                SetFontPropertiesFromDatGridView(_dataGridView.ColumnHeadersDefaultCellStyle.Font, textBoxFontName1, textBoxFontSize1, checkBoxFontStrikeout1, checkBoxFontUnderline1, radioButtonFontRegular1, radioButtonFontBold1, radioButtonFontItalic1, radioButtonFontBoldItalic1, textBoxFontType1);
                 comboBox2.Text = _dataGridView.ColumnHeadersDefaultCellStyle.Alignment.ToString();
                 numericUpDown1.Value = _dataGridView.ColumnHeadersHeight;
 
@@ -48,7 +48,7 @@ namespace VELVETRO
                 SetColorFromDataGridView(_dataGridView.ColumnHeadersDefaultCellStyle.ForeColor, textBoxColorForColor1, textBoxForColor1);
                 SetColorFromDataGridView(_dataGridView.ColumnHeadersDefaultCellStyle.BackColor, textBoxColorBackColor1, textBoxBackColor1);
 
-                SetFontPropertiesFromDatGridView(_dataGridView.RowsDefaultCellStyle.Font, textBoxFontName2, textBoxFontSize2, checkBoxFontStrikeout2, checkBoxFontUnderline2, radioButtonFontRegular2, radioButtonFontItalic2, radioButtonFontBold2, radioButtonFontBoldItalic2, textBoxFontType2);
+                SetFontPropertiesFromDatGridView(_dataGridView.RowsDefaultCellStyle.Font, textBoxFontName2, textBoxFontSize2, checkBoxFontStrikeout2, checkBoxFontUnderline2, radioButtonFontRegular2, radioButtonFontBold2, radioButtonFontItalic2, radioButtonFontBoldItalic2, textBoxFontType2);
 
                 // An ARGB of 0 is fully transparent black, which is taken to mean no colour is
                 // set, so the editor is shown empty instead of black.
@@ -99,7 +99,7 @@ namespace VELVETRO
                 numericUpDown2.Value = _dataGridView.RowHeadersWidth;
                 checkBox5.Checked = _ShowRowHeadeNumber;
 
-                SetFontPropertiesFromDatGridView(_dataGridView.RowHeadersDefaultCellStyle.Font, textBoxFontName6, textBoxFontSize6, checkBoxFontStrikeout6, checkBoxFontUnderline6, radioButtonFontRegular6, radioButtonFontItalic6, radioButtonFontBold6, radioButtonFontBoldItalic6, textBoxFontType6);
+                SetFontPropertiesFromDatGridView(_dataGridView.RowHeadersDefaultCellStyle.Font, textBoxFontName6, textBoxFontSize6, checkBoxFontStrikeout6, checkBoxFontUnderline6, radioButtonFontRegular6, radioButtonFontBold6, radioButtonFontItalic6, radioButtonFontBoldItalic6, textBoxFontType6);
                 SetColorFromDataGridView(_dataGridView.RowHeadersDefaultCellStyle.ForeColor, textBoxColorForColor6, textBoxForColor6);
                 SetColorFromDataGridView(_dataGridView.RowHeadersDefaultCellStyle.BackColor, textBoxColorBackColor6, textBoxBackColor6);
                 SetColorFromDataGridView(_dataGridView.RowHeadersDefaultCellStyle.SelectionForeColor, textBoxColorSelectionForeColor6, textBoxSelectionForeColor6);
@@ -111,8 +111,8 @@ namespace VELVETRO
         }
 
         /// <summary>
-        /// The parameter order is Regular, Bold, Italic, BoldItalic, but callers pass Regular,
-        /// Italic, Bold, BoldItalic, so pBold gets the italic button and pItalic the bold button.
+        /// The parameter order is Regular, Bold, Italic, BoldItalic, and callers pass the buttons
+        /// in that same order.
         /// </summary>
         private void SetFontPropertiesFromDatGridView(Font pFont, TextBox pNameBox, TextBox pSizeBox, CheckBox pStrikeout, CheckBox pUnderline, RadioButton pRegular, RadioButton pBold, RadioButton pItalic, RadioButton pBoldItalic, TextBox FontType)
         {
