@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Xml;
@@ -83,7 +84,7 @@ namespace VELVETRO
 						for (int j = 1; j < lines.GetLength(0); j++)
 						{
 							MyORIS_Interface.Progress(j);
-							field = lines[j].Split(',');
+							field = SplitCsvLine(lines[j]);
 							DataRow dr = DataTableForImport.NewRow();
 							for (int i = 0; i < FieldNumber; i++)
 							{
@@ -229,6 +230,25 @@ namespace VELVETRO
 					break;
 			}
 			return true;
+		}
+
+		private static string[] SplitCsvLine(string line)
+		{
+			List<string> _parts = new List<string>();
+			bool _inQuotes = false;
+			int _start = 0;
+			for (int i = 0; i < line.Length; i++)
+			{
+				if (line[i] == '"')
+					_inQuotes = !_inQuotes;
+				else if (line[i] == ',' && !_inQuotes)
+				{
+					_parts.Add(line.Substring(_start, i - _start));
+					_start = i + 1;
+				}
+			}
+			_parts.Add(line.Substring(_start));
+			return _parts.ToArray();
 		}
 
 		/// <summary>
