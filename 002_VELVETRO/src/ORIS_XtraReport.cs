@@ -244,7 +244,7 @@ namespace VELVETRO
                 DataSource = SourceTS;
 
                 Detail = new DetailBand();
-                DataMember = "Acc";
+                DataMember = "Table1";
                 Detail.HeightF = 10;
 
                 ReportHeader = new ReportHeaderBand();
