@@ -122,8 +122,8 @@ namespace VELVETRO
 
         /// <summary>
         /// The first call only creates the list window and returns without showing it. Every later
-        /// call places and shows the existing window. A disposed window is not recreated, because
-        /// the create branch also requires the field to be null. The parameter is not read.
+        /// call places and shows the existing window. A disposed window is recreated and shown
+        /// straight away. The parameter has no effect.
         /// </summary>
         private void NewComboButtonList(bool SelectotSecondRow = false)
         {
@@ -136,8 +136,9 @@ namespace VELVETRO
                     NewCombo = true;
             }
 
-            if (NewCombo && MyFormComboButtonList == null)
+            if (NewCombo)
             {
+                bool Recreated = MyFormComboButtonList != null;
                 // The list window gets Combolist by reference, so rows the host writes into
                 // Combolist appear in the drop-down.
                 MyFormComboButtonList = new FormComboButtonList(ref Combolist, textBox1);
@@ -152,6 +153,8 @@ namespace VELVETRO
                 { }
                 MyFormComboButtonList.ComboButtonListChoose += new ComboButtonListChooseEventHandler(ChoooseFromList);
                 MyFormComboButtonList.dataGridView1.ClearSelection();
+                if (Recreated)
+                    NewComboButtonList(SelectotSecondRow);
                 return;
             }
             else
@@ -186,13 +189,13 @@ namespace VELVETRO
                 button1_Click(sender, e);
                 return;
             }
-            // Writing the text fires TextChanged. RaiseTextChanged is cleared only after the
-            // selection has been reported, so the host receives both events.
+            // Writing the text fires TextChanged. RaiseTextChanged is cleared before the write,
+            // so the chosen text does not start a new lookup.
+            RaiseTextChanged = false;
             textBox1.Text = e.textValue;
 
             textBox1.Tag = e.textTag;
             textBox1.Focus();
-            RaiseTextChanged = false;
             if (e.PressTab)
             {
 
