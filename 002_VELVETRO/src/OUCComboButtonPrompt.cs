@@ -81,7 +81,7 @@ namespace VELVETRO
             if (!lIsReqiured)
                 return;
             // Draws directly on the control rather than in Paint, so the next repaint clears it.
-            // That is why Paint redraws the red border. The Graphics object is not disposed here.
+            // That is why Paint redraws the red border. The Graphics object is disposed after drawing.
             Graphics g = this.CreateGraphics();
             //rectangle coordinates
             Rectangle rect = new Rectangle(0, 0, this.Width - 1, this.Height - 1);
@@ -89,6 +89,7 @@ namespace VELVETRO
             //draw the rectangle with selected pen
             g.DrawRectangle(p, rect);
             p.Dispose();
+            g.Dispose();
         }
     }
 }
