@@ -177,7 +177,7 @@ namespace VELVETRO
         /// </summary>
         public static void SaveMemoryStream(MemoryStream ms, String FileName)
         {
-            FileStream outStream = File.OpenWrite(FileName);
+            FileStream outStream = File.Create(FileName);
             ms.WriteTo(outStream);
             outStream.Flush();
             outStream.Close();
