@@ -75,7 +75,7 @@ namespace VELVETRO
             {
                 RaiseImageChanged = true;
                 ChoosedFile = openFileDialog1.FileName;
-                this.BackgroundImage = Image.FromFile(ChoosedFile);
+                this.BackgroundImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(ChoosedFile)));
                 buttonClear.BackColor = Color.Transparent;
 
                 ChoosedFileType = Path.GetExtension(ChoosedFile).Replace(".", "").ToLower();
