@@ -107,6 +107,7 @@ namespace VELVETRO
 
             // Every draw rebuilds all controls. An empty list leaves the control blank and keeps
             // PagesCount and CurrentPage.
+            DisposeTileControls();
             this.Controls.Clear(); 
             TilesCount = 0;
             if (ImagesList.Count == 0) return;
@@ -129,7 +130,7 @@ namespace VELVETRO
             if (DisplayPage > PagesCount) DisplayPage = PagesCount;
 
             // определяме броя на плочки за показване на текущата страница
-            if (DisplayPage < PagesCount) TilesPerPage = MaxTilesPerPage; 
+            if (DisplayPage < PagesCount) TilesPerPage = Math.Min(MaxTilesPerPage, ImagesList.Count - ((DisplayPage-1)* MaxTilesPerPage)); 
             else  TilesPerPage = ImagesList.Count - ((DisplayPage-1)* MaxTilesPerPage);
 
             CurrentPage = DisplayPage; // запаметяваме текущата страница
@@ -244,6 +245,20 @@ namespace VELVETRO
             }
         }
 
+        private void DisposeTileControls()
+        {
+            for (int k = this.Controls.Count - 1; k >= 0; k--)
+            {
+                Control c = this.Controls[k];
+                Font f = c.Font;
+                OUCRoundedButton ob = c as OUCRoundedButton;
+                Image img = ob != null ? ob.Image : null;
+                c.Dispose();
+                if (img != null) img.Dispose();
+                if (f != null && f != this.Font) f.Dispose();
+            }
+        }
+
         public void AddImageAndText(Image img, string txt)
         {
             ImagesList.Add(img);
@@ -317,6 +332,7 @@ namespace VELVETRO
         /// </summary>
         public void Clear()
         {
+            DisposeTileControls();
             this.Controls.Clear();
             TilesCount = 0;
             ImagesList.Clear();
