@@ -45,10 +45,10 @@ namespace VELVETRO
             DTFordecimalSeparator.Rows.Add(1.2);
 
             // The decimal separator is read by formatting 1.2 through a DataTable cell, so
-            // character 1 of "1.2" or "1,2" is the separator of the current culture, while the
-            // group and negative signs come from the UI culture.
+            // character 1 of "1.2" or "1,2" is the separator of the current culture, and the
+            // group and negative signs come from the same culture.
             DecimalSeparator = DTFordecimalSeparator.Rows[0][0].ToString().Substring(1, 1);
-            NumberFormatInfo nfi = CultureInfo.CurrentUICulture.NumberFormat;
+            NumberFormatInfo nfi = CultureInfo.CurrentCulture.NumberFormat;
             groupSeparator = nfi.NumberGroupSeparator;
             negativeSign = nfi.NegativeSign;
         }
