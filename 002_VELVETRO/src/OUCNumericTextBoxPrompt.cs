@@ -78,6 +78,7 @@ namespace VELVETRO
 
             // dispose when done;
             p.Dispose();
+            g.Dispose();
         }
     }
 
