@@ -58,6 +58,7 @@ namespace VELVETRO
             Pen pen = new Pen(_Color, PenWidth);
             gr.DrawRectangle(pen, rect);
             pen.Dispose();
+            gr.Dispose();
         }
 
         private void oucTextBoxButton1_OUCTextBoxChanged(object sender, OUCTextBoxEventArgs e)
