@@ -167,7 +167,7 @@ namespace VELVETRO
                 {
                     int[] SelRows;
                     SelRows = dataTreeGridView1.GetSelectedRowIndexes();
-                    if (SelRows.Length > 0 && ColunExists())
+                    if (SelRows.Length > 0 && SelRows[0] != -1 && ColunExists())
                     {
                         // In single-check mode, Mark clears all rows and then ticks only the first
                         // selected row, so at most one row stays checked even when several are
@@ -448,7 +448,7 @@ namespace VELVETRO
                         }
                     }
                     dataTreeGridView1.Refresh();
-                    dataTreeGridView1.UfterUpdateEvent("true");
+                    dataTreeGridView1.UfterUpdateEvent("false");
                 }
             }
         }
@@ -520,7 +520,7 @@ namespace VELVETRO
             SavedTableIDSelRows = new int[SelRows.Length];
             for (int i = 0; i < SelRows.Length; i++)
             {
-                if (!System.DBNull.Value.Equals(dataTreeGridView1.SourceDataTable.Rows[SelRows[i]]["SavedTableID"]))
+                if (SelRows[i] != -1 && !System.DBNull.Value.Equals(dataTreeGridView1.SourceDataTable.Rows[SelRows[i]]["SavedTableID"]))
                 {
                     // The value is parsed from its text form, so it must be a whole number that
                     // fits in an int.
