@@ -76,13 +76,14 @@ namespace VELVETRO
                 return;
             }
             // Draws directly onto the control outside the Paint cycle. The next repaint can erase
-            // it, and the Graphics object is not disposed.
+            // it.
             System.Drawing.Graphics formGraphics = this.CreateGraphics();
             Rectangle r1 = new Rectangle(0, 0, this.Width - 1, this.Height - 1);
             Pen p1 = new Pen(_Color, PenWidth);
             formGraphics.DrawRectangle(p1, r1);
 
             p1.Dispose();
+            formGraphics.Dispose();
         }
     }
 }
