@@ -344,10 +344,11 @@ namespace VELVETRO
                 if (IsForward)
                 {
                     // Callers pass CellIndex + 1 to start after the current cell; a value past the
-                    // last column starts from column 0.
-                    if (i > dataGridView1.Columns.Count)
+                    // last column starts from column 0 of the next row.
+                    if (i >= dataGridView1.Columns.Count)
                     {
                         i = 0;
+                        QuickSearchStartRow++;
                     }
                 }
                 else
