@@ -1339,8 +1339,6 @@ namespace VELVETRO
                 _writer.WriteEndElement();
                 _writer.Flush();
 
-                System.IO.File.WriteAllText(@"C:\Report.XML", stringBuilder.ToString());
-
                 return stringBuilder.ToString();
 
             }
