@@ -140,7 +140,7 @@ namespace VELVETRO
                     switch(nl.Item(0).Attributes["BorderStyle"].Value.ToString())
                     {
                         // "Custom" becomes None for column headers here and for cell borders
-                        // below, while row headers keep Custom. Unknown values leave the style
+                        // and row headers below. Unknown values leave the style
                         // unchanged.
                         case "Custom": _dataGridView.ColumnHeadersBorderStyle = DataGridViewHeaderBorderStyle.None; break;
                         case "Single": _dataGridView.ColumnHeadersBorderStyle = DataGridViewHeaderBorderStyle.Single; break;
@@ -347,7 +347,7 @@ namespace VELVETRO
                 
                 switch (nlRowHeader.Item(0).Attributes["BorderStyle"].Value.ToString())
                 {
-                    case "Custom" : _dataGridView.RowHeadersBorderStyle = DataGridViewHeaderBorderStyle.Custom; break;
+                    case "Custom" : _dataGridView.RowHeadersBorderStyle = DataGridViewHeaderBorderStyle.None; break;
                     case "None" : _dataGridView.RowHeadersBorderStyle = DataGridViewHeaderBorderStyle.None; break;
                     case "Single" : _dataGridView.RowHeadersBorderStyle = DataGridViewHeaderBorderStyle.Single; break;
                     case "Sunken" : _dataGridView.RowHeadersBorderStyle = DataGridViewHeaderBorderStyle.Sunken; break;
@@ -412,13 +412,13 @@ namespace VELVETRO
                                 if ((nlColumn.Item(i).Attributes["ImageLayout"] != null) && (_dataGridView.Columns[j] is DataGridViewImageColumn))
                                     ((DataGridViewImageColumn)_dataGridView.Columns[j]).ImageLayout = (DataGridViewImageCellLayout)Enum.Parse(typeof(DataGridViewImageCellLayout), nlColumn.Item(i).Attributes["ImageLayout"].Value.ToString());
 
-                                // The frozen column is chosen by the grid's current DisplayIndex,
-                                // read before the saved order is applied further down. The largest
+                                // The frozen column is chosen by the saved DisplayIndex, which
+                                // the order applied further down follows. The largest
                                 // such index wins and its column is kept in MinFrozenIndex.
                                 if ((nlColumn.Item(i).Attributes["Frozen"] != null) && bool.Parse(nlColumn.Item(i).Attributes["Frozen"].Value.ToString()))
-                                    if (CurentDisplayIndex < _dataGridView.Columns[j].DisplayIndex)
+                                    if (CurentDisplayIndex < int.Parse(nlColumn.Item(i).Attributes["DisplayIndex"].Value.ToString()))
                                     {
-                                        CurentDisplayIndex = _dataGridView.Columns[j].DisplayIndex;
+                                        CurentDisplayIndex = int.Parse(nlColumn.Item(i).Attributes["DisplayIndex"].Value.ToString());
                                         MinFrozenIndex = j;
                                     }
 
