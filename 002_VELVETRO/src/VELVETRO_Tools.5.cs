@@ -135,6 +135,7 @@ namespace VELVETRO
                                 {
                                     MyToolStripButtons.Rows.Add();
                                     MyToolStripButtons.Rows[MyToolStripButtons.Rows.Count - 1]["Text"] = "".PadRight(20, '-');
+                                    MyToolStripButtons.Rows[MyToolStripButtons.Rows.Count - 1]["ToolStrip"] = ToolStripName;
                                 }
                                 else
                                 {
