@@ -26,7 +26,7 @@ namespace VELVETRO
             // Panel.
             foreach (Control item in Ctrl.Controls)
             {
-                if (item is SplitContainer||item is SplitterPanel) 
+                if (item is SplitContainer) 
                 {
                     SplitContainer ctrl_SplitContainer = (SplitContainer)item;
                     TranslateLoopByAllControlls(ctrl_SplitContainer.Panel1, LocRM, MyFont, CntrlToolTip, pDORVOTRO_Interface, MainRM);
@@ -55,10 +55,13 @@ namespace VELVETRO
                 }
                 else if (item is OUCPeriodAndDays)
                 {
-                    OUCPeriodAndDays ctrl_OUCPeriodAndDays = (OUCPeriodAndDays)item;
-                    CntrlToolTip.SetToolTip(ctrl_OUCPeriodAndDays.dateTimePickerFrom, TranslateString(ctrl_OUCPeriodAndDays.dateTimePickerFrom.Tag.ToString(), pDORVOTRO_Interface, "VELVETRO"));
-                    CntrlToolTip.SetToolTip(ctrl_OUCPeriodAndDays.dateTimePickerTo, TranslateString(ctrl_OUCPeriodAndDays.dateTimePickerTo.Tag.ToString(), pDORVOTRO_Interface, "VELVETRO"));
-                    CntrlToolTip.SetToolTip(ctrl_OUCPeriodAndDays.numericUpDown1, TranslateString(ctrl_OUCPeriodAndDays.numericUpDown1.Tag.ToString(), pDORVOTRO_Interface, "VELVETRO"));
+                    if (null != CntrlToolTip)
+                    {
+                        OUCPeriodAndDays ctrl_OUCPeriodAndDays = (OUCPeriodAndDays)item;
+                        CntrlToolTip.SetToolTip(ctrl_OUCPeriodAndDays.dateTimePickerFrom, TranslateString(ctrl_OUCPeriodAndDays.dateTimePickerFrom.Tag.ToString(), pDORVOTRO_Interface, "VELVETRO"));
+                        CntrlToolTip.SetToolTip(ctrl_OUCPeriodAndDays.dateTimePickerTo, TranslateString(ctrl_OUCPeriodAndDays.dateTimePickerTo.Tag.ToString(), pDORVOTRO_Interface, "VELVETRO"));
+                        CntrlToolTip.SetToolTip(ctrl_OUCPeriodAndDays.numericUpDown1, TranslateString(ctrl_OUCPeriodAndDays.numericUpDown1.Tag.ToString(), pDORVOTRO_Interface, "VELVETRO"));
+                    }
                 }
                 else if (item is OUCTablePrompt)
                 {
@@ -357,7 +360,7 @@ namespace VELVETRO
 
         public void Traslatemenu(MenuStrip MNU, ResourceManager LocRM, ResourceManager MainRM)
         {
-            foreach (ToolStripMenuItem item in MNU.Items)
+            foreach (ToolStripMenuItem item in MNU.Items.OfType<ToolStripMenuItem>())
             {
                 // Top-level items follow the same LocRM/MainRM rule as submenus.
                 if (item.MergeAction != MergeAction.Replace)
