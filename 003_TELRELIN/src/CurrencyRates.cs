@@ -41,6 +41,7 @@ namespace TELRELIN
 
         private void prepareErrors()
         {
+            ErrorMessages = new DataTable("ErrorMessages");
             ErrorMessages.Columns.Add(new DataColumn("ErrorDescription", System.Type.GetType("System.String")));
             OutDataSet.Tables.Add(ErrorMessages);
         }
