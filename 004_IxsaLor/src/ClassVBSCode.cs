@@ -486,6 +486,7 @@ namespace IxsaLor
                         else
                         {
                             this.SourceCode = (this.SourceCode == "" ? "" : this.SourceCode + "\r\n") + Indention + CommandLine;
+                            SourceCodeRowNumber = SourceCodeRowNumber + 1;
                             // When the wizard result has no variable, every collected wizard
                             // variable is read back, whatever page it is on.
                             for (int i = 0; i < this.WizardVariablesForVBS.Rows.Count; i++)
@@ -494,7 +495,7 @@ namespace IxsaLor
                                 SourceCodeRowNumber = SourceCodeRowNumber + 1;
                             }
                         }
-                        this.SourceCode = (this.SourceCode == "" ? "" : this.SourceCode + "\r\n") + Indention + "IF Tables.SaveVariableValue(" + RowNumber.ToString() + ",\"" + VarName + "\"," + VarName + ",vartype(" + VarName + ")) Then halt";
+                        this.SourceCode = (this.SourceCode == "" ? "" : this.SourceCode + "\r\n") + Indention + "IF Tables.SaveVariableValue(" + RowNumber.ToString() + ",\"" + VarName + "\"," + (VarName != "" ? VarName + ",vartype(" + VarName + ")" : "\"\"") + ") Then halt";
                         SourceCodeRowNumber = SourceCodeRowNumber + 1;
                         #endregion
                         break;
@@ -521,7 +522,7 @@ namespace IxsaLor
                         {
                             // The grid style text is stored in the Stream column as UTF-16 bytes.
                             // Its double quotes are doubled so it can sit inside a VBScript string
-                            // literal, and "\n" is removed so the literal stays on one line. For
+                            // literal, and "\r" and "\n" are removed so the literal stays on one line. For
                             // example, Wizard.TableGridDefaultStyle("") becomes
                             // Wizard.TableGridDefaultStyle "content".
                             if (CommandLine.ToUpper().IndexOf("TABLEGRIDDEFAULTSTYLE") != -1 && StreamFeld != null)
@@ -531,7 +532,7 @@ namespace IxsaLor
                                 {
                                     // Doubling quotes must happen before the text is wrapped in
                                     // the outer quotes below.
-                                    Content = Content.Replace("\"", "\"\"").Replace("\n", "");
+                                    Content = Content.Replace("\"", "\"\"").Replace("\r", "").Replace("\n", "");
                                     this.SourceCode = (this.SourceCode == "" ? "" : this.SourceCode + "\r\n") + Indention +
                                                             RemoveBreakets(CommandLine).Replace("\"\"", "") + "\"" + Content + "\" \r\n" +
                                                             Indention + "IF Tables.SaveVariableValue(" + RowNumber.ToString() + ",\"" + VarName + "\",\"\") Then halt";
