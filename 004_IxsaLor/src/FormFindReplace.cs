@@ -194,6 +194,8 @@ namespace IxsaLor
 			// Highlights and the owner's bookmarks are reset only when the text, column or search
 			// mode changed since the last click. Repeated clicks with the same options just move
 			// to the next hit.
+			if (comboBoxColumns.Tag == null)
+				return;
 			bool pResetSearch = true;
 			if(PrevFinedWhat == comboBoxFinedWhat.Text 
 				&& PrevcomboBoxColumnsTagToString == comboBoxColumns.Tag.ToString() 
