@@ -968,8 +968,7 @@ namespace IxsaLor
                     else
                     {
                         // Only the newest entry in the error list is copied to the row. The whole
-                        // list is then cleared so the next row starts with no errors, since
-                        // fillPropertiesFromImportRow fails whenever any error is still listed. If
+                        // list is then cleared so the next row starts with no errors. If
                         // nothing was logged, the row stays failed with empty error columns.
                         int lastrow = ActiveDatabase.ErrorDataTable.Rows.Count - 1;
                         if (lastrow > -1)
@@ -1069,6 +1068,7 @@ namespace IxsaLor
             /// <param name="row"></param>
             private bool fillPropertiesFromImportRow(DataRow row, Macros ImportObject)
             {
+                int ErrorsCountBefore = ActiveDatabase.ErrorsCount();
                 // The ID column must be non-empty even when rows are inserted as new records, so
                 // every imported or pasted row needs some ID value. The row number in the message
                 // is 1-based; for example, the third row reads [3].
@@ -1082,16 +1082,25 @@ namespace IxsaLor
                 ImportObject.Name = row["Name"].ToString().Trim();
                 ImportObject.Comment = row["Comment"].ToString().Trim();
 
-                // Macro type, Hide and Run at system startup must also be in the table.
+                // Macro type, Hide and Run at system startup are read only when the table has them.
                 // CheckImportDataTableColumns only checks the names in ColumnNamesForImport, and
                 // the DataRow indexer throws for a missing column.
-                ImportObject.Type = MyORIS_Tools.GetIntValue(row["Macro type"].ToString());
-                ImportObject.Hide = MyORIS_Tools.GetBooleanValue(row["Hide"].ToString());
-                ImportObject.RunAtSystemStartup = MyORIS_Tools.GetBooleanValue(row["Run at system startup"].ToString());
+                if (MyVELVETRO_Tools.IsColumnExists(row.Table, "Macro type"))
+                {
+                    ImportObject.Type = MyORIS_Tools.GetIntValue(row["Macro type"].ToString());
+                }
+                if (MyVELVETRO_Tools.IsColumnExists(row.Table, "Hide"))
+                {
+                    ImportObject.Hide = MyORIS_Tools.GetBooleanValue(row["Hide"].ToString());
+                }
+                if (MyVELVETRO_Tools.IsColumnExists(row.Table, "Run at system startup"))
+                {
+                    ImportObject.RunAtSystemStartup = MyORIS_Tools.GetBooleanValue(row["Run at system startup"].ToString());
+                }
                 
-                // Any error still in the database error list makes this return false, including
-                // one left over from an earlier row.
-                if (ActiveDatabase.ErrorsCount() > 0)
+                // An error added to the database error list while this row is read makes this
+                // return false.
+                if (ActiveDatabase.ErrorsCount() > ErrorsCountBefore)
                 {
                     return false;
                 }
