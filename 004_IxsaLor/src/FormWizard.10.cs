@@ -589,6 +589,9 @@ namespace IxsaLor
                             if (MyBalances == null)
                                 MyBalances = new OA_BusinessObject.Balances();
 
+                            if (MyAccount == null)
+                                MyAccount = new OA_BusinessObject.Account();
+
                             if (oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text != "" && MyAccount.Get(oucComboButtonPrompt[e.WizardObjectID].oucComboButton1.textBox1.Text, ActiveDatabase, true))
                                 selectedID = MyAccount.ID.ToString();
 
