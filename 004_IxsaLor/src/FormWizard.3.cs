@@ -144,7 +144,7 @@ namespace IxsaLor
                 string[] MyCombo = WizardVariablesAndTablesForShow.Rows[DTIndex]["Filter"].ToString().Split('/');
 
                 // One based index must be converted to zero based index.
-                string NewValue = MyCombo[MyORIS_Tools.GetIntValue(WizardVariablesAndTablesForShow.Rows[DTIndex]["DefaultValue"].ToString()) - 1];
+                string NewValue = MyCombo[x - 1];
 
                 // Should be a combo box returning text.
                 WizardVariablesAndTablesForShow.Rows[DTIndex]["Value"] = NewValue;
