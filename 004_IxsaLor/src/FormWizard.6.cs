@@ -197,11 +197,11 @@ namespace IxsaLor
                         {
                             // Without an explicit sort, rows are ordered by SavedTableID, which
                             // keeps the order the rows had when the copy was taken.
-                            e.pDatatable = DS.Tables[i].Select(e.SQL_WHERESring,"SavedTableID").CopyToDataTable<DataRow>();
+                            e.pDatatable = RowsToTable(DS.Tables[i].Select(e.SQL_WHERESring,"SavedTableID"), DS.Tables[i]);
                         }
                         else
                         {
-                            e.pDatatable = DS.Tables[i].Select(e.SQL_WHERESring,e.SortResult).CopyToDataTable<DataRow>();
+                            e.pDatatable = RowsToTable(DS.Tables[i].Select(e.SQL_WHERESring,e.SortResult), DS.Tables[i]);
                         }
                         // An empty condition means the full table is shown again, so the saved
                         // copy is no longer needed and is dropped.
@@ -388,6 +388,11 @@ namespace IxsaLor
                 }
             }
             return -1;
+        }
+
+        private DataTable RowsToTable(DataRow[] Rows, DataTable SourceTable)
+        {
+            return Rows.Length > 0 ? Rows.CopyToDataTable<DataRow>() : SourceTable.Clone();
         }
 
         private void RestoreSourceTable(DataTable CurrentTable, DataTable SavedTable)
