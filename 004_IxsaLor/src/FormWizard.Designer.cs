@@ -224,9 +224,9 @@ namespace IxsaLor
                             {
                                 if (oucButton[j].Name == VariableName)
                                 {
-                                    if (oucButton[j].Visible != ShowObject)
+                                    if (oucButton[j].VisibleInPage != ShowObject)
                                     {
-                                        oucButton[j].Visible = ShowObject;
+                                        oucButton[j].VisibleInPage = ShowObject;
                                         oucButton[j].Visible = ShowObject;
                                         Top = oucButton[j].Top;
                                         Height = oucButton[j].Height;
