@@ -90,7 +90,7 @@ namespace IxsaLor
         if (TablesNames == "Variables")
           for (int i = DS.Tables.Count - 1; i > 1; i--)
             DS.Tables.Remove(DS.Tables[i].TableName);
-        for (int i = 0; i < DS.Tables[0].Rows.Count; i++)
+        for (int i = DS.Tables[0].Rows.Count - 1; i >= 0; i--)
         {
           DS.Tables[0].Rows[i].Delete();
         }
