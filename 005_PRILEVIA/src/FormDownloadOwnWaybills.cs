@@ -705,13 +705,12 @@ namespace PRILEVIA
 
             if (DecimalSeparator == ".")
             {
-                DecimalValue = Convert.ToDecimal(Number_);
+                Result = decimal.TryParse(Number_, out DecimalValue);
             }
             else
             {
-                DecimalValue = Convert.ToDecimal(Number_.Replace(".", DecimalSeparator));
+                Result = decimal.TryParse(Number_.Replace(".", DecimalSeparator), out DecimalValue);
             }
-            Result = true;
 
             return Result;
         }
