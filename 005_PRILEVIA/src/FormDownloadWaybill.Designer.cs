@@ -776,7 +776,7 @@ namespace PRILEVIA
             bool OK = false;
 
             DecimalValue = 0;
-            SeparatorID = String.Format("1.2" ,"0.0").Substring(1 ,1);
+            SeparatorID = (1.2).ToString("0.0").Substring(1 ,1);
             try
                 {
                 if (SeparatorID == ".")
