@@ -177,12 +177,11 @@ namespace PRILEVIA
 
                         DialogResult DR = CheckIdentCode(TIN, RSUserOrgName);
 
-                        // Cancel keeps the dialog open with the upload controls hidden. This
-                        // return also skips the status setup below and leaves InitializingFlag
-                        // true.
+                        // Cancel keeps the dialog open with the upload controls hidden. The
+                        // status setup below still runs and InitializingFlag is still cleared.
                         if (DR == DialogResult.Cancel)
                         {
-                            return;
+                            goto StatusSetup;
                         }
                         else if (DR == DialogResult.No)
                         {
@@ -202,6 +201,7 @@ namespace PRILEVIA
                 }
             }
 
+            StatusSetup:
             // -1 is the constructor default and means no status was passed.
             if (CurrentStatus > -1)
             {
@@ -913,6 +913,7 @@ namespace PRILEVIA
             this.textBoxServiceUserName.Name = "textBoxServiceUserName";
             this.textBoxServiceUserName.Size = new Size(381, 26);
             this.textBoxServiceUserName.TabIndex = 64;
+            this.textBoxServiceUserName.TextChanged += new EventHandler(this.textBoxServiceUserName_TextChanged);
             // 
             // FormUploadWaybill
             // 
