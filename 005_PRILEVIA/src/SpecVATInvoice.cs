@@ -43,7 +43,7 @@ namespace PRILEVIA
         private int un_id;
 
         /// <summary>
-        /// This is a field, so successive download calls reuse the same table object. FillTables
+        /// This is a field. The seller and bulk downloads each start it as a new table. FillTables
         /// also writes into it through OutDataSet.
         /// </summary>
         private DataTable Result = new DataTable("Result");
@@ -84,6 +84,7 @@ namespace PRILEVIA
             // Reset so that a FillTables call made during this dialog treats itself as the first
             // one.
             InitializingFlag = true;
+            Result = new DataTable("Result");
             Result.Columns.Add(new DataColumn("VATInvoiceID", typeof(int)));
             DataRow NewRow1 = Result.NewRow();
             NewRow1["VATInvoiceID"] = 0;
@@ -139,6 +140,7 @@ namespace PRILEVIA
             OutDataSet = new DataSet();
 
             InitializingFlag = true;
+            Result = new DataTable("Result");
             Result.Columns.Add(new DataColumn("VATInvoiceID", typeof(int)));
             DataRow NewRow1 = Result.NewRow();
             NewRow1["VATInvoiceID"] = 0;
@@ -226,6 +228,7 @@ namespace PRILEVIA
         {
             OutDataSet = new DataSet();
             DataTable ResultTable = new DataTable("Result");
+            InitializingFlag = true;
 
             ResultTable.Columns.Add(new DataColumn("VATInvoiceID", typeof(int)));
             DataRow NewRow1 = ResultTable.NewRow();
