@@ -1297,9 +1297,8 @@ namespace PRILEVIA
 
             if (TempDataSet.Tables.Count == 0) return;
 
-            // A missing Table1 returns null from Tables, so this line throws outside the try. It
-            // returns quietly only when Table1 exists but is empty.
-            if (TempDataSet.Tables["Table1"].Rows.Count == 0) return;
+            // A missing or empty Table1 returns quietly.
+            if (TempDataSet.Tables["Table1"] == null || TempDataSet.Tables["Table1"].Rows.Count == 0) return;
 
             string OperationDate = "";
             string VatNumber = "";
