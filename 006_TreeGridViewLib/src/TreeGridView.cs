@@ -539,16 +539,16 @@ namespace TreeGridViewLib
         // This function should be called when DataTable is set into TreeGridView
         private void InitialUpdate()
         {
+            // The root is registered under ID 0, so rows whose parent ID is 0 attach to it.
+            m_Root.Children.Clear();
+            m_NodesMap.Clear();
+            m_NodesMap[0] = m_Root;
+
             // Check if tree mode enabled
             if (!EnableTreeMode || m_DataTable == null)
             {
                 return;
             }
-
-            // The root is registered under ID 0, so rows whose parent ID is 0 attach to it.
-            m_Root.Children.Clear();
-            m_NodesMap.Clear();
-            m_NodesMap[0] = m_Root;
 
             TreeNode parentNode = null;
             // One pass in table order. A row whose parent appears later in the table, or not at
@@ -845,6 +845,17 @@ namespace TreeGridViewLib
                             {
                                 throw new Exception("Parent ID and ID cannot be the same.");
                             }
+
+                            // A changed row may not name one of its own descendants as its parent.
+                            TreeNode ancestor;
+                            m_NodesMap.TryGetValue(itemParentID, out ancestor);
+                            for (; ancestor != null && ancestor != m_Root; ancestor = ancestor.Parent)
+                            {
+                                if (ancestor.Id == itemID)
+                                {
+                                    throw new Exception("Parent ID cannot be the ID of a descendant.");
+                                }
+                            }
                             break;
                         }
                 }
@@ -911,7 +922,7 @@ namespace TreeGridViewLib
             }
             else if (e.Action == DataRowAction.Change)
             {
-                node = m_NodesMap[itemID];
+                m_NodesMap.TryGetValue(itemID, out node);
                 if (node == null)
                 {
                     throw new Exception("Item doesn't exist.");
@@ -957,7 +968,8 @@ namespace TreeGridViewLib
             }
 
             int itemId = (int)e.Row[ItemID];
-            TreeNode node = m_NodesMap[itemId];
+            TreeNode node;
+            m_NodesMap.TryGetValue(itemId, out node);
             if (node == null)
             {
                 return;
