@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using System.ServiceProcess;
@@ -163,7 +164,7 @@ namespace MelroRo
                 }
 
                 if (SalaryResultFieldIndex >= 0)
-                    InsertArr[SalaryResultFieldIndex] = EscapeSql(S_Row["S" + i]);
+                    InsertArr[SalaryResultFieldIndex] = EscapeSql(Convert.ToString(S_Row["S" + i], CultureInfo.InvariantCulture));
             }
 
             return string.Join(",", InsertArr);
@@ -369,7 +370,7 @@ namespace MelroRo
 
             //3000 + value in parentheses
             int start = value.IndexOf('(') + 1;
-            int end = value.IndexOf(')', start) - 1;
+            int end = value.IndexOf(')', start);
 
             if (start < 0 || end < 0)
                 return;
@@ -440,7 +441,7 @@ namespace MelroRo
 
                             //Insert Into => OA_SalaryAccrueds
                             string AccruedValues = string.Join(",", RowSource1["VALUE" + i].ToString().Split(',').Select(v => v.Trim() == "NULL" ? "NULL" : "N'" + EscapeSql(v.Trim()) + "'"));
-                            MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_SalaryAccrueds] (OA_EmployeeID,Year,Month,A,B,C,D,E,F,G,H,I,J,K,L,M,N,O,P,Q,R,S,T,U,V,W,X,Y,Z)  VALUES (N'" + EscapeSql(OA_EmployeeID) + "',N'" + EscapeSql(SourceTD1.Rows[0]["YEARDOC"]) + "'," + i + "," + AccruedValues + ")", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, false);
+                            MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_SalaryAccrueds] (OA_EmployeeID,Year,Month,A,B,C,D,E,F,G,H,I,J,K,L,M,N,O,P,Q,R,S,T,U,V,W,X,Y,Z)  VALUES (N'" + EscapeSql(OA_EmployeeID) + "',N'" + EscapeSql(year) + "'," + i + "," + AccruedValues + ")", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, false);
                             if (!ErrorAnalizer()) return false;
                         }
                     }
