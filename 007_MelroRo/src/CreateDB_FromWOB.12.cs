@@ -414,7 +414,7 @@ namespace MelroRo
 				MyDORVOTRO_Interface.SetStatusBarLabel("USERS -> BO_Users. " + MyDORVOTRO_Interface.TextualProgress(RowsCount, I + 1, 20, ".", "|") + " " + RowsCount + "/" + (I + 1).ToString());
 				string UserCheckDuplicate = MyORIS_Tools.GetValue("OA_UsersID"
 					, "OA_Users"
-					, "UserName='" + SortedTD[I]["Name"].ToString().Trim().Replace("'", "''") + "'"
+					, "UserName=N'" + SortedTD[I]["Name"].ToString().Trim().Replace("'", "''") + "'"
 					, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
 
 				MyUsers.AddNew(NewDataBase);
