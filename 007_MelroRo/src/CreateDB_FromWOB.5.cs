@@ -117,7 +117,7 @@ namespace MelroRo
                 // Hardcoded EMU Values
                 sQLRate1 = "1";
                 sQLRate2 = "0";
-                if (WOBEntries["MON_TYPE"].ToString().Trim() != RegisterCurrenciesName1)
+                if (!string.IsNullOrWhiteSpace(WOBEntries["MON_TYPE"].ToString().Trim()) && WOBEntries["MON_TYPE"].ToString().Trim() != RegisterCurrenciesName1)
                 {
                     sQLRate1 = "0";
                     sQLRate2 = "1";
@@ -175,7 +175,7 @@ namespace MelroRo
             if (MyORIS_Tools.GetIntValue(StockIndebetdebetQuantityDenominator) != 0)
             {
                 double StoreIndebetdebetQuantityPerItemYode = MyORIS_Tools.GetDoubleValue(StockIndebetdebetQuantity, 8) / MyORIS_Tools.GetDoubleValue(StockIndebetdebetQuantityDenominator, 8);
-                StoreIndebetdebetQuantityPerItem = StoreIndebetdebetQuantityPerItemYode.ToString();
+                StoreIndebetdebetQuantityPerItem = StoreIndebetdebetQuantityPerItemYode.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
 
             string sQLItemID1 = "";
@@ -215,7 +215,7 @@ namespace MelroRo
                 OpCor_sQLQtyUnit1 = StoreIndebetdebetQuantityPerItem;
 
                 // FIFO LIFO
-                string WriteOffMethod = int.Parse(WOBEntries["FIFOLIFO"].ToString().Trim()) > 3 ? "0" : WOBEntries["FIFOLIFO"].ToString().Trim();
+                string WriteOffMethod = string.IsNullOrEmpty(WOBEntries["FIFOLIFO"].ToString().Trim()) || int.Parse(WOBEntries["FIFOLIFO"].ToString().Trim()) > 3 ? "0" : WOBEntries["FIFOLIFO"].ToString().Trim();
                 MyORIS_Tools.RunSQLCommand("UPDATE [OA_Accounts] SET [WriteOffMethod] = " + WriteOffMethod + " WHERE [OA_AccountsID] = " + sQL_OA_OpCor_Acc, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
                 if (!ErrorAnalizer())
                 {
