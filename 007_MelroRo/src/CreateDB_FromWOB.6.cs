@@ -303,7 +303,7 @@ namespace MelroRo
                     // and RS_VAT_ID values are stored only when they parse as int, and NULL
                     // otherwise.
                     MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_Transactions] (DocumentDate,DocumentNumber,Amount,Supplier,SupplierAddress,ReceiverAddress,BuyerID,ReceiverID,DocumentComment,OA_TransactionTypesID,RS_Waybill_ID,RS_Waybill_Number,RS_VAT_ID,RS_VAT_Number)  " +
-                                               "VALUES (" + (Datetime == "" || Datetime == "0-00-00 00:00:00" ? "NULL," : "'" + Datetime.Replace("'", "''") + "',") + "N'" + row["NUMB"].ToString().Replace("'", "''") + "','" +
+                                               "VALUES (" + (Date == "" || Date == "0-00-00" ? "NULL," : "'" + Datetime.Replace("'", "''") + "',") + "N'" + row["NUMB"].ToString().Replace("'", "''") + "','" +
                                                row["price"].ToString().Trim().Replace("'", "''") + "',N'" +
                                                childRow["Seller"].ToString().Trim().Replace("'", "''") + "',N'" +
                                                childRow["SellerProviderAddress"].ToString().Trim().Replace("'", "''") + "',N'" +
@@ -330,12 +330,11 @@ namespace MelroRo
                         // error.
                         if (row1["Code"].ToString() != "")
                         {
-                            // The code is read as an integer before lookup, so for example "007"
-                            // is searched as '7'. Codes such as "[42]" or barcodes that do not
-                            // convert to the same text will not match.
-                            int codeProd = MyORIS_Tools.GetIntValue(row1["Code"].ToString().Trim());
+                            // The trimmed code text is used as it is for the lookup, so codes
+                            // such as "007", "[42]" or barcodes match their stored text.
+                            string codeProd = row1["Code"].ToString().Trim();
 
-                            MyORIS_Tools.FillDataTableFromDatabase("SELECT [Code], [Name], [OA_StockUnitsID] FROM [OA_Items] WHERE Code = '" + codeProd + "'",
+                            MyORIS_Tools.FillDataTableFromDatabase("SELECT [Code], [Name], [OA_StockUnitsID] FROM [OA_Items] WHERE Code = " + QuotedValue(codeProd),
                                 Select, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
                             if (!ErrorAnalizer())
                             {
@@ -356,7 +355,7 @@ namespace MelroRo
 
                                 MyORIS_Tools.RunSQLCommand(@"INSERT INTO [OA_ManagerialEntries] (OA_TransactionsID,OA_ItemsID,OA_StockUnitsID,Amount,Item,Price,Excise,ExciseRate,Quantity,VAT,VATRate,Unit,ItemCode) " +
                                                         @" VALUES (" + TransactionID + "," + ItemsID + "," + (measmentID == "" ? "NULL" : "'" + measmentID + "'") + "," +
-                                                        QuotedValue(row1["PRISE"]) + ",N'" + name.Replace("'", "''") + "'," + (row1["QTY"].ToString().Trim() == "0" ? "0" : Price) + "," + QuotedValue(row1["Axiz"]) + "," +
+                                                        QuotedValue(row1["PRISE"]) + ",N'" + name.Replace("'", "''") + "'," + (MyORIS_Tools.GetDoubleValue(row1["QTY"].ToString().Trim(), 8) == 0 ? "0" : Price) + "," + QuotedValue(row1["Axiz"]) + "," +
                                                         QuotedValue(row1["AxizProc"]) + "," + QuotedValue(row1["QTY"]) + "," + QuotedValue(row1["Vat"]) + "," + QuotedValue(row1["VatProc"]) + ",N'" + Item_Unit.Replace("'", "''") + "'," + QuotedValue(code) + ")",
                                     NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, false, null, null);
                                 if (!ErrorAnalizer())
