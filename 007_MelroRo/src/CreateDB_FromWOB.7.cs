@@ -35,7 +35,7 @@ namespace MelroRo
             //------------ Get MAX Key
             string NewKey = this.MyORIS_Tools.GetValue(@"SELECT MAX(OA_TransactionsID) FROM [OA_Transactions]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout);
             // On an empty table MAX returns nothing and GetValue gives an empty string. Starting
-            // from "0" makes the first counted key 1, so int.Parse on line 70 does not fail.
+            // from "0" keeps NewKey a number before the first insert.
             NewKey = (NewKey == "") ? "0" : NewKey;
 
             // The same "doc = '3'" filter runs three times: for the step, for the count and for
@@ -85,12 +85,10 @@ namespace MelroRo
                 // opened here.
                 if (ErrorAnalizer() == false) return false;
 
-                // The proforma key is counted up from the MAX read before the loop, unlike the
-                // other fills, which re-read MAX after each insert. This holds only if each insert
-                // gets exactly the next identity value and nothing else writes to OA_Transactions
-                // meanwhile. Line items below use this key, so a gap would attach them to the
-                // wrong document.
-                NewKey = (int.Parse(NewKey) + 1).ToString();
+                // The proforma key is read back as MAX after the insert, like the other fills.
+                // This holds only while nothing else writes to OA_Transactions meanwhile. Line
+                // items below use this key.
+                NewKey = this.MyORIS_Tools.GetValue(@"SELECT MAX(OA_TransactionsID) FROM [OA_Transactions]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout);
                 // Each entry pairs a source tree node with the new document key, joined by a
                 // comma, for example "12,305". The text is trimmed but not escaped, so a comma
                 // inside Tree_Point would make the pair hard to split.
