@@ -43,9 +43,8 @@ namespace MelroRo
             DBItemsTD.CaseSensitive = true;
             DBItemsTD.PrimaryKey = new DataColumn[] { DBItemsTD.Columns["OA_ItemsID"] };
 
-            // These two values are declared outside the loop and are never reset, so a row whose
-            // Account or item is not found reuses the item and stock unit of the previous matched
-            // row. They stay "" and become NULL only until the first match.
+            // These two values are declared outside the loop and are reset for each row, so a row
+            // whose Account or item is not found gets NULL for the item and stock unit.
             String _OA_ItemsID = "";
             String _OA_StockUnitsID = "";
 
@@ -59,6 +58,8 @@ namespace MelroRo
                 // Fill_MATERIALS also depends on this DBMAccounts table being loaded and keyed
                 // here.
                 DataRow DBMAccountsRow = this.DBMAccounts.Rows.Find(REC["Account"]);
+                _OA_ItemsID = "";
+                _OA_StockUnitsID = "";
 
                 if (DBMAccountsRow != null)
                 {
@@ -99,8 +100,8 @@ namespace MelroRo
             Int32 CurrRec = 1;
             Int32 AllRecs = SourceTD.Rows.Count;
 
-            // The account row and item key carry over between iterations, so a material pointer
-            // with no match keeps the previous line's item.
+            // The account row and item key are reset for each line, so a material pointer with
+            // no match leaves the item NULL.
             DataRow DBMAccountsRow = null;
             String _OA_ItemsID = "";
             // The sequence number runs across the whole table rather than restarting per design,
@@ -118,6 +119,8 @@ namespace MelroRo
                 String _OA_ManufacturingDesignID = "NULL";
                 String _OA_StockUnitsID = "";
                 String _Unit = "";
+                DBMAccountsRow = null;
+                _OA_ItemsID = "";
 
                 // Lines missing either the material or the product pointer are skipped and produce
                 // no BOM row.
@@ -368,7 +371,7 @@ namespace MelroRo
                         if (!ErrorAnalizer())
                             return false;
 
-                        _OA_DebitorCreditorBankAccountsID = this.MyORIS_Tools.GetValue("SELECT COUNT(*) FROM [OA_DebitorCreditorBankAccounts]",
+                        _OA_DebitorCreditorBankAccountsID = this.MyORIS_Tools.GetValue("SELECT MAX(OA_DebitorCreditorBankAccountsID) FROM [OA_DebitorCreditorBankAccounts]",
                             this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection,
                             this.NewDataBase.CommandTimeout, null, null);
 
@@ -390,7 +393,7 @@ namespace MelroRo
                         if (!ErrorAnalizer())
                             return false;
 
-                        _OA_DebitorCreditorPhonesID = this.MyORIS_Tools.GetValue("SELECT COUNT(*) FROM [OA_DebitorCreditorPhones]",
+                        _OA_DebitorCreditorPhonesID = this.MyORIS_Tools.GetValue("SELECT MAX(OA_DebitorCreditorPhonesID) FROM [OA_DebitorCreditorPhones]",
                             this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection,
                             this.NewDataBase.CommandTimeout, null, null);
 
@@ -418,7 +421,7 @@ namespace MelroRo
                         if (!ErrorAnalizer())
                             return false;
 
-                        _OA_LegalIdentifiersID = this.MyORIS_Tools.GetValue("SELECT COUNT(*) FROM [OA_LegalIdentifiers]",
+                        _OA_LegalIdentifiersID = this.MyORIS_Tools.GetValue("SELECT MAX(OA_LegalIdentifiersID) FROM [OA_LegalIdentifiers]",
                             this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection,
                             this.NewDataBase.CommandTimeout, null, null);
 
