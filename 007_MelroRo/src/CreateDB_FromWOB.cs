@@ -313,7 +313,7 @@ namespace MelroRo
                 // The converter is found by file name only, so it must be in the working directory
                 // or on the search path; the folder gets a trailing backslash before the output
                 // switch.
-                Process Proc = Process.Start("wobtooa.exe", "/W" + WOB_Folder.Trim() + @"\" + " /O" + XML_Path.Trim());			
+                Process Proc = Process.Start("wobtooa.exe", "/W\"" + WOB_Folder.Trim() + @"\\" + "\" /O\"" + XML_Path.Trim() + "\"");			
                 // Waiting is required because the XML is read right after; the exit code is not
                 // checked, so a failed conversion only shows up when reading the file.
                 Proc.WaitForExit();
