@@ -181,13 +181,18 @@ namespace MelroRo
 
                     // удаляем его поля из базы
                     MyORIS_Tools.RunSQLCommand("DELETE [OA_ViewFields] WHERE [OA_ViewsID] = " + ViewID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
+                    if (!ErrorAnalizer(ActiveDatabase)) return false;
 
                     // удаляем настройки представления из базы
                     MyORIS_Tools.RunSQLCommand("DELETE [OA_Views] WHERE [OA_ViewsID] = " + ViewID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
+                    if (!ErrorAnalizer(ActiveDatabase)) return false;
 
                     // если это не компактная база данных - удаляем представление
                     if (!ActiveDatabase.isDBCompactEdition)
+                    {
                         MyORIS_Tools.RunSQLCommand("DROP VIEW " + ViewName, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
+                        if (!ErrorAnalizer(ActiveDatabase)) return false;
+                    }
                 }
             }
             // в противном случае - если представления еще не существует и нам надо его добавить
@@ -383,7 +388,7 @@ namespace MelroRo
                 }
             }
             // в противном случае если таблица не содержит данное поле
-            else
+            else if (!Remove)
             {
                 // выполняем команду по добавлению поля
                 MyORIS_Tools.RunSQLCommand("ALTER TABLE [" + TableName + "] ADD [" + ColumnName + "] " + ColumnTypeAndLength + (ColumnDefault == "" ? " " : " DEFAULT " + ColumnDefault + " ") + (ColumnAllowNulls.ToLower() == "true" ? "NULL" : "NOT NULL"), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
@@ -417,7 +422,7 @@ namespace MelroRo
                 }
             }
             // в противном случае - если таблица не существует
-            else
+            else if (Add)
             {
                 // This local FieldDescription hides the class field of the same name used by the
                 // view methods.
