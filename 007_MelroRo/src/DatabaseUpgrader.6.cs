@@ -82,6 +82,10 @@ namespace MelroRo
                 // the data.
                 if (ActiveDatabase.isDBCompactEdition)
                 {
+                    // Rows longer than 4000 characters would not fit the re-added column.
+                    string LongRows = MyORIS_Tools.GetValue("SELECT COUNT(*) FROM [OA_Items] WHERE DATALENGTH([TechnicalDatas]) > 8000", ActiveDatabase.DBCeConnection,
+                        ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
+                    if (LongRows != "0") { return false; }
                     MyORIS_Tools.RunSQLCommand("ALTER TABLE [OA_Items] ADD [TechnicalDatasTMP] [ntext]  NULL", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
                         ActiveDatabase.ConnectionTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                     MyORIS_Tools.RunSQLCommand("UPDATE [OA_Items] SET [TechnicalDatasTMP] = [TechnicalDatas] ", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
