@@ -282,7 +282,7 @@ namespace MelroRo
             OpenFileDialog1.FileName = MacroName;
             OpenFileDialog1.Title = "Import resx file.";
             OpenFileDialog1.Filter = "resx|*.resx";
-            OpenFileDialog1.CheckFileExists = false;
+            OpenFileDialog1.CheckFileExists = true;
 
             if (OpenFileDialog1.ShowDialog() != DialogResult.Cancel)
             {
