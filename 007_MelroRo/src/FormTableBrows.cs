@@ -182,7 +182,7 @@ namespace MelroRo
             // Must match the connection choice made for the identity column lookup above.
             if (ActiveDatabase.isDBCompactEdition == true || (ActiveDatabase.isDBCompactEdition == false && ActiveDatabase.DBCeConnection.State == ConnectionState.Open && ActiveDatabase.DBConnection.State == ConnectionState.Closed))
             {
-                dataTreeGridView1.SetDataSourse(DataTable, DBCeConnection, ref DBCeSqlCeDataAdapter, FieldDescription,
+                dataTreeGridView1.SetDataSourse(DataTable, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, FieldDescription,
                     TableOrViewName.Trim(), TableOrViewName.Trim(), MyORIS_Interface, FilterXML, SORT_String, toolStripTools, null, null, "");
             }
             else
