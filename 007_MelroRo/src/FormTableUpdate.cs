@@ -445,6 +445,10 @@ namespace MelroRo
                 return 0;
             }
             i = MyDORVOTRO_Tools.FindInDataTable(DBF_DataTypes, "name", FieldType, 0, false);
+            if (i == -1)
+            {
+                return 0;
+            }
             if (DBF_DataTypes.Rows[i]["name"].ToString() == "monay" ||
                 DBF_DataTypes.Rows[i]["name"].ToString() == "decimal" ||
                 DBF_DataTypes.Rows[i]["name"].ToString() == "numeric" ||
@@ -514,6 +518,15 @@ namespace MelroRo
             int j;
             string strCommand;
 
+            if (OldTabelName != TableName)
+            {
+                strCommand = "sp_RENAME '" + OldTabelName + "' , '" + TableName + "' ";
+                if (!RunSQLCommand(strCommand, DBConnection))
+                {
+                    return false;
+                }
+            }
+
             for (j = 0; j < DBDataTable.Rows.Count; j++)
             {
                 i = MyDORVOTRO_Tools.FindInDataTable(FieldDescription, "Source Column Name",
@@ -532,7 +545,7 @@ namespace MelroRo
             {
                 if (FieldDescription.Rows[i]["Source Column Name"].ToString() == "")
                 {
-                    strCommand = "ALTER TABLE [" + TableName + "] ADD " + AddColumnDescrition(i, false);
+                    strCommand = "ALTER TABLE [" + TableName + "] ADD " + AddColumnDescrition(i, true);
                     if (!RunSQLCommand(strCommand, DBConnection))
                     {
                         return false;
@@ -617,14 +630,6 @@ namespace MelroRo
                             }
                         }
                     }
-                }
-            }
-            if (OldTabelName != TableName)
-            {
-                strCommand = "sp_RENAME '" + OldTabelName + "' , '" + TableName + "' ";
-                if (!RunSQLCommand(strCommand, DBConnection))
-                {
-                    return false;
                 }
             }
             return true;
