@@ -262,7 +262,9 @@ namespace MelroRo
             {
                 this.dataTreeGridView1.treeGridView1.ClearSelection();
                 string[] tmpArr = this.SelectedIDs.Split(',');
-                this.dataTreeGridView1.CurrentRowIndex = MyORIS_Tools.GetIntValue(tmpArr[0]);
+                int tmpFirstRow = dataTreeGridView1.FindInTreeGridView(MyTaskMenu.IDFieldName, tmpArr[0], 0, false, false);
+                if (tmpFirstRow >= 0)
+                    this.dataTreeGridView1.CurrentRowIndex = tmpFirstRow;
                 int tmpCol = this.dataTreeGridView1.treeGridView1.CurrentCell.ColumnIndex;
                 for (int i = 0; i < tmpArr.Length; i++)
                 {
@@ -1189,11 +1191,16 @@ namespace MelroRo
 
             int SelectedColIndex = this.dataTreeGridView1.CurrentColumnIndex;
             int tmpRowCount = this.dataTreeGridView1.SourceDataTable.Rows.Count;
+            DataTable PasteErrors = this.ActiveDatabase.ErrorDataTable.Clone();
 
             foreach (DataRow Row in PastedDataTable.Rows)
             {
                 MyORIS_Interface.Progress(j);
                 j++;
+                // Each row starts with an empty error list, so a failed row does not reject the
+                // rows after it; the errors are kept and shown together at the end.
+                PasteErrors.Merge(this.ActiveDatabase.ErrorDataTable);
+                this.ActiveDatabase.ErrorDataTable.Rows.Clear();
                 if (DetectCodeAndParent(Row, true, PasteObject, OA_TaskMenuID))
                     if (fillPropertiesFromImportRow(PastedDataTable, Row, PasteObject, OA_TaskMenuID))
                         if(PasteObject.Update())
@@ -1204,6 +1211,9 @@ namespace MelroRo
 
             this.dataTreeGridView1.SetCurrentCell(SelectedColIndex, tmpRowCount);
             MyORIS_Interface.ProgressFinish();
+            PasteErrors.Merge(this.ActiveDatabase.ErrorDataTable);
+            this.ActiveDatabase.ErrorDataTable.Rows.Clear();
+            this.ActiveDatabase.ErrorDataTable.Merge(PasteErrors);
             MyVELVETRO_Tools.ShowErrorMessage(MyORIS_Interface, this.ActiveDatabase);
         }
 
