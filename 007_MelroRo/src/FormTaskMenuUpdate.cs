@@ -391,6 +391,7 @@ namespace MelroRo
 
             // The parent is saved from this field (242), not from the combo text.
             ParentID = MyParentTaskMenu.ID;
+            oucComboButton1.textBox1.Tag = MyParentTaskMenu.ID;
             oucComboButton1.textBox1.Text = MyParentTaskMenu.MenuText;
             textBoxName.Focus();
 
@@ -505,8 +506,8 @@ namespace MelroRo
             comboBoxMacro.Items.Clear();
 
             DataTable dt = MyMacros.GetDataTable(ActiveDatabase, 0, "", "", 0);
-            DataTable MacroDT = dt.Select("", "Name").CopyToDataTable();
-            foreach (DataRow row in MacroDT.Rows)
+            DataRow[] MacroRows = dt.Select("", "Name");
+            foreach (DataRow row in MacroRows)
             {
                 comboBoxMacro.Items.Add(row["Name"].ToString());
             }
