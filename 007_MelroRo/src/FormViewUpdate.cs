@@ -1406,9 +1406,8 @@ namespace MelroRo
                 // starts with "WHERE " in any letter case, only a newline and a space go before
                 // it; otherwise "\n WHERE " is inserted. For example, "Amount > 0" gives "...\n
                 // WHERE Amount > 0", and "where Amount > 0" gives "...\n where Amount > 0". A
-                // non-empty filter must be at least six characters long after trimming, since
-                // Substring(0, 6) reads that many.
-                SQLViewDeclaration.Text = MyORIS_Tools.ConstructSQLForView(textBoxTableName.Text, "", FieldDescription, DBConnection, 0, oTrans, "") + (SQL_WHERESring == "" ? "" : (SQL_WHERESring.Trim().ToUpper().Substring(0, 6) == "WHERE " ? "\n " : "\n WHERE ") + SQL_WHERESring);
+                // filter shorter than six characters after trimming always gets "\n WHERE ".
+                SQLViewDeclaration.Text = MyORIS_Tools.ConstructSQLForView(textBoxTableName.Text, "", FieldDescription, DBConnection, 0, oTrans, "") + (SQL_WHERESring == "" ? "" : (SQL_WHERESring.Trim().ToUpper().StartsWith("WHERE ", StringComparison.Ordinal) ? "\n " : "\n WHERE ") + SQL_WHERESring);
 
                 oTrans.Commit();
                 oTrans = null;
@@ -1419,7 +1418,7 @@ namespace MelroRo
                 oTrans = DBConnection.BeginTransaction();
                 // This appends the same filter suffix as the branch above. Here the chosen
                 // IsAutoIncrement field is passed as the key column.
-                SQLViewDeclaration.Text = MyORIS_Tools.ConstructSQLForView(textBoxTableName.Text, PK_COLUMN_NAME, FieldDescription, DBConnection, 0, oTrans, "") + (SQL_WHERESring == "" ? "" : (SQL_WHERESring.Trim().ToUpper().Substring(0, 6) == "WHERE " ? "\n " : "\n WHERE ") + SQL_WHERESring);
+                SQLViewDeclaration.Text = MyORIS_Tools.ConstructSQLForView(textBoxTableName.Text, PK_COLUMN_NAME, FieldDescription, DBConnection, 0, oTrans, "") + (SQL_WHERESring == "" ? "" : (SQL_WHERESring.Trim().ToUpper().StartsWith("WHERE ", StringComparison.Ordinal) ? "\n " : "\n WHERE ") + SQL_WHERESring);
                 oTrans.Commit();
                 oTrans = null;
             }
