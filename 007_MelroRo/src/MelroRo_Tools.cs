@@ -314,7 +314,8 @@ namespace MelroRo
                  + " sys.columns"
                  + " WHERE"
                  + " (sys.tables.object_id = sys.indexes.object_id AND sys.tables.object_id = sys.index_columns.object_id AND sys.tables.object_id = sys.columns.object_id AND sys.indexes.index_id = sys.index_columns.index_id AND sys.index_columns.column_id = sys.columns.column_id) "
-                 + " AND sys.indexes.is_primary_key='false' AND sys.tables.name = @TableName", DBConnection);
+                 + " AND sys.indexes.is_primary_key='false' AND sys.tables.name = @TableName"
+                 + " ORDER BY sys.indexes.name, sys.index_columns.key_ordinal", DBConnection);
                 da.SelectCommand.Parameters.AddWithValue("@TableName", TableName.Trim());
                 da.Fill(dt);
             }
@@ -777,8 +778,8 @@ namespace MelroRo
 
         /// <summary>
         /// Server counterpart of FillDBCeTableIndexes with the same grouping rule, but it does not
-        /// clear Indexes first and depends on rows arriving grouped by index_name, which the server
-        /// query does not sort.
+        /// clear Indexes first and depends on rows arriving grouped by index_name, as the server
+        /// DBTableIndexes query sorts them.
         /// </summary>
         public void FillDBTableIndexes(ref DataTable Indexes, System.Data.DataTable DBF_Indexes)
         {
@@ -916,7 +917,7 @@ namespace MelroRo
         public bool CreateDBTablePrimaryKey(string TableName, System.Data.DataTable FieldDescription, System.Data.SqlClient.SqlConnection DBConnection, System.Data.SqlClient.SqlTransaction oTrans)
         {
             string pColumn = "";
-            string CommandText = "SET IDENTITY_INSERT " + TableName + " ON; ALTER TABLE [dbo].[" + TableName.Trim() + "]";
+            string CommandText = "IF OBJECTPROPERTY(OBJECT_ID('[dbo].[" + TableName.Trim() + "]'), 'TableHasIdentity') = 1 SET IDENTITY_INSERT " + TableName + " ON; ALTER TABLE [dbo].[" + TableName.Trim() + "]";
 
             for (int i = 0; i < FieldDescription.Rows.Count; i++)
             {
@@ -931,7 +932,7 @@ namespace MelroRo
 
                 CommandText = CommandText + " ADD CONSTRAINT [PK_" + TableName + "] "
                              + "PRIMARY KEY CLUSTERED ([" + pColumn + "] ASC ) ; "
-                             + "SET IDENTITY_INSERT " + TableName + " OFF";
+                             + "IF OBJECTPROPERTY(OBJECT_ID('[dbo].[" + TableName.Trim() + "]'), 'TableHasIdentity') = 1 SET IDENTITY_INSERT " + TableName + " OFF";
 
                 if (!RunSQLCommand(CommandText, DBConnection, oTrans)) return false;
             }
@@ -958,6 +959,10 @@ namespace MelroRo
                        Str += "," + FieldDescription.Rows[index]["Scale"];
                 }
                 Str += ")";
+            }
+            else if (FieldDescription.Rows[index]["Length"].ToString() == "-1")
+            {
+                Str += "(max)";
             }
             if (bool.Parse(GetTableValue(index, "Allow null", true, FieldDescription )))
             {
