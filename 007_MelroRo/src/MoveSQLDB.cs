@@ -248,10 +248,9 @@ namespace MelroRo
                 if (MyORIS_Interface != null)
                 {
                     MyORIS_Interface.ProgressFinish();
+                    MyORIS_Interface.SetStatusBarLabel("");
                 }
 
-                // MyORIS_Interface is dereferenced here without the null check used just above it.
-                MyORIS_Interface.SetStatusBarLabel("");
                 return false;
             }
 
@@ -267,9 +266,9 @@ namespace MelroRo
                 if (MyORIS_Interface != null)
                 {
                     MyORIS_Interface.ProgressFinish();
+                    MyORIS_Interface.SetStatusBarLabel("");
                 }
 
-                MyORIS_Interface.SetStatusBarLabel("");
                 // Lets callers treat an existing database as success, clearing the "already
                 // exists" message.
                 if (IgnorErrorIfDB_Exists)
@@ -281,17 +280,17 @@ namespace MelroRo
                 return false;
             }
 
-            // With a supplied connection string, IsSQL_DB_Exists returns false both on a connect
-            // failure and on an empty target. A non-empty ErrorDescription tells these apart, so
-            // only the empty target goes on to be filled.
-            if (this.ConnectionString != "" && this.ErrorDescription != "")
+            // IsSQL_DB_Exists returns false both on a connect or create failure and on an empty
+            // target. A non-empty ErrorDescription tells these apart, so only the empty target
+            // goes on to be filled.
+            if (this.ErrorDescription != "")
             {
                 if (MyORIS_Interface != null)
                 {
                     MyORIS_Interface.ProgressFinish();
+                    MyORIS_Interface.SetStatusBarLabel("");
                 }
 
-                MyORIS_Interface.SetStatusBarLabel("");
                 return false;
             }
 
@@ -351,9 +350,9 @@ namespace MelroRo
                             if (MyORIS_Interface != null)
                             {
                                 MyORIS_Interface.ProgressFinish();
+                                MyORIS_Interface.SetStatusBarLabel("");
                             }
 
-                            MyORIS_Interface.SetStatusBarLabel("");
                             return true;
                         }
                     }
@@ -368,9 +367,9 @@ namespace MelroRo
             if (MyORIS_Interface != null)
             {
                 MyORIS_Interface.ProgressFinish();
+                MyORIS_Interface.SetStatusBarLabel("");
             }
 
-            MyORIS_Interface.SetStatusBarLabel("");
             return false;
         }
 
@@ -856,9 +855,9 @@ namespace MelroRo
                             // Stores the source position as the next search hint. This works
                             // because both sorted arrays list the same keys in the same order.
                             i2 = i;
-                            // index is taken from the sorted array but applied to dtTable2.Rows,
-                            // so the two orders must match for the right row to be updated.
-                            DataRow oRow = dtTable2.Rows[index];
+                            // index is taken from the sorted array, so the row is read from that
+                            // same array.
+                            DataRow oRow = RowForCopy2[index];
                             for (int j = 0; j < OA_Table.Columns.Count; j++)
                             {
                                 // Columns are copied by position, which assumes the target table
