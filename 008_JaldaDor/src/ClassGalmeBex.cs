@@ -127,9 +127,9 @@ namespace JaldaDor
             SqlCommand TmpCommand;
             byte[] BinaryValue;
             if (WHEREstring != "")
-                TmpCommand = new SqlCommand("SELECT  " + ValueFieldName + " FROM " + TableName + " WHERE " + WHEREstring, DBConnection);
+                TmpCommand = new SqlCommand("SELECT  " + ValueFieldName + " FROM " + TableName + " WHERE " + WHEREstring, DBConnection1);
             else
-                TmpCommand = new SqlCommand("SELECT  " + ValueFieldName + " FROM " + TableName, DBConnection);
+                TmpCommand = new SqlCommand("SELECT  " + ValueFieldName + " FROM " + TableName, DBConnection1);
             SqlDataReader MyDataReader = TmpCommand.ExecuteReader();
             MyDataReader.Read();
             try
