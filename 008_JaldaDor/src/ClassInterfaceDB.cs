@@ -110,10 +110,10 @@ namespace JaldaDor
                     if (!ExecureSQL("CREATE INDEX IndxSystemOptions2 ON SystemOptions (ParentID, KeyName)", InterfaceDBConnection))
                     { return false; }
                 }
-                // A 1.0.1 file may lack the two image columns. Each column is added only if it is
+                // A 1.0.0 or 1.0.1 file may lack the two image columns. Each column is added only if it is
                 // absent, so running the patch again on a partly patched file does not fail on a
                 // duplicate column.
-                if (InterfaseDBMajorExistsing == 1 && InterfaseDBMinorExistsing == 0 && InterfaseDBRevisionExistsing == 1)
+                if (InterfaseDBMajorExistsing == 1 && InterfaseDBMinorExistsing == 0 && (InterfaseDBRevisionExistsing == 0 || InterfaseDBRevisionExistsing == 1))
                 {
                     DataTable tmpDataTable = new DataTable();
                     // "WHERE 1=2" returns no rows, so only the column schema is loaded for the
