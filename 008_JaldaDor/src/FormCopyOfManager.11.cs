@@ -86,10 +86,9 @@ namespace JaldaDor
             }
             else
             {
-                // When the named macro is missing, a macro named after this row's
-                // OMPSalaryResultsID is created instead of macroName. Rows with different result
-                // IDs therefore get separate macros, and later rows never find macroName itself.
-                string macrosName = "SalaryReport_OMPSalaryReportsID_" + row["OMPSalaryResultsID"];
+                // When the named macro is missing, it is created under macroName, so later rows
+                // find it by the first branch.
+                string macrosName = macroName;
                 AddMacros2OAMacros(oaMacrosTable, macrosName, macrosName);
                 // The reload is needed because the insert went through a clone, and oaMacrosTable
                 // does not hold the new row or its generated ID.
@@ -509,6 +508,7 @@ namespace JaldaDor
             specialActions.Add(SpecialActionsForAcceptTheGoods_CommodityOperationsAmount);
             specialActions.Add(SpecialActionsForAcceptTheGoods_CommodityOperationsVATRate);
             specialActions.Add(SpecialActionsForAcceptTheGoods_CommodityOperationsItemType);
+            specialActions.Add(SpecialActionsForAccountsIDFromExpenditureAccountsID);
             specialActions.Add(SpecialActionsForAcceptTheGoods_CommodityOperationsAccountsID);
             specialActions.Add(SpecialActionsForItemsIDFromCommodityID);
             if (!CopyTableOM2OA(omTableName, oaTableName, _columnMappings, _columnTypes, null, specialActions, false))
@@ -735,10 +735,14 @@ namespace JaldaDor
             omSourceTable.Columns.Add("Amount", typeof(decimal));
             foreach (DataRow omRow in omSourceTable.Rows)
             {
-                // No blank check here, unlike AmountEqualsPriceMulQuantity, so a blank Quantity or
-                // Final Price throws. The double product is stored into a decimal column. Example:
+                // As in AmountEqualsPriceMulQuantity, a blank Quantity or Final Price gives an
+                // Amount of 0. The double product is stored into a decimal column. Example:
                 // 3 × 1.2 gives 3.6.
-                omRow["Amount"] = double.Parse(omRow["Quantity"].ToString()) * double.Parse(omRow["Final Price"].ToString());
+                if ((string.IsNullOrWhiteSpace(omRow["Quantity"].ToString())) || (string.IsNullOrWhiteSpace(omRow["Final Price"].ToString()))) { omRow["Amount"] = 0; }
+                else
+                {
+                    omRow["Amount"] = double.Parse(omRow["Quantity"].ToString()) * double.Parse(omRow["Final Price"].ToString());
+                }
             }
         }
         #endregion
