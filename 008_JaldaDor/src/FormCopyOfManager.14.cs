@@ -436,8 +436,8 @@ namespace JaldaDor
             // on them.
             SetDataColumnMaxLength(omSourceTable, oaTableName, columnMappings);
 
-            // Duplicate names get suffixes only after trimming, so a suffix can push a value past
-            // the limit set above.
+            // Duplicate names get suffixes only after trimming, so the value before a suffix is
+            // shortened to stay within the limit set above.
             if (duplicateFieldNames != null)
                 CorrectDuplicateValues(omSourceTable, duplicateFieldNames);
 
@@ -616,9 +616,9 @@ namespace JaldaDor
                                 firstEntrance = false;
                             else
                                 if (_nullID)
-                            row[fieldName] = row[fieldName] + "_" + (omTable.Rows.IndexOf(row) + _valueShift).ToString();
+                            row[fieldName] = AppendDuplicateSuffix(omTable.Columns[fieldName], row[fieldName], (omTable.Rows.IndexOf(row) + _valueShift).ToString());
                             else
-                                row[fieldName] = row[fieldName] + "_" + row[0];
+                                row[fieldName] = AppendDuplicateSuffix(omTable.Columns[fieldName], row[fieldName], row[0].ToString());
                     }
                 }
                 else // If Compose indexes, discover compose on providet Compose with exceptions.
@@ -650,9 +650,9 @@ namespace JaldaDor
                                         omTable.Rows.Remove(duplicateRow);
                                     else
                                         if (_nullID)
-                                        duplicateRow[fieldNames[0]] = duplicateRow[fieldNames[0]] + "_" + (omTable.Rows.IndexOf(duplicateRow) + _valueShift).ToString();
+                                        duplicateRow[fieldNames[0]] = AppendDuplicateSuffix(omTable.Columns[fieldNames[0]], duplicateRow[fieldNames[0]], (omTable.Rows.IndexOf(duplicateRow) + _valueShift).ToString());
                                     else
-                                        duplicateRow[fieldNames[0]] = duplicateRow[fieldNames[0]] + "_" + duplicateRow[0];
+                                        duplicateRow[fieldNames[0]] = AppendDuplicateSuffix(omTable.Columns[fieldNames[0]], duplicateRow[fieldNames[0]], duplicateRow[0].ToString());
                                 }
                         }
                     }
@@ -669,6 +669,22 @@ namespace JaldaDor
             if (dataTable.Columns[fieldName].DataType == typeof(String))
                 foreach (System.Data.DataRow row in dataTable.Select(fieldName + " IS NOT NULL"))
                     row[fieldName] = row[fieldName].ToString().TrimEnd();
+        }
+
+        private string AppendDuplicateSuffix(System.Data.DataColumn column, object value, string suffix)
+        {
+            string baseText = value.ToString();
+            string text = baseText + "_" + suffix;
+
+            if (column.MaxLength > 0 && text.Length > column.MaxLength)
+            {
+                int baseLength = Math.Max(0, Math.Min(baseText.Length, column.MaxLength - suffix.Length - 1));
+                text = baseText.Substring(0, baseLength) + "_" + suffix;
+                if (text.Length > column.MaxLength)
+                    text = text.Substring(0, column.MaxLength);
+            }
+
+            return text;
         }
 
         private string GenerateIndexesWhereString(string[] indexFields, DataRow row)
