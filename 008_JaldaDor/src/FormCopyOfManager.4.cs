@@ -62,15 +62,19 @@ namespace JaldaDor
                 // Tests the raw debit and credit columns, not the signed Amount built above. A
                 // negative debit or credit amount whose quantity is zero or negative is flagged as
                 // a reverse entry. A negative amount with a positive quantity is not flagged.
-                // double.Parse throws if any of these four columns is DBNull or non-numeric,
-                // unlike the TryParse calls above.
-                if (double.Parse(row["DebitAmount"].ToString()) < 0
-                    && double.Parse(row["DebitQuantity"].ToString()) <= 0)
+                // As with the TryParse calls above, DBNull or non-numeric values count as zero.
+                double debitAmount, debitQuantity, creditAmount, creditQuantity;
+                Double.TryParse(row["DebitAmount"].ToString(), out debitAmount);
+                Double.TryParse(row["DebitQuantity"].ToString(), out debitQuantity);
+                Double.TryParse(row["CreditAmount"].ToString(), out creditAmount);
+                Double.TryParse(row["CreditQuantity"].ToString(), out creditQuantity);
+                if (debitAmount < 0
+                    && debitQuantity <= 0)
                 {
                     row["IsReverseEntry"] = true;
                 }
-                else if (double.Parse(row["CreditAmount"].ToString()) < 0
-                         && double.Parse(row["CreditQuantity"].ToString()) <= 0)
+                else if (creditAmount < 0
+                         && creditQuantity <= 0)
                 {
                     row["IsReverseEntry"] = true;
                 }
