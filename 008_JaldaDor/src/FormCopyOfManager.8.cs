@@ -654,6 +654,11 @@ namespace JaldaDor
             //go through the distinct stock unit systems
             foreach (DataRow relatedStockUnitRow in omSourceTable.DefaultView.ToTable(true, "StockUnitSystemsID").Rows)
             {
+                // Rows without a stock unit system have no chain to collect.
+                if (relatedStockUnitRow.IsNull("StockUnitSystemsID"))
+                {
+                    continue;
+                }
                 DataRow[] foundItems = tableCatch.Select("StockUnitSystemsID = " + relatedStockUnitRow["StockUnitSystemsID"].ToString());
                 // The chains dictionary is keyed by the system ID parsed to int, so every distinct
                 // value must have an entry.
