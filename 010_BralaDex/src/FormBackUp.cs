@@ -205,6 +205,10 @@ namespace BralaDex
                 SQLCon.Open();
                 foreach (string fn in checkedListBoxDataBaseListSQL.CheckedItems)
                 {
+                    if (!fn.EndsWith(" - " + "[" + InstanceName[i].ToUpper() + "]"))
+                    {
+                        continue;
+                    }
                     MyORIS_Interface.Progress(-1);
                     MyORIS_Interface.SetStatusBarLabel(fn);
 
@@ -364,7 +368,10 @@ namespace BralaDex
                     // instance), 3 rows give Length 6, and 6 / 2 = 3 rows.
                     for (int i = 0; i < SelectedDatabaseNames.Length / 2; i++)
                     {
-                        chkLB.SetItemChecked(chkLB.FindStringExact(SelectedDatabaseNames[i, 0]), true);
+                        if (chkLB.FindStringExact(SelectedDatabaseNames[i, 0]) != -1)
+                        {
+                            chkLB.SetItemChecked(chkLB.FindStringExact(SelectedDatabaseNames[i, 0]), true);
+                        }
                     }
                 }
                 else
@@ -384,7 +391,7 @@ namespace BralaDex
                                 // Compares the upper-case part from the backslash on, so
                                 // "pc1\SqlExpress" is not added again once "PC1\SQLEXPRESS" is
                                 // listed.
-                                if (lstInstances.FindIndex(str => str.Contains(SelectedDatabaseNames[i, 1].ToUpper().Substring(SelectedDatabaseNames[i, 1].IndexOf("\\")))) == -1)
+                                if (lstInstances.FindIndex(str => SelectedDatabaseNames[i, 1].IndexOf("\\") == -1 ? str == SelectedDatabaseNames[i, 1].ToUpper() : str.Contains(SelectedDatabaseNames[i, 1].ToUpper().Substring(SelectedDatabaseNames[i, 1].IndexOf("\\")))) == -1)
                                 {
                                     lstInstances.Add(SelectedDatabaseNames[i, 1].ToUpper());
                                 }
