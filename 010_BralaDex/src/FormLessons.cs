@@ -223,9 +223,12 @@ namespace BralaDex
             MyORIS_Interface.ProgressFinish();
             try
             {
-                string source_file = Application.StartupPath;
-                System.IO.File.Delete(source_file + @"\JaldaDorLessons.XML");
-                System.IO.File.Move(NewsFile, source_file + @"\JaldaDorLessons.XML");
+                if (e.Error == null && !e.Cancelled)
+                {
+                    string source_file = Application.StartupPath;
+                    System.IO.File.Delete(source_file + @"\" + Path.GetFileName(NewsFile));
+                    System.IO.File.Move(NewsFile, source_file + @"\" + Path.GetFileName(NewsFile));
+                }
             }
             catch
             { }
@@ -614,6 +617,10 @@ namespace BralaDex
             ProgressStarted = false;
             MyORIS_Interface.ProgressFinish();
             this.Cursor = Cursors.Default;
+            if (e.Error != null || e.Cancelled)
+            {
+                try { System.IO.File.Delete(NewsFile2); } catch { }
+            }
             if (GridDatatableRowIndex != -1)
             {
                 for (int Index = 0; Index < dataTreeGridView1.SourceDataTable.Rows.Count; Index++)
