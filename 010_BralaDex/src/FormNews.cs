@@ -518,8 +518,11 @@ namespace BralaDex
                 string LocalFile = System.Windows.Forms.Application.StartupPath;
                 // File.Move throws if the target exists, so any old copy is deleted first.
                 // File.Delete does nothing when the file is missing.
-                System.IO.File.Delete(LocalFile + "\\JaldaDorNews.XML");
-                System.IO.File.Move(NewsFile, LocalFile + "\\JaldaDorNews.XML");
+                if (e.Error == null && !e.Cancelled)
+                {
+                    System.IO.File.Delete(LocalFile + "\\JaldaDorNews.XML");
+                    System.IO.File.Move(NewsFile, LocalFile + "\\JaldaDorNews.XML");
+                }
 
             }
             catch { }
