@@ -55,6 +55,7 @@ namespace BralaDex
                         "Message: " + ex.Errors[i].Message + "\n" +
                         "Source: " + ex.Errors[i].Source;
                 }
+                MessageBox.Show(errorMessages, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             // Adding records is not switched on, so rows can only be updated or deleted, besides
             // the viewing tools.
@@ -246,6 +247,7 @@ namespace BralaDex
                         "Message: " + ex.Errors[i].Message + "\n" +
                         "Source: " + ex.Errors[i].Source;
                 }
+                MessageBox.Show(errorMessages, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             Cursor.Current = Cursors.Default;
         }
