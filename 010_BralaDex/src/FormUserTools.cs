@@ -748,6 +748,14 @@ namespace BralaDex
         private void dataTreeGridViewToolButton_AfterDelete(object sender, VELVETRO.AfterDeleteArgs e)
         {
             SetToolStrip();
+            // An emptied strip is also emptied in AllButtonsDT, so its buttons are not reloaded. The
+            // deleted rows are still in ButtonsDT here (accepted after this event), so only the
+            // current rows are counted.
+            int SelectedToolStripRow = dataTreeGridViewToolStrip.CurrentRowIndex;
+            if (ButtonsDT.Select().Length == 0 && SelectedToolStripRow > -1 && SelectedToolStripRow < ToolStripDT.Rows.Count)
+            {
+                RemovePrevButtons(ToolStripDT.Rows[SelectedToolStripRow]["Name"].ToString());
+            }
         }
 
         
@@ -791,7 +799,7 @@ namespace BralaDex
                 // refilled from the live strips.
                 MyVELVETRO_Tools.MenuAndToolStrip(MainForm, XMLText, ref ForSave, CustomToolStrip, CustomButtoms, TaskMenu,
                                  ToolStripPanel1, ToolStripPanel2, ToolStripPanel3, ToolStripPanel4);
-                FillExistingToolStrips();
+                ReloadToolStrips();
             }
         }
 
@@ -839,7 +847,25 @@ namespace BralaDex
                 bool ForSave = false;
                 MyVELVETRO_Tools.MenuAndToolStrip(MainForm, SelectedXML, ref ForSave, CustomToolStrip, CustomButtoms, TaskMenu,
                                  ToolStripPanel1, ToolStripPanel2, ToolStripPanel3, ToolStripPanel4);
-                FillExistingToolStrips();
+                ReloadToolStrips();
+            }
+        }
+
+        private void ReloadToolStrips()
+        {
+            SelectionChangeEnable = false;
+            ButtonsDT.Clear();
+            ButtonsDT.AcceptChanges();
+            AllButtonsDT.Clear();
+            AllButtonsDT.AcceptChanges();
+            ToolStripDT.Clear();
+            ToolStripDT.AcceptChanges();
+            FillExistingToolStrips();
+            SelectionChangeEnable = true;
+            int CurrentRow = dataTreeGridViewToolStrip.CurrentRowIndex;
+            if (CurrentRow > -1 && CurrentRow < ToolStripDT.Rows.Count)
+            {
+                GetSelectedButtons(ToolStripDT.Rows[CurrentRow]["Name"].ToString());
             }
         }
 
