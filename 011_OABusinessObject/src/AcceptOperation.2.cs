@@ -217,6 +217,7 @@ namespace OA_BusinessObject
         {
             get
             {
+                CalculateAmountAndExpenceSums(ref _Amount, ref _RedistributableInvoiceExpense, ref _VAT, ref _Excise);
                 return _Excise;
             }
         }
@@ -423,7 +424,22 @@ namespace OA_BusinessObject
                     ActiveDatabase.CommandTimeout,
                     ActiveDatabase.oCeTrans,
                     ActiveDatabase.oTrans));
-                _IncomesAccountForFreeAccept = value.Trim();
+                if (_OA_IncomesAccountForFreeAcceptID != 0)
+                {
+                    _IncomesAccountForFreeAccept = value.Trim();
+                    return;
+                }
+                if (value.Trim() != "")
+                {
+                    ActiveDatabase.ErrorAdd(51190,
+                        "",
+                        RecordVisualizer() + " <T>Incomes account for free accept</T>=[" + value.ToString() + "]",
+                        MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error,
+                        System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
+                        GetType().Name,
+                        "set property",
+                        "JaldaDor", 0);
+                }
             }
             get { return _IncomesAccountForFreeAccept; }
         }
