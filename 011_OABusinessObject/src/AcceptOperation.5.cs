@@ -282,6 +282,7 @@ namespace OA_BusinessObject
 
 				public bool Update()
 				{
+						if (!CheckProperties(UpdateAction)) { return false; }
 						// Totals are recalculated from the current item rows before SetProperties
 						// copies Amount, VAT, Excise and RedistributableInvoiceExpense into the
 						// header row, so the header never carries stale sums.
@@ -292,7 +293,6 @@ namespace OA_BusinessObject
 						// check.
 						this.Fill_ItemsDataTable("OA_ManagerialEntriesID");
 						this.Fill_InvoiceExpensesItemsDataTable();
-						if (!CheckProperties(UpdateAction)) { return false; }
 						if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName,
 								TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
 						{ return false; }
@@ -462,9 +462,9 @@ namespace OA_BusinessObject
 								MyDORVOTRO_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
 								return false;
 						}
-						// Passes false for the external-transaction flag, where Update passes
-						// IsExternalDBTransaction.
-						MyDORVOTRO_Tools.DB_CommitTransaction(false, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
+						// Passes IsExternalDBTransaction for the external-transaction flag, as
+						// Update does.
+						MyDORVOTRO_Tools.DB_CommitTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
 						// Correct balance value on Total War systm
 						CorrectFA_TotalWar();
 
@@ -494,8 +494,8 @@ namespace OA_BusinessObject
 						return IDFieldName + "=" + _ID.ToString() + " [" + TransactionDocumentNumber + "]" + "\n";
 				}
 				/// <summary>
-				/// Runs after SetProperties, so DueDate and DocumentDate already hold their final
-				/// values.
+				/// Runs before the totals and item tables are prepared in Update, so items added
+				/// here are summed and saved.
 				/// </summary>
 				private bool CheckProperties(ActionTypeENUM UpdateAction)
 				{
