@@ -702,7 +702,7 @@ namespace OA_BusinessObject
                         if (OA_CurrenciesID != ActiveDatabase.RegisterCurrenciesID)
                         {
                             NewVAT = Math.Round(MyFixedAssets.VAT / (_Rate == 0 ? 1 : _Rate), 2);
-                            NewAmount = Math.Round((MyFixedAssets.BalanceCost + NewVAT) / (_Rate == 0 ? 1 : _Rate), 2);
+                            NewAmount = Math.Round((MyFixedAssets.BalanceCost + MyFixedAssets.VAT) / (_Rate == 0 ? 1 : _Rate), 2);
                         }
                         CurrentRow["Amount"] = NewAmount;
                         CurrentRow["VAT"] = NewVAT;
