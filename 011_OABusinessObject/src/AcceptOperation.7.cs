@@ -48,18 +48,19 @@ namespace OA_BusinessObject
             // Previous unit ID is kept so the row can be restored when the item rejects the new
             // unit.
             int OldOA_StockUnitsID = MyORIS_Tools.GetIntValue(CurrentRow["OA_StockUnitsID"].ToString());
-
-            CurrentRow["OA_StockUnitsID"] = sID;
+            object OldUnit = CurrentRow["Unit"];
 
             if (RealSetStockUnit(ItemID, sID, CurrentRow, ref PrevRate, ref NewRate))
             {
+                CurrentRow["OA_StockUnitsID"] = sID;
                 return true;
             }
             else
             {
-                // Restoring the ID does not restore Unit, which RealSetStockUnit may already have
-                // overwritten with the sale unit.
+                // Both the ID and Unit are restored, since RealSetStockUnit may already have
+                // overwritten them with the sale unit.
                 CurrentRow["OA_StockUnitsID"] = OldOA_StockUnitsID;
+                CurrentRow["Unit"] = OldUnit;
                 return false;
             }
         }
@@ -125,7 +126,7 @@ namespace OA_BusinessObject
 
                 // PrevRate is read from the row's current unit, so OA_StockUnitsID must still hold
                 // the unit the quantity was entered in when this runs; SetUnit writes the new ID
-                // before calling, which leaves PrevRate equal to NewRate there.
+                // only after this returns.
                 if (MyORIS_Tools.GetIntValue(CurrentRow["OA_StockUnitsID"].ToString()) != MyItem.OA_StockUnitsID)
                 {
                     // Measure of a related unit is its conversion factor to the primary stock
