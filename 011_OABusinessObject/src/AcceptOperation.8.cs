@@ -340,10 +340,10 @@ namespace OA_BusinessObject
                 {
                     if (MyDORVOTRO_Tools.GetIntValue(ItemsView.Rows[i]["Item type"].ToString()) == 2)
                     {
-                        // Rows with a zero amount are skipped, but a negative amount still
-                        // produces entries.
+                        // Rows with a zero or negative amount are skipped, matching the rows whose
+                        // debit was grossed up above.
                         double lSubTotal = MyDORVOTRO_Tools.GetDoubleValue(ItemsView.Rows[i]["Amount"].ToString(), 8);
-                        if (lSubTotal != 0)
+                        if (lSubTotal > 0)
                         {
                             int SubCostCentreID = _OA_CostCentreID;
                             if (MyDORVOTRO_Tools.GetIntValue(ItemsView.Rows[i]["OA_CostCentreID"].ToString()) != 0)
