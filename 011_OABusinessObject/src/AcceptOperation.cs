@@ -301,7 +301,7 @@ namespace OA_BusinessObject
         /// <summary>
         /// Loads one partner into WorkingDataTableForParent[0], selected by ParentID when it is
         /// non-zero, otherwise by code, plus the configured seller parent account into [1]. It
-        /// returns false only when the read fails; callers then read Rows[0] of table 0 directly,
+        /// returns false when the read fails or no partner row is found; callers then read Rows[0] of table 0 directly,
         /// so they depend on a true result meaning a partner row was found.
         /// </summary>
         private bool fillDebCredAndParentAccInfo(int ParentID = 0, string ParentAcc = "")
@@ -346,7 +346,8 @@ namespace OA_BusinessObject
                 }
                 WorkingDataTable = null;
             }
-            return true;
+            // A read for an insert (0) adds a blank row, so a found partner is told by its ID.
+            return WorkingDataTableForParent[0].Rows.Count != 0 && MyORIS_Tools.GetIntValue(WorkingDataTableForParent[0].Rows[0]["OA_DebitorCreditorID"].ToString()) != 0;
         }
         public int SellerID
         {
