@@ -178,6 +178,8 @@ namespace OA_BusinessObject
           bool IncludeBalanceDateTransactions = false, bool ShowResultsInSaleUnit = false, int PageNumber = 0, string ShowResultsInUnit = "")
         {
             ActiveDatabase = pActiveDatabase;
+            // This object never opens a transaction itself, so any open one belongs to the caller.
+            IsExternalDBTransaction = true;
 
             // Slot 0 is the view, slot 1 holds the entry totals (its SQL is built in ListRefresh),
             // and slots 2 to 4 are the cost centre, cost unit and currency lookup tables. The
@@ -236,8 +238,8 @@ namespace OA_BusinessObject
 
             if (!MyORIS_Tools.ReadDataFromDatabase(-1, MySaveDataToDatabaseForPreList, WorkingDataTableForPreList, ActiveDatabase.DBCeConnection, ref DBCeSqlCeDataAdapter, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ref DBSqlDataAdapter, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout, ActiveDatabase.MSSQLProductVersion))
             {
-                // A failed header read rolls back the current transaction before the error is
-                // logged.
+                // A failed header read rolls back only a transaction this object owns before the
+                // error is logged.
                 MyORIS_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
 
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Can not get data!", MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand,
