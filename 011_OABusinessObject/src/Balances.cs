@@ -430,7 +430,7 @@ namespace OA_BusinessObject
                 }
                 else
                 {
-                    using (SqlBulkCopy Bcopy = new SqlBulkCopy(ActiveDatabase.DBConnection))
+                    using (SqlBulkCopy Bcopy = new SqlBulkCopy(ActiveDatabase.DBConnection, SqlBulkCopyOptions.Default, ActiveDatabase.oTrans))
                     {
                         Bcopy.BatchSize = BranchesDataTable.Rows.Count;
                         Bcopy.DestinationTableName = "dbo.OA_TreeBranches";
