@@ -511,6 +511,7 @@ namespace OA_BusinessObject
         // Reused for each link type below; each check overwrites it.
         String AlreadyUsesDocument = "";
         String ErrorValues = "";
+        String ExcludeOwnRecord = (UpdateAction == GalmeBex.ActionTypeENUM.ActionType_Insert) ? "" : " AND [" + IDFieldName + "]<>" + _ID;
 
         // One table is shared by all lookups below, and a failed lookup can leave rows from an
         // earlier link in it.
@@ -520,10 +521,10 @@ namespace OA_BusinessObject
         // DebitorCreditor
         if (OA_DebitorCreditorID != 0)
         {
-          // Any record with the flag set counts, including this one, so re-saving an existing
-          // default image with the flag on conflicts with itself.
+          // Any other record with the flag set counts; an existing record is not compared with
+          // itself.
           AlreadyUsesDocument = MyDORVOTRO_Tools.GetValue(IDFieldName, TableName,
-                                                      "[IsDefaultImage]=1 AND [OA_DebitorCreditorID]=" + OA_DebitorCreditorID,
+                                                      "[IsDefaultImage]=1 AND [OA_DebitorCreditorID]=" + OA_DebitorCreditorID + ExcludeOwnRecord,
                                                       ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
                                                       ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
           if (AlreadyUsesDocument != "")
@@ -548,7 +549,7 @@ namespace OA_BusinessObject
         if (OA_TransactionsID != 0)
         {
           AlreadyUsesDocument = MyDORVOTRO_Tools.GetValue(IDFieldName, TableName,
-                                                      "[IsDefaultImage]=1 AND [OA_TransactionsID]=" + OA_TransactionsID,
+                                                      "[IsDefaultImage]=1 AND [OA_TransactionsID]=" + OA_TransactionsID + ExcludeOwnRecord,
                                                       ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
                                                       ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
           if (AlreadyUsesDocument != "")
@@ -569,7 +570,7 @@ namespace OA_BusinessObject
         if (OA_AgreementsID != 0)
         {
           AlreadyUsesDocument = MyDORVOTRO_Tools.GetValue(IDFieldName, TableName,
-                                                      "[IsDefaultImage]=1 AND [OA_AgreementsID]=" + OA_AgreementsID,
+                                                      "[IsDefaultImage]=1 AND [OA_AgreementsID]=" + OA_AgreementsID + ExcludeOwnRecord,
                                                       ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
                                                       ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
           if (AlreadyUsesDocument != "")
@@ -590,7 +591,7 @@ namespace OA_BusinessObject
         if (OA_DocumentsID != 0)
         {
           AlreadyUsesDocument = MyDORVOTRO_Tools.GetValue(IDFieldName, TableName,
-                                                      "[IsDefaultImage]=1 AND [OA_DocumentsID]=" + OA_DocumentsID,
+                                                      "[IsDefaultImage]=1 AND [OA_DocumentsID]=" + OA_DocumentsID + ExcludeOwnRecord,
                                                       ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
                                                       ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
           if (AlreadyUsesDocument != "")
@@ -611,7 +612,7 @@ namespace OA_BusinessObject
         if (OA_ItemsID != 0)
         {
           AlreadyUsesDocument = MyDORVOTRO_Tools.GetValue(IDFieldName, TableName,
-                                                      "[IsDefaultImage]=1 AND [OA_ItemsID]=" + OA_ItemsID,
+                                                      "[IsDefaultImage]=1 AND [OA_ItemsID]=" + OA_ItemsID + ExcludeOwnRecord,
                                                       ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
                                                       ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
           if (AlreadyUsesDocument != "")
@@ -632,7 +633,7 @@ namespace OA_BusinessObject
         if (OA_ItemGroupID != 0)
         {
           AlreadyUsesDocument = MyDORVOTRO_Tools.GetValue(IDFieldName, TableName,
-                                                      "[IsDefaultImage]=1 AND [OA_ItemGroupID]=" + OA_ItemGroupID,
+                                                      "[IsDefaultImage]=1 AND [OA_ItemGroupID]=" + OA_ItemGroupID + ExcludeOwnRecord,
                                                       ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
                                                       ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
           if (AlreadyUsesDocument != "")
