@@ -97,7 +97,7 @@ namespace OA_BusinessObject
             //**************** cost unit plus ******************
             AddEntriesViewNewRowForAgreement(DTxsdCent2Save[0], true, EntriesView);
             //**************** cost unit minus ******************
-            AddEntriesViewNewRowForAgreement(DTxsdCent2Save[1], false, EntriesView);
+            AddEntriesViewNewRowForAgreement(DTxsdCent2Save[1], false, EntriesView, CheckAgreementItemsExistance);
             //********************************
             int i;
             // The loop walks backwards so that deleting a row does not shift the index of rows not
@@ -184,7 +184,7 @@ namespace OA_BusinessObject
             return IsFine;
         }
         //*******************************************************
-        private void AddEntriesViewNewRowForAgreement(DataTable DT, bool IsPlusAction, DataTable EntriesView)
+        private void AddEntriesViewNewRowForAgreement(DataTable DT, bool IsPlusAction, DataTable EntriesView, bool CheckAgreementItemsExistance = true)
         {
             int OA_CostUnitID;
             int i;
@@ -198,11 +198,11 @@ namespace OA_BusinessObject
                 i = MyORIS_Tools.FindInDataTable(EntriesView, "OA_CostUnitID", OA_CostUnitID.ToString(), 0, false);
                 if (i == -1) //New Cost unit
                 {
-                    // Only an approved item with a real cost unit opens a row, and only a
-                    // commitment with no cost unit (ID 0) opens one as a negative amount. A
-                    // commitment for a cost unit the agreement does not plan is dropped here, not
-                    // reported as overdrawn.
-                    if ((IsPlusAction == true && OA_CostUnitID != 0) || (IsPlusAction == false && OA_CostUnitID == 0))
+                    // Only an approved item with a real cost unit opens a row. A commitment opens
+                    // one as a negative amount when it has no cost unit or when the agreement's
+                    // items are checked (not on the agreement's delete), so a commitment for a
+                    // cost unit the agreement does not plan is then reported as overdrawn.
+                    if ((IsPlusAction == true && OA_CostUnitID != 0) || (IsPlusAction == false && (OA_CostUnitID == 0 || CheckAgreementItemsExistance)))
                     {
                         newRow = EntriesView.NewRow();
                         newRow["OA_CostUnitID"] = OA_CostUnitID;
