@@ -947,7 +947,7 @@ namespace OA_BusinessObject
                 }
             }
 
-            _OA_CostCentreID = ActiveDatabase.RegisterCurrenciesID;
+            _OA_CostCentreID = ActiveDatabase.OA_CostCentreID;
             _CostCentreName = ActiveDatabase.RegisterCostCentre;
             PreviousOA_CostCentreID = 0;
 
@@ -1219,6 +1219,7 @@ namespace OA_BusinessObject
             TransactionLinks.ID = MyORIS_Tools.GetIntValue(DataTable_.Rows[0][IDFieldName].ToString());
             if (!TransactionLinks.Update())
             {
+                MyORIS_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
                 return false;
             }
 
@@ -1290,7 +1291,7 @@ namespace OA_BusinessObject
             // Delete transaction links.
             MyORIS_Tools.RunSQLCommand("DELETE [OA_TransactionLinks] WHERE [OA_TransactionsIDLink]=" + _ID + " OR [OA_TransactionsID]=" + _ID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
 
-            MyORIS_Tools.DB_CommitTransaction(false, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
+            MyORIS_Tools.DB_CommitTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
             return true;
         }
         /// <summary>
@@ -1359,7 +1360,7 @@ namespace OA_BusinessObject
                 // if not delayed - real change
                 if (!PreviousTransactionDelay)
                 {
-                    ReturnBool = MyBudgetResults.CheckResources(ActiveDatabase, OA_BudgetID, PreviousOA_CostCentreID, pTransactionsID, OA_CostUnitIDsBeforeUpdate, 0);
+                    ReturnBool = MyBudgetResults.CheckResources(ActiveDatabase, PreviousOA_BudgetID, PreviousOA_CostCentreID, pTransactionsID, OA_CostUnitIDsBeforeUpdate, 0);
                 }
                 if (!ReturnBool)
                 {
@@ -1614,7 +1615,8 @@ namespace OA_BusinessObject
             }
 
             DataTable DTBudget = WorkingDataTableCheck[0];
-            if (MyORIS_Tools.GetBooleanValue(DTBudget.Rows[0]["Close"].ToString()))
+            // A budget with no row is refused below as a date outside the budget period.
+            if (DTBudget.Rows.Count != 0 && MyORIS_Tools.GetBooleanValue(DTBudget.Rows[0]["Close"].ToString()))
             {
                 ActiveDatabase.ErrorAdd(51292, "", "<T>Budget</T>[" + _Budget + "]\n" + RecordVisualizer(), "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "ListRefresh", "JaldaDor", 0);
                 return false;
