@@ -116,6 +116,7 @@ namespace OA_BusinessObject
             SupplyOperationOA_TransactionID = pSupplyOperationOA_TransactionID;
             ManufacturingOA_TransactionsID = pManufacturingOA_TransactionsID;
             OA_DebitorCreditorID = pOA_DebitorCreditorID;
+            BuyrAccount = "";
             CashAmount = pCashAmount;
             CardAmount = pCardAmount;
             TableTerminals = pDataTableTerminals;
