@@ -156,7 +156,7 @@ namespace OA_BusinessObject
             {
                 // Merges the user's row-level view permission into the caller's filter. This goes
                 // into the WHERE string used for the main read.
-                MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, MySaveDataToDatabaseForList[0].WHERE_String, -1);
+                MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, Filter_String, -1);
             }
             if (GetRelatedTableInfo)
             {
@@ -170,14 +170,14 @@ namespace OA_BusinessObject
                     // The related rows are limited to calendars matching the same filter as the
                     // list. Both child tables use an identical condition so they cover the same
                     // calendar set.
-                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + viewDeclaration + ") AS " + ViewName + " " + MyORIS_Tools.GlueWHERE(Filter_String) + ")";
-                    MySaveDataToDatabaseForList[2].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + viewDeclaration + ") AS " + ViewName + " " + MyORIS_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + viewDeclaration + ") AS " + ViewName + " " + MyORIS_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
+                    MySaveDataToDatabaseForList[2].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + viewDeclaration + ") AS " + ViewName + " " + MyORIS_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
 
                 }
                 else
                 {
-                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyORIS_Tools.GlueWHERE(Filter_String) + ")";
-                    MySaveDataToDatabaseForList[2].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyORIS_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyORIS_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
+                    MySaveDataToDatabaseForList[2].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyORIS_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
 
                 // The related rows are ordered by calendar id so they group under their calendar.
@@ -626,6 +626,8 @@ namespace OA_BusinessObject
         /// </summary>
         private void CheckWeekWorkingDays()
         {
+            // Reading WorkingDays adds the default row when the edited table is empty.
+            WeekDays currentDays = WorkingDays;
             if(byte.Parse(ViewCalendarsWeekWorkingDays.Rows[0]["WorkingDays"].ToString()) < 1 || byte.Parse(ViewCalendarsWeekWorkingDays.Rows[0]["WorkingDays"].ToString())> 127)
             {
                 ViewCalendarsWeekWorkingDays.Rows[0]["WorkingDays"] = (WeekDays.Monday | WeekDays.Tuesday | WeekDays.Wednesday | WeekDays.Thursday | WeekDays.Friday);
