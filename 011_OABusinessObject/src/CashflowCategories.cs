@@ -275,6 +275,7 @@ namespace OA_BusinessObject
             UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables(GetAccountInfoByID);
+            _ID = 0;
 
             MySaveDataToDatabase = new DORVOTRO_Tools.SaveDataToDatabasestruct[2];
             WorkingDataTable = new System.Data.DataTable[MySaveDataToDatabase.Length];
