@@ -374,7 +374,7 @@ namespace OA_BusinessObject
                 // is not a reverse entry, or negative and it is a reverse entry. Its own account
                 // becomes the row and the main entry's account becomes the column.
                 MySql += "SELECT SUM([E].[Amount]) AS Amount," + ConstrucFROM_And_WHERE("(([E].[Amount]>0 AND [E].[IsReverseEntry]=0) OR ([E].[Amount]<0 AND [E].[IsReverseEntry]<>0))", pDPCCstruct, AllCombineParenIDs, true); 
-                MySql += " UNION ";
+                MySql += " UNION ALL ";
                 // Credit half, with the roles swapped: the main entry's account [C] becomes the
                 // row and [A] the column. The sum is negated so credits also land as positive
                 // turnover. For example, an entry of -100 on account 60 against main account 20
@@ -384,13 +384,13 @@ namespace OA_BusinessObject
             else if (pDPCCstruct.CurrenciesIDs == "0")
             {
                 MySql += "SELECT SUM([E].[Equivalent]) AS Amount," + ConstrucFROM_And_WHERE("(([E].[Equivalent]>0 AND [E].[IsReverseEntry]=0) OR ([E].[Equivalent]<0 AND [E].[IsReverseEntry]<>0))", pDPCCstruct, AllCombineParenIDs, true); 
-                MySql += " UNION ";
+                MySql += " UNION ALL ";
                 MySql += "SELECT CAST(SUM([E].[Equivalent]) AS float)*(-1) AS Amount," + ConstrucFROM_And_WHERE("(([E].[Equivalent]<0 AND [E].[IsReverseEntry]=0) OR ([E].[Equivalent]>0 AND [E].[IsReverseEntry]<>0))", pDPCCstruct, AllCombineParenIDs, false) + "  ";
             }
             else if (pDPCCstruct.CurrenciesIDs == "-1" && ActiveDatabase.LicenseType == LicenseTypeENUM.LicenseTypeENUM_DualRegisterCurrency)
             {
                 MySql += "SELECT SUM([E].[Equivalent2]) AS Amount," + ConstrucFROM_And_WHERE("(([E].[Equivalent2]>0 AND [E].[IsReverseEntry]=0) OR ([E].[Equivalent2]<0 AND [E].[IsReverseEntry]<>0))", pDPCCstruct, AllCombineParenIDs, true); 
-                MySql += " UNION ";
+                MySql += " UNION ALL ";
                 MySql += "SELECT CAST(SUM([E].[Equivalent2]) AS float)*(-1) AS Amount," + ConstrucFROM_And_WHERE("(([E].[Equivalent2]<0 AND [E].[IsReverseEntry]=0) OR ([E].[Equivalent2]>0 AND [E].[IsReverseEntry]<>0))", pDPCCstruct, AllCombineParenIDs, false) + "  ";
             }
             // The outer query re-sums the two halves, so an account pair that appears in both the
@@ -458,6 +458,13 @@ namespace OA_BusinessObject
 
                     int RowIndex = MyDORVOTRO_Tools.FindInDataTable(ListDataTableDR, "OA_AccountsID", SearchID);
 
+                    // If the account has no row of its own, the nearest ancestor that does have
+                    // one is used.
+                    if (RowIndex == -1)
+                    {
+                        RowIndex = FindParentByID(SearchID);
+                    }
+
                     if (RowIndex > -1)
                     {
                         ColName = CurrentEntry["CorrAccount"].ToString();
@@ -471,12 +478,6 @@ namespace OA_BusinessObject
                             }
                         }
                         ColFoundinListDataTable = MyDORVOTRO_Tools.CheckColumnExistanceInDataTable(ListDataTable, ColName);
-                    }
-                    // If the account has no row of its own, the nearest ancestor that does have
-                    // one is used.
-                    if (RowIndex == -1)
-                    {
-                        RowIndex = FindParentByID(SearchID);
                     }
                     // If the column name is unknown, it is resolved to the column of the nearest
                     // ancestor account that has a row.
@@ -590,7 +591,7 @@ namespace OA_BusinessObject
                         string Account = DR_Parent["Account"].ToString();
                         // Only the account columns that AddAdditionalFields appended after
                         // HasResult are summed. The base view columns are never added up.
-                        for (int j = ListDataTable.Columns.Count - 1; j > BaseTableColumnsCount; j--)
+                        for (int j = ListDataTable.Columns.Count - 1; j >= BaseTableColumnsCount; j--)
                         {
                             string SumUpColumnName = ListDataTable.Columns[j].ColumnName;
                             if (MyDORVOTRO_Tools.GetDoubleValue(DR_Child[SumUpColumnName].ToString(), 8) != 0)
