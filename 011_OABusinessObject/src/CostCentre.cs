@@ -271,7 +271,7 @@ namespace OA_BusinessObject
             if (DataTable_.Rows.Count > 0)
             {
                 _ID = MyORIS_Tools.GetIntValue(DataTable_.Rows[0][IDFieldName].ToString().Trim());
-                PreviousParentID = _ID;
+                PreviousParentID = MyORIS_Tools.GetIntValue(DataTable_.Rows[0]["ParentID"].ToString());
                 CostCentreComment = DataTable_.Rows[0]["Comment"].ToString().Trim();
                 CostCentreParentID = MyORIS_Tools.GetIntValue(DataTable_.Rows[0]["ParentID"].ToString());
                 CostCentreName = DataTable_.Rows[0]["Name"].ToString();
@@ -549,6 +549,7 @@ namespace OA_BusinessObject
             set 
             { 
                 OA_CityID=0;
+                _CityName = "";
                 if (value.Trim() == "") return;
                 string Result= MyORIS_Tools.GetValue("OA_CityID","OA_City","Name = N'" + value.Trim().Replace("'","''") + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                 if (Result=="")
