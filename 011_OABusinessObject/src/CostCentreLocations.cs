@@ -254,14 +254,16 @@ namespace OA_BusinessObject
             }
             else
             {
-                MySaveDataToDatabase[0].WHERE_String = "WHERE [Name]=N'" + MyDORVOTRO_Tools.GetStringValue(Location).Replace("'", "''") + "'";
+                MySaveDataToDatabase[0].WHERE_String = "WHERE [Location]=N'" + MyDORVOTRO_Tools.GetStringValue(Location).Replace("'", "''") + "'";
             }
             MySaveDataToDatabase[0].ViewForPermission = ViewName;
 
             // For select data 
             MySaveDataToDatabase[1].TableName = ViewName;
             MySaveDataToDatabase[1].ID_FieldName = IDFieldName;
-            MySaveDataToDatabase[1].WHERE_String = "WHERE " + IDFieldName + " = " + _ID;
+            MySaveDataToDatabase[1].WHERE_String = GetValueByID
+                ? "WHERE " + IDFieldName + " = " + _ID
+                : "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + TableName + " WHERE [Location]=N'" + MyDORVOTRO_Tools.GetStringValue(Location).Replace("'", "''") + "')";
             MySaveDataToDatabase[1].TableIsNotForUpdate = true;
 
             // Read from database to dataset
