@@ -308,7 +308,7 @@ namespace OA_BusinessObject
                 // Takes the key from the row found, so a lookup by name and code also fills _ID
                 // for later saves and checks.
                 _ID = MyORIS_Tools.GetIntValue(DataTable_.Rows[0][IDFieldName].ToString().Trim());
-                PreviousParentID = _ID;
+                PreviousParentID = MyORIS_Tools.GetIntValue(DataTable_.Rows[0]["ParentID"].ToString());
                 CostUnitComment = DataTable_.Rows[0]["Comment"].ToString().Trim();
                 CostUnitCode = DataTable_.Rows[0]["Code"].ToString().Trim();
                 CostUnitParentID = MyORIS_Tools.GetIntValue(DataTable_.Rows[0]["ParentID"].ToString());
@@ -419,7 +419,7 @@ namespace OA_BusinessObject
             DataTable_ = WorkingDataTable[0];
             ParentDataTable_ = WorkingDataTable[1];
             //------
-            if ( (GetByID && CostUnitParentID > 0) || (!GetByID && ParentCostUnit != ""))
+            if ( (GetByID && CostUnitParentID > 0) || (!GetByID && (ParentCostUnit != "" || ParentCostUnitCode != "")))
             { 
                 if (ParentDataTable_.Rows.Count == 0)
                 {
@@ -685,8 +685,8 @@ namespace OA_BusinessObject
 
         private bool CheckParentInProgeny()
         {
-            // The descendant test only runs when isDBCompactEdition is set.
-            if (ActiveDatabase.isDBCompactEdition && MyORIS_Tools.ExistsIDInProgeny(CostUnitParentID, TableName,
+            // The descendant test runs on both database editions.
+            if (MyORIS_Tools.ExistsIDInProgeny(CostUnitParentID, TableName,
             IDFieldName, _ID, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, 
             ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
