@@ -938,7 +938,7 @@ namespace OA_BusinessObject
                 WorkingDataTableForRecalc[0].Rows[RegisterRateRow]["NumberOfUnits2"] = NumOfUnits2;
                 if (rateFor2ndcur != 0)
                 {
-                    WorkingDataTableForRecalc[0].Rows[RegisterRateRow]["Rate2"] = 1 / rateFor2ndcur;
+                    WorkingDataTableForRecalc[0].Rows[RegisterRateRow]["Rate2"] = NumOfUnits2 / rateFor2ndcur;
                 }
                 else
                 {
@@ -1001,7 +1001,7 @@ namespace OA_BusinessObject
                             Rate2 = (MyDORVOTRO_Tools.GetDoubleValue(dataRow["Rate"].ToString(), 8) / MyDORVOTRO_Tools.GetDoubleValue(dataRow["NumberOfUnits"].ToString(), 8)) / rateFor2ndcur * MyDORVOTRO_Tools.GetDoubleValue(dataRow["NumberOfUnits"].ToString(), 8);
                         }
 
-                        if (MyDORVOTRO_Tools.GetDoubleValue(dataRow["Rate2"].ToString(), 8) != double.Parse(MyDORVOTRO_Tools.Round(decimal.Parse(Rate2.ToString()), 8).ToString()))
+                        if (MyDORVOTRO_Tools.GetDoubleValue(dataRow["Rate2"].ToString(), 8) != double.Parse(MyDORVOTRO_Tools.Round((decimal)Rate2, 8).ToString()))
                         {
                             dataRow["NumberOfUnits2"] = dataRow["NumberOfUnits"];
                             dataRow["Rate2"] = Rate2;
@@ -1203,7 +1203,7 @@ namespace OA_BusinessObject
 
             if (pFromCurrency == pActiveDatabase.RegisterCurrency)
             {
-                double ToUsdRate = GetRate(pToCurrency, Date, pActiveDatabase);
+                double ToUsdRate = GetRate(pToCurrency, Date, pActiveDatabase) != 0 ? CurrencyRate : 0;
                 if (ToUsdRate != 0)
                 {
                     return 1 / ToUsdRate;
@@ -1211,14 +1211,14 @@ namespace OA_BusinessObject
             }
             else if (pToCurrency == pActiveDatabase.RegisterCurrency)
             {
-                return  GetRate(pFromCurrency, Date, pActiveDatabase);
+                return  GetRate(pFromCurrency, Date, pActiveDatabase) != 0 ? CurrencyRate : 0;
             }
             else
             {
-                double ToUsdRate = GetRate(pToCurrency, Date, pActiveDatabase);
+                double ToUsdRate = GetRate(pToCurrency, Date, pActiveDatabase) != 0 ? CurrencyRate : 0;
                 if (ToUsdRate != 0)
                 {
-                    return GetRate(pFromCurrency, Date, pActiveDatabase) / ToUsdRate;
+                    return (GetRate(pFromCurrency, Date, pActiveDatabase) != 0 ? CurrencyRate : 0) / ToUsdRate;
                 }
             }
             return 0;
