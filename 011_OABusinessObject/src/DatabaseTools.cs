@@ -120,6 +120,10 @@ namespace OA_BusinessObject
                     ErrorDescription += "Index #" + i + "\nMessage: " + ex.Errors[i].Message + "\nLineNumber: " + ex.Errors[i].LineNumber + "\nSource: " + ex.Errors[i].Source + "\nProcedure: " + ex.Errors[i].Procedure + "\n";
                 }
             }
+            catch (InvalidOperationException ex)
+            {
+                ErrorDescription = ex.Message;
+            }
             return result;
         }
 
