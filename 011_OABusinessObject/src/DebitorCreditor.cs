@@ -414,7 +414,7 @@ namespace OA_BusinessObject
                     // The compact database cannot query the view by name, so the view's saved SQL
                     // text is inlined as a derived table. The child tables are then limited to the
                     // masters that match the same filter.
-                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + ViewDeclaration + ") AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + ViewDeclaration + ") AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
 
                     MySaveDataToDatabaseForList[2].WHERE_String =
                                                 MySaveDataToDatabaseForList[3].WHERE_String = 
@@ -426,8 +426,8 @@ namespace OA_BusinessObject
 
                     // On the server the view is referenced directly. All five child tables share
                     // one IN-subquery, so they cover exactly the listed masters. The subquery uses
-                    // Filter_String without the permission filter.
-                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    // the same permission-filtered condition as the master list.
+                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                     MySaveDataToDatabaseForList[2].WHERE_String =
                                                 MySaveDataToDatabaseForList[3].WHERE_String =
                                                 MySaveDataToDatabaseForList[4].WHERE_String =
@@ -2048,14 +2048,14 @@ namespace OA_BusinessObject
                     CurrentRow["City"] = MyCity.Name;
                     // The country ID is looked up by the city's country name, so if two countries
                     // share a name the first match returned by GetValue is used.
-                    CurrentRow["OA_CountryID"] = MyDORVOTRO_Tools.GetValue("OA_CountryID",
+                    CurrentRow["OA_CountryID"] = MyDORVOTRO_Tools.GetIntValue(MyDORVOTRO_Tools.GetValue("OA_CountryID",
                                                                          "OA_Country",
                                                                          "Name = N'" + (MyCity.CountryName ?? "").Replace("'", "''") + "'",
                                                                          ActiveDatabase.DBCeConnection,
                                                                          ActiveDatabase.DBConnection,
                                                                          ActiveDatabase.CommandTimeout,
                                                                          ActiveDatabase.oCeTrans,
-                                                                         ActiveDatabase.oTrans);
+                                                                         ActiveDatabase.oTrans));
                     CurrentRow["Country"] = MyCity.CountryName;
                 }
                 else
