@@ -269,7 +269,7 @@ namespace OA_BusinessObject
             if (DataTable_.Rows.Count >= 0)
             {
                 _ID = MyDORVOTRO_Tools.GetIntValue(DataTable_.Rows[0][IDFieldName].ToString().Trim());
-                PreviousParentID = _ID;
+                PreviousParentID = MyDORVOTRO_Tools.GetIntValue(DataTable_.Rows[0]["ParentID"].ToString());
                 DepartmentComment = DataTable_.Rows[0]["Comment"].ToString().Trim();
                 DepartmentParentID = MyDORVOTRO_Tools.GetIntValue(DataTable_.Rows[0]["ParentID"].ToString());
                 DepartmentName = DataTable_.Rows[0]["Name"].ToString().Trim();
@@ -311,7 +311,6 @@ namespace OA_BusinessObject
                 _ID = 0;
             }
             DepartmentComment = ""; // [Comment] NVARCHAR (255) NULL,
-            _DepartmentName = ""; // [Name] NVARCHAR (200) NOT NULL,
         }
         private bool PrepareNewProperties(bool GetAccountInfoByID)
         {
