@@ -387,7 +387,7 @@ namespace OA_BusinessObject
             }
             else
             {
-                MySaveDataToDatabase[0].WHERE_String = WhereByName();
+                MySaveDataToDatabase[0].WHERE_String = "WHERE [Account]=N'" + DifferentChartOfAccount.Replace("'", "''") + "' AND " + (_OA_DifferentChartOfAccountsTypeID == 0 ? " [OA_DifferentChartOfAccountsTypeID] IS NULL " : (" [OA_DifferentChartOfAccountsTypeID]=" + _OA_DifferentChartOfAccountsTypeID));
             }
             MySaveDataToDatabase[0].ViewForPermission = ViewName;
 
@@ -401,7 +401,7 @@ namespace OA_BusinessObject
             }
             else
             {
-                MySaveDataToDatabase[1].WHERE_String = WhereByName();
+                MySaveDataToDatabase[1].WHERE_String += " " + MySaveDataToDatabase[0].WHERE_String + ")";
             }
             MySaveDataToDatabase[2].TableName = "OA_DifferentChartOfAccountsRelatedAccounts";
             MySaveDataToDatabase[2].ID_FieldName = "OA_DifferentChartOfAccountsRelatedAccountsID";
@@ -454,7 +454,7 @@ namespace OA_BusinessObject
                 if (DataTable_.Rows.Count >= 0)
                 {
                     _ID = MyDORVOTRO_Tools.GetIntValue(DataTable_.Rows[0][IDFieldName].ToString().Trim());
-                    PreviousParentID = _ID;
+                    PreviousParentID = MyDORVOTRO_Tools.GetIntValue(DataTable_.Rows[0]["ParentID"].ToString());
 
                     DifferentChartOfAccountsComment = DataTable_.Rows[0]["Comment"].ToString().Trim();
                     DifferentChartOfAccount = DataTable_.Rows[0]["Account"].ToString().Trim();
@@ -590,7 +590,7 @@ namespace OA_BusinessObject
             }
             else
             {
-                MySaveDataToDatabase[2].WHERE_String = WhereRelatedAccountByName();
+                MySaveDataToDatabase[2].WHERE_String = "WHERE " + IDFieldName + " = " + _ID;
             }
             MySaveDataToDatabase[2].ViewForPermission = "ViewOA_DifferentChartOfAccountsRelatedAccounts";
 
@@ -602,7 +602,7 @@ namespace OA_BusinessObject
             }
             else
             {
-                MySaveDataToDatabase[3].WHERE_String = WhereRelatedAccountByName();
+                MySaveDataToDatabase[3].WHERE_String = "WHERE " + IDFieldName + " = " + _ID;
             }
             MySaveDataToDatabase[3].TableIsNotForUpdate = true;
 
@@ -642,7 +642,7 @@ namespace OA_BusinessObject
 
         private string WhereRelatedAccountByName()
         {
-            return "WHERE " + IDFieldName + " IN (SELECT  " + IDFieldName + " FROM " + TableName + " WHERE [Account]=N'" + ParentDifferentChartOfAccount.Replace("'", "''") + "' AND " + (_OA_DifferentChartOfAccountsTypeID == 0 ? " [OA_DifferentChartOfAccountsTypeID] IS NULL " : (" [OA_DifferentChartOfAccountsTypeID]=" + _OA_DifferentChartOfAccountsTypeID)) + ")";
+            return "WHERE " + IDFieldName + " IN (SELECT  " + IDFieldName + " FROM " + TableName + " WHERE [Account]=N'" + DifferentChartOfAccount.Replace("'", "''") + "' AND " + (_OA_DifferentChartOfAccountsTypeID == 0 ? " [OA_DifferentChartOfAccountsTypeID] IS NULL " : (" [OA_DifferentChartOfAccountsTypeID]=" + _OA_DifferentChartOfAccountsTypeID)) + ")";
         }
 
         private bool SecondSetValue = false;
@@ -702,6 +702,7 @@ namespace OA_BusinessObject
             CurrentRow["Account"] = "";
             CurrentRow["Name"] = "";
             CurrentRow["Type"] = 0;
+            CurrentRow["OA_AccountsID"] = DBNull.Value;
             if (NewValue.Trim() != "" && MyAccount.Get(NewValue, ActiveDatabase, true))
             {
                 CurrentRow["OA_AccountsID"] = MyAccount.ID;
