@@ -136,7 +136,7 @@ public class DifferentChartOfAccountsType : IDisposable
         {
             // Starting from the caller's filter, this merges in the current user's row-level view
             // permission.
-            MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, MySaveDataToDatabaseForList[0].WHERE_String, -1);
+            MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, Filter_String, -1);
         }
 
         // The licence check runs after the permission filter so that it overrides it. The error is
