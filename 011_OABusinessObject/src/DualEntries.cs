@@ -74,7 +74,7 @@ namespace OA_BusinessObject
             bool ReadStartBalanceRecords = false, int PageNumber=0)
         {
             DataTable ListDataTable = new DataTable();
-            ListFillData(pActiveDataBase, ref ListDataTable, pDPCC.Structure, SELECT_TOP_RecordsCount, Filter_String, SORT_String, false, PageNumber);
+            ListFillData(pActiveDataBase, ref ListDataTable, pDPCC.Structure, SELECT_TOP_RecordsCount, Filter_String, SORT_String, ReadStartBalanceRecords, PageNumber);
             return ListDataTable;
         }
 
