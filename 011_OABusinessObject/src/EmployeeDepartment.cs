@@ -216,11 +216,11 @@ namespace OA_BusinessObject
                     // Position titles are limited to departments that pass the same filter as the
                     // main list, so both tables in ListDataSet describe the same set of
                     // departments.
-                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + ViewDeclaration + ") AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + ViewDeclaration + ") AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 else
                 {
-                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 // Ordering titles by department ID keeps the titles of one department together in
                 // the second table.
@@ -426,7 +426,7 @@ namespace OA_BusinessObject
             if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count > 0))
             {
                 _ID = MyDORVOTRO_Tools.GetIntValue(DataTable_.Rows[0][IDFieldName].ToString().Trim());
-				PreviousParentID = _ID;
+				PreviousParentID = MyDORVOTRO_Tools.GetIntValue(DataTable_.Rows[0]["ParentID"].ToString().Trim());
                 Name = DataTable_.Rows[0]["Name"].ToString().Trim();
 
                 // This ParentID is replaced by FillParentProperties below with the ID of the
