@@ -142,10 +142,10 @@ namespace OA_BusinessObject
         /// <returns></returns>
         public DataTable GetDatatableErrors(DataBase ActiveDatabase, bool GetCopyedErrors = true)
         {
-            // When the flag is true, the live table itself is returned, so changes the caller
-            // makes affect the error list. When it is false, a detached copy with a null table
+            // When the flag is false, the live table itself is returned, so changes the caller
+            // makes affect the error list. When it is true, a detached copy with a null table
             // name is returned.
-            if (GetCopyedErrors == true)
+            if (GetCopyedErrors == false)
             {
                 return (ActiveDatabase.ErrorDataTable);
             }
@@ -226,11 +226,10 @@ namespace OA_BusinessObject
             Int32 RowIndex = 0
             )
         {
-            // RowIndex is 1-based, and 0 means the most recent row. Because of the upper bound
-            // test, the last row can only be reached through 0, never through its own index. With
-            // 3 rows, 1 and 2 read rows one and two, 0 reads row three, and 3 is rejected and
-            // returns -1. An empty table also returns -1.
-            if (RowIndex >= 0 && RowIndex < ActiveDatabase.ErrorDataTable.Rows.Count)
+            // RowIndex is 1-based, and 0 means the most recent row. With 3 rows, 1, 2 and 3 read
+            // rows one to three, 0 reads row three, and 4 is rejected and returns -1. An empty
+            // table also returns -1.
+            if (RowIndex >= 0 && RowIndex <= ActiveDatabase.ErrorDataTable.Rows.Count && ActiveDatabase.ErrorDataTable.Rows.Count > 0)
             {
                 if (RowIndex == 0)
                 {
@@ -262,7 +261,7 @@ namespace OA_BusinessObject
             // The same 1-based indexing applies, with 0 meaning the last row. An index out of
             // range returns an empty string, so an empty result does not tell a blank description
             // apart from a missing row.
-            if (RowIndex >= 0 && RowIndex < ActiveDatabase.ErrorDataTable.Rows.Count)
+            if (RowIndex >= 0 && RowIndex <= ActiveDatabase.ErrorDataTable.Rows.Count && ActiveDatabase.ErrorDataTable.Rows.Count > 0)
             {
                 if (RowIndex == 0)
                 {
@@ -291,7 +290,7 @@ namespace OA_BusinessObject
             Int32 RowIndex = 0
             )
         {
-            if (RowIndex >= 0 && RowIndex < ActiveDatabase.ErrorDataTable.Rows.Count)
+            if (RowIndex >= 0 && RowIndex <= ActiveDatabase.ErrorDataTable.Rows.Count && ActiveDatabase.ErrorDataTable.Rows.Count > 0)
             {
                 if (RowIndex == 0)
                 {
@@ -323,7 +322,7 @@ namespace OA_BusinessObject
             // The stored value is parsed back by its text. This works for either the enum name or
             // its numeric form, but a value that is neither throws instead of falling back. Out of
             // range returns ErrorType_Notdetermined.
-            if (RowIndex >= 0 && RowIndex < ActiveDatabase.ErrorDataTable.Rows.Count)
+            if (RowIndex >= 0 && RowIndex <= ActiveDatabase.ErrorDataTable.Rows.Count && ActiveDatabase.ErrorDataTable.Rows.Count > 0)
             {
                 if (RowIndex == 0)
                 {
@@ -353,7 +352,7 @@ namespace OA_BusinessObject
             Int32 RowIndex = 0
             )
         {
-            if (RowIndex >= 0 && RowIndex < ActiveDatabase.ErrorDataTable.Rows.Count)
+            if (RowIndex >= 0 && RowIndex <= ActiveDatabase.ErrorDataTable.Rows.Count && ActiveDatabase.ErrorDataTable.Rows.Count > 0)
             {
                 if (RowIndex == 0)
                 {
@@ -383,7 +382,7 @@ namespace OA_BusinessObject
             Int32 RowIndex = 0
             )
         {
-            if (RowIndex >= 0 && RowIndex < ActiveDatabase.ErrorDataTable.Rows.Count)
+            if (RowIndex >= 0 && RowIndex <= ActiveDatabase.ErrorDataTable.Rows.Count && ActiveDatabase.ErrorDataTable.Rows.Count > 0)
             {
                 if (RowIndex == 0)
                 {
@@ -414,7 +413,7 @@ namespace OA_BusinessObject
             Int32 RowIndex = 0
             )
         {
-            if (RowIndex >= 0 && RowIndex < ActiveDatabase.ErrorDataTable.Rows.Count)
+            if (RowIndex >= 0 && RowIndex <= ActiveDatabase.ErrorDataTable.Rows.Count && ActiveDatabase.ErrorDataTable.Rows.Count > 0)
             {
                 if (RowIndex == 0)
                 {
@@ -444,7 +443,7 @@ namespace OA_BusinessObject
             Int32 RowIndex = 0
             )
         {
-            if (RowIndex >= 0 && RowIndex < ActiveDatabase.ErrorDataTable.Rows.Count)
+            if (RowIndex >= 0 && RowIndex <= ActiveDatabase.ErrorDataTable.Rows.Count && ActiveDatabase.ErrorDataTable.Rows.Count > 0)
             {
                 if (RowIndex == 0)
                 {
