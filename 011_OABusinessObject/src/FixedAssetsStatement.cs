@@ -277,16 +277,22 @@ namespace OA_BusinessObject
                 }
                 // The sign picks the column. A net of +70 is written as Debit balance 70, and -20
                 // as Credit balance 20. A net of exactly 0 goes to the credit column.
+                r["Debit balance"] = table3.Columns["Debit balance"].DefaultValue;
+                r["Credit balance"] = table3.Columns["Credit balance"].DefaultValue;
                 if (Debit_Balance_Amount > 0)
                     r["Debit balance"] = Debit_Balance_Amount;
                 else
                     r["Credit balance"] = -Debit_Balance_Amount;
 
+                r["Debit equivalent balance"] = table3.Columns["Debit equivalent balance"].DefaultValue;
+                r["Credit equivalent balance"] = table3.Columns["Credit equivalent balance"].DefaultValue;
                 if (Debit_Balance_EQ > 0)
                     r["Debit equivalent balance"] = Debit_Balance_EQ;
                 else
                     r["Credit equivalent balance"] = -Debit_Balance_EQ;
 
+                r["Debit equivalent2 balance"] = table3.Columns["Debit equivalent2 balance"].DefaultValue;
+                r["Credit equivalent2 balance"] = table3.Columns["Credit equivalent2 balance"].DefaultValue;
                 if (Debit_Balance_EQ2 > 0)
                     r["Debit equivalent2 balance"] = Debit_Balance_EQ2;
                 else
