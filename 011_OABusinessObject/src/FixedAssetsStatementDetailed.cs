@@ -222,14 +222,17 @@ namespace OA_BusinessObject
                 // the debit column and anything else to the credit column as a positive number, so
                 // a net of -250 is shown as credit balance 250, and a net of 0 is written as
                 // credit 0.
+                MyDataRow["Debit balance"] = DBNull.Value; MyDataRow["Credit balance"] = DBNull.Value;
                 if (WorkingDebitBalance > 0)
                     MyDataRow["Debit balance"] = WorkingDebitBalance;
                 else
                     MyDataRow["Credit balance"] = -WorkingDebitBalance;
+                MyDataRow["Debit equivalent balance"] = DBNull.Value; MyDataRow["Credit equivalent balance"] = DBNull.Value;
                 if (WorkingDebitEquivalentBalance > 0)
                     MyDataRow["Debit equivalent balance"] = WorkingDebitEquivalentBalance;
                 else
                     MyDataRow["Credit equivalent balance"] = -WorkingDebitEquivalentBalance;
+                MyDataRow["Debit equivalent2 balance"] = DBNull.Value; MyDataRow["Credit equivalent2 balance"] = DBNull.Value;
                 if (WorkingDebitEquivalent2Balance > 0)
                     MyDataRow["Debit equivalent2 balance"] = WorkingDebitEquivalent2Balance;
                 else
