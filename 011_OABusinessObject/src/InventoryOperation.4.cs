@@ -396,6 +396,8 @@ namespace OA_BusinessObject
                             args.Row[args.Column.ColumnName] = args.ProposedValue.ToString();
                             args.Row["OA_StockUnitsIDStockBalance"] = MyDORVOTRO_Tools.GetIntValue(StrValue);
                         }
+                        else
+                            args.ProposedValue = args.Row[args.Column.ColumnName];
                         CalculateActualStockInBalanceUnit(args.Row);
                         RiseTotalsEvent();
                         break;
@@ -602,7 +604,7 @@ namespace OA_BusinessObject
                                 ActiveDatabase.oCeTrans,
                                 ActiveDatabase.oTrans));
                         if (MyDORVOTRO_Tools.GetIntValue(args.Row["OA_AccountsID"].ToString()) == 0)
-                            args.Row["Register parent account"] = "";
+                            args.ProposedValue = "";
                         break;
                     case "OA_AccountsID":
                         ResetingFlag = true;
