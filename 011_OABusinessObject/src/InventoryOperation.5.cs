@@ -127,7 +127,7 @@ namespace OA_BusinessObject
             {
                 this.MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [OA_DebitorCreditor].[OA_DebitorCreditorID],[OA_DebitorCreditor].[Code],[OA_DebitorCreditor].[Name],[OA_Accounts].[OA_AccountsID],[OA_Accounts].[Account]"
                     + " FROM [OA_Accounts] RIGHT JOIN ([OA_DebitorCreditor] RIGHT JOIN [OA_ItemResponsiblePerson] ON [OA_DebitorCreditor].[OA_DebitorCreditorID] = [OA_ItemResponsiblePerson].[OA_DebitorCreditorID]) ON [OA_Accounts].[OA_AccountsID] = [OA_DebitorCreditor].[OA_AccountsID]"
-                    + " WHERE [OA_ItemResponsiblePerson].[OA_ItemsID]=" + CurrentRow["OA_ItemsID"].ToString() + " AND [OA_ItemResponsiblePerson].[OA_CostCentreID]=" + (System.DBNull.Value.Equals(CurrentRow["OA_CostCentreID"])? this.OA_CostCentreID.ToString() : CurrentRow["OA_CostCentreID"].ToString()),
+                    + " WHERE [OA_ItemResponsiblePerson].[OA_ItemsID]=" + CurrentRow["OA_ItemsID"].ToString() + " AND [OA_ItemResponsiblePerson].[OA_CostCentreID]=" + (this.MyDORVOTRO_Tools.GetIntValue(CurrentRow["OA_CostCentreID"].ToString()) == 0 ? this.OA_CostCentreID.ToString() : CurrentRow["OA_CostCentreID"].ToString()),
                     dt, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection, this.ActiveDatabase.CommandTimeout, this.ActiveDatabase.oCeTrans, this.ActiveDatabase.oTrans);
 
                 if (dt.Rows.Count == 0)
@@ -440,7 +440,7 @@ namespace OA_BusinessObject
             this.ResetingFlag = true;
 
             // Unlike the other setters, the value is not trimmed here, so whitespace goes on to
-            // int.Parse below.
+            // the item lookup below.
             if (NewValue == "0" || NewValue == "")
             {
                 this.ClearRowFields(CurrentRow);
@@ -460,7 +460,8 @@ namespace OA_BusinessObject
             // stored.
             this.MyItem.SaleUnitIfIsNullGetUnit = true;
 
-            if (this.MyItem.GetByID(int.Parse(NewValue), this.ActiveDatabase, true, 0))
+            int iItemsID;
+            if (int.TryParse(NewValue, out iItemsID) && this.MyItem.GetByID(iItemsID, this.ActiveDatabase, true, 0))
             {
                 CurrentRow["OA_ItemsID"] = this.MyItem.ID;
                 CurrentRow["Code"] = this.MyItem.Code;
