@@ -131,11 +131,11 @@ namespace OA_BusinessObject
                 else
                 {
                     // The rate is quoted per NumberOfUnits of the foreign currency, so the inverse
-                    // is divided by that count as well. For example, a rate of 25 for 100 units
-                    // gives 1/25/100 = 0.0004.
+                    // is multiplied by that count. For example, a rate of 25 for 100 units
+                    // gives 100/25 = 4.
                     double TempValue = MyCurrency.GetRate(ToCurrencyID, DocumentDate, ActiveDatabase);
                     if (TempValue != 0) Result = 1 / TempValue;
-                    if (MyCurrency.NumberOfUnits != 0) Result = Result / MyCurrency.NumberOfUnits;
+                    if (MyCurrency.NumberOfUnits != 0) Result = Result * MyCurrency.NumberOfUnits;
                 }
             }
             else if (ToCurrencyID == RegisterCurrenciesID)
