@@ -642,6 +642,8 @@ namespace IxsaLor
 		{
 			if (!checkBoxReplace.Checked)
 				return;
+			if (comboBoxColumns.Tag == null)
+				return;
 			if (comboBoxColumns.Tag.ToString() != "-- All column --")
 			{
 				int ColIndex = -1;
