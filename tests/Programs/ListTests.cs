@@ -213,7 +213,7 @@ namespace Tests
             }
         }
 
-        // Rows pasted in a list (its ListPasteData) after a row that fails: a row without its ID (Gender, City, Stock Units,
+        // Rows pasted in a list (its ListPasteData) after a row that fails: a row without its ID (Gender, City, Stock Units, Macros,
         // Document Types), a manufacturing execution order's date that does not parse, a purchase plan whose purchase mean no
         // longer exists; the rows after them are still added, the order with its document number.
         [Fact]
@@ -229,7 +229,9 @@ namespace Tests
                     new[] { "FormStockUnits", "OA_StockUnitsID,Unit", ",box", "1,crate", "SELECT COUNT(*) FROM [OA_StockUnits] WHERE [Unit]=N'crate'", "1" },
                     new[] { "FormDocumentTypes", "OA_DocumentTypesID,Name", ",Broken", "3,Licence", "SELECT COUNT(*) FROM [OA_DocumentTypes] WHERE [Name]=N'Licence'", "1" },
                     new[] { "FormPurchasePlan", "OA_PurchasePlanID,Name,Year,Close,Purchase mean", "1,Plan of a deleted mean,2024,False,Deleted mean", "2,Plan 2024,2024,False,",
-                        "SELECT [Name] FROM [OA_PurchasePlan]", "Plan 2024" } })
+                        "SELECT [Name] FROM [OA_PurchasePlan]", "Plan 2024" },
+                    new[] { "FormMacros", "OA_MacrosID,Name,Parent Macros,Comment,Macro type,Hide,Run at system startup", ",Failed,,,0,False,False",
+                        "7,Pasted,,,0,False,False", "SELECT COUNT(*) FROM [OA_Macros] WHERE [Name]=N'Pasted'", "1" } })
                 {
                     Form Screen = Window.Open(Paste[0]);
                     System.Data.DataTable Pasted = new System.Data.DataTable();
@@ -237,10 +239,29 @@ namespace Tests
                         Pasted.Columns.Add(Column);
                     Pasted.Rows.Add(Paste[2].Split(','));
                     Pasted.Rows.Add(Paste[3].Split(','));
+                    MainWindow.KeyLoggedIn(); // as a present key leaves it (a finalized DataBase logs the stand-in out)
                     Screen.GetType().GetMethod("ListPasteData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Screen, new object[] { Window.ActiveDatabase, Pasted });
                     using (SqlCeCommand Command = new SqlCeCommand(Paste[4], Window.ActiveDatabase.DBCeConnection))
                         Assert.True(Paste[5] == Convert.ToString(Command.ExecuteScalar()), Paste[0] + " " + string.Join("\n", Window.Messages));
                 }
+            }
+        }
+
+        // Macros imported from a file with just the columns the import asks for (no Macro type, Hide, Run at system startup).
+        [Fact]
+        public void MacrosImportedWithOnlyTheAskedColumnsAreSaved()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Form Screen = Window.Open("FormMacros");
+                System.Data.DataTable File = new System.Data.DataTable();
+                foreach (string Column in new[] { "OA_MacrosID", "Name", "Parent Macros", "Comment", "ParentID" })
+                    File.Columns.Add(Column);
+                File.Rows.Add("1", "Imported", "", "", "0");
+                MainWindow.KeyLoggedIn(); // as a present key leaves it (a finalized DataBase logs the stand-in out)
+                Screen.GetType().GetMethod("ListImportData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Screen, new object[] { Window.ActiveDatabase, File, true, new OA_BusinessObject.Macros() });
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT COUNT(*) FROM [OA_Macros] WHERE [Name]=N'Imported'", Window.ActiveDatabase.DBCeConnection))
+                    Assert.Equal(1, Convert.ToInt32(Command.ExecuteScalar()));
             }
         }
 
