@@ -59,6 +59,23 @@ namespace Tests
             WithRevenueService(UploadAndDownloadVATInvoice);
         }
 
+        // An invoice that the service does not have, asked to be shown: ShowVATInvoice returns without its window.
+        [Fact]
+        public void VATInvoice_NotOnTheService_IsNotShownAndRaisesNothing()
+        {
+            WithRevenueService(ShowMissingVATInvoice);
+        }
+
+        private static void ShowMissingVATInvoice()
+        {
+            DataSet InDataset = new DataSet();
+            DataTable Table1 = InDataset.Tables.Add("Table1");
+            foreach (string Column in new[] { "invois_id", "ServiceUser", "Password" })
+                Table1.Columns.Add(Column);
+            Table1.Rows.Add("999", "buyer:1", "pass2");
+            new PRILEVIA.VATInvoice().ShowVATInvoice(null, null, InDataset);
+        }
+
         private static void UploadAndDownloadVATInvoice()
         {
             DataSet InDataset = new DataSet();
