@@ -154,5 +154,30 @@ namespace Tests
             using (System.Windows.Forms.Form Form = new PRILEVIA.FormDownloadWaybill(new OA_BusinessObject.DataBase(), new OA_InterfaceOptions.ORIS_Interface()))
                 Assert.Equal(new System.Drawing.Point(6, 29), Form.Controls.Find("CheckWBType", true)[0].Location);
         }
+
+        // The amount filter of both download screens where the decimal separator is a comma (Georgian): "12.5" reads as
+        // 12.5, and text that is no number as no amount, without an exception.
+        [Fact]
+        public void WaybillScreensAmountFilter_ReadsADotAmountAndRefusesText()
+        {
+            ServersTests.WithProgramConfig("http://127.0.0.1:8733/", ReadAmountFilters);
+        }
+
+        private static void ReadAmountFilters()
+        {
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ka-GE");
+            decimal Amount;
+            using (PRILEVIA.FormDownloadOwnWaybills Own = new PRILEVIA.FormDownloadOwnWaybills(new OA_BusinessObject.DataBase(), new OA_InterfaceOptions.ORIS_Interface()))
+            {
+                Assert.True(Own.ConvertToDecimal("12.5", out Amount));
+                Assert.Equal(12.5m, Amount);
+                Assert.False(Own.ConvertToDecimal("abc", out Amount));
+            }
+            using (PRILEVIA.FormDownloadWaybill Form = new PRILEVIA.FormDownloadWaybill(new OA_BusinessObject.DataBase(), new OA_InterfaceOptions.ORIS_Interface()))
+            {
+                Assert.True(Form.ConvertToDecimal("12.5", out Amount));
+                Assert.Equal(12.5m, Amount);
+            }
+        }
     }
 }
