@@ -154,9 +154,9 @@ namespace JaldaDor
             SqlCeCommand TmpCommand;
             byte[] BinaryValue;
             if (WHEREstring != "")
-                TmpCommand = new SqlCeCommand("SELECT  " + ValueFieldName + " FROM " + TableName + " WHERE " + WHEREstring, DBConnection);
+                TmpCommand = new SqlCeCommand("SELECT  " + ValueFieldName + " FROM " + TableName + " WHERE " + WHEREstring, DBConnection1);
             else
-                TmpCommand = new SqlCeCommand("SELECT  " + ValueFieldName + " FROM " + TableName, DBConnection);
+                TmpCommand = new SqlCeCommand("SELECT  " + ValueFieldName + " FROM " + TableName, DBConnection1);
             SqlCeDataReader MyDataReader = TmpCommand.ExecuteReader();
             MyDataReader.Read();
             try
