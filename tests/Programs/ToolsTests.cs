@@ -82,5 +82,74 @@ namespace Tests
                 Assert.True(Top.Height >= Strips.Last().Bottom, "the panel is " + Top.Height + " high");
             }
         }
+
+        // View > User tools on two user toolbars with a button each (ToolStrip1, ToolStrip2): ToolStrip1 chosen, Use run on
+        // the screen, then the toolbars of the rows Chosen; returns the buttons the screen shows for the last one.
+        static System.Data.DataTable UserToolsShowAfter(MainWindow Window, Action<Form> Use, params int[] Chosen)
+        {
+            List<ToolStrip> Strips = (List<ToolStrip>)Window.Field("CustomToolStrip");
+            string Task = Window.ActiveDatabase.TaskMenu.Select("[FormName] = 'FormCostUnit'")[0]["GUID"].ToString();
+            foreach (string Name in new[] { "ToolStrip1", "ToolStrip2" })
+            {
+                new VELVETRO.VELVETRO_Tools().SetToolStripByName(Window.Form, Name, "toolStripPanel1", Strips, (List<ToolStripButton>)Window.Field("CustomButtoms"),
+                    (ToolStripPanel)Window.Field("toolStripPanel1"), (ToolStripPanel)Window.Field("toolStripPanel2"), (ToolStripPanel)Window.Field("toolStripPanel3"), (ToolStripPanel)Window.Field("toolStripPanel4"), null, -1, -1, false);
+                Strips.Last().Items.Add(new ToolStripButton("Cost Unit") { Tag = Task });
+            }
+            System.Data.DataTable Shown = null;
+            Func<Form, bool> Dialogs = Window.Answer;
+            Window.Answer = Dialog =>
+            {
+                if (!(Dialog is BralaDex.FormUserTools)) return Dialogs(Dialog);
+                Dialog.BeginInvoke((Action)delegate
+                {
+                    ((VELVETRO.DataTreeGridView)MainWindow.Field(Dialog, "dataTreeGridViewToolStrip")).CurrentRowIndex = 0;
+                    Use(Dialog);
+                    foreach (int Row in Chosen)
+                        ((VELVETRO.DataTreeGridView)MainWindow.Field(Dialog, "dataTreeGridViewToolStrip")).CurrentRowIndex = Row;
+                    Shown = ((System.Data.DataTable)MainWindow.Field(Dialog, "ButtonsDT")).Copy();
+                    ((Button)MainWindow.Field(Dialog, "buttonSort")).PerformClick();
+                });
+                return true;
+            };
+            Window.Call("userToolsToolStripMenuItem_Click", null, EventArgs.Empty);
+            Assert.True(Shown != null, String.Join("\n", Window.Messages));
+            return Shown;
+        }
+
+        // The button of ToolStrip1 deleted: it stays deleted when ToolStrip1 is chosen again (it came back).
+        [Fact]
+        public void AButtonDeletedInUserToolsStaysDeletedWhenItsToolbarIsChosenAgain()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Window.Answer = Dialog => Dialog.Text == "Delete selected row(s)." && (Dialog.DialogResult = DialogResult.Yes) == DialogResult.Yes;
+                Assert.Empty(UserToolsShowAfter(Window, Tools => ((VELVETRO.DataTreeGridView)MainWindow.Field(Tools, "dataTreeGridViewToolButton")).DeleteMarkedRecords(), 1, 0).Rows);
+            }
+        }
+
+        // The same layout loaded from the database (Load from database, saved as the user's MenuAndTools style): ToolStrip2
+        // shows its one button (every button was listed again on each load).
+        [Fact]
+        public void ALayoutLoadedInUserToolsListsEachButtonOnce()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Window.Answer = Dialog =>
+                {
+                    if (!(Dialog is VELVETRO.FormLoadSaveStyle)) return false;
+                    Dialog.BeginInvoke((Action)(() => ((Button)MainWindow.Field(Dialog, "buttonLoad")).PerformClick()));
+                    return true;
+                };
+                System.Data.DataTable Shown = UserToolsShowAfter(Window, Tools =>
+                {
+                    var Save = new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_Styles] ([TableName],[StyleType],[Style]) VALUES (@Name,4,@Style)", Window.ActiveDatabase.DBCeConnection);
+                    Save.Parameters.AddWithValue("@Name", "MenuAndTools/" + Window.ActiveDatabase.OA_UsersID);
+                    Save.Parameters.AddWithValue("@Style", new VELVETRO.VELVETRO_Tools().GetFormDockObjects(Window.Form, false));
+                    Save.ExecuteNonQuery();
+                    Tools.GetType().GetMethod("loadFromDatabaseToolStripMenuItem_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Tools, new object[] { null, EventArgs.Empty });
+                }, 1);
+                Assert.Single(Shown.Rows);
+            }
+        }
     }
 }
