@@ -87,5 +87,40 @@ namespace Tests
                 }
             }
         }
+
+        // A settings file of version 1.0.0 (its network databases without the connection string columns), as the start
+        // checks it (ClassInterfaceDB): it gets both columns, which reading a network database's settings needs.
+        [Fact]
+        public void AVersion100SettingsFileGetsTheConnectionStringColumns()
+        {
+            string Settings = Path.Combine(Path.GetTempPath(), "JaldaDorInterface_" + Guid.NewGuid().ToString("N") + ".sdf");
+            new SqlCeEngine("DataSource=" + Settings + "; Case Sensitive=True;").CreateDatabase();
+            using (SqlCeConnection Old = new SqlCeConnection("Data Source = " + Settings))
+            {
+                Old.Open();
+                foreach (string SQL in new[] { "CREATE TABLE [DatabaseVersion]([DatabaseVersionID] [int] IDENTITY(1,1) PRIMARY KEY,[Major] [int],[Minor] [int],[Revision] [int])",
+                    "INSERT INTO [DatabaseVersion] ([Major],[Minor],[Revision]) VALUES (1,0,0)",
+                    "CREATE TABLE [NetworkDatabases]([NetworkDatabasesID] [int] IDENTITY(1,1) PRIMARY KEY,[SQL Server] [nvarchar](1000) NULL,[Windows Authentication] [bit] NULL,"
+                        + "[SQL User] [nvarchar](100) NULL,[SQL Password] [image] NULL,[Database name] [nvarchar](1000) DEFAULT(''),[Connection time-out] [int] NULL,[Command execution time-out] [int] NULL)",
+                    "CREATE TABLE [SystemOptions]([SystemOptionsID] [int] IDENTITY(1,1) NOT NULL PRIMARY KEY,[ParentID] [int],[Level] [int],[SectionName] [nvarchar](1000) NULL,"
+                        + "[KeyName] [nvarchar](1000) NULL,[ValueString] [ntext] NULL,[ValueBinary] [image] NULL)" })
+                    new SqlCeCommand(SQL, Old).ExecuteNonQuery();
+            }
+            Type Checker = System.Reflection.Assembly.LoadFrom(Path.Combine(MainWindow.InstallFolder, "JaldaDor.exe")).GetType("JaldaDor.ClassInterfaceDB", true);
+            object InterfaceDB = Activator.CreateInstance(Checker, true);
+            Checker.GetField("InterfaceDBFile", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(InterfaceDB, Settings);
+            try
+            {
+                Checker.GetMethod("ConnectAndCheckConsistencyInterfaceFile", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(InterfaceDB, null);
+                DataTable Columns = new DataTable();
+                new SqlCeDataAdapter("SELECT * FROM [NetworkDatabases] WHERE 1=2", (SqlCeConnection)MainWindow.Field(InterfaceDB, "InterfaceDBConnection")).Fill(Columns);
+                Assert.True(Columns.Columns.Contains("Connection string") && Columns.Columns.Contains("Password for show connection string"));
+            }
+            finally
+            {
+                ((SqlCeConnection)MainWindow.Field(InterfaceDB, "InterfaceDBConnection")).Close();
+                File.Delete(Settings);
+            }
+        }
     }
 }
