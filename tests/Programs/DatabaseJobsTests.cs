@@ -186,5 +186,33 @@ namespace Tests
                 Assert.Equal(new[] { Window.DatabaseName }, Grid.Rows.Cast<DataGridViewRow>().Select(Row => Row.Cells["Database name"].Value.ToString()));
             }
         }
+
+        // Back up (FormBackUp, signed in with Windows) of Firm and Branch, chosen on two servers listed as the screen lists the
+        // servers of the databases that the database list's Backup hands it (this computer's, which the replacement cannot
+        // serve under their names): each is backed up from its own server (each was tried on every server, and the first
+        // that was not there ended the run).
+        [Fact]
+        public void DatabasesChosenOnTwoServersAreBackedUpEachFromItsOwnServer()
+        {
+            File.WriteAllText(Path.Combine(Folder, "ntlm_users"), "WORKGROUP:" + Environment.UserName + ":password\n");
+            Environment.SetEnvironmentVariable("NTLM_USER_FILE", Path.Combine(Folder, "ntlm_users"));
+            string Second = Path.Combine(Folder, "Second");
+            Directory.CreateDirectory(Second);
+            File.Copy(Path.Combine(MainWindow.InstallFolder, "InitDatabasePublicEn.sdf"), Path.Combine(Second, "Branch.mdf"));
+            using (Server Other = new Server("SqlServer", Second))
+            using (MainWindow Window = new MainWindow())
+            {
+                string[] Servers = { ServerName, "127.0.0.1," + new Uri(Other.Url).Port };
+                FormBackUp Back = new FormBackUp((ORIS_Interface)Window.Field("MyORIS_Interface"), false, false);
+                typeof(FormBackUp).GetField("BackUpFolder", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Back, Folder);
+                CheckedListBox Databases = (CheckedListBox)MainWindow.Field(Back, "checkedListBoxDataBaseListSQL");
+                Databases.Items.AddRange((string[])typeof(FormBackUp).GetMethod("DataBaseListSQL", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Back, new object[] { Servers }));
+                foreach (string Chosen in new[] { "Firm - [" + Servers[0] + "]", "Branch - [" + Servers[1] + "]" })
+                    Databases.SetItemChecked(Databases.FindStringExact(Chosen), true);
+                Assert.True((bool)typeof(FormBackUp).GetMethod("MakeSQLBackUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Back, new object[] { Servers }), string.Join("\n", Window.Messages));
+                Assert.True(Directory.GetFiles(Folder, "Firm_*.zip").Length == 1 && Directory.GetFiles(Folder, "Branch_*.zip").Length == 1);
+                Back.Dispose();
+            }
+        }
     }
 }
