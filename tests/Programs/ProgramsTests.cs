@@ -122,5 +122,34 @@ namespace Tests
                 File.Delete(Settings);
             }
         }
+
+        // Help > News with news stored beside the program, and Download news from internet, which fails (its host is of the
+        // reserved .example domain): the stored news stay (they were deleted, or replaced by the download's empty file).
+        [Fact]
+        public void StoredNewsStayWhenTheirDownloadFails()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                string News = Path.Combine(Application.StartupPath, "JaldaDorNews.XML");
+                File.WriteAllText(News, "<NewDataSet><News><ID>1</ID><ParentID>0</ParentID><Level>0</Level><Comment>Version 2 is out</Comment></News></NewDataSet>");
+                try
+                {
+                    Window.Call("newsToolStripMenuItem_Click", null, EventArgs.Empty);
+                    Form Shown = Application.OpenForms.OfType<FormNews>().Single();
+                    ((ToolStripButton)MainWindow.Field(Shown, "toolStripButton1")).PerformClick();
+                    for (int Wait = 0; Wait < 200 && (bool)MainWindow.Field(Shown, "ProgressStarted"); Wait++)
+                    {
+                        System.Threading.Thread.Sleep(50);
+                        Application.DoEvents();
+                    }
+                    Assert.False((bool)MainWindow.Field(Shown, "ProgressStarted"));
+                    Assert.Contains("Version 2 is out", File.ReadAllText(News));
+                }
+                finally
+                {
+                    File.Delete(News);
+                }
+            }
+        }
     }
 }
