@@ -199,7 +199,7 @@ namespace VELVETRO
 							}
 							else
 							{
-								string[] field = lines[j].Split(',');
+								string[] field = SplitCsvLine(lines[j]);
 
 								DataRow dr = Dtemp.NewRow();
 								for (int i = 0; i < FieldNumber; i++)
