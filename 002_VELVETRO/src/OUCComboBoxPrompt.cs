@@ -102,6 +102,7 @@ namespace VELVETRO
             Pen pen = new Pen(_Color, (float)PenWidth);
             g.DrawRectangle(pen, rectangle);
             pen.Dispose();
+            g.Dispose();
         }
 
         /// <summary>
