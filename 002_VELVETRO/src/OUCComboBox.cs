@@ -248,6 +248,7 @@ namespace VELVETRO
             Pen pen = new Pen(_Color, (float)PenWidth);
             g.DrawRectangle(pen, rectangle);
             pen.Dispose();
+            g.Dispose();
         }
 
         private void comboBox1_MouseDown(object sender, MouseEventArgs e)
