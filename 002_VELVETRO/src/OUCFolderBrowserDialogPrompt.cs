@@ -73,6 +73,7 @@ namespace VELVETRO
 
             g.DrawRectangle(myPen, myRectangle);
             myPen.Dispose();
+            g.Dispose();
         }
 
         private void oucTextBoxButton1_OUCTextBoxChanged(object sender, OUCTextBoxEventArgs e)
