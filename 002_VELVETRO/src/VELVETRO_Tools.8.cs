@@ -1159,6 +1159,7 @@ namespace VELVETRO
                 Pen myPen = new Pen(_Color, PenWidth);
                 g.DrawRectangle(myPen, rect);
                 myPen.Dispose();
+                g.Dispose();
             }
             catch
             {
