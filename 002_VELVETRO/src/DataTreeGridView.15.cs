@@ -167,6 +167,7 @@ namespace VELVETRO
                 Pen p_RedSquare = new Pen(_Color, 1);
                 g.DrawRectangle(p_RedSquare, r_RedSquare);
                 p_RedSquare.Dispose();
+                g.Dispose();
             }
             catch { }
 
