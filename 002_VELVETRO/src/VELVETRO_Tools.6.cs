@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -447,7 +448,7 @@ namespace VELVETRO
         /// </summary>
         public void InitializeMenu(int GlobalRMIndex, MenuStrip MNU)
         {
-            foreach (ToolStripMenuItem MnuItems in MNU.Items)
+            foreach (ToolStripMenuItem MnuItems in MNU.Items.OfType<ToolStripMenuItem>())
             {
                 if (MnuItems.Tag == null || MnuItems.Tag.ToString().Trim() == "")
                 {
