@@ -112,6 +112,77 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void QuickSearch_F3InTheLastColumnGoesOnToTheNextRow()
+        {
+            using (Form form = OpenView("ViewOA_Country"))
+            {
+                form.Show();
+                DataTreeGridView grid = Grid(form);
+                // "2" starts Georgia's numeric code (columns 2 and 5, the last) and Germany's ID (column 0).
+                Call(grid, "treeGridView1_KeyPress_1", grid.treeGridView1, new KeyPressEventArgs('2'));
+                for (DateTime until = DateTime.Now.AddSeconds(5); grid.treeGridView1.CurrentCell.ColumnIndex != 2 && DateTime.Now < until; )
+                    Application.DoEvents();
+                Call(grid, "treeGridView1_KeyDown_1", grid.treeGridView1, new KeyEventArgs(Keys.F3));
+                Assert.Equal(5, grid.treeGridView1.CurrentCell.ColumnIndex);
+                Call(grid, "treeGridView1_KeyDown_1", grid.treeGridView1, new KeyEventArgs(Keys.F3));
+                Assert.Equal("Germany", grid.SourceDataTable.Rows[grid.treeGridView1.CurrentCell.RowIndex]["Name"]);
+            }
+        }
+
+        [Fact]
+        public void TreeGridView_RefusesAParentFromTheRowsOwnSubtree()
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("ID", typeof(int));
+            table.Columns.Add("ParentID", typeof(int));
+            table.Rows.Add(1, 0);
+            table.Rows.Add(2, 1);
+            table.Rows.Add(3, 2);
+            TreeGridViewLib.TreeGridView tree = new TreeGridViewLib.TreeGridView { ItemID = 0, ItemParentID = 1 };
+            tree.DataTable = table;
+            // Row 1 moved under its grandchild 3.
+            Assert.ThrowsAny<Exception>(() => table.Rows[0]["ParentID"] = 3);
+            Assert.Equal(0, (int)table.Rows[0]["ParentID"]);
+        }
+
+        [Fact]
+        public void ImportData_KeepsAQuotedValueWithACommaInOneCell()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "VelvetroImport_" + Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(file, new[] { "Name[*String*],Code[*String*]", "\"Tbilisi, Georgia\",\"GE\"" });
+            try
+            {
+                DataTable table = new DataTable();
+                DataSet set = new DataSet();
+                Assert.True(new ImportData().ImportDataTable(MyORIS_Interface, ref table, ExportTypeENUM.ExportTypeToCSV, file));
+                Assert.True(new ImportData().ImportDataSet(MyORIS_Interface, ref set, ExportTypeENUM.ExportTypeToCSV, file));
+                foreach (DataTable imported in new[] { table, set.Tables[0] })
+                    Assert.Equal(new object[] { "Tbilisi, Georgia", "GE" }, imported.Rows[0].ItemArray);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ComboButton_ShowsItsListAgainAfterTheListWindowWasClosed()
+        {
+            using (Form form = new Form())
+            {
+                form.Show();
+                OUCComboButton combo = new OUCComboButton();
+                form.Controls.Add(combo);
+                // Down opens the list, the user closes its window, then Down again.
+                Call(combo, "textBox1_KeyDown", combo.textBox1, new KeyEventArgs(Keys.Down));
+                combo.MyFormComboButtonList.Close();
+                Call(combo, "textBox1_KeyDown", combo.textBox1, new KeyEventArgs(Keys.Down));
+                Assert.False(combo.MyFormComboButtonList.IsDisposed);
+                Assert.True(combo.MyFormComboButtonList.Visible);
+            }
+        }
+
         /// <summary>
         /// Answers the dialog the grid opens (run while its modal loop runs): finds it among the open
         /// forms and hands it to Answer.
