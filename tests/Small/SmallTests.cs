@@ -85,6 +85,16 @@ namespace Tests
         }
 
         [Fact]
+        public void CurrencyRates_Download_TwiceOnOneInstance_ReportsEachTime()
+        {
+            TELRELIN.CurrencyRates Rates = new TELRELIN.CurrencyRates();
+            Rates.Download(null, null, new DataSet());
+            DataSet Result = Rates.Download(null, null, new DataSet());
+
+            Assert.Single(Result.Tables["ErrorMessages"].Rows);
+        }
+
+        [Fact]
         public void POSTerminal_MakePayment_ReturnsTheApprovedOperationAndReceipt()
         {
             Queue<string> Events = new Queue<string>(new[]
