@@ -952,7 +952,7 @@ namespace OA_BusinessObject
                 decimal usdrate2 = 0;
                 if (rateFor2ndcur != 0)
                 {
-                    usdrate2 = decimal.Parse((NumOfUnits2 / rateFor2ndcur).ToString());
+                    usdrate2 = (decimal)(NumOfUnits2 / rateFor2ndcur);
                 }
 
                 if ((MyDORVOTRO_Tools.GetDoubleValue(WorkingDataTableForRecalc[0].Rows[RegisterRateRow]["Rate2"].ToString(), 8) != double.Parse(MyDORVOTRO_Tools.Round(usdrate2, 8).ToString()))
