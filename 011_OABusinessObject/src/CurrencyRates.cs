@@ -204,7 +204,7 @@ namespace OA_BusinessObject
             //
             if (pFromCurrency == pActiveDatabase.RegisterCurrency)
             {
-                Double ToCurrencyRate = GetRate(pToCurrency, Date, pActiveDatabase, true);
+                Double ToCurrencyRate = GetRate(pToCurrency, Date, pActiveDatabase, true) != 0 ? CurrencyRate : 0;
                 if (ToCurrencyRate != 0)
                 {
                     return 1 / ToCurrencyRate;
@@ -212,14 +212,14 @@ namespace OA_BusinessObject
             }
             else if (pToCurrency == pActiveDatabase.RegisterCurrency)
             {
-                return GetRate(pFromCurrency, Date, pActiveDatabase, true);
+                return GetRate(pFromCurrency, Date, pActiveDatabase, true) != 0 ? CurrencyRate : 0;
             }
             else
             {
-                Double ToCurrencyRate = GetRate(pToCurrency, Date, pActiveDatabase, true);
+                Double ToCurrencyRate = GetRate(pToCurrency, Date, pActiveDatabase, true) != 0 ? CurrencyRate : 0;
                 if (ToCurrencyRate != 0)
                 {
-                    return GetRate(pFromCurrency, Date, pActiveDatabase, true) / ToCurrencyRate;
+                    return (GetRate(pFromCurrency, Date, pActiveDatabase, true) != 0 ? CurrencyRate : 0) / ToCurrencyRate;
                 }
             }
             return 0;
