@@ -965,7 +965,7 @@ namespace OA_BusinessObject
 
         private bool CheckParentInProgeny()
         {
-            if (ActiveDatabase.isDBCompactEdition && MyDORVOTRO_Tools.ExistsIDInProgeny(DifferentChartOfAccountsParentID, TableName, IDFieldName, _ID, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (MyDORVOTRO_Tools.ExistsIDInProgeny(DifferentChartOfAccountsParentID, TableName, IDFieldName, _ID, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(51006, "", "<T>Parent can not be descendant!</T>\n<T>Parent ID</T> " + DifferentChartOfAccountsParentID.ToString() + "\n<T>DifferentChartOfAccount</T> [" + DifferentChartOfAccount + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "JaldaDor", 0);
                 return false;
