@@ -271,7 +271,7 @@ namespace OA_BusinessObject
             {
 
                 _ID = MyORIS_Tools.GetIntValue(DataTable_.Rows[0][IDFieldName].ToString().Trim());
-                PreviousParentID = _ID;
+                PreviousParentID = MyORIS_Tools.GetIntValue(DataTable_.Rows[0]["ParentID"].ToString());
                 OA_AccountsID = MyORIS_Tools.GetIntValue(DataTable_.Rows[0]["OA_AccountsID"].ToString());
                 // When a ledger account is linked, the category name shown comes from that
                 // account's Name, not from the category row.
@@ -518,7 +518,7 @@ namespace OA_BusinessObject
 
         private bool CheckParentInProgeny()
         {
-            if (ActiveDatabase.isDBCompactEdition && MyORIS_Tools.ExistsIDInProgeny(ProfitAndLossCategoryParentID, TableName, IDFieldName, _ID, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (MyORIS_Tools.ExistsIDInProgeny(ProfitAndLossCategoryParentID, TableName, IDFieldName, _ID, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(51006, "", "<T>Parent can not be descendant!</T>" + "\n" +
                         "<T>Parent ID</T> " + ProfitAndLossCategoryParentID.ToString() + "\n" +
