@@ -415,6 +415,8 @@ namespace OA_BusinessObject
                             args.Row[args.Column.ColumnName] = args.ProposedValue.ToString();
                             args.Row["OA_StockUnitsIDActualStockUnit"] = MyDORVOTRO_Tools.GetIntValue(StrValue2);
                         }
+                        else
+                            args.ProposedValue = args.Row[args.Column.ColumnName];
                         CalculateActualStockInBalanceUnit(args.Row);
                         RiseTotalsEvent();
                         break;
