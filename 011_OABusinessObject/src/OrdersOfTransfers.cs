@@ -1440,7 +1440,7 @@ namespace OA_BusinessObject
                                                                                                     ActiveDatabase.oCeTrans,
                                                                                                     ActiveDatabase.oTrans));
                         if (MyDORVOTRO_Tools.GetIntValue(args.Row["OA_AccountsID"].ToString()) == 0)
-                            args.Row["Register parent account"] = "";
+                            args.ProposedValue = "";
                         break;
                     case "OA_AccountsID":    // for ViewOA_OrdersOfTransfersItem
                         ResetingFlag = true;
