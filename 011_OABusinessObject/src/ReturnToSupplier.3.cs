@@ -265,7 +265,7 @@ namespace OA_BusinessObject
                         // account.
                         if (MyDORVOTRO_Tools.GetIntValue(args.Row["OA_AccountsID"].ToString()) == 0)
                         {
-                            args.Row["Register parent account"] = "";
+                            args.ProposedValue = "";
                         }
                         else
                         {
