@@ -1932,7 +1932,7 @@ namespace OA_BusinessObject
                         args.Row["OA_AccountsID"] = MyORIS_Tools.GetIntValue(MyORIS_Tools.GetValue("SELECT [OA_AccountsID] FROM [OA_Accounts] WHERE [Account] = N'" + MyORIS_Tools.CorrectForTSQLLike(args.ProposedValue.ToString()) + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
                         if (MyORIS_Tools.GetIntValue(args.Row["OA_AccountsID"].ToString()) == 0)
                         {
-                            args.Row["Register parent account"] = "";
+                            args.ProposedValue = "";
                         }
                         break;
                     case "OA_AccountsID":
