@@ -462,7 +462,7 @@ namespace OA_BusinessObject
                             // so the two columns do not disagree.
                             if (MyDORVOTRO_Tools.GetIntValue(args.Row["OA_AccountsID"].ToString()) == 0)
                             {
-                                args.Row["Register parent account"] = "";
+                                args.ProposedValue = "";
                             }
 
                             // Both account cases end with this call using the row's unit.
