@@ -1294,7 +1294,7 @@ namespace OA_BusinessObject
                                                                                            ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
                         if (MyDORVOTRO_Tools.GetIntValue(args.Row["OA_AccountsID"].ToString()) == 0)
                         {
-                            args.Row["Register parent account"] = "";
+                            args.ProposedValue = "";
                         }
                         ChangeFixedAssetQuantityAndCommodityStock(args.Row, MyDORVOTRO_Tools.GetStringValue(args.Row["Unit"].ToString()));
                         break;
