@@ -1110,7 +1110,7 @@ namespace OA_BusinessObject
                     case "Register parent account": //Item Register Parent Account
                         ResetingFlag = true;
                         args.Row["OA_AccountsID"] = MyDORVOTRO_Tools.GetIntValue(MyDORVOTRO_Tools.GetValue("SELECT [OA_AccountsID] FROM [OA_Accounts] WHERE [Account] = N'" + MyDORVOTRO_Tools.CorrectForTSQLLike(args.ProposedValue.ToString()) + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
-                        if (MyDORVOTRO_Tools.GetIntValue(args.Row["OA_AccountsID"].ToString()) == 0) args.Row["Register parent account"] = "";
+                        if (MyDORVOTRO_Tools.GetIntValue(args.Row["OA_AccountsID"].ToString()) == 0) args.ProposedValue = "";
                         ChangeFixedAssetQuantityAndCommodityStock(args.Row, MyDORVOTRO_Tools.GetStringValue(args.Row["Unit"].ToString()));
                         break;
 
