@@ -1746,7 +1746,7 @@ namespace OA_BusinessObject
                     {
                         double ExchangeRate = MyCurrency.GetRate(ToCurrencyID, DocumentDate, ActiveDatabase);
                         if (ExchangeRate != 0) NewPrice = 1 / ExchangeRate;
-                        if (MyCurrency.NumberOfUnits != 0) NewPrice /= MyCurrency.NumberOfUnits;
+                        if (MyCurrency.NumberOfUnits != 0) NewPrice *= MyCurrency.NumberOfUnits;
                     }
                     else if (ToCurrencyID   == MyCurrenciesID)
                             {
