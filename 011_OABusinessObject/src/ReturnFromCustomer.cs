@@ -560,7 +560,7 @@ namespace OA_BusinessObject
                     }
                     if (NewCurrency.NumberOfUnits != 0)
                     {
-                        returnValue = returnValue / NewCurrency.NumberOfUnits;
+                        returnValue = returnValue * NewCurrency.NumberOfUnits;
                     }
                 }
             }
