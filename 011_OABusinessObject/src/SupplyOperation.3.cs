@@ -391,7 +391,7 @@ namespace OA_BusinessObject
                     // NumberOfUnits is read from the currency loaded by the last GetRate call.
                     if (MyCurrency.NumberOfUnits != 0)
                     {
-                        tRate = tRate / MyCurrency.NumberOfUnits;
+                        tRate = tRate * MyCurrency.NumberOfUnits;
                     }
                 }
             }
