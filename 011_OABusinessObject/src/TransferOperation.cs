@@ -1500,7 +1500,7 @@ namespace OA_BusinessObject
                 if (Rate1 != 0)
                     Rate = 1 / Rate1;
                 if (MyCurrency.NumberOfUnits != 0)
-                    Rate = Rate / MyCurrency.NumberOfUnits;
+                    Rate = Rate * MyCurrency.NumberOfUnits;
             }
             else if (ToCurrencyID == RegisterCurrencyID)
             {
