@@ -571,7 +571,7 @@ ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingA
             else
             {
                 // From the register currency, a fixed Rate is used as is. Otherwise the factor is
-                // 1 / rate of the target, divided by NumberOfUnits when that is non-zero. A target
+                // 1 / rate of the target, multiplied by NumberOfUnits when that is non-zero. A target
                 // rate of 2 with NumberOfUnits 1 gives 0.5.
                 if (FromCurrencyID == RegisterCurrencyID)
                 {
@@ -593,7 +593,7 @@ ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingA
                         // -----
                         if (MyCurrency.NumberOfUnits != 0)
                         {
-                            RetVal = RetVal / MyCurrency.NumberOfUnits;
+                            RetVal = RetVal * MyCurrency.NumberOfUnits;
                         }
                     }
                 }
