@@ -2170,7 +2170,7 @@ public class OrdersFromByuers : IDisposable
                         }
                         if (MyCurrency.NumberOfUnits != 0)
                         {
-                            result = result / MyCurrency.NumberOfUnits;
+                            result = result * MyCurrency.NumberOfUnits;
                         }
                     }
                 }
