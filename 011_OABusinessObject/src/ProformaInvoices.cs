@@ -1959,7 +1959,7 @@ namespace OA_BusinessObject
                         // If the looked-up rate is 0, the factor stays 0 and the converted price
                         // becomes 0.
                         if (Rate != 0) result = 1.0 / Rate;
-                        if (MyCurrency.NumberOfUnits != 0) result = result / MyCurrency.NumberOfUnits;
+                        if (MyCurrency.NumberOfUnits != 0) result = result * MyCurrency.NumberOfUnits;
                     }
                 }
                 else
