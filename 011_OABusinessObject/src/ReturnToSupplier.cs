@@ -967,7 +967,7 @@ namespace OA_BusinessObject
             {
                 // From the register currency to another currency. A fixed Rate is used as the
                 // factor directly. Otherwise the factor is the inverse of the rate for that many
-                // units. For example, a rate of 25 for 10 units gives 1 / 25 / 10 = 0.004.
+                // units. For example, a rate of 25 for 10 units gives 10 / 25 = 0.4.
                 if (IsRateFixed)
                 {
                     PriceCorrector = Rate;
@@ -981,7 +981,7 @@ namespace OA_BusinessObject
                     }
                     if (MyCurrency.NumberOfUnits != 0)
                     {
-                        PriceCorrector /= MyCurrency.NumberOfUnits;
+                        PriceCorrector *= MyCurrency.NumberOfUnits;
                     }
                 }
             }
