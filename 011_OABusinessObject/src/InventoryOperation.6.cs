@@ -160,6 +160,7 @@ namespace OA_BusinessObject
                     // Both rates are read for the document date. The source rate is read last, so
                     // NumberOfUnits refers to the source currency when it is applied below.
                     double TempValue = MyCurrency.GetRate(ToCurrencyID, DocumentDate, ActiveDatabase);
+                    if (MyCurrency.NumberOfUnits != 0) TempValue = TempValue / MyCurrency.NumberOfUnits;
                     if (TempValue != 0) Result = MyCurrency.GetRate(FromCurrencyID, DocumentDate, ActiveDatabase) / TempValue;
                     if (MyCurrency.NumberOfUnits != 0) Result = Result / MyCurrency.NumberOfUnits;
                 }
