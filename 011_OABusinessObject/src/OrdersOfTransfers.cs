@@ -1756,6 +1756,7 @@ namespace OA_BusinessObject
                             else
                             {
                                 double ExchangeRate = MyCurrency.GetRate(ToCurrencyID,   DocumentDate, ActiveDatabase);
+                                if (MyCurrency.NumberOfUnits != 0) ExchangeRate /= MyCurrency.NumberOfUnits;
                                 if (ExchangeRate != 0) NewPrice = MyCurrency.GetRate(FromCurrencyID, DocumentDate, ActiveDatabase) / ExchangeRate;
                                 if (MyCurrency.NumberOfUnits != 0) NewPrice /= MyCurrency.NumberOfUnits;
                             }
