@@ -586,6 +586,10 @@ namespace OA_BusinessObject
             else
             {
                 double tmpSrcRate = NewCurrency.GetRate(ToCurrencyID, DocumentDate, ActiveDatabase);
+                if (NewCurrency.NumberOfUnits != 0)
+                {
+                    tmpSrcRate = tmpSrcRate / NewCurrency.NumberOfUnits;
+                }
                 if (tmpSrcRate != 0)
                 {
                     returnValue = NewCurrency.GetRate(FromCurrencyID, DocumentDate, ActiveDatabase) / tmpSrcRate;
