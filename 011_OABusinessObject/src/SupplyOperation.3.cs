@@ -422,6 +422,10 @@ namespace OA_BusinessObject
                 else
                 {
                     double tToCurrencyRate = MyCurrency.GetRate(ToCurrencyID, DocumentDate, ActiveDatabase);
+                    if (MyCurrency.NumberOfUnits != 0)
+                    {
+                        tToCurrencyRate = tToCurrencyRate / MyCurrency.NumberOfUnits;
+                    }
                     if (tToCurrencyRate != 0)
                     {
                         // GetRate for FromCurrencyID is called last, so NumberOfUnits below is
