@@ -1511,6 +1511,8 @@ namespace OA_BusinessObject
             else
             {
                 double Rate1 = MyCurrency.GetRate(ToCurrencyID, DocumentDate, ActiveDatabase);
+                if (MyCurrency.NumberOfUnits != 0)
+                    Rate1 = Rate1 / MyCurrency.NumberOfUnits;
                 if (Rate1 != 0)
                     Rate = MyCurrency.GetRate(FromCurrencyID, DocumentDate, ActiveDatabase) / Rate1;
                 if (MyCurrency.NumberOfUnits != 0)
