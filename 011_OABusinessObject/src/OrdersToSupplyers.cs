@@ -631,6 +631,10 @@ ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingA
                             double ToCurrencyRate = 0;
                             // ---For Avoid the division by zero----
                             ToCurrencyRate = MyCurrency.GetRate(ToCurrencyID, DocumentDate, ActiveDatabase);
+                            if (MyCurrency.NumberOfUnits != 0)
+                            {
+                                ToCurrencyRate = ToCurrencyRate / MyCurrency.NumberOfUnits;
+                            }
                             if (ToCurrencyRate != 0)
                             {
                                 RetVal = MyCurrency.GetRate(FromCurrencyID, DocumentDate, ActiveDatabase) / ToCurrencyRate;
