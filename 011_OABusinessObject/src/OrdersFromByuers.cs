@@ -2200,6 +2200,10 @@ public class OrdersFromByuers : IDisposable
                         else
                         {
                             double NewRate = MyCurrency.GetRate(ToCurrencyID, _DocumentDate, ActiveDatabase);
+                            if (MyCurrency.NumberOfUnits != 0)
+                            {
+                                NewRate = NewRate / MyCurrency.NumberOfUnits;
+                            }
                             if (NewRate != 0)
                             {
                                 result = MyCurrency.GetRate(FromCurrencyID, _DocumentDate, ActiveDatabase) / NewRate;
