@@ -1984,6 +1984,7 @@ namespace OA_BusinessObject
                             // register currency: fromRate / toRate, both taken at the document
                             // date.
                             double Rate = MyCurrency.GetRate(ToCurrencyID, DocumentDate, ActiveDatabase);
+                            if (MyCurrency.NumberOfUnits != 0) Rate = Rate / MyCurrency.NumberOfUnits;
                             if (Rate != 0) result = MyCurrency.GetRate(FromCurrencyID, DocumentDate, ActiveDatabase) / Rate;
                             if (MyCurrency.NumberOfUnits != 0) result = result / MyCurrency.NumberOfUnits;
                         }
