@@ -1016,6 +1016,10 @@ namespace OA_BusinessObject
                 else
                 {
                     double RateToCurrency = MyCurrency.GetRate(ToCurrencyID, DocumentDate, ActiveDatabase);
+                    if (MyCurrency.NumberOfUnits != 0)
+                    {
+                        RateToCurrency /= MyCurrency.NumberOfUnits;
+                    }
                     if (RateToCurrency != 0)
                     {
                         PriceCorrector = MyCurrency.GetRate(FromCurrencyID, DocumentDate, ActiveDatabase) / RateToCurrency;
