@@ -208,7 +208,7 @@ namespace OA_BusinessObject
 			{
 				// This path runs the query against SQL Server Compact. It takes the view text
 				// stored in OA_Views and inlines it as a derived table, so item lines can be
-				// filtered with the same Filter_String as the header view.
+				// filtered with the same condition as the header list.
 				if (ActiveDatabase.isDBCompactEdition)
 				{
 					string SQLCeViewQuery = MyDORVOTRO_Tools.GetValue("[ViewDeclaration]", "[OA_Views]", " [ViewName] =N'" + ViewName + "'",
@@ -217,12 +217,12 @@ namespace OA_BusinessObject
 					MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN " +
 																  "(SELECT " + IDFieldName + " FROM " +
 																  "(" + SQLCeViewQuery + ") " +
-																  "AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+																  "AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
 				}
 				else
 				{
 					MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN " +
-																  "(SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+																  "(SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
 				}
 				// Items are ordered by operation ID so the lines of one operation come out
 				// together.
