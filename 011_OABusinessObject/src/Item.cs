@@ -980,12 +980,12 @@ namespace OA_BusinessObject
                 if (ActiveDatabase.isDBCompactEdition)
                 {
                     MySaveDataToDatabaseForList[1].SQL_SELECT_String = MySaveDataToDatabaseForList[1].SQL_SELECT_String + "WHERE [OA_SalePriceTypesID] =  " + OA_SalePriceTypesID +
-                        " AND " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + SQLString + ") AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                        " AND " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + SQLString + ") AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 else
                 {
                     MySaveDataToDatabaseForList[1].SQL_SELECT_String = MySaveDataToDatabaseForList[1].SQL_SELECT_String + "WHERE [OA_SalePriceTypesID] =  " + OA_SalePriceTypesID +
-                        " AND " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                        " AND " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 MySaveDataToDatabaseForList[1].SQL_SELECT_String = MySaveDataToDatabaseForList[1].SQL_SELECT_String + " ORDER BY [OA_ItemsID]";
             }
@@ -993,29 +993,29 @@ namespace OA_BusinessObject
             if (GetRelatedTableInfo) {
                 if (ActiveDatabase.isDBCompactEdition)
                 {
-                    MySaveDataToDatabaseForList[2].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + SQLString + ") AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[2].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + SQLString + ") AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 else
                 {
-                    MySaveDataToDatabaseForList[2].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[2].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 MySaveDataToDatabaseForList[2].ORDERBY_String = MyDORVOTRO_Tools.GlueORDERBY(IDFieldName + ",SequenceNumber");
                 if (ActiveDatabase.isDBCompactEdition)
                 {
-                    MySaveDataToDatabaseForList[3].WHERE_String = "WHERE " + IDFieldName +" IN (SELECT " + IDFieldName + " FROM (" + SQLString + ") AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[3].WHERE_String = "WHERE " + IDFieldName +" IN (SELECT " + IDFieldName + " FROM (" + SQLString + ") AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 else
                 {
-                    MySaveDataToDatabaseForList[3].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[3].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 MySaveDataToDatabaseForList[3].ORDERBY_String = MyDORVOTRO_Tools.GlueORDERBY(IDFieldName + ",SequenceNumber");
                 if (ActiveDatabase.isDBCompactEdition)
                 {
-                    MySaveDataToDatabaseForList[4].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + SQLString + ") AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[4].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + SQLString + ") AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 else
                 {
-                    MySaveDataToDatabaseForList[4].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[4].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 MySaveDataToDatabaseForList[4].ORDERBY_String = MyDORVOTRO_Tools.GlueORDERBY(IDFieldName + ",SequenceNumber");
             }
