@@ -577,7 +577,7 @@ namespace OA_BusinessObject
                     MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " +
                                                                   IDFieldName + " IN (SELECT " + IDFieldName +
                                                                   " FROM (" + ViewText + ") AS " + ViewName + " " +
-                                                                  MyDORVOTRO_Tools.GlueWHERE(Filter_String) +
+                                                                  MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) +
                                                                   ")";
                 }
                 else
@@ -585,7 +585,7 @@ namespace OA_BusinessObject
                     MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " +
                                                                   IDFieldName + " IN (SELECT " + IDFieldName +
                                                                   " FROM " + ViewName + " " +
-                                                                  MyDORVOTRO_Tools.GlueWHERE(Filter_String) +
+                                                                  MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) +
                                                                   ")";
                 }
                 MySaveDataToDatabaseForList[1].ORDERBY_String = MyDORVOTRO_Tools.GlueORDERBY(IDFieldName);
