@@ -266,12 +266,12 @@ namespace OA_BusinessObject
                 if (ActiveDatabase.isDBCompactEdition)
                 {
                     string ViewDeclaration = MyORIS_Tools.GetValue("[ViewDeclaration]", "[OA_Views]", " [ViewName] =N'" + ViewName + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans);
-                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + ViewDeclaration + ") AS " + ViewName + " " + MyORIS_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + ViewDeclaration + ") AS " + ViewName + " " + MyORIS_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                     MySaveDataToDatabaseForList[2].WHERE_String = MySaveDataToDatabaseForList[3].WHERE_String = MySaveDataToDatabaseForList[1].WHERE_String;
                 }
                 else
                 {
-                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyORIS_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyORIS_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                     MySaveDataToDatabaseForList[2].WHERE_String = MySaveDataToDatabaseForList[3].WHERE_String = MySaveDataToDatabaseForList[1].WHERE_String;
                 }
                 // Child rows are ordered by the organization ID so they follow the main list.
