@@ -650,14 +650,14 @@ namespace OA_BusinessObject
                         , ActiveDatabase.oCeTrans
                         );
                     MySaveDataToDatabaseForList[(int)ReturnToSupplierListEnum.RelatedTable].WHERE_String
-                        = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + QueryString + ") AS " + ViewName + " " + MyORIS_Tools.GlueWHERE(Filter_String) + ")"
+                        = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + QueryString + ") AS " + ViewName + " " + MyORIS_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")"
                        ;
 
                 }
                 else
                 {
                     MySaveDataToDatabaseForList[(int)ReturnToSupplierListEnum.RelatedTable].WHERE_String
-                        = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyORIS_Tools.GlueWHERE(Filter_String) + ")"
+                        = "WHERE " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyORIS_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")"
                        ;
                 }
                 MySaveDataToDatabaseForList[1].ORDERBY_String = MyORIS_Tools.GlueORDERBY(IDFieldName);
