@@ -548,11 +548,11 @@ namespace OA_BusinessObject
                 if (this.ActiveDatabase.isDBCompactEdition == true)
                 {
                     String TempViewDeclaration = MyDORVOTRO_Tools.GetValue("[ViewDeclaration]", "[OA_Views]", " [ViewName] =N'" + this.ViewName + "'", this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.CommandTimeout, this.ActiveDatabase.oCeTrans);
-                    this.MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + this.IDFieldName + " IN (SELECT " + this.IDFieldName + " FROM (" + TempViewDeclaration + ") AS " + this.ViewName + " " + this.MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    this.MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + this.IDFieldName + " IN (SELECT " + this.IDFieldName + " FROM (" + TempViewDeclaration + ") AS " + this.ViewName + " " + this.MyDORVOTRO_Tools.GlueWHERE(this.MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 else
                 {
-                    this.MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + this.IDFieldName + " IN (SELECT " + this.IDFieldName + " FROM " + this.ViewName + " " + this.MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    this.MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + this.IDFieldName + " IN (SELECT " + this.IDFieldName + " FROM " + this.ViewName + " " + this.MyDORVOTRO_Tools.GlueWHERE(this.MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 this.MySaveDataToDatabaseForList[1].ORDERBY_String = this.MyDORVOTRO_Tools.GlueORDERBY(this.IDFieldName);
             }
