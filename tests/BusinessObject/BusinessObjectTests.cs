@@ -596,5 +596,53 @@ namespace Tests
             string Posted = string.Join(";", Stock.Rows.Cast<DataRow>().Select(Row => Row["Code"] + " " + Convert.ToDouble(Row["Stock"]) + " " + Convert.ToDouble(Row["Equivalent"])));
             Assert.True(Posted == "M1 -6 -12;M2 -3 -12;P1 3 24", Posted + "\n" + Errors());
         }
+
+        private bool IsLeaf(string Table, int ID) => Convert.ToBoolean(Scalar("SELECT [Leaf] FROM [" + Table + "] WHERE [" + Table + "ID]=" + ID));
+
+        // A cost unit, a department (found by its name, as the wizard's prompt finds it) and an employee department, each moved
+        // by its editor from parent A to parent B: A has no child left and is a leaf again.
+        [Fact]
+        public void TreeNodes_MovedToAnotherParent_LeaveTheOldParentALeaf()
+        {
+            typeof(HASP_Tools).GetProperty("LicenseManagerialAccounting").SetValue(null, 1); // a key with the managerial accounting licence, read as the database opens
+            ActiveDatabase.CloseDatabase();
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
+            int[] Unit = new int[3], Department = new int[3], EmployeeDepartment_ = new int[3];
+            for (int i = 0; i < 3; i++) // A, B, and C under A
+            {
+                CostUnit MyUnit = new CostUnit();
+                Assert.True(MyUnit.AddNew(i == 2 ? Unit[0] : 0, ActiveDatabase), Errors());
+                MyUnit.CostUnitName = "Unit" + i;
+                Assert.True(MyUnit.Update(), Errors());
+                Unit[i] = MyUnit.ID;
+                Departments MyDepartment = new Departments();
+                Assert.True(MyDepartment.AddNew(i == 2 ? Department[0] : 1, ActiveDatabase), Errors());
+                MyDepartment.DepartmentName = "Department" + i;
+                Assert.True(MyDepartment.Update(), Errors());
+                Department[i] = MyDepartment.ID;
+                EmployeeDepartment MyEmployeeDepartment = new EmployeeDepartment();
+                Assert.True(MyEmployeeDepartment.AddNew(i == 2 ? EmployeeDepartment_[0] : 0, ActiveDatabase), Errors());
+                MyEmployeeDepartment.Name = "Section" + i;
+                Assert.True(MyEmployeeDepartment.Update(), Errors());
+                EmployeeDepartment_[i] = MyEmployeeDepartment.ID;
+            }
+            Assert.False(IsLeaf("OA_CostUnit", Unit[0]) || IsLeaf("OA_Departments", Department[0]) || IsLeaf("OA_EmployeeDepartment", EmployeeDepartment_[0]));
+
+            CostUnit MovedUnit = new CostUnit();
+            Assert.True(MovedUnit.Get(Unit[2], ActiveDatabase, false), Errors());
+            MovedUnit.CostUnitParentID = Unit[1];
+            Assert.True(MovedUnit.Update(), Errors());
+            Departments MovedDepartment = new Departments();
+            Assert.True(MovedDepartment.Get("Department2", ActiveDatabase, false), Errors());
+            MovedDepartment.DepartmentParentID = Department[1];
+            Assert.True(MovedDepartment.Update(), Errors());
+            EmployeeDepartment MovedEmployeeDepartment = new EmployeeDepartment();
+            Assert.True(MovedEmployeeDepartment.Get(EmployeeDepartment_[2], ActiveDatabase, false), Errors());
+            MovedEmployeeDepartment.ParentID = EmployeeDepartment_[1];
+            Assert.True(MovedEmployeeDepartment.Update(), Errors());
+
+            Assert.Equal(new[] { true, true, true }, new[] { IsLeaf("OA_CostUnit", Unit[0]), IsLeaf("OA_Departments", Department[0]), IsLeaf("OA_EmployeeDepartment", EmployeeDepartment_[0]) });
+            Assert.Equal(new[] { false, false, false }, new[] { IsLeaf("OA_CostUnit", Unit[1]), IsLeaf("OA_Departments", Department[1]), IsLeaf("OA_EmployeeDepartment", EmployeeDepartment_[1]) });
+        }
     }
 }
