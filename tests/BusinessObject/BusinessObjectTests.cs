@@ -644,5 +644,41 @@ namespace Tests
             Assert.Equal(new[] { true, true, true }, new[] { IsLeaf("OA_CostUnit", Unit[0]), IsLeaf("OA_Departments", Department[0]), IsLeaf("OA_EmployeeDepartment", EmployeeDepartment_[0]) });
             Assert.Equal(new[] { false, false, false }, new[] { IsLeaf("OA_CostUnit", Unit[1]), IsLeaf("OA_Departments", Department[1]), IsLeaf("OA_EmployeeDepartment", EmployeeDepartment_[1]) });
         }
+
+        // Rates on 2024-03-01 beside the lari (GEL): USD, the second register currency, at 27 for 10 units, JPY at 1.8 for
+        // 100 and IRR at 0.0001 for 1
+        private DateTime RatesOfFourCurrencies()
+        {
+            Scalar("INSERT INTO [OA_Currencies] ([Currency],[Name]) VALUES (N'USD',N'Dollar'),(N'JPY',N'Yen'),(N'IRR',N'Rial')");
+            Scalar("UPDATE [OA_Parameters] SET [RegisterCurrenciesID2]=2");
+            Scalar("INSERT INTO [OA_Rates] ([OA_CurrenciesID],[Date],[NumberOfUnits],[Rate],[SaleRate],[BuyRate]) VALUES (2,'2024-03-01',10,27,0,0),(3,'2024-03-01',100,1.8,0,0),(4,'2024-03-01',1,0.0001,0,0)");
+            ActiveDatabase.CloseDatabase();
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
+            return new DateTime(2024, 3, 1);
+        }
+
+        // The second rates recalculated as the currency editor does: the lari's new row counts the dollar's 10 units, and the
+        // rial's tiny rate is taken.
+        [Fact]
+        public void Currency_RecalculatedSecondRates_CountTheUnitsAndTakeATinyRate()
+        {
+            DateTime Date = RatesOfFourCurrencies();
+            Assert.True(new Currency().RecalculateSecondRate(Date, ActiveDatabase), Errors());
+            // by hand: a dollar is 2.7 lari, so 10 lari are 10 / 2.7 = 3.7037037 dollars and a rial 0.0001 / 2.7 = 0.000037037
+            Assert.Equal(3.7037037, Convert.ToDouble(Scalar("SELECT [Rate2] FROM [OA_Rates] WHERE [OA_CurrenciesID]=1")), 6);
+            Assert.Equal(0.000037037, Convert.ToDouble(Scalar("SELECT [Rate2] FROM [OA_Rates] WHERE [OA_CurrenciesID]=4")), 9);
+        }
+
+        // The cross rates Payment Analize converts paid amounts with
+        [Fact]
+        public void Currency_CrossRates_CountEachCurrencysUnits()
+        {
+            DateTime Date = RatesOfFourCurrencies();
+            Currency MyCurrency = new Currency();
+            // by hand: a yen is 0.018 lari and a dollar 2.7: a yen is 0.018 / 2.7 dollars, a lari 1 / 0.018 yen
+            Assert.Equal(0.0066667, MyCurrency.GetCrossRate(Date, "JPY", "USD", ActiveDatabase), 6);
+            Assert.Equal(55.555556, MyCurrency.GetCrossRate(Date, "GEL", "JPY", ActiveDatabase), 5);
+            Assert.Equal(2.7, MyCurrency.GetCrossRate(Date, "USD", "GEL", ActiveDatabase), 6);
+        }
     }
 }
