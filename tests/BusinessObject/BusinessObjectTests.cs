@@ -680,5 +680,30 @@ namespace Tests
             Assert.Equal(55.555556, MyCurrency.GetCrossRate(Date, "GEL", "JPY", ActiveDatabase), 5);
             Assert.Equal(2.7, MyCurrency.GetCrossRate(Date, "USD", "GEL", ActiveDatabase), 6);
         }
+
+        // An inventory operation in yen, its lines filled as its grid fills them: the card prices of a chair (9 lari) and of a
+        // table (9 dollars) are shown in yen, and a unit name or register account typed on a line that does not exist is refused.
+        [Fact]
+        public void InventoryOperation_LinesInYen_TakeTheCardPricesAndRefuseUnknownNames()
+        {
+            NewAccount("1610", "Goods");
+            RatesOfFourCurrencies();
+            Scalar("INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')");
+            Scalar("INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_AccountsID],[SalePrice],[OA_CurrenciesID]) " +
+                "SELECT N'I1',N'Chair',0,0,1,[OA_AccountsID],9,1 FROM [OA_Accounts] WHERE [Account]=N'1610' UNION ALL " +
+                "SELECT N'I2',N'Table',0,0,1,[OA_AccountsID],9,2 FROM [OA_Accounts] WHERE [Account]=N'1610'");
+            InventoryOperation Inventory = new InventoryOperation();
+            Assert.True(Inventory.AddNew(ActiveDatabase), Errors());
+            Inventory.DocumentDate = new DateTime(2024, 3, 5);
+            Inventory.Currency = "JPY";
+            DataRow[] Lines = new[] { 1, 2 }.Select(Item => { DataRow Line = Inventory.ItemsView.NewRow(); Inventory.ItemsView.Rows.Add(Line); Line["OA_ItemsID"] = Item; return Line; }).ToArray();
+            // by hand: a yen is 0.018 lari and a dollar 2.7 lari: 9 lari are 500 yen and 9 dollars 1350
+            Assert.Equal(new[] { 500.0, 1350.0 }, Lines.Select(Line => Math.Round(Convert.ToDouble(Line["Price"]), 6)));
+
+            Lines[0]["Stock balance unit"] = "box";
+            Lines[0]["Actual stock balance unit"] = "box";
+            Lines[0]["Register parent account"] = "9999";
+            Assert.Equal("pcs pcs ", Lines[0]["Stock balance unit"] + " " + Lines[0]["Actual stock balance unit"] + " " + Lines[0]["Register parent account"]);
+        }
     }
 }
