@@ -705,5 +705,21 @@ namespace Tests
             Lines[0]["Register parent account"] = "9999";
             Assert.Equal("pcs pcs ", Lines[0]["Stock balance unit"] + " " + Lines[0]["Actual stock balance unit"] + " " + Lines[0]["Register parent account"]);
         }
+
+        // The list of different chart of accounts types refreshed with a new filter, as its screen refreshes it after a filter
+        [Fact]
+        public void DifferentChartOfAccountsType_ListRefreshedWithAFilter_ShowsTheFilteredTypes()
+        {
+            typeof(HASP_Tools).GetProperty("LicenseManagerialAccounting").SetValue(null, 1); // a key with the managerial accounting licence, read as the database opens
+            ActiveDatabase.CloseDatabase();
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
+            Scalar("INSERT INTO [OA_DifferentChartOfAccountsType] ([Name]) VALUES (N'IFRS'),(N'Tax')");
+            DifferentChartOfAccountsType Types = new DifferentChartOfAccountsType();
+            DataTable List = new DataTable();
+            Assert.True(Types.ListFillData(ActiveDatabase, ref List), Errors());
+            Assert.Equal(2, List.Rows.Count);
+            Assert.True(Types.ListRefresh(ref List, "[Name]=N'Tax'", ""), Errors());
+            Assert.Equal("Tax", Assert.Single(List.Select())["Name"]);
+        }
     }
 }
