@@ -721,5 +721,18 @@ namespace Tests
             Assert.True(Types.ListRefresh(ref List, "[Name]=N'Tax'", ""), Errors());
             Assert.Equal("Tax", Assert.Single(List.Select())["Name"]);
         }
+
+        // A debtor's address line given a city by its ID, a city saved without a country
+        [Fact]
+        public void DebitorCreditor_AddressInACityWithoutACountry_TakesTheCityWithNoCountry()
+        {
+            Scalar("INSERT INTO [OA_City] ([Name]) VALUES (N'Batumi')");
+            DebitorCreditor Debtor = new DebitorCreditor();
+            Assert.True(Debtor.AddNew(ActiveDatabase), Errors());
+            DataRow Address = Debtor.DebitorCreditorAddressesView.NewRow();
+            Debtor.DebitorCreditorAddressesView.Rows.Add(Address);
+            Address["OA_CityID"] = 1;
+            Assert.Equal("Batumi 0", Address["City"] + " " + Address["OA_CountryID"]);
+        }
     }
 }
