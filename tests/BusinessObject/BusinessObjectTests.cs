@@ -734,5 +734,22 @@ namespace Tests
             Address["OA_CityID"] = 1;
             Assert.Equal("Batumi 0", Address["City"] + " " + Address["OA_CountryID"]);
         }
+
+        // A related account of a different chart of accounts line typed over, in its editor's grid, with a number no account has:
+        // the line no longer links the account it held
+        [Fact]
+        public void DifferentChartOfAccounts_RelatedAccountRetypedUnknown_DropsTheOldAccount()
+        {
+            int Goods = NewAccount("1610", "Goods");
+            Scalar("INSERT INTO [OA_DifferentChartOfAccountsType] ([Name]) VALUES (N'IFRS')");
+            DifferentChartOfAccounts Line = new DifferentChartOfAccounts();
+            Assert.True(Line.AddNew(0, ActiveDatabase, "IFRS"), Errors());
+            DataRow Related = Line.RelatedAccountsView.NewRow();
+            Line.RelatedAccountsView.Rows.Add(Related);
+            Related["Account"] = "1610";
+            Assert.Equal(Goods, Convert.ToInt32(Related["OA_AccountsID"]));
+            Related["Account"] = "9999";
+            Assert.Equal(DBNull.Value, Related["OA_AccountsID"]);
+        }
     }
 }
