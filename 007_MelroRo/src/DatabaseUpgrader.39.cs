@@ -109,11 +109,10 @@ namespace MelroRo
             if (ActiveDatabase.isDBCompactEdition)
             {
                 // The WHERE clause is appended with its own "WHERE " keyword unless it already
-                // starts with one. Substring(0, 6) throws if the trimmed text is shorter than six
-                // characters.
+                // starts with one.
                 if (!(AllowManualChange) && SQLViewDeclaration == "")
                     SQLViewDeclaration = MyORIS_Tools.ConstructSQLForView(TableName, FieldsNames, FieldDescription, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, "") +
-                                         (SQL_WHERESring == "" ? "" : ((SQL_WHERESring.Trim().ToUpper().Substring(0, 6) == "WHERE " ? "\n " : "\n WHERE ") + SQL_WHERESring));
+                                         (SQL_WHERESring == "" ? "" : ((SQL_WHERESring.Trim().ToUpper().StartsWith("WHERE ", StringComparison.Ordinal) ? "\n " : "\n WHERE ") + SQL_WHERESring));
 
                 // сохраняем информацию о представлении
                 SaveViewInfo(FilterXML);
@@ -133,7 +132,7 @@ namespace MelroRo
                 // SQL Server connection.
                 if (!(AllowManualChange) && SQLViewDeclaration == "")
                     SQLViewDeclaration = MyORIS_Tools.ConstructSQLForView(TableName, FieldsNames, FieldDescription, ActiveDatabase.DBConnection, 0, ActiveDatabase.oTrans, "") +
-                                         (SQL_WHERESring == "" ? "" : ((SQL_WHERESring.Trim().ToUpper().Substring(0, 6) == "WHERE " ? "\n " : "\n WHERE ") + SQL_WHERESring));
+                                         (SQL_WHERESring == "" ? "" : ((SQL_WHERESring.Trim().ToUpper().StartsWith("WHERE ", StringComparison.Ordinal) ? "\n " : "\n WHERE ") + SQL_WHERESring));
 
                 // сохраняем информацию о представлении
                 SaveViewInfo(FilterXML);
