@@ -360,7 +360,9 @@ namespace JaldaDor
             {
                 dataTreeGridView1.treeGridView1.ClearSelection();
                 string[] pk = SelectedIDs.Split(',');
-                dataTreeGridView1.CurrentRowIndex = MyDORVOTRO_Tools.GetIntValue(pk[0]);
+                int s_firstRow = dataTreeGridView1.FindInTreeGridView(MyTrialBalance.IDFieldName, pk[0], 0, false, false);
+                if (s_firstRow >= 0)
+                    dataTreeGridView1.CurrentRowIndex = s_firstRow;
                 int s_curCol = dataTreeGridView1.treeGridView1.CurrentCell.ColumnIndex;
                 for (int i = 0; i < pk.Length; i++)
                 {
