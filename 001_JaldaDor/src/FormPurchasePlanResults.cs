@@ -280,7 +280,9 @@ namespace JaldaDor
                 dataTreeGridView1.treeGridView1.ClearSelection();
                 // SelectedIDs is a comma-separated list, e.g. "5,9".
                 string[] SelectedIDsArray = SelectedIDs.Split(new char[] { ',' });
-                dataTreeGridView1.CurrentRowIndex = MyORIS_Tools.GetIntValue(SelectedIDsArray[0]);
+                int FirstRowIndex = dataTreeGridView1.FindInTreeGridView(MyPurchasePlanResults.IDFieldName, SelectedIDsArray[0], 0, false, false);
+                if (FirstRowIndex >= 0)
+                    dataTreeGridView1.CurrentRowIndex = FirstRowIndex;
 
                 int FoundedRowIndex = 0;
                 int CurrentColumnIndex = 0;
