@@ -248,7 +248,9 @@ namespace IxsaLor
                     string[] IDsArray;
                     IDsArray = SelectedIDs.Split(new char[] { ',' });
 
-                    this.dataTreeGridView1.CurrentRowIndex = MyORIS_Tools.GetIntValue(IDsArray[0]);
+                    int FirstRowIndex = this.dataTreeGridView1.FindInTreeGridView(MyMacros.IDFieldName, IDsArray[0], -1, false);
+                    if (FirstRowIndex >= 0)
+                        this.dataTreeGridView1.CurrentRowIndex = FirstRowIndex;
                     int CurrentCellColumnIndex = this.dataTreeGridView1.treeGridView1.CurrentCell.ColumnIndex;
                     // Each ID is looked up in the ID column, and only the cell in the current
                     // column is selected. IDs that are not found (-1) are skipped.
