@@ -205,9 +205,8 @@ namespace MelroRo
             long step = SourceTD1.Select("doc = '7'").Length / 100;
             string Transaction_Type = MyORIS_Tools.GetValue("SELECT OA_TransactionTypesID FROM [OA_TransactionTypes] WHERE GUID = '51FB3A8D-1B84-4668-B7F9-1F69D269E9B6'", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
 
-            // New transaction ids are predicted by counting up from the current maximum, with 0
-            // used for an empty table. This holds only if each insert below gets exactly the next
-            // id.
+            // Each new transaction id is read back as the maximum after its insert, with 0 used
+            // for an empty table before the first one.
             string TransactionID = MyORIS_Tools.GetValue(@"SELECT MAX(OA_TransactionsID) FROM [OA_Transactions]", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
             TransactionID = TransactionID == "" ? "0" : TransactionID;
 
@@ -319,9 +318,9 @@ namespace MelroRo
                         return false;
                     }
 
-                    // This must follow the successful insert so that it matches the id the insert
+                    // This must follow the successful insert so that it reads the id the insert
                     // received.
-                    TransactionID = (int.Parse(TransactionID) + 1).ToString();
+                    TransactionID = MyORIS_Tools.GetValue(@"SELECT MAX(OA_TransactionsID) FROM [OA_Transactions]", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
                     TreePointTransactionID.Add(row["Tree_Point"].ToString().Trim() + "," + TransactionID);
                     foreach (var row1 in SourceTD3.Select("REC = '" + row["POINTER"].ToString().Trim().Replace("'", "''") + "'"))
                     {
