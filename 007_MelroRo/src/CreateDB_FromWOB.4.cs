@@ -13,12 +13,10 @@ namespace MelroRo
             // Starts at 1 and is bumped before any work, so it is one ahead of the number of rows
             // handled so far.
             int RecordCount = 1;
-            // The new transaction id is never read back after an INSERT. It is tracked by adding 1
-            // to this maximum after each successful INSERT into OA_Transactions, so every such
-            // INSERT below must be followed by exactly one increment.
+            // The new transaction id is read back as this maximum after each successful INSERT
+            // into OA_Transactions, so every such INSERT below must be followed by that read.
             string TransactionID = MyORIS_Tools.GetValue("SELECT MAX(OA_TransactionsID) FROM [OA_Transactions]", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
-            // An empty table gives an empty string, which is treated as 0 so the first insert
-            // becomes 1.
+            // An empty table gives an empty string, which is treated as 0 until the first insert.
             TransactionID = TransactionID == "" ? "0" : TransactionID;
 
             DataTable Parameters = new DataTable();
@@ -100,7 +98,7 @@ namespace MelroRo
 
                     // This keeps TransactionID equal to the id of the header just inserted, which
                     // Generate_Entries links to.
-                    TransactionID = (Int32.Parse(TransactionID) + 1).ToString();
+                    TransactionID = MyORIS_Tools.GetValue("SELECT MAX(OA_TransactionsID) FROM [OA_Transactions]", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
                     if (!Generate_Entries(WOBEntries, TransactionID, RegisterCurrenciesID, RegisterCurrenciesID2, 1, OA_CostCentreID)) return false;
                     continue;
                 }
@@ -146,7 +144,7 @@ namespace MelroRo
                         + WOBEntries["DATE"].ToString().Trim().Replace("'", "''") + "',N'" + Comment.Replace("'", "''") + "')", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
                         if (!ErrorAnalizer()) return false;
 
-                        TransactionID = (Int32.Parse(TransactionID) + 1).ToString();
+                        TransactionID = MyORIS_Tools.GetValue("SELECT MAX(OA_TransactionsID) FROM [OA_Transactions]", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
                         SingleTransactionAdded = true;
                     }
 
@@ -193,7 +191,7 @@ namespace MelroRo
                             + ((WOBEntries["CONFIRMOPER"].ToString().Trim() == "1") ? "TRUE" : "FALSE") + "','"
                             + row["DATE"].ToString().Trim().Replace("'", "''") + "',N'" + Comment.Replace("'", "''") + "')", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
                             if (!ErrorAnalizer()) return false;
-                            TransactionID = (Int32.Parse(TransactionID) + 1).ToString();
+                            TransactionID = MyORIS_Tools.GetValue("SELECT MAX(OA_TransactionsID) FROM [OA_Transactions]", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
                         }
                         else
                         {
@@ -250,7 +248,7 @@ namespace MelroRo
                                 if (!ErrorAnalizer()) return false;
                                 // The copy receives the next id. From here on the row and its
                                 // entries belong to the copy.
-                                TransactionID = (Int32.Parse(TransactionID) + 1).ToString();
+                                TransactionID = MyORIS_Tools.GetValue("SELECT MAX(OA_TransactionsID) FROM [OA_Transactions]", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
                                 // Clearing this makes the UID below pick the copy's id and not the
                                 // tree's original header.
                                 AlreadyContains = false;
