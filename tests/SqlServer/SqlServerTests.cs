@@ -27,6 +27,7 @@ namespace Tests
         public readonly string ServerName;
         public readonly bool Moved;
         public readonly string MoveErrors;
+        public readonly string Source;
 
         public SqlServerFixture()
         {
@@ -37,7 +38,7 @@ namespace Tests
             // is named from there
             Directory.CreateDirectory(Folder);
             File.Copy(Path.Combine(dir, "install", Template), Path.Combine(Folder, Template));
-            string Source = string.Concat(Enumerable.Repeat("..\\", Application.StartupPath.TrimEnd('/').Split('/').Length - 1)) + Path.Combine(Folder, Template).TrimStart('/');
+            Source = string.Concat(Enumerable.Repeat("..\\", Application.StartupPath.TrimEnd('/').Split('/').Length - 1)) + Path.Combine(Folder, Template).TrimStart('/');
             TcpListener Probe = new TcpListener(IPAddress.Loopback, 0);
             Probe.Start();
             int Port = ((IPEndPoint)Probe.LocalEndpoint).Port;
@@ -152,6 +153,16 @@ namespace Tests
             Assert.True(Sub.Update(), Errors());
             Assert.False(new Account().Delete(Parent.ID, db, false));
             Assert.Equal(new[] { 51014 }, db.ErrorDataTable.Rows.Cast<DataRow>().Select(Row => (int)Row["ErrorNumber"]));
+        }
+
+        // A database the server cannot create (its name makes no file) stops the move with the server's error; nothing
+        // is copied into the database the connection stands in, the server's default one.
+        [Fact]
+        public void ADatabaseTheServerCannotCreateStopsTheMoveWithTheServersError()
+        {
+            var Move = new MoveSQLDB();
+            Assert.False(Move.CreateDataBase(Fixture.Source, Fixture.ServerName, false, "No/Firm", "sa", "sa", 15, 60, new ORIS_Interface()));
+            Assert.Contains("SqlException", Move.ErrorDescription);
         }
 
         static FieldInfo Field(object Owner, string Name) => Owner.GetType().GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic);
