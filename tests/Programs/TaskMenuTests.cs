@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlServerCe;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -77,6 +78,41 @@ namespace Tests
                 ((ToolStripMenuItem)MainWindow.Field(Editor, "updateToolStripMenuItem")).PerformClick();
                 using (SqlCeCommand Command = new SqlCeCommand("SELECT [MenuText] FROM [OA_TaskMenu] WHERE [ParentID] = 119 AND [MenuText] IN ('Added', 'Renamed')", Window.ActiveDatabase.DBCeConnection))
                     Assert.True("Renamed" == (string)Command.ExecuteScalar(), string.Join("\n", Window.Messages));
+            }
+        }
+
+        // The task menu editor's Update on Log (under Administration, 119): in FormTaskMenuUpdate the macro list drops
+        // down on a database with no macros, and the parent's pick list (FormTaskMenu as chooser) opens on the current
+        // parent's row, found by its ID.
+        [Fact]
+        public void TheTaskMenuUpdatesMacroListAndParentPickListOpenOnTheTemplate()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Form Editor = Window.Open("FormTaskMenu");
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Editor, "dataTreeGridView1");
+                object Picked = null;
+                Window.Answer = Dialog =>
+                {
+                    if (Dialog.GetType().Name == "FormTaskMenu")
+                    {
+                        VELVETRO.DataTreeGridView Choice = (VELVETRO.DataTreeGridView)MainWindow.Field(Dialog, "dataTreeGridView1");
+                        Picked = Choice.SourceDataTable.Rows[Choice.CurrentRowIndex]["OA_TaskMenuID"];
+                        Dialog.BeginInvoke((Action)Dialog.Close);
+                        return true;
+                    }
+                    if (Dialog.GetType().Name != "FormTaskMenuUpdate") return false;
+                    try { typeof(ComboBox).GetMethod("OnDropDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MainWindow.Field(Dialog, "comboBoxMacro"), new object[] { EventArgs.Empty }); }
+                    catch (TargetInvocationException Failure) { Window.Messages.Add(Failure.InnerException.ToString()); }
+                    Button Pick = ((VELVETRO.OUCComboButton)MainWindow.Field(Dialog, "oucComboButton1")).button1;
+                    Dialog.BeginInvoke((Action)(() => { Pick.PerformClick(); Dialog.Close(); }));
+                    return true;
+                };
+                Grid.SetCurrentCell(0, Grid.FindInTreeGridView("OA_TaskMenuID", "121", -1, false));
+                MainWindow.KeyLoggedIn();
+                ((ToolStripMenuItem)MainWindow.Field(Editor, "updateToolStripMenuItem")).PerformClick();
+                Assert.Empty(Window.Messages);
+                Assert.Equal(119, Convert.ToInt32(Picked));
             }
         }
 
