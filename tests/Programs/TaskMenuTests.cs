@@ -116,6 +116,32 @@ namespace Tests
             }
         }
 
+        // The task menu editor's Paste (Edit menu) puts the clipboard's rows under the current row: a row that fails (here
+        // one with no ID) is shown at the end and the rows after it are still pasted.
+        [Fact]
+        public void ARowThatFailsToPasteLeavesTheNextRowsPasted()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Form Editor = Window.Open("FormTaskMenu");
+                VELVETRO.DataTreeGridView Grid = (VELVETRO.DataTreeGridView)MainWindow.Field(Editor, "dataTreeGridView1");
+                DataTable Rows = new DataTable();
+                Rows.Columns.Add("OA_TaskMenuID");
+                Rows.Columns.Add("Menu text");
+                Rows.Rows.Add("", "No ID");
+                Rows.Rows.Add("121", "Pasted");
+                DataSet Copied = new DataSet();
+                Copied.Tables.Add(Rows);
+                Clipboard.SetDataObject(new DataObject("System.Data.DataSet", Copied));
+                Grid.SetCurrentCell(0, Grid.FindInTreeGridView("OA_TaskMenuID", "119", -1, false));
+                MainWindow.KeyLoggedIn();
+                ((ToolStripMenuItem)MainWindow.Field(Editor, "pasteToolStripMenuItem")).PerformClick();
+                Assert.Single(Window.Messages);
+                using (SqlCeCommand Command = new SqlCeCommand("SELECT COUNT(*) FROM [OA_TaskMenu] WHERE [ParentID] = 119 AND [MenuText] = 'Pasted'", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(1 == (int)Command.ExecuteScalar(), string.Join("\n", Window.Messages));
+            }
+        }
+
         // Tasks > Administration > Parameters: the system options stand in the grid after its Collapse all, and a value
         // changed in the grid's source is written to OA_SystemOptions by OK (SaveSystemParameters).
         [Fact]
