@@ -751,5 +751,40 @@ namespace Tests
             Related["Account"] = "9999";
             Assert.Equal(DBNull.Value, Related["OA_AccountsID"]);
         }
+
+        // A service of 800 and a correction line of -100 bought from a person with income tax (20%) and accumulated
+        // pension (2%), as the accept operation's screen posts them
+        [Fact]
+        public void AcceptOperation_ServicesFromAPersonWithIncomeTax_WithholdOnlyOnTheGrossedUpLine()
+        {
+            foreach (string Insert in new[] { "INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'3110',N'Suppliers',0,0,1,0),(N'3340',N'VAT paid',0,0,1,0),(N'3310',N'Income tax',0,0,1,0),(N'3320',N'Pension',0,0,1,0),(N'7100',N'Services',0,0,1,0),(N'7200',N'Pension expense',0,0,1,0)",
+                "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType],[IncomeTax],[IncomeTaxRate],[AccumulatedPension]) VALUES (N'P1',N'Person',1,1,1,20,1)",
+                "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_CostUnitID],[OA_AccountsID]) SELECT N'S1',N'Repair',2,1," + ActiveDatabase.OA_CostUnitID + ",[OA_AccountsID] FROM [OA_Accounts] WHERE [Account]=N'7100'" })
+                new System.Data.SqlServerCe.SqlCeCommand(Insert, ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+            AcceptOperation Purchase = new AcceptOperation();
+            Assert.True(Purchase.AddNew(ActiveDatabase), Errors());
+            Purchase.DocumentDate = new DateTime(2024, 5, 1);
+            Purchase.SellerCode = "P1";
+            Purchase.ParentAccountForSeller = "3110";
+            Purchase.PayedVATAccount = "3340";
+            Purchase.IncomeTaxAccount = "3310";
+            Purchase.AccumulatedPensionAccount = "3320";
+            Purchase.AccumulatedPensionExpenseAccount = "7200";
+            foreach (double Price in new[] { 800.0, -100.0 })
+            {
+                DataRow Line = Purchase.ItemsView.NewRow();
+                Purchase.ItemsView.Rows.Add(Line);
+                Line["Code"] = "S1";
+                Line["Price"] = Price;
+            }
+            Assert.True(Purchase.CreateTransactionEntries(), Errors());
+            Assert.True(Purchase.Update(), Errors());
+            DataTable Sums = new DataTable();
+            new ORIS_Tools().FillDataTableFromDatabase("SELECT [A].[Account],SUM([E].[Equivalent]) AS [Equivalent] FROM [OA_Entries] AS [E] JOIN [OA_Accounts] AS [A] ON [A].[OA_AccountsID]=[E].[OA_AccountsID] WHERE [E].[OA_TransactionsID]=" + Purchase.ID + " GROUP BY [A].[Account] ORDER BY [A].[Account]", Sums, ActiveDatabase.DBCeConnection, 0, null);
+            string Posted = string.Join(";", Sums.Rows.Cast<DataRow>().Select(Row => Row["Account"] + " " + Math.Round(Convert.ToDouble(Row["Equivalent"]), 2)));
+            // by hand: 800 grossed up to 800 / 0.8 / 0.98 = 1020.41, pension 20.41 (and the employer's 20.41), tax
+            // (1020.41 - 20.41) * 0.2 = 200; the -100 line is not grossed up and withholds nothing; the seller (on 3110 1, his account under 3110) is owed 700
+            Assert.True(Posted == "3110 1 -700;3310 -200;3320 -40.82;7100 920.41;7200 20.41", Posted + "\n" + Errors());
+        }
     }
 }
