@@ -495,8 +495,6 @@ namespace OA_BusinessObject
                 _ReceiverName = "";
                 ReceiverAddress = "";
                 _ReceiverAddressesID = 0;
-                // Success means only that the read ran; the code then reads Rows[0] directly, so
-                // an ID with no matching row throws instead of clearing.
                 if (fillDebCredAndParentAccInfo(value))
                 {
                     _ReceiverID = value;
@@ -542,8 +540,8 @@ namespace OA_BusinessObject
             {
                 return _ReceiverCode;
             }
-            // Lookup is by code; a code with no row leaves Rows[0] access throwing, while a failed
-            // read clears the receiver as the else branch shows.
+            // Lookup is by code; an unknown code or a failed read clears the receiver as the else
+            // branch shows.
             set
             {
                 if (fillDebCredAndParentAccInfo(0, value))
@@ -630,8 +628,7 @@ namespace OA_BusinessObject
         /// <summary>
         /// Loads the debtor/creditor into WorkingDataTableForParent[0], by ID when ParentID is
         /// nonzero, otherwise by code, and loads the system option "Parent account for buyer" into
-        /// [1]. Returns false only when the read fails, so callers must not rely on a row being
-        /// present.
+        /// [1]. Returns false when the read fails or no debtor/creditor is found.
         /// </summary>
         private bool fillDebCredAndParentAccInfo(int ParentID=0, string ParentAcc="")
         {
@@ -666,7 +663,8 @@ namespace OA_BusinessObject
                 }
                 dt = null;
             }
-            return true;
+            // A read for an insert (0) adds a blank row, so a found partner is told by its ID.
+            return WorkingDataTableForParent[0].Rows.Count != 0 && MyDORVOTRO_Tools.GetIntValue(WorkingDataTableForParent[0].Rows[0]["OA_DebitorCreditorID"].ToString()) != 0;
         }
 
         public int BuyerID
