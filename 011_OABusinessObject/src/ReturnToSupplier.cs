@@ -454,7 +454,8 @@ namespace OA_BusinessObject
                 }
                 dt = null;
             }
-            return true;
+            // A read for an insert (0) adds a blank row, so a found partner is told by its ID.
+            return WorkingDataTableForParent[0].Rows.Count != 0 && MyORIS_Tools.GetIntValue(WorkingDataTableForParent[0].Rows[0]["OA_DebitorCreditorID"].ToString()) != 0;
         }
         // ================================================================
         // SellerID
