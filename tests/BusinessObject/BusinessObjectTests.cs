@@ -786,5 +786,18 @@ namespace Tests
             // (1020.41 - 20.41) * 0.2 = 200; the -100 line is not grossed up and withholds nothing; the seller (on 3110 1, his account under 3110) is owed 700
             Assert.True(Posted == "3110 1 -700;3310 -200;3320 -40.82;7100 920.41;7200 20.41", Posted + "\n" + Errors());
         }
+
+        // A purchase's seller set by a code that no partner has, as the accept operations' Web API sets it from a request
+        [Fact]
+        public void AcceptOperation_SellerCodeOfNoPartner_IsClearedAndReported()
+        {
+            Scalar("INSERT INTO [OA_DebitorCreditor] ([Code],[Name]) VALUES ('B1','Buyer')");
+            AcceptOperation Purchase = new AcceptOperation();
+            Assert.True(Purchase.AddNew(ActiveDatabase), Errors());
+            Purchase.SellerCode = "B1";
+            Purchase.SellerCode = "B2";
+            Assert.Equal("0 ", Purchase.SellerID + " " + Purchase.SellerCode);
+            Assert.True(ActiveDatabase.ErrorsCount() == 1 && ActiveDatabase.ErrorNumber(0) == 51190, Errors());
+        }
     }
 }
