@@ -1069,10 +1069,9 @@ namespace OA_BusinessObject
         // ================================================================
         public double Excise
         {
-            // Excise is not recalculated on read. It holds the value from the last read of Amount
-            // or VAT.
             get
             {
+                CalculateAmountAndExpenceSums(ref _Amount, ref _VAT, ref _Excise);
                 return _Excise;
             }
         }
