@@ -714,8 +714,7 @@ ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingA
         {
             get
             {
-                // Excise is not recomputed here. It holds the value from the last Amount or VAT
-                // read, total event or load.
+                CalculateAmountAndExpenceSums(ref _Amount, ref _VAT, ref _Excise);
                 return _Excise;
             }
         }
