@@ -631,7 +631,11 @@ namespace OA_BusinessObject
         private double _Excise;
         public double Excise
         {
-            get { return _Excise; }
+            get
+            {
+                this.CalculateAmountAndExpenceSums(ref _Amount, ref _VAT, ref _Excise);
+                return _Excise;
+            }
         }
         public bool IsRateFixed;
         //---10-Ըստ անհրաժեշտության
