@@ -806,14 +806,18 @@ namespace OA_BusinessObject
 
             string MyViewText = MyDORVOTRO_Tools.GetValue("[ViewDeclaration]", "[OA_Views]", " [ViewName] =N'" + ViewName + "'",
                                                         ActiveDatabase.DBCeConnection,
+                                                        ActiveDatabase.DBConnection,
                                                         ActiveDatabase.CommandTimeout,
-                                                        ActiveDatabase.oCeTrans);
+                                                        ActiveDatabase.oCeTrans,
+                                                        ActiveDatabase.oTrans);
 
             string OperationGUIDFromViewItemsText = MyDORVOTRO_Tools.GetValue("[GUID]", "[OA_TransactionTypes]",
                                                                                     " [OA_TransactionTypesID] =" + OA_TransactionTypeID,
                                                                                         ActiveDatabase.DBCeConnection,
+                                                                                        ActiveDatabase.DBConnection,
                                                                                         ActiveDatabase.CommandTimeout,
-                                                                                        ActiveDatabase.oCeTrans);
+                                                                                        ActiveDatabase.oCeTrans,
+                                                                                        ActiveDatabase.oTrans);
             if (OperationGUIDFromViewItemsText.Trim() == "")
                 MyViewText += " OR [OA_Transactions].[OA_TransactionTypesID] IS NULL";
             else
