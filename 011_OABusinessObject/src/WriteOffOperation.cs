@@ -1151,7 +1151,7 @@ namespace OA_BusinessObject
                 MyDORVOTRO_Tools.DB_RollbackTransaction(IsExternalDBTransaction, this.ActiveDatabase.isDBCompactEdition, ref this.ActiveDatabase.oCeTrans, ref this.ActiveDatabase.oTrans);
                 return false;
             }
-            MyDORVOTRO_Tools.DB_CommitTransaction(false, this.ActiveDatabase.isDBCompactEdition, ref this.ActiveDatabase.oCeTrans, ref this.ActiveDatabase.oTrans);
+            MyDORVOTRO_Tools.DB_CommitTransaction(IsExternalDBTransaction, this.ActiveDatabase.isDBCompactEdition, ref this.ActiveDatabase.oCeTrans, ref this.ActiveDatabase.oTrans);
 			return true;
 
         }
