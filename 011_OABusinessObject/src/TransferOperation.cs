@@ -952,7 +952,7 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            MyDORVOTRO_Tools.DB_CommitTransaction(false, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
+            MyDORVOTRO_Tools.DB_CommitTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
             return true;
         }
 
