@@ -1236,7 +1236,7 @@ public bool Update(){
 			                                       0,
 			                                       false);
 			// Фиксация транзакции
-			MyORIS_Tools.DB_CommitTransaction(false,
+			MyORIS_Tools.DB_CommitTransaction(IsExternalDBTransaction,
 															ActiveDatabase.isDBCompactEdition, 
 	                                  					ref ActiveDatabase.oCeTrans,
 	                                  					ref ActiveDatabase.oTrans);
