@@ -8,9 +8,9 @@ namespace OA_BusinessObject
     {
         /// <summary>
         /// Passed to the rollback in PreAction to say whether the transaction belongs to the
-        /// caller.
+        /// caller. This object opens none, so an open one always does.
         /// </summary>
-        bool IsExternalDBTransaction = false;
+        bool IsExternalDBTransaction = true;
         #region public declaration
         ORIS_Tools.SaveDataToDatabasestruct[] MySaveDataToDatabaseForList;
         DataTable[] WorkingDataTableForList;
