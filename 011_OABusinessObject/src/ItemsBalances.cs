@@ -19,7 +19,8 @@ namespace OA_BusinessObject
     {
         DORVOTRO_Tools MyDORVOTRO_Tools = new DORVOTRO_Tools();
         private DataBase ActiveDatabase;
-        private Boolean IsExternalDBTransaction = false;
+        // This object opens no transaction, so an open one belongs to the caller.
+        private Boolean IsExternalDBTransaction = true;
 
         //DataTables
         private DataTable Entries = new DataTable();
