@@ -36,7 +36,8 @@ namespace OA_BusinessObject
         }
 
         private DataBase ActiveDatabase;
-        private bool IsExternalDBTransaction;
+        // This object opens no transaction, so an open one belongs to the caller.
+        private bool IsExternalDBTransaction = true;
         public int BaseTableColumnsCount = 0;
 
         // Report specifics :
