@@ -23,7 +23,8 @@ namespace OA_BusinessObject
         public DataTable TransactionTypesDT = new DataTable();
         public int ItemsInconsistencyInEntries = 0;
 
-        private bool IsExternalDBTransaction;
+        // This object opens no transaction, so an open one belongs to the caller.
+        private bool IsExternalDBTransaction = true;
 
         private DORVOTRO_Tools.SaveDataToDatabasestruct[] MySaveDataToDatabaseForList;
         private DataTable[] WorkingDataTableForList;
