@@ -27,7 +27,8 @@ namespace OA_BusinessObject
         public string ViewName = "ViewOA_Items";
         public string TableName = "OA_Items";
         public string IDFieldName = "OA_ItemsID";
-        private bool IsExternalDBTransaction;
+        // This object opens no transaction, so an open one belongs to the caller.
+        private bool IsExternalDBTransaction = true;
 
         private ORIS_Tools.SaveDataToDatabasestruct[] MySaveDataToDatabaseForList;
         private DataTable[] WorkingDataTableForList;
