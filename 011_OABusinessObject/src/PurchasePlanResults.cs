@@ -32,7 +32,8 @@ namespace OA_BusinessObject
         public DataTable Statistics = new DataTable();
         public DataTable ResultColumns = new DataTable();
 
-        private bool IsExternalDBTransaction;
+        // This object opens no transaction, so an open one belongs to the caller.
+        private bool IsExternalDBTransaction = true;
 
 
         public string ViewName = "ViewPurchasePlanResults";
