@@ -205,7 +205,8 @@ namespace OA_BusinessObject
         private DataTable[] WorkingDataTableForPreList;
         private global::GalmeBex.DORVOTRO_Tools.SaveDataToDatabasestruct[] MySaveDataToDatabase;
         private DataTable[] WorkingDataTable;
-        private bool IsExternalDBTransaction;
+        // This object opens no transaction, so an open one belongs to the caller.
+        private bool IsExternalDBTransaction = true;
         private bool SecondSetValue;
 
         /// <summary>
