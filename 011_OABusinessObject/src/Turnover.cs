@@ -353,7 +353,7 @@ namespace OA_BusinessObject
                 }
                 else
                 {
-                    SqlBulkCopy bulkCopy = new SqlBulkCopy(ActiveDatabase.DBConnection);
+                    SqlBulkCopy bulkCopy = new SqlBulkCopy(ActiveDatabase.DBConnection, SqlBulkCopyOptions.Default, ActiveDatabase.oTrans);
 
                     try
                     {
