@@ -799,5 +799,25 @@ namespace Tests
             Assert.Equal("0 ", Purchase.SellerID + " " + Purchase.SellerCode);
             Assert.True(ActiveDatabase.ErrorsCount() == 1 && ActiveDatabase.ErrorNumber(0) == 51190, Errors());
         }
+
+        // A partner's default image, reopened, its comment changed and saved again, as the documents' Attach screen does
+        [Fact]
+        public void BinaryDocument_DefaultImageSavedAgain_IsKept()
+        {
+            int Partner = Convert.ToInt32(Scalar("INSERT INTO [OA_DebitorCreditor] ([Code],[Name]) VALUES ('B1','Buyer'); SELECT last_insert_rowid()"));
+            BinaryDocuments Document = new BinaryDocuments();
+            Assert.True(Document.AddNew(ActiveDatabase), Errors());
+            Document.OA_DebitorCreditorID = Partner;
+            Document.IsDefaultImage = true;
+            Document.Comment = "Logo";
+            Document.Type = ".png";
+            Document.Image = new byte[] { 1, 2, 3 };
+            Assert.True(Document.Update(), Errors());
+            BinaryDocuments Read = new BinaryDocuments();
+            Assert.True(Read.Get(Document.ID, ActiveDatabase, false), Errors());
+            Read.Comment = "New logo";
+            Assert.True(Read.Update(), Errors());
+            Assert.Equal("New logo", Scalar("SELECT [Comment] FROM [OA_BinaryDocuments] WHERE [IsDefaultImage]=1"));
+        }
     }
 }
