@@ -844,7 +844,7 @@ private void ForceGetProperties(string OperationGUID,int OA_TransactionTypeID,Da
 				}
 
 			}
-			_OA_CostCentreID = ActiveDatabase.RegisterCurrenciesID;
+			_OA_CostCentreID = ActiveDatabase.OA_CostCentreID;
 			_CostCentreName = ActiveDatabase.RegisterCostCentre;
 		}
 
