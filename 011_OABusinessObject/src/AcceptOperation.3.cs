@@ -24,11 +24,11 @@ namespace OA_BusinessObject
                 if (ActiveDatabase.isDBCompactEdition)
                 {
                     String ViewDeclaration = this.MyDORVOTRO_Tools.GetValue("[ViewDeclaration]", "[OA_Views]", " [ViewName] =N'" + this.ViewName + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans);
-                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + this.IDFieldName + " IN (SELECT " + this.IDFieldName + " FROM (" + ViewDeclaration + ") AS " + this.ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + this.IDFieldName + " IN (SELECT " + this.IDFieldName + " FROM (" + ViewDeclaration + ") AS " + this.ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 else
                 {
-                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + this.IDFieldName + " IN (SELECT " + this.IDFieldName + " FROM " + this.ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + this.IDFieldName + " IN (SELECT " + this.IDFieldName + " FROM " + this.ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
 
                 }
                 MySaveDataToDatabaseForList[1].ORDERBY_String = MyDORVOTRO_Tools.GlueORDERBY(this.IDFieldName);
@@ -36,11 +36,11 @@ namespace OA_BusinessObject
                 if (ActiveDatabase.isDBCompactEdition)
                 {
                     String ViewDeclaration = this.MyDORVOTRO_Tools.GetValue("[ViewDeclaration]", "[OA_Views]", " [ViewName] =N'" + this.ViewName + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans);
-                    MySaveDataToDatabaseForList[2].WHERE_String = "WHERE " + this.IDFieldName + " IN (SELECT " + this.IDFieldName + " FROM (" + ViewDeclaration + ") AS " + this.ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[2].WHERE_String = "WHERE " + this.IDFieldName + " IN (SELECT " + this.IDFieldName + " FROM (" + ViewDeclaration + ") AS " + this.ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 else
                 {
-                    MySaveDataToDatabaseForList[2].WHERE_String = "WHERE " + this.IDFieldName + " IN (SELECT " + this.IDFieldName + " FROM " + this.ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[2].WHERE_String = "WHERE " + this.IDFieldName + " IN (SELECT " + this.IDFieldName + " FROM " + this.ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
 
                 }
                 MySaveDataToDatabaseForList[2].ORDERBY_String = MyDORVOTRO_Tools.GlueORDERBY(this.IDFieldName);
