@@ -175,11 +175,11 @@ namespace OA_BusinessObject
                         MainQuerySQL_String = MyDORVOTRO_Tools.GetValue("[ViewDeclaration]", "[OA_Views]", " [ViewName] =N'" + ViewName + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans);
                     }
 
-                    MySaveDataToDatabaseForList[3].SQL_SELECT_String += "WHERE [OA_SalePriceTypesID] =  " + OA_SalePriceTypesID + " AND " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + MainQuerySQL_String + ") AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[3].SQL_SELECT_String += "WHERE [OA_SalePriceTypesID] =  " + OA_SalePriceTypesID + " AND " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM (" + MainQuerySQL_String + ") AS " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 else
                 {
-                    MySaveDataToDatabaseForList[3].SQL_SELECT_String += "WHERE [OA_SalePriceTypesID] =  " + OA_SalePriceTypesID + " AND " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(Filter_String) + ")";
+                    MySaveDataToDatabaseForList[3].SQL_SELECT_String += "WHERE [OA_SalePriceTypesID] =  " + OA_SalePriceTypesID + " AND " + IDFieldName + " IN (SELECT " + IDFieldName + " FROM " + ViewName + " " + MyDORVOTRO_Tools.GlueWHERE(MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                 }
                 MySaveDataToDatabaseForList[3].SQL_SELECT_String += " ORDER BY [OA_ItemsID]";
             }
