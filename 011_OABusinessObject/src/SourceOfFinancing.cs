@@ -144,7 +144,7 @@ namespace OA_BusinessObject
             {
                 // The caller's filter is passed through the view permission rules, so rows the
                 // user may not see are filtered out in addition to the caller's own condition.
-                MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, MySaveDataToDatabaseForList[0].WHERE_String);
+                MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, Filter_String);
             }
 
             // The licence check runs after the permission filter so it can override it: without
