@@ -176,7 +176,7 @@ namespace OA_BusinessObject
 			{
 				// The caller's filter is passed through GetViewPermission, so any permission
 				// condition is combined with it before the query runs.
-				MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, MySaveDataToDatabaseForList[0].WHERE_String, -1);
+				MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, Filter_String, -1);
 			}
 
 
