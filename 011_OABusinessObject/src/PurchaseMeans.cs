@@ -183,7 +183,7 @@ namespace OA_BusinessObject
                 // The view permission filter is merged with the caller's filter. The result
                 // replaces WHERE_String, so the licence check below can still override it with
                 // "1=2".
-                MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, MySaveDataToDatabaseForList[0].WHERE_String);
+                MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, Filter_String);
             }
 
 
