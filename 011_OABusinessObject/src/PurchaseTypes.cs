@@ -147,8 +147,8 @@ namespace OA_BusinessObject
     }
 
     /// <summary>
-    /// This expects ListFillData to have set the database and the list settings first. The current
-    /// filter is read from those settings.
+    /// This expects ListFillData to have set the database and the list settings first. The filter
+    /// is the one passed here.
     /// </summary>
     public bool ListRefresh(ref DataTable ListDataTable, string Filter_String, string SORT_String)
     {
@@ -164,7 +164,7 @@ namespace OA_BusinessObject
       {
         // The user's view permission is combined into the current filter here, so the list only
         // shows rows this user may see.
-        MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, MySaveDataToDatabaseForList[0].WHERE_String, -1);
+        MySaveDataToDatabaseForList[0].WHERE_String = ActiveDatabase.GetViewPermission(ViewName, Filter_String, -1);
       }
 
       // Without the budget-accounting licence the error is logged and the list is forced empty.
