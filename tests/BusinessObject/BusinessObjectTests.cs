@@ -819,5 +819,19 @@ namespace Tests
             Assert.True(Read.Update(), Errors());
             Assert.Equal("New logo", Scalar("SELECT [Comment] FROM [OA_BinaryDocuments] WHERE [IsDefaultImage]=1"));
         }
+
+        // A calendar added with its name only, as the calendars' list imports a row that gives no working days
+        [Fact]
+        public void Calendar_SavedWithANameOnly_KeepsMondayToFriday()
+        {
+            Calendars Calendar = new Calendars();
+            Assert.True(Calendar.AddNew(ActiveDatabase), Errors());
+            Calendar.Name = "Office";
+            Assert.True(Calendar.Update(), Errors());
+            Calendars Read = new Calendars();
+            Assert.True(Read.Get(Calendar.ID, ActiveDatabase, false), Errors());
+            Assert.Equal(WeekDays.Monday | WeekDays.Tuesday | WeekDays.Wednesday | WeekDays.Thursday | WeekDays.Friday, Read.WorkingDays);
+            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [OA_CalendarsWeekWorkingDays] WHERE [OA_CalendarsID]=" + Calendar.ID)));
+        }
     }
 }
