@@ -477,7 +477,7 @@ namespace OA_BusinessObject
 
         private bool CheckParentInProgeny()
         {
-            if (ActiveDatabase.isDBCompactEdition && MyORIS_Tools.ExistsIDInProgeny(CostCentreParentID, TableName, IDFieldName, _ID, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
+            if (MyORIS_Tools.ExistsIDInProgeny(CostCentreParentID, TableName, IDFieldName, _ID, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans, ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout))
             {
                 ActiveDatabase.ErrorAdd(51006, "", "<T>Parent can not be descendant!</T>\n" + "<T>Parent ID</T> " + CostCentreParentID + "\n<T>CostCentre</T> [" + CostCentreName + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckParentInProgeny", "JaldaDor");
                 return false;
