@@ -833,5 +833,28 @@ namespace Tests
             Assert.Equal(WeekDays.Monday | WeekDays.Tuesday | WeekDays.Wednesday | WeekDays.Thursday | WeekDays.Friday, Read.WorkingDays);
             Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [OA_CalendarsWeekWorkingDays] WHERE [OA_CalendarsID]=" + Calendar.ID)));
         }
+
+        private int NewCostCentre(int ParentID, string Name)
+        {
+            CostCentre MyCostCentre = new CostCentre();
+            Assert.True(MyCostCentre.AddNew(ParentID, ActiveDatabase), Errors());
+            MyCostCentre.CostCentreName = Name;
+            Assert.True(MyCostCentre.Update(), Errors());
+            return MyCostCentre.ID;
+        }
+
+        // A cost centre moved from one parent to another, as the cost centres' editor saves a new parent
+        [Fact]
+        public void CostCentre_MovedToAnotherParent_LeavesTheOldParentALeaf()
+        {
+            int Shop = NewCostCentre(ActiveDatabase.OA_CostCentreID, "Shop");
+            int Store = NewCostCentre(ActiveDatabase.OA_CostCentreID, "Store");
+            int Counter = NewCostCentre(Shop, "Counter");
+            CostCentre Moved = new CostCentre();
+            Assert.True(Moved.Get(Counter, ActiveDatabase, false), Errors());
+            Moved.CostCentreParentID = Store;
+            Assert.True(Moved.Update(), Errors());
+            Assert.Equal("Shop 1;Store 0", string.Join(";", new[] { Shop, Store }.Select(ID => Scalar("SELECT [Name] || ' ' || [Leaf] FROM [OA_CostCentre] WHERE [OA_CostCentreID]=" + ID))));
+        }
     }
 }
