@@ -856,5 +856,45 @@ namespace Tests
             Assert.True(Moved.Update(), Errors());
             Assert.Equal("Shop 1;Store 0", string.Join(";", new[] { Shop, Store }.Select(ID => Scalar("SELECT [Name] || ' ' || [Leaf] FROM [OA_CostCentre] WHERE [OA_CostCentreID]=" + ID))));
         }
+
+        // Cash 1210 debited 100 against sales 6110 (under income 6100) twice, once with the cash entry as the main entry and
+        // once with the sales entry, and sales debited 50 against bank 1100, the first account, as the transaction screen
+        // posts them
+        [Fact]
+        public void ChessReport_TwoEqualTurnoversAndAChildsFirstColumn_AreAllCounted()
+        {
+            NewAccount("1100", "Bank");
+            NewAccount("1210", "Cash");
+            Account Sales = new Account();
+            Assert.True(Sales.AddNew(NewAccount("6100", "Income"), ActiveDatabase), Errors());
+            Sales.AccountNumber = "6110";
+            Sales.AccountName = "Sales";
+            Assert.True(Sales.Update(), Errors());
+            foreach (var Posting in new[] { Tuple.Create("1210", "6110", "1210", 100.0), Tuple.Create("1210", "6110", "6110", 100.0), Tuple.Create("6110", "1100", "6110", 50.0) })
+            {
+                Transaction MyTransaction = new Transaction();
+                Assert.True(MyTransaction.AddNew(ActiveDatabase, false), Errors());
+                MyTransaction.TransactionDate = new DateTime(2024, 3, 1);
+                foreach (var Line in new[] { Tuple.Create(Posting.Item1, "Debit amount"), Tuple.Create(Posting.Item2, "Credit amount") }.OrderBy(Line => Line.Item1 != Posting.Item3))
+                {
+                    DataRow Row = MyTransaction.EntriesListView.NewRow();
+                    MyTransaction.EntriesListView.Rows.Add(Row);
+                    Row["Account"] = Line.Item1;
+                    Row[Line.Item2] = Posting.Item4;
+                    Row["Main entry"] = Line.Item1 == Posting.Item3;
+                }
+                Assert.True(MyTransaction.Update(), Errors());
+            }
+            DPCCstruct Period = new DPCC().Structure;
+            Period.Date = new DateTime(2024, 12, 31);
+            Period.DiapazonStartDate = new DateTime(2024, 3, 1);
+            Period.DiapazonEndDate = new DateTime(2024, 12, 31);
+            Period.ShowDiapazon = true;
+            Period.CurrenciesIDs = "0";
+            DataTable Chess = new DataTable();
+            Assert.True(new ChessReport().ListFillData(ActiveDatabase, ref Chess, Period), Errors());
+            // by hand: Dr 1210 Cr 6110 100 + 100; Dr 6110 Cr 1100 50, also on its parent 6100's row
+            Assert.Equal("200 50", Chess.Select("[Account]='1210'")[0]["6110"] + " " + Chess.Select("[Account]='6100'")[0]["1100"]);
+        }
     }
 }
