@@ -834,6 +834,25 @@ namespace Tests
             Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [OA_CalendarsWeekWorkingDays] WHERE [OA_CalendarsID]=" + Calendar.ID)));
         }
 
+        // The calendars' list refreshed with a filter after it opened, as its grid's filter refreshes it
+        [Fact]
+        public void Calendars_ListRefreshedWithAFilter_ListsOnlyTheFilteredOnes()
+        {
+            foreach (string Name in new[] { "Office", "Shop" })
+            {
+                Calendars Calendar = new Calendars();
+                Assert.True(Calendar.AddNew(ActiveDatabase), Errors());
+                Calendar.Name = Name;
+                Assert.True(Calendar.Update(), Errors());
+            }
+            Calendars List = new Calendars();
+            DataTable Rows = new DataTable();
+            Assert.True(List.ListFillData(ActiveDatabase, ref Rows), Errors());
+            Assert.Equal(2, Rows.Rows.Count);
+            Assert.True(List.ListRefresh(ref Rows, "[Name]=N'Shop'", ""), Errors());
+            Assert.Equal("Shop", Assert.Single(Rows.Select())["Name"]);
+        }
+
         private int NewCostCentre(int ParentID, string Name)
         {
             CostCentre MyCostCentre = new CostCentre();
