@@ -841,6 +841,9 @@ namespace VELVETRO
 
         private void dataGridView1_CellClick(object sender, DataGridViewCellEventArgs e)
         {
+            if (e.RowIndex < 0)
+                return;
+
             if (e.ColumnIndex == 0)
             {
                 if (CheckManuallySQLButton())
@@ -867,6 +870,9 @@ namespace VELVETRO
 
         private void dataGridView2_CellClick(object sender, DataGridViewCellEventArgs e)
         {
+            if (e.RowIndex < 0)
+                return;
+
             if (e.ColumnIndex > 1)
             {
                 CurrColumn = e.ColumnIndex; CurrRow = e.RowIndex;
