@@ -69,10 +69,10 @@ namespace VELVETRO
             }
             this.SetFontPropertiesFromDatGridView(((DataGridView)this._dataGridView).Columns[dataGridViewColrIndex].HeaderCell.Style.Font,
                 this.textBoxFontName4, this.textBoxFontSize4, this.checkBoxFontStrikeout4, this.checkBoxFontUnderline4,
-                this.radioButtonFontRegular4, this.radioButtonFontItalic4, this.radioButtonFontBold4, this.radioButtonFontBoldItalic4, this.textBoxFontType4);
+                this.radioButtonFontRegular4, this.radioButtonFontBold4, this.radioButtonFontItalic4, this.radioButtonFontBoldItalic4, this.textBoxFontType4);
             this.SetFontPropertiesFromDatGridView(((DataGridView)this._dataGridView).Columns[dataGridViewColrIndex].DefaultCellStyle.Font,
                 this.textBoxFontName4_1, this.textBoxFontSize4_1, this.checkBoxFontStrikeout4_1, this.checkBoxFontUnderline4_1,
-                this.radioButtonFontRegular4_1, this.radioButtonFontItalic4_1, this.radioButtonFontBold4_1, this.radioButtonFontBoldItalic4_1, this.textBoxFontType4_1);
+                this.radioButtonFontRegular4_1, this.radioButtonFontBold4_1, this.radioButtonFontItalic4_1, this.radioButtonFontBoldItalic4_1, this.textBoxFontType4_1);
 
             this.SetColorFromDataGridView(((DataGridView)this._dataGridView).Columns[dataGridViewColrIndex].HeaderCell.Style.ForeColor, this.textBoxColorForColor4, this.textBoxForColor4);
             this.SetColorFromDataGridView(((DataGridView)this._dataGridView).Columns[dataGridViewColrIndex].HeaderCell.Style.BackColor, this.textBoxColorBackColor4, this.textBoxBackColor4);
