@@ -237,6 +237,37 @@ namespace Tests
         }
 
         [Fact]
+        public void FormFilter_FiltersBySelectedCellsADecimalAmountUnderACommaCulture()
+        {
+            foreach (double amount in new[] { 40.5, 5.0, 40.0 })
+            {
+                CashIncomeOrder order = new CashIncomeOrder();
+                Assert.True(order.AddNew(ActiveDatabase));
+                order.Amount = amount;
+                Assert.True(order.Update());
+            }
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                using (Form form = OpenView("ViewOA_CashIncomeOrders"))
+                {
+                    form.Show();
+                    DataTreeGridView grid = Grid(form);
+                    DataGridViewRow row = grid.treeGridView1.Rows.Cast<DataGridViewRow>().First(r => Convert.ToDouble(grid.SourceDataTable.Rows[r.Index]["Amount"]) == 40.5);
+                    grid.treeGridView1.CurrentCell = row.Cells["Amount"];
+                    // the filter drop-down's "filter by the selected cells"
+                    Call(grid, "AnalizeDropDowns", "[F-2", false);
+                    Assert.Equal(new[] { 40.5 }, grid.SourceDataTable.Rows.Cast<DataRow>().Select(r => Convert.ToDouble(r["Amount"])));
+                }
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void FormStyle_DiscardedChangeRestoresTheGridsLook()
         {
             using (Form form = OpenView("ViewOA_Country"))
@@ -342,6 +373,131 @@ namespace Tests
                 });
                 grid.ShowFormExport();
                 Assert.Equal(0, grid.SourceDataTable.Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void FormFind_MovesOnFromTheLastColumnAndBackFromTheFirst()
+        {
+            using (Form form = OpenView("ViewOA_Country"))
+            {
+                form.Show();
+                DataGridView rows = Grid(form).treeGridView1;
+                foreach (DataGridViewColumn column in rows.Columns)
+                    column.Visible = true;
+                string what = "";
+                DataTable source = Grid(form).SourceDataTable;
+                FormFind find = new FormFind(null, rows, new DataTable { Columns = { "FinedWhat" } }, MyORIS_Interface, ref what, ref source);
+                find.Show();
+                // all columns, any part of a value: each row's codes hold a 2
+                ComboBox columns = (ComboBox)Field(find, "comboBoxColumns");
+                columns.SelectedIndex = 0;
+                Call(find, "comboBoxColumns_SelectionChangeCommitted", null, EventArgs.Empty);
+                ((CheckBox)Field(find, "checkBoxContextSearch")).Checked = true;
+                ((ComboBox)Field(find, "comboBoxFinedWhat")).Text = "2";
+                int last = rows.ColumnCount - 1;
+                rows.CurrentCell = rows[last, 0];
+                Call(find, "buttonOK_Click_1", null, EventArgs.Empty);
+                Assert.Equal(1, rows.CurrentCell.RowIndex);
+                rows.CurrentCell = rows[0, 1];
+                Call(find, "buttonPrevious_Click", null, EventArgs.Empty);
+                Assert.Equal(0, rows.CurrentCell.RowIndex);
+                // on a list with no rows
+                source.Rows.Clear();
+                rows.Rows.Clear();
+                Call(find, "buttonOK_Click_1", null, EventArgs.Empty);
+                Assert.True(((Label)Field(find, "labelNoMoreResult")).Visible);
+                find.Dispose();
+            }
+        }
+
+        [Fact]
+        public void FormFind_MarksATextFoundAtTheStart()
+        {
+            using (RichTextBox text = new RichTextBox { Text = "SELECT [Name] FROM [OA_Country]" })
+            {
+                string what = "SELECT";
+                FormFind find = new FormFind(text, 0, new DataTable { Columns = { "FinedWhat" } }, MyORIS_Interface, ref what);
+                find.Show();
+                Call(find, "buttonOK_Click_1", null, EventArgs.Empty);
+                text.Select(0, 6);
+                Assert.Equal(Color.FromArgb(246, 185, 77).ToArgb(), text.SelectionBackColor.ToArgb());
+                find.Dispose();
+            }
+        }
+
+        [Fact]
+        public void FormStyle_ShowsABoldFontAsBold()
+        {
+            using (Form form = OpenView("ViewOA_Country"))
+            {
+                form.Show();
+                DataTreeGridView grid = Grid(form);
+                grid.treeGridView1.Font = new Font(grid.treeGridView1.Font, FontStyle.Bold);
+                grid.treeGridView1.Columns["Name"].HeaderCell.Style.Font = new Font(grid.treeGridView1.Font, FontStyle.Bold);
+                string gridFont = "", headerFont = "";
+                WhenShown<FormStyle>(style =>
+                {
+                    gridFont = ((TextBox)Field(style, "textBoxFontType0")).Text;
+                    DataGridView columns = (DataGridView)Field(style, "treeGridView1");
+                    columns.CurrentCell = columns.Rows.Cast<DataGridViewRow>().First(r => Equals(r.Cells[3].Value, "Name")).Cells[3];
+                    headerFont = ((TextBox)Field(style, "textBoxFontType4")).Text;
+                    style.Close();
+                });
+                grid.ShowFormStyle();
+                Assert.Equal("Font bold 0", gridFont);
+                Assert.Equal("Font bold 4", headerFont);
+            }
+        }
+
+        [Fact]
+        public void FormLoadSaveStyle_KeepsOneRecordOfAnAddedRow()
+        {
+            using (FormLoadSaveStyle form = new FormLoadSaveStyle(false, StyleTypeENUM.Sort, "ViewOA_Country", "", ActiveDatabase.DBCeConnection, MyORIS_Interface))
+            {
+                Call(form, "dataTreeGridView1_BeforeInsert", null, new BeforeInsertArgs(false, false, 0, 0, "", 0, 0, false));
+                DataTable stored = new DataTable();
+                new SqlCeDataAdapter("SELECT [StyleType] FROM [OA_Styles] WHERE [TableName]='ViewOA_Country'", ActiveDatabase.DBCeConnection).Fill(stored);
+                Assert.Equal(new[] { "3" }, stored.Rows.Cast<DataRow>().Select(r => r[0].ToString()));
+            }
+        }
+
+        [Fact]
+        public void FormGroupTool_KeepsTheGivenGroupHidesTheListedFieldAndClears()
+        {
+            using (Form form = OpenView("ViewOA_Country"))
+            {
+                DataTreeGridView grid = Grid(form);
+                DataTable given = new DataTable();
+                VELVETRO_Tools tools = new VELVETRO_Tools();
+                tools.CreateGroupDataField(ref given);
+                given.Rows.Add("", "Name", "", "Name", 1, DBNull.Value);
+                string groupXML = tools.ConstructGroupXML(given, false, "", new DPCCstruct(), "Countries", "ViewOA_Country");
+                using (FormGroupTool tool = new FormGroupTool(ActiveDatabase, "ViewOA_Country", grid.SourceDataTable, null, grid.treeGridView1, groupXML, "", "Countries", ActiveDatabase.DBCeConnection, MyORIS_Interface, "Numeric code", "", new DPCCstruct()))
+                {
+                    tool.Show();
+                    DataRow name = tool._DataTable.Select("[Field] = 'Name'")[0];
+                    Assert.Equal("1", name["GroupTypeIndex"].ToString());
+                    DataGridView rows = (DataGridView)Field(tool, "dataGridView1");
+                    Assert.False(rows.Rows[tool._DataTable.Rows.IndexOf(tool._DataTable.Select("[Field] = 'Numeric code'")[0])].Visible);
+                    Call(tool, "toolStripButton1_Click", null, EventArgs.Empty);
+                    Assert.DoesNotContain("<Field ", tool._GroupXML);
+                }
+            }
+        }
+
+        [Fact]
+        public void FormGroupBrows_SortsTheGroupedRows()
+        {
+            DataTable group = new DataTable();
+            VELVETRO_Tools tools = new VELVETRO_Tools();
+            tools.CreateGroupDataField(ref group);
+            group.Rows.Add("", "Name", "", "Name", 1, DBNull.Value);
+            using (FormGroupBrows form = new FormGroupBrows(ActiveDatabase, "ViewOA_Country", MyORIS_Interface, group, false, "", new DPCCstruct(), "", "Countries"))
+            {
+                AfterConstructSortArgs sort = new AfterConstructSortArgs("[Name] DESC", null);
+                Call(form, "dataTreeGridView1_AfterConstructSort", null, sort);
+                Assert.Equal(new[] { "Germany", "Georgia", "France" }, sort.pDatatable.Rows.Cast<DataRow>().Select(r => r["Name"].ToString()));
             }
         }
 
