@@ -1058,6 +1058,20 @@ namespace Tests
             }
         }
 
+        // F11 in the options of a list whose tool bar has no macros (Cost Unit's) opens no macro.
+        [Fact]
+        public void F11InTheOptionsOfAListWithoutMacros()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Window.Open("FormCostUnit").Controls.OfType<VELVETRO.DataTreeGridView>().First().ShowFormOptions();
+                VELVETRO.FormOptions Options = Application.OpenForms.OfType<VELVETRO.FormOptions>().Single();
+                Assert.Equal(0, ((VELVETRO.DataTreeGridView)MainWindow.Field(Options, "dataTreeGridView1")).SourceDataTable.Rows.Count);
+                typeof(VELVETRO.FormOptions).GetMethod("FormFormOptionsUpdate_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Options, new object[] { Options, new KeyEventArgs(Keys.F11) });
+                Assert.Empty(Window.Messages);
+            }
+        }
+
         static bool Click(Form Dialog)
         {
             ((Button)MainWindow.Field(Dialog, "buttonOK")).PerformClick();
