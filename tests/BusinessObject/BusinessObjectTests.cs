@@ -706,9 +706,10 @@ namespace Tests
             Assert.Equal("pcs pcs ", Lines[0]["Stock balance unit"] + " " + Lines[0]["Actual stock balance unit"] + " " + Lines[0]["Register parent account"]);
         }
 
-        // The list of different chart of accounts types refreshed with a new filter, as its screen refreshes it after a filter
+        // The lists of different chart of accounts types and of calendars refreshed with a new filter, as their screens
+        // refresh them after a filter
         [Fact]
-        public void DifferentChartOfAccountsType_ListRefreshedWithAFilter_ShowsTheFilteredTypes()
+        public void Lists_RefreshedWithAFilter_ShowOnlyTheFilteredRows()
         {
             typeof(HASP_Tools).GetProperty("LicenseManagerialAccounting").SetValue(null, 1); // a key with the managerial accounting licence, read as the database opens
             ActiveDatabase.CloseDatabase();
@@ -720,6 +721,20 @@ namespace Tests
             Assert.Equal(2, List.Rows.Count);
             Assert.True(Types.ListRefresh(ref List, "[Name]=N'Tax'", ""), Errors());
             Assert.Equal("Tax", Assert.Single(List.Select())["Name"]);
+
+            foreach (string Name in new[] { "Office", "Shop" })
+            {
+                Calendars Calendar = new Calendars();
+                Assert.True(Calendar.AddNew(ActiveDatabase), Errors());
+                Calendar.Name = Name;
+                Assert.True(Calendar.Update(), Errors());
+            }
+            Calendars Calendars_ = new Calendars();
+            DataTable Rows = new DataTable();
+            Assert.True(Calendars_.ListFillData(ActiveDatabase, ref Rows), Errors());
+            Assert.Equal(2, Rows.Rows.Count);
+            Assert.True(Calendars_.ListRefresh(ref Rows, "[Name]=N'Shop'", ""), Errors());
+            Assert.Equal("Shop", Assert.Single(Rows.Select())["Name"]);
         }
 
         // A debtor's address line given a city by its ID, a city saved without a country
@@ -832,25 +847,6 @@ namespace Tests
             Assert.True(Read.Get(Calendar.ID, ActiveDatabase, false), Errors());
             Assert.Equal(WeekDays.Monday | WeekDays.Tuesday | WeekDays.Wednesday | WeekDays.Thursday | WeekDays.Friday, Read.WorkingDays);
             Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [OA_CalendarsWeekWorkingDays] WHERE [OA_CalendarsID]=" + Calendar.ID)));
-        }
-
-        // The calendars' list refreshed with a filter after it opened, as its grid's filter refreshes it
-        [Fact]
-        public void Calendars_ListRefreshedWithAFilter_ListsOnlyTheFilteredOnes()
-        {
-            foreach (string Name in new[] { "Office", "Shop" })
-            {
-                Calendars Calendar = new Calendars();
-                Assert.True(Calendar.AddNew(ActiveDatabase), Errors());
-                Calendar.Name = Name;
-                Assert.True(Calendar.Update(), Errors());
-            }
-            Calendars List = new Calendars();
-            DataTable Rows = new DataTable();
-            Assert.True(List.ListFillData(ActiveDatabase, ref Rows), Errors());
-            Assert.Equal(2, Rows.Rows.Count);
-            Assert.True(List.ListRefresh(ref Rows, "[Name]=N'Shop'", ""), Errors());
-            Assert.Equal("Shop", Assert.Single(Rows.Select())["Name"]);
         }
 
         private int NewCostCentre(int ParentID, string Name)
