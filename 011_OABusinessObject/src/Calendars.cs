@@ -628,7 +628,7 @@ namespace OA_BusinessObject
         {
             // Reading WorkingDays adds the default row when the edited table is empty.
             WeekDays currentDays = WorkingDays;
-            if(byte.Parse(ViewCalendarsWeekWorkingDays.Rows[0]["WorkingDays"].ToString()) < 1 || byte.Parse(ViewCalendarsWeekWorkingDays.Rows[0]["WorkingDays"].ToString())> 127)
+            if((byte)currentDays < 1 || (byte)currentDays > 127)
             {
                 ViewCalendarsWeekWorkingDays.Rows[0]["WorkingDays"] = (WeekDays.Monday | WeekDays.Tuesday | WeekDays.Wednesday | WeekDays.Thursday | WeekDays.Friday);
             }
