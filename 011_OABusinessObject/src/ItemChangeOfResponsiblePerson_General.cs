@@ -493,7 +493,7 @@ namespace OA_BusinessObject
 					}
 				} else {
 					RespDTindex = MyDORVOTRO_Tools.FindInDataTable(RespDT, "OA_ItemChangeOfResponsiblePersonID", ID.ToString(), 0);
-					if (((RespDTindex != 0))) {
+					if (((RespDTindex >= 0))) {
 						RespDT.Rows[RespDTindex].Delete();
 					}
 				}
@@ -506,6 +506,12 @@ namespace OA_BusinessObject
 							if ((LastTransmetted == MyDORVOTRO_Tools.GetDateTimeValue((DateTime)DRs[0]["Transmetted"], true))) {
 								ForceChangeOfResponsiblePerson = false;
 							}
+						}
+						LastResponsiblePersonID = MyDORVOTRO_Tools.GetIntValue(DRs[0]["OA_DebitorCreditorIDNext"].ToString());
+						if (DBNull.Value.Equals(DRs[0]["Transmetted"])) {
+							LastTransmetted = null;
+						} else {
+							LastTransmetted = (DateTime?)(MyDORVOTRO_Tools.GetDateTimeValue((DateTime)DRs[0]["Transmetted"], true));
 						}
 					} else {
 						LastResponsiblePersonID = MyDORVOTRO_Tools.GetIntValue(DRs[0]["OA_DebitorCreditorIDNext"].ToString());
