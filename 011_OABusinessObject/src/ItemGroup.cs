@@ -428,7 +428,7 @@ namespace OA_BusinessObject
             ParentDataTable_ = WorkingDataTable[1];
             //--------------
             if ((GetByID && ItemGroupParentID > 0) || 
-                (!GetByID && ParentItemGroup != ""))
+                (!GetByID && (ParentItemGroup != "" || ParentItemCode != "")))
             {
                 if (ParentDataTable_.Rows.Count == 0)
                 {
