@@ -268,6 +268,7 @@ namespace OA_BusinessObject
 
             CostCentre = WorkingDataTableForPreList[1];
 
+            OA_CostCentreIDsPremitted = "";
             if (MySaveDataToDatabaseForPreList[1].WHERE_String.Trim() != "")
             {
                 foreach (DataRow Result in CostCentre.Rows)
