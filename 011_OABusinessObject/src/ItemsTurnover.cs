@@ -540,7 +540,7 @@ namespace OA_BusinessObject
             else
                 if (IsEnd)
             {
-                WHERE_String = WHERE_String + " AND [T].[TransactionDate]<" + MyDORVOTRO_Tools.SQLDateTime(pDPCCstruct.DiapazonEndDate.AddDays(1), ActiveDatabase.isDBCompactEdition);
+                WHERE_String = WHERE_String + " AND [T].[TransactionDate]<" + MyDORVOTRO_Tools.SQLDateTime(pDPCCstruct.DiapazonEndDate, ActiveDatabase.isDBCompactEdition);
             }
 
             if (MyDORVOTRO_Tools.GetStringValue(pDPCCstruct.CurrenciesIDs) != "" && pDPCCstruct.CurrenciesIDs != "0" && pDPCCstruct.CurrenciesIDs != "-1")
