@@ -1161,6 +1161,8 @@ namespace OA_BusinessObject {
                         GsumDebitEquivalent2Balance =
                             MyORIS_Tools.GetDoubleValue(FilteredDataRows[0]["Credit equivalent2 balance"].ToString(), 8) -
                             MyORIS_Tools.GetDoubleValue(FilteredDataRows[0]["Debit equivalent2 balance"].ToString(), 8);
+                        Gstockbalance =
+                            MyORIS_Tools.GetDoubleValue(FilteredDataRows[0]["Stock balance"].ToString(), 8);
 
                         for (int i = 1; i < FilteredDataRows.Length; i++)
                         {
@@ -1172,6 +1174,10 @@ namespace OA_BusinessObject {
                                                      MyORIS_Tools.GetDoubleValue(row["Debit equivalent"].ToString(), 8);
                             GsumDebitEquivalent2Balance += MyORIS_Tools.GetDoubleValue(row["Credit equivalent2"].ToString(), 8) -
                                                      MyORIS_Tools.GetDoubleValue(row["Debit equivalent2"].ToString(), 8);
+                            Gstockbalance += MyORIS_Tools.GetDoubleValue(row["Debit stock"].ToString(), 8) -
+                                             MyORIS_Tools.GetDoubleValue(row["Credit stock"].ToString(), 8);
+
+                            row["Stock balance"] = Gstockbalance;
 
                             if (GsumDebitBalance > 0)
                             {
