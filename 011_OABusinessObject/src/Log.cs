@@ -66,7 +66,7 @@ namespace OA_BusinessObject
             {
                 // Paging totals come from the last list read. Before any read, or after a read
                 // with no settings, they are 0.
-                if (MySaveDataToDatabaseForList.Length > 0)
+                if (MySaveDataToDatabaseForList != null && MySaveDataToDatabaseForList.Length > 0)
                     return MySaveDataToDatabaseForList[0].PageCount;
                 else
                     return 0;
@@ -76,7 +76,7 @@ namespace OA_BusinessObject
         {
             get
             {
-                if (MySaveDataToDatabaseForList.Length > 0)
+                if (MySaveDataToDatabaseForList != null && MySaveDataToDatabaseForList.Length > 0)
                     return MySaveDataToDatabaseForList[0].RowCount;
                 else
                     return 0;
@@ -204,7 +204,9 @@ namespace OA_BusinessObject
             DataTable_ = WorkingDataTable[0];
 
             // Exactly one row is expected. An ID that matches nothing leaves Rows empty, and
-            // Rows[0] then throws.
+            // the method then returns false.
+            if (DataTable_.Rows.Count == 0)
+                return false;
             _ID = MyDORVOTRO_Tools.GetIntValue(DataTable_.Rows[0][IDFieldName].ToString().Trim());
             Action = DataTable_.Rows[0]["Action"].ToString().Trim();
             Comment = DataTable_.Rows[0]["Comment"].ToString().Trim();
@@ -381,7 +383,7 @@ namespace OA_BusinessObject
                 {"<OA_CurrenciesID>","</OA_CurrenciesID>","Currency","OA_Currencies","OA_CurrenciesID"},
                 {"<OA_DepartmentsID>","</OA_DepartmentsID>","Name","OA_Departments","OA_DepartmentsID"},
                 {"<OA_ItemsID>","</OA_ItemsID>","Name","OA_Items","OA_ItemsID"},
-                {"<OA_DebitorCreditorID>","</OA_DebitorCreditorID>","Name","OA_DebitorCreditor","OA_DebitorCreditor"},
+                {"<OA_DebitorCreditorID>","</OA_DebitorCreditorID>","Name","OA_DebitorCreditor","OA_DebitorCreditorID"},
                 {"<OA_StockUnitsID>","</OA_StockUnitsID>","Unit","OA_StockUnits","OA_StockUnitsID"},
                 {"<OA_TransactionTypesID>","</OA_TransactionTypesID>","Name","OA_TransactionTypes","OA_TransactionTypesID"},
                 {"<OA_UsersID>","</OA_UsersID>","UserName","OA_Users","OA_UsersID"}
