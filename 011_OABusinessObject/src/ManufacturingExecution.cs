@@ -2324,7 +2324,7 @@ namespace OA_BusinessObject
             }
             else
             {
-                MyDORVOTRO_Tools.RunSQLCommand("UPDATE [OA_Transactions] SET [OA_EntriesIDProduct]=" + BOTransaction.EntriesListView.Rows[0]["OA_EntriesID"].ToString() + " WHERE [OA_TransactionsID]=" + MyDORVOTRO_Tools.GetIntValue(ExecutRow["OA_TransactionsID"].ToString()), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
+                if (BOTransaction.EntriesListView.Rows.Count > 0) MyDORVOTRO_Tools.RunSQLCommand("UPDATE [OA_Transactions] SET [OA_EntriesIDProduct]=" + BOTransaction.EntriesListView.Rows[0]["OA_EntriesID"].ToString() + " WHERE [OA_TransactionsID]=" + MyDORVOTRO_Tools.GetIntValue(ExecutRow["OA_TransactionsID"].ToString()), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
             }
         }
 
