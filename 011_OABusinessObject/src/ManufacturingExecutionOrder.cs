@@ -795,7 +795,7 @@ namespace OA_BusinessObject
             // appear again in another year. ID is passed as the record to exclude: when it is 0 (a
             // new order) every row of that year counts, and when it is positive the row being
             // saved is not counted as its own duplicate.
-            if (AlreadyExistsNumericDocumentNumber(ID, Date, DocumentNumber))
+            if (!GenerateNewDocumentNumber && AlreadyExistsNumericDocumentNumber(ID, Date, DocumentNumber))
             {
                 ActiveDatabase.ErrorAdd(51259,
                                         "",
