@@ -46,17 +46,27 @@ namespace OA_BusinessObject {
                 Double iEquivalentAmountInTransactionCurrency = 0;
                 Double iEquivalentAmountInRegisterCurrency = 0;
 
-                // Perform the historical calculation via GetAmount_ReturnTheGoods
-                GetAmount_ReturnTheGoods(
+                // Perform the historical calculation via Get_ReturnTheGoods
+                Boolean iCalculateSucceed = true;
+                DataTable iInvoises = new DataTable();
+                DataTable iExpenses = new DataTable();
+                if (!Get_ReturnTheGoods(
                     MyDORVOTRO_Tools.GetIntValue(CurrentRow["OA_AccountsID"].ToString()),
                     MyDORVOTRO_Tools.GetIntValue(CurrentRow["OA_CostCentreID"].ToString()),
                     MyDORVOTRO_Tools.GetIntValue(CurrentRow["OA_CostCentreGroupID"].ToString()),
                     MyDORVOTRO_Tools.GetIntValue(CurrentRow["OA_EntriesID"].ToString()),
                     iIndexInEntriesList,
                     pStockValue,
+                    (AccountWriteOffMethodENUM)MyDORVOTRO_Tools.GetIntValue(
+                        EntriesListView.Rows[iIndexInEntriesList]["Account writeOff method"].ToString()),
                     ref iEquivalentAmountInTransactionCurrency,
-                    ref iEquivalentAmountInRegisterCurrency
-                );
+                    ref iEquivalentAmountInRegisterCurrency,
+                    ref iCalculateSucceed,
+                    ref iInvoises,
+                    ref iExpenses,
+                    false) || !iCalculateSucceed) {
+                    return false;
+                }
 
                 // Round the results for consistency
                 iEquivalentAmountInTransactionCurrency = Math.Round(iEquivalentAmountInTransactionCurrency, 8);
@@ -121,28 +131,28 @@ namespace OA_BusinessObject {
                         CurrentRow["Credit amount"] = Math.Round(iEquivalentAmountInTransactionCurrency * -1, 8);
                         CurrentRow["Rate"] = 1;
                         if (iEquivalentAmountInTransactionCurrency != 0) {
-                            // The stored credit equivalent is the negated value, so this ratio
-                            // comes out negative (for example, 100 / -50 = -2).
+                            // The stored credit equivalent is the negated value, so it is divided
+                            // by the negated amount.
                             CurrentRow["Rate2"] = Math.Round(
                                 MyDORVOTRO_Tools.GetDoubleValue(CurrentRow["Credit equivalent2"].ToString(), 8)
-                                / iEquivalentAmountInTransactionCurrency, 8);
+                                / (iEquivalentAmountInTransactionCurrency * -1), 8);
                         }
                     } else if (CurrentRow["OA_CurrenciesID"].ToString() == ActiveDatabase.RegisterCurrenciesID2.ToString()) {
                         CurrentRow["Credit amount"] = iEquivalentAmountInRegisterCurrency * -1;
                         if (iEquivalentAmountInRegisterCurrency != 0) {
                             CurrentRow["Rate"] = Math.Round(
                                 MyDORVOTRO_Tools.GetDoubleValue(CurrentRow["Credit equivalent"].ToString(), 8)
-                                / iEquivalentAmountInRegisterCurrency, 8);
+                                / (iEquivalentAmountInRegisterCurrency * -1), 8);
                         }
                         CurrentRow["Rate2"] = 1;
                     } else {
                         if (iEquivalentAmountInTransactionCurrency != 0) {
                             CurrentRow["Rate"] = MyDORVOTRO_Tools.GetDoubleValue(CurrentRow["Credit equivalent"].ToString(), 8)
-                                                 / iEquivalentAmountInTransactionCurrency;
+                                                 / (iEquivalentAmountInTransactionCurrency * -1);
                         }
                         if (iEquivalentAmountInRegisterCurrency != 0) {
                             CurrentRow["Rate2"] = MyDORVOTRO_Tools.GetDoubleValue(CurrentRow["Credit equivalent2"].ToString(), 8)
-                                                  / iEquivalentAmountInRegisterCurrency;
+                                                  / (iEquivalentAmountInRegisterCurrency * -1);
                         }
                     }
                 }
