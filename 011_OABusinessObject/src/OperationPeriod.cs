@@ -120,6 +120,10 @@ namespace OA_BusinessObject
                     MyORIS_Tools.FillDataTableFromDatabase(S, OperPeriod, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oTrans);
                 }
             }
+            else
+            {
+                OperPeriod.Clear();
+            }
             return (ErrorAddOperPeriod(pActiveDataBase, OperPeriod, true));
         }
 
@@ -274,8 +278,8 @@ namespace OA_BusinessObject
             {
                 // A start-balance violation is ignored for an administrator only when
                 // ForceCheckStartBalanceForAdministrator is true. With false, it is reported for
-                // everyone. In the ignored case, the method returns true without looking at later
-                // rows.
+                // everyone. In the ignored case, the remaining rows of other types are still
+                // checked.
                 if ((ForceCheckStartBalanceForAdministrator && (!ActiveDatabase.UserIsAdministrator)) || (!ForceCheckStartBalanceForAdministrator))
                 {
                     pActiveDatabase.ErrorAdd(51070, "", "<T>Transaction date</T> [<D>" + RS["DateForCheck"] + "</D>] \n" +
@@ -284,6 +288,15 @@ namespace OA_BusinessObject
                                                     "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckProperties", "MelroRo");
                     return ((false));
                 }
+                DataTable OtherRows = pOperPeriod.Clone();
+                foreach (DataRow R in pOperPeriod.Rows)
+                {
+                    if (R["Type"].ToString() != "S")
+                    {
+                        OtherRows.ImportRow(R);
+                    }
+                }
+                return (ErrorAddOperPeriod(pActiveDatabase, OtherRows, ForceCheckStartBalanceForAdministrator));
             }
             else
             {
