@@ -110,7 +110,7 @@ namespace OA_BusinessObject
         public void ListSynchronizeOneRecord(DataBase ActiveDatabase, DataTable ListDataTable, String ViewName,
             String ID_FieldName, int ID_Values)
         {
-            MyDORVOTRO_Tools.SynchronizeDataTableOneRecord(ListDataTable, ViewName, IDFieldName, ID_Values,
+            MyDORVOTRO_Tools.SynchronizeDataTableOneRecord(ListDataTable, ViewName, ID_FieldName, ID_Values,
                 ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.oCeTrans,
                 ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
         }
