@@ -1089,9 +1089,9 @@ namespace OA_BusinessObject
 						TableListDataTable.Rows[RowIndex]["Insert"] = !MyDORVOTRO_Tools.GetBooleanValue(WorkingDataTable.Rows[i]["DenyInsert"].ToString());
 						TableListDataTable.Rows[RowIndex]["Update"] = !MyDORVOTRO_Tools.GetBooleanValue(WorkingDataTable.Rows[i]["DenyUpdate"].ToString());
 						TableListDataTable.Rows[RowIndex]["Delete"] = !MyDORVOTRO_Tools.GetBooleanValue(WorkingDataTable.Rows[i]["DenyDelete"].ToString());
-						TableListDataTable.Rows[RowIndex]["Insert condition XML_WHERE"] = MyDORVOTRO_Tools.GetStringValue(WorkingDataTable.Rows[i]["XML_InsertCondition"].ToString());
-						TableListDataTable.Rows[RowIndex]["Update condition XML_WHERE"] = MyDORVOTRO_Tools.GetStringValue(WorkingDataTable.Rows[i]["XML_UpdateCondition"].ToString());
-						TableListDataTable.Rows[RowIndex]["Delete condition XML_WHERE"] = MyDORVOTRO_Tools.GetStringValue(WorkingDataTable.Rows[i]["XML_DeleteCondition"].ToString());
+						TableListDataTable.Rows[RowIndex]["Insert condition XML_WHERE"] = MyDORVOTRO_Tools.GetStringValue(WorkingDataTable.Rows[i]["XML_InsertCondition"].ToString()) == "" ? (object)DBNull.Value : MyDORVOTRO_Tools.GetStringValue(WorkingDataTable.Rows[i]["XML_InsertCondition"].ToString());
+						TableListDataTable.Rows[RowIndex]["Update condition XML_WHERE"] = MyDORVOTRO_Tools.GetStringValue(WorkingDataTable.Rows[i]["XML_UpdateCondition"].ToString()) == "" ? (object)DBNull.Value : MyDORVOTRO_Tools.GetStringValue(WorkingDataTable.Rows[i]["XML_UpdateCondition"].ToString());
+						TableListDataTable.Rows[RowIndex]["Delete condition XML_WHERE"] = MyDORVOTRO_Tools.GetStringValue(WorkingDataTable.Rows[i]["XML_DeleteCondition"].ToString()) == "" ? (object)DBNull.Value : MyDORVOTRO_Tools.GetStringValue(WorkingDataTable.Rows[i]["XML_DeleteCondition"].ToString());
 						// The condition checkboxes are derived from the stored XML: a non-empty
 						// XML string means the condition is on.
 						if(MyDORVOTRO_Tools.GetStringValue(TableListDataTable.Rows[RowIndex]["Insert condition XML_WHERE"].ToString()) != "") 
@@ -1736,6 +1736,9 @@ namespace OA_BusinessObject
 		/// </summary>
 		public bool RestoreTaskPermissions()
 		{
+			if(!CheckPropertiesUpdate()) return false;
+			if(!CheckSameDeparmtment()) return false;
+
 			bool isSuccesful = true;
 			string TmpSQLString = "";
 			string TmpID = "";
@@ -2327,6 +2330,7 @@ namespace OA_BusinessObject
 							catch(SqlCeException e)
 							{
 								ActiveDatabase.ErrorAdd(51078, "", e.Message, "", ErrorTypeENUM.ErrorType_Permission, "OA_BusinessObject", "Permissions", "CheckProperties","JaldaDor",0);
+								isSuccesful = false;
 							}
 						}
 						else
@@ -2347,9 +2351,10 @@ namespace OA_BusinessObject
                                 TmpSqlCommand.Transaction = ActiveDatabase.oTrans;
                                 TmpSqlCommand.ExecuteScalar();
 							}
-							catch(SqlCeException e)
+							catch(SqlException e)
 							{
 								ActiveDatabase.ErrorAdd(51078, "", e.Message, "", ErrorTypeENUM.ErrorType_Permission, "OA_BusinessObject", "Permissions", "CheckProperties","JaldaDor",0);
+								isSuccesful = false;
 							}
 						}
 					}
@@ -2603,6 +2608,7 @@ namespace OA_BusinessObject
 						catch(SqlCeException e)
 						{
 							ActiveDatabase.ErrorAdd(51078, "", e.Message, "", ErrorTypeENUM.ErrorType_Permission, "OA_BusinessObject", "Permissions", "CheckProperties","JaldaDor",0);
+							isSuccesful = false;
 						}
 					}
 					else
@@ -2622,9 +2628,10 @@ namespace OA_BusinessObject
 							TmpSqlCommand.Transaction = ActiveDatabase.oTrans;
                             TmpSqlCommand.ExecuteScalar();
 						}
-						catch(SqlCeException e)
+						catch(SqlException e)
 						{
 							ActiveDatabase.ErrorAdd(51078, "", e.Message, "", ErrorTypeENUM.ErrorType_Permission, "OA_BusinessObject", "Permissions", "CheckProperties","JaldaDor",0);
+							isSuccesful = false;
 						}
 					}
 				}
