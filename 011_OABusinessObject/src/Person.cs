@@ -365,7 +365,7 @@ namespace OA_BusinessObject
                         this.GetType().Name, "ListRefresh", "JaldaDor", 0);
                     return;
                 }
-                _OA_SalePriceTypesID = MyDORVOTRO_Tools.GetIntValue(MyDORVOTRO_Tools.GetValue("OA_SalePriceTypesID", "OA_SalePriceTypes", "[OA_SalePriceTypesID]=N'" + value.Replace("'", "''") + "' ",
+                _OA_SalePriceTypesID = MyDORVOTRO_Tools.GetIntValue(MyDORVOTRO_Tools.GetValue("OA_SalePriceTypesID", "OA_SalePriceTypes", "[Description]=N'" + value.Replace("'", "''") + "' ",
                     ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
                 if (_OA_SalePriceTypesID != 0)
                 {
@@ -657,16 +657,16 @@ namespace OA_BusinessObject
                     string ViewDeclaration = MyDORVOTRO_Tools.GetValue("[ViewDeclaration]", "[OA_Views]", " [ViewName] =N'" + this.ViewName + "'", ActiveDatabase.DBCeConnection,
                         ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans);
                     // The child views are limited to parents that match the list filter. This uses
-                    // FilterString, not the permission-merged filter used for slot 0.
+                    // the same permission-merged filter as slot 0.
                     this.MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + this.IDFieldName + " IN (SELECT " + this.IDFieldName + " FROM (" + ViewDeclaration + ") AS " + ViewName +
-                                                                       " " + MyDORVOTRO_Tools.GlueWHERE(FilterString) + ")";
+                                                                       " " + MyDORVOTRO_Tools.GlueWHERE(this.MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                     this.MySaveDataToDatabaseForList[2].WHERE_String = this.MySaveDataToDatabaseForList[3].WHERE_String = this.MySaveDataToDatabaseForList[4].WHERE_String =
                             this.MySaveDataToDatabaseForList[5].WHERE_String = this.MySaveDataToDatabaseForList[1].WHERE_String;
                 }
                 else
                 {
                     this.MySaveDataToDatabaseForList[1].WHERE_String = "WHERE " + this.IDFieldName + " IN (SELECT " + this.IDFieldName + " FROM " + this.ViewName +
-                                                                       " " + MyDORVOTRO_Tools.GlueWHERE(FilterString) + ")";
+                                                                       " " + MyDORVOTRO_Tools.GlueWHERE(this.MySaveDataToDatabaseForList[0].WHERE_String) + ")";
                     this.MySaveDataToDatabaseForList[2].WHERE_String = this.MySaveDataToDatabaseForList[3].WHERE_String = this.MySaveDataToDatabaseForList[4].WHERE_String =
                             this.MySaveDataToDatabaseForList[5].WHERE_String = this.MySaveDataToDatabaseForList[1].WHERE_String;
                 }
@@ -2242,7 +2242,7 @@ namespace OA_BusinessObject
                 if (MyCity.GetByID(MyValue, ActiveDatabase, true))
                 {
                     CurrentRow["City"] = MyCity.Name;
-                    CurrentRow["OA_CountryID"] = MyDORVOTRO_Tools.GetValue("OA_CountryID", "OA_Country", "Name = N'" + MyCity.CountryName.Replace("'", "''") + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
+                    CurrentRow["OA_CountryID"] = MyDORVOTRO_Tools.GetIntValue(MyDORVOTRO_Tools.GetValue("OA_CountryID", "OA_Country", "Name = N'" + MyCity.CountryName.Replace("'", "''") + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
                     CurrentRow["Country"] = MyCity.CountryName;
                 }
                 else
