@@ -324,10 +324,10 @@ namespace OA_BusinessObject
             MySaveDataToDatabaseForPreList[1].SQL_SELECT_String = "SELECT [OA_TransactionTypesID],[GUID] FROM [OA_TransactionTypes]  WHERE [GUID]=N'001A7FFF-755E-4408-84ED-6B4B94ED0AE2' ";
 
             // Slots 2 to 4 fill the plan year range and the names used in error messages. An empty
-            // cost centre list becomes "0" so the IN clause stays valid.
+            // cost centre or budget list becomes "0" so the IN clause stays valid.
             MySaveDataToDatabaseForPreList[2].SQL_SELECT_String = "SELECT [Year],[Name] FROM [OA_PurchasePlan] WHERE [OA_PurchasePlanID] IN (" + pDPCCstruct.PurchasePlanIDs + ")";
             MySaveDataToDatabaseForPreList[3].SQL_SELECT_String = "SELECT [Name] FROM [OA_CostCentre] WHERE [OA_CostCentreID] IN (" + (pDPCCstruct.CostCentreIDs == "" ? "0" : pDPCCstruct.CostCentreIDs) + ")";
-            MySaveDataToDatabaseForPreList[4].SQL_SELECT_String = "SELECT [Name] FROM [OA_Budget] WHERE [OA_BudgetID] IN (" + pDPCCstruct.BudgetIDs + ")";
+            MySaveDataToDatabaseForPreList[4].SQL_SELECT_String = "SELECT [Name] FROM [OA_Budget] WHERE [OA_BudgetID] IN (" + (string.IsNullOrEmpty(pDPCCstruct.BudgetIDs) ? "0" : pDPCCstruct.BudgetIDs) + ")";
             
             //SqlCeDataAdapter - не поддерживает TOP x PERCENT
             MySaveDataToDatabaseForPreList[5].SQL_SELECT_String = "SELECT TOP " + (ActiveDatabase.isDBCompactEdition ? "(1)" : "1" ) + 
@@ -543,15 +543,15 @@ namespace OA_BusinessObject
         }
         /// <summary>
         /// In bottom-up order, any approved or modified non-root row sets the flag. When a root row
-        /// (ParentID 0) is reached, error 51294 is logged if neither the root nor any row seen
-        /// since the last root was approved or modified. The flag is then cleared for the next
-        /// root.
+        /// (ParentID 0) is reached, error 51294 is logged if the root itself, whose flag already
+        /// carries the approvals rolled up from its own descendants, is not approved or modified.
+        /// The flag is then cleared for the next root.
         /// </summary>
         private void CheckApprovedCodeExistance(DataRow CurrRow, ref bool ApprovedOrModified)
         {
             if (MyDORVOTRO_Tools.GetIntValue(CurrRow["ParentID"].ToString()) == 0)
             {
-                if (!MyDORVOTRO_Tools.GetBooleanValue(CurrRow["IsApprovedOrModified"].ToString()) && ApprovedOrModified == false)
+                if (!MyDORVOTRO_Tools.GetBooleanValue(CurrRow["IsApprovedOrModified"].ToString()))
                 {
                     ActiveDatabase.ErrorAdd(51294, "", "\n<T>Purchase plan</T> [" + PurchasePlanName + 
                                                             "]\n" + (BudgetName != "" ? "<T>Budget</T> [" + BudgetName + "]\n" : "") + 
