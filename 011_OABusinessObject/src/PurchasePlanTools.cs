@@ -403,7 +403,7 @@ namespace OA_BusinessObject
         {
             foreach (DataRow dr in FromDT.Rows)
             {
-                DataRow[] CollectItemRow = ToDT.Select("[OA_ItemsID]=" + dr["OA_ItemsID"].ToString() + " AND [OA_CostCentreID]=" + dr["OA_CostCentreID"].ToString());
+                DataRow[] CollectItemRow = ToDT.Select("[OA_ItemsID]=" + MyDORVOTRO_Tools.GetIntValue(dr["OA_ItemsID"].ToString()) + " AND [OA_CostCentreID]=" + MyDORVOTRO_Tools.GetIntValue(dr["OA_CostCentreID"].ToString()));
                 if (CollectItemRow.Length != 0)
                 {
                     double RateDifference = MyItem.StockRegisterRateDifference(MyDORVOTRO_Tools.GetIntValue(dr["OA_ItemsID"].ToString()),
