@@ -641,7 +641,9 @@ namespace OA_BusinessObject
             {
                 for (int WorkingDaysMonth = 1; WorkingDaysMonth <= 12; WorkingDaysMonth++)
                 {
-                    SQLCommand = "UPDATE [OA_SalaryAccrueds] SET [" + MonthWorkDaysColumnInAccruedTable.Trim() + "]=" + GetNumberOfWorkingDaysInMonth(ActiveDatabase, MyORIS_Tools.GetIntValue(CalendarsID), YearFoRDIsyear, WorkingDaysMonth) +
+                    DateTime MonthStart = new DateTime(YearFoRDIsyear, WorkingDaysMonth, 1);
+                    int MonthDays = (MyORIS_Tools.GetIntValue(CalendarsID) == 0 ? MyTools.GetWorkDays(MonthStart, MonthStart.AddMonths(1)) : GetNumberOfWorkingDaysInMonth(ActiveDatabase, MyORIS_Tools.GetIntValue(CalendarsID), YearFoRDIsyear, WorkingDaysMonth));
+                    SQLCommand = "UPDATE [OA_SalaryAccrueds] SET [" + MonthWorkDaysColumnInAccruedTable.Trim() + "]=" + MonthDays +
                          " WHERE [Year]=" + YearFoRDIsyear + " AND [Month]=" + WorkingDaysMonth + " AND [OA_EmployeeID]=" + OA_EmployeeID.ToString();
                     if (!MyORIS_Tools.RunSQLCommand(SQLCommand, pActiveDatabase.DBCeConnection, pActiveDatabase.DBConnection, pActiveDatabase.CommandTimeout,
                                                         pActiveDatabase.MakeActionLog, pActiveDatabase.oCeTrans, pActiveDatabase.oTrans, pActiveDatabase.OA_UsersID, "Salaty", "OA_Salary"))
