@@ -626,10 +626,13 @@ namespace OA_BusinessObject
             switch (args.Column.ColumnName)
             {
                 case "Account":
-                    // The looked-up value is written as it comes back, so an unknown code stores
-                    // the empty string rather than DBNull.
+                    // The looked-up value is written as it comes back, except that an unknown code
+                    // stores DBNull rather than the empty string.
                     string OA_AccountsID = MyORIS_Tools.GetValue("[OA_AccountsID]", "[OA_Accounts]", "[Account]=N'" + args.ProposedValue.ToString().Replace("'", "''") + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
-                    args.Row["OA_AccountsID"] = OA_AccountsID;
+                    if (OA_AccountsID == "")
+                        args.Row["OA_AccountsID"] = DBNull.Value;
+                    else
+                        args.Row["OA_AccountsID"] = OA_AccountsID;
                     break;
             }
         }
@@ -859,7 +862,7 @@ namespace OA_BusinessObject
             // check to save.
             UpdateActionDepartmentAccount = ActionTypeENUM.ActionType_Delete;
 
-            if (!ActiveDatabase.IsActionEnable(UpdateActionDepartmentAccount, "ViewOA_SalaryDepartmentAccounts", "OA_SalaryDepartmentAccounts", ref MySaveDataToDatabaseDA[0].PermissionWHERE_String, DataTable_))
+            if (!ActiveDatabase.IsActionEnable(UpdateActionDepartmentAccount, "ViewOA_SalaryDepartmentAccounts", "OA_SalaryDepartmentAccounts", ref MySaveDataToDatabaseDA[0].PermissionWHERE_String, DataTableDA_))
                 return false;
 
             MyORIS_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
