@@ -199,7 +199,7 @@ namespace OA_BusinessObject
 					}
 				}
 			}
-			DataTable_.Dispose();
+			if (DataTable_!=null) DataTable_.Dispose();
 			DataTable_=null;
 		}
 
