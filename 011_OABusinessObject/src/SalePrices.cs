@@ -807,6 +807,10 @@ namespace OA_BusinessObject
             {
                 return true;
             }
+            if ((ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Update, ViewName, TableName, DataTable_) == false))
+            {
+                return false;
+            }
             MyDORVOTRO_Tools.RunSQLCommand("UPDATE [OA_Items] Set SalePrice = " + MyDORVOTRO_Tools.SQLNumber(SalePrice.ToString()) + ((_OA_CurrenciesID == 0) ? "" : ",OA_CurrenciesID = " + _OA_CurrenciesID) + " WHERE [OA_ItemsID]=" + _ID, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, true, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans, ActiveDatabase.OA_UsersID, "BO_SalePrices", "OA_Items", OA_ItemsID);
             if ((MyDORVOTRO_Tools.ErrorNumber != 0))
             {
@@ -831,7 +835,7 @@ namespace OA_BusinessObject
             if ((SalePrice == 0 && _OA_CurrenciesID == 0))
             {
                 // check permission
-                if ((ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Delete, ViewName, TableName, DataTable_) == false))
+                if ((ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Delete, "ViewOA_SalePrices", "OA_SalePrices", DataTable_) == false))
                 {
                     return false;
                 }
