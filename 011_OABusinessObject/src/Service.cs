@@ -699,6 +699,7 @@ namespace OA_BusinessObject
             DataTable_.Rows[0]["ItemType"] = ItemTypeENUM.Service;
             DataTable_.Rows[0]["Comment"] = Comment;
 
+            OA_StockUnitsIDChanged = false;
             if (MyORIS_Tools.GetIntValue(DataTable_.Rows[0]["OA_StockUnitsID"].ToString()) != _OA_StockUnitsID)
             {
                 PrevOA_StockUnitsID = MyORIS_Tools.GetIntValue(DataTable_.Rows[0]["OA_StockUnitsID"].ToString());
