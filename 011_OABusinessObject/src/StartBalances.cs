@@ -500,6 +500,8 @@ namespace OA_BusinessObject
 
             this.MySaveDataToDatabaseForList = new DORVOTRO_Tools.SaveDataToDatabasestruct[3];
             this.WorkingDataTableForList = new System.Data.DataTable[3];
+            ViewName = "ViewStartBalances";
+            IDFieldName = "OA_AccountsID";
             this.MySaveDataToDatabaseForList[0].TableName = ViewName;
             this.MySaveDataToDatabaseForList[0].ID_FieldName = IDFieldName;
             this.MySaveDataToDatabaseForList[0].SELECT_TOP_RecordsCount = SELECT_TOP_RecordsCount;
@@ -580,11 +582,11 @@ namespace OA_BusinessObject
             }
             if (MyDORVOTRO_Tools.GetStringValue(pDCPWstruct.CostCentreIDs) != "")
             {
-                WHERE += " AND [ViewAllStartBalances].[OA_CostCentreID] IN (" + IDList(pDCPWstruct.CostCentreIDs) + ")";
+                WHERE += (WHERE == "" ? "" : " AND") + " [ViewAllStartBalances].[OA_CostCentreID] IN (" + IDList(pDCPWstruct.CostCentreIDs) + ")";
             }
             else
             {
-                WHERE += " AND [ViewAllStartBalances].[OA_CostCentreID] IS NULL ";
+                WHERE += (WHERE == "" ? "" : " AND") + " [ViewAllStartBalances].[OA_CostCentreID] IS NULL ";
             }
             if (MyDORVOTRO_Tools.GetStringValue(pDCPWstruct.CostUnitIDs) != "")
             {
@@ -758,9 +760,9 @@ namespace OA_BusinessObject
                 this.MyDataToDatabaseForExport[1].TableName = "ViewOA_Accounts";
                 this.MyDataToDatabaseForExport[1].ORDERBY_String = "[OA_AccountsID]";
                 this.MyDataToDatabaseForExport[1].WHERE_String = Filter_String;
-                this.MyDataToDatabaseForExport[2].SQL_SELECT_String = "SELECT [Currency] FROM [OA_Currencies] WHERE [OA_CurrenciesID] IN (" + IDList(pDPCCstruct.CurrenciesIDs) + ")";
-                this.MyDataToDatabaseForExport[3].SQL_SELECT_String = "SELECT [Name] FROM [OA_CostCentre] WHERE [OA_CostCentreID] IN (" + IDList(pDPCCstruct.CostCentreIDs) + ")";
-                this.MyDataToDatabaseForExport[4].SQL_SELECT_String = "SELECT [Name] FROM [OA_CostUnit] WHERE [OA_CostUnitID] IN (" + IDList(pDPCCstruct.CostUnitIDs) + ")";
+                this.MyDataToDatabaseForExport[2].SQL_SELECT_String = "SELECT [Currency] FROM [OA_Currencies] WHERE " + (IDList(pDPCCstruct.CurrenciesIDs) == "" ? "1=0" : "[OA_CurrenciesID] IN (" + IDList(pDPCCstruct.CurrenciesIDs) + ")");
+                this.MyDataToDatabaseForExport[3].SQL_SELECT_String = "SELECT [Name] FROM [OA_CostCentre] WHERE " + (IDList(pDPCCstruct.CostCentreIDs) == "" ? "1=0" : "[OA_CostCentreID] IN (" + IDList(pDPCCstruct.CostCentreIDs) + ")");
+                this.MyDataToDatabaseForExport[4].SQL_SELECT_String = "SELECT [Name] FROM [OA_CostUnit] WHERE " + (IDList(pDPCCstruct.CostUnitIDs) == "" ? "1=0" : "[OA_CostUnitID] IN (" + IDList(pDPCCstruct.CostUnitIDs) + ")");
                 this.MyDataToDatabaseForExport[5].SQL_SELECT_String = "SELECT [C1].[Currency] AS [CurrenciesForShow],[C2].[Name] AS [CostCentreForShow],"
                                                      + "[C3].[Name] AS [CostUnitForShow] FROM [OA_Currencies] AS [C1] "
                                                      + "RIGHT JOIN ([OA_CostCentre] AS [C2] RIGHT JOIN ([OA_CostUnit] AS [C3] RIGHT JOIN [OA_Parameters] "
@@ -1257,7 +1259,7 @@ namespace OA_BusinessObject
             }
             else
             {
-                lDPCC.CurrenciesIDs = MyDORVOTRO_Tools.GetValue("[OA_CurrenciesID]", "[OA_Currencies]", "WHERE [Currency]=N'" + MyDORVOTRO_Tools.GetStringValue(pCuerrency).Replace("'", "''") + "'", 
+                lDPCC.CurrenciesIDs = MyDORVOTRO_Tools.GetValue("[OA_CurrenciesID]", "[OA_Currencies]", "[Currency]=N'" + MyDORVOTRO_Tools.GetStringValue(pCuerrency).Replace("'", "''") + "'", 
                                                             pActiveDatabase.DBCeConnection, pActiveDatabase.DBConnection, pActiveDatabase.CommandTimeout, pActiveDatabase.oCeTrans, pActiveDatabase.oTrans);
                 // An unknown currency name stops the call with 51058 before anything is saved.
                 if (lDPCC.CurrenciesIDs == "")
@@ -1273,7 +1275,7 @@ namespace OA_BusinessObject
             }
             else
             {
-                lDPCC.CostCentreIDs = MyDORVOTRO_Tools.GetValue("[OA_CostCentreID]", "[OA_CostCentre]", "WHERE [Name]=N'" + MyDORVOTRO_Tools.GetStringValue(pCostCentre).Replace("'", "''") + "'", pActiveDatabase.DBCeConnection, pActiveDatabase.DBConnection,
+                lDPCC.CostCentreIDs = MyDORVOTRO_Tools.GetValue("[OA_CostCentreID]", "[OA_CostCentre]", "[Name]=N'" + MyDORVOTRO_Tools.GetStringValue(pCostCentre).Replace("'", "''") + "'", pActiveDatabase.DBCeConnection, pActiveDatabase.DBConnection,
                 pActiveDatabase.CommandTimeout, pActiveDatabase.oCeTrans, pActiveDatabase.oTrans);
                 if (lDPCC.CostCentreIDs == "")
                 {
@@ -1288,7 +1290,7 @@ namespace OA_BusinessObject
             }
             else
             {
-                lDPCC.CostUnitIDs = MyDORVOTRO_Tools.GetValue("[OA_CostUnitID]", "[OA_CostUnit]", "WHERE [Name]=N'" + MyDORVOTRO_Tools.GetStringValue(pCostUnit).Replace("'", "''") + "'", pActiveDatabase.DBCeConnection, pActiveDatabase.DBConnection,
+                lDPCC.CostUnitIDs = MyDORVOTRO_Tools.GetValue("[OA_CostUnitID]", "[OA_CostUnit]", "[Name]=N'" + MyDORVOTRO_Tools.GetStringValue(pCostUnit).Replace("'", "''") + "'", pActiveDatabase.DBCeConnection, pActiveDatabase.DBConnection,
                 pActiveDatabase.CommandTimeout, pActiveDatabase.oCeTrans, pActiveDatabase.oTrans);
                 if (lDPCC.CostUnitIDs == "")
                 {
