@@ -92,8 +92,16 @@ namespace OA_BusinessObject
         public bool ListRefresh(ref DataTable ListDataTable, string Filter_String, string SORT_String)
         {
             // Fill the working table.
-            this.MySaveDataToDatabaseForList[0].WHERE_String = Filter_String;
             this.MySaveDataToDatabaseForList[0].ORDERBY_String = SORT_String;
+
+            if (this.ActiveDatabase.IsTableReadable(this.TableName, this.ViewName) == false)
+            {
+                this.MySaveDataToDatabaseForList[0].WHERE_String = "1=2";
+            }
+            else
+            {
+                this.MySaveDataToDatabaseForList[0].WHERE_String = this.ActiveDatabase.GetViewPermission(this.ViewName, Filter_String, -1);
+            }
             if (!this.MyDORVOTRO_Tools.ReadDataFromDatabase(-1, this.MySaveDataToDatabaseForList, this.WorkingDataTableForList, this.ActiveDatabase.DBCeConnection, ref this.DBCeSqlCeDataAdapter, this.ActiveDatabase.oCeTrans, this.ActiveDatabase.DBConnection, ref this.DBSqlDataAdapter, this.ActiveDatabase.oTrans, this.ActiveDatabase.CommandTimeout, this.ActiveDatabase.MSSQLProductVersion) == true)
             {
                 this.ActiveDatabase.ErrorAdd(this.MyDORVOTRO_Tools.ErrorNumber, "Can not get data!", this.MyDORVOTRO_Tools.ErrorDescription, this.MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "ListRefresh", "JaldaDor");
@@ -142,6 +150,8 @@ namespace OA_BusinessObject
 
             // Convert temp table to public class variables.
             this.DataTable_ = this.WorkingDataTable[0];
+
+            if (this.DataTable_.Rows.Count == 0) { return false; };
 
             this._ID = MyDORVOTRO_Tools.GetIntValue(DataTable_.Rows[0][IDFieldName].ToString().Trim());
 
