@@ -344,8 +344,9 @@ namespace OA_BusinessObject
                                 args.Row["ExciseRate"] = MyDORVOTRO_Tools.GetDoubleValue(args.Row["Excise"].ToString()) / MyDORVOTRO_Tools.GetDoubleValue(args.Row["Quantity"].ToString());
                             }
 
-                            // Unlike the other cases, no totals event is raised after an excise
+                            // As in the other cases, the totals event is raised after an excise
                             // change.
+                            RiseTotalsEvent();
                             ResetingFlag = false;
                             break;
                         }
