@@ -558,14 +558,13 @@ namespace OA_BusinessObject
             DataTable_ = WorkingDataTable[0];
             ParentDataTable_ = WorkingDataTable[1];
             // A missing parent is an error only when one was actually asked for: a positive
-            // ParentID, or a GUID lookup with Parent set. ParentID 0 creates a root entry.
+            // ParentID, or a GUID lookup with ParentGUID set. ParentID 0 creates a root entry.
             if (ParentDataTable_.Rows.Count == 0)
             {
-                // Parent was just cleared to an empty string by FillParentProperties on an earlier
-                // load, or is null on a new object; Trim on null would throw.
-                if ((GetByID && ParentID > 0) || (!GetByID && Parent.Trim() != ""))
+                // ParentGUID may be null when the caller passes none; it is treated as empty.
+                if ((GetByID && ParentID > 0) || (!GetByID && (ParentGUID ?? "").Trim() != ""))
                 {
-                    ActiveDatabase.ErrorAdd(51001, "", (GetByID ? "ParentID :" + ParentID.ToString() : "<T>Parent</T> :" + Parent.Trim()) + "\n <T>Record does not exist in table.</T>[" + TableName + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "GetProperties", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(51001, "", (GetByID ? "ParentID :" + ParentID.ToString() : "<T>Parent</T> :" + (ParentGUID ?? "").Trim()) + "\n <T>Record does not exist in table.</T>[" + TableName + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "GetProperties", "JaldaDor");
                     return false;
                 }
             }
