@@ -15,6 +15,10 @@ namespace OA_BusinessObject
         {
             try
             {
+                if ((object)Value == null || Value is DBNull)
+                {
+                    return ReturnValueIfValueIsNullOrEmpty;
+                }
                 if (Value.GetType() == typeof(string))
                 {
                     if (string.IsNullOrEmpty(Value.ToString()) == true)
