@@ -430,7 +430,7 @@ namespace OA_BusinessObject
 
         /// <summary>
         /// Converts infix to space-separated postfix with an operator stack. For example, "2+3*4"
-        /// becomes "2 3 4 * + ". Only one stacked operator of equal or higher priority is popped
+        /// becomes "2 3 4 * + ". Every stacked operator of equal or higher priority is popped
         /// before the new one is pushed.
         /// </summary>
         private static string GetExpression(string input)
@@ -479,8 +479,7 @@ namespace OA_BusinessObject
                     }
                     else
                     {
-                        if (operators.Count > 0)
-                            if (GetPriority(input[i]) <= GetPriority(operators.Peek()))
+                        while (operators.Count > 0 && GetPriority(input[i]) <= GetPriority(operators.Peek()))
                                 output += operators.Pop().ToString() + " ";
 
                         operators.Push(char.Parse(input[i].ToString()));
@@ -905,7 +904,7 @@ namespace OA_BusinessObject
         #region MoveTransactionUp
         /// <summary>
         /// Moves the row one second later so it sorts above its neighbour, then shifts the
-        /// following same-day rows as needed. Exceptions are swallowed and reported as success.
+        /// following same-day rows as needed. Exceptions are reported as failure.
         /// </summary>
         public bool MoveTransactionUp(DataBase ActiveDatabase, DataTable ListDataTable, int CurrenctIndex, ref String WarningText)
         {
@@ -924,7 +923,7 @@ namespace OA_BusinessObject
             }
             catch
             {
-
+                return (false);
             }
 
             return (true);
@@ -934,7 +933,7 @@ namespace OA_BusinessObject
         #region MoveTransactionDown
         /// <summary>
         /// Takes its new time from the next transaction and then adjusts the rows after NextIndex.
-        /// Exceptions are swallowed and reported as success.
+        /// Exceptions are reported as failure.
         /// </summary>
         public bool MoveTransactionDown(DataBase ActiveDatabase, DataTable ListDataTable, int CurrenctIndex, ref String WarningText)
         {
@@ -954,7 +953,7 @@ namespace OA_BusinessObject
             }
             catch
             {
-
+                return (false);
             }
 
 
