@@ -409,7 +409,7 @@ namespace OA_BusinessObject
                 retVal = new DateTime(retVal.Year, retVal.Month, 1);
             if (retVal > EndDate)
                 return EndDate;
-            return new DateTime(retVal.Year, retVal.Month, retVal.Day / 5 * 5 + 1);
+            return new DateTime(retVal.Year, retVal.Month, Math.Min(retVal.Day / 5 * 5 + 1, DateTime.DaysInMonth(retVal.Year, retVal.Month)));
         }
         private DateTime StartOfWeek(DateTime StartOfPeriod, DateTime EndDate)
         {
@@ -637,9 +637,9 @@ namespace OA_BusinessObject
                     {
                         SQL = "SELECT * FROM " +
                             "(SELECT TOP(" + IndexTo.ToString() + ") *," +
-                            "ROW_NUMBER() OVER (ORDER BY @@SPID) AS [NUM_ROW] " +
+                            "ROW_NUMBER() OVER (" + ((SORT_String.Trim() == "") ? "ORDER BY @@SPID" : MyORIS_Tools.GlueORDERBY(SORT_String)) + ") AS [NUM_ROW] " +
                             "FROM [" + TableOrViewName.Replace("[", "").Replace("]", "") + "]  " + MyORIS_Tools.GlueWHERE(ViewPermissionFilter_String) + " " + MyORIS_Tools.GlueORDERBY(SORT_String) + ") AS [TMP_TABLE] " +
-                            "WHERE [TMP_TABLE].[NUM_ROW]>" + IndexFrom.ToString() + "; ";
+                            "WHERE [TMP_TABLE].[NUM_ROW]>" + IndexFrom.ToString() + " ORDER BY [TMP_TABLE].[NUM_ROW]; ";
                     }
                 }
                 else
