@@ -74,6 +74,13 @@ namespace OA_BusinessObject
                 // is not treated as a pending edit.
                 EntriesListView.AcceptChanges();
             }
+            else
+            {
+                foreach (DataRow entries_DR in EntriesListView.Rows)
+                {
+                    entries_DR["OA_EntriesID"] = System.DBNull.Value;
+                }
+            }
 
             return true;
         }
