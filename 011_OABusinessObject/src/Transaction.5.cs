@@ -813,7 +813,7 @@ namespace OA_BusinessObject
             // Check if exist Budget
             String Budget_ID = "";
             // Single quotes are doubled before the name goes into the filter. If no budget has
-            // that name, OA_BudgetID gets an empty string.
+            // that name, the value is rejected.
             Budget_ID = MyDORVOTRO_Tools.GetValue("OA_BudgetID", "OA_Budget", "Name =N'" + NewValue.Replace("'", "''") + "'", 
                                               ActiveDatabase.DBCeConnection, 
                                               ActiveDatabase.DBConnection, 
@@ -831,6 +831,11 @@ namespace OA_BusinessObject
                                         Path.GetFileName(Assembly.GetExecutingAssembly().Location),
                                         this.GetType().Name, "SetOA_ManagerialEntriesIDCommitment",
                                         "JaldaDor", 0);
+                return false;
+            }
+
+            if (Budget_ID == "")
+            {
                 return false;
             }
 
