@@ -462,10 +462,10 @@ namespace OA_BusinessObject
                 && !MyDORVOTRO_Tools.GetBooleanValue(CurrentRow["Is reverse entry"].ToString())
                 )
             {
-                // The stock quantities are read as integers here, so a fractional quantity below 1
-                // counts as 0.
-                if (MyDORVOTRO_Tools.GetIntValue(CurrentRow["Debit stock"].ToString()) != 0 
-                    || MyDORVOTRO_Tools.GetIntValue(CurrentRow["Credit stock"].ToString()) != 0)
+                // The stock quantities are read as decimals here, so a fractional quantity below 1
+                // still counts as a quantity.
+                if (MyDORVOTRO_Tools.GetDoubleValue(CurrentRow["Debit stock"].ToString(),8) != 0 
+                    || MyDORVOTRO_Tools.GetDoubleValue(CurrentRow["Credit stock"].ToString(),8) != 0)
                 {
                     string TextWriteOffMethod = "";
                     // The method code is mapped to its enum name only to build the translatable
@@ -777,8 +777,11 @@ namespace OA_BusinessObject
         /// </summary>
         private double Rate2IfRateIsFixed()
         {
-            return MyDORVOTRO_Tools.GetDoubleValue( MyDORVOTRO_Tools.GetValueFromDataTable(CurrencyList, "Rate2", "OA_CurrenciesID"
+            double RegisterRate2 = MyDORVOTRO_Tools.GetDoubleValue( MyDORVOTRO_Tools.GetValueFromDataTable(CurrencyList, "Rate2", "OA_CurrenciesID"
                                     , ActiveDatabase.RegisterCurrenciesID.ToString(), 0),8);
+            double RegisterUnits2 = MyDORVOTRO_Tools.GetDoubleValue( MyDORVOTRO_Tools.GetValueFromDataTable(CurrencyList, "NumberOfUnits2", "OA_CurrenciesID"
+                                    , ActiveDatabase.RegisterCurrenciesID.ToString(), 0),8);
+            return RegisterUnits2 != 0 ? RegisterRate2 / RegisterUnits2 : RegisterRate2;
         }
         #endregion
     }
