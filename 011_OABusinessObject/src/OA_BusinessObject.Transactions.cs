@@ -441,7 +441,7 @@ namespace OA_BusinessObject {
             // Current returns are applied after current write-offs, and both only consider rows
             // before IndexInEntriesList.
             FIFO_ReturnFromCurrentTransaction(
-                ref DataTableArray[0],
+                ref DataTableArray[1],
                 OA_AccountsID,
                 OA_CostCentreID,
                 OA_CostCentreGroupID,

@@ -164,8 +164,9 @@ namespace OA_BusinessObject
             {
                 WriteOf.Rows.Add();
                 int iR = WriteOf.Rows.Count - 1;
-                // Stock is the negated credit stock, so a reversal with credit stock -4 gives 4.
-                WriteOf.Rows[iR]["Stock"] = Math.Round(MyDORVOTRO_Tools.GetDoubleValue(FifoTrnsactionEntry["Credit stock"].ToString(), 8) * -1, 8);
+                // Stock is debit stock minus credit stock, so a reversal with credit stock -4 gives 4
+                // and a plain return with debit stock 5 gives 5.
+                WriteOf.Rows[iR]["Stock"] = Math.Round(MyDORVOTRO_Tools.GetDoubleValue(FifoTrnsactionEntry["Debit stock"].ToString(), 8) - MyDORVOTRO_Tools.GetDoubleValue(FifoTrnsactionEntry["Credit stock"].ToString(), 8), 8);
                 WriteOf.Rows[iR]["CurrentSequenceNumber"] = (FifoTrnsactionEntry.Table.Rows.IndexOf(FifoTrnsactionEntry) + 1);
                 WriteOf.Rows[iR]["TransactionDate"] = TransactionDate;
             }
