@@ -142,7 +142,7 @@ namespace OA_BusinessObject
         public DataTable GetDataTable(DataBase pActiveDataBase, DPCC pDPCC, int SELECT_TOP_RecordsCount = 0, string Filter_String = "", string SORT_String = "", bool ReadStartBalanceRecord = false, int PageNumber = 0)
         {
             DataTable pListDataTable = new DataTable();
-            ListFillData(pActiveDataBase, ref pListDataTable, pDPCC.Structure, SELECT_TOP_RecordsCount, Filter_String, SORT_String, false, false, PageNumber);
+            ListFillData(pActiveDataBase, ref pListDataTable, pDPCC.Structure, SELECT_TOP_RecordsCount, Filter_String, SORT_String, false, ReadStartBalanceRecord, PageNumber);
             return pListDataTable;
         }
 
