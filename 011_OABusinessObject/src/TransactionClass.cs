@@ -67,7 +67,7 @@ namespace OA_BusinessObject
             if (MyDORVOTRO_Tools.IsStringAnInteger(NewValue.Trim()))
             {
                 IntentryIndex = MyDORVOTRO_Tools.GetIntValue(NewValue.Trim()) - 1;
-                if (IntentryIndex != CurrentRow.Table.Rows.IndexOf(CurrentRow) && IntentryIndex < CurrentRow.Table.Rows.Count)
+                if (IntentryIndex >= 0 && IntentryIndex != CurrentRow.Table.Rows.IndexOf(CurrentRow) && IntentryIndex < CurrentRow.Table.Rows.Count)
                 {
                     int RelatedAccount = MyDORVOTRO_Tools.GetIntValue(EntriesListView.Rows[IntentryIndex]["OA_AccountsID"].ToString());
                     if (RelatedAccount == MyDORVOTRO_Tools.GetIntValue(CurrentRow["OA_AccountsID"].ToString()))
