@@ -352,7 +352,7 @@ namespace OA_BusinessObject
                 }
             }
 
-            foreach (System.Data.DataRow DR in this.DataTable_.Rows)
+            foreach (System.Data.DataRow DR in this.DataTable_.Select())
             {
                 if (MyORIS_Tools.GetIntValue(DR["OA_TransactionsID"].ToString()) == this._ID)
                 {
