@@ -278,8 +278,9 @@ namespace OA_BusinessObject
             {
                 SearchStr = SearchStr + (SearchStr == "" ? "" : ",") + MyORIS_Tools.GetIntValue(DR["OA_TransactionsIDLink"].ToString());
             }
-            MySaveDataToDatabaseForListChild[0].SQL_SELECT_String = "SELECT * FROM (" + ViewDescr + ") AS [ViewOA_TransactionsLinks] WHERE [ViewOA_TransactionsLinks].[OA_TransactionsID] IN (" + SearchStr + ")";
-            MySaveDataToDatabaseForListChild[1].SQL_SELECT_String = "SELECT [OA_TransactionsID],[OA_TransactionsIDLink] FROM [OA_TransactionLinks] WHERE [OA_TransactionsID] IN (SELECT [OA_TransactionsID] FROM (" + ViewDescr + ") AS [ViewOA_TransactionsLinks] WHERE [ViewOA_TransactionsLinks].[OA_TransactionsID] IN (" + SearchStr + "))";
+            string ChildWhereStr = ActiveDatabase.GetViewPermission(ViewName, " WHERE [ViewOA_TransactionsLinks].[OA_TransactionsID] IN (" + SearchStr + ")", -1);
+            MySaveDataToDatabaseForListChild[0].SQL_SELECT_String = "SELECT * FROM (" + ViewDescr + ") AS [ViewOA_TransactionsLinks] " + ChildWhereStr;
+            MySaveDataToDatabaseForListChild[1].SQL_SELECT_String = "SELECT [OA_TransactionsID],[OA_TransactionsIDLink] FROM [OA_TransactionLinks] WHERE [OA_TransactionsID] IN (SELECT [OA_TransactionsID] FROM (" + ViewDescr + ") AS [ViewOA_TransactionsLinks] " + ChildWhereStr + ")";
 
             if (MyORIS_Tools.ReadDataFromDatabase(-1,
                                                            MySaveDataToDatabaseForListChild,
