@@ -51,7 +51,7 @@ namespace OA_BusinessObject
         {
             get
             {
-                if (MySaveDataToDatabaseForList.Length > 0) return MySaveDataToDatabaseForList[0].PageCount; else return 0;
+                if (MySaveDataToDatabaseForList != null && MySaveDataToDatabaseForList.Length > 0) return MySaveDataToDatabaseForList[0].PageCount; else return 0;
             }
         }
 
@@ -59,7 +59,7 @@ namespace OA_BusinessObject
         {
             get
             {
-                if (MySaveDataToDatabaseForList.Length > 0) return MySaveDataToDatabaseForList[0].RowCount; else return 0;
+                if (MySaveDataToDatabaseForList != null && MySaveDataToDatabaseForList.Length > 0) return MySaveDataToDatabaseForList[0].RowCount; else return 0;
             }
         }
 
