@@ -375,10 +375,11 @@ namespace OA_BusinessObject
                     ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
                                            ActiveDatabase.CommandTimeout, ActiveDatabase.MakeActionLog, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans,
                                            ActiveDatabase.OA_UsersID, GetType().Name, this.TableName, 0, false);
-                // Here too a failed shift returns without rolling back the transaction opened
-                // above, so the caller is left with an open transaction.
+                // A failed shift rolls back the transaction opened above before returning.
                 if (MyORIS_Tools.ErrorNumber > 0)
                 {
+                    MyORIS_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
+
                     ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", RecordVisualizer() + MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand,
                                             ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "Update", "MelroRo", 0);  // justify                   
                     return false;
@@ -489,11 +490,12 @@ namespace OA_BusinessObject
                ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection,
                                            ActiveDatabase.CommandTimeout, ActiveDatabase.MakeActionLog, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans,
                                            ActiveDatabase.OA_UsersID, GetType().Name, this.TableName, 0, false);
-           // On this path the transaction opened above is neither rolled back nor committed before
-           // returning false; callers must not assume the delete and the renumbering were undone
-           // together.
+           // On this path the transaction opened above is rolled back before returning false, so
+           // the delete and the renumbering are undone together.
            if (MyORIS_Tools.ErrorNumber > 0)
            {
+                MyORIS_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
+
                 ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", RecordVisualizer() + MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand,
                                         ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "Update", "MelroRo", 0);  // justify                   
                 return false;
