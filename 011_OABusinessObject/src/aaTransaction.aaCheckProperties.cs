@@ -260,8 +260,8 @@ namespace OA_BusinessObject
                 DataTable[] Dts = new DataTable[2];
                 
                 Boolean Status = true;
-                DateTime MinDate = DateTime.MaxValue;
-                DateTime MaxDate = DateTime.MinValue;
+                DateTime MinDate = DateTime.MinValue;
+                DateTime MaxDate = DateTime.MaxValue;
                 String Budget = "";
 
                 String _OA_BudgetID = "";
@@ -318,11 +318,11 @@ namespace OA_BusinessObject
                         string MaxDt = "";
                         // The MaxValue and MinValue sentinels mean no limit was set. They are
                         // shown as blank in the message instead of as extreme dates.
-                        if (MinDate != DateTime.MaxValue)
+                        if (MinDate != DateTime.MinValue)
                         {
                             MinDt = MinDate.ToString();
                         }
-                        if (MaxDate != DateTime.MinValue)
+                        if (MaxDate != DateTime.MaxValue)
                         {
                              MaxDt = MaxDate.ToString();
                         }
