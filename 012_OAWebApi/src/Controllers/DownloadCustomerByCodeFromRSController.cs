@@ -91,6 +91,8 @@ namespace OAWebAPI.Controllers
                     // non-numeric text, which the catch below turns into an error entry.
                     ret.UnID = Convert.ToInt32(UnID);
                     ret.Name = Name;
+                    DataB.CloseDatabase();
+                    DataB.Dispose();
                     return ret;
                 }
             }
