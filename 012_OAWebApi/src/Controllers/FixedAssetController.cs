@@ -393,10 +393,6 @@ namespace OAWebAPI.Controllers
                         {
                             item.CloseDate = FixedAsset.CloseDate.Value;
                         }
-                        else
-                        {
-                            item.IsCloseDateNULL = true;
-                        }
                         if (FixedAsset.ClosedByDesintegration.HasValue)
                         {
                             item.ClosedByDesintegration = FixedAsset.ClosedByDesintegration.Value;
@@ -425,17 +421,9 @@ namespace OAWebAPI.Controllers
                         {
                             item.DateFunctioningBegan = FixedAsset.DateFunctioningBegan.Value;
                         }
-                        else
-                        {
-                            item.IsDateFunctioningBeganNULL = true;
-                        }
                         if (FixedAsset.DateOfExpiration.HasValue)
                         {
                             item.DateOfExpiration = FixedAsset.DateOfExpiration.Value;
-                        }
-                        else
-                        {
-                            item.IsDateOfExpirationNull = true;
                         }
                         if (FixedAsset.Department != null)
                         {
@@ -456,10 +444,6 @@ namespace OAWebAPI.Controllers
                         if (FixedAsset.IncomeDate.HasValue)
                         {
                             item.IncomeDate = FixedAsset.IncomeDate.Value;
-                        }
-                        else
-                        {
-                            item.IsIncomeDateNULL = true;
                         }
                         if (FixedAsset.InventoryNumber != null)
                         {
