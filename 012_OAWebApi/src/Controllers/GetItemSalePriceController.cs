@@ -74,10 +74,9 @@ namespace OAWebAPI.Controllers
 
                         int CurrenciesID = 0;
                         double d = 0;
-                        // A typed price replaces the base price when the lookup succeeds or when
-                        // it leaves d at 0; a failed lookup that sets a nonzero d keeps the base
-                        // price.
-                        if (item.GetSalePriceBySalePriceTypes(ref d, ref CurrenciesID, Item.OA_SalePriceTypesID) || d == 0)
+                        // A typed price replaces the base price when the lookup succeeds; a failed
+                        // lookup keeps the base price.
+                        if (item.GetSalePriceBySalePriceTypes(ref d, ref CurrenciesID, Item.OA_SalePriceTypesID))
                         {
 							// The currency from the typed price wins only when it is nonzero.
 							if (CurrenciesID != 0)
