@@ -118,9 +118,9 @@ namespace OAWebAPI.Controllers
                             myOrderOfTransferItem.ToOA_CostCentreID = Convert.ToInt32(Tools.NullValue(dt1.Rows[j]["ToOA_CostCentreID"], "0"));
                             myOrderOfTransferItem.CostCentreTo = Tools.NullValue(dt1.Rows[j]["Cost centre to"], "");
                             myOrderOfTransferItem.SequenceNumber = Convert.ToInt32(Tools.NullValue(dt1.Rows[j]["SequenceNumber"], "0"));
-                            // Unlike the other text columns, a NULL comment here becomes "0", not
-                            // an empty string.
-                            myOrderOfTransferItem.Comment = Tools.NullValue(dt1.Rows[j]["Comment"], "0");
+                            // As with the other text columns, a NULL comment here becomes an
+                            // empty string.
+                            myOrderOfTransferItem.Comment = Tools.NullValue(dt1.Rows[j]["Comment"], "");
                             myOrderOfTransferListItem.OrderOfTransferItems.Add(myOrderOfTransferItem);
 
                         }
