@@ -287,7 +287,7 @@ public class GetTransactionDataController : Controller
                                             MyTransaction.EntriesListView.Rows[i]["Main entry"] = InputData.TransactionEntries[i].MainEntry.Value;
                                         } else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Main entry"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Main entry"] = DBNull.Value;
                                         }
                                         break;
                                     case "account":
@@ -302,7 +302,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Debit amount"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Debit amount"] = DBNull.Value;
                                         }
                                         break;
                                     case "creditamount":
@@ -312,7 +312,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Credit amount"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Credit amount"] = DBNull.Value;
                                         }
                                         break;
                                     case "currency":
@@ -326,7 +326,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Debit quantity"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Debit quantity"] = DBNull.Value;
                                         }
                                         break;
                                     case "creditquantity":
@@ -336,7 +336,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Credit quantity"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Credit quantity"] = DBNull.Value;
                                         }
                                         break;
                                     case "unit":
@@ -355,7 +355,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Amount calculation type"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Amount calculation type"] = DBNull.Value;
                                         }
                                         break;
 
@@ -372,7 +372,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Memorial"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Memorial"] = DBNull.Value;
                                         }
                                         break;
                                     case "rate":
@@ -382,7 +382,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Rate"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Rate"] = DBNull.Value;
                                         }
                                         break;
                                     case "isratefixed":
@@ -392,7 +392,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Is rate fixed"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Is rate fixed"] = DBNull.Value;
                                         }
                                         break;
 
@@ -403,7 +403,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Debit equivalent"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Debit equivalent"] = DBNull.Value;
                                         }
                                         break;
                                     case "creditequivalent":
@@ -413,7 +413,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Credit equivalent"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Credit equivalent"] = DBNull.Value;
                                         }
                                         break;
 
@@ -424,7 +424,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Rate2"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Rate2"] = DBNull.Value;
                                         }
                                         break;
                                     case "debitequivalent2":
@@ -434,7 +434,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Debit equivalent2"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Debit equivalent2"] = DBNull.Value;
                                         }
                                         break;
                                     case "creditequivalent2":
@@ -444,7 +444,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Credit equivalent2"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Credit equivalent2"] = DBNull.Value;
                                         }
                                         break;
 
@@ -455,7 +455,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Stock register rate"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Stock register rate"] = DBNull.Value;
                                         }
                                         break;
                                     case "debitstock":
@@ -465,7 +465,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Debit stock"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Debit stock"] = DBNull.Value;
                                         }
                                         break;
                                     case "creditstock":
@@ -475,7 +475,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Credit stock"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Credit stock"] = DBNull.Value;
                                         }
                                         break;
                                     case "internalturnover":
@@ -485,7 +485,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Internal turnover"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Internal turnover"] = DBNull.Value;
                                         }
                                         break;
 
@@ -496,7 +496,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Action in case disbalance"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Action in case disbalance"] = DBNull.Value;
                                         }
                                         break;
                                     case "oa_accountsid":
@@ -506,7 +506,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["OA_AccountsID"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["OA_AccountsID"] = DBNull.Value;
                                         }
                                         break;
                                     case "oa_cashflowcategoriesid":
@@ -516,7 +516,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["OA_CashflowCategoriesID"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["OA_CashflowCategoriesID"] = DBNull.Value;
                                         }
                                         break;
                                     case "oa_currenciesid":
@@ -526,7 +526,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["OA_CurrenciesID"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["OA_CurrenciesID"] = DBNull.Value;
                                         }
                                         break;
                                     case "oa_costcentreid":
@@ -536,7 +536,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["OA_CostCentreID"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["OA_CostCentreID"] = DBNull.Value;
                                         }
                                         break;
                                     case "oa_costunitid":
@@ -546,7 +546,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["OA_CostUnitID"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["OA_CostUnitID"] = DBNull.Value;
                                         }
                                         break;
 
@@ -557,7 +557,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["OA_StockUnitsID"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["OA_StockUnitsID"] = DBNull.Value;
                                         }
                                         break;
                                     case "relatedoa_entriesid":
@@ -567,7 +567,7 @@ public class GetTransactionDataController : Controller
                                         }
                                         else
                                         {
-                                            MyTransaction.EntriesListView.Rows[i]["Related OA_EntriesID"] = null;
+                                            MyTransaction.EntriesListView.Rows[i]["Related OA_EntriesID"] = DBNull.Value;
                                         }
                                         break;
 
@@ -767,6 +767,8 @@ public class GetTransactionDataController : Controller
 
                 }
 
+                MyBase.CloseDatabase();
+                MyBase.Dispose();
                 return RTR;
 
 
