@@ -80,7 +80,12 @@ namespace OAWebAPI.Controllers
         // missing value, not just the first.
         List<OAWebAPI.Models.Error> LIG = T.CombineErrors(D, ConnectionStringErrors);
         if (LIG.Count > 0)
+        {
+          D.CloseDatabase();
+          D.Dispose();
+
           return BadRequest(LIG);
+        }
 
         OA_BusinessObject.Item I = new OA_BusinessObject.Item();
         // The ID and IDFieldName are read before Dispose, because the response is built from the
