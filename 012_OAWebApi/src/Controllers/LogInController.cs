@@ -62,6 +62,14 @@ namespace OAWebAPI.Controllers
             if (Login.LocalDatabasePath != null) LocalDatabasePath = Login.LocalDatabasePath;
             if (Login.Language != null) LanguageLocal = Login.Language;
 
+            //if the target server is specified, use only the credentials specified with it
+            if (Login.SQLServer != null || Login.SQLServerConnectionString != null)
+            {
+                UseWindowsAuthentication = Login.UseWindowsAuthentication ?? false;
+                DatabaseUserName = Login.DatabaseUserName ?? "";
+                DatabaseUserPassword = Login.DatabaseUserPassword ?? "";
+            }
+
             List<OAWebAPI.Models.Error> Errors = new List<OAWebAPI.Models.Error>();
 
             try
@@ -131,11 +139,7 @@ namespace OAWebAPI.Controllers
             }
             catch (Exception)
             {
-                var result = new TokenString()
-                {
-                    Token = "Error create OA_BusinessObject"
-                };
-                return result;
+                return StatusCode(500, "Error create OA_BusinessObject");
             }
         }
 

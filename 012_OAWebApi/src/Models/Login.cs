@@ -4,7 +4,8 @@ namespace OAWebAPI.Models
 {
     /// <summary>
     /// Log-in request: the user of the accounting database; each database value left null keeps
-    /// the one from OAWebAPI.config.
+    /// the one from OAWebAPI.config, except the database credentials when a server or connection
+    /// string is given.
     /// </summary>
     public class Login
     {
