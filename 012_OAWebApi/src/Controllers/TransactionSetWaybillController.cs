@@ -53,10 +53,13 @@ namespace OAWebAPI.Controllers
 
                     _t.Dispose();
 
-                    _db.CloseDatabase();
-                    _db.Dispose();
+                    if (_ret)
+                    {
+                        _db.CloseDatabase();
+                        _db.Dispose();
 
-                    return Ok(_r);
+                        return Ok(_r);
+                    }
                 }
             }
             catch (Exception ex)
