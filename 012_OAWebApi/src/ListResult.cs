@@ -109,6 +109,8 @@ namespace OAWebAPI
             Info.Rows.Add(dw);
             Info.TableName = "Info";
             RetDS.Tables.Add(Info);
+            if (ResultTable.DataSet != null)
+                ResultTable.DataSet.Tables.Remove(ResultTable);
             RetDS.Tables.Add(ResultTable);
             RetDS.Tables[RetDS.Tables.Count - 1].TableName = "Result";
 
