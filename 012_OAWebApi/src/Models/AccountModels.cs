@@ -116,10 +116,9 @@ namespace OAWebAPI.Models
         public bool ShowResultsInSaleUnit { get; set; }
 
         /// <summary>
-        /// This is a public field rather than a property, unlike PageNumber on the other filters,
-        /// so it can bind and serialize differently from its neighbours.
+        /// Page of the report to return, starting at 0 when the client leaves it out.
         /// </summary>
-        public int PageNumber = 0;
+        public int PageNumber { get; set; } = 0;
 
         public AccountBalancesListFilter()
         {
