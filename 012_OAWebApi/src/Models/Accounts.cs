@@ -41,17 +41,16 @@ namespace OAWebAPI.Models
         public bool CreateSubAccounts { get; set; }
         public String Description { get; set; }
         /// <summary>
-        /// Without a setter nothing outside the class can assign it, so this always serializes as
-        /// false.
+        /// Carries the account's default flag; serializes as false when not assigned.
         /// </summary>
-        public bool IsDefault { get; }
+        public bool IsDefault { get; set; }
         public String Name { get; set; }
         public int OA_AccountsID { get; set; }
         public int OA_EmployeeDepartmentID { get; set; }
         /// <summary>
-        /// Same as IsDefault: with no setter this always serializes as 0.
+        /// Linked salary department account id; serializes as 0 when not assigned.
         /// </summary>
-        public int OA_SalaryDepartmentAccountsID { get; }
+        public int OA_SalaryDepartmentAccountsID { get; set; }
 
         public SalaryAccountListItem()
         {
