@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using OA_BusinessObject;
 using GalmeBex;
 
@@ -71,13 +72,12 @@ public static class Utils
     }
 
     /// <summary>
-    /// Builds an unpadded date such as 2024-3-5 9:7:2; fractions of a second are dropped, so the
+    /// Builds an ISO 8601 date such as 2024-03-05T09:07:02; fractions of a second are dropped, so the
     /// window starts at the whole second.
     /// </summary>
     private static string DateToSQLString(DateTime p)
     {
-        var InitialResult = p.Year.ToString() + "-" + p.Month.ToString() + "-" + p.Day.ToString() + " " +
-                            p.Hour.ToString() + ":" + p.Minute.ToString() + ":" + p.Second.ToString();
+        var InitialResult = p.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture);
         return InitialResult;
     }
 }
