@@ -215,7 +215,7 @@ namespace GalmeBex
             // not needed for this action.
             if (UpdateAction == 2)//Delete
             {
-                for (int i = 0; i < ToDataTable.Rows.Count; i++)
+                for (int i = ToDataTable.Rows.Count - 1; i >= 0; i--)
                 {
                     try
                     {
@@ -550,7 +550,7 @@ namespace GalmeBex
             // it does not depend on the culture. Quotes in the source and table names are doubled,
             // so a'b is stored as 'a''b'. The integers are formatted with the current culture.
             return "INSERT INTO [OA_Log] ([Action],[Date],[OA_UsersID],[ActionSource],[TableName],[RecordID])" +
-                "VALUES ('Insert','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'," + OA_UsersID + ",'" + (ActionSource ?? "").Replace("'", "''") + "','" + (TableName ?? "").Replace("'", "''") + "'," + RecordID + ")";
+                "VALUES ('Insert','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'," + OA_UsersID + ",'" + (ActionSource ?? "").Replace("'", "''") + "','" + (TableName ?? "").Replace("'", "''") + "'," + RecordID + ")";
         }
 
         /// <summary>
@@ -643,9 +643,9 @@ namespace GalmeBex
             try
             {
                 System.Data.SqlClient.SqlCommand DBCeCommand = new System.Data.SqlClient.SqlCommand(LogUpdateCommanand(OA_UsersID, ActionSource, TableName, RecordID, Comment, true), DBConnection);
-                // AddWithValue with a null comment makes a parameter with no value, which is
-                // different from DBNull.
-                DBCeCommand.Parameters.AddWithValue("@Value", Comment);
+                // A null comment is passed as DBNull, because AddWithValue with null would make
+                // a parameter with no value.
+                DBCeCommand.Parameters.AddWithValue("@Value", (object)Comment ?? DBNull.Value);
                 DBCeCommand.CommandTimeout = CommandTimeout;
                 if (oTrans != null)
                 {
@@ -683,13 +683,13 @@ namespace GalmeBex
                 // branch embeds the comment with doubled quotes and is used only for error
                 // reporting.
                 return "INSERT INTO [OA_Log] ([Action],[Date],[OA_UsersID],[ActionSource],[TableName],[RecordID],[Comment])" +
-                    "VALUES ('Update','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'," + OA_UsersID + ",'" + (ActionSource ?? "").Replace("'", "''") + "','" + (TableName ?? "").Replace("'", "''") + "'," + RecordID + ",@Value)";
+                    "VALUES ('Update','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'," + OA_UsersID + ",'" + (ActionSource ?? "").Replace("'", "''") + "','" + (TableName ?? "").Replace("'", "''") + "'," + RecordID + ",@Value)";
             }
             else
             {
-                // Comment is dereferenced here, so a null comment throws on this reporting path.
+                // A null comment is shown as an empty literal on this reporting path.
                 return "INSERT INTO [OA_Log] ([Action],[Date],[OA_UsersID],[ActionSource],[TableName],[RecordID],[Comment])" +
-                    "VALUES ('Update','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'," + OA_UsersID + ",'" + (ActionSource ?? "").Replace("'", "''") + "','" + (TableName ?? "").Replace("'", "''") + "'," + RecordID + ",'" + Comment.Replace("'", "''") + "')";
+                    "VALUES ('Update','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'," + OA_UsersID + ",'" + (ActionSource ?? "").Replace("'", "''") + "','" + (TableName ?? "").Replace("'", "''") + "'," + RecordID + ",'" + (Comment ?? "").Replace("'", "''") + "')";
             }
         }
 
@@ -817,7 +817,7 @@ namespace GalmeBex
             // with doubled quotes, not passed as a parameter. A null Comment throws while the text
             // is built.
             return "INSERT INTO [OA_Log] ([Action],[Date],[OA_UsersID],[ActionSource],[TableName],[RecordID],[Comment])" +
-                "VALUES ('Delete','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'," + OA_UsersID + ",'" + (ActionSource ?? "").Replace("'", "''") + "','" + (TableName ?? "").Replace("'", "''") + "'," + RecordID + ",N'" + Comment.Replace("'", "''") + "')";
+                "VALUES ('Delete','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'," + OA_UsersID + ",'" + (ActionSource ?? "").Replace("'", "''") + "','" + (TableName ?? "").Replace("'", "''") + "'," + RecordID + ",N'" + Comment.Replace("'", "''") + "')";
         }
 
 
