@@ -32,7 +32,8 @@ namespace GalmeBex
 
         protected virtual void OnBeforeUpdateDataBase(BeforeUpdateDataBaseArgs e)
         {
-            BeforeUpdateDataBase(this, e);
+            BeforeUpdateDataBaseEventHandler handler = BeforeUpdateDataBase;
+            if (handler != null) handler(this, e);
         }
 
        
