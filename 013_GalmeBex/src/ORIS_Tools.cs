@@ -126,7 +126,7 @@ namespace GalmeBex
             NewSQLString = NewSQLString + "\n        ";
             if (wFieldDescription.Rows[i]["RelatedTable"].ToString().ToUpper().IndexOf(" AS ") != -1)
             {
-              ViewFieldList = wFieldDescription.Rows[i]["RelatedTable"].ToString() + " RIGHT JOIN " + LineIndention(IndentionDownLevel) + " (" + ViewFieldList + ") " + LineIndention(IndentionDownLevel) + "ON " + wFieldDescription.Rows[i]["RelationCriteria"].ToString();
+              ViewFieldList = wFieldDescription.Rows[i]["RelatedTable"].ToString() + " RIGHT JOIN " + (ViewFieldList == "" ? "[" + TablName_ + "]" : LineIndention(IndentionDownLevel) + " (" + ViewFieldList + ") ") + LineIndention(IndentionDownLevel) + "ON " + wFieldDescription.Rows[i]["RelationCriteria"].ToString();
               IndentionDownLevel = IndentionDownLevel + 1;
             }
           } 
@@ -314,11 +314,13 @@ namespace GalmeBex
       }
 
       do {
+        int SearchID = ParentID;
         ParentID = -1;
         for (int j = 0; j < FieldsRecordSet.Rows.Count; j++)
         {
-          if (int.Parse(FieldsRecordSet.Rows[j]["ID"].ToString()) == ParentID)
+          if (int.Parse(FieldsRecordSet.Rows[j]["ID"].ToString()) == SearchID)
           {
+            CurrentRowIndex = j;
             ParentID = int.Parse(FieldsRecordSet.Rows[CurrentRowIndex]["ParentID"].ToString());
             break;
           }
@@ -391,7 +393,8 @@ namespace GalmeBex
             wCmd.Transaction = oTrans;
           }
 
-          SqlDataReader reader = wCmd.ExecuteReader();
+          using (SqlDataReader reader = wCmd.ExecuteReader())
+          {
           reader.Read();
 
           // Get the length of the image
@@ -412,6 +415,7 @@ namespace GalmeBex
           0, //We start as byte 0 to the stream
           (int)bytelength //The length here is the byte length handled as an int
           );
+          }
 
         }
       }
