@@ -21,17 +21,21 @@ namespace SolteLix
             var confirment = false;
             string _operationOutputParams;
             dynamic outputParams;
-            // Drains the event queue: the loop ends only when an event arrives with an empty or
-            // whitespace eventName.
+            // Drains the event queue: the loop ends when an event arrives with an empty or
+            // whitespace eventName, or when no event payload can be read.
             do
             {
                 if (!GetEvent(out _operationOutputParams))
                 {
                     confirment = false;
                 }
-                // The payload is parsed even when GetEvent returned false, so the loop depends on
-                // that output still holding readable JSON.
-                outputParams = JsonConvert.DeserializeObject(_operationOutputParams);
+                // The payload is parsed even when GetEvent returned false; an empty payload ends
+                // the loop with the current result.
+                outputParams = JsonConvert.DeserializeObject(_operationOutputParams ?? string.Empty);
+                if (outputParams == null)
+                {
+                    return confirment;
+                }
                 // Only transaction status events change the result; any other event is skipped.
                 if (string.Compare(outputParams.eventName.Value, "ONTRNSTATUS", true) == 0)
                 {
