@@ -27,7 +27,7 @@ namespace SolteLix
             {
                 if (!GetEvent(out pEvent))
                 {
-                    Result = false;
+                    return false;
                 }
 
                 pResultEvent = JsonConvert.DeserializeObject(pEvent);
