@@ -49,10 +49,18 @@ namespace SolteLix
             }
             catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
             {
-                // json is still null here only if deserializing failed to bind, so reading
-                // resultCode assumes the response parsed but lacked the expected field; the dialog
-                // then shows the terminal's result code and message.
-                MessageBox.Show(json.resultCode.Value + " - " + json.resultMessage.Value + "\n\nTry to restart the computer.",
+                // The response parsed but lacked the expected field; the dialog shows the
+                // terminal's result code and message, or a general text when those are missing too.
+                string message;
+                try
+                {
+                    message = json.resultCode.Value + " - " + json.resultMessage.Value;
+                }
+                catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
+                {
+                    message = "Unexpected response from the terminal.";
+                }
+                MessageBox.Show(message + "\n\nTry to restart the computer.",
                     "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return "";
             }
@@ -113,7 +121,16 @@ namespace SolteLix
             }
             catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
             {
-                MessageBox.Show(json.resultCode.Value + " - " + json.resultMessage.Value + "\n\nTry to restart the computer.",
+                string message;
+                try
+                {
+                    message = json.resultCode.Value + " - " + json.resultMessage.Value;
+                }
+                catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
+                {
+                    message = "Unexpected response from the terminal.";
+                }
+                MessageBox.Show(message + "\n\nTry to restart the computer.",
                     "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return "";
             }
