@@ -30,7 +30,7 @@ namespace OAWebAPI.Controllers
                 if (LOn.Connect(LP.Token, ref s, ref m))
                 {
                     OA_BusinessObject.BankTransfersTaxDepartCodes Prts = new OA_BusinessObject.BankTransfersTaxDepartCodes();
-                    DataTable p1 = Prts.GetDataTable(s, LP.TopRecordsCount, LP.Filter, LP.Sort, 0);
+                    DataTable p1 = Prts.GetDataTable(s, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);
                     if (s.ErrorsCount() == 0)
                     {
                         ListResult lr = new ListResult();

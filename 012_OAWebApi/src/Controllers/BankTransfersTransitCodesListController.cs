@@ -48,7 +48,7 @@ namespace OAWebAPI.Controllers
                 if (LogOn.Connect(LP.Token, ref DB, ref CallingFrom))
                 {
                     OA_BusinessObject.BankTransfersTransitCodes BankTransfersTransitCodes = new OA_BusinessObject.BankTransfersTransitCodes();
-                    System.Data.DataTable dt = BankTransfersTransitCodes.GetDataTable(DB, LP.TopRecordsCount, LP.Filter, LP.Sort, 0);
+                    System.Data.DataTable dt = BankTransfersTransitCodes.GetDataTable(DB, LP.TopRecordsCount, LP.Filter, LP.Sort, LP.PageNumber);
                     if (DB.ErrorsCount() == 0)
                     {
                         ListResult ListResult = new();
