@@ -20,10 +20,6 @@ namespace OAWebAPI.Models
 		public int TopRecordsCount { get; set; }
 		public string Filter { get; set; }
 		public string Sort { get; set; }
-		/// <summary>
-		/// PageNumber is a public field, not a property, so it is not bound the same way as the
-		/// other members.
-		/// </summary>
-		public int PageNumber;
+		public int PageNumber { get; set; }
 	}
 }
