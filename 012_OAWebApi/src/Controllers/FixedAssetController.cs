@@ -513,10 +513,6 @@ namespace OAWebAPI.Controllers
                         {
                             item.ProductionDate = FixedAsset.ProductionDate.Value;
                         }
-                        else
-                        {
-                            item.IsProductionDateNULL = true;
-                        }
                         if (FixedAsset.ProductionQuantityChargingPeriod.HasValue)
                         {
                             item.ProductionQuantityChargingPeriod = (double)FixedAsset.ProductionQuantityChargingPeriod;
@@ -568,10 +564,6 @@ namespace OAWebAPI.Controllers
                         if (FixedAsset.Transmetted.HasValue)
                         {
                             item.Transmetted = (DateTime)FixedAsset.Transmetted;
-                        }
-                        else
-                        {
-                            item.IsTransmettedNULL = true;
                         }
                         if(FixedAsset.Unit != null)
                         {
