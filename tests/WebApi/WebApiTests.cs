@@ -317,6 +317,37 @@ namespace Tests
                 Assert.Equal("0000000001", Result.GetProperty("number").GetString());
             }
         }
+
+        // An update that sends only the name leaves the asset's stored income date as it was.
+        [Fact]
+        public void FixedAssetUpdateWithoutTheIncomeDateKeepsIt()
+        {
+            string Token = this.Token();
+            Send(HttpMethod.Post, "api/Account", new { Token, AccountNumber = "2110", AccountName = "Fixed assets" });
+            AddStockUnit();
+            int ID = Send(HttpMethod.Post, "api/FixedAsset", new { Token, Code = "F1", Name = "Lathe", Unit = "pcs", BalanceCostParentAccount = "2110", IncomeDate = new DateTime(2024, 5, 1) }).GetProperty("id").GetInt32();
+            Send(HttpMethod.Put, "api/FixedAsset", new { Token, OA_ItemsID = ID, Name = "Lathe 2" });
+            Assert.Equal(new DateTime(2024, 5, 1), Scalar("SELECT [IncomeDate] FROM [OA_Items] WHERE [OA_ItemsID]=" + ID));
+        }
+
+        // The debit amount of the one entry edited to empty: the entry comes back with no debit, its credit kept.
+        [Fact]
+        public void TransactionDataClearsTheEditedDebitAmount()
+        {
+            string Token = this.Token();
+            JsonElement Entry = Send(HttpMethod.Post, "api/GetTransactionData", new { Token, TransactionDate = new DateTime(2024, 5, 1), Function = "LastUpdateEntryField", LastUpdateEntryFieldName = "DebitAmount", EntryIndex = 1,
+                TransactionEntries = new[] { new { CreditAmount = (double?)10.0, DebitAmount = (double?)null } } }).GetProperty("transactionEntries")[0];
+            Assert.Equal(0.0, Entry.GetProperty("debitAmount").GetDouble());
+            Assert.Equal(10.0, Entry.GetProperty("creditAmount").GetDouble());
+        }
+
+        // Setting the VAT invoice of a transaction that does not exist is not reported as done.
+        [Fact]
+        public void TransactionSetVATOfAMissingTransactionAnswers400()
+        {
+            string Token = this.Token();
+            Send(HttpMethod.Post, "api/TransactionSetVAT", new { Token, OA_TransactionsID = 999999, RS_VAT_ID = 1, RS_VAT_Number = "V1" }, HttpStatusCode.BadRequest);
+        }
     }
 }
 #endif
