@@ -348,6 +348,21 @@ namespace Tests
             string Token = this.Token();
             Send(HttpMethod.Post, "api/TransactionSetVAT", new { Token, OA_TransactionsID = 999999, RS_VAT_ID = 1, RS_VAT_Number = "V1" }, HttpStatusCode.BadRequest);
         }
+
+        // Three treasury codes two to a page: the second page holds the third.
+        [Fact]
+        public void BankTransferTreasuryCodesListPages()
+        {
+            using (var Connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + DatabaseFile))
+            {
+                Connection.Open();
+                foreach (string Code in new[] { "C1", "C2", "C3" })
+                    new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_BankTransfersTreasuryCodes] ([Name],[Code]) VALUES (N'" + Code + "',N'" + Code + "')", Connection).ExecuteNonQuery();
+            }
+            string Token = this.Token();
+            JsonElement List = Send(HttpMethod.Post, "api/BankTransferTreasuryCodesList", new { Token, Sort = "[Code]", TopRecordsCount = 2, PageNumber = 2 });
+            Assert.Equal("C3", List.GetProperty("Result").EnumerateArray().Single().GetProperty("Code").GetString());
+        }
     }
 }
 #endif
