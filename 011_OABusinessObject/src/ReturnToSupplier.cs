@@ -1152,6 +1152,7 @@ namespace OA_BusinessObject
                         // values as well.
                         if (value == 0)
                         {
+                            _OA_ParentAccountOfSupplierID = 0;
                             _ParentAccountOfSupplierSaved = "";
                             _OA_ParentAccountOfSupplierIDSaved = 0;
                             _ParentAccountOfSupplierSaved = _ParentAccountOfSupplier;
