@@ -966,12 +966,15 @@ namespace OA_BusinessObject
             //-------------------------
             else if (FromCurrencyID == OARegisterCurrenciesID)
             {
-                // From the register currency to another currency. A fixed Rate is used as the
-                // factor directly. Otherwise the factor is the inverse of the rate for that many
-                // units. For example, a rate of 25 for 10 units gives 10 / 25 = 0.4.
+                // From the register currency to another currency. A fixed Rate gives the inverse
+                // of Rate as the factor. Otherwise the factor is the inverse of the rate for that
+                // many units. For example, a rate of 25 for 10 units gives 10 / 25 = 0.4.
                 if (IsRateFixed)
                 {
-                    PriceCorrector = Rate;
+                    if (Rate != 0)
+                    {
+                        PriceCorrector = 1 / Rate;
+                    }
                 }
                 else
                 {
