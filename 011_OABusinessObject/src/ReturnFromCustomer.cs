@@ -550,7 +550,10 @@ namespace OA_BusinessObject
             {
                 if (IsRateFixed)
                 {
-                    returnValue = _Rate;
+                    if (_Rate != 0)
+                    {
+                        returnValue = 1 / _Rate;
+                    }
                 }
                 else
                 {
