@@ -194,7 +194,7 @@ namespace OA_BusinessObject
                         {
                             args.Row["ExciseRate"] = MyDORVOTRO_Tools.GetDoubleValue(args.Row["Excise"].ToString(), 8) / MyDORVOTRO_Tools.GetDoubleValue(args.Row["Quantity"].ToString(), 8);
                         }
-                        // Unlike the other cases, this one does not raise the totals event.
+                        RiseTotalsEvent();
                         ResetingFlag = false;
                         break;
                     case "VATRate":
