@@ -1922,6 +1922,7 @@ namespace OA_BusinessObject
                         {
                             args.Row["ExciseRate"] = MyORIS_Tools.GetDoubleValue(args.Row["Excise"].ToString(), 8) / MyORIS_Tools.GetDoubleValue(args.Row["Quantity"].ToString(), 8);
                         }
+                        this.RiseTotalsEvent();
                         ResetingFlag = false;
                         break;
                     case "VATRate":
