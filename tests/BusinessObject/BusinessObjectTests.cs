@@ -911,5 +911,27 @@ namespace Tests
             // by hand: Dr 1210 Cr 6110 100 + 100; Dr 6110 Cr 1100 50, also on its parent 6100's row
             Assert.Equal("200 50", Chess.Select("[Account]='1210'")[0]["6110"] + " " + Chess.Select("[Account]='6100'")[0]["1100"]);
         }
+
+        // The start balances' chart for all currencies and no cost centre, as the start balances' screen asks for it
+        [Fact]
+        public void StartBalances_ChartForAllCurrencies_Reads()
+        {
+            DPCCstruct Period = new DPCC().Structure;
+            Period.CurrenciesIDs = "0";
+            DataTable Chart = new DataTable();
+            Assert.True(new StartBalances().ListFillDataByChartOfAccounts(ActiveDatabase, ref Chart, Period), Errors());
+        }
+
+        // An account code that no account has, typed into a department's line of the salary accounts
+        [Fact]
+        public void SalaryAccounts_DepartmentLineWithAnUnknownAccount_KeepsNoAccount()
+        {
+            DataTable Departments = new DataTable();
+            Assert.True(new SalaryAccounts().ListFillDataSalaryDepartmentAccounts(ActiveDatabase, ref Departments, 0), Errors());
+            DataRow Line = Departments.NewRow();
+            Departments.Rows.Add(Line);
+            Line["Account"] = "9999";
+            Assert.Equal(DBNull.Value, Line["OA_AccountsID"]);
+        }
     }
 }
