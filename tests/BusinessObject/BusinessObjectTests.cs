@@ -933,5 +933,108 @@ namespace Tests
             Line["Account"] = "9999";
             Assert.Equal(DBNull.Value, Line["OA_AccountsID"]);
         }
+
+        // A sale price formula mixing minus, times and plus, as the formulas' calculator gets it
+        [Fact]
+        public void Calculate_MinusTimesPlus_TakesTheProductFirstAndGoesLeftToRight()
+        {
+            // by hand: 10 - 2 * 3 + 1 = 5
+            Assert.Equal("5", Tools.Calculate("10-2*3+1"));
+        }
+
+        // A five-day split of a period from April 25th: its next step lands on the 30th of the 30-day April
+        [Fact]
+        public void SplitPeriods_FiveDaysFromApril25th_EndInTheMonthAndGoOnInMay()
+        {
+            DataTable Periods = new DataTable();
+            Assert.True(new Tools().GetSplitPeriods("FiveDay", new DateTime(2024, 4, 25), new DateTime(2024, 5, 10), ref Periods, false));
+            Assert.Equal("04-25 04-30;04-30 05-01;05-01 05-06;05-06 05-10", string.Join(";", Periods.Rows.Cast<DataRow>()
+                .Select(Row => ((DateTime)Row["FromDate"]).ToString("MM-dd") + " " + ((DateTime)Row["ToDate"]).ToString("MM-dd"))));
+        }
+
+        // Chairs on a FIFO account with the dollar as the second register currency: 10 bought at 2 lari (2.36 with the 18%
+        // VAT), 4 written off, then 2 of them put back on a transaction line in lari as a reverse entry (credit stock -2)
+        [Fact]
+        public void Transaction_ReverseEntryInLari_TakesAPositiveSecondRate()
+        {
+            DateTime Date = RatesOfFourCurrencies();
+            Assert.True(new Currency().RecalculateSecondRate(Date, ActiveDatabase), Errors());
+            NewAccount("1610", "Goods");
+            NewAccount("3110", "Suppliers");
+            NewAccount("3340", "VAT paid");
+            NewAccount("7100", "Write-off expense");
+            foreach (string Insert in new[] { "UPDATE [OA_Accounts] SET [WriteOffMethod]=1 WHERE [Account]=N'1610'", "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')",
+                "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'S1',N'Supplier',0,0)",
+                "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_AccountsID]) SELECT N'I1',N'Chair',0,0,1,[OA_AccountsID] FROM [OA_Accounts] WHERE [Account]=N'1610'" })
+                Scalar(Insert);
+            PostedPurchase(new DateTime(2024, 3, 2), 10, 2.36);
+            WriteOffOperation WriteOff = new WriteOffOperation();
+            Assert.True(WriteOff.AddNew(ActiveDatabase), Errors());
+            WriteOff.DocumentDate = new DateTime(2024, 3, 3);
+            WriteOff.ExpenseForWriteOffAccount = "7100";
+            DataRow Line = WriteOff.GetDataTableItems().NewRow();
+            WriteOff.GetDataTableItems().Rows.Add(Line);
+            Line["OA_ItemsID"] = 1;
+            Line["Quantity"] = 4;
+            Assert.True(WriteOff.CreateTransactionEntries(), Errors());
+            Assert.True(WriteOff.Update(), Errors());
+
+            Transaction MyTransaction = new Transaction();
+            Assert.True(MyTransaction.AddNew(ActiveDatabase, false), Errors());
+            MyTransaction.TransactionDate = new DateTime(2024, 3, 4);
+            DataRow Row = MyTransaction.EntriesListView.NewRow();
+            MyTransaction.EntriesListView.Rows.Add(Row);
+            Row["OA_AccountsID"] = Convert.ToInt32(Scalar("SELECT [OA_AccountsID] FROM [OA_Accounts] WHERE [OA_ItemsID]=1"));
+            Row["Credit stock"] = -2;
+            // by hand: 2 chairs at 2 lari are -4 lari, and -4 / 2.7 = -1.4814815 dollars: a second rate of 1 / 2.7
+            Assert.Equal(-4.0, Convert.ToDouble(Row["Credit amount"]), 4);
+            Assert.Equal(0.3703704, Convert.ToDouble(Row["Rate2"]), 6);
+        }
+
+        // Chairs on a FIFO account: 10 bought at 2 lari and 10 at 3 (2.36 and 3.54 with the 18% VAT), 10 written off at
+        // 2 and then 2 at 3; a transaction returns 2 of them on one line and 1 more on the next (debit stock, amount
+        // calculation type 1)
+        [Fact]
+        public void Transaction_TwoReturnLines_TheSecondComesBackFromTheEarlierWriteOff()
+        {
+            NewAccount("1610", "Goods");
+            NewAccount("3110", "Suppliers");
+            NewAccount("3340", "VAT paid");
+            NewAccount("7100", "Write-off expense");
+            foreach (string Insert in new[] { "UPDATE [OA_Accounts] SET [WriteOffMethod]=1 WHERE [Account]=N'1610'", "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')",
+                "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'S1',N'Supplier',0,0)",
+                "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_AccountsID]) SELECT N'I1',N'Chair',0,0,1,[OA_AccountsID] FROM [OA_Accounts] WHERE [Account]=N'1610'" })
+                Scalar(Insert);
+            PostedPurchase(new DateTime(2024, 5, 1), 10, 2.36);
+            PostedPurchase(new DateTime(2024, 5, 2), 10, 3.54);
+            foreach (var Written in new[] { Tuple.Create(3, 10), Tuple.Create(4, 2) })
+            {
+                WriteOffOperation WriteOff = new WriteOffOperation();
+                Assert.True(WriteOff.AddNew(ActiveDatabase), Errors());
+                WriteOff.DocumentDate = new DateTime(2024, 5, Written.Item1);
+                WriteOff.ExpenseForWriteOffAccount = "7100";
+                DataRow Line = WriteOff.GetDataTableItems().NewRow();
+                WriteOff.GetDataTableItems().Rows.Add(Line);
+                Line["OA_ItemsID"] = 1;
+                Line["Quantity"] = Written.Item2;
+                Assert.True(WriteOff.CreateTransactionEntries(), Errors());
+                Assert.True(WriteOff.Update(), Errors());
+            }
+
+            Transaction MyTransaction = new Transaction();
+            Assert.True(MyTransaction.AddNew(ActiveDatabase, false), Errors());
+            MyTransaction.TransactionDate = new DateTime(2024, 5, 5);
+            DataRow[] Rows = new[] { 2, 1 }.Select(Stock =>
+            {
+                DataRow Row = MyTransaction.EntriesListView.NewRow();
+                MyTransaction.EntriesListView.Rows.Add(Row);
+                Row["OA_AccountsID"] = Convert.ToInt32(Scalar("SELECT [OA_AccountsID] FROM [OA_Accounts] WHERE [OA_ItemsID]=1"));
+                Row["Amount calculation type"] = 1;
+                Row["Debit stock"] = Stock;
+                return Row;
+            }).ToArray();
+            // by hand: the last write-off's 2 chairs come back at 3 each, the next one from the first write-off at 2
+            Assert.Equal("6 2", Convert.ToDouble(Rows[0]["Debit amount"]) + " " + Convert.ToDouble(Rows[1]["Debit amount"]));
+        }
     }
 }
