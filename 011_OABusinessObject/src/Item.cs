@@ -1231,7 +1231,7 @@ namespace OA_BusinessObject
         public string GetIDByInventaryNumber(string InventaryNumber, DataBase pActiveDataBase)
         {
             DataTable Table = new DataTable();
-            MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [OA_ItemsID],[CodeContainsWeight] FROM [OA_Items] WHERE [InventaryNumber]=N'" + InventaryNumber.Trim().Substring(0, 7).Replace("'", "''") + "'", Table, pActiveDataBase.DBCeConnection, pActiveDataBase.DBConnection, pActiveDataBase.CommandTimeout,
+            MyDORVOTRO_Tools.FillDataTableFromDatabase("SELECT [OA_ItemsID],[CodeContainsWeight] FROM [OA_Items] WHERE [InventaryNumber]=N'" + InventaryNumber.Trim().Replace("'", "''") + "'", Table, pActiveDataBase.DBCeConnection, pActiveDataBase.DBConnection, pActiveDataBase.CommandTimeout,
                     pActiveDataBase.oCeTrans, pActiveDataBase.oTrans);
             if (Table.Rows.Count != 0)
             {
@@ -1300,7 +1300,10 @@ namespace OA_BusinessObject
                            return false;
                        }
                    }
-                   return false;
+                   else
+                   {
+                       return false;
+                   }
                }
                // Counts items sharing the same code or inventory number so callers can see
                // duplicates through ExistingItemsCount.
@@ -2201,12 +2204,12 @@ namespace OA_BusinessObject
             }
 
             Fill_ItemLocations("OA_ItemLocationsID");
-            if (!ActiveDatabase.IsActionEnable(UpdateAction, "ViewOA_ItemLocations", "OA_ItemLocationsID", ref MySaveDataToDatabase[3].PermissionWHERE_String, DataTableLocations))
+            if (!ActiveDatabase.IsActionEnable(UpdateAction, "ViewOA_ItemLocations", "OA_ItemLocations", ref MySaveDataToDatabase[8].PermissionWHERE_String, DataTableLocations))
             {
                 return false;
             }
             Fill_ItemResponsiblePerson("OA_ItemResponsiblePersonID");
-            if (!ActiveDatabase.IsActionEnable(UpdateAction, "ViewOA_ItemResponsiblePerson", "OA_ItemResponsiblePersonID", ref MySaveDataToDatabase[3].PermissionWHERE_String, DataTableResponsiblePerson))
+            if (!ActiveDatabase.IsActionEnable(UpdateAction, "ViewOA_ItemResponsiblePerson", "OA_ItemResponsiblePerson", ref MySaveDataToDatabase[10].PermissionWHERE_String, DataTableResponsiblePerson))
             {
                 return false;
             }
