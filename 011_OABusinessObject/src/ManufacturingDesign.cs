@@ -618,7 +618,7 @@ namespace OA_BusinessObject
         /// </summary>
         public void Fill_ManufacturingDesignBOMDataTable()
         {
-            for (int i = 0; i < ManufacturingDesignBOMDataTable.Rows.Count; i++)
+            for (int i = ManufacturingDesignBOMDataTable.Rows.Count - 1; i >= 0; i--)
             {
                 if (MyDORVOTRO_Tools.GetIntValue(ManufacturingDesignBOMDataTable.Rows[i]["OA_ManufacturingDesignBOMID"].ToString()) == 0)
                 {
