@@ -737,7 +737,7 @@ namespace OA_BusinessObject
 		public void Fill_CostDriverProductsDataTable()
 		{
 			// 1) Remove deleted rows
-			for (int i = 0; i < CostDriverProductsDataTable.Rows.Count; i++)
+			for (int i = CostDriverProductsDataTable.Rows.Count - 1; i >= 0; i--)
 			{
 				// unsynchronized new rows can not be deleted - they are deleted (it is impossible to delete rows that are not exist - error will occur)
 				if (MyDORVOTRO_Tools.GetIntValue(CostDriverProductsDataTable.Rows[i]["OA_CostDriverProductsID"].ToString()) == 0)
