@@ -836,7 +836,7 @@ namespace OA_BusinessObject
             DataRow dr;
 
             //Delete redundant rows.
-            for (int i = 0; i < SalaryDataTable.Rows.Count; i++)
+            for (int i = SalaryDataTable.Rows.Count - 1; i >= 0; i--)
             {
                 if (MyORIS_Tools.GetIntValue(SalaryDataTable.Rows[i][RelTableIdFieldName].ToString()) == 0)
                 {
