@@ -658,12 +658,12 @@ namespace OA_BusinessObject
         /// </summary>
         public void Fill_EmployeePositionTitleDataTable()
         {
-            for (int RecordNumber_Real = 0; RecordNumber_Real < EmployeePositionTitleDataTable.Rows.Count; RecordNumber_Real++)
+            for (int RecordNumber_Real = EmployeePositionTitleDataTable.Rows.Count - 1; RecordNumber_Real >= 0; RecordNumber_Real--)
             {
                 if (MyDORVOTRO_Tools.GetIntValue(EmployeePositionTitleDataTable.Rows[RecordNumber_Real]["OA_EmployeePositionTitleID"].ToString()) == 0)
                 {
-                    // Delete only marks the row, so it stays in Rows and the loop index is still
-                    // valid, unless the row was newly added, which removes it.
+                    // Delete only marks the row, unless the row was newly added, which removes it;
+                    // the loop runs backwards so that shifts no index still to be visited.
                     EmployeePositionTitleDataTable.Rows[RecordNumber_Real].Delete();
                 }
                 else if (MyDORVOTRO_Tools.FindInDataTable(EmployeePositionTitleView, "OA_EmployeePositionTitleID", EmployeePositionTitleDataTable.Rows[RecordNumber_Real]["OA_EmployeePositionTitleID"].ToString(), 0, false) == -1)
