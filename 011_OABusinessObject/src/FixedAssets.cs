@@ -1390,7 +1390,7 @@ namespace OA_BusinessObject
             if (CheckProperties(UpdateAction) == false) return false;
             //
             Fill_ItemLocations("OA_ItemLocationsID");
-            if (ActiveDatabase.IsActionEnable(UpdateAction, "ViewOA_ItemLocations", "OA_ItemLocationsID", ref MySaveDataToDatabase[3].PermissionWHERE_String, DataTableLocations) == false) return false;
+            if (ActiveDatabase.IsActionEnable(UpdateAction, "ViewOA_ItemLocations", "OA_ItemLocations", ref MySaveDataToDatabase[3].PermissionWHERE_String, DataTableLocations) == false) return false;
             //
 
             MyORIS_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
