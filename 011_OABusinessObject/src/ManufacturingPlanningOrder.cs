@@ -401,7 +401,7 @@ namespace OA_BusinessObject
 			{
 				return false;
 			}
-			if (CheckProperties(UpdateAction) == false)
+			if (CheckProperties(UpdateAction, GenerateNewDocumentNumber) == false)
 			{
 				return false;
 			}
@@ -412,8 +412,8 @@ namespace OA_BusinessObject
 			MyDORVOTRO_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
 
 			// The number is drawn inside the transaction, so the read of the current maximum and
-			// the save happen together. The uniqueness check in CheckProperties has already run on
-			// the old number.
+			// the save happen together. CheckProperties skipped the uniqueness check of the old
+			// number, which is replaced here.
 			if (GenerateNewDocumentNumber == true)
 			{
 				DocumentNumber = MyDORVOTRO_Tools.GetIntValue(MyDORVOTRO_Tools.GetValue("SELECT MAX(NumericDocumentNumber) FROM [OA_ManufacturingPlanningOrder] ", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans)) + 1;
@@ -524,7 +524,7 @@ namespace OA_BusinessObject
 			return IDFieldName + "=" + _ID.ToString() + "\n";
 		}
 
-		private bool CheckProperties(ActionTypeENUM UpdateAction)
+		private bool CheckProperties(ActionTypeENUM UpdateAction, bool GenerateNewDocumentNumber)
 		{
 			// Errors already recorded on the database object stop the save before any further
 			// checks run.
@@ -535,7 +535,7 @@ namespace OA_BusinessObject
 			}
 			// ID is 0 for a new record, so all records in the year are checked. For an existing
 			// record, its own row is excluded from the check.
-			if (AlreadyExistsNumericDocumentNumber(ID, Date, DocumentNumber))
+			if (!GenerateNewDocumentNumber && AlreadyExistsNumericDocumentNumber(ID, Date, DocumentNumber))
 			{
 				ActiveDatabase.ErrorAdd(51259, "", RecordVisualizer() + "<T>Document date</T> [<d>" + Date.ToString() + "</d>] <T>Document number</T> [" + DocumentNumber + "]", MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "RealDelete", "JaldaDor", 0);
 				return false;
