@@ -1036,5 +1036,30 @@ namespace Tests
             // by hand: the last write-off's 2 chairs come back at 3 each, the next one from the first write-off at 2
             Assert.Equal("6 2", Convert.ToDouble(Rows[0]["Debit amount"]) + " " + Convert.ToDouble(Rows[1]["Debit amount"]));
         }
+
+        // A scanned weight code is the item's 7-character code followed by the weight.
+        [Fact]
+        public void Item_ScannedCodeStartingWithTheItemsCode_FindsTheItem()
+        {
+            foreach (string Insert in new[] { "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'kg')",
+                "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[CodeContainsWeight]) VALUES (N'1000045',N'Cheese',0,1,1,1)" })
+                Scalar(Insert);
+            Item Read = new Item();
+            Assert.True(Read.GetByCode("100004502450", ActiveDatabase), Errors());
+            Assert.Equal("Cheese", Read.Name);
+        }
+
+        // The item's responsible person follows its latest change: deleting the latest one hands the item back.
+        [Fact]
+        public void ItemChangeOfResponsiblePerson_LatestChangeDeleted_GivesTheItemBackToThePreviousPerson()
+        {
+            foreach (string Insert in new[] { "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')",
+                "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'P1',N'First keeper',1,0),(N'P2',N'Second keeper',1,0)",
+                "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_DebitorCreditorID],[Transmetted]) VALUES (N'I1',N'Desk',0,1,1,2,'2024-02-01')",
+                "INSERT INTO [OA_ItemChangeOfResponsiblePerson] ([OA_ItemsID],[OA_DebitorCreditorIDPrevious],[OA_DebitorCreditorIDNext],[Transmetted]) VALUES (1,1,2,'2024-02-01'),(1,NULL,1,'2024-01-01')" })
+                Scalar(Insert);
+            Assert.True(new ItemChangeOfResponsiblePerson().Delete(1, ActiveDatabase, false), Errors());
+            Assert.Equal("1", Scalar("SELECT [OA_DebitorCreditorID] FROM [OA_Items] WHERE [OA_ItemsID]=1").ToString());
+        }
     }
 }
