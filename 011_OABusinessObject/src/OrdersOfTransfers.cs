@@ -1220,7 +1220,7 @@ namespace OA_BusinessObject
                                                 ActiveDatabase.oCeTrans,
                                                 ActiveDatabase.oTrans);
             MyDORVOTRO_Tools.DB_CommitTransaction(
-                                            false,
+                                            IsExternalDBTransaction,
                                             ActiveDatabase.isDBCompactEdition,
                                             ref ActiveDatabase.oCeTrans,
                                             ref ActiveDatabase.oTrans);
