@@ -231,7 +231,7 @@ namespace OA_BusinessObject
             // OA_ProfitAndLossCategories WHERE OA_ProfitAndLossCategoriesID=12). A root category
             // gets no parent row here.
             MySaveDataToDatabase[1].WHERE_String = "WHERE " + IDFieldName + " IN (SELECT ParentID FROM " + TableName;
-            MySaveDataToDatabase[1].WHERE_String = MySaveDataToDatabase[1].WHERE_String + " WHERE " + IDFieldName + "=" + _ID + ")";
+            MySaveDataToDatabase[1].WHERE_String = MySaveDataToDatabase[1].WHERE_String + (GetValueByID ? " WHERE " + IDFieldName + "=" + _ID : " WHERE [Name]=N'" + ProfitAndLossCategoryName.Trim().Replace("'", "''") + "'") + ")";
             MySaveDataToDatabase[1].ViewForPermission = "ViewOA_ProfitAndLossCategories";
 
             MySaveDataToDatabase[2].TableIsNotForUpdate = true;
