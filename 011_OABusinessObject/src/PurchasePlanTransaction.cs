@@ -1113,6 +1113,10 @@ public bool Update(){
 	//
 	TransactionLinks.ID=MyORIS_Tools.GetIntValue(DataTable_.Rows[0][IDFieldName].ToString());
 	if(!TransactionLinks.Update()){
+		MyORIS_Tools.DB_RollbackTransaction(IsExternalDBTransaction,
+												ActiveDatabase.isDBCompactEdition, 
+	                                    				ref ActiveDatabase.oCeTrans,
+	                                    				ref ActiveDatabase.oTrans);
 		return false;
 	}
 
