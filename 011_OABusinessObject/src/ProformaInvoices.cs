@@ -1927,7 +1927,7 @@ namespace OA_BusinessObject
 
         /// <summary>
         /// Returns the factor that converts a price from one currency to another. An ID of 0 stands
-        /// for the register currency. Rates are per NumberOfUnits units, so the factor is divided
+        /// for the register currency. Rates are per NumberOfUnits units, so the factor is scaled
         /// by that count. Example: a rate of 250 for 100 units gives 2.5 register units per foreign
         /// unit.
         /// </summary>
