@@ -1868,8 +1868,9 @@ public bool Update(){
 				}
 			} catch {
 
+			} finally {
+				ResetingFlag=false;
 			}
-			ResetingFlag=false;
 		}
 
         /// <summary>
