@@ -570,14 +570,17 @@ ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingA
             }
             else
             {
-                // From the register currency, a fixed Rate is used as is. Otherwise the factor is
-                // 1 / rate of the target, multiplied by NumberOfUnits when that is non-zero. A target
-                // rate of 2 with NumberOfUnits 1 gives 0.5.
+                // From the register currency, the factor is 1 / the fixed Rate, or else 1 / rate of
+                // the target, multiplied by NumberOfUnits when that is non-zero. A target rate of 2
+                // with NumberOfUnits 1 gives 0.5.
                 if (FromCurrencyID == RegisterCurrencyID)
                 {
                     if (IsRateFixed)
                     {
-                        RetVal = Rate;
+                        if (Rate != 0)
+                        {
+                            RetVal = 1 / Rate;
+                        }
                     }
                     else
                     {
