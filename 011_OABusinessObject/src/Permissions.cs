@@ -2019,6 +2019,9 @@ namespace OA_BusinessObject
 
         public bool RestoreAccTransUpdatePermissions()
         {
+            if (!CheckPropertiesUpdate()) return false;
+            if (!CheckSameDeparmtment()) return false;
+
             bool isSuccesful = true;
             string TmpSQLString = "";
             string TmpID = "";
@@ -2080,6 +2083,9 @@ namespace OA_BusinessObject
 
 		public bool RestoreMacroPermissions()
 		{
+			if(!CheckPropertiesUpdate()) return false;
+			if(!CheckSameDeparmtment()) return false;
+
 			bool isSuccesful = true;
 			string TmpSQLString = "";
 			string TmpID = "";
@@ -2213,6 +2219,9 @@ namespace OA_BusinessObject
 
 		public bool RestoreViewPermissions()
 		{
+			if(!CheckPropertiesUpdate()) return false;
+			if(!CheckSameDeparmtment()) return false;
+
 		    MyDORVOTRO_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
 		    
 			bool isSuccesful = true;
@@ -2473,6 +2482,9 @@ namespace OA_BusinessObject
 
 		public bool RestoreTablePermissions()
 		{
+			if(!CheckPropertiesUpdate()) return false;
+			if(!CheckSameDeparmtment()) return false;
+
 		    MyDORVOTRO_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
 		    
 			bool isSuccesful = true;
