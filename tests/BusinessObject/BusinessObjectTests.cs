@@ -1061,5 +1061,25 @@ namespace Tests
             Assert.True(new ItemChangeOfResponsiblePerson().Delete(1, ActiveDatabase, false), Errors());
             Assert.Equal("1", Scalar("SELECT [OA_DebitorCreditorID] FROM [OA_Items] WHERE [OA_ItemsID]=1").ToString());
         }
+
+        // A person given the sale price type "Retail" by its name, as the import and the web API give it: saved and read
+        // again, the person has that price type.
+        [Fact]
+        public void Person_GivenASalePriceTypeByName_IsSavedWithIt()
+        {
+            typeof(HASP_Tools).GetProperty("LicenseManagerialAccounting").SetValue(null, 1); // a key with the managerial accounting licence, read as the database opens
+            ActiveDatabase.CloseDatabase();
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
+            new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_SalePriceTypes] ([Description]) VALUES (N'Retail')", ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+            Person MyPerson = new Person();
+            Assert.True(MyPerson.AddNew(ActiveDatabase), Errors());
+            MyPerson.Code = "P1";
+            MyPerson.Name = "Anna";
+            MyPerson.SalePriceType = "Retail";
+            Assert.True(MyPerson.Update(), Errors());
+            Person Read = new Person();
+            Assert.True(Read.GetByID(MyPerson.ID, ActiveDatabase, false), Errors());
+            Assert.Equal("Retail", Read.SalePriceType);
+        }
     }
 }
