@@ -288,5 +288,20 @@ namespace Tests
             Assert.Equal(DateTime.Today, Convert.ToDateTime(Scalar("SELECT [Date] FROM [OA_DiaryDedicatedDays]")));
             diary.Dispose();
         }
+
+        // A purchase plan line whose CPV group cell is cleared, then given 10 at 25, as FormPurchasePlanTransactionUpdate's
+        // grid sets it: the line's amount is 250
+        [Fact]
+        public void PurchasePlanLineWithItsGroupClearedStillComputesItsAmount()
+        {
+            PurchasePlanTransaction Plan = new PurchasePlanTransaction();
+            Assert.True(Plan.AddNew(db, 0), Errors());
+            DataRow Line = Plan.EntriesView.NewRow();
+            Plan.EntriesView.Rows.Add(Line);
+            Line["OA_ItemGroupID"] = 0;
+            Line["Quantity"] = 10;
+            Line["Price"] = 25;
+            Assert.Equal(250, Convert.ToDouble(Line["Amount"]));
+        }
     }
 }
