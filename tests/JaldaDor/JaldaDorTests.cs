@@ -303,5 +303,35 @@ namespace Tests
             Line["Price"] = 25;
             Assert.Equal(250, Convert.ToDouble(Line["Amount"]));
         }
+
+        // A plan approved only for Paper, under Office supplies, and a commitment for both Paper and Furniture, another
+        // root group with nothing approved: the commitment is refused for Furniture as having no approved plan (51294)
+        [Fact]
+        public void PurchasePlanCommitmentForAGroupWithoutApprovalIsRefusedBesideAnApprovedOne()
+        {
+            Scalar("INSERT INTO [OA_ItemGroup] ([Code],[ParentID],[Level],[Leaf],[Name]) VALUES ('30190000',0,0,0,'Office supplies'),('30192000',1,1,1,'Paper'),('39100000',0,0,1,'Furniture')");
+            Scalar("INSERT INTO [OA_PurchasePlan] ([Year],[Name],[Close]) VALUES (" + DateTime.Today.Year + ",'Plan',0)");
+            Func<int, int[], bool> Save = (Type, Groups) =>
+            {
+                PurchasePlanTransaction Plan = new PurchasePlanTransaction();
+                Plan.AddNew(db, Type);
+                Plan.TransactionDate = DateTime.Today;
+                Plan.OA_PurchasePlanID = 1;
+                foreach (int Group in Groups)
+                {
+                    DataRow Line = Plan.EntriesView.NewRow();
+                    Plan.EntriesView.Rows.Add(Line);
+                    Line["OA_ItemGroupID"] = Group;
+                    Line["OA_ItemGroupIDCommitment"] = Group;
+                    Line["Quantity"] = 1;
+                    Line["Price"] = 100;
+                }
+                return Plan.Update();
+            };
+            Assert.True(Save(0, new[] { 2 }), Errors());
+            Assert.False(Save(2, new[] { 2, 3 }));
+            Assert.StartsWith("51294", Errors());
+            Assert.Contains("[39100000] Furniture", db.ErrorComment(0));
+        }
     }
 }
