@@ -1081,5 +1081,26 @@ namespace Tests
             Assert.True(Read.GetByID(MyPerson.ID, ActiveDatabase, false), Errors());
             Assert.Equal("Retail", Read.SalePriceType);
         }
+
+        // The department Sales, with read of the items denied and no condition, opened and given one more table change, as
+        // the permissions screen saves it: Retail, the department below Sales, inherits no insert condition from Sales.
+        [Fact]
+        public void Permissions_TableDenySavedAgain_GivesTheDepartmentBelowNoInheritedCondition()
+        {
+            foreach (string Insert in new[] { "INSERT INTO [OA_Departments] ([ParentID],[Name],[Level],[Leaf]) VALUES (0,N'Sales',0,0)",
+                "INSERT INTO [OA_Departments] ([ParentID],[Name],[Level],[Leaf]) SELECT [OA_DepartmentsID],N'Retail',1,1 FROM [OA_Departments] WHERE [Name]=N'Sales'",
+                "INSERT INTO [OA_TablePermissions] ([TableName],[DenyRead],[DenyInsert],[DenyUpdate],[DenyDelete],[OA_DepartmentsID]) SELECT N'OA_Items',1,1,1,1,[OA_DepartmentsID] FROM [OA_Departments] WHERE [Name]=N'Sales'" })
+                new System.Data.SqlServerCe.SqlCeCommand(Insert, ActiveDatabase.DBCeConnection).ExecuteNonQuery();
+            Func<string, int> Department = Name => Convert.ToInt32(new System.Data.SqlServerCe.SqlCeCommand("SELECT [OA_DepartmentsID] FROM [OA_Departments] WHERE [Name]=N'" + Name + "'", ActiveDatabase.DBCeConnection).ExecuteScalar());
+            DataTable List = new DataTable(), Fields = new DataTable();
+            Permissions Sales = new Permissions();
+            Assert.True(Sales.ListFillData(ActiveDatabase, ref List, ref Fields), Errors());
+            Sales.Get(Department("Sales"), 0, ActiveDatabase);
+            Assert.True(Sales.SetTabelReadPermission(Sales.TableListDataTable.Rows.IndexOf(Sales.TableListDataTable.Select("[TABLE_NAME]='OA_Accounts'")[0])), Errors());
+            Permissions Retail = new Permissions();
+            Assert.True(Retail.ListFillData(ActiveDatabase, ref List, ref Fields), Errors());
+            Retail.Get(Department("Retail"), 0, ActiveDatabase);
+            Assert.Equal("", Retail.TableListDataTable.Select("[TABLE_NAME]='OA_Items'")[0]["Parent insert condition departmentsID"].ToString());
+        }
     }
 }
