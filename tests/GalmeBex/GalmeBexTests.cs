@@ -143,5 +143,41 @@ namespace Tests
             Assert.Equal(51108, Tools.ErrorNumber);
             Assert.Equal("0", Tools.GetValue("SELECT COUNT(*) FROM [OA_Test]", Connection, null));
         }
+
+        [Fact]
+        public void SynchronizeTwoDataTable_DeleteRemovesEveryAddedRow()
+        {
+            DataTable Target = new DataTable();
+            Target.Columns.Add("ID", typeof(int));
+            for (int i = 1; i <= 3; i++)
+                Target.Rows.Add(i);
+
+            Assert.True(Tools.SynchronizeTwoDataTable(2, new DataTable(), Target, "ID"));
+
+            Assert.Equal(0, Target.Rows.Count);
+        }
+
+        [Fact]
+        public void SaveOneToMany_LogDateIsGregorianInAnyCulture()
+        {
+            SetKeyLoggedIn();
+            Run("CREATE TABLE [OA_Log] ([OA_LogID] int IDENTITY(1,1) PRIMARY KEY, [Action] nvarchar(255), [Comment] ntext, [ActionSource] nvarchar(255), [RecordID] int, [Date] datetime, [TableName] nvarchar(255), [OA_UsersID] int)");
+            int ID = 0;
+            System.Globalization.CultureInfo Culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+                Assert.True(Tools.SaveOneToManyDataToDatabase(0, ref ID, -1, "Name,Amount", Structure(), NewRecord("Order 4", "Nails"), Connection, null, null, null, 0, true, 1, "Test"), Tools.ErrorDescription);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = Culture;
+            }
+
+            DataTable Log = new DataTable();
+            Assert.True(Tools.FillDataTableFromDatabase("SELECT [Action],[Date] FROM [OA_Log]", Log, Connection, null, 0, null, null));
+            Assert.Equal("Insert", Log.Rows[0]["Action"]);
+            Assert.Equal(DateTime.Now.Year, ((DateTime)Log.Rows[0]["Date"]).Year);
+        }
     }
 }
