@@ -932,6 +932,7 @@ namespace OA_BusinessObject
             if (OA_ItemsIDs != "")
                 if (!MyDORVOTRO_Tools.RunSQLCommand("UPDATE [OA_Items] SET [OA_CostCentreID]=" + _OA_CostCentreID + " WHERE [OA_ItemsID] IN(" + OA_ItemsIDs + ")", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, true, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans))
                 {
+                    MyDORVOTRO_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
                     return false;
                 }
 
