@@ -397,10 +397,11 @@ namespace OA_BusinessObject
             }
             else
             {
-                OA_TreeBranchesIdentityID = MyDORVOTRO_Tools.InsertIntoDB("OA_TreeBranchesIdentity", "OA_TreeBranchesIdentityID", "", "", ActiveDatabase.DBConnection, (SqlTransaction)null, ActiveDatabase.CommandTimeout);
+                OA_TreeBranchesIdentityID = MyDORVOTRO_Tools.InsertIntoDB("OA_TreeBranchesIdentity", "OA_TreeBranchesIdentityID", "", "", ActiveDatabase.DBConnection, ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
                 TableIdentitySELECTString += OA_TreeBranchesIdentityID.ToString();
                 BranchesAdapter = new SqlDataAdapter(TableIdentitySELECTString, ActiveDatabase.DBConnection);
                 BranchesCommandBuilder = new SqlCommandBuilder(BranchesAdapter);
+                BranchesAdapter.SelectCommand.Transaction = ActiveDatabase.oTrans;
                 BranchesAdapter.Fill(BranchesDataTable);
             }
         }
