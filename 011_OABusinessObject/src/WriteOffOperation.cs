@@ -975,17 +975,18 @@ namespace OA_BusinessObject
                 return false;
             }
             
-            Fill_ItemsDataTable("OA_ManagerialEntriesID");
-
-            if (!ActiveDatabase.IsActionEnable(UpdateAction, "ViewOA_WriteOffOperationItems", "OA_ManagerialEntries", ref MySaveDataToDatabase[2].PermissionWHERE_String, ItemsDataTable))
-            {
-                return false;
-            }
-
 			MyDORVOTRO_Tools.DB_BeginTransaction(ref this.IsExternalDBTransaction, this.ActiveDatabase.isDBCompactEdition, this.ActiveDatabase.DBCeConnection, this.ActiveDatabase.DBConnection,
 											ref this.ActiveDatabase.oCeTrans, ref this.ActiveDatabase.oTrans, this.ActiveDatabase.CommandTimeout);
 
             if (!Release_AssetsInformation())
+            {
+                MyDORVOTRO_Tools.DB_RollbackTransaction(IsExternalDBTransaction, this.ActiveDatabase.isDBCompactEdition, ref this.ActiveDatabase.oCeTrans, ref this.ActiveDatabase.oTrans);
+                return false;
+            }
+
+            Fill_ItemsDataTable("OA_ManagerialEntriesID");
+
+            if (!ActiveDatabase.IsActionEnable(UpdateAction, "ViewOA_WriteOffOperationItems", "OA_ManagerialEntries", ref MySaveDataToDatabase[2].PermissionWHERE_String, ItemsDataTable))
             {
                 MyDORVOTRO_Tools.DB_RollbackTransaction(IsExternalDBTransaction, this.ActiveDatabase.isDBCompactEdition, ref this.ActiveDatabase.oCeTrans, ref this.ActiveDatabase.oTrans);
                 return false;
