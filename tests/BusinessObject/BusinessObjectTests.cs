@@ -1102,5 +1102,59 @@ namespace Tests
             Retail.Get(Department("Retail"), 0, ActiveDatabase);
             Assert.Equal("", Retail.TableListDataTable.Select("[TABLE_NAME]='OA_Items'")[0]["Parent insert condition departmentsID"].ToString());
         }
+
+        // A sale linked, as the links screen saves them, to a payment and by mistake to itself: the self link is left out and
+        // the payment's link saved; taken off the list again, the payment's link is deleted
+        [Fact]
+        public void TransactionLinks_ASelfLinkAmongTheLinked_IsLeftOutAndTheOthersSaved()
+        {
+            int Cash = NewAccount("1210", "Cash");
+            int Sale = Posted("51FB3A8D-1B84-4668-B7F9-1F69D269E9B6", new DateTime(2024, 3, 1), Cash, 100);
+            int Payment = Posted("E37A63A5-4A78-4A8A-870F-1D59AC9DC0AD", new DateTime(2024, 3, 5), Cash, 40);
+            TransactionLinks Links = new TransactionLinks();
+            Assert.True(Links.GetByID(Sale, ActiveDatabase), Errors());
+            foreach (int Linked in new[] { Sale, Payment })
+            {
+                DataRow Row = Links.RelatedTransactions.NewRow();
+                Row["OA_TransactionsID"] = Linked;
+                Row["Paid amount"] = 40.0;
+                Links.RelatedTransactions.Rows.Add(Row);
+            }
+            Assert.True(Links.Update(), Errors());
+            Assert.Equal(Payment.ToString(), Scalar("SELECT GROUP_CONCAT([OA_TransactionsIDLink]) FROM [OA_TransactionLinks] WHERE [OA_TransactionsID]=" + Sale).ToString());
+
+            Links = new TransactionLinks();
+            Assert.True(Links.GetByID(Sale, ActiveDatabase), Errors());
+            Links.RelatedTransactions.Rows.Clear();
+            Assert.True(Links.Update(), Errors());
+            Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [OA_TransactionLinks] WHERE [OA_TransactionsID]=" + Sale)));
+        }
+
+        // A budget with a start date and no end date is open at its end: an entry on it dated after the start passes the
+        // transaction's checks (the budget's own resources are checked apart, on saving)
+        [Fact]
+        public void Transaction_AnEntryOnABudgetWithoutAnEndDate_PassesTheChecks()
+        {
+            NewAccount("1610", "Goods");
+            NewAccount("3110", "Suppliers");
+            int Budget = Convert.ToInt32(Scalar("INSERT INTO [OA_Budget] ([Name],[PeriodStartDate]) VALUES ('Open budget','2024-01-01'); SELECT last_insert_rowid()"));
+            int CostUnit = Convert.ToInt32(Scalar("SELECT MIN([OA_CostUnitID]) FROM [OA_CostUnit]"));
+            Transaction MyTransaction = new Transaction();
+            Assert.True(MyTransaction.AddNew(ActiveDatabase, false), Errors());
+            MyTransaction.TransactionDate = new DateTime(2024, 3, 1);
+            DataRow Debit = MyTransaction.EntriesListView.NewRow();
+            MyTransaction.EntriesListView.Rows.Add(Debit);
+            Debit["Account"] = "1610";
+            Debit["Debit amount"] = 150.0;
+            Debit["OA_BudgetID"] = Budget;
+            Debit["Budget transaction date"] = new DateTime(2024, 3, 1);
+            Debit["OA_CostUnitIDApprovedBudget"] = CostUnit;
+            Debit["OA_CostUnitID"] = CostUnit;
+            DataRow Credit = MyTransaction.EntriesListView.NewRow();
+            MyTransaction.EntriesListView.Rows.Add(Credit);
+            Credit["Account"] = "3110";
+            Credit["Credit amount"] = 150.0;
+            Assert.True(MyTransaction.CheckProperties(ActionTypeENUM.ActionType_Insert), Errors());
+        }
     }
 }
