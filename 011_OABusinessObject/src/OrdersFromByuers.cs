@@ -1860,6 +1860,7 @@ public class OrdersFromByuers : IDisposable
                         {
                             args.Row["ExciseRate"] = MyDORVOTRO_Tools.GetDoubleValue(args.Row["Excise"].ToString()) / MyDORVOTRO_Tools.GetDoubleValue(args.Row["Quantity"].ToString());
                         }
+                        RiseTotalsEvent();
                         ResetingFlag = false;
                         break;
                     case "VATRate":
