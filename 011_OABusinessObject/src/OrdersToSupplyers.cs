@@ -2104,6 +2104,7 @@ MyDORVOTRO_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, System.IO.Path.Get
                         {
                             args.Row["ExciseRate"] = (MyDORVOTRO_Tools.GetDoubleValue(args.Row["Excise"].ToString()) / MyDORVOTRO_Tools.GetDoubleValue(args.Row["Quantity"].ToString()));
                         }
+                        RiseTotalsEvent();
                         ResetingFlag = false;
                         break;
 
