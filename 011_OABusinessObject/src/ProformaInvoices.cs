@@ -1694,12 +1694,13 @@ namespace OA_BusinessObject
                         ResetingFlag = true;
                         args.Row["Excise"] = Math.Round(MyDORVOTRO_Tools.GetDoubleValue(args.ProposedValue.ToString(), 8), 2);
                         // Editing excise derives the rate as excise / quantity. With zero quantity
-                        // the rate becomes 0. No totals event is raised here.
+                        // the rate becomes 0.
                         args.Row["ExciseRate"] = 0;
                         if (MyDORVOTRO_Tools.GetDoubleValue(args.Row["Quantity"].ToString(), 8) != 0)
                         {
                             args.Row["ExciseRate"] = (MyDORVOTRO_Tools.GetDoubleValue(args.Row["Excise"].ToString(), 8) / MyDORVOTRO_Tools.GetDoubleValue(args.Row["Quantity"].ToString(), 8));
                         }
+                        RiseTotalsEvent();
                         ResetingFlag = false;
                         break;
                     case "VATRate":
