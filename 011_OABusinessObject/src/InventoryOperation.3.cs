@@ -532,15 +532,6 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            // Items are copied into the table bound to OA_ManagerialEntries before the permission
-            // check, so the check sees the rows that will actually be written.
-            Fill_ItemsDataTable("OA_ManagerialEntriesID");
-
-            if (!ActiveDatabase.IsActionEnable(UpdateAction, "ViewOA_InventoryOperationItems", "OA_ManagerialEntries", ref MySaveDataToDatabase[2].PermissionWHERE_String, ItemsDataTable))
-            {
-                return false;
-            }
-
             // Everything from here to the commit runs in one database transaction; each failure
             // path rolls back before returning so no half-saved document, entries or asset dates
             // remain.
@@ -550,6 +541,16 @@ namespace OA_BusinessObject
             // document can reopen assets it no longer writes off before Fill_AssetsInformation
             // closes the current ones.
             if(!Release_AssetsInformation())
+            {
+                MyDORVOTRO_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
+                return false;
+            }
+
+            // Items are copied into the table bound to OA_ManagerialEntries before the permission
+            // check, so the check sees the rows that will actually be written.
+            Fill_ItemsDataTable("OA_ManagerialEntriesID");
+
+            if (!ActiveDatabase.IsActionEnable(UpdateAction, "ViewOA_InventoryOperationItems", "OA_ManagerialEntries", ref MySaveDataToDatabase[2].PermissionWHERE_String, ItemsDataTable))
             {
                 MyDORVOTRO_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
                 return false;
