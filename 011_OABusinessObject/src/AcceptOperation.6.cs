@@ -212,7 +212,7 @@ namespace OA_BusinessObject
                         {
                             args.Row["ExciseRate"] = MyDORVOTRO_Tools.GetDoubleValue(args.Row["Excise"].ToString()) / MyDORVOTRO_Tools.GetDoubleValue(args.Row["Quantity"].ToString());
                         }
-                        // This branch clears the flag itself and does not raise the totals event.
+                        RiseTotalsEvent();
                         ResetingFlag = false;
                         break;
                     case "VATRate":
