@@ -565,9 +565,9 @@ namespace OA_BusinessObject
                         args.Row["Excise"] = Math.Round(MyDORVOTRO_Tools.GetDoubleValue(args.ProposedValue.ToString(), 8), 2);
                         args.Row["ExciseRate"] = 0;
                         // With no shortage, the rate stays 0 rather than being divided by zero.
-                        if (MyDORVOTRO_Tools.GetDoubleValue(args.Row["Shortage"].ToString(), 8) == 0)
-                            break;
-                        args.Row["ExciseRate"] = MyDORVOTRO_Tools.GetDoubleValue(args.Row["Excise"].ToString(), 8) / MyDORVOTRO_Tools.GetDoubleValue(args.Row["Shortage"].ToString(), 8);
+                        if (MyDORVOTRO_Tools.GetDoubleValue(args.Row["Shortage"].ToString(), 8) != 0)
+                            args.Row["ExciseRate"] = MyDORVOTRO_Tools.GetDoubleValue(args.Row["Excise"].ToString(), 8) / MyDORVOTRO_Tools.GetDoubleValue(args.Row["Shortage"].ToString(), 8);
+                        RiseTotalsEvent();
                         break;
                     case "VATRate":
                         if (!CheckOA_ItemsID(args.ProposedValue.ToString(), args.Row, ref TransactionAmountTempTransferFactor, ref TransactionPriceTempTransferFactor))
