@@ -297,7 +297,7 @@ namespace OA_BusinessObject
                         // consistent (blank with 0).
                         if (MyDORVOTRO_Tools.GetIntValue(args.Row["OA_AccountsID"].ToString()) == 0)
                         {
-                            args.Row["Register parent account"] = "";
+                            args.ProposedValue = "";
                         }
                         else
                         {
