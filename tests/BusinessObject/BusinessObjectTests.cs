@@ -1156,5 +1156,43 @@ namespace Tests
             Credit["Credit amount"] = 150.0;
             Assert.True(MyTransaction.CheckProperties(ActionTypeENUM.ActionType_Insert), Errors());
         }
+
+        // A lathe (a fixed asset with 100 still to depreciate) bought and then missing at an inventory, which writes it off;
+        // its line removed from the saved inventory, the lathe is in use again.
+        [Fact]
+        public void InventoryOperation_AMissingFixedAssetsLineRemoved_ReopensTheAsset()
+        {
+            typeof(HASP_Tools).GetProperty("LicenseManagerialAccounting").SetValue(null, 1); // a key with the managerial accounting licence, read as the database opens
+            ActiveDatabase.CloseDatabase();
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
+            foreach (string Number in new[] { "2110", "3110", "3340", "4100", "7100", "7200" })
+                NewAccount(Number, "Account " + Number);
+            foreach (string Insert in new[] { "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'S1',N'Supplier',0,0)",
+                "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_AccountsID],[DepreciationCost]) SELECT N'F1',N'Lathe',1,2,1,[OA_AccountsID],100 FROM [OA_Accounts] WHERE [Account]=N'2110'" })
+                Scalar(Insert);
+            PostedPurchase(new DateTime(2024, 5, 1), 1, 100);
+            InventoryOperation Inventory = new InventoryOperation();
+            Assert.True(Inventory.AddNew(ActiveDatabase), Errors());
+            Inventory.DocumentDate = new DateTime(2024, 6, 1);
+            Inventory.ParentForResponsiblePerson = "3110";
+            Inventory.IncomesAccountForSupply = Inventory.IncomesAccountForZeroVAT = Inventory.IncomesAccountForUntaxed = "4100";
+            Inventory.ExpenseForWriteOffAccount = "7100";
+            Inventory.ExpenseAccountForFixedAssetWriteOff = "7200";
+            DataRow Line = Inventory.ItemsView.NewRow();
+            Inventory.ItemsView.Rows.Add(Line);
+            Line["OA_ItemsID"] = 1;
+            Line["Actual stock balance"] = 0;
+            Assert.True(Inventory.CreateTransactionEntries(), Errors());
+            Assert.True(Inventory.Update(), Errors());
+            Assert.NotEqual(DBNull.Value, Scalar("SELECT [CloseDate] FROM [OA_Items] WHERE [Code]=N'F1'"));
+
+            InventoryOperation Read = new InventoryOperation();
+            Assert.True(Read.Get(Inventory.ID, ActiveDatabase, false), Errors());
+            Read.ItemsView.Rows[0].Delete();
+            Read.ItemsView.AcceptChanges();
+            Assert.True(Read.CreateTransactionEntries(), Errors());
+            Assert.True(Read.Update(), Errors());
+            Assert.Equal(DBNull.Value, Scalar("SELECT [CloseDate] FROM [OA_Items] WHERE [Code]=N'F1'"));
+        }
     }
 }
