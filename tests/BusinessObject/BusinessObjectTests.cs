@@ -1194,5 +1194,22 @@ namespace Tests
             Assert.True(Read.Update(), Errors());
             Assert.Equal(DBNull.Value, Scalar("SELECT [CloseDate] FROM [OA_Items] WHERE [Code]=N'F1'"));
         }
+
+        // A log line written while the program runs in the Thai culture, whose calendar counts 543 years more
+        [Fact]
+        public void MakeLog_InTheThaiCulture_SavesTheGregorianYear()
+        {
+            System.Globalization.CultureInfo Culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+                ActiveDatabase.MakeLog("Test", 1);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = Culture;
+            }
+            Assert.Equal(DateTime.Now.Year, Convert.ToDateTime(Scalar("SELECT [Date] FROM [OA_Log] WHERE [Action]='Test'")).Year);
+        }
     }
 }
