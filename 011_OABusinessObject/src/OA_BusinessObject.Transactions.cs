@@ -46,25 +46,17 @@ namespace OA_BusinessObject {
                 Double iEquivalentAmountInTransactionCurrency = 0;
                 Double iEquivalentAmountInRegisterCurrency = 0;
 
-                // Perform the historical calculation via Get_ReturnTheGoods
-                Boolean iCalculateSucceed = true;
-                DataTable iInvoises = new DataTable();
-                DataTable iExpenses = new DataTable();
-                if (!Get_ReturnTheGoods(
+                // Perform the historical calculation via GetAmount_ReturnTheGoods
+                if (!GetAmount_ReturnTheGoods(
                     MyDORVOTRO_Tools.GetIntValue(CurrentRow["OA_AccountsID"].ToString()),
                     MyDORVOTRO_Tools.GetIntValue(CurrentRow["OA_CostCentreID"].ToString()),
                     MyDORVOTRO_Tools.GetIntValue(CurrentRow["OA_CostCentreGroupID"].ToString()),
                     MyDORVOTRO_Tools.GetIntValue(CurrentRow["OA_EntriesID"].ToString()),
                     iIndexInEntriesList,
                     pStockValue,
-                    (AccountWriteOffMethodENUM)MyDORVOTRO_Tools.GetIntValue(
-                        EntriesListView.Rows[iIndexInEntriesList]["Account writeOff method"].ToString()),
                     ref iEquivalentAmountInTransactionCurrency,
-                    ref iEquivalentAmountInRegisterCurrency,
-                    ref iCalculateSucceed,
-                    ref iInvoises,
-                    ref iExpenses,
-                    false) || !iCalculateSucceed) {
+                    ref iEquivalentAmountInRegisterCurrency
+                )) {
                     return false;
                 }
 
@@ -306,9 +298,10 @@ namespace OA_BusinessObject {
 
         /// <summary>
         /// Convenience method if we don't need detailed FIFO/LIFO tables; it passes empty tables for Invoises/Expenses.
-        /// Delegates to Get_ReturnTheGoods(...) with FillAdditionalFields=false.
+        /// Delegates to Get_ReturnTheGoods(...) with FillAdditionalFields=false, and returns false
+        /// when the read or the valuation fails.
         /// </summary>
-        private void GetAmount_ReturnTheGoods(
+        private Boolean GetAmount_ReturnTheGoods(
             Int32 OA_AccountsID,
             Int32 OA_CostCentreID,
             Int32 OA_CostCentreGroupID,
@@ -318,8 +311,8 @@ namespace OA_BusinessObject {
             ref Double Equivalent,
             ref Double Equivalent2
         ) {
-            // CalculateSucceed and both tables are local, so their results are discarded. Only
-            // Equivalent and Equivalent2 reach the caller.
+            // Both tables are local, so they are discarded; Equivalent and Equivalent2 reach the
+            // caller.
             Boolean CalculateSucceed = true;
             DataTable Invoises = new DataTable();
             DataTable Expenses = new DataTable();
@@ -331,7 +324,7 @@ namespace OA_BusinessObject {
                     EntriesListView.Rows[IndexInEntriesList]["Account writeOff method"].ToString());
 
             // Delegate to the main logic method
-            Get_ReturnTheGoods(
+            return Get_ReturnTheGoods(
                 OA_AccountsID,
                 OA_CostCentreID,
                 OA_CostCentreGroupID,
@@ -344,7 +337,7 @@ namespace OA_BusinessObject {
                 ref CalculateSucceed,
                 ref Invoises,
                 ref Expenses,
-                false);
+                false) && CalculateSucceed;
         }
 
         /// <summary>
