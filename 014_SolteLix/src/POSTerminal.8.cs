@@ -49,19 +49,8 @@ namespace SolteLix
             }
             catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
             {
-                // The response parsed but lacked the expected field; the dialog shows the
-                // terminal's result code and message, or a general text when those are missing too.
-                string message;
-                try
-                {
-                    message = json.resultCode.Value + " - " + json.resultMessage.Value;
-                }
-                catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
-                {
-                    message = "Unexpected response from the terminal.";
-                }
-                MessageBox.Show(message + "\n\nTry to restart the computer.",
-                    "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                // The response parsed but lacked the expected field.
+                ShowResponseError(json);
                 return "";
             }
         }
@@ -121,19 +110,27 @@ namespace SolteLix
             }
             catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
             {
-                string message;
-                try
-                {
-                    message = json.resultCode.Value + " - " + json.resultMessage.Value;
-                }
-                catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
-                {
-                    message = "Unexpected response from the terminal.";
-                }
-                MessageBox.Show(message + "\n\nTry to restart the computer.",
-                    "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ShowResponseError(json);
                 return "";
             }
+        }
+
+        /// <summary>
+        /// Shows the terminal's result code and message, or a general text when those are missing too.
+        /// </summary>
+        private static void ShowResponseError(dynamic json)
+        {
+            string message;
+            try
+            {
+                message = json.resultCode.Value + " - " + json.resultMessage.Value;
+            }
+            catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
+            {
+                message = "Unexpected response from the terminal.";
+            }
+            MessageBox.Show(message + "\n\nTry to restart the computer.",
+                "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
