@@ -1259,7 +1259,7 @@ namespace OA_BusinessObject
             }
             else
             {
-                lDPCC.CurrenciesIDs = MyDORVOTRO_Tools.GetValue("[OA_CurrenciesID]", "[OA_Currencies]", "[Currency]=N'" + MyDORVOTRO_Tools.GetStringValue(pCuerrency).Replace("'", "''") + "'", 
+                lDPCC.CurrenciesIDs = MyDORVOTRO_Tools.GetValue("[OA_CurrenciesID]", "[OA_Currencies]", "WHERE [Currency]=N'" + MyDORVOTRO_Tools.GetStringValue(pCuerrency).Replace("'", "''") + "'", 
                                                             pActiveDatabase.DBCeConnection, pActiveDatabase.DBConnection, pActiveDatabase.CommandTimeout, pActiveDatabase.oCeTrans, pActiveDatabase.oTrans);
                 // An unknown currency name stops the call with 51058 before anything is saved.
                 if (lDPCC.CurrenciesIDs == "")
@@ -1275,7 +1275,7 @@ namespace OA_BusinessObject
             }
             else
             {
-                lDPCC.CostCentreIDs = MyDORVOTRO_Tools.GetValue("[OA_CostCentreID]", "[OA_CostCentre]", "[Name]=N'" + MyDORVOTRO_Tools.GetStringValue(pCostCentre).Replace("'", "''") + "'", pActiveDatabase.DBCeConnection, pActiveDatabase.DBConnection,
+                lDPCC.CostCentreIDs = MyDORVOTRO_Tools.GetValue("[OA_CostCentreID]", "[OA_CostCentre]", "WHERE [Name]=N'" + MyDORVOTRO_Tools.GetStringValue(pCostCentre).Replace("'", "''") + "'", pActiveDatabase.DBCeConnection, pActiveDatabase.DBConnection,
                 pActiveDatabase.CommandTimeout, pActiveDatabase.oCeTrans, pActiveDatabase.oTrans);
                 if (lDPCC.CostCentreIDs == "")
                 {
@@ -1290,7 +1290,7 @@ namespace OA_BusinessObject
             }
             else
             {
-                lDPCC.CostUnitIDs = MyDORVOTRO_Tools.GetValue("[OA_CostUnitID]", "[OA_CostUnit]", "[Name]=N'" + MyDORVOTRO_Tools.GetStringValue(pCostUnit).Replace("'", "''") + "'", pActiveDatabase.DBCeConnection, pActiveDatabase.DBConnection,
+                lDPCC.CostUnitIDs = MyDORVOTRO_Tools.GetValue("[OA_CostUnitID]", "[OA_CostUnit]", "WHERE [Name]=N'" + MyDORVOTRO_Tools.GetStringValue(pCostUnit).Replace("'", "''") + "'", pActiveDatabase.DBCeConnection, pActiveDatabase.DBConnection,
                 pActiveDatabase.CommandTimeout, pActiveDatabase.oCeTrans, pActiveDatabase.oTrans);
                 if (lDPCC.CostUnitIDs == "")
                 {
