@@ -19,7 +19,7 @@ namespace Tests
         internal static void WithProgramConfig(string Url, CrossAppDomainDelegate Job, string ProgramConfig = null)
         {
             string Config = Path.Combine(Path.GetTempPath(), "JaldaDor_" + Guid.NewGuid().ToString("N") + ".config");
-            File.WriteAllText(Config, File.ReadAllText(ProgramConfig ?? Path.Combine(Server.Root, "008_JaldaDor", "App.config")).Replace("http://127.0.0.1:8733/", Url));
+            File.WriteAllText(Config, File.ReadAllText(ProgramConfig ?? Path.Combine(Server.Root, "JaldaDorMain", "App.config")).Replace("http://127.0.0.1:8733/", Url));
             AppDomain Domain = AppDomain.CreateDomain("PRILEVIA", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = Config });
             try
             {
