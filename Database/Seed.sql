@@ -263,7 +263,7 @@ DROP TABLE [TaskMenuOrder];
 INSERT INTO [OA_TaskMenu] ([ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (119,1,1,4,'Users','MelroRo','FormUsers',NULL,NULL);
 INSERT INTO [OA_TaskMenu] ([ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (119,1,1,5,'Departments','MelroRo','FormDepartments',NULL,NULL);
 INSERT INTO [OA_TaskMenu] ([ParentID],[Level],[Leaf],[SequenceNumber],[MenuText],[DLL],[FormName],[ViewName],[GUID]) VALUES (119,1,1,6,'Parameters','MelroRo','FormParameters',NULL,NULL);
--- Templates (issue 13)
+-- Templates
 -- the salary period the salary screens read from row 1, with the accrued table's columns as CreateDB_FromWOB fills them
 INSERT INTO [OA_SalaryParameters] ([OA_SalaryParametersID],[Year],[Month],[ReportNumber],[MonthWorkingDays],[MonthWorkingDaysColumnInAccruedTable],[WorkedDaysColumnInAccruedTable])
   VALUES (1,CAST(strftime('%Y','now') AS int),CAST(strftime('%m','now') AS int),'1',22,'AA','J');

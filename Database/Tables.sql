@@ -1589,7 +1589,7 @@ ALTER TABLE [OA_InvoiceExpensesItems] ADD COLUMN [OA_TransactionsID] int NULL;
 ALTER TABLE [OA_ManagerialEntries] ADD COLUMN [IsInvoiceExpense] bit NULL;
 ALTER TABLE [OA_Items] ADD COLUMN [FieldDouble] numeric(38, 8) NULL;
 ALTER TABLE [OA_ManufacturingDesignBOM] ADD COLUMN [OA_ManufacturingDesignID] int NULL;
--- Templates (issue 13)
+-- Templates
 -- the work columns the balance, turnover, minimum stock and sale price reports fill per item and per debtor/creditor (OA_Items.FieldDouble above)
 ALTER TABLE [OA_DebitorCreditor] ADD COLUMN [FieldDouble] numeric(38, 8) NULL;
 ALTER TABLE [OA_DebitorCreditor] ADD COLUMN [FieldBoolean] bit NULL;
@@ -1597,7 +1597,7 @@ ALTER TABLE [OA_DebitorCreditor] ADD COLUMN [FieldBoolean] bit NULL;
 ALTER TABLE [OA_ManufacturingDesignBOM] ADD COLUMN [Quantity] numeric(38, 8) NULL;
 ALTER TABLE [OA_ManufacturingDesignBOM] ADD COLUMN [OA_StockUnitsID] int NULL;
 ALTER TABLE [OA_ManagerialEntries] ADD COLUMN [QuantityForOneProduct] numeric(38, 8) NULL;
--- Web API reads and saves (issue 24)
+-- Web API reads and saves
 -- the owner's addresses, phones and bank accounts as Owner saves them under OA_Parameters (Fill_Owner*DataTable: Comment, SequenceNumber)
 ALTER TABLE [OA_OwnerAddresses] ADD COLUMN [Comment] ntext COLLATE NOCASE NULL;
 ALTER TABLE [OA_OwnerAddresses] ADD COLUMN [OA_ParametersID] int NULL;

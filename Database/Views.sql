@@ -9328,7 +9328,7 @@ INSERT INTO [OA_ViewFields] ([OA_ViewsID],[ID],[ParentID],[Level],[SequenceNumbe
 (0,149,0,0,148,'OA_AccountsIDResponsiblePerson','OA_DebitorCreditorID','','',0,'OA_AccountsID','OA_DebitorCreditor',0,0,0,0,0,0,0,'',''),
 (0,150,149,1,149,'Responsible person register parent account','OA_AccountsID','','',0,'Account','OA_Accounts',0,0,0,0,0,0,0,'','');
 UPDATE [OA_ViewFields] SET [OA_ViewsID]=(SELECT [OA_ViewsID] FROM [OA_Views] WHERE [ViewName]='ViewOA_InventoryOperationItems') WHERE [OA_ViewsID]=0;
--- Templates (issue 13)
+-- Templates
 -- the budget and purchase plan results (BudgetResults, PurchasePlanResults build their SELECT from these fields and add their result columns)
 INSERT INTO [OA_Views] ([OA_ViewsID],[TableName],[ViewName],[Description],[ViewDeclaration],[AllowManualChange],[DLL],[ParentID],[IsDefault]) VALUES (201,'OA_CostUnit','ViewBudgetResults','ViewBudgetResults','SELECT [OA_CostUnit].[OA_CostUnitID] AS [OA_CostUnitID],[OA_CostUnit].[ParentID] AS [ParentID],[OA_CostUnit].[Level] AS [Level],[OA_CostUnit].[Leaf] AS [Leaf],[OA_CostUnit].[Code] AS [Code],[OA_CostUnit].[Name] AS [Name]
 FROM [OA_CostUnit]',0,'JaldaDor',0,1);
@@ -9774,7 +9774,7 @@ SELECT [OA_ViewsID],(SELECT MAX([ID]) FROM [OA_ViewFields] AS [F] WHERE [F].[OA_
  SELECT 3,'Account back color','OA_AccountsID','BackColor','OA_Accounts',0,'' UNION ALL
  SELECT 4,'WriteOff method','OA_AccountsID','WriteOffMethod','OA_Accounts',0,'') AS [X]
 WHERE [ViewName]='ViewChessReport';
--- Web API reads and saves (issue 24)
+-- Web API reads and saves
 -- the owner's addresses, phones and bank accounts as Owner and its controller read and write them: the sequence number the saved rows are paired by,
 -- the address's comment and owner, the bank's code and name, the related account's number and name, the currency (SetOA_BanksID, SetOA_AccountsID, SetOA_CurrenciesID)
 UPDATE [OA_Views] SET [ViewDeclaration]=REPLACE([ViewDeclaration],'[OA_OwnerAddresses].[Address] AS [Address],','[OA_OwnerAddresses].[Address] AS [Address],[OA_OwnerAddresses].[Comment] AS [Comment],[OA_OwnerAddresses].[OA_ParametersID] AS [OA_ParametersID],[OA_OwnerAddresses].[SequenceNumber] AS [SequenceNumber],') WHERE [ViewName]='ViewOA_OwnerAddresses';
