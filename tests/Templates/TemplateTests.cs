@@ -253,7 +253,7 @@ namespace Tests
         // .config, not the test host's.
         static readonly string[] Waiting = { "FormDownloadOwnWaybills", "FormDownloadWaybill" };
 
-        // The check: each task menu row's screen, opened as the main program opens it (ForMain's
+        // Each task menu row's screen, opened as the main program opens it (ForMain's
         // ActivateMDIChildForm) with the interface object ClassInterfaceDB gives, shows no error; the dialogs a screen
         // opens are answered, error messages written down.
         [Fact]
