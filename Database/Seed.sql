@@ -1,5 +1,5 @@
 -- Seed rows of every InitDatabase<Type><Language>.sdf. @DatabaseType (0 Entrepreneurial, 1 Public, 2 Microfinance)
--- and @DatabaseLanguage (0 Ge, 1 En, 2 Ru) are the indexes GenerateInitDBName reads back (DatabaseUpgrader.38.cs).
+-- and @DatabaseLanguage (0 Ge, 1 En, 2 Ru) are the indexes GenerateInitDBName reads back (DatabaseUpgrader.Steps6_0_0_3080To6_0_0_3918.cs).
 INSERT INTO [OA_Departments] ([OA_DepartmentsID],[ParentID],[Level],[Leaf],[SequenceNumber],[Name]) VALUES (1,0,0,1,0,'Administrators');
 -- sa: Password holds EncreptPassword("") (ORIS_Tools.4.cs): byte 0 = filler length 5, filler bytes, the length byte 0, one filler byte.
 INSERT INTO [OA_Users] ([OA_UsersID],[UserName],[Password],[OA_DepartmentsID],[Disable],[NeedsChange],[ShowUser]) VALUES (1,'sa',X'05A1B2C3D4E500F6',1,0,0,1);
