@@ -38,23 +38,23 @@ namespace JaldaDor
             CurentDirrectory = System.Windows.Forms.Application.StartupPath;
             String[] Folders;
             Folders = Directory.GetDirectories(CurentDirrectory);
-            String Str1;
+            String CultureName;
             String AbrName;
 
             foreach (String Path in Folders)
             {
-                Str1 = System.IO.Path.GetFileName(Path);
+                CultureName = System.IO.Path.GetFileName(Path);
                 try
                 {
-                    CI = new CultureInfo(Str1, false);
+                    CI = new CultureInfo(CultureName, false);
                     // NativeName is cut at the first "(" so the region part is dropped. Names with
                     // no "(" make Substring throw, and the empty catch then skips that folder
                     // along with any folder that is not a culture name.
                     AbrName = CI.NativeName.Substring(0, CI.NativeName.IndexOf("("));
                     ToolStripMenuItem MySet = new ToolStripMenuItem(AbrName, null, this.LanguageClick);
                     MySet.CheckOnClick = true;
-                    MySet.Tag = Str1;
-                    if (DefCulture == Str1)
+                    MySet.Tag = CultureName;
+                    if (DefCulture == CultureName)
                     {
                         MySet.Checked = true;
                     }

@@ -32,18 +32,18 @@ namespace JaldaDor
             string startupPath = Application.StartupPath;
             // A trailing backslash is appended to the startup folder before searching it for
             // libraries.
-            string[] _FArr = System.IO.Directory.GetFiles(startupPath + @"\", "*.dll");
+            string[] DllFiles = System.IO.Directory.GetFiles(startupPath + @"\", "*.dll");
             //load all DLL for language
             System.Reflection.Assembly loadedAssembly;
             // Starts at 1 to leave room for the main dictionary in slot 0 of GlobalRM.
             int CountDLLToLoad = 1;
-            for (int i = 0; i < _FArr.Length; i++)
+            for (int i = 0; i < DllFiles.Length; i++)
             {
                 // An exception from one library is swallowed so the rest of the folder is still
                 // scanned.
                 try
                 {
-                    string DLLName = System.IO.Path.GetFileNameWithoutExtension(_FArr[i]);
+                    string DLLName = System.IO.Path.GetFileNameWithoutExtension(DllFiles[i]);
                     if (DLLName.Length > 9 && DLLName.Substring(0, 9).ToUpper() == "DORVOTRO_")
                     {
                         loadedAssembly = System.Reflection.Assembly.LoadFrom(DLLName + ".dll");
@@ -65,11 +65,11 @@ namespace JaldaDor
                 MyORIS_Interface.GlobalRM = new System.Resources.ResourceManager[CountDLLToLoad];
                 MyORIS_Interface.GlobalRM[0] = new System.Resources.ResourceManager("JaldaDor.Dictionary", typeof(ForMain).Assembly);
                 CountDLLToLoad = 1;
-                for (int i = 0; i < _FArr.Length; i++)
+                for (int i = 0; i < DllFiles.Length; i++)
                 {
                     try
                     {
-                        string DLLName = System.IO.Path.GetFileNameWithoutExtension(_FArr[i]);
+                        string DLLName = System.IO.Path.GetFileNameWithoutExtension(DllFiles[i]);
                         if (DLLName.Length > 9 && DLLName.Substring(0, 9).ToUpper() == "DORVOTRO_")
                         {
                             loadedAssembly = System.Reflection.Assembly.LoadFrom(DLLName + ".dll");
