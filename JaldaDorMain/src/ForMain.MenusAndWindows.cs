@@ -547,7 +547,7 @@ namespace JaldaDor
                     {
                         // A user flagged to change the password cannot go on without doing it. If
                         // the dialog is cancelled the main window closes.
-                        if (new FormUsersUpdate(1, ActiveDatabase.OA_UsersID, 0, ActiveDatabase, MyORIS_Interface, true) { Owner = this }.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                        if (new FormUsersUpdate((int)ActionTypeENUM.ActionType_Update, ActiveDatabase.OA_UsersID, 0, ActiveDatabase, MyORIS_Interface, true) { Owner = this }.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                         {
                             this.Close();
                         }
