@@ -225,7 +225,7 @@ namespace OA_BusinessObject
                 // stored as is.
                 if (value.GetHashCode() < 0 || value.GetHashCode() > 7)
                 {
-                    _DPCC.DiapazonSplitPeriod = (SplitPeiodTypeENUM)0;
+                    _DPCC.DiapazonSplitPeriod = SplitPeiodTypeENUM.None;
                 }
                 else
                 {

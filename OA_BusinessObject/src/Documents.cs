@@ -15,7 +15,7 @@ namespace OA_BusinessObject
     {
         // INTERNAL FIELD'S
         private DataBase ActiveDatabase;
-        public ActionTypeENUM UpdateAction = 0;
+        public ActionTypeENUM UpdateAction = ActionTypeENUM.ActionType_Insert;
 
 
         // Public VIEW/TABLE info --------------------------------------------

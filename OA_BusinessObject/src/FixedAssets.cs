@@ -1033,7 +1033,7 @@ namespace OA_BusinessObject
             else { _IsTransmettedNULL = false; _Transmetted = MyORIS_Tools.GetDateTimeValue((DateTime)DataView.Rows[0]["Transmetted"], true); }
             SalePrice = MyORIS_Tools.GetDoubleValue(DataView.Rows[0]["Sale price"].ToString().Trim(), 8);
             OA_CurrenciesID = MyORIS_Tools.GetIntValue(DataView.Rows[0]["OA_CurrenciesID"].ToString().Trim());
-            if (pUpdateAction == 0)//AddNew
+            if (pUpdateAction == ActionTypeENUM.ActionType_Insert)//AddNew
             {
                 _OA_CostCentreID = MyORIS_Tools.GetIntValue(DataCostCentre_.Rows[0]["OA_CostCentreID"].ToString().Trim());
                 _CostCentre = DataCostCentre_.Rows[0]["Name"].ToString().Trim();

@@ -1161,7 +1161,7 @@ namespace OA_BusinessObject
             {
                 OA_CostUnitID = MyDORVOTRO_Tools.GetIntValue(pDPCCstruct.CostUnitIDs.ToString());
             }
-            UpdateAction = 0;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             if (!Update(pOA_EntryesID, false))
             {
                 return false;
@@ -1216,7 +1216,7 @@ namespace OA_BusinessObject
             {
                 OA_CostUnitID = MyDORVOTRO_Tools.GetIntValue(pDPCCstruct.CostUnitIDs.ToString());
             }
-            UpdateAction = 0;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             if (!Update(pOA_EntryesID, false))
             {
                 return false;
@@ -1351,7 +1351,7 @@ namespace OA_BusinessObject
             {
                 StartBalanceDataTable_.Rows.Add();
             }
-            UpdateAction = 0;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             IsRateFixed = pIsRateFixed;
             DebitStartBalance = pDebitStartBalance;
             CreditStartBalance = pCreditStartBalance;
@@ -1413,7 +1413,7 @@ namespace OA_BusinessObject
             {
                 StartBalanceDataTable_.Rows.Add();
             }
-            UpdateAction = 0;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             DebitStartBalance = pDebitStartBalance;
             CreditStartBalance = pCreditStartBalance;
             // IsRateFixed here is the value loaded by Get from the stored entry. The rate lookup
@@ -1462,7 +1462,7 @@ namespace OA_BusinessObject
             {
                 OA_CostUnitID = MyDORVOTRO_Tools.GetIntValue(pDPCCstruct.CostUnitIDs.ToString());
             }
-            UpdateAction = 0;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             if (!Update(0, false))
             {
                 return false;
@@ -1500,7 +1500,7 @@ namespace OA_BusinessObject
             {
                 OA_CostUnitID = MyDORVOTRO_Tools.GetIntValue(pDPCCstruct.CostUnitIDs.ToString());
             }
-            UpdateAction = 0;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             if (!Update(0, false))
             {
                 return false;
@@ -1526,7 +1526,7 @@ namespace OA_BusinessObject
             {
                 StartBalanceDataTable_.Rows.Add();
             }
-            UpdateAction = 0;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             DebitStartEquivalent = pDebitStartEquivalent;
             CreditStartEquivalent = pCreditStartEquivalent;
             if (!Update(0, RemoveZeroResultRecord))
@@ -1554,7 +1554,7 @@ namespace OA_BusinessObject
             {
                 StartBalanceDataTable_.Rows.Add();
             }
-            UpdateAction = 0;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             DebitStartEquivalent2 = pDebitStartEquivalent2;
             CreditStartEquivalent2 = pCreditStartEquivalent2;
             if (!Update(0, RemoveZeroResultRecord))
@@ -1596,7 +1596,7 @@ namespace OA_BusinessObject
             {
                 StartBalanceDataTable_.Rows.Add();
             }
-            UpdateAction = 0;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             OA_StockUnitsID = MyDORVOTRO_Tools.GetIntValue(SearchOA_StockUnitsID);
             if (!Update(0, false))
             {
@@ -1631,7 +1631,7 @@ namespace OA_BusinessObject
             {
                 StartBalanceDataTable_.Rows.Add();
             }
-            UpdateAction = 0;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             OA_StockUnitsID = pOA_StockUnitsID;
             if (!Update(0, false))
             {
@@ -1702,7 +1702,7 @@ namespace OA_BusinessObject
             {
                 StartBalanceDataTable_.Rows.Add();
             }
-            UpdateAction = 0;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             StartQuantityBalance = pStartStockQuantity;
 
@@ -1735,7 +1735,7 @@ namespace OA_BusinessObject
             {
                 StartBalanceDataTable_.Rows.Add();
             }
-            UpdateAction = 0;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             StartStockBalance = pStartStockBalance;
             StartStockAvalableBalance = pStartStockBalance;
             if (!Update(0, false))
@@ -1763,7 +1763,7 @@ namespace OA_BusinessObject
             {
                 StartBalanceDataTable_.Rows.Add();
             }
-            UpdateAction = 0;
+            UpdateAction = ActionTypeENUM.ActionType_Insert;
             StartStockAvalableBalance = pStartStockAvalableBalance;
             if (!Update(0, false))
             {
@@ -2068,8 +2068,8 @@ namespace OA_BusinessObject
             StartBalanceDataTable_.Rows[0]["IsReverseEntry"] = 0;
             // A new entry (no entry ID) whose values are all zero is not stored; the row is marked
             // deleted, so saving writes nothing for it. This only applies when UpdateAction is not
-            // zero.
-            if (UpdateAction!=0 && pOA_EntriesID==0 && DebitStartBalance == 0 && CreditStartBalance == 0 && DebitStartEquivalent == 0 && CreditStartEquivalent == 0 &&
+            // ActionType_Insert.
+            if (UpdateAction!=ActionTypeENUM.ActionType_Insert && pOA_EntriesID==0 && DebitStartBalance == 0 && CreditStartBalance == 0 && DebitStartEquivalent == 0 && CreditStartEquivalent == 0 &&
             DebitStartEquivalent2 == 0 && CreditStartEquivalent2 == 0 && StartStockBalance == 0 && StartStockAvalableBalance == 0)
             {
                 StartBalanceDataTable_.Rows[0].Delete();
