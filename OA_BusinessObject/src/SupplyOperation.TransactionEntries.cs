@@ -17,22 +17,22 @@ namespace OA_BusinessObject
             {
                 return false;
             }
-            var num = 0.0;
-            var num2 = 0.0;
-            var num3 = 0.0;
-            var num4 = 0.0;
-            var num5 = 0.0;
-            var num6 = 0;
-            var num8 = 0;
-            var table = new DataTable();
-            table.Columns.Add("OA_AccountsID", typeof(int));
-            table.Columns.Add("OA_CostCentreID", typeof(int));
-            table.Columns.Add("OA_CostUnitID", typeof(int));
-            table.Columns.Add("IncomeValue", typeof(double));
-            var targetTable = new DataTable();
-            targetTable.Columns.Add("OA_CostCentreID", typeof(int));
-            targetTable.Columns.Add("OA_CostUnitID", typeof(int));
-            targetTable.Columns.Add("FreeValue", typeof(double));
+            var totalAmount = 0.0;
+            var rowIncome = 0.0;
+            var freeSupplyTotal = 0.0;
+            var totalVAT = 0.0;
+            var totalExcise = 0.0;
+            var itemVATType = 0;
+            var itemAccountID = 0;
+            var incomeAccounts = new DataTable();
+            incomeAccounts.Columns.Add("OA_AccountsID", typeof(int));
+            incomeAccounts.Columns.Add("OA_CostCentreID", typeof(int));
+            incomeAccounts.Columns.Add("OA_CostUnitID", typeof(int));
+            incomeAccounts.Columns.Add("IncomeValue", typeof(double));
+            var freeSupplyAccounts = new DataTable();
+            freeSupplyAccounts.Columns.Add("OA_CostCentreID", typeof(int));
+            freeSupplyAccounts.Columns.Add("OA_CostUnitID", typeof(int));
+            freeSupplyAccounts.Columns.Add("FreeValue", typeof(double));
             // Removes entries from any earlier run before rebuilding them.
             if (BOTransaction.EntriesListView.Rows.Count > 0)
             {
@@ -52,23 +52,23 @@ namespace OA_BusinessObject
             BOTransaction.TransactionDelay = false;
             for (var i = 0; i < ItemsView.Rows.Count; i++)
             {
-                num += MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["Amount"].ToString(), 8);
-                num4 += MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["VAT"].ToString(), 8);
-                num5 += MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["Excise"].ToString(), 8);
+                totalAmount += MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["Amount"].ToString(), 8);
+                totalVAT += MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["VAT"].ToString(), 8);
+                totalExcise += MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["Excise"].ToString(), 8);
                 // Net income for the row is the gross amount less VAT and excise. For example, 120
-                // - 20 - 0 gives 100. This value is reassigned for each row, while num, num4 and
-                // num5 are running totals.
-                num2 = (MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["Amount"].ToString(), 8) - MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["VAT"].ToString(), 8)) - MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["Excise"].ToString(), 8);
-                num6 = MyORIS_Tools.GetIntValue(ItemsView.Rows[i]["Item VAT type"].ToString());
+                // - 20 - 0 gives 100. This value is reassigned for each row, while totalAmount,
+                // totalVAT and totalExcise are running totals.
+                rowIncome = (MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["Amount"].ToString(), 8) - MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["VAT"].ToString(), 8)) - MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["Excise"].ToString(), 8);
+                itemVATType = MyORIS_Tools.GetIntValue(ItemsView.Rows[i]["Item VAT type"].ToString());
                 if (MyORIS_Tools.GetBooleanValue(ItemsView.Rows[i]["Free supply"].ToString()))
                 {
                     // Free supplies are still counted in gross and income. The buyer is later
                     // credited the free total, which cancels that part of the debit, and the same
                     // value is charged to the free-supply expense account.
-                    num3 += MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["Amount"].ToString(), 8);
-                    FillFreeSupplyAccs(targetTable, MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["Amount"].ToString(), 8), MyORIS_Tools.GetIntValue(ItemsView.Rows[i]["OA_CostCentreID"].ToString()), ActiveDatabase.OA_CostUnitID);
+                    freeSupplyTotal += MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["Amount"].ToString(), 8);
+                    FillFreeSupplyAccs(freeSupplyAccounts, MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["Amount"].ToString(), 8), MyORIS_Tools.GetIntValue(ItemsView.Rows[i]["OA_CostCentreID"].ToString()), ActiveDatabase.OA_CostUnitID);
                 }
-                FillIncomeAccs(table, num2, MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["VAT"].ToString(), 8), num6, MyORIS_Tools.GetIntValue(ItemsView.Rows[i]["OA_CostCentreID"].ToString()), MyORIS_Tools.GetIntValue(ItemsView.Rows[i]["OA_CostUnitID"].ToString()));
+                FillIncomeAccs(incomeAccounts, rowIncome, MyORIS_Tools.GetDoubleValue(ItemsView.Rows[i]["VAT"].ToString(), 8), itemVATType, MyORIS_Tools.GetIntValue(ItemsView.Rows[i]["OA_CostCentreID"].ToString()), MyORIS_Tools.GetIntValue(ItemsView.Rows[i]["OA_CostUnitID"].ToString()));
             }
             var row = BOTransaction.EntriesListView.NewRow();
             // The buyer's account is resolved or created once and reused. It takes the gross debit
@@ -82,21 +82,21 @@ namespace OA_BusinessObject
             BOTransaction.EntriesListView.Rows[0]["OA_CostCentreID"] = OA_CostCentreID;
             BOTransaction.EntriesListView.Rows[0]["OA_CostUnitID"] = ActiveDatabase.OA_CostUnitID;
             BOTransaction.EntriesListView.Rows[0]["OA_CurrenciesID"] = _OA_CurrenciesID;
-            BOTransaction.EntriesListView.Rows[0]["Debit amount"] = num;
+            BOTransaction.EntriesListView.Rows[0]["Debit amount"] = totalAmount;
             if (_IsRateFixed)
             {
                 BOTransaction.EntriesListView.Rows[0]["Is rate fixed"] = true;
                 BOTransaction.EntriesListView.Rows[0]["Rate"] = _Rate;
             }
-            foreach (DataRow row2 in table.Rows)
+            foreach (DataRow incomeRow in incomeAccounts.Rows)
             {
                 row = BOTransaction.EntriesListView.NewRow();
                 BOTransaction.EntriesListView.Rows.Add(row);
                 BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["ManagerialSequenceNumber"] = -1;
-                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_AccountsID"] = row2["OA_AccountsID"];
-                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostCentreID"] = row2["OA_CostCentreID"];
-                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostUnitID"] = row2["OA_CostUnitID"];
-                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Credit amount"] = row2["IncomeValue"];
+                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_AccountsID"] = incomeRow["OA_AccountsID"];
+                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostCentreID"] = incomeRow["OA_CostCentreID"];
+                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostUnitID"] = incomeRow["OA_CostUnitID"];
+                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Credit amount"] = incomeRow["IncomeValue"];
                 if (_IsRateFixed)
                 {
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Is rate fixed"] = true;
@@ -105,7 +105,7 @@ namespace OA_BusinessObject
             }
             // VAT and excise lines are added only for positive totals. This keeps zero-value
             // credit rows out of the entries.
-            if (num4 > 0.0)
+            if (totalVAT > 0.0)
             {
                 row = BOTransaction.EntriesListView.NewRow();
                 BOTransaction.EntriesListView.Rows.Add(row);
@@ -113,14 +113,14 @@ namespace OA_BusinessObject
                 BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_AccountsID"] = OA_PayableVATAccountsID;
                 BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostCentreID"] = OA_CostCentreID;
                 BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostUnitID"] = ActiveDatabase.OA_CostUnitID;
-                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Credit amount"] = num4;
+                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Credit amount"] = totalVAT;
                 if (_IsRateFixed)
                 {
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Is rate fixed"] = true;
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Rate"] = _Rate;
                 }
             }
-            if (num5 > 0.0)
+            if (totalExcise > 0.0)
             {
                 row = BOTransaction.EntriesListView.NewRow();
                 BOTransaction.EntriesListView.Rows.Add(row);
@@ -128,16 +128,16 @@ namespace OA_BusinessObject
                 BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_AccountsID"] = OA_PayableExciseAccountsID;
                 BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostCentreID"] = OA_CostCentreID;
                 BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostUnitID"] = ActiveDatabase.OA_CostUnitID;
-                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Credit amount"] = num5;
+                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Credit amount"] = totalExcise;
                 if (_IsRateFixed)
                 {
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Is rate fixed"] = true;
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Rate"] = _Rate;
                 }
             }
-            // The free-supply expense rows come from targetTable. FillFreeSupplyAccs receives the
+            // The free-supply expense rows come from freeSupplyAccounts. FillFreeSupplyAccs receives the
             // database cost unit rather than the row's cost unit.
-            if (num3 > 0.0)
+            if (freeSupplyTotal > 0.0)
             {
                 row = BOTransaction.EntriesListView.NewRow();
                 BOTransaction.EntriesListView.Rows.Add(row);
@@ -146,22 +146,22 @@ namespace OA_BusinessObject
                 BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostCentreID"] = OA_CostCentreID;
                 BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostUnitID"] = ActiveDatabase.OA_CostUnitID;
                 BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CurrenciesID"] = _OA_CurrenciesID;
-                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Credit amount"] = num3;
+                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Credit amount"] = freeSupplyTotal;
                 BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Main entry"] = true;
                 if (_IsRateFixed)
                 {
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Is rate fixed"] = true;
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Rate"] = _Rate;
                 }
-                foreach (DataRow row3 in targetTable.Rows)
+                foreach (DataRow freeSupplyRow in freeSupplyAccounts.Rows)
                 {
                     row = BOTransaction.EntriesListView.NewRow();
                     BOTransaction.EntriesListView.Rows.Add(row);
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["ManagerialSequenceNumber"] = -1;
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_AccountsID"] = _OA_ExpenseAccountForFreeSupplyID;
-                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostCentreID"] = row3["OA_CostCentreID"];
-                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostUnitID"] = row3["OA_CostUnitID"];
-                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Debit amount"] = row3["FreeValue"];
+                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostCentreID"] = freeSupplyRow["OA_CostCentreID"];
+                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostUnitID"] = freeSupplyRow["OA_CostUnitID"];
+                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Debit amount"] = freeSupplyRow["FreeValue"];
                     if (_IsRateFixed)
                     {
                         BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Is rate fixed"] = true;
@@ -210,8 +210,8 @@ namespace OA_BusinessObject
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Credit stock"] = MyORIS_Tools.GetDoubleValue(rows[j]["Quantity in register unit"].ToString(), 8);
                 }
             }
-            DataRow[] rowArray2 = ItemsView.Select("[Item type]=1");
-            if (rowArray2.Length > 0)
+            DataRow[] fixedAssetRows = ItemsView.Select("[Item type]=1");
+            if (fixedAssetRows.Length > 0)
             {
                 MyDPCCstruct.Date = _DocumentDate;
                 MyDPCCstruct.CostCentreIDs = OA_CostCentreID.ToString();
@@ -220,33 +220,33 @@ namespace OA_BusinessObject
                 MyParameters.Get(ActiveDatabase, true);
                 MyDPCCstruct.CurrenciesIDs = MyParameters.RegisterCurrenciesID.ToString();
                 MyDPCCstruct.CostUnitIDs = MyParameters.RegisterCostUnitID.ToString();
-                var num10 = 0;
-                var num11 = 0.0;
-                var num12 = 0.0;
-                var num13 = 0.0;
-                var num14 = 0.0;
-                var num15 = 0.0;
-                var num16 = 0;
-                for (var j = 0; j < rowArray2.Length; j++)
+                var totalWearParentAccountID = 0;
+                var assetCost = 0.0;
+                var assetCost2 = 0.0;
+                var accumulatedWear = 0.0;
+                var accumulatedWear2 = 0.0;
+                var assetQuantity = 0.0;
+                var stockUnitID = 0;
+                for (var j = 0; j < fixedAssetRows.Length; j++)
                 {
                     // The per-asset totals are reset on every pass. If they were not, cost and
                     // wear from earlier assets would be added into later ones.
-                    num10 = 0;
-                    num11 = 0.0;
-                    num12 = 0.0;
-                    num13 = 0.0;
-                    num14 = 0.0;
+                    totalWearParentAccountID = 0;
+                    assetCost = 0.0;
+                    assetCost2 = 0.0;
+                    accumulatedWear = 0.0;
+                    accumulatedWear2 = 0.0;
                     row = BOTransaction.EntriesListView.NewRow();
                     BOTransaction.EntriesListView.Rows.Add(row);
-                    num8 = MyAccount.GetAccountByParent(MyORIS_Tools.GetIntValue(rowArray2[j]["OA_AccountsID"].ToString()), AccountCategoryENUM.Item, MyORIS_Tools.GetIntValue(rowArray2[j]["OA_ItemsID"].ToString()), ActiveDatabase, true, false);
-                    num15 = MyORIS_Tools.GetDoubleValue(rowArray2[j]["Quantity"].ToString(), 8);
-                    num16 = MyORIS_Tools.GetIntValue(rowArray2[j]["OA_StockUnitsID"].ToString());
+                    itemAccountID = MyAccount.GetAccountByParent(MyORIS_Tools.GetIntValue(fixedAssetRows[j]["OA_AccountsID"].ToString()), AccountCategoryENUM.Item, MyORIS_Tools.GetIntValue(fixedAssetRows[j]["OA_ItemsID"].ToString()), ActiveDatabase, true, false);
+                    assetQuantity = MyORIS_Tools.GetDoubleValue(fixedAssetRows[j]["Quantity"].ToString(), 8);
+                    stockUnitID = MyORIS_Tools.GetIntValue(fixedAssetRows[j]["OA_StockUnitsID"].ToString());
                     // Uses the row's own cost centre when it has one, and the document's cost
                     // centre when it is 0. The same choice is repeated in the entries below so
                     // they stay consistent with the balance that was read.
-                    if (MyORIS_Tools.GetIntValue(rowArray2[j]["OA_CostCentreID"].ToString()) != 0)
+                    if (MyORIS_Tools.GetIntValue(fixedAssetRows[j]["OA_CostCentreID"].ToString()) != 0)
                     {
-                        MyDPCCstruct.CostCentreIDs = rowArray2[j]["OA_CostCentreID"].ToString();
+                        MyDPCCstruct.CostCentreIDs = fixedAssetRows[j]["OA_CostCentreID"].ToString();
                     }
                     else
                     {
@@ -254,31 +254,31 @@ namespace OA_BusinessObject
                     }
                     // A failed balance lookup stops the whole run with false. Entries added so far
                     // stay in EntriesListView, so the caller must not post them.
-                    if (!MyAccountBalances.ListFillData(ActiveDatabase, ref AccountDatatable, MyDPCCstruct, 0, _ID, 0, "[OA_AccountsID]=" + num8.ToString(), "", false, false, false, 0, ""))
+                    if (!MyAccountBalances.ListFillData(ActiveDatabase, ref AccountDatatable, MyDPCCstruct, 0, _ID, 0, "[OA_AccountsID]=" + itemAccountID.ToString(), "", false, false, false, 0, ""))
                     {
-                        table.Dispose();
-                        targetTable.Dispose();
+                        incomeAccounts.Dispose();
+                        freeSupplyAccounts.Dispose();
                         return false;
                     }
                     // The balance rows are filtered to the same cost centre used for the query. If
                     // the lookup and this filter disagree, the credited cost and the debited wear
                     // would come from different centres.
-                    var rowArray3 = AccountDatatable.Select("[OA_CostCentreID]=" + MyDPCCstruct.CostCentreIDs);
-                    for (var k = 0; k < rowArray3.Length; k++)
+                    var assetBalanceRows = AccountDatatable.Select("[OA_CostCentreID]=" + MyDPCCstruct.CostCentreIDs);
+                    for (var k = 0; k < assetBalanceRows.Length; k++)
                     {
-                        num11 += MyORIS_Tools.GetDoubleValue(rowArray3[k]["Debit equivalent"].ToString(), 8);
-                        num12 += MyORIS_Tools.GetDoubleValue(rowArray3[k]["Debit equivalent2"].ToString(), 8);
+                        assetCost += MyORIS_Tools.GetDoubleValue(assetBalanceRows[k]["Debit equivalent"].ToString(), 8);
+                        assetCost2 += MyORIS_Tools.GetDoubleValue(assetBalanceRows[k]["Debit equivalent2"].ToString(), 8);
                     }
-                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["ManagerialSequenceNumber"] = MyORIS_Tools.GetIntValue(rowArray2[j]["SequenceNumber"].ToString());
-                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_AccountsID"] = num8;
+                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["ManagerialSequenceNumber"] = MyORIS_Tools.GetIntValue(fixedAssetRows[j]["SequenceNumber"].ToString());
+                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_AccountsID"] = itemAccountID;
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Main entry"] = true;
-                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Credit amount"] = num11;
-                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Credit equivalent2"] = num12;
-                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Credit quantity"] = num15;
-                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_StockUnitsID"] = num16;
-                    if (MyORIS_Tools.GetIntValue(rowArray2[j]["OA_CostCentreID"].ToString()) != 0)
+                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Credit amount"] = assetCost;
+                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Credit equivalent2"] = assetCost2;
+                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Credit quantity"] = assetQuantity;
+                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_StockUnitsID"] = stockUnitID;
+                    if (MyORIS_Tools.GetIntValue(fixedAssetRows[j]["OA_CostCentreID"].ToString()) != 0)
                     {
-                        BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostCentreID"] = rowArray2[j]["OA_CostCentreID"].ToString();
+                        BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostCentreID"] = fixedAssetRows[j]["OA_CostCentreID"].ToString();
                     }
                     else
                     {
@@ -286,41 +286,41 @@ namespace OA_BusinessObject
                     }
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostUnitID"] = ActiveDatabase.OA_CostUnitID;
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CurrenciesID"] = ActiveDatabase.RegisterCurrenciesID;
-                    num10 = MyORIS_Tools.GetIntValue(MyORIS_Tools.GetValue("TotalWearOA_AccountsID", "OA_Items", "OA_ItemsID=" + MyORIS_Tools.GetIntValue(rowArray2[j]["OA_ItemsID"].ToString()).ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
-                    if (num10 > 0)
+                    totalWearParentAccountID = MyORIS_Tools.GetIntValue(MyORIS_Tools.GetValue("TotalWearOA_AccountsID", "OA_Items", "OA_ItemsID=" + MyORIS_Tools.GetIntValue(fixedAssetRows[j]["OA_ItemsID"].ToString()).ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
+                    if (totalWearParentAccountID > 0)
                     {
-                        num8 = MyAccount.GetAccountByParent(num10, AccountCategoryENUM.Item, MyORIS_Tools.GetIntValue(rowArray2[j]["OA_ItemsID"].ToString()), ActiveDatabase, true, false);
-                        if (!MyAccountBalances.ListFillData(ActiveDatabase, ref AccountDatatable, MyDPCCstruct, 0, _ID, 0, "[OA_AccountsID]=" + num8.ToString(), "", false, false, false, 0, ""))
+                        itemAccountID = MyAccount.GetAccountByParent(totalWearParentAccountID, AccountCategoryENUM.Item, MyORIS_Tools.GetIntValue(fixedAssetRows[j]["OA_ItemsID"].ToString()), ActiveDatabase, true, false);
+                        if (!MyAccountBalances.ListFillData(ActiveDatabase, ref AccountDatatable, MyDPCCstruct, 0, _ID, 0, "[OA_AccountsID]=" + itemAccountID.ToString(), "", false, false, false, 0, ""))
                         {
-                            table.Dispose();
-                            targetTable.Dispose();
+                            incomeAccounts.Dispose();
+                            freeSupplyAccounts.Dispose();
                             return false;
                         }
-                        var rowArray4 = AccountDatatable.Select("[OA_CostCentreID]=" + MyDPCCstruct.CostCentreIDs);
-                        for (var l = 0; l < rowArray4.Length; l++)
+                        var wearBalanceRows = AccountDatatable.Select("[OA_CostCentreID]=" + MyDPCCstruct.CostCentreIDs);
+                        for (var l = 0; l < wearBalanceRows.Length; l++)
                         {
-                            num13 += MyORIS_Tools.GetDoubleValue(rowArray4[l]["Credit equivalent"].ToString(), 8);
-                            num14 += MyORIS_Tools.GetDoubleValue(rowArray4[l]["Credit equivalent2"].ToString(), 8);
+                            accumulatedWear += MyORIS_Tools.GetDoubleValue(wearBalanceRows[l]["Credit equivalent"].ToString(), 8);
+                            accumulatedWear2 += MyORIS_Tools.GetDoubleValue(wearBalanceRows[l]["Credit equivalent2"].ToString(), 8);
                         }
                         // A wear entry is added only when there is a balance to reverse. Otherwise
                         // a zero row would be posted against the wear account.
-                        if ((num13 != 0.0) || (num14 != 0.0))
+                        if ((accumulatedWear != 0.0) || (accumulatedWear2 != 0.0))
                         {
                             row = BOTransaction.EntriesListView.NewRow();
                             BOTransaction.EntriesListView.Rows.Add(row);
                             BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["ManagerialSequenceNumber"] = -1;
-                            BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_AccountsID"] = num8;
-                            if (MyORIS_Tools.GetIntValue(rowArray2[j]["OA_CostCentreID"].ToString()) != 0)
+                            BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_AccountsID"] = itemAccountID;
+                            if (MyORIS_Tools.GetIntValue(fixedAssetRows[j]["OA_CostCentreID"].ToString()) != 0)
                             {
-                                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostCentreID"] = MyORIS_Tools.GetIntValue(rowArray2[j]["OA_CostCentreID"].ToString());
+                                BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostCentreID"] = MyORIS_Tools.GetIntValue(fixedAssetRows[j]["OA_CostCentreID"].ToString());
                             }
                             else
                             {
                                 BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostCentreID"] = OA_CostCentreID;
                             }
                             BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostUnitID"] = ActiveDatabase.OA_CostUnitID;
-                            BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Debit amount"] = num13;
-                            BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Debit equivalent2"] = num14;
+                            BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Debit amount"] = accumulatedWear;
+                            BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Debit equivalent2"] = accumulatedWear2;
                             // Wear and write-off entries are fixed-rate because they carry
                             // register-currency values taken from balances. Converting them would
                             // change the book amounts.
@@ -332,22 +332,22 @@ namespace OA_BusinessObject
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["ManagerialSequenceNumber"] = -1;
                     // A zero expense account on the item row falls back to the default fixed-asset
                     // write-off account, so this entry always has an account.
-                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_AccountsID"] = (MyORIS_Tools.GetIntValue(rowArray2[j]["OA_AccountsIDExpenseAccount"].ToString()) == 0 ? _OA_ExpenseAccountForFixedAssetWriteOffID : MyORIS_Tools.GetIntValue(rowArray2[j]["OA_AccountsIDExpenseAccount"].ToString()));
-                    if (MyORIS_Tools.GetIntValue(rowArray2[j]["OA_CostCentreID"].ToString()) != 0)
+                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_AccountsID"] = (MyORIS_Tools.GetIntValue(fixedAssetRows[j]["OA_AccountsIDExpenseAccount"].ToString()) == 0 ? _OA_ExpenseAccountForFixedAssetWriteOffID : MyORIS_Tools.GetIntValue(fixedAssetRows[j]["OA_AccountsIDExpenseAccount"].ToString()));
+                    if (MyORIS_Tools.GetIntValue(fixedAssetRows[j]["OA_CostCentreID"].ToString()) != 0)
                     {
-                        BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostCentreID"] = MyORIS_Tools.GetIntValue(rowArray2[j]["OA_CostCentreID"].ToString());
+                        BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostCentreID"] = MyORIS_Tools.GetIntValue(fixedAssetRows[j]["OA_CostCentreID"].ToString());
                     }
                     else
                     {
                         BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostCentreID"] = OA_CostCentreID;
                     }
-                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostUnitID"] = MyORIS_Tools.GetIntValue(rowArray2[j]["OA_CostUnitID"].ToString());
+                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["OA_CostUnitID"] = MyORIS_Tools.GetIntValue(fixedAssetRows[j]["OA_CostUnitID"].ToString());
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Main entry"] = false;
                     // Writes off the net book value, the cost less the accumulated wear. For
                     // example, a cost of 1000 with 600 of wear gives a debit of 400. With no wear
-                    // account or no wear balance, num13 stays 0 and the whole cost is expensed.
-                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Debit amount"] = Math.Round((num11 - num13), 8);
-                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Debit equivalent2"] = Math.Round((num12 - num14), 8);
+                    // account or no wear balance, accumulatedWear stays 0 and the whole cost is expensed.
+                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Debit amount"] = Math.Round((assetCost - accumulatedWear), 8);
+                    BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Debit equivalent2"] = Math.Round((assetCost2 - accumulatedWear2), 8);
                     BOTransaction.EntriesListView.Rows[BOTransaction.EntriesListView.Rows.Count - 1]["Is rate fixed"] = true;
                 }
             }
@@ -355,8 +355,8 @@ namespace OA_BusinessObject
             // the whole set of rows. If a row is added after this call, the balance check will not
             // cover it.
             BOTransaction.CorrectDisbalanceAndCheckProperties(true);
-            table.Dispose();
-            targetTable.Dispose();
+            incomeAccounts.Dispose();
+            freeSupplyAccounts.Dispose();
             return true;
         }
     }
