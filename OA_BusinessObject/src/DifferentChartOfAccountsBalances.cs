@@ -227,15 +227,15 @@ namespace OA_BusinessObject
             int TMPI = 0;
             for (int i = 0; i < TMPDataRowArray.Length; i++)
             {
-                int num3 = this.MyDORVOTRO_Tools.FindIDInDataTable(TMPDataRowArray2, "OA_AccountsID",
+                int accountRowIndex = this.MyDORVOTRO_Tools.FindIDInDataTable(TMPDataRowArray2, "OA_AccountsID",
                     this.MyDORVOTRO_Tools.GetIntValue(TMPDataRowArray[i]["OA_AccountsID"].ToString()), ref TMPI);
-                if (num3 > -1)
+                if (accountRowIndex > -1)
                 {
-                    int num4 = this.MyDORVOTRO_Tools.FindInDataTable(ListDataTable, this.IDFieldName,
-                        TMPDataRowArray2[num3][this.IDFieldName].ToString(), 0, false);
-                    if (num4 > -1)
+                    int listRowIndex = this.MyDORVOTRO_Tools.FindInDataTable(ListDataTable, this.IDFieldName,
+                        TMPDataRowArray2[accountRowIndex][this.IDFieldName].ToString(), 0, false);
+                    if (listRowIndex > -1)
                     {
-                        this.SetValues(TMPDataRowArray[i], ListDataTable.Rows[num4]);
+                        this.SetValues(TMPDataRowArray[i], ListDataTable.Rows[listRowIndex]);
                     }
                 }
             }
