@@ -296,7 +296,7 @@ namespace GalmeBex
                                 // Update.
                                 DataAdapter[i] = new SqlCeDataAdapter(s, DBCeConnection);
                                 DataAdapter[i].SelectCommand.Transaction = tr;
-                                DataAdapter[i].Fill((DataTable)DataTable[i]);
+                                DataAdapter[i].Fill(DataTable[i]);
                                 DataCommandBuilder[i] = new SqlCeCommandBuilder(DataAdapter[i]);
 
                                 ds.Tables.Add(WorkingDataTable[i].Copy());
@@ -369,7 +369,7 @@ namespace GalmeBex
 
                                 DataAdapter[i] = new SqlCeDataAdapter(s, DBCeConnection);
                                 DataAdapter[i].SelectCommand.Transaction = tr;
-                                DataAdapter[i].Fill((DataTable)DataTable[i]);
+                                DataAdapter[i].Fill(DataTable[i]);
                                 DataCommandBuilder[i] = new SqlCeCommandBuilder(DataAdapter[i]);
 
                                 //Перевіряємо чи загружено основну таблицю

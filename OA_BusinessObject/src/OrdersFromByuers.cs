@@ -2051,8 +2051,8 @@ public class OrdersFromByuers : IDisposable
                 CurrentRow["OA_ItemsID"] = MyItem.ID;
                 CurrentRow["Code"] = MyItem.Code;
                 CurrentRow["Item"] = MyItem.Name;
-                CurrentRow["Price"] = (double)MyItem.SalePrice * PriceCorrector(MyItem.OA_CurrenciesID != 0 ? MyItem.OA_CurrenciesID : ActiveDatabase.RegisterCurrenciesID, _OA_CurrenciesID);
-                CurrentRow["Item sale price"] = (double)MyItem.SalePrice;
+                CurrentRow["Price"] = MyItem.SalePrice * PriceCorrector(MyItem.OA_CurrenciesID != 0 ? MyItem.OA_CurrenciesID : ActiveDatabase.RegisterCurrenciesID, _OA_CurrenciesID);
+                CurrentRow["Item sale price"] = MyItem.SalePrice;
                 CurrentRow["ItemSalePriceOA_CurrenciesID"] = MyItem.OA_CurrenciesID != 0 ? MyItem.OA_CurrenciesID : ActiveDatabase.RegisterCurrenciesID;
                 CurrentRow["Item sale price currency"] = MyItem.Currencies;
                 CurrentRow["ItemSalePriceOA_StockUnitsID"] = MyItem.OA_StockUnitsID_SaleUnit != 0 ? MyItem.OA_StockUnitsID_SaleUnit : MyItem.OA_StockUnitsID;
@@ -2085,7 +2085,7 @@ public class OrdersFromByuers : IDisposable
                 int tempOA_CurrenciesID = 0;
                 if (MyItem.GetSalePriceBySalePriceTypes(ref tempPrice, ref tempOA_CurrenciesID, _OA_SalePriceTypesID))
                 {
-                    CurrentRow["Price"] = (double)tempPrice * PriceCorrector(tempOA_CurrenciesID == 0 ? MyItem.OA_CurrenciesID != 0 ? MyItem.OA_CurrenciesID : ActiveDatabase.RegisterCurrenciesID : tempOA_CurrenciesID, _OA_CurrenciesID);
+                    CurrentRow["Price"] = tempPrice * PriceCorrector(tempOA_CurrenciesID == 0 ? MyItem.OA_CurrenciesID != 0 ? MyItem.OA_CurrenciesID : ActiveDatabase.RegisterCurrenciesID : tempOA_CurrenciesID, _OA_CurrenciesID);
                 }
                 CurrentRow["Item VAT type"] = MyItem.VATType;
                 CurrentRow["OA_StockUnitsID"] = MyItem.OA_StockUnitsID_SaleUnit;
@@ -2424,7 +2424,7 @@ public class OrdersFromByuers : IDisposable
                 }
             }
 
-            CurrentRow["Price"] = (double)tempPrice * PriceCorrector(tempOA_CurrenciesID == 0 ? MyItem.OA_CurrenciesID != 0 ? MyItem.OA_CurrenciesID : ActiveDatabase.RegisterCurrenciesID : tempOA_CurrenciesID, _OA_CurrenciesID);
+            CurrentRow["Price"] = tempPrice * PriceCorrector(tempOA_CurrenciesID == 0 ? MyItem.OA_CurrenciesID != 0 ? MyItem.OA_CurrenciesID : ActiveDatabase.RegisterCurrenciesID : tempOA_CurrenciesID, _OA_CurrenciesID);
 
             return true;
         }

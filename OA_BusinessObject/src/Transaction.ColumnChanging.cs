@@ -121,7 +121,7 @@ namespace OA_BusinessObject
             MyRow["StockRegisterRate"] = MyViewRow["Stock register rate"];
 
             // Main entry
-            MyRow["MainEntry"] = (Boolean)MyDORVOTRO_Tools.GetBooleanValue(MyViewRow["Main entry"].ToString());
+            MyRow["MainEntry"] = MyDORVOTRO_Tools.GetBooleanValue(MyViewRow["Main entry"].ToString());
             
             // Others
             MyRow["Rate"] = MyViewRow["Rate"];
@@ -378,7 +378,7 @@ namespace OA_BusinessObject
                     // An empty result means no group was found, and the column keeps its default.
                     if (OA_CostCentreGroupID != "")
                     {
-                        args.Row["OA_CostCentreGroupID"] = (Int32)MyDORVOTRO_Tools.GetIntValue(OA_CostCentreGroupID);
+                        args.Row["OA_CostCentreGroupID"] = MyDORVOTRO_Tools.GetIntValue(OA_CostCentreGroupID);
                     }
 
                     // Set new numbering
