@@ -251,8 +251,7 @@ namespace OA_BusinessObject
         private string RecordVisualizer()
         {
 
-            string str = IDFieldName + "=" + this._ID.ToString() + " [" + this.TableName + "]\n";
-            return str;
+            return IDFieldName + "=" + this._ID.ToString() + " [" + this.TableName + "]\n";
         }
         private bool CheckProperties(ActionTypeENUM UpdateAction)
         {
@@ -598,8 +597,7 @@ namespace OA_BusinessObject
 
         private string RecordVisualizer()
         {
-            string str = IDFieldName + "=" + this._ID.ToString() + " [" + this.Unit + "]\n";
-            return str;
+            return IDFieldName + "=" + this._ID.ToString() + " [" + this.Unit + "]\n";
         }
         // Check if the unit is not already used.
         private bool CheckProperties(ActionTypeENUM UpdateAction)
