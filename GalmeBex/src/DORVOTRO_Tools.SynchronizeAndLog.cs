@@ -512,15 +512,15 @@ namespace GalmeBex
             cleareErrorProps();
             try
             {
-                using (System.Data.SqlClient.SqlCommand DBCeCommand = new System.Data.SqlClient.SqlCommand(LogInserCommand(OA_UsersID, ActionSource, TableName, RecordID), DBConnection))
+                using (System.Data.SqlClient.SqlCommand DBCommand = new System.Data.SqlClient.SqlCommand(LogInserCommand(OA_UsersID, ActionSource, TableName, RecordID), DBConnection))
                 {
                     // Only the server path applies the caller's timeout.
-                    DBCeCommand.CommandTimeout = CommandTimeout;
+                    DBCommand.CommandTimeout = CommandTimeout;
                     if (oTrans != null)
                     {
-                        DBCeCommand.Transaction = oTrans;
+                        DBCommand.Transaction = oTrans;
                     }
-                    DBCeCommand.ExecuteNonQuery();
+                    DBCommand.ExecuteNonQuery();
                 }
             }
             catch (System.Data.SqlClient.SqlException Ex)
@@ -642,16 +642,16 @@ namespace GalmeBex
             cleareErrorProps();
             try
             {
-                System.Data.SqlClient.SqlCommand DBCeCommand = new System.Data.SqlClient.SqlCommand(LogUpdateCommanand(OA_UsersID, ActionSource, TableName, RecordID, Comment, true), DBConnection);
+                System.Data.SqlClient.SqlCommand DBCommand = new System.Data.SqlClient.SqlCommand(LogUpdateCommanand(OA_UsersID, ActionSource, TableName, RecordID, Comment, true), DBConnection);
                 // A null comment is passed as DBNull, because AddWithValue with null would make
                 // a parameter with no value.
-                DBCeCommand.Parameters.AddWithValue("@Value", (object)Comment ?? DBNull.Value);
-                DBCeCommand.CommandTimeout = CommandTimeout;
+                DBCommand.Parameters.AddWithValue("@Value", (object)Comment ?? DBNull.Value);
+                DBCommand.CommandTimeout = CommandTimeout;
                 if (oTrans != null)
                 {
-                    DBCeCommand.Transaction = oTrans;
+                    DBCommand.Transaction = oTrans;
                 }
-                DBCeCommand.ExecuteNonQuery();
+                DBCommand.ExecuteNonQuery();
 
             }
             catch (System.Data.SqlClient.SqlException Ex)
@@ -779,14 +779,14 @@ namespace GalmeBex
             cleareErrorProps();
             try
             {
-                using (System.Data.SqlClient.SqlCommand DBCeCommand = new System.Data.SqlClient.SqlCommand(LogDeleteCommand(OA_UsersID, ActionSource, TableName, RecordID, Comment), DBConnection))
+                using (System.Data.SqlClient.SqlCommand DBCommand = new System.Data.SqlClient.SqlCommand(LogDeleteCommand(OA_UsersID, ActionSource, TableName, RecordID, Comment), DBConnection))
                 {
-                    DBCeCommand.CommandTimeout = CommandTimeout;
+                    DBCommand.CommandTimeout = CommandTimeout;
                     if (oTrans != null)
                     {
-                        DBCeCommand.Transaction = oTrans;
+                        DBCommand.Transaction = oTrans;
                     }
-                    DBCeCommand.ExecuteNonQuery();
+                    DBCommand.ExecuteNonQuery();
                 }
 
             }

@@ -552,8 +552,8 @@ namespace GalmeBex
         /// Variant for a full SQL Server connection. It queries the view by name directly instead
         /// of a stored definition.
         /// </summary>
-        private bool CheckViewPermission(int ID_Value, int WorkingDataTableIndex, SqlConnection DBCeConnection,
-                                        SqlTransaction oCeTrans, int CommandTimeout,
+        private bool CheckViewPermission(int ID_Value, int WorkingDataTableIndex, SqlConnection DBConnection,
+                                        SqlTransaction oTrans, int CommandTimeout,
                                         SaveDataToDatabasestruct[] DataStruct, DataTable[] WorkingDataTable)
         {//перевіряємо чи record, що вставляється або оновлюється можна бачить після модифікації
 
@@ -561,7 +561,7 @@ namespace GalmeBex
     (GetStringValue(DataStruct[WorkingDataTableIndex].PermissionWHERE_String) == "")) return true;
 
             string res = GetValue("SELECT COUNT(*) FROM [" + DataStruct[WorkingDataTableIndex].ViewForPermission + "] WHERE (" + RemoveWHERE(DataStruct[WorkingDataTableIndex].PermissionWHERE_String) +
-                ") AND [" + DataStruct[WorkingDataTableIndex].ViewForPermission + "].[" + DataStruct[0].ID_FieldName + "] = " + ID_Value, DBCeConnection, CommandTimeout, oCeTrans);
+                ") AND [" + DataStruct[WorkingDataTableIndex].ViewForPermission + "].[" + DataStruct[0].ID_FieldName + "] = " + ID_Value, DBConnection, CommandTimeout, oTrans);
 
             if (GetIntValue(res) == WorkingDataTable[WorkingDataTableIndex].Rows.Count)
             {
