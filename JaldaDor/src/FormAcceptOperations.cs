@@ -1203,9 +1203,9 @@ namespace JaldaDor
                 }
                 for (i = 0; i < ItemsRows.Length; i++)
                 {
-                    int a;
-                    a = MyDORVOTRO_Tools.GetIntValue(ItemsRows[i]["OA_ManagerialEntriesID"].ToString());
-                    int RowIndex = MyDORVOTRO_Tools.FindInDataTable(ImportObject.ItemsView, "OA_ManagerialEntriesID", a.ToString(), 0, false);
+                    int ManagerialEntriesID;
+                    ManagerialEntriesID = MyDORVOTRO_Tools.GetIntValue(ItemsRows[i]["OA_ManagerialEntriesID"].ToString());
+                    int RowIndex = MyDORVOTRO_Tools.FindInDataTable(ImportObject.ItemsView, "OA_ManagerialEntriesID", ManagerialEntriesID.ToString(), 0, false);
                     DataRow NewRow;
                     if (RowIndex == -1)
                     {
@@ -1247,9 +1247,9 @@ namespace JaldaDor
                 ItemsRows = ImportedDataSet.Tables[2].Select("[OA_TransactionsID]= '" + ImportObject.ID.ToString() + "'");
                 for (i = 0; i < ItemsRows.Length; i++)
                 {
-                    int a1;
-                    a1 = MyDORVOTRO_Tools.GetIntValue(ItemsRows[i]["OA_InvoiceExpensesItemsID"].ToString());
-                    int RowIndex = MyDORVOTRO_Tools.FindInDataTable(ImportObject.InvoiceExpensesItemsView, "OA_InvoiceExpensesItemsID", a1.ToString(), 0, false);
+                    int InvoiceExpensesItemsID;
+                    InvoiceExpensesItemsID = MyDORVOTRO_Tools.GetIntValue(ItemsRows[i]["OA_InvoiceExpensesItemsID"].ToString());
+                    int RowIndex = MyDORVOTRO_Tools.FindInDataTable(ImportObject.InvoiceExpensesItemsView, "OA_InvoiceExpensesItemsID", InvoiceExpensesItemsID.ToString(), 0, false);
                     DataRow NewRow;
                     if (RowIndex == -1)
                     {
