@@ -99,7 +99,7 @@ namespace IxsaLor
         this.oucTablePrompt[e.WizardTableID].dataTreeGridView1.CurrentColumnIndex = e.ColumnIndex;
         // The reported page is the next one, not the current one. For example, PageNumber "2"
         // gives 3. int.Parse throws if the stored page number is not an integer.
-        int _WizardPageNumber = (int)int.Parse(WizardVariablesAndTablesForShow.Rows[e.WizardID]["PageNumber"].ToString()) + 1;
+        int _WizardPageNumber = int.Parse(WizardVariablesAndTablesForShow.Rows[e.WizardID]["PageNumber"].ToString()) + 1;
         // For example, Objectype "T", VariableName "Lines", column "Acc" and page 3 give
         // "T:Lines:Acc:ButtonClick:3". The ButtonClick segment tells this event apart from the
         // enter event sent at the end.
@@ -1126,7 +1126,7 @@ namespace IxsaLor
         // the event.
         this.oucTablePrompt[e.WizardTableID].dataTreeGridView1.CurrentColumnIndex = e.ColumnIndex;
         // This is again the next page number. For example, current page 2 is reported as 3.
-        int _WizardPageNumber = (int)int.Parse(WizardVariablesAndTablesForShow.Rows[e.WizardID]["PageNumber"].ToString()) + 1;
+        int _WizardPageNumber = int.Parse(WizardVariablesAndTablesForShow.Rows[e.WizardID]["PageNumber"].ToString()) + 1;
         // This ID has no ButtonClick segment. For example, it gives "T:Lines:Acc:3" where the
         // button path gave "T:Lines:Acc:ButtonClick:3".
         string _WizardObjectID =  WizardVariablesAndTablesForShow.Rows[e.WizardID]["Objectype"].ToString()

@@ -10,7 +10,7 @@ namespace IxsaLor
         private void dataTreeGridTextBoxButtonButtonClick(object sender, TextBoxButtonEventArgs e)
         {
             oucTablePrompt[e.WizardTableID].dataTreeGridView1.Refresh();
-            this.oucTablePrompt[e.WizardTableID].dataTreeGridView1.CurrentColumnIndex = (int)e.ColumnIndex;
+            this.oucTablePrompt[e.WizardTableID].dataTreeGridView1.CurrentColumnIndex = e.ColumnIndex;
 
             // PageNumber is stored zero-based; the message carries it one-based, so page 0 is sent
             // as "1". A non-numeric PageNumber throws here.

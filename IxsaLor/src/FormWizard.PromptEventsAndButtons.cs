@@ -892,7 +892,7 @@ namespace IxsaLor
 			DateFormat = MyVELVETRO_Tools.GetSetting("CurrentSettings", "DateFormat", "dd.MM.yyyy", MyORIS_Interface, true);
 
 			LstrFontName = MyVELVETRO_Tools.GetSetting("Interface font", "Font name", "Sylfaen", MyORIS_Interface, true);
-			LsngFontSize = (float)MyORIS_Tools.GetFloatValue(MyVELVETRO_Tools.GetSetting("Interface font", "Font size", "10", MyORIS_Interface, true));
+			LsngFontSize = MyORIS_Tools.GetFloatValue(MyVELVETRO_Tools.GetSetting("Interface font", "Font size", "10", MyORIS_Interface, true));
 			// A zero or unreadable font size would be unusable, so 10 is used instead.
 			if (LsngFontSize == 0)
 			{
