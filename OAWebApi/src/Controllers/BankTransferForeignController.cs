@@ -88,8 +88,8 @@ namespace OAWebAPI.Controllers
                             }
                         }
                     }
-                    bool a1 = OAO.Update();
-                    if (a1)
+                    bool updated = OAO.Update();
+                    if (updated)
                     {
                         ReturnID retimei = new ReturnID();
                         retimei.ID = OAO.ID;
@@ -191,8 +191,8 @@ namespace OAWebAPI.Controllers
                             }
                         }
                     }
-                    bool a1 = OAO.Update();
-                    if (a1)
+                    bool updated = OAO.Update();
+                    if (updated)
                     {
                         ReturnID retimei = new ReturnID();
                         retimei.ID = OAO.ID;
