@@ -47,8 +47,8 @@ namespace OAWebAPI.Controllers
 
             try
             {
-                // The user ID from the logon lands in v1, not userId. The error path below passes
-                // v1 for the same reason.
+                // Connect fills v1 with the language of the logon; the error path below passes it to
+                // CombineErrors.
                 if (logOn.Connect(currencyRatesListFilter.Token, ref oa_db, ref v1))
                 {
                     OA_BusinessObject.CurrencyRates currencyRate = new OA_BusinessObject.CurrencyRates();
