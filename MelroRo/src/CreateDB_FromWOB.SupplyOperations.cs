@@ -21,37 +21,37 @@ namespace MelroRo
             // Scales to whole units of the last kept digit, e.g. digit 2 gives family 100. The int
             // result means digit must stay small enough for 10^digit to fit.
             int family = (int)Math.Pow(10, digit);
-            decimal x1 = number * family;
+            decimal scaled = number * family;
 
             // The sign is stripped here and restored at the end, so negative values round by their
             // size, the same way as positives.
             if (number < 0)
             {
-                x1 *= -1;
+                scaled *= -1;
             }
 
             decimal corrector;
 
-            if ((ulong)(x1) != 0)
+            if ((ulong)(scaled) != 0)
             {
-                corrector = x1 % (decimal)(ulong)(x1);
+                corrector = scaled % (decimal)(ulong)(scaled);
             }
             else
             {
-                corrector = x1;
+                corrector = scaled;
             }
 
-            // Worked example: Round(2.345m, 2) gives x1 = 234.5 and a remainder of 0.5, which is
+            // Worked example: Round(2.345m, 2) gives scaled = 234.5 and a remainder of 0.5, which is
             // not below 0.5, so the result is (ulong)235.5 / 100 = 2.35.
             if (corrector < 0.5m)
             {
-                // Truncating through ulong drops the fraction. x1 is never negative here, so the
-                // cast stays valid, but it also caps x1 at ulong range.
-                corrector = ((ulong)x1) / (decimal)family;
+                // Truncating through ulong drops the fraction. scaled is never negative here, so the
+                // cast stays valid, but it also caps scaled at ulong range.
+                corrector = ((ulong)scaled) / (decimal)family;
             }
             else
             {
-                corrector = ((ulong)(x1 + 1)) / (decimal)family;
+                corrector = ((ulong)(scaled + 1)) / (decimal)family;
             }
 
             if (number < 0)

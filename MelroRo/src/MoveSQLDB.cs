@@ -826,7 +826,7 @@ namespace MelroRo
                 // start from the top for each row.
                 DataRow[] RowForCopy = OA_Table.Select("", PField);
                 DataRow[] RowForCopy2 = dtTable2.Select("", PField);
-                var i2 = 0;
+                var StartRow = 0;
           
                 for (int i = 0; i < RowForCopy.Length; i++)
                 {
@@ -849,12 +849,12 @@ namespace MelroRo
 
                     if (this.MyORIS_Tools.GetStringValue(PField) != "")
                     {
-                        var index = this.MyORIS_Tools.FindInDataTable(RowForCopy2, PField, RowForCopy[i][PField].ToString(), i2);
+                        var index = this.MyORIS_Tools.FindInDataTable(RowForCopy2, PField, RowForCopy[i][PField].ToString(), StartRow);
                         if (index != -1)
                         {
                             // Stores the source position as the next search hint. This works
                             // because both sorted arrays list the same keys in the same order.
-                            i2 = i;
+                            StartRow = i;
                             // index is taken from the sorted array, so the row is read from that
                             // same array.
                             DataRow oRow = RowForCopy2[index];
