@@ -276,7 +276,7 @@ namespace MelroRo
 
             string AccountBalanceID = "";
 
-            int Num = (int)SourceTD.Rows.Count;
+            int Num = SourceTD.Rows.Count;
             // Sorting by COUNT puts each parent account, such as "3110", before its children, such
             // as "3110 5". CalcParentID only finds parents that are already inserted.
             foreach (DataRow SourceRow in SourceTD.Select("", "COUNT"))

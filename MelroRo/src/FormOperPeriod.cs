@@ -622,11 +622,11 @@ namespace MelroRo
             int DepartmentID = -1;
             int OI_UsersID = -1;
 
-            if (((VELVETRO.DataTreeGridView)dataTreeGridView1).CurrentRowIndex >= 0 && ((VELVETRO.DataTreeGridView)dataTreeGridView1).CurrentRowIndex < dataTreeGridView1.SourceDataTable.Rows.Count)
+            if (dataTreeGridView1.CurrentRowIndex >= 0 && dataTreeGridView1.CurrentRowIndex < dataTreeGridView1.SourceDataTable.Rows.Count)
             {
-                OperPeriodID = MyORIS_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[((VELVETRO.DataTreeGridView)dataTreeGridView1).CurrentRowIndex][MyOperPeriods.IDFieldName].ToString());
-                DepartmentID = MyORIS_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[((VELVETRO.DataTreeGridView)dataTreeGridView1).CurrentRowIndex]["OA_DepartmentsID"].ToString());
-                OI_UsersID = MyORIS_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[((VELVETRO.DataTreeGridView)dataTreeGridView1).CurrentRowIndex]["OA_UsersID"].ToString());
+                OperPeriodID = MyORIS_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex][MyOperPeriods.IDFieldName].ToString());
+                DepartmentID = MyORIS_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]["OA_DepartmentsID"].ToString());
+                OI_UsersID = MyORIS_Tools.GetIntValue(dataTreeGridView1.SourceDataTable.Rows[dataTreeGridView1.CurrentRowIndex]["OA_UsersID"].ToString());
             }
 
             // The dialog opens in update mode only for a row with a positive ID; any other ID

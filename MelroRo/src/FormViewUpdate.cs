@@ -1776,7 +1776,7 @@ namespace MelroRo
             MaxID = MaxID + 1;
             MaxSequenseNumber = MaxSequenseNumber + 1;
 
-            foreach (DataRow ImportedRow in (ImportedDataSet.Tables[1] as DataTable).Rows)
+            foreach (DataRow ImportedRow in ImportedDataSet.Tables[1].Rows)
             { 
                 MyORIS_Interface.Progress(j);
                 j = j + 1;
@@ -1819,10 +1819,10 @@ namespace MelroRo
                         // Without the programming license, the parent is matched by its
                         // Description among the current rows. With no match, the row becomes
                         // top-level.
-                        int ind = MyORIS_Tools.FindInDataTable((ImportedDataSet.Tables[1] as DataTable), "ID", ImportedRow["ParentID"].ToString(), 0, false);
+                        int ind = MyORIS_Tools.FindInDataTable(ImportedDataSet.Tables[1], "ID", ImportedRow["ParentID"].ToString(), 0, false);
                         if (ind != -1)
                         {
-                            int ind2 = MyORIS_Tools.FindInDataTable(FieldDescription, "Description", (ImportedDataSet.Tables[1] as DataTable).Rows[ind]["Description"].ToString(), 0, false);
+                            int ind2 = MyORIS_Tools.FindInDataTable(FieldDescription, "Description", ImportedDataSet.Tables[1].Rows[ind]["Description"].ToString(), 0, false);
                             if (ind2 != -1)
                             {
                                 NewRow["ParentID"] = FieldDescription.Rows[ind2]["ID"].ToString();
