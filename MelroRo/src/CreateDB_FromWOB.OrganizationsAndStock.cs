@@ -15,10 +15,10 @@ namespace MelroRo
 			this.MyCity.ListFillData(this.NewDataBase, ref this.CityDT, 0, "", "", 0);
 			this.PrevousCity = "";
 			this.PrevousCityID = 0;
-			int num = 1;
-			long num2 = (long)SourceTD.Rows.Count / 100L;
-			int num3 = 0;
-			bool flag = true;
+			int RowNumber = 1;
+			long PercentStep = (long)SourceTD.Rows.Count / 100L;
+			int InsertAttempts = 0;
+			bool FirstInGroup = true;
 			// Source rows that share an INDCODE are made unique before insertion. The first row of
 			// each group keeps its code, and each later row gets "_" plus its first column
 			// appended. For example, two rows coded "A12" whose first columns hold 3 and 7 become
@@ -28,41 +28,41 @@ namespace MelroRo
 			where w.Count<DataRow>() > 1
 			select w;
 			
-			foreach (var current in source.ToList<IGrouping<object, DataRow>>())
+			foreach (var CodeGroup in source.ToList<IGrouping<object, DataRow>>())
 			{
-				flag = true;
-				foreach (DataRow current2 in current)
+				FirstInGroup = true;
+				foreach (DataRow GroupRow in CodeGroup)
 				{
-					if (flag)
+					if (FirstInGroup)
 					{
-						flag = false;
+						FirstInGroup = false;
 					}
 					else
 					{
-						current2["INDCODE"] = current2["INDCODE"] + "_" + current2[0];
+						GroupRow["INDCODE"] = GroupRow["INDCODE"] + "_" + GroupRow[0];
 					}
 				}
 			}
 			int count = SourceTD.Rows.Count;
 			foreach (DataRow dataRow in SourceTD.Rows)
 			{
-				// num2 is one percent of the row count, so the status bar updates about every 1%.
-				// With fewer than 100 rows num2 is 0, and no progress is shown.
-				if (num2 != 0L && (long)num % num2 == 0L)
+				// PercentStep is one percent of the row count, so the status bar updates about every 1%.
+				// With fewer than 100 rows PercentStep is 0, and no progress is shown.
+				if (PercentStep != 0L && (long)RowNumber % PercentStep == 0L)
 				{
 					this.MyDORVOTRO_Interface.SetStatusBarLabel(string.Concat(new object[]
 					{
 						"TOO -> OA_DebitorCreditor. ",
-						this.MyDORVOTRO_Interface.TextualProgress(count, num, 20, ".", "|"),
+						this.MyDORVOTRO_Interface.TextualProgress(count, RowNumber, 20, ".", "|"),
 						" ",
 						count,
 						"/",
-						num.ToString()
+						RowNumber.ToString()
 					}));
 				}
-				num++;
+				RowNumber++;
 				int cityID = this.GetCityID(dataRow["TO_TOWN"].ToString());
-				bool flag2 = this.MyORIS_Tools.RunSQLCommand(string.Concat(new string[]
+				bool Inserted = this.MyORIS_Tools.RunSQLCommand(string.Concat(new string[]
 				{
 					"INSERT INTO [OA_DebitorCreditor] (Code,Name,IsPerson,Address,Zip,OA_CityID)  VALUES (N'",
 					(dataRow["INDCODE"].ToString() == "" ? "[" + dataRow["POINT"].ToString().Replace("'", "''") + "]" : dataRow["INDCODE"].ToString().Replace("'", "''")),
@@ -80,17 +80,17 @@ namespace MelroRo
 				{
 					return false;
 				}
-				// num3 counts every insert attempt, whether or not it succeeded, and is recorded
+				// InsertAttempts counts every insert attempt, whether or not it succeeded, and is recorded
 				// as the organisation's position next to its POINT. This pairing stays in step
 				// only while rows are inserted in this order into an empty table.
-				num3++;
-				if (flag2)
+				InsertAttempts++;
+				if (Inserted)
 				{
 					// Entries are stored as "point,position" for later comma-split lookups.
-					this.OrganizationList.Add(dataRow["POINT"].ToString().Trim() + "," + num3.ToString());
+					this.OrganizationList.Add(dataRow["POINT"].ToString().Trim() + "," + InsertAttempts.ToString());
 				}
 			}
-			int intValue = this.MyORIS_Tools.GetIntValue(this.MyORIS_Tools.GetValue("SELECT COUNT (*) FROM [OA_DebitorCreditor] WHERE IsPerson = 0", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
+			int OrganizationsCount = this.MyORIS_Tools.GetIntValue(this.MyORIS_Tools.GetValue("SELECT COUNT (*) FROM [OA_DebitorCreditor] WHERE IsPerson = 0", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
 			// Stats entries take the form "name,source rows,rows in the new database" so the two
 			// counts can be compared.
 			this.Stats.Add(string.Concat(new object[]
@@ -98,7 +98,7 @@ namespace MelroRo
 				"Organizations,",
 				SourceTD.Rows.Count,
 				",",
-				intValue
+				OrganizationsCount
 			}));
 			return true;
 		}
@@ -127,11 +127,11 @@ namespace MelroRo
 			}
 			if (this.CityDT.Rows.Count != 0)
 			{
-				int num = this.MyORIS_Tools.FindInDataTable(this.CityDT, "Name", CityName, 0, false);
-				if (num != -1)
+				int CityRowIndex = this.MyORIS_Tools.FindInDataTable(this.CityDT, "Name", CityName, 0, false);
+				if (CityRowIndex != -1)
 				{
 					this.PrevousCity = CityName;
-					this.PrevousCityID = this.MyORIS_Tools.GetIntValue(this.CityDT.Rows[num]["OA_CityID"].ToString());
+					this.PrevousCityID = this.MyORIS_Tools.GetIntValue(this.CityDT.Rows[CityRowIndex]["OA_CityID"].ToString());
 					return this.PrevousCityID;
 				}
 			}
@@ -148,75 +148,75 @@ namespace MelroRo
 
 		private bool Fill_FixedAssetsAccounts(DataTable SourceTD)
 		{
-			int num = 1;
-			long num2 = (long)SourceTD.Rows.Count / 100L;
+			int RowNumber = 1;
+			long PercentStep = (long)SourceTD.Rows.Count / 100L;
 			int count = SourceTD.Rows.Count;
 			// Rows are sorted by POINTER so they are processed in the same order Fill_STOCK
 			// inserted them.
-			DataRow[] array = SourceTD.Select("", "[POINTER]");
-			for (int i = 0; i < array.Length; i++)
+			DataRow[] SortedRows = SourceTD.Select("", "[POINTER]");
+			for (int i = 0; i < SortedRows.Length; i++)
 			{
-				DataRow WOBFAA = array[i];
-				if (num2 != 0L && (long)num % num2 == 0L)
+				DataRow WOBFAA = SortedRows[i];
+				if (PercentStep != 0L && (long)RowNumber % PercentStep == 0L)
 				{
 					this.MyDORVOTRO_Interface.SetStatusBarLabel(string.Concat(new object[]
 					{
 						"STOCK -> OA_Items. ",
-						this.MyDORVOTRO_Interface.TextualProgress(count, num, 20, ".", "|"),
+						this.MyDORVOTRO_Interface.TextualProgress(count, RowNumber, 20, ".", "|"),
 						" ",
 						count,
 						"/",
-						num.ToString()
+						RowNumber.ToString()
 					}));
 				}
-				num++;
+				RowNumber++;
 				// Each lookup returns an empty string when nothing matches, and that becomes NULL
 				// in the UPDATE below.
-				string value = this.MyORIS_Tools.GetValue("SELECT OA_ItemGroupID FROM [OA_ItemGroup] WHERE Name = N'" + WOBFAA["STOCKTYPE"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
-				string value2 = this.MyORIS_Tools.GetValue("SELECT OA_AccountsID FROM [OA_Accounts] WHERE Account = N'" + WOBFAA["ACCOUNT"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
-				string text = "";
-				string value3 = this.MyORIS_Tools.GetValue("SELECT OA_EmployeeDepartmentID FROM [OA_EmployeeDepartment] WHERE Name = N'" + WOBFAA["DEPARTMENT"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
-				string value4 = this.MyORIS_Tools.GetValue("SELECT OA_AccountsID FROM [OA_Accounts] WHERE Account = N'" + WOBFAA["ACCSumTsv"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
-				string text2 = "";
+				string ItemGroupID = this.MyORIS_Tools.GetValue("SELECT OA_ItemGroupID FROM [OA_ItemGroup] WHERE Name = N'" + WOBFAA["STOCKTYPE"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
+				string AccountID = this.MyORIS_Tools.GetValue("SELECT OA_AccountsID FROM [OA_Accounts] WHERE Account = N'" + WOBFAA["ACCOUNT"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
+				string DebitorCreditorID = "";
+				string DepartmentID = this.MyORIS_Tools.GetValue("SELECT OA_EmployeeDepartmentID FROM [OA_EmployeeDepartment] WHERE Name = N'" + WOBFAA["DEPARTMENT"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
+				string TotalWearAccountID = this.MyORIS_Tools.GetValue("SELECT OA_AccountsID FROM [OA_Accounts] WHERE Account = N'" + WOBFAA["ACCSumTsv"].ToString().Trim().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
+				string ItemID = "";
 				// EmployeeList entries are "code,id". The row's USER is matched against the code
 				// part.
-				int num3 = this.EmployeeList.FindIndex((string str) => str.Split(new char[]
+				int EmployeeIndex = this.EmployeeList.FindIndex((string str) => str.Split(new char[]
 				{
 					','
 				})[0] == WOBFAA["USER"].ToString().Trim());
-				if (num3 != -1)
+				if (EmployeeIndex != -1)
 				{
-					text = this.EmployeeList[num3].Split(new char[]
+					DebitorCreditorID = this.EmployeeList[EmployeeIndex].Split(new char[]
 					{
 						','
 					})[1];
 				}
-				int num4 = this.FixedAssetsList.FindIndex((string str) => str.Split(new char[]
+				int FixedAssetIndex = this.FixedAssetsList.FindIndex((string str) => str.Split(new char[]
 				{
 					','
 				})[0] == WOBFAA["POINTER"].ToString().Trim());
 				// Only assets that were imported by Fill_STOCK are updated. Pointers without an
 				// entry are skipped silently.
-				if (num4 != -1)
+				if (FixedAssetIndex != -1)
 				{
-					text2 = this.FixedAssetsList[num4].Split(new char[]
+					ItemID = this.FixedAssetsList[FixedAssetIndex].Split(new char[]
 					{
 						','
 					})[1];
 					this.MyORIS_Tools.RunSQLCommand(string.Concat(new string[]
 					{
 						"UPDATE [OA_Items] SET [OA_ItemGroupID] = ",
-						(value == "") ? "NULL" : ("'" + value + "'"),
+						(ItemGroupID == "") ? "NULL" : ("'" + ItemGroupID + "'"),
 						",[OA_AccountsID] = ",
-						(value2 == "") ? "NULL" : ("'" + value2 + "'"),
+						(AccountID == "") ? "NULL" : ("'" + AccountID + "'"),
 						",[OA_DebitorCreditorID] = ",
-						(text == "") ? "NULL" : ("'" + text + "'"),
+						(DebitorCreditorID == "") ? "NULL" : ("'" + DebitorCreditorID + "'"),
 						",[OA_EmployeeDepartmentID] = ",
-						(value3 == "") ? "NULL" : ("'" + value3 + "'"),
+						(DepartmentID == "") ? "NULL" : ("'" + DepartmentID + "'"),
 						",[TotalWearOA_AccountsID] = ",
-						(value4 == "") ? "NULL" : ("'" + value4 + "'"),
+						(TotalWearAccountID == "") ? "NULL" : ("'" + TotalWearAccountID + "'"),
 						" WHERE OA_ItemsID = ",
-						text2
+						ItemID
 					}), this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
 					if (!this.ErrorAnalizer())
 					{
@@ -232,20 +232,20 @@ namespace MelroRo
 		/// </summary>
 		private bool Fill_ITEMGROUP(DataTable SourceTD)
 		{
-			int num = 1;
+			int RowNumber = 1;
 			int count = SourceTD.Rows.Count;
 			foreach (DataRow dataRow in SourceTD.Rows)
 			{
 				this.MyDORVOTRO_Interface.SetStatusBarLabel(string.Concat(new object[]
 				{
 					"STOCK_TP -> OA_ItemsGroup. ",
-					this.MyDORVOTRO_Interface.TextualProgress(count, num, 20, ".", "|"),
+					this.MyDORVOTRO_Interface.TextualProgress(count, RowNumber, 20, ".", "|"),
 					" ",
 					count,
 					"/",
-					num.ToString()
+					RowNumber.ToString()
 				}));
-				num++;
+				RowNumber++;
 				this.MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_ItemsGroup] (Name)  VALUES (N'" + dataRow["STOCKTYPE"].ToString().Trim().Replace("'", "''") + "')", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
 				if (!this.ErrorAnalizer())
 				{
@@ -262,12 +262,12 @@ namespace MelroRo
 			OA_BusinessObject.StockUnits treeStockUnits = new OA_BusinessObject.StockUnits();
 			this.ItemUnits = treeStockUnits.GetDataTable(this.NewDataBase, 0, "", "", 0);
 			var dataRows = SourceTD.Select("", "[POINTER]");
-			var num = 0;
+			var ExpectedPointer = 0;
 			var recordsPerIteration = SourceTD.Rows.Count / 100L;
 			var totalCount = dataRows.Length;
 			for (int i = 0; i < dataRows.Length; i++)
 			{
-				if (recordsPerIteration != 0L && (long)num % recordsPerIteration == 0L)
+				if (recordsPerIteration != 0L && (long)ExpectedPointer % recordsPerIteration == 0L)
 				{
 					this.MyDORVOTRO_Interface.SetStatusBarLabel(string.Concat(new object[]
 					{
@@ -279,16 +279,16 @@ namespace MelroRo
 						(i + 1).ToString()
 					}));
 				}
-				num++;
+				ExpectedPointer++;
 				var pointerNumber = this.MyORIS_Tools.GetIntValue(dataRows[i]["POINTER"].ToString());
 				this.MyORIS_Tools.GetDoubleValue(this.MyORIS_Tools.GetValue("SELECT MAX(OA_ItemsID) FROM [OA_Items]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null), 8);
-				// This keeps OA_ItemsID equal to the source POINTER when pointers skip values. num
+				// This keeps OA_ItemsID equal to the source POINTER when pointers skip values. ExpectedPointer
 				// holds the previous pointer plus one. If the next pointer is higher, the identity
 				// seed is moved so the next insert receives that pointer. For example, after
-				// pointer 5, num is 6; a next pointer of 9 means the seed becomes 9 on Compact, or
+				// pointer 5, ExpectedPointer is 6; a next pointer of 9 means the seed becomes 9 on Compact, or
 				// is reseeded to 8 on SQL Server so the next value is 9. The rows must be sorted
 				// by POINTER for this to work.
-				if (num < pointerNumber)
+				if (ExpectedPointer < pointerNumber)
 				{
 					if (this.NewDataBase.isDBCompactEdition)
 					{
@@ -311,28 +311,28 @@ namespace MelroRo
 						}
 					}
 				}
-				// num tracks the pointer rather than the row position, so the progress check above
+				// ExpectedPointer tracks the pointer rather than the row position, so the progress check above
 				// also counts in pointer values.
-				num = pointerNumber;
+				ExpectedPointer = pointerNumber;
 				var index = this.MyORIS_Tools.FindInDataTable(this.ItemUnits, "Unit", dataRows[i]["VALUE"].ToString().Trim(), 0, false);
 				// An unknown unit name leaves the item's unit NULL instead of failing.
 				var itemUnitId = (index == -1) ? "NULL" : this.ItemUnits.Rows[index]["OA_StockUnitsID"].ToString();
 				var currentCostCentreID = this.MyORIS_Tools.GetValue("SELECT OA_CostCentreID FROM [OA_Parameters]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
-				var num2 = this.MyORIS_Tools.GetValue("SELECT OA_ItemGroupID FROM [OA_ItemGroup] WHERE Name = N'" + dataRows[i]["STOCKTYPE"].ToString().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
+				var ItemGroupID = this.MyORIS_Tools.GetValue("SELECT OA_ItemGroupID FROM [OA_ItemGroup] WHERE Name = N'" + dataRows[i]["STOCKTYPE"].ToString().Replace("'", "''") + "'", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
 				// An empty STOCKTYPE gives no group. A non-empty type that does not exist yet is
 				// created as a top-level leaf, and its id is read back as MAX(OA_ItemGroupID).
 				if (dataRows[i]["STOCKTYPE"].ToString() == "")
 				{
-					num2 = "NULL";
+					ItemGroupID = "NULL";
 				}
-				else if (num2 == "")
+				else if (ItemGroupID == "")
 				{
 					this.MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_ItemGroup] (Name,ParentID,Level,Leaf)  VALUES (N'" + dataRows[i]["STOCKTYPE"].ToString().Replace("'", "''") + "',0,0,'TRUE')", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
 					if (!this.ErrorAnalizer())
 					{
 						return false;
 					}
-					num2 = this.MyORIS_Tools.GetValue("SELECT MAX(OA_ItemGroupID) FROM [OA_ItemGroup]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
+					ItemGroupID = this.MyORIS_Tools.GetValue("SELECT MAX(OA_ItemGroupID) FROM [OA_ItemGroup]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null);
 				}
 				string itemType = "0";
 				// AMORT_IND 0 is inserted as a plain item (ItemType 0) and 1 as a fixed asset
@@ -341,7 +341,7 @@ namespace MelroRo
 				{
 				case "0":
 					itemType = "0";
-					this.MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_Items] (Code,Name,SalePrice,OA_StockUnitsID,OA_ItemGroupID,ItemType,WrittenOff,ClosedByDesintegration,ClosedByIntegration,FieldBoolean)  VALUES ('" + dataRows[i]["POINT"].ToString().Trim().Replace("'", "''") + "',N'" + dataRows[i]["NAME"].ToString().Trim().Replace("'", "''") + "','" + dataRows[i]["PRISE"].ToString().Trim().Replace("'", "''") + "'," + itemUnitId + "," + num2 + "," + itemType + ",'FALSE','FALSE','FALSE','FALSE')", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
+					this.MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_Items] (Code,Name,SalePrice,OA_StockUnitsID,OA_ItemGroupID,ItemType,WrittenOff,ClosedByDesintegration,ClosedByIntegration,FieldBoolean)  VALUES ('" + dataRows[i]["POINT"].ToString().Trim().Replace("'", "''") + "',N'" + dataRows[i]["NAME"].ToString().Trim().Replace("'", "''") + "','" + dataRows[i]["PRISE"].ToString().Trim().Replace("'", "''") + "'," + itemUnitId + "," + ItemGroupID + "," + itemType + ",'FALSE','FALSE','FALSE','FALSE')", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
 					if (!this.ErrorAnalizer())
 					{
 						return false;
@@ -349,8 +349,8 @@ namespace MelroRo
 					break;
 				case "1":
 					itemType = "1";
-					string value2 = "'FALSE'";
-					string value3 = "'FALSE'";
+					string ClosedByDesintegrationValue = "'FALSE'";
+					string ClosedByIntegrationValue = "'FALSE'";
 					// The closure flags are set only for assets that have a real BREAKDATE and are
 					// not written off. The memo text decides which of the two flags is set, and
 					// only one of them can be set.
@@ -358,11 +358,11 @@ namespace MelroRo
 					{
 						if (dataRows[i]["MEMOFIELD"].ToString().IndexOf("დაიხურა დაშლის შედეგად") != -1)
 						{
-							value2 = "'TRUE'";
+							ClosedByDesintegrationValue = "'TRUE'";
 						}
 						else if (dataRows[i]["MEMOFIELD"].ToString().IndexOf("დაიხურა გაერთიანების შედეგად") != -1)
 						{
-							value3 = "'TRUE'";
+							ClosedByIntegrationValue = "'TRUE'";
 						}
 					}
 					this.MyORIS_Tools.RunSQLCommand(string.Concat(new string[]
@@ -427,13 +427,13 @@ namespace MelroRo
 						"','",
 						currentCostCentreID.Replace("'", "''"),
 						"',",
-						num2,
+						ItemGroupID,
 						",",
 						itemType,
 						",",
-						value2,
+						ClosedByDesintegrationValue,
 						",",
-						value3,
+						ClosedByIntegrationValue,
 						",'FALSE')"
 					}), this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
 					if (!this.ErrorAnalizer())
@@ -444,32 +444,32 @@ namespace MelroRo
 				}
 				// The newest item's id is read back as MAX(OA_ItemsID). This relies on each item
 				// being inserted one at a time with ascending ids.
-				int intValue = this.MyORIS_Tools.GetIntValue(this.MyORIS_Tools.GetValue("SELECT MAX(OA_ItemsID) FROM [OA_Items]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
+				int NewItemID = this.MyORIS_Tools.GetIntValue(this.MyORIS_Tools.GetValue("SELECT MAX(OA_ItemsID) FROM [OA_Items]", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
 				// Entries are stored as "pointer,itemId". Fill_FixedAssetsAccounts splits them on
 				// the comma, so this method must run before it.
-				this.FixedAssetsList.Add(dataRows[i]["POINTER"].ToString().Trim() + "," + intValue.ToString());
+				this.FixedAssetsList.Add(dataRows[i]["POINTER"].ToString().Trim() + "," + NewItemID.ToString());
 				// Alternative units are attached to the item just inserted. A duplicate unit or a
 				// failed insert stops the whole stock import.
-				if (!this.InsertRelatedStockUnits(intValue, dataRows[i]))
+				if (!this.InsertRelatedStockUnits(NewItemID, dataRows[i]))
 				{
 					return false;
 				}
 			}
-			int intValue2 = this.MyORIS_Tools.GetIntValue(this.MyORIS_Tools.GetValue("SELECT COUNT (*) FROM [OA_Items] WHERE ItemType = 0", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
-			int intValue3 = this.MyORIS_Tools.GetIntValue(this.MyORIS_Tools.GetValue("SELECT COUNT (*) FROM [OA_Items] WHERE ItemType = 1", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
+			int ItemsCount = this.MyORIS_Tools.GetIntValue(this.MyORIS_Tools.GetValue("SELECT COUNT (*) FROM [OA_Items] WHERE ItemType = 0", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
+			int FixedAssetsCount = this.MyORIS_Tools.GetIntValue(this.MyORIS_Tools.GetValue("SELECT COUNT (*) FROM [OA_Items] WHERE ItemType = 1", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, null, null));
 			this.Stats.Add(string.Concat(new object[]
 			{
 				"Items,",
 				SourceTD.Select("AMORT_IND = '0'").Length,
 				",",
-				intValue2
+				ItemsCount
 			}));
 			this.Stats.Add(string.Concat(new object[]
 			{
 				"Fixed assets,",
 				SourceTD.Select("AMORT_IND = '1'").Length,
 				",",
-				intValue3
+				FixedAssetsCount
 			}));
 			return true;
 		}
@@ -488,17 +488,17 @@ namespace MelroRo
 		private bool CheckNext_ValueDuplication(DataRow DRS)
 		{
 			var datarow = this.WOB_DataSet.Tables["WOB_INI"].Rows[0];
-			string text = DRS["POINT"].ToString();
+			string PointCode = DRS["POINT"].ToString();
 			// The code is reformatted only for the error message: 5 digits when the INI flag is
 			// "1", otherwise 4. For example, POINT "42" becomes "00042" or "0042".
 			if (datarow["StockCode5Digit"].ToString() == "1")
 			{
-				int intValue = this.MyORIS_Tools.GetIntValue(text);
-				text = intValue.ToString("00000");
+				int PointNumber = this.MyORIS_Tools.GetIntValue(PointCode);
+				PointCode = PointNumber.ToString("00000");
 			}
 			else
 			{
-				text = this.MyORIS_Tools.GetIntValue(text).ToString("0000");
+				PointCode = this.MyORIS_Tools.GetIntValue(PointCode).ToString("0000");
 			}
 			var list = new List<string>();
 			// The ten NEXT_VALUE columns are checked. Blank and "0" entries are ignored, so they
@@ -523,7 +523,7 @@ namespace MelroRo
 					"<T>Duplicate stock unit(s) detected!</T> <T>Unit</T> [",
 					arg,
 					"] <T>Code</T> [",
-					text,
+					PointCode,
 					"] <T>Name</T> [",
 					DRS["Name"].ToString(),
 					"]"
@@ -543,13 +543,13 @@ namespace MelroRo
 			{
 				int index = this.MyORIS_Tools.FindInDataTable(this.ItemUnits, "Unit", DRS[NEXT_VALUE].ToString().Trim(), 0, false);
 				// An unknown unit name inserts a row with a NULL related unit.
-				string value = (index == -1) ? "NULL" : this.ItemUnits.Rows[index]["OA_StockUnitsID"].ToString();
+				string StockUnitID = (index == -1) ? "NULL" : this.ItemUnits.Rows[index]["OA_StockUnitsID"].ToString();
 				this.MyORIS_Tools.RunSQLCommand(string.Concat(new string[]
 				{
 					"INSERT INTO [OA_ItemStockUnits] (OA_ItemsID,RelatedOA_StockUnitsID,Measure,StockRegisterRate,RelatedUnitQuantity)  VALUES (",
 					OA_ItemsID.ToString(),
 					",",
-					value,
+					StockUnitID,
 					",'",
 					DRS[NEXT_QTY].ToString().Replace("'", "''"),
 					"','",
