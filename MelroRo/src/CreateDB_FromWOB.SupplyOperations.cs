@@ -84,7 +84,7 @@ namespace MelroRo
                 }
 
                 RecordNumber++;
-                bool flag = false;
+                bool IsNewItem = false;
 
                 // Создание ед. изм.
                 string MeasID = MyORIS_Tools.GetValue(@"SELECT OA_StockUnitsID FROM [OA_StockUnits] WHERE Unit = N'" + row["DIM"].ToString().Trim().Replace("'", "''") + @"'",
@@ -114,11 +114,11 @@ namespace MelroRo
                         QuotedValue(row["Code"]),
                             NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null)) == 0)
                         {
-                            flag = true;
+                            IsNewItem = true;
                         }
                     }
 
-                    if (flag)
+                    if (IsNewItem)
                     {
                         MyORIS_Tools.RunSQLCommand(@"INSERT INTO [OA_Items] (Code,Name,OA_StockUnitsID)  VALUES ('" + row["Code"].ToString().Trim().Replace("'", "''") + @"',N'" +
                         row["NAME"].ToString().Trim().Replace("'", "''") + @"'," + MeasID + @")",
@@ -138,11 +138,11 @@ namespace MelroRo
                                 QuotedValue(row["RS_BAR_CODE"]),
                                      NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null)) == 0)
                         {
-                            flag = true;
+                            IsNewItem = true;
                         }
                     }
 
-                    if (flag)
+                    if (IsNewItem)
                     {
                         MyORIS_Tools.RunSQLCommand(@"INSERT INTO [OA_Items] (Code,Name,OA_StockUnitsID)  VALUES ('" + row["RS_BAR_CODE"].ToString().Trim().Replace("'", "''") + @"',N'" +
                         row["NAME"].ToString().Trim().Replace("'", "''") + @"'," + MeasID + @")",
@@ -163,11 +163,11 @@ namespace MelroRo
                         QuotedValue(row["RS_BAR_CODE"]),
                             NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null)) == 0)
                         {
-                            flag = true;
+                            IsNewItem = true;
                         }
                     }
 
-                    if (flag)
+                    if (IsNewItem)
                     {
                         // The code is "[n]" with n = MAX(OA_ItemsID) + 1. For example, a largest
                         // id of 41 gives "[42]", and an empty table gives "[1]".
