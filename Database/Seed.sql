@@ -3,7 +3,7 @@
 INSERT INTO [OA_Departments] ([OA_DepartmentsID],[ParentID],[Level],[Leaf],[SequenceNumber],[Name]) VALUES (1,0,0,1,0,'Administrators');
 -- sa: Password holds EncreptPassword("") (ORIS_Tools.TreesAndSchema.cs): byte 0 = filler length 5, filler bytes, the length byte 0, one filler byte.
 INSERT INTO [OA_Users] ([OA_UsersID],[UserName],[Password],[OA_DepartmentsID],[Disable],[NeedsChange],[ShowUser]) VALUES (1,'sa',X'05A1B2C3D4E500F6',1,0,0,1);
--- OA_CurrenciesID 1 is the register currency GEL (CreateDB_FromWOB.12.cs: Fill_CRT keeps "1" for GEL).
+-- OA_CurrenciesID 1 is the register currency GEL (CreateDB_FromWOB.ReferenceTables.cs: Fill_CRT keeps "1" for GEL).
 INSERT INTO [OA_Currencies] ([OA_CurrenciesID],[Currency],[Name]) VALUES (1,'GEL',CASE @DatabaseLanguage WHEN 0 THEN 'ლარი' WHEN 2 THEN 'Лари' ELSE 'Lari' END);
 INSERT INTO [OA_CostCentre] ([OA_CostCentreID],[ParentID],[Level],[Leaf],[SequenceNumber],[Name]) VALUES (1,0,0,1,0,CASE @DatabaseLanguage WHEN 0 THEN 'ცენტრალური ოფისი' WHEN 2 THEN 'Центральный офис' ELSE 'Head office' END);
 INSERT INTO [OA_CostUnit] ([OA_CostUnitID],[ParentID],[Level],[Leaf],[Code],[Name]) VALUES (1,0,0,1,'1',CASE @DatabaseLanguage WHEN 0 THEN 'ძირითადი' WHEN 2 THEN 'Основной' ELSE 'Main' END);
