@@ -660,7 +660,7 @@ namespace VELVETRO
                                 {
                                     rr.RejectChanges();
                                     DonotRiseSelectionChange = false;
-                                    if (this.bp != null) this.bp(null, null);
+                                    if (this.selectionChanged != null) this.selectionChanged(null, null);
                                     return false;
                                 }
                                 #endregion Only TreeView Table
@@ -696,7 +696,7 @@ namespace VELVETRO
                         }
                     }
                     catch { }
-                    if (this.bp != null) this.bp(null, null);
+                    if (this.selectionChanged != null) this.selectionChanged(null, null);
                     DonotRiseSelectionChange = false;
                 }
             }

@@ -52,81 +52,81 @@ namespace VELVETRO
         public string ToolStripButtonFormOptionsName = "toolStripButtonFormOptions";
 
         // the delegates behind the events below
-        private DataGridViewRowPrePaintEventHandler bo;
-        private EventHandler bp;
-        private MouseEventHandler bq;
-        private MouseEventHandler br;
-        private BeforeExpandCollapseEventHandler bs;
-        private AfterExpandCollapseEventHandler bt;
-        private BeforeRestoreLogEventHandler bu;
-        private RecordMarkKeyDownEventHandler bv;
+        private DataGridViewRowPrePaintEventHandler rowPrePaint;
+        private EventHandler selectionChanged;
+        private MouseEventHandler gridMouseClick;
+        private MouseEventHandler cellMouseClick;
+        private BeforeExpandCollapseEventHandler beforeExpandCollapse;
+        private AfterExpandCollapseEventHandler afterExpandCollapse;
+        private BeforeRestoreLogEventHandler beforeRestoreLog;
+        private RecordMarkKeyDownEventHandler recordMarkKeyDown;
 
         public event DataGridViewRowPrePaintEventHandler RowPrePaint
         {
-            add { bo += value; }
-            remove { bo -= value; }
+            add { rowPrePaint += value; }
+            remove { rowPrePaint -= value; }
         }
 
         public event EventHandler SelectionChanged
         {
-            add { bp += value; }
-            remove { bp -= value; }
+            add { selectionChanged += value; }
+            remove { selectionChanged -= value; }
         }
 
         public event MouseEventHandler GridMouseClick
         {
-            add { bq += value; }
-            remove { bq -= value; }
+            add { gridMouseClick += value; }
+            remove { gridMouseClick -= value; }
         }
 
         public event MouseEventHandler CellMouseClick
         {
-            add { br += value; }
-            remove { br -= value; }
+            add { cellMouseClick += value; }
+            remove { cellMouseClick -= value; }
         }
 
         public event BeforeExpandCollapseEventHandler BeforeExpandCollapse
         {
-            add { bs += value; }
-            remove { bs -= value; }
+            add { beforeExpandCollapse += value; }
+            remove { beforeExpandCollapse -= value; }
         }
 
         public event AfterExpandCollapseEventHandler AfterExpandCollapse
         {
-            add { bt += value; }
-            remove { bt -= value; }
+            add { afterExpandCollapse += value; }
+            remove { afterExpandCollapse -= value; }
         }
 
         public event BeforeRestoreLogEventHandler BeforeRestoreLog
         {
-            add { bu += value; }
-            remove { bu -= value; }
+            add { beforeRestoreLog += value; }
+            remove { beforeRestoreLog -= value; }
         }
 
         public event RecordMarkKeyDownEventHandler RecordMarkKeyDown
         {
-            add { bv += value; }
-            remove { bv -= value; }
+            add { recordMarkKeyDown += value; }
+            remove { recordMarkKeyDown -= value; }
         }
 
         protected virtual void OnBeforeExpandCollapse(BeforeExpandCollapseArgs e)
         {
-            bs(this, e);
+            beforeExpandCollapse(this, e);
         }
 
         protected virtual void OnAfterExpandCollapse(AfterExpandCollapseArgs e)
         {
-            bt(this, e);
+            afterExpandCollapse(this, e);
         }
 
         protected virtual void OnBeforeRestoreLog(BeforeRestoreLogArgs e)
         {
-            bu(this, e);
+            beforeRestoreLog(this, e);
         }
 
         protected virtual void OnRecordMarkKeyDown(RecordMarkKeyDownArgs e)
         {
-            bv(this, e);
+            recordMarkKeyDown(this, e);
         }
 
         public string DefaultGriStyle = "";

@@ -255,7 +255,7 @@ namespace VELVETRO
 
         public void treeGridView1_MouseClick(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            if (bq != null) bq(this, e);
+            if (gridMouseClick != null) gridMouseClick(this, e);
 
             ouQuickSearch1.ClearQuickSearch();
         }
@@ -263,7 +263,7 @@ namespace VELVETRO
         private void treeGridView1_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             // Clicks on the column header row are not forwarded.
-            if ((br != null) && (e.RowIndex != -1)) br(this, e);
+            if ((cellMouseClick != null) && (e.RowIndex != -1)) cellMouseClick(this, e);
 
             ouQuickSearch1.ClearQuickSearch();
         }
@@ -326,7 +326,7 @@ namespace VELVETRO
 
         private void EventMaintRestoreLog(object selder, BeforeFormRestoreLogArgs e)
         {
-            if (bu != null)
+            if (beforeRestoreLog != null)
             {
                 BeforeRestoreLogArgs args = new BeforeRestoreLogArgs(e.LogIDs);
                 OnBeforeRestoreLog(args);
@@ -577,8 +577,8 @@ namespace VELVETRO
                 catch { }
             }
 
-            if (bo != null)
-                bo?.Invoke(this, e);
+            if (rowPrePaint != null)
+                rowPrePaint?.Invoke(this, e);
         }
 
         private void treeGridView1_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)

@@ -47,7 +47,7 @@ namespace VELVETRO
 
         public void lBeforeExpandCollapse(object sender, TreeGridViewLib.TreeGridViewCancelEventArgs e)
         {
-            if (this.bs != null)
+            if (this.beforeExpandCollapse != null)
             {
                 // The handler's Cancel is copied back, so a subscriber can stop the expand or
                 // collapse.
@@ -59,7 +59,7 @@ namespace VELVETRO
 
         public void lAfterExpandCollapse(object sender, TreeGridViewLib.TreeGridViewCancelEventArgs e)
         {
-            if (this.bt != null)
+            if (this.afterExpandCollapse != null)
             {
                 AfterExpandCollapseArgs eceaa = new AfterExpandCollapseArgs(e.Cancel, e.Action, e.NodeID);
                 OnAfterExpandCollapse(eceaa);
@@ -125,13 +125,13 @@ namespace VELVETRO
                 return;
             if (dataGridViewStat.DataSource == null)
                 return;
-            if (this.bp != null)
+            if (this.selectionChanged != null)
             {
                 // The flag is cleared while the handler runs so that any selection change the
                 // handler causes returns early above instead of re-entering. It is set again only
                 // if the handler returns normally.
                 this.FormAlreadyActivated = false;
-                this.bp(this, e);
+                this.selectionChanged(this, e);
                 this.FormAlreadyActivated = true;
             }
             if (dataGridViewStat.Visible == true)
@@ -538,12 +538,12 @@ namespace VELVETRO
                     e.Handled = true;
                     treeGridView1.CollapseRow(treeGridView1.CurrentRow.Index);
                 }
-                if (e.KeyCode == Keys.M && this.bv != null)
+                if (e.KeyCode == Keys.M && this.recordMarkKeyDown != null)
                 {
                     RecordMarkKeyDownArgs rmkda = new RecordMarkKeyDownArgs(true);
                     OnRecordMarkKeyDown(rmkda);
                 }
-                if (e.KeyCode == Keys.U && this.bv != null)
+                if (e.KeyCode == Keys.U && this.recordMarkKeyDown != null)
                 {
                     RecordMarkKeyDownArgs rmkda = new RecordMarkKeyDownArgs(false);
                     OnRecordMarkKeyDown(rmkda);

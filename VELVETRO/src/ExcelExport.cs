@@ -20,17 +20,17 @@ namespace VELVETRO
 
         VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO_Tools();
         public string ErrorDescription = "";
-        private ExportToExcellEventHandler bw;
+        private ExportToExcellEventHandler exportToExcellEvent;
         private int QtyProgress;
         public event ExportToExcellEventHandler ExportToExcellEvent
         {
-            add { bw = (ExportToExcellEventHandler)Delegate.Combine(bw, value); }
-            remove { bw = (ExportToExcellEventHandler)Delegate.Remove(bw, value); }
+            add { exportToExcellEvent = (ExportToExcellEventHandler)Delegate.Combine(exportToExcellEvent, value); }
+            remove { exportToExcellEvent = (ExportToExcellEventHandler)Delegate.Remove(exportToExcellEvent, value); }
         }
 
         protected virtual void OnExportToExcell(ExportToExcellArgs e)
         {
-            bw(this, e);
+            exportToExcellEvent(this, e);
         }
 
 
@@ -73,7 +73,7 @@ namespace VELVETRO
             if (QtyProgressBar == 0)
                 return true;
 
-            if (ShowProgress && bw != null)
+            if (ShowProgress && exportToExcellEvent != null)
             {
                 ExportToExcellArgs e = new ExportToExcellArgs(false, true, QtyProgressBar, 0, false, "Export to excell");
                 OnExportToExcell(e);
@@ -177,7 +177,7 @@ namespace VELVETRO
 
                     for (int i = 0; i < r; i++)
                     {
-                        if (ShowProgress && bw != null)
+                        if (ShowProgress && exportToExcellEvent != null)
                         {
                             ExportToExcellArgs e = new ExportToExcellArgs(false, false, 0, ((int)QtyProgress), false, "");
                             OnExportToExcell(e);
@@ -217,7 +217,7 @@ namespace VELVETRO
             }
 
 
-            if (ShowProgress && bw != null)
+            if (ShowProgress && exportToExcellEvent != null)
             {
                 ExportToExcellArgs e = new ExportToExcellArgs(false, false, 0, QtyProgressBar, false, "");
                 OnExportToExcell(e);
@@ -263,7 +263,7 @@ namespace VELVETRO
             GC.Collect();
             GC.WaitForPendingFinalizers();
 
-            if (ShowProgress && bw != null)
+            if (ShowProgress && exportToExcellEvent != null)
             {
                 ExportToExcellArgs e = new ExportToExcellArgs(false, false, 0, 0, true, "");
                 OnExportToExcell(e);
@@ -321,7 +321,7 @@ namespace VELVETRO
 
             for (int i = 0; i < Sheet1dt.Rows.Count; i++)
             {
-                if (ShowProgress && bw != null)
+                if (ShowProgress && exportToExcellEvent != null)
                 {
                     ExportToExcellArgs e = new ExportToExcellArgs(false, false, 0, ((int)QtyProgress), false, "");
                     OnExportToExcell(e);
@@ -364,7 +364,7 @@ namespace VELVETRO
 
                 for (int i = 0; i < SheetNextdt.Rows.Count; i++)
                 {
-                    if (ShowProgress && bw != null)
+                    if (ShowProgress && exportToExcellEvent != null)
                     {
                         ExportToExcellArgs e = new ExportToExcellArgs(false, false, 0, ((int)QtyProgress), false, "");
                         OnExportToExcell(e);
@@ -475,7 +475,7 @@ namespace VELVETRO
                 return false;
             }
 
-            if (ShowProgress && bw != null)
+            if (ShowProgress && exportToExcellEvent != null)
             {
                 ExportToExcellArgs e = new ExportToExcellArgs(false, true, rowCount, 0, false, "Export to excell");
                 OnExportToExcell(e);
@@ -555,7 +555,7 @@ namespace VELVETRO
                 for (int i = 0; i < r; i++)
                 {
 
-                    if (ShowProgress && bw != null)
+                    if (ShowProgress && exportToExcellEvent != null)
                     {
                         // Progress here is the 1-based row number, counted against rowCount.
                         ExportToExcellArgs e = new ExportToExcellArgs(false, false, 0, i + 1, false, "");
@@ -577,7 +577,7 @@ namespace VELVETRO
                     }
                 }
 
-                if (ShowProgress && bw != null)
+                if (ShowProgress && exportToExcellEvent != null)
                 {
                     ExportToExcellArgs e = new ExportToExcellArgs(false, false, 0, rowCount, false, "");
                     OnExportToExcell(e);
@@ -632,7 +632,7 @@ namespace VELVETRO
             GC.Collect();
             GC.WaitForPendingFinalizers();
 
-            if (ShowProgress && bw != null)
+            if (ShowProgress && exportToExcellEvent != null)
             {
                 ExportToExcellArgs e = new ExportToExcellArgs(false, false, 0, 0, true, "");
                 OnExportToExcell(e);

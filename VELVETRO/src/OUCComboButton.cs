@@ -16,7 +16,7 @@ namespace VELVETRO
     /// </summary>
     public class OUCComboButton : System.Windows.Forms.UserControl
     {
-        private OUCComboButtonEventHandler cl;
+        private OUCComboButtonEventHandler oucComboButtonChanged;
         public bool ForceToChooseFromComboList = true;
         public int WizardDTID = 0;
         public int WizardObjectID = 0;
@@ -222,39 +222,39 @@ namespace VELVETRO
         public event OUCComboButtonEventHandler OUCComboButtonChanged
         {
             // Lock-free add and remove: the delegate is combined or removed, then swapped in with
-            // CompareExchange, and the loop retries if another thread changed cl in between.
+            // CompareExchange, and the loop retries if another thread changed oucComboButtonChanged in between.
             add
             {
-                OUCComboButtonEventHandler cl1;
-                OUCComboButtonEventHandler cl2 = cl;
+                OUCComboButtonEventHandler expected;
+                OUCComboButtonEventHandler current = oucComboButtonChanged;
                 do
                 {
-                    cl1 = cl2;
-                    OUCComboButtonEventHandler cl3 = (OUCComboButtonEventHandler)Delegate.Combine(cl1, value);
-                    cl2 = System.Threading.Interlocked.CompareExchange(ref cl, cl3, cl1);
+                    expected = current;
+                    OUCComboButtonEventHandler updated = (OUCComboButtonEventHandler)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref oucComboButtonChanged, updated, expected);
                 }
-                while (cl2 != cl1);
+                while (current != expected);
             }
             remove
             {
-                OUCComboButtonEventHandler cl1;
-                OUCComboButtonEventHandler cl2 = cl;
+                OUCComboButtonEventHandler expected;
+                OUCComboButtonEventHandler current = oucComboButtonChanged;
                 do
                 {
-                    cl1 = cl2;
-                    OUCComboButtonEventHandler cl3 = (OUCComboButtonEventHandler)Delegate.Remove(cl1, value);
-                    cl2 = System.Threading.Interlocked.CompareExchange(ref cl, cl3, cl1);
+                    expected = current;
+                    OUCComboButtonEventHandler updated = (OUCComboButtonEventHandler)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref oucComboButtonChanged, updated, expected);
                 }
-                while (cl2 != cl1);
+                while (current != expected);
             }
         }
 
         protected virtual void OnOUCComboButtonChanged(OUCComboButtonEventArgs e)
         {
-            // cl is read twice here without a local copy, so a concurrent remove between the check
+            // oucComboButtonChanged is read twice here without a local copy, so a concurrent remove between the check
             // and the call could leave it null.
-            if (cl != null)   
-                cl(this, e);                
+            if (oucComboButtonChanged != null)   
+                oucComboButtonChanged(this, e);                
         }
 
         /// <summary>
