@@ -190,7 +190,7 @@ namespace VELVETRO
                 // out-of-range index throws here, and the catch shows the same message.
                 try
                 {
-                    if (SourceDataTable.Columns[(int)AutoIncrementField].ColumnName == "")
+                    if (SourceDataTable.Columns[AutoIncrementField].ColumnName == "")
                     {
                         MessageBox.Show("Error in getting AutoIncrement Field!");
                         return true;
@@ -204,11 +204,11 @@ namespace VELVETRO
                 int newID = 0;
                 if (SQL_Update)
 				{
-                	newID = MyGalmeBex.InsertRecordIntoDB(_TableName, SourceDataTable.Columns[(int)AutoIncrementField].ColumnName, _Connection, 0, null, "", "");
+                	newID = MyGalmeBex.InsertRecordIntoDB(_TableName, SourceDataTable.Columns[AutoIncrementField].ColumnName, _Connection, 0, null, "", "");
                 }
 				else if (SQLCE_Update)
 				{
-                	newID = MyGalmeBex.InsertRecordIntoDB(_TableName, SourceDataTable.Columns[(int)AutoIncrementField].ColumnName, _CeConnection, 0, null, "", "");
+                	newID = MyGalmeBex.InsertRecordIntoDB(_TableName, SourceDataTable.Columns[AutoIncrementField].ColumnName, _CeConnection, 0, null, "", "");
                 }
                 if (newID > 0)
                 {
@@ -229,11 +229,11 @@ namespace VELVETRO
 
                     if (ActiveDatabase == null)
 					{
-                        MyGalmeBex.SynchronizeDataTableOneRecord(SourceDataTable, _TableName, SourceDataTable.Columns[(int)AutoIncrementField].ColumnName, newID, this._CeConnection, this._Connection, null, null, 0);
+                        MyGalmeBex.SynchronizeDataTableOneRecord(SourceDataTable, _TableName, SourceDataTable.Columns[AutoIncrementField].ColumnName, newID, this._CeConnection, this._Connection, null, null, 0);
                     }
                     else
 					{
-						MyGalmeBex.SynchronizeDataTableOneRecord(SourceDataTable, _TableName, SourceDataTable.Columns[(int)AutoIncrementField].ColumnName, newID, this._CeConnection, this._Connection, null, null, ActiveDatabase.CommandTimeout);
+						MyGalmeBex.SynchronizeDataTableOneRecord(SourceDataTable, _TableName, SourceDataTable.Columns[AutoIncrementField].ColumnName, newID, this._CeConnection, this._Connection, null, null, ActiveDatabase.CommandTimeout);
 					}
 					
                     if (this.treeGridView1.CurrentCell != null)

@@ -158,7 +158,7 @@ namespace VELVETRO
                         ImageConverter converter = new ImageConverter();
                         ToolBarButtonsDataTable.Rows[i]["Image"] = (byte[])converter.ConvertTo(global::VELVETRO.Properties.Resources.EmptyImage, typeof(byte[]));
                     }
-                    ToolStripMenuItem dd = new ToolStripMenuItem((string)pMenuText, MyGalmeBex.byteArrayToImage((byte[])ToolBarButtonsDataTable.Rows[i]["Image"]), ChildClick);
+                    ToolStripMenuItem dd = new ToolStripMenuItem(pMenuText, MyGalmeBex.byteArrayToImage((byte[])ToolBarButtonsDataTable.Rows[i]["Image"]), ChildClick);
                     dd.Tag = "[M" + i.ToString();
                     toolStripMenu.DropDownItems.Add(dd);
                 }
@@ -168,7 +168,7 @@ namespace VELVETRO
                     contextMenuStrip1.Items.Add(new ToolStripSeparator());
                 else
                 {
-                    ToolStripMenuItem item = new ToolStripMenuItem((string)pMenuText, MyGalmeBex.byteArrayToImage((byte[])ToolBarButtonsDataTable.Rows[i]["Image"]), ChildClick);
+                    ToolStripMenuItem item = new ToolStripMenuItem(pMenuText, MyGalmeBex.byteArrayToImage((byte[])ToolBarButtonsDataTable.Rows[i]["Image"]), ChildClick);
                     item.Tag = "[M" + i.ToString();
                     contextMenuStrip1.Items.Add(item);
                 }

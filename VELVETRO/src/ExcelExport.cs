@@ -179,7 +179,7 @@ namespace VELVETRO
                     {
                         if (ShowProgress && exportToExcellEvent != null)
                         {
-                            ExportToExcellArgs e = new ExportToExcellArgs(false, false, 0, ((int)QtyProgress), false, "");
+                            ExportToExcellArgs e = new ExportToExcellArgs(false, false, 0, QtyProgress, false, "");
                             OnExportToExcell(e);
                             // When the user cancels here, the method returns at once without
                             // closing Excel or the workbook.
@@ -323,7 +323,7 @@ namespace VELVETRO
             {
                 if (ShowProgress && exportToExcellEvent != null)
                 {
-                    ExportToExcellArgs e = new ExportToExcellArgs(false, false, 0, ((int)QtyProgress), false, "");
+                    ExportToExcellArgs e = new ExportToExcellArgs(false, false, 0, QtyProgress, false, "");
                     OnExportToExcell(e);
                     // When the user cancels, only this linking pass ends. The caller carries on
                     // with the other passes and with saving.
@@ -366,7 +366,7 @@ namespace VELVETRO
                 {
                     if (ShowProgress && exportToExcellEvent != null)
                     {
-                        ExportToExcellArgs e = new ExportToExcellArgs(false, false, 0, ((int)QtyProgress), false, "");
+                        ExportToExcellArgs e = new ExportToExcellArgs(false, false, 0, QtyProgress, false, "");
                         OnExportToExcell(e);
                         if (e.Cancel) { return; }
                         QtyProgress++;

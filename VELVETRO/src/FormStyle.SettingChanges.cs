@@ -399,7 +399,7 @@ namespace VELVETRO
             for (int i = 0; i < count; i++)
             {
 
-                Selecteditems[i] = (int)treeGridView1.SelectedCells[i].RowIndex;
+                Selecteditems[i] = treeGridView1.SelectedCells[i].RowIndex;
             }
             return Selecteditems;
         }
