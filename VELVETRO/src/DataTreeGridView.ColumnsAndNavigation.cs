@@ -563,7 +563,7 @@ namespace VELVETRO
                             dataGridViewStat.Columns.Add(new DataGridViewTextBoxColumn());
                         }
                     }
-                    else if (ColumnEditType == 0 && NumrBoxOrCheckBox != false)// Изображение
+                    else if (ColumnEditType == ColumnEditTypeENUM.Auto && NumrBoxOrCheckBox != false)// Изображение
                     {
                         treeGridView1.Columns.Add(new DataGridViewImageColumn
                         {

@@ -99,7 +99,7 @@ namespace VELVETRO
                         {
                             // Unlike GetColumnEditTypeAndCaption, a stored 0 or Disable does not
                             // fix the editor here. Both fall back to the column's data type.
-                            if ((int)(ColumnEditTypeENUM)row["FieldUpdateType"] == 0 || (ColumnEditTypeENUM)row["FieldUpdateType"] == ColumnEditTypeENUM.Disable) 
+                            if ((ColumnEditTypeENUM)row["FieldUpdateType"] == ColumnEditTypeENUM.Auto || (ColumnEditTypeENUM)row["FieldUpdateType"] == ColumnEditTypeENUM.Disable) 
                                 return DetectStandatdColumnType(DataTable_, columnName);
                                 else return (ColumnEditTypeENUM)row["FieldUpdateType"];
 
