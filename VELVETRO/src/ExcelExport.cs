@@ -402,8 +402,8 @@ namespace VELVETRO
                     if (IDFieldNameForHyperlins == Sheet1dt.Columns[i].ColumnName)
                     {
                         // 65 is the character code of 'A'.
-                        int num2 = (65) + i;
-                        char ch = System.Convert.ToChar(num2);
+                        int letterCode = (65) + i;
+                        char ch = System.Convert.ToChar(letterCode);
                         return ch.ToString();
                     }
                 }
