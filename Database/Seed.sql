@@ -1,7 +1,7 @@
 -- Seed rows of every InitDatabase<Type><Language>.sdf. @DatabaseType (0 Entrepreneurial, 1 Public, 2 Microfinance)
 -- and @DatabaseLanguage (0 Ge, 1 En, 2 Ru) are the indexes GenerateInitDBName reads back (DatabaseUpgrader.Steps6_0_0_3080To6_0_0_3918.cs).
 INSERT INTO [OA_Departments] ([OA_DepartmentsID],[ParentID],[Level],[Leaf],[SequenceNumber],[Name]) VALUES (1,0,0,1,0,'Administrators');
--- sa: Password holds EncreptPassword("") (ORIS_Tools.TreesAndSchema.cs): byte 0 = filler length 5, filler bytes, the length byte 0, one filler byte.
+-- sa: Password holds EncreptPassword("") (DORVOTRO_Tools.TreesAndSchema.cs): byte 0 = filler length 5, filler bytes, the length byte 0, one filler byte.
 INSERT INTO [OA_Users] ([OA_UsersID],[UserName],[Password],[OA_DepartmentsID],[Disable],[NeedsChange],[ShowUser]) VALUES (1,'sa',X'05A1B2C3D4E500F6',1,0,0,1);
 -- OA_CurrenciesID 1 is the register currency GEL (CreateDB_FromWOB.ReferenceTables.cs: Fill_CRT keeps "1" for GEL).
 INSERT INTO [OA_Currencies] ([OA_CurrenciesID],[Currency],[Name]) VALUES (1,'GEL',CASE @DatabaseLanguage WHEN 0 THEN 'ლარი' WHEN 2 THEN 'Лари' ELSE 'Lari' END);
