@@ -127,7 +127,7 @@ namespace PRILEVIA
             if (CheckSavePassword.Checked)
             {
                 barray = MyVELVETRO_Tools.GetSettingBinary(SectionName, "Password" + SettingsSuffix, MyORIS_Interface);
-                if (barray != null) { textBoxPassword.Text = System.Text.Encoding.ASCII.GetString(barray); } else { textBoxPassword.Text = ""; }
+                if (barray != null) { textBoxPassword.Text = System.Text.Encoding.UTF8.GetString(barray); } else { textBoxPassword.Text = ""; }
             }
             else { textBoxPassword.Text = ""; }
             // When nothing is stored, the subscription-date filter defaults to on and the other
@@ -197,7 +197,7 @@ namespace PRILEVIA
             MyVELVETRO_Tools.SetSetting(SectionName, "SavePasswordChecked" + SettingsSuffix, CheckSavePassword.Checked.ToString(), MyORIS_Interface);
             // With saving turned off, an empty byte array is written. This overwrites any password
             // stored earlier.
-            barray = System.Text.Encoding.ASCII.GetBytes(CheckSavePassword.Checked ? textBoxPassword.Text : "");
+            barray = System.Text.Encoding.UTF8.GetBytes(CheckSavePassword.Checked ? textBoxPassword.Text : "");
             MyVELVETRO_Tools.SetSettingBinary(SectionName, "Password" + SettingsSuffix, barray, MyORIS_Interface);
             MyVELVETRO_Tools.SetSetting(SectionName, KeyName + "/CheckSubscriptionDate.Checked" + SettingsSuffix, CheckSubscriptionDate.Checked.ToString(), MyORIS_Interface);
             MyVELVETRO_Tools.SetSetting(SectionName, KeyName + "/CheckExecutionDate.Checked" + SettingsSuffix, CheckExecutionDate.Checked.ToString(), MyORIS_Interface);

@@ -144,7 +144,7 @@ namespace PRILEVIA
             MyVELVETRO_Tools.SetSetting(this.SectionName, "UserName" + this.SettingsSuffix, textBoxServiceUserName.Text, this.MyORIS_Interface);
             MyVELVETRO_Tools.SetSetting(this.SectionName, "SavePasswordChecked" + this.SettingsSuffix, CheckSavePassword.Checked.ToString(), this.MyORIS_Interface);
 
-            barray = System.Text.Encoding.ASCII.GetBytes(CheckSavePassword.Checked ? textBoxPassword.Text : "");
+            barray = System.Text.Encoding.UTF8.GetBytes(CheckSavePassword.Checked ? textBoxPassword.Text : "");
             MyVELVETRO_Tools.SetSettingBinary(this.SectionName, "Password" + this.SettingsSuffix, barray, this.MyORIS_Interface);
 
             if (CheckWBType_Checked != CheckWBType.Checked)
@@ -387,7 +387,7 @@ namespace PRILEVIA
                 barray = MyVELVETRO_Tools.GetSettingBinary(this.SectionName, "Password" + this.SettingsSuffix, this.MyORIS_Interface);
                 if (barray != null)
                 {
-                    textBoxPassword.Text = System.Text.Encoding.ASCII.GetString(barray);
+                    textBoxPassword.Text = System.Text.Encoding.UTF8.GetString(barray);
                 }
                 else
                 {

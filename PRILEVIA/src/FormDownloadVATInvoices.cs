@@ -159,7 +159,7 @@ namespace PRILEVIA
                 barray = MyVELVETRO_Tools.GetSettingBinary(SectionName, "Password" + SettingsSuffix, MyDORVOTRO_Interface);
                 if (barray != null)
                 {
-                    textBoxPassword.Text = System.Text.Encoding.ASCII.GetString(barray);
+                    textBoxPassword.Text = System.Text.Encoding.UTF8.GetString(barray);
                 }
                 else
                 {
@@ -231,7 +231,7 @@ namespace PRILEVIA
             MyVELVETRO_Tools.SetSetting(SectionName, "UserName" + SettingsSuffix, textBoxServiceUserName.Text, MyDORVOTRO_Interface);
 
             MyVELVETRO_Tools.SetSetting(SectionName, "SavePasswordChecked" + SettingsSuffix, CheckSavePassword.Checked.ToString(), MyDORVOTRO_Interface);
-            barray = System.Text.Encoding.ASCII.GetBytes(CheckSavePassword.Checked ? textBoxPassword.Text : "");
+            barray = System.Text.Encoding.UTF8.GetBytes(CheckSavePassword.Checked ? textBoxPassword.Text : "");
             MyVELVETRO_Tools.SetSettingBinary(SectionName, "Password" + SettingsSuffix, barray, MyDORVOTRO_Interface);
 
             MyVELVETRO_Tools.SetSetting(SectionName, KeyName + "/CheckSubscriptionDate.Checked" + SettingsSuffix, CheckSubscriptionDate.Checked.ToString(), MyDORVOTRO_Interface);

@@ -184,7 +184,7 @@ namespace PRILEVIA
 
             if (CheckSavePassword.Checked)
                 {
-                barray = System.Text.Encoding.ASCII.GetBytes(textBoxPassword.Text);
+                barray = System.Text.Encoding.UTF8.GetBytes(textBoxPassword.Text);
                 }
             else
                 {
@@ -488,7 +488,7 @@ namespace PRILEVIA
                 barray = MyVELVETRO_Tools.GetSettingBinary(SectionName ,"Password" + SettingsSuffix ,MyORIS_Interface);
                 if (barray != null)
                     {
-                    textBoxPassword.Text = System.Text.Encoding.ASCII.GetString(barray);
+                    textBoxPassword.Text = System.Text.Encoding.UTF8.GetString(barray);
                     }
                 else
                     {

@@ -40,7 +40,7 @@ namespace PRILEVIA
                 barray = MyVELVETRO_Tools.GetSettingBinary(SectionName, "Password" + SettingsSuffix, MyDORVOTRO_Interface);
                 if (barray != null)
                 {
-                    textBoxPassword.Text = Encoding.ASCII.GetString(barray);
+                    textBoxPassword.Text = Encoding.UTF8.GetString(barray);
                 }
                 else
                 {
@@ -88,7 +88,7 @@ namespace PRILEVIA
             MyVELVETRO_Tools.SetSetting(SectionName, "SavePasswordChecked" + SettingsSuffix, this.CheckSavePassword.Checked.ToString(), MyDORVOTRO_Interface);
             if (this.CheckSavePassword.Checked == true)
             {
-                barray = Encoding.ASCII.GetBytes(textBoxPassword.Text);
+                barray = Encoding.UTF8.GetBytes(textBoxPassword.Text);
             }
             else
             {

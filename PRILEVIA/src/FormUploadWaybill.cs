@@ -119,7 +119,7 @@ namespace PRILEVIA
 
             if (CheckSavePassword.Checked == true)
             {
-                barray = System.Text.Encoding.ASCII.GetBytes(textBoxPassword.Text);
+                barray = System.Text.Encoding.UTF8.GetBytes(textBoxPassword.Text);
             }
             else
             {
@@ -147,7 +147,7 @@ namespace PRILEVIA
 
                 if (barray != null)
                 {
-                    textBoxPassword.Text = System.Text.Encoding.ASCII.GetString(barray);
+                    textBoxPassword.Text = System.Text.Encoding.UTF8.GetString(barray);
                 }
                 else
                 {

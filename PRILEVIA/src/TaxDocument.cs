@@ -159,8 +159,8 @@ namespace PRILEVIA
                     byte[] passwordBytes = UC.GetSettingBinary(RegKeymain, "Password" + RegKeydb, PORIS);
                     if (passwordBytes != null)
                     {
-                        // The stored password bytes are decoded as ASCII.
-                        Password = System.Text.Encoding.ASCII.GetString(passwordBytes);
+                        // The stored password bytes are decoded as UTF-8, as the screens write them.
+                        Password = System.Text.Encoding.UTF8.GetString(passwordBytes);
                     }
                 }
             }
@@ -242,7 +242,7 @@ namespace PRILEVIA
                     byte[] passwordBytes = UC.GetSettingBinary(RegKeymain, "Password" + RegKeydb, PORIS);
                     if (passwordBytes != null)
                     {
-                        Password = System.Text.Encoding.ASCII.GetString(passwordBytes);
+                        Password = System.Text.Encoding.UTF8.GetString(passwordBytes);
                     }
                 }
 
@@ -339,7 +339,7 @@ namespace PRILEVIA
                     byte[] passwordBytes = UC.GetSettingBinary(RegKeymain, "Password" + RegKeydb, PORIS);
                     if (passwordBytes != null)
                     {
-                        Password = System.Text.Encoding.ASCII.GetString(passwordBytes);
+                        Password = System.Text.Encoding.UTF8.GetString(passwordBytes);
                     }
                 }
 

@@ -66,6 +66,40 @@ namespace Tests
             WithRevenueService(ShowMissingVATInvoice);
         }
 
+        // Download VAT invoices: the tax service password saved with the screen (its save-password box ticked) reads back
+        // whole when the screen opens again, Georgian letters included.
+        [Fact]
+        public void VATInvoice_DownloadScreen_SavedPasswordReadsBackWhole()
+        {
+            WithProgramConfig("http://127.0.0.1:9/", SaveAndReadPassword);
+        }
+
+        private static void SaveAndReadPassword()
+        {
+            string Copy = Path.Combine(Path.GetTempPath(), "JaldaDor_" + Guid.NewGuid().ToString("N") + ".sdf");
+            File.Copy(Path.Combine(Server.Root, "install", "InitDatabaseEntrepreneurialGe.sdf"), Copy);
+            KeyState.LoggedIn();
+            typeof(GalmeBex.HASP_Tools).GetProperty("LicenseProgramming").SetValue(null, 1);
+            var db = new OA_BusinessObject.DataBase();
+            Assert.True(db.DatabaseConnection(Copy, "sa", "", true));
+            var face = new OA_InterfaceOptions.ORIS_Interface { LanguageAbreviation = "ka-GE" };
+            Type InterfaceDB = typeof(BralaDex.FormOpenDatabase).Assembly.GetType("JaldaDor.ClassInterfaceDB");
+            face.InterfaceDBConnection = (System.Data.SqlServerCe.SqlCeConnection)InterfaceDB.GetMethod("CheckInterfaceDB").Invoke(Activator.CreateInstance(InterfaceDB, true), null);
+            face.GlobalRM = new[] { new System.Resources.ResourceManager("PRILEVIA.Dictionary", typeof(VELVETRO.DataTreeGridView).Assembly) };
+            for (int i = 0; i < 2; i++)
+            {
+                var Form = new PRILEVIA.FormDownloadVATInvoices(db, face, true);
+                Form.Show();
+                var Password = JaldaDorTests.Field<System.Windows.Forms.TextBox>(Form, "textBoxPassword");
+                if (i == 1) Assert.Equal("პაროლი1", Password.Text);
+                JaldaDorTests.Field<System.Windows.Forms.CheckBox>(Form, "CheckSavePassword").Checked = true;
+                Password.Text = "პაროლი1";
+                Form.Close();
+            }
+            face.InterfaceDBConnection.Close();
+            db.CloseDatabase();
+        }
+
         private static void ShowMissingVATInvoice()
         {
             DataSet InDataset = new DataSet();
