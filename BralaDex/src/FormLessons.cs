@@ -532,7 +532,7 @@ namespace BralaDex
                 }
                 string source_file = Application.StartupPath;
                 WMVFileName = dataTreeGridView1.treeGridView1.Rows[GridDatatableRowIndex].Cells["LessonURL"].Value.ToString().Substring(LastIndex + 1);
-                if (WMVFileName.Trim('.').Length == 0 || WMVFileName.IndexOfAny(Path.GetInvalidFileNameChars()) != -1)
+                if (WMVFileName.Trim('.').Length == 0 || WMVFileName.IndexOfAny(Path.GetInvalidFileNameChars()) != -1 || !Path.GetExtension(WMVFileName).Equals(".wmv", StringComparison.OrdinalIgnoreCase))
                 {
                     return;
                 }
