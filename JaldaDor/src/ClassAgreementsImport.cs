@@ -19,8 +19,8 @@ namespace JaldaDor
         private OA_BusinessObject.DataBase ActiveDatabase;
         /// <summary>
         /// Entry 0 names the header table columns and entry 1 the item table columns, matched to
-        /// DataSet tables by index. CheckImportDataSetColumns expects at least as many tables as
-        /// entries here.
+        /// DataSet tables by index. CheckImportDataSetColumns checks only the tables the DataSet
+        /// holds, so the item table may be missing.
         /// </summary>
         public string[] ColumnNamesForImport = new string[] { "OA_AgreementsID,Date,Number,Code,Status,Comment,Name of purchase object,Additional information,Purchase type,Term of validity from,Term of validity to", "OA_AgreementsID,OA_ManagerialEntriesID,Item code,Purchase plan,Cost centre,CPV group code,CPV code,Quantity,Unit,Price,Amount,Budget,Comment,Approved budget cost unit code" }; // The 1th letter must be in UPPER CASE!!!
         VELVETRO.VELVETRO_Tools MyVELVETRO_Tools = new VELVETRO.VELVETRO_Tools();
@@ -157,7 +157,7 @@ namespace JaldaDor
         //-------------------------------------------------------------------------------------------------------------
         private bool CheckImportDataSetColumns(DataSet ImportedResultsDataSet, bool InsertImportedRecords)
         {
-            for (int i = 0; i < ColumnNamesForImport.Length; i++)
+            for (int i = 0; i < ImportedResultsDataSet.Tables.Count; i++)
             {
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataSet.Tables[i], ImportObject.IDFieldName))
                 {

@@ -15,7 +15,7 @@ namespace JaldaDor
         private OA_BusinessObject.DataBase ActiveDatabase;
         /// <summary>
         /// Entry 0 lists the header table columns and entry 1 the entry lines. Tables are matched
-        /// by index, and CheckImportDataSetColumns needs both tables.
+        /// by index, and CheckImportDataSetColumns checks only the tables the DataSet holds.
         /// </summary>
         public string[] ColumnNamesForImport = new string[] { "OA_TransactionsID,Delay,Budget transaction type,Transaction date,Document date,Document number,Budget,Cost centre,Comment,Agreement document number",
             "OA_TransactionsID,OA_ManagerialEntriesID,Approved budget document number,Code,Commitment cost unit code,Amount"}; // The 1th letter must be in UPPER CASE!!!
@@ -137,7 +137,7 @@ namespace JaldaDor
         //-------------------------------------------------------------------------------------------------------------
         private bool CheckImportDataSetColumns(DataSet ImportedResultsDataSet, bool InsertImportedRecords)
         {
-            for (int i = 0; i < ColumnNamesForImport.Length; i++)
+            for (int i = 0; i < ImportedResultsDataSet.Tables.Count; i++)
             {
                 if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataSet.Tables[i], ImportObject.IDFieldName))
                 {

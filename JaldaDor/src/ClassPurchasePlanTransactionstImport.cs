@@ -225,12 +225,12 @@ namespace JaldaDor
 
 
         /// <summary>
-        /// Only the ID column is required, and it must be present in every table listed in
-        /// ColumnNamesForImport. All other columns are optional and are applied only when present.
+        /// Only the ID column is required, and it must be present in every table the DataSet
+        /// holds. All other columns are optional and are applied only when present.
         /// </summary>
         private Boolean CheckImportDataSetColumns(DataSet ImportedResultsDataSet , Boolean InsertImportedRecords)
         {
-            for (int i = 0; i < ColumnNamesForImport.Length; i++)
+            for (int i = 0; i < ImportedResultsDataSet.Tables.Count; i++)
             {
                 if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataSet.Tables[i] , ImportObject.IDFieldName) == false)
                 {
