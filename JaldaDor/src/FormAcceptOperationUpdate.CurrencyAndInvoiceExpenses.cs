@@ -397,6 +397,12 @@ namespace JaldaDor
 
             }
 
+            if (RefreshAfterClose)
+            {
+                dataTreeGridViewInvoiceExpensesItems.RefreshGrid();
+                ShowReflectionWarning(true);
+            }
+
         }
 
         /// <summary>
