@@ -1484,6 +1484,7 @@ namespace JaldaDor
 
         private void EventMaintRestoreLog(System.Object selder, VELVETRO.BeforeFormRestoreLogArgs e)
         {
+            MyJaldaDorTools.AfterRestoreLog -= new AfterRestoreLogEventHandler(GetRestoredRecord);
             MyJaldaDorTools.AfterRestoreLog += new AfterRestoreLogEventHandler(GetRestoredRecord);
             MyJaldaDorTools.RestoreOperationFromLog(ActiveDatabase, MyDORVOTRO_Interface, e.LogIDs, "AcceptOperation");
         }

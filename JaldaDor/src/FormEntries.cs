@@ -1089,6 +1089,7 @@ namespace JaldaDor
 
         private void EventMaintRestoreLog(Object selder, BeforeFormRestoreLogArgs e)
         {
+            MyJaldaDorToolsForLog.AfterRestoreLog -= new AfterRestoreLogEventHandler(GetRestoredRecord);
             MyJaldaDorToolsForLog.AfterRestoreLog += new AfterRestoreLogEventHandler(GetRestoredRecord);
             MyJaldaDorToolsForLog.RestoreOperationFromLog(ActiveDatabase, MyORIS_Interface, e.LogIDs);
         }
