@@ -358,6 +358,7 @@ namespace JaldaDor
                 labelMessage6.Visible = false;
 
                 this.buttonFinish.Enabled = false;
+                return;
             }
             // An empty received-cash box means no change check. The box is read-only and filled
             // only from the numeric keyboard.
