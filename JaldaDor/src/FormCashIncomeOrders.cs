@@ -885,6 +885,8 @@ namespace JaldaDor
 
             dataTreeGridView1.RefreshStatistics();
             dataTreeGridView1.SetCurrentCell(SourceDataTableColIndex, SourceDataTableRowIndex);
+            // It is reset after the loop so the answer does not carry into the next paste.
+            CreateEntriesInCasePaste = false;
             MyDORVOTRO_Interface.ProgressFinish();
             PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
             ActiveDatabase.ErrorDataTable.Rows.Clear();

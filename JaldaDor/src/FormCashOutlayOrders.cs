@@ -845,9 +845,8 @@ namespace JaldaDor
         /// </summary>
         bool FistrQuesTionInPaste = true;
         /// <summary>
-        /// Nothing in this form sets this back to false. Once one pasted row turns it on, by its
-        /// own ReflectInformationInEntries or by the answer, every later row also gets entries, in
-        /// this paste and in later pastes.
+        /// ListPasteData sets this back to false after its loop, so the answer given in one paste
+        /// applies to the rest of that paste only.
         /// </summary>
         bool CreateEntriesInCasePaste = false;
 
@@ -893,6 +892,8 @@ namespace JaldaDor
             }
             this.dataTreeGridView1.RefreshStatistics();
             this.dataTreeGridView1.SetCurrentCell(ColumnNumber, RowNumber);
+            // It is reset after the loop so the answer does not carry into the next paste.
+            CreateEntriesInCasePaste = false;
             this.MyDORVOTRO_Interface.ProgressFinish();
             PasteErrors.Merge(ActiveDatabase.ErrorDataTable);
             ActiveDatabase.ErrorDataTable.Rows.Clear();
