@@ -1,0 +1,108 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Tests
+{
+    // Imports, pastes, log restores and the cash desk payment on the screens as JaldaDorTests opens them.
+    [Collection("HASP_Tools")]
+    public class ImportAndRefreshTests
+    {
+        static object Invoke(object o, string Name, params object[] Arguments) => o.GetType().GetMethod(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, Arguments);
+
+        static void Set(object o, string Name, object Value) => o.GetType().GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, Value);
+
+        static DataTable Rows(Form form) => JaldaDorTests.Field<VELVETRO.DataTreeGridView>(form, "dataTreeGridView1").SourceDataTable;
+
+        // An agreements file holding only the header table (no item table): the agreement is imported, not refused with
+        // an index error for the missing second table.
+        [Fact]
+        public void AgreementsFileWithOnlyTheHeaderTableIsImported()
+        {
+            using (JaldaDorTests Data = new JaldaDorTests())
+            {
+                string File = Path.Combine(Path.GetTempPath(), "Agreements_" + Guid.NewGuid().ToString("N") + ".xml");
+                DataSet Set = new DataSet();
+                DataTable Header = Set.Tables.Add("Agreements");
+                foreach (string Column in new[] { "OA_AgreementsID", "Date", "Number" })
+                    Header.Columns.Add(Column);
+                Header.Rows.Add("1", "2026-02-01", "AG-1");
+                Set.WriteXml(File);
+                string Errors = "";
+                var Closer = new Timer { Interval = 100 };
+                Closer.Tick += (s, e) =>
+                {
+                    foreach (Form Shown in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray())
+                    {
+                        Errors += Shown.GetType().FullName + ": " + Shown.Text + " " + string.Join(" | ", Shown.Controls.Cast<Control>().Select(c => c.Text)) + "\n";
+                        if (Shown is VELVETRO.FormErrorMessage)
+                            Errors += string.Join("\n", JaldaDorTests.Field<DataTable>(Shown, "ErrorDataTable").Rows.Cast<DataRow>().Select(r => r["ErrorNumber"] + " " + r["Comment"]));
+                        Shown.Close();
+                    }
+                };
+                Closer.Start();
+                try
+                {
+                    Assert.True(new JaldaDor.ClassAgreementsImport().ImportData(Data.db, new OA_InterfaceOptions.DORVOTRO_Interface(), VELVETRO.ExportTypeENUM.ExportTypeToXML, File, true, "JaldaDor"), Errors);
+                    Assert.Equal(1, Convert.ToInt32(Data.Scalar("SELECT COUNT(*) FROM [OA_Agreements] WHERE [Number] = 'AG-1'")));
+                }
+                finally
+                {
+                    Closer.Stop();
+                    System.IO.File.Delete(File);
+                }
+            }
+        }
+
+        // A record restored from the log twice while the list is open: each restore adds its record once (the second
+        // restore's handler was added again, so its record came in twice).
+        [Fact]
+        public void AcceptOperationRestoredFromTheLogAgainIsListedOnce()
+        {
+            using (JaldaDorTests Data = new JaldaDorTests())
+            {
+                Form List = Data.OpenFromTaskMenu("FormAcceptOperations");
+                JaldaDor.JaldaDorTools Restorer = JaldaDorTests.Field<JaldaDor.JaldaDorTools>(List, "MyJaldaDorTools");
+                foreach (int ID in new[] { 4241, 4242 })
+                {
+                    // the log form's restore, then the restored record reported as RestoreOperationFromLog reports it
+                    Invoke(List, "EventMaintRestoreLog", null, new VELVETRO.BeforeFormRestoreLogArgs(""));
+                    Invoke(Restorer, "OnAfterRestoreLog", new JaldaDor.AfterRestoreLogArgs(ID));
+                }
+                Assert.Equal(1, Rows(List).Rows.Cast<DataRow>().Count(r => r["OA_TransactionsID"].ToString() == "4242"));
+                List.Dispose();
+            }
+        }
+
+        // At the cash desk, a card amount of 10 for a sale of 5 (cash left at 5) is an overpayment: saving stays off.
+        [Fact]
+        public void CashDeskPaymentOverTheAmountDueCannotBeSaved()
+        {
+            using (JaldaDorTests Desk = new JaldaDorTests())
+            {
+                Desk.RetailSale();
+                Form Sale = Desk.OpenFromTaskMenu("FormCashDeskOperationWithImages");
+                Sale.Show();
+                Application.DoEvents();
+                JaldaDorTests.Field<TextBox>(Sale, "textBoxBarCode").Text = "S1";
+                Invoke(Sale, "AddItemByBarCode");
+                bool? CanSave = null;
+                JaldaDorTests.WhenShown<JaldaDor.FormCashDeskOperationPayment>(Payment =>
+                {
+                    JaldaDorTests.Field<TextBox>(Payment, "textBoxByCard").Text = "10";
+                    Invoke(Payment, "TextBoxByCardChanged");
+                    CanSave = JaldaDorTests.Field<Button>(Payment, "buttonFinish").Enabled;
+                    JaldaDorTests.Field<Button>(Payment, "buttonCancel").PerformClick();
+                });
+                JaldaDorTests.Field<Button>(Sale, "buttonForward").PerformClick();
+
+                Assert.False(CanSave);
+                Sale.Dispose();
+            }
+        }
+    }
+}
