@@ -1051,7 +1051,7 @@ namespace JaldaDor
                         tmpFilter = tmpMyTransaction.IDFieldName + " IN (SELECT " + tmpMyTransaction.IDFieldName + " FROM (" + ViewTable + ") AS [ViewOA_DualEntries] " + MyDORVOTRO_Tools.GlueWHERE(Filter) + ")";
                     }
                     else
-                        tmpFilter = tmpMyTransaction.IDFieldName + " IN (SELECT [OA_TransactionsID] FROM [ViewOA_DualEntries] " + Filter + ")";
+                        tmpFilter = tmpMyTransaction.IDFieldName + " IN (SELECT [OA_TransactionsID] FROM [ViewOA_DualEntries] " + MyDORVOTRO_Tools.GlueWHERE(Filter) + ")";
                 }
 
                 //In TMP table Full Datatable
