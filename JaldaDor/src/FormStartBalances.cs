@@ -1146,11 +1146,12 @@ namespace JaldaDor
         /// <returns></returns>
         bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable, bool InsertImportedRecords, OA_BusinessObject.StartBalances ImportObject)
         {
-            for (int i = 0; i < ColumnNamesForImport.Length; i++)
+            string[] ColumnNames = ColumnNamesForImport.Split(',');
+            for (int i = 0; i < ColumnNames.Length; i++)
             {
-                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
+                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ColumnNames[i]))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + (ImportObject.IDFieldName).ToString(), "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ColumnNames[i], "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }
             }

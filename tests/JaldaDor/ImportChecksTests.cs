@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Tests
+{
+    // A file imported into a list screen through the screen's own import handler (the grid's import form OK), on the main
+    // window, whose screens have their interface object: a file the screen cannot take is refused with the screen's error.
+    [Collection("HASP_Tools")]
+    public class ImportChecksTests
+    {
+        // The screen opened from the task menu, the file given as the import form gives it (XML), OK'd; the errors shown.
+        static List<string> Import(MainWindow Window, string FormName, DataSet File_)
+        {
+            string FileName = Path.Combine(Path.GetTempPath(), "ImportChecksTests_" + Guid.NewGuid().ToString("N") + ".xml");
+            File_.WriteXml(FileName, XmlWriteMode.WriteSchema);
+            List<string> Errors = new List<string>();
+            Window.Answer = Dialog =>
+            {
+                if (Dialog.GetType().Name == "FormErrorMessage")
+                    Errors.AddRange(JaldaDorTests.Field<DataTable>(Dialog, "ErrorDataTable").Rows.Cast<DataRow>().Select(r => r["Description"] + " " + r["Comment"]));
+                return false;
+            };
+            try
+            {
+                Window.Call("ActivateMDIChildForm", "JaldaDor", FormName, "", "", "", "");
+                Form Screen = Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == FormName);
+                VELVETRO.DataTreeGridView Grid = JaldaDorTests.Field<VELVETRO.DataTreeGridView>(Screen, "dataTreeGridView1");
+                Grid.ImportType = VELVETRO.ExportTypeENUM.ExportTypeToXML;
+                Grid.ImportFilePathAndName = FileName;
+                Screen.GetType().GetMethod("dataTreeGridView1_ImporFormOKClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(Screen, new object[] { Grid, new VELVETRO.ImporFormOKClickArgs(true, VELVETRO.ExportTypeENUM.ExportTypeToXML, FileName, 0, 0) });
+                Application.DoEvents();
+                Screen.Dispose();
+            }
+            finally
+            {
+                File.Delete(FileName);
+            }
+            return Errors;
+        }
+
+        static DataSet OneTable(params string[] Columns)
+        {
+            DataSet Set = new DataSet();
+            DataTable Table = Set.Tables.Add("Table1");
+            foreach (string Column in Columns)
+                Table.Columns.Add(Column);
+            Table.Rows.Add(Columns.Select(c => (object)"1").ToArray());
+            return Set;
+        }
+
+        // Start balances from a file without the currency and cost columns: refused as missing the currency column (the
+        // check looked for the account ID column only, and the first row then threw on the missing column).
+        [Fact]
+        public void StartBalancesFileWithoutTheCurrencyColumnIsRefused()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                List<string> Errors = Import(Window, "FormStartBalances", OneTable("OA_AccountsID", "OA_EntriesID", "Account"));
+                Assert.Contains(Errors, e => e.Contains("Currency"));
+            }
+        }
+
+        // A file of one table into the screens whose import takes two (header and items): refused as the wrong number of
+        // tables, before the second table is read.
+        [Fact]
+        public void FileOfOneTableIsRefusedAsTheWrongNumberOfTables()
+        {
+            using (MainWindow Window = new MainWindow())
+                foreach (string FormName in new[] { "FormInventoryOperations", "FormOrdersFromByuers", "FormProformaInvoices", "FormReturnFromCustomers" })
+                    Assert.Contains(Import(Window, FormName, OneTable("OA_TransactionsID")), e => e.Contains("Wrong number of tables"));
+        }
+    }
+}
