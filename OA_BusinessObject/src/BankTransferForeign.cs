@@ -1181,7 +1181,7 @@ namespace OA_BusinessObject
 
             if (!SetProperties()) { return false; }
 
-            if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Update, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_)) { return false; }
+            if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_)) { return false; }
             if (!CheckProperties(ActionTypeENUM.ActionType_Update)) { return false; }
             MyDORVOTRO_Tools.DB_BeginTransaction(ref IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans, ActiveDatabase.CommandTimeout);
 

@@ -1668,7 +1668,7 @@ namespace OA_BusinessObject
             }
            // Permissions and property checks run before the database transaction is opened, so a
            // refusal never leaves a transaction open.
-           if (!ActiveDatabase.IsActionEnable(ActionTypeENUM.ActionType_Update, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
+           if (!ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_))
             {
                 return false;
             }

@@ -972,7 +972,7 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            if (ActiveDatabase.IsActionEnable(GalmeBex.ActionTypeENUM.ActionType_Update, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_) == false)
+            if (ActiveDatabase.IsActionEnable(UpdateAction, ViewName, TableName, ref MySaveDataToDatabase[0].PermissionWHERE_String, DataTable_) == false)
             {
                 return false;
             }

@@ -1103,6 +1103,29 @@ namespace Tests
             Assert.Equal("", Retail.TableListDataTable.Select("[TABLE_NAME]='OA_Items'")[0]["Parent insert condition departmentsID"].ToString());
         }
 
+        // The database opened again by the user Clerk of the department Clerks, whose permissions are the given table rows
+        private void LoggedInAsAClerk(params string[] Permissions)
+        {
+            Scalar("INSERT INTO [OA_Departments] ([ParentID],[Name],[Level],[Leaf]) VALUES (0,N'Clerks',0,1)");
+            Scalar("INSERT INTO [OA_Users] ([UserName],[OA_DepartmentsID]) SELECT N'Clerk',[OA_DepartmentsID] FROM [OA_Departments] WHERE [Name]=N'Clerks'");
+            foreach (string Permission in Permissions)
+                Scalar(Permission + " FROM [OA_Departments] WHERE [Name]=N'Clerks'");
+            ActiveDatabase.CloseDatabase();
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "Clerk", ""), Errors());
+        }
+
+        // A clerk who may change employees but not add them: a new employee is refused on saving and not written
+        [Fact]
+        public void Employee_NewOneSavedByAUserWithoutTheAddRight_IsRefused()
+        {
+            LoggedInAsAClerk("INSERT INTO [OA_TablePermissions] ([TableName],[DenyRead],[DenyInsert],[DenyUpdate],[DenyDelete],[OA_DepartmentsID]) SELECT N'OA_Employee',0,1,0,0,[OA_DepartmentsID]");
+            Employee MyEmployee = new Employee();
+            Assert.True(MyEmployee.AddNew(ActiveDatabase), Errors());
+            MyEmployee.LegalName = "Anna";
+            Assert.False(MyEmployee.Update());
+            Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [OA_Employee]")));
+        }
+
         // A sale linked, as the links screen saves them, to a payment and by mistake to itself: the self link is left out and
         // the payment's link saved; taken off the list again, the payment's link is deleted
         [Fact]
