@@ -336,6 +336,10 @@ namespace OA_BusinessObject
                 {
                     OA_CostCentreIDsPremitted += (OA_CostCentreIDsPremitted != "" ? "," : "") + Row["OA_CostCentreID"].ToString();
                 }
+                if (OA_CostCentreIDsPremitted == "" && !ShowOnlyTotalResults)
+                {
+                    OA_CostCentreIDsPremitted = "0"; // no cost centre is permitted: an ID list that matches none
+                }
             }
             #endregion
 

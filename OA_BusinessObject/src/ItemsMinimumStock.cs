@@ -275,6 +275,10 @@ namespace OA_BusinessObject
                 {
                     OA_CostCentreIDsPremitted += (OA_CostCentreIDsPremitted != "" ? "," : "") + Result["OA_CostCentreID"].ToString();
                 }
+                if (OA_CostCentreIDsPremitted == "")
+                {
+                    OA_CostCentreIDsPremitted = "0"; // no cost centre is permitted: an ID list that matches none
+                }
             }
 
             BaseTableColumnsCount = WorkingDataTableForPreList[0].Rows.Count + 2;

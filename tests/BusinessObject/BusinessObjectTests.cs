@@ -1126,6 +1126,30 @@ namespace Tests
             Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [OA_Employee]")));
         }
 
+        // Two chairs bought into the head office: the items' balances list them, but not for a clerk whose cost centre
+        // permission matches no cost centre (the items without a balance are left out)
+        [Fact]
+        public void ItemsBalances_AUserPermittedNoCostCentre_SeesNoStock()
+        {
+            typeof(HASP_Tools).GetProperty("LicenseManagerialAccounting").SetValue(null, 1); // a key with the managerial accounting licence, read as the database opens
+            ActiveDatabase.CloseDatabase();
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
+            foreach (string Insert in new[] { "INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'1610',N'Goods',0,0,1,0),(N'3110',N'Suppliers',0,0,1,0),(N'3340',N'VAT paid',0,0,1,0)",
+                "INSERT INTO [OA_StockUnits] ([Unit]) VALUES (N'pcs')", "INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'S1',N'Supplier',0,0)",
+                "INSERT INTO [OA_Items] ([Code],[Name],[ItemType],[VATType],[OA_StockUnitsID],[OA_AccountsID]) VALUES (N'I1',N'Chair',0,1,1,1)" })
+                Scalar(Insert);
+            PostedPurchase(new DateTime(2024, 5, 1), 2, 59);
+            DPCCstruct Period = new DPCC().Structure;
+            Period.Date = new DateTime(2024, 12, 31);
+            DataTable Result = new DataTable();
+            Assert.True(new ItemsBalances().ListFillData(ActiveDatabase, ref Result, Period), Errors());
+            Assert.Equal(2.0, Convert.ToDouble(Assert.Single(Result.Select("[Code]='I1'"))["Stock"]), 2);
+
+            LoggedInAsAClerk("INSERT INTO [OA_ViewPermissions] ([ViewName],[XML_WHERE],[OA_DepartmentsID]) SELECT N'ViewOA_CostCentre',N'<MainInfo SQL_WHERESring=\"[OA_CostCentreID]=0\"/>',[OA_DepartmentsID]");
+            Assert.True(new ItemsBalances().ListFillData(ActiveDatabase, ref Result, Period), Errors());
+            Assert.Empty(Result.Select("[Code]='I1'"));
+        }
+
         // A sale linked, as the links screen saves them, to a payment and by mistake to itself: the self link is left out and
         // the payment's link saved; taken off the list again, the payment's link is deleted
         [Fact]
