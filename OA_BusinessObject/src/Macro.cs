@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.InteropServices;
 
@@ -166,6 +167,7 @@ namespace OA_BusinessObject
                     Byte[] Stream = (byte[])WorkingDataTable[0].Rows[0]["MacroCode"];
                     MemoryStream MyStream = new MemoryStream(Stream);
                     BinaryFormatter StreamBinaryFormatter = new BinaryFormatter();
+                    StreamBinaryFormatter.Binder = new MacroCodeBinder();
                     DataSet MyRecordSet = new DataSet();
 
                     MyRecordSet = (DataSet)StreamBinaryFormatter.Deserialize(MyStream);
@@ -216,6 +218,18 @@ namespace OA_BusinessObject
             MacroCode = MacroCode.DefaultView.ToTable();
 
             return true;
+        }
+
+        // The stored macro code is read only as the DataSet that Serialize writes, with the version its serialization
+        // adds; a blob naming any other type is refused.
+        private class MacroCodeBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName == typeof(DataSet).FullName) return typeof(DataSet);
+                if (typeName == typeof(Version).FullName) return typeof(Version);
+                throw new SerializationException("Type not allowed in macro code [" + typeName + "]");
+            }
         }
 
         private void InitMacroDataTable()

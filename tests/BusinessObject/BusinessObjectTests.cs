@@ -1150,6 +1150,24 @@ namespace Tests
             Assert.Empty(Result.Select("[Code]='I1'"));
         }
 
+        // A macro whose stored code is a list of texts, not the DataSet the macro editor saves: reading it refuses the
+        // list's type
+        [Fact]
+        public void Macro_StoredCodeOfAnotherType_IsRefused()
+        {
+            Macros MyMacros = new Macros();
+            Assert.True(MyMacros.AddNew(0, ActiveDatabase), Errors());
+            MyMacros.Name = "Other";
+            Assert.True(MyMacros.Update(), Errors());
+            MemoryStream Code = new MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(Code, new System.Collections.Generic.List<string> { "a" });
+            var Update = new System.Data.SqlServerCe.SqlCeCommand("UPDATE [OA_Macros] SET [MacroCode]=@Code WHERE [Name]=N'Other'", ActiveDatabase.DBCeConnection);
+            Update.Parameters.AddWithValue("@Code", Code.ToArray());
+            Update.ExecuteNonQuery();
+            new Macro().Get("Other", ActiveDatabase);
+            Assert.Contains("Type not allowed in macro code [System.Collections.Generic.List", Errors());
+        }
+
         // A sale linked, as the links screen saves them, to a payment and by mistake to itself: the self link is left out and
         // the payment's link saved; taken off the list again, the payment's link is deleted
         [Fact]
