@@ -1126,6 +1126,24 @@ namespace Tests
             Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [OA_Employee]")));
         }
 
+        // The same for a new bank transfer of 100 to a partner, by a clerk who may change bank transfers but not add them
+        [Fact]
+        public void BankTransfers_NewOneSavedByAUserWithoutTheAddRight_IsRefused()
+        {
+            Scalar("INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'1210',N'Bank',0,0,1,0),(N'3110',N'Suppliers',0,0,1,0)");
+            Scalar("INSERT INTO [OA_DebitorCreditor] ([Code],[Name],[IsPerson],[VATType]) VALUES (N'P1',N'Partner',0,0)");
+            LoggedInAsAClerk("INSERT INTO [OA_ViewPermissions] ([ViewName],[DenyRead],[DenyInsert],[DenyUpdate],[DenyDelete],[OA_DepartmentsID]) SELECT N'ViewOA_BankTransfers',0,1,0,0,[OA_DepartmentsID]");
+            BankTransfers Transfer = new BankTransfers();
+            Assert.True(Transfer.AddNew(ActiveDatabase), Errors());
+            Transfer.BankAccountsID = Convert.ToInt32(Scalar("SELECT [OA_AccountsID] FROM [OA_Accounts] WHERE [Account]=N'1210'"));
+            Transfer.ReceiverID = 1;
+            Transfer.ReceiverParentAccountsID = Convert.ToInt32(Scalar("SELECT [OA_AccountsID] FROM [OA_Accounts] WHERE [Account]=N'3110'"));
+            Transfer.Amount = 100;
+            Assert.True(Transfer.CreateTransactionEntries(), Errors());
+            Assert.False(Transfer.Update());
+            Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [OA_Entries]")));
+        }
+
         // Two chairs bought into the head office: the items' balances list them, but not for a clerk whose cost centre
         // permission matches no cost centre (the items without a balance are left out)
         [Fact]
