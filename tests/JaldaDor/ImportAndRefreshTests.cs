@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -12,12 +11,6 @@ namespace Tests
     [Collection("HASP_Tools")]
     public class ImportAndRefreshTests
     {
-        static object Invoke(object o, string Name, params object[] Arguments) => o.GetType().GetMethod(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, Arguments);
-
-        static void Set(object o, string Name, object Value) => o.GetType().GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, Value);
-
-        static DataTable Rows(Form form) => JaldaDorTests.Field<VELVETRO.DataTreeGridView>(form, "dataTreeGridView1").SourceDataTable;
-
         // An agreements file holding only the header table (no item table): the agreement is imported, not refused with
         // an index error for the missing second table.
         [Fact]
@@ -70,10 +63,10 @@ namespace Tests
                 foreach (int ID in new[] { 4241, 4242 })
                 {
                     // the log form's restore, then the restored record reported as RestoreOperationFromLog reports it
-                    Invoke(List, "EventMaintRestoreLog", null, new VELVETRO.BeforeFormRestoreLogArgs(""));
-                    Invoke(Restorer, "OnAfterRestoreLog", new JaldaDor.AfterRestoreLogArgs(ID));
+                    OrganizationAndCardTests.Invoke(List, "EventMaintRestoreLog", null, new VELVETRO.BeforeFormRestoreLogArgs(""));
+                    OrganizationAndCardTests.Invoke(Restorer, "OnAfterRestoreLog", new JaldaDor.AfterRestoreLogArgs(ID));
                 }
-                Assert.Equal(1, Rows(List).Rows.Cast<DataRow>().Count(r => r["OA_TransactionsID"].ToString() == "4242"));
+                Assert.Equal(1, JaldaDorTests.Rows(List).Rows.Cast<DataRow>().Count(r => r["OA_TransactionsID"].ToString() == "4242"));
                 List.Dispose();
             }
         }
@@ -89,12 +82,12 @@ namespace Tests
                 Sale.Show();
                 Application.DoEvents();
                 JaldaDorTests.Field<TextBox>(Sale, "textBoxBarCode").Text = "S1";
-                Invoke(Sale, "AddItemByBarCode");
+                OrganizationAndCardTests.Invoke(Sale, "AddItemByBarCode");
                 bool? CanSave = null;
                 JaldaDorTests.WhenShown<JaldaDor.FormCashDeskOperationPayment>(Payment =>
                 {
                     JaldaDorTests.Field<TextBox>(Payment, "textBoxByCard").Text = "10";
-                    Invoke(Payment, "TextBoxByCardChanged");
+                    OrganizationAndCardTests.Invoke(Payment, "TextBoxByCardChanged");
                     CanSave = JaldaDorTests.Field<Button>(Payment, "buttonFinish").Enabled;
                     JaldaDorTests.Field<Button>(Payment, "buttonCancel").PerformClick();
                 });

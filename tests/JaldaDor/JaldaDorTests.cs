@@ -58,7 +58,7 @@ namespace Tests
             return (Form)Activator.CreateInstance(type, new object[] { OAFormShowModeENUM.MDIChildForm, db, null });
         }
 
-        static DataTable Rows(Form form) => Field<VELVETRO.DataTreeGridView>(form, "dataTreeGridView1").SourceDataTable;
+        internal static DataTable Rows(Form form) => Field<VELVETRO.DataTreeGridView>(form, "dataTreeGridView1").SourceDataTable;
 
         internal static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 

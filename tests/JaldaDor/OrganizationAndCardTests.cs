@@ -19,7 +19,7 @@ namespace Tests
             return Field != null ? Field.GetValue(o) : o.GetType().GetProperty(Name, All).GetValue(o);
         }
 
-        static object Invoke(object o, string Name, params object[] Arguments) => o.GetType().GetMethod(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, Arguments);
+        internal static object Invoke(object o, string Name, params object[] Arguments) => o.GetType().GetMethod(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, Arguments);
 
         static object Scalar(MainWindow Window, string SQL) => new System.Data.SqlServerCe.SqlCeCommand(SQL, Window.ActiveDatabase.DBCeConnection).ExecuteScalar();
 

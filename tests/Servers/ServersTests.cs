@@ -98,6 +98,7 @@ namespace Tests
             }
             face.InterfaceDBConnection.Close();
             db.CloseDatabase();
+            File.Delete(Copy);
         }
 
         private static void ShowMissingVATInvoice()
