@@ -363,6 +363,21 @@ namespace Tests
             JsonElement List = Send(HttpMethod.Post, "api/BankTransferTreasuryCodesList", new { Token, Sort = "[Code]", TopRecordsCount = 2, PageNumber = 2 });
             Assert.Equal("C3", List.GetProperty("Result").EnumerateArray().Single().GetProperty("Code").GetString());
         }
+
+        // Two results of one salary report and two salary accounts: each salary list counts its own rows.
+        [Fact]
+        public void SalaryListsCountTheirOwnRows()
+        {
+            foreach (int Employee in new[] { 1, 2 })
+                Scalar("INSERT INTO [OA_SalaryResults] ([OA_EmployeeID],[Year],[Month],[OA_MacrosID],[ReportNumber]) VALUES (" + Employee + ",2024,5,1,N'1')");
+            foreach (string Name in new[] { "A1", "A2" })
+                Scalar("INSERT INTO [OA_SalaryAccounts] ([Name]) VALUES (N'" + Name + "')");
+            string Token = this.Token();
+            foreach (var (Url, Value) in new (string, object)[] { ("api/GetDataTableReportResult", new { Token, Year = 2024, Month = 5, OA_MacrosID = 1, ReportNumber = "1" }),
+                ("api/GetDataTableSalaryResultArchives", new { Token }), ("api/GetDataTableSalaryAccounts", new { Token }) })
+                Assert.Equal(2, Send(HttpMethod.Post, Url, Value).GetProperty("Info")[0].GetProperty("RowCount").GetInt32());
+        }
+
     }
 }
 #endif

@@ -80,9 +80,9 @@ namespace OAWebAPI.Controllers
                         if (DB.ErrorsCount() == 0)
                         {
                             ListResult lr = new ListResult();
-                            // The counts used here are the report-numbers list properties of S,
+                            // The counts used here are the report-result list properties of S,
                             // read after the fetch.
-                            string listResult = lr.GetListResult(S.RowCountInSalaryReportNumbersList, S.PageCountInSalaryReportNumbersList, getDataTableReportResult.TopRecordsCount, getDataTableReportResult.PageNumber, dt);
+                            string listResult = lr.GetListResult(S.RowCountInReportResultList, S.PageCountInReportResultList, getDataTableReportResult.TopRecordsCount, getDataTableReportResult.PageNumber, dt);
                             lr.Dispose();
                             lr = null;
                             if (dt != null) {

@@ -50,9 +50,9 @@ namespace OAWebAPI.Controllers
                     if (DB.ErrorsCount() == 0)
                     {
                         ListResult lr = new ListResult();
-                        // The counts come from the report-numbers list properties of S, read after
+                        // The counts come from the salary-accounts list properties of S, read after
                         // the fetch.
-                        string listResult = lr.GetListResult(S.RowCountInSalaryReportNumbersList, S.PageCountInSalaryReportNumbersList,
+                        string listResult = lr.GetListResult(S.RowCountInSalaryAccountsList, S.PageCountInSalaryAccountsList,
                             getDataTableSalaryAccounts.TopRecordsCount, getDataTableSalaryAccounts.PageNumber, dt);
                         lr.Dispose();
                         lr = null;

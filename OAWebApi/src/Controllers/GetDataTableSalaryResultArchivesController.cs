@@ -53,8 +53,8 @@ public class GetDataTableSalaryResultArchivesController : ControllerBase
                 if (_database.ErrorsCount() == 0)
                 {
                     ListResult _listResult = new ListResult();
-                    string _returnValue = _listResult.GetListResult(salary.RowCountInSalaryAccruedsArchiveList,
-                                                                    salary.PageCountInSalaryAccruedsArchiveList,
+                    string _returnValue = _listResult.GetListResult(salary.RowCountInSalaryResultArchiveList,
+                                                                    salary.PageCountInSalaryResultArchiveList,
                                                                     getDataTableSalaryResultArchive.TopRecordsCount,
                                                                     getDataTableSalaryResultArchive.PageNumber,
                                                                     dataTableSalaryResultArchive);
