@@ -378,6 +378,17 @@ namespace Tests
                 Assert.Equal(2, Send(HttpMethod.Post, Url, Value).GetProperty("Info")[0].GetProperty("RowCount").GetInt32());
         }
 
+        // A stocktaking line that sends the item's empty inventory number with its ID is the line of that item.
+        [Fact]
+        public void InventoryItemsInfoTakesTheItemIDBesideAnInventoryNumber()
+        {
+            string Token = this.Token();
+            int Item = AcceptFiveNails(Token).Item;
+            JsonElement Row = Send(HttpMethod.Post, "api/GetInventoryOperationItemsInfo", new { Token, DocumentDate = new DateTime(2024, 6, 1),
+                Items = new[] { new { InventoryNumber = "", OA_ItemsID = Item, ActualStockBalance = 3.0 } } }).GetProperty("Result")[0];
+            Assert.Equal("I1", Row.GetProperty("Code").GetString());
+            Assert.Equal(5.0, Row.GetProperty("Stock balance").GetDouble());
+        }
     }
 }
 #endif

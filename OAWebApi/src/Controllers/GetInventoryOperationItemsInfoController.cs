@@ -126,13 +126,13 @@ namespace OAWebAPI.Controllers
                     {
                         NewDataRow = items.NewRow();
 
-                        // An inventory number takes priority: when it is present, OA_ItemsID from
-                        // the same line is ignored.
+                        // Both are written as the document save writes them: OA_ItemsID, written
+                        // last, decides the item when the line sends both.
                         if (Input.Items[i].InventoryNumber != null)
                         {
                             NewDataRow["Inventory number"] = Input.Items[i].InventoryNumber;
                         }
-                        else if (Input.Items[i].OA_ItemsID.HasValue)
+                        if (Input.Items[i].OA_ItemsID.HasValue)
                         {
                             NewDataRow["OA_ItemsID"] = Input.Items[i].OA_ItemsID;
                         }
