@@ -378,6 +378,21 @@ namespace Tests
                 Assert.Equal(2, Send(HttpMethod.Post, Url, Value).GetProperty("Info")[0].GetProperty("RowCount").GetInt32());
         }
 
+        // Three salary accounts two to a page: the second page holds the third; three salary reports two to a page: the first page holds two.
+        [Fact]
+        public void SalaryListsReadTheRequestedPage()
+        {
+            foreach (int Month in new[] { 1, 2, 3 })
+            {
+                Scalar("INSERT INTO [OA_SalaryAccounts] ([Name]) VALUES (N'A" + Month + "')");
+                Scalar("INSERT INTO [OA_SalaryResults] ([Year],[Month],[OA_MacrosID],[ReportNumber]) VALUES (2024," + Month + ",1,N'1')");
+            }
+            string Token = this.Token();
+            JsonElement List = Send(HttpMethod.Post, "api/SalaryAccountsList", new { Token, TopRecordsCount = 2, PageNumber = 2 });
+            Assert.Equal("A3", List.GetProperty("Result").EnumerateArray().Single().GetProperty("Name").GetString());
+            Assert.Equal(2, Send(HttpMethod.Post, "api/GetDataTableReportNumbers", new { Token, TopRecordsCount = 2, PageNumber = 1 }).GetProperty("Result").GetArrayLength());
+        }
+
         // A stocktaking line that sends the item's empty inventory number with its ID is the line of that item.
         [Fact]
         public void InventoryItemsInfoTakesTheItemIDBesideAnInventoryNumber()

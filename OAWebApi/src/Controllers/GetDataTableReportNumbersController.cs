@@ -41,10 +41,10 @@ namespace OAWebAPI.Controllers
                 if (LO.Connect(getDataTableReportNumbers.Token, ref DB, ref username))
                 {
                     Salary S = new Salary();
-                    // The table is fetched with 0 and 0, not the request's paging values. Those
-                    // request values are still passed to the list result below.
+                    // The table is fetched with the request's paging values, which are also
+                    // passed to the list result below.
                     System.Data.DataTable dt = S.GetDataTableReportNumbers(
-                        DB, 0, 0);
+                        DB, getDataTableReportNumbers.TopRecordsCount, getDataTableReportNumbers.PageNumber);
                     if (DB.ErrorsCount() == 0)
                     {
                         ListResult lr = new ListResult();

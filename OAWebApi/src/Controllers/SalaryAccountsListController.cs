@@ -51,15 +51,14 @@ namespace OAWebAPI.Controllers
                 if (Log.Connect(LP.Token, ref DBa, ref dbUSER))
                 {
                     SalaryAccounts LA = new SalaryAccounts();
-                    // This query receives neither the filter, the sort nor the page size from the
-                    // request, only two zeros.
-                    System.Data.DataTable DT = LA.GetDataTable(DBa, 0, 0);
+                    // The query takes the request's page size and page number; SalaryAccounts
+                    // reads no filter or sort, so the request's Filter and Sort go unused.
+                    System.Data.DataTable DT = LA.GetDataTable(DBa, LP.TopRecordsCount, LP.PageNumber);
                     if (DBa.ErrorsCount() == 0)
                     {
                         ListResult L = new ListResult();
-                        // The paging values from the request are still passed on, so the result
-                        // reports the requested page and size alongside the row and page counts
-                        // set by the query.
+                        // The result reports the requested page and size alongside the row and
+                        // page counts set by the query.
                         data = L.GetListResult(LA.RowCount, LA.PageCount, LP.TopRecordsCount, LP.PageNumber, DT);
                         L.Dispose(); DT = null;
                         LA.Dispose();
