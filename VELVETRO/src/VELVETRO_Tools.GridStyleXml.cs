@@ -498,13 +498,13 @@ namespace VELVETRO
                             if (_dataGridView.Columns[j].DisplayIndex == i )
                             {
                                 DT.Columns[_dataGridView.Columns[j].Name].SetOrdinal(ColumnStartIndex++);
+                                break;
                             }                                
                         }
                         catch
                         { 
                             continue; 
                         }
-                        break;
                     }                                          
                 }
 

@@ -358,6 +358,22 @@ namespace Tests
         }
 
         [Fact]
+        public void ReorderAndRemoveTableColumns_PutsTheTablesColumnsInTheGridsDisplayOrder()
+        {
+            using (Form form = OpenView("ViewOA_Country"))
+            {
+                form.Show();
+                TreeGridViewLib.TreeGridView rows = Grid(form).treeGridView1;
+                // the user drags the Name column forward; printing the list reads the grid's order
+                rows.Columns["Name"].DisplayIndex = 0;
+                DataTable table = Grid(form).SourceDataTable.Copy();
+                new VELVETRO_Tools().ReorderAndRemoveTableColumns(table, "", rows);
+                Assert.Equal(rows.Columns.Cast<DataGridViewColumn>().Where(c => table.Columns.Contains(c.Name)).OrderBy(c => c.DisplayIndex).Select(c => c.Name),
+                    table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            }
+        }
+
+        [Fact]
         public void FormExport_ToTheClipboardOfAnEmptyList()
         {
             new SqlCeCommand("DELETE FROM [OA_Country]", ActiveDatabase.DBCeConnection).ExecuteNonQuery();
