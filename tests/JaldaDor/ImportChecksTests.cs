@@ -73,7 +73,7 @@ namespace Tests
         public void FileOfOneTableIsRefusedAsTheWrongNumberOfTables()
         {
             using (MainWindow Window = new MainWindow())
-                foreach (string FormName in new[] { "FormInventoryOperations", "FormOrdersFromByuers", "FormProformaInvoices", "FormReturnFromCustomers" })
+                foreach (string FormName in new[] { "FormInventoryOperations", "FormOrdersFromByuers", "FormProformaInvoices", "FormReturnFromCustomers", "FormWriteOffOperations" })
                     Assert.Contains(Import(Window, FormName, OneTable("OA_TransactionsID")), e => e.Contains("Wrong number of tables"));
         }
     }
