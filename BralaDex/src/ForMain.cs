@@ -828,8 +828,8 @@ namespace BralaDex
 
         private void openExistingDataBaseToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // The current database's layout is saved under its key before OpenDatabase resets the
-            // fields.
+            // The current database's layout is saved under its key before OpenDatabase opens
+            // another database.
             if (ActiveDatabase.DatabaseName != "")
             {
                 MyVELVETRO_Tools.SaveMainFormMenuAndToolStrip(this, (this.IsNetworkDatabase == true ? "Netwirk/" : "Local/") + this.DBName + "/" + this.User, MyDORVOTRO_Interface, MultipleMDIChild);
@@ -920,18 +920,22 @@ namespace BralaDex
 
         private bool OpenDatabase()
         {
-            // The fields are cleared before the dialog opens. On Cancel they stay cleared, which
-            // changes the layout key used on close.
-            IsNetworkDatabase = false;
-            DBName = "";
-            User = "";
-            SQLServer = "";
+            // With no database open, the fields are cleared before the dialog opens, so a cancelled
+            // open leaves them cleared; an open database keeps its fields, which the layout key used
+            // on close is built from.
+            if (ActiveDatabase.DatabaseName == "")
+            {
+                IsNetworkDatabase = false;
+                DBName = "";
+                User = "";
+                SQLServer = "";
 
-            UseWindowsAuthentication = false;
-            DatabaseUserName = "";
-            DatabaseUserPassword = "";
-            ConnectionTimeout = 30;
-            CommandTimeout = 0;
+                UseWindowsAuthentication = false;
+                DatabaseUserName = "";
+                DatabaseUserPassword = "";
+                ConnectionTimeout = 30;
+                CommandTimeout = 0;
+            }
 
             // The dialog receives ActiveDatabase by reference and may connect it.
             // BeforeOpenDatabase runs before that happens.

@@ -88,6 +88,27 @@ namespace Tests
             }
         }
 
+        // The administration program's File > Open existing database, cancelled: the open database keeps the network flag,
+        // name and user its layout is saved under on close (they were blanked, so the layout went under "Local//").
+        [Fact]
+        public void ACancelledOpenInTheAdministrationProgramKeepsTheOpenDatabasesLayoutKey()
+        {
+            using (MainWindow Window = new MainWindow("BralaDex.exe"))
+            {
+                Func<string> LayoutKey = () => ((bool)Window.Field("IsNetworkDatabase") ? "Netwirk/" : "Local/") + Window.Field("DBName") + "/" + Window.Field("User");
+                string Before = LayoutKey();
+                Assert.StartsWith("Local/" + Window.DatabaseName + "/", Before);
+                Window.Answer = Dialog =>
+                {
+                    if (!(Dialog is FormOpenDatabase)) return false;
+                    Dialog.BeginInvoke((Action)Dialog.Close);
+                    return true;
+                };
+                Window.Call("openExistingDataBaseToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Equal(Before, LayoutKey());
+            }
+        }
+
         // A settings file of version 1.0.0 (its network databases without the connection string columns), as the start
         // checks it (ClassInterfaceDB): it gets both columns, which reading a network database's settings needs.
         [Fact]
