@@ -12,14 +12,13 @@ namespace BeltaBex {
         public DataSet Get(OA_BusinessObject.DataBase ActiveDatabase, OA_InterfaceOptions.ORIS_Interface pORIS_Interface, DataSet InDataset) {
             DataSet OutDataSet = new DataSet();
             OutDataSet.Tables.Add("Result").Columns.Add("Result");
-            OutDataSet.Tables["Result"].Rows.Add(Get(InDataset.Tables[0].Rows[0]["Par1"].ToString()));
+            OutDataSet.Tables["Result"].Rows.Add(Get(ActiveDatabase.DBConnection, InDataset.Tables[0].Rows[0]["Par1"].ToString()));
             return OutDataSet;
         }
 
-        private string Get(string Par1 ) {
-            SqlConnection conn = new SqlConnection();
+        private string Get(SqlConnection conn, string Par1 ) {
             try {
-                using (SqlCommand command = new SqlCommand("GETDATE()", conn)) {
+                using (SqlCommand command = new SqlCommand("SELECT GETDATE()", conn)) {
                     command.ExecuteNonQuery();
                 }
             } catch (SqlException ex) {

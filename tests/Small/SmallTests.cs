@@ -94,6 +94,30 @@ namespace Tests
             Assert.Single(Result.Tables["ErrorMessages"].Rows);
         }
 
+        // ClassTest.Get as macros call it, on a database open on a server: the server is asked for its date over the database's
+        // connection, and OK with Par1 comes back (a connection of its own, without a connection string, and "GETDATE()" always
+        // gave an error text).
+        [Fact]
+        public void ClassTest_Get_OnAServerDatabase_ReturnsOKWithPar1()
+        {
+            string Folder = Path.Combine(Path.GetTempPath(), "ClassTest_" + Guid.NewGuid().ToString("N"));
+            using (Server Sql = new Server("SqlServer", Folder))
+            {
+                OA_BusinessObject.DataBase Database = new OA_BusinessObject.DataBase();
+                Database.DBConnection = new System.Data.SqlClient.SqlConnection("Data Source=127.0.0.1," + new Uri(Sql.Url).Port + ";User ID=sa;Password=;Initial Catalog=master");
+                Database.DBConnection.Open();
+                DataSet InDataset = new DataSet();
+                InDataset.Tables.Add("Table1").Columns.Add("Par1");
+                InDataset.Tables[0].Rows.Add("7");
+
+                DataSet Result = new BeltaBex.ClassTest().Get(Database, null, InDataset);
+                Database.DBConnection.Close();
+
+                Assert.Equal("OK + Par=7", Result.Tables["Result"].Rows[0]["Result"]);
+            }
+            try { Directory.Delete(Folder, true); } catch { }
+        }
+
         [Fact]
         public void POSTerminal_MakePayment_ReturnsTheApprovedOperationAndReceipt()
         {
