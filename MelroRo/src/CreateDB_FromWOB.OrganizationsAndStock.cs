@@ -246,7 +246,7 @@ namespace MelroRo
 					RowNumber.ToString()
 				}));
 				RowNumber++;
-				this.MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_ItemsGroup] (Name)  VALUES (N'" + dataRow["STOCKTYPE"].ToString().Trim().Replace("'", "''") + "')", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
+				this.MyORIS_Tools.RunSQLCommand("INSERT INTO [OA_ItemGroup] (Name,ParentID,Level,Leaf)  VALUES (N'" + dataRow["STOCKTYPE"].ToString().Trim().Replace("'", "''") + "',0,0,'TRUE')", this.NewDataBase.DBCeConnection, this.NewDataBase.DBConnection, this.NewDataBase.CommandTimeout, false, null, null, 0, "", "", 0, false);
 				if (!this.ErrorAnalizer())
 				{
 					return false;
