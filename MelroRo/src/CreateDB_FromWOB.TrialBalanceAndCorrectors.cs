@@ -488,9 +488,8 @@ namespace MelroRo
                             tempMask += tempInput.Substring(i, 1);
                     }
 
-                    // Characters left after the mask are appended unchanged. When exactly one
-                    // character remains, the condition is false and that character is dropped.
-                    if (masklen < AccountStr.Length - 1)
+                    // Characters left after the mask are appended unchanged.
+                    if (masklen < AccountStr.Length)
                         tempMask += AccountStr.Substring(masklen);
 
                     return tempMask;
