@@ -250,7 +250,8 @@ namespace MelroRo
                                 // entries belong to the copy.
                                 TransactionID = MyORIS_Tools.GetValue("SELECT MAX(OA_TransactionsID) FROM [OA_Transactions]", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
                                 // Clearing this makes the UID below pick the copy's id and not the
-                                // tree's original header.
+                                // tree's original header; it is set back after the UID, so the
+                                // tree's later rows still link to the existing header.
                                 AlreadyContains = false;
                                 ActTranID = TransactionID;
                             }
@@ -264,6 +265,7 @@ namespace MelroRo
                         // Entries go to the tree's existing header unless a copy was made.
                         // Otherwise they go to the most recently inserted header.
                         string UID = AlreadyContains?Contains:TransactionID;
+                        AlreadyContains = ContainsIndex != -1;
 
                         if (!Generate_Entries(row, UID, RegisterCurrenciesID, RegisterCurrenciesID2, RecordNo, OA_CostCentreID)) return false;
                         // Each source row advances the record number by 2 within its tree, so the
