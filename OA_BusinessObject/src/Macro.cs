@@ -97,7 +97,7 @@ namespace OA_BusinessObject
 
 			Name = pName;
 			
-			return GetProperties(ActionTypeENUM.ActionType_Update, "");
+			return GetProperties(ActionTypeENUM.ActionType_Update, Password);
 		}
 		private bool GetProperties(ActionTypeENUM pUpdateAction, string Password = "")
 		{

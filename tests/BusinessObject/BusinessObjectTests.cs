@@ -1186,6 +1186,30 @@ namespace Tests
             Assert.Contains("Type not allowed in macro code [System.Collections.Generic.List", Errors());
         }
 
+        // A macro locked with a password, as the macro editor saves it, read by a program other than the database's owner
+        private void LockedMacro(string Password)
+        {
+            Macros MyMacros = new Macros();
+            Assert.True(MyMacros.AddNew(0, ActiveDatabase), Errors());
+            MyMacros.Name = "Locked";
+            Assert.True(MyMacros.Update(), Errors());
+            Macro Editor = new Macro();
+            Assert.True(Editor.Get("Locked", ActiveDatabase), Errors());
+            Editor.MacroCode.Rows.Add();
+            Editor.MacroCode.Rows[0]["Command line"] = "Say hello";
+            Assert.True(Editor.Update(Password), Errors());
+        }
+
+        [Fact]
+        public void Macro_LockedWithAPassword_LoadsWithIt()
+        {
+            LockedMacro("secret");
+            Macro Reader = new Macro();
+            Reader.Visualisation = "Reader";
+            Assert.True(Reader.Get("Locked", ActiveDatabase, "secret"), Errors());
+            Assert.Equal("Say hello", Assert.Single(Reader.MacroCode.Select())["Command line"]);
+        }
+
         // A sale linked, as the links screen saves them, to a payment and by mistake to itself: the self link is left out and
         // the payment's link saved; taken off the list again, the payment's link is deleted
         [Fact]
