@@ -137,7 +137,7 @@ namespace OA_BusinessObject
 				}
 			}
 
-            SetProperties(Password);
+            if (SetProperties(Password) == false) return false;
 			
 			return true;
         }

@@ -1210,6 +1210,15 @@ namespace Tests
             Assert.Equal("Say hello", Assert.Single(Reader.MacroCode.Select())["Command line"]);
         }
 
+        [Fact]
+        public void Macro_LockedWithAPassword_RefusesAWrongOne()
+        {
+            LockedMacro("secret");
+            Macro Reader = new Macro();
+            Reader.Visualisation = "Reader";
+            Assert.False(Reader.Get("Locked", ActiveDatabase, "wrong"));
+        }
+
         // A sale linked, as the links screen saves them, to a payment and by mistake to itself: the self link is left out and
         // the payment's link saved; taken off the list again, the payment's link is deleted
         [Fact]
