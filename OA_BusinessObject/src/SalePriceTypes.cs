@@ -367,7 +367,7 @@ namespace OA_BusinessObject
             // A renamed type is renamed in OA_SalePriceFormulas inside the same transaction, so
             // the formulas and the type commit or roll back together. This must stay before the
             // commit; run after it, a failure would leave formulas pointing at the old name.
-            if (Description != PrevDescription)
+            if (UpdateAction != ActionTypeENUM.ActionType_Insert && Description != PrevDescription)
             {
                 // Single quotes are doubled so a description such as O'Neil stays inside the
                 // N'...' literal. The match is on the exact previous text, so PrevDescription must

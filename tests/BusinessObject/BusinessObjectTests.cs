@@ -1327,5 +1327,21 @@ namespace Tests
             }
             Assert.Equal(DateTime.Now.Year, Convert.ToDateTime(Scalar("SELECT [Date] FROM [OA_Log] WHERE [Action]='Test'")).Year);
         }
+
+        // A new sale price type saved while a formula has no sale price field (as the upgrade that added the field leaves the
+        // formulas before it): the formula keeps its empty field
+        [Fact]
+        public void SalePriceTypes_ANewType_LeavesAFormulaWithoutAFieldAlone()
+        {
+            typeof(HASP_Tools).GetProperty("LicenseManagerialAccounting").SetValue(null, 1); // a key with the managerial accounting licence, read as the database opens
+            ActiveDatabase.CloseDatabase();
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
+            Scalar("INSERT INTO [OA_SalePriceFormulas] ([SalePriceField],[Formula],[SequenceNumber],[EnableFormula]) VALUES (N'',N'1',1,1)");
+            SalePriceTypes Type = new SalePriceTypes();
+            Assert.True(Type.AddNew(ActiveDatabase), Errors());
+            Type.Description = "Wholesale";
+            Assert.True(Type.Update(), Errors());
+            Assert.Equal("", Scalar("SELECT [SalePriceField] FROM [OA_SalePriceFormulas]").ToString());
+        }
     }
 }
