@@ -1039,7 +1039,7 @@ namespace OA_BusinessObject
         /// </summary>
         public void Fill_ManufacturingPlanningBOMDataTable()
         {
-            for (Int32 i = 0; i < ManufacturingPlanningBOMDataTable.Rows.Count; i++)
+            for (Int32 i = ManufacturingPlanningBOMDataTable.Rows.Count - 1; i >= 0; i--)
             {
                 if (MyORIS_Tools.GetIntValue(ManufacturingPlanningBOMDataTable.Rows[i]["OA_ManufacturingPlanningBOMID"].ToString()) == 0)
                 {

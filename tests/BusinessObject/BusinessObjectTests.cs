@@ -1343,5 +1343,46 @@ namespace Tests
             Assert.True(Type.Update(), Errors());
             Assert.Equal("", Scalar("SELECT [SalePriceField] FROM [OA_SalePriceFormulas]").ToString());
         }
+
+        // A manufacturing plan of one unit, with a material line of quantity 5, read as the Web API reads it to change it
+        private ManufacturingPlanning PlanWithALine()
+        {
+            typeof(HASP_Tools).GetProperty("LicenseManufacturing").SetValue(null, 1); // a key with the manufacturing licence, read as the database opens
+            ActiveDatabase.CloseDatabase();
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
+            int Plan = Convert.ToInt32(Scalar("INSERT INTO [OA_ManufacturingPlanning] ([Quantity]) VALUES (1); SELECT last_insert_rowid()"));
+            Scalar("INSERT INTO [OA_ManufacturingPlanningBOM] ([OA_ManufacturingPlanningID],[SequenceNumber],[Quantity]) VALUES (" + Plan + ",1,5)");
+            ManufacturingPlanning MyPlan = new ManufacturingPlanning();
+            Assert.True(MyPlan.Get(Plan, ActiveDatabase, false), Errors());
+            return MyPlan;
+        }
+
+        // New material lines of the given quantities added to the plan, and the plan saved: the first save fails (a trigger
+        // stands for the failure), the second is the caller's retry
+        private void SavedAgainAfterAFailedSave(ManufacturingPlanning MyPlan, params double[] Quantities)
+        {
+            DataTable Lines = MyPlan.GetDataTableManufacturingPlanningBOM();
+            foreach (double Quantity in Quantities)
+            {
+                DataRow Line = Lines.NewRow();
+                Line["Quantity"] = Quantity;
+                Lines.Rows.Add(Line);
+            }
+            Scalar("CREATE TRIGGER [Refused] BEFORE INSERT ON [OA_ManufacturingPlanningBOM] BEGIN SELECT RAISE(ABORT, 'refused'); END");
+            Assert.False(MyPlan.Update());
+            Scalar("DROP TRIGGER [Refused]");
+            ActiveDatabase.ErrorClear();
+            Assert.True(MyPlan.Update(), Errors());
+        }
+
+        private string PlannedQuantities() => Scalar("SELECT GROUP_CONCAT([Quantity]) FROM (SELECT CAST([Quantity] AS INTEGER) AS [Quantity] FROM [OA_ManufacturingPlanningBOM] ORDER BY 1)").ToString();
+
+        // Two new lines: saved again, the plan holds each once
+        [Fact]
+        public void ManufacturingPlanning_NewLinesSavedAgainAfterAFailedSave_AreSavedOnce()
+        {
+            SavedAgainAfterAFailedSave(PlanWithALine(), 2, 3);
+            Assert.Equal("2,3,5", PlannedQuantities());
+        }
     }
 }
