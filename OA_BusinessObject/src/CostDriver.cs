@@ -739,6 +739,7 @@ namespace OA_BusinessObject
 			// 1) Remove deleted rows
 			for (int i = CostDriverProductsDataTable.Rows.Count - 1; i >= 0; i--)
 			{
+				if (CostDriverProductsDataTable.Rows[i].RowState == DataRowState.Deleted) continue;
 				// unsynchronized new rows can not be deleted - they are deleted (it is impossible to delete rows that are not exist - error will occur)
 				if (MyDORVOTRO_Tools.GetIntValue(CostDriverProductsDataTable.Rows[i]["OA_CostDriverProductsID"].ToString()) == 0)
 				{

@@ -660,6 +660,7 @@ namespace OA_BusinessObject
         {
             for (int RecordNumber_Real = EmployeePositionTitleDataTable.Rows.Count - 1; RecordNumber_Real >= 0; RecordNumber_Real--)
             {
+                if (EmployeePositionTitleDataTable.Rows[RecordNumber_Real].RowState == DataRowState.Deleted) continue;
                 if (MyDORVOTRO_Tools.GetIntValue(EmployeePositionTitleDataTable.Rows[RecordNumber_Real]["OA_EmployeePositionTitleID"].ToString()) == 0)
                 {
                     // Delete only marks the row, unless the row was newly added, which removes it;

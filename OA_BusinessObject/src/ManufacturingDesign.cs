@@ -620,6 +620,7 @@ namespace OA_BusinessObject
         {
             for (int i = ManufacturingDesignBOMDataTable.Rows.Count - 1; i >= 0; i--)
             {
+                if (ManufacturingDesignBOMDataTable.Rows[i].RowState == DataRowState.Deleted) continue;
                 if (MyDORVOTRO_Tools.GetIntValue(ManufacturingDesignBOMDataTable.Rows[i]["OA_ManufacturingDesignBOMID"].ToString()) == 0)
                 {
                     ManufacturingDesignBOMDataTable.Rows[i].Delete();

@@ -1041,6 +1041,7 @@ namespace OA_BusinessObject
         {
             for (Int32 i = ManufacturingPlanningBOMDataTable.Rows.Count - 1; i >= 0; i--)
             {
+                if (ManufacturingPlanningBOMDataTable.Rows[i].RowState == DataRowState.Deleted) continue;
                 if (MyORIS_Tools.GetIntValue(ManufacturingPlanningBOMDataTable.Rows[i]["OA_ManufacturingPlanningBOMID"].ToString()) == 0)
                 {
                     ManufacturingPlanningBOMDataTable.Rows[i].Delete();

@@ -1384,5 +1384,16 @@ namespace Tests
             SavedAgainAfterAFailedSave(PlanWithALine(), 2, 3);
             Assert.Equal("2,3,5", PlannedQuantities());
         }
+
+        // The saved line replaced by a new one, as the Web API's change clears the lines first: saved again, the plan holds the
+        // new line only
+        [Fact]
+        public void ManufacturingPlanning_AReplacedLineSavedAgainAfterAFailedSave_IsDeleted()
+        {
+            ManufacturingPlanning MyPlan = PlanWithALine();
+            MyPlan.GetDataTableManufacturingPlanningBOM().Clear();
+            SavedAgainAfterAFailedSave(MyPlan, 2);
+            Assert.Equal("2", PlannedQuantities());
+        }
     }
 }
