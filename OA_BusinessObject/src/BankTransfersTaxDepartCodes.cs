@@ -318,7 +318,7 @@ namespace OA_BusinessObject
 
 		private Boolean PrepareNewProperties(Boolean GetByID)
 		{
-			// UnknownOrInvalid marks an insert. It also makes ClearPublicVariables reset _ID to 0,
+			// ActionType_Insert marks an insert. It also makes ClearPublicVariables reset _ID to 0,
 			// so a later Update cannot overwrite the record loaded earlier.
 			UpdateAction = ActionTypeENUM.ActionType_Insert;
 

@@ -236,7 +236,7 @@ public class DifferentChartOfAccountsType : IDisposable
         }
 
         DataTable_ = WorkingDataTable[0];
-        // Every caller of GetProperties passes an action other than None, so a missing row always
+        // Every caller of GetProperties passes an action other than Insert, so a missing row always
         // returns false here. The error is logged only when pIgnoreError is false. The logged text
         // always shows the ID, even when the lookup was by name.
         if ((UpdateAction != ActionTypeENUM.ActionType_Insert) && (DataTable_.Rows.Count == 0))
@@ -276,8 +276,8 @@ public class DifferentChartOfAccountsType : IDisposable
     }
     private Boolean PrepareNewProperties(Boolean GetValueByID = true)
     {
-        // UpdateAction is left as None here. IsActionEnable and SaveOneToManyDataToDatabase
-        // receive this value on insert, so they decide how None is treated.
+        // UpdateAction marks an insert here. IsActionEnable and SaveOneToManyDataToDatabase
+        // receive this value on insert.
         UpdateAction = ActionTypeENUM.ActionType_Insert;
         ClearPublicVariables(GetValueByID);
 
@@ -288,9 +288,8 @@ public class DifferentChartOfAccountsType : IDisposable
         MySaveDataToDatabase[0].ID_FieldName = IDFieldName;
         if (GetValueByID)
         {
-            // With ID 0 no row is expected, and the read returns only the column structure. The
-            // table still needs a row added before Update, because SetProperties writes to
-            // Rows[0].
+            // With ID 0 no row is expected, and the read returns the column structure with the
+            // new row added, which SetProperties writes to as Rows[0].
             MySaveDataToDatabase[0].WHERE_String = "WHERE " + IDFieldName + " = 0"; //Fake. Show 0 records with the Structure.
         }
         else

@@ -246,7 +246,7 @@ namespace OA_BusinessObject
                 return false;
             }
             DataTable_ = WorkingDataTable[0];
-            // GetProperties is only called with Selection or Delete, so this branch always
+            // GetProperties is only called with Update or Delete, so this branch always
             // applies. A missing row is then a failure, and it is reported only when the caller
             // passes pIgnoreError = false.
             if (this.UpdateAction != ActionTypeENUM.ActionType_Insert && DataTable_.Rows.Count == 0)
@@ -293,7 +293,7 @@ namespace OA_BusinessObject
         //------------------------------------
         private bool PrepareNewProperties(bool GetByID)
         {
-            // UpdateAction stays Nothing, and Update later hands that value unchanged to the
+            // UpdateAction marks an insert, and Update later hands that value unchanged to the
             // permission check and to the save routine as the action.
             UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
