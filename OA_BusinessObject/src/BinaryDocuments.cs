@@ -257,18 +257,18 @@ namespace OA_BusinessObject
       _ID = pID;
       ActiveDatabase = pActiveDataBase;
 
-      return GetProperties(GalmeBex.ActionTypeENUM.ActionType_View, true, pIgnoreError);
+      return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
     }
 
     /// <summary>
-    /// Same as Get; both read one record by ID in view mode.
+    /// Same as Get; both read one record by ID for a later Update.
     /// </summary>
     public Boolean GetByID(int pID, DataBase pActiveDataBase, Boolean pIgnoreError = true)
     {
       _ID = pID;
       ActiveDatabase = pActiveDataBase;
 
-      return GetProperties(GalmeBex.ActionTypeENUM.ActionType_View, true, pIgnoreError);
+      return GetProperties(GalmeBex.ActionTypeENUM.ActionType_Update, true, pIgnoreError);
     }
     private Boolean GetProperties(GalmeBex.ActionTypeENUM pUpdateAction, Boolean GetValueByID,
                                   Boolean pIgnoreError = true)

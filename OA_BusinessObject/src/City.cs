@@ -187,7 +187,7 @@ namespace OA_BusinessObject
         {
             Name = pName;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Get
+            return GetProperties(ActionTypeENUM.ActionType_Update
                             , false
                             , pIgnoreError);
         }
@@ -198,7 +198,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Get
+            return GetProperties(ActionTypeENUM.ActionType_Update
                             , true
                             , pIgnoreError);
         }
@@ -209,7 +209,7 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Get
+            return GetProperties(ActionTypeENUM.ActionType_Update
                             , true
                             , pIgnoreError);
         }

@@ -161,21 +161,21 @@ namespace OA_BusinessObject
         { /// Get by name property
             Name = pName;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Get, false, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
 
         public bool Get(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         { /// Get by ID property
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Get, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         { /// Get by ID property
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Get, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         private bool GetProperties(ActionTypeENUM pUpdateAction, bool GetValueByID, bool pIgnoreError = true)

@@ -374,7 +374,7 @@ namespace OA_BusinessObject
             Currency_ = pCurrency;
 
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Get, false, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, false, pIgnoreError);
         }
 
         public bool Get(String pCurrency, DateTime RateDate, DataBase pActiveDataBase, Boolean pIgnoreError = true)
@@ -383,7 +383,7 @@ namespace OA_BusinessObject
 
             ActiveDatabase = pActiveDataBase;
 
-            return GetProperties(ActionTypeENUM.ActionType_Get, false, RateDate, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, false, RateDate, pIgnoreError);
         }
 
         /// <summary>
@@ -396,7 +396,7 @@ namespace OA_BusinessObject
             _ID = pID;
 
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Get, true, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, pIgnoreError);
         }
 
         public bool GetByID(int pID, DateTime RateDate, DataBase pActiveDataBase, Boolean pIgnoreError = true)
@@ -405,7 +405,7 @@ namespace OA_BusinessObject
 
             ActiveDatabase = pActiveDataBase;
 
-            return GetProperties(ActionTypeENUM.ActionType_Get, true, RateDate, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, true, RateDate, pIgnoreError);
         }
 
 

@@ -176,14 +176,14 @@ namespace OA_BusinessObject
 		{
 			_ID = pID;
 			ActiveDatabase = pActiveDataBase;
-			return GetProperties(ActionTypeENUM.ActionType_Get, pIgnoreError);
+			return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
 		}
 		
 		public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
 		{
 			_ID = pID;
 			ActiveDatabase = pActiveDataBase;
-			return GetProperties(ActionTypeENUM.ActionType_Get, pIgnoreError);
+			return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
 		}
 
 		private bool GetProperties(ActionTypeENUM pUpdateAction, bool pIgnoreError = true)

@@ -162,7 +162,7 @@ namespace OA_BusinessObject
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
 
-            return GetProperties(ActionTypeENUM.ActionType_Get);
+            return GetProperties(ActionTypeENUM.ActionType_Update);
         }
 
         //Variables needed for Update

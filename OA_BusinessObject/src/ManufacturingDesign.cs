@@ -324,14 +324,14 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Get, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
         }
 
         public bool GetByID(int pID, DataBase pActiveDataBase, bool pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Get, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, pIgnoreError);
         }
 
         /// <summary>
@@ -396,7 +396,7 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            if ((UpdateAction == ActionTypeENUM.ActionType_Get) & (DataTable_.Rows.Count != 0))
+            if ((UpdateAction == ActionTypeENUM.ActionType_Update) & (DataTable_.Rows.Count != 0))
             {
                 _ID = MyDORVOTRO_Tools.GetIntValue(DataTable_.Rows[0][IDFieldName].ToString().Trim());
                 // OA_ItemsID is set before OA_StockUnitsID because the item setter loads the

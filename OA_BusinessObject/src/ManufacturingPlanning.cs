@@ -621,14 +621,14 @@ namespace OA_BusinessObject
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Get, 0, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, 0, pIgnoreError);
         }
 
         public Boolean GetByID(Int32 pID, DataBase pActiveDataBase, Boolean pIgnoreError = true)
         {
             _ID = pID;
             ActiveDatabase = pActiveDataBase;
-            return GetProperties(ActionTypeENUM.ActionType_Get, 0, pIgnoreError);
+            return GetProperties(ActionTypeENUM.ActionType_Update, 0, pIgnoreError);
         }
 
         #endregion List Function
@@ -723,7 +723,7 @@ namespace OA_BusinessObject
                 return false;
             }
 
-            if (UpdateAction == ActionTypeENUM.ActionType_Get)
+            if (UpdateAction == ActionTypeENUM.ActionType_Update)
             {
                 if (DataTableView.Rows.Count != 0)
                 {

@@ -1144,6 +1144,19 @@ namespace Tests
             Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [OA_Entries]")));
         }
 
+        // A clerk who may add banks but not change them: a bank read and renamed is refused on saving and keeps its name
+        [Fact]
+        public void Banks_ChangedByAUserWithoutTheEditRight_IsRefused()
+        {
+            Scalar("INSERT INTO [OA_Banks] ([Name],[Code]) VALUES (N'First bank',N'B1')");
+            LoggedInAsAClerk("INSERT INTO [OA_TablePermissions] ([TableName],[DenyRead],[DenyInsert],[DenyUpdate],[DenyDelete],[OA_DepartmentsID]) SELECT N'OA_Banks',0,0,1,0,[OA_DepartmentsID]");
+            Banks Bank = new Banks();
+            Assert.True(Bank.Get("B1", ActiveDatabase, false), Errors());
+            Bank.Name = "Renamed";
+            Assert.False(Bank.Update());
+            Assert.Equal("First bank", Scalar("SELECT [Name] FROM [OA_Banks]"));
+        }
+
         // Two chairs bought into the head office: the items' balances list them, but not for a clerk whose cost centre
         // permission matches no cost centre (the items without a balance are left out)
         [Fact]
