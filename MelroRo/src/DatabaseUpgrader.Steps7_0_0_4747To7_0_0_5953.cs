@@ -36,27 +36,29 @@ namespace MelroRo
 
 		/// <summary>
 		/// Changes a column's type by copying values through a temporary "&lt;Field&gt;_Saved"
-		/// column, since the column is dropped and re-added under the new type. Each step clears
-		/// the database error instead of stopping, so a rerun on a column that was already
-		/// converted moves on. The method always returns true, and callers cannot tell whether the
-		/// data survived.
+		/// column, since the column is dropped and re-added under the new type. Each column step
+		/// clears the database error instead of stopping, so a rerun on a column that was already
+		/// converted moves on. A failed copy returns false before the column holding the values is
+		/// dropped.
 		/// </summary>
 		bool ChangeFieldType(string Table, string Field, string OldColumnTypeAndLength, string NewColumnTypeAndLength,string ColumnAllowNulls,string ColumnDefault)
 		{
 			if (!Upgrade_AddRemoveTableFields(Table, Field + "_Saved", OldColumnTypeAndLength, ColumnAllowNulls, ColumnDefault, true, false)) { ActiveDatabase.ErrorClear(); }
 			// Copies every row's value into the saved column before the original is dropped.
 			// Without this copy, dropping the column on the next steps would lose all existing
-			// values.
+			// values, so a failed copy stops here with the original column kept.
 			MyORIS_Tools.RunSQLCommand("UPDATE " + Table + " SET " + Field + "_Saved=" + Field, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans, 0, "", "", 0, false);
+			if (!ErrorAnalizer(ActiveDatabase)) return false;
 			// Drops the original column. The trailing true/false pair means remove rather than
 			// add, the opposite of the call above.
 			if (!Upgrade_AddRemoveTableFields(Table, Field, OldColumnTypeAndLength, ColumnAllowNulls, ColumnDefault, false, true)) { ActiveDatabase.ErrorClear(); }
 			// Re-creates the column under the new type with the same nullability and default. It
 			// must come after the drop because the name is the same.
 			if (!Upgrade_AddRemoveTableFields(Table, Field, NewColumnTypeAndLength, ColumnAllowNulls, ColumnDefault, true, false)) { ActiveDatabase.ErrorClear(); }
-			// Copies the values back. Moving int to bigint only widens the type, so every saved
-			// int value fits the new column.
+			// Copies the values back, converted to the new type. A failed copy stops here and
+			// leaves the values in the saved column.
 			MyORIS_Tools.RunSQLCommand("UPDATE " + Table + " SET " + Field + "=" + Field + "_Saved", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans, 0, "", "", 0, false);
+			if (!ErrorAnalizer(ActiveDatabase)) return false;
 			// Drops the temporary column last, after the copy back has run.
 			if (!Upgrade_AddRemoveTableFields(Table, Field + "_Saved", NewColumnTypeAndLength, ColumnAllowNulls, ColumnDefault, false, true)) { ActiveDatabase.ErrorClear(); }
 			return true;
