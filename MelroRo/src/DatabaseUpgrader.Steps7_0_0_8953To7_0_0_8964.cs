@@ -213,13 +213,11 @@ namespace MelroRo
             // "int" and nothing is done.
             if (dataType == "int")
             {
-                // The int column is dropped before the datetime column is added under the same
-                // name. Its values are not copied across, so any existing budget transaction dates
-                // are lost. Reversing these two calls would try to add a column that already
-                // exists.
-                Upgrade_AddRemoveTableFields("OA_Entries", "BudgetTransactionDate", "int", "true", "", false, true);
-                Upgrade_AddRemoveTableFields("OA_Entries", "BudgetTransactionDate", "datetime", "true", "", true, false);
-                // Errors left by the drop and re-add are cleared here and not reported. The
+                // The int column is re-added as datetime under the same name, its values copied
+                // through a saved column and converted, so existing budget transaction dates are
+                // kept.
+                ChangeFieldType("OA_Entries", "BudgetTransactionDate", "int", "datetime", "true", "");
+                // Errors left by the conversion are cleared here and not reported. The
                 // conversion never stops the upgrade.
                 ActiveDatabase.ErrorClear();
             }
