@@ -75,7 +75,7 @@ namespace MelroRo
             if (!Upgrade_Style("FormEntries", "StyleDorvotroBreaf", StyleTypeENUM.GridStyle)) return false;
             if (!Upgrade_Style("FormEntries", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
             
-            if (!Upgrade_Style("FormFormMacrActiveDatabase.oTransactions", "DorvotroStyle", StyleTypeENUM.GridStyle)) return false;
+            if (!Upgrade_Style("FormFormMacroTransactions", "DorvotroStyle", StyleTypeENUM.GridStyle)) return false;
             if (!Upgrade_Style("FormBankTransfers", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
             if (!Upgrade_Style("FormBankTransferForeign", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
             if (!Upgrade_Style("FormCashIncomeOrders", "StyleDorvotro", StyleTypeENUM.GridStyle)) return false;
