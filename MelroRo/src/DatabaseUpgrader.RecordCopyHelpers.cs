@@ -350,8 +350,8 @@ namespace MelroRo
             {
                 myCommandString = "UPDATE [" + "OA_Styles" + "] SET [" + "StyleType" + "] = " + initOA_Styles.Rows[0]["StyleType"] +
                     ",[" + "TableName" + "] = N'" + EscapeSqlText(initOA_Styles.Rows[0]["TableName"]) +
-                    "',[" + "Style" + "] = N'" + (StyleType == VELVETRO.StyleTypeENUM.GridStyle ? initOA_Styles.Rows[0]["Style"].ToString().Replace("'", "''") : initOA_Styles.Rows[0]["Style"]) +
-                    "',[IsDefaultStyle] = '" + initOA_Styles.Rows[0]["IsDefaultStyle"] +
+                    "',[" + "Style" + "] = @Value" +
+                    ",[IsDefaultStyle] = '" + initOA_Styles.Rows[0]["IsDefaultStyle"] +
                     "',[" + "Description" + "] = N'" + EscapeSqlText(initOA_Styles.Rows[0]["Description"]) +
                     "' WHERE [OA_StylesID] = " + OA_StylesID;
             }
@@ -360,13 +360,40 @@ namespace MelroRo
                 myCommandString = "INSERT INTO [" + "OA_Styles" + "] ([" + "StyleType" + "],[" + "TableName" + "],[" + "Style" + "],[" + "IsDefaultStyle" + "],[" + "Description" + "]) VALUES (" +
                     initOA_Styles.Rows[0]["StyleType"] +
                     ",N'" + EscapeSqlText(initOA_Styles.Rows[0]["TableName"]) +
-                    "',N'" + (StyleType == VELVETRO.StyleTypeENUM.GridStyle ? initOA_Styles.Rows[0]["Style"].ToString().Replace("'", "''") : initOA_Styles.Rows[0]["Style"]) +
-                    "','" + initOA_Styles.Rows[0]["IsDefaultStyle"] +
+                    "',@Value" +
+                    ",'" + initOA_Styles.Rows[0]["IsDefaultStyle"] +
                     "',N'" + EscapeSqlText(initOA_Styles.Rows[0]["Description"]) + "')";
             } // End If
 
-            MyORIS_Tools.RunSQLCommand(myCommandString, ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, false, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
-            if (!ErrorAnalizer(ActiveDatabase)) return false;
+            // The style text goes through @Value, as it may hold apostrophes.
+            if (ActiveDatabase.isDBCompactEdition)
+            {
+                SqlCeCommand command = new SqlCeCommand(myCommandString, ActiveDatabase.DBCeConnection, ActiveDatabase.oCeTrans);
+                command.Parameters.Add("@Value", SqlDbType.NText).Value = initOA_Styles.Rows[0]["Style"];
+                try
+                {
+                    command.ExecuteNonQuery();
+                }
+                catch (SqlCeException ex)
+                { // Если ошибка
+                    ActiveDatabase.ErrorAdd(-1, "Upgrade error!", ex.Errors[0].Message, myCommandString, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, "MelroRo", "DatabaseUpgrader", "Upgrade_Style", "MelroRo", 0);
+                    return false;
+                }
+            }
+            else
+            {
+                SqlCommand command = new SqlCommand(myCommandString, ActiveDatabase.DBConnection, ActiveDatabase.oTrans);
+                command.Parameters.Add("@Value", SqlDbType.NText).Value = initOA_Styles.Rows[0]["Style"];
+                try
+                {
+                    command.ExecuteNonQuery();
+                }
+                catch (SqlException ex)
+                { // Если ошибка
+                    ActiveDatabase.ErrorAdd(-1, "Upgrade error!", ex.Errors[0].Message, myCommandString, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, "MelroRo", "DatabaseUpgrader", "Upgrade_Style", "MelroRo", 0);
+                    return false;
+                } // End Try
+            } // End If
 
             return true;
         } // End Upgrade_Style
