@@ -177,13 +177,13 @@ namespace MelroRo
                     SORT_String = MyVELVETRO_Tools.GetSetting("CurrentSort", this.Name + "/Selection" + DBName, "", MyDORVOTRO_Interface, true);
             }
 
+            //Add the default filter - current date. It's not handled when the Filter has history value.
+            if (Filter == "")
+                SetCurrentDateFilter();
             if(!MyLog.ListFillData(ActiveDatabase, ref DataTable, 0, Filter , SORT_String , 0))
             {
                 MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, Assembly.GetExecutingAssembly().FullName, true);
             }
-            //Add the default filter - current date. It's not handled when the Filter has history value.
-            if (Filter == "")
-                SetCurrentDateFilter();
 
             dataTreeGridView1.DLL_NameForTranslate = this.GetType().Namespace;
             // Must follow the date default so the grid receives the final FilterXML and
