@@ -91,9 +91,10 @@ namespace MelroRo
 
         /// <summary>
         /// This copies one menu task from the reference database by GUID and then places it in the
-        /// tree. Placement happens after a brother if one is given, else under a parent, and
-        /// otherwise (for new tasks only) as a root item. It returns false after recording the
-        /// error on the working database.
+        /// tree. Placement happens after a brother if one is given and found in the working
+        /// database, else under a parent if one is given and found there, and otherwise (for new
+        /// tasks only) as a root item. It returns false after recording the error on the working
+        /// database.
         /// </summary>
         private bool Upgrade_Task(string TaskGUID, string BrotherGUID = "", string ParentGUID = "", bool ExistsViewUpdateOA_MacrosID = false)
         {
@@ -177,7 +178,7 @@ namespace MelroRo
                     Level = MyORIS_Tools.GetIntValue(oTable.Rows.Find(BrotherGUID)["Level"].ToString());
                     isFoundParent = true;
                 }
-                else if (ParentGUID != "")
+                else if (ParentGUID != "" && oTable.Rows.Find(ParentGUID) != null)
                 {
                     // With a parent given, the new item takes the lowest sequence number among the
                     // parent's current children, so after the shift it comes before all of them.
@@ -235,7 +236,7 @@ namespace MelroRo
                     Level = MyORIS_Tools.GetIntValue(oTable.Rows.Find(BrotherGUID)["Level"].ToString());
                     isFoundParent = true;
                 }
-                else if (ParentGUID != "")
+                else if (ParentGUID != "" && oTable.Rows.Find(ParentGUID) != null)
                 {
                     // Same placement rule as for an existing task: before the first current child,
                     // or right after a childless parent.
