@@ -31,9 +31,7 @@ namespace OAWebAPI
                     try
                     {
                         m = Path.GetFileNameWithoutExtension(Files[j]);
-                        // Substring(0, 5) yields five characters, so the comparison with the
-                        // eight-character prefix never matches and no add-on is counted.
-                        if (m.Length > 5 && (m.Substring(0, 5).ToUpper() == "DORVOTRO_"))
+                        if (m.Length > 9 && (m.Substring(0, 9).ToUpper() == "DORVOTRO_"))
                         {
                             a = Assembly.LoadFrom(s + m + ".dll");
                             i++;
@@ -66,7 +64,7 @@ namespace OAWebAPI
                     try
                     {
                         m = Path.GetFileNameWithoutExtension(Files[j]);
-                        if (m.Length > 5 && (m.Substring(0, 5).ToUpper() == "DORVOTRO_"))
+                        if (m.Length > 9 && (m.Substring(0, 9).ToUpper() == "DORVOTRO_"))
                         {
                             // The paths rely on BaseDirectory ending with a separator.
                             a = Assembly.LoadFrom(s + m + ".dll");

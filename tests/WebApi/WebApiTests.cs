@@ -138,6 +138,23 @@ namespace Tests
             Assert.StartsWith("Token analyse error", Errors[0].GetProperty("description").GetString());
         }
 
+        // An add-on library (DORVOTRO_*.dll) beside the Web API gets its own dictionary after the main program's.
+        [Fact]
+        public void AnAddOnLibraryBesideTheWebApiGetsADictionary()
+        {
+            string AddOn = Path.Combine(AppContext.BaseDirectory, "DORVOTRO_AddOn.dll");
+            var Builder = new System.Reflection.Emit.PersistedAssemblyBuilder(new System.Reflection.AssemblyName("DORVOTRO_AddOn"), typeof(object).Assembly);
+            Builder.DefineDynamicModule("DORVOTRO_AddOn").DefineType("AddOn").CreateType();
+            Builder.Save(AddOn);
+            try
+            {
+                GlobalData.GlobalRM = null;
+                new OAWebAPI.Interfaces().Init();
+                Assert.Equal(new[] { "JaldaDor.Dictionary", "DORVOTRO_AddOn.Dictionary" }, GlobalData.GlobalRM.Select(RM => RM.BaseName));
+            }
+            finally { File.Delete(AddOn); GlobalData.GlobalRM = null; }
+        }
+
         [Fact]
         public void CashflowsListAnswersTheReportRows()
         {
