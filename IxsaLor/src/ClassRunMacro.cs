@@ -223,7 +223,8 @@ namespace IxsaLor
 
         /// <summary>
         /// Thread body: it builds the evaluator, finds the entry function, runs it and then
-        /// releases the caller data. Exceptions are swallowed.
+        /// releases the caller data. An exception while scanning or running the macro restores the
+        /// cursor and is shown to the user.
         /// </summary>
         private void RealRunScript()
         {
@@ -345,9 +346,10 @@ namespace IxsaLor
                     MessageBox.Show("Marco name: " + MacroName + "\r\nError: " + MyVBSEvaluate.ScriptErrorTest + "\r\nMacro line: " + MyVBSEvaluate.ErrorLine + "\r\n\r\n" + MyVBSEvaluate.ErrorMacroCodeCommand + "", "Run macro erorr detected.", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                Application.UseWaitCursor = false;
+                MessageBox.Show("Marco name: " + MacroName + "\r\nError: " + ex.Message, "Run macro erorr detected.", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
             // Drops the caller data after the run so it can be collected; the GC below is
