@@ -105,7 +105,8 @@ namespace VELVETRO
 
                 string ExcelSheetName = "Sheet" + (iSheetCount + 1);
                 // A missing or empty name in the comma-separated list falls back to "Sheet" plus
-                // the table's position. The hyperlink code looks sheets up by these default names.
+                // the table's position. The hyperlink code finds the sheets by position and reads
+                // back the names set here.
                 if (ArrExcelSheetNames.Length > iSheetCount && ArrExcelSheetNames[iSheetCount] != "")
                     ExcelSheetName = ArrExcelSheetNames[iSheetCount];
 
@@ -277,13 +278,12 @@ namespace VELVETRO
 
         /// <summary>
         /// Links rows on the first sheet to rows with the same ID on each other sheet, in both
-        /// directions. It expects the sheets to be named Sheet1, Sheet2 and so on in the same order
-        /// as ds.Tables.
+        /// directions. It expects the sheets in the same order as ds.Tables, whatever their names.
         /// </summary>
         private void MakeHiperlinks(DataSet ds, _Workbook wb, bool ShowProgress = true, string IDFieldNameForHyperlins = "")
         {
             Sheets worksheets = wb.Worksheets;
-            string sheetName = "Sheet1";
+            string sheetName = ((Excel.Worksheet)worksheets[1]).Name;
 
             Excel.Worksheet Sheet1 = (Excel.Worksheet)worksheets[sheetName];
             DataTable Sheet1dt = ds.Tables[0];
@@ -297,7 +297,7 @@ namespace VELVETRO
             for (int i = 1; i < ds.Tables.Count; i++)
             {
                 DataTable SheetNextdt = ds.Tables[i];
-                // The table at index i is exported to the sheet named "Sheet" + (i + 1).
+                // The table at index i is exported to the sheet at position i + 1.
                 int Sheetindex = i + 1;
                 string SheetNextColumnName = GetExcelColumnName(SheetNextdt, IDFieldNameForHyperlins);
 
@@ -314,9 +314,10 @@ namespace VELVETRO
                 return;
 
             Sheets worksheets = wb.Worksheets;
-            string sheetName = "Sheet1";
+            string sheetName = ((Excel.Worksheet)worksheets[1]).Name;
 
             Excel.Worksheet Sheet1 = (Excel.Worksheet)worksheets[sheetName];
+            string SheetNextName = ((Excel.Worksheet)worksheets[Sheetindex]).Name;
 
 
             for (int i = 0; i < Sheet1dt.Rows.Count; i++)
@@ -341,15 +342,15 @@ namespace VELVETRO
                     Range cell = Sheet1.get_Range(MainExcelColumnName + rowInexc, MainExcelColumnName + rowInexc);
                     indx = indx + 2;
                     // The link goes to the ID cell of the matching row on the other sheet, for
-                    // example Sheet2!A5.
-                    Sheet1.Hyperlinks.Add(cell, "", "Sheet" + Sheetindex + "!" + SheetNextColumnName + indx, Missing.Value, Missing.Value);
+                    // example 'Sheet2'!A5; the quotes let a name hold spaces or apostrophes.
+                    Sheet1.Hyperlinks.Add(cell, "", "'" + SheetNextName.Replace("'", "''") + "'!" + SheetNextColumnName + indx, Missing.Value, Missing.Value);
                 }
             }
         }
 
         /// <summary>
         /// Makes the reverse links, from each row on the other sheet back to the matching row on
-        /// Sheet1. Any error stops the rest of this pass, and nothing is reported.
+        /// the first sheet. Any error stops the rest of this pass, and nothing is reported.
         /// </summary>
         private void LinkToSheet1(DataTable Sheet1dt, DataTable SheetNextdt, _Workbook wb, int Sheetindex, bool ShowProgress = true, string IDFieldNameForHyperlins = "", string MainExcelColumnName = "", string SheetNextColumnName = "")
         {
@@ -358,9 +359,10 @@ namespace VELVETRO
                 Sheets worksheets = wb.Worksheets;
 
                 int index = Sheetindex;
-                string sheetName = "Sheet" + index;
+                string sheetName = ((Excel.Worksheet)worksheets[index]).Name;
 
                 Excel.Worksheet SheetNext = (Excel.Worksheet)worksheets[sheetName];
+                string Sheet1Name = ((Excel.Worksheet)worksheets[1]).Name;
 
                 for (int i = 0; i < SheetNextdt.Rows.Count; i++)
                 {
@@ -379,7 +381,7 @@ namespace VELVETRO
 
                         Range cell = SheetNext.get_Range(SheetNextColumnName + rowInexc, SheetNextColumnName + rowInexc);
                         indx = indx + 2;
-                        SheetNext.Hyperlinks.Add(cell, "", "Sheet1" + "!" + MainExcelColumnName + indx, Missing.Value, Missing.Value);
+                        SheetNext.Hyperlinks.Add(cell, "", "'" + Sheet1Name.Replace("'", "''") + "'!" + MainExcelColumnName + indx, Missing.Value, Missing.Value);
                     }
                 }
             }
