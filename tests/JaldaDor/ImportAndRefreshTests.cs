@@ -71,6 +71,28 @@ namespace Tests
             }
         }
 
+        // Two cash income orders pasted, the first without its ID: the second is still saved and listed (the first row's
+        // error failed every row after it). The main window closes the create-entries question and the errors shown.
+        [Fact]
+        public void CashIncomeOrderPastedAfterAFailedRowIsSaved()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                Form List = Window.Open("FormCashIncomeOrders");
+                DataTable Pasted = new DataTable();
+                foreach (string Column in new[] { "OA_TransactionsID", "Date", "Document number", "Amount", "Has entries" })
+                    Pasted.Columns.Add(Column);
+                Pasted.Rows.Add("", "2026-02-01", "CI-FAILED", "5", "False");
+                Pasted.Rows.Add("2", "2026-02-02", "CI-PASTED", "7", "False");
+                MainWindow.KeyLoggedIn();
+                OrganizationAndCardTests.Invoke(List, "ListPasteData", Window.ActiveDatabase, Pasted);
+
+                using (var Count = new System.Data.SqlServerCe.SqlCeCommand("SELECT COUNT(*) FROM [OA_Transactions] WHERE [DocumentNumber] = 'CI-PASTED'", Window.ActiveDatabase.DBCeConnection))
+                    Assert.True(1 == Convert.ToInt32(Count.ExecuteScalar()), string.Join("\n", Window.Messages));
+                Assert.Contains(JaldaDorTests.Rows(List).Rows.Cast<DataRow>(), r => r["Document number"].ToString() == "CI-PASTED");
+            }
+        }
+
         // At the cash desk, a card amount of 10 for a sale of 5 (cash left at 5) is an overpayment: saving stays off.
         [Fact]
         public void CashDeskPaymentOverTheAmountDueCannotBeSaved()
