@@ -165,9 +165,9 @@ namespace GalmeBex
                     // there is no ID.
                     if (DataStruct[0].ID_FieldName != "" && MainID_Value != 0)
                     {
-                        // Length - 1 leaves out the last table, so view permissions are checked on
-                        // every table except the last one.
-                        for (x = 0; x < DataStruct.Length - 1; x++) //Check records view permissions
+                        // View permissions are checked on every table to be deleted, the last one
+                        // too.
+                        for (x = 0; x < DataStruct.Length; x++) //Check records view permissions
                         {
                             if (!DataStruct[x].TableIsNotForUpdate)
                             {

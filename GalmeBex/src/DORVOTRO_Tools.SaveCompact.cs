@@ -167,9 +167,9 @@ namespace GalmeBex
                         //перевіряємо права на ВСІ дочірні таблиці
                         if ((DataStruct[0].ID_FieldName != "") && (MainID_Value != 0))
                         {
-                            // The last DataStruct entry is not permission-checked here, because
-                            // the loop stops at Length - 1.
-                            for (int i = 0; i < DataStruct.Length - 1; i++)
+                            // Every table to be deleted, the last one too, is permission-checked
+                            // before anything is deleted.
+                            for (int i = 0; i < DataStruct.Length; i++)
                             {
                                 if (!DataStruct[i].TableIsNotForUpdate)
                                 {

@@ -157,6 +157,28 @@ namespace Tests
             Assert.Equal(0, Target.Rows.Count);
         }
 
+        // The record's last table has a permission view that hides one of its rows, so the delete is denied and
+        // nothing is deleted.
+        [Fact]
+        public void SaveOneToMany_DeleteIsDeniedByTheLastTablesPermissionView()
+        {
+            SetKeyLoggedIn();
+            int ID = 0;
+            DataTable[] Working = NewRecord("Order 5", "Nails", "Secret");
+            Assert.True(Tools.SaveOneToManyDataToDatabase(0, ref ID, -1, "Name,Amount", Structure(), Working, Connection, null, null, null, 0, false, 1, "Test"), Tools.ErrorDescription);
+            Run("CREATE TABLE [OA_Views] ([ViewName] nvarchar(255), [ViewDeclaration] ntext)");
+            Run("INSERT INTO [OA_Views] ([ViewName],[ViewDeclaration]) VALUES (N'ViewOA_TestRows', N'SELECT * FROM [OA_TestRows]')");
+            DORVOTRO_Tools.SaveDataToDatabasestruct[] DataStruct = Structure();
+            DataStruct[1].ViewForPermission = "ViewOA_TestRows";
+            DataStruct[1].PermissionWHERE_String = "WHERE [Item] <> N'Secret'";
+
+            Assert.False(Tools.SaveOneToManyDataToDatabase(2, ref ID, -1, "Name,Amount", DataStruct, Working, Connection, null, null, null, 0, false, 1, "Test"));
+
+            Assert.Equal(51018, Tools.ErrorNumber);
+            Assert.Equal("1", Tools.GetValue("SELECT COUNT(*) FROM [OA_Test]", Connection, null));
+            Assert.Equal("2", Tools.GetValue("SELECT COUNT(*) FROM [OA_TestRows]", Connection, null));
+        }
+
         [Fact]
         public void SaveOneToMany_LogDateIsGregorianInAnyCulture()
         {
