@@ -140,8 +140,8 @@ namespace MelroRo
                         + ((WOBEntries["REAL_DATE"].ToString() == "" ||
                            WOBEntries["REAL_DATE"].ToString() == "0-00-00 00:00:00" ) ? "NULL," : "'" + WOBEntries["REAL_DATE"].ToString().Replace("'", "''") + "',") + "'"
                         + WOBEntries["DELAYOPER"].ToString().Trim().Replace("'", "''") + "','"
-                        + ((WOBEntries["CONFIRMOPER"].ToString().Trim() == "1") ? "TRUE" : "FALSE") + "','"
-                        + WOBEntries["DATE"].ToString().Trim().Replace("'", "''") + "',N'" + Comment.Replace("'", "''") + "')", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
+                        + ((WOBEntries["CONFIRMOPER"].ToString().Trim() == "1") ? "TRUE" : "FALSE") + "',"
+                        + ((WOBEntries["DATE"].ToString() == "" || WOBEntries["DATE"].ToString() == "0-00-00 00:00:00") ? "NULL" : "'" + WOBEntries["DATE"].ToString().Trim().Replace("'", "''") + "'") + ",N'" + Comment.Replace("'", "''") + "')", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
                         if (!ErrorAnalizer()) return false;
 
                         TransactionID = MyORIS_Tools.GetValue("SELECT MAX(OA_TransactionsID) FROM [OA_Transactions]", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
@@ -188,8 +188,8 @@ namespace MelroRo
                             + ((UserID == 0) ? "NULL" : UserID.ToString()) + ","
                             + ((WOBEntries["REAL_DATE"].ToString() == "" || WOBEntries["REAL_DATE"].ToString() == "0-00-00 00:00:00") ? "NULL," : "'" + WOBEntries["REAL_DATE"].ToString().Replace("'", "''") + "',") + "'"
                             + WOBEntries["DELAYOPER"].ToString().Trim().Replace("'", "''") + "','"
-                            + ((WOBEntries["CONFIRMOPER"].ToString().Trim() == "1") ? "TRUE" : "FALSE") + "','"
-                            + row["DATE"].ToString().Trim().Replace("'", "''") + "',N'" + Comment.Replace("'", "''") + "')", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
+                            + ((WOBEntries["CONFIRMOPER"].ToString().Trim() == "1") ? "TRUE" : "FALSE") + "',"
+                            + ((row["DATE"].ToString() == "" || row["DATE"].ToString() == "0-00-00 00:00:00") ? "NULL" : "'" + row["DATE"].ToString().Trim().Replace("'", "''") + "'") + ",N'" + Comment.Replace("'", "''") + "')", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
                             if (!ErrorAnalizer()) return false;
                             TransactionID = MyORIS_Tools.GetValue("SELECT MAX(OA_TransactionsID) FROM [OA_Transactions]", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null);
                         }
@@ -238,7 +238,8 @@ namespace MelroRo
                             }
 
                             // если дата SQL-транзакции не соответствует записи в ВОБе и у нее уже есть проводки - копируем транзакцию и записываем ее с новой датой
-                            if (MyORIS_Tools.GetValue("SELECT TransactionDate FROM [OA_Transactions] WHERE OA_TransactionsID = '" + ActTranID + "'", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null).ToString() != row["DATE"].ToString().Trim()
+                            // A header without a date reads back as an empty string, which the zero date matches.
+                            if (MyORIS_Tools.GetValue("SELECT TransactionDate FROM [OA_Transactions] WHERE OA_TransactionsID = '" + ActTranID + "'", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null).ToString() != ((row["DATE"].ToString() == "0-00-00 00:00:00") ? "" : row["DATE"].ToString().Trim())
                                 && MyORIS_Tools.GetIntValue(MyORIS_Tools.GetValue("SELECT COUNT(*) FROM OA_Entries WHERE OA_TransactionsID = '" + ActTranID + "'", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout, null, null)) != 0)
                             {
                                 //Копируем базовые параметры операции
@@ -257,7 +258,7 @@ namespace MelroRo
                             }
 
                             //Изменяем параметры транзакции
-                            MyORIS_Tools.RunSQLCommand("UPDATE [OA_Transactions] SET [TransactionDate] = '" + row["DATE"].ToString().Trim().Replace("'", "''") + "', [OA_UsersID] = " + ((UserID == 0) ? "NULL" : UserID.ToString()) + ", [CreateDate] = " + ((WOBEntries["REAL_DATE"].ToString() == "" || WOBEntries["REAL_DATE"].ToString() == "0-00-00 00:00:00") ? "NULL" : "'" + WOBEntries["REAL_DATE"].ToString().Replace("'", "''") + "'") + ", [OA_CostCentreID] = " + ((OA_CostCentreID == 0) ? "NULL" : OA_CostCentreID.ToString()) + ", [TransactionReceiverCashAccountInRegisterCurrencyID] = " + TransactionReceiverCashAccountInRegisterCurrencyID + ", [TransactionReceiverCashAccountInOtherCurrencyID] = " + TransactionReceiverCashAccountInOtherCurrencyID + ", [BankAccountsID] = " + BankAccountsID + " WHERE [OA_TransactionsID] = "+ActTranID, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
+                            MyORIS_Tools.RunSQLCommand("UPDATE [OA_Transactions] SET [TransactionDate] = " + ((row["DATE"].ToString() == "" || row["DATE"].ToString() == "0-00-00 00:00:00") ? "NULL" : "'" + row["DATE"].ToString().Trim().Replace("'", "''") + "'") + ", [OA_UsersID] = " + ((UserID == 0) ? "NULL" : UserID.ToString()) + ", [CreateDate] = " + ((WOBEntries["REAL_DATE"].ToString() == "" || WOBEntries["REAL_DATE"].ToString() == "0-00-00 00:00:00") ? "NULL" : "'" + WOBEntries["REAL_DATE"].ToString().Replace("'", "''") + "'") + ", [OA_CostCentreID] = " + ((OA_CostCentreID == 0) ? "NULL" : OA_CostCentreID.ToString()) + ", [TransactionReceiverCashAccountInRegisterCurrencyID] = " + TransactionReceiverCashAccountInRegisterCurrencyID + ", [TransactionReceiverCashAccountInOtherCurrencyID] = " + TransactionReceiverCashAccountInOtherCurrencyID + ", [BankAccountsID] = " + BankAccountsID + " WHERE [OA_TransactionsID] = "+ActTranID, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
 
                             if (!ErrorAnalizer()) return false;
                         }
