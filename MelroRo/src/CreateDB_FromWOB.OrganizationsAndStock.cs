@@ -441,6 +441,11 @@ namespace MelroRo
 						return false;
 					}
 					break;
+				default:
+					// Any other AMORT_IND (blank, for example) is neither kind: the row is skipped with
+					// its pointer and units, and the next item still gets its own pointer as id.
+					ExpectedPointer = pointerNumber - 1;
+					continue;
 				}
 				// The newest item's id is read back as MAX(OA_ItemsID). This relies on each item
 				// being inserted one at a time with ascending ids.
