@@ -1157,6 +1157,20 @@ namespace Tests
             Assert.Equal("First bank", Scalar("SELECT [Name] FROM [OA_Banks]"));
         }
 
+        // A clerk whose insert condition on banks is a subquery, which the bank's row cannot answer: a new bank is refused on
+        // saving and not written
+        [Fact]
+        public void Banks_NewOneSavedUnderAnInsertConditionTheRowCannotAnswer_IsRefused()
+        {
+            LoggedInAsAClerk("INSERT INTO [OA_TablePermissions] ([TableName],[DenyRead],[DenyInsert],[DenyUpdate],[DenyDelete],[XML_InsertCondition],[OA_DepartmentsID]) SELECT N'OA_Banks',0,0,0,0,N'<MainInfo SQL_WHERESring=\"[Code] IN (SELECT [Code] FROM [OA_Banks])\"/>',[OA_DepartmentsID]");
+            Banks Bank = new Banks();
+            Assert.True(Bank.AddNew(ActiveDatabase), Errors());
+            Bank.Name = "New bank";
+            Bank.Code = "B2";
+            Assert.False(Bank.Update());
+            Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [OA_Banks]")));
+        }
+
         // Two chairs bought into the head office: the items' balances list them, but not for a clerk whose cost centre
         // permission matches no cost centre (the items without a balance are left out)
         [Fact]
