@@ -424,6 +424,7 @@ namespace OA_BusinessObject
 
             UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(true);
+            _ID = 0;
 
             MySaveDataToDatabase = new GalmeBex.ORIS_Tools.SaveDataToDatabasestruct[1];
             WorkingDataTable = new DataTable[1];

@@ -309,6 +309,7 @@ namespace OA_BusinessObject
             UpdateAction = ActionTypeENUM.ActionType_Insert;
 
             ClearPublicVariables(GetByID);
+            _ID = 0;
             
             //---------------------------------------- GET SCHEMA OF TABLE ----------------------------------------
             MySaveDataToDatabase = new DORVOTRO_Tools.SaveDataToDatabasestruct[1];

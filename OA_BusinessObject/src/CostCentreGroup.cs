@@ -249,6 +249,7 @@ namespace OA_BusinessObject
 
             UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
+            _ID = 0;
 
             MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[1];
             WorkingDataTable = new DataTable[1];

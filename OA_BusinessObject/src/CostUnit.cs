@@ -370,6 +370,7 @@ namespace OA_BusinessObject
         {
             UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
+            _ID = 0;
             //--------------------
             MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[2];
             WorkingDataTable = new DataTable[2];

@@ -310,6 +310,7 @@ namespace OA_BusinessObject
         {
             UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
+            _ID = 0;
             MySaveDataToDatabase = new GalmeBex.ORIS_Tools.SaveDataToDatabasestruct[1];
             WorkingDataTable = new DataTable[1];
             MySaveDataToDatabase[0].TableName = TableName;

@@ -316,6 +316,7 @@ namespace OA_BusinessObject
         {
             UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetAccountInfoByID);
+            _ID = 0;
 
             MySaveDataToDatabase = new DORVOTRO_Tools.SaveDataToDatabasestruct[2];
             WorkingDataTable = new DataTable[2];

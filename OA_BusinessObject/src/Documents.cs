@@ -433,6 +433,7 @@ namespace OA_BusinessObject
         {
                 UpdateAction = ActionTypeENUM.ActionType_Insert;
                 ClearPublicVariables(GetByID);
+                _ID = 0;
 
                 MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[4];
                 WorkingDataTable = new DataTable[4];

@@ -1162,6 +1162,7 @@ namespace OA_BusinessObject
         {
             UpdateAction = GalmeBex.ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(true, false);
+            _ID = 0;
             MyORIS_Tools.SaveDataToDatabasestructClear(ref MySaveDataToDatabase);
             /*=============ADD EDIT POINT================================*/
             //for basic table

@@ -372,6 +372,7 @@ namespace OA_BusinessObject
         {
             UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
+            _ID = 0;
             //=============== ItemGroup data
             MySaveDataToDatabase = new DORVOTRO_Tools.SaveDataToDatabasestruct[2];
             WorkingDataTable = new DataTable[2];

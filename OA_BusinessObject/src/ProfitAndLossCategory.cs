@@ -342,6 +342,7 @@ namespace OA_BusinessObject
         {
             UpdateAction = ActionTypeENUM.ActionType_Insert;
             ClearPublicVariables(GetByID);
+            _ID = 0;
             //------ Prepare Information ------
             MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[2];
             WorkingDataTable = new DataTable[2];

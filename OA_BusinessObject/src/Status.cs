@@ -339,6 +339,7 @@ namespace OA_BusinessObject
 
             //Vrednosti javnih promenljivih setuju se na 0 ili String.Empty
             ClearPublicVariables(GetByID);
+            _ID = 0;
 
             MySaveDataToDatabase = new ORIS_Tools.SaveDataToDatabasestruct[1];
             WorkingDataTable = new System.Data.DataTable[1];

@@ -501,6 +501,7 @@ namespace OA_BusinessObject
 
             // Clear public variables.
             this.ClearPublicVariables(GetByID);
+            this._ID = 0;
 
             // Make a temporary data table and get a new empty record from the database.
             this.MySaveDataToDatabase = new DORVOTRO_Tools.SaveDataToDatabasestruct[1];

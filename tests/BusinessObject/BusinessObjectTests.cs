@@ -1300,6 +1300,76 @@ namespace Tests
             Assert.True(MyTransaction.CheckProperties(ActionTypeENUM.ActionType_Insert), Errors());
         }
 
+        // The budget of 2024, with a budget transaction in June, read and then used to add the budget of 2025, as a screen
+        // reuses its object: the new budget is saved, its period is not checked against the 2024 budget's transactions
+        [Fact]
+        public void Budget_AddedAfterReadingAnotherOne_IsSavedWithItsOwnPeriod()
+        {
+            typeof(HASP_Tools).GetProperty("LicenseBudgetAccounting").SetValue(null, 1); // a key with the budget accounting licence, read as the database opens
+            ActiveDatabase.CloseDatabase();
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
+            int Source = Convert.ToInt32(Scalar("INSERT INTO [OA_SourceOfFinancing] ([Name]) VALUES (N'State'); SELECT last_insert_rowid()"));
+            int Old = Convert.ToInt32(Scalar("INSERT INTO [OA_Budget] ([Name],[OA_SourceOfFinancingID],[OA_CurrenciesID],[PeriodStartDate],[PeriodEndDate]) VALUES (N'Budget 2024'," + Source + "," + ActiveDatabase.RegisterCurrenciesID + ",'2024-01-01','2025-01-01'); SELECT last_insert_rowid()"));
+            Scalar("UPDATE [OA_Transactions] SET [OA_BudgetID]=" + Old + " WHERE [OA_TransactionsID]=" + Posted("58840F4F-1719-423E-927E-2B4983ADE94C", new DateTime(2024, 6, 1), 0, 0));
+            Budget MyBudget = new Budget();
+            Assert.True(MyBudget.Get(Old, ActiveDatabase, false), Errors());
+            Assert.True(MyBudget.AddNew(ActiveDatabase), Errors());
+            MyBudget.Name = "Budget 2025";
+            MyBudget.OA_SourceOfFinancingID = Source;
+            MyBudget.PeriodStartDate = new DateTime(2025, 1, 1);
+            MyBudget.PeriodEndDate = new DateTime(2026, 1, 1);
+            Assert.True(MyBudget.Update(), Errors());
+            Assert.NotEqual(Old, MyBudget.ID);
+            Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [OA_Budget]")));
+        }
+
+        // Two new countries of the same name added through one object, as the import adds its rows: the second is refused
+        [Fact]
+        public void Country_TwoOfTheSameNameAddedThroughOneObject_RefusesTheSecond()
+        {
+            Country MyCountry = new Country();
+            foreach (bool Saved in new[] { true, false })
+            {
+                Assert.True(MyCountry.AddNew(ActiveDatabase), Errors());
+                MyCountry.Name = "Georgia";
+                MyCountry.CountryCode = "GE";
+                Assert.Equal(Saved, MyCountry.Update());
+            }
+            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [OA_Country] WHERE [Name]=N'Georgia'")));
+        }
+
+        // A cost centre read and then given a new cost centre below it through the same object: the new one is saved under it
+        [Fact]
+        public void CostCentre_AddedBelowTheOneJustRead_IsSaved()
+        {
+            int Parent = NewCostCentre(0, "Warehouses");
+            CostCentre MyCostCentre = new CostCentre();
+            Assert.True(MyCostCentre.Get(Parent, ActiveDatabase, false), Errors());
+            Assert.True(MyCostCentre.AddNew(Parent, ActiveDatabase), Errors());
+            MyCostCentre.CostCentreName = "Branch";
+            Assert.True(MyCostCentre.Update(), Errors());
+            Assert.Equal(Parent.ToString(), Scalar("SELECT [ParentID] FROM [OA_CostCentre] WHERE [Name]=N'Branch'").ToString());
+        }
+
+        // A document linked to a partner, read and then used to add another document: the new document is saved without
+        // the first one's partner, and the first keeps it
+        [Fact]
+        public void Documents_AddedAfterReadingAnotherOne_LeavesItsLinkedPartnerAlone()
+        {
+            typeof(HASP_Tools).GetProperty("LicenseManagerialAccounting").SetValue(null, 1); // a key with the managerial accounting licence, read as the database opens
+            ActiveDatabase.CloseDatabase();
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
+            Scalar("INSERT INTO [OA_DebitorCreditor] ([Code],[Name]) VALUES ('P1','Partner')");
+            int First = Convert.ToInt32(Scalar("INSERT INTO [OA_Documents] ([Date],[Number]) VALUES ('2024-03-01',N'1'); SELECT last_insert_rowid()"));
+            Scalar("INSERT INTO [OA_DocumentLinkedPersons] ([OA_DocumentsID],[OA_DebitorCreditorID],[SequenceNumber]) VALUES (" + First + ",1,1)");
+            Documents MyDocuments = new Documents();
+            Assert.True(MyDocuments.Get(First, ActiveDatabase, false), Errors());
+            Assert.True(MyDocuments.AddNew(ActiveDatabase), Errors());
+            MyDocuments.Number = "2";
+            Assert.True(MyDocuments.Update(), Errors());
+            Assert.Equal(First.ToString(), Scalar("SELECT GROUP_CONCAT([OA_DocumentsID]) FROM [OA_DocumentLinkedPersons]").ToString());
+        }
+
         // A lathe (a fixed asset with 100 still to depreciate) bought and then missing at an inventory, which writes it off;
         // its line removed from the saved inventory, the lathe is in use again.
         [Fact]
