@@ -272,6 +272,9 @@ namespace OA_BusinessObject
                             ParentNameEqualityCheck = "____" + i;
                         }
                     }
+                    // The renamed slot names no account, so it sums no entries and its columns stay
+                    // empty; the parent is counted once, in the slot that keeps its name.
+                    ParentAccounts[i] = ParentNameEqualityCheck;
 
 
                     // A "]" in an account name is doubled so the bracketed alias stays valid

@@ -187,6 +187,24 @@ namespace Tests
             Assert.Equal(79.80, Convert.ToDouble(Operation["Amount to be paid"]), 2);
         }
 
+        // A sale of 100 to a buyer whose account sits under the parent 1410, listed with 1410 given twice as the parent
+        // accounts: the repeat is reported and the buyer's balance is his 100, once
+        [Fact]
+        public void DebitorCreditorBalances_AParentGivenTwice_CountsItOnce()
+        {
+            int Buyer = Convert.ToInt32(Scalar("INSERT INTO [OA_DebitorCreditor] ([Code],[Name]) VALUES ('B1','Buyer'); SELECT last_insert_rowid()"));
+            int Parent = Convert.ToInt32(Scalar("INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category]) VALUES (N'1410',N'Buyers',0,0,0,0); SELECT last_insert_rowid()"));
+            int Account = Convert.ToInt32(Scalar("INSERT INTO [OA_Accounts] ([Account],[Name],[ParentID],[Level],[Leaf],[Category],[OA_DebitorCreditorID]) VALUES (N'1410.1',N'Buyer',"+ Parent + ",1,1,0," + Buyer + "); SELECT last_insert_rowid()"));
+            Posted("51FB3A8D-1B84-4668-B7F9-1F69D269E9B6", new DateTime(2024, 3, 1), Account, 100);
+            DPCCstruct Period = new DPCC().Structure;
+            Period.Date = new DateTime(2024, 12, 31);
+            Period.CurrenciesIDs = "0";
+            DataTable Result = new DataTable();
+            new DebitorCreditorBalances().ListFillData(ActiveDatabase, ref Result, Period, "1410,1410");
+            Assert.Contains("51177", Errors());
+            Assert.Equal(100.0, Convert.ToDouble(Assert.Single(Result.Select("[OA_DebitorCreditorID]=" + Buyer))["Debit balance"]), 2);
+        }
+
         // A cash income order of 50 from the buyer, on his account, as its screen posts it: Payment Analize lists it among
         // his payments (the debtor of an entry is its account's)
         [Fact]
