@@ -901,7 +901,7 @@ namespace OA_BusinessObject
 
             SalaryResultMonthInArchive = MyORIS_Tools.GetIntValue(MyORIS_Tools.GetValue
                     ("SELECT Top(1) [Month] FROM [OA_SalaryResults]" +
-                     " WHERE OA_EmployeeID = " + ID + " AND Year = '" + CurrentYear + "' AND Month > " + (CurrentMonth + 1) + " ORDER BY [Month]",
+                     " WHERE OA_EmployeeID = " + ID + " AND Year = '" + CurrentYear + "' AND Month > " + CurrentMonth + " ORDER BY [Month]",
                      ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout,
                      ActiveDatabase.oCeTrans, ActiveDatabase.oTrans));
 

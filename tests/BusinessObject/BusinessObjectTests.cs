@@ -1144,6 +1144,26 @@ namespace Tests
             Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM [OA_Employee]")));
         }
 
+        // Salaries of March 2024 being worked on, with AF a field repeated into the later months: an employee with 100 in
+        // March and 70 in April, whose April results are already archived, saved again keeps his April 70
+        [Fact]
+        public void Employee_SavedWhileTheNextMonthIsArchived_KeepsTheArchivedMonthsValue()
+        {
+            Scalar("UPDATE [OA_SalaryParameters] SET [Year]=2024,[Month]=3");
+            Scalar("INSERT INTO [OA_SalaryAccruedFields] ([Name],[RepeatableField]) VALUES (N'AF',1)");
+            Employee MyEmployee = new Employee();
+            Assert.True(MyEmployee.AddNew(ActiveDatabase), Errors());
+            MyEmployee.LegalName = "Anna";
+            Assert.True(MyEmployee.Update(), Errors());
+            int ID = MyEmployee.ID;
+            Scalar("UPDATE [OA_SalaryAccrueds] SET [AF]=CASE [Month] WHEN 3 THEN 100 WHEN 4 THEN 70 END WHERE [OA_EmployeeID]=" + ID);
+            Scalar("INSERT INTO [OA_SalaryResults] ([OA_EmployeeID],[Year],[Month]) VALUES (" + ID + ",2024,4)");
+            Employee Read = new Employee();
+            Assert.True(Read.Get(ID, ActiveDatabase, false), Errors());
+            Assert.True(Read.Update(), Errors());
+            Assert.Equal(70.0, Convert.ToDouble(Scalar("SELECT [AF] FROM [OA_SalaryAccrueds] WHERE [Month]=4 AND [OA_EmployeeID]=" + ID)), 2);
+        }
+
         // The same for a new bank transfer of 100 to a partner, by a clerk who may change bank transfers but not add them
         [Fact]
         public void BankTransfers_NewOneSavedByAUserWithoutTheAddRight_IsRefused()
