@@ -1683,17 +1683,17 @@ namespace OA_BusinessObject
         {
             SecondSetValue = true;
             CurrentRow["Purchase equivalent without VAT"] = MyORIS_Tools.GetDoubleValue(NewValue, 8);
-            if (MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount"].ToString(), 8) != 0)
+            if (MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount without VAT"].ToString(), 8) != 0)
             {
-                // The rate is derived from the net equivalent but divided by the gross amount. The
-                // gross equivalent is then rebuilt from the net amount.
-                CurrentRow["Purchase rate"] = Math.Round(MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase equivalent without VAT"].ToString(), 8) / MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount"].ToString(), 8),8);
+                // The rate is the net equivalent over the net amount; the gross equivalent then
+                // follows from the gross amount.
+                CurrentRow["Purchase rate"] = Math.Round(MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase equivalent without VAT"].ToString(), 8) / MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount without VAT"].ToString(), 8),8);
             }
             else
             {
                 CurrentRow["Purchase rate"] = 0;
             }
-            CurrentRow["Purchase equivalent"] = Math.Round(MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount without VAT"].ToString(), 8) * MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase rate"].ToString(), 8), 8);
+            CurrentRow["Purchase equivalent"] = Math.Round(MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount"].ToString(), 8) * MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase rate"].ToString(), 8), 8);
         }
 
         /// <summary>
@@ -1703,15 +1703,15 @@ namespace OA_BusinessObject
         {
             SecondSetValue = true;
             CurrentRow["Purchase equivalent2 without VAT"] = MyORIS_Tools.GetDoubleValue(NewValue, 8);
-            if (MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount"].ToString(), 8) != 0)
+            if (MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount without VAT"].ToString(), 8) != 0)
             {
-                CurrentRow["Purchase rate2"] = Math.Round(MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase equivalent2 without VAT"].ToString(), 8) / MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount"].ToString(), 8),8);
+                CurrentRow["Purchase rate2"] = Math.Round(MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase equivalent2 without VAT"].ToString(), 8) / MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount without VAT"].ToString(), 8),8);
             }
             else
             {
                 CurrentRow["Purchase rate2"] = 0;
             }
-            CurrentRow["Purchase equivalent2"] = Math.Round(MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount without VAT"].ToString(), 8) * MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase rate2"].ToString(), 8), 8);
+            CurrentRow["Purchase equivalent2"] = Math.Round(MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount"].ToString(), 8) * MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase rate2"].ToString(), 8), 8);
         }
 
         /// <summary>

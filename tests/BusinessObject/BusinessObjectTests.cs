@@ -1530,5 +1530,19 @@ namespace Tests
             SavedAgainAfterAFailedSave(MyPlan, 2);
             Assert.Equal("2", PlannedQuantities());
         }
+
+        // A material line bought for 236 with 18% VAT in it (200 net), its net equivalent typed as 500: the rate is 500 / 200
+        // and the gross equivalent 236 at that rate
+        [Fact]
+        public void ManufacturingPlanning_NetEquivalentTypedOnALineWithVAT_TakesTheRateOfTheNetAmount()
+        {
+            DataRow Line = PlanWithALine().GetDataTableManufacturingPlanningBOM().Rows[0];
+            Line["VATRate"] = 18;
+            Line["Purchase amount"] = 236;
+            Assert.Equal(200.0, Convert.ToDouble(Line["Purchase amount without VAT"]), 6);
+            Line["Purchase equivalent without VAT"] = 500;
+            Assert.Equal(2.5, Convert.ToDouble(Line["Purchase rate"]), 6);
+            Assert.Equal(590.0, Convert.ToDouble(Line["Purchase equivalent"]), 6);
+        }
     }
 }
