@@ -644,8 +644,8 @@ namespace JaldaDor
         private void textBoxDocumentNumber_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Only the digit characters '0' to '9' (codes 48 to 57) are accepted in the document
-            // number.
-            if ((e.KeyChar < 48) || (e.KeyChar > 57))
+            // number; control keys such as Backspace pass.
+            if (((e.KeyChar < 48) || (e.KeyChar > 57)) && !char.IsControl(e.KeyChar))
                 e.Handled = true;
         }
 

@@ -623,9 +623,9 @@ namespace JaldaDor
         }
         private void textBoxDocumentNumber_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Only the digits 0 to 9 are let through. Every other key, control keys included, is
-            // dropped.
-            if (e.KeyChar < '0' || e.KeyChar > '9')
+            // Only the digits 0 to 9 and control keys such as Backspace are let through. Every
+            // other key is dropped.
+            if ((e.KeyChar < '0' || e.KeyChar > '9') && !char.IsControl(e.KeyChar))
             {
                 e.Handled = true;
             }

@@ -245,12 +245,12 @@ namespace JaldaDor
 		}
 
 		/// <summary>
-		/// Any key outside '0'..'9' is swallowed, and that includes control characters such as
-		/// Backspace ('\b'), so only digits can be typed here.
+		/// Any key outside '0'..'9' is swallowed, except control characters such as Backspace
+		/// ('\b'), so only digits can be typed here.
 		/// </summary>
 		private void textBoxDocumentNumber_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			if (e.KeyChar < '0' || e.KeyChar > '9')
+			if ((e.KeyChar < '0' || e.KeyChar > '9') && !char.IsControl(e.KeyChar))
 			{
 				e.Handled = true;
 			}

@@ -90,9 +90,8 @@ namespace JaldaDor
 
         private void textBoxDocumentNumber_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Only the digits 0 to 9 get through. Control characters such as Backspace fall below
-            // '0', so they are swallowed as well.
-            if (((int)e.KeyChar < (int)'0' || ((int)e.KeyChar > (int)'9')))
+            // Only the digits 0 to 9 and control characters such as Backspace get through.
+            if (((int)e.KeyChar < (int)'0' || ((int)e.KeyChar > (int)'9')) && !char.IsControl(e.KeyChar))
             {
                 e.Handled = true; // Don't show pressed key
             }

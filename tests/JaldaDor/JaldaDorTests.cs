@@ -262,6 +262,49 @@ namespace Tests
             Assert.StartsWith("51294", Errors());
         }
 
+        // A document screen opened for a new document, as its list's Add opens it (the optional arguments left at their defaults),
+        // with a window open before it as the main window is (a combo button of the screen, loading, hooks into the first open form).
+        internal Form NewDocument(Type Screen)
+        {
+            if (Application.OpenForms.Count == 0)
+                new Form().Show();
+            ConstructorInfo Constructor = Screen.GetConstructors().OrderByDescending(c => c.GetParameters().Length).First();
+            object[] Arguments = Constructor.GetParameters().Select(p => p.HasDefaultValue ? p.DefaultValue : null).ToArray();
+            Arguments[0] = (int)ActionTypeENUM.ActionType_Insert;
+            Arguments[1] = 0;
+            Arguments[2] = db;
+            return (Form)Constructor.Invoke(Arguments);
+        }
+
+        // The characters typed into a text box (or the text box of an up-down box), each as the keyboard gives it
+        // (WM_CHAR: KeyPress, then the box's own edit).
+        internal static void Type(Control Box, string Keys)
+        {
+            TextBox Edit = Box as TextBox ?? Box.Controls.OfType<TextBox>().Single();
+            MethodInfo WndProc = typeof(TextBox).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(Message).MakeByRefType() }, null);
+            foreach (char Key in Keys)
+                WndProc.Invoke(Edit, new object[] { Message.Create(Edit.Handle, 0x0102, (IntPtr)Key, IntPtr.Zero) });
+        }
+
+        // A new document's number typed as 1, 2, 3 and Backspace: the number is 12 (Backspace was swallowed as a non-digit,
+        // so a typed digit could not be deleted from the keyboard).
+        [Theory]
+        [InlineData(typeof(JaldaDor.FormAcceptOperationUpdate))]
+        [InlineData(typeof(JaldaDor.FormInventoryOperationUpdate))]
+        [InlineData(typeof(JaldaDor.FormReturnFromCustomerOperationUpdate))]
+        [InlineData(typeof(JaldaDor.FormSupplyOperationUpdate))]
+        public void BackspaceDeletesTheLastDigitOfTheDocumentNumber(Type Screen)
+        {
+            Form form = NewDocument(Screen);
+            form.Show();
+            Application.DoEvents();
+            NumericUpDown Number = Field<NumericUpDown>(form, "textBoxDocumentNumber");
+            Number.Controls.OfType<TextBox>().Single().Text = "";
+            Type(Number, "123\b");
+            Assert.Equal("12", Number.Text);
+            form.Dispose();
+        }
+
         string Errors() => string.Concat(Enumerable.Range(0, db.ErrorsCount()).Select(i => db.ErrorNumber(i) + " " + db.ErrorDescription(i) + "\n"));
 
         // As the main program opens the diary (ForMain): a separate window filtered before today.
