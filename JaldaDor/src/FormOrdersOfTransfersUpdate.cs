@@ -1492,11 +1492,13 @@ namespace JaldaDor
         }
 
         /// <summary>
-        /// Skipped before Load finishes and when the value is unchanged.
+        /// Skipped before Load finishes, when the value is unchanged, and for an entry of the
+        /// designer's list (kept when FillStatus finds no status rows or fails), which has no
+        /// status ID.
         /// </summary>
         private void comboBoxStatus_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (!this.FormAlreadyActivated || this.MyOrdersOfTransfers.OA_StatusID == this.MyDORVOTRO_Tools.GetIntValue(this.comboBoxStatus.SelectedValue.ToString()))
+            if (!this.FormAlreadyActivated || this.comboBoxStatus.SelectedValue == null || this.MyOrdersOfTransfers.OA_StatusID == this.MyDORVOTRO_Tools.GetIntValue(this.comboBoxStatus.SelectedValue.ToString()))
                 return;
             this.MyOrdersOfTransfers.OA_StatusID = this.MyDORVOTRO_Tools.GetIntValue(this.comboBoxStatus.SelectedValue.ToString());
             this.MyVELVETRO_Tools.ShowErrorMessage(this.MyDORVOTRO_Interface, this.ActiveDatabase, "", true);

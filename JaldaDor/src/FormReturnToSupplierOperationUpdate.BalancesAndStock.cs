@@ -452,12 +452,13 @@ namespace JaldaDor
         }
 
         /// <summary>
-        /// Acts only after activation and only when the status really changes. Any errors collected
-        /// while setting it are shown at once.
+        /// Acts only after activation and only when the status really changes; an entry of the
+        /// designer's list (kept when FillStatus finds no status rows or fails) has no status ID
+        /// and is passed by. Any errors collected while setting it are shown at once.
         /// </summary>
         private void comboBoxStatus_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.FormAlreadyActivated && (this.MyReturnToSupplier.OA_StatusID != this.MyORIS_Tools.GetIntValue(this.comboBoxStatus.SelectedValue.ToString())))
+            if (this.FormAlreadyActivated && this.comboBoxStatus.SelectedValue != null && (this.MyReturnToSupplier.OA_StatusID != this.MyORIS_Tools.GetIntValue(this.comboBoxStatus.SelectedValue.ToString())))
             {
                 this.MyReturnToSupplier.OA_StatusID = this.MyORIS_Tools.GetIntValue(this.comboBoxStatus.SelectedValue.ToString());
                 this.MyVELVETRO_Tools.ShowErrorMessage(this.MyORIS_Interface, this.ActiveDatabase, "", true);

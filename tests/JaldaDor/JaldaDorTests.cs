@@ -305,6 +305,22 @@ namespace Tests
             form.Dispose();
         }
 
+        // The template holds no statuses, so the status list stays the designer's, whose entries have no status ID: a status
+        // picked there on a new document is passed by (its SelectedValue is null, and the handler threw NullReferenceException).
+        [Theory]
+        [InlineData(typeof(JaldaDor.FormOrdersOfTransfersUpdate))]
+        [InlineData(typeof(JaldaDor.FormReturnToSupplierOperationUpdate))]
+        public void AStatusPickedWhenNoStatusIsStoredIsPassedBy(Type Screen)
+        {
+            Form form = NewDocument(Screen);
+            form.Show();
+            Application.DoEvents();
+            ComboBox Status = Field<ComboBox>(form, "comboBoxStatus");
+            Status.SelectedIndex = 2;
+            Assert.Equal(2, Status.SelectedIndex);
+            form.Dispose();
+        }
+
         string Errors() => string.Concat(Enumerable.Range(0, db.ErrorsCount()).Select(i => db.ErrorNumber(i) + " " + db.ErrorDescription(i) + "\n"));
 
         // As the main program opens the diary (ForMain): a separate window filtered before today.
