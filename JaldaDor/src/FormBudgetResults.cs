@@ -1110,7 +1110,7 @@ private void ShowAttach()
 
 private void toolStripAction_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-            dataTreeGridView1.CopyMarkedRecords();
+            if (e.ClickedItem == toolStripButtonCopy) dataTreeGridView1.CopyMarkedRecords();
         }
 
 private void copyToolStripMenuItem_Click(object sender, EventArgs e)

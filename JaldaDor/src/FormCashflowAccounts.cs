@@ -978,7 +978,7 @@ namespace JaldaDor
                     }
                     private void toolStripAction_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
                     {
-                        dataTreeGridView1.CopyMarkedRecords();
+                        if (e.ClickedItem == toolStripButtonCopy) dataTreeGridView1.CopyMarkedRecords();
                     }
                 #endregion
             #endregion

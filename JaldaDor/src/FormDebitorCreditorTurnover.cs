@@ -1001,7 +1001,7 @@ namespace JaldaDor
         }
         private void toolStripAction_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-            dataTreeGridView1.CopyMarkedRecords();
+            if (e.ClickedItem == toolStripButtonCopy) dataTreeGridView1.CopyMarkedRecords();
         }
         private void copyToolStripMenuItem_Click(object sender, EventArgs e)
         {

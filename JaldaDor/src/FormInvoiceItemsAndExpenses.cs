@@ -527,7 +527,7 @@ namespace JaldaDor
         { dataTreeGridView1.CopyMarkedRecords(); }
 
         private void toolStripAction_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
-        { dataTreeGridView1.CopyMarkedRecords(); }
+        { if (e.ClickedItem == toolStripButtonCopy) dataTreeGridView1.CopyMarkedRecords(); }
 
         /// <summary>
         /// Every header label opens the invoice picker, the same as the large header button behind

@@ -1427,7 +1427,7 @@ namespace JaldaDor
 
         private void toolStripAction_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-            this.dataTreeGridView1.CopyMarkedRecords();
+            if (e.ClickedItem == this.toolStripButtonCopy) this.dataTreeGridView1.CopyMarkedRecords();
         }
 
         private void toolStripButtonAddChild_Click(object sender, EventArgs e)

@@ -276,6 +276,15 @@ namespace Tests
             return (Form)Constructor.Invoke(Arguments);
         }
 
+        // A mouse click on an item of a tool strip (Mono's PerformClick raises the item's Click only, not the strip's ItemClicked).
+        internal static void Click(ToolStripItem Item)
+        {
+            ToolStrip Strip = Item.Owner;
+            MouseEventArgs At = new MouseEventArgs(MouseButtons.Left, 1, Item.Bounds.X + Item.Bounds.Width / 2, Item.Bounds.Y + Item.Bounds.Height / 2, 0);
+            foreach (string Event in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
+                Strip.GetType().GetMethod(Event, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MouseEventArgs) }, null).Invoke(Strip, new object[] { At });
+        }
+
         // The characters typed into a text box (or the text box of an up-down box), each as the keyboard gives it
         // (WM_CHAR: KeyPress, then the box's own edit).
         internal static void Type(Control Box, string Keys)
@@ -318,6 +327,27 @@ namespace Tests
             ComboBox Status = Field<ComboBox>(form, "comboBoxStatus");
             Status.SelectedIndex = 2;
             Assert.Equal(2, Status.SelectedIndex);
+            form.Dispose();
+        }
+
+        // The trial balance categories in their own window (its action strip shown) with a marked row: a click on Add copies
+        // nothing (every item of the strip copied the marked rows), a click on Copy copies them.
+        [Fact]
+        public void OnlyTheCopyItemOfTheTrialBalanceCategoriesStripCopiesTheMarkedRows()
+        {
+            Scalar("INSERT INTO [OA_TrialBalanceCategories] ([Note]) VALUES ('Current assets')");
+            Form form = new JaldaDor.FormTrialBalanceCategories(OAFormShowModeENUM.Show, db, null);
+            form.Show();
+            Application.DoEvents();
+            VELVETRO.DataTreeGridView Grid = Field<VELVETRO.DataTreeGridView>(form, "dataTreeGridView1");
+            Grid.treeGridView1.CurrentCell = Grid.treeGridView1[1, 0];
+            int Copies = 0;
+            Grid.BeforeCopy += (s, e) => Copies++;
+            WhenShown<JaldaDor.FormTrialBalanceCategoriesUpdate>(f => f.Close(), f => Field<object>(f, "_dirtyTracker") != null);
+            Click(Field<ToolStripButton>(form, "toolStripButtonAddNewRecord"));
+            Assert.Equal(0, Copies);
+            Click(Field<ToolStripButton>(form, "toolStripButtonCopy"));
+            Assert.Equal(1, Copies);
             form.Dispose();
         }
 
