@@ -88,9 +88,10 @@ namespace MelroRo
 
             DataTable OA_Rates = new DataTable();
 
-            // A row without a date (empty or the zero date) is compared with NULL here and in the
-            // rate lookups below, so no rate is found for it.
-            MyORIS_Tools.FillDataTableFromDatabase("SELECT TOP (1) [Rate], [Rate2], [NumberOfUnits], [NumberOfUnits2] FROM [OA_Rates] WHERE Date <= " + ((WOBEntries["DATE"].ToString() == "" || WOBEntries["DATE"].ToString() == "0-00-00 00:00:00") ? "NULL" : "'" + WOBEntries["DATE"].ToString().Trim().Replace("'", "''") + "'") + " AND OA_CurrenciesID = '" + OA_Acc_Currency + "' ORDER BY [Date] DESC", OA_Rates, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
+            // A row without a date (empty or the zero date) is compared with NULL in the rate
+            // lookups, so no rate is found for it.
+            string EntryDate = ((WOBEntries["DATE"].ToString() == "" || WOBEntries["DATE"].ToString() == "0-00-00 00:00:00") ? "NULL" : "'" + WOBEntries["DATE"].ToString().Trim().Replace("'", "''") + "'");
+            MyORIS_Tools.FillDataTableFromDatabase("SELECT TOP (1) [Rate], [Rate2], [NumberOfUnits], [NumberOfUnits2] FROM [OA_Rates] WHERE Date <= " + EntryDate + " AND OA_CurrenciesID = '" + OA_Acc_Currency + "' ORDER BY [Date] DESC", OA_Rates, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
             if (!ErrorAnalizer())
             {
                 return false;
@@ -146,7 +147,7 @@ namespace MelroRo
                 {
                     sQLRate1 = WOBEntries["CURS"].ToString().Trim();
 
-                    string RateFIXED_Currency_Rate = MyORIS_Tools.GetValue("SELECT TOP (1) [Rate] FROM [OA_Rates] WHERE Date <= " + ((WOBEntries["DATE"].ToString() == "" || WOBEntries["DATE"].ToString() == "0-00-00 00:00:00") ? "NULL" : "'" + WOBEntries["DATE"].ToString().Trim().Replace("'", "''") + "'") + " AND OA_CurrenciesID = " + RateFIXED_Currency + " ORDER BY [Date] DESC", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
+                    string RateFIXED_Currency_Rate = MyORIS_Tools.GetValue("SELECT TOP (1) [Rate] FROM [OA_Rates] WHERE Date <= " + EntryDate + " AND OA_CurrenciesID = " + RateFIXED_Currency + " ORDER BY [Date] DESC", NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
                     sQLRate2 = "0";
                     if (MyORIS_Tools.GetDoubleValue(RateFIXED_Currency_Rate, 8) != 0)
                     {
@@ -295,7 +296,7 @@ namespace MelroRo
                     }
                     else
                     {
-                        MyORIS_Tools.FillDataTableFromDatabase("SELECT TOP (1) [Rate], [NumberOfUnits] FROM [OA_Currencies] RIGHT JOIN [OA_Rates] ON [OA_Currencies].[OA_CurrenciesID] = [OA_Rates].[OA_CurrenciesID] WHERE Date <= " + ((WOBEntries["DATE"].ToString() == "" || WOBEntries["DATE"].ToString() == "0-00-00 00:00:00") ? "NULL" : "'" + WOBEntries["DATE"].ToString().Trim().Replace("'", "''") + "'") + " AND Currency = '" + Comment_Acc1.Replace("'", "''") + "' ORDER BY [Date] DESC", OA_Rates, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
+                        MyORIS_Tools.FillDataTableFromDatabase("SELECT TOP (1) [Rate], [NumberOfUnits] FROM [OA_Currencies] RIGHT JOIN [OA_Rates] ON [OA_Currencies].[OA_CurrenciesID] = [OA_Rates].[OA_CurrenciesID] WHERE Date <= " + EntryDate + " AND Currency = '" + Comment_Acc1.Replace("'", "''") + "' ORDER BY [Date] DESC", OA_Rates, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
                         if (!ErrorAnalizer())
                         {
                             return false;
@@ -374,7 +375,7 @@ namespace MelroRo
                     }
                     else
                     {
-                        MyORIS_Tools.FillDataTableFromDatabase("SELECT TOP (1) [Rate], [NumberOfUnits] FROM [OA_Currencies] RIGHT JOIN [OA_Rates] ON [OA_Currencies].[OA_CurrenciesID] = [OA_Rates].[OA_CurrenciesID] WHERE Date <= " + ((WOBEntries["DATE"].ToString() == "" || WOBEntries["DATE"].ToString() == "0-00-00 00:00:00") ? "NULL" : "'" + WOBEntries["DATE"].ToString().Trim().Replace("'", "''") + "'") + " AND Currency = '" + Comment_Acc2.Replace("'", "''") + "' ORDER BY [Date] DESC", OA_Rates, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
+                        MyORIS_Tools.FillDataTableFromDatabase("SELECT TOP (1) [Rate], [NumberOfUnits] FROM [OA_Currencies] RIGHT JOIN [OA_Rates] ON [OA_Currencies].[OA_CurrenciesID] = [OA_Rates].[OA_CurrenciesID] WHERE Date <= " + EntryDate + " AND Currency = '" + Comment_Acc2.Replace("'", "''") + "' ORDER BY [Date] DESC", OA_Rates, NewDataBase.DBCeConnection, NewDataBase.DBConnection, NewDataBase.CommandTimeout);
                         if (!ErrorAnalizer())
                         {
                             return false;
