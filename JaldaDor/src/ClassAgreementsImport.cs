@@ -270,15 +270,15 @@ namespace JaldaDor
             }
             if (ItemDataTable.Rows.Count == 0)
             {
-                // A header without items is logged and copied to the row at once, then cleared.
-                // The row can therefore still be saved with no items, because the later error
-                // count sees zero.
+                // A header without items is logged and copied to the row at once, then taken off
+                // the error list. The row can therefore still be saved with no items, while an
+                // error logged above it (a date that cannot be read) still stops the row.
                 if (IsImport)
                 {
                     ActiveDatabase.ErrorAdd(51195, "", "[OA_AgreementsID]= " + row["OA_AgreementsID"].ToString() + " <T>cann't found in table</T> Table1.", MyORIS_Tools.ErrorCommand, OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                     row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorsCount() - 1);
                     row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorsCount() - 1);
-                    ActiveDatabase.ErrorDataTable.Rows.Clear();
+                    ActiveDatabase.ErrorDataTable.Rows.RemoveAt(ActiveDatabase.ErrorsCount() - 1);
                 }
             }
             ItemDataTable.AcceptChanges();

@@ -376,13 +376,13 @@ namespace JaldaDor
         {
             if (IsImport == true)
             {
-                // Missing items are logged as a warning and copied onto the row. The error table
-                // is then cleared, so a transaction without items does not fail the check at the
-                // end of this method.
+                // Missing items are logged as a warning and copied onto the row. The warning is
+                // then taken off the error table, so a transaction without items does not fail the
+                // check at the end of this method, while an error logged above still does.
                 ActiveDatabase.ErrorAdd(51195, "", "[OA_TransactionsID]= " + row["OA_TransactionsID"].ToString() + " <T>cann\'t found in table</T> Table1.", MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "fillPropertiesFromImportRow", "JaldaDor");
                 row["OA_ImportErrorCode"] = ActiveDatabase.ErrorNumber(ActiveDatabase.ErrorsCount() - 1);
                 row["OA_ImportErrorDescriprion"] = ActiveDatabase.ErrorComment(ActiveDatabase.ErrorsCount() - 1);
-                ActiveDatabase.ErrorDataTable.Rows.Clear();
+                ActiveDatabase.ErrorDataTable.Rows.RemoveAt(ActiveDatabase.ErrorsCount() - 1);
             }
 
         }

@@ -11,43 +11,63 @@ namespace Tests
     [Collection("HASP_Tools")]
     public class ImportAndRefreshTests
     {
-        // An agreements file holding only the header table (no item table): the agreement is imported, not refused with
-        // an index error for the missing second table.
-        [Fact]
-        public void AgreementsFileWithOnlyTheHeaderTableIsImported()
+        // The tables written to a file and imported (inserting) by an import class as its list screen calls it: the import
+        // goes through, and the windows it shows are closed and their texts returned.
+        static string Import(JaldaDorTests Data, object Importer, params DataTable[] Tables)
+        {
+            string File = Path.Combine(Path.GetTempPath(), "Import_" + Guid.NewGuid().ToString("N") + ".xml");
+            DataSet Set = new DataSet();
+            Set.Tables.AddRange(Tables);
+            Set.WriteXml(File);
+            string Errors = "";
+            var Closer = new Timer { Interval = 100 };
+            Closer.Tick += (s, e) =>
+            {
+                foreach (Form Shown in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray())
+                {
+                    Errors += Shown.GetType().FullName + ": " + Shown.Text + " " + string.Join(" | ", Shown.Controls.Cast<Control>().Select(c => c.Text)) + "\n";
+                    if (Shown is VELVETRO.FormErrorMessage)
+                        Errors += string.Join("\n", JaldaDorTests.Field<DataTable>(Shown, "ErrorDataTable").Rows.Cast<DataRow>().Select(r => r["ErrorNumber"] + " " + r["Comment"]));
+                    Shown.Close();
+                }
+            };
+            Closer.Start();
+            try
+            {
+                Assert.True((bool)Importer.GetType().GetMethod("ImportData").Invoke(Importer, new object[] { Data.db, new OA_InterfaceOptions.DORVOTRO_Interface(), VELVETRO.ExportTypeENUM.ExportTypeToXML, File, true, "JaldaDor", "" }), Errors);
+            }
+            finally
+            {
+                Closer.Stop();
+                System.IO.File.Delete(File);
+            }
+            return Errors;
+        }
+
+        // A table of the columns named (comma separated) with one row of the values given (comma separated).
+        static DataTable Table(string Name, string Columns, string Values)
+        {
+            DataTable Table = new DataTable(Name);
+            foreach (string Column in Columns.Split(','))
+                Table.Columns.Add(Column);
+            Table.Rows.Add(Values.Split(','));
+            return Table;
+        }
+
+        // A file holding only the header table (no item table), into the agreements and the purchase plan transactions
+        // imports: a header whose date is read is imported, not refused with an index error for the missing item table;
+        // one whose date cannot be read is not saved (the missing items' error was cleared with the date's error).
+        [Theory]
+        [InlineData("ClassAgreementsImport", "OA_AgreementsID,Date,Number", "1,{0},N-1", "SELECT COUNT(*) FROM [OA_Agreements] WHERE [Number] = 'N-1'", "2026-02-01", 1)]
+        [InlineData("ClassAgreementsImport", "OA_AgreementsID,Date,Number", "1,{0},N-1", "SELECT COUNT(*) FROM [OA_Agreements] WHERE [Number] = 'N-1'", "not a date", 0)]
+        [InlineData("ClassPurchasePlanTransactionstImport", "OA_TransactionsID,Purchase plan transaction type,Transaction date,Purchase plan,Document number", "1,0,{0},Plan,N-1", "SELECT COUNT(*) FROM [OA_Transactions] WHERE [DocumentNumber] = 'N-1'", "not a date", 0)]
+        public void FileWithOnlyTheHeaderTableIsImportedUnlessItsDateCannotBeRead(string Importer, string Columns, string Values, string Count, string Date, int Saved)
         {
             using (JaldaDorTests Data = new JaldaDorTests())
             {
-                string File = Path.Combine(Path.GetTempPath(), "Agreements_" + Guid.NewGuid().ToString("N") + ".xml");
-                DataSet Set = new DataSet();
-                DataTable Header = Set.Tables.Add("Agreements");
-                foreach (string Column in new[] { "OA_AgreementsID", "Date", "Number" })
-                    Header.Columns.Add(Column);
-                Header.Rows.Add("1", "2026-02-01", "AG-1");
-                Set.WriteXml(File);
-                string Errors = "";
-                var Closer = new Timer { Interval = 100 };
-                Closer.Tick += (s, e) =>
-                {
-                    foreach (Form Shown in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray())
-                    {
-                        Errors += Shown.GetType().FullName + ": " + Shown.Text + " " + string.Join(" | ", Shown.Controls.Cast<Control>().Select(c => c.Text)) + "\n";
-                        if (Shown is VELVETRO.FormErrorMessage)
-                            Errors += string.Join("\n", JaldaDorTests.Field<DataTable>(Shown, "ErrorDataTable").Rows.Cast<DataRow>().Select(r => r["ErrorNumber"] + " " + r["Comment"]));
-                        Shown.Close();
-                    }
-                };
-                Closer.Start();
-                try
-                {
-                    Assert.True(new JaldaDor.ClassAgreementsImport().ImportData(Data.db, new OA_InterfaceOptions.DORVOTRO_Interface(), VELVETRO.ExportTypeENUM.ExportTypeToXML, File, true, "JaldaDor"), Errors);
-                    Assert.Equal(1, Convert.ToInt32(Data.Scalar("SELECT COUNT(*) FROM [OA_Agreements] WHERE [Number] = 'AG-1'")));
-                }
-                finally
-                {
-                    Closer.Stop();
-                    System.IO.File.Delete(File);
-                }
+                Data.Scalar("INSERT INTO [OA_PurchasePlan] ([Year],[Name],[Close]) VALUES (" + DateTime.Today.Year + ",'Plan',0)");
+                string Errors = Import(Data, Activator.CreateInstance(typeof(JaldaDor.ClassAgreementsImport).Assembly.GetType("JaldaDor." + Importer)), Table("Header", Columns, string.Format(Values, Date)));
+                Assert.True(Saved == Convert.ToInt32(Data.Scalar(Count)), Errors);
             }
         }
 
