@@ -210,13 +210,11 @@ namespace JaldaDor
                     ActiveDatabase.ErrorAdd(0, "", "Delay<T>Row number</T> [" + (row.Table.Rows.IndexOf(row) + 1).ToString() + "]", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), GetType().Name, "fillPropertiesFromImportRow", "JaldaDor", 0);
                 }
             }
-            // Document date writes to TransactionDate, overwriting the Transaction date set above
-            // whenever both columns are present.
             if (MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[0], "Document date"))
             {
                 if (DateTime.TryParse(row["Document date"].ToString(), out DateResult))
                 {
-                    ImportObject.TransactionDate = DateResult;
+                    ImportObject.DocumentDate = DateResult;
                 }
                 else
                 {

@@ -320,7 +320,7 @@ namespace JaldaDor
         {
             if (DateTime.TryParse(row["Document date"].ToString(), out TryDate))
             {
-                ImportObject.TransactionDate = TryDate;
+                ImportObject.DocumentDate = TryDate;
             }
             else
             {

@@ -71,6 +71,28 @@ namespace Tests
             }
         }
 
+        // A budget and a purchase plan transaction imported from a file with both a transaction date and a document date:
+        // each is stored as such (the document date overwrote the transaction date and was never stored itself).
+        [Theory]
+        [InlineData("ClassBudgetTransactionstImport", "Budget transaction type,Budget,Cost centre", "0,Budget,Shop", "OA_TransactionsID,Code,Amount", "1,C1,100")]
+        [InlineData("ClassPurchasePlanTransactionstImport", "Purchase plan transaction type,Purchase plan", "0,Plan", null, null)]
+        public void TransactionImportedWithBothDatesKeepsEach(string Importer, string Columns, string Values, string ItemColumns, string Items)
+        {
+            using (JaldaDorTests Data = new JaldaDorTests())
+            {
+                foreach (string Insert in new[] { "INSERT INTO [OA_PurchasePlan] ([Year],[Name],[Close]) VALUES (" + DateTime.Today.Year + ",'Plan',0)",
+                    "INSERT INTO [OA_SourceOfFinancing] ([Name]) VALUES (N'State')", "INSERT INTO [OA_Budget] ([OA_SourceOfFinancingID],[OA_CurrenciesID],[Name],[Close],[PeriodStartDate],[PeriodEndDate]) VALUES (1,1,N'Budget',0,'2000-01-01','2100-01-01')",
+                    "INSERT INTO [OA_CostUnit] ([Code],[Name],[ParentID],[Level],[Leaf]) VALUES (N'C1',N'Works',0,0,1)", "INSERT INTO [OA_CostCentre] ([Name]) VALUES (N'Shop')" })
+                    Data.Scalar(Insert);
+                DateTime TransactionDate = new DateTime(DateTime.Today.Year, 3, 5), DocumentDate = new DateTime(DateTime.Today.Year, 2, 10);
+                DataTable Header = Table("Header", "OA_TransactionsID,Transaction date,Document date,Document number," + Columns, "1," + TransactionDate.ToString("yyyy-MM-dd") + "," + DocumentDate.ToString("yyyy-MM-dd") + ",N-2," + Values);
+                object Importer_ = Activator.CreateInstance(typeof(JaldaDor.ClassAgreementsImport).Assembly.GetType("JaldaDor." + Importer));
+                string Errors = Items == null ? Import(Data, Importer_, Header) : Import(Data, Importer_, Header, Table("Items", ItemColumns, Items));
+                Assert.True(TransactionDate.Equals(Data.Scalar("SELECT [TransactionDate] FROM [OA_Transactions] WHERE [DocumentNumber] = 'N-2'")), Errors);
+                Assert.Equal(DocumentDate, Data.Scalar("SELECT [DocumentDate] FROM [OA_Transactions] WHERE [DocumentNumber] = 'N-2'"));
+            }
+        }
+
         // A record restored from the log twice while the list is open: each restore adds its record once (the second
         // restore's handler was added again, so its record came in twice).
         [Fact]
