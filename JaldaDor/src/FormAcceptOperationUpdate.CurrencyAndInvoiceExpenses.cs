@@ -478,6 +478,14 @@ namespace JaldaDor
                     -1, "Import error!", DataImport.ErrorDescription, MyDORVOTRO_Tools.ErrorCommand, 0, 
                     "ImportData", "", "Import", "VELVETRO"); 
 
+            // A file that fails the columns check gets no status columns: its error is shown
+            // instead of the result form.
+            if (!ImportSucceededAll && !ImportedDataTable.Columns.Contains("OA_ImportSucceeded"))
+            {
+                MyVELVETRO_Tools.ShowErrorMessage(MyDORVOTRO_Interface, ActiveDatabase, System.Reflection.Assembly.GetExecutingAssembly().FullName, true);
+                return;
+            }
+
             // The result form opens whenever the apply step reports failed rows. It shows the
             // per-row status columns that ListImportData adds.
             if (!ImportSucceededAll)

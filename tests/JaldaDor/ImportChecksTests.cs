@@ -17,6 +17,13 @@ namespace Tests
         // The screen opened from the task menu, the file given as the import form gives it (XML), OK'd; the errors shown.
         static List<string> Import(MainWindow Window, string FormName, DataSet File_)
         {
+            Window.Call("ActivateMDIChildForm", "JaldaDor", FormName, "", "", "", "");
+            return Import(Window, Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == FormName), "dataTreeGridView1", File_);
+        }
+
+        // The file imported into the grid of an open screen through the grid's import handler; the screen closed after.
+        static List<string> Import(MainWindow Window, Form Screen, string GridName, DataSet File_)
+        {
             string FileName = Path.Combine(Path.GetTempPath(), "ImportChecksTests_" + Guid.NewGuid().ToString("N") + ".xml");
             File_.WriteXml(FileName, XmlWriteMode.WriteSchema);
             List<string> Errors = new List<string>();
@@ -28,12 +35,10 @@ namespace Tests
             };
             try
             {
-                Window.Call("ActivateMDIChildForm", "JaldaDor", FormName, "", "", "", "");
-                Form Screen = Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == FormName);
-                VELVETRO.DataTreeGridView Grid = JaldaDorTests.Field<VELVETRO.DataTreeGridView>(Screen, "dataTreeGridView1");
+                VELVETRO.DataTreeGridView Grid = JaldaDorTests.Field<VELVETRO.DataTreeGridView>(Screen, GridName);
                 Grid.ImportType = VELVETRO.ExportTypeENUM.ExportTypeToXML;
                 Grid.ImportFilePathAndName = FileName;
-                Screen.GetType().GetMethod("dataTreeGridView1_ImporFormOKClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                Screen.GetType().GetMethod(GridName + "_ImporFormOKClick", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(Screen, new object[] { Grid, new VELVETRO.ImporFormOKClickArgs(true, VELVETRO.ExportTypeENUM.ExportTypeToXML, FileName, 0, 0) });
                 Application.DoEvents();
                 Screen.Dispose();
@@ -75,6 +80,21 @@ namespace Tests
             using (MainWindow Window = new MainWindow())
                 foreach (string FormName in new[] { "FormInventoryOperations", "FormOrdersFromByuers", "FormProformaInvoices", "FormReturnFromCustomers", "FormWriteOffOperations" })
                     Assert.Contains(Import(Window, FormName, OneTable("OA_TransactionsID")), e => e.Contains("Wrong number of tables"));
+        }
+
+        // The invoice expenses of a new accept operation from a file without the expense amount column: refused with the
+        // missing column's error (the import result form opened instead, on a file without its status columns).
+        [Fact]
+        public void InvoiceExpensesFileWithoutTheExpenseAmountColumnIsRefused()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                ((ToolStripMenuItem)MainWindow.Field(Window.Open("FormAcceptOperations"), "addRecordToolStripMenuItem")).PerformClick();
+                Form Screen = Application.OpenForms.Cast<Form>().Single(f => f.Name == "FormAcceptOperationUpdate");
+                List<string> Errors = Import(Window, Screen, "dataTreeGridViewInvoiceExpensesItems", OneTable("OA_InvoiceExpensesItemsID"));
+                Assert.Contains(Errors, e => e.Contains("Expense amount"));
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is VELVETRO.FormFormImportResult);
+            }
         }
     }
 }
