@@ -545,6 +545,9 @@ namespace PRILEVIA
             // Starts as true, so the login form is shown unless every stored value below is
             // present and valid.
             bool bLoginAgain = true;
+            // True while a new invoice is on the service without all its lines and waybills.
+            bool bRollBackNewInvoice = false;
+            ntosservice.NtosServiceSoapClient client = null;
             System.Data.DataRow SourceRow;
 
             System.Data.DataTable ErrorMessages = new System.Data.DataTable("ErrorMessages");
@@ -652,7 +655,7 @@ namespace PRILEVIA
                 {
                 }
 
-                ntosservice.NtosServiceSoapClient client = new ntosservice.NtosServiceSoapClient();
+                client = new ntosservice.NtosServiceSoapClient();
 
                 // All values are cleared first, so a partly stored login cannot mix with what the
                 // form returns.
@@ -703,9 +706,8 @@ namespace PRILEVIA
                 // BuyerName is returned but not used.
                 buyer_un_id = client.get_un_id_from_tin(user_id, BuyerCode, ServiceUserName, ServiceUserPassword, out BuyerName);
 
-                // Lines and waybills are only sent when creating a new invoice. A later failure
-                // leaves the invoice and any lines already saved on the service, with nothing
-                // rolled back.
+                // Lines and waybills are only sent when creating a new invoice. If one of them
+                // fails, the new invoice is set to status -1, as a failed correction is.
                 if (RS_VAT_ID == 0)
                 {
                     if (UseAdvanceMethod == false)
@@ -732,6 +734,7 @@ namespace PRILEVIA
                             return OutDataSet;
                         }
                     }
+                    bRollBackNewInvoice = true;
                     // Rows are sent last to first, so the service gets the lines in reverse order
                     // of Table2.
                     for (int i = InDataset.Tables["Table2"].Rows.Count - 1; i >= 0; i--)
@@ -753,6 +756,14 @@ namespace PRILEVIA
                             TempRow = ErrorMessages.NewRow();
                             TempRow["ErrorDescription"] = "save_invoice_desc მეთოდი წარუმატებლად დამთავრდა ! (საქონლის/მომსახურების დასახელება: [" + SourceRow["Name"].ToString() + "])";
                             ErrorMessages.Rows.Add(TempRow);
+
+                            if (!client.change_invoice_status(user_id, InvoiceID, -1, ServiceUserName, ServiceUserPassword))
+                            {
+                                TempRow = ErrorMessages.NewRow();
+                                TempRow["ErrorDescription"] = "ანგარიშ ფაქტურის (ID=" + InvoiceID.ToString() + ") სტატუსის შეცვლა არ შესრულდა !";
+                                ErrorMessages.Rows.Add(TempRow);
+                            }
+
                             return OutDataSet;
                         }
                     }
@@ -776,11 +787,20 @@ namespace PRILEVIA
                                     TempRow = ErrorMessages.NewRow();
                                     TempRow["ErrorDescription"] = "save_ntos_invoices_inv_nos მეთოდი წარუმატებლად დამთავრდა ! (ზედნადების ნომერი: [" + SourceRow["Number"].ToString() + "])";
                                     ErrorMessages.Rows.Add(TempRow);
+
+                                    if (!client.change_invoice_status(user_id, InvoiceID, -1, ServiceUserName, ServiceUserPassword))
+                                    {
+                                        TempRow = ErrorMessages.NewRow();
+                                        TempRow["ErrorDescription"] = "ანგარიშ ფაქტურის (ID=" + InvoiceID.ToString() + ") სტატუსის შეცვლა არ შესრულდა !";
+                                        ErrorMessages.Rows.Add(TempRow);
+                                    }
+
                                     return OutDataSet;
                                 }
                             }
                         }
                     }
+                    bRollBackNewInvoice = false;
                 }
 
                 //Set the document status to production Status (1)
@@ -852,11 +872,29 @@ namespace PRILEVIA
             }
             catch (Exception ex)
             {
-                // A failure after creation leaves the invoice on the service, but Result stays
-                // empty, so the caller does not get the new id.
+                // Result stays empty, so the caller does not get the new id. A new invoice that
+                // failed on a line or waybill is set to status -1; if that fails too, the error
+                // names its id.
                 TempRow = ErrorMessages.NewRow();
                 TempRow["ErrorDescription"] = "ანგარიშ-ფაქტურის ატვირთვის დროს მოხდა შეცდომა: " + ex.Message;
                 ErrorMessages.Rows.Add(TempRow);
+
+                if (bRollBackNewInvoice)
+                {
+                    bool bRolledBack = false;
+                    try
+                    {
+                        bRolledBack = client.change_invoice_status(user_id, InvoiceID, -1, ServiceUserName, ServiceUserPassword);
+                    }
+                    catch (Exception) { }
+
+                    if (!bRolledBack)
+                    {
+                        TempRow = ErrorMessages.NewRow();
+                        TempRow["ErrorDescription"] = "ანგარიშ ფაქტურის (ID=" + InvoiceID.ToString() + ") სტატუსის შეცვლა არ შესრულდა !";
+                        ErrorMessages.Rows.Add(TempRow);
+                    }
+                }
             }
 
             return OutDataSet;

@@ -59,6 +59,14 @@ namespace Tests
             WithRevenueService(UploadAndDownloadVATInvoice);
         }
 
+        // A new invoice whose goods line, or then whose waybill, fails to be sent (a blank quantity, a blank date): the invoice
+        // created on the service is set to status -1 (deleted), so a retry does not leave a second one in the seller's list.
+        [Fact]
+        public void VATInvoice_LineOrWaybillFails_CreatedInvoiceIsDeleted()
+        {
+            WithRevenueService(UploadVATInvoiceWithBadLineOrWaybill);
+        }
+
         // An invoice that the service does not have, asked to be shown: ShowVATInvoice returns without its window.
         [Fact]
         public void VATInvoice_NotOnTheService_IsNotShownAndRaisesNothing()
@@ -134,6 +142,33 @@ namespace Tests
             PRILEVIA.ntosservice.NtosServiceSoapClient Client = new PRILEVIA.ntosservice.NtosServiceSoapClient();
             Assert.True(Client.acsept_invoice_status(2, (long)Result["invois_id"], 2, "buyer:1", "pass2"));
             Assert.False(Client.acsept_invoice_status(2, (long)Result["invois_id"], 2, "buyer:1", "pass2")); // only a sent invoice is accepted
+        }
+
+        private static void UploadVATInvoiceWithBadLineOrWaybill()
+        {
+            PRILEVIA.ntosservice.NtosServiceSoapClient Client = new PRILEVIA.ntosservice.NtosServiceSoapClient();
+            int SellerUnId = Client.get_un_id_from_user_id(1, "seller:1", "pass1");
+            foreach (bool BadWaybill in new[] { false, true })
+            {
+                DataSet InDataset = new DataSet();
+                DataTable Table1 = InDataset.Tables.Add("Table1");
+                foreach (string Column in new[] { "PayerCode", "operation_date", "UseAdvanceMethod", "RS_VAT_ID", "RS_VAT_Number", "ServiceUser", "Password", "user_id", "sua", "SendVATInvoice" })
+                    Table1.Columns.Add(Column);
+                Table1.Rows.Add("400000001", "2026-12-01", "False", "0", "", "seller:1", "pass1", "1", "1", "True");
+                DataTable Table2 = InDataset.Tables.Add("Table2");
+                foreach (string Column in new[] { "Name", "Unit", "Quantity", "Amount", "VAT", "Excise", "ExciseID" })
+                    Table2.Columns.Add(Column);
+                Table2.Rows.Add("Flour", "kg", BadWaybill ? "10" : "", "25", "3.81", "0", "0");
+                Table2.Rows.Add("Sugar", "kg", "5", "10", "1.53", "0", "0");
+                DataTable Table3 = InDataset.Tables.Add("Table3");
+                Table3.Columns.Add("Number"); Table3.Columns.Add("Date");
+                Table3.Rows.Add("0123456789", BadWaybill ? "" : "2026-12-01");
+
+                DataSet Uploaded = new PRILEVIA.VATInvoice().UploadNewVATInvoice(null, null, InDataset);
+
+                Assert.NotEmpty(Uploaded.Tables["ErrorMessages"].Rows);
+                Assert.Empty(Client.get_seller_invoices(1, SellerUnId, DateTime.MinValue, DateTime.MaxValue, DateTime.MinValue, DateTime.MaxValue, "", "", "", "", "seller:1", "pass1").Rows);
+            }
         }
 
         private static void UploadAndDownloadWaybill()
