@@ -104,7 +104,8 @@ namespace JaldaDor
             var LocalisationMainWindow = this.Tag.ToString();
             try
             {
-                MyORIS_Interface.GlobalRM[0].GetString(this.Tag.ToString());
+                // A missing translation (null) keeps the untranslated title.
+                LocalisationMainWindow = MyORIS_Interface.GlobalRM[0].GetString(this.Tag.ToString()) ?? LocalisationMainWindow;
             }
             catch { }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Resources;
 using System.Threading;
 using VELVETRO;
 using Xunit;
@@ -19,13 +20,26 @@ namespace Tests
                 Assert.Equal("ka-GE", Thread.CurrentThread.CurrentUICulture.Name);
                 foreach (string FormName in new[] { "FormAccounts", "FormDictionary", "FormMacros" })
                     Window.Open(FormName);
+                // the program's dictionary holding a translation of the main window's title
+                OA_InterfaceOptions.ORIS_Interface Face = (OA_InterfaceOptions.ORIS_Interface)Window.Field("MyORIS_Interface");
+                Face.GlobalRM[0] = new TitleDictionary(Window.Form.Tag.ToString());
 
-                // the switch translates the open screens and activates the active one again
+                // the switch translates the main window, the open screens and activates the active one again
                 Window.Call("englishToolStripMenuItem_Click", null, EventArgs.Empty);
-                Assert.Equal("", new VELVETRO_Tools().GetSetting("Main form", "Current language", "ka-GE", (OA_InterfaceOptions.ORIS_Interface)Window.Field("MyORIS_Interface"), false));
+                Assert.StartsWith("Translated title", Window.Form.Text);
+                Assert.Equal("", new VELVETRO_Tools().GetSetting("Main form", "Current language", "ka-GE", Face, false));
                 Assert.Equal(CultureInfo.InvariantCulture, Thread.CurrentThread.CurrentUICulture);
                 Assert.DoesNotContain(Window.Messages, Message => Message.Contains("Hey programmer"));
             }
+        }
+
+        // JaldaDor.Dictionary with one text: Title, translated.
+        sealed class TitleDictionary : ResourceManager
+        {
+            readonly string Title;
+            public TitleDictionary(string Title) : base("JaldaDor.Dictionary", typeof(DictionaryTests).Assembly) { this.Title = Title; }
+            public override string GetString(string Name) { return GetString(Name, null); }
+            public override string GetString(string Name, CultureInfo Culture) { return Name == Title ? "Translated title" : null; }
         }
 
         // BralaDex holds JaldaDor's dictionary in DORVOTRO_JaldaDor.dll: an error of JaldaDor's shows with its tags resolved.
