@@ -1224,7 +1224,8 @@ namespace BralaDex
             string FormTitlePrefix = this.Tag.ToString();
             try
             {
-                MyDORVOTRO_Interface.GlobalRM[0].GetString(this.Tag.ToString());
+                // A missing translation (null) keeps the untranslated title.
+                FormTitlePrefix = MyDORVOTRO_Interface.GlobalRM[0].GetString(this.Tag.ToString()) ?? FormTitlePrefix;
             }
             catch
             {

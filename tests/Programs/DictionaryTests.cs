@@ -33,6 +33,17 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void TheAdministrationProgramsTitleIsTranslatedOnALanguageSwitch()
+        {
+            using (MainWindow Window = new MainWindow("BralaDex.exe"))
+            {
+                ((OA_InterfaceOptions.ORIS_Interface)Window.Field("MyDORVOTRO_Interface")).GlobalRM[0] = new TitleDictionary(Window.Form.Tag.ToString());
+                Window.Call("englishToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.StartsWith("Translated title", Window.Form.Text);
+            }
+        }
+
         // JaldaDor.Dictionary with one text: Title, translated.
         sealed class TitleDictionary : ResourceManager
         {
