@@ -371,10 +371,15 @@ namespace OA_BusinessObject
             {
                 // Single quotes are doubled so a description such as O'Neil stays inside the
                 // N'...' literal. The match is on the exact previous text, so PrevDescription must
-                // hold the value loaded by GetProperties.
-                MyORIS_Tools.RunSQLCommand("UPDATE [OA_SalePriceFormulas] SET [SalePriceField]=N'" + Description.Replace("'", "''") + "' WHERE [SalePriceField]=N'" + PrevDescription.Replace("'", "''") + "'",
+                // hold the value loaded by GetProperties. A failed rename rolls the type back too.
+                if (!MyORIS_Tools.RunSQLCommand("UPDATE [OA_SalePriceFormulas] SET [SalePriceField]=N'" + Description.Replace("'", "''") + "' WHERE [SalePriceField]=N'" + PrevDescription.Replace("'", "''") + "'",
                                             ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.CommandTimeout, true, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans, ActiveDatabase.OA_UsersID, 
-                                            Path.GetFileName(Assembly.GetExecutingAssembly().Location), "OA_SalePriceFormulas", 0, false);
+                                            Path.GetFileName(Assembly.GetExecutingAssembly().Location), "OA_SalePriceFormulas", 0, false))
+                {
+                    MyORIS_Tools.DB_RollbackTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);
+                    ActiveDatabase.ErrorAdd(MyORIS_Tools.ErrorNumber, "Error!", RecordVisualizer() + MyORIS_Tools.ErrorDescription, MyORIS_Tools.ErrorCommand, ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "Update", "MelroRo", 0);
+                    return (false);
+                }
             }
 
             MyORIS_Tools.DB_CommitTransaction(IsExternalDBTransaction, ActiveDatabase.isDBCompactEdition, ref ActiveDatabase.oCeTrans, ref ActiveDatabase.oTrans);

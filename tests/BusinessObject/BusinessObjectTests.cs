@@ -1479,6 +1479,27 @@ namespace Tests
             Assert.Equal("", Scalar("SELECT [SalePriceField] FROM [OA_SalePriceFormulas]").ToString());
         }
 
+        // The type Wholesale, named in a formula, renamed to Bulk while the formulas cannot be changed (a trigger stands for
+        // the failure): the save is refused, and the type and its formula keep Wholesale
+        [Theory]
+        [InlineData("Bulk", "CREATE TRIGGER [Refused] BEFORE UPDATE ON [OA_SalePriceFormulas] BEGIN SELECT RAISE(ABORT, 'refused'); END")]
+        public void SalePriceTypes_RenamedWhereItCannotBe_IsRefusedAndKeepsItsName(string Name, string Refusal)
+        {
+            typeof(HASP_Tools).GetProperty("LicenseManagerialAccounting").SetValue(null, 1); // a key with the managerial accounting licence, read as the database opens
+            ActiveDatabase.CloseDatabase();
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
+            Scalar("INSERT INTO [OA_SalePriceTypes] ([Description]) VALUES (N'Retail')");
+            int Wholesale = Convert.ToInt32(Scalar("INSERT INTO [OA_SalePriceTypes] ([Description]) VALUES (N'Wholesale'); SELECT last_insert_rowid()"));
+            Scalar("INSERT INTO [OA_SalePriceFormulas] ([SalePriceField],[Formula],[SequenceNumber],[EnableFormula]) VALUES (N'Wholesale',N'1',1,1)");
+            if (Refusal != null) Scalar(Refusal);
+            SalePriceTypes Type = new SalePriceTypes();
+            Assert.True(Type.Get(Wholesale, ActiveDatabase, false), Errors());
+            Type.Description = Name;
+            Assert.False(Type.Update());
+            Assert.Equal("Wholesale", Scalar("SELECT [Description] FROM [OA_SalePriceTypes] WHERE [OA_SalePriceTypesID]=" + Wholesale));
+            Assert.Equal("Wholesale", Scalar("SELECT [SalePriceField] FROM [OA_SalePriceFormulas]"));
+        }
+
         // A manufacturing plan of one unit, with a material line of quantity 5, read as the Web API reads it to change it
         private ManufacturingPlanning PlanWithALine()
         {
