@@ -457,14 +457,15 @@ namespace OA_BusinessObject
             }
 
             //
-            // On Add, Duplication providing.
+            // On Add and Update, Duplication providing; the type's own row is left out, and a new
+            // type has ID 0.
             //
-            if (UpdateAction == ActionTypeENUM.ActionType_Insert)
+            if (UpdateAction != ActionTypeENUM.ActionType_Delete)
             {
                 if (Description != "")
                 {
                     // GetValue returns "" when no row matches, which is read as no duplicate.
-                    string WhereID = MyORIS_Tools.GetValue("OA_SalePriceTypesID", "OA_SalePriceTypes", "Description=N'" + Description.Replace("'", "''") + "'", ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
+                    string WhereID = MyORIS_Tools.GetValue("OA_SalePriceTypesID", "OA_SalePriceTypes", "Description=N'" + Description.Replace("'", "''") + "' AND " + IDFieldName + "<>" + _ID.ToString(), ActiveDatabase.DBCeConnection, ActiveDatabase.DBConnection, ActiveDatabase.ConnectionTimeout, ActiveDatabase.oCeTrans, ActiveDatabase.oTrans);
                     if (WhereID != "")
                     {
                         ActiveDatabase.ErrorAdd(51224, "", "<T>Sale price type</T> = [" + Description + "]", "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckProperties", "JaldaDor", 0);

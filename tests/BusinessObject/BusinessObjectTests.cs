@@ -1479,9 +1479,10 @@ namespace Tests
             Assert.Equal("", Scalar("SELECT [SalePriceField] FROM [OA_SalePriceFormulas]").ToString());
         }
 
-        // The type Wholesale, named in a formula, renamed to Bulk while the formulas cannot be changed (a trigger stands for
-        // the failure): the save is refused, and the type and its formula keep Wholesale
+        // The type Wholesale, named in a formula, renamed to Retail, the name of another type, or to Bulk while the formulas
+        // cannot be changed (a trigger stands for the failure): the save is refused, and the type and its formula keep Wholesale
         [Theory]
+        [InlineData("Retail", null)]
         [InlineData("Bulk", "CREATE TRIGGER [Refused] BEFORE UPDATE ON [OA_SalePriceFormulas] BEGIN SELECT RAISE(ABORT, 'refused'); END")]
         public void SalePriceTypes_RenamedWhereItCannotBe_IsRefusedAndKeepsItsName(string Name, string Refusal)
         {
