@@ -1561,16 +1561,15 @@ namespace OA_BusinessObject
             CurrentRow["Purchase amount without VAT"] = MyORIS_Tools.GetDoubleValue(NewValue, 8);
             if (MyORIS_Tools.GetDoubleValue(CurrentRow["VATRate"].ToString(), 8) != 0)
             {
-                // The VAT is extracted from the gross amount as gross / (1 + 100 / rate). For
-                // example, 118 at 18% gives 118 / (1 + 5.5556), which is 18.
-                CurrentRow["VAT"] = Math.Round((MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount"].ToString(), 8) / (1+(100 / MyORIS_Tools.GetDoubleValue(CurrentRow["VATRate"].ToString(), 8)))),8);
+                // The VAT is the rate's share of the new net amount. For example, 100 at 18% gives
+                // 18.
+                CurrentRow["VAT"] = Math.Round(MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount without VAT"].ToString(), 8) * MyORIS_Tools.GetDoubleValue(CurrentRow["VATRate"].ToString(), 8) / 100, 8);
             }
             else
             {
                 CurrentRow["VAT"] = 0;
             }
-            // The gross amount is rebuilt as net plus VAT. The VAT used here comes from the stored
-            // gross amount, not from the new net value.
+            // The gross amount is rebuilt as net plus VAT.
             CurrentRow["Purchase amount"] = MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount without VAT"].ToString(), 8) + MyORIS_Tools.GetDoubleValue(CurrentRow["VAT"].ToString(), 8);
             // Here the price is divided by "Quantity for one product", not by Quantity as it is in
             // SetPurchaseAmount.

@@ -1566,5 +1566,21 @@ namespace Tests
             Assert.Equal(2.5, Convert.ToDouble(Line["Purchase rate"]), 6);
             Assert.Equal(590.0, Convert.ToDouble(Line["Purchase equivalent"]), 6);
         }
+
+        // The plan made for 10 products, its material line 30 (3 for one product) bought for 236 with 18% VAT in it, its net
+        // amount typed as 300: the VAT is 18% of 300 and the gross amount 354
+        [Fact]
+        public void ManufacturingPlanning_NetAmountTypedOnALineWithVAT_TakesItsOwnVAT()
+        {
+            ManufacturingPlanning MyPlan = PlanWithALine();
+            MyPlan.Quantity = 10;
+            DataRow Line = MyPlan.GetDataTableManufacturingPlanningBOM().Rows[0];
+            Line["Quantity"] = 30;
+            Line["VATRate"] = 18;
+            Line["Purchase amount"] = 236;
+            Line["Purchase amount without VAT"] = 300;
+            Assert.Equal(54.0, Convert.ToDouble(Line["VAT"]), 6);
+            Assert.Equal(354.0, Convert.ToDouble(Line["Purchase amount"]), 6);
+        }
     }
 }
