@@ -1571,11 +1571,10 @@ namespace OA_BusinessObject
             }
             // The gross amount is rebuilt as net plus VAT.
             CurrentRow["Purchase amount"] = MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount without VAT"].ToString(), 8) + MyORIS_Tools.GetDoubleValue(CurrentRow["VAT"].ToString(), 8);
-            // Here the price is divided by "Quantity for one product", not by Quantity as it is in
-            // SetPurchaseAmount.
-            if (MyORIS_Tools.GetDoubleValue(CurrentRow["Quantity for one product"].ToString(), 8) != 0)
+            // The price is the gross amount over the line's Quantity, as in SetPurchaseAmount.
+            if (MyORIS_Tools.GetDoubleValue(CurrentRow["Quantity"].ToString(), 8) != 0)
             {
-                CurrentRow["Purchase price"] = MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount"].ToString(), 8) / MyORIS_Tools.GetDoubleValue(CurrentRow["Quantity for one product"].ToString(), 8);
+                CurrentRow["Purchase price"] = MyORIS_Tools.GetDoubleValue(CurrentRow["Purchase amount"].ToString(), 8) / MyORIS_Tools.GetDoubleValue(CurrentRow["Quantity"].ToString(), 8);
             }
             else
             {

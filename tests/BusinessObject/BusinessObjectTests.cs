@@ -1568,9 +1568,9 @@ namespace Tests
         }
 
         // The plan made for 10 products, its material line 30 (3 for one product) bought for 236 with 18% VAT in it, its net
-        // amount typed as 300: the VAT is 18% of 300 and the gross amount 354
+        // amount typed as 300: the VAT is 18% of 300, the gross amount 354 and the price 354 / 30
         [Fact]
-        public void ManufacturingPlanning_NetAmountTypedOnALineWithVAT_TakesItsOwnVAT()
+        public void ManufacturingPlanning_NetAmountTypedOnALineWithVAT_TakesItsOwnVATAndThePriceOfTheLinesQuantity()
         {
             ManufacturingPlanning MyPlan = PlanWithALine();
             MyPlan.Quantity = 10;
@@ -1581,6 +1581,7 @@ namespace Tests
             Line["Purchase amount without VAT"] = 300;
             Assert.Equal(54.0, Convert.ToDouble(Line["VAT"]), 6);
             Assert.Equal(354.0, Convert.ToDouble(Line["Purchase amount"]), 6);
+            Assert.Equal(11.8, Convert.ToDouble(Line["Purchase price"]), 6);
         }
     }
 }
