@@ -1583,5 +1583,20 @@ namespace Tests
             Assert.Equal(354.0, Convert.ToDouble(Line["Purchase amount"]), 6);
             Assert.Equal(11.8, Convert.ToDouble(Line["Purchase price"]), 6);
         }
+
+        // A view permission given to the administrator himself, and his entries listed for April to December: the entry of
+        // March 1st is left out
+        [Fact]
+        public void Entries_OfAnotherPeriodListedByAnAdministratorWithAViewPermission_AreLeftOut()
+        {
+            DPCCstruct Period = PostCashAgainstTwoAccounts();
+            Scalar("INSERT INTO [OA_ViewPermissions] ([ViewName],[DenyRead],[DenyInsert],[DenyUpdate],[DenyDelete],[OA_UsersID]) VALUES (N'ViewOA_Banks',0,0,0,0,1)");
+            ActiveDatabase.CloseDatabase();
+            Assert.True(ActiveDatabase.DatabaseConnection(DatabaseFile, "SA", ""), Errors());
+            Period.DiapazonStartDate = new DateTime(2024, 4, 1);
+            DataTable Entries = new DataTable();
+            Assert.True(new Entries().ListFillData(ActiveDatabase, ref Entries, Period), Errors());
+            Assert.Empty(Entries.Select());
+        }
     }
 }
