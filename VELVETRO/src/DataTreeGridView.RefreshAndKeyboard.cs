@@ -594,7 +594,9 @@ namespace VELVETRO
                 }
                 if (e.KeyCode == Keys.P)
                     ShowPrintPreview();
-                if (e.KeyCode == Keys.D)
+                // Ctrl+D opens the drill-down menu on a grid with drill-downs, and moves the row
+                // down on any other.
+                if (e.KeyCode == Keys.D && EnableDrillDown)
                 {
                     this.ShowDrillDownMenue();
                 }
@@ -605,7 +607,7 @@ namespace VELVETRO
                 }
                 if (e.KeyCode == Keys.U)
                     MoveRowUp();
-                if (e.KeyCode == Keys.D)
+                if (e.KeyCode == Keys.D && !EnableDrillDown)
                     MoveRowDown();
                 if (e.KeyCode == Keys.L)
                     MoveRowLeft();

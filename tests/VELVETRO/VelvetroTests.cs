@@ -544,5 +544,32 @@ namespace Tests
                 Assert.Equal(new[] { "France", "Georgia", "Germany" }, grid.SourceDataTable.Select("", "[SequenceNumber]").Select(r => r["Name"].ToString()));
             }
         }
+
+        [Theory]
+        [InlineData(true, new[] { "Georgia", "Germany", "France" })]
+        [InlineData(false, new[] { "Germany", "Georgia", "France" })]
+        public void CtrlD_OpensTheDrillDownsOfAGridWithThemAndMovesTheRowDownOnAnother(bool drillDown, string[] order)
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("ID", typeof(int));
+            table.Columns.Add("SequenceNumber", typeof(int));
+            table.Columns.Add("Name", typeof(string));
+            table.Rows.Add(1, 1, "Georgia");
+            table.Rows.Add(2, 2, "Germany");
+            table.Rows.Add(3, 3, "France");
+            using (Form form = new Form { Width = 600, Height = 400 })
+            {
+                DataTreeGridView grid = new DataTreeGridView { Dock = DockStyle.Fill };
+                form.Controls.Add(grid);
+                form.Show();
+                grid.AutoIncrementFieldName = "ID";
+                grid.EnableDrillDown = drillDown;
+                grid.EnableTreeMoveDown = true;
+                grid.SetDataSourse(table);
+                grid.treeGridView1.CurrentCell = grid.treeGridView1.Rows[0].Cells["Name"];
+                Call(grid, "treeGridView1_KeyDown_1", grid.treeGridView1, new KeyEventArgs(Keys.Control | Keys.D));
+                Assert.Equal(order, grid.SourceDataTable.Select("", "[SequenceNumber]").Select(r => r["Name"].ToString()));
+            }
+        }
     }
 }
