@@ -205,7 +205,7 @@ namespace VELVETRO
                         }
                     }
 
-                    FillWorksheetData(oSheet, values);
+                    FillWorksheetData(oSheet, values, begin);
                     // Only the worksheet reference is released here. The workbook and application
                     // are released in the finally block.
                     releaseObject(oSheet);
@@ -586,7 +586,7 @@ namespace VELVETRO
                     if (e.Cancel) { return false; }
                 }
 
-                FillWorksheetData(oSheet, values);
+                FillWorksheetData(oSheet, values, begin);
 
             }
 
@@ -646,17 +646,17 @@ namespace VELVETRO
 
 
 
-        private void FillWorksheetData(Excel.Worksheet ws, object[,] data)
+        private void FillWorksheetData(Excel.Worksheet ws, object[,] data, long firstRow)
         {
             int noOfColumns = data.GetLength(1);
             List<object[,]> exportDataList = new List<object[,]>();
             int splitCount = 1;
-            // Data rows start at worksheet row 2, even when no header row was written; the caller
-            // leaves row 1 for the column names.
-            long startCellY = 2;
-            // The last row of the first block is its height plus one, because the first block
-            // starts at row 2. With 10 rows in one block this is 11.
-            long endCellY = data.GetLength(0) + 1;
+            // Data rows start at the caller's first data row: row 2 under a header row, row 1
+            // when no column names were written.
+            long startCellY = firstRow;
+            // The last row of the first block is its height plus firstRow less one. With 10 rows
+            // in one block under a header row this is 11.
+            long endCellY = data.GetLength(0) + firstRow - 1;
             SplitExportData(data, splitCount, exportDataList);
             for (int i = 0; i < exportDataList.Count; i++)
             {
@@ -686,10 +686,10 @@ namespace VELVETRO
                     SplitExportData(data, ++splitCount, exportDataList);
                     // This is -1 so that the loop's i++ brings it back to block 0.
                     i = -1;
-                    startCellY = 2;
+                    startCellY = firstRow;
                     // The row range is worked out again from the new first block, since its height
                     // changed.
-                    endCellY = exportDataList[0].GetLength(0) + 1;
+                    endCellY = exportDataList[0].GetLength(0) + firstRow - 1;
                 }
             }
         }
