@@ -87,10 +87,12 @@ namespace VELVETRO
 
             dataTreeGridView3.DefaultGriStyle = "<?xml version=\"1.0\" encoding=\"utf-8\"?><Style><GridStyle><RowHeader Visible=\"False\" ShowRowHeadeNumber=\"False\" Width=\"41\" BorderStyle=\"Raised\" /></GridStyle><ColumnStyle><AutoSizeColumnsMode AutoSizeColumnsMode=\"False\" /><Column Name=\"Name\" Visible=\"True\" Frozen=\"False\" DisplayIndex=\"0\" Width=\"200\"></Column><Column Name=\"Value\" Visible=\"True\" Frozen=\"False\" DisplayIndex=\"1\" Width=\"300\"></Column></ColumnStyle></Style>";
             // Flags are found by substring, so "EnableInsertChild" also turns on EnableInsert,
-            // "EnableDragDropOutOfLimmit" also turns on EnableDragDrop, and so on. Flags are only
-            // ever set to true here, so a feature turned on by an earlier call stays on.
+            // "EnableDragDropOutOfLimmit" also turns on EnableDragDrop, and so on. The flags are
+            // first turned off, so each load enables only what its own collection lists.
             if (SourceDataSet != null)
             {
+                dataTreeGridView3.DisableAllActions();
+                dataTreeGridView3.EnableLastCellEndEditOnTabKeyPress = false;
                 if (lEnableCollection.IndexOf("EnableInsert") != -1) { dataTreeGridView3.EnableInsert = true; }
                 if (lEnableCollection.IndexOf("EnableInsertChild") != -1){dataTreeGridView3.EnableInsertChild = true;}
                 if (lEnableCollection.IndexOf("EnableUpdate") != -1) {dataTreeGridView3.EnableUpdate = true;}

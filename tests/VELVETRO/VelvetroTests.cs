@@ -545,6 +545,20 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void ShowDataSet_ReloadedWithoutDeleteNoLongerDeletes()
+        {
+            DataSet set = new DataSet();
+            set.Tables.Add(new DataTable { Columns = { "Name", "Value" } });
+            using (OUCShowDataSet control = new OUCShowDataSet())
+            {
+                control.ShowDataSet(set, 0, "EnableDelete,EnableLastCellEndEditOnTabKeyPress");
+                control.ShowDataSet(set, 0, "EnableCopy");
+                DataTreeGridView grid = (DataTreeGridView)Field(control, "dataTreeGridView3");
+                Assert.Equal(new[] { false, false, true }, new[] { grid.EnableDelete, grid.EnableLastCellEndEditOnTabKeyPress, grid.EnableCopy });
+            }
+        }
+
         [Theory]
         [InlineData(true, new[] { "Georgia", "Germany", "France" })]
         [InlineData(false, new[] { "Germany", "Georgia", "France" })]
