@@ -113,25 +113,37 @@ namespace Tests
             }
         }
 
-        // Two cash income orders pasted, the first without its ID: the second is still saved and listed (the first row's
+        // Two rows pasted on a list, the first without its ID: the second is still saved and listed (the first row's
         // error failed every row after it). The main window closes the create-entries question and the errors shown.
-        [Fact]
-        public void CashIncomeOrderPastedAfterAFailedRowIsSaved()
+        // The orders from buyers take the DataSet of the clipboard (header and lines).
+        [Theory]
+        [InlineData("FormCashIncomeOrders", "OA_TransactionsID", "Document number", "OA_Transactions", "DocumentNumber")]
+        [InlineData("FormCashOutlayOrders", "OA_TransactionsID", "Document number", "OA_Transactions", "DocumentNumber")]
+        [InlineData("FormOrdersFromByuers", "OA_TransactionsID", "Document number", "OA_Transactions", "DocumentNumber")]
+        [InlineData("FormBudget", "OA_BudgetID", "Name", "OA_Budget", "Name")]
+        [InlineData("FormSourceOfFinancing", "OA_SourceOfFinancingID", "Name", "OA_SourceOfFinancing", "Name")]
+        public void RowPastedAfterAFailedRowIsSaved(string Screen, string IDColumn, string Column, string Table, string DBColumn)
         {
             using (MainWindow Window = new MainWindow())
             {
-                Form List = Window.Open("FormCashIncomeOrders");
-                DataTable Pasted = new DataTable();
-                foreach (string Column in new[] { "OA_TransactionsID", "Date", "Document number", "Amount", "Has entries" })
-                    Pasted.Columns.Add(Column);
-                Pasted.Rows.Add("", "2026-02-01", "CI-FAILED", "5", "False");
-                Pasted.Rows.Add("2", "2026-02-02", "CI-PASTED", "7", "False");
+                Form List = Window.Open(Screen);
+                DataSet Set = new DataSet();
+                DataTable Pasted = Set.Tables.Add();
+                foreach (string Name in new[] { IDColumn, "Date", Column, "Amount", "Has entries", "Source of financing" })
+                    Pasted.Columns.Add(Name);
+                Pasted.Rows.Add("", "2026-02-01", "P-FAILED", "5", "False", "SF");
+                Pasted.Rows.Add("2", "2026-02-02", "P-PASTED", "7", "False", "SF");
+                Set.Tables.Add().Columns.Add("OA_TransactionsID");
+                // the budgets' source of financing
+                using (var Source = new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO [OA_SourceOfFinancing] ([Name]) VALUES ('SF')", Window.ActiveDatabase.DBCeConnection))
+                    Source.ExecuteNonQuery();
                 MainWindow.KeyLoggedIn();
-                OrganizationAndCardTests.Invoke(List, "ListPasteData", Window.ActiveDatabase, Pasted);
+                bool TakesSet = List.GetType().GetMethod("ListPasteData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetParameters()[1].ParameterType == typeof(DataSet);
+                OrganizationAndCardTests.Invoke(List, "ListPasteData", Window.ActiveDatabase, TakesSet ? (object)Set : Pasted);
 
-                using (var Count = new System.Data.SqlServerCe.SqlCeCommand("SELECT COUNT(*) FROM [OA_Transactions] WHERE [DocumentNumber] = 'CI-PASTED'", Window.ActiveDatabase.DBCeConnection))
+                using (var Count = new System.Data.SqlServerCe.SqlCeCommand("SELECT COUNT(*) FROM [" + Table + "] WHERE [" + DBColumn + "] = 'P-PASTED'", Window.ActiveDatabase.DBCeConnection))
                     Assert.True(1 == Convert.ToInt32(Count.ExecuteScalar()), string.Join("\n", Window.Messages));
-                Assert.Contains(JaldaDorTests.Rows(List).Rows.Cast<DataRow>(), r => r["Document number"].ToString() == "CI-PASTED");
+                Assert.Contains(JaldaDorTests.Rows(List).Rows.Cast<DataRow>(), r => r[Column].ToString() == "P-PASTED");
             }
         }
 
