@@ -1337,10 +1337,14 @@ namespace JaldaDor
 
         private bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable, bool InsertImportedRecords, OA_BusinessObject.StartBalances ImportObject)
         {
-            if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_EntriesID") == false)
+            // DetectCodeAndParent reads these columns from every row; the amount columns are optional.
+            foreach (string ColumnName in new string[] { "OA_EntriesID", "Account", "Currency", "Cost centre", "Cost unit" })
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_EntriesID", "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
-                return false;
+                if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ColumnName) == false)
+                {
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ColumnName, "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                    return false;
+                }
             }
             return true;
         }

@@ -60,16 +60,19 @@ namespace Tests
             return Set;
         }
 
-        // Start balances from a file without the currency and cost columns: refused as missing the currency column (the
-        // check looked for the account ID column only, and the first row then threw on the missing column).
-        [Fact]
-        public void StartBalancesFileWithoutTheCurrencyColumnIsRefused()
+        // A file lacking a column that the screen's import reads from every row (a two-table document with an empty item
+        // table): refused as missing that column (the check looked for the ID column only, and the first row then threw on
+        // the missing column).
+        [Theory]
+        [InlineData("FormStartBalances", "OA_AccountsID,OA_EntriesID,Account", "Currency")]
+        [InlineData("FormAllStartBalances", "OA_EntriesID,Account", "Currency")]
+        public void FileLackingAColumnTheImportReadsIsRefused(string FormName, string Columns, string Missing, int Tables = 1)
         {
+            DataSet File_ = OneTable(Columns.Split(','));
+            while (File_.Tables.Count < Tables)
+                File_.Tables.Add("Table" + (File_.Tables.Count + 1)).Columns.Add(Columns.Split(',')[0]);
             using (MainWindow Window = new MainWindow())
-            {
-                List<string> Errors = Import(Window, "FormStartBalances", OneTable("OA_AccountsID", "OA_EntriesID", "Account"));
-                Assert.Contains(Errors, e => e.Contains("Currency"));
-            }
+                Assert.Contains(Import(Window, FormName, File_), e => e.Contains(Missing));
         }
 
         // A file of one table into the screens whose import takes two (header and items): refused as the wrong number of
