@@ -658,16 +658,16 @@ namespace JaldaDor
         }
 
         /// <summary>
-        /// Only the ID column is required. Every other column is optional and is applied only when
-        /// present.
+        /// Only the ID and "Has entries" columns are required. Every other column is optional and
+        /// is applied only when present.
         /// </summary>
         private bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable, bool InsertImportedRecords, CashIncomeOrder ImportObject)
         {
-            for (int j = 0; j < ColumnNamesForImport.Length; j++)
+            foreach (string ColumnName in new string[] { ImportObject.IDFieldName, "Has entries" })
             {
-                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
+                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ColumnName))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, MethodBase.GetCurrentMethod().Name, "JaldaDor", 0);
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ColumnName, "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, MethodBase.GetCurrentMethod().Name, "JaldaDor", 0);
                     return false;
                 }
             }

@@ -855,16 +855,16 @@ namespace JaldaDor
         private bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable, bool InsertImportedRecords, int pTableNumber, string[] ColumnNamesForImport)
         {
             // for parent and second table
-            for (int i = 0; i < ColumnNamesForImport.Length; i++)
+            foreach (string ColumnName in pTableNumber == 0 ? new string[] { "OA_TransactionsID", "Has entries" } : new string[] { "OA_TransactionsID" })
             {
                 // Every table must carry OA_TransactionsID, the key that joins item lines to their
-                // document.
-                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_TransactionsID"))
+                // document, and the header table "Has entries", which every header row reads.
+                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ColumnName))
                 {
                     ActiveDatabase.ErrorAdd(
                         51003,
                         "",
-                        "<T>Following columns have to be in import file:</T> " + "OA_TransactionsID",
+                        "<T>Following columns have to be in import file:</T> " + ColumnName,
                         "",
                         ErrorTypeENUM.ErrorType_Error,
                         Path.GetFileName(Assembly.GetExecutingAssembly().Location),

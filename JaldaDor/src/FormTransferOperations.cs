@@ -722,16 +722,17 @@ namespace JaldaDor
         }
 
         /// <summary>
-        /// Every table must carry OA_TransactionsID, the key that ties lines to their document. All
-        /// other columns are optional and read only when present.
+        /// Every table must carry OA_TransactionsID, the key that ties lines to their document, and
+        /// the header table "Has entries". All other columns are optional and read only when
+        /// present.
         /// </summary>
         private bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable, bool InsertImportedRecords, int pTableNumber, string[] ColumnNamesForImport)
         {
-            for (int I = 0; I < ColumnNamesForImport.Length; I++)
+            foreach (string ColumnName in pTableNumber == 0 ? new string[] { "OA_TransactionsID", "Has entries" } : new string[] { "OA_TransactionsID" })
             {
-                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_TransactionsID"))
+                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ColumnName))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> OA_TransactionsID", "", ErrorTypeENUM.ErrorType_Error,
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ColumnName, "", ErrorTypeENUM.ErrorType_Error,
                                             System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;
                 }

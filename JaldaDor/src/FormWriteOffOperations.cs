@@ -682,14 +682,15 @@ namespace JaldaDor
         private bool CheckImportDataTableColumns(System.Data.DataTable ImportedResultsDataTable, bool InsertImportedRecords,
             int pTableNumber, string[] ColumnNamesForImport)
         {
-            for (int i = 0; i < ColumnNamesForImport.Length; i++)
+            foreach (string ColumnName in pTableNumber == 0 ? new string[] { "OA_TransactionsID", "Has entries" } : new string[] { "OA_TransactionsID" })
             {
                 // Each table must contain OA_TransactionsID, the key that joins lines to headers
-                // and records to rows.
-                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, "OA_TransactionsID"))
+                // and records to rows, and the header table "Has entries", which every header row
+                // reads.
+                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ColumnName))
                 {
                     ActiveDatabase.ErrorAdd(51003, "",
-                        "<T>Following columns have to be in import file:</T> OA_TransactionsID", "",
+                        "<T>Following columns have to be in import file:</T> " + ColumnName, "",
                         OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                         this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;

@@ -66,6 +66,10 @@ namespace Tests
         [Theory]
         [InlineData("FormStartBalances", "OA_AccountsID,OA_EntriesID,Account", "Currency")]
         [InlineData("FormAllStartBalances", "OA_EntriesID,Account", "Currency")]
+        [InlineData("FormCashIncomeOrders", "OA_TransactionsID", "Has entries")]
+        [InlineData("FormReturnToSupplierOperations", "OA_TransactionsID", "Has entries", 2)]
+        [InlineData("FormTransferOperations", "OA_TransactionsID", "Has entries", 2)]
+        [InlineData("FormWriteOffOperations", "OA_TransactionsID", "Has entries", 2)]
         public void FileLackingAColumnTheImportReadsIsRefused(string FormName, string Columns, string Missing, int Tables = 1)
         {
             DataSet File_ = OneTable(Columns.Split(','));
