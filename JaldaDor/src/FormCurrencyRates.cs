@@ -902,12 +902,14 @@ using System.Windows.Forms.DataVisualization.Charting;
 
         private bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable, bool InsertImportedRecords, CurrencyRates ImportObject)
         {
-            for (int iclm = 0; iclm < ColumnNamesForImport.Length; iclm++)
+            string[] ColumnNames = ColumnNamesForImport.Split(',');
+            for (int iclm = 0; iclm < ColumnNames.Length; iclm++)
             {
-                // Only the ID column is required; a file without it is rejected with error 51003.
-                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
+                // fillPropertiesFromImportRow reads every import column, so a file without one of
+                // them is rejected with error 51003.
+                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ColumnNames[iclm]))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ErrorType_Error
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ColumnNames[iclm], "", ErrorTypeENUM.ErrorType_Error
                 , Path.GetFileName(Assembly.GetExecutingAssembly().Location), GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }

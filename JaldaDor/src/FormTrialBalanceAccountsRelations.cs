@@ -666,16 +666,17 @@ namespace JaldaDor
             return true;
         }
         /// <summary>
-        /// Fails with error 51003 when the imported table has no column named IDFieldName.
+        /// Fails with error 51003 when the imported table lacks one of the import columns, all of
+        /// which every row reads.
         /// </summary>
         private bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable, bool InsertImportedRecords, TrialBalanceAccountsRelations ImportObject)
         {
             string[] Cols = ColumnNamesForImport.Split(',');
             for (int i = 0; i < Cols.Length; i++)
             {
-                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
+                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, Cols[i]))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "",
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + Cols[i], "",
                         ErrorTypeENUM.ErrorType_Error, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                     "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;

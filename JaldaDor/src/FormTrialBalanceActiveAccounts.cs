@@ -660,16 +660,16 @@ namespace JaldaDor
         }
 
         /// <summary>
-        /// The import file must contain the ID column. Without it, error 51003 is logged and the
-        /// whole import stops.
+        /// The import file must contain the ID column and the columns every row reads. Without one,
+        /// error 51003 is logged and the whole import stops.
         /// </summary>
         private bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable, bool InsertImportedRecords, TrialBalanceActiveAccounts ImportObject)
         {
-            for (int i = 0; i < ColumnNamesForImport.Length; i++)
+            foreach (string ColumnName in new string[] { ImportObject.IDFieldName, "Account", "Comment1", "Comment2" })
             {
-                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
+                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ColumnName))
                 {
-                    this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, ""
+                    this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ColumnName, ""
                         , ErrorTypeENUM.ErrorType_Error,
                         System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns",
                         "JaldaDor", 0);

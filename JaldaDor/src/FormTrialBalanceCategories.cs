@@ -791,13 +791,14 @@ namespace JaldaDor
     
         private bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable, bool InsertImportedRecords, TrialBalanceCategories ImportObject)
         {
-            for  (int i = 0; i < this.ColumnNamesForImport.Length; i++)
+            string[] ColumnNames = this.ColumnNamesForImport.Split(',');
+            for  (int i = 0; i < ColumnNames.Length; i++)
             {
-                // Only the ID field column is tested. If it is missing, warning 51003 is logged
-                // and the whole import stops before any row is touched.
-                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
+                // Every import column is read from every row. If one is missing, warning 51003 is
+                // logged and the whole import stops before any row is touched.
+                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ColumnNames[i]))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "",
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ColumnNames[i], "",
                             ErrorTypeENUM.ErrorType_Warning, Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name,
                             "CheckImportDataTableColumns", "JaldaDor", 0);
                     return false;

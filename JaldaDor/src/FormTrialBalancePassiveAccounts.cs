@@ -675,15 +675,17 @@ namespace JaldaDor
         }
 
         /// <summary>
-        /// Only the ID column is required, and its absence is reported as error 51003.
+        /// Every import column is read from every row, so each is required, and the absence of one
+        /// is reported as error 51003.
         /// </summary>
         bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable, bool InsertImportedRecords, TrialBalancePassiveAccounts ImportObject)
         {
-            for (int i = 0; i < ColumnNamesForImport.Length; i++)
+            string[] ColumnNames = ColumnNamesForImport.Split(',');
+            for (int i = 0; i < ColumnNames.Length; i++)
             {
-                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
+                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ColumnNames[i]))
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ErrorType_Error,
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ColumnNames[i], "", ErrorTypeENUM.ErrorType_Error,
                     Path.GetFileName(Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }

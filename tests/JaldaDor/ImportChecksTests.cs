@@ -70,6 +70,11 @@ namespace Tests
         [InlineData("FormReturnToSupplierOperations", "OA_TransactionsID", "Has entries", 2)]
         [InlineData("FormTransferOperations", "OA_TransactionsID", "Has entries", 2)]
         [InlineData("FormWriteOffOperations", "OA_TransactionsID", "Has entries", 2)]
+        [InlineData("FormCurrencyRates", "OA_RatesID,Currency,Date", "Number of units")]
+        [InlineData("FormTrialBalanceActiveAccounts", "OA_TrialBalanceAccountsID,Account", "Comment1")]
+        [InlineData("FormTrialBalancePassiveAccounts", "OA_TrialBalanceAccountsID,Account,Comment1,Comment2", "SequenceNumber")]
+        [InlineData("FormTrialBalanceCategories", "OA_TrialBalanceCategoriesID,Account1", "Account2")]
+        [InlineData("FormTrialBalanceAccountsRelations", "OA_TrialBalanceAccountsRelationsID,Main account", "Corresponding account")]
         public void FileLackingAColumnTheImportReadsIsRefused(string FormName, string Columns, string Missing, int Tables = 1)
         {
             DataSet File_ = OneTable(Columns.Split(','));
