@@ -907,11 +907,12 @@ namespace JaldaDor
         private bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable, bool InsertImportedRecords, DebitorCreditorGroup ImportObject)
         {
 
-            for (int i = 0; i < ColumnNamesForImport.Length; i++)
+            string[] ColumnNames = ColumnNamesForImport.Split(',');
+            for (int i = 0; i < ColumnNames.Length; i++)
             {
-                if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName) == false)
+                if (MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ColumnNames[i]) == false)
                 {
-                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ColumnNames[i], "", ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
                         GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }

@@ -679,12 +679,15 @@ namespace JaldaDor
         private bool CheckImportDataTableColumns(System.Data.DataTable ImportedResultsDataTable, bool InsertImportedRecords,
                                     OA_BusinessObject.TransactionTypes ImportObject)
         {
-            if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
+            foreach (string ColumnName in new string[] { ImportObject.IDFieldName, "Name", "Comment" })
             {
-                ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName, "",
-                    ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
-                    this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
-                return false;
+                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ColumnName))
+                {
+                    ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ColumnName, "",
+                        ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location),
+                        this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor", 0);
+                    return false;
+                }
             }
 
             return true;

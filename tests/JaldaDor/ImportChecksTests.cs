@@ -75,6 +75,8 @@ namespace Tests
         [InlineData("FormTrialBalancePassiveAccounts", "OA_TrialBalanceAccountsID,Account,Comment1,Comment2", "SequenceNumber")]
         [InlineData("FormTrialBalanceCategories", "OA_TrialBalanceCategoriesID,Account1", "Account2")]
         [InlineData("FormTrialBalanceAccountsRelations", "OA_TrialBalanceAccountsRelationsID,Main account", "Corresponding account")]
+        [InlineData("FormDebitorCreditorGroup", "OA_DebitorCreditorGroupID", "Name")]
+        [InlineData("FormTransactionTypes", "OA_TransactionTypesID", "Name")]
         public void FileLackingAColumnTheImportReadsIsRefused(string FormName, string Columns, string Missing, int Tables = 1)
         {
             DataSet File_ = OneTable(Columns.Split(','));
