@@ -769,15 +769,18 @@ namespace JaldaDor
 				{
 					ImportObject.IsForeigner = this.MyDORVOTRO_Tools.GetBooleanValue(row["Is foreigner"].ToString());
 				}
-				// VAT type is read without a column-existence check, so the partner table must
-				// contain that column. Only the enum values listed in the message are accepted.
-				if (!System.Enum.IsDefined(typeof(OA_BusinessObject.VATTypeENUM), this.MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString())))
+				// VAT type is set only when its column exists, as the fields above. Only the enum
+				// values listed in the message are accepted.
+				if (this.MyVELVETRO_Tools.IsColumnExists(ImportedDataSet.Tables[0], "VAT type"))
 				{
-                    this.ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>VAT type</T> [" + row["VAT type"].ToString() + "].\n<T>Available</T> <T>Value</T> [-1,0,1,2].", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), base.GetType().Name, "fillPropertiesFromImportRow", "", 0);
-					result = false;
-					return result;
+					if (!System.Enum.IsDefined(typeof(OA_BusinessObject.VATTypeENUM), this.MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString())))
+					{
+						this.ActiveDatabase.ErrorAdd(-1, "", "<T>Invalid</T> <T>VAT type</T> [" + row["VAT type"].ToString() + "].\n<T>Available</T> <T>Value</T> [-1,0,1,2].", "", OA_BusinessObject.ErrorTypeENUM.ErrorType_Error, System.IO.Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), base.GetType().Name, "fillPropertiesFromImportRow", "", 0);
+						result = false;
+						return result;
+					}
+					ImportObject.VATType = (OA_BusinessObject.VATTypeENUM)this.MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString());
 				}
-				ImportObject.VATType = (OA_BusinessObject.VATTypeENUM)this.MyDORVOTRO_Tools.GetIntValue(row["VAT type"].ToString());
 				System.Data.DataRow[] rows;
 				// Child rows are selected by comparing the partner ID as quoted text. Rows whose
 				// ID has no match in the partner table are never imported.

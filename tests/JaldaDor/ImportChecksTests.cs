@@ -86,6 +86,22 @@ namespace Tests
                 Assert.Contains(Import(Window, FormName, File_), e => e.Contains(Missing));
         }
 
+        // A partners file whose partner table has no VAT type column: the partner is imported, keeping the VAT type of a
+        // new partner as it keeps every other partner column the file lacks (the VAT type was read unchecked and threw).
+        [Fact]
+        public void PartnersFileWithoutTheVATTypeColumnIsImported()
+        {
+            using (MainWindow Window = new MainWindow())
+            {
+                DataSet File_ = OneTable("OA_DebitorCreditorID", "Identification code", "Name");
+                File_.Tables[0].Rows[0]["Name"] = "Partner without VAT type";
+                foreach (string Table in new[] { "Table2", "Table3", "Table4" })
+                    File_.Tables.Add(Table).Columns.Add("OA_DebitorCreditorID");
+                Assert.Empty(Import(Window, "FormOrganizations", File_));
+                Assert.Equal(1, Convert.ToInt32(new System.Data.SqlServerCe.SqlCeCommand("SELECT COUNT(*) FROM [OA_DebitorCreditor] WHERE [Name] = 'Partner without VAT type'", Window.ActiveDatabase.DBCeConnection).ExecuteScalar()));
+            }
+        }
+
         // A file of one table into the screens whose import takes two (header and items): refused as the wrong number of
         // tables, before the second table is read.
         [Fact]
