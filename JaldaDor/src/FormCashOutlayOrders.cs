@@ -343,13 +343,13 @@ namespace JaldaDor
         }
         bool CheckImportDataTableColumns(DataTable ImportedResultsDataTable, bool InsertImportedRecords, OA_BusinessObject.CashOutLayOrder ImportObject)
         {
-            for (int i = 0; i < this.ColumnNamesForImport.Length; i++)
+            foreach (string ColumnName in new string[] { ImportObject.IDFieldName, "Has entries" })
             {
-                // Only the ID column is required. All other columns are optional and are filled
-                // only when present.
-                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ImportObject.IDFieldName))
+                // Only the ID and "Has entries" columns are required. All other columns are
+                // optional and are filled only when present.
+                if (!MyVELVETRO_Tools.IsColumnExists(ImportedResultsDataTable, ColumnName))
                 {
-                    this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ImportObject.IDFieldName,
+                    this.ActiveDatabase.ErrorAdd(51003, "", "<T>Following columns have to be in import file:</T> " + ColumnName,
                         "", ErrorTypeENUM.ErrorType_Error, Path.GetFileName(System.Reflection.Assembly.GetExecutingAssembly().Location), this.GetType().Name, "CheckImportDataTableColumns", "JaldaDor");
                     return false;
                 }

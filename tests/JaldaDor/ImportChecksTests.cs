@@ -67,6 +67,7 @@ namespace Tests
         [InlineData("FormStartBalances", "OA_AccountsID,OA_EntriesID,Account", "Currency")]
         [InlineData("FormAllStartBalances", "OA_EntriesID,Account", "Currency")]
         [InlineData("FormCashIncomeOrders", "OA_TransactionsID", "Has entries")]
+        [InlineData("FormCashOutlayOrders", "OA_TransactionsID", "Has entries")]
         [InlineData("FormReturnToSupplierOperations", "OA_TransactionsID", "Has entries", 2)]
         [InlineData("FormTransferOperations", "OA_TransactionsID", "Has entries", 2)]
         [InlineData("FormWriteOffOperations", "OA_TransactionsID", "Has entries", 2)]
