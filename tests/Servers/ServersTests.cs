@@ -119,7 +119,8 @@ namespace Tests
             new PRILEVIA.VATInvoice().ShowVATInvoice(null, null, InDataset);
         }
 
-        private static void UploadAndDownloadVATInvoice()
+        // A new VAT invoice of the seller to the buyer 400000001, to be sent, with the given goods lines.
+        private static DataSet NewVATInvoice(params object[][] Lines)
         {
             DataSet InDataset = new DataSet();
             DataTable Table1 = InDataset.Tables.Add("Table1");
@@ -129,7 +130,14 @@ namespace Tests
             DataTable Table2 = InDataset.Tables.Add("Table2");
             foreach (string Column in new[] { "Name", "Unit", "Quantity", "Amount", "VAT", "Excise", "ExciseID" })
                 Table2.Columns.Add(Column);
-            Table2.Rows.Add("Flour", "kg", "10", "25", "3.81", "0", "0");
+            foreach (object[] Line in Lines)
+                Table2.Rows.Add(Line);
+            return InDataset;
+        }
+
+        private static void UploadAndDownloadVATInvoice()
+        {
+            DataSet InDataset = NewVATInvoice(new object[] { "Flour", "kg", "10", "25", "3.81", "0", "0" });
 
             DataSet Uploaded = new PRILEVIA.VATInvoice().UploadNewVATInvoice(null, null, InDataset);
 
@@ -150,16 +158,7 @@ namespace Tests
             int SellerUnId = Client.get_un_id_from_user_id(1, "seller:1", "pass1");
             foreach (bool BadWaybill in new[] { false, true })
             {
-                DataSet InDataset = new DataSet();
-                DataTable Table1 = InDataset.Tables.Add("Table1");
-                foreach (string Column in new[] { "PayerCode", "operation_date", "UseAdvanceMethod", "RS_VAT_ID", "RS_VAT_Number", "ServiceUser", "Password", "user_id", "sua", "SendVATInvoice" })
-                    Table1.Columns.Add(Column);
-                Table1.Rows.Add("400000001", "2026-12-01", "False", "0", "", "seller:1", "pass1", "1", "1", "True");
-                DataTable Table2 = InDataset.Tables.Add("Table2");
-                foreach (string Column in new[] { "Name", "Unit", "Quantity", "Amount", "VAT", "Excise", "ExciseID" })
-                    Table2.Columns.Add(Column);
-                Table2.Rows.Add("Flour", "kg", BadWaybill ? "10" : "", "25", "3.81", "0", "0");
-                Table2.Rows.Add("Sugar", "kg", "5", "10", "1.53", "0", "0");
+                DataSet InDataset = NewVATInvoice(new object[] { "Flour", "kg", BadWaybill ? "10" : "", "25", "3.81", "0", "0" }, new object[] { "Sugar", "kg", "5", "10", "1.53", "0", "0" });
                 DataTable Table3 = InDataset.Tables.Add("Table3");
                 Table3.Columns.Add("Number"); Table3.Columns.Add("Date");
                 Table3.Rows.Add("0123456789", BadWaybill ? "" : "2026-12-01");

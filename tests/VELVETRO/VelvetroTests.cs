@@ -517,8 +517,8 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void DragDrop_MovesARowOfAListNumberedBySequence()
+        // A grid on the form listing Georgia, Germany and France numbered by sequence, its features enabled before the data.
+        static DataTreeGridView ShowThreeCountries(Form form, Action<DataTreeGridView> Enable)
         {
             DataTable table = new DataTable();
             table.Columns.Add("ID", typeof(int));
@@ -527,14 +527,21 @@ namespace Tests
             table.Rows.Add(1, 1, "Georgia");
             table.Rows.Add(2, 2, "Germany");
             table.Rows.Add(3, 3, "France");
+            DataTreeGridView grid = new DataTreeGridView { Dock = DockStyle.Fill };
+            form.Controls.Add(grid);
+            form.Show();
+            grid.AutoIncrementFieldName = "ID";
+            Enable(grid);
+            grid.SetDataSourse(table);
+            return grid;
+        }
+
+        [Fact]
+        public void DragDrop_MovesARowOfAListNumberedBySequence()
+        {
             using (Form form = new Form { Width = 600, Height = 400 })
             {
-                DataTreeGridView grid = new DataTreeGridView { Dock = DockStyle.Fill };
-                form.Controls.Add(grid);
-                form.Show();
-                grid.AutoIncrementFieldName = "ID";
-                grid.EnableDragDrop = true;
-                grid.SetDataSourse(table);
+                DataTreeGridView grid = ShowThreeCountries(form, g => g.EnableDragDrop = true);
                 Application.DoEvents();
                 // France, the last row, dragged onto Georgia, the first.
                 typeof(DataTreeGridView).GetField("rowIndexFromMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(grid, 2);
@@ -564,22 +571,9 @@ namespace Tests
         [InlineData(false, new[] { "Germany", "Georgia", "France" })]
         public void CtrlD_OpensTheDrillDownsOfAGridWithThemAndMovesTheRowDownOnAnother(bool drillDown, string[] order)
         {
-            DataTable table = new DataTable();
-            table.Columns.Add("ID", typeof(int));
-            table.Columns.Add("SequenceNumber", typeof(int));
-            table.Columns.Add("Name", typeof(string));
-            table.Rows.Add(1, 1, "Georgia");
-            table.Rows.Add(2, 2, "Germany");
-            table.Rows.Add(3, 3, "France");
             using (Form form = new Form { Width = 600, Height = 400 })
             {
-                DataTreeGridView grid = new DataTreeGridView { Dock = DockStyle.Fill };
-                form.Controls.Add(grid);
-                form.Show();
-                grid.AutoIncrementFieldName = "ID";
-                grid.EnableDrillDown = drillDown;
-                grid.EnableTreeMoveDown = true;
-                grid.SetDataSourse(table);
+                DataTreeGridView grid = ShowThreeCountries(form, g => { g.EnableDrillDown = drillDown; g.EnableTreeMoveDown = true; });
                 grid.treeGridView1.CurrentCell = grid.treeGridView1.Rows[0].Cells["Name"];
                 Call(grid, "treeGridView1_KeyDown_1", grid.treeGridView1, new KeyEventArgs(Keys.Control | Keys.D));
                 Assert.Equal(order, grid.SourceDataTable.Select("", "[SequenceNumber]").Select(r => r["Name"].ToString()));
