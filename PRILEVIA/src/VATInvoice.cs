@@ -756,14 +756,6 @@ namespace PRILEVIA
                             TempRow = ErrorMessages.NewRow();
                             TempRow["ErrorDescription"] = "save_invoice_desc მეთოდი წარუმატებლად დამთავრდა ! (საქონლის/მომსახურების დასახელება: [" + SourceRow["Name"].ToString() + "])";
                             ErrorMessages.Rows.Add(TempRow);
-
-                            if (!client.change_invoice_status(user_id, InvoiceID, -1, ServiceUserName, ServiceUserPassword))
-                            {
-                                TempRow = ErrorMessages.NewRow();
-                                TempRow["ErrorDescription"] = "ანგარიშ ფაქტურის (ID=" + InvoiceID.ToString() + ") სტატუსის შეცვლა არ შესრულდა !";
-                                ErrorMessages.Rows.Add(TempRow);
-                            }
-
                             return OutDataSet;
                         }
                     }
@@ -787,14 +779,6 @@ namespace PRILEVIA
                                     TempRow = ErrorMessages.NewRow();
                                     TempRow["ErrorDescription"] = "save_ntos_invoices_inv_nos მეთოდი წარუმატებლად დამთავრდა ! (ზედნადების ნომერი: [" + SourceRow["Number"].ToString() + "])";
                                     ErrorMessages.Rows.Add(TempRow);
-
-                                    if (!client.change_invoice_status(user_id, InvoiceID, -1, ServiceUserName, ServiceUserPassword))
-                                    {
-                                        TempRow = ErrorMessages.NewRow();
-                                        TempRow["ErrorDescription"] = "ანგარიშ ფაქტურის (ID=" + InvoiceID.ToString() + ") სტატუსის შეცვლა არ შესრულდა !";
-                                        ErrorMessages.Rows.Add(TempRow);
-                                    }
-
                                     return OutDataSet;
                                 }
                             }
@@ -872,13 +856,15 @@ namespace PRILEVIA
             }
             catch (Exception ex)
             {
-                // Result stays empty, so the caller does not get the new id. A new invoice that
-                // failed on a line or waybill is set to status -1; if that fails too, the error
-                // names its id.
+                // Result stays empty, so the caller does not get the new id.
                 TempRow = ErrorMessages.NewRow();
                 TempRow["ErrorDescription"] = "ანგარიშ-ფაქტურის ატვირთვის დროს მოხდა შეცდომა: " + ex.Message;
                 ErrorMessages.Rows.Add(TempRow);
-
+            }
+            finally
+            {
+                // A new invoice that failed on a line or waybill, refused or thrown, is set to
+                // status -1; if that fails too, the error names its id.
                 if (bRollBackNewInvoice)
                 {
                     bool bRolledBack = false;
